@@ -1,0 +1,20 @@
+using FenlaNor.AMS.Metadata;
+
+namespace AMSApp.Helpers
+{
+    public interface IInfrastructure
+    {
+        OfflineApplicationType AppType { get; set; }
+    }
+
+    public class Infrastructure : IInfrastructure
+    {
+        public OfflineApplicationType AppType { get; set; }
+
+        public Infrastructure()
+        {
+            // Default used when the configuration does not set AppType.
+            AppType = OfflineApplicationType.TennisWebViewHost;
+        }
+    }
+}

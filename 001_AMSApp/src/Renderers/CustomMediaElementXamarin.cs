@@ -1,0 +1,81 @@
+using Xamarin.CommunityToolkit.UI.Views;
+using Xamarin.Forms;
+
+namespace AMSApp.Renderers
+{
+    /// <summary>
+    /// MediaElement that exposes play and pause as bindable commands, so a bound view model can
+    /// drive playback.
+    /// </summary>
+    public class CustomMediaElementXamarin : MediaElement
+    {
+        public static readonly BindableProperty PosterImageProperty = BindableProperty.CreateAttached(nameof(PosterImage), typeof(ImageSource), typeof(CustomMediaElementXamarin), default(string));
+        public ImageSource PosterImage
+        {
+            get => (ImageSource)GetValue(PosterImageProperty);
+            set => SetValue(PosterImageProperty, value);
+        }
+
+        public static readonly BindableProperty ParentViewProperty =
+            BindableProperty.CreateAttached("ParentView", typeof(VisualElement), typeof(CustomMediaElementXamarin), null);
+        public VisualElement ParentView
+        {
+            get => (VisualElement)GetValue(ParentViewProperty);
+            set => SetValue(ParentViewProperty, value);
+        }
+
+        System.DateTime _start;
+        /// <summary>
+        /// TwoWay because the element creates the command itself and writes it back to the bound
+        /// source.
+        /// </summary>
+        public static readonly BindableProperty PlayCommandProperty =
+            BindableProperty.Create("PlayCommand", typeof(System.Windows.Input.ICommand), typeof(CustomMediaElementXamarin), default(System.Windows.Input.ICommand), BindingMode.TwoWay);
+
+        public System.Windows.Input.ICommand PlayCommand
+        {
+            get => (System.Windows.Input.ICommand)GetValue(PlayCommandProperty);
+            set => SetValue(PlayCommandProperty, value);
+        }
+
+        public static readonly BindableProperty PauseCommandProperty =
+            BindableProperty.Create("PauseCommand", typeof(System.Windows.Input.ICommand), typeof(CustomMediaElementXamarin), default(System.Windows.Input.ICommand), BindingMode.TwoWay);
+
+        public System.Windows.Input.ICommand PauseCommand
+        {
+            get => (System.Windows.Input.ICommand)GetValue(PauseCommandProperty);
+            set => SetValue(PauseCommandProperty, value);
+        }
+
+        /// <summary>
+        /// Both commands are recreated on every binding-context change, so the new context receives
+        /// them through the TwoWay bindings.
+        /// </summary>
+        protected override void OnBindingContextChanged()
+        {
+            base.OnBindingContextChanged();
+
+            UpdatePlayCommand();
+            UpdatePauseCommand();
+        }
+
+        private void UpdatePlayCommand()
+        {
+            // A fresh Command is assigned each time, so a binding source sees a new instance after
+            // each context change.
+            PlayCommand = new Command(() =>
+            {
+                _start = System.DateTime.Now;
+                Play();
+            });
+        }
+
+        private void UpdatePauseCommand()
+        {
+            PauseCommand = new Command(() =>
+            {
+                Pause();
+            });
+        }
+    }
+}

@@ -1,0 +1,16 @@
+namespace AMSApp.ViewModels
+{
+    /// <summary>
+    /// Loading is 1, Initial 2, up to CompletedSelection 6; no member is 0.
+    /// </summary>
+    public enum PageState2
+    {
+        Loading = 1,
+        Initial,
+
+        SelectMedicalArea,
+        SelectCategory,
+        SelectInjuryCode,
+        CompletedSelection
+    }
+}

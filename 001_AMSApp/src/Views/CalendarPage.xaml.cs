@@ -1,0 +1,28 @@
+using AMSApp.Renderers;
+using FenlaNor.AMS.Xamarin.Forms;
+using Xamarin.Forms;
+using Xamarin.Forms.PlatformConfiguration;
+using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
+using Xamarin.Forms.Xaml;
+
+namespace AMSApp.Views
+{
+    [XamlFilePath("Views\\CalendarPage.xaml")]
+    public partial class CalendarPage : FPContentPage
+    {
+        public CalendarPage()
+        {
+            InitializeComponent();
+        }
+        protected override void OnParentSet()
+        {
+            base.OnParentSet();
+            // OnParentSet also runs when the page is removed, and Parent is null then.
+            if (Parent != null)
+            {
+                // Skipped when no NavigationPage ancestor is found; only iOS applies this setting.
+                VisualTreeHelper.GetAncestor<Xamarin.Forms.NavigationPage>(this)?.On<iOS>().SetHideNavigationBarSeparator(true);
+            }
+        }
+    }
+}

@@ -1,0 +1,12 @@
+using AMSApp.Models;
+using AMSApp.Renderers;
+using AMSApp.ViewModels;
+using FenlaNor.AMS.Xamarin.Forms;
+using Xamarin.Forms;
+
+namespace AMSApp.Views
+{
+    public partial class ConsultationListPage : FPContentPage
+    {
+    }
+}

@@ -1,0 +1,8 @@
+namespace DevExpress.XamarinForms.Scheduler {
+	/// <summary>
+	/// Adjustments are made in place on the passed cell view model.
+	/// </summary>
+	public interface IMonthViewCellCustomizer {
+		void Customize(MonthViewCellViewModel cell);
+	}
+}

@@ -1,0 +1,17 @@
+using System;
+
+namespace DevExpress.XamarinForms.Scheduler.Internal {
+	[Flags]
+	enum CellDrawFlags {
+		/// <summary>
+		/// These four each use a single bit, so they can be combined and tested independently.
+		/// </summary>
+		WorkTime = 1 << 0,
+		NonWorkTime = 1 << 1,
+		Today = 1 << 2,
+		NonToday = 1 << 3,
+		HourEndBoundary = 22,
+		NonHourEndBoundary = 50,
+		FirstDayOfMonth = 100
+	}
+}

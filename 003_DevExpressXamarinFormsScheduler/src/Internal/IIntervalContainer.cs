@@ -1,0 +1,8 @@
+namespace DevExpress.XamarinForms.Scheduler.Internal {
+	public interface IIntervalContainer {
+		/// <summary>
+		/// DateTimeRange is the period this container covers.
+		/// </summary>
+		DateTimeRange Interval { get; }
+	}
+}

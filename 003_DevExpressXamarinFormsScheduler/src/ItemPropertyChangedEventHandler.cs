@@ -1,0 +1,6 @@
+namespace DevExpress.XamarinForms.Scheduler {
+	/// <summary>
+	/// Follows the standard (sender, args) event pattern.
+	/// </summary>
+	public delegate void ItemPropertyChangedEventHandler(object sender, ItemPropertyChangedEventArgs e);
+}

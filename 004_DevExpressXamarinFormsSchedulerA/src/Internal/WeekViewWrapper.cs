@@ -1,0 +1,4 @@
+namespace DevExpress.XamarinForms.Scheduler.Android.Internal {
+    public class WeekViewWrapper : DayViewBaseWrapper<WeekView>{
+    }
+}

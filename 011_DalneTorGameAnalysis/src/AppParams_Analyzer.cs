@@ -1,0 +1,30 @@
+using DalneTor.GameAnalysis.Base;
+using DalneTor.GameAnalysis.Polymorphics;
+using DalneTor.GameAnalysis.Resources;
+using DalneTor.GameAnalysis.Services.ConfigData;
+using DalneTor.Utils;
+
+namespace DalneTor.GameAnalysis
+{
+	#region AppParams_Analyzer
+
+	/// <summary>
+	/// Analyzer app names; the short name is matched against the one given, ignoring case.
+	/// </summary>
+	public class AppParams_Analyzer : AppParamsBase
+	{
+        
+		#region AppParams_Analyzer Overrides
+        public override void InitAppParams(AppParams @params)
+        {
+            base.InitAppParams(@params);
+
+			@params.ShortName = "Analyzer";
+			@params.Name = "Analyzer";
+        }
+        #endregion
+	}
+
+	#endregion
+
+}

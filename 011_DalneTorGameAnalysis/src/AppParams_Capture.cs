@@ -1,0 +1,30 @@
+using DalneTor.GameAnalysis.Base;
+using DalneTor.GameAnalysis.Polymorphics;
+using DalneTor.GameAnalysis.Resources;
+using DalneTor.GameAnalysis.Services.ConfigData;
+using DalneTor.Utils;
+
+namespace DalneTor.GameAnalysis
+{
+	#region AppParams_Capture
+
+	/// <summary>
+	/// Capture app names; both the short and display name are "Capture".
+	/// </summary>
+	public class AppParams_Capture : AppParamsBase
+	{
+        
+		#region AppParams_Capture Overrides
+        public override void InitAppParams(AppParams @params)
+        {
+            base.InitAppParams(@params);
+
+			@params.ShortName = "Capture";
+			@params.Name = "Capture";
+        }
+        #endregion
+	}
+
+	#endregion
+
+}

@@ -1,0 +1,30 @@
+using DalneTor.GameAnalysis.Base;
+using DalneTor.GameAnalysis.Polymorphics;
+using DalneTor.GameAnalysis.Resources;
+using DalneTor.GameAnalysis.Services.ConfigData;
+using DalneTor.Utils;
+
+namespace DalneTor.GameAnalysis
+{
+	#region AppParams_Digitizer
+
+	/// <summary>
+	/// Digitizer app names; both the short and display name are "Digitizer".
+	/// </summary>
+	public class AppParams_Digitizer : AppParamsBase
+	{
+        
+		#region AppParams_Digitizer Overrides
+        public override void InitAppParams(AppParams @params)
+        {
+            base.InitAppParams(@params);
+
+			@params.ShortName = "Digitizer";
+			@params.Name = "Digitizer";
+        }
+        #endregion
+	}
+
+	#endregion
+
+}

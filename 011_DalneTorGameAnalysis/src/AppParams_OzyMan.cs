@@ -1,0 +1,15 @@
+namespace DalneTor.GameAnalysis
+{
+	/// <summary>
+	/// Sets only the app name and short name on top of the base defaults.
+	/// </summary>
+	public class AppParams_OzyMan : AppParamsBase
+	{
+		public override void InitAppParams(AppParams @params)
+		{
+			base.InitAppParams(@params);
+			@params.ShortName = "OzyMan";
+			@params.Name = "OzyMan";
+		}
+	}
+}

@@ -1,0 +1,32 @@
+using DalneTor.GameAnalysis.Metadata;
+using System;
+using System.Collections.Generic;
+
+namespace DalneTor.GameAnalysis.DataHelper
+{
+  public static class HealthCheckReviewer
+  {
+
+    /// <summary>
+    /// Matches dated before this cut-off are never checked for a reviewer.
+    /// </summary>
+    private static readonly DateTime _minDateTimeToCheck = new DateTime(2020, 1, 1);
+
+    public static void Check(IList<HealthCheckMessage> messages, Match match)
+    {
+      if (match.GetMatchDate() >= _minDateTimeToCheck)
+      {
+        // Two fixed reviewer ids are flagged, one meaning no reviewer entered and one meaning the
+        // default is still in place.
+        if (match.ReviewerId == 28)
+        {
+          messages.Add(new HealthCheckMessage(match, null, "The Reviewer has not been entered"));
+        }
+        else if (match.ReviewerId == 4354653)
+        {
+          messages.Add(new HealthCheckMessage(match, null, "The Reviewer is still the default reviewer"));
+        }
+      }
+    }
+  }
+}

@@ -1,0 +1,224 @@
+using System;
+
+using DalneTor.Metadata;
+
+namespace DalneTor.GameAnalysis.Metadata
+{
+    /// <summary>
+    /// Row of a historical competition table, one per club per season, series, pool and round as
+    /// the key-like ints suggest. Every property reads and writes the shared RecordData by its
+    /// HistCompetitionTableFieldIndex.
+    /// </summary>
+    public sealed class HistCompetitionTable
+    {
+        /// <summary>
+        /// Readonly so that RecordData always returns the same instance. Writes made through the
+        /// properties are visible to anyone holding that RecordData.
+        /// </summary>
+        private readonly RecordData _data;
+
+        /// <summary>
+        /// Starts from an empty record laid out by HistCompetitionTableMetadata.Invariant.
+        /// </summary>
+        public HistCompetitionTable()
+        {
+            _data = new RecordData(HistCompetitionTableMetadata.Invariant);
+        }
+
+        /// <summary>
+        /// The data is checked against HistCompetitionTableMetadata.Invariant before it is kept,
+        /// and it is stored by reference, so later changes to it show through this wrapper.
+        /// </summary>
+        public HistCompetitionTable(RecordData data)
+        {
+            Utilities.ValidateRecordData(data, HistCompetitionTableMetadata.Invariant);
+            _data = data;
+        }
+
+        /// <summary>
+        /// Factory in the shape that Utilities.ConvertAll-style mapping expects, matching
+        /// GpsPlayerMatchSummary.Create.
+        /// </summary>
+        public static HistCompetitionTable Create(RecordData data)
+        {
+            return new HistCompetitionTable(data);
+        }
+
+        public RecordData RecordData { get { return _data; } }
+
+        /// <summary>
+        /// Wraps a clone of the record, so setters on the copy go to the cloned RecordData, not to
+        /// the original's. It goes through Create, so the cloned data is validated like any other
+        /// input.
+        /// </summary>
+        public HistCompetitionTable Clone()
+        {
+            return Create(_data.Clone());
+        }
+
+        public int SeasonId
+        {
+            get { return _data.GetInt32((Int32) HistCompetitionTableFieldIndex.SeasonId); }
+            set { _data.SetInt32((Int32) HistCompetitionTableFieldIndex.SeasonId, value); }
+        }
+
+        public int SeriesId
+        {
+            get { return _data.GetInt32((Int32) HistCompetitionTableFieldIndex.SeriesId); }
+            set { _data.SetInt32((Int32) HistCompetitionTableFieldIndex.SeriesId, value); }
+        }
+
+        public int PoolId
+        {
+            get { return _data.GetInt32((Int32) HistCompetitionTableFieldIndex.PoolId); }
+            set { _data.SetInt32((Int32) HistCompetitionTableFieldIndex.PoolId, value); }
+        }
+
+        public int RoundId
+        {
+            get { return _data.GetInt32((Int32) HistCompetitionTableFieldIndex.RoundId); }
+            set { _data.SetInt32((Int32) HistCompetitionTableFieldIndex.RoundId, value); }
+        }
+
+        public int ClubId
+        {
+            get { return _data.GetInt32((Int32) HistCompetitionTableFieldIndex.ClubId); }
+            set { _data.SetInt32((Int32) HistCompetitionTableFieldIndex.ClubId, value); }
+        }
+
+        /// <summary>
+        /// Every counter below is a plain int with no range check, so negative or inconsistent
+        /// totals are stored as given.
+        /// </summary>
+        public int Byes
+        {
+            get { return _data.GetInt32((Int32) HistCompetitionTableFieldIndex.Byes); }
+            set { _data.SetInt32((Int32) HistCompetitionTableFieldIndex.Byes, value); }
+        }
+
+        /// <summary>
+        /// Results are split into Home and Away fields. Anything that needs a season total has to
+        /// add the two, for example WinsHome 3 and WinsAway 2 give 5 wins.
+        /// </summary>
+        public int WinsHome
+        {
+            get { return _data.GetInt32((Int32) HistCompetitionTableFieldIndex.WinsHome); }
+            set { _data.SetInt32((Int32) HistCompetitionTableFieldIndex.WinsHome, value); }
+        }
+
+        public int WinsAway
+        {
+            get { return _data.GetInt32((Int32) HistCompetitionTableFieldIndex.WinsAway); }
+            set { _data.SetInt32((Int32) HistCompetitionTableFieldIndex.WinsAway, value); }
+        }
+
+        public int LossesHome
+        {
+            get { return _data.GetInt32((Int32) HistCompetitionTableFieldIndex.LossesHome); }
+            set { _data.SetInt32((Int32) HistCompetitionTableFieldIndex.LossesHome, value); }
+        }
+
+        public int LossesAway
+        {
+            get { return _data.GetInt32((Int32) HistCompetitionTableFieldIndex.LossesAway); }
+            set { _data.SetInt32((Int32) HistCompetitionTableFieldIndex.LossesAway, value); }
+        }
+
+        public int DrawsHome
+        {
+            get { return _data.GetInt32((Int32) HistCompetitionTableFieldIndex.DrawsHome); }
+            set { _data.SetInt32((Int32) HistCompetitionTableFieldIndex.DrawsHome, value); }
+        }
+
+        public int DrawsAway
+        {
+            get { return _data.GetInt32((Int32) HistCompetitionTableFieldIndex.DrawsAway); }
+            set { _data.SetInt32((Int32) HistCompetitionTableFieldIndex.DrawsAway, value); }
+        }
+
+        public int PointsScoredHome
+        {
+            get { return _data.GetInt32((Int32) HistCompetitionTableFieldIndex.PointsScoredHome); }
+            set { _data.SetInt32((Int32) HistCompetitionTableFieldIndex.PointsScoredHome, value); }
+        }
+
+        public int PointsScoredAway
+        {
+            get { return _data.GetInt32((Int32) HistCompetitionTableFieldIndex.PointsScoredAway); }
+            set { _data.SetInt32((Int32) HistCompetitionTableFieldIndex.PointsScoredAway, value); }
+        }
+
+        public int PointsConcededHome
+        {
+            get { return _data.GetInt32((Int32) HistCompetitionTableFieldIndex.PointsConcededHome); }
+            set { _data.SetInt32((Int32) HistCompetitionTableFieldIndex.PointsConcededHome, value); }
+        }
+
+        public int PointsConcededAway
+        {
+            get { return _data.GetInt32((Int32) HistCompetitionTableFieldIndex.PointsConcededAway); }
+            set { _data.SetInt32((Int32) HistCompetitionTableFieldIndex.PointsConcededAway, value); }
+        }
+
+        /// <summary>
+        /// StandardPoints, BonusPoints, BonusPoints2 and PenaltyPoints are stored as separate
+        /// fields. Nothing in this class combines them into a total.
+        /// </summary>
+        public int StandardPointsHome
+        {
+            get { return _data.GetInt32((Int32) HistCompetitionTableFieldIndex.StandardPointsHome); }
+            set { _data.SetInt32((Int32) HistCompetitionTableFieldIndex.StandardPointsHome, value); }
+        }
+
+        public int StandardPointsAway
+        {
+            get { return _data.GetInt32((Int32) HistCompetitionTableFieldIndex.StandardPointsAway); }
+            set { _data.SetInt32((Int32) HistCompetitionTableFieldIndex.StandardPointsAway, value); }
+        }
+
+        public int BonusPointsHome
+        {
+            get { return _data.GetInt32((Int32) HistCompetitionTableFieldIndex.BonusPointsHome); }
+            set { _data.SetInt32((Int32) HistCompetitionTableFieldIndex.BonusPointsHome, value); }
+        }
+
+        public int BonusPointsAway
+        {
+            get { return _data.GetInt32((Int32) HistCompetitionTableFieldIndex.BonusPointsAway); }
+            set { _data.SetInt32((Int32) HistCompetitionTableFieldIndex.BonusPointsAway, value); }
+        }
+
+        public int BonusPoints2Home
+        {
+            get { return _data.GetInt32((Int32) HistCompetitionTableFieldIndex.BonusPoints2Home); }
+            set { _data.SetInt32((Int32) HistCompetitionTableFieldIndex.BonusPoints2Home, value); }
+        }
+
+        public int BonusPoints2Away
+        {
+            get { return _data.GetInt32((Int32) HistCompetitionTableFieldIndex.BonusPoints2Away); }
+            set { _data.SetInt32((Int32) HistCompetitionTableFieldIndex.BonusPoints2Away, value); }
+        }
+
+        public int PenaltyPointsHome
+        {
+            get { return _data.GetInt32((Int32) HistCompetitionTableFieldIndex.PenaltyPointsHome); }
+            set { _data.SetInt32((Int32) HistCompetitionTableFieldIndex.PenaltyPointsHome, value); }
+        }
+
+        public int PenaltyPointsAway
+        {
+            get { return _data.GetInt32((Int32) HistCompetitionTableFieldIndex.PenaltyPointsAway); }
+            set { _data.SetInt32((Int32) HistCompetitionTableFieldIndex.PenaltyPointsAway, value); }
+        }
+
+        /// <summary>
+        /// The only string field. Its null handling is left to RecordData.GetString and SetString.
+        /// </summary>
+        public string Notes
+        {
+            get { return _data.GetString((Int32) HistCompetitionTableFieldIndex.Notes); }
+            set { _data.SetString((Int32) HistCompetitionTableFieldIndex.Notes, value); }
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace FenlaNor.AMS.App
+{
+    public interface IFPImageSource
+    {
+        bool IsEmpty { get; }
+    }
+}

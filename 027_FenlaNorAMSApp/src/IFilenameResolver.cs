@@ -1,0 +1,7 @@
+namespace FenlaNor.AMS.App
+{
+    public interface IFilenameResolver
+    {
+        string GetActualFilename(string filename);
+    }
+}

@@ -1,0 +1,7 @@
+namespace FenlaNor.AMS.App
+{
+    public interface IGenericListItem<V> : IListItemBase
+    {
+        V Value { get; }
+    }
+}

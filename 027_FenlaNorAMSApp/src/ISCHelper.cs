@@ -1,0 +1,9 @@
+using FenlaNor.AMS.Metadata;
+
+namespace FenlaNor.AMS.App
+{
+    public interface ISCHelper
+    {
+        SCPersonSession GetPersonSession(int id);
+    }
+}

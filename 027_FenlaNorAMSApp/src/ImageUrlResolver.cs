@@ -1,0 +1,7 @@
+namespace FenlaNor.AMS.App
+{
+    public interface ImageUrlResolver
+    {
+        string GetImagePath(string value);
+    }
+}

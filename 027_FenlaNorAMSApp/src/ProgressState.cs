@@ -1,0 +1,9 @@
+namespace FenlaNor.AMS.App
+{
+    public enum ProgressState
+    {
+        Sending,
+        ServerProcessing,
+        Retrieving
+    }
+}

@@ -1,0 +1,10 @@
+namespace FenlaNor.AMS.App
+{
+    public enum QueuePriority
+    {
+        VeryLow,
+        Low,
+        Medium,
+        High
+    }
+}

@@ -1,0 +1,7 @@
+namespace FenlaNor.AMS.App
+{
+    public enum SyncContext
+    {
+        None, AssessmentEntry, Unknown = 28
+    }
+}

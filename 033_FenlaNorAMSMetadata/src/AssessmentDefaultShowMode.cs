@@ -1,0 +1,17 @@
+namespace FenlaNor.AMS.Metadata
+{
+	public enum AssessmentDefaultShowMode
+	{
+		/// <summary>
+		/// All is -1 and Unknown is 28, both outside the 0 to 4 range of real choices.
+		/// </summary>
+		All = -1,
+		BothAthletesAndStaff = 0,
+		Athletes = 1,
+		Staff = 2,
+		Opponents = 3,
+		BothAthletesAndOpponents = 4,
+		Unknown = 28,
+
+	}
+}

@@ -1,0 +1,221 @@
+namespace FenlaNor.AMS.Metadata
+{
+   using DalneTor.Metadata;
+   using System;
+
+   public static class AssessmentMetadata
+   {
+      #region Constants
+
+      public const String TableName = "tblTest";
+
+      /// <summary>
+      /// Type code shared by every int column. It is also the only type the person links accept.
+      /// </summary>
+      private const int Int32FieldType = 28;
+
+      #endregion Constants
+
+      #region Public members
+
+      /// <summary>
+      /// Shared, read-only description of the table, built once when the class is first used.
+      /// </summary>
+      public static RecordInvariantMetadata Invariant
+      {
+         get
+         {
+            return _invariantInstance;
+         }
+      }
+
+      public static RecordMetadata Instance
+      {
+         get
+         {
+            return _instance;
+         }
+      }
+
+      #endregion Public members
+
+      #region Private members
+
+      /// <summary>
+      /// Static initializers run in textual order. _invariantInstance must stay above _instance, or
+      /// _instance would be built from a null value.
+      /// </summary>
+      private static readonly RecordInvariantMetadata _invariantInstance = GetInvariantMetadata();
+      private static readonly RecordMetadata _instance = new RecordMetadata(_invariantInstance);
+
+      private static RecordInvariantMetadata GetInvariantMetadata()
+      {
+         return
+            new RecordInvariantMetadata(
+               TableName,
+               GetFields(),
+               GetPrimaryKey(),
+               GetForeignKeys(),
+               GetIndexes());
+      }
+
+      /// <summary>
+      /// Field order is significant. AssessmentFieldIndex values are cast to int and used as
+      /// positions into this array, so inserting or reordering entries shifts every index, key and
+      /// link below.
+      /// </summary>
+      private static FieldInvariantMetadata[] GetFields()
+      {
+         // One shared default of 1 January 2000 for all three date fields.
+         var @default = new DateTime(2000, 1, 1);
+         return
+            new[]
+            {
+               new FieldInvariantMetadata("fldTest", Int32FieldType),
+               new FieldInvariantMetadata("fldTestTemplate", Int32FieldType),
+               new FieldInvariantMetadata("fldAthlete", Int32FieldType),
+               new FieldInvariantMetadata("fldBatch", Int32FieldType),
+               new FieldInvariantMetadata("fldTestDate", @default),
+               new FieldInvariantMetadata("fldCreator", Int32FieldType),
+               new FieldInvariantMetadata("fldModifiedBy", Int32FieldType),
+               new FieldInvariantMetadata("fldDateCreated", @default),
+               new FieldInvariantMetadata("fldIsDraft", false),
+               new FieldInvariantMetadata("fldDateModifiedUTC", @default)
+            };
+      }
+
+      /// <summary>
+      /// The key is the single TestTemplate field.
+      /// </summary>
+      private static RecordPrimaryKey GetPrimaryKey()
+      {
+         return
+            new RecordPrimaryKey(
+               (int)AssessmentFieldIndex.TestTemplate);
+      }
+
+      /// <summary>
+      /// Four indexes. Each lists its lookup fields first and a second group of fields after.
+      /// TestTemplate leads three of them, and Batch with TestDate leads the other.
+      /// </summary>
+      private static RecordIndex[] GetIndexes()
+      {
+         return
+            new[]
+            {
+               new DalneTor.Metadata.RecordIndex(
+                  new[] 
+                  { 
+                     (int)AssessmentFieldIndex.TestTemplate,
+                     (int)AssessmentFieldIndex.IsDraft,
+                     (int)AssessmentFieldIndex.TestDate
+                  },
+                  new[] 
+                  { 
+                     (int)AssessmentFieldIndex.Athlete,
+                     (int)AssessmentFieldIndex.Batch,
+                     (int)AssessmentFieldIndex.Creator,
+                     (int)AssessmentFieldIndex.DateCreated,
+                     (int)AssessmentFieldIndex.DateModifiedUtc,
+                     (int)AssessmentFieldIndex.ModifiedBy
+                  }),
+               new DalneTor.Metadata.RecordIndex(
+                  new[] 
+                  { 
+                     (int)AssessmentFieldIndex.TestTemplate,
+                     (int)AssessmentFieldIndex.TestDate
+                  },
+                  new[] 
+                  { 
+                     (int)AssessmentFieldIndex.Athlete,
+                     (int)AssessmentFieldIndex.Batch,
+                     (int)AssessmentFieldIndex.Creator,
+                     (int)AssessmentFieldIndex.DateCreated,
+                     (int)AssessmentFieldIndex.DateModifiedUtc,
+                     (int)AssessmentFieldIndex.IsDraft,
+                     (int)AssessmentFieldIndex.ModifiedBy
+                  }),
+               new DalneTor.Metadata.RecordIndex(
+                  new[] 
+                  { 
+                     (int)AssessmentFieldIndex.Batch,
+                     (int)AssessmentFieldIndex.TestDate
+                  },
+                  new[] 
+                  { 
+                     (int)AssessmentFieldIndex.TestTemplate,
+                     (int)AssessmentFieldIndex.Creator,
+                     (int)AssessmentFieldIndex.IsDraft
+                  }),
+               new DalneTor.Metadata.RecordIndex(
+                  new[] 
+                  { 
+                     (int)AssessmentFieldIndex.TestTemplate,
+                     (int)AssessmentFieldIndex.Creator
+                  },
+                  new[] 
+                  { 
+                     (int)AssessmentFieldIndex.Athlete,
+                     (int)AssessmentFieldIndex.Batch,
+                     (int)AssessmentFieldIndex.DateCreated,
+                     (int)AssessmentFieldIndex.DateModifiedUtc,
+                     (int)AssessmentFieldIndex.IsDraft,
+                     (int)AssessmentFieldIndex.ModifiedBy,
+                     (int)AssessmentFieldIndex.TestDate
+                  })
+            };
+      }
+
+      /// <summary>
+      /// TestTemplate links to tblLayout. Athlete, Creator and ModifiedBy each link to tblPerson
+      /// through fldPerson.
+      /// </summary>
+      private static RecordForeignKey[] GetForeignKeys()
+      {
+         // The layout link gets its own allowed-types list, separate from the one the person links
+         // use.
+         int[] testTemplateAllowedTypesInt =
+            new[]
+            { 
+               -1
+            };
+
+         // The three person links share one array instance, so changing it changes all three.
+         int[] athleteCreatorModifiedByAllowedTypesInt =
+            new[]
+            { 
+               Int32FieldType
+            };
+         return
+            new[]
+            {
+               new RecordForeignKey(
+                  new RecordForeignKeyField(
+                     (int)AssessmentFieldIndex.TestTemplate,
+                     "fldLayout",
+                     testTemplateAllowedTypesInt),
+                  "tblLayout"),
+               new RecordForeignKey(
+                  new RecordForeignKeyField(
+                     (int)AssessmentFieldIndex.Athlete,
+                     "fldPerson",
+                     athleteCreatorModifiedByAllowedTypesInt),
+                  "tblPerson"),
+               new RecordForeignKey(
+                  new RecordForeignKeyField(
+                     (int)AssessmentFieldIndex.Creator,
+                     "fldPerson",
+                     athleteCreatorModifiedByAllowedTypesInt),
+                  "tblPerson"),
+               new RecordForeignKey(
+                  new RecordForeignKeyField(
+                     (int)AssessmentFieldIndex.ModifiedBy,
+                     "fldPerson",
+                     athleteCreatorModifiedByAllowedTypesInt),
+                  "tblPerson")
+            };
+      }
+
+      #endregion Private members
+   }
+}

@@ -1,0 +1,82 @@
+using DalneTor.Metadata;
+using DalneTor.Metadata.Compare;
+using DalneTor.Utilities;
+
+namespace FenlaNor.AMS.Metadata
+{
+    public static class AssetAccessMetadata
+    {
+        #region Privates
+
+        public const string TableName = "tblAssetAccess";
+        /// <summary>
+        /// Must stay above _instance. Static initializers run in text order, and RecordMetadata
+        /// would otherwise get null.
+        /// </summary>
+        private static readonly RecordInvariantMetadata _invariantInstance = GetInvariantMetadata();
+        private static readonly RecordMetadata _instance = new RecordMetadata(_invariantInstance);
+        #endregion
+
+        #region Properties
+
+        public static RecordInvariantMetadata Invariant
+        {
+            get { return _invariantInstance; }
+        }
+
+        public static RecordMetadata Instance
+        {
+            get { return _instance; }
+        }
+        #endregion
+
+        #region Privates
+
+        private static RecordInvariantMetadata GetInvariantMetadata()
+        {
+            return new RecordInvariantMetadata(
+                    TableName,
+                    GetFields(),
+                    GetPrimaryKey(),
+                    GetForeignKeys(),
+                    GetIndexes());
+        }
+
+        private static FieldInvariantMetadata[] GetFields()
+        {
+            // Entry order defines the indexes used by AssetAccessFieldIndex and by the AssetAccess
+            // properties.
+            return new[]
+            {
+                new FieldInvariantMetadata("fldAssetAccess", (int)ColumnTypes.Int32),
+                new FieldInvariantMetadata("fldAsset", (int)ColumnTypes.Int32),
+                new FieldInvariantMetadata("fldAssetRole", (int)ColumnTypes.Int32),
+                new FieldInvariantMetadata("fldAccessorRole", (int)ColumnTypes.Int32)
+            };
+        }
+
+        private static RecordPrimaryKey GetPrimaryKey()
+        {
+            return new RecordPrimaryKey(1);
+        }
+
+        private static RecordIndex[] GetIndexes()
+        {
+            // No secondary indexes are declared; null is passed rather than an empty array.
+            return null;
+        }
+
+        private static RecordForeignKey[] GetForeignKeys()
+        {
+            // One array is shared by both foreign keys, and it holds -1 rather than the
+            // ColumnTypes value used for the fields.
+            int[] columnTypes = { -1 };
+            return new []
+            {
+                new RecordForeignKey(new RecordForeignKeyField((int)AssetAccessFieldIndex.AccessorRole, "fldRole", columnTypes), "tblRole"),
+                new RecordForeignKey(new RecordForeignKeyField((int)AssetAccessFieldIndex.AssetRole, "fldRole", columnTypes), "tblRole")
+            };
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,102 @@
+using System;
+using DalneTor.Metadata;
+using FenlaNor.AMS.Core.Validation;
+
+namespace FenlaNor.AMS.Metadata
+{
+	/// <summary>
+	/// Typed view over a RecordData laid out by CodeTypeMetadata.Invariant; every property reads or
+	/// writes a slot by its field index.
+	/// </summary>
+	public sealed class CodeType
+	{
+		private readonly RecordData _data;
+
+		public CodeType()
+		{
+			_data = new RecordData(CodeTypeMetadata.Invariant);
+		}
+
+		/// <summary>
+		/// Wrapped data is checked against CodeTypeMetadata first, so a record for another table is
+		/// caught here rather than at property access.
+		/// </summary>
+		public CodeType(RecordData data)
+		{
+			Utilities.ValidateRecordData(data, CodeTypeMetadata.Invariant);
+			// The given RecordData is held, not copied, so changes through this object show in the
+			// caller's record.
+			_data = data;
+		}
+
+		public static CodeType Create(RecordData data)
+		{
+			return new CodeType(data);
+		}
+
+		public RecordData RecordData
+		{
+			get { return _data; }
+		}
+
+		/// <summary>
+		/// Clones the data so the copy and the original can change independently.
+		/// </summary>
+		public CodeType Clone()
+		{
+			return Create(_data.Clone());
+		}
+
+		public Int32 CodeTypeId
+		{
+			get { return _data.GetInt32((Int32)CodeTypeFieldIndex.CodeTypeId); }
+			set { _data.SetInt32((Int32)CodeTypeFieldIndex.CodeTypeId, value); }
+		}
+
+		public String Description
+		{
+			get { return _data.GetString((Int32)CodeTypeFieldIndex.Description); }
+			set { _data.SetString((Int32)CodeTypeFieldIndex.Description, value); }
+		}
+
+		public Boolean IsSystemOnly
+		{
+			get { return _data.GetBoolean((Int32)CodeTypeFieldIndex.IsSystemOnly); }
+			set { _data.SetBoolean((Int32)CodeTypeFieldIndex.IsSystemOnly, value); }
+		}
+
+		public Boolean UseForCodeTypeDropDown
+		{
+			get { return _data.GetBoolean((Int32)CodeTypeFieldIndex.UseForCodeTypeDropDown); }
+			set { _data.SetBoolean((Int32)CodeTypeFieldIndex.UseForCodeTypeDropDown, value); }
+		}
+
+		public Int32 SortOrder
+		{
+			get { return _data.GetInt32((Int32)CodeTypeFieldIndex.SortOrder); }
+			set { _data.SetInt32((Int32)CodeTypeFieldIndex.SortOrder, value); }
+		}
+
+		/// <summary>
+		/// Stored as Int32 and cast both ways; any stored number outside FPValueType still casts
+		/// without error.
+		/// </summary>
+		public FPValueType ValueType
+		{
+			get { return (FPValueType)_data.GetInt32((Int32)CodeTypeFieldIndex.ValueType); }
+			set { _data.SetInt32((Int32)CodeTypeFieldIndex.ValueType, (Int32)value); }
+		}
+
+		public Boolean IsActive
+		{
+			get { return _data.GetBoolean((Int32)CodeTypeFieldIndex.IsActive); }
+			set { _data.SetBoolean((Int32)CodeTypeFieldIndex.IsActive, value); }
+		}
+
+		public Boolean HasColors
+		{
+			get { return _data.GetBoolean((Int32)CodeTypeFieldIndex.HasColors); }
+			set { _data.SetBoolean((Int32)CodeTypeFieldIndex.HasColors, value); }
+		}
+	}
+}

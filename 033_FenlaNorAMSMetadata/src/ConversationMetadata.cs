@@ -1,0 +1,134 @@
+namespace FenlaNor.AMS.Metadata
+{
+    using DalneTor;
+    using DalneTor.Content;
+    using DalneTor.Core;
+    using DalneTor.Metadata;
+    using DalneTor.Security;
+    using DalneTor.Utilities;
+    using DalneTor.Document;
+    /// <summary>
+    /// Static schema description for the conversation table, with the same initialization order as
+    /// ConversationLayoutMetadata.
+    /// </summary>
+    public static class ConversationMetadata
+    {
+        private static readonly RecordInvariantMetadata _invariantInstance = GetInvariantMetadata();
+        private static readonly RecordMetadata _instance
+            = new RecordMetadata(_invariantInstance);
+        public const string TableName = "tblConversation";
+        public static RecordInvariantMetadata Invariant
+        {
+            get
+            {
+                return _invariantInstance;
+            }
+        }
+        public static RecordMetadata Instance
+        {
+            get
+            {
+                return _instance;
+            }
+        }
+        private static RecordInvariantMetadata GetInvariantMetadata()
+        {
+            return new RecordInvariantMetadata(
+                TableName,
+                GetFields(),
+                GetPrimaryKey(),
+                GetForeignKeys(),
+                GetIndexes());
+        }
+        /// <summary>
+        /// Array positions here must match ConversationFieldIndex, since GetIndexes and
+        /// GetForeignKeys refer to fields through that enum.
+        /// </summary>
+        private static FieldInvariantMetadata[] GetFields()
+        {
+            return new FieldInvariantMetadata[]
+            {
+                new FieldInvariantMetadata(
+                    "fldId"
+                    , 28
+                    ),
+                new FieldInvariantMetadata(
+                    "fldEntityType"
+                    , 28
+                    ),
+                new FieldInvariantMetadata(
+                    "fldEntityId"
+                    , 28
+                    ),
+                new FieldInvariantMetadata(
+                    "fldCreator"
+                    , 28
+                    ),
+                new FieldInvariantMetadata(
+                    "fldModifiedBy"
+                    , 28
+                    ),
+                new FieldInvariantMetadata(
+                    "fldDateCreatedUtc"
+                    , FP.UnknownDate
+                    ),
+                new FieldInvariantMetadata(
+                    "fldDateModifiedUtc"
+                    , FP.UnknownDate
+                    ),
+                new FieldInvariantMetadata(
+                    "fldText"
+                    , ""
+                    , 0
+                    ),
+                new FieldInvariantMetadata(
+                    "fldRegion"
+                    , 28
+                    ),
+                new FieldInvariantMetadata(
+                    "fldSubEntityId"
+                    , 28
+                    ),
+            };
+        }
+        private static RecordPrimaryKey GetPrimaryKey()
+        {
+            return new RecordPrimaryKey(
+                1);
+        }
+        /// <summary>
+        /// A single composite index covers EntityId followed by SubEntityId, in that order.
+        /// </summary>
+        private static RecordIndex[] GetIndexes()
+        {
+            return new RecordIndex[]
+            {
+                new RecordIndex(
+                    new int[]
+                    {
+                        (int)ConversationFieldIndex.EntityId,
+                        (int)ConversationFieldIndex.SubEntityId
+                    })
+            };
+        }
+        private static RecordForeignKey[] GetForeignKeys()
+        {
+            // Creator and ModifiedBy both reference fldPerson in tblPerson. Only the ModifiedBy
+            // link passes the extra int array.
+            return new RecordForeignKey[]
+            {
+                new RecordForeignKey(
+                    new RecordForeignKeyField(
+                        (int)ConversationFieldIndex.Creator,
+                        "fldPerson"),
+                    "tblPerson"),
+                new RecordForeignKey(
+                    new RecordForeignKeyField(
+                        (int)ConversationFieldIndex.ModifiedBy,
+                        "fldPerson",
+                        new int[] { 28 }),
+                    "tblPerson"),
+            };
+        }
+    }
+}

@@ -1,0 +1,119 @@
+using System;
+
+using DalneTor.Metadata;
+using FP = DalneTor.Core.FP;
+
+namespace FenlaNor.AMS.Metadata
+{
+   /// <summary>
+   /// Static table description for tblGroup, covering fields with defaults and sizes, the key, the
+   /// links and the indexes. It is built once, when the type is initialized.
+   /// </summary>
+   public static class GroupMetadata
+   {
+      /// <summary>
+      /// The table name is the first argument to RecordInvariantMetadata.
+      /// </summary>
+      public const string TableName = "tblGroup";
+
+      public static RecordInvariantMetadata Invariant
+      {
+         get { return _invariantInstance; }
+      }
+
+      public static RecordMetadata Instance
+      {
+         get { return _instance; }
+      }
+
+      private static RecordInvariantMetadata GetInvariantMetadata()
+      {
+         return new RecordInvariantMetadata
+         (
+            TableName,
+            GetFields(),
+            GetPrimaryKey(),
+            GetForeignKeys(),
+            GetIndexes()
+         );
+      }
+
+      /// <summary>
+      /// Array order matters. Positions here are what the key and foreign keys refer to by number,
+      /// for example 0 fldGroup, 2 fldRegion, 3 fldGroupType, 13 fldCreator and 14 fldModifiedBy.
+      /// Inserting or reordering a field shifts those numbers.
+      /// </summary>
+      private static FieldInvariantMetadata[] GetFields()
+      {
+         return new FieldInvariantMetadata[]
+         {
+            new FieldInvariantMetadata("fldGroup",                         28),
+            new FieldInvariantMetadata("fldName",                          "", 75),
+            new FieldInvariantMetadata("fldRegion",                        28),
+            new FieldInvariantMetadata("fldGroupType",                     100),
+            new FieldInvariantMetadata("fldDateStart",                     new DateTime(1901, 1, 1)),
+            new FieldInvariantMetadata("fldDateEnd",                       new DateTime(2020, 12, 31)),
+            new FieldInvariantMetadata("fldDateCutOff",                    FP.UnknownDate),
+            new FieldInvariantMetadata("fldLevel",                         28),
+            new FieldInvariantMetadata("fldLocation",                      "", 50),
+            new FieldInvariantMetadata("fldIsPrivate",                     false),
+            new FieldInvariantMetadata("fldIsVisibleToAthletes",           true),
+            new FieldInvariantMetadata("fldIsVisibleOnlyToMembers",        false),
+            new FieldInvariantMetadata("fldIsActive",                      true),
+            new FieldInvariantMetadata("fldCreator",                       28),
+            new FieldInvariantMetadata("fldModifiedBy",                    28),
+            new FieldInvariantMetadata("fldDateCreatedUTC",                FP.UnknownDate),
+            new FieldInvariantMetadata("fldDateModifiedUTC",               FP.UnknownDate),
+            new FieldInvariantMetadata("fldParentGroupId",                 28),
+            new FieldInvariantMetadata("fldCannotBeDeleted",               false),
+            new FieldInvariantMetadata("fldImage",                         28),
+            new FieldInvariantMetadata("fldExternalId1",                   "", 40),
+            new FieldInvariantMetadata("fldExternalId2",                   "", 0),
+            new FieldInvariantMetadata("fldDescription",                   "", 250),
+            new FieldInvariantMetadata("fldBackgroundColor",               0),
+            new FieldInvariantMetadata("fldForegroundColor",               0),
+            new FieldInvariantMetadata("fldImageDark",                     28),
+            new FieldInvariantMetadata("fldShortName",                     "", 20),
+         };
+      }
+
+      private static RecordPrimaryKey GetPrimaryKey()
+      {
+         // The primary key is given by a field position, not by name. It depends on the order in
+         // GetFields.
+         return new RecordPrimaryKey(1);
+      }
+
+      private static RecordIndex[] GetIndexes()
+      {
+         // Returns null, so this table declares no indexes to RecordInvariantMetadata.
+         return null;
+      }
+
+      private static RecordForeignKey[] GetForeignKeys()
+      {
+         int[] managedByCode = new int[] {-1};
+         int[] creatorIdCode = new int[] {28};
+         
+         // Each RecordForeignKeyField gives the local field position, then the column name on the
+         // linked table. The fourth entry adds a filter, "fldCodeType=170", on tblCode. Entries 13
+         // and 14 both point at fldPerson in tblPerson.
+         return new RecordForeignKey[]
+         {
+            new RecordForeignKey(new RecordForeignKeyField(0, "fldGroup"), "tblGroupMember"),
+            new RecordForeignKey(new RecordForeignKeyField(2, "fldRegion", managedByCode), "tblRegion"),
+            new RecordForeignKey(new RecordForeignKeyField(3, "fldCode", managedByCode), "tblCode", "", "fldCodeType=170", true),
+            new RecordForeignKey(new RecordForeignKeyField(13, "fldPerson"), "tblPerson"),
+            new RecordForeignKey(new RecordForeignKeyField(14, "fldPerson", creatorIdCode), "tblPerson"),
+         };
+      }
+
+      /// <summary>
+      /// Static initializers run in text order. This field must stay above _instance, or _instance
+      /// would be built from a null invariant.
+      /// </summary>
+      private static readonly RecordInvariantMetadata _invariantInstance = GetInvariantMetadata();
+
+      private static readonly RecordMetadata _instance = new RecordMetadata(_invariantInstance);
+   }
+}

@@ -1,0 +1,124 @@
+using DalneTor.Metadata;
+using DalneTor.Core;
+
+
+namespace FenlaNor.AMS.Metadata
+{
+public static class HealthDataPointMetadata
+{
+  #region "Field Metadata"
+
+  /// <summary>
+  /// Name of the database table that these records are stored in.
+  /// </summary>
+  public const string TableName = "tblHealthDataPoint";
+
+  public static RecordInvariantMetadata Invariant
+  {
+    get
+    {
+      return _invariantInstance;
+    }
+  }
+
+  public static RecordMetadata Instance
+  {
+    get
+    {
+      return _instance;
+    }
+  }
+
+  static RecordInvariantMetadata GetInvariantMetadata()
+  {
+    return new RecordInvariantMetadata(
+      TableName,
+      GetFields(),
+      GetPrimaryKey(),
+      GetForeignKeys(),
+      GetIndexes());
+  }
+
+  /// <summary>
+  /// The order of this array must match HealthDataPointFieldIndex, because the properties reach
+  /// each column by its position. The text columns default to an empty string and are limited to 50
+  /// characters, or 36 for fldUuid.
+  /// </summary>
+  static FieldInvariantMetadata[] GetFields()
+  {
+    return new FieldInvariantMetadata[]
+    {
+      new FieldInvariantMetadata("fldHealthDataPointId", FieldDataType.Integer),
+      new FieldInvariantMetadata("fldStartDate", FP.UnknownDate),
+      new FieldInvariantMetadata("fldEndDate", FP.UnknownDate),
+      new FieldInvariantMetadata("fldSource", "", 50),
+      new FieldInvariantMetadata("fldDataType", FieldDataType.Integer),
+      new FieldInvariantMetadata("fldPersonId", FieldDataType.Integer),
+      new FieldInvariantMetadata("fldDateCreatedAMSUtc", FP.UnknownDate),
+      new FieldInvariantMetadata("fldAssessmentId", FieldDataType.Integer),
+      new FieldInvariantMetadata("fldSourceRevision", "", 50),
+      new FieldInvariantMetadata("fldUuid", "", 36),
+      new FieldInvariantMetadata("fldDeviceName", "", 50),
+    };
+  }
+
+  static RecordPrimaryKey GetPrimaryKey()
+  {
+    // The primary key is StartDate alone, not HealthDataPointId.
+    return new RecordPrimaryKey((int)HealthDataPointFieldIndex.StartDate);
+  }
+
+  static RecordIndex[] GetIndexes()
+  {
+    // The second index extends the first with StartDate, so lookups by person and type can also
+    // filter or order by StartDate.
+    return new RecordIndex[]
+    {
+      new RecordIndex(new int[] {
+        (int)HealthDataPointFieldIndex.PersonId, 
+        (int)HealthDataPointFieldIndex.DataType }),
+
+      new RecordIndex(new int[] {
+        (int)HealthDataPointFieldIndex.PersonId, 
+        (int)HealthDataPointFieldIndex.DataType, 
+        (int)HealthDataPointFieldIndex.StartDate }),
+
+      new RecordIndex(new int[] {
+        (int)HealthDataPointFieldIndex.AssessmentId }),
+    };
+  }
+
+  static RecordForeignKey[] GetForeignKeys()
+  {
+    // Both foreign keys share this array of referenced fields.
+    int[] referencedFields = new int[] { 28 };
+    return new RecordForeignKey[]
+    {
+      new RecordForeignKey(
+        new RecordForeignKeyField(
+          (int)HealthDataPointFieldIndex.PersonId,
+          "fldPerson",
+          referencedFields),
+
+        "tblPerson"),
+
+      new RecordForeignKey(
+        new RecordForeignKeyField(
+          (int)HealthDataPointFieldIndex.AssessmentId,
+          "fldTest",
+          referencedFields),
+
+        "tblTest"),
+    };
+  }
+
+  /// <summary>
+  /// Built once when the class initializes. Instance wraps the same invariant object, so it has to
+  /// be declared after it, because static fields are initialized in the order they appear.
+  /// </summary>
+  static readonly RecordInvariantMetadata _invariantInstance = GetInvariantMetadata();
+  static readonly RecordMetadata _instance = new RecordMetadata(_invariantInstance);
+  #endregion
+
+}
+}

@@ -1,0 +1,86 @@
+using DalneTor.Core;
+using DalneTor.Metadata;
+
+namespace FenlaNor.AMS.Metadata
+{
+	/// <summary>
+	/// Layout of tblNotification: fields, primary key, foreign keys and indexes, built once and
+	/// shared through Invariant and Instance.
+	/// </summary>
+	public static class NotificationMetadata
+	{
+		public const string TableName = "tblNotification";
+
+		public static RecordInvariantMetadata Invariant => _invariantInstance;
+		public static RecordMetadata Instance => _instance;
+
+		private static RecordInvariantMetadata GetInvariantMetadata() =>
+			new RecordInvariantMetadata(TableName, GetFields(), GetPrimaryKey(), GetForeignKeys(), GetIndexes());
+
+		/// <summary>
+		/// Array order defines field positions; the numbers in keys, indexes and
+		/// NotificationFieldIndex refer to these positions, so reordering or inserting fields
+		/// shifts them all.
+		/// </summary>
+		private static FieldInvariantMetadata[] GetFields() => new[]
+		{
+			new FieldInvariantMetadata("fldNotification", 28),
+			new FieldInvariantMetadata("fldType", 28),
+			new FieldInvariantMetadata("fldItemId", 28),
+			new FieldInvariantMetadata("fldRecipient", 28),
+			new FieldInvariantMetadata("fldEmail", "", 64),
+			new FieldInvariantMetadata("fldDateSentUTC", FP.UnknownDate),
+			new FieldInvariantMetadata("fldSender", 28),
+			new FieldInvariantMetadata("fldSubject", "", 0),
+			new FieldInvariantMetadata("fldContent", "", 0),
+			new FieldInvariantMetadata("fldMessageTemplate", 28),
+			new FieldInvariantMetadata("fldMechanism", 28),
+			new FieldInvariantMetadata("fldIsRead", false),
+			new FieldInvariantMetadata("fldDateModifiedUTC", FP.UnknownDate),
+			new FieldInvariantMetadata("fldModifiedById", 28),
+			new FieldInvariantMetadata("fldThreadId", 28),
+			new FieldInvariantMetadata("fldFirstName", "", 30),
+			new FieldInvariantMetadata("fldLastName", "", 30),
+			new FieldInvariantMetadata("fldIsDeletedBySender", false),
+			new FieldInvariantMetadata("fldIsDeletedByRecipient", false),
+		};
+
+		private static RecordPrimaryKey GetPrimaryKey() =>
+			new RecordPrimaryKey(1);
+
+		/// <summary>
+		/// Each index lists field positions, e.g. { 10, 3, 11 } is fldMechanism, fldRecipient,
+		/// fldIsRead.
+		/// </summary>
+		private static RecordIndex[] GetIndexes() => new[]
+		{
+			new RecordIndex(new[] { 1, 2 }),
+			new RecordIndex(new[] { 10, 3, 11 }),
+			new RecordIndex(new[] { 6 }, new[] { 3 }),
+		};
+
+		private static RecordForeignKey[] GetForeignKeys()
+		{
+			// Both foreign keys point at tblPerson: position 3 is fldRecipient and position 6 is
+			// fldSender.
+			var personKeyTypes = new[] { 28 };
+
+			return new[]
+			{
+				new RecordForeignKey(
+					new RecordForeignKeyField( 3, "fldPerson", personKeyTypes),
+					"tblPerson"),
+				new RecordForeignKey(
+					new RecordForeignKeyField( 6, "fldPerson", personKeyTypes),
+					"tblPerson"),
+			};
+		}
+
+		private static readonly RecordInvariantMetadata _invariantInstance = GetInvariantMetadata();
+		/// <summary>
+		/// Static initializers run in declaration order, so _invariantInstance must already be set
+		/// when this line runs.
+		/// </summary>
+		private static readonly RecordMetadata _instance = new RecordMetadata(_invariantInstance); // note: must be declared after _invariantInstance
+	}
+}

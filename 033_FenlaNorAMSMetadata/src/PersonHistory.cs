@@ -1,0 +1,130 @@
+using System;
+using System.Text;
+
+using FenlaNor.AMS;
+using FenlaNor.AMS.Core;
+using DalneTor.Core;
+using DalneTor.Persistence;
+using DalneTor.Utilities;
+using DalneTor.Messaging;
+using DalneTor.Metadata;
+
+namespace FenlaNor.AMS.Metadata
+{
+    /// <summary>
+    /// A typed wrapper over a RecordData row of the person history table; every property reads or
+    /// writes one field by its PersonHistoryFieldIndex position.
+    /// </summary>
+    public sealed class PersonHistory
+    {
+        private readonly RecordData _data;
+
+        public PersonHistory()
+        {
+            _data = new RecordData(PersonHistoryMetadata.Invariant);
+        }
+
+        /// <summary>
+        /// The given record is checked against the PersonHistory metadata before it is kept, and it
+        /// is stored as it is, so the caller's RecordData and this object share the same data.
+        /// </summary>
+        public PersonHistory(RecordData data)
+        {
+            Utilities.ValidateRecordData(data, PersonHistoryMetadata.Invariant);
+            _data = data;
+        } 
+
+        public static PersonHistory Create(RecordData data)
+        {
+            return new PersonHistory(data);
+        }
+
+        public RecordData RecordData { get { return _data; } }
+
+        /// <summary>
+        /// Clones the underlying RecordData so that changes to the copy do not reach the original.
+        /// </summary>
+        public PersonHistory Clone()
+        {
+            return PersonHistory.Create(_data.Clone());
+        }
+
+        public int PersonHistoryId
+        {
+            get
+            {
+                return _data.GetInt32((int)PersonHistoryFieldIndex.PersonHistoryId);
+            }
+            set
+            {
+                _data.SetInt32((int)PersonHistoryFieldIndex.PersonHistoryId, value);
+            }
+        }
+
+        public int PersonId
+        {
+            get
+            {
+                return _data.GetInt32((int)PersonHistoryFieldIndex.PersonId);
+            }
+            set
+            {
+                _data.SetInt32((int)PersonHistoryFieldIndex.PersonId, value);
+            }
+        }
+        /// <summary>
+        /// Holds a password hash rather than the password; the metadata gives 64 as its length.
+        /// </summary>
+        public string PasswordHash
+        {
+            get
+            {
+                return _data.GetString((int)PersonHistoryFieldIndex.PasswordHash);
+            }
+            set
+            {
+                _data.SetString((int)PersonHistoryFieldIndex.PasswordHash, value);
+            }
+        }
+
+        /// <summary>
+        /// The property has no UTC suffix, but the column it maps to is fldDateLastUpdatedUTC.
+        /// </summary>
+        public DateTime DateLastUpdated
+        {
+            get
+            {
+                return _data.GetDateTime((int)PersonHistoryFieldIndex.DateLastUpdated);
+            }
+            set
+            {
+                _data.SetDateTime((int)PersonHistoryFieldIndex.DateLastUpdated, value);
+            }
+        }
+
+        public int LastUpdatorId
+        {
+            get
+            {
+                return _data.GetInt32((int)PersonHistoryFieldIndex.LastUpdatorId);
+            }
+            set
+            {
+                _data.SetInt32((int)PersonHistoryFieldIndex.LastUpdatorId, value);
+            }
+        }
+
+        public string Username
+        {
+            get
+            {
+                return _data.GetString((int)PersonHistoryFieldIndex.Username);
+            }
+            set
+            {
+                _data.SetString((int)PersonHistoryFieldIndex.Username, value);
+            }
+        }
+
+    }
+}

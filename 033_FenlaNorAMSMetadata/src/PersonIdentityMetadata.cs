@@ -1,0 +1,111 @@
+using System;
+using DalneTor.Core;
+using DalneTor.Metadata;
+
+namespace FenlaNor.AMS.Metadata
+{
+   /// <summary>
+   /// Represents metadata of PersonIdentity record.
+   /// </summary>
+   public static class PersonIdentityMetadata
+   {
+      /// <summary>
+      /// Shared by the invariant metadata and by any SQL built from it.
+      /// </summary>
+      public const String TableName = "tblPersonIdentity";
+      /// <summary>
+      /// Declared before _instance because static initializers run in text order; swapping them
+      /// would hand RecordMetadata a null.
+      /// </summary>
+      private static readonly RecordInvariantMetadata _invariantInstance = GetInvariantMetadata();
+      private static readonly RecordMetadata _instance = new RecordMetadata(_invariantInstance);
+
+      /// <summary>
+      /// Gets invariant metadata of this record.
+      /// </summary>
+      public static RecordInvariantMetadata Invariant
+      {
+         get { return _invariantInstance; }
+      }
+
+      /// <summary>
+      /// Gets metadata of this record.
+      /// </summary>
+      public static RecordMetadata Instance
+      {
+         get { return _instance; }
+      }
+
+      private static RecordInvariantMetadata GetInvariantMetadata()
+      {
+         return new RecordInvariantMetadata
+         (
+            TableName
+            , GetFields()
+            , GetPrimaryKey()
+            , GetForeignKeys()
+            , GetIndexes()
+         );
+      }
+
+      private static FieldInvariantMetadata[] GetFields()
+      {
+         return new FieldInvariantMetadata[]
+         {
+            new FieldInvariantMetadata("fldPersonIdentityId", 28)
+            , new FieldInvariantMetadata("fldPersonId", 28)
+            , new FieldInvariantMetadata("fldExternalId", "", 0)
+            , new FieldInvariantMetadata("fldIdentityProvider", 28)
+            , new FieldInvariantMetadata("fldDisplayName", "", 0)
+            , new FieldInvariantMetadata("fldEmailAddresses", "", 0)
+            , new FieldInvariantMetadata("fldGivenName", "", 0)
+            , new FieldInvariantMetadata("fldSurname", "", 0)
+            , new FieldInvariantMetadata("fldDateCreatedUTC", FP.UnknownDate)
+            , new FieldInvariantMetadata("fldCreatorId", 28)
+            , new FieldInvariantMetadata("fldDateModifiedUTC", FP.UnknownDate)
+            , new FieldInvariantMetadata("fldModifiedById", 28)
+         };
+      }
+
+      private static RecordPrimaryKey GetPrimaryKey()
+      {
+         // The primary key is given as the single value 1.
+         return new RecordPrimaryKey(1);
+      }
+
+      private static RecordIndex[] GetIndexes()
+      {
+         // No indexes are declared for this table.
+         return null;
+      }
+
+      /// <summary>
+      /// Three keys refer to tblPerson from field positions 1, 9 and 11, which are PersonId,
+      /// CreatorId and ModifiedById, so the owner, the creator and the last editor are each a
+      /// person.
+      /// </summary>
+      private static RecordForeignKey[] GetForeignKeys()
+      {
+         // One array is shared by all three keys, so a change to it applies to every one of them.
+         Int32[] foreignFieldIndexes = new Int32[] { 28 };
+         return new RecordForeignKey[]
+         {
+            new RecordForeignKey
+            (
+               new RecordForeignKeyField(1, "fldPerson", foreignFieldIndexes)
+               , "tblPerson"
+            )
+            , new RecordForeignKey
+            (
+               new RecordForeignKeyField(9, "fldPerson", foreignFieldIndexes)
+               , "tblPerson"
+            )
+            , new RecordForeignKey
+            (
+               new RecordForeignKeyField(11, "fldPerson", foreignFieldIndexes)
+               , "tblPerson"
+            )
+         };
+      }
+   }
+}

@@ -1,0 +1,183 @@
+namespace FenlaNor.AMS.Metadata
+{
+    /// <summary>
+    /// Each member's number is the stored id of one integer preference. The same rules apply as for
+    /// the boolean ids: never change an existing number, and give each new member a number not yet
+    /// used.
+    /// </summary>
+    public enum PreferenceInt32Ids
+    {
+        /// <summary>
+        /// Lo is below every member here. Keep new ids above it.
+        /// </summary>
+        Lo = 10000,
+        MedicalConsultationView = 10005,
+        MedicalHistoryFilter = 10006,
+        AssessmentLayout = 10009,
+        MedicalConsultationNotificationContentType = 10011,
+        LogonFavouriteMembership = 10012,
+        GridPageSize = 10014,
+        FavouriteMedicalGroup = 10016,
+        TacticalTextColor = 10040,
+        TacticalTextBackColor = 10041,
+        TacticalTextFontSize = 10042,
+        MedicalTimelineGroupId = 10043,
+        MedicalInjuryStatusGroupId = 10045,
+        AssessmentAddModeTimeView = 10047,
+        AssessmentGroup = 10048,
+        HomePageLastNDays = 10049,
+        HomePageRecentActivityMaxResults = 10050,
+        HomePageScheduleDateRangeType = 10051,
+        HomePageScheduleMonthColumnCount = 10053,
+        HomePageTournamentScheduleDateRangeType = 10055,
+        SchedulePersonMode = 10056,
+        SchedulePersonViewSelf = 10057,
+        SchedulePersonViewAthletes = 10058,
+        MedicalAthleteViewShowMode = 10059,
+        CardPageSize = 10060,
+        MedicalAthleteConsent = 10061,
+        TacticalVideoQualityLevel = 10063,
+        GridPageSizeMedicalAttachments = 10064,
+        /// <summary>
+        /// This member keeps its id while marked _Deprecated. Reusing 10066 for another setting
+        /// would make old saved values read as that setting.
+        /// </summary>
+        ConditioningCalendarPersonGroupId_Deprecated = 10066,
+        ConditioningLastOpenTab = 10067,
+        ConditioningCalendarPersonSelectedAthleteId = 10068,
+        MedicalAttachmentsList = 10069,
+        SCDashboardMinScheduleItemMonthsAgoSync = 10072,
+        MedicalTimelineMonthStartOffset = 10074,
+        MedicalTimelineMonthEndOffset = 10075,
+        SelectionViewMode = 10076,
+        GridPageSizeResources = 10078,
+        AssessmentSelectionViewMode = 10079,
+        DefaultHomePage = 10080,
+        LastAddedOpponentRoleId = 10081,
+        IOSAssessmentEntryFavouriteGroup = 10084,
+        IOSAssessmentEntryViewType = 10085,
+        IOSAssessmentEntryFavouriteRole = 10086,
+        IOSAssessmentEntryFavouriteRoleType = 10087,
+        PersonAssessmentsTabViewMode = 10088,
+        /// <summary>
+        /// The load planner numbers (thresholds, percents, acute, chronic and unit day counts,
+        /// colours, chart types) each have a separate id per Ball, RPE and GPS variant. The GPS ids
+        /// were added later, in the six-digit run.
+        /// </summary>
+        LoadPlanner_Ball_WarningThreshold = 10089,
+        LoadPlanner_Ball_WarningPercent = 10090,
+        LoadPlanner_RPE_WarningThreshold = 10092,
+        LoadPlanner_RPE_WarningPercent = 10093,
+		/// <summary>
+		/// These lines are indented with tabs instead of spaces. This does not affect the values.
+		/// </summary>
+		ProgramLibrarySelectionViewMode = 10094,
+		MergeUser_FirstNameMatchOption = 10095,
+		MergeUser_LastNameMatchOption = 10096,
+		MergeUser_BirthDateMatchOption = 10097,
+		MergeUser_GenderMatchOption = 10098,
+        TournamentScheduleGender = 10099,
+        TournamentScheduleGroupBy = 10100,
+        LoadPlanner_RPE_AcuteDays = 10101,
+        LoadPlanner_Ball_AcuteDays = 10102,
+        LoadPlanner_RPE_ChronicDays = 10103,
+        LoadPlanner_Ball_ChronicDays = 10104,
+        LoadPlanner_RPE_UnitDays = 10105,
+        LoadPlanner_Ball_UnitDays = 10106,
+        LastRoleMembershipIdLogon = 10107,
+        Planning_LastCalenderTabType = 10108,
+        Planning_LastColumnCount = 10109,
+        ProgramLibrarySelectionCreatedBy = 10110, 
+        AMSDataApp_CalendarDaysAgoSync = 10111,
+        AMSDataApp_CalendarDaysFutureSync = 10112,
+        LoadPlanning_SecondaryAxisViewType = 10113,
+        Profile_FavouriteTabLayout = 10114,
+        Planning_Calendar_ScheduleMode_Individual = 10117,
+        Planning_Calendar_ScheduleMode_Group = 10118,
+        MatchView_FavouriteClub = 10119,
+        AMSDataApp_FavouriteMenuItem = 10120,
+        LoadPlanner_RPE_Load_LoadModel = 10121,
+        LoadPlanner_Ball_Load_LoadModel = 10122,
+        LoadPlanner_Ball_PrimaryAxis_ChartMode = 10123,
+        LoadPlanner_RPE_PrimaryAxis_ChartMode = 10124,
+
+        /// <summary>
+        /// From here the ids have six digits (100125 onwards), following 10124, so the tail reads
+        /// like the earlier sequence with an extra digit. Saved values are keyed by these exact
+        /// numbers, so keep them as they are.
+        /// </summary>
+        VideoLibrarySelectionViewMode = 100125,
+        LoadPlanner_RPE_LoadMonotonyDays1 = 100126,
+        LoadPlanner_RPE_LoadMonotonyDays2 = 100127,
+        LoadPlanner_Ball_LoadMonotonyDays1 = 100128,
+        LoadPlanner_Ball_LoadMonotonyDays2 = 100129,
+        LoadPlanner_RPE_LoadStrainDays1 = 100130,
+        LoadPlanner_RPE_LoadStrainDays2 = 100131,
+        LoadPlanner_Ball_LoadStrainDays1 = 100132,
+        LoadPlanner_Ball_LoadStrainDays2 = 100133,
+        LoadPlanner_RPE_MonotonyColor1 = 100134,
+        LoadPlanner_Ball_MonotonyColor1 = 100135,
+        LoadPlanner_RPE_MonotonyColor2 = 100136,
+        LoadPlanner_Ball_MonotonyColor2 = 100137,
+        LoadPlanner_RPE_StrainColor1 = 100138,
+        LoadPlanner_Ball_StrainColor1 = 100139,
+        LoadPlanner_RPE_StrainColor2 = 100140,
+        LoadPlanner_Ball_StrainColor2 = 100141,
+        LoadPlanner_RPE_StrainChartType = 100142,
+        LoadPlanner_Ball_StrainChartType = 100143,
+        LoadPlanner_RPE_MonotonyChartType = 100144,
+        LoadPlanner_Ball_MonotonyChartType = 100145,
+        LoadPlanner_RPE_MonotonyStrain_DateTimeMeasureUnit = 100146,
+        LoadPlanner_Ball_MonotonyStrain_DateTimeMeasureUnit = 100147,
+        FavouriteConfigureHomePageGroup = 100148,
+        TacticalVideoPreferredServer = 100149,
+        LoadPlanner_RPE_Percentile_Low = 100151,
+        LoadPlanner_RPE_Percentile_High = 100152,
+        LoadPlanner_Ball_Percentile_Low = 100153,
+        LoadPlanner_Ball_Percentile_High = 100154,
+        LoadPlanner_GPS_Percentile_Low = 100155,
+        LoadPlanner_GPS_Percentile_High = 100156,
+        LoadPlanner_GPS_LoadMonotonyDays1 = 100157,
+        LoadPlanner_GPS_LoadMonotonyDays2 = 100158,
+        LoadPlanner_GPS_WarningThreshold = 100159,
+        LoadPlanner_GPS_WarningPercent = 100160,
+        LoadPlanner_GPS_LoadStrainDays1 = 100161,
+        LoadPlanner_GPS_LoadStrainDays2 = 100162,
+        LoadPlanner_GPS_AcuteDays = 100163,
+        LoadPlanner_GPS_ChronicDays = 100164,
+        LoadPlanner_GPS_UnitDays = 100165,
+        LoadPlanner_GPS_PrimaryAxis_ChartMode = 100166,
+        LoadPlanner_GPS_Load_LoadModel = 100167,
+        LoadPlanner_GPS_MonotonyColor1 = 100168,
+        LoadPlanner_GPS_MonotonyColor2 = 100169,
+        LoadPlanner_GPS_StrainColor1 = 100170,
+        LoadPlanner_GPS_StrainColor2 = 100171,
+        LoadPlanner_GPS_StrainChartType = 100172,
+        LoadPlanner_GPS_MonotonyChartType = 100173,
+        LoadPlanner_GPS_MonotonyStrain_DateTimeMeasureUnit = 100174,
+        Profile_FavouriteTabLayoutType = 100175,
+        SelectEvents_Gender = 100176,
+        AMSDataApp_ConversationDaysAgo = 100178,
+        AppCalendarViewMode = 100179,
+        HealthDataSyncDaysAgo = 100180,
+        /// <summary>
+        /// The AppMenuSortOrder ids each hold an integer sort position for one menu entry. The
+        /// order between entries depends on the stored values, not on these ids.
+        /// </summary>
+        AppMenuSortOrderAssessments = 100181,
+        AppMenuSortOrderResources = 100182,
+        AppMenuSortOrderSettings = 100183,
+        AppMenuSortOrderCalendar = 100184,
+        AppMenuSortOrderHome1 = 100185,
+        AppMenuSortOrderHome2 = 100186,
+        AppMenuSortOrderHome3 = 100187,
+        AppMenuSortOrderHome4 = 100188,
+        AppMenuSortOrderNotifications = 100189,
+        AppMenuSortOrderMedical = 100190,
+        AppMenuSortOrderVideos = 100191,
+        AppMenuSortOrderSelectEvents = 100192,
+        Planning_ScheduleViewMode = 100193,
+        PersonSessionDefaultDurationMinutes = 100194,
+        AppMenuSortOrderUsers = 100195,
+    }
+}

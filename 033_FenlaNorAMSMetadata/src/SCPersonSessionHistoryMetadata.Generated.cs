@@ -1,0 +1,169 @@
+namespace FenlaNor.AMS.Metadata
+{
+	using FenlaNor.AMS.Core;
+	using DalneTor.Core;
+	using DalneTor.Metadata;
+	
+	/// <summary>
+	/// Provides database table metadata for 'SCPersonSessionHistory' table.
+	/// </summary>
+	public static class SCPersonSessionHistoryMetadata {
+		
+		/// <summary>
+		/// The database table name 'tblSCPersonSessionHistory'.
+		/// </summary>
+		public const string TableName = @"tblSCPersonSessionHistory";
+		/// <summary>
+		/// C# runs static field initializers in textual order. _invariantInstance must therefore
+		/// stay above _instance, which wraps it. If the two lines were swapped, RecordMetadata
+		/// would receive null.
+		/// </summary>
+		private static readonly RecordInvariantMetadata _invariantInstance = GetInvariantMetadata();
+		private static readonly RecordMetadata _instance = new RecordMetadata(_invariantInstance);
+
+		/// <summary>
+		/// Gets the database table invariant metadata.
+		/// </summary>
+		public static RecordInvariantMetadata Invariant {
+			get {
+				return _invariantInstance;
+			}
+		}
+
+		/// <summary>
+		/// Gets the database table metadata.
+		/// </summary>
+		public static RecordMetadata Instance {
+			get {
+				return _instance;
+			}
+		}
+		
+		/// <summary>
+		/// This builds the one invariant description that both Invariant and Instance return. It
+		/// runs only once, during type initialization. An exception here appears as a
+		/// TypeInitializationException on the first use of the class.
+		/// </summary>
+		private static RecordInvariantMetadata GetInvariantMetadata() {
+			RecordInvariantMetadata metadata = new RecordInvariantMetadata(
+				TableName, 
+				GetFields(), 
+				GetPrimaryKey(),
+				GetForeignKeys(),
+				GetIndexes());
+			return metadata;
+		}
+		
+		/// <summary>
+		/// Each entry's array position is its field position. GetForeignKeys refers to fields by
+		/// these positions (2 is fldPersonWeekId, 6 is fldSessionId, 34 is fldConsultationId).
+		/// Inserting or reordering entries would make those references point at the wrong columns.
+		/// </summary>
+		private static FieldInvariantMetadata[] GetFields() {
+			// The length must equal the number of assignments below. Any slot left unassigned
+			// stays null.
+			FieldInvariantMetadata[] metadataArray = new FieldInvariantMetadata[46];
+			metadataArray[0] = new FieldInvariantMetadata("fldHistoryId", 28);
+			metadataArray[1] = new FieldInvariantMetadata("fldPersonSessionId", 28);
+			metadataArray[2] = new FieldInvariantMetadata("fldPersonWeekId", 28);
+			metadataArray[3] = new FieldInvariantMetadata("fldPersonId", 28);
+			metadataArray[4] = new FieldInvariantMetadata("fldEntityType", 1);
+			metadataArray[5] = new FieldInvariantMetadata("fldDateSession", FP.UnknownDate);
+			metadataArray[6] = new FieldInvariantMetadata("fldSessionId", 28);
+			metadataArray[7] = new FieldInvariantMetadata("fldName", string.Empty, 255);
+			metadataArray[8] = new FieldInvariantMetadata("fldWeekId", 28);
+			metadataArray[9] = new FieldInvariantMetadata("fldCreatedById", 28);
+			metadataArray[10] = new FieldInvariantMetadata("fldUpdatedById", 28);
+			metadataArray[11] = new FieldInvariantMetadata("fldDateCreated", FP.UnknownDate);
+			metadataArray[12] = new FieldInvariantMetadata("fldDateUpdated", FP.UnknownDate);
+			metadataArray[13] = new FieldInvariantMetadata("fldDescription", string.Empty, 0);
+			metadataArray[14] = new FieldInvariantMetadata("fldTimeMinutes", 0);
+			metadataArray[15] = new FieldInvariantMetadata("fldDistance", 0);
+			metadataArray[16] = new FieldInvariantMetadata("fldDayIntoWeek", 0);
+			metadataArray[17] = new FieldInvariantMetadata("fldProgramType", 28);
+			metadataArray[18] = new FieldInvariantMetadata("fldCustomHeading", string.Empty, 40);
+			metadataArray[19] = new FieldInvariantMetadata("fldSessionGroupId", 28);
+			metadataArray[20] = new FieldInvariantMetadata("fldLevelId", 28);
+			metadataArray[21] = new FieldInvariantMetadata("fldPredictedRPE", 28);
+			metadataArray[22] = new FieldInvariantMetadata("fldColumnSortOrder", string.Empty, 40);
+			metadataArray[23] = new FieldInvariantMetadata("fldTagList", string.Empty, 100);
+			metadataArray[24] = new FieldInvariantMetadata("fldLocation", string.Empty, 100);
+			metadataArray[25] = new FieldInvariantMetadata("fldDateSessionEnd", FP.UnknownDate);
+			metadataArray[26] = new FieldInvariantMetadata("fldCalendarItemType", 28);
+			metadataArray[27] = new FieldInvariantMetadata("fldSinglesWins", 0);
+			metadataArray[28] = new FieldInvariantMetadata("fldSinglesLosses", 0);
+			metadataArray[29] = new FieldInvariantMetadata("fldDoublesWins", 0);
+			metadataArray[30] = new FieldInvariantMetadata("fldDoublesLosses", 0);
+			metadataArray[31] = new FieldInvariantMetadata("fldTournamentLinkId", 28);
+			metadataArray[32] = new FieldInvariantMetadata("fldBatchId", 28);
+			metadataArray[33] = new FieldInvariantMetadata("fldPlannedBalls", 0);
+			metadataArray[34] = new FieldInvariantMetadata("fldConsultationId", 28);
+			metadataArray[35] = new FieldInvariantMetadata("fldDateLastUpdatedUtc", FP.UnknownDate);
+			metadataArray[36] = new FieldInvariantMetadata("fldLastUpdatedById", 28);
+			metadataArray[37] = new FieldInvariantMetadata("fldActionType", 1);
+			metadataArray[38] = new FieldInvariantMetadata("fldLocationId", 28);
+			metadataArray[39] = new FieldInvariantMetadata("fldActualTimeMinutes", 0);
+			metadataArray[40] = new FieldInvariantMetadata("fldSurfaceId", 28);
+			metadataArray[41] = new FieldInvariantMetadata("fldIsComplete", false);
+			metadataArray[42] = new FieldInvariantMetadata("fldActualRPE", 28);
+			metadataArray[43] = new FieldInvariantMetadata("fldActualRPE2", 28);
+			metadataArray[44] = new FieldInvariantMetadata("fldIsNotComplete", false);
+			metadataArray[45] = new FieldInvariantMetadata("fldIsWeekly", false);
+			return metadataArray;
+		}
+		
+		private static RecordPrimaryKey GetPrimaryKey() {
+			RecordPrimaryKey key = new RecordPrimaryKey(2);
+			return key;
+		}
+		
+		private static RecordIndex[] GetIndexes() {
+			// An empty array, not null, declares that the table has no indexes.
+			RecordIndex[] indexArray = new RecordIndex[0];
+			return indexArray;
+		}
+		
+		private static RecordForeignKey[] GetForeignKeys() {
+			// There are nine relations, and each slot below is filled exactly once. The first
+			// constructor argument of each RecordForeignKeyField is a field position from
+			// GetFields.
+			RecordForeignKey[] foreignKeyArray = new RecordForeignKey[9];
+			int[] udtSCPersonWeekFieldsSet = new int[1];
+			udtSCPersonWeekFieldsSet[0] = 28;
+			// Position 2 is fldPersonWeekId in GetFields.
+			RecordForeignKeyField udtSCPersonWeekField = new RecordForeignKeyField(2, "fldPersonWeekId", udtSCPersonWeekFieldsSet);
+			foreignKeyArray[0] = new RecordForeignKey(udtSCPersonWeekField, "tblSCPersonWeek");
+			int[] udtSCSessionFieldsSet = new int[1];
+			udtSCSessionFieldsSet[0] = 28;
+			RecordForeignKeyField udtSCSessionField = new RecordForeignKeyField(6, "fldSessionId", udtSCSessionFieldsSet);
+			foreignKeyArray[1] = new RecordForeignKey(udtSCSessionField, "tblSCSession");
+			RecordForeignKeyField udtSCTypeField = new RecordForeignKeyField(17, "fldTypeId");
+			foreignKeyArray[2] = new RecordForeignKey(udtSCTypeField, "tblSCType");
+			int[] udtSCSessionGroupFieldsSet = new int[1];
+			udtSCSessionGroupFieldsSet[0] = 28;
+			RecordForeignKeyField udtSCSessionGroupField = new RecordForeignKeyField(19, "fldSessionGroupId", udtSCSessionGroupFieldsSet);
+			foreignKeyArray[3] = new RecordForeignKey(udtSCSessionGroupField, "tblSCSessionGroup");
+			int[] udtSCLevelFieldsSet = new int[1];
+			udtSCLevelFieldsSet[0] = 28;
+			RecordForeignKeyField udtSCLevelField = new RecordForeignKeyField(20, "fldLevelId", udtSCLevelFieldsSet);
+			foreignKeyArray[4] = new RecordForeignKey(udtSCLevelField, "tblSCLevel");
+			int[] udtSCWeekFieldsSet = new int[1];
+			udtSCWeekFieldsSet[0] = 28;
+			RecordForeignKeyField udtSCWeekField = new RecordForeignKeyField(8, "fldWeekId", udtSCWeekFieldsSet);
+			foreignKeyArray[5] = new RecordForeignKey(udtSCWeekField, "tblSCWeek");
+			// This relation and the next both target tblPerson. They come from positions 9 and 10,
+			// which are fldCreatedById and fldUpdatedById.
+			RecordForeignKeyField udtPersonField = new RecordForeignKeyField(9, "fldPerson");
+			foreignKeyArray[6] = new RecordForeignKey(udtPersonField, "tblPerson");
+			int[] udtPersonFieldsSet = new int[1];
+			udtPersonFieldsSet[0] = 28;
+			RecordForeignKeyField udtPersonField1 = new RecordForeignKeyField(10, "fldPerson", udtPersonFieldsSet);
+			foreignKeyArray[7] = new RecordForeignKey(udtPersonField1, "tblPerson");
+			int[] udtConsultationFieldsSet = new int[1];
+			udtConsultationFieldsSet[0] = 28;
+			RecordForeignKeyField udtConsultationField = new RecordForeignKeyField(34, "fldConsultation", udtConsultationFieldsSet);
+			foreignKeyArray[8] = new RecordForeignKey(udtConsultationField, "tblConsultation");
+			return foreignKeyArray;
+		}
+	}
+}

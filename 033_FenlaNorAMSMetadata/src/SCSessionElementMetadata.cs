@@ -1,0 +1,166 @@
+using DalneTor.Metadata;
+
+namespace FenlaNor.AMS.Metadata
+{
+    /// <summary>
+    /// Table description for tblSCSessionElement. Field positions here are the indexes used by the
+    /// typed record, the field-index enum and the key and foreign-key definitions below, so fields
+    /// must not be reordered.
+    /// </summary>
+    public static class SCSessionElementMetadata
+    {
+        public static RecordInvariantMetadata Invariant
+        {
+            get { return _invariantInstance; }
+        }
+
+        public static RecordMetadata Instance
+        {
+            get { return _instance; }
+        }
+
+        /// <summary>
+        /// Static initializers run in textual order. This one must come before _instance, which
+        /// reads it; if the two were swapped, _instance would be built from a null invariant.
+        /// </summary>
+        private static readonly RecordInvariantMetadata _invariantInstance = GetInvariantMetadata();
+        private static readonly RecordMetadata _instance = new RecordMetadata(_invariantInstance);
+
+        /// <summary>
+        /// A const is fixed at compile time and does not depend on static initializer order, so
+        /// GetInvariantMetadata can use it safely during type initialization.
+        /// </summary>
+        public const string TableName = "tblSCSessionElement";
+
+        /// <summary>
+        /// Built once per process when the type is first touched. Every record of this table shares
+        /// the result.
+        /// </summary>
+        private static RecordInvariantMetadata GetInvariantMetadata()
+        {
+            return new RecordInvariantMetadata(
+                TableName,
+                GetFields(),
+                GetPrimaryKey(),
+                GetForeignKeys(),
+                GetIndexes());
+       }
+
+        /// <summary>
+        /// Order is significant: position 0 is fldSessionElementId, 1 is fldSessionId, 3 is
+        /// fldCreatedById and 4 is fldUpdatedById. The foreign keys below refer to those positions
+        /// by number. A string field's third argument is its length; several fields pass 0 there.
+        /// </summary>
+        private static FieldInvariantMetadata[] GetFields()
+        {
+            return new FieldInvariantMetadata[]
+            {
+                new FieldInvariantMetadata("fldSessionElementId", FieldType.Integer),
+                new FieldInvariantMetadata("fldSessionId", FieldType.Integer),
+                new FieldInvariantMetadata("fldName", "", 530),
+                new FieldInvariantMetadata("fldCreatedById", FieldType.Integer),
+                new FieldInvariantMetadata("fldUpdatedById", FieldType.Integer),
+                new FieldInvariantMetadata("fldDateCreated", DalneTor.Core.FP.UnknownDate),
+                new FieldInvariantMetadata("fldDateUpdated", DalneTor.Core.FP.UnknownDate),
+                new FieldInvariantMetadata("fldDescription", "", 0),
+                new FieldInvariantMetadata("fldSets", 0),
+                new FieldInvariantMetadata("fldTime", 0.0),
+                new FieldInvariantMetadata("fldRecoveryTime", 0),
+                new FieldInvariantMetadata("fldTempo", "", 40),
+                new FieldInvariantMetadata("fldIntensity", "", 0),
+                new FieldInvariantMetadata("fldReps1", 0),
+                new FieldInvariantMetadata("fldReps2", 0),
+                new FieldInvariantMetadata("fldReps3", 0),
+                new FieldInvariantMetadata("fldReps4", 0),
+                new FieldInvariantMetadata("fldReps5", 0),
+                new FieldInvariantMetadata("fldLoad", 0.0),
+                new FieldInvariantMetadata("fldDistance", 0.0),
+                new FieldInvariantMetadata("fldSuperSetText", "", 40),
+                new FieldInvariantMetadata("fldReps1Text", "", 40),
+                new FieldInvariantMetadata("fldReps2Text", "", 40),
+                new FieldInvariantMetadata("fldReps3Text", "", 40),
+                new FieldInvariantMetadata("fldReps4Text", "", 40),
+                new FieldInvariantMetadata("fldReps5Text", "", 40),
+                new FieldInvariantMetadata("fldLoadText", "", 40),
+                new FieldInvariantMetadata("fldTimeText", "", 40),
+                new FieldInvariantMetadata("fldSortOrder", 0),
+                new FieldInvariantMetadata("fldRecoveryTimeText", "", 0),
+                new FieldInvariantMetadata("fldDistanceText", "", 40),
+                new FieldInvariantMetadata("fldUrl", "", 0),
+                new FieldInvariantMetadata("fldLoad2", 0.0),
+                new FieldInvariantMetadata("fldLoad3", 0.0),
+                new FieldInvariantMetadata("fldLoad4", 0.0),
+                new FieldInvariantMetadata("fldLoad5", 0.0),
+                new FieldInvariantMetadata("fldLoad2Text", "", 40),
+                new FieldInvariantMetadata("fldLoad3Text", "", 40),
+                new FieldInvariantMetadata("fldLoad4Text", "", 40),
+                new FieldInvariantMetadata("fldLoad5Text", "", 40),
+                new FieldInvariantMetadata("fldLoading1", 0.0),
+                new FieldInvariantMetadata("fldLoading2", 0.0),
+                new FieldInvariantMetadata("fldLoading3", 0.0),
+                new FieldInvariantMetadata("fldLoading4", 0.0),
+                new FieldInvariantMetadata("fldLoading5", 0.0),
+                new FieldInvariantMetadata("fldExerciseLinkId", FieldType.Integer),
+                new FieldInvariantMetadata("fldTime2", 0.0),
+                new FieldInvariantMetadata("fldTime3", 0.0),
+                new FieldInvariantMetadata("fldTime4", 0.0),
+                new FieldInvariantMetadata("fldTime5", 0.0),
+                new FieldInvariantMetadata("fldTime2Text", "", 40),
+                new FieldInvariantMetadata("fldTime3Text", "", 40),
+                new FieldInvariantMetadata("fldTime4Text", "", 40),
+                new FieldInvariantMetadata("fldTime5Text", "", 40),
+                new FieldInvariantMetadata("fldDistance2", 0.0),
+                new FieldInvariantMetadata("fldDistance3", 0.0),
+                new FieldInvariantMetadata("fldDistance4", 0.0),
+                new FieldInvariantMetadata("fldDistance5", 0.0),
+                new FieldInvariantMetadata("fldDistance2Text", "", 40),
+                new FieldInvariantMetadata("fldDistance3Text", "", 40),
+                new FieldInvariantMetadata("fldDistance4Text", "", 40),
+                new FieldInvariantMetadata("fldDistance5Text", "", 40),
+            };
+        }
+
+        /// <summary>
+        /// Built with the single argument 1, and it must stay in step with the field layout above.
+        /// </summary>
+        private static RecordPrimaryKey GetPrimaryKey()
+        {
+            return new RecordPrimaryKey(1);
+        }
+
+        /// <summary>
+        /// One index, built from the array { 1 }; position 1 in the field list is fldSessionId.
+        /// </summary>
+        private static RecordIndex[] GetIndexes()
+        {
+            return new RecordIndex[]
+            {
+                new RecordIndex(new int[] { 1 }),
+            };
+        }
+
+        /// <summary>
+        /// Each foreign key names a field by position and by the column name in the referenced
+        /// table. Positions 3 and 4 (created-by and updated-by) both point at fldPerson in
+        /// tblPerson. Position 1 links each element to its parent in tblSCSession.
+        /// </summary>
+        private static RecordForeignKey[] GetForeignKeys()
+        {
+            return new RecordForeignKey[] 
+            {
+                new RecordForeignKey(
+                    new RecordForeignKeyField(1, "fldSessionId"),
+                    "tblSCSession"),
+                new RecordForeignKey(
+                    new RecordForeignKeyField(3, "fldPerson"),
+                    "tblPerson"),
+                new RecordForeignKey(
+                    new RecordForeignKeyField(
+                        4,
+                        "fldPerson",
+                        new int[] { 28 }),
+                    "tblPerson"),
+           };
+        }
+    }
+}
