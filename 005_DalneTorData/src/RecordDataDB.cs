@@ -1363,7 +1363,7 @@ namespace DalneTor.Data
                 if (type == FieldType.Boolean)
                 {
                     // Fall back on string type
-                    type = FieldType.CharacterString;
+                    type = FieldType.String;
                     length = 1;
                 }
             }
@@ -1384,12 +1384,12 @@ namespace DalneTor.Data
                     if (booleansAsStrings)
                         value = DBFormattingInternal.CToYN((bool)value).ToString();
                     break;
-                case FieldType.CharacterString:
-                case FieldType.BinaryString:
+                case FieldType.String:
+                case FieldType.Binary:
                     if (value == null)
                         throw new ArgumentNullException(nameof(value), string.Format("Null value for parameter {0}", parameter.ParameterName));
                     int valueLength;
-                    if (type == FieldType.CharacterString)
+                    if (type == FieldType.String)
                     {
                         string s = value as string;
                         if (s == null)
@@ -2401,14 +2401,14 @@ namespace DalneTor.Data
                 AppendPrimaryKeySqlCondition(sqlCondition, invariantMetadata, data, dataIndex, fullChunkSize, includeAllFieldsInKeyCondition);
                 // Only the key fields are read back, which is enough to tell existing rows from
                 // new ones.
-                existingRows.AddRange(ReadAll(db, invariantMetadata, primaryKeyFieldIndexes, sqlCondition.ToString(), null, -1, false, transaction));
+                existingRows.AddRange(ReadAll(db, invariantMetadata, primaryKeyFieldIndexes, sqlCondition.ToString(), (string)null, -1, false, transaction));
                 dataIndex += fullChunkSize;
             }
             if (finalChunkSize > 0)
             {
                 sqlCondition.Length = 0;
                 AppendPrimaryKeySqlCondition(sqlCondition, invariantMetadata, data, dataIndex, finalChunkSize, includeAllFieldsInKeyCondition);
-                existingRows.AddRange(ReadAll(db, invariantMetadata, primaryKeyFieldIndexes, sqlCondition.ToString(), null, -1, false, transaction));
+                existingRows.AddRange(ReadAll(db, invariantMetadata, primaryKeyFieldIndexes, sqlCondition.ToString(), (string)null, -1, false, transaction));
                 dataIndex += finalChunkSize;
             }
 
@@ -2505,14 +2505,14 @@ namespace DalneTor.Data
             {
                 sqlCondition.Length = 0;
                 AppendPrimaryKeySqlCondition(sqlCondition, invariantMetadata, data, dataIndex, fullChunkSize, includeAllFieldsInKeyCondition);
-                existingRows.AddRange(await ReadAllAsync(db, invariantMetadata, primaryKeyFieldIndexes, sqlCondition.ToString(), null, -1, false, transaction));
+                existingRows.AddRange(await ReadAllAsync(db, invariantMetadata, primaryKeyFieldIndexes, sqlCondition.ToString(), (string)null, -1, false, transaction));
                 dataIndex += fullChunkSize;
             }
             if (finalChunkSize > 0)
             {
                 sqlCondition.Length = 0;
                 AppendPrimaryKeySqlCondition(sqlCondition, invariantMetadata, data, dataIndex, finalChunkSize, includeAllFieldsInKeyCondition);
-                existingRows.AddRange(await ReadAllAsync(db, invariantMetadata, primaryKeyFieldIndexes, sqlCondition.ToString(), null, -1, false, transaction));
+                existingRows.AddRange(await ReadAllAsync(db, invariantMetadata, primaryKeyFieldIndexes, sqlCondition.ToString(), (string)null, -1, false, transaction));
                 dataIndex += finalChunkSize;
             }
 

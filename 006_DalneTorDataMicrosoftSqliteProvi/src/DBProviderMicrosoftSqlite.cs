@@ -207,7 +207,7 @@ namespace DalneTor.Data.Microsoft.SqliteProvider
 			{
 				using (OpenDllHandleOnWindows())
 				{
-					SQLitePCL.raw.SetProvider(new SQLitePCL.SQLite3Provider_e_sqlite3mc());
+					SQLitePCL.raw.SetProvider(new SQLitePCL.SQLite3Provider_sqlite3mc());
 				}
 			}
 		}
@@ -1427,7 +1427,7 @@ namespace DalneTor.Data.Microsoft.SqliteProvider
 		string IDBConnectionStringBuilder.BuildAuthenticationClause(DBAuthenticationMode mode)
 		{
 			// SQLite does not support authentication
-			if (mode == DBAuthenticationMode.Default)
+			if (mode == DBAuthenticationMode.None)
 				return string.Empty;
 			throw new NotSupportedException("Authentication connection string clause not supported");
 		}

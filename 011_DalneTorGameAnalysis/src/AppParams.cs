@@ -1,8 +1,4 @@
 using System.Linq;
-using DalneTor.GameAnalysis.Polymorphics;
-using DalneTor.GameAnalysis.Resources;
-using DalneTor.Security.Client;
-using DalneTor.Utils;
 
 namespace DalneTor.GameAnalysis
 {

@@ -1,6 +1,3 @@
-using DalneTor.GameAnalysis.Polymorphics;
-using DalneTor.GameAnalysis.Resources;
-using DalneTor.Utils;
 
 namespace DalneTor.GameAnalysis
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using DalneTor.GameAnalysis.Polymorphics;
 
 namespace DalneTor.GameAnalysis
 {

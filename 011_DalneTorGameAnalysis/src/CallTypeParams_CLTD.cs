@@ -1,8 +1,3 @@
-using DalneTor.GameAnalysis.Base;
-using DalneTor.GameAnalysis.Polymorphics;
-using DalneTor.GameAnalysis.Resources;
-using DalneTor.Security.Entity;
-using DalneTor.Utils;
 
 namespace DalneTor.GameAnalysis
 {

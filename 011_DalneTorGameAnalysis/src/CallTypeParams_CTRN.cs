@@ -1,9 +1,3 @@
-using DalneTor.GameAnalysis.Base;
-using DalneTor.GameAnalysis.Polymorphics;
-using DalneTor.GameAnalysis.Resources;
-using DalneTor.GameAnalysis.Tables;
-using DalneTor.Security.Entity;
-using DalneTor.Utils;
 
 namespace DalneTor.GameAnalysis
 {

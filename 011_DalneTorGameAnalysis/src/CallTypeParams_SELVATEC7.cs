@@ -54,11 +54,8 @@ namespace DalneTor.GameAnalysis
 						indexInProduct: 3,
 						displayName: "Opta Legacy Id"
 					),
-			];
-			@params.ExternalLinkDefs =
-			[
 					new ExternalLinkDef(
-						dataType: ExternalLinkDataType.Int32,
+						dataType: ExternalLinkDataType.String,
 						scopes: [ExternalLinkScope.Match, ExternalLinkScope.Season, ExternalLinkScope.Series,  ExternalLinkScope.Pool, ExternalLinkScope.Round, ExternalLinkScope.Club, ExternalLinkScope.Player, ExternalLinkScope.Official, ExternalLinkScope.Venue],
 						indexInProduct: 4,
 						displayName: "Opta UUID"

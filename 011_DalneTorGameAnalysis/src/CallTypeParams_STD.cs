@@ -1,10 +1,4 @@
 using System;
-using DalneTor.GameAnalysis.Base;
-using DalneTor.GameAnalysis.Polymorphics;
-using DalneTor.GameAnalysis.Resources;
-using DalneTor.GameAnalysis.Tables;
-using DalneTor.Security.Entity;
-using DalneTor.Utils;
 
 namespace DalneTor.GameAnalysis
 {

@@ -10,14 +10,14 @@ namespace DalneTor.GameAnalysis
 	{
 		public ExternalLinkDef(
 			ExternalLinkDataType dataType,
-			ExternalLinkScope[] scope,
-			int index,
-			string description)
+			ExternalLinkScope[] scopes,
+			int indexInProduct,
+			string displayName)
 		{
 			DataType = dataType;
-			Scope = scope;
-			Index = index;
-			Description = description;
+			Scope = scopes;
+			Index = indexInProduct;
+			Description = displayName;
 		}
 
 		public ExternalLinkDataType DataType { get; }

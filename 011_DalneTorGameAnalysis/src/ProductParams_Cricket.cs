@@ -1,11 +1,3 @@
-using DalneTor.GameAnalysis.Base;
-using DalneTor.GameAnalysis.EntityServer.DataSource;
-using DalneTor.GameAnalysis.Polymorphics;
-using DalneTor.GameAnalysis.Resources;
-using DalneTor.GameAnalysis.Services.ConfigData;
-using DalneTor.GameAnalysis.Services.ExtensionMethods;
-using DalneTor.Security.Client;
-using DalneTor.Utils;
 
 namespace DalneTor.GameAnalysis
 {

@@ -1,9 +1,3 @@
-using DalneTor.GameAnalysis.Base;
-using DalneTor.GameAnalysis.EntityServer.DataSource;
-using DalneTor.GameAnalysis.Polymorphics;
-using DalneTor.GameAnalysis.Resources;
-using DalneTor.GameAnalysis.Services.ConfigData;
-using DalneTor.Utils;
 
 namespace DalneTor.GameAnalysis
 {

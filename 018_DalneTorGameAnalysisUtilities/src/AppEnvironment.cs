@@ -1,7 +1,6 @@
 using System;
 using System.Text;
 using DalneTor.Core;
-using DalneTor.GameAnalysis.Core;
 
 namespace DalneTor.GameAnalysis.Utilities
 {

@@ -53,12 +53,12 @@ namespace DalneTor.GameAnalysis.Utilities
             // attributes change.
             writer.WriteAttributeString("v", "1");
             // Encrypt payload
-            var secureTextMode = SecureTextMode.Cleartext;
+            var secureTextMode = SecureTextMode.None;
             if (doEncrypt)
             {
                 // The mode is set before the payload is replaced, so the "m" attribute always
                 // names the mode actually applied.
-                secureTextMode = SecureTextMode.Standard; 
+                secureTextMode = SecureTextMode.V1; 
                 payload = Security.SecureText(
                     secureTextMode,
                     payload);

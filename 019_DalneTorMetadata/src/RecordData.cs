@@ -1,3 +1,4 @@
+using StorageType = DalneTor.Metadata.RecordDataStorageType;
 using System;
 
 namespace DalneTor.Metadata

@@ -22,7 +22,7 @@ namespace DalneTor.Parsing
         // Auto-pruning of non-leaf single-child nodes makes it harder to work programmatically with the resulting tree.
         public readonly bool CreateNodes;
 
-        public GrammarLevel(GrammarLevelType type, GrammarNode[] nodes) : this (type, nodes, true)
+        public GrammarLevel(GrammarLevelType type, params GrammarNode[] nodes) : this (type, nodes, true)
         {}
         
         /// <summary>

@@ -304,13 +304,8 @@ namespace DalneTor.Utilities
                         {
                             tokens.Add(value.Substring(startIndex, endIndex - startIndex + 1));
                             startIndex = endIndex + 1;
+                            inString = false;
                         }
-
-                        // Reached after an escaped pair too; the next loop step sees a normal
-                        // character while inString is false, and the closing quote then reopens
-                        // it. The doubled quote is still captured because the token is not split
-                        // until a real closing quote.
-                        inString = false;
                     }
                     else
                     {

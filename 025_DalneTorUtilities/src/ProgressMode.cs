@@ -6,6 +6,10 @@ namespace DalneTor.Utilities
     public enum ProgressMode
     {
         Standard = 0,
-        Worm = 1
+        Worm = 1,
+        /// <summary>The maximum is known, so Value counts items done (the Standard bar).</summary>
+        ItemsKnown = Standard,
+        /// <summary>The item count is not known (the Worm bar).</summary>
+        Unknown = Worm
     }
 }

@@ -523,7 +523,7 @@ namespace FenlaNor.AMS.Expressions
 							double n;
 							// A Null operand counts as 0 in arithmetic. A value that cannot become
 							// a number makes the whole result Null.
-							if (value.Type == ExpressionValueType.Null)
+							if (value.Type == ExpressionValueType.None)
 							{
 								n = 0;
 							}
@@ -640,7 +640,7 @@ namespace FenlaNor.AMS.Expressions
 						ExpressionValue expr = _children[0].Evaluate(nameTable);
 						// Unary plus turns Null into zero but passes any other value through
 						// unchanged, including strings. Unary minus, by contrast, needs a number.
-						if (expr.Type == ExpressionValueType.Null)
+						if (expr.Type == ExpressionValueType.None)
 						{
 							return ExpressionValue.Zero;
 						}
@@ -651,7 +651,7 @@ namespace FenlaNor.AMS.Expressions
 					{
 						ExpressionValue expr = _children[0].Evaluate(nameTable);
 						double n;
-						if (expr.Type == ExpressionValueType.Null)
+						if (expr.Type == ExpressionValueType.None)
 						{
 							n = 0;
 						}
@@ -787,7 +787,7 @@ namespace FenlaNor.AMS.Expressions
 						// A name whose value is Null is treated as unknown, not as a constant. The
 						// Name node is therefore kept, and its parent cannot fold it. With a null
 						// nameTable every name is treated this way.
-						if (result.Type == ExpressionValueType.Null)
+						if (result.Type == ExpressionValueType.None)
 						{
 							// After looking up the name's value, the value is null
 							value = null;
@@ -1693,8 +1693,8 @@ namespace FenlaNor.AMS.Expressions
 				ExpressionValueRange range = ranges[i];
 				// This returns the list only when every range is a single point (minimum equal to
 				// maximum, neither end Null). One open range anywhere makes the whole result null.
-				if ((range.Minimum.Type == ExpressionValueType.Null) ||
-					(range.Maximum.Type == ExpressionValueType.Null) ||
+				if ((range.Minimum.Type == ExpressionValueType.None) ||
+					(range.Maximum.Type == ExpressionValueType.None) ||
 					(range.Minimum.CompareTo(range.Maximum) != 0))
 				{
 					// Not a static range of values
@@ -2255,16 +2255,16 @@ namespace FenlaNor.AMS.Expressions
 		/// </summary>
 		private static readonly GrammarLevel[] _grammar = new GrammarLevel[]
 			{
-				new GrammarLevel(GrammarLevelType.Infix,
+				new GrammarLevel(GrammarLevelType.BinaryOperator,
 					new GrammarNode((int)ExpressionNodeType.And, false, "And"),
 					new GrammarNode((int)ExpressionNodeType.Or, false, "Or")
 				),
 
-				new GrammarLevel(GrammarLevelType.Prefix,
+				new GrammarLevel(GrammarLevelType.UnaryPrefixOperator,
 					new GrammarNode((int)ExpressionNodeType.Not, false, "Not")
 				),
 
-				new GrammarLevel(GrammarLevelType.Infix,
+				new GrammarLevel(GrammarLevelType.BinaryOperator,
 					new GrammarNode((int)ExpressionNodeType.NotEquals, true, "<>"),
 					new GrammarNode((int)ExpressionNodeType.LessThanEquals, true, "<="),
 					new GrammarNode((int)ExpressionNodeType.GreaterThanEquals, true, ">="),
@@ -2273,50 +2273,50 @@ namespace FenlaNor.AMS.Expressions
 					new GrammarNode((int)ExpressionNodeType.GreaterThan, true, ">")
 				),
 
-				new GrammarLevel(GrammarLevelType.Infix,
+				new GrammarLevel(GrammarLevelType.BinaryOperator,
 					new GrammarNode((int)ExpressionNodeType.Cat, true, "&")
 				),
 
-				new GrammarLevel(GrammarLevelType.Infix,
+				new GrammarLevel(GrammarLevelType.BinaryOperator,
 					new GrammarNode((int)ExpressionNodeType.Add, true, "+"),
 					new GrammarNode((int)ExpressionNodeType.Sub, true, "-")
 				),
 
-				new GrammarLevel(GrammarLevelType.Infix,
+				new GrammarLevel(GrammarLevelType.BinaryOperator,
 					new GrammarNode((int)ExpressionNodeType.Mul, true, "*"),
 					new GrammarNode((int)ExpressionNodeType.FDiv, true, "/"),
 					new GrammarNode((int)ExpressionNodeType.IDiv, true, @"\"),
 					new GrammarNode((int)ExpressionNodeType.Mod, false, "Mod")
 				),
 
-				new GrammarLevel(GrammarLevelType.Infix,
+				new GrammarLevel(GrammarLevelType.BinaryOperator,
 					new GrammarNode((int)ExpressionNodeType.Pow, true, "^")
 				),
 
-				new GrammarLevel(GrammarLevelType.Prefix,
+				new GrammarLevel(GrammarLevelType.UnaryPrefixOperator,
 					new GrammarNode((int)ExpressionNodeType.Pos, true, "+"),
 					new GrammarNode((int)ExpressionNodeType.Neg, true, "-")
 				),
 
-				new GrammarLevel(GrammarLevelType.Group,
+				new GrammarLevel(GrammarLevelType.Bracket,
 					new GrammarNode[] { new GrammarNode((int)ExpressionNodeType.Bracket, true, "(", ")") },
 					false
 				),
 
-				new GrammarLevel(GrammarLevelType.MatchNext,
+				new GrammarLevel(GrammarLevelType.UnparsedMatch,
 					new GrammarNode((int)ExpressionNodeType.Number, MatchNumber)
 				),
 
-				new GrammarLevel(GrammarLevelType.MatchDelimited,
+				new GrammarLevel(GrammarLevelType.UnparsedString,
 					new GrammarNode((int)ExpressionNodeType.String, MatchString, "\"", "\""),
 					new GrammarNode((int)ExpressionNodeType.DateTime, MatchDateTime, "#", "#")
 				),
 
-				new GrammarLevel(GrammarLevelType.MatchNext,
+				new GrammarLevel(GrammarLevelType.UnparsedMatch,
 					new GrammarNode((int)ExpressionNodeType.Null, MatchNull)
 				),
 
-				new GrammarLevel(GrammarLevelType.ParseMethod,
+				new GrammarLevel(GrammarLevelType.Custom,
 					new GrammarNode(TryParseIdentifierOrFunction, ",", "[", "]")
 				),
 			};
@@ -2327,17 +2327,17 @@ namespace FenlaNor.AMS.Expressions
 		/// </summary>
 		private static readonly GrammarLevel[] _grammarForJoin = new GrammarLevel[]
 			{
-				new GrammarLevel(GrammarLevelType.Infix,
+				new GrammarLevel(GrammarLevelType.BinaryOperator,
 					new GrammarNode((int)ExpressionNodeType.And, false, "And"),
 					new GrammarNode((int)ExpressionNodeType.Or, false, "Or")
 				),
 
-				new GrammarLevel(GrammarLevelType.Group,
+				new GrammarLevel(GrammarLevelType.Bracket,
 					new GrammarNode[] { new GrammarNode((int)ExpressionNodeType.Bracket, true, "(", ")") },
 					false
 				),
 
-				new GrammarLevel(GrammarLevelType.ParseMethod,
+				new GrammarLevel(GrammarLevelType.Custom,
 					new GrammarNode(TryParseIdentifierOrFunction, ",", "[", "]")
 				),
 			};

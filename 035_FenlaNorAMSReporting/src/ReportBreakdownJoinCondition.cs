@@ -26,7 +26,7 @@ namespace FenlaNor.AMS.Reporting {
 
 		public static ReportBreakdownJoinCondition CreateLeaf(ReportBreakdownConditionType type, string localField,
 			string targetField) {
-			if (type != ReportBreakdownConditionType.Equal) {
+			if (type != ReportBreakdownConditionType.Equals) {
 				throw new ArgumentOutOfRangeException(_attributeType, "Unexpected type = " + type);
 			}
 
@@ -181,7 +181,7 @@ namespace FenlaNor.AMS.Reporting {
 			               !String.IsNullOrEmpty(dateToDeprecated);
 			var hasChild = 0 < childConditions.Length;
 			switch (type) {
-				case ReportBreakdownConditionType.Equal:
+				case ReportBreakdownConditionType.Equals:
 					if (!hasLocal) {
 						throw new InvalidOperationException("Local attributes not found for type = " + type);
 					}

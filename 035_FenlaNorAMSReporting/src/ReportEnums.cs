@@ -168,6 +168,7 @@ namespace FenlaNor.AMS.Reporting
         Angle60Staggered = 5,
         Angle90 = 6,
         Angle90Staggered = 7,
+        Auto = 8,
     }
 
     /// <summary>

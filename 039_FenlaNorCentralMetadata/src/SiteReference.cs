@@ -1,4 +1,5 @@
 using System;
+using DalneTor.Core;
 using DalneTor.Metadata;
 
 namespace FenlaNor.Central.Metadata
@@ -150,7 +151,7 @@ namespace FenlaNor.Central.Metadata
 		{
 			return new []
 			{
-				new FieldInvariantMetadata(SiteReferenceFieldIndex.fldSiteReferenceId.ToString(), DataType.Int32),
+				new FieldInvariantMetadata(SiteReferenceFieldIndex.fldSiteReferenceId.ToString(), FP.UnknownId),
 				new FieldInvariantMetadata(SiteReferenceFieldIndex.fldName.ToString(), String.Empty, 0),
 				new FieldInvariantMetadata(SiteReferenceFieldIndex.fldIsActive.ToString(), false),
 				new FieldInvariantMetadata(SiteReferenceFieldIndex.fldDescription.ToString(), String.Empty, 100),

@@ -11,7 +11,7 @@ namespace FenlaNor.Central.Metadata
         /// Throws on null data, or on data whose invariant metadata is not the same instance as the
         /// expected one; the comparison is by reference.
         /// </summary>
-        public static void ValidateRecordData(RecordData data, RecordInvariantMetadata invariantMetadata)
+        public static void ValidateRecordData(this RecordData data, RecordInvariantMetadata invariantMetadata)
         {
             if ((object)data == null)
                 throw new ArgumentNullException("data");
@@ -23,7 +23,7 @@ namespace FenlaNor.Central.Metadata
         /// Keeps null distinct from empty: null returns null, otherwise a lazy, deferred
         /// projection.
         /// </summary>
-        public static IEnumerable<To> NullableConvertAll<From, To>(IEnumerable<From> from, Func<From, To> converter)
+        public static IEnumerable<To> NullableConvertAll<From, To>(this IEnumerable<From> from, Func<From, To> converter)
         {
             if (from == null)
                 return null;
@@ -33,7 +33,7 @@ namespace FenlaNor.Central.Metadata
         /// <summary>
         /// Unlike NullableConvertAll, this is eager and throws on null input.
         /// </summary>
-        public static To[] ConvertAll<From, To>(IEnumerable<From> from, Func<From, To> converter)
+        public static To[] ConvertAll<From, To>(this IEnumerable<From> from, Func<From, To> converter)
         {
             return from.Select(converter).ToArray();
         }
