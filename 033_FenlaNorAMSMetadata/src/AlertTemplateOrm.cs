@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using DalneTor.Core;
 using DalneTor.Metadata;
 using DalneTor.Utilities;
-using Utilities=DalneTor.Utilities.Utilities;
 
 using FenlaNor.AMS;
 

@@ -5,7 +5,6 @@ using System.IO;
 using System.Net.Mail;
 using System.Reflection;
 
-using DalneTor.Security;
 using DalneTor.Metadata;
 using FenlaNor.AMS.Core;
 

@@ -1,6 +1,5 @@
 using System;
 using DalneTor.Metadata;
-using DalneTor.Metadata.Compare;
 
 namespace FenlaNor.AMS.Metadata
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using DalneTor.Metadata;
-using DalneTor.Metadata.Compare;
 
 namespace FenlaNor.AMS.Metadata
 {

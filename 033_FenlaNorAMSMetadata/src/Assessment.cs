@@ -2,7 +2,6 @@ using System;
 using DalneTor.Core;
 using DalneTor.Metadata;
 
-using Utilities=DalneTor.Utilities.Utilities;
 
 using FenlaNor.AMS;
 

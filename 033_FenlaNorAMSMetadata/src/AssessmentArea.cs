@@ -1,7 +1,6 @@
 using DalneTor.Core;
 using DalneTor.Metadata;
 
-using Utilities=DalneTor.Utilities.Utilities;
 
 using FenlaNor.AMS;
 

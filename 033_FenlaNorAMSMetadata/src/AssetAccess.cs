@@ -1,5 +1,4 @@
 using DalneTor.Metadata;
-using DalneTor.Metadata.Compare;
 
 namespace FenlaNor.AMS.Metadata
 {

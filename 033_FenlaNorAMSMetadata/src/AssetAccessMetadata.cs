@@ -1,5 +1,4 @@
 using DalneTor.Metadata;
-using DalneTor.Metadata.Compare;
 using DalneTor.Utilities;
 
 namespace FenlaNor.AMS.Metadata

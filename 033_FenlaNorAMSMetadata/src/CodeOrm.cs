@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using DalneTor.Metadata;
-using FenlaNor.AMS.Core.Validation;
 
 namespace FenlaNor.AMS.Metadata
 {

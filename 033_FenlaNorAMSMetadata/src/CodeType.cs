@@ -1,6 +1,5 @@
 using System;
 using DalneTor.Metadata;
-using FenlaNor.AMS.Core.Validation;
 
 namespace FenlaNor.AMS.Metadata
 {

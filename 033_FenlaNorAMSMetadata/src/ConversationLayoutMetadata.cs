@@ -1,12 +1,9 @@
 namespace FenlaNor.AMS.Metadata
 {
     using DalneTor;
-    using DalneTor.Content;
     using DalneTor.Core;
     using DalneTor.Metadata;
-    using DalneTor.Security;
     using DalneTor.Utilities;
-    using DalneTor.Document;
     /// <summary>
     /// Static schema description for the conversation layout table. It is built once when the class
     /// is first used and shared afterwards.

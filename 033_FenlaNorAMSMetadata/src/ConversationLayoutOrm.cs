@@ -4,11 +4,8 @@ namespace FenlaNor.AMS.Metadata
     using System;
     using System.Collections.Generic;
     using DalneTor;
-    using DalneTor.Content;
     using DalneTor.Core;
-    using DalneTor.Frameworks;
     using DalneTor.Metadata;
-    using DalneTor.Security;
     using DalneTor.Utilities;
     /// <summary>
     /// Extension methods that carry a ConversationLayout's record data to an IOrm. Overloads

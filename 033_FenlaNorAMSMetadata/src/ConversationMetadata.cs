@@ -1,12 +1,9 @@
 namespace FenlaNor.AMS.Metadata
 {
     using DalneTor;
-    using DalneTor.Content;
     using DalneTor.Core;
     using DalneTor.Metadata;
-    using DalneTor.Security;
     using DalneTor.Utilities;
-    using DalneTor.Document;
     /// <summary>
     /// Static schema description for the conversation table, with the same initialization order as
     /// ConversationLayoutMetadata.

@@ -6,9 +6,8 @@ namespace FenlaNor.AMS.Metadata {
 	using System.Threading.Tasks;
 	
 	using DalneTor.Core;
-	using DalneTor.Exceptions;
 	using DalneTor.Metadata;
-	using Utils = DalneTor.Utilities.Utilities;
+	using Utils = FenlaNor.AMS.Metadata.Utilities;
 	
 	public static class ConversationThreadCommentHistoryMetadata {
 		public const string TableName = "tblConversationThreadCommentHistory";

@@ -3,9 +3,8 @@ namespace FenlaNor.AMS.Metadata {
 	using System.Data;
 	
 	using DalneTor.Core;
-	using DalneTor.Exceptions;
 	using DalneTor.Metadata;
-	using Utils = DalneTor.Utilities.Utilities;
+	using Utils = FenlaNor.AMS.Metadata.Utilities;
 	
 	public static class ConversationThreadCommentMetadata {
 		public const string TableName = "tblConversationThreadComment";

@@ -1,7 +1,3 @@
-using DalneTor.Core.Database;
-using DalneTor.Core.Database.Utility;
-using DalneTor.Core.Exceptions;
-using DalneTor.Core.Utility;
 
 namespace FenlaNor.AMS.Metadata
 {

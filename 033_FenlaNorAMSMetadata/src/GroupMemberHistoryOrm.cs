@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using C = DalneTor.Core.FP;
-using U = DalneTor.Utilities.FP;
 
 namespace FenlaNor.AMS.Metadata
 {

@@ -1,6 +1,4 @@
 using C = DalneTor.Core.FP;
-using U = DalneTor.Utilities.FP;
-using M = DalneTor.Metadata.FP;
 
 namespace FenlaNor.AMS.Metadata
 {

@@ -2,7 +2,6 @@ using System.Threading.Tasks;
 using System.Collections.Generic;
 using System.Linq;
 using DalneTor.Metadata;
-using Utilities = DalneTor.Utilities.Utilities;
 
 namespace FenlaNor.AMS.Metadata
 {

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using DalneTor.Metadata;
-using Utilities = DalneTor.Utilities.Utilities;
 
 namespace FenlaNor.AMS.Metadata
 {

@@ -1,5 +1,4 @@
 using DalneTor.Metadata;
-using Utilities = DalneTor.Utilities.Utilities;
 
 namespace FenlaNor.AMS.Metadata
 {

@@ -2,7 +2,7 @@ namespace FenlaNor.AMS.Metadata
 {
     using System.Collections.Generic;
     using System.Threading.Tasks;
-    using FenlaNor.DalneTor.Metadata;
+    using DalneTor.Metadata;
 
     /// <summary>
     /// Extension methods that map a LayoutPermission to its record data and hand the work to IOrm;

@@ -1,6 +1,6 @@
 namespace FenlaNor.AMS.Metadata
 {
-    using FenlaNor.DalneTor.Metadata;
+    using DalneTor.Metadata;
 
     /// <summary>
     /// Typed wrapper over a RecordData laid out by LayoutRole2RoleAccessMetadata; the property

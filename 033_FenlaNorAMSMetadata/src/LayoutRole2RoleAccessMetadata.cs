@@ -1,7 +1,7 @@
 namespace FenlaNor.AMS.Metadata
 {
     using System;
-    using FenlaNor.DalneTor.Metadata;
+    using DalneTor.Metadata;
 
     public static class LayoutRole2RoleAccessMetadata
     {

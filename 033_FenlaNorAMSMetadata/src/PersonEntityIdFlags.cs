@@ -1,9 +1,5 @@
 using System;
 
-using DalneTor.Core.Business;
-using DalneTor.Core.Database;
-using DalneTor.Core.Exceptions;
-using DalneTor.Core.Utility;
 
 namespace FenlaNor.AMS.Metadata
 {

@@ -1,7 +1,5 @@
 using DalneTor.Core;
-using DalneTor.Messaging;
 using DalneTor.Metadata;
-using DalneTor.Persistence;
 using DalneTor.Utilities;
 
 using FenlaNor.AMS.Core;

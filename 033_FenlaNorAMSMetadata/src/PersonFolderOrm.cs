@@ -5,8 +5,6 @@ using System.Data;
 using System.Threading.Tasks;
 using DalneTor.Core;
 using DalneTor.Utilities;
-using DalneTor.Persistence;
-using DalneTor.Messaging;
 using DalneTor.Metadata;
 
 using FenlaNor.AMS;

@@ -4,9 +4,7 @@ using System.Text;
 using FenlaNor.AMS;
 using FenlaNor.AMS.Core;
 using DalneTor.Core;
-using DalneTor.Persistence;
 using DalneTor.Utilities;
-using DalneTor.Messaging;
 using DalneTor.Metadata;
 
 namespace FenlaNor.AMS.Metadata

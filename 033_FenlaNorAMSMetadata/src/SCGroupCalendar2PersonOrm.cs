@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 
 using DalneTor.Metadata;
-using FenlaNor.Core;
 
 namespace FenlaNor.AMS.Metadata
 {

@@ -1,7 +1,6 @@
 using System;
 
 using DalneTor.Metadata;
-using FenlaNor.Core;
 
 namespace FenlaNor.AMS.Metadata
 {

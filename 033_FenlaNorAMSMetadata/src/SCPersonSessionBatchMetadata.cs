@@ -1,7 +1,5 @@
 using DalneTor.Core;
-using DalneTor.Data;
 using DalneTor.Metadata;
-using DalneTor.Utilities.Generators;
 
 namespace FenlaNor.AMS.Metadata
 {

@@ -1,6 +1,4 @@
 using System;
-using DalneTor.Metadata.DalneTorDb.SiteParameters.Items;
-using DalneTor.Metadata.DalneTorDb.SiteParameters.Presets.AMS;
 
 namespace FenlaNor.AMS.Metadata
 {
