@@ -230,7 +230,7 @@ namespace DalneTor.GameAnalysis.MatchView
 
                 case 1:
                     {
-                        string decryptedText = Security.ClearText(SecureTextMode.ECB_ARC_Four, reader.ReadInnerXml());
+                        string decryptedText = Security.ClearText(SecureTextMode.V1, reader.ReadInnerXml());
                         using (XmlReader secureReader = XmlReader.Create(new StringReader(decryptedText)))
                         {
                             if (secureReader.NodeType == XmlNodeType.None)
@@ -360,7 +360,7 @@ namespace DalneTor.GameAnalysis.MatchView
                     SaveToXml(w, currentProductNumber, currentCallType, false);
                 }
                 byte[] result = ms.ToArray();
-                writer.WriteString(Security.SecureText(SecureTextMode.ECB_ARC_Four, enc.GetString(result, 0, result.Length)));
+                writer.WriteString(Security.SecureText(SecureTextMode.V1, enc.GetString(result, 0, result.Length)));
             }
             else
             {
