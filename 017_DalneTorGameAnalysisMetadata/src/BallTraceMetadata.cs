@@ -116,8 +116,8 @@ namespace DalneTor.GameAnalysis.Metadata
                 {
                     // Both export types select trace rows by the match calls in the context; the
                     // context must be an ExportContext_Match or the cast throws.
-                    case RecordExportTypeGameAnalysis.AllData: // Fall-through...
-                    case RecordExportTypeGameAnalysis.Local:
+                    case RecordExportTypeGameAnalysis.ImportExport: // Fall-through...
+                    case RecordExportTypeGameAnalysis.Standalone:
                         ExportContext_Match matchContext = (ExportContext_Match)context;
                         return ExtractGameAnalysis.BuildMatchExportSqlCondition(matchContext.MatchCalls,
                             BallTraceFieldIndex.fldMatch, null);

@@ -92,8 +92,8 @@ namespace DalneTor.GameAnalysis.Metadata
             {
                 switch (exportType)
                 {
-                    case RecordExportTypeGameAnalysis.MatchChildData:
-                    case RecordExportTypeGameAnalysis.MatchChildDataUnfiltered:
+                    case RecordExportTypeGameAnalysis.ImportExport:
+                    case RecordExportTypeGameAnalysis.Standalone:
                         return "";
                 }
                 throw new NotSupportedException("Unsupported export type = " + exportType.ToString());

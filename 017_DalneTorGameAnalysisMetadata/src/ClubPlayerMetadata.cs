@@ -82,7 +82,7 @@ namespace DalneTor.GameAnalysis.Metadata
             {
                 // Only export types up to Match are handled; any later value in the enum throws
                 // rather than exporting rows unfiltered.
-                if (exportType > RecordExportTypeGameAnalysis.Match)
+                if (exportType > RecordExportTypeGameAnalysis.Standalone)
                     throw new NotSupportedException($"Unsupported export type = {exportType}");
 
                 // The context is cast directly, so a caller passing anything but

@@ -114,7 +114,7 @@ namespace DalneTor.GameAnalysis.Metadata
             {
                 // Only the two match-driven export types are handled; any other throws instead of
                 // returning a condition that would be empty or wrong.
-                if (exportType != RecordExportTypeGameAnalysis.ExportSpecified && exportType != RecordExportTypeGameAnalysis.ExportRelatedAll)
+                if (exportType != RecordExportTypeGameAnalysis.ImportExport && exportType != RecordExportTypeGameAnalysis.Standalone)
                 {
                     throw new System.NotSupportedException("Unsupported export type = " + exportType);
                 }

@@ -289,8 +289,8 @@ namespace DalneTor.GameAnalysis.Metadata
 			{
 				switch (exportType)
 				{
-                    case RecordExportTypeGameAnalysis.Current:
-                    case RecordExportTypeGameAnalysis.All:
+                    case RecordExportTypeGameAnalysis.ImportExport:
+                    case RecordExportTypeGameAnalysis.Standalone:
 						return "";
 					default:
                         throw new System.NotSupportedException("Unsupported export type = " + exportType.ToString());

@@ -129,7 +129,7 @@ namespace DalneTor.GameAnalysis.Metadata
 			{
 				switch (exportType)
 				{
-				case RecordExportTypeGameAnalysis.Runtime:
+				case RecordExportTypeGameAnalysis.ImportExport:
 					{
 						SqlBuilder sqlBuilder = ExtractGameAnalysis.CreateDefaultSqlBuilder();
 						sqlBuilder.AppendNameIn((Enum)GACodeFieldIndex.fldCodeType, new int[] { 6, 7 });

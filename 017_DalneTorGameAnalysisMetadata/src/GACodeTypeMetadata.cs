@@ -2,7 +2,6 @@ using System;
 
 using DalneTor.Utilities;
 using DalneTor.Core;
-using DalneTor.Utilities.Messaging;
 
 using DalneTor.Metadata;
 
@@ -45,7 +44,7 @@ namespace DalneTor.GameAnalysis.Metadata
                 {
                     // The driver extract exports only the code-type rows whose fldCodeType is 6 or
                     // 7.
-                    case RecordExportTypeGameAnalysis.DriverExtract:
+                    case RecordExportTypeGameAnalysis.ImportExport:
                         var sqlBuilder = ExtractGameAnalysis.CreateDefaultSqlBuilder();
                         sqlBuilder.AppendNameIn(GACodeTypeFieldIndex.fldCodeType, new[] { 6, 7 });
                         return sqlBuilder.ToString();

@@ -119,8 +119,8 @@ namespace DalneTor.GameAnalysis.Metadata
             public string MakeExportSqlCondition(RecordExportTypeGameAnalysis exportType, Object context)
             {
                 // Only full exports are handled; every other export type throws.
-                if (exportType != RecordExportTypeGameAnalysis.Full &&
-                    exportType != RecordExportTypeGameAnalysis.FullWithHistory)
+                if (exportType != RecordExportTypeGameAnalysis.ImportExport &&
+                    exportType != RecordExportTypeGameAnalysis.Standalone)
                 {
                     throw new System.NotSupportedException(string.Format("Unsupported export type = {0}", exportType));
                 }

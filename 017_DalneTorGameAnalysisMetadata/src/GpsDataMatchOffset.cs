@@ -114,8 +114,8 @@ namespace DalneTor.GameAnalysis.Metadata
 			{
 				switch (exportType)
 				{
-					case RecordExportTypeGameAnalysis.Match:
-					case RecordExportTypeGameAnalysis.MatchOutliersOnly:
+					case RecordExportTypeGameAnalysis.ImportExport:
+					case RecordExportTypeGameAnalysis.Standalone:
 					{
 						// The context must be an ExportContext_Match for these export types, or
 						// the cast throws.

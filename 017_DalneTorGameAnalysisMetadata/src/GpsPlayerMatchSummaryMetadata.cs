@@ -133,8 +133,8 @@ namespace DalneTor.GameAnalysis.Metadata
             {
                 switch (exportType)
                 {
-					case RecordExportTypeGameAnalysis.Similar:
-					case RecordExportTypeGameAnalysis.Dependents:
+					case RecordExportTypeGameAnalysis.ImportExport:
+					case RecordExportTypeGameAnalysis.Standalone:
                         return ExtractGameAnalysis.BuildMatchExportSqlCondition(((ExportContext_Match)context).MatchCalls, GpsPlayerMatchSummaryFieldIndex.fldMatchId, null);
 					default:
 						throw new NotSupportedException("Unsupported export type = " + exportType);

@@ -125,8 +125,8 @@ namespace DalneTor.GameAnalysis.Metadata
 				// against the match calls in the context.
 				switch(exportType)
 				{
-					case RecordExportTypeGameAnalysis.Match:
-					case RecordExportTypeGameAnalysis.InInnings:
+					case RecordExportTypeGameAnalysis.ImportExport:
+					case RecordExportTypeGameAnalysis.Standalone:
 						// The context must be an ExportContext_Match; any other object throws
 						// InvalidCastException here.
 						return ExtractGameAnalysis.BuildMatchExportSqlCondition(((ExportContext_Match)context).MatchCalls, InningCricketFieldIndex.fldMatch, null);

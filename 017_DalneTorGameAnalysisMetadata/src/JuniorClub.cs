@@ -248,8 +248,8 @@ namespace DalneTor.GameAnalysis.Metadata
 			{
 				switch (exportType)
 				{
-					case RecordExportTypeGameAnalysis.Match:
-					case RecordExportTypeGameAnalysis.MatchCall:
+					case RecordExportTypeGameAnalysis.ImportExport:
+					case RecordExportTypeGameAnalysis.Standalone:
 						{
 							// The cast throws InvalidCastException unless the caller passes an
 							// ExportContext_Match for these two export types.

@@ -119,8 +119,8 @@ namespace DalneTor.GameAnalysis.Metadata
             {
                 switch (exportType)
                 {
-                    case RecordExportTypeGameAnalysis.FullForOverviewAnalysis:
-                    case RecordExportTypeGameAnalysis.PartialForPlayerAnalysis:
+                    case RecordExportTypeGameAnalysis.ImportExport:
+                    case RecordExportTypeGameAnalysis.Standalone:
                         return ExtractGameAnalysis.BuildMatchExportSqlCondition(((ExportContext_Match)context).MatchCalls, MatchCallFieldIndex.fldMatch, MatchCallFieldIndex.fldCallNumber);
                     default:
                         throw new NotSupportedException("Unsupported export type = " + exportType.ToString());

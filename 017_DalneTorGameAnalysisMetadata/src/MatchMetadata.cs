@@ -417,8 +417,8 @@ namespace DalneTor.GameAnalysis.Metadata {
             /// </summary>
             public string MakeExportSqlCondition(RecordExportTypeGameAnalysis exportType, object context) {
                 switch (exportType) {
-                case RecordExportTypeGameAnalysis.ExportToAnalyticsDb:
-                case RecordExportTypeGameAnalysis.ExportToDevelopmentDb:
+                case RecordExportTypeGameAnalysis.ImportExport:
+                case RecordExportTypeGameAnalysis.Standalone:
                     var exportContext = (ExportContext_Match)context;
                     return ExtractGameAnalysis.BuildMatchExportSqlCondition(
                         exportContext.MatchCalls,

@@ -136,8 +136,8 @@ namespace DalneTor.GameAnalysis.Metadata
             {
                 switch (exportType)
                 {
-                    case RecordExportTypeGameAnalysis.Default:
-                    case RecordExportTypeGameAnalysis.DbMirror:
+                    case RecordExportTypeGameAnalysis.ImportExport:
+                    case RecordExportTypeGameAnalysis.Standalone:
                         // The context must be an ExportContext_Match. Any other type throws
                         // InvalidCastException, and a null context throws on the MatchCalls
                         // access.

@@ -672,8 +672,8 @@ namespace DalneTor.GameAnalysis.Metadata
 			{
 				switch (exportType)
 				{
-					case RecordExportTypeGameAnalysis.ExportMatch:
-					case RecordExportTypeGameAnalysis.ExportMatchDetails:
+					case RecordExportTypeGameAnalysis.ImportExport:
+					case RecordExportTypeGameAnalysis.Standalone:
 						{
 							// The context must be an ExportContext_Match. Any other type throws
 							// InvalidCastException here, and a null context throws when MatchCalls

@@ -121,10 +121,10 @@ namespace DalneTor.GameAnalysis.Metadata
             {
                 switch (exportType)
                 {
-                    case (RecordExportTypeGameAnalysis.ExportContext_MatchAnalysis):
+                    case (RecordExportTypeGameAnalysis.ImportExport):
                     // The context must be an ExportContext_Match for either of these types; any
                     // other object fails at the cast.
-                    case (RecordExportTypeGameAnalysis.ExportContext_Match):
+                    case (RecordExportTypeGameAnalysis.Standalone):
                         { return ExtractGameAnalysis.BuildMatchExportSqlCondition(((ExportContext_Match)context).MatchCalls, MatchPlayerPositionFieldIndex.fldMatch, null); }
 
                     default:

@@ -86,8 +86,8 @@ namespace DalneTor.GameAnalysis.Metadata
 			{
 				switch (exportType)
 				{
-					case RecordExportTypeGameAnalysis.MatchExport:
-					case RecordExportTypeGameAnalysis.VideoExport:
+					case RecordExportTypeGameAnalysis.ImportExport:
+					case RecordExportTypeGameAnalysis.Standalone:
 						var matchContext = (ExportContext_Match)context;
 						// Match and video exports filter notes by the same match condition; a
 						// context of another type makes this cast throw InvalidCastException.

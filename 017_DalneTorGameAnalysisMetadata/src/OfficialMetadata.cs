@@ -131,7 +131,7 @@ namespace DalneTor.GameAnalysis.Metadata
 			{
 				// Only Reduced and Full exports are handled; any other type throws rather than
 				// exporting every official.
-				if (exportType != RecordExportTypeGameAnalysis.Reduced && exportType != RecordExportTypeGameAnalysis.Full)
+				if (exportType != RecordExportTypeGameAnalysis.ImportExport && exportType != RecordExportTypeGameAnalysis.Standalone)
 					throw new NotSupportedException("Unsupported export type = " + exportType.ToString());
 
 				// The context must be an ExportContext_Match, or this cast throws

@@ -135,8 +135,8 @@ namespace DalneTor.GameAnalysis.Metadata
             {
                 switch (exportType)
                 {
-                    case RecordExportTypeGameAnalysis.All:
-                    case RecordExportTypeGameAnalysis.Match:
+                    case RecordExportTypeGameAnalysis.ImportExport:
+                    case RecordExportTypeGameAnalysis.Standalone:
                         {
                             ExportContext_Match exportContextMatch = (ExportContext_Match)context;
 

@@ -2,7 +2,7 @@ using DalneTor.Metadata;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using Utilities = DalneTor.Utilities.Utilities;
+using Utilities = DalneTor.GameAnalysis.Metadata.Utilities;
 
 namespace DalneTor.GameAnalysis.Metadata
 {

@@ -2,7 +2,7 @@ using DalneTor.Core;
 using DalneTor.Metadata;
 using System;
 using System.Collections.Generic;
-using Utilities = DalneTor.Utilities.Utilities;
+using Utilities = DalneTor.GameAnalysis.Metadata.Utilities;
 
 namespace DalneTor.GameAnalysis.Metadata
 {
@@ -38,7 +38,7 @@ namespace DalneTor.GameAnalysis.Metadata
                 // This guard relies on the enum's declared order. Any export type declared after
                 // GroundReportMatchCalls is rejected. Adding a new type before it would be
                 // accepted without any other change here.
-                if (exportType > RecordExportTypeGameAnalysis.GroundReportMatchCalls) {
+                if (exportType > RecordExportTypeGameAnalysis.Standalone) {
                     throw new NotSupportedException("Unsupported export type = " + exportType);
                 }
 

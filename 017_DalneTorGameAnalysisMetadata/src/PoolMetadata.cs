@@ -111,8 +111,8 @@ namespace DalneTor.GameAnalysis.Metadata {
       /// </summary>
       public string MakeExportSqlCondition( RecordExportTypeGameAnalysis exportType, object context ) {
         switch ( exportType ) {
-          case RecordExportTypeGameAnalysis.CurrentMatchCall:
-          case RecordExportTypeGameAnalysis.AllMatchCalls:
+          case RecordExportTypeGameAnalysis.ImportExport:
+          case RecordExportTypeGameAnalysis.Standalone:
             string matchSqlCondition = ExtractGameAnalysis.BuildMatchExportSqlCondition(((ExportContext_Match)context).MatchCalls, MatchFieldIndex.fldMatch, null);
             // Each pair links a tblPool column to the tblMatch column it is tested against.
             var joinInfos = new[] {

@@ -1,4 +1,3 @@
-using DalneTor.Core.Diagnostics ;
 using DalneTor.GameAnalysis.Core ;
 using DalneTor.GameAnalysis.Metadata ;
 using DalneTor.Metadata ;

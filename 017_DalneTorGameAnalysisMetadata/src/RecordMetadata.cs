@@ -142,7 +142,7 @@ namespace DalneTor.GameAnalysis.Metadata
             {
                 switch (exportType)
                 {
-                    case RecordExportTypeGameAnalysis.MatchCallGlobal:
+                    case RecordExportTypeGameAnalysis.ImportExport:
                         {
                             // A context of another type throws InvalidCastException here. A null
                             // context throws when MatchCalls is read.

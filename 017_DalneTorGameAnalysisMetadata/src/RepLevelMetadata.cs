@@ -124,8 +124,8 @@ namespace DalneTor.GameAnalysis.Metadata
       {
         // Only AllAndFuture and MasterOnly are accepted. Any other export type throws, so adding a
         // new type means adding it here.
-        if (exportType != RecordExportTypeGameAnalysis.AllAndFuture &&
-            exportType != RecordExportTypeGameAnalysis.MasterOnly)
+        if (exportType != RecordExportTypeGameAnalysis.ImportExport &&
+            exportType != RecordExportTypeGameAnalysis.Standalone)
           throw new NotSupportedException("Unsupported export type = " + exportType.ToString());
 
         // An empty condition applies no filter, so every row is exported for both accepted types.

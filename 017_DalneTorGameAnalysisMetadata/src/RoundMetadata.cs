@@ -138,7 +138,7 @@ namespace DalneTor.GameAnalysis.Metadata
                     // Only these two export types have a condition; any other type throws rather
                     // than exporting unfiltered rows.
                     case RecordExportTypeGameAnalysis.Standalone:
-                    case RecordExportTypeGameAnalysis.UsingChildren: break;
+                    case RecordExportTypeGameAnalysis.ImportExport: break;
                     default: throw new NotSupportedException("Unsupported export type = " + exportType.ToString());
                 }
                 // context must be an ExportContext_Match. Any other type throws

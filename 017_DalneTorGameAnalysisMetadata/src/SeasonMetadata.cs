@@ -103,7 +103,7 @@ namespace DalneTor.GameAnalysis.Metadata
             /// </summary>
             public string MakeExportSqlCondition(RecordExportTypeGameAnalysis exportType, object context)
             {
-                if (exportType != RecordExportTypeGameAnalysis.FullByMatch && exportType != RecordExportTypeGameAnalysis.ImportantByMatch) { throw new NotSupportedException("Unsupported export type = " + exportType); }
+                if (exportType != RecordExportTypeGameAnalysis.ImportExport && exportType != RecordExportTypeGameAnalysis.Standalone) { throw new NotSupportedException("Unsupported export type = " + exportType); }
 
                 // The context must be an ExportContext_Match, or the cast throws
                 // InvalidCastException.

@@ -34,8 +34,8 @@ namespace DalneTor.GameAnalysis.Metadata {
       /// be an ExportContext_Match, or the cast throws InvalidCastException.
       /// </summary>
       public string MakeExportSqlCondition(RecordExportTypeGameAnalysis exportType, Object context) {
-        if (exportType != RecordExportTypeGameAnalysis.CallsForEventsWithSelectedCalls
-            && exportType != RecordExportTypeGameAnalysis.CallsForEventsExceptSelectedCalls)
+        if (exportType != RecordExportTypeGameAnalysis.ImportExport
+            && exportType != RecordExportTypeGameAnalysis.Standalone)
         {
           throw new NotSupportedException("Unsupported export type = " + exportType);
         }

@@ -135,10 +135,10 @@ namespace DalneTor.GameAnalysis.Metadata
 			{
 				switch (exportType)
 				{
-					case RecordExportTypeGameAnalysis.Match:
+					case RecordExportTypeGameAnalysis.ImportExport:
 					// Both export types use the match filter, so the context must be an
 					// ExportContext_Match or the cast throws InvalidCastException.
-					case RecordExportTypeGameAnalysis.ImportableAcrossCallTypes:
+					case RecordExportTypeGameAnalysis.Standalone:
 						{
 							var matchCondition = ExtractGameAnalysis.BuildMatchExportSqlCondition(((ExportContext_Match)context).MatchCalls, MatchFieldIndex.fldMatch);
 							var result_SqlBuilder = ExtractGameAnalysis.CreateDefaultSqlBuilder();

@@ -5,7 +5,6 @@ using System.Threading.Tasks;
 using DalneTor;
 using DalneTor.Metadata;
 using DalneTor.Utilities;
-using DalneTor.Dbms;
 using DalneTor.GameAnalysis;
 
 namespace DalneTor.GameAnalysis.Metadata

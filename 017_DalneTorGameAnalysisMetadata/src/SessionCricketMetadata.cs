@@ -106,8 +106,8 @@ namespace DalneTor.GameAnalysis.Metadata {
 				switch (exportType)
 				{
 					// Both supported export types use the same filter on the match column.
-					case RecordExportTypeGameAnalysis.WholeMatch:
-					case RecordExportTypeGameAnalysis.WholeTeamAndOpposition:
+					case RecordExportTypeGameAnalysis.ImportExport:
+					case RecordExportTypeGameAnalysis.Standalone:
 						break;
 					default:
 						// Any other export type throws, so no filter is produced for it.

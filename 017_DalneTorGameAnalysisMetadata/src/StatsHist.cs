@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using DalneTor.Utilities;
-using DalneTor.Dbms;
 using DalneTor.Metadata;
 
 namespace DalneTor.GameAnalysis.Metadata

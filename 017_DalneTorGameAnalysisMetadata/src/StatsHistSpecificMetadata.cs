@@ -3,7 +3,6 @@ using System.Diagnostics.CodeAnalysis;
 
 namespace DalneTor.GameAnalysis.Metadata
 {
-    using GameAnalysis.Constants;
     using DalneTor.Metadata;
 
     [SuppressMessage("Naming", "CA1724:Type names should not match namespaces", Justification = "Class name required by naming convention, not called in a way that the conflict would be a problem")]

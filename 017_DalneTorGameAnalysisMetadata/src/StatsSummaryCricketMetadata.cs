@@ -208,8 +208,8 @@ namespace DalneTor.GameAnalysis.Metadata
             {
                 switch(exportType)
                 {
-                case RecordExportTypeGameAnalysis.GetExportField_SqlCondition:
-                case RecordExportTypeGameAnalysis.GetImportField_SqlCondition:
+                case RecordExportTypeGameAnalysis.ImportExport:
+                case RecordExportTypeGameAnalysis.Standalone:
                     return ExtractGameAnalysis.BuildMatchExportSqlCondition(((ExportContext_Match)context).MatchCalls,
                                                                             StatsSummaryCricketFieldIndex.fldMatch,
                                                                             null);

@@ -1,7 +1,7 @@
 using DalneTor.Metadata;
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using Utils = DalneTor.Utilities.Utilities;
+using Utils = DalneTor.GameAnalysis.Metadata.Utilities;
 
 namespace DalneTor.GameAnalysis.Metadata
 {

@@ -105,8 +105,8 @@ namespace DalneTor.GameAnalysis.Metadata
                 {
                     // The global and specific match exports share one condition. Only fldMatch is
                     // filtered, and the call column is passed as null.
-                    case RecordExportTypeGameAnalysis.MatchCallGlobal:
-                    case RecordExportTypeGameAnalysis.MatchCallSpecific:
+                    case RecordExportTypeGameAnalysis.ImportExport:
+                    case RecordExportTypeGameAnalysis.Standalone:
                         // A context that is not ExportContext_Match throws InvalidCastException.
                         // The standalone export type falls through to NotSupportedException.
                         ExportContext_Match matchContext = (ExportContext_Match)context;

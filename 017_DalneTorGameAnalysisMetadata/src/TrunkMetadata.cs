@@ -107,10 +107,10 @@ namespace DalneTor.GameAnalysis.Metadata
 			public String MakeExportSqlCondition (RecordExportTypeGameAnalysis exportType, Object context)
 			{
 				switch (exportType) {
-				case RecordExportTypeGameAnalysis.Match:
+				case RecordExportTypeGameAnalysis.ImportExport:
 					return ExtractGameAnalysis.BuildMatchExportSqlCondition 
 						(((ExportContext_Match) context).MatchCalls, TrunkFieldIndex.fldMatch, null);
-				case RecordExportTypeGameAnalysis.MatchesWithAnyGameAnalysis:
+				case RecordExportTypeGameAnalysis.Standalone:
 					return ExtractGameAnalysis.BuildMatchExportSqlCondition 
 						(((ExportContext_Match) context).MatchCalls, TrunkFieldIndex.fldMatch, null);
 				default:

@@ -951,8 +951,8 @@ namespace DalneTor.GameAnalysis.Metadata
 			{
 				switch (exportType)
 				{
-					case RecordExportTypeGameAnalysis.All:
-					case RecordExportTypeGameAnalysis.Match:
+					case RecordExportTypeGameAnalysis.ImportExport:
+					case RecordExportTypeGameAnalysis.Standalone:
 						// The context must be an ExportContext_Match for these two export types;
 						// any other object makes this cast throw InvalidCastException.
 						return ExtractGameAnalysis.BuildMatchExportSqlCondition(((ExportContext_Match) context).MatchCalls, TrxCricketFieldIndex.fldMatch, null);

@@ -76,8 +76,8 @@ namespace DalneTor.GameAnalysis.Metadata
 			{
 				switch (exportType)
 				{
-					case RecordExportTypeGameAnalysis.Match_ByCallNumber:
-					case RecordExportTypeGameAnalysis.Match_All:
+					case RecordExportTypeGameAnalysis.ImportExport:
+					case RecordExportTypeGameAnalysis.Standalone:
 						return ExtractGameAnalysis.BuildMatchExportSqlCondition(((ExportContext_Match)context).MatchCalls, TrxFieldIndex.fldMatch, TrxFieldIndex.fldCallNumber);
 					default:
 						throw new System.NotSupportedException("Unsupported export type = " + exportType);

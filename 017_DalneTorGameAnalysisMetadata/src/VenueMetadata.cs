@@ -175,8 +175,8 @@ namespace DalneTor.GameAnalysis.Metadata
                 // Checks the export type
                 switch (exportType)
                 {
-                    case RecordExportTypeGameAnalysis.Venue:
-                    case RecordExportTypeGameAnalysis.Athlete:
+                    case RecordExportTypeGameAnalysis.ImportExport:
+                    case RecordExportTypeGameAnalysis.Standalone:
                         break;
                     // Any other export type fails at once instead of producing a filter with no
                     // meaning for this table.

@@ -105,10 +105,10 @@ namespace DalneTor.GameAnalysis.Metadata
               {
                   switch (exportType)
                   {
-                      case RecordExportTypeGameAnalysis.Local:
+                      case RecordExportTypeGameAnalysis.ImportExport:
                       // Local and remote exports use the same match-based filter; the context must
                       // be an ExportContext_Match or the cast throws InvalidCastException.
-                      case RecordExportTypeGameAnalysis.Remote: return ExtractGameAnalysis.BuildMatchExportSqlCondition(((ExportContext_Match)context).MatchCalls, MatchVideoFieldIndex.fldMatch, null);
+                      case RecordExportTypeGameAnalysis.Standalone: return ExtractGameAnalysis.BuildMatchExportSqlCondition(((ExportContext_Match)context).MatchCalls, MatchVideoFieldIndex.fldMatch, null);
                       // Any other export type is rejected rather than exporting the whole table
                       // unfiltered.
                       default: throw new NotSupportedException("Unsupported export type = " + exportType);

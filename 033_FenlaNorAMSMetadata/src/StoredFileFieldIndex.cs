@@ -4,54 +4,6 @@ using System.Reflection;
 namespace FenlaNor.AMS.Metadata;
 
 /// <summary>
-/// Members are numbered implicitly from 0, so their order fixes each field index. Add new fields
-/// just before Count.
-/// </summary>
-[Obfuscation(Exclude = true)]
-public enum StoredFileFieldIndex
-{
-    /// <summary>
-    /// The fields run from fldFile at 0 to fldThumbnailId at 30.
-    /// </summary>
-    fldFile,
-    fldFilename,
-    fldDescription,
-    fldFileSize,
-    fldIsSensitive,
-    fldObfuscatedFilename,
-    fldCreator,
-    fldModifiedBy,
-    fldDateModifiedUTC,
-    fldResourceDate,
-    fldIsTactical,
-    fldDateUploadStartedUTC,
-    fldDateUploadFailedUTC,
-    fldDateUploadedUTC,
-    fldDateEncodingStartedUTC,
-    fldDateEncodingFailedUTC,
-    fldDateEncodedUTC,
-    fldFolder,
-    fldDurationMilliseconds,
-    fldAllowDownload,
-    fldEncodedFormats,
-    fldServer,
-    fldServerPreEncoding,
-    fldServerEncoded,
-    fldEncodeErrorMessage,
-    fldEncryptionVersion,
-    fldEncryptionKey,
-    fldEncryptionIV,
-    fldEncodeFlags,
-    fldEncodeThumbnailPayload,
-    fldThumbnailId,
-
-    /// <summary>
-    /// Count is 31, the field total. It must stay last.
-    /// </summary>
-    Count
-}
-
-/// <summary>
 /// Bits are grouped by kind, with room left in each group: bit 0 is the application server, bits 8
 /// and 9 are video servers, and bits 16 to 19 are cloud. Values combine with OR, so a file can name
 /// several servers at once.

@@ -675,20 +675,6 @@ namespace FenlaNor.AMS.Metadata {
 	}
 
 	[System.Reflection.Obfuscation(Exclude=true)]
-	public enum SCEntitySessionExerciseFieldIndex {
-		fldEntitySessionExerciseId = 0,
-		fldPersonSessionId = 1,
-		fldName = 2,
-		fldCreatedById = 3,
-		fldUpdatedById = 4,
-		fldDateCreated = 5,
-		fldDateUpdated = 6,
-		fldSortOrder = 7,
-		fldExerciseId = 8,
-		Count = 9
-	}
-
-	[System.Reflection.Obfuscation(Exclude=true)]
 	public enum SCEntitySessionExerciseHistoryFieldIndex {
 		fldHistoryId = 0,
 		fldEntitySessionExerciseId = 1,

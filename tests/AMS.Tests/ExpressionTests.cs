@@ -23,7 +23,7 @@ namespace AMS.Tests
         [InlineData("-2 ^ 2", "4")]
         [InlineData("10 - 4 - 3", "3")]
         [InlineData("7.9 \\ 2.5 + 7 Mod 4", "6")]
-        [InlineData("1 / 0", "")]
+        [InlineData("1 / 0", null)]
         [InlineData("Weight * 2 - Missing", "160")]
         [InlineData("\"a\"\"b\" & [First Name] & 1 + 1", "a\"bAnn2")]
         [InlineData("Weight > 50 And Not \"abc\" = \"ABC\"", "0")]

@@ -103,5 +103,19 @@ namespace AMS.Tests
             }
             Assert.Empty(RecordDataDB.ReadAll(_db, Athlete, null, null, null));
         }
+
+        [Fact]
+        public void BatchedStatementsWriteEveryRow()
+        {
+            var rows = new[] { Row(1, "It's", 1), Row(2, "b", 2), Row(3, "c", 3) };
+            rows[2].SetBinary(Photo, new byte[] { 7, 8 });
+            Assert.Equal(3, RecordDataDB.InsertAll(rows, _db, null, 2));
+            rows[0].SetDouble(Weight, 10);
+            rows[2].SetString(Name, "C");
+            Assert.Equal(2, RecordDataDB.UpdateAll(new[] { rows[0], rows[2] }, _db));
+            Assert.Equal(2, RecordDataDB.DeleteAll(new[] { rows[1], Row(9, "", 0), rows[0] }, _db));
+            var left = RecordDataDB.ReadAll(_db, Athlete, null, null, new[] { Id }, 1).Single();
+            Assert.Equal(0, new RecordDataComparer().Compare(rows[2], left));
+        }
     }
 }

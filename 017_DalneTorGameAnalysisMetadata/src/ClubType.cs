@@ -1,0 +1,10 @@
+namespace DalneTor.GameAnalysis.Core
+{
+    /// <summary>
+    /// Which side of a match a club's record belongs to.
+    /// </summary>
+    public enum ClubType
+    {
+        Home
+    }
+}

@@ -1,0 +1,74 @@
+using DalneTor;
+using DalneTor.Metadata;
+using DalneTor.Core;
+
+namespace FenlaNor.AMS.Metadata
+{
+    /// <inheritdoc cref="SCExerciseToExerciseTagMetadata" />
+    public static class SCExerciseToExerciseTagMetadata
+    {
+        /// <summary>Table name</summary>
+        public const string TableName = "tblSCExerciseToExerciseTag";
+
+        /// <summary>Invariant metadata for database table/record and fields</summary>
+        public static RecordInvariantMetadata Invariant { get { return _invariantInstance; } }
+
+        /// <summary>Metadata for database table/record and fields</summary>
+        public static RecordMetadata Instance { get { return _instance; } }
+
+        /// <summary>
+        /// Must come before _instance, since static initialisers run in text order and _instance
+        /// reads this field.
+        /// </summary>
+        private static readonly RecordInvariantMetadata _invariantInstance = GetInvariantMetadata();
+        private static readonly RecordMetadata _instance = new RecordMetadata(_invariantInstance);
+
+        private static RecordInvariantMetadata GetInvariantMetadata()
+        {
+            return new RecordInvariantMetadata(
+                    TableName,
+                    GetFields(),
+                    GetPrimaryKey(),
+                    GetForeignKeys(),
+                    GetIndexes());
+        }
+
+        /// <summary>
+        /// Order fixes the field positions used by SCExerciseToExerciseTag and SCExerciseToExerciseTagFieldIndex.
+        /// </summary>
+        private static FieldInvariantMetadata[] GetFields()
+        {
+            return new FieldInvariantMetadata[]
+            {
+                /* ..01.. */ new FieldInvariantMetadata("fldExerciseTagId", 28),
+                /* ..02.. */ new FieldInvariantMetadata("fldExerciseId", 28),
+            };
+        }
+
+        private static RecordPrimaryKey GetPrimaryKey()
+        {
+            return new RecordPrimaryKey(2);
+        }
+
+        private static RecordIndex[] GetIndexes()
+        {
+            return null;
+        }
+
+        private static RecordForeignKey[] GetForeignKeys()
+        {
+            return new RecordForeignKey[]
+            {
+                /* ..1.. */ new RecordForeignKey(new RecordForeignKeyField(
+                                0,
+                                "fldExerciseTagId"),
+                            "tblSCExerciseTag"),
+                /* ..2.. */ new RecordForeignKey(new RecordForeignKeyField(
+                                1,
+                                "fldExerciseId"),
+                            "tblSCExercise"),
+            };
+        }
+
+    }
+}

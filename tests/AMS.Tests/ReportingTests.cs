@@ -1,0 +1,76 @@
+using System;
+using System.IO;
+using System.Text;
+using System.Xml;
+using FenlaNor.AMS.Reporting;
+using Xunit;
+
+namespace AMS.Tests
+{
+    public class ReportingTests
+    {
+        static T Read<T>(string xml, Func<XmlReader, T> create)
+        {
+            using (var reader = XmlReader.Create(new StringReader(xml)))
+            {
+                reader.MoveToContent();
+                return create(reader);
+            }
+        }
+
+        static string Write(Action<XmlWriter> write)
+        {
+            var sb = new StringBuilder();
+            using (var writer = XmlWriter.Create(sb, new XmlWriterSettings { OmitXmlDeclaration = true }))
+                write(writer);
+            return sb.ToString();
+        }
+
+        [Fact]
+        public void BreakdownXmlRoundTrips()
+        {
+            const string xml = "<breakdown type=\"person\" groupBy=\"0\" mustExistForParent=\"1\" aggregateFunction=\"last2NonNull\" condition=\"Age &gt; 18\" eventRefLevel=\"3\" eventRefItemKeys=\"a~b\" limitMaxCount=\"5\">"
+                + "<sortExpression expression=\"Name\" ascending=\"0\" />"
+                + "<join targetType=\"assessment\" dateFrom=\"Date\" condition=\"x = 1\"><condition type=\"and\">"
+                + "<condition type=\"=\" localField=\"Id\" targetField=\"PersonId\" /><condition type=\"=\" localField=\"Team\" targetField=\"TeamId\" />"
+                + "</condition></join></breakdown>";
+            var b = Read(xml, ReportBreakdown.CreateFromXml);
+            Assert.Equal(ReportAggregateFunction.NthFromEndNonNull, b.AggregateFunction);
+            Assert.Equal(1, b.AggregateOffset);
+            Assert.Equal(new[] { "a", "b" }, b.EventRefItemKeys);
+            Assert.Equal("TeamId", b.Joins[0].Condition.ChildConditions[1].TargetField);
+            Assert.Equal(xml, Write(b.WriteXml));
+            Assert.Equal(xml, Write(b.Clone().WriteXml));
+        }
+
+        [Fact]
+        public void DeprecatedJoinFieldsBecomeAnEqualsCondition()
+        {
+            var j = Read("<join targetType=\"person\" localField=\"PersonId\" targetField=\"Id\" />", ReportBreakdownJoin.CreateFromXml);
+            Assert.Equal(ReportBreakdownConditionType.Equals, j.Condition.Type);
+            Assert.Equal("<join targetType=\"person\"><condition type=\"=\" localField=\"PersonId\" targetField=\"Id\" /></join>", Write(j.WriteXml));
+            Assert.Null(Read("<join targetType=\"person\"><condition type=\"=\" dateFrom=\"D\" /></join>", ReportBreakdownJoin.CreateFromXml).Condition);
+        }
+
+        [Theory]
+        [InlineData("<join />")]
+        [InlineData("<join targetType=\"person\"><condition type=\"=\" /></join>")]
+        [InlineData("<join targetType=\"person\"><condition type=\"and\" localField=\"A\"><condition type=\"=\" localField=\"B\" /></condition></join>")]
+        [InlineData("<join targetType=\"person\"><condition type=\"or\" /></join>")]
+        [InlineData("<join targetType=\"person\"><condition type=\"=\" localField=\"A\" /><condition type=\"=\" localField=\"B\" /></join>")]
+        public void MalformedJoinsAreRejected(string xml)
+        {
+            Assert.Throws<InvalidOperationException>(() => Read(xml, ReportBreakdownJoin.CreateFromXml));
+        }
+
+        [Theory]
+        [InlineData("first", ReportAggregateFunction.NthFromStart, 0)]
+        [InlineData("percentile90", ReportAggregateFunction.Percentile, 90)]
+        public void AggregateFunctionsParseTheirOffsets(string text, ReportAggregateFunction fn, int offset)
+        {
+            Assert.Equal(fn, ReportBreakdown.AggregateFunction_Parse(text, out int parsed));
+            Assert.Equal(offset, parsed);
+            Assert.Throws<ArgumentOutOfRangeException>(() => ReportBreakdown.AggregateFunction_Parse(text + "NonNull0", out _));
+        }
+    }
+}
