@@ -162,13 +162,7 @@ namespace DalneTor.Data.Serialization
           case FieldType.Byte:
             rowSize += 1;
             break;
-          case FieldType.Char:
-            rowSize += 2;
-            break;
           case FieldType.DateTime:
-            rowSize += 4;
-            break;
-          case FieldType.Decimal:
             rowSize += 4;
             break;
           case FieldType.Double:

@@ -19,6 +19,8 @@ namespace DalneTor.GameAnalysis
         Rugby               = 18, 
         Tennis              = 20,
         WheelchairRugby     = 24,
+        CricketTraining     = 29,
+        RDE_Cricket         = 30,
         /// <summary>
         /// DalneTor is 42, above Unknown at 28, so the values follow no order.
         /// </summary>

@@ -5,7 +5,6 @@ using System.Threading.Tasks;
 namespace DalneTor.GameAnalysis.Metadata
 {
     using DalneTor.Metadata;
-    using Utilities;
 
     [SuppressMessage("Naming", "CA1724:Type names should not match namespaces", Justification = "Class name required by naming convention, not called in a way that the conflict would be a problem")]
     public static class StatsHistSpecificOrm

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using DalneTor.GameAnalysis.Core;
 using DalneTor.Metadata;
 using DalneTor.Utilities;
 using DalneTor.Video;

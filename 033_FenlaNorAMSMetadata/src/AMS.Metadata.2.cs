@@ -1084,12 +1084,12 @@ namespace FenlaNor.AMS.Metadata
       // every property and foreign key reference.
       return new FieldInvariantMetadata[]
       {
-        new FieldInvariantMetadata("fldPersonOneRM", FieldType.Int32),
-        new FieldInvariantMetadata("fldOneRM", FieldType.Int32),
-        new FieldInvariantMetadata("fldPerson", FieldType.Int32),
+        new FieldInvariantMetadata("fldPersonOneRM", FP.UnknownId),
+        new FieldInvariantMetadata("fldOneRM", FP.UnknownId),
+        new FieldInvariantMetadata("fldPerson", FP.UnknownId),
         new FieldInvariantMetadata("fldValue", 0.0),
-        new FieldInvariantMetadata("fldCreator", FieldType.Int32),
-        new FieldInvariantMetadata("fldModifiedBy", FieldType.Int32),
+        new FieldInvariantMetadata("fldCreator", FP.UnknownId),
+        new FieldInvariantMetadata("fldModifiedBy", FP.UnknownId),
         new FieldInvariantMetadata("fldDateCreatedUtc", FP.UnknownDate),
         new FieldInvariantMetadata("fldDateModifiedUtc", FP.UnknownDate),
         new FieldInvariantMetadata("fldSourceDataDateUtc", FP.UnknownDate)

@@ -117,16 +117,16 @@ namespace FenlaNor.AMS.Metadata
         return new RecordForeignKey[]
           {
             new RecordForeignKey(
-              new RecordForeignKeyField((int)AlertTemplateFieldIndex.CreatedBy, "fldPerson"),
+              new RecordForeignKeyField((int)AlertTemplateFieldIndex.fldCreatedBy, "fldPerson"),
               "tblPerson"),
             new RecordForeignKey(
-              new RecordForeignKeyField((int)AlertTemplateFieldIndex.UpdatedBy, "fldPerson"),
+              new RecordForeignKeyField((int)AlertTemplateFieldIndex.fldUpdatedBy, "fldPerson"),
               "tblPerson"),
             new RecordForeignKey(
-              new RecordForeignKeyField((int)AlertTemplateFieldIndex.LayoutId, "fldLayout"),
+              new RecordForeignKeyField((int)AlertTemplateFieldIndex.fldLayout, "fldLayout"),
               "tblLayout"),
             new RecordForeignKey(
-              new RecordForeignKeyField((int)AlertTemplateFieldIndex.ReportLayoutId, "fldReportLayout"),
+              new RecordForeignKeyField((int)AlertTemplateFieldIndex.fldReportLayout, "fldReportLayout"),
               "tblReportLayout")
           };
       }

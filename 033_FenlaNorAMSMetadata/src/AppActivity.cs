@@ -71,68 +71,68 @@ namespace FenlaNor.AMS.Metadata
         /// </summary>
         public int AppActivityId
         {
-            get { return _data.GetInt32((int) AppActivityFieldIndex.AppActivityId); }
-            set { _data.SetInt32((int)AppActivityFieldIndex.AppActivityId, value); }
+            get { return _data.GetInt32((int) AppActivityFieldIndex.fldAppActivity); }
+            set { _data.SetInt32((int)AppActivityFieldIndex.fldAppActivity, value); }
         }
 
         public int RoleMembershipId
         {
-            get { return _data.GetInt32((int) AppActivityFieldIndex.RoleMembershipId); }
-            set { _data.SetInt32((int)AppActivityFieldIndex.RoleMembershipId, value); }
+            get { return _data.GetInt32((int) AppActivityFieldIndex.fldRoleMembership); }
+            set { _data.SetInt32((int)AppActivityFieldIndex.fldRoleMembership, value); }
         }
 
         public string DeviceString
         {
-            get { return _data.GetString((int) AppActivityFieldIndex.DeviceString); }
-            set { _data.SetString((int)AppActivityFieldIndex.DeviceString, value); }
+            get { return _data.GetString((int) AppActivityFieldIndex.fldDeviceString); }
+            set { _data.SetString((int)AppActivityFieldIndex.fldDeviceString, value); }
         }
 
         public DateTime DateTimeUpdatedUtc
         {
-            get { return _data.GetDateTime((int) AppActivityFieldIndex.DateTimeUpdatedUtc); }
-            set { _data.SetDateTime((int)AppActivityFieldIndex.DateTimeUpdatedUtc, value); }
+            get { return _data.GetDateTime((int) AppActivityFieldIndex.fldDateTimeUpdatedUtc); }
+            set { _data.SetDateTime((int)AppActivityFieldIndex.fldDateTimeUpdatedUtc, value); }
         }
 
         public DateTime DateTimeCreatedUtc
         {
-            get { return _data.GetDateTime((int) AppActivityFieldIndex.DateTimeCreatedUtc); }
-            set { _data.SetDateTime((int)AppActivityFieldIndex.DateTimeCreatedUtc, value); }
+            get { return _data.GetDateTime((int) AppActivityFieldIndex.fldDateTimeCreatedUtc); }
+            set { _data.SetDateTime((int)AppActivityFieldIndex.fldDateTimeCreatedUtc, value); }
         }
 
         public string DeviceOSVersion
         {
-            get { return _data.GetString((int) AppActivityFieldIndex.DeviceOSVersion); }
-            set { _data.SetString((int)AppActivityFieldIndex.DeviceOSVersion, value); }
+            get { return _data.GetString((int) AppActivityFieldIndex.fldDeviceOSVersion); }
+            set { _data.SetString((int)AppActivityFieldIndex.fldDeviceOSVersion, value); }
         }
 
         public int DeviceType
         {
-            get { return _data.GetInt32((int) AppActivityFieldIndex.DeviceType); }
-            set { _data.SetInt32((int)AppActivityFieldIndex.DeviceType, value); }
+            get { return _data.GetInt32((int) AppActivityFieldIndex.fldDeviceType); }
+            set { _data.SetInt32((int)AppActivityFieldIndex.fldDeviceType, value); }
         }
 
         public string AppVersion
         {
-            get { return _data.GetString((int) AppActivityFieldIndex.AppVersion); }
-            set { _data.SetString((int)AppActivityFieldIndex.AppVersion, value); }
+            get { return _data.GetString((int) AppActivityFieldIndex.fldAppVersion); }
+            set { _data.SetString((int)AppActivityFieldIndex.fldAppVersion, value); }
         }
 
         public string IPAddress
         {
-            get { return _data.GetString((int) AppActivityFieldIndex.IPAddress); }
-            set { _data.SetString((int)AppActivityFieldIndex.IPAddress, value); }
+            get { return _data.GetString((int) AppActivityFieldIndex.fldIPAddress); }
+            set { _data.SetString((int)AppActivityFieldIndex.fldIPAddress, value); }
         }
 
         public int DataVersion
         {
-            get { return _data.GetInt32((int) AppActivityFieldIndex.DataVersion); }
-            set { _data.SetInt32((int)AppActivityFieldIndex.DataVersion, value); }
+            get { return _data.GetInt32((int) AppActivityFieldIndex.fldDataVersion); }
+            set { _data.SetInt32((int)AppActivityFieldIndex.fldDataVersion, value); }
         }
 
         public int FreeSpaceMB
         {
-            get { return _data.GetInt32((int) AppActivityFieldIndex.FreeSpaceMB); }
-            set { _data.SetInt32((int)AppActivityFieldIndex.FreeSpaceMB, value); }
+            get { return _data.GetInt32((int) AppActivityFieldIndex.fldFreeSpaceMB); }
+            set { _data.SetInt32((int)AppActivityFieldIndex.fldFreeSpaceMB, value); }
         }
 
         #endregion

@@ -1,5 +1,6 @@
 using DalneTor.Metadata;
 using DalneTor.Utilities;
+using DalneTor.Core;
 
 namespace FenlaNor.AMS.Metadata
 {
@@ -50,13 +51,13 @@ namespace FenlaNor.AMS.Metadata
             // inserting fields here shifts every typed property in AppActivity.
             return new[]
             {
-                new FieldInvariantMetadata("fldAppActivity", (int)ColumnTypes.Int32),
-                new FieldInvariantMetadata("fldRoleMembership", (int)ColumnTypes.Int32),
+                new FieldInvariantMetadata("fldAppActivity", FP.UnknownId),
+                new FieldInvariantMetadata("fldRoleMembership", FP.UnknownId),
                 new FieldInvariantMetadata("fldDeviceString", "", 50),
                 new FieldInvariantMetadata("fldDateTimeUpdatedUtc", DalneTor.Core.FP.UnknownDate),
                 new FieldInvariantMetadata("fldDateTimeCreatedUtc", DalneTor.Core.FP.UnknownDate),
                 new FieldInvariantMetadata("fldDeviceOSVersion", "", 30),
-                new FieldInvariantMetadata("fldDeviceType", (int)ColumnTypes.Int32),
+                new FieldInvariantMetadata("fldDeviceType", 0),
                 new FieldInvariantMetadata("fldAppVersion", "", 10),
                 new FieldInvariantMetadata("fldIPAddress", "", 50),
                 new FieldInvariantMetadata("fldDataVersion", 0),
@@ -81,7 +82,7 @@ namespace FenlaNor.AMS.Metadata
             int[] columnTypes = { (int)ColumnTypes.Int32 };
             return new []
             {
-                new RecordForeignKey(new RecordForeignKeyField((int)AppActivityFieldIndex.RoleMembershipId, "fldId", columnTypes), "tblRoleMember")
+                new RecordForeignKey(new RecordForeignKeyField((int)AppActivityFieldIndex.fldRoleMembership, "fldId", columnTypes), "tblRoleMember")
             };
         }
         #endregion

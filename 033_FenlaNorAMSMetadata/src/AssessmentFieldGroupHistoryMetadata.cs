@@ -2,6 +2,7 @@ using DalneTor.Metadata;
 using static DalneTor.Metadata.FieldType;
 
 // AUTO-GENERATED CODE - DO NOT EDIT!
+using DalneTor.Core;
 
 namespace FenlaNor.AMS.Metadata
 {
@@ -32,10 +33,10 @@ namespace FenlaNor.AMS.Metadata
         {
             return new[]
             {
-                new FieldInvariantMetadata("fldAssessmentHistoryId", Int32),
-                new FieldInvariantMetadata("fldAssessment", Int32),
-                new FieldInvariantMetadata("fldId", Int32),
-                new FieldInvariantMetadata("fldGroup", Int32)
+                new FieldInvariantMetadata("fldAssessmentHistoryId", FP.UnknownId),
+                new FieldInvariantMetadata("fldAssessment", FP.UnknownId),
+                new FieldInvariantMetadata("fldId", FP.UnknownId),
+                new FieldInvariantMetadata("fldGroup", FP.UnknownId)
             };
         }
 

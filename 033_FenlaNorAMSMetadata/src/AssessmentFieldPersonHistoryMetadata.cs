@@ -5,6 +5,7 @@
 
 using System;
 using DalneTor.Metadata;
+using DalneTor.Core;
 
 namespace FenlaNor.AMS.Metadata
 {
@@ -52,10 +53,10 @@ namespace FenlaNor.AMS.Metadata
 		{
 			return new FieldInvariantMetadata[]
 			{
-				new FieldInvariantMetadata(name: "fldAssessmentHistoryId", type: FieldType.Int32),
-				new FieldInvariantMetadata(name: "fldAssessment", type: FieldType.Int32),
-				new FieldInvariantMetadata(name: "fldId", type: FieldType.Int32),
-				new FieldInvariantMetadata(name: "fldPerson", type: FieldType.Int32)
+				new FieldInvariantMetadata("fldAssessmentHistoryId", FP.UnknownId),
+				new FieldInvariantMetadata("fldAssessment", FP.UnknownId),
+				new FieldInvariantMetadata("fldId", FP.UnknownId),
+				new FieldInvariantMetadata("fldPerson", FP.UnknownId)
 			};
 		}
 

@@ -78,27 +78,27 @@ namespace FenlaNor.AMS.Metadata
 
         public Int32 AssessmentHistoryId
 		{
-			get { return _data.GetInt32((Int32)AssessmentHistoryFieldIndex.AssessmentHistoryId); }
-			set { _data.SetInt32((Int32)AssessmentHistoryFieldIndex.AssessmentHistoryId, value); }
+			get { return _data.GetInt32((Int32)AssessmentHistoryFieldIndex.fldAssessmentHistoryId); }
+			set { _data.SetInt32((Int32)AssessmentHistoryFieldIndex.fldAssessmentHistoryId, value); }
 		}
 
 		public Int32 AssessmentId
 		{
-			get { return _data.GetInt32((Int32)AssessmentHistoryFieldIndex.AssessmentId); }
-			set { _data.SetInt32((Int32)AssessmentHistoryFieldIndex.AssessmentId, value); }
+			get { return _data.GetInt32((Int32)AssessmentHistoryFieldIndex.fldAssessmentId); }
+			set { _data.SetInt32((Int32)AssessmentHistoryFieldIndex.fldAssessmentId, value); }
 		}
 
 		public Int32 AssessmentLayoutId
 		{
-			get { return _data.GetInt32((Int32)AssessmentHistoryFieldIndex.AssessmentLayoutId); }
-			set { _data.SetInt32((Int32)AssessmentHistoryFieldIndex.AssessmentLayoutId, value); }
+			get { return _data.GetInt32((Int32)AssessmentHistoryFieldIndex.fldAssessmentLayoutId); }
+			set { _data.SetInt32((Int32)AssessmentHistoryFieldIndex.fldAssessmentLayoutId, value); }
 		}
 
 		[Obsolete("Should use AssessmentFieldPersonHistory.PersonId")]
 		public Int32 AthleteId
 		{
-			get { return _data.GetInt32((Int32)AssessmentHistoryFieldIndex.AthleteId); }
-			set { _data.SetInt32((Int32)AssessmentHistoryFieldIndex.AthleteId, value); }
+			get { return _data.GetInt32((Int32)AssessmentHistoryFieldIndex.fldAthleteId); }
+			set { _data.SetInt32((Int32)AssessmentHistoryFieldIndex.fldAthleteId, value); }
 		}
 
 		/// <summary>
@@ -106,32 +106,32 @@ namespace FenlaNor.AMS.Metadata
 		/// </summary>
 		public Int32 AthleteId_NotRequired
 		{
-			get { return _data.GetInt32((Int32)AssessmentHistoryFieldIndex.AthleteId); }
-			set { _data.SetInt32((Int32)AssessmentHistoryFieldIndex.AthleteId, value); }
+			get { return _data.GetInt32((Int32)AssessmentHistoryFieldIndex.fldAthleteId); }
+			set { _data.SetInt32((Int32)AssessmentHistoryFieldIndex.fldAthleteId, value); }
 		}
 
 		public Int32 BatchId
 		{
-			get { return _data.GetInt32((Int32)AssessmentHistoryFieldIndex.BatchId); }
-			set { _data.SetInt32((Int32)AssessmentHistoryFieldIndex.BatchId, value); }
+			get { return _data.GetInt32((Int32)AssessmentHistoryFieldIndex.fldBatchId); }
+			set { _data.SetInt32((Int32)AssessmentHistoryFieldIndex.fldBatchId, value); }
 		}
 
 		public DateTime TestDate
 		{
-			get { return _data.GetDateTime((Int32)AssessmentHistoryFieldIndex.TestDate); }
-			set { _data.SetDateTime((Int32)AssessmentHistoryFieldIndex.TestDate, value); }
+			get { return _data.GetDateTime((Int32)AssessmentHistoryFieldIndex.fldTestDate); }
+			set { _data.SetDateTime((Int32)AssessmentHistoryFieldIndex.fldTestDate, value); }
 		}
 
 		public Int32 CreatorId
 		{
-			get { return _data.GetInt32((Int32)AssessmentHistoryFieldIndex.CreatorId); }
-			set { _data.SetInt32((Int32)AssessmentHistoryFieldIndex.CreatorId, value); }
+			get { return _data.GetInt32((Int32)AssessmentHistoryFieldIndex.fldCreatorId); }
+			set { _data.SetInt32((Int32)AssessmentHistoryFieldIndex.fldCreatorId, value); }
 		}
 
 		public Int32 ModifiedById
 		{
-			get { return _data.GetInt32((Int32)AssessmentHistoryFieldIndex.ModifiedById); }
-			set { _data.SetInt32((Int32)AssessmentHistoryFieldIndex.ModifiedById, value); }
+			get { return _data.GetInt32((Int32)AssessmentHistoryFieldIndex.fldModifiedById); }
+			set { _data.SetInt32((Int32)AssessmentHistoryFieldIndex.fldModifiedById, value); }
 		}
 
 		/// <summary>
@@ -145,32 +145,32 @@ namespace FenlaNor.AMS.Metadata
 
 		public Boolean IsDraft
 		{
-			get { return _data.GetBoolean((Int32)AssessmentHistoryFieldIndex.IsDraft); }
-			set { _data.SetBoolean((Int32)AssessmentHistoryFieldIndex.IsDraft, value); }
+			get { return _data.GetBoolean((Int32)AssessmentHistoryFieldIndex.fldIsDraft); }
+			set { _data.SetBoolean((Int32)AssessmentHistoryFieldIndex.fldIsDraft, value); }
 		}
 
 		public DateTime DateModifiedUtc
 		{
-			get { return _data.GetDateTime((Int32)AssessmentHistoryFieldIndex.DateModifiedUtc); }
-			set { _data.SetDateTime((Int32)AssessmentHistoryFieldIndex.DateModifiedUtc, value); }
+			get { return _data.GetDateTime((Int32)AssessmentHistoryFieldIndex.fldDateModifiedUtc); }
+			set { _data.SetDateTime((Int32)AssessmentHistoryFieldIndex.fldDateModifiedUtc, value); }
 		}
 
 		public DateTime DateLastUpdatedUtc
 		{
-			get { return _data.GetDateTime((Int32)AssessmentHistoryFieldIndex.DateLastUpdatedUtc); }
-			set { _data.SetDateTime((Int32)AssessmentHistoryFieldIndex.DateLastUpdatedUtc, value); }
+			get { return _data.GetDateTime((Int32)AssessmentHistoryFieldIndex.fldDateLastUpdatedUtc); }
+			set { _data.SetDateTime((Int32)AssessmentHistoryFieldIndex.fldDateLastUpdatedUtc, value); }
 		}
 
 		public Int32 LastUpdatedById
 		{
-			get { return _data.GetInt32((Int32)AssessmentHistoryFieldIndex.LastUpdatedById); }
-			set { _data.SetInt32((Int32)AssessmentHistoryFieldIndex.LastUpdatedById, value); }
+			get { return _data.GetInt32((Int32)AssessmentHistoryFieldIndex.fldLastUpdatedById); }
+			set { _data.SetInt32((Int32)AssessmentHistoryFieldIndex.fldLastUpdatedById, value); }
 		}
 
 		public Boolean IsAutoSave
 		{
-			get { return _data.GetBoolean((Int32)AssessmentHistoryFieldIndex.IsAutoSave); }
-			set { _data.SetBoolean((Int32)AssessmentHistoryFieldIndex.IsAutoSave, value); }
+			get { return _data.GetBoolean((Int32)AssessmentHistoryFieldIndex.fldIsAutoSave); }
+			set { _data.SetBoolean((Int32)AssessmentHistoryFieldIndex.fldIsAutoSave, value); }
 		}
 
 		#endregion

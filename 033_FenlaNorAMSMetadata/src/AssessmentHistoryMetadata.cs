@@ -57,19 +57,19 @@ namespace FenlaNor.AMS.Metadata
 			var minDateTime = new DateTime(2000, 1, 1);
 			return new[]
 			{
-				new FieldInvariantMetadata("fldAssessmentHistoryId", FieldType.Int32),
-				new FieldInvariantMetadata("fldAssessmentId", FieldType.Int32),
-				new FieldInvariantMetadata("fldAssessmentLayoutId", FieldType.Int32),
-				new FieldInvariantMetadata("fldAthleteId", FieldType.Int32),
-				new FieldInvariantMetadata("fldBatchId", FieldType.Int32),
+				new FieldInvariantMetadata("fldAssessmentHistoryId", 0),
+				new FieldInvariantMetadata("fldAssessmentId", 0),
+				new FieldInvariantMetadata("fldAssessmentLayoutId", 0),
+				new FieldInvariantMetadata("fldAthleteId", 0),
+				new FieldInvariantMetadata("fldBatchId", 0),
 				new FieldInvariantMetadata("fldTestDate", minDateTime),
-				new FieldInvariantMetadata("fldCreatorId", FieldType.Int32),
-				new FieldInvariantMetadata("fldModifiedById", FieldType.Int32),
+				new FieldInvariantMetadata("fldCreatorId", 0),
+				new FieldInvariantMetadata("fldModifiedById", 0),
 				new FieldInvariantMetadata("fldDateCreated", minDateTime),
 				new FieldInvariantMetadata("fldIsDraft", false),
 				new FieldInvariantMetadata("fldDateModifiedUtc", minDateTime),
 				new FieldInvariantMetadata("fldDateLastUpdatedUtc", minDateTime),
-				new FieldInvariantMetadata("fldLastUpdatedById", FieldType.Int32),
+				new FieldInvariantMetadata("fldLastUpdatedById", 0),
 				new FieldInvariantMetadata("fldIsAutoSave", false)
 			};
 		}
@@ -79,7 +79,7 @@ namespace FenlaNor.AMS.Metadata
 		GetPrimaryKey()
 		{
 			// The primary key is the AssessmentLayoutId field position.
-			return new RecordPrimaryKey((Int32)AssessmentHistoryFieldIndex.AssessmentLayoutId);
+			return new RecordPrimaryKey((Int32)AssessmentHistoryFieldIndex.fldAssessmentLayoutId);
 		}
 
 		private static
@@ -88,7 +88,7 @@ namespace FenlaNor.AMS.Metadata
 		{
 			return new[]
 			{
-				new RecordIndex(new[] { (Int32)AssessmentHistoryFieldIndex.AssessmentId })
+				new RecordIndex(new[] { (Int32)AssessmentHistoryFieldIndex.fldAssessmentId })
 			};
 		}
 
@@ -102,10 +102,10 @@ namespace FenlaNor.AMS.Metadata
 			var personKeyTypes = new[] { 28 };
 			return new []
 			{
-				new RecordForeignKey(new RecordForeignKeyField((Int32)AssessmentHistoryFieldIndex.AssessmentLayoutId, "fldLayout", layoutKeyTypes), "tblLayout"),
-				new RecordForeignKey(new RecordForeignKeyField((Int32)AssessmentHistoryFieldIndex.AthleteId, "fldPerson", personKeyTypes), "tblPerson"),
-				new RecordForeignKey(new RecordForeignKeyField((Int32)AssessmentHistoryFieldIndex.CreatorId, "fldPerson", personKeyTypes), "tblPerson"),
-				new RecordForeignKey(new RecordForeignKeyField((Int32)AssessmentHistoryFieldIndex.ModifiedById, "fldPerson", personKeyTypes), "tblPerson")
+				new RecordForeignKey(new RecordForeignKeyField((Int32)AssessmentHistoryFieldIndex.fldAssessmentLayoutId, "fldLayout", layoutKeyTypes), "tblLayout"),
+				new RecordForeignKey(new RecordForeignKeyField((Int32)AssessmentHistoryFieldIndex.fldAthleteId, "fldPerson", personKeyTypes), "tblPerson"),
+				new RecordForeignKey(new RecordForeignKeyField((Int32)AssessmentHistoryFieldIndex.fldCreatorId, "fldPerson", personKeyTypes), "tblPerson"),
+				new RecordForeignKey(new RecordForeignKeyField((Int32)AssessmentHistoryFieldIndex.fldModifiedById, "fldPerson", personKeyTypes), "tblPerson")
 			};
 		}
 

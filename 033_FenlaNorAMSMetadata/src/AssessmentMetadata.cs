@@ -91,7 +91,7 @@ namespace FenlaNor.AMS.Metadata
       {
          return
             new RecordPrimaryKey(
-               (int)AssessmentFieldIndex.TestTemplate);
+               (int)AssessmentFieldIndex.fldTestTemplate);
       }
 
       /// <summary>
@@ -106,62 +106,62 @@ namespace FenlaNor.AMS.Metadata
                new DalneTor.Metadata.RecordIndex(
                   new[] 
                   { 
-                     (int)AssessmentFieldIndex.TestTemplate,
-                     (int)AssessmentFieldIndex.IsDraft,
-                     (int)AssessmentFieldIndex.TestDate
+                     (int)AssessmentFieldIndex.fldTestTemplate,
+                     (int)AssessmentFieldIndex.fldIsDraft,
+                     (int)AssessmentFieldIndex.fldTestDate
                   },
                   new[] 
                   { 
-                     (int)AssessmentFieldIndex.Athlete,
-                     (int)AssessmentFieldIndex.Batch,
-                     (int)AssessmentFieldIndex.Creator,
-                     (int)AssessmentFieldIndex.DateCreated,
-                     (int)AssessmentFieldIndex.DateModifiedUtc,
-                     (int)AssessmentFieldIndex.ModifiedBy
+                     (int)AssessmentFieldIndex.fldAthlete,
+                     (int)AssessmentFieldIndex.fldBatch,
+                     (int)AssessmentFieldIndex.fldCreator,
+                     (int)AssessmentFieldIndex.fldDateCreated,
+                     (int)AssessmentFieldIndex.fldDateModifiedUTC,
+                     (int)AssessmentFieldIndex.fldModifiedBy
                   }),
                new DalneTor.Metadata.RecordIndex(
                   new[] 
                   { 
-                     (int)AssessmentFieldIndex.TestTemplate,
-                     (int)AssessmentFieldIndex.TestDate
+                     (int)AssessmentFieldIndex.fldTestTemplate,
+                     (int)AssessmentFieldIndex.fldTestDate
                   },
                   new[] 
                   { 
-                     (int)AssessmentFieldIndex.Athlete,
-                     (int)AssessmentFieldIndex.Batch,
-                     (int)AssessmentFieldIndex.Creator,
-                     (int)AssessmentFieldIndex.DateCreated,
-                     (int)AssessmentFieldIndex.DateModifiedUtc,
-                     (int)AssessmentFieldIndex.IsDraft,
-                     (int)AssessmentFieldIndex.ModifiedBy
+                     (int)AssessmentFieldIndex.fldAthlete,
+                     (int)AssessmentFieldIndex.fldBatch,
+                     (int)AssessmentFieldIndex.fldCreator,
+                     (int)AssessmentFieldIndex.fldDateCreated,
+                     (int)AssessmentFieldIndex.fldDateModifiedUTC,
+                     (int)AssessmentFieldIndex.fldIsDraft,
+                     (int)AssessmentFieldIndex.fldModifiedBy
                   }),
                new DalneTor.Metadata.RecordIndex(
                   new[] 
                   { 
-                     (int)AssessmentFieldIndex.Batch,
-                     (int)AssessmentFieldIndex.TestDate
+                     (int)AssessmentFieldIndex.fldBatch,
+                     (int)AssessmentFieldIndex.fldTestDate
                   },
                   new[] 
                   { 
-                     (int)AssessmentFieldIndex.TestTemplate,
-                     (int)AssessmentFieldIndex.Creator,
-                     (int)AssessmentFieldIndex.IsDraft
+                     (int)AssessmentFieldIndex.fldTestTemplate,
+                     (int)AssessmentFieldIndex.fldCreator,
+                     (int)AssessmentFieldIndex.fldIsDraft
                   }),
                new DalneTor.Metadata.RecordIndex(
                   new[] 
                   { 
-                     (int)AssessmentFieldIndex.TestTemplate,
-                     (int)AssessmentFieldIndex.Creator
+                     (int)AssessmentFieldIndex.fldTestTemplate,
+                     (int)AssessmentFieldIndex.fldCreator
                   },
                   new[] 
                   { 
-                     (int)AssessmentFieldIndex.Athlete,
-                     (int)AssessmentFieldIndex.Batch,
-                     (int)AssessmentFieldIndex.DateCreated,
-                     (int)AssessmentFieldIndex.DateModifiedUtc,
-                     (int)AssessmentFieldIndex.IsDraft,
-                     (int)AssessmentFieldIndex.ModifiedBy,
-                     (int)AssessmentFieldIndex.TestDate
+                     (int)AssessmentFieldIndex.fldAthlete,
+                     (int)AssessmentFieldIndex.fldBatch,
+                     (int)AssessmentFieldIndex.fldDateCreated,
+                     (int)AssessmentFieldIndex.fldDateModifiedUTC,
+                     (int)AssessmentFieldIndex.fldIsDraft,
+                     (int)AssessmentFieldIndex.fldModifiedBy,
+                     (int)AssessmentFieldIndex.fldTestDate
                   })
             };
       }
@@ -191,25 +191,25 @@ namespace FenlaNor.AMS.Metadata
             {
                new RecordForeignKey(
                   new RecordForeignKeyField(
-                     (int)AssessmentFieldIndex.TestTemplate,
+                     (int)AssessmentFieldIndex.fldTestTemplate,
                      "fldLayout",
                      testTemplateAllowedTypesInt),
                   "tblLayout"),
                new RecordForeignKey(
                   new RecordForeignKeyField(
-                     (int)AssessmentFieldIndex.Athlete,
+                     (int)AssessmentFieldIndex.fldAthlete,
                      "fldPerson",
                      athleteCreatorModifiedByAllowedTypesInt),
                   "tblPerson"),
                new RecordForeignKey(
                   new RecordForeignKeyField(
-                     (int)AssessmentFieldIndex.Creator,
+                     (int)AssessmentFieldIndex.fldCreator,
                      "fldPerson",
                      athleteCreatorModifiedByAllowedTypesInt),
                   "tblPerson"),
                new RecordForeignKey(
                   new RecordForeignKeyField(
-                     (int)AssessmentFieldIndex.ModifiedBy,
+                     (int)AssessmentFieldIndex.fldModifiedBy,
                      "fldPerson",
                      athleteCreatorModifiedByAllowedTypesInt),
                   "tblPerson")

@@ -60,14 +60,14 @@ namespace FenlaNor.AMS.Metadata
 
         public int AssetAccessId
         {
-            get { return _data.GetInt32((int) AssetAccessFieldIndex.AssetAccessId); }
-            set { _data.SetInt32((int)AssetAccessFieldIndex.AssetAccessId, value); }
+            get { return _data.GetInt32((int) AssetAccessFieldIndex.fldAssetAccess); }
+            set { _data.SetInt32((int)AssetAccessFieldIndex.fldAssetAccess, value); }
         }
 
         public int Asset
         {
-            get { return _data.GetInt32((int) AssetAccessFieldIndex.Asset); }
-            set { _data.SetInt32((int)AssetAccessFieldIndex.Asset, value); }
+            get { return _data.GetInt32((int) AssetAccessFieldIndex.fldAsset); }
+            set { _data.SetInt32((int)AssetAccessFieldIndex.fldAsset, value); }
         }
 
         /// <summary>
@@ -76,14 +76,14 @@ namespace FenlaNor.AMS.Metadata
         /// </summary>
         public int AssetRole
         {
-            get { return _data.GetInt32((int) AssetAccessFieldIndex.AssetRole); }
-            set { _data.SetInt32((int)AssetAccessFieldIndex.AssetRole, value); }
+            get { return _data.GetInt32((int) AssetAccessFieldIndex.fldAssetRole); }
+            set { _data.SetInt32((int)AssetAccessFieldIndex.fldAssetRole, value); }
         }
 
         public int AccessorRole
         {
-            get { return _data.GetInt32((int) AssetAccessFieldIndex.AccessorRole); }
-            set { _data.SetInt32((int)AssetAccessFieldIndex.AccessorRole, value); }
+            get { return _data.GetInt32((int) AssetAccessFieldIndex.fldAccessorRole); }
+            set { _data.SetInt32((int)AssetAccessFieldIndex.fldAccessorRole, value); }
         }
 
         #endregion

@@ -1,5 +1,6 @@
 using DalneTor.Metadata;
 using DalneTor.Utilities;
+using DalneTor.Core;
 
 namespace FenlaNor.AMS.Metadata
 {
@@ -47,10 +48,10 @@ namespace FenlaNor.AMS.Metadata
             // properties.
             return new[]
             {
-                new FieldInvariantMetadata("fldAssetAccess", (int)ColumnTypes.Int32),
-                new FieldInvariantMetadata("fldAsset", (int)ColumnTypes.Int32),
-                new FieldInvariantMetadata("fldAssetRole", (int)ColumnTypes.Int32),
-                new FieldInvariantMetadata("fldAccessorRole", (int)ColumnTypes.Int32)
+                new FieldInvariantMetadata("fldAssetAccess", FP.UnknownId),
+                new FieldInvariantMetadata("fldAsset", 0),
+                new FieldInvariantMetadata("fldAssetRole", FP.UnknownId),
+                new FieldInvariantMetadata("fldAccessorRole", FP.UnknownId)
             };
         }
 
@@ -72,8 +73,8 @@ namespace FenlaNor.AMS.Metadata
             int[] columnTypes = { -1 };
             return new []
             {
-                new RecordForeignKey(new RecordForeignKeyField((int)AssetAccessFieldIndex.AccessorRole, "fldRole", columnTypes), "tblRole"),
-                new RecordForeignKey(new RecordForeignKeyField((int)AssetAccessFieldIndex.AssetRole, "fldRole", columnTypes), "tblRole")
+                new RecordForeignKey(new RecordForeignKeyField((int)AssetAccessFieldIndex.fldAccessorRole, "fldRole", columnTypes), "tblRole"),
+                new RecordForeignKey(new RecordForeignKeyField((int)AssetAccessFieldIndex.fldAssetRole, "fldRole", columnTypes), "tblRole")
             };
         }
         #endregion

@@ -1,4 +1,5 @@
 using DalneTor.Metadata;
+using DalneTor.Core;
 
 namespace FenlaNor.AMS.Metadata
 {
@@ -40,8 +41,8 @@ namespace FenlaNor.AMS.Metadata
 		private static FieldInvariantMetadata[] GetFields()
 		{
 			return new FieldInvariantMetadata[] {
-				new FieldInvariantMetadata("fldType", SqlFieldType.Int32),
-				new FieldInvariantMetadata("fldNext", SqlFieldType.Int32)
+				new FieldInvariantMetadata("fldType", FP.UnknownId),
+				new FieldInvariantMetadata("fldNext", 0)
 			};
 		}
 

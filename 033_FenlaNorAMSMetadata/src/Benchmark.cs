@@ -40,8 +40,8 @@ namespace FenlaNor.AMS.Metadata
 
 	    public int BenchmarkId
 	    {
-		    get { return _data.GetInt32((int)BenchmarkFieldIndex.fldBenchmarkId); }
-		    set { _data.SetInt32((int)BenchmarkFieldIndex.fldBenchmarkId, value); }
+		    get { return _data.GetInt32((int)BenchmarkFieldIndex.fldBenchmark); }
+		    set { _data.SetInt32((int)BenchmarkFieldIndex.fldBenchmark, value); }
 	    }
 	
 	    public int BenchmarkSetId

@@ -138,7 +138,7 @@ namespace FenlaNor.AMS.Metadata
 			{
 			return new RecordIndex[]
 				{
-				new RecordIndex(new List<int>(new int[]{(int)BenchmarkFieldIndex.BenchmarkSet})),
+				new RecordIndex(new List<int>(new int[]{(int)BenchmarkFieldIndex.fldBenchmarkSet})),
 				};
 			}
 		
@@ -165,19 +165,19 @@ namespace FenlaNor.AMS.Metadata
 			return new RecordForeignKey[] 
 				{
 				new RecordForeignKey(
-					new RecordForeignKeyField((int)BenchmarkFieldIndex.BenchmarkSet, "fldBenchmarkSet"),
+					new RecordForeignKeyField((int)BenchmarkFieldIndex.fldBenchmarkSet, "fldBenchmarkSet"),
 					"tblBenchmarkSet"
 					),
 				new RecordForeignKey(
-					new RecordForeignKeyField((int)BenchmarkFieldIndex.Group, "fldGroup", defaultValues3),
+					new RecordForeignKeyField((int)BenchmarkFieldIndex.fldGroup, "fldGroup", defaultValues3),
 					"tblGroup"
 					),
 				new RecordForeignKey(
-					new RecordForeignKeyField((int)BenchmarkFieldIndex.Creator, "fldPerson"),
+					new RecordForeignKeyField((int)BenchmarkFieldIndex.fldCreator, "fldPerson"),
 					"tblPerson"
 					),
 				new RecordForeignKey(
-					new RecordForeignKeyField((int)BenchmarkFieldIndex.ModifiedBy, "fldPerson", defaultValues4),
+					new RecordForeignKeyField((int)BenchmarkFieldIndex.fldModifiedBy, "fldPerson", defaultValues4),
 					"tblPerson"
 					),
 				};

@@ -48,32 +48,32 @@ namespace FenlaNor.AMS.Metadata
 
 		public Int32 CodeTypeId
 		{
-			get { return _data.GetInt32((Int32)CodeTypeFieldIndex.CodeTypeId); }
-			set { _data.SetInt32((Int32)CodeTypeFieldIndex.CodeTypeId, value); }
+			get { return _data.GetInt32((Int32)CodeTypeFieldIndex.fldCodeType); }
+			set { _data.SetInt32((Int32)CodeTypeFieldIndex.fldCodeType, value); }
 		}
 
 		public String Description
 		{
-			get { return _data.GetString((Int32)CodeTypeFieldIndex.Description); }
-			set { _data.SetString((Int32)CodeTypeFieldIndex.Description, value); }
+			get { return _data.GetString((Int32)CodeTypeFieldIndex.fldDescription); }
+			set { _data.SetString((Int32)CodeTypeFieldIndex.fldDescription, value); }
 		}
 
 		public Boolean IsSystemOnly
 		{
-			get { return _data.GetBoolean((Int32)CodeTypeFieldIndex.IsSystemOnly); }
-			set { _data.SetBoolean((Int32)CodeTypeFieldIndex.IsSystemOnly, value); }
+			get { return _data.GetBoolean((Int32)CodeTypeFieldIndex.fldIsSystemOnly); }
+			set { _data.SetBoolean((Int32)CodeTypeFieldIndex.fldIsSystemOnly, value); }
 		}
 
 		public Boolean UseForCodeTypeDropDown
 		{
-			get { return _data.GetBoolean((Int32)CodeTypeFieldIndex.UseForCodeTypeDropDown); }
-			set { _data.SetBoolean((Int32)CodeTypeFieldIndex.UseForCodeTypeDropDown, value); }
+			get { return _data.GetBoolean((Int32)CodeTypeFieldIndex.fldUseForCodeTypeDropDown); }
+			set { _data.SetBoolean((Int32)CodeTypeFieldIndex.fldUseForCodeTypeDropDown, value); }
 		}
 
 		public Int32 SortOrder
 		{
-			get { return _data.GetInt32((Int32)CodeTypeFieldIndex.SortOrder); }
-			set { _data.SetInt32((Int32)CodeTypeFieldIndex.SortOrder, value); }
+			get { return _data.GetInt32((Int32)CodeTypeFieldIndex.fldSortOrder); }
+			set { _data.SetInt32((Int32)CodeTypeFieldIndex.fldSortOrder, value); }
 		}
 
 		/// <summary>
@@ -82,20 +82,20 @@ namespace FenlaNor.AMS.Metadata
 		/// </summary>
 		public FPValueType ValueType
 		{
-			get { return (FPValueType)_data.GetInt32((Int32)CodeTypeFieldIndex.ValueType); }
-			set { _data.SetInt32((Int32)CodeTypeFieldIndex.ValueType, (Int32)value); }
+			get { return (FPValueType)_data.GetInt32((Int32)CodeTypeFieldIndex.fldValueType); }
+			set { _data.SetInt32((Int32)CodeTypeFieldIndex.fldValueType, (Int32)value); }
 		}
 
 		public Boolean IsActive
 		{
-			get { return _data.GetBoolean((Int32)CodeTypeFieldIndex.IsActive); }
-			set { _data.SetBoolean((Int32)CodeTypeFieldIndex.IsActive, value); }
+			get { return _data.GetBoolean((Int32)CodeTypeFieldIndex.fldIsActive); }
+			set { _data.SetBoolean((Int32)CodeTypeFieldIndex.fldIsActive, value); }
 		}
 
 		public Boolean HasColors
 		{
-			get { return _data.GetBoolean((Int32)CodeTypeFieldIndex.HasColors); }
-			set { _data.SetBoolean((Int32)CodeTypeFieldIndex.HasColors, value); }
+			get { return _data.GetBoolean((Int32)CodeTypeFieldIndex.fldHasColors); }
+			set { _data.SetBoolean((Int32)CodeTypeFieldIndex.fldHasColors, value); }
 		}
 	}
 }

@@ -39,32 +39,32 @@ namespace FenlaNor.AMS.Metadata
 
         public int ConsultationId
         {
-            get { return _data.GetInt32((int)ConsultationFieldField.ConsultationId); }
-            set { _data.SetInt32((int)ConsultationFieldField.ConsultationId, value); }
+            get { return _data.GetInt32((int)ConsultationFieldFieldIndex.fldConsultationId); }
+            set { _data.SetInt32((int)ConsultationFieldFieldIndex.fldConsultationId, value); }
         }
 
         public int LayoutFieldId
         {
-            get { return _data.GetInt32((int)ConsultationFieldField.LayoutFieldId); }
-            set { _data.SetInt32((int)ConsultationFieldField.LayoutFieldId, value); }
+            get { return _data.GetInt32((int)ConsultationFieldFieldIndex.fldLayoutFieldId); }
+            set { _data.SetInt32((int)ConsultationFieldFieldIndex.fldLayoutFieldId, value); }
         }
 
         public string StringValue
         {
-            get { return _data.GetString((int)ConsultationFieldField.StringValue); }
-            set { _data.SetString((int)ConsultationFieldField.StringValue, value); }
+            get { return _data.GetString((int)ConsultationFieldFieldIndex.fldStringValue); }
+            set { _data.SetString((int)ConsultationFieldFieldIndex.fldStringValue, value); }
         }
 
         public int IntegerValue
         {
-            get { return _data.GetInt32((int)ConsultationFieldField.IntegerValue); }
-            set { _data.SetInt32((int)ConsultationFieldField.IntegerValue, value); }
+            get { return _data.GetInt32((int)ConsultationFieldFieldIndex.fldIntegerValue); }
+            set { _data.SetInt32((int)ConsultationFieldFieldIndex.fldIntegerValue, value); }
         }
 
         public double FloatValue
         {
-            get { return _data.GetDouble((int)ConsultationFieldField.FloatValue); }
-            set { _data.SetDouble((int)ConsultationFieldField.FloatValue, value); }
+            get { return _data.GetDouble((int)ConsultationFieldFieldIndex.fldFloatValue); }
+            set { _data.SetDouble((int)ConsultationFieldFieldIndex.fldFloatValue, value); }
         }
 
         /// <summary>
@@ -124,7 +124,7 @@ namespace FenlaNor.AMS.Metadata
         {
             return new[]
             {
-                new FieldInvariantMetadata("fldConsultationId", (int)ConsultationFieldField.ConsultationId),
+                new FieldInvariantMetadata("fldConsultationId", (int)ConsultationFieldFieldIndex.fldConsultationId),
                 new FieldInvariantMetadata("fldLayoutFieldId", 28),
                 new FieldInvariantMetadata("fldStringValue", "", 0),
                 new FieldInvariantMetadata("fldIntegerValue", 28),
@@ -137,7 +137,7 @@ namespace FenlaNor.AMS.Metadata
         /// </summary>
         private static RecordPrimaryKey GetPrimaryKey()
         {
-            return new RecordPrimaryKey((int)ConsultationFieldField.StringValue);
+            return new RecordPrimaryKey((int)ConsultationFieldFieldIndex.fldStringValue);
         }
 
         private static RecordIndex[] GetIndexes()
@@ -154,7 +154,7 @@ namespace FenlaNor.AMS.Metadata
             return new[]
             {
                 new RecordForeignKey(
-                    new RecordForeignKeyField((int)ConsultationFieldField.ConsultationId, "fldConsultation"),
+                    new RecordForeignKeyField((int)ConsultationFieldFieldIndex.fldConsultationId, "fldConsultation"),
                     "tblConsultation"
                     ),
             };

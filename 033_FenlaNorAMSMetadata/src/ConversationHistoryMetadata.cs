@@ -44,18 +44,18 @@ namespace FenlaNor.AMS.Metadata
 		{
 			return new FieldInvariantMetadata[]
 			{
-				new FieldInvariantMetadata("fldConversationHistoryId" , FieldType.Integer),
-				new FieldInvariantMetadata("fldConversationId" , FieldType.Integer),
-				new FieldInvariantMetadata("fldEntityType" , FieldType.Integer),
-				new FieldInvariantMetadata("fldEntityId" , FieldType.Integer),
-				new FieldInvariantMetadata("fldCreator" , FieldType.Integer),
-				new FieldInvariantMetadata("fldModifiedBy" , FieldType.Integer),
+				new FieldInvariantMetadata("fldConversationHistoryId", 0),
+				new FieldInvariantMetadata("fldConversationId", 0),
+				new FieldInvariantMetadata("fldEntityType", 0),
+				new FieldInvariantMetadata("fldEntityId", 0),
+				new FieldInvariantMetadata("fldCreator", 0),
+				new FieldInvariantMetadata("fldModifiedBy", 0),
 				new FieldInvariantMetadata("fldDateCreatedUtc" , FP.UnknownDate),
 				new FieldInvariantMetadata("fldDateModifiedUtc" , FP.UnknownDate),
 				new FieldInvariantMetadata("fldText" , "" , 0),
-				new FieldInvariantMetadata("fldRegion" , FieldType.Integer),
+				new FieldInvariantMetadata("fldRegion", 0),
 				new FieldInvariantMetadata("fldDateLastUpdatedUtc" , FP.UnknownDate),
-				new FieldInvariantMetadata("fldLastUpdatedById" , FieldType.Integer),
+				new FieldInvariantMetadata("fldLastUpdatedById", 0),
 			};
 		}
 		private static RecordPrimaryKey GetPrimaryKey()

@@ -103,8 +103,8 @@ namespace FenlaNor.AMS.Metadata
                 new RecordIndex(
                     new int[]
                     {
-                        (int)ConversationFieldIndex.EntityId,
-                        (int)ConversationFieldIndex.SubEntityId
+                        (int)ConversationFieldIndex.fldEntityId,
+                        (int)ConversationFieldIndex.fldSubEntityId
                     })
             };
         }
@@ -116,12 +116,12 @@ namespace FenlaNor.AMS.Metadata
             {
                 new RecordForeignKey(
                     new RecordForeignKeyField(
-                        (int)ConversationFieldIndex.Creator,
+                        (int)ConversationFieldIndex.fldCreator,
                         "fldPerson"),
                     "tblPerson"),
                 new RecordForeignKey(
                     new RecordForeignKeyField(
-                        (int)ConversationFieldIndex.ModifiedBy,
+                        (int)ConversationFieldIndex.fldModifiedBy,
                         "fldPerson",
                         new int[] { 28 }),
                     "tblPerson"),

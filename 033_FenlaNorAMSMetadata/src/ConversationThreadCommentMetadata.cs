@@ -41,21 +41,21 @@ namespace FenlaNor.AMS.Metadata {
 		/// </summary>
 		private static FieldInvariantMetadata[] GetFields() {
 			return new FieldInvariantMetadata[] {
-				new FieldInvariantMetadata(Name: "fldId", DefaultDbType: System.Data.SqlDbType.Int),
+				new FieldInvariantMetadata("fldId", FP.UnknownId),
 			
-				new FieldInvariantMetadata(Name: "fldParentThreadId", DefaultDbType: System.Data.SqlDbType.Int),
+				new FieldInvariantMetadata("fldParentThreadId", 0),
 			
-				new FieldInvariantMetadata(Name: "fldParentCommentId", DefaultDbType: System.Data.SqlDbType.Int),
+				new FieldInvariantMetadata("fldParentCommentId", 0),
 			
-				new FieldInvariantMetadata(Name: "fldText", DefaultDbType: System.Data.SqlDbType.NVarChar, AnsiText: false, PropertyName: ""),
+				new FieldInvariantMetadata("fldText", "", 0),
 			
-				new FieldInvariantMetadata(Name: "fldCreator", DefaultDbType: System.Data.SqlDbType.Int),
+				new FieldInvariantMetadata("fldCreator", FP.UnknownId),
 			
-				new FieldInvariantMetadata(Name: "fldModifiedBy", DefaultDbType: System.Data.SqlDbType.Int),
+				new FieldInvariantMetadata("fldModifiedBy", FP.UnknownId),
 			
-				new FieldInvariantMetadata(Name: "fldDateCreatedUtc", DefaultDbType: System.Data.SqlDbType.DateTime, Nullable: false, PropertyName: "", DefaultValue: FP.UnknownDate),
+				new FieldInvariantMetadata("fldDateCreatedUtc", FP.UnknownDate),
 			
-				new FieldInvariantMetadata(Name: "fldDateModifiedUtc", DefaultDbType: System.Data.SqlDbType.DateTime, Nullable: false, PropertyName: "", DefaultValue: FP.UnknownDate),
+				new FieldInvariantMetadata("fldDateModifiedUtc", FP.UnknownDate),
 			};
 		}
 		

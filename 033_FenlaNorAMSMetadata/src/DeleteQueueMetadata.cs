@@ -26,10 +26,10 @@ namespace FenlaNor.AMS.Metadata
 			// reordering this array breaks those properties.
 			return new FieldInvariantMetadata[]
 				{
-					new FieldInvariantMetadata( "fldDeleteQueueId", ( Int32 ) DataType.Int32 ),
-					new FieldInvariantMetadata( "fldTable", "", ( Int32 ) DataType.AnsiString ),
-					new FieldInvariantMetadata( "fldPKFieldList", "", ( Int32 ) DataType.AnsiString ),
-					new FieldInvariantMetadata( "fldRoleMembershipId", ( Int32 ) DataType.Int32 ),
+					new FieldInvariantMetadata("fldDeleteQueueId", FP.UnknownId),
+					new FieldInvariantMetadata("fldTable", "", 0),
+					new FieldInvariantMetadata("fldPKFieldList", "", 0),
+					new FieldInvariantMetadata("fldRoleMembershipId", 0),
 					new FieldInvariantMetadata( "fldDateCreatedUTC", FP.UnknownDate )
 				};
 		}

@@ -27,8 +27,8 @@ namespace FenlaNor.AMS.Metadata
             // 3. Favourite's properties rely on these positions.
             return new FieldInvariantMetadata[4]
             {
-                new FieldInvariantMetadata("fldFavourite", RecordDataType.Int32), new FieldInvariantMetadata("fldPerson", RecordDataType.Int32),
-                new FieldInvariantMetadata("fldType", RecordDataType.Int32), new FieldInvariantMetadata("fldId", RecordDataType.Int32)
+                new FieldInvariantMetadata("fldFavourite", FP.UnknownId), new FieldInvariantMetadata("fldPerson", FP.UnknownId),
+                new FieldInvariantMetadata("fldType", 0), new FieldInvariantMetadata("fldId", 0)
             };
         }
 

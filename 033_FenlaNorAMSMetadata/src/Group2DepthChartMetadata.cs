@@ -1,3 +1,4 @@
+using DalneTor.Core;
 namespace FenlaNor.AMS.Metadata
 {
 	// ReSharper disable RedundantStringFormatCall
@@ -37,7 +38,7 @@ namespace FenlaNor.AMS.Metadata
 		{
 			return new[]
 			{
-				new FieldInvariantMetadata("fldGroup", FieldFlags.None),
+				new FieldInvariantMetadata("fldGroup", FP.UnknownId),
 				new FieldInvariantMetadata("fldDepthChart", (FieldFlags)28)
 			};
 		}

@@ -1,5 +1,6 @@
 using DalneTor.Metadata;
 using System;
+using DalneTor.Core;
 
 namespace FenlaNor.AMS.Metadata {
 	/// <summary>
@@ -36,8 +37,8 @@ namespace FenlaNor.AMS.Metadata {
 		}
 		private static FieldInvariantMetadata[] GetFields() {
 			return new FieldInvariantMetadata[] {
-				new FieldInvariantMetadata("fldGroupId", FieldType.Int32),
-				new FieldInvariantMetadata("fldDescendantId", FieldType.Int32),
+				new FieldInvariantMetadata("fldGroupId", FP.UnknownId),
+				new FieldInvariantMetadata("fldDescendantId", FP.UnknownId),
 			};
 		}
 		private static RecordPrimaryKey GetPrimaryKey() {

@@ -60,12 +60,12 @@ public sealed class HealthDataPoint
   {
     get
     {
-      return _data.GetInt32((int)HealthDataPointFieldIndex.HealthDataPointId);
+      return _data.GetInt32((int)HealthDataPointFieldIndex.fldHealthDataPointId);
     }
 
     set 
     {
-      _data.SetInt32((int)HealthDataPointFieldIndex.HealthDataPointId, value);
+      _data.SetInt32((int)HealthDataPointFieldIndex.fldHealthDataPointId, value);
     }
   }
 
@@ -73,12 +73,12 @@ public sealed class HealthDataPoint
   {
     get
     {
-      return _data.GetDateTime((int)HealthDataPointFieldIndex.StartDate);
+      return _data.GetDateTime((int)HealthDataPointFieldIndex.fldStartDate);
     }
 
     set 
     {
-      _data.SetDateTime((int)HealthDataPointFieldIndex.StartDate, value);
+      _data.SetDateTime((int)HealthDataPointFieldIndex.fldStartDate, value);
     }
   }
 
@@ -86,12 +86,12 @@ public sealed class HealthDataPoint
   {
     get
     {
-      return _data.GetDateTime((int)HealthDataPointFieldIndex.EndDate);
+      return _data.GetDateTime((int)HealthDataPointFieldIndex.fldEndDate);
     }
 
     set 
     {
-      _data.SetDateTime((int)HealthDataPointFieldIndex.EndDate, value);
+      _data.SetDateTime((int)HealthDataPointFieldIndex.fldEndDate, value);
     }
   }
 
@@ -99,12 +99,12 @@ public sealed class HealthDataPoint
   {
     get
     {
-      return _data.GetString((int)HealthDataPointFieldIndex.Source);
+      return _data.GetString((int)HealthDataPointFieldIndex.fldSource);
     }
 
     set 
     {
-      _data.SetString((int)HealthDataPointFieldIndex.Source, value);
+      _data.SetString((int)HealthDataPointFieldIndex.fldSource, value);
     }
   }
 
@@ -116,12 +116,12 @@ public sealed class HealthDataPoint
   {
     get
     {
-      return (QuantityType)_data.GetInt32((int)HealthDataPointFieldIndex.DataType);
+      return (QuantityType)_data.GetInt32((int)HealthDataPointFieldIndex.fldDataType);
     }
 
     set 
     {
-      _data.SetInt32((int)HealthDataPointFieldIndex.DataType, (int)value);
+      _data.SetInt32((int)HealthDataPointFieldIndex.fldDataType, (int)value);
     }
   }
 
@@ -129,12 +129,12 @@ public sealed class HealthDataPoint
   {
     get
     {
-      return _data.GetInt32((int)HealthDataPointFieldIndex.PersonId);
+      return _data.GetInt32((int)HealthDataPointFieldIndex.fldPersonId);
     }
 
     set 
     {
-      _data.SetInt32((int)HealthDataPointFieldIndex.PersonId, value);
+      _data.SetInt32((int)HealthDataPointFieldIndex.fldPersonId, value);
     }
   }
 
@@ -142,12 +142,12 @@ public sealed class HealthDataPoint
   {
     get
     {
-      return _data.GetDateTime((int)HealthDataPointFieldIndex.DateCreatedAMSUtc);
+      return _data.GetDateTime((int)HealthDataPointFieldIndex.fldDateCreatedAMSUtc);
     }
 
     set 
     {
-      _data.SetDateTime((int)HealthDataPointFieldIndex.DateCreatedAMSUtc, value);
+      _data.SetDateTime((int)HealthDataPointFieldIndex.fldDateCreatedAMSUtc, value);
     }
   }
 
@@ -158,12 +158,12 @@ public sealed class HealthDataPoint
   {
     get
     {
-      return _data.GetInt32((int)HealthDataPointFieldIndex.AssessmentId);
+      return _data.GetInt32((int)HealthDataPointFieldIndex.fldAssessmentId);
     }
 
     set 
     {
-      _data.SetInt32((int)HealthDataPointFieldIndex.AssessmentId, value);
+      _data.SetInt32((int)HealthDataPointFieldIndex.fldAssessmentId, value);
     }
   }
 
@@ -171,12 +171,12 @@ public sealed class HealthDataPoint
   {
     get
     {
-      return _data.GetString((int)HealthDataPointFieldIndex.SourceRevision);
+      return _data.GetString((int)HealthDataPointFieldIndex.fldSourceRevision);
     }
 
     set 
     {
-      _data.SetString((int)HealthDataPointFieldIndex.SourceRevision, value);
+      _data.SetString((int)HealthDataPointFieldIndex.fldSourceRevision, value);
     }
   }
 
@@ -184,12 +184,12 @@ public sealed class HealthDataPoint
   {
     get
     {
-      return _data.GetString((int)HealthDataPointFieldIndex.Uuid);
+      return _data.GetString((int)HealthDataPointFieldIndex.fldUuid);
     }
 
     set 
     {
-      _data.SetString((int)HealthDataPointFieldIndex.Uuid, value);
+      _data.SetString((int)HealthDataPointFieldIndex.fldUuid, value);
     }
   }
 
@@ -197,12 +197,12 @@ public sealed class HealthDataPoint
   {
     get
     {
-      return _data.GetString((int)HealthDataPointFieldIndex.DeviceName);
+      return _data.GetString((int)HealthDataPointFieldIndex.fldDeviceName);
     }
 
     set 
     {
-      _data.SetString((int)HealthDataPointFieldIndex.DeviceName, value);
+      _data.SetString((int)HealthDataPointFieldIndex.fldDeviceName, value);
     }
   }
   #endregion

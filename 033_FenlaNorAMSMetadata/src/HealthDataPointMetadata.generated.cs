@@ -48,14 +48,14 @@ public static class HealthDataPointMetadata
   {
     return new FieldInvariantMetadata[]
     {
-      new FieldInvariantMetadata("fldHealthDataPointId", FieldDataType.Integer),
+      new FieldInvariantMetadata("fldHealthDataPointId", 0),
       new FieldInvariantMetadata("fldStartDate", FP.UnknownDate),
       new FieldInvariantMetadata("fldEndDate", FP.UnknownDate),
       new FieldInvariantMetadata("fldSource", "", 50),
-      new FieldInvariantMetadata("fldDataType", FieldDataType.Integer),
-      new FieldInvariantMetadata("fldPersonId", FieldDataType.Integer),
+      new FieldInvariantMetadata("fldDataType", 0),
+      new FieldInvariantMetadata("fldPersonId", FP.UnknownId),
       new FieldInvariantMetadata("fldDateCreatedAMSUtc", FP.UnknownDate),
-      new FieldInvariantMetadata("fldAssessmentId", FieldDataType.Integer),
+      new FieldInvariantMetadata("fldAssessmentId", FP.UnknownId),
       new FieldInvariantMetadata("fldSourceRevision", "", 50),
       new FieldInvariantMetadata("fldUuid", "", 36),
       new FieldInvariantMetadata("fldDeviceName", "", 50),
@@ -65,7 +65,7 @@ public static class HealthDataPointMetadata
   static RecordPrimaryKey GetPrimaryKey()
   {
     // The primary key is StartDate alone, not HealthDataPointId.
-    return new RecordPrimaryKey((int)HealthDataPointFieldIndex.StartDate);
+    return new RecordPrimaryKey((int)HealthDataPointFieldIndex.fldStartDate);
   }
 
   static RecordIndex[] GetIndexes()
@@ -75,16 +75,16 @@ public static class HealthDataPointMetadata
     return new RecordIndex[]
     {
       new RecordIndex(new int[] {
-        (int)HealthDataPointFieldIndex.PersonId, 
-        (int)HealthDataPointFieldIndex.DataType }),
+        (int)HealthDataPointFieldIndex.fldPersonId, 
+        (int)HealthDataPointFieldIndex.fldDataType }),
 
       new RecordIndex(new int[] {
-        (int)HealthDataPointFieldIndex.PersonId, 
-        (int)HealthDataPointFieldIndex.DataType, 
-        (int)HealthDataPointFieldIndex.StartDate }),
+        (int)HealthDataPointFieldIndex.fldPersonId, 
+        (int)HealthDataPointFieldIndex.fldDataType, 
+        (int)HealthDataPointFieldIndex.fldStartDate }),
 
       new RecordIndex(new int[] {
-        (int)HealthDataPointFieldIndex.AssessmentId }),
+        (int)HealthDataPointFieldIndex.fldAssessmentId }),
     };
   }
 
@@ -96,7 +96,7 @@ public static class HealthDataPointMetadata
     {
       new RecordForeignKey(
         new RecordForeignKeyField(
-          (int)HealthDataPointFieldIndex.PersonId,
+          (int)HealthDataPointFieldIndex.fldPersonId,
           "fldPerson",
           referencedFields),
 
@@ -104,7 +104,7 @@ public static class HealthDataPointMetadata
 
       new RecordForeignKey(
         new RecordForeignKeyField(
-          (int)HealthDataPointFieldIndex.AssessmentId,
+          (int)HealthDataPointFieldIndex.fldAssessmentId,
           "fldTest",
           referencedFields),
 

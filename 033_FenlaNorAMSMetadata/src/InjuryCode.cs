@@ -44,68 +44,68 @@ namespace FenlaNor.AMS.Metadata {
         
         public int InjuryCodeId
         {
-            get { return _data.GetInt32((int)InjuryCodeFieldIndex.InjuryCodeId); }
-            set { _data.SetInt32((int)InjuryCodeFieldIndex.InjuryCodeId, value); }
+            get { return _data.GetInt32((int)InjuryCodeFieldIndex.fldInjuryCode); }
+            set { _data.SetInt32((int)InjuryCodeFieldIndex.fldInjuryCode, value); }
         }
         
         public String Name
         {
-            get { return _data.GetString((int)InjuryCodeFieldIndex.Name); }
-            set { _data.SetString((int)InjuryCodeFieldIndex.Name, value); }
+            get { return _data.GetString((int)InjuryCodeFieldIndex.fldName); }
+            set { _data.SetString((int)InjuryCodeFieldIndex.fldName, value); }
         }
         
         public String Abbreviation
         {
-            get { return _data.GetString((int)InjuryCodeFieldIndex.Abbreviation); }
-            set { _data.SetString((int)InjuryCodeFieldIndex.Abbreviation, value); }
+            get { return _data.GetString((int)InjuryCodeFieldIndex.fldAbbreviation); }
+            set { _data.SetString((int)InjuryCodeFieldIndex.fldAbbreviation, value); }
         }
         
         public int Category1
         {
-            get { return _data.GetInt32((int)InjuryCodeFieldIndex.Category1); }
-            set { _data.SetInt32((int)InjuryCodeFieldIndex.Category1, value); }
+            get { return _data.GetInt32((int)InjuryCodeFieldIndex.fldCategory1); }
+            set { _data.SetInt32((int)InjuryCodeFieldIndex.fldCategory1, value); }
         }
         
         public int Category2
         {
-            get { return _data.GetInt32((int)InjuryCodeFieldIndex.Category2); }
-            set { _data.SetInt32((int)InjuryCodeFieldIndex.Category2, value); }
+            get { return _data.GetInt32((int)InjuryCodeFieldIndex.fldCategory2); }
+            set { _data.SetInt32((int)InjuryCodeFieldIndex.fldCategory2, value); }
         }
         
         public int Category3
         {
-            get { return _data.GetInt32((int)InjuryCodeFieldIndex.Category3); }
-            set { _data.SetInt32((int)InjuryCodeFieldIndex.Category3, value); }
+            get { return _data.GetInt32((int)InjuryCodeFieldIndex.fldCategory3); }
+            set { _data.SetInt32((int)InjuryCodeFieldIndex.fldCategory3, value); }
         }
         
         public bool IsMusculoSkeletal
         {
-            get { return _data.GetBoolean((int)InjuryCodeFieldIndex.IsMusculoSkeletal); }
-            set { _data.SetBoolean((int)InjuryCodeFieldIndex.IsMusculoSkeletal, value); }
+            get { return _data.GetBoolean((int)InjuryCodeFieldIndex.fldIsMusculoSkeletal); }
+            set { _data.SetBoolean((int)InjuryCodeFieldIndex.fldIsMusculoSkeletal, value); }
         }
         
         public bool IsMedicalPhysio
         {
-            get { return _data.GetBoolean((int)InjuryCodeFieldIndex.IsMedicalPhysio); }
-            set { _data.SetBoolean((int)InjuryCodeFieldIndex.IsMedicalPhysio, value); }
+            get { return _data.GetBoolean((int)InjuryCodeFieldIndex.fldIsMedicalPhysio); }
+            set { _data.SetBoolean((int)InjuryCodeFieldIndex.fldIsMedicalPhysio, value); }
         }
         
         public bool IsPsychological
         {
-            get { return _data.GetBoolean((int)InjuryCodeFieldIndex.IsPsychological); }
-            set { _data.SetBoolean((int)InjuryCodeFieldIndex.IsPsychological, value); }
+            get { return _data.GetBoolean((int)InjuryCodeFieldIndex.fldIsPsychological); }
+            set { _data.SetBoolean((int)InjuryCodeFieldIndex.fldIsPsychological, value); }
         }
         
         public int MedicalAlertLevel
         {
-            get { return _data.GetInt32((int)InjuryCodeFieldIndex.MedicalAlertLevel); }
-            set { _data.SetInt32((int)InjuryCodeFieldIndex.MedicalAlertLevel, value); }
+            get { return _data.GetInt32((int)InjuryCodeFieldIndex.fldMedicalAlertlevel); }
+            set { _data.SetInt32((int)InjuryCodeFieldIndex.fldMedicalAlertlevel, value); }
         }
 
         public int SortOrder
         {
-            get { return _data.GetInt32((int)InjuryCodeFieldIndex.SortOrder); }
-            set { _data.SetInt32((int)InjuryCodeFieldIndex.SortOrder, value); }
+            get { return _data.GetInt32((int)InjuryCodeFieldIndex.fldSortOrder); }
+            set { _data.SetInt32((int)InjuryCodeFieldIndex.fldSortOrder, value); }
         }
 
         /// <summary>
@@ -118,14 +118,14 @@ namespace FenlaNor.AMS.Metadata {
 
         public bool IsFavourite
         {
-            get { return _data.GetBoolean((int)InjuryCodeFieldIndex.IsFavourite); }
-            set { _data.SetBoolean((int)InjuryCodeFieldIndex.IsFavourite, value); }
+            get { return _data.GetBoolean((int)InjuryCodeFieldIndex.fldIsFavourite); }
+            set { _data.SetBoolean((int)InjuryCodeFieldIndex.fldIsFavourite, value); }
         }
 
         public bool IsActive
         {
-            get { return _data.GetBoolean((int)InjuryCodeFieldIndex.IsActive); }
-            set { _data.SetBoolean((int)InjuryCodeFieldIndex.IsActive, value); }
+            get { return _data.GetBoolean((int)InjuryCodeFieldIndex.fldIsActive); }
+            set { _data.SetBoolean((int)InjuryCodeFieldIndex.fldIsActive, value); }
         }
 
         /// <summary>

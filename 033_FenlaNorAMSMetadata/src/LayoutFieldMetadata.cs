@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using DalneTor.Metadata;
 using DalneTor.Utilities;
 using FenlaNor.AMS.Core;
+using DalneTor.Core;
 
 namespace FenlaNor.AMS.Metadata
 {
@@ -56,25 +57,25 @@ namespace FenlaNor.AMS.Metadata
 		private static FieldInvariantMetadata[] GetFields()
 		{
 			return new FieldInvariantMetadata[] {
-				new FieldInvariantMetadata(@"fldLayoutId", FieldType.Integer),
-				new FieldInvariantMetadata(@"fldId", FieldType.Integer),
-				new FieldInvariantMetadata(@"fldControlType", FieldType.Integer),
-				new FieldInvariantMetadata(@"fldTop", FieldType.Integer),
-				new FieldInvariantMetadata(@"fldLeft", FieldType.Integer),
-				new FieldInvariantMetadata(@"fldHeight", FieldType.Integer),
-				new FieldInvariantMetadata(@"fldWidth", FieldType.Integer),
+				new FieldInvariantMetadata(@"fldLayoutId", FP.UnknownId),
+				new FieldInvariantMetadata(@"fldId", FP.UnknownId),
+				new FieldInvariantMetadata(@"fldControlType", 0),
+				new FieldInvariantMetadata(@"fldTop", 0),
+				new FieldInvariantMetadata(@"fldLeft", 0),
+				new FieldInvariantMetadata(@"fldHeight", 0),
+				new FieldInvariantMetadata(@"fldWidth", 0),
 				new FieldInvariantMetadata(@"fldBackColor", 16777215),
 				new FieldInvariantMetadata(@"fldForeColor", -16777216),
 				new FieldInvariantMetadata(@"fldDefaultStringValue", @"", 0),
 				new FieldInvariantMetadata(@"fldName", @"", 50),
-				new FieldInvariantMetadata(@"fldValueType", FieldType.Integer),
-				new FieldInvariantMetadata(@"fldEntityType", FieldType.Integer),
-				new FieldInvariantMetadata(@"fldEntityId", FieldType.Integer),
-				new FieldInvariantMetadata(@"fldDefaultEntityValue", FieldType.Integer),
+				new FieldInvariantMetadata(@"fldValueType", 0),
+				new FieldInvariantMetadata(@"fldEntityType", 0),
+				new FieldInvariantMetadata(@"fldEntityId", FP.UnknownId),
+				new FieldInvariantMetadata(@"fldDefaultEntityValue", 0),
 				new FieldInvariantMetadata(@"fldComparable", false),
 				new FieldInvariantMetadata(@"fldRequired", false),
-				new FieldInvariantMetadata(@"fldHorizontalAlign", FieldType.Short),
-				new FieldInvariantMetadata(@"fldRadioListOrientation", FieldType.Short),
+				new FieldInvariantMetadata(@"fldHorizontalAlign", (short)0),
+				new FieldInvariantMetadata(@"fldRadioListOrientation", (short)0),
 				new FieldInvariantMetadata(@"fldFontBold", false),
 				new FieldInvariantMetadata(@"fldFontSize", 8d),
 				new FieldInvariantMetadata(@"fldFormatString", @"", 20),
@@ -89,21 +90,21 @@ namespace FenlaNor.AMS.Metadata
 				new FieldInvariantMetadata(@"fldBorderWidthTop", 0),
 				new FieldInvariantMetadata(@"fldBorderWidthLeft", 0),
 				new FieldInvariantMetadata(@"fldBorderWidthRight", 0),
-				new FieldInvariantMetadata(@"fldMedicalFieldType", FieldType.Integer),
-				new FieldInvariantMetadata(@"fldMedicalFieldType2", FieldType.Integer),
+				new FieldInvariantMetadata(@"fldMedicalFieldType", 0),
+				new FieldInvariantMetadata(@"fldMedicalFieldType2", 0),
 				new FieldInvariantMetadata(@"fldFontFamily", @"", 20),
 				new FieldInvariantMetadata(@"fldBorderColor", -16777216),
 				new FieldInvariantMetadata(@"fldDefaultBooleanValue", false),
-				new FieldInvariantMetadata(@"fldTabPosition", FieldType.Integer),
-				new FieldInvariantMetadata(@"fldLatestDefaultType", FieldType.Integer),
+				new FieldInvariantMetadata(@"fldTabPosition", 0),
+				new FieldInvariantMetadata(@"fldLatestDefaultType", 0),
 				new FieldInvariantMetadata(@"fldMaximumLength", 0),
 				new FieldInvariantMetadata(@"fldLinkValue", @"", 100),
 				new FieldInvariantMetadata(@"fldMinValue", -1E+09),
 				new FieldInvariantMetadata(@"fldMaxValue", 1E+09),
 				new FieldInvariantMetadata(@"fldVisibleExpression", @"1", 0),
 				new FieldInvariantMetadata(@"fldIsLocked", false),
-				new FieldInvariantMetadata(@"fldValidationType", FieldType.Integer),
-				new FieldInvariantMetadata(@"fldBenchmarkSet", FieldType.Integer),
+				new FieldInvariantMetadata(@"fldValidationType", 0),
+				new FieldInvariantMetadata(@"fldBenchmarkSet", FP.UnknownId),
 				new FieldInvariantMetadata(@"fldToolTipString", @"", 0),
 				new FieldInvariantMetadata(@"fldPlaceholderText", @"", 0),
 				new FieldInvariantMetadata(@"fldDisplayMode", 0),
@@ -126,7 +127,7 @@ namespace FenlaNor.AMS.Metadata
 				new FieldInvariantMetadata(@"fldIncludeInAssessmentGroup", false),
 				new FieldInvariantMetadata(@"fldLinkSource", @"", 0),
 				new FieldInvariantMetadata(@"fldCurrentGroupMembersOnly", false),
-				new FieldInvariantMetadata(@"fldDateTimeEntryStyle", FieldType.Short),
+				new FieldInvariantMetadata(@"fldDateTimeEntryStyle", (short)0),
 				new FieldInvariantMetadata(@"fldStepValue", 0d),
 				new FieldInvariantMetadata(@"fldAspect", 2),
 				new FieldInvariantMetadata(@"fldZIndex", 0),
@@ -134,7 +135,7 @@ namespace FenlaNor.AMS.Metadata
 				new FieldInvariantMetadata(@"fldPlaceholderFormula", @"", 0),
 				new FieldInvariantMetadata(@"fldGroupingTitle", @"", 0),
 				new FieldInvariantMetadata(@"fldUsageFlags", 0),
-				new FieldInvariantMetadata(@"fldTextMode", FieldType.Integer),
+				new FieldInvariantMetadata(@"fldTextMode", 0),
 				new FieldInvariantMetadata(@"fldLinkParamsString", @"", 0),
 			};
 		}
@@ -159,12 +160,12 @@ namespace FenlaNor.AMS.Metadata
 			// EntityId is linked to four different tables. Each link carries a condition on
 			// fldEntityType, so the table a given row points at depends on its entity type.
 			return new RecordForeignKey[] {
-				new RecordForeignKey(new RecordForeignKeyField((int)LayoutFieldFieldIndex.LayoutId, @"fldLayout"), @"tblLayout"),
-				new RecordForeignKey(new RecordForeignKeyField((int)LayoutFieldFieldIndex.EntityId, @"fldCodeType", intType), @"tblCodeType", @"fldEntityType=" + (int)EntityType.PhysicalSimpleCodeSet, "", true),
-				new RecordForeignKey(new RecordForeignKeyField((int)LayoutFieldFieldIndex.EntityId, @"fldInjuryCode", intType), @"tblInjuryCode", @"fldEntityType=" + (int)EntityType.PhysicalInjuryCode, "", true),
-				new RecordForeignKey(new RecordForeignKeyField((int)LayoutFieldFieldIndex.EntityId, @"fldRegion", intType), @"tblRegion", @"fldEntityType=" + (int)EntityType.PhysicalRegion, "", true),
-				new RecordForeignKey(new RecordForeignKeyField((int)LayoutFieldFieldIndex.EntityId, @"fldTournament", intType), @"tblTournament", @"fldEntityType=" + (int)EntityType.PhysicalTournament, "", true),
-				new RecordForeignKey(new RecordForeignKeyField((int)LayoutFieldFieldIndex.BenchmarkSetId, @"fldBenchmarkSet", intType), @"tblBenchmarkSet"),
+				new RecordForeignKey(new RecordForeignKeyField((int)LayoutFieldFieldIndex.fldLayoutId, @"fldLayout"), @"tblLayout"),
+				new RecordForeignKey(new RecordForeignKeyField((int)LayoutFieldFieldIndex.fldEntityId, @"fldCodeType", intType), @"tblCodeType", @"fldEntityType=" + (int)EntityType.PhysicalSimpleCodeSet, "", true),
+				new RecordForeignKey(new RecordForeignKeyField((int)LayoutFieldFieldIndex.fldEntityId, @"fldInjuryCode", intType), @"tblInjuryCode", @"fldEntityType=" + (int)EntityType.PhysicalInjuryCode, "", true),
+				new RecordForeignKey(new RecordForeignKeyField((int)LayoutFieldFieldIndex.fldEntityId, @"fldRegion", intType), @"tblRegion", @"fldEntityType=" + (int)EntityType.PhysicalRegion, "", true),
+				new RecordForeignKey(new RecordForeignKeyField((int)LayoutFieldFieldIndex.fldEntityId, @"fldTournament", intType), @"tblTournament", @"fldEntityType=" + (int)EntityType.PhysicalTournament, "", true),
+				new RecordForeignKey(new RecordForeignKeyField((int)LayoutFieldFieldIndex.fldBenchmarkSet, @"fldBenchmarkSet", intType), @"tblBenchmarkSet"),
 			};
 		}
 

@@ -48,28 +48,28 @@ namespace FenlaNor.AMS.Metadata
 
         public int LayoutId
         {
-            get { return _data.GetInt32((int)LayoutFieldRolePermissionFieldIndex.LayoutId); }
-            set { _data.SetInt32((int)LayoutFieldRolePermissionFieldIndex.LayoutId, value); }
+            get { return _data.GetInt32((int)LayoutFieldRolePermissionFieldIndex.fldLayout); }
+            set { _data.SetInt32((int)LayoutFieldRolePermissionFieldIndex.fldLayout, value); }
         }
 
         public int LayoutFieldId
         {
-            get { return _data.GetInt32((int)LayoutFieldRolePermissionFieldIndex.LayoutFieldId); }
-            set { _data.SetInt32((int)LayoutFieldRolePermissionFieldIndex.LayoutFieldId, value); }
+            get { return _data.GetInt32((int)LayoutFieldRolePermissionFieldIndex.fldLayoutField); }
+            set { _data.SetInt32((int)LayoutFieldRolePermissionFieldIndex.fldLayoutField, value); }
         }
 
         public int RoleId
         {
-            get { return _data.GetInt32((int)LayoutFieldRolePermissionFieldIndex.RoleId); }
-            set { _data.SetInt32((int)LayoutFieldRolePermissionFieldIndex.RoleId, value); }
+            get { return _data.GetInt32((int)LayoutFieldRolePermissionFieldIndex.fldRole); }
+            set { _data.SetInt32((int)LayoutFieldRolePermissionFieldIndex.fldRole, value); }
         }
 
         public LayoutFieldRolePermissionLevel PermissionLevel
         {
             // The stored int is cast straight to the enum, so a number with no named member comes
             // back as an unnamed enum value instead of failing.
-            get { return (LayoutFieldRolePermissionLevel)_data.GetInt32((int)LayoutFieldRolePermissionFieldIndex.PermissionLevel); }
-            set { _data.SetInt32((int)LayoutFieldRolePermissionFieldIndex.PermissionLevel, (int)value); }
+            get { return (LayoutFieldRolePermissionLevel)_data.GetInt32((int)LayoutFieldRolePermissionFieldIndex.fldPermissionLevel); }
+            set { _data.SetInt32((int)LayoutFieldRolePermissionFieldIndex.fldPermissionLevel, (int)value); }
         }
 
         public System.DateTime DateCreatedUtc
@@ -80,8 +80,8 @@ namespace FenlaNor.AMS.Metadata
 
         public int CreatorId
         {
-            get { return _data.GetInt32((int)LayoutFieldRolePermissionFieldIndex.CreatorId); }
-            set { _data.SetInt32((int)LayoutFieldRolePermissionFieldIndex.CreatorId, value); }
+            get { return _data.GetInt32((int)LayoutFieldRolePermissionFieldIndex.fldCreator); }
+            set { _data.SetInt32((int)LayoutFieldRolePermissionFieldIndex.fldCreator, value); }
         }
 
         public System.DateTime DateModifiedUtc
@@ -92,8 +92,8 @@ namespace FenlaNor.AMS.Metadata
 
         public int ModifierId
         {
-            get { return _data.GetInt32((int)LayoutFieldRolePermissionFieldIndex.ModifierId); }
-            set { _data.SetInt32((int)LayoutFieldRolePermissionFieldIndex.ModifierId, value); }
+            get { return _data.GetInt32((int)LayoutFieldRolePermissionFieldIndex.fldModifier); }
+            set { _data.SetInt32((int)LayoutFieldRolePermissionFieldIndex.fldModifier, value); }
         }
 
         #endregion

@@ -79,8 +79,8 @@ namespace FenlaNor.AMS.Metadata
             // Only the layout and role columns get foreign keys; fldLayoutField has none here.
             return new RecordForeignKey[]
             {
-                new RecordForeignKey(new RecordForeignKeyField((int)LayoutFieldRolePermissionFieldIndex.LayoutId, "fldLayout"), "tblLayout"),
-                new RecordForeignKey(new RecordForeignKeyField((int)LayoutFieldRolePermissionFieldIndex.RoleId, "fldRole"), "tblRole")
+                new RecordForeignKey(new RecordForeignKeyField((int)LayoutFieldRolePermissionFieldIndex.fldLayout, "fldLayout"), "tblLayout"),
+                new RecordForeignKey(new RecordForeignKeyField((int)LayoutFieldRolePermissionFieldIndex.fldRole, "fldRole"), "tblRole")
             };
         }
 

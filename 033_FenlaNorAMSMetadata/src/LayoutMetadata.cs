@@ -131,7 +131,7 @@ namespace FenlaNor.AMS.Metadata
         /// </summary>
         private static RecordPrimaryKey GetPrimaryKey()
         {
-            return new RecordPrimaryKey((int)LayoutFieldIndex.Name);
+            return new RecordPrimaryKey((int)LayoutFieldIndex.fldName);
         }
 
         private static RecordIndex[] GetIndexes()
@@ -155,9 +155,9 @@ namespace FenlaNor.AMS.Metadata
             var unsignedOrMinusOneConstraint = new[] { -1, 28 };
             return new RecordForeignKey[]
             {
-                new RecordForeignKey(new RecordForeignKeyField((int)LayoutFieldIndex.RegionId, "fldRegion"), "tblRegion"),
+                new RecordForeignKey(new RecordForeignKeyField((int)LayoutFieldIndex.fldRegion, "fldRegion"), "tblRegion"),
                 new RecordForeignKey(new RecordForeignKeyField((int)LayoutFieldIndex.AssessmentAreaId, "fldArea", unsignedOrMinusOneConstraint), "tblAssessmentArea"),
-                new RecordForeignKey(new RecordForeignKeyField((int)LayoutFieldIndex.NotificationReportId, "fldReportLayout", unsignedConstraint), "tblReportLayout"),
+                new RecordForeignKey(new RecordForeignKeyField((int)LayoutFieldIndex.fldNotificationReportId, "fldReportLayout", unsignedConstraint), "tblReportLayout"),
                 new RecordForeignKey(new RecordForeignKeyField((int)LayoutFieldIndex.CreatorPersonId, "fldPerson", unsignedConstraint), "tblPerson"),
                 new RecordForeignKey(new RecordForeignKeyField((int)LayoutFieldIndex.ModifierPersonId, "fldPerson", unsignedConstraint), "tblPerson")
             };

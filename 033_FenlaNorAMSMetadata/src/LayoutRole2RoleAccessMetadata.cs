@@ -1,3 +1,4 @@
+using DalneTor.Core;
 namespace FenlaNor.AMS.Metadata
 {
     using System;
@@ -38,10 +39,10 @@ namespace FenlaNor.AMS.Metadata
             // The order here sets the field positions that LayoutRole2RoleAccess and the foreign
             // keys use.
             return new FieldInvariantMetadata[] {
-                new FieldInvariantMetadata("fldLayout", FieldDatabaseType.Int32),
-                new FieldInvariantMetadata("fldRoleFrom", FieldDatabaseType.Int32),
-                new FieldInvariantMetadata("fldRoleTo", FieldDatabaseType.Int32),
-                new FieldInvariantMetadata("fldAccessType", FieldDatabaseType.Int32),
+                new FieldInvariantMetadata("fldLayout", FP.UnknownId),
+                new FieldInvariantMetadata("fldRoleFrom", FP.UnknownId),
+                new FieldInvariantMetadata("fldRoleTo", FP.UnknownId),
+                new FieldInvariantMetadata("fldAccessType", FP.UnknownId),
             };
         }
 

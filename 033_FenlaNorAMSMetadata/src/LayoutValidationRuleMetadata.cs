@@ -1,6 +1,7 @@
 using System;
 using System.Runtime.CompilerServices;
 using DalneTor.Metadata;
+using DalneTor.Core;
 
 namespace FenlaNor.AMS.Metadata
 {
@@ -54,8 +55,8 @@ namespace FenlaNor.AMS.Metadata
             // properties, which run from 0 to 3.
             return new FieldInvariantMetadata[]
             {
-                new FieldInvariantMetadata("fldLayout", SqlType.Int32),
-                new FieldInvariantMetadata("fldId", SqlType.Int32),
+                new FieldInvariantMetadata("fldLayout", FP.UnknownId),
+                new FieldInvariantMetadata("fldId", FP.UnknownId),
                 new FieldInvariantMetadata("fldRule", "", 0),
                 new FieldInvariantMetadata("fldErrorText", "", 0)
             };

@@ -56,8 +56,8 @@ namespace FenlaNor.AMS.Metadata
 
         public int MedicalEventId
         {
-            get { return _data.GetInt32((int)MedicalEventFieldIndex.fldMedicalEventId); }
-            set { _data.SetInt32((int)MedicalEventFieldIndex.fldMedicalEventId, value); }
+            get { return _data.GetInt32((int)MedicalEventFieldIndex.fldMedicalEvent); }
+            set { _data.SetInt32((int)MedicalEventFieldIndex.fldMedicalEvent, value); }
         }
 
         public int PersonId
@@ -137,20 +137,20 @@ namespace FenlaNor.AMS.Metadata
 
         public int SeasonId
         {
-            get { return _data.GetInt32((int)MedicalEventFieldIndex.fldSeasonId); }
-            set { _data.SetInt32((int)MedicalEventFieldIndex.fldSeasonId, value); }
+            get { return _data.GetInt32((int)MedicalEventFieldIndex.fldSeason); }
+            set { _data.SetInt32((int)MedicalEventFieldIndex.fldSeason, value); }
         }
 
         public int MatchId
         {
-            get { return _data.GetInt32((int)MedicalEventFieldIndex.fldMatchId); }
-            set { _data.SetInt32((int)MedicalEventFieldIndex.fldMatchId, value); }
+            get { return _data.GetInt32((int)MedicalEventFieldIndex.fldMatch); }
+            set { _data.SetInt32((int)MedicalEventFieldIndex.fldMatch, value); }
         }
 
         public int TeamBattingId
         {
-            get { return _data.GetInt32((int)MedicalEventFieldIndex.fldTeamBattingId); }
-            set { _data.SetInt32((int)MedicalEventFieldIndex.fldTeamBattingId, value); }
+            get { return _data.GetInt32((int)MedicalEventFieldIndex.fldTeamBatting); }
+            set { _data.SetInt32((int)MedicalEventFieldIndex.fldTeamBatting, value); }
         }
 
         public int Inning
@@ -287,14 +287,14 @@ namespace FenlaNor.AMS.Metadata
 
         public int InjuryMechanismId
         {
-            get { return _data.GetInt32((int)MedicalEventFieldIndex.fldInjuryMechanism); }
-            set { _data.SetInt32((int)MedicalEventFieldIndex.fldInjuryMechanism, value); }
+            get { return _data.GetInt32((int)MedicalEventFieldIndex.fldInjuryMechanismId); }
+            set { _data.SetInt32((int)MedicalEventFieldIndex.fldInjuryMechanismId, value); }
         }
 
         public int InjurySurfaceId
         {
-            get { return _data.GetInt32((int)MedicalEventFieldIndex.fldInjurySurface); }
-            set { _data.SetInt32((int)MedicalEventFieldIndex.fldInjurySurface, value); }
+            get { return _data.GetInt32((int)MedicalEventFieldIndex.fldInjurySurfaceId); }
+            set { _data.SetInt32((int)MedicalEventFieldIndex.fldInjurySurfaceId, value); }
         }
 
         /// <summary>

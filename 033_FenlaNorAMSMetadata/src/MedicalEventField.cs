@@ -47,14 +47,14 @@ namespace FenlaNor.AMS.Metadata
 
         public int MedicalEventId
         {
-            get { return _data.GetInt32((int)MedicalEventFieldFieldIndex.fldMedicalEvent); }
-            set { _data.SetInt32((int)MedicalEventFieldFieldIndex.fldMedicalEvent, value); }
+            get { return _data.GetInt32((int)MedicalEventFieldFieldIndex.fldMedicalEventId); }
+            set { _data.SetInt32((int)MedicalEventFieldFieldIndex.fldMedicalEventId, value); }
         }
 
         public int LayoutFieldId
         {
-            get { return _data.GetInt32((int)MedicalEventFieldFieldIndex.fldLayoutField); }
-            set { _data.SetInt32((int)MedicalEventFieldFieldIndex.fldLayoutField, value); }
+            get { return _data.GetInt32((int)MedicalEventFieldFieldIndex.fldLayoutFieldId); }
+            set { _data.SetInt32((int)MedicalEventFieldFieldIndex.fldLayoutFieldId, value); }
         }
 
         public string StringValue

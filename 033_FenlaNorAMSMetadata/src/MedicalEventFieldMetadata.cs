@@ -66,7 +66,7 @@ namespace FenlaNor.AMS.Metadata
             var result = new RecordForeignKey[]
                        {
                            new RecordForeignKey(
-                               new RecordForeignKeyField((int) MedicalEventFieldFieldIndex.fldMedicalEvent,
+                               new RecordForeignKeyField((int) MedicalEventFieldFieldIndex.fldMedicalEventId,
                                                          "fldMedicalEvent"), "tblMedicalEvent"),
                        };
 

@@ -192,11 +192,11 @@ namespace FenlaNor.AMS.Metadata
 		static FieldInvariantMetadata[] GetFields()
 		{
 			return new [] {
-				new FieldInvariantMetadata("fldWeekId", DataType.Int32),
+				new FieldInvariantMetadata("fldWeekId", FP.UnknownId),
 				new FieldInvariantMetadata("fldName", "", 60),
-				new FieldInvariantMetadata("fldProgramId", DataType.Int32),
-				new FieldInvariantMetadata("fldCreatedById", DataType.Int32),
-				new FieldInvariantMetadata("fldUpdatedById", DataType.Int32),
+				new FieldInvariantMetadata("fldProgramId", FP.UnknownId),
+				new FieldInvariantMetadata("fldCreatedById", FP.UnknownId),
+				new FieldInvariantMetadata("fldUpdatedById", FP.UnknownId),
 				new FieldInvariantMetadata("fldDateCreated", FP.UnknownDate),
 				new FieldInvariantMetadata("fldDateUpdated", FP.UnknownDate),
 				new FieldInvariantMetadata("fldDescription", "", 0),

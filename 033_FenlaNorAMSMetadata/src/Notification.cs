@@ -41,101 +41,101 @@ namespace FenlaNor.AMS.Metadata {
 		}
 
 		public int NotificationId {
-			get { return _data.GetInt32((int)NotificationFieldIndex.NotificationId); }
-			set { _data.SetInt32((int)NotificationFieldIndex.NotificationId, value); }
+			get { return _data.GetInt32((int)NotificationFieldIndex.fldNotification); }
+			set { _data.SetInt32((int)NotificationFieldIndex.fldNotification, value); }
 		}
 
 		public int Type {
-			get { return _data.GetInt32((int)NotificationFieldIndex.Type); }
-			set { _data.SetInt32((int)NotificationFieldIndex.Type, value); }
+			get { return _data.GetInt32((int)NotificationFieldIndex.fldType); }
+			set { _data.SetInt32((int)NotificationFieldIndex.fldType, value); }
 		}
 
 		public int ItemId {
-			get { return _data.GetInt32((int)NotificationFieldIndex.ItemId); }
-			set { _data.SetInt32((int)NotificationFieldIndex.ItemId, value); }
+			get { return _data.GetInt32((int)NotificationFieldIndex.fldItemId); }
+			set { _data.SetInt32((int)NotificationFieldIndex.fldItemId, value); }
 		}
 
 		public int RecipientId {
-			get { return _data.GetInt32((int)NotificationFieldIndex.RecipientId); }
-			set { _data.SetInt32((int)NotificationFieldIndex.RecipientId, value); }
+			get { return _data.GetInt32((int)NotificationFieldIndex.fldRecipient); }
+			set { _data.SetInt32((int)NotificationFieldIndex.fldRecipient, value); }
 		}
 
 		public string Email {
-			get { return _data.GetString((int)NotificationFieldIndex.Email); }
-			set { _data.SetString((int)NotificationFieldIndex.Email, value); }
+			get { return _data.GetString((int)NotificationFieldIndex.fldEmail); }
+			set { _data.SetString((int)NotificationFieldIndex.fldEmail, value); }
 		}
 
 		public string LastName {
-			get { return _data.GetString((int)NotificationFieldIndex.LastName); }
-			set { _data.SetString((int)NotificationFieldIndex.LastName, value); }
+			get { return _data.GetString((int)NotificationFieldIndex.fldLastName); }
+			set { _data.SetString((int)NotificationFieldIndex.fldLastName, value); }
 		}
 
 		public string FirstName {
-			get { return _data.GetString((int)NotificationFieldIndex.FirstName); }
-			set { _data.SetString((int)NotificationFieldIndex.FirstName, value); }
+			get { return _data.GetString((int)NotificationFieldIndex.fldFirstName); }
+			set { _data.SetString((int)NotificationFieldIndex.fldFirstName, value); }
 		}
 
 		public DateTime DateSentUtc {
-			get { return _data.GetDateTime((int)NotificationFieldIndex.DateSentUtc); }
-			set { _data.SetDateTime((int)NotificationFieldIndex.DateSentUtc, value); }
+			get { return _data.GetDateTime((int)NotificationFieldIndex.fldDateSentUTC); }
+			set { _data.SetDateTime((int)NotificationFieldIndex.fldDateSentUTC, value); }
 		}
 
 		public int SenderId {
-			get { return _data.GetInt32((int)NotificationFieldIndex.SenderId); }
-			set { _data.SetInt32((int)NotificationFieldIndex.SenderId, value); }
+			get { return _data.GetInt32((int)NotificationFieldIndex.fldSender); }
+			set { _data.SetInt32((int)NotificationFieldIndex.fldSender, value); }
 		}
 
 		public string Subject {
-			get { return _data.GetString((int)NotificationFieldIndex.Subject); }
-			set { _data.SetString((int)NotificationFieldIndex.Subject, value); }
+			get { return _data.GetString((int)NotificationFieldIndex.fldSubject); }
+			set { _data.SetString((int)NotificationFieldIndex.fldSubject, value); }
 		}
 
 		public string Content {
-			get { return _data.GetString((int)NotificationFieldIndex.Content); }
-			set { _data.SetString((int)NotificationFieldIndex.Content, value); }
+			get { return _data.GetString((int)NotificationFieldIndex.fldContent); }
+			set { _data.SetString((int)NotificationFieldIndex.fldContent, value); }
 		}
 
 		public int MessageTemplate {
-			get { return _data.GetInt32((int)NotificationFieldIndex.MessageTemplate); }
-			set { _data.SetInt32((int)NotificationFieldIndex.MessageTemplate, value); }
+			get { return _data.GetInt32((int)NotificationFieldIndex.fldMessageTemplate); }
+			set { _data.SetInt32((int)NotificationFieldIndex.fldMessageTemplate, value); }
 		}
 
 		public NotificationMechanism Mechanism {
 			// The stored int is cast without checking, so a value that matches no
 			// NotificationMechanism member comes back as an undefined enum value rather than an
 			// error.
-			get { return (NotificationMechanism)_data.GetInt32((int)NotificationFieldIndex.Mechanism); }
-			set { _data.SetInt32((int)NotificationFieldIndex.Mechanism, (int)value); }
+			get { return (NotificationMechanism)_data.GetInt32((int)NotificationFieldIndex.fldMechanism); }
+			set { _data.SetInt32((int)NotificationFieldIndex.fldMechanism, (int)value); }
 		}
 
 		public bool IsRead {
-			get { return _data.GetBoolean((int)NotificationFieldIndex.IsRead); }
-			set { _data.SetBoolean((int)NotificationFieldIndex.IsRead, value); }
+			get { return _data.GetBoolean((int)NotificationFieldIndex.fldIsRead); }
+			set { _data.SetBoolean((int)NotificationFieldIndex.fldIsRead, value); }
 		}
 
 		public bool IsDeletedBySender {
-			get { return _data.GetBoolean((int)NotificationFieldIndex.IsDeletedBySender); }
-			set { _data.SetBoolean((int)NotificationFieldIndex.IsDeletedBySender, value); }
+			get { return _data.GetBoolean((int)NotificationFieldIndex.fldIsDeletedBySender); }
+			set { _data.SetBoolean((int)NotificationFieldIndex.fldIsDeletedBySender, value); }
 		}
 
 		public bool IsDeletedByRecipient {
-			get { return _data.GetBoolean((int)NotificationFieldIndex.IsDeletedByRecipient); }
-			set { _data.SetBoolean((int)NotificationFieldIndex.IsDeletedByRecipient, value); }
+			get { return _data.GetBoolean((int)NotificationFieldIndex.fldIsDeletedByRecipient); }
+			set { _data.SetBoolean((int)NotificationFieldIndex.fldIsDeletedByRecipient, value); }
 		}
 
 		public int ModifiedById {
-			get { return _data.GetInt32((int)NotificationFieldIndex.ModifiedById); }
-			set { _data.SetInt32((int)NotificationFieldIndex.ModifiedById, value); }
+			get { return _data.GetInt32((int)NotificationFieldIndex.fldModifiedById); }
+			set { _data.SetInt32((int)NotificationFieldIndex.fldModifiedById, value); }
 		}
 
 		public DateTime DateModifiedUTC {
-			get { return _data.GetDateTime((int)NotificationFieldIndex.DateModifiedUTC); }
-			set { _data.SetDateTime((int)NotificationFieldIndex.DateModifiedUTC, value); }
+			get { return _data.GetDateTime((int)NotificationFieldIndex.fldDateModifiedUTC); }
+			set { _data.SetDateTime((int)NotificationFieldIndex.fldDateModifiedUTC, value); }
 		}
 
 		public int ThreadId {
-			get { return _data.GetInt32((int)NotificationFieldIndex.ThreadId); }
-			set { _data.SetInt32((int)NotificationFieldIndex.ThreadId, value); }
+			get { return _data.GetInt32((int)NotificationFieldIndex.fldThreadId); }
+			set { _data.SetInt32((int)NotificationFieldIndex.fldThreadId, value); }
 		}
 
 		/// <summary>

@@ -38,26 +38,26 @@ namespace FenlaNor.AMS.Metadata
 
 		public int PersonId
 		{
-			get => _data.GetInt32((int)OnlineActivityFieldIndex.PersonId);
-			set => _data.SetInt32((int)OnlineActivityFieldIndex.PersonId, value);
+			get => _data.GetInt32((int)OnlineActivityFieldIndex.fldPerson);
+			set => _data.SetInt32((int)OnlineActivityFieldIndex.fldPerson, value);
 		}
 
 		public int PageId
 		{
-			get => _data.GetInt32((int)OnlineActivityFieldIndex.PageId);
-			set => _data.SetInt32((int)OnlineActivityFieldIndex.PageId, value);
+			get => _data.GetInt32((int)OnlineActivityFieldIndex.fldPage);
+			set => _data.SetInt32((int)OnlineActivityFieldIndex.fldPage, value);
 		}
 
 		public DateTime DateTime
 		{
-			get => _data.GetDateTime((int)OnlineActivityFieldIndex.DateTime);
-			set => _data.SetDateTime((int)OnlineActivityFieldIndex.DateTime, value);
+			get => _data.GetDateTime((int)OnlineActivityFieldIndex.fldDateTime);
+			set => _data.SetDateTime((int)OnlineActivityFieldIndex.fldDateTime, value);
 		}
 
 		public string IPAddress
 		{
-			get => _data.GetString((int)OnlineActivityFieldIndex.IPAddress);
-			set => _data.SetString((int)OnlineActivityFieldIndex.IPAddress, value);
+			get => _data.GetString((int)OnlineActivityFieldIndex.fldIPAddress);
+			set => _data.SetString((int)OnlineActivityFieldIndex.fldIPAddress, value);
 		}
 
 		/// <summary>
@@ -66,8 +66,8 @@ namespace FenlaNor.AMS.Metadata
 		/// </summary>
 		public PageAction Action
 		{
-			get => (PageAction)_data.GetInt32((int)OnlineActivityFieldIndex.Action);
-			set => _data.SetInt32((int)OnlineActivityFieldIndex.Action, (int)value);
+			get => (PageAction)_data.GetInt32((int)OnlineActivityFieldIndex.fldAction);
+			set => _data.SetInt32((int)OnlineActivityFieldIndex.fldAction, (int)value);
 		}
 
 		/// <summary>
@@ -75,38 +75,38 @@ namespace FenlaNor.AMS.Metadata
 		/// </summary>
 		public AuditType AuditItemId
 		{
-			get => (AuditType)_data.GetInt32((int)OnlineActivityFieldIndex.AuditItemId);
-			set => _data.SetInt32((int)OnlineActivityFieldIndex.AuditItemId, (int)value);
+			get => (AuditType)_data.GetInt32((int)OnlineActivityFieldIndex.fldAuditItem);
+			set => _data.SetInt32((int)OnlineActivityFieldIndex.fldAuditItem, (int)value);
 		}
 
 		public int KeyValue1
 		{
-			get => _data.GetInt32((int)OnlineActivityFieldIndex.KeyValue1);
-			set => _data.SetInt32((int)OnlineActivityFieldIndex.KeyValue1, value);
+			get => _data.GetInt32((int)OnlineActivityFieldIndex.fldKeyValue1);
+			set => _data.SetInt32((int)OnlineActivityFieldIndex.fldKeyValue1, value);
 		}
 
 		public int KeyValue2
 		{
-			get => _data.GetInt32((int)OnlineActivityFieldIndex.KeyValue2);
-			set => _data.SetInt32((int)OnlineActivityFieldIndex.KeyValue2, value);
+			get => _data.GetInt32((int)OnlineActivityFieldIndex.fldKeyValue2);
+			set => _data.SetInt32((int)OnlineActivityFieldIndex.fldKeyValue2, value);
 		}
 
 		public string Text
 		{
-			get => _data.GetString((int)OnlineActivityFieldIndex.Text);
-			set => _data.SetString((int)OnlineActivityFieldIndex.Text, value);
+			get => _data.GetString((int)OnlineActivityFieldIndex.fldText);
+			set => _data.SetString((int)OnlineActivityFieldIndex.fldText, value);
 		}
 
 		public int CurrentRoleId
 		{
-			get => _data.GetInt32((int)OnlineActivityFieldIndex.CurrentRoleId);
-			set => _data.SetInt32((int)OnlineActivityFieldIndex.CurrentRoleId, value);
+			get => _data.GetInt32((int)OnlineActivityFieldIndex.fldCurrentRole);
+			set => _data.SetInt32((int)OnlineActivityFieldIndex.fldCurrentRole, value);
 		}
 
 		public int CurrentRegionId
 		{
-			get => _data.GetInt32((int)OnlineActivityFieldIndex.CurrentRegionId);
-			set => _data.SetInt32((int)OnlineActivityFieldIndex.CurrentRegionId, value);
+			get => _data.GetInt32((int)OnlineActivityFieldIndex.fldCurrentRegion);
+			set => _data.SetInt32((int)OnlineActivityFieldIndex.fldCurrentRegion, value);
 		}
 	}
 }

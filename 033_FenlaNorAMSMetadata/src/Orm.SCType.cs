@@ -62,20 +62,20 @@ namespace FenlaNor.AMS.Metadata
       /// </summary>
       public Int32 TypeId
       {
-         get { return _data.GetInt32((int)SCTypeFieldIndex.TypeId); }
-         set { _data.SetInt32((int)SCTypeFieldIndex.TypeId, value); }
+         get { return _data.GetInt32((int)SCTypeFieldIndex.fldTypeId); }
+         set { _data.SetInt32((int)SCTypeFieldIndex.fldTypeId, value); }
       }
 
       public String Name
       {
-         get { return _data.GetString((int)SCTypeFieldIndex.Name); }
-         set { _data.SetString((int)SCTypeFieldIndex.Name, value); }
+         get { return _data.GetString((int)SCTypeFieldIndex.fldName); }
+         set { _data.SetString((int)SCTypeFieldIndex.fldName, value); }
       }
 
       public Int32 SortOrder
       {
-         get { return _data.GetInt32((int)SCTypeFieldIndex.SortOrder); }
-         set { _data.SetInt32((int)SCTypeFieldIndex.SortOrder, value); }
+         get { return _data.GetInt32((int)SCTypeFieldIndex.fldSortOrder); }
+         set { _data.SetInt32((int)SCTypeFieldIndex.fldSortOrder, value); }
       }
 
       /// <summary>
@@ -83,50 +83,50 @@ namespace FenlaNor.AMS.Metadata
       /// </summary>
       public Int32 ColorPastel
       {
-         get { return _data.GetInt32((int)SCTypeFieldIndex.ColorPastel); }
-         set { _data.SetInt32((int)SCTypeFieldIndex.ColorPastel, value); }
+         get { return _data.GetInt32((int)SCTypeFieldIndex.fldColorPastel); }
+         set { _data.SetInt32((int)SCTypeFieldIndex.fldColorPastel, value); }
       }
 
       public Int32 ColorVivid
       {
-         get { return _data.GetInt32((int)SCTypeFieldIndex.ColorVivid); }
-         set { _data.SetInt32((int)SCTypeFieldIndex.ColorVivid, value); }
+         get { return _data.GetInt32((int)SCTypeFieldIndex.fldColorVivid); }
+         set { _data.SetInt32((int)SCTypeFieldIndex.fldColorVivid, value); }
       }
 
       public Int32 ColorForecolorPastel
       {
-         get { return _data.GetInt32((int)SCTypeFieldIndex.ColorForecolorPastel); }
-         set { _data.SetInt32((int)SCTypeFieldIndex.ColorForecolorPastel, value); }
+         get { return _data.GetInt32((int)SCTypeFieldIndex.fldColorForecolorPastel); }
+         set { _data.SetInt32((int)SCTypeFieldIndex.fldColorForecolorPastel, value); }
       }
 
       public Int32 ColorForecolorVivid
       {
-         get { return _data.GetInt32((int)SCTypeFieldIndex.ColorForecolorVivid); }
-         set { _data.SetInt32((int)SCTypeFieldIndex.ColorForecolorVivid, value); }
+         get { return _data.GetInt32((int)SCTypeFieldIndex.fldColorForecolorVivid); }
+         set { _data.SetInt32((int)SCTypeFieldIndex.fldColorForecolorVivid, value); }
       }
 
       public Int32 GroupBackgroundColor
       {
-         get { return _data.GetInt32((int)SCTypeFieldIndex.GroupBackgroundColor); }
-         set { _data.SetInt32((int)SCTypeFieldIndex.GroupBackgroundColor, value); }
+         get { return _data.GetInt32((int)SCTypeFieldIndex.fldGroupBackgroundColor); }
+         set { _data.SetInt32((int)SCTypeFieldIndex.fldGroupBackgroundColor, value); }
       }
 
       public Int32 GroupForegroundColor
       {
-         get { return _data.GetInt32((int)SCTypeFieldIndex.GroupForegroundColor); }
-         set { _data.SetInt32((int)SCTypeFieldIndex.GroupForegroundColor, value); }
+         get { return _data.GetInt32((int)SCTypeFieldIndex.fldGroupForegroundColor); }
+         set { _data.SetInt32((int)SCTypeFieldIndex.fldGroupForegroundColor, value); }
       }
 
       public Int32 GroupBackgroundColorPastelized
       {
-         get { return _data.GetInt32((int)SCTypeFieldIndex.GroupBackgroundColorPastelized); }
-         set { _data.SetInt32((int)SCTypeFieldIndex.GroupBackgroundColorPastelized, value); }
+         get { return _data.GetInt32((int)SCTypeFieldIndex.fldGroupBackgroundColorPastelized); }
+         set { _data.SetInt32((int)SCTypeFieldIndex.fldGroupBackgroundColorPastelized, value); }
       }
 
       public Int32 GroupForegroundColorPastelized
       {
-         get { return _data.GetInt32((int)SCTypeFieldIndex.GroupForegroundColorPastelized); }
-         set { _data.SetInt32((int)SCTypeFieldIndex.GroupForegroundColorPastelized, value); }
+         get { return _data.GetInt32((int)SCTypeFieldIndex.fldGroupForegroundColorPastelized); }
+         set { _data.SetInt32((int)SCTypeFieldIndex.fldGroupForegroundColorPastelized, value); }
       }
 
       /// <summary>
@@ -135,74 +135,74 @@ namespace FenlaNor.AMS.Metadata
       /// </summary>
       public Boolean AddDefaultSuperSetsColumn
       {
-         get { return _data.GetBoolean((int)SCTypeFieldIndex.AddDefaultSuperSetsColumn); }
-         set { _data.SetBoolean((int)SCTypeFieldIndex.AddDefaultSuperSetsColumn, value); }
+         get { return _data.GetBoolean((int)SCTypeFieldIndex.fldAddDefaultSuperSetsColumn); }
+         set { _data.SetBoolean((int)SCTypeFieldIndex.fldAddDefaultSuperSetsColumn, value); }
       }
 
       public Boolean AddDefaultExerciseColumn
       {
-         get { return _data.GetBoolean((int)SCTypeFieldIndex.AddDefaultExerciseColumn); }
-         set { _data.SetBoolean((int)SCTypeFieldIndex.AddDefaultExerciseColumn, value); }
+         get { return _data.GetBoolean((int)SCTypeFieldIndex.fldAddDefaultExerciseColumn); }
+         set { _data.SetBoolean((int)SCTypeFieldIndex.fldAddDefaultExerciseColumn, value); }
       }
 
       public Boolean AddDefaultSetsColumn
       {
-         get { return _data.GetBoolean((int)SCTypeFieldIndex.AddDefaultSetsColumn); }
-         set { _data.SetBoolean((int)SCTypeFieldIndex.AddDefaultSetsColumn, value); }
+         get { return _data.GetBoolean((int)SCTypeFieldIndex.fldAddDefaultSetsColumn); }
+         set { _data.SetBoolean((int)SCTypeFieldIndex.fldAddDefaultSetsColumn, value); }
       }
 
       public Boolean AddDefaultRepsColumn
       {
-         get { return _data.GetBoolean((int)SCTypeFieldIndex.AddDefaultRepsColumn); }
-         set { _data.SetBoolean((int)SCTypeFieldIndex.AddDefaultRepsColumn, value); }
+         get { return _data.GetBoolean((int)SCTypeFieldIndex.fldAddDefaultRepsColumn); }
+         set { _data.SetBoolean((int)SCTypeFieldIndex.fldAddDefaultRepsColumn, value); }
       }
 
       public Boolean AddDefaultWeightColumn
       {
-         get { return _data.GetBoolean((int)SCTypeFieldIndex.AddDefaultWeightColumn); }
-         set { _data.SetBoolean((int)SCTypeFieldIndex.AddDefaultWeightColumn, value); }
+         get { return _data.GetBoolean((int)SCTypeFieldIndex.fldAddDefaultWeightColumn); }
+         set { _data.SetBoolean((int)SCTypeFieldIndex.fldAddDefaultWeightColumn, value); }
       }
 
       public Boolean AddDefaultDistanceColumn
       {
-         get { return _data.GetBoolean((int)SCTypeFieldIndex.AddDefaultDistanceColumn); }
-         set { _data.SetBoolean((int)SCTypeFieldIndex.AddDefaultDistanceColumn, value); }
+         get { return _data.GetBoolean((int)SCTypeFieldIndex.fldAddDefaultDistanceColumn); }
+         set { _data.SetBoolean((int)SCTypeFieldIndex.fldAddDefaultDistanceColumn, value); }
       }
 
       public Boolean AddDefaultTimeColumn
       {
-         get { return _data.GetBoolean((int)SCTypeFieldIndex.AddDefaultTimeColumn); }
-         set { _data.SetBoolean((int)SCTypeFieldIndex.AddDefaultTimeColumn, value); }
+         get { return _data.GetBoolean((int)SCTypeFieldIndex.fldAddDefaultTimeColumn); }
+         set { _data.SetBoolean((int)SCTypeFieldIndex.fldAddDefaultTimeColumn, value); }
       }
 
       public Boolean AddDefaultCustomColumnColumn
       {
-         get { return _data.GetBoolean((int)SCTypeFieldIndex.AddDefaultCustomColumnColumn); }
-         set { _data.SetBoolean((int)SCTypeFieldIndex.AddDefaultCustomColumnColumn, value); }
+         get { return _data.GetBoolean((int)SCTypeFieldIndex.fldAddDefaultCustomColumnColumn); }
+         set { _data.SetBoolean((int)SCTypeFieldIndex.fldAddDefaultCustomColumnColumn, value); }
       }
 
       public Boolean AddDefaultTempoColumn
       {
-         get { return _data.GetBoolean((int)SCTypeFieldIndex.AddDefaultTempoColumn); }
-         set { _data.SetBoolean((int)SCTypeFieldIndex.AddDefaultTempoColumn, value); }
+         get { return _data.GetBoolean((int)SCTypeFieldIndex.fldAddDefaultTempoColumn); }
+         set { _data.SetBoolean((int)SCTypeFieldIndex.fldAddDefaultTempoColumn, value); }
       }
 
       public Boolean AddDefaultRecoveryTimeColumn
       {
-         get { return _data.GetBoolean((int)SCTypeFieldIndex.AddDefaultRecoveryTimeColumn); }
-         set { _data.SetBoolean((int)SCTypeFieldIndex.AddDefaultRecoveryTimeColumn, value); }
+         get { return _data.GetBoolean((int)SCTypeFieldIndex.fldAddDefaultRecoveryTimeColumn); }
+         set { _data.SetBoolean((int)SCTypeFieldIndex.fldAddDefaultRecoveryTimeColumn, value); }
       }
 
       public Boolean AddDefaultUrlColumn
       {
-         get { return _data.GetBoolean((int)SCTypeFieldIndex.AddDefaultUrlColumn); }
-         set { _data.SetBoolean((int)SCTypeFieldIndex.AddDefaultUrlColumn, value); }
+         get { return _data.GetBoolean((int)SCTypeFieldIndex.fldAddDefaultUrlColumn); }
+         set { _data.SetBoolean((int)SCTypeFieldIndex.fldAddDefaultUrlColumn, value); }
       }
 
       public Boolean AddDefaultDescriptionColumn
       {
-         get { return _data.GetBoolean((int)SCTypeFieldIndex.AddDefaultDescriptionColumn); }
-         set { _data.SetBoolean((int)SCTypeFieldIndex.AddDefaultDescriptionColumn, value); }
+         get { return _data.GetBoolean((int)SCTypeFieldIndex.fldAddDefaultDescriptionColumn); }
+         set { _data.SetBoolean((int)SCTypeFieldIndex.fldAddDefaultDescriptionColumn, value); }
       }
 
       /// <summary>
@@ -211,80 +211,80 @@ namespace FenlaNor.AMS.Metadata
       /// </summary>
       public Int32 TagId0
       {
-         get { return _data.GetInt32((int)SCTypeFieldIndex.TagId0); }
-         set { _data.SetInt32((int)SCTypeFieldIndex.TagId0, value); }
+         get { return _data.GetInt32((int)SCTypeFieldIndex.fldTagId0); }
+         set { _data.SetInt32((int)SCTypeFieldIndex.fldTagId0, value); }
       }
 
       public Int32 TagId1
       {
-         get { return _data.GetInt32((int)SCTypeFieldIndex.TagId1); }
-         set { _data.SetInt32((int)SCTypeFieldIndex.TagId1, value); }
+         get { return _data.GetInt32((int)SCTypeFieldIndex.fldTagId1); }
+         set { _data.SetInt32((int)SCTypeFieldIndex.fldTagId1, value); }
       }
 
       public Int32 TagId2
       {
-         get { return _data.GetInt32((int)SCTypeFieldIndex.TagId2); }
-         set { _data.SetInt32((int)SCTypeFieldIndex.TagId2, value); }
+         get { return _data.GetInt32((int)SCTypeFieldIndex.fldTagId2); }
+         set { _data.SetInt32((int)SCTypeFieldIndex.fldTagId2, value); }
       }
 
       public Int32 TagId3
       {
-         get { return _data.GetInt32((int)SCTypeFieldIndex.TagId3); }
-         set { _data.SetInt32((int)SCTypeFieldIndex.TagId3, value); }
+         get { return _data.GetInt32((int)SCTypeFieldIndex.fldTagId3); }
+         set { _data.SetInt32((int)SCTypeFieldIndex.fldTagId3, value); }
       }
 
       public Int32 TagId4
       {
-         get { return _data.GetInt32((int)SCTypeFieldIndex.TagId4); }
-         set { _data.SetInt32((int)SCTypeFieldIndex.TagId4, value); }
+         get { return _data.GetInt32((int)SCTypeFieldIndex.fldTagId4); }
+         set { _data.SetInt32((int)SCTypeFieldIndex.fldTagId4, value); }
       }
 
       public Int32 TagId5
       {
-         get { return _data.GetInt32((int)SCTypeFieldIndex.TagId5); }
-         set { _data.SetInt32((int)SCTypeFieldIndex.TagId5, value); }
+         get { return _data.GetInt32((int)SCTypeFieldIndex.fldTagId5); }
+         set { _data.SetInt32((int)SCTypeFieldIndex.fldTagId5, value); }
       }
 
       public Int32 TagId6
       {
-         get { return _data.GetInt32((int)SCTypeFieldIndex.TagId6); }
-         set { _data.SetInt32((int)SCTypeFieldIndex.TagId6, value); }
+         get { return _data.GetInt32((int)SCTypeFieldIndex.fldTagId6); }
+         set { _data.SetInt32((int)SCTypeFieldIndex.fldTagId6, value); }
       }
 
       public Int32 TagId7
       {
-         get { return _data.GetInt32((int)SCTypeFieldIndex.TagId7); }
-         set { _data.SetInt32((int)SCTypeFieldIndex.TagId7, value); }
+         get { return _data.GetInt32((int)SCTypeFieldIndex.fldTagId7); }
+         set { _data.SetInt32((int)SCTypeFieldIndex.fldTagId7, value); }
       }
 
       public Int32 TagId8
       {
-         get { return _data.GetInt32((int)SCTypeFieldIndex.TagId8); }
-         set { _data.SetInt32((int)SCTypeFieldIndex.TagId8, value); }
+         get { return _data.GetInt32((int)SCTypeFieldIndex.fldTagId8); }
+         set { _data.SetInt32((int)SCTypeFieldIndex.fldTagId8, value); }
       }
 
       public Int32 TagId9
       {
-         get { return _data.GetInt32((int)SCTypeFieldIndex.TagId9); }
-         set { _data.SetInt32((int)SCTypeFieldIndex.TagId9, value); }
+         get { return _data.GetInt32((int)SCTypeFieldIndex.fldTagId9); }
+         set { _data.SetInt32((int)SCTypeFieldIndex.fldTagId9, value); }
       }
 
       public Int32 Image
       {
-         get { return _data.GetInt32((int)SCTypeFieldIndex.Image); }
-         set { _data.SetInt32((int)SCTypeFieldIndex.Image, value); }
+         get { return _data.GetInt32((int)SCTypeFieldIndex.fldImage); }
+         set { _data.SetInt32((int)SCTypeFieldIndex.fldImage, value); }
       }
 
       public Boolean HideExercises
       {
-         get { return _data.GetBoolean((int)SCTypeFieldIndex.HideExercises); }
-         set { _data.SetBoolean((int)SCTypeFieldIndex.HideExercises, value); }
+         get { return _data.GetBoolean((int)SCTypeFieldIndex.fldHideExercises); }
+         set { _data.SetBoolean((int)SCTypeFieldIndex.fldHideExercises, value); }
       }
 
       public Boolean HideLoad
       {
-         get { return _data.GetBoolean((int)SCTypeFieldIndex.HideLoad); }
-         set { _data.SetBoolean((int)SCTypeFieldIndex.HideLoad, value); }
+         get { return _data.GetBoolean((int)SCTypeFieldIndex.fldHideLoad); }
+         set { _data.SetBoolean((int)SCTypeFieldIndex.fldHideLoad, value); }
       }
 
       /// <summary>
@@ -293,98 +293,98 @@ namespace FenlaNor.AMS.Metadata
       /// </summary>
       public Int32 MasterType
       {
-         get { return _data.GetInt32((int)SCTypeFieldIndex.MasterType); }
-         set { _data.SetInt32((int)SCTypeFieldIndex.MasterType, value); }
+         get { return _data.GetInt32((int)SCTypeFieldIndex.fldMasterType); }
+         set { _data.SetInt32((int)SCTypeFieldIndex.fldMasterType, value); }
       }
 
       public String AutoTitle
       {
-         get { return _data.GetString((int)SCTypeFieldIndex.AutoTitle); }
-         set { _data.SetString((int)SCTypeFieldIndex.AutoTitle, value); }
+         get { return _data.GetString((int)SCTypeFieldIndex.fldAutoTitle); }
+         set { _data.SetString((int)SCTypeFieldIndex.fldAutoTitle, value); }
       }
 
       public Boolean AutoTitleEnabled
       {
-         get { return _data.GetBoolean((int)SCTypeFieldIndex.AutoTitleEnabled); }
-         set { _data.SetBoolean((int)SCTypeFieldIndex.AutoTitleEnabled, value); }
+         get { return _data.GetBoolean((int)SCTypeFieldIndex.fldAutoTitleEnabled); }
+         set { _data.SetBoolean((int)SCTypeFieldIndex.fldAutoTitleEnabled, value); }
       }
 
       public Boolean IncludeInLoadOverlays
       {
-         get { return _data.GetBoolean((int)SCTypeFieldIndex.IncludeInLoadOverlays); }
-         set { _data.SetBoolean((int)SCTypeFieldIndex.IncludeInLoadOverlays, value); }
+         get { return _data.GetBoolean((int)SCTypeFieldIndex.fldIncludeInLoadOverlays); }
+         set { _data.SetBoolean((int)SCTypeFieldIndex.fldIncludeInLoadOverlays, value); }
       }
 
       public Boolean IncludeTextInLoadOverlays
       {
-         get { return _data.GetBoolean((int)SCTypeFieldIndex.IncludeTextInLoadOverlays); }
-         set { _data.SetBoolean((int)SCTypeFieldIndex.IncludeTextInLoadOverlays, value); }
+         get { return _data.GetBoolean((int)SCTypeFieldIndex.fldIncludeTextInLoadOverlays); }
+         set { _data.SetBoolean((int)SCTypeFieldIndex.fldIncludeTextInLoadOverlays, value); }
       }
 
       public Boolean HasBallLoad
       {
-         get { return _data.GetBoolean((int)SCTypeFieldIndex.HasBallLoad); }
-         set { _data.SetBoolean((int)SCTypeFieldIndex.HasBallLoad, value); }
+         get { return _data.GetBoolean((int)SCTypeFieldIndex.fldHasBallLoad); }
+         set { _data.SetBoolean((int)SCTypeFieldIndex.fldHasBallLoad, value); }
       }
 
       public Int32 Region
       {
-         get { return _data.GetInt32((int)SCTypeFieldIndex.Region); }
-         set { _data.SetInt32((int)SCTypeFieldIndex.Region, value); }
+         get { return _data.GetInt32((int)SCTypeFieldIndex.fldRegion); }
+         set { _data.SetInt32((int)SCTypeFieldIndex.fldRegion, value); }
       }
 
       public Boolean HasLocationEntity
       {
-         get { return _data.GetBoolean((int)SCTypeFieldIndex.HasLocationEntity); }
-         set { _data.SetBoolean((int)SCTypeFieldIndex.HasLocationEntity, value); }
+         get { return _data.GetBoolean((int)SCTypeFieldIndex.fldHasLocationEntity); }
+         set { _data.SetBoolean((int)SCTypeFieldIndex.fldHasLocationEntity, value); }
       }
 
       public Boolean HasLocationText
       {
-         get { return _data.GetBoolean((int)SCTypeFieldIndex.HasLocationText); }
-         set { _data.SetBoolean((int)SCTypeFieldIndex.HasLocationText, value); }
+         get { return _data.GetBoolean((int)SCTypeFieldIndex.fldHasLocationText); }
+         set { _data.SetBoolean((int)SCTypeFieldIndex.fldHasLocationText, value); }
       }
 
       public Int32 Priority
       {
-         get { return _data.GetInt32((int)SCTypeFieldIndex.Priority); }
-         set { _data.SetInt32((int)SCTypeFieldIndex.Priority, value); }
+         get { return _data.GetInt32((int)SCTypeFieldIndex.fldPriority); }
+         set { _data.SetInt32((int)SCTypeFieldIndex.fldPriority, value); }
       }
 
       public Boolean HasSurface
       {
-         get { return _data.GetBoolean((int)SCTypeFieldIndex.HasSurface); }
-         set { _data.SetBoolean((int)SCTypeFieldIndex.HasSurface, value); }
+         get { return _data.GetBoolean((int)SCTypeFieldIndex.fldHasSurface); }
+         set { _data.SetBoolean((int)SCTypeFieldIndex.fldHasSurface, value); }
       }
 
       public Int32 DefaultLocationEntity
       {
-         get { return _data.GetInt32((int)SCTypeFieldIndex.DefaultLocationEntity); }
-         set { _data.SetInt32((int)SCTypeFieldIndex.DefaultLocationEntity, value); }
+         get { return _data.GetInt32((int)SCTypeFieldIndex.fldDefaultLocationEntity); }
+         set { _data.SetInt32((int)SCTypeFieldIndex.fldDefaultLocationEntity, value); }
       }
 
       public Boolean DefaultActualAsPlanned
       {
-         get { return _data.GetBoolean((int)SCTypeFieldIndex.DefaultActualAsPlanned); }
-         set { _data.SetBoolean((int)SCTypeFieldIndex.DefaultActualAsPlanned, value); }
+         get { return _data.GetBoolean((int)SCTypeFieldIndex.fldDefaultActualAsPlanned); }
+         set { _data.SetBoolean((int)SCTypeFieldIndex.fldDefaultActualAsPlanned, value); }
       }
 
       public Boolean HasActualRPE2
       {
-         get { return _data.GetBoolean((int)SCTypeFieldIndex.HasActualRPE2); }
-         set { _data.SetBoolean((int)SCTypeFieldIndex.HasActualRPE2, value); }
+         get { return _data.GetBoolean((int)SCTypeFieldIndex.fldHasActualRPE2); }
+         set { _data.SetBoolean((int)SCTypeFieldIndex.fldHasActualRPE2, value); }
       }
 
       public Boolean HasIsNotComplete
       {
-         get { return _data.GetBoolean((int)SCTypeFieldIndex.HasIsNotComplete); }
-         set { _data.SetBoolean((int)SCTypeFieldIndex.HasIsNotComplete, value); }
+         get { return _data.GetBoolean((int)SCTypeFieldIndex.fldHasIsNotComplete); }
+         set { _data.SetBoolean((int)SCTypeFieldIndex.fldHasIsNotComplete, value); }
       }
 
       public Boolean HasIsComplete
       {
-         get { return _data.GetBoolean((int)SCTypeFieldIndex.HasIsComplete); }
-         set { _data.SetBoolean((int)SCTypeFieldIndex.HasIsComplete, value); }
+         get { return _data.GetBoolean((int)SCTypeFieldIndex.fldHasIsComplete); }
+         set { _data.SetBoolean((int)SCTypeFieldIndex.fldHasIsComplete, value); }
       }
 
       /// <summary>
@@ -394,38 +394,38 @@ namespace FenlaNor.AMS.Metadata
       /// </summary>
       public Boolean DefaultIsComplete
       {
-         get { return _data.GetBoolean((int)SCTypeFieldIndex.DefaultIsComplete); }
-         set { _data.SetBoolean((int)SCTypeFieldIndex.DefaultIsComplete, value); }
+         get { return _data.GetBoolean((int)SCTypeFieldIndex.fldDefaultIsComplete); }
+         set { _data.SetBoolean((int)SCTypeFieldIndex.fldDefaultIsComplete, value); }
       }
 
       public Boolean IsCompleteRequiredIfExerciseIsComplete
       {
-         get { return _data.GetBoolean((int)SCTypeFieldIndex.IsCompleteRequiredIfExerciseIsComplete); }
-         set { _data.SetBoolean((int)SCTypeFieldIndex.IsCompleteRequiredIfExerciseIsComplete, value); }
+         get { return _data.GetBoolean((int)SCTypeFieldIndex.fldIsCompleteRequiredIfExerciseIsComplete); }
+         set { _data.SetBoolean((int)SCTypeFieldIndex.fldIsCompleteRequiredIfExerciseIsComplete, value); }
       }
 
       public Boolean ActualRPERequiredIfExerciseIsComplete
       {
-         get { return _data.GetBoolean((int)SCTypeFieldIndex.ActualRPERequiredIfExerciseIsComplete); }
-         set { _data.SetBoolean((int)SCTypeFieldIndex.ActualRPERequiredIfExerciseIsComplete, value); }
+         get { return _data.GetBoolean((int)SCTypeFieldIndex.fldActualRPERequiredIfExerciseIsComplete); }
+         set { _data.SetBoolean((int)SCTypeFieldIndex.fldActualRPERequiredIfExerciseIsComplete, value); }
       }
 
       public Boolean ActualTimeMinutesRequiredIfExerciseIsComplete
       {
-         get { return _data.GetBoolean((int)SCTypeFieldIndex.ActualTimeMinutesRequiredIfExerciseIsComplete); }
-         set { _data.SetBoolean((int)SCTypeFieldIndex.ActualTimeMinutesRequiredIfExerciseIsComplete, value); }
+         get { return _data.GetBoolean((int)SCTypeFieldIndex.fldActualTimeMinutesRequiredIfExerciseIsComplete); }
+         set { _data.SetBoolean((int)SCTypeFieldIndex.fldActualTimeMinutesRequiredIfExerciseIsComplete, value); }
       }
 
       public Boolean IsPredictedRPERequired
       {
-         get { return _data.GetBoolean((int)SCTypeFieldIndex.IsPredictedRPERequired); }
-         set { _data.SetBoolean((int)SCTypeFieldIndex.IsPredictedRPERequired, value); }
+         get { return _data.GetBoolean((int)SCTypeFieldIndex.fldIsPredictedRPERequired); }
+         set { _data.SetBoolean((int)SCTypeFieldIndex.fldIsPredictedRPERequired, value); }
       }
 
       public Boolean PromptForPredictedRPEOnSCSessionAssignment
       {
-         get { return _data.GetBoolean((int)SCTypeFieldIndex.PromptForPredictedRPEOnSCSessionAssignment); }
-         set { _data.SetBoolean((int)SCTypeFieldIndex.PromptForPredictedRPEOnSCSessionAssignment, value); }
+         get { return _data.GetBoolean((int)SCTypeFieldIndex.fldPromptForPredictedRPEOnSCSessionAssignment); }
+         set { _data.SetBoolean((int)SCTypeFieldIndex.fldPromptForPredictedRPEOnSCSessionAssignment, value); }
       }
    }
    #endregion

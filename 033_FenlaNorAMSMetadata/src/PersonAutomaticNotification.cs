@@ -2,6 +2,7 @@ using System;
 using DalneTor.Metadata;
 using System.Threading.Tasks;
 using System.Collections.Generic;
+using DalneTor.Core;
 
 
 namespace FenlaNor.AMS.Metadata
@@ -203,15 +204,15 @@ namespace FenlaNor.AMS.Metadata
 		{
 			return new FieldInvariantMetadata[]
 			{
-				new FieldInvariantMetadata("fldId", FieldType.Int32),
-				new FieldInvariantMetadata("fldPerson", FieldType.Int32),
-				new FieldInvariantMetadata("fldNotificationType", FieldType.Int32),
-				new FieldInvariantMetadata("fldNotificationCategory", FieldType.Int32),
-				new FieldInvariantMetadata("fldContentType", FieldType.Boolean),
-				new FieldInvariantMetadata("fldDestinationType", FieldType.Int32),
-				new FieldInvariantMetadata("fldValue", FieldType.Int32),
-				new FieldInvariantMetadata("fldCreatedBy", FieldType.Int32),
-				new FieldInvariantMetadata("fldUpdatedBy", FieldType.Int32)
+				new FieldInvariantMetadata("fldId", FP.UnknownId),
+				new FieldInvariantMetadata("fldPerson", FP.UnknownId),
+				new FieldInvariantMetadata("fldNotificationType", 0),
+				new FieldInvariantMetadata("fldNotificationCategory", 0),
+				new FieldInvariantMetadata("fldContentType", false),
+				new FieldInvariantMetadata("fldDestinationType", 0),
+				new FieldInvariantMetadata("fldValue", 0),
+				new FieldInvariantMetadata("fldCreatedBy", FP.UnknownId),
+				new FieldInvariantMetadata("fldUpdatedBy", FP.UnknownId)
 			};
 		}
 		

@@ -51,11 +51,11 @@ namespace FenlaNor.AMS.Metadata
         {
             get
             {
-                return _data.GetInt32((int)PersonHistoryFieldIndex.PersonHistoryId);
+                return _data.GetInt32((int)PersonHistoryFieldIndex.fldPersonHistory);
             }
             set
             {
-                _data.SetInt32((int)PersonHistoryFieldIndex.PersonHistoryId, value);
+                _data.SetInt32((int)PersonHistoryFieldIndex.fldPersonHistory, value);
             }
         }
 
@@ -63,11 +63,11 @@ namespace FenlaNor.AMS.Metadata
         {
             get
             {
-                return _data.GetInt32((int)PersonHistoryFieldIndex.PersonId);
+                return _data.GetInt32((int)PersonHistoryFieldIndex.fldPerson);
             }
             set
             {
-                _data.SetInt32((int)PersonHistoryFieldIndex.PersonId, value);
+                _data.SetInt32((int)PersonHistoryFieldIndex.fldPerson, value);
             }
         }
         /// <summary>
@@ -77,11 +77,11 @@ namespace FenlaNor.AMS.Metadata
         {
             get
             {
-                return _data.GetString((int)PersonHistoryFieldIndex.PasswordHash);
+                return _data.GetString((int)PersonHistoryFieldIndex.fldPasswordHash);
             }
             set
             {
-                _data.SetString((int)PersonHistoryFieldIndex.PasswordHash, value);
+                _data.SetString((int)PersonHistoryFieldIndex.fldPasswordHash, value);
             }
         }
 
@@ -104,11 +104,11 @@ namespace FenlaNor.AMS.Metadata
         {
             get
             {
-                return _data.GetInt32((int)PersonHistoryFieldIndex.LastUpdatorId);
+                return _data.GetInt32((int)PersonHistoryFieldIndex.fldLastUpdator);
             }
             set
             {
-                _data.SetInt32((int)PersonHistoryFieldIndex.LastUpdatorId, value);
+                _data.SetInt32((int)PersonHistoryFieldIndex.fldLastUpdator, value);
             }
         }
 
@@ -116,11 +116,11 @@ namespace FenlaNor.AMS.Metadata
         {
             get
             {
-                return _data.GetString((int)PersonHistoryFieldIndex.Username);
+                return _data.GetString((int)PersonHistoryFieldIndex.fldUsername);
             }
             set
             {
-                _data.SetString((int)PersonHistoryFieldIndex.Username, value);
+                _data.SetString((int)PersonHistoryFieldIndex.fldUsername, value);
             }
         }
 

@@ -32,28 +32,28 @@ namespace FenlaNor.AMS.Metadata
 		{
 			return new FieldInvariantMetadata[]
 				{
-					new FieldInvariantMetadata("fldPersonScheduleItem", FieldTypes.Int32),
-					new FieldInvariantMetadata("fldPerson", FieldTypes.Int32),
+					new FieldInvariantMetadata("fldPersonScheduleItem", 0),
+					new FieldInvariantMetadata("fldPerson", 0),
 					new FieldInvariantMetadata("fldName", "", 100),
 					new FieldInvariantMetadata("fldDateStart", FP.UnknownDate),
 					new FieldInvariantMetadata("fldDateEnd", FP.UnknownDate),
-					new FieldInvariantMetadata("fldType", FieldTypes.Int32),
+					new FieldInvariantMetadata("fldType", 0),
 					new FieldInvariantMetadata("fldSinglesWins", 0),
 					new FieldInvariantMetadata("fldSinglesLosses", 0),
 					new FieldInvariantMetadata("fldDoublesWins", 0),
 					new FieldInvariantMetadata("fldDoublesLosses", 0),
-					new FieldInvariantMetadata("fldValue1", FieldTypes.Int32),
-					new FieldInvariantMetadata("fldCreatedBy", FieldTypes.Int32),
+					new FieldInvariantMetadata("fldValue1", 0),
+					new FieldInvariantMetadata("fldCreatedBy", FP.UnknownId),
 					new FieldInvariantMetadata("fldDateCreatedUTC", FP.UnknownDate),
-					new FieldInvariantMetadata("fldModifiedBy", FieldTypes.Int32),
+					new FieldInvariantMetadata("fldModifiedBy", FP.UnknownId),
 					new FieldInvariantMetadata("fldDateModifiedUTC", FP.UnknownDate),
 					new FieldInvariantMetadata("fldLocation", "", 50),
 					new FieldInvariantMetadata("fldNotes", "", 0),
 					new FieldInvariantMetadata("fldState", "", 30),
-					new FieldInvariantMetadata("fldPredictedRPE", FieldTypes.Int32),
+					new FieldInvariantMetadata("fldPredictedRPE", 0),
 					new FieldInvariantMetadata("fldTimeMinutes", 0),
-					new FieldInvariantMetadata("fldEntityType", FieldTypes.Byte),
-					new FieldInvariantMetadata("fldImportanceRating", FieldTypes.Int32),
+					new FieldInvariantMetadata("fldEntityType", (byte)0),
+					new FieldInvariantMetadata("fldImportanceRating", 0),
 				};
 		}
 

@@ -52,50 +52,50 @@ namespace FenlaNor.AMS.Metadata
         /// </summary>
         public int PublishedReportId
         {
-            get { return _data.GetInt32((int)PublishedReportFieldIndex.PublishedReportId); }
-            set { _data.SetInt32((int)PublishedReportFieldIndex.PublishedReportId, value); }
+            get { return _data.GetInt32((int)PublishedReportFieldIndex.fldPublishedReportId); }
+            set { _data.SetInt32((int)PublishedReportFieldIndex.fldPublishedReportId, value); }
         }
 
         public int ReportLayoutId
         {
-            get { return _data.GetInt32((int)PublishedReportFieldIndex.ReportLayoutId); }
-            set { _data.SetInt32((int)PublishedReportFieldIndex.ReportLayoutId, value); }
+            get { return _data.GetInt32((int)PublishedReportFieldIndex.fldReportLayoutId); }
+            set { _data.SetInt32((int)PublishedReportFieldIndex.fldReportLayoutId, value); }
         }
 
         public int RoleMemberId
         {
-            get { return _data.GetInt32((int)PublishedReportFieldIndex.RoleMemberId); }
-            set { _data.SetInt32((int)PublishedReportFieldIndex.RoleMemberId, value); }
+            get { return _data.GetInt32((int)PublishedReportFieldIndex.fldRoleMemberId); }
+            set { _data.SetInt32((int)PublishedReportFieldIndex.fldRoleMemberId, value); }
         }
 
         public string Name
         {
-            get { return _data.GetString((int)PublishedReportFieldIndex.Name); }
-            set { _data.SetString((int)PublishedReportFieldIndex.Name, value); }
+            get { return _data.GetString((int)PublishedReportFieldIndex.fldName); }
+            set { _data.SetString((int)PublishedReportFieldIndex.fldName, value); }
         }
 
         public bool IsActive
         {
-            get { return _data.GetBoolean((int)PublishedReportFieldIndex.IsActive); }
-            set { _data.SetBoolean((int)PublishedReportFieldIndex.IsActive, value); }
+            get { return _data.GetBoolean((int)PublishedReportFieldIndex.fldIsActive); }
+            set { _data.SetBoolean((int)PublishedReportFieldIndex.fldIsActive, value); }
         }
 
         public string Settings
         {
-            get { return _data.GetString((int)PublishedReportFieldIndex.Settings); }
-            set { _data.SetString((int)PublishedReportFieldIndex.Settings, value); }
+            get { return _data.GetString((int)PublishedReportFieldIndex.fldSettings); }
+            set { _data.SetString((int)PublishedReportFieldIndex.fldSettings, value); }
         }
 
         public int CreatorId
         {
-            get { return _data.GetInt32((int)PublishedReportFieldIndex.CreatorId); }
-            set { _data.SetInt32((int)PublishedReportFieldIndex.CreatorId, value); }
+            get { return _data.GetInt32((int)PublishedReportFieldIndex.fldCreatorId); }
+            set { _data.SetInt32((int)PublishedReportFieldIndex.fldCreatorId, value); }
         }
 
         public int ModifiedById
         {
-            get { return _data.GetInt32((int)PublishedReportFieldIndex.ModifiedById); }
-            set { _data.SetInt32((int)PublishedReportFieldIndex.ModifiedById, value); }
+            get { return _data.GetInt32((int)PublishedReportFieldIndex.fldModifiedById); }
+            set { _data.SetInt32((int)PublishedReportFieldIndex.fldModifiedById, value); }
         }
 
         /// <summary>
@@ -103,14 +103,14 @@ namespace FenlaNor.AMS.Metadata
         /// </summary>
         public DateTime DateCreatedUTC
         {
-            get { return _data.GetDateTime((int)PublishedReportFieldIndex.DateCreatedUTC); }
-            set { _data.SetDateTime((int)PublishedReportFieldIndex.DateCreatedUTC, value); }
+            get { return _data.GetDateTime((int)PublishedReportFieldIndex.fldDateCreatedUTC); }
+            set { _data.SetDateTime((int)PublishedReportFieldIndex.fldDateCreatedUTC, value); }
         }
 
         public DateTime DateModifiedUTC
         {
-            get { return _data.GetDateTime((int)PublishedReportFieldIndex.DateModifiedUTC); }
-            set { _data.SetDateTime((int)PublishedReportFieldIndex.DateModifiedUTC, value); }
+            get { return _data.GetDateTime((int)PublishedReportFieldIndex.fldDateModifiedUTC); }
+            set { _data.SetDateTime((int)PublishedReportFieldIndex.fldDateModifiedUTC, value); }
         }
     }
 }

@@ -303,7 +303,7 @@ namespace FenlaNor.AMS.Metadata
             {
                 new RecordForeignKey(
                     new RecordForeignKeyField(
-                        (int)ReportLayoutFieldIndex.Region,
+                        (int)ReportLayoutFieldIndex.fldRegion,
                         ("fldRegion"),
                         regionDefaults
                         )
@@ -311,7 +311,7 @@ namespace FenlaNor.AMS.Metadata
                     ),
                 new RecordForeignKey(
                     new RecordForeignKeyField(
-                        (int)ReportLayoutFieldIndex.Creator,
+                        (int)ReportLayoutFieldIndex.fldCreator,
                         ("fldPerson"),
                         personDefaults
                         )
@@ -319,7 +319,7 @@ namespace FenlaNor.AMS.Metadata
                     ),
                 new RecordForeignKey(
                     new RecordForeignKeyField(
-                        (int)ReportLayoutFieldIndex.ModifiedBy,
+                        (int)ReportLayoutFieldIndex.fldModifiedBy,
                         ("fldPerson"),
                         personDefaults
                         )

@@ -54,8 +54,8 @@ namespace FenlaNor.AMS.Metadata
 		/// </summary>
 		public int ChartSettingsId
 		{
-			get { return _data.GetInt32((int)ReportLayoutChartSettingsFieldIndex.ChartSettingsId); }
-			set { _data.SetInt32((int)ReportLayoutChartSettingsFieldIndex.ChartSettingsId, value); }
+			get { return _data.GetInt32((int)ReportLayoutChartSettingsFieldIndex.fldChartSettings); }
+			set { _data.SetInt32((int)ReportLayoutChartSettingsFieldIndex.fldChartSettings, value); }
 		}
 
 		/// <summary>
@@ -64,104 +64,104 @@ namespace FenlaNor.AMS.Metadata
 		/// </summary>
 		public int ReportLayoutId
 		{
-			get { return _data.GetInt32((int)ReportLayoutChartSettingsFieldIndex.ReportLayoutId); }
-			set { _data.SetInt32((int)ReportLayoutChartSettingsFieldIndex.ReportLayoutId, value); }
+			get { return _data.GetInt32((int)ReportLayoutChartSettingsFieldIndex.fldReportLayout); }
+			set { _data.SetInt32((int)ReportLayoutChartSettingsFieldIndex.fldReportLayout, value); }
 		}
 
 		public string Name
 		{
-			get { return _data.GetString((int)ReportLayoutChartSettingsFieldIndex.Name); }
-			set { _data.SetString((int)ReportLayoutChartSettingsFieldIndex.Name, value); }
+			get { return _data.GetString((int)ReportLayoutChartSettingsFieldIndex.fldName); }
+			set { _data.SetString((int)ReportLayoutChartSettingsFieldIndex.fldName, value); }
 		}
 
 		public int ChartViewType
 		{
-			get { return _data.GetInt32((int)ReportLayoutChartSettingsFieldIndex.ChartViewType); }
-			set { _data.SetInt32((int)ReportLayoutChartSettingsFieldIndex.ChartViewType, value); }
+			get { return _data.GetInt32((int)ReportLayoutChartSettingsFieldIndex.fldChartViewType); }
+			set { _data.SetInt32((int)ReportLayoutChartSettingsFieldIndex.fldChartViewType, value); }
 		}
 
 		public string SeriesHeading
 		{
-			get { return _data.GetString((int)ReportLayoutChartSettingsFieldIndex.SeriesHeading); }
-			set { _data.SetString((int)ReportLayoutChartSettingsFieldIndex.SeriesHeading, value); }
+			get { return _data.GetString((int)ReportLayoutChartSettingsFieldIndex.fldSeriesHeading); }
+			set { _data.SetString((int)ReportLayoutChartSettingsFieldIndex.fldSeriesHeading, value); }
 		}
 
 		public string ArgumentHeading
 		{
-			get { return _data.GetString((int)ReportLayoutChartSettingsFieldIndex.ArgumentHeading); }
-			set { _data.SetString((int)ReportLayoutChartSettingsFieldIndex.ArgumentHeading, value); }
+			get { return _data.GetString((int)ReportLayoutChartSettingsFieldIndex.fldArgumentHeading); }
+			set { _data.SetString((int)ReportLayoutChartSettingsFieldIndex.fldArgumentHeading, value); }
 		}
 
 		public string ValueHeading
 		{
-			get { return _data.GetString((int)ReportLayoutChartSettingsFieldIndex.ValueHeading); }
-			set { _data.SetString((int)ReportLayoutChartSettingsFieldIndex.ValueHeading, value); }
+			get { return _data.GetString((int)ReportLayoutChartSettingsFieldIndex.fldValueHeading); }
+			set { _data.SetString((int)ReportLayoutChartSettingsFieldIndex.fldValueHeading, value); }
 		}
 
 		public double Width
 		{
-			get { return _data.GetDouble((int)ReportLayoutChartSettingsFieldIndex.Width); }
-			set { _data.SetDouble((int)ReportLayoutChartSettingsFieldIndex.Width, value); }
+			get { return _data.GetDouble((int)ReportLayoutChartSettingsFieldIndex.fldWidth); }
+			set { _data.SetDouble((int)ReportLayoutChartSettingsFieldIndex.fldWidth, value); }
 		}
 
 		public double Height
 		{
-			get { return _data.GetDouble((int)ReportLayoutChartSettingsFieldIndex.Height); }
-			set { _data.SetDouble((int)ReportLayoutChartSettingsFieldIndex.Height, value); }
+			get { return _data.GetDouble((int)ReportLayoutChartSettingsFieldIndex.fldHeight); }
+			set { _data.SetDouble((int)ReportLayoutChartSettingsFieldIndex.fldHeight, value); }
 		}
 
 		public bool ShowLabels
 		{
-			get { return _data.GetBoolean((int)ReportLayoutChartSettingsFieldIndex.ShowLabels); }
-			set { _data.SetBoolean((int)ReportLayoutChartSettingsFieldIndex.ShowLabels, value); }
+			get { return _data.GetBoolean((int)ReportLayoutChartSettingsFieldIndex.fldShowLabels); }
+			set { _data.SetBoolean((int)ReportLayoutChartSettingsFieldIndex.fldShowLabels, value); }
 		}
 
 		public bool ShowEmptyValues
 		{
-			get { return _data.GetBoolean((int)ReportLayoutChartSettingsFieldIndex.ShowEmptyValues); }
-			set { _data.SetBoolean((int)ReportLayoutChartSettingsFieldIndex.ShowEmptyValues, value); }
+			get { return _data.GetBoolean((int)ReportLayoutChartSettingsFieldIndex.fldShowEmptyValues); }
+			set { _data.SetBoolean((int)ReportLayoutChartSettingsFieldIndex.fldShowEmptyValues, value); }
 		}
 
 		public string Title
 		{
-			get { return _data.GetString((int)ReportLayoutChartSettingsFieldIndex.Title); }
-			set { _data.SetString((int)ReportLayoutChartSettingsFieldIndex.Title, value); }
+			get { return _data.GetString((int)ReportLayoutChartSettingsFieldIndex.fldTitle); }
+			set { _data.SetString((int)ReportLayoutChartSettingsFieldIndex.fldTitle, value); }
 		}
 
 		public string XTitle
 		{
-			get { return _data.GetString((int)ReportLayoutChartSettingsFieldIndex.XTitle); }
-			set { _data.SetString((int)ReportLayoutChartSettingsFieldIndex.XTitle, value); }
+			get { return _data.GetString((int)ReportLayoutChartSettingsFieldIndex.fldXTitle); }
+			set { _data.SetString((int)ReportLayoutChartSettingsFieldIndex.fldXTitle, value); }
 		}
 
 		public string YTitle
 		{
-			get { return _data.GetString((int)ReportLayoutChartSettingsFieldIndex.YTitle); }
-			set { _data.SetString((int)ReportLayoutChartSettingsFieldIndex.YTitle, value); }
+			get { return _data.GetString((int)ReportLayoutChartSettingsFieldIndex.fldYTitle); }
+			set { _data.SetString((int)ReportLayoutChartSettingsFieldIndex.fldYTitle, value); }
 		}
 
 		public int XLabelArrangement
 		{
-			get { return _data.GetInt32((int)ReportLayoutChartSettingsFieldIndex.XLabelArrangement); }
-			set { _data.SetInt32((int)ReportLayoutChartSettingsFieldIndex.XLabelArrangement, value); }
+			get { return _data.GetInt32((int)ReportLayoutChartSettingsFieldIndex.fldXLabelArrangement); }
+			set { _data.SetInt32((int)ReportLayoutChartSettingsFieldIndex.fldXLabelArrangement, value); }
 		}
 
 		public int LegendPosition
 		{
-			get { return _data.GetInt32((int)ReportLayoutChartSettingsFieldIndex.LegendPosition); }
-			set { _data.SetInt32((int)ReportLayoutChartSettingsFieldIndex.LegendPosition, value); }
+			get { return _data.GetInt32((int)ReportLayoutChartSettingsFieldIndex.fldLegendPosition); }
+			set { _data.SetInt32((int)ReportLayoutChartSettingsFieldIndex.fldLegendPosition, value); }
 		}
 
 		public string Palette
 		{
-			get { return _data.GetString((int)ReportLayoutChartSettingsFieldIndex.Palette); }
-			set { _data.SetString((int)ReportLayoutChartSettingsFieldIndex.Palette, value); }
+			get { return _data.GetString((int)ReportLayoutChartSettingsFieldIndex.fldPalette); }
+			set { _data.SetString((int)ReportLayoutChartSettingsFieldIndex.fldPalette, value); }
 		}
 
 		public string AppearanceName
 		{
-			get { return _data.GetString((int)ReportLayoutChartSettingsFieldIndex.AppearanceName); }
-			set { _data.SetString((int)ReportLayoutChartSettingsFieldIndex.AppearanceName, value); }
+			get { return _data.GetString((int)ReportLayoutChartSettingsFieldIndex.fldAppearanceName); }
+			set { _data.SetString((int)ReportLayoutChartSettingsFieldIndex.fldAppearanceName, value); }
 		}
 
 		/// <summary>
@@ -169,8 +169,8 @@ namespace FenlaNor.AMS.Metadata
 		/// </summary>
 		public double MinValue
 		{
-			get { return _data.GetDouble((int)ReportLayoutChartSettingsFieldIndex.MinValue); }
-			set { _data.SetDouble((int)ReportLayoutChartSettingsFieldIndex.MinValue, value); }
+			get { return _data.GetDouble((int)ReportLayoutChartSettingsFieldIndex.fldMinValue); }
+			set { _data.SetDouble((int)ReportLayoutChartSettingsFieldIndex.fldMinValue, value); }
 		}
 
 		/// <summary>
@@ -178,26 +178,26 @@ namespace FenlaNor.AMS.Metadata
 		/// </summary>
 		public double MaxValue
 		{
-			get { return _data.GetDouble((int)ReportLayoutChartSettingsFieldIndex.MaxValue); }
-			set { _data.SetDouble((int)ReportLayoutChartSettingsFieldIndex.MaxValue, value); }
+			get { return _data.GetDouble((int)ReportLayoutChartSettingsFieldIndex.fldMaxValue); }
+			set { _data.SetDouble((int)ReportLayoutChartSettingsFieldIndex.fldMaxValue, value); }
 		}
 
 		public bool ShowBenchmarksIfAvailable
 		{
-			get { return _data.GetBoolean((int)ReportLayoutChartSettingsFieldIndex.ShowBenchmarksIfAvailable); }
-			set { _data.SetBoolean((int)ReportLayoutChartSettingsFieldIndex.ShowBenchmarksIfAvailable, value); }
+			get { return _data.GetBoolean((int)ReportLayoutChartSettingsFieldIndex.fldShowBenchmarksIfAvailable); }
+			set { _data.SetBoolean((int)ReportLayoutChartSettingsFieldIndex.fldShowBenchmarksIfAvailable, value); }
 		}
 
 		public bool ShowBenchmarksInLegend
 		{
-			get { return _data.GetBoolean((int)ReportLayoutChartSettingsFieldIndex.ShowBenchmarksInLegend); }
-			set { _data.SetBoolean((int)ReportLayoutChartSettingsFieldIndex.ShowBenchmarksInLegend, value); }
+			get { return _data.GetBoolean((int)ReportLayoutChartSettingsFieldIndex.fldShowBenchmarksInLegend); }
+			set { _data.SetBoolean((int)ReportLayoutChartSettingsFieldIndex.fldShowBenchmarksInLegend, value); }
 		}
 
 		public bool ColorBarsAsPerBenchMarks
 		{
-			get { return _data.GetBoolean((int)ReportLayoutChartSettingsFieldIndex.ColorBarsAsPerBenchMarks); }
-			set { _data.SetBoolean((int)ReportLayoutChartSettingsFieldIndex.ColorBarsAsPerBenchMarks, value); }
+			get { return _data.GetBoolean((int)ReportLayoutChartSettingsFieldIndex.fldColorBarsAsPerBenchMarks); }
+			set { _data.SetBoolean((int)ReportLayoutChartSettingsFieldIndex.fldColorBarsAsPerBenchMarks, value); }
 		}
 
 		/// <summary>
@@ -212,8 +212,8 @@ namespace FenlaNor.AMS.Metadata
 
 		public int Creator
 		{
-			get { return _data.GetInt32((int)ReportLayoutChartSettingsFieldIndex.Creator); }
-			set { _data.SetInt32((int)ReportLayoutChartSettingsFieldIndex.Creator, value); }
+			get { return _data.GetInt32((int)ReportLayoutChartSettingsFieldIndex.fldCreator); }
+			set { _data.SetInt32((int)ReportLayoutChartSettingsFieldIndex.fldCreator, value); }
 		}
 
 		/// <summary>
@@ -227,8 +227,8 @@ namespace FenlaNor.AMS.Metadata
 
 		public int ModifierId
 		{
-			get { return _data.GetInt32((int)ReportLayoutChartSettingsFieldIndex.ModifierId); }
-			set { _data.SetInt32((int)ReportLayoutChartSettingsFieldIndex.ModifierId, value); }
+			get { return _data.GetInt32((int)ReportLayoutChartSettingsFieldIndex.fldModifier); }
+			set { _data.SetInt32((int)ReportLayoutChartSettingsFieldIndex.fldModifier, value); }
 		}
 	}
 }

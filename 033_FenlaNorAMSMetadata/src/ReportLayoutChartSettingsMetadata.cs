@@ -82,7 +82,7 @@ namespace FenlaNor.AMS.Metadata
 		/// </summary>
 		private static RecordPrimaryKey GetPrimaryKey()
 		{
-			return new RecordPrimaryKey((int)ReportLayoutChartSettingsFieldIndex.ReportLayoutId);
+			return new RecordPrimaryKey((int)ReportLayoutChartSettingsFieldIndex.fldReportLayout);
 		}
 
 
@@ -103,7 +103,7 @@ namespace FenlaNor.AMS.Metadata
 			{
 				new RecordForeignKey(
 					new RecordForeignKeyField(
-						(int)ReportLayoutChartSettingsFieldIndex.ReportLayoutId,
+						(int)ReportLayoutChartSettingsFieldIndex.fldReportLayout,
 						"fldReportLayout"),
 					"tblReportLayout")
 			};

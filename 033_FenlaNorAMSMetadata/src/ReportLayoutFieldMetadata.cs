@@ -1,5 +1,6 @@
 using System;
 using DalneTor.Metadata;
+using DalneTor.Core;
 
 namespace FenlaNor.AMS.Metadata
 {
@@ -30,10 +31,10 @@ namespace FenlaNor.AMS.Metadata
         {
             return new[]
             {
-                new FieldInvariantMetadata("fldReportLayout", FieldDataType.Int32),
-                new FieldInvariantMetadata("fldSourceType", FieldDataType.Int32),
-                new FieldInvariantMetadata("fldSource", FieldDataType.Int32),
-                new FieldInvariantMetadata("fldField", FieldDataType.Int32)
+                new FieldInvariantMetadata("fldReportLayout", FP.UnknownId),
+                new FieldInvariantMetadata("fldSourceType", FP.UnknownId),
+                new FieldInvariantMetadata("fldSource", FP.UnknownId),
+                new FieldInvariantMetadata("fldField", FP.UnknownId)
             };
         }
 

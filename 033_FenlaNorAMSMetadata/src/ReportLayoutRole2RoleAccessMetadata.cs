@@ -1,5 +1,6 @@
 using System;
 using DalneTor.Metadata;
+using DalneTor.Core;
 
 namespace FenlaNor.AMS.Metadata
 {
@@ -25,9 +26,9 @@ namespace FenlaNor.AMS.Metadata
 		{
 			return new FieldInvariantMetadata[]
 			{
-				new FieldInvariantMetadata("fldReportLayout", FieldType.Int32) ,
-				new FieldInvariantMetadata("fldRoleFrom", FieldType.Int32) ,
-				new FieldInvariantMetadata("fldRoleTo", FieldType.Int32) ,
+				new FieldInvariantMetadata("fldReportLayout", FP.UnknownId) ,
+				new FieldInvariantMetadata("fldRoleFrom", FP.UnknownId) ,
+				new FieldInvariantMetadata("fldRoleTo", FP.UnknownId) ,
 			};
 		}
 		private static RecordPrimaryKey GetPrimaryKey()

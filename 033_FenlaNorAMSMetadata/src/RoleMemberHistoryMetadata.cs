@@ -39,19 +39,19 @@ namespace FenlaNor.AMS.Metadata
         {
             return new FieldInvariantMetadata[]
                 {
-                    new FieldInvariantMetadata("fldRoleMemberHistoryId", FieldType.Int32),
-                    new FieldInvariantMetadata("fldId", default(FieldType)),
-                    new FieldInvariantMetadata("fldPerson", default(FieldType)),
-                    new FieldInvariantMetadata("fldRole", FieldType.Int32),
-                    new FieldInvariantMetadata("fldRegion", FieldType.Int32),
-                    new FieldInvariantMetadata("fldDateStart", FieldType.DateTime),
-                    new FieldInvariantMetadata("fldDateEnd", FieldType.DateTime),
-                    new FieldInvariantMetadata("fldCreator", FieldType.Int32),
-                    new FieldInvariantMetadata("fldModifiedBy", FieldType.Int32),
-                    new FieldInvariantMetadata("fldDateCreatedUTC", FieldType.DateTime),
-                    new FieldInvariantMetadata("fldDateModifiedUTC", FieldType.DateTime),
-                    new FieldInvariantMetadata("fldDateLastUpdatedUtc", FieldType.DateTime),
-                    new FieldInvariantMetadata("fldLastUpdatedById", FieldType.Int32)
+                    new FieldInvariantMetadata("fldRoleMemberHistoryId", FP.UnknownId),
+                    new FieldInvariantMetadata("fldId", FP.UnknownId),
+                    new FieldInvariantMetadata("fldPerson", 0),
+                    new FieldInvariantMetadata("fldRole", 0),
+                    new FieldInvariantMetadata("fldRegion", 0),
+                    new FieldInvariantMetadata("fldDateStart", FP.UnknownDate),
+                    new FieldInvariantMetadata("fldDateEnd", FP.UnknownDate),
+                    new FieldInvariantMetadata("fldCreator", 0),
+                    new FieldInvariantMetadata("fldModifiedBy", 0),
+                    new FieldInvariantMetadata("fldDateCreatedUTC", FP.UnknownDate),
+                    new FieldInvariantMetadata("fldDateModifiedUTC", FP.UnknownDate),
+                    new FieldInvariantMetadata("fldDateLastUpdatedUtc", FP.UnknownDate),
+                    new FieldInvariantMetadata("fldLastUpdatedById", 0)
                 };
         }
         

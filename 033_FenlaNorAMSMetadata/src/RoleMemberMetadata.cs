@@ -49,14 +49,14 @@ namespace FenlaNor.AMS.Metadata
         {
             return new FieldInvariantMetadata[]
             {
-                new FieldInvariantMetadata("fldId", FieldFlags.None),
-                new FieldInvariantMetadata("fldPerson", FieldFlags.None),
-                new FieldInvariantMetadata("fldRole", FieldFlags.Nullable),
-                new FieldInvariantMetadata("fldRegion", FieldFlags.Nullable),
+                new FieldInvariantMetadata("fldId", FP.UnknownId),
+                new FieldInvariantMetadata("fldPerson", 0),
+                new FieldInvariantMetadata("fldRole", 0),
+                new FieldInvariantMetadata("fldRegion", 0),
                 new FieldInvariantMetadata("fldDateStart", FP.UnknownDate),
                 new FieldInvariantMetadata("fldDateEnd", FP.UnknownDate),
-                new FieldInvariantMetadata("fldCreator", FieldFlags.Nullable),
-                new FieldInvariantMetadata("fldModifiedBy", FieldFlags.Nullable),
+                new FieldInvariantMetadata("fldCreator", 0),
+                new FieldInvariantMetadata("fldModifiedBy", 0),
                 new FieldInvariantMetadata("fldDateCreatedUTC", FP.UnknownDate),
                 new FieldInvariantMetadata("fldDateModifiedUTC", FP.UnknownDate)
             };
@@ -82,28 +82,28 @@ namespace FenlaNor.AMS.Metadata
                 (
                     new int[]
                     {
-                        (int)RoleMemberFieldIndex.Person,
-                        (int)RoleMemberFieldIndex.Role
+                        (int)RoleMemberFieldIndex.fldPerson,
+                        (int)RoleMemberFieldIndex.fldRole
                     },
                     new int[]
                     {
-                        (int)RoleMemberFieldIndex.Region,
-                        (int)RoleMemberFieldIndex.DateStart,
-                        (int)RoleMemberFieldIndex.DateEnd
+                        (int)RoleMemberFieldIndex.fldRegion,
+                        (int)RoleMemberFieldIndex.fldDateStart,
+                        (int)RoleMemberFieldIndex.fldDateEnd
                     }
                 ),
                 new RecordIndex
                 (
                     new int[]
                     {
-                        (int)RoleMemberFieldIndex.Role,
-                        (int)RoleMemberFieldIndex.DateEnd,
-                        (int)RoleMemberFieldIndex.DateStart
+                        (int)RoleMemberFieldIndex.fldRole,
+                        (int)RoleMemberFieldIndex.fldDateEnd,
+                        (int)RoleMemberFieldIndex.fldDateStart
                     },
                     new int[]
                     {
-                        (int)RoleMemberFieldIndex.Person,
-                        (int)RoleMemberFieldIndex.Region
+                        (int)RoleMemberFieldIndex.fldPerson,
+                        (int)RoleMemberFieldIndex.fldRegion
                     }
                 )
             };
@@ -127,7 +127,7 @@ namespace FenlaNor.AMS.Metadata
                 (
                     new RecordForeignKeyField
                     (
-                        (int)RoleMemberFieldIndex.Person, "fldPerson"
+                        (int)RoleMemberFieldIndex.fldPerson, "fldPerson"
                     ),
                     "tblPerson"
                 ),
@@ -135,7 +135,7 @@ namespace FenlaNor.AMS.Metadata
                 (
                     new RecordForeignKeyField
                     (
-                        (int)RoleMemberFieldIndex.Role, "fldRole"
+                        (int)RoleMemberFieldIndex.fldRole, "fldRole"
                     ),
                     "tblRole"
                 ),
@@ -143,7 +143,7 @@ namespace FenlaNor.AMS.Metadata
                 (
                     new RecordForeignKeyField
                     (
-                        (int)RoleMemberFieldIndex.Region, "fldRegion",
+                        (int)RoleMemberFieldIndex.fldRegion, "fldRegion",
                         emptyOnInvalidationNullIfValueNotFoundValue
                     ),
                     "tblRegion"
@@ -152,7 +152,7 @@ namespace FenlaNor.AMS.Metadata
                 (
                     new RecordForeignKeyField
                     (
-                        (int)RoleMemberFieldIndex.Creator, "fldPerson",
+                        (int)RoleMemberFieldIndex.fldCreator, "fldPerson",
                         transferOnInvalidationNullIfValueNotFoundValue
                     ),
                     "tblPerson"
@@ -161,7 +161,7 @@ namespace FenlaNor.AMS.Metadata
                 (
                     new RecordForeignKeyField
                     (
-                        (int)RoleMemberFieldIndex.ModifiedBy, "fldPerson",
+                        (int)RoleMemberFieldIndex.fldModifiedBy, "fldPerson",
                         transferOnInvalidationNullIfValueNotFoundValue
                     ),
                     "tblPerson"

@@ -68,7 +68,7 @@ namespace FenlaNor.AMS.Metadata
 
 				// Foreign key: EntitySessionExerciseId -> tblSCEntitySessionExercise
 				new RecordForeignKey(
-					new RecordForeignKeyField((int)SCEntitySessionExerciseFieldHistoryFieldIndex.EntitySessionExerciseId, "fldEntitySessionExerciseId",
+					new RecordForeignKeyField((int)SCEntitySessionExerciseFieldHistoryFieldIndex.fldEntitySessionExerciseId, "fldEntitySessionExerciseId",
 						new int[]
 						{
 							28,

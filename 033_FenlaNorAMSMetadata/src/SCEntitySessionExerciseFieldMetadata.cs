@@ -50,7 +50,7 @@ namespace FenlaNor.AMS.Metadata
 		{
 			return new RecordIndex[]
 			{
-				new RecordIndex(new int[] { (int)SCEntitySessionExerciseFieldFieldIndex.PersonSessionId }, new int[] { (int)SCEntitySessionExerciseFieldFieldIndex.IntegerValue, (int)SCEntitySessionExerciseFieldFieldIndex.FloatValue, (int)SCEntitySessionExerciseFieldFieldIndex.StringValue }),
+				new RecordIndex(new int[] { (int)SCEntitySessionExerciseFieldFieldIndex.PersonSessionId }, new int[] { (int)SCEntitySessionExerciseFieldFieldIndex.fldIntegerValue, (int)SCEntitySessionExerciseFieldFieldIndex.fldFloatValue, (int)SCEntitySessionExerciseFieldFieldIndex.fldStringValue }),
 			};
 		}
 
@@ -66,7 +66,7 @@ namespace FenlaNor.AMS.Metadata
 
 				// Foreign key: EntitySessionExerciseId -> tblSCEntitySessionExercise
 				new RecordForeignKey(
-					new RecordForeignKeyField((int)SCEntitySessionExerciseFieldFieldIndex.EntitySessionExerciseId, "fldEntitySessionExerciseId",
+					new RecordForeignKeyField((int)SCEntitySessionExerciseFieldFieldIndex.fldEntitySessionExerciseId, "fldEntitySessionExerciseId",
 						new int[]
 						{
 							28,

@@ -55,11 +55,11 @@ namespace FenlaNor.AMS.Metadata
         {
             get
             {
-                return _data.GetInt32((Int32)SCEntitySessionFieldFieldIndex.PersonSessionId);
+                return _data.GetInt32((Int32)SCEntitySessionFieldFieldIndex.fldPersonSessionId);
             }
             set
             {
-                _data.SetInt32((Int32)SCEntitySessionFieldFieldIndex.PersonSessionId, value);
+                _data.SetInt32((Int32)SCEntitySessionFieldFieldIndex.fldPersonSessionId, value);
             }
         }
 
@@ -67,11 +67,11 @@ namespace FenlaNor.AMS.Metadata
         {
             get
             {
-                return _data.GetInt32((Int32)SCEntitySessionFieldFieldIndex.Id);
+                return _data.GetInt32((Int32)SCEntitySessionFieldFieldIndex.fldId);
             }
             set
             {
-                _data.SetInt32((Int32)SCEntitySessionFieldFieldIndex.Id, value);
+                _data.SetInt32((Int32)SCEntitySessionFieldFieldIndex.fldId, value);
             }
         }
 
@@ -79,11 +79,11 @@ namespace FenlaNor.AMS.Metadata
         {
             get
             {
-                return _data.GetString((Int32)SCEntitySessionFieldFieldIndex.StringValue);
+                return _data.GetString((Int32)SCEntitySessionFieldFieldIndex.fldStringValue);
             }
             set
             {
-                _data.SetString((Int32)SCEntitySessionFieldFieldIndex.StringValue, value);
+                _data.SetString((Int32)SCEntitySessionFieldFieldIndex.fldStringValue, value);
             }
         }
 
@@ -91,11 +91,11 @@ namespace FenlaNor.AMS.Metadata
         {
             get
             {
-                return _data.GetInt32((Int32)SCEntitySessionFieldFieldIndex.IntegerValue);
+                return _data.GetInt32((Int32)SCEntitySessionFieldFieldIndex.fldIntegerValue);
             }
             set
             {
-                _data.SetInt32((Int32)SCEntitySessionFieldFieldIndex.IntegerValue, value);
+                _data.SetInt32((Int32)SCEntitySessionFieldFieldIndex.fldIntegerValue, value);
             }
         }
 
@@ -103,11 +103,11 @@ namespace FenlaNor.AMS.Metadata
         {
             get
             {
-                return _data.GetDouble((Int32)SCEntitySessionFieldFieldIndex.FloatValue);
+                return _data.GetDouble((Int32)SCEntitySessionFieldFieldIndex.fldFloatValue);
             }
             set
             {
-                _data.SetDouble((Int32)SCEntitySessionFieldFieldIndex.FloatValue, value);
+                _data.SetDouble((Int32)SCEntitySessionFieldFieldIndex.fldFloatValue, value);
             }
         }
 

@@ -54,11 +54,11 @@ namespace FenlaNor.AMS.Metadata
         {
             get
             {
-                return _data.GetInt32((Int32)SCEntitySessionFieldHistoryFieldIndex.SCEntitySessionFieldHistoryId);
+                return _data.GetInt32((Int32)SCEntitySessionFieldHistoryFieldIndex.fldSCEntitySessionFieldHistoryId);
             }
             set
             {
-                _data.SetInt32((Int32)SCEntitySessionFieldHistoryFieldIndex.SCEntitySessionFieldHistoryId, value);
+                _data.SetInt32((Int32)SCEntitySessionFieldHistoryFieldIndex.fldSCEntitySessionFieldHistoryId, value);
             }
         }
 
@@ -66,11 +66,11 @@ namespace FenlaNor.AMS.Metadata
         {
             get
             {
-                return _data.GetInt32((Int32)SCEntitySessionFieldHistoryFieldIndex.PersonSessionId);
+                return _data.GetInt32((Int32)SCEntitySessionFieldHistoryFieldIndex.fldPersonSessionId);
             }
             set
             {
-                _data.SetInt32((Int32)SCEntitySessionFieldHistoryFieldIndex.PersonSessionId, value);
+                _data.SetInt32((Int32)SCEntitySessionFieldHistoryFieldIndex.fldPersonSessionId, value);
             }
         }
 
@@ -81,11 +81,11 @@ namespace FenlaNor.AMS.Metadata
         {
             get
             {
-                return _data.GetInt32((Int32)SCEntitySessionFieldHistoryFieldIndex.SCEntitySessionFieldId);
+                return _data.GetInt32((Int32)SCEntitySessionFieldHistoryFieldIndex.fldSCEntitySessionFieldId);
             }
             set
             {
-                _data.SetInt32((Int32)SCEntitySessionFieldHistoryFieldIndex.SCEntitySessionFieldId, value);
+                _data.SetInt32((Int32)SCEntitySessionFieldHistoryFieldIndex.fldSCEntitySessionFieldId, value);
             }
         }
 
@@ -93,11 +93,11 @@ namespace FenlaNor.AMS.Metadata
         {
             get
             {
-                return _data.GetString((Int32)SCEntitySessionFieldHistoryFieldIndex.StringValue);
+                return _data.GetString((Int32)SCEntitySessionFieldHistoryFieldIndex.fldStringValue);
             }
             set
             {
-                _data.SetString((Int32)SCEntitySessionFieldHistoryFieldIndex.StringValue, value);
+                _data.SetString((Int32)SCEntitySessionFieldHistoryFieldIndex.fldStringValue, value);
             }
         }
 
@@ -105,11 +105,11 @@ namespace FenlaNor.AMS.Metadata
         {
             get
             {
-                return _data.GetInt32((Int32)SCEntitySessionFieldHistoryFieldIndex.IntegerValue);
+                return _data.GetInt32((Int32)SCEntitySessionFieldHistoryFieldIndex.fldIntegerValue);
             }
             set
             {
-                _data.SetInt32((Int32)SCEntitySessionFieldHistoryFieldIndex.IntegerValue, value);
+                _data.SetInt32((Int32)SCEntitySessionFieldHistoryFieldIndex.fldIntegerValue, value);
             }
         }
 
@@ -117,11 +117,11 @@ namespace FenlaNor.AMS.Metadata
         {
             get
             {
-                return _data.GetDouble((Int32)SCEntitySessionFieldHistoryFieldIndex.FloatValue);
+                return _data.GetDouble((Int32)SCEntitySessionFieldHistoryFieldIndex.fldFloatValue);
             }
             set
             {
-                _data.SetDouble((Int32)SCEntitySessionFieldHistoryFieldIndex.FloatValue, value);
+                _data.SetDouble((Int32)SCEntitySessionFieldHistoryFieldIndex.fldFloatValue, value);
             }
         }
 

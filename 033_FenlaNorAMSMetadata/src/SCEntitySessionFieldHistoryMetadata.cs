@@ -57,7 +57,7 @@ namespace FenlaNor.AMS.Metadata
 
         private static RecordPrimaryKey GetPrimaryKey()
         {
-            return new RecordPrimaryKey((Int32)SCEntitySessionFieldHistoryFieldIndex.StringValue);
+            return new RecordPrimaryKey((Int32)SCEntitySessionFieldHistoryFieldIndex.fldStringValue);
         }
 
         private static RecordIndex[] GetIndexes()
@@ -70,7 +70,7 @@ namespace FenlaNor.AMS.Metadata
         {
             // Links fldPersonSessionId to tblSCPersonSessionHistory.
             return new RecordForeignKey[] {
-                new RecordForeignKey(new RecordForeignKeyField((Int32)SCEntitySessionFieldHistoryFieldIndex.PersonSessionId, "fldPersonSessionId"),
+                new RecordForeignKey(new RecordForeignKeyField((Int32)SCEntitySessionFieldHistoryFieldIndex.fldPersonSessionId, "fldPersonSessionId"),
                     "tblSCPersonSessionHistory") };
         }
     }

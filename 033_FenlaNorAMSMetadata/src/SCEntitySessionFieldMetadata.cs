@@ -1,4 +1,5 @@
 using DalneTor.Metadata;
+using DalneTor.Core;
 namespace FenlaNor.AMS.Metadata
 {
     /// <summary>
@@ -29,11 +30,11 @@ namespace FenlaNor.AMS.Metadata
         {
             return new FieldInvariantMetadata[]
             {
-                new FieldInvariantMetadata("fldPersonSessionId", FieldType.Integer),
-                new FieldInvariantMetadata("fldId", FieldType.Integer),
+                new FieldInvariantMetadata("fldPersonSessionId", FP.UnknownId),
+                new FieldInvariantMetadata("fldId", FP.UnknownId),
                 new FieldInvariantMetadata("fldStringValue", "", FieldType.WString),
-                new FieldInvariantMetadata("fldIntegerValue", FieldType.Integer),
-                new FieldInvariantMetadata("fldFloatValue", FieldType.Float),
+                new FieldInvariantMetadata("fldIntegerValue", 0),
+                new FieldInvariantMetadata("fldFloatValue", 0f),
             };
         }
 

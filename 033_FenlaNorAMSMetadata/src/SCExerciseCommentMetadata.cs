@@ -45,12 +45,12 @@ namespace FenlaNor.AMS.Metadata
 			// after it.
 			return new FieldInvariantMetadata[]
 			{
-				new FieldInvariantMetadata("fldExerciseCommentId", FieldType.Int32),
-				new FieldInvariantMetadata("fldExerciseId", FieldType.Int32),
+				new FieldInvariantMetadata("fldExerciseCommentId", FP.UnknownId),
+				new FieldInvariantMetadata("fldExerciseId", FP.UnknownId),
 				new FieldInvariantMetadata("fldText", "", 1000),
-				new FieldInvariantMetadata("fldCreatorId", FieldType.Int32),
+				new FieldInvariantMetadata("fldCreatorId", 0),
 				new FieldInvariantMetadata("fldDateCreatedUTC", FP.UnknownDate),
-				new FieldInvariantMetadata("fldModifierId", FieldType.Int32),
+				new FieldInvariantMetadata("fldModifierId", 0),
 				new FieldInvariantMetadata("fldDateModifiedUTC", FP.UnknownDate)
 			};
 		}

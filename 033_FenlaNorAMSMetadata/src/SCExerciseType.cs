@@ -86,10 +86,10 @@ namespace FenlaNor.AMS.Metadata {
                 // Each property reads a fixed slot of the backing data by the integer value of
                 // SCExerciseTypeFieldIndex, so the enum order must match the field order in
                 // SCExerciseTypeMetadata.GetFields.
-                return _data.GetInt32((Int32)SCExerciseTypeFieldIndex.ExerciseTypeId);
+                return _data.GetInt32((Int32)SCExerciseTypeFieldIndex.fldExerciseTypeId);
             }
             set {
-                _data.SetInt32((Int32)SCExerciseTypeFieldIndex.ExerciseTypeId, value);
+                _data.SetInt32((Int32)SCExerciseTypeFieldIndex.fldExerciseTypeId, value);
             }
         }
 
@@ -98,12 +98,12 @@ namespace FenlaNor.AMS.Metadata {
         /// </summary>
         public string Name {
             get {
-                return _data.GetString((Int32)SCExerciseTypeFieldIndex.Name);
+                return _data.GetString((Int32)SCExerciseTypeFieldIndex.fldName);
             }
             set {
                 // The metadata declares 40 as the size for fldName, which is what the record data
                 // is described with for this field.
-                _data.SetString((Int32)SCExerciseTypeFieldIndex.Name, value);
+                _data.SetString((Int32)SCExerciseTypeFieldIndex.fldName, value);
             }
         }
 
@@ -114,10 +114,10 @@ namespace FenlaNor.AMS.Metadata {
             get {
                 // SortOrder defaults to 0 on a new record, so types that are never given a sort
                 // order all share the same value.
-                return _data.GetInt32((Int32)SCExerciseTypeFieldIndex.SortOrder);
+                return _data.GetInt32((Int32)SCExerciseTypeFieldIndex.fldSortOrder);
             }
             set {
-                _data.SetInt32((Int32)SCExerciseTypeFieldIndex.SortOrder, value);
+                _data.SetInt32((Int32)SCExerciseTypeFieldIndex.fldSortOrder, value);
             }
         }
 
@@ -126,10 +126,10 @@ namespace FenlaNor.AMS.Metadata {
         /// </summary>
         public bool UseInExerciseLibrary {
             get {
-                return _data.GetBoolean((Int32)SCExerciseTypeFieldIndex.UseInExerciseLibrary);
+                return _data.GetBoolean((Int32)SCExerciseTypeFieldIndex.fldUseInExerciseLibrary);
             }
             set {
-                _data.SetBoolean((Int32)SCExerciseTypeFieldIndex.UseInExerciseLibrary, value);
+                _data.SetBoolean((Int32)SCExerciseTypeFieldIndex.fldUseInExerciseLibrary, value);
             }
         }
 
@@ -138,10 +138,10 @@ namespace FenlaNor.AMS.Metadata {
         /// </summary>
         public bool UseInVideoLibrary {
             get {
-                return _data.GetBoolean((Int32)SCExerciseTypeFieldIndex.UseInVideoLibrary);
+                return _data.GetBoolean((Int32)SCExerciseTypeFieldIndex.fldUseInVideoLibrary);
             }
             set {
-                _data.SetBoolean((Int32)SCExerciseTypeFieldIndex.UseInVideoLibrary, value);
+                _data.SetBoolean((Int32)SCExerciseTypeFieldIndex.fldUseInVideoLibrary, value);
             }
         }
     }

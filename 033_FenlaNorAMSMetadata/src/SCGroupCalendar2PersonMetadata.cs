@@ -33,11 +33,11 @@ namespace FenlaNor.AMS.Metadata
 		private static FieldInvariantMetadata[] GetFields()
 		{
 	    return new FieldInvariantMetadata[] {
-			new FieldInvariantMetadata("fldGroupCalendar", RecordPropertyType.Int32),
-			new FieldInvariantMetadata("fldPerson", RecordPropertyType.Int32),
-			new FieldInvariantMetadata("fldCanViewAll", RecordPropertyType.Boolean),
-			new FieldInvariantMetadata("fldCanEditOwn", RecordPropertyType.Boolean),
-			new FieldInvariantMetadata("fldCanEditAll", RecordPropertyType.Boolean),
+			new FieldInvariantMetadata("fldGroupCalendar", FP.UnknownId),
+			new FieldInvariantMetadata("fldPerson", FP.UnknownId),
+			new FieldInvariantMetadata("fldCanViewAll", false),
+			new FieldInvariantMetadata("fldCanEditOwn", false),
+			new FieldInvariantMetadata("fldCanEditAll", false),
 			}
 			;
 		}

@@ -1,6 +1,7 @@
 using System;
 
 using DalneTor.Metadata;
+using DalneTor.Core;
 
 namespace FenlaNor.AMS.Metadata
 {
@@ -50,26 +51,26 @@ namespace FenlaNor.AMS.Metadata
 
 		public int RoleMembershipId
 		{
-			get => _data.GetInt32((int)SCGroupCalendar2RoleMemberFieldIndex.RoleMembershipId);
-			set => _data.SetInt32((int)SCGroupCalendar2RoleMemberFieldIndex.RoleMembershipId, value);
+			get => _data.GetInt32((int)SCGroupCalendar2RoleMemberFieldIndex.fldRoleMembership);
+			set => _data.SetInt32((int)SCGroupCalendar2RoleMemberFieldIndex.fldRoleMembership, value);
 		}
 
 		public bool CanViewAll
 		{
-			get => _data.GetBoolean((int)SCGroupCalendar2RoleMemberFieldIndex.CanViewAll);
-			set => _data.SetBoolean((int)SCGroupCalendar2RoleMemberFieldIndex.CanViewAll, value);
+			get => _data.GetBoolean((int)SCGroupCalendar2RoleMemberFieldIndex.fldCanViewAll);
+			set => _data.SetBoolean((int)SCGroupCalendar2RoleMemberFieldIndex.fldCanViewAll, value);
 		}
 
 		public bool CanEditOwn
 		{
-			get => _data.GetBoolean((int)SCGroupCalendar2RoleMemberFieldIndex.CanEditOwn);
-			set => _data.SetBoolean((int)SCGroupCalendar2RoleMemberFieldIndex.CanEditOwn, value);
+			get => _data.GetBoolean((int)SCGroupCalendar2RoleMemberFieldIndex.fldCanEditOwn);
+			set => _data.SetBoolean((int)SCGroupCalendar2RoleMemberFieldIndex.fldCanEditOwn, value);
 		}
 
 		public bool CanEditAll
 		{
-			get => _data.GetBoolean((int)SCGroupCalendar2RoleMemberFieldIndex.CanEditAll);
-			set => _data.SetBoolean((int)SCGroupCalendar2RoleMemberFieldIndex.CanEditAll, value);
+			get => _data.GetBoolean((int)SCGroupCalendar2RoleMemberFieldIndex.fldCanEditAll);
+			set => _data.SetBoolean((int)SCGroupCalendar2RoleMemberFieldIndex.fldCanEditAll, value);
 		}
 	}
 
@@ -100,8 +101,8 @@ namespace FenlaNor.AMS.Metadata
 		{
 			return new FieldInvariantMetadata[]
 			{
-				new FieldInvariantMetadata("fldGroupCalendar", DataType.Int32),
-				new FieldInvariantMetadata("fldRoleMembership", DataType.Int32),
+				new FieldInvariantMetadata("fldGroupCalendar", FP.UnknownId),
+				new FieldInvariantMetadata("fldRoleMembership", FP.UnknownId),
 				new FieldInvariantMetadata("fldCanViewAll", false),
 				new FieldInvariantMetadata("fldCanEditOwn", false),
 				new FieldInvariantMetadata("fldCanEditAll", false),

@@ -34,16 +34,16 @@ namespace FenlaNor.AMS.Metadata
         {
             return new FieldInvariantMetadata[]
             {
-				new FieldInvariantMetadata("fldBatchId", FieldType.Integer)
+				new FieldInvariantMetadata("fldBatchId", FP.UnknownId)
 				, new FieldInvariantMetadata("fldName", "", 255)
-				, new FieldInvariantMetadata("fldCreatedById", FieldType.Integer)
-				, new FieldInvariantMetadata("fldUpdatedById", FieldType.Integer)
+				, new FieldInvariantMetadata("fldCreatedById", 0)
+				, new FieldInvariantMetadata("fldUpdatedById", 0)
 				, new FieldInvariantMetadata("fldDateCreated", FP.UnknownDate)
 				, new FieldInvariantMetadata("fldDateUpdated", FP.UnknownDate)
-				, new FieldInvariantMetadata("fldRecurrencePattern", FieldType.Integer)
+				, new FieldInvariantMetadata("fldRecurrencePattern", 0)
 				, new FieldInvariantMetadata("fldRecurrenceRecurEvery", 0)
 				, new FieldInvariantMetadata("fldRecurrenceDays", 0)
-				, new FieldInvariantMetadata("fldRecurrenceEndType", FieldType.Integer)
+				, new FieldInvariantMetadata("fldRecurrenceEndType", 0)
 				, new FieldInvariantMetadata("fldRecurrenceEndDate", FP.UnknownDate)
 				, new FieldInvariantMetadata("fldRecurrenceCount", 0)
             };

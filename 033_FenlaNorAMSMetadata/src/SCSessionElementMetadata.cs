@@ -1,4 +1,5 @@
 using DalneTor.Metadata;
+using DalneTor.Core;
 
 namespace FenlaNor.AMS.Metadata
 {
@@ -55,11 +56,11 @@ namespace FenlaNor.AMS.Metadata
         {
             return new FieldInvariantMetadata[]
             {
-                new FieldInvariantMetadata("fldSessionElementId", FieldType.Integer),
-                new FieldInvariantMetadata("fldSessionId", FieldType.Integer),
+                new FieldInvariantMetadata("fldSessionElementId", FP.UnknownId),
+                new FieldInvariantMetadata("fldSessionId", FP.UnknownId),
                 new FieldInvariantMetadata("fldName", "", 530),
-                new FieldInvariantMetadata("fldCreatedById", FieldType.Integer),
-                new FieldInvariantMetadata("fldUpdatedById", FieldType.Integer),
+                new FieldInvariantMetadata("fldCreatedById", FP.UnknownId),
+                new FieldInvariantMetadata("fldUpdatedById", FP.UnknownId),
                 new FieldInvariantMetadata("fldDateCreated", DalneTor.Core.FP.UnknownDate),
                 new FieldInvariantMetadata("fldDateUpdated", DalneTor.Core.FP.UnknownDate),
                 new FieldInvariantMetadata("fldDescription", "", 0),
@@ -100,7 +101,7 @@ namespace FenlaNor.AMS.Metadata
                 new FieldInvariantMetadata("fldLoading3", 0.0),
                 new FieldInvariantMetadata("fldLoading4", 0.0),
                 new FieldInvariantMetadata("fldLoading5", 0.0),
-                new FieldInvariantMetadata("fldExerciseLinkId", FieldType.Integer),
+                new FieldInvariantMetadata("fldExerciseLinkId", 0),
                 new FieldInvariantMetadata("fldTime2", 0.0),
                 new FieldInvariantMetadata("fldTime3", 0.0),
                 new FieldInvariantMetadata("fldTime4", 0.0),

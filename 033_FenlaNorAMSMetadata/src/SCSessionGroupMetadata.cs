@@ -47,11 +47,11 @@ namespace FenlaNor.AMS.Metadata
         {
             return new FieldInvariantMetadata[]
             {
-                new FieldInvariantMetadata("fldSessionGroupId", FieldType.Integer),
+                new FieldInvariantMetadata("fldSessionGroupId", FP.UnknownId),
                 new FieldInvariantMetadata("fldName", "", 100),
                 new FieldInvariantMetadata("fldDateSession", DalneTor.Core.FP.UnknownDate),
-                new FieldInvariantMetadata("fldCreatedById", FieldType.Integer),
-                new FieldInvariantMetadata("fldUpdatedById", FieldType.Integer),
+                new FieldInvariantMetadata("fldCreatedById", FP.UnknownId),
+                new FieldInvariantMetadata("fldUpdatedById", FP.UnknownId),
                 new FieldInvariantMetadata("fldDateCreated", DalneTor.Core.FP.UnknownDate),
                 new FieldInvariantMetadata("fldDateUpdated", DalneTor.Core.FP.UnknownDate),
                 new FieldInvariantMetadata("fldTimeMinutes", 0),

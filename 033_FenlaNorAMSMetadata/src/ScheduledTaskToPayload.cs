@@ -102,8 +102,8 @@ namespace FenlaNor.AMS.Metadata
 
         public Int32 ReportId
         {
-            get { return _data.GetInt32((int)ScheduledTaskToPayloadFieldIndex.fldReportId); }
-            set { _data.SetInt32((int)ScheduledTaskToPayloadFieldIndex.fldReportId, value); }
+            get { return _data.GetInt32((int)ScheduledTaskToPayloadFieldIndex.fldReport); }
+            set { _data.SetInt32((int)ScheduledTaskToPayloadFieldIndex.fldReport, value); }
         }
 
         /// <summary>

@@ -31,14 +31,14 @@ namespace FenlaNor.AMS.Metadata
 		{
 			return new FieldInvariantMetadata[]
 			{
-				new FieldInvariantMetadata("fldPayloadId", RecordTypeCode.Int32),
-				new FieldInvariantMetadata("fldScheduledTaskId", RecordTypeCode.Int32),
-				new FieldInvariantMetadata("fldCreator", RecordTypeCode.Int32),
-				new FieldInvariantMetadata("fldModifiedBy", RecordTypeCode.Int32),
+				new FieldInvariantMetadata("fldPayloadId", FP.UnknownId),
+				new FieldInvariantMetadata("fldScheduledTaskId", FP.UnknownId),
+				new FieldInvariantMetadata("fldCreator", FP.UnknownId),
+				new FieldInvariantMetadata("fldModifiedBy", FP.UnknownId),
 				new FieldInvariantMetadata("fldDateCreatedUTC", FP.UnknownDate),
 				new FieldInvariantMetadata("fldDateModifiedUtc", FP.UnknownDate),
-				new FieldInvariantMetadata("fldTaskType", RecordTypeCode.Int32),
-				new FieldInvariantMetadata("fldReport", RecordTypeCode.Int32),
+				new FieldInvariantMetadata("fldTaskType", 0),
+				new FieldInvariantMetadata("fldReport", 0),
 				new FieldInvariantMetadata("fldReportGroups", "", 0),
 				new FieldInvariantMetadata("fldReportPersons", "", 0),
 				new FieldInvariantMetadata("fldExportType", (int)ExportType.ExportComadWord),
@@ -84,9 +84,9 @@ namespace FenlaNor.AMS.Metadata
 		{
 			return new RecordForeignKey[]
 			{
-				new RecordForeignKey(new RecordForeignKeyField((int)ScheduledTaskToPayloadFieldIndex.Creator, "fldPerson"), "tblPerson"),
-				new RecordForeignKey(new RecordForeignKeyField((int)ScheduledTaskToPayloadFieldIndex.ModifiedBy, "fldPerson", new Int32[] { (int)RecordTypeCode.Int32 }), "tblPerson"),
-				new RecordForeignKey(new RecordForeignKeyField((int)ScheduledTaskToPayloadFieldIndex.ScheduledTaskId, "fldId"), "tblScheduledTask"),
+				new RecordForeignKey(new RecordForeignKeyField((int)ScheduledTaskToPayloadFieldIndex.fldCreator, "fldPerson"), "tblPerson"),
+				new RecordForeignKey(new RecordForeignKeyField((int)ScheduledTaskToPayloadFieldIndex.fldModifiedBy, "fldPerson", new Int32[] { (int)RecordTypeCode.Int32 }), "tblPerson"),
+				new RecordForeignKey(new RecordForeignKeyField((int)ScheduledTaskToPayloadFieldIndex.fldScheduledTaskId, "fldId"), "tblScheduledTask"),
 			};
 		}
 	}

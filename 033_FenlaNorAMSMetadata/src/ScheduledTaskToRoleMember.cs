@@ -48,14 +48,14 @@ namespace FenlaNor.AMS.Metadata
 		public Int32 ScheduledTaskId
 		{ 
 			// Reads by enum position, so the enum must agree with the order in GetFields.
-			get { return _data.GetInt32((Int32)ScheduledTaskToRoleMemberFieldIndex.ScheduledTaskId); }
-			set { _data.SetInt32((Int32)ScheduledTaskToRoleMemberFieldIndex.ScheduledTaskId, value); }
+			get { return _data.GetInt32((Int32)ScheduledTaskToRoleMemberFieldIndex.fldScheduledTask); }
+			set { _data.SetInt32((Int32)ScheduledTaskToRoleMemberFieldIndex.fldScheduledTask, value); }
 		}
 
 		public Int32 RoleMembershipId
 		{ 
-			get { return _data.GetInt32((Int32)ScheduledTaskToRoleMemberFieldIndex.RoleMembershipId); }
-			set { _data.SetInt32((Int32)ScheduledTaskToRoleMemberFieldIndex.RoleMembershipId, value); }
+			get { return _data.GetInt32((Int32)ScheduledTaskToRoleMemberFieldIndex.fldRoleMembership); }
+			set { _data.SetInt32((Int32)ScheduledTaskToRoleMemberFieldIndex.fldRoleMembership, value); }
 		}
 	}
 	
@@ -80,8 +80,8 @@ namespace FenlaNor.AMS.Metadata
 		{
 			return new FieldInvariantMetadata[]
 			{
-				new FieldInvariantMetadata("fldScheduledTask", RecordTypeCode.Int32),
-				new FieldInvariantMetadata("fldRoleMembership", RecordTypeCode.Int32),
+				new FieldInvariantMetadata("fldScheduledTask", FP.UnknownId),
+				new FieldInvariantMetadata("fldRoleMembership", FP.UnknownId),
 			};
 		}
 
@@ -101,8 +101,8 @@ namespace FenlaNor.AMS.Metadata
 		{
 			return new RecordForeignKey[]
 			{
-				new RecordForeignKey(new RecordForeignKeyField((int)ScheduledTaskToRoleMemberFieldIndex.ScheduledTaskId, "fldId"), "tblScheduledTask"),
-				new RecordForeignKey(new RecordForeignKeyField((int)ScheduledTaskToRoleMemberFieldIndex.RoleMembershipId, "fldId"), "tblRoleMember"),
+				new RecordForeignKey(new RecordForeignKeyField((int)ScheduledTaskToRoleMemberFieldIndex.fldScheduledTask, "fldId"), "tblScheduledTask"),
+				new RecordForeignKey(new RecordForeignKeyField((int)ScheduledTaskToRoleMemberFieldIndex.fldRoleMembership, "fldId"), "tblRoleMember"),
 			};
 		}
 	}

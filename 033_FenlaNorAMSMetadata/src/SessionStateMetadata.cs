@@ -117,7 +117,7 @@ namespace FenlaNor.AMS.Metadata
         private static RecordPrimaryKey GetPrimaryKey()
         {
             return new RecordPrimaryKey(
-                (int)SessionStateFieldIndex.PersonId
+                (int)SessionStateFieldIndex.fldPersonId
             ); 
             
         }
@@ -143,7 +143,7 @@ namespace FenlaNor.AMS.Metadata
             {
                 new RecordForeignKey( 
                     new RecordForeignKeyField( 
-                    (int)SessionStateFieldIndex.PersonId, "fldPerson", fieldIndexes 
+                    (int)SessionStateFieldIndex.fldPersonId, "fldPerson", fieldIndexes 
                     ), "tblPerson" 
                 )
             };

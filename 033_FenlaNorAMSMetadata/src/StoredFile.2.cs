@@ -221,14 +221,14 @@ namespace FenlaNor.AMS.Metadata
       // fldEncodeErrorMessage passes 0 where the others pass a positive size.
       return new FieldInvariantMetadata[]
       {
-        new("fldFile", FieldDataType.Int32),
+        new("fldFile", FP.UnknownId),
         new("fldFilename", "", 140),
         new("fldDescription", "", 140),
         new("fldFileSize", 0.0),
         new("fldIsSensitive", false),
         new("fldObfuscatedFilename", "", 50),
-        new("fldCreator", FieldDataType.Int32),
-        new("fldModifiedBy", FieldDataType.Int32),
+        new("fldCreator", FP.UnknownId),
+        new("fldModifiedBy", FP.UnknownId),
         new("fldDateModifiedUTC", FP.UnknownDate),
         new("fldResourceDate", FP.UnknownDate),
         new("fldIsTactical", false),
@@ -238,7 +238,7 @@ namespace FenlaNor.AMS.Metadata
         new("fldDateEncodingStartedUTC", FP.UnknownDate),
         new("fldDateEncodingFailedUTC", FP.UnknownDate),
         new("fldDateEncodedUTC", FP.UnknownDate),
-        new("fldFolder", FieldDataType.Int32),
+        new("fldFolder", FP.UnknownId),
         new("fldDurationMilliseconds", 0),
         new("fldAllowDownload", true),
         new("fldEncodedFormats", 0),
@@ -251,7 +251,7 @@ namespace FenlaNor.AMS.Metadata
         new("fldEncryptionIV", "", 24),
         new("fldEncodeFlags", 0),
         new("fldEncodeThumbnailPayload", "", 40),
-        new("fldThumbnailId", FieldDataType.Int32)
+        new("fldThumbnailId", 0)
       };
     }
 

@@ -1,5 +1,6 @@
 using System;
 using DalneTor.Metadata;
+using DalneTor.Core;
 
 namespace FenlaNor.AMS.Metadata
 {
@@ -42,9 +43,9 @@ namespace FenlaNor.AMS.Metadata
 			// CodeTypeId, 3 Value. Reordering these entries breaks the property mapping.
 			FieldInvariantMetadata[] fields = new FieldInvariantMetadata[]
 			{
-				new FieldInvariantMetadata("fldSvgItemId", DataType.Int32),
+				new FieldInvariantMetadata("fldSvgItemId", FP.UnknownId),
 				new FieldInvariantMetadata("fldTitle", "", 50),
-				new FieldInvariantMetadata("fldCodeTypeId", DataType.Int32),
+				new FieldInvariantMetadata("fldCodeTypeId", FP.UnknownId),
 				new FieldInvariantMetadata("fldValue", "", 0)
 			};
 			return fields;
