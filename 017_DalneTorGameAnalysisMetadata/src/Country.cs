@@ -49,8 +49,8 @@ namespace DalneTor.GameAnalysis.Metadata
 
 		public int CountryId
 		{
-			get { return _data.GetInt32((int)CountryFieldIndex.fldCountryId); }
-			set { _data.SetInt32((int)CountryFieldIndex.fldCountryId, value); }
+			get { return _data.GetInt32((int)CountryFieldIndex.fldCountry); }
+			set { _data.SetInt32((int)CountryFieldIndex.fldCountry, value); }
 		}
 		public string Code
 		{

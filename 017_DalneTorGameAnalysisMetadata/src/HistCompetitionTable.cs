@@ -58,32 +58,32 @@ namespace DalneTor.GameAnalysis.Metadata
 
         public int SeasonId
         {
-            get { return _data.GetInt32((Int32) HistCompetitionTableFieldIndex.SeasonId); }
-            set { _data.SetInt32((Int32) HistCompetitionTableFieldIndex.SeasonId, value); }
+            get { return _data.GetInt32((Int32) HistCompetitionTableFieldIndex.fldSeason); }
+            set { _data.SetInt32((Int32) HistCompetitionTableFieldIndex.fldSeason, value); }
         }
 
         public int SeriesId
         {
-            get { return _data.GetInt32((Int32) HistCompetitionTableFieldIndex.SeriesId); }
-            set { _data.SetInt32((Int32) HistCompetitionTableFieldIndex.SeriesId, value); }
+            get { return _data.GetInt32((Int32) HistCompetitionTableFieldIndex.fldSeries); }
+            set { _data.SetInt32((Int32) HistCompetitionTableFieldIndex.fldSeries, value); }
         }
 
         public int PoolId
         {
-            get { return _data.GetInt32((Int32) HistCompetitionTableFieldIndex.PoolId); }
-            set { _data.SetInt32((Int32) HistCompetitionTableFieldIndex.PoolId, value); }
+            get { return _data.GetInt32((Int32) HistCompetitionTableFieldIndex.fldPool); }
+            set { _data.SetInt32((Int32) HistCompetitionTableFieldIndex.fldPool, value); }
         }
 
         public int RoundId
         {
-            get { return _data.GetInt32((Int32) HistCompetitionTableFieldIndex.RoundId); }
-            set { _data.SetInt32((Int32) HistCompetitionTableFieldIndex.RoundId, value); }
+            get { return _data.GetInt32((Int32) HistCompetitionTableFieldIndex.fldRound); }
+            set { _data.SetInt32((Int32) HistCompetitionTableFieldIndex.fldRound, value); }
         }
 
         public int ClubId
         {
-            get { return _data.GetInt32((Int32) HistCompetitionTableFieldIndex.ClubId); }
-            set { _data.SetInt32((Int32) HistCompetitionTableFieldIndex.ClubId, value); }
+            get { return _data.GetInt32((Int32) HistCompetitionTableFieldIndex.fldClub); }
+            set { _data.SetInt32((Int32) HistCompetitionTableFieldIndex.fldClub, value); }
         }
 
         /// <summary>
@@ -92,8 +92,8 @@ namespace DalneTor.GameAnalysis.Metadata
         /// </summary>
         public int Byes
         {
-            get { return _data.GetInt32((Int32) HistCompetitionTableFieldIndex.Byes); }
-            set { _data.SetInt32((Int32) HistCompetitionTableFieldIndex.Byes, value); }
+            get { return _data.GetInt32((Int32) HistCompetitionTableFieldIndex.fldByes); }
+            set { _data.SetInt32((Int32) HistCompetitionTableFieldIndex.fldByes, value); }
         }
 
         /// <summary>
@@ -102,62 +102,62 @@ namespace DalneTor.GameAnalysis.Metadata
         /// </summary>
         public int WinsHome
         {
-            get { return _data.GetInt32((Int32) HistCompetitionTableFieldIndex.WinsHome); }
-            set { _data.SetInt32((Int32) HistCompetitionTableFieldIndex.WinsHome, value); }
+            get { return _data.GetInt32((Int32) HistCompetitionTableFieldIndex.fldWinsHome); }
+            set { _data.SetInt32((Int32) HistCompetitionTableFieldIndex.fldWinsHome, value); }
         }
 
         public int WinsAway
         {
-            get { return _data.GetInt32((Int32) HistCompetitionTableFieldIndex.WinsAway); }
-            set { _data.SetInt32((Int32) HistCompetitionTableFieldIndex.WinsAway, value); }
+            get { return _data.GetInt32((Int32) HistCompetitionTableFieldIndex.fldWinsAway); }
+            set { _data.SetInt32((Int32) HistCompetitionTableFieldIndex.fldWinsAway, value); }
         }
 
         public int LossesHome
         {
-            get { return _data.GetInt32((Int32) HistCompetitionTableFieldIndex.LossesHome); }
-            set { _data.SetInt32((Int32) HistCompetitionTableFieldIndex.LossesHome, value); }
+            get { return _data.GetInt32((Int32) HistCompetitionTableFieldIndex.fldLossesHome); }
+            set { _data.SetInt32((Int32) HistCompetitionTableFieldIndex.fldLossesHome, value); }
         }
 
         public int LossesAway
         {
-            get { return _data.GetInt32((Int32) HistCompetitionTableFieldIndex.LossesAway); }
-            set { _data.SetInt32((Int32) HistCompetitionTableFieldIndex.LossesAway, value); }
+            get { return _data.GetInt32((Int32) HistCompetitionTableFieldIndex.fldLossesAway); }
+            set { _data.SetInt32((Int32) HistCompetitionTableFieldIndex.fldLossesAway, value); }
         }
 
         public int DrawsHome
         {
-            get { return _data.GetInt32((Int32) HistCompetitionTableFieldIndex.DrawsHome); }
-            set { _data.SetInt32((Int32) HistCompetitionTableFieldIndex.DrawsHome, value); }
+            get { return _data.GetInt32((Int32) HistCompetitionTableFieldIndex.fldDrawsHome); }
+            set { _data.SetInt32((Int32) HistCompetitionTableFieldIndex.fldDrawsHome, value); }
         }
 
         public int DrawsAway
         {
-            get { return _data.GetInt32((Int32) HistCompetitionTableFieldIndex.DrawsAway); }
-            set { _data.SetInt32((Int32) HistCompetitionTableFieldIndex.DrawsAway, value); }
+            get { return _data.GetInt32((Int32) HistCompetitionTableFieldIndex.fldDrawsAway); }
+            set { _data.SetInt32((Int32) HistCompetitionTableFieldIndex.fldDrawsAway, value); }
         }
 
         public int PointsScoredHome
         {
-            get { return _data.GetInt32((Int32) HistCompetitionTableFieldIndex.PointsScoredHome); }
-            set { _data.SetInt32((Int32) HistCompetitionTableFieldIndex.PointsScoredHome, value); }
+            get { return _data.GetInt32((Int32) HistCompetitionTableFieldIndex.fldPointsScoredHome); }
+            set { _data.SetInt32((Int32) HistCompetitionTableFieldIndex.fldPointsScoredHome, value); }
         }
 
         public int PointsScoredAway
         {
-            get { return _data.GetInt32((Int32) HistCompetitionTableFieldIndex.PointsScoredAway); }
-            set { _data.SetInt32((Int32) HistCompetitionTableFieldIndex.PointsScoredAway, value); }
+            get { return _data.GetInt32((Int32) HistCompetitionTableFieldIndex.fldPointsScoredAway); }
+            set { _data.SetInt32((Int32) HistCompetitionTableFieldIndex.fldPointsScoredAway, value); }
         }
 
         public int PointsConcededHome
         {
-            get { return _data.GetInt32((Int32) HistCompetitionTableFieldIndex.PointsConcededHome); }
-            set { _data.SetInt32((Int32) HistCompetitionTableFieldIndex.PointsConcededHome, value); }
+            get { return _data.GetInt32((Int32) HistCompetitionTableFieldIndex.fldPointsConcededHome); }
+            set { _data.SetInt32((Int32) HistCompetitionTableFieldIndex.fldPointsConcededHome, value); }
         }
 
         public int PointsConcededAway
         {
-            get { return _data.GetInt32((Int32) HistCompetitionTableFieldIndex.PointsConcededAway); }
-            set { _data.SetInt32((Int32) HistCompetitionTableFieldIndex.PointsConcededAway, value); }
+            get { return _data.GetInt32((Int32) HistCompetitionTableFieldIndex.fldPointsConcededAway); }
+            set { _data.SetInt32((Int32) HistCompetitionTableFieldIndex.fldPointsConcededAway, value); }
         }
 
         /// <summary>
@@ -166,50 +166,50 @@ namespace DalneTor.GameAnalysis.Metadata
         /// </summary>
         public int StandardPointsHome
         {
-            get { return _data.GetInt32((Int32) HistCompetitionTableFieldIndex.StandardPointsHome); }
-            set { _data.SetInt32((Int32) HistCompetitionTableFieldIndex.StandardPointsHome, value); }
+            get { return _data.GetInt32((Int32) HistCompetitionTableFieldIndex.fldStandardPointsHome); }
+            set { _data.SetInt32((Int32) HistCompetitionTableFieldIndex.fldStandardPointsHome, value); }
         }
 
         public int StandardPointsAway
         {
-            get { return _data.GetInt32((Int32) HistCompetitionTableFieldIndex.StandardPointsAway); }
-            set { _data.SetInt32((Int32) HistCompetitionTableFieldIndex.StandardPointsAway, value); }
+            get { return _data.GetInt32((Int32) HistCompetitionTableFieldIndex.fldStandardPointsAway); }
+            set { _data.SetInt32((Int32) HistCompetitionTableFieldIndex.fldStandardPointsAway, value); }
         }
 
         public int BonusPointsHome
         {
-            get { return _data.GetInt32((Int32) HistCompetitionTableFieldIndex.BonusPointsHome); }
-            set { _data.SetInt32((Int32) HistCompetitionTableFieldIndex.BonusPointsHome, value); }
+            get { return _data.GetInt32((Int32) HistCompetitionTableFieldIndex.fldBonusPointsHome); }
+            set { _data.SetInt32((Int32) HistCompetitionTableFieldIndex.fldBonusPointsHome, value); }
         }
 
         public int BonusPointsAway
         {
-            get { return _data.GetInt32((Int32) HistCompetitionTableFieldIndex.BonusPointsAway); }
-            set { _data.SetInt32((Int32) HistCompetitionTableFieldIndex.BonusPointsAway, value); }
+            get { return _data.GetInt32((Int32) HistCompetitionTableFieldIndex.fldBonusPointsAway); }
+            set { _data.SetInt32((Int32) HistCompetitionTableFieldIndex.fldBonusPointsAway, value); }
         }
 
         public int BonusPoints2Home
         {
-            get { return _data.GetInt32((Int32) HistCompetitionTableFieldIndex.BonusPoints2Home); }
-            set { _data.SetInt32((Int32) HistCompetitionTableFieldIndex.BonusPoints2Home, value); }
+            get { return _data.GetInt32((Int32) HistCompetitionTableFieldIndex.fldBonusPoints2Home); }
+            set { _data.SetInt32((Int32) HistCompetitionTableFieldIndex.fldBonusPoints2Home, value); }
         }
 
         public int BonusPoints2Away
         {
-            get { return _data.GetInt32((Int32) HistCompetitionTableFieldIndex.BonusPoints2Away); }
-            set { _data.SetInt32((Int32) HistCompetitionTableFieldIndex.BonusPoints2Away, value); }
+            get { return _data.GetInt32((Int32) HistCompetitionTableFieldIndex.fldBonusPoints2Away); }
+            set { _data.SetInt32((Int32) HistCompetitionTableFieldIndex.fldBonusPoints2Away, value); }
         }
 
         public int PenaltyPointsHome
         {
-            get { return _data.GetInt32((Int32) HistCompetitionTableFieldIndex.PenaltyPointsHome); }
-            set { _data.SetInt32((Int32) HistCompetitionTableFieldIndex.PenaltyPointsHome, value); }
+            get { return _data.GetInt32((Int32) HistCompetitionTableFieldIndex.fldPenaltyPointsHome); }
+            set { _data.SetInt32((Int32) HistCompetitionTableFieldIndex.fldPenaltyPointsHome, value); }
         }
 
         public int PenaltyPointsAway
         {
-            get { return _data.GetInt32((Int32) HistCompetitionTableFieldIndex.PenaltyPointsAway); }
-            set { _data.SetInt32((Int32) HistCompetitionTableFieldIndex.PenaltyPointsAway, value); }
+            get { return _data.GetInt32((Int32) HistCompetitionTableFieldIndex.fldPenaltyPointsAway); }
+            set { _data.SetInt32((Int32) HistCompetitionTableFieldIndex.fldPenaltyPointsAway, value); }
         }
 
         /// <summary>
@@ -217,8 +217,8 @@ namespace DalneTor.GameAnalysis.Metadata
         /// </summary>
         public string Notes
         {
-            get { return _data.GetString((Int32) HistCompetitionTableFieldIndex.Notes); }
-            set { _data.SetString((Int32) HistCompetitionTableFieldIndex.Notes, value); }
+            get { return _data.GetString((Int32) HistCompetitionTableFieldIndex.fldNotes); }
+            set { _data.SetString((Int32) HistCompetitionTableFieldIndex.fldNotes, value); }
         }
     }
 }

@@ -57,32 +57,32 @@ namespace DalneTor.GameAnalysis.Metadata
 
         public int MatchId
         {
-            get { return _data.GetInt32((int)MatchFieldIndex.fldMatchId); }
-            set { _data.SetInt32((int)MatchFieldIndex.fldMatchId, (int)value); }
+            get { return _data.GetInt32((int)MatchFieldIndex.fldMatch); }
+            set { _data.SetInt32((int)MatchFieldIndex.fldMatch, (int)value); }
         }
 
         public int SeasonId
         {
-            get { return _data.GetInt32((int)MatchFieldIndex.fldSeasonId); }
-            set { _data.SetInt32((int)MatchFieldIndex.fldSeasonId, (int)value); }
+            get { return _data.GetInt32((int)MatchFieldIndex.fldSeason); }
+            set { _data.SetInt32((int)MatchFieldIndex.fldSeason, (int)value); }
         }
 
         public int SeriesId
         {
-            get { return _data.GetInt32((int)MatchFieldIndex.fldSeriesId); }
-            set { _data.SetInt32((int)MatchFieldIndex.fldSeriesId, (int)value); }
+            get { return _data.GetInt32((int)MatchFieldIndex.fldSeries); }
+            set { _data.SetInt32((int)MatchFieldIndex.fldSeries, (int)value); }
         }
 
         public int PoolId
         {
-            get { return _data.GetInt32((int)MatchFieldIndex.fldPoolId); }
-            set { _data.SetInt32((int)MatchFieldIndex.fldPoolId, (int)value); }
+            get { return _data.GetInt32((int)MatchFieldIndex.fldPool); }
+            set { _data.SetInt32((int)MatchFieldIndex.fldPool, (int)value); }
         }
 
         public int RoundId
         {
-            get { return _data.GetInt32((int)MatchFieldIndex.fldRoundId); }
-            set { _data.SetInt32((int)MatchFieldIndex.fldRoundId, (int)value); }
+            get { return _data.GetInt32((int)MatchFieldIndex.fldRound); }
+            set { _data.SetInt32((int)MatchFieldIndex.fldRound, (int)value); }
         }
 
         public int MatchNumber
@@ -93,8 +93,8 @@ namespace DalneTor.GameAnalysis.Metadata
 
         public int ClassificationId
         {
-            get { return _data.GetInt32((int)MatchFieldIndex.fldClassificationId); }
-            set { _data.SetInt32((int)MatchFieldIndex.fldClassificationId, (int)value); }
+            get { return _data.GetInt32((int)MatchFieldIndex.fldClassification); }
+            set { _data.SetInt32((int)MatchFieldIndex.fldClassification, (int)value); }
         }
 
         public string CallType
@@ -171,7 +171,7 @@ namespace DalneTor.GameAnalysis.Metadata
             _data.SetDateTime((int)MatchFieldIndex.fldDateStart, value);
             if (isCricket)
             {
-                _data.SetDateTime((int)MatchFieldIndex.fldDateStart_Cricket, value);
+                _data.SetDateTime((int)MatchFieldIndex.fldDateStart, value);
             }
         }
 
@@ -182,7 +182,7 @@ namespace DalneTor.GameAnalysis.Metadata
         public DateTime GetMatchDate(bool isCricket)
         {
             return isCricket
-                ? _data.GetDateTime((int)MatchFieldIndex.fldDateStart_Cricket)
+                ? _data.GetDateTime((int)MatchFieldIndex.fldDateStart)
                 : _data.GetDateTime((int)MatchFieldIndex.fldDateStart);
         }
 
@@ -200,8 +200,8 @@ namespace DalneTor.GameAnalysis.Metadata
 
         public CoverageIds Coverage
         {
-            get { return (CoverageIds)_data.GetInt32((int)MatchFieldIndex.fldCoverageType); }
-            set { _data.SetInt32((int)MatchFieldIndex.fldCoverageType, (int)value); }
+            get { return (CoverageIds)_data.GetInt32((int)MatchFieldIndex.fldCoverage); }
+            set { _data.SetInt32((int)MatchFieldIndex.fldCoverage, (int)value); }
         }
 
         #endregion
@@ -425,8 +425,8 @@ namespace DalneTor.GameAnalysis.Metadata
 
         public MatchStatus Status
         {
-            get { return (MatchStatus)_data.GetInt32((int)MatchFieldIndex.fldLifeCycleState); }
-            set { _data.SetInt32((int)MatchFieldIndex.fldLifeCycleState, (int)value); }
+            get { return (MatchStatus)_data.GetInt32((int)MatchFieldIndex.fldStatus); }
+            set { _data.SetInt32((int)MatchFieldIndex.fldStatus, (int)value); }
         }
 
         public string Result
@@ -1045,8 +1045,8 @@ namespace DalneTor.GameAnalysis.Metadata
 
         public int GeneralNoteId
         {
-            get { return _data.GetInt32((int)MatchFieldIndex.fldGeneralNoteID); }
-            set { _data.SetInt32((int)MatchFieldIndex.fldGeneralNoteID, value); }
+            get { return _data.GetInt32((int)MatchFieldIndex.fldGeneralNoteId); }
+            set { _data.SetInt32((int)MatchFieldIndex.fldGeneralNoteId, value); }
         }
 
         public int InjuryNoteId
@@ -1057,14 +1057,14 @@ namespace DalneTor.GameAnalysis.Metadata
 
         public int DbVersion
         {
-            get { return _data.GetInt32((int)MatchFieldIndex.fldDBVersion); }
-            set { _data.SetInt32((int)MatchFieldIndex.fldDBVersion, value); }
+            get { return _data.GetInt32((int)MatchFieldIndex.fldDbVersion); }
+            set { _data.SetInt32((int)MatchFieldIndex.fldDbVersion, value); }
         }
 
         public int CurrentDbVersion
         {
-            get { return _data.GetInt32((int)MatchFieldIndex.fldCurrentDBVersion); }
-            set { _data.SetInt32((int)MatchFieldIndex.fldCurrentDBVersion, value); }
+            get { return _data.GetInt32((int)MatchFieldIndex.fldCurrentDbVersion); }
+            set { _data.SetInt32((int)MatchFieldIndex.fldCurrentDbVersion, value); }
         }
 
         public string AppVersion
@@ -1075,8 +1075,8 @@ namespace DalneTor.GameAnalysis.Metadata
 
         public int EngineVersion
         {
-            get { return _data.GetInt32((int)MatchFieldIndex.fldEngineVersionUsed); }
-            set { _data.SetInt32((int)MatchFieldIndex.fldEngineVersionUsed, value); }
+            get { return _data.GetInt32((int)MatchFieldIndex.fldEngineVersion); }
+            set { _data.SetInt32((int)MatchFieldIndex.fldEngineVersion, value); }
         }
 
         public int RunsPerNoBall_Cricket
@@ -1255,8 +1255,8 @@ namespace DalneTor.GameAnalysis.Metadata
 
         public MatchLengthIdCricket MatchLengthCricket
         {
-            get { return (MatchLengthIdCricket)_data.GetInt32((int)MatchFieldIndex.fldMatchLength_Cricket); }
-            set { _data.SetInt32((int)MatchFieldIndex.fldMatchLength_Cricket, (int)value); }
+            get { return (MatchLengthIdCricket)_data.GetInt32((int)MatchFieldIndex.fldMatchLength); }
+            set { _data.SetInt32((int)MatchFieldIndex.fldMatchLength, (int)value); }
         }
 
         public int ActualDaysPlayed_Cricket
@@ -1270,20 +1270,20 @@ namespace DalneTor.GameAnalysis.Metadata
         /// </summary>
         public DateTime DateStart_Cricket
         {
-            get { return _data.GetDateTime((int)MatchFieldIndex.fldDateStart_Cricket); }
-            set { _data.SetDateTime((int)MatchFieldIndex.fldDateStart_Cricket, value); }
+            get { return _data.GetDateTime((int)MatchFieldIndex.fldDateStart); }
+            set { _data.SetDateTime((int)MatchFieldIndex.fldDateStart, value); }
         }
 
         public DateTime DateEnd_Cricket
         {
-            get { return _data.GetDateTime((int)MatchFieldIndex.fldDateEnd_Cricket); }
-            set { _data.SetDateTime((int)MatchFieldIndex.fldDateEnd_Cricket, value); }
+            get { return _data.GetDateTime((int)MatchFieldIndex.fldDateEnd); }
+            set { _data.SetDateTime((int)MatchFieldIndex.fldDateEnd, value); }
         }
 
         public bool BehindBowlersArm_Cricket
         {
-            get { return _data.GetBoolean((int)MatchFieldIndex.fldBehindBowlersArm_Cricket); }
-            set { _data.SetBoolean((int)MatchFieldIndex.fldBehindBowlersArm_Cricket, value); }
+            get { return _data.GetBoolean((int)MatchFieldIndex.fldBehindBowlersArm); }
+            set { _data.SetBoolean((int)MatchFieldIndex.fldBehindBowlersArm, value); }
         }
 
         /// <summary>
@@ -1307,8 +1307,8 @@ namespace DalneTor.GameAnalysis.Metadata
         /// </summary>
         public MatchResultCricket TeamAMatchResult_Cricket
         {
-            get { return (MatchResultCricket)_data.GetInt32((int)MatchFieldIndex.fldTeam1MatchResult_Cricket); }
-            set { _data.SetInt32((int)MatchFieldIndex.fldTeam1MatchResult_Cricket, (int)value); }
+            get { return (MatchResultCricket)_data.GetInt32((int)MatchFieldIndex.fldTeamAMatchResult); }
+            set { _data.SetInt32((int)MatchFieldIndex.fldTeamAMatchResult, (int)value); }
         }
 
         /// <summary>
@@ -1418,21 +1418,21 @@ namespace DalneTor.GameAnalysis.Metadata
 
         public MatchTossDecisionCricket TossDecision_Cricket
         {
-            get { return (MatchTossDecisionCricket)_data.GetInt32((int)MatchFieldIndex.fldTossDecision_Cricket); }
-            set { _data.SetInt32((int)MatchFieldIndex.fldTossDecision_Cricket, (int)value); }
+            get { return (MatchTossDecisionCricket)_data.GetInt32((int)MatchFieldIndex.fldTossDecision); }
+            set { _data.SetInt32((int)MatchFieldIndex.fldTossDecision, (int)value); }
         }
 
         public MatchTimeOfDayId TimeOfDayId
         {
-            get { return (MatchTimeOfDayId)_data.GetInt32((int)MatchFieldIndex.fldTODType_Cricket); }
+            get { return (MatchTimeOfDayId)_data.GetInt32((int)MatchFieldIndex.fldTimeOfDay); }
             // Setting the time of day also rewrites the two derived flags, so the three fields
             // always agree after a set. Night sets both flags. DayNight sets only the day-night
             // flag. Every other value clears both.
             set
             {
-                _data.SetInt32((int)MatchFieldIndex.fldTODType_Cricket, (int)value);
+                _data.SetInt32((int)MatchFieldIndex.fldTimeOfDay, (int)value);
                 _data.SetBoolean((int)MatchFieldIndex.fldNightMatch, value == MatchTimeOfDayId.Night);
-                _data.SetBoolean((int)MatchFieldIndex.fldDayNight_Cricket, value == MatchTimeOfDayId.DayNight || value == MatchTimeOfDayId.Night);
+                _data.SetBoolean((int)MatchFieldIndex.fldDayNight, value == MatchTimeOfDayId.DayNight || value == MatchTimeOfDayId.Night);
             }
         }
 
@@ -1463,8 +1463,8 @@ namespace DalneTor.GameAnalysis.Metadata
 
         public MatchTeamComparisonCricket TeamA1stComparison_Cricket
         {
-            get { return (MatchTeamComparisonCricket)_data.GetInt32((int)MatchFieldIndex.fldTeamAComparedToTeamB_Cricket); }
-            set { _data.SetInt32((int)MatchFieldIndex.fldTeamAComparedToTeamB_Cricket, (int)value); }
+            get { return (MatchTeamComparisonCricket)_data.GetInt32((int)MatchFieldIndex.fldTeamA1stComparison); }
+            set { _data.SetInt32((int)MatchFieldIndex.fldTeamA1stComparison, (int)value); }
         }
 
         /// <summary>
@@ -1528,14 +1528,14 @@ namespace DalneTor.GameAnalysis.Metadata
 
         public int CuratorId
         {
-            get { return _data.GetInt32((int)MatchFieldIndex.fldCuratorId); }
-            set { _data.SetInt32((int)MatchFieldIndex.fldCuratorId, value); }
+            get { return _data.GetInt32((int)MatchFieldIndex.fldCurator); }
+            set { _data.SetInt32((int)MatchFieldIndex.fldCurator, value); }
         }
 
         public int CoderId
         {
-            get { return _data.GetInt32((int)MatchFieldIndex.fldCoderId); }
-            set { _data.SetInt32((int)MatchFieldIndex.fldCoderId, value); }
+            get { return _data.GetInt32((int)MatchFieldIndex.fldCoder); }
+            set { _data.SetInt32((int)MatchFieldIndex.fldCoder, value); }
         }
 
         public byte CodingState
@@ -1546,26 +1546,26 @@ namespace DalneTor.GameAnalysis.Metadata
 
         public int ReviewerId
         {
-            get { return _data.GetInt32((int)MatchFieldIndex.fldReviewerId); }
-            set { _data.SetInt32((int)MatchFieldIndex.fldReviewerId, value); }
+            get { return _data.GetInt32((int)MatchFieldIndex.fldReviewer); }
+            set { _data.SetInt32((int)MatchFieldIndex.fldReviewer, value); }
         }
 
         public int Reviewer2Id
         {
-            get { return _data.GetInt32((int)MatchFieldIndex.fldReviewer2Id); }
-            set { _data.SetInt32((int)MatchFieldIndex.fldReviewer2Id, value); }
+            get { return _data.GetInt32((int)MatchFieldIndex.fldReviewer2); }
+            set { _data.SetInt32((int)MatchFieldIndex.fldReviewer2, value); }
         }
 
         public int CitingCommissioner1Id
         {
-            get { return _data.GetInt32((int)MatchFieldIndex.fldCitingCommissioner1Id); }
-            set { _data.SetInt32((int)MatchFieldIndex.fldCitingCommissioner1Id, value); }
+            get { return _data.GetInt32((int)MatchFieldIndex.fldCitingCommissioner1); }
+            set { _data.SetInt32((int)MatchFieldIndex.fldCitingCommissioner1, value); }
         }
 
         public int CitingCommissioner2Id
         {
-            get { return _data.GetInt32((int)MatchFieldIndex.fldCitingCommissioner2Id); }
-            set { _data.SetInt32((int)MatchFieldIndex.fldCitingCommissioner2Id, value); }
+            get { return _data.GetInt32((int)MatchFieldIndex.fldCitingCommissioner2); }
+            set { _data.SetInt32((int)MatchFieldIndex.fldCitingCommissioner2, value); }
         }
 
         public int BallTypeId

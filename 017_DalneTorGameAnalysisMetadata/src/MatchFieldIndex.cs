@@ -226,6 +226,8 @@ namespace DalneTor.GameAnalysis.Metadata
         fldPitchXYs,
         fldInnerCircleXYs,
         fldBoundaryXYs,
+        fldStandardTrxCount,
+        fldOvercodeTrxCount,
         Count
     }
 }

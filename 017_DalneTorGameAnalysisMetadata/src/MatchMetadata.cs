@@ -261,6 +261,8 @@ namespace DalneTor.GameAnalysis.Metadata {
                 new FieldInvariantMetadata("fldPitchXYs" /*194, fldPitchXYs*/, string.Empty),
                 new FieldInvariantMetadata("fldInnerCircleXYs" /*195, fldInnerCircleXYs*/, string.Empty),
                 new FieldInvariantMetadata("fldBoundaryXYs" /*196, fldBoundaryXYs*/, string.Empty),
+                new FieldInvariantMetadata("fldStandardTrxCount" /*197, fldStandardTrxCount*/, 0),
+                new FieldInvariantMetadata("fldOvercodeTrxCount" /*198, fldOvercodeTrxCount*/, 0),
             };
         }
 

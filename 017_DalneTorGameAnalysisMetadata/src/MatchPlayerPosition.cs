@@ -47,26 +47,26 @@ namespace DalneTor.GameAnalysis.Metadata
 
 		public int MatchId
 		{
-			get { return _data.GetInt32((int)MatchPlayerPositionFieldIndex.fldMatchId); }
-			set { _data.SetInt32((int)MatchPlayerPositionFieldIndex.fldMatchId, value); }
+			get { return _data.GetInt32((int)MatchPlayerPositionFieldIndex.fldMatch); }
+			set { _data.SetInt32((int)MatchPlayerPositionFieldIndex.fldMatch, value); }
 		}
 
 		public int ClubId
 		{
-			get { return _data.GetInt32((int)MatchPlayerPositionFieldIndex.fldClubId); }
-			set { _data.SetInt32((int)MatchPlayerPositionFieldIndex.fldClubId, value); }
+			get { return _data.GetInt32((int)MatchPlayerPositionFieldIndex.fldClub); }
+			set { _data.SetInt32((int)MatchPlayerPositionFieldIndex.fldClub, value); }
 		}
 
 		public int PlayerId
 		{
-			get { return _data.GetInt32((int)MatchPlayerPositionFieldIndex.fldPlayerId); }
-			set { _data.SetInt32((int)MatchPlayerPositionFieldIndex.fldPlayerId, value); }
+			get { return _data.GetInt32((int)MatchPlayerPositionFieldIndex.fldPlayer); }
+			set { _data.SetInt32((int)MatchPlayerPositionFieldIndex.fldPlayer, value); }
 		}
 
 		public int PositionId
 		{
-			get { return _data.GetInt32((int)MatchPlayerPositionFieldIndex.fldPositionId); }
-			set { _data.SetInt32((int)MatchPlayerPositionFieldIndex.fldPositionId, value); }
+			get { return _data.GetInt32((int)MatchPlayerPositionFieldIndex.fldPosition); }
+			set { _data.SetInt32((int)MatchPlayerPositionFieldIndex.fldPosition, value); }
 		}
 
 		/// <summary>

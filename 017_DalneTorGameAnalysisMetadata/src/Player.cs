@@ -61,8 +61,8 @@ namespace DalneTor.GameAnalysis.Metadata
 
         public bool NameConfirmed_Cricket
         {
-            get { return _data.GetBoolean((int)PlayerFieldIndex.fldNameConfirmed_Cricket); }
-            set { _data.SetBoolean((int)PlayerFieldIndex.fldNameConfirmed_Cricket, value); }
+            get { return _data.GetBoolean((int)PlayerFieldIndex.fldNameConfirmed); }
+            set { _data.SetBoolean((int)PlayerFieldIndex.fldNameConfirmed, value); }
         }
 
         public string OtherNames
@@ -331,8 +331,8 @@ namespace DalneTor.GameAnalysis.Metadata
 
         public bool IsCaptain
         {
-            get { return _data.GetBoolean((int)PlayerFieldIndex.fldIsCaptain); }
-            set { _data.SetBoolean((int)PlayerFieldIndex.fldIsCaptain, value); }
+            get { return _data.GetBoolean((int)PlayerFieldIndex.fldCaptain); }
+            set { _data.SetBoolean((int)PlayerFieldIndex.fldCaptain, value); }
         }
 
         public bool ViceCaptain
@@ -368,26 +368,26 @@ namespace DalneTor.GameAnalysis.Metadata
 
         public int HeightCms
         {
-            get { return _data.GetInt32((int)PlayerFieldIndex.fldHeightInCms); }
-            set { _data.SetInt32((int)PlayerFieldIndex.fldHeightInCms, value); }
+            get { return _data.GetInt32((int)PlayerFieldIndex.fldHeightCms); }
+            set { _data.SetInt32((int)PlayerFieldIndex.fldHeightCms, value); }
         }
 
         public int WeightKgs
         {
-            get { return _data.GetInt32((int)PlayerFieldIndex.fldWeightInKgs); }
-            set { _data.SetInt32((int)PlayerFieldIndex.fldWeightInKgs, value); }
+            get { return _data.GetInt32((int)PlayerFieldIndex.fldWeightKgs); }
+            set { _data.SetInt32((int)PlayerFieldIndex.fldWeightKgs, value); }
         }
 
         public string BirthCity
         {
-            get { return _data.GetString((int)PlayerFieldIndex.fldCityOfBirth); }
-            set { _data.SetString((int)PlayerFieldIndex.fldCityOfBirth, value); }
+            get { return _data.GetString((int)PlayerFieldIndex.fldBirthCity); }
+            set { _data.SetString((int)PlayerFieldIndex.fldBirthCity, value); }
         }
 
         public int BirthCountryId
         {
-            get { return _data.GetInt32((int)PlayerFieldIndex.fldCountryOfBirth); }
-            set { _data.SetInt32((int)PlayerFieldIndex.fldCountryOfBirth, value); }
+            get { return _data.GetInt32((int)PlayerFieldIndex.fldBirthCountry); }
+            set { _data.SetInt32((int)PlayerFieldIndex.fldBirthCountry, value); }
         }
 
         public int Nationality
@@ -398,14 +398,14 @@ namespace DalneTor.GameAnalysis.Metadata
 
         public int MaxHeartRateBpm
         {
-            get { return _data.GetInt32((int)PlayerFieldIndex.fldMaxHeartRateBPM); }
-            set { _data.SetInt32((int)PlayerFieldIndex.fldMaxHeartRateBPM, value); }
+            get { return _data.GetInt32((int)PlayerFieldIndex.fldMaxHeartRateBpm); }
+            set { _data.SetInt32((int)PlayerFieldIndex.fldMaxHeartRateBpm, value); }
         }
 
         public int MaxSprintSpeedCps
         {
-            get { return _data.GetInt32((int)PlayerFieldIndex.fldMaxSprintSpeedCents); }
-            set { _data.SetInt32((int)PlayerFieldIndex.fldMaxSprintSpeedCents, value); }
+            get { return _data.GetInt32((int)PlayerFieldIndex.fldMaxSprintSpeedCps); }
+            set { _data.SetInt32((int)PlayerFieldIndex.fldMaxSprintSpeedCps, value); }
         }
 
         public string NickName
@@ -422,14 +422,14 @@ namespace DalneTor.GameAnalysis.Metadata
 
         public Laterality BatterHand_Cricket
         {
-            get { return (Laterality)_data.GetInt32((int)PlayerFieldIndex.fldCricketBatterHand); }
-            set { _data.SetInt32((int)PlayerFieldIndex.fldCricketBatterHand, (int)value); }
+            get { return (Laterality)_data.GetInt32((int)PlayerFieldIndex.fldBatterHand); }
+            set { _data.SetInt32((int)PlayerFieldIndex.fldBatterHand, (int)value); }
         }
 
         public bool BatterHandConfirmed_Cricket
         {
-            get { return _data.GetBoolean((int)PlayerFieldIndex.fldCricketBatterHandConfirmed); }
-            set { _data.SetBoolean((int)PlayerFieldIndex.fldCricketBatterHandConfirmed, value); }
+            get { return _data.GetBoolean((int)PlayerFieldIndex.fldBatterHandConfirmed); }
+            set { _data.SetBoolean((int)PlayerFieldIndex.fldBatterHandConfirmed, value); }
         }
 
         /// <summary>
@@ -438,25 +438,25 @@ namespace DalneTor.GameAnalysis.Metadata
         /// </summary>
         public bool BatsLeftHanded_Cricket
         {
-            get { return (((Laterality)_data.GetInt32((int)PlayerFieldIndex.fldCricketBatterHand)) == Laterality.Left); }
+            get { return (((Laterality)_data.GetInt32((int)PlayerFieldIndex.fldBatterHand)) == Laterality.Left); }
         }
 
         public bool IsBatter_Cricket
         {
-            get { return _data.GetBoolean((int)PlayerFieldIndex.fldCricketIsBatter); }
-            set { _data.SetBoolean((int)PlayerFieldIndex.fldCricketIsBatter, value); }
+            get { return _data.GetBoolean((int)PlayerFieldIndex.fldIsBatter); }
+            set { _data.SetBoolean((int)PlayerFieldIndex.fldIsBatter, value); }
         }
 
         public Laterality BowlerHand_Cricket
         {
-            get { return (Laterality)_data.GetInt32((int)PlayerFieldIndex.fldCricketBowlerHand); }
-            set { _data.SetInt32((int)PlayerFieldIndex.fldCricketBowlerHand, (int)value); }
+            get { return (Laterality)_data.GetInt32((int)PlayerFieldIndex.fldBowlerHand); }
+            set { _data.SetInt32((int)PlayerFieldIndex.fldBowlerHand, (int)value); }
         }
 
         public bool BowlerHandConfirmed_Cricket
         {
-            get { return _data.GetBoolean((int)PlayerFieldIndex.fldCricketBowlerHandConfirmed); }
-            set { _data.SetBoolean((int)PlayerFieldIndex.fldCricketBowlerHandConfirmed, value); }
+            get { return _data.GetBoolean((int)PlayerFieldIndex.fldBowlerHandConfirmed); }
+            set { _data.SetBoolean((int)PlayerFieldIndex.fldBowlerHandConfirmed, value); }
         }
 
         /// <summary>
@@ -481,38 +481,38 @@ namespace DalneTor.GameAnalysis.Metadata
 
         public BowlingStyle BowlerStyle_Cricket
         {
-            get { return (BowlingStyle)_data.GetInt32((int)PlayerFieldIndex.fldCricketBowlerStyle); }
-            set { _data.SetInt32((int)PlayerFieldIndex.fldCricketBowlerStyle, (int)value); }
+            get { return (BowlingStyle)_data.GetInt32((int)PlayerFieldIndex.fldBowlerStyle); }
+            set { _data.SetInt32((int)PlayerFieldIndex.fldBowlerStyle, (int)value); }
         }
 
         public bool BowlerStyleConfirmed_Cricket
         {
-            get { return _data.GetBoolean((int)PlayerFieldIndex.fldCricketBowlerStyleConfirmed); }
-            set { _data.SetBoolean((int)PlayerFieldIndex.fldCricketBowlerStyleConfirmed, value); }
+            get { return _data.GetBoolean((int)PlayerFieldIndex.fldBowlerStyleConfirmed); }
+            set { _data.SetBoolean((int)PlayerFieldIndex.fldBowlerStyleConfirmed, value); }
         }
 
         public DateTime BowlerStyleDateStart_Cricket
         {
-            get { return _data.GetDateTime((int)PlayerFieldIndex.fldCricketBowlerStyleDateStart); }
-            set { _data.SetDateTime((int)PlayerFieldIndex.fldCricketBowlerStyleDateStart, value); }
+            get { return _data.GetDateTime((int)PlayerFieldIndex.fldBowlerStyleDateStart); }
+            set { _data.SetDateTime((int)PlayerFieldIndex.fldBowlerStyleDateStart, value); }
         }
 
         public BowlingStyle BowlerStyle2_Cricket
         {
-            get { return (BowlingStyle)_data.GetInt32((int)PlayerFieldIndex.fldCricketBowlerStyle2); }
-            set { _data.SetInt32((int)PlayerFieldIndex.fldCricketBowlerStyle2, (int)value); }
+            get { return (BowlingStyle)_data.GetInt32((int)PlayerFieldIndex.fldBowlerStyle2); }
+            set { _data.SetInt32((int)PlayerFieldIndex.fldBowlerStyle2, (int)value); }
         }
 
         public bool IsBowler_Cricket
         {
-            get { return _data.GetBoolean((int)PlayerFieldIndex.fldCricketIsBowler); }
-            set { _data.SetBoolean((int)PlayerFieldIndex.fldCricketIsBowler, value); }
+            get { return _data.GetBoolean((int)PlayerFieldIndex.fldIsBowler); }
+            set { _data.SetBoolean((int)PlayerFieldIndex.fldIsBowler, value); }
         }
 
         public bool KeeperFlag_Cricket
         {
-            get { return _data.GetBoolean((int)PlayerFieldIndex.fldCricketKeeper); }
-            set { _data.SetBoolean((int)PlayerFieldIndex.fldCricketKeeper, value); }
+            get { return _data.GetBoolean((int)PlayerFieldIndex.fldKeeperFlag); }
+            set { _data.SetBoolean((int)PlayerFieldIndex.fldKeeperFlag, value); }
         }
 
         public string FullName
@@ -560,8 +560,8 @@ namespace DalneTor.GameAnalysis.Metadata
         /// <summary>UTC datetime this player's details were last uploaded from this machine.</summary>
         public DateTime UpdateDateTimeUtc
         {
-            get { return _data.GetDateTime((int)PlayerFieldIndex.fldUpdateDateTime); }
-            set { _data.SetDateTime((int)PlayerFieldIndex.fldUpdateDateTime, value); }
+            get { return _data.GetDateTime((int)PlayerFieldIndex.fldUpdateDateTimeUtc); }
+            set { _data.SetDateTime((int)PlayerFieldIndex.fldUpdateDateTimeUtc, value); }
         }
 
         public int UpdateLicenceNumber

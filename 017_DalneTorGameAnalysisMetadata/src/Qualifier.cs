@@ -49,33 +49,33 @@ namespace DalneTor.GameAnalysis.Metadata
         public Int32 QualifierId
         {
             // Field index 0 is the primary key column, fldQualifier.
-            get { return _data.GetInt32((int)QualifierFieldIndex.QualifierId); }
-            set { _data.SetInt32((int)QualifierFieldIndex.QualifierId, value); }
+            get { return _data.GetInt32((int)QualifierFieldIndex.fldQualifier); }
+            set { _data.SetInt32((int)QualifierFieldIndex.fldQualifier, value); }
         }
         public String Description
         {
-            get { return _data.GetString((int)QualifierFieldIndex.Description); }
-            set { _data.SetString((int)QualifierFieldIndex.Description, value); }
+            get { return _data.GetString((int)QualifierFieldIndex.fldDescription); }
+            set { _data.SetString((int)QualifierFieldIndex.fldDescription, value); }
         }
         public Boolean UsesPossessionSourceZoneForValue
         {
-            get { return _data.GetBoolean((int)QualifierFieldIndex.UsesPossessionSourceZoneForValue); }
-            set { _data.SetBoolean((int)QualifierFieldIndex.UsesPossessionSourceZoneForValue, value); }
+            get { return _data.GetBoolean((int)QualifierFieldIndex.fldUsesPossessionSourceZoneForValue); }
+            set { _data.SetBoolean((int)QualifierFieldIndex.fldUsesPossessionSourceZoneForValue, value); }
         }
         public Boolean UsesCurrentTackleForValue
         {
-            get { return _data.GetBoolean((int)QualifierFieldIndex.UsesCurrentTackleForValue); }
-            set { _data.SetBoolean((int)QualifierFieldIndex.UsesCurrentTackleForValue, value); }
+            get { return _data.GetBoolean((int)QualifierFieldIndex.fldUsesCurrentTackleForValue); }
+            set { _data.SetBoolean((int)QualifierFieldIndex.fldUsesCurrentTackleForValue, value); }
         }
         public Boolean IsOvercode
         {
-            get { return _data.GetBoolean((int)QualifierFieldIndex.IsOvercode); }
-            set { _data.SetBoolean((int)QualifierFieldIndex.IsOvercode, value); }
+            get { return _data.GetBoolean((int)QualifierFieldIndex.fldIsOvercode); }
+            set { _data.SetBoolean((int)QualifierFieldIndex.fldIsOvercode, value); }
         }
         public Boolean ActiveFlag
         {
-            get { return _data.GetBoolean((int)QualifierFieldIndex.ActiveFlag); }
-            set { _data.SetBoolean((int)QualifierFieldIndex.ActiveFlag, value); }
+            get { return _data.GetBoolean((int)QualifierFieldIndex.fldActiveFlag); }
+            set { _data.SetBoolean((int)QualifierFieldIndex.fldActiveFlag, value); }
         }
         #endregion
     }

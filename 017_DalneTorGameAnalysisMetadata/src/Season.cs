@@ -41,8 +41,8 @@ namespace DalneTor.GameAnalysis.Metadata
 
         public int SeasonId
         {
-            get { return _data.GetInt32((int)SeasonFieldIndex.fldSeasonID); }
-            set { _data.SetInt32((int)SeasonFieldIndex.fldSeasonID, value); }
+            get { return _data.GetInt32((int)SeasonFieldIndex.fldSeason); }
+            set { _data.SetInt32((int)SeasonFieldIndex.fldSeason, value); }
         }
         public string Name
         {
@@ -147,8 +147,8 @@ namespace DalneTor.GameAnalysis.Metadata
 
         public DateTime UpdateDateTimeUtc
         {
-            get { return _data.GetDateTime((int)SeasonFieldIndex.fldUpdateDateTimeUTC); }
-            set { _data.SetDateTime((int)SeasonFieldIndex.fldUpdateDateTimeUTC, value); }
+            get { return _data.GetDateTime((int)SeasonFieldIndex.fldUpdateDateTimeUtc); }
+            set { _data.SetDateTime((int)SeasonFieldIndex.fldUpdateDateTimeUtc, value); }
         }
         public int UpdateLicenceNumber
         {

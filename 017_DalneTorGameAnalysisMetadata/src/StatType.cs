@@ -41,75 +41,75 @@ namespace DalneTor.GameAnalysis.Metadata
     #region Object field properties
 
     public string Code {
-      get { return RecordData.GetString((int)StatTypeFieldIndex.fldStatCode); }
-      set { RecordData.SetString((int)StatTypeFieldIndex.fldStatCode, value); }
+      get { return RecordData.GetString((int)StatTypeFieldIndex.fldStatType); }
+      set { RecordData.SetString((int)StatTypeFieldIndex.fldStatType, value); }
     }
     public string Description {
       get { return RecordData.GetString((int)StatTypeFieldIndex.fldDescription); }
       set { RecordData.SetString((int)StatTypeFieldIndex.fldDescription, value); }
     }
     public bool RequiresPlayer {
-      get { return RecordData.GetBoolean((int)StatTypeFieldIndex.fldPlayerReqd); }
-      set { RecordData.SetBoolean((int)StatTypeFieldIndex.fldPlayerReqd, value); }
+      get { return RecordData.GetBoolean((int)StatTypeFieldIndex.fldRequiresPlayer); }
+      set { RecordData.SetBoolean((int)StatTypeFieldIndex.fldRequiresPlayer, value); }
     }
     public bool AllowsUnknownPlayer {
-      get { return RecordData.GetBoolean((int)StatTypeFieldIndex.fldUnknownPlayerAllow); }
-      set { RecordData.SetBoolean((int)StatTypeFieldIndex.fldUnknownPlayerAllow, value); }
+      get { return RecordData.GetBoolean((int)StatTypeFieldIndex.fldAllowsUnknownPlayer); }
+      set { RecordData.SetBoolean((int)StatTypeFieldIndex.fldAllowsUnknownPlayer, value); }
     }
     public bool RequiresTeam {
-      get { return RecordData.GetBoolean((int)StatTypeFieldIndex.fldTeamReqd); }
-      set { RecordData.SetBoolean((int)StatTypeFieldIndex.fldTeamReqd, value); }
+      get { return RecordData.GetBoolean((int)StatTypeFieldIndex.fldRequiresTeam); }
+      set { RecordData.SetBoolean((int)StatTypeFieldIndex.fldRequiresTeam, value); }
     }
     public bool RequiresOfficial {
-      get { return RecordData.GetBoolean((int)StatTypeFieldIndex.fldOfficialReqd); }
-      set { RecordData.SetBoolean((int)StatTypeFieldIndex.fldOfficialReqd, value); }
+      get { return RecordData.GetBoolean((int)StatTypeFieldIndex.fldRequiresOfficial); }
+      set { RecordData.SetBoolean((int)StatTypeFieldIndex.fldRequiresOfficial, value); }
     }
     public bool RequiresOpposition {
-      get { return RecordData.GetBoolean((int)StatTypeFieldIndex.fldOppositionReqd); }
-      set { RecordData.SetBoolean((int)StatTypeFieldIndex.fldOppositionReqd, value); }
+      get { return RecordData.GetBoolean((int)StatTypeFieldIndex.fldRequiresOpposition); }
+      set { RecordData.SetBoolean((int)StatTypeFieldIndex.fldRequiresOpposition, value); }
     }
     public bool RequiresOppositionPlayer {
-      get { return RecordData.GetBoolean((int)StatTypeFieldIndex.fldOppPlayerReqd); }
-      set { RecordData.SetBoolean((int)StatTypeFieldIndex.fldOppPlayerReqd, value); }
+      get { return RecordData.GetBoolean((int)StatTypeFieldIndex.fldRequiresOppositionPlayer); }
+      set { RecordData.SetBoolean((int)StatTypeFieldIndex.fldRequiresOppositionPlayer, value); }
     }
     public bool RequiresDistance {
-      get { return RecordData.GetBoolean((int)StatTypeFieldIndex.fldDistanceReqd); }
-      set { RecordData.SetBoolean((int)StatTypeFieldIndex.fldDistanceReqd, value); }
+      get { return RecordData.GetBoolean((int)StatTypeFieldIndex.fldRequiresDistance); }
+      set { RecordData.SetBoolean((int)StatTypeFieldIndex.fldRequiresDistance, value); }
     }
     public bool RequiresFreeReason {
-      get { return RecordData.GetBoolean((int)StatTypeFieldIndex.fldFreeReasonReqd); }
-      set { RecordData.SetBoolean((int)StatTypeFieldIndex.fldFreeReasonReqd, value); }
+      get { return RecordData.GetBoolean((int)StatTypeFieldIndex.fldRequiresFreeReason); }
+      set { RecordData.SetBoolean((int)StatTypeFieldIndex.fldRequiresFreeReason, value); }
     }
     public bool RequiresTackle {
-      get { return RecordData.GetBoolean((int)StatTypeFieldIndex.fldTackleReqd); }
-      set { RecordData.SetBoolean((int)StatTypeFieldIndex.fldTackleReqd, value); }
+      get { return RecordData.GetBoolean((int)StatTypeFieldIndex.fldRequiresTackle); }
+      set { RecordData.SetBoolean((int)StatTypeFieldIndex.fldRequiresTackle, value); }
     }
     public bool RequiresPositionCode {
-      get { return RecordData.GetBoolean((int)StatTypeFieldIndex.fldPositionReqd); }
-      set { RecordData.SetBoolean((int)StatTypeFieldIndex.fldPositionReqd, value); }
+      get { return RecordData.GetBoolean((int)StatTypeFieldIndex.fldRequiresPositionCode); }
+      set { RecordData.SetBoolean((int)StatTypeFieldIndex.fldRequiresPositionCode, value); }
     }
     public bool RequiresZone {
-      get { return RecordData.GetBoolean((int)StatTypeFieldIndex.fldZoneReqd); }
-      set { RecordData.SetBoolean((int)StatTypeFieldIndex.fldZoneReqd, value); }
+      get { return RecordData.GetBoolean((int)StatTypeFieldIndex.fldRequiresZone); }
+      set { RecordData.SetBoolean((int)StatTypeFieldIndex.fldRequiresZone, value); }
     }
     public bool RequiresElapsedMillisecs {
-      get { return RecordData.GetBoolean((int)StatTypeFieldIndex.fldSecsReqd); }
-      set { RecordData.SetBoolean((int)StatTypeFieldIndex.fldSecsReqd, value); }
+      get { return RecordData.GetBoolean((int)StatTypeFieldIndex.fldRequiresElapsedMillisecs); }
+      set { RecordData.SetBoolean((int)StatTypeFieldIndex.fldRequiresElapsedMillisecs, value); }
     }
     public int ContinuityStartMask {
-      get { return RecordData.GetInt32((int)StatTypeFieldIndex.fldConStartMask); }
-      set { RecordData.SetInt32((int)StatTypeFieldIndex.fldConStartMask, value); }
+      get { return RecordData.GetInt32((int)StatTypeFieldIndex.fldContinuityStartMask); }
+      set { RecordData.SetInt32((int)StatTypeFieldIndex.fldContinuityStartMask, value); }
     }
     public int ContinuityEndMask {
-      get { return RecordData.GetInt32((int)StatTypeFieldIndex.fldConEndMask); }
-      set { RecordData.SetInt32((int)StatTypeFieldIndex.fldConEndMask, value); }
+      get { return RecordData.GetInt32((int)StatTypeFieldIndex.fldContinuityEndMask); }
+      set { RecordData.SetInt32((int)StatTypeFieldIndex.fldContinuityEndMask, value); }
     }
     public int LeadInMillisecs {
-      get { return RecordData.GetInt32((int)StatTypeFieldIndex.fldLeadInMilliSecs); }
+      get { return RecordData.GetInt32((int)StatTypeFieldIndex.fldLeadInMillisecs); }
       set
       {
         // The field values are stored redundantly - once with seconds and once with millisecs
-        RecordData.SetInt32((int)StatTypeFieldIndex.fldLeadInMilliSecs, value);
+        RecordData.SetInt32((int)StatTypeFieldIndex.fldLeadInMillisecs, value);
         // The seconds copy is rounded with Math.Round's default banker's rounding. For example,
         // 1500 ms stores 2 s, 2500 ms also stores 2 s, and 2600 ms stores 3 s. The two fields only
         // stay in step when written through this setter.
@@ -117,11 +117,11 @@ namespace DalneTor.GameAnalysis.Metadata
       }
     }
     public int LeadOutMillisecs {
-      get { return RecordData.GetInt32((int)StatTypeFieldIndex.fldLeadOutMilliSecs); }
+      get { return RecordData.GetInt32((int)StatTypeFieldIndex.fldLeadOutMillisecs); }
       set
       {
         // The field values are stored redundantly - once with seconds and once with millisecs
-        RecordData.SetInt32((int)StatTypeFieldIndex.fldLeadOutMilliSecs, value);
+        RecordData.SetInt32((int)StatTypeFieldIndex.fldLeadOutMillisecs, value);
         // Same redundant store as the lead-in. The seconds value is rounded half-to-even, so 3500
         // ms gives 4 s and 4500 ms gives 4 s.
         RecordData.SetInt32((int)StatTypeFieldIndex.fldLeadOut, (int)Math.Round(value / 1000.0));
@@ -145,8 +145,8 @@ namespace DalneTor.GameAnalysis.Metadata
       set { RecordData.SetInt32((int)StatTypeFieldIndex.fldSummaryLevel, value); }
     }
     public bool IsAntiStat {
-      get { return RecordData.GetBoolean((int)StatTypeFieldIndex.fldAntiStat); }
-      set { RecordData.SetBoolean((int)StatTypeFieldIndex.fldAntiStat, value); }
+      get { return RecordData.GetBoolean((int)StatTypeFieldIndex.fldIsAntiStat); }
+      set { RecordData.SetBoolean((int)StatTypeFieldIndex.fldIsAntiStat, value); }
     }
     private static readonly StatTypeFieldIndex[] _qualifierFieldIndexes = new[] {
         StatTypeFieldIndex.fldQualifier2,StatTypeFieldIndex.fldQualifier3,StatTypeFieldIndex.fldQualifier4,StatTypeFieldIndex.fldQualifier5,
@@ -172,8 +172,8 @@ namespace DalneTor.GameAnalysis.Metadata
     }
 
     public int Points {
-      get { return RecordData.GetInt32((int)StatTypeFieldIndex.fldStatPoints); }
-      set { RecordData.SetInt32((int)StatTypeFieldIndex.fldStatPoints, value); }
+      get { return RecordData.GetInt32((int)StatTypeFieldIndex.fldPoints); }
+      set { RecordData.SetInt32((int)StatTypeFieldIndex.fldPoints, value); }
     }
     public int CallLevel {
       get { return RecordData.GetInt32((int)StatTypeFieldIndex.fldCallLevel); }
@@ -209,12 +209,12 @@ namespace DalneTor.GameAnalysis.Metadata
       set { RecordData.SetInt32((int)StatTypeFieldIndex.fldElapsedTimeAction, (int)value); }
     }
     public string AntiCode {
-      get { return RecordData.GetString((int)StatTypeFieldIndex.fldAntiCode); }
-      set { RecordData.SetString((int)StatTypeFieldIndex.fldAntiCode, value); }
+      get { return RecordData.GetString((int)StatTypeFieldIndex.fldAntiStatType); }
+      set { RecordData.SetString((int)StatTypeFieldIndex.fldAntiStatType, value); }
     }
     public StatTypeAcquisitionTypeId AcquisitionTypeId {
-      get { return (StatTypeAcquisitionTypeId)RecordData.GetInt32((int)StatTypeFieldIndex.fldAcquisitionTypeId); }
-      set { RecordData.SetInt32((int)StatTypeFieldIndex.fldAcquisitionTypeId, (int)value); }
+      get { return (StatTypeAcquisitionTypeId)RecordData.GetInt32((int)StatTypeFieldIndex.fldAcquisitionType); }
+      set { RecordData.SetInt32((int)StatTypeFieldIndex.fldAcquisitionType, (int)value); }
     }
 
     private const char _restrictToLicenceeNameSeparator = '~';

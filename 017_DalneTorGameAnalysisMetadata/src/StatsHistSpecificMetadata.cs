@@ -55,29 +55,29 @@ namespace DalneTor.GameAnalysis.Metadata
             // to exist and the pair to exist together.
             return new[] {
                 new RecordForeignKey(
-                    new RecordForeignKeyField((int)StatsHistSpecificFieldIndex.SeasonId, "fldSeason", new[] { -1 }),
+                    new RecordForeignKeyField((int)StatsHistSpecificFieldIndex.fldSeason, "fldSeason", new[] { -1 }),
                     "tblSeason"),
                 new RecordForeignKey(
-                    new RecordForeignKeyField((int)StatsHistSpecificFieldIndex.SeriesId, "fldSeries"),
+                    new RecordForeignKeyField((int)StatsHistSpecificFieldIndex.fldSeries, "fldSeries"),
                     "tblSeries"),
                 new RecordForeignKey(
                     new RecordForeignKeyField[2] {
                         new RecordForeignKeyField(
-                            (int)StatsHistSpecificFieldIndex.SeasonId, "fldSeason"),
+                            (int)StatsHistSpecificFieldIndex.fldSeason, "fldSeason"),
                         new RecordForeignKeyField(
-                            (int)StatsHistSpecificFieldIndex.SeriesId, "fldSeries") },
+                            (int)StatsHistSpecificFieldIndex.fldSeries, "fldSeries") },
                     "tblSeasonSeries"),
                 new RecordForeignKey(
-                    new RecordForeignKeyField((int)StatsHistSpecificFieldIndex.MatchId, "fldMatch"),
+                    new RecordForeignKeyField((int)StatsHistSpecificFieldIndex.fldMatch, "fldMatch"),
                     "tblMatch"),
                 new RecordForeignKey(
-                    new RecordForeignKeyField((int)StatsHistSpecificFieldIndex.ClubId, "fldClub"),
+                    new RecordForeignKeyField((int)StatsHistSpecificFieldIndex.fldClub, "fldClub"),
                     "tblClub"),
                 new RecordForeignKey(
-                    new RecordForeignKeyField((int)StatsHistSpecificFieldIndex.PlayerId, "fldPlayer"),
+                    new RecordForeignKeyField((int)StatsHistSpecificFieldIndex.fldPlayer, "fldPlayer"),
                     "tblPlayer"),
                 new RecordForeignKey(
-                    new RecordForeignKeyField((int)StatsHistSpecificFieldIndex.ActivePositionId, "fldPosition"),
+                    new RecordForeignKeyField((int)StatsHistSpecificFieldIndex.fldPositionKey, "fldPosition"),
                     "tblPositionCode"),
             };
         }

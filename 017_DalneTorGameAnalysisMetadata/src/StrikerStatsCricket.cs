@@ -58,12 +58,12 @@ namespace DalneTor.GameAnalysis.Metadata
 			[DebuggerStepThrough]
 			get
 			{
-				return _data.GetInt32((int)StrikerStatsCricketFieldIndex.PlayerId);
+				return _data.GetInt32((int)StrikerStatsCricketFieldIndex.fldPlayer);
 			}
 			[DebuggerStepThrough]
 			set
 			{
-				_data.SetInt32((int)StrikerStatsCricketFieldIndex.PlayerId, value);
+				_data.SetInt32((int)StrikerStatsCricketFieldIndex.fldPlayer, value);
 			}
 		}
 
@@ -72,12 +72,12 @@ namespace DalneTor.GameAnalysis.Metadata
 			[DebuggerStepThrough]
 			get
 			{
-				return _data.GetInt32((int)StrikerStatsCricketFieldIndex.MatchId);
+				return _data.GetInt32((int)StrikerStatsCricketFieldIndex.fldMatch);
 			}
 			[DebuggerStepThrough]
 			set
 			{
-				_data.SetInt32((int)StrikerStatsCricketFieldIndex.MatchId, value);
+				_data.SetInt32((int)StrikerStatsCricketFieldIndex.fldMatch, value);
 			}
 		}
 
@@ -86,12 +86,12 @@ namespace DalneTor.GameAnalysis.Metadata
 			[DebuggerStepThrough]
 			get
 			{
-				return _data.GetInt32((int)StrikerStatsCricketFieldIndex.InningId);
+				return _data.GetInt32((int)StrikerStatsCricketFieldIndex.fldInning);
 			}
 			[DebuggerStepThrough]
 			set
 			{
-				_data.SetInt32((int)StrikerStatsCricketFieldIndex.InningId, value);
+				_data.SetInt32((int)StrikerStatsCricketFieldIndex.fldInning, value);
 			}
 		}
 
@@ -100,12 +100,12 @@ namespace DalneTor.GameAnalysis.Metadata
 			[DebuggerStepThrough]
 			get
 			{
-				return _data.GetInt32((int)StrikerStatsCricketFieldIndex.TeamId);
+				return _data.GetInt32((int)StrikerStatsCricketFieldIndex.fldTeam);
 			}
 			[DebuggerStepThrough]
 			set
 			{
-				_data.SetInt32((int)StrikerStatsCricketFieldIndex.TeamId, value);
+				_data.SetInt32((int)StrikerStatsCricketFieldIndex.fldTeam, value);
 			}
 		}
 
@@ -114,12 +114,12 @@ namespace DalneTor.GameAnalysis.Metadata
 			[DebuggerStepThrough]
 			get
 			{
-				return _data.GetInt32((int)StrikerStatsCricketFieldIndex.SPos);
+				return _data.GetInt32((int)StrikerStatsCricketFieldIndex.fldSPos);
 			}
 			[DebuggerStepThrough]
 			set
 			{
-				_data.SetInt32((int)StrikerStatsCricketFieldIndex.SPos, value);
+				_data.SetInt32((int)StrikerStatsCricketFieldIndex.fldSPos, value);
 			}
 		}
 
@@ -128,12 +128,12 @@ namespace DalneTor.GameAnalysis.Metadata
 			[DebuggerStepThrough]
 			get
 			{
-				return _data.GetInt32((int)StrikerStatsCricketFieldIndex.HowOutId);
+				return _data.GetInt32((int)StrikerStatsCricketFieldIndex.fldHowOut);
 			}
 			[DebuggerStepThrough]
 			set
 			{
-				_data.SetInt32((int)StrikerStatsCricketFieldIndex.HowOutId, value);
+				_data.SetInt32((int)StrikerStatsCricketFieldIndex.fldHowOut, value);
 			}
 		}
 
@@ -142,12 +142,12 @@ namespace DalneTor.GameAnalysis.Metadata
 			[DebuggerStepThrough]
 			get
 			{
-				return _data.GetInt32((int)StrikerStatsCricketFieldIndex.HowOutBowlerId);
+				return _data.GetInt32((int)StrikerStatsCricketFieldIndex.fldHowOutBowler);
 			}
 			[DebuggerStepThrough]
 			set
 			{
-				_data.SetInt32((int)StrikerStatsCricketFieldIndex.HowOutBowlerId, value);
+				_data.SetInt32((int)StrikerStatsCricketFieldIndex.fldHowOutBowler, value);
 			}
 		}
 
@@ -156,12 +156,12 @@ namespace DalneTor.GameAnalysis.Metadata
 			[DebuggerStepThrough]
 			get
 			{
-				return _data.GetString((int)StrikerStatsCricketFieldIndex.HowOutDescription);
+				return _data.GetString((int)StrikerStatsCricketFieldIndex.fldHowOutDescription);
 			}
 			[DebuggerStepThrough]
 			set
 			{
-				_data.SetString((int)StrikerStatsCricketFieldIndex.HowOutDescription, value);
+				_data.SetString((int)StrikerStatsCricketFieldIndex.fldHowOutDescription, value);
 			}
 		}
 
@@ -170,12 +170,12 @@ namespace DalneTor.GameAnalysis.Metadata
 			[DebuggerStepThrough]
 			get
 			{
-				return _data.GetInt32((int)StrikerStatsCricketFieldIndex.HowOutFielderId);
+				return _data.GetInt32((int)StrikerStatsCricketFieldIndex.fldHowOutFielder);
 			}
 			[DebuggerStepThrough]
 			set
 			{
-				_data.SetInt32((int)StrikerStatsCricketFieldIndex.HowOutFielderId, value);
+				_data.SetInt32((int)StrikerStatsCricketFieldIndex.fldHowOutFielder, value);
 			}
 		}
 
@@ -184,12 +184,12 @@ namespace DalneTor.GameAnalysis.Metadata
 			[DebuggerStepThrough]
 			get
 			{
-				return _data.GetInt32((int)StrikerStatsCricketFieldIndex.BallFaced);
+				return _data.GetInt32((int)StrikerStatsCricketFieldIndex.fldBallFaced);
 			}
 			[DebuggerStepThrough]
 			set
 			{
-				_data.SetInt32((int)StrikerStatsCricketFieldIndex.BallFaced, value);
+				_data.SetInt32((int)StrikerStatsCricketFieldIndex.fldBallFaced, value);
 			}
 		}
 
@@ -198,12 +198,12 @@ namespace DalneTor.GameAnalysis.Metadata
 			[DebuggerStepThrough]
 			get
 			{
-				return _data.GetInt32((int)StrikerStatsCricketFieldIndex.MinutesBatted);
+				return _data.GetInt32((int)StrikerStatsCricketFieldIndex.fldMinutesBatted);
 			}
 			[DebuggerStepThrough]
 			set
 			{
-				_data.SetInt32((int)StrikerStatsCricketFieldIndex.MinutesBatted, value);
+				_data.SetInt32((int)StrikerStatsCricketFieldIndex.fldMinutesBatted, value);
 			}
 		}
 
@@ -212,12 +212,12 @@ namespace DalneTor.GameAnalysis.Metadata
 			[DebuggerStepThrough]
 			get
 			{
-				return _data.GetInt32((int)StrikerStatsCricketFieldIndex.RunsScored);
+				return _data.GetInt32((int)StrikerStatsCricketFieldIndex.fldRunsScored);
 			}
 			[DebuggerStepThrough]
 			set
 			{
-				_data.SetInt32((int)StrikerStatsCricketFieldIndex.RunsScored, value);
+				_data.SetInt32((int)StrikerStatsCricketFieldIndex.fldRunsScored, value);
 			}
 		}
 
@@ -226,12 +226,12 @@ namespace DalneTor.GameAnalysis.Metadata
 			[DebuggerStepThrough]
 			get
 			{
-				return _data.GetInt32((int)StrikerStatsCricketFieldIndex.NotOuts);
+				return _data.GetInt32((int)StrikerStatsCricketFieldIndex.fldNotOuts);
 			}
 			[DebuggerStepThrough]
 			set
 			{
-				_data.SetInt32((int)StrikerStatsCricketFieldIndex.NotOuts, value);
+				_data.SetInt32((int)StrikerStatsCricketFieldIndex.fldNotOuts, value);
 			}
 		}
 
@@ -240,12 +240,12 @@ namespace DalneTor.GameAnalysis.Metadata
 			[DebuggerStepThrough]
 			get
 			{
-				return _data.GetInt32((int)StrikerStatsCricketFieldIndex.FoursHit);
+				return _data.GetInt32((int)StrikerStatsCricketFieldIndex.fldFoursHit);
 			}
 			[DebuggerStepThrough]
 			set
 			{
-				_data.SetInt32((int)StrikerStatsCricketFieldIndex.FoursHit, value);
+				_data.SetInt32((int)StrikerStatsCricketFieldIndex.fldFoursHit, value);
 			}
 		}
 
@@ -254,12 +254,12 @@ namespace DalneTor.GameAnalysis.Metadata
 			[DebuggerStepThrough]
 			get
 			{
-				return _data.GetInt32((int)StrikerStatsCricketFieldIndex.SixesHit);
+				return _data.GetInt32((int)StrikerStatsCricketFieldIndex.fldSixesHit);
 			}
 			[DebuggerStepThrough]
 			set
 			{
-				_data.SetInt32((int)StrikerStatsCricketFieldIndex.SixesHit, value);
+				_data.SetInt32((int)StrikerStatsCricketFieldIndex.fldSixesHit, value);
 			}
 		}
 
@@ -382,8 +382,8 @@ namespace DalneTor.GameAnalysis.Metadata
 			// Each index covers a single field, MatchId or TeamId, given by enum position.
 			return new[]
 			{
-				new RecordIndex(new[] { (int)StrikerStatsCricketFieldIndex.MatchId }),
-				new RecordIndex(new[] { (int)StrikerStatsCricketFieldIndex.TeamId }),
+				new RecordIndex(new[] { (int)StrikerStatsCricketFieldIndex.fldMatch }),
+				new RecordIndex(new[] { (int)StrikerStatsCricketFieldIndex.fldTeam }),
 			};
 		}
 
@@ -396,16 +396,16 @@ namespace DalneTor.GameAnalysis.Metadata
 			return new[]
 			{
 				// fldMatch references tblMatch
-				new RecordForeignKey(new RecordForeignKeyField((int)StrikerStatsCricketFieldIndex.MatchId, "fldMatch"), "tblMatch"),
+				new RecordForeignKey(new RecordForeignKeyField((int)StrikerStatsCricketFieldIndex.fldMatch, "fldMatch"), "tblMatch"),
 
 				// fldTeam references tblClub
-				new RecordForeignKey(new RecordForeignKeyField((int)StrikerStatsCricketFieldIndex.TeamId, "fldClub"), "tblClub"),
+				new RecordForeignKey(new RecordForeignKeyField((int)StrikerStatsCricketFieldIndex.fldTeam, "fldClub"), "tblClub"),
 
 				// fldHowOutBowler references tblPlayer
-				new RecordForeignKey(new RecordForeignKeyField((int)StrikerStatsCricketFieldIndex.HowOutBowlerId, "fldPlayer", playerIdField), "tblPlayer"),
+				new RecordForeignKey(new RecordForeignKeyField((int)StrikerStatsCricketFieldIndex.fldHowOutBowler, "fldPlayer", playerIdField), "tblPlayer"),
 
 				// fldHowOutFielder references tblPlayer
-				new RecordForeignKey(new RecordForeignKeyField((int)StrikerStatsCricketFieldIndex.HowOutFielderId, "fldPlayer", playerIdField), "tblPlayer"),
+				new RecordForeignKey(new RecordForeignKeyField((int)StrikerStatsCricketFieldIndex.fldHowOutFielder, "fldPlayer", playerIdField), "tblPlayer"),
 			};
 		}
 

@@ -54,36 +54,36 @@ namespace DalneTor.GameAnalysis.Metadata
         // 0
         public int MatchId
         {
-            get { return _data.GetInt32( (int) TrxCricketFieldIndex.MatchID_i ); }
-            set { _data.SetInt32( (int) TrxCricketFieldIndex.MatchID_i, value ); }
+            get { return _data.GetInt32( (int) TrxCricketFieldIndex.fldMatch ); }
+            set { _data.SetInt32( (int) TrxCricketFieldIndex.fldMatch, value ); }
         }
 
         // 1
         public int TeamBattingId
         {
-            get { return _data.GetInt32( (int) TrxCricketFieldIndex.TeamBatting_i ); }
-            set { _data.SetInt32( (int) TrxCricketFieldIndex.TeamBatting_i, value ); }
+            get { return _data.GetInt32( (int) TrxCricketFieldIndex.fldTeamBatting ); }
+            set { _data.SetInt32( (int) TrxCricketFieldIndex.fldTeamBatting, value ); }
         }
 
         // 2
         public int InningId
         {
-            get { return _data.GetInt32( (int) TrxCricketFieldIndex.InningID_i ); }
-            set { _data.SetInt32( (int) TrxCricketFieldIndex.InningID_i, value ); }
+            get { return _data.GetInt32( (int) TrxCricketFieldIndex.fldInning ); }
+            set { _data.SetInt32( (int) TrxCricketFieldIndex.fldInning, value ); }
         }
 
         // 3
         public int Id
         {
-            get { return _data.GetInt32( (int) TrxCricketFieldIndex.TrxID_i ); }
-            set { _data.SetInt32( (int) TrxCricketFieldIndex.TrxID_i, value ); }
+            get { return _data.GetInt32( (int) TrxCricketFieldIndex.fldId ); }
+            set { _data.SetInt32( (int) TrxCricketFieldIndex.fldId, value ); }
         }
 
         // 4
         public TrxCricketTypeId TrxTypeId
         {
-            get { return (TrxCricketTypeId) _data.GetByte( (int) TrxCricketFieldIndex.TrxTypeID_c ); }
-            set { _data.SetByte( (int) TrxCricketFieldIndex.TrxTypeID_c, (byte) value ); }
+            get { return (TrxCricketTypeId) _data.GetByte( (int) TrxCricketFieldIndex.fldTrxTypeId ); }
+            set { _data.SetByte( (int) TrxCricketFieldIndex.fldTrxTypeId, (byte) value ); }
         }
 
         // 5
@@ -92,8 +92,8 @@ namespace DalneTor.GameAnalysis.Metadata
             // Milliseconds are dropped both when the value is stored and when it is read. This
             // keeps a value that was stored with milliseconds through another path consistent with
             // values set here.
-            get { return StripMilliseconds(_data.GetDateTime( (int) TrxCricketFieldIndex.DateTimeStart_d )); }
-            set { _data.SetDateTime( (int) TrxCricketFieldIndex.DateTimeStart_d, StripMilliseconds(value)); }
+            get { return StripMilliseconds(_data.GetDateTime( (int) TrxCricketFieldIndex.fldDateTimeStart )); }
+            set { _data.SetDateTime( (int) TrxCricketFieldIndex.fldDateTimeStart, StripMilliseconds(value)); }
         }
 
         /// <summary>
@@ -110,52 +110,52 @@ namespace DalneTor.GameAnalysis.Metadata
         // 85
         public int TeamBowlingId
         {
-            get { return _data.GetInt32( (int) TrxCricketFieldIndex.TeamBowling_i ); }
-            set { _data.SetInt32( (int) TrxCricketFieldIndex.TeamBowling_i, value ); }
+            get { return _data.GetInt32( (int) TrxCricketFieldIndex.fldTeamBowling ); }
+            set { _data.SetInt32( (int) TrxCricketFieldIndex.fldTeamBowling, value ); }
         }
 
         // 82
         public DateTime MatchDate
         {
-            get { return _data.GetDateTime( (int) TrxCricketFieldIndex.MatchDateTime_d ); }
-            set { _data.SetDateTime( (int) TrxCricketFieldIndex.MatchDateTime_d, value ); }
+            get { return _data.GetDateTime( (int) TrxCricketFieldIndex.fldMatchDate ); }
+            set { _data.SetDateTime( (int) TrxCricketFieldIndex.fldMatchDate, value ); }
         }
 
 
         // 101
         public double BallSpeed
         {
-            get { return _data.GetDouble( (int) TrxCricketFieldIndex.BallSpeed_f ); }
-            set { _data.SetDouble( (int) TrxCricketFieldIndex.BallSpeed_f, value ); }
+            get { return _data.GetDouble( (int) TrxCricketFieldIndex.fldBallSpeed ); }
+            set { _data.SetDouble( (int) TrxCricketFieldIndex.fldBallSpeed, value ); }
         }
 
         // 6
         public byte Day
         {
-            get { return _data.GetByte( (int) TrxCricketFieldIndex.Day_c ); }
-            set { _data.SetByte( (int) TrxCricketFieldIndex.Day_c, value ); }
+            get { return _data.GetByte( (int) TrxCricketFieldIndex.fldDayId ); }
+            set { _data.SetByte( (int) TrxCricketFieldIndex.fldDayId, value ); }
         }
 
 
         // 7
         public byte SessionNo
         {
-            get { return _data.GetByte( (int) TrxCricketFieldIndex.Session_c ); }
-            set { _data.SetByte( (int) TrxCricketFieldIndex.Session_c, value ); }
+            get { return _data.GetByte( (int) TrxCricketFieldIndex.fldSessionNo ); }
+            set { _data.SetByte( (int) TrxCricketFieldIndex.fldSessionNo, value ); }
         }
 
         // 83
         public int PitchConditionId
         {
-            get { return _data.GetInt32( (int) TrxCricketFieldIndex.C_Pitch_i ); }
-            set { _data.SetInt32( (int) TrxCricketFieldIndex.C_Pitch_i, value ); }
+            get { return _data.GetInt32( (int) TrxCricketFieldIndex.fldPitchCondition ); }
+            set { _data.SetInt32( (int) TrxCricketFieldIndex.fldPitchCondition, value ); }
         }
 
         // 84
         public int OutfieldConditionId
         {
-            get { return _data.GetInt32( (int) TrxCricketFieldIndex.C_Outfield_i ); }
-            set { _data.SetInt32( (int) TrxCricketFieldIndex.C_Outfield_i, value ); }
+            get { return _data.GetInt32( (int) TrxCricketFieldIndex.fldOutfieldCondition ); }
+            set { _data.SetInt32( (int) TrxCricketFieldIndex.fldOutfieldCondition, value ); }
         }
 
 
@@ -164,29 +164,29 @@ namespace DalneTor.GameAnalysis.Metadata
         {
             // The record stores an int. checked makes a stored value outside the short range throw
             // on read instead of being truncated silently.
-            get { return checked( (short) _data.GetInt32( (int) TrxCricketFieldIndex.Over_i ) ); }
-            set { _data.SetInt32( (int) TrxCricketFieldIndex.Over_i, value ); }
+            get { return checked( (short) _data.GetInt32( (int) TrxCricketFieldIndex.fldOver ) ); }
+            set { _data.SetInt32( (int) TrxCricketFieldIndex.fldOver, value ); }
         }
 
         // 9
         public byte BallInOver
         {
-            get { return _data.GetByte( (int) TrxCricketFieldIndex.BallInOver_c ); }
-            set { _data.SetByte( (int) TrxCricketFieldIndex.BallInOver_c, value ); }
+            get { return _data.GetByte( (int) TrxCricketFieldIndex.fldBallInOver ); }
+            set { _data.SetByte( (int) TrxCricketFieldIndex.fldBallInOver, value ); }
         }
 
         // 10
         public byte FairBallInOver
         {
-            get { return _data.GetByte( (int) TrxCricketFieldIndex.FairBallInOver_c ); }
-            set { _data.SetByte( (int) TrxCricketFieldIndex.FairBallInOver_c, value ); }
+            get { return _data.GetByte( (int) TrxCricketFieldIndex.fldFairBallInOver ); }
+            set { _data.SetByte( (int) TrxCricketFieldIndex.fldFairBallInOver, value ); }
         }
 
         // 11
         public TrxCricketEndId EndId
         {
-            get { return (TrxCricketEndId) _data.GetByte( (int) TrxCricketFieldIndex.Pitch_c ); }
-            set { _data.SetByte( (int) TrxCricketFieldIndex.Pitch_c, (byte) value ); }
+            get { return (TrxCricketEndId) _data.GetByte( (int) TrxCricketFieldIndex.fldEndId ); }
+            set { _data.SetByte( (int) TrxCricketFieldIndex.fldEndId, (byte) value ); }
         }
 
         // 11
@@ -201,31 +201,31 @@ namespace DalneTor.GameAnalysis.Metadata
         // 12
         public int BowlerId
         {
-            get { return _data.GetInt32( (int) TrxCricketFieldIndex.Bowler_i ); }
-            set { _data.SetInt32( (int) TrxCricketFieldIndex.Bowler_i, value ); }
+            get { return _data.GetInt32( (int) TrxCricketFieldIndex.fldBowler ); }
+            set { _data.SetInt32( (int) TrxCricketFieldIndex.fldBowler, value ); }
         }
 
         // 13
         public Laterality BowlerHand
         {
-            get { return (Laterality) _data.GetByte( (int) TrxCricketFieldIndex.BowlerHand_c ); }
+            get { return (Laterality) _data.GetByte( (int) TrxCricketFieldIndex.fldBowlerHandId ); }
             // checked makes an enum value outside 0..255 throw here instead of being stored
             // truncated.
-            set { _data.SetByte( (int) TrxCricketFieldIndex.BowlerHand_c, checked( (byte) value ) ); }
+            set { _data.SetByte( (int) TrxCricketFieldIndex.fldBowlerHandId, checked( (byte) value ) ); }
         }
 
         // 14
         public BowlingStyle BowlerStyle
         {
-            get { return (BowlingStyle) _data.GetByte( (int) TrxCricketFieldIndex.BowlerStyle_c ); }
-            set { _data.SetByte( (int) TrxCricketFieldIndex.BowlerStyle_c, checked( (byte) value ) ); }
+            get { return (BowlingStyle) _data.GetByte( (int) TrxCricketFieldIndex.fldBowlerStyleId ); }
+            set { _data.SetByte( (int) TrxCricketFieldIndex.fldBowlerStyleId, checked( (byte) value ) ); }
         }
 
         // 15
         public TrxCricketOverRoundId OverRoundId
         {
-            get { return (TrxCricketOverRoundId) _data.GetByte( (int) TrxCricketFieldIndex.BowlingAction_c ); }
-            set { _data.SetByte( (int) TrxCricketFieldIndex.BowlingAction_c, (byte) value ); }
+            get { return (TrxCricketOverRoundId) _data.GetByte( (int) TrxCricketFieldIndex.fldOverRoundId ); }
+            set { _data.SetByte( (int) TrxCricketFieldIndex.fldOverRoundId, (byte) value ); }
         }
 
         // 15
@@ -239,279 +239,279 @@ namespace DalneTor.GameAnalysis.Metadata
         // 16
         public byte SpellId
         {
-            get { return _data.GetByte( (int) TrxCricketFieldIndex.Spell_c ); }
-            set { _data.SetByte( (int) TrxCricketFieldIndex.Spell_c, value ); }
+            get { return _data.GetByte( (int) TrxCricketFieldIndex.fldSpellId ); }
+            set { _data.SetByte( (int) TrxCricketFieldIndex.fldSpellId, value ); }
         }
 
 
         // 17
         public int StrikerId
         {
-            get { return _data.GetInt32( (int) TrxCricketFieldIndex.Batsman_i ); }
-            set { _data.SetInt32( (int) TrxCricketFieldIndex.Batsman_i, value ); }
+            get { return _data.GetInt32( (int) TrxCricketFieldIndex.fldStriker ); }
+            set { _data.SetInt32( (int) TrxCricketFieldIndex.fldStriker, value ); }
         }
 
         // 18
         public Laterality StrikerHand
         {
-            get { return (Laterality) _data.GetByte( (int) TrxCricketFieldIndex.BatsmanHand_c ); }
-            set { _data.SetByte( (int) TrxCricketFieldIndex.BatsmanHand_c, checked( (byte) value ) ); }
+            get { return (Laterality) _data.GetByte( (int) TrxCricketFieldIndex.fldStrikerHandId ); }
+            set { _data.SetByte( (int) TrxCricketFieldIndex.fldStrikerHandId, checked( (byte) value ) ); }
         }
 
         // 19
         public int NonStrikerId
         {
-            get { return _data.GetInt32( (int) TrxCricketFieldIndex.NSBatsman_i ); }
-            set { _data.SetInt32( (int) TrxCricketFieldIndex.NSBatsman_i, value ); }
+            get { return _data.GetInt32( (int) TrxCricketFieldIndex.fldNonStriker ); }
+            set { _data.SetInt32( (int) TrxCricketFieldIndex.fldNonStriker, value ); }
         }
 
         // 20
         public Laterality NonStrikerHand
         {
-            get { return (Laterality) _data.GetByte( (int) TrxCricketFieldIndex.NSBatsmanHand_c ); }
-            set { _data.SetByte( (int) TrxCricketFieldIndex.NSBatsmanHand_c, checked( (byte) value ) ); }
+            get { return (Laterality) _data.GetByte( (int) TrxCricketFieldIndex.fldNonStrikerHandId ); }
+            set { _data.SetByte( (int) TrxCricketFieldIndex.fldNonStrikerHandId, checked( (byte) value ) ); }
         }
 
 
         public int WicketKeeperId
         {
-            get { return _data.GetInt32( (int) TrxCricketFieldIndex.WicketKeeper_i ); }
-            set { _data.SetInt32( (int) TrxCricketFieldIndex.WicketKeeper_i, value ); }
+            get { return _data.GetInt32( (int) TrxCricketFieldIndex.fldWicketKeeper ); }
+            set { _data.SetInt32( (int) TrxCricketFieldIndex.fldWicketKeeper, value ); }
         }
 
 
         public bool OverIsComplete
         {
-            get { return _data.GetBoolean( (int) TrxCricketFieldIndex.OverIsComplete_b ); }
-            set { _data.SetBoolean( (int) TrxCricketFieldIndex.OverIsComplete_b, value ); }
+            get { return _data.GetBoolean( (int) TrxCricketFieldIndex.fldOverIsComplete ); }
+            set { _data.SetBoolean( (int) TrxCricketFieldIndex.fldOverIsComplete, value ); }
         }
 
         public short HorizontalX
         {
-            get { return checked( (short) _data.GetInt32( (int) TrxCricketFieldIndex.HorX_i ) ); }
-            set { _data.SetInt32( (int) TrxCricketFieldIndex.HorX_i, value ); }
+            get { return checked( (short) _data.GetInt32( (int) TrxCricketFieldIndex.fldHorizontalX ) ); }
+            set { _data.SetInt32( (int) TrxCricketFieldIndex.fldHorizontalX, value ); }
         }
 
         public short HorizontalY
         {
-            get { return checked( (short) _data.GetInt32( (int) TrxCricketFieldIndex.HorY_i ) ); }
-            set { _data.SetInt32( (int) TrxCricketFieldIndex.HorY_i, value ); }
+            get { return checked( (short) _data.GetInt32( (int) TrxCricketFieldIndex.fldHorizontalY ) ); }
+            set { _data.SetInt32( (int) TrxCricketFieldIndex.fldHorizontalY, value ); }
         }
 
         // 107
         public short VerticalXAtBatter
         {
-            get { return checked( (short) _data.GetInt32( (int) TrxCricketFieldIndex.VerticalX_i ) ); }
-            set { _data.SetInt32( (int) TrxCricketFieldIndex.VerticalX_i, value ); }
+            get { return checked( (short) _data.GetInt32( (int) TrxCricketFieldIndex.fldVerticalX ) ); }
+            set { _data.SetInt32( (int) TrxCricketFieldIndex.fldVerticalX, value ); }
         }
 
         // 108
         public short VerticalYAtBatter
         {
-            get { return checked( (short) _data.GetInt32( (int) TrxCricketFieldIndex.VerticalY_i ) ); }
-            set { _data.SetInt32( (int) TrxCricketFieldIndex.VerticalY_i, value ); }
+            get { return checked( (short) _data.GetInt32( (int) TrxCricketFieldIndex.fldVerticalY ) ); }
+            set { _data.SetInt32( (int) TrxCricketFieldIndex.fldVerticalY, value ); }
         }
 
         // 204
         public short HorizontalYAtBatter
         {
-            get { return _data.GetInt16( (int) TrxCricketFieldIndex.HorYAtBatter_s ); }
-            set { _data.SetInt16( (int) TrxCricketFieldIndex.HorYAtBatter_s, value ); }
+            get { return _data.GetInt16( (int) TrxCricketFieldIndex.fldHorizontalYAtBatter ); }
+            set { _data.SetInt16( (int) TrxCricketFieldIndex.fldHorizontalYAtBatter, value ); }
         }
 
         // 109
         public short VerticalXAtStumps
         {
-            get { return _data.GetInt16( (int) TrxCricketFieldIndex.VerticalXAtStumps_s ); }
-            set { _data.SetInt16( (int) TrxCricketFieldIndex.VerticalXAtStumps_s, value ); }
+            get { return _data.GetInt16( (int) TrxCricketFieldIndex.fldVerticalXAtStumps ); }
+            set { _data.SetInt16( (int) TrxCricketFieldIndex.fldVerticalXAtStumps, value ); }
         }
 
         // 110
         public short VerticalYAtStumps
         {
-            get { return _data.GetInt16( (int) TrxCricketFieldIndex.VerticalYAtStumps_s ); }
-            set { _data.SetInt16( (int) TrxCricketFieldIndex.VerticalYAtStumps_s, value ); }
+            get { return _data.GetInt16( (int) TrxCricketFieldIndex.fldVerticalYAtStumps ); }
+            set { _data.SetInt16( (int) TrxCricketFieldIndex.fldVerticalYAtStumps, value ); }
         }
 
         // 124
         public short HorizontalXCoded
         {
-            get { return _data.GetInt16( (int) TrxCricketFieldIndex.HorXCoded_s ); }
-            set { _data.SetInt16( (int) TrxCricketFieldIndex.HorXCoded_s, value ); }
+            get { return _data.GetInt16( (int) TrxCricketFieldIndex.fldHorizontalXCoded ); }
+            set { _data.SetInt16( (int) TrxCricketFieldIndex.fldHorizontalXCoded, value ); }
         }
 
         // 125
         public short HorizontalYCoded
         {
-            get { return _data.GetInt16( (int) TrxCricketFieldIndex.HorYCoded_s ); }
-            set { _data.SetInt16( (int) TrxCricketFieldIndex.HorYCoded_s, value ); }
+            get { return _data.GetInt16( (int) TrxCricketFieldIndex.fldHorizontalYCoded ); }
+            set { _data.SetInt16( (int) TrxCricketFieldIndex.fldHorizontalYCoded, value ); }
         }
 
         //126
         public short VerticalXAtBatterCoded
         {
-            get { return _data.GetInt16( (int) TrxCricketFieldIndex.VertXCoded_s ); }
-            set { _data.SetInt16( (int) TrxCricketFieldIndex.VertXCoded_s, value ); }
+            get { return _data.GetInt16( (int) TrxCricketFieldIndex.fldVerticalXAtBatterCoded ); }
+            set { _data.SetInt16( (int) TrxCricketFieldIndex.fldVerticalXAtBatterCoded, value ); }
         }
 
         //127
         public short VerticalYAtBatterCoded
         {
-            get { return _data.GetInt16( (int) TrxCricketFieldIndex.VertYCoded_s ); }
-            set { _data.SetInt16( (int) TrxCricketFieldIndex.VertYCoded_s, value ); }
+            get { return _data.GetInt16( (int) TrxCricketFieldIndex.fldVerticalYAtBatterCoded ); }
+            set { _data.SetInt16( (int) TrxCricketFieldIndex.fldVerticalYAtBatterCoded, value ); }
         }
 
         // 137
         public byte DeliveryLine
         {
-            get { return _data.GetByte( (int) TrxCricketFieldIndex.DeliveryLine_c ); }
-            set { _data.SetByte( (int) TrxCricketFieldIndex.DeliveryLine_c, value ); }
+            get { return _data.GetByte( (int) TrxCricketFieldIndex.fldDeliveryLineId ); }
+            set { _data.SetByte( (int) TrxCricketFieldIndex.fldDeliveryLineId, value ); }
         }
 
         // 138
         public byte DeliveryLength
         {
-            get { return _data.GetByte( (int) TrxCricketFieldIndex.DeliveryLength_c ); }
-            set { _data.SetByte( (int) TrxCricketFieldIndex.DeliveryLength_c, value ); }
+            get { return _data.GetByte( (int) TrxCricketFieldIndex.fldDeliveryLengthId ); }
+            set { _data.SetByte( (int) TrxCricketFieldIndex.fldDeliveryLengthId, value ); }
         }
 
 
         // 22
         public int BatterOutId
         {
-            get { return _data.GetInt32( (int) TrxCricketFieldIndex.BatterOut_i ); }
-            set { _data.SetInt32( (int) TrxCricketFieldIndex.BatterOut_i, value ); }
+            get { return _data.GetInt32( (int) TrxCricketFieldIndex.fldBatterOut ); }
+            set { _data.SetInt32( (int) TrxCricketFieldIndex.fldBatterOut, value ); }
         }
 
         // 23
         public int BatterMissedId
         {
-            get { return _data.GetInt32( (int) TrxCricketFieldIndex.Bowled_i ); }
-            set { _data.SetInt32( (int) TrxCricketFieldIndex.Bowled_i, value ); }
+            get { return _data.GetInt32( (int) TrxCricketFieldIndex.fldBatterMissed ); }
+            set { _data.SetInt32( (int) TrxCricketFieldIndex.fldBatterMissed, value ); }
         }
 
         // 24
         public TrxCricketHowOutId HowOutId
         {
-            get { return (TrxCricketHowOutId) _data.GetByte( (int) TrxCricketFieldIndex.HowOut_c ); }
-            set { _data.SetByte( (int) TrxCricketFieldIndex.HowOut_c, (byte) value ); }
+            get { return (TrxCricketHowOutId) _data.GetByte( (int) TrxCricketFieldIndex.fldHowOutId ); }
+            set { _data.SetByte( (int) TrxCricketFieldIndex.fldHowOutId, (byte) value ); }
         }
 
         // 25: DEPRECATED
         public short HitToAngle_Deprecated
         {
-            get { return checked( (short) _data.GetInt32( (int) TrxCricketFieldIndex.HitToAngle_i ) ); }
-            set { _data.SetInt32( (int) TrxCricketFieldIndex.HitToAngle_i, value ); }
+            get { return checked( (short) _data.GetInt32( (int) TrxCricketFieldIndex.fldHitToAngle ) ); }
+            set { _data.SetInt32( (int) TrxCricketFieldIndex.fldHitToAngle, value ); }
         }
 
         // 26: DEPRECATED
         public byte HitToLength_Deprecated
         {
-            get { return _data.GetByte( (int) TrxCricketFieldIndex.HitToArea_c ); }
-            set { _data.SetByte( (int) TrxCricketFieldIndex.HitToArea_c, value ); }
+            get { return _data.GetByte( (int) TrxCricketFieldIndex.fldHitToLength ); }
+            set { _data.SetByte( (int) TrxCricketFieldIndex.fldHitToLength, value ); }
         }
 
 
         // 27
         public short HitToAngle2
         {
-            get { return checked( (short) _data.GetInt32( (int) TrxCricketFieldIndex.HitToAngle2_i ) ); }
-            set { _data.SetInt32( (int) TrxCricketFieldIndex.HitToAngle2_i, value ); }
+            get { return checked( (short) _data.GetInt32( (int) TrxCricketFieldIndex.fldHitToAngle2 ) ); }
+            set { _data.SetInt32( (int) TrxCricketFieldIndex.fldHitToAngle2, value ); }
         }
 
         // 28
         public byte HitToLength2
         {
-            get { return _data.GetByte( (int) TrxCricketFieldIndex.HitToArea2_c ); }
-            set { _data.SetByte( (int) TrxCricketFieldIndex.HitToArea2_c, value ); }
+            get { return _data.GetByte( (int) TrxCricketFieldIndex.fldHitToLength2 ); }
+            set { _data.SetByte( (int) TrxCricketFieldIndex.fldHitToLength2, value ); }
         }
 
 
         // 29
         public byte BatRunCount
         {
-            get { return _data.GetByte( (int) TrxCricketFieldIndex.Runs_c ); }
-            set { _data.SetByte( (int) TrxCricketFieldIndex.Runs_c, value ); }
+            get { return _data.GetByte( (int) TrxCricketFieldIndex.fldBatRunCount ); }
+            set { _data.SetByte( (int) TrxCricketFieldIndex.fldBatRunCount, value ); }
         }
 
         // 30
         public byte OverthrowRunCount
         {
-            get { return _data.GetByte( (int) TrxCricketFieldIndex.OverthrowsRun_c ); }
-            set { _data.SetByte( (int) TrxCricketFieldIndex.OverthrowsRun_c, value ); }
+            get { return _data.GetByte( (int) TrxCricketFieldIndex.fldOverthrowRunCount ); }
+            set { _data.SetByte( (int) TrxCricketFieldIndex.fldOverthrowRunCount, value ); }
         }
 
 
         // 31
         public byte NoBallRunCount
         {
-            get { return _data.GetByte( (int) TrxCricketFieldIndex.NB_c ); }
-            set { _data.SetByte( (int) TrxCricketFieldIndex.NB_c, value ); }
+            get { return _data.GetByte( (int) TrxCricketFieldIndex.fldNoBallRunCount ); }
+            set { _data.SetByte( (int) TrxCricketFieldIndex.fldNoBallRunCount, value ); }
         }
 
         // 32
         public byte WideRunCount
         {
-            get { return _data.GetByte( (int) TrxCricketFieldIndex.Wide_c ); }
-            set { _data.SetByte( (int) TrxCricketFieldIndex.Wide_c, value ); }
+            get { return _data.GetByte( (int) TrxCricketFieldIndex.fldWideRunCount ); }
+            set { _data.SetByte( (int) TrxCricketFieldIndex.fldWideRunCount, value ); }
         }
 
 
         // 33
         public byte ByeRunCount
         {
-            get { return _data.GetByte( (int) TrxCricketFieldIndex.Bye_c ); }
-            set { _data.SetByte( (int) TrxCricketFieldIndex.Bye_c, value ); }
+            get { return _data.GetByte( (int) TrxCricketFieldIndex.fldByeRunCount ); }
+            set { _data.SetByte( (int) TrxCricketFieldIndex.fldByeRunCount, value ); }
         }
 
         // 34
         public byte LegByeRunCount
         {
-            get { return _data.GetByte( (int) TrxCricketFieldIndex.LegBye_c ); }
-            set { _data.SetByte( (int) TrxCricketFieldIndex.LegBye_c, value ); }
+            get { return _data.GetByte( (int) TrxCricketFieldIndex.fldLegByeRunCount ); }
+            set { _data.SetByte( (int) TrxCricketFieldIndex.fldLegByeRunCount, value ); }
         }
 
         // 35
         public byte PenaltyRunCount
         {
-            get { return _data.GetByte( (int) TrxCricketFieldIndex.PenaltyRuns_c ); }
-            set { _data.SetByte( (int) TrxCricketFieldIndex.PenaltyRuns_c, value ); }
+            get { return _data.GetByte( (int) TrxCricketFieldIndex.fldPenaltyRunCount ); }
+            set { _data.SetByte( (int) TrxCricketFieldIndex.fldPenaltyRunCount, value ); }
         }
 
 
         // 36
         public TrxCricketBoundaryTypeId BoundaryTypeId
         {
-            get { return (TrxCricketBoundaryTypeId) _data.GetByte( (int) TrxCricketFieldIndex.Boundary_c ); }
-            set { _data.SetByte( (int) TrxCricketFieldIndex.Boundary_c, (byte) value ); }
+            get { return (TrxCricketBoundaryTypeId) _data.GetByte( (int) TrxCricketFieldIndex.fldBoundaryTypeId ); }
+            set { _data.SetByte( (int) TrxCricketFieldIndex.fldBoundaryTypeId, (byte) value ); }
         }
 
         // 37
         public bool TakenByWK
         {
-            get { return _data.GetBoolean( (int) TrxCricketFieldIndex.TWK_b ); }
-            set { _data.SetBoolean( (int) TrxCricketFieldIndex.TWK_b, value ); }
+            get { return _data.GetBoolean( (int) TrxCricketFieldIndex.fldTakenByWK ); }
+            set { _data.SetBoolean( (int) TrxCricketFieldIndex.fldTakenByWK, value ); }
         }
 
         // 96
         public byte PowerPlay
         {
-            get { return _data.GetByte( (int) TrxCricketFieldIndex.Powerplay_c ); }
-            set { _data.SetByte( (int) TrxCricketFieldIndex.Powerplay_c, value ); }
+            get { return _data.GetByte( (int) TrxCricketFieldIndex.fldPowerPlayId ); }
+            set { _data.SetByte( (int) TrxCricketFieldIndex.fldPowerPlayId, value ); }
         }
 
         // 97
         public byte PowerPlayOutfieldMaxFielderCount
         {
-            get { return _data.GetByte( (int) TrxCricketFieldIndex.PowerplayMaxFielders_c ); }
-            set { _data.SetByte( (int) TrxCricketFieldIndex.PowerplayMaxFielders_c, value ); }
+            get { return _data.GetByte( (int) TrxCricketFieldIndex.fldPowerPlayOutfieldMaxFielderCount ); }
+            set { _data.SetByte( (int) TrxCricketFieldIndex.fldPowerPlayOutfieldMaxFielderCount, value ); }
         }
 
         // 95
         public TrxCricketShotQualityId ShotQuality
         {
-            get { return (TrxCricketShotQualityId) _data.GetByte( (int) TrxCricketFieldIndex.ShotQuality_c ); }
-            set { _data.SetByte( (int) TrxCricketFieldIndex.ShotQuality_c, (byte) value ); }
+            get { return (TrxCricketShotQualityId) _data.GetByte( (int) TrxCricketFieldIndex.fldShotQualityId ); }
+            set { _data.SetByte( (int) TrxCricketFieldIndex.fldShotQualityId, (byte) value ); }
         }
 
         /// <summary>
@@ -651,44 +651,44 @@ namespace DalneTor.GameAnalysis.Metadata
         // 68
         public bool SwapEnds
         {
-            get { return _data.GetBoolean( (int) TrxCricketFieldIndex.SwapEnds_b ); }
-            set { _data.SetBoolean( (int) TrxCricketFieldIndex.SwapEnds_b, value ); }
+            get { return _data.GetBoolean( (int) TrxCricketFieldIndex.fldSwapEnds ); }
+            set { _data.SetBoolean( (int) TrxCricketFieldIndex.fldSwapEnds, value ); }
         }
 
         // 91
         public TrxCricketYesNoUnknownId ForcedId
         {
-            get { return (TrxCricketYesNoUnknownId) _data.GetByte( (int) TrxCricketFieldIndex.Forced_c ); }
-            set { _data.SetByte( (int) TrxCricketFieldIndex.Forced_c, (byte) value ); }
+            get { return (TrxCricketYesNoUnknownId) _data.GetByte( (int) TrxCricketFieldIndex.fldForcedId ); }
+            set { _data.SetByte( (int) TrxCricketFieldIndex.fldForcedId, (byte) value ); }
         }
 
         // 98
         public TrxCricketYesNoUnknownId EventInFieldId
         {
-            get { return (TrxCricketYesNoUnknownId) _data.GetByte( (int) TrxCricketFieldIndex.EventInFielder_c ); }
-            set { _data.SetByte( (int) TrxCricketFieldIndex.EventInFielder_c, (byte) value ); }
+            get { return (TrxCricketYesNoUnknownId) _data.GetByte( (int) TrxCricketFieldIndex.fldEventInFieldId ); }
+            set { _data.SetByte( (int) TrxCricketFieldIndex.fldEventInFieldId, (byte) value ); }
         }
 
         // 99
         public byte EventGradeId
         {
-            get { return _data.GetByte( (int) TrxCricketFieldIndex.EventGrade_c ); }
-            set { _data.SetByte( (int) TrxCricketFieldIndex.EventGrade_c, value ); }
+            get { return _data.GetByte( (int) TrxCricketFieldIndex.fldEventGradeId ); }
+            set { _data.SetByte( (int) TrxCricketFieldIndex.fldEventGradeId, value ); }
         }
 
         // 100
         public TrxCricketFielderLocationId EventPosition
         {
-            get { return (TrxCricketFielderLocationId) _data.GetByte( (int) TrxCricketFieldIndex.EventPosition_c ); }
-            set { _data.SetByte( (int) TrxCricketFieldIndex.EventPosition_c, (byte) value ); }
+            get { return (TrxCricketFielderLocationId) _data.GetByte( (int) TrxCricketFieldIndex.fldEventPosition ); }
+            set { _data.SetByte( (int) TrxCricketFieldIndex.fldEventPosition, (byte) value ); }
         }
 
 
         // 92
         public int Special
         {
-            get { return _data.GetInt32( (int) TrxCricketFieldIndex.Special_i ); }
-            set { _data.SetInt32( (int) TrxCricketFieldIndex.Special_i, value ); }
+            get { return _data.GetInt32( (int) TrxCricketFieldIndex.fldSpecial ); }
+            set { _data.SetInt32( (int) TrxCricketFieldIndex.fldSpecial, value ); }
         }
 
         public string GetSpecialMaskList()
@@ -719,15 +719,15 @@ namespace DalneTor.GameAnalysis.Metadata
         // 93
         public TrxCricketStrokeId StrokeId
         {
-            get { return (TrxCricketStrokeId) _data.GetByte( (int) TrxCricketFieldIndex.StrokeId_c ); }
-            set { _data.SetByte( (int) TrxCricketFieldIndex.StrokeId_c, (byte) value ); }
+            get { return (TrxCricketStrokeId) _data.GetByte( (int) TrxCricketFieldIndex.fldStrokeId ); }
+            set { _data.SetByte( (int) TrxCricketFieldIndex.fldStrokeId, (byte) value ); }
         }
 
         // 94
         public TrxCricketFootworkId FootworkId
         {
-            get { return (TrxCricketFootworkId) _data.GetByte( (int) TrxCricketFieldIndex.FootworkId_c ); }
-            set { _data.SetByte( (int) TrxCricketFieldIndex.FootworkId_c, (byte) value ); }
+            get { return (TrxCricketFootworkId) _data.GetByte( (int) TrxCricketFieldIndex.fldFootworkId ); }
+            set { _data.SetByte( (int) TrxCricketFieldIndex.fldFootworkId, (byte) value ); }
         }
 
 
@@ -736,10 +736,10 @@ namespace DalneTor.GameAnalysis.Metadata
         {
             // The value is stored as a short but read back as a byte. A stored value outside
             // 0..255 throws OverflowException here.
-            get { return ( TrxCricketBallMovementId ) checked( ( byte ) _data.GetInt16( ( int ) TrxCricketFieldIndex.BallMovementId_s ) ); }
+            get { return ( TrxCricketBallMovementId ) checked( ( byte ) _data.GetInt16( ( int ) TrxCricketFieldIndex.fldBallMovementId ) ); }
             // The enum goes to byte first, so only the low 8 bits are kept before widening to
             // short. This matches the byte range the getter accepts.
-            set { _data.SetInt16( ( int ) TrxCricketFieldIndex.BallMovementId_s, ( short ) ( byte ) value ); }
+            set { _data.SetInt16( ( int ) TrxCricketFieldIndex.fldBallMovementId, ( short ) ( byte ) value ); }
         }
 
 
@@ -748,107 +748,107 @@ namespace DalneTor.GameAnalysis.Metadata
         // 69
         public bool StrikerAtTop
         {
-            get { return _data.GetBoolean( (int) TrxCricketFieldIndex.BatsAtTop_b ); }
-            set { _data.SetBoolean( (int) TrxCricketFieldIndex.BatsAtTop_b, value ); }
+            get { return _data.GetBoolean( (int) TrxCricketFieldIndex.fldStrikerAtTop ); }
+            set { _data.SetBoolean( (int) TrxCricketFieldIndex.fldStrikerAtTop, value ); }
         }
 
         // 70
         public bool FielderRequired
         {
-            get { return _data.GetBoolean( (int) TrxCricketFieldIndex.FielderRequired_b ); }
-            set { _data.SetBoolean( (int) TrxCricketFieldIndex.FielderRequired_b, value ); }
+            get { return _data.GetBoolean( (int) TrxCricketFieldIndex.fldFielderRequired ); }
+            set { _data.SetBoolean( (int) TrxCricketFieldIndex.fldFielderRequired, value ); }
         }
 
 
         // 71
         public TrxCricketAdjustmentTypeId AdjustmentTypeId
         {
-            get { return (TrxCricketAdjustmentTypeId) _data.GetByte( (int) TrxCricketFieldIndex.AdjType_c ); }
-            set { _data.SetByte( (int) TrxCricketFieldIndex.AdjType_c, (byte) value ); }
+            get { return (TrxCricketAdjustmentTypeId) _data.GetByte( (int) TrxCricketFieldIndex.fldAdjustmentTypeId ); }
+            set { _data.SetByte( (int) TrxCricketFieldIndex.fldAdjustmentTypeId, (byte) value ); }
         }
 
         // 72
         public int AdjustmentValue1
         {
-            get { return _data.GetInt32( (int) TrxCricketFieldIndex.AdjustmentValue1_i ); }
-            set { _data.SetInt32( (int) TrxCricketFieldIndex.AdjustmentValue1_i, value ); }
+            get { return _data.GetInt32( (int) TrxCricketFieldIndex.fldAdjustmentValue1 ); }
+            set { _data.SetInt32( (int) TrxCricketFieldIndex.fldAdjustmentValue1, value ); }
         }
 
         // 73
         public int AdjustmentValue2
         {
-            get { return _data.GetInt32( (int) TrxCricketFieldIndex.AdjustmentValue2_i ); }
-            set { _data.SetInt32( (int) TrxCricketFieldIndex.AdjustmentValue2_i, value ); }
+            get { return _data.GetInt32( (int) TrxCricketFieldIndex.fldAdjustmentValue2 ); }
+            set { _data.SetInt32( (int) TrxCricketFieldIndex.fldAdjustmentValue2, value ); }
         }
 
         // 87
         public int PreAdjustmentValue1
         {
-            get { return _data.GetInt32( (int) TrxCricketFieldIndex.PreAdjustmentValue1_i ); }
-            set { _data.SetInt32( (int) TrxCricketFieldIndex.PreAdjustmentValue1_i, value ); }
+            get { return _data.GetInt32( (int) TrxCricketFieldIndex.fldPreAdjustmentValue1 ); }
+            set { _data.SetInt32( (int) TrxCricketFieldIndex.fldPreAdjustmentValue1, value ); }
         }
 
         // 88
         public int PreAdjustmentValue2
         {
-            get { return _data.GetInt32( (int) TrxCricketFieldIndex.PreAdjustmentValue2_i ); }
-            set { _data.SetInt32( (int) TrxCricketFieldIndex.PreAdjustmentValue2_i, value ); }
+            get { return _data.GetInt32( (int) TrxCricketFieldIndex.fldPreAdjustmentValue2 ); }
+            set { _data.SetInt32( (int) TrxCricketFieldIndex.fldPreAdjustmentValue2, value ); }
         }
 
         // 74
         public int TargetRuns
         {
-            get { return _data.GetInt32( (int) TrxCricketFieldIndex.TargetRuns_i ); }
-            set { _data.SetInt32( (int) TrxCricketFieldIndex.TargetRuns_i, value ); }
+            get { return _data.GetInt32( (int) TrxCricketFieldIndex.fldTargetRuns ); }
+            set { _data.SetInt32( (int) TrxCricketFieldIndex.fldTargetRuns, value ); }
         }
 
         // 75
         public int MaxOvers
         {
-            get { return _data.GetInt32( (int) TrxCricketFieldIndex.MaxOvers_i ); }
-            set { _data.SetInt32( (int) TrxCricketFieldIndex.MaxOvers_i, value ); }
+            get { return _data.GetInt32( (int) TrxCricketFieldIndex.fldMaxOvers ); }
+            set { _data.SetInt32( (int) TrxCricketFieldIndex.fldMaxOvers, value ); }
         }
 
         // 76
         public int OverWhenTodayMayEnd
         {
-            get { return _data.GetInt32( (int) TrxCricketFieldIndex.TodayMayEnd_i ); }
-            set { _data.SetInt32( (int) TrxCricketFieldIndex.TodayMayEnd_i, value ); }
+            get { return _data.GetInt32( (int) TrxCricketFieldIndex.fldOverWhenTodayMayEnd ); }
+            set { _data.SetInt32( (int) TrxCricketFieldIndex.fldOverWhenTodayMayEnd, value ); }
         }
 
         // 77
         public int OverWhenNewBallAvailable
         {
-            get { return _data.GetInt32( (int) TrxCricketFieldIndex.NewBallAvailable_i ); }
-            set { _data.SetInt32( (int) TrxCricketFieldIndex.NewBallAvailable_i, value ); }
+            get { return _data.GetInt32( (int) TrxCricketFieldIndex.fldOverWhenNewBallAvailable ); }
+            set { _data.SetInt32( (int) TrxCricketFieldIndex.fldOverWhenNewBallAvailable, value ); }
         }
 
         // 78
         public int NoteId
         {
-            get { return _data.GetInt32( (int) TrxCricketFieldIndex.NoteID_i ); }
-            set { _data.SetInt32( (int) TrxCricketFieldIndex.NoteID_i, value ); }
+            get { return _data.GetInt32( (int) TrxCricketFieldIndex.fldNoteId ); }
+            set { _data.SetInt32( (int) TrxCricketFieldIndex.fldNoteId, value ); }
         }
 
         // 79
         public EventCricketType EventType
         {
-            get { return EventCricket.EventTypeFromString( _data.GetString( (int) TrxCricketFieldIndex.EventType_v ) ); }
-            set { _data.SetString( (int) TrxCricketFieldIndex.EventType_v, EventCricket.EventTypeToString( value ) ); }
+            get { return EventCricket.EventTypeFromString( _data.GetString( (int) TrxCricketFieldIndex.fldEventType ) ); }
+            set { _data.SetString( (int) TrxCricketFieldIndex.fldEventType, EventCricket.EventTypeToString( value ) ); }
         }
 
         // 80
         public int EventId
         {
-            get { return _data.GetInt32( (int) TrxCricketFieldIndex.EventID_i ); }
-            set { _data.SetInt32( (int) TrxCricketFieldIndex.EventID_i, value ); }
+            get { return _data.GetInt32( (int) TrxCricketFieldIndex.fldEvent ); }
+            set { _data.SetInt32( (int) TrxCricketFieldIndex.fldEvent, value ); }
         }
 
         // 81
         public bool VideoExists
         {
-            get { return _data.GetBoolean( (int) TrxCricketFieldIndex.VideoExists_b ); }
-            set { _data.SetBoolean( (int) TrxCricketFieldIndex.VideoExists_b, value ); }
+            get { return _data.GetBoolean( (int) TrxCricketFieldIndex.fldVideoExists ); }
+            set { _data.SetBoolean( (int) TrxCricketFieldIndex.fldVideoExists, value ); }
         }
 
         public void SetVideoExistsByClipAndAngle( int clipIndex, int angleIndex, bool value )
@@ -897,65 +897,65 @@ namespace DalneTor.GameAnalysis.Metadata
         // 122
         public int VideoExistsMask
         {
-            get { return _data.GetInt32( (int) TrxCricketFieldIndex.VideoExistsMask_i ); }
-            set { _data.SetInt32( (int) TrxCricketFieldIndex.VideoExistsMask_i, value ); }
+            get { return _data.GetInt32( (int) TrxCricketFieldIndex.fldVideoExistsMask ); }
+            set { _data.SetInt32( (int) TrxCricketFieldIndex.fldVideoExistsMask, value ); }
         }
 
         // 103
         public int VideoSeqNo
         {
-            get { return _data.GetInt32( (int) TrxCricketFieldIndex.VideoSeqNo_i ); }
-            set { _data.SetInt32( (int) TrxCricketFieldIndex.VideoSeqNo_i, value ); }
+            get { return _data.GetInt32( (int) TrxCricketFieldIndex.fldVideoSeqNo ); }
+            set { _data.SetInt32( (int) TrxCricketFieldIndex.fldVideoSeqNo, value ); }
         }
 
         // 104
         public int VideoMarkInMilliseconds
         {
-            get { return _data.GetInt32( (int) TrxCricketFieldIndex.VideoMarkIn_i ); }
-            set { _data.SetInt32( (int) TrxCricketFieldIndex.VideoMarkIn_i, value ); }
+            get { return _data.GetInt32( (int) TrxCricketFieldIndex.fldVideoMarkIn ); }
+            set { _data.SetInt32( (int) TrxCricketFieldIndex.fldVideoMarkIn, value ); }
         }
 
         // 89
         public bool KeeperUp
         {
-            get { return _data.GetBoolean( (int) TrxCricketFieldIndex.KeeperUp_b ); }
-            set { _data.SetBoolean( (int) TrxCricketFieldIndex.KeeperUp_b, value ); }
+            get { return _data.GetBoolean( (int) TrxCricketFieldIndex.fldKeeperUp ); }
+            set { _data.SetBoolean( (int) TrxCricketFieldIndex.fldKeeperUp, value ); }
         }
 
         // 90
         public int OfficialId
         {
-            get { return _data.GetInt32( (int) TrxCricketFieldIndex.Umpire_i ); }
-            set { _data.SetInt32( (int) TrxCricketFieldIndex.Umpire_i, value ); }
+            get { return _data.GetInt32( (int) TrxCricketFieldIndex.fldOfficial ); }
+            set { _data.SetInt32( (int) TrxCricketFieldIndex.fldOfficial, value ); }
         }
 
 
         // 111
         public TrxCricketStrikerMovementId StrikerMovementId
         {
-            get { return (TrxCricketStrikerMovementId) _data.GetByte( (int) TrxCricketFieldIndex.StrikerMovementId_c ); }
-            set { _data.SetByte( (int) TrxCricketFieldIndex.StrikerMovementId_c, (byte) value ); }
+            get { return (TrxCricketStrikerMovementId) _data.GetByte( (int) TrxCricketFieldIndex.fldStrikerMovementId ); }
+            set { _data.SetByte( (int) TrxCricketFieldIndex.fldStrikerMovementId, (byte) value ); }
         }
 
         // 112
         public TrxCricketEventMask1Values EventMask1
         {
-            get { return (TrxCricketEventMask1Values) ( _data.GetInt32( (int) TrxCricketFieldIndex.EventMask1_i ) ); }
-            set { _data.SetInt32( (int) TrxCricketFieldIndex.EventMask1_i, (int) value ); }
+            get { return (TrxCricketEventMask1Values) ( _data.GetInt32( (int) TrxCricketFieldIndex.fldEventMask1 ) ); }
+            set { _data.SetInt32( (int) TrxCricketFieldIndex.fldEventMask1, (int) value ); }
         }
 
         // 113
         public TrxCricketStrikerEventMask1Values StrikerEventMask1
         {
-            get { return (TrxCricketStrikerEventMask1Values) ( _data.GetInt32( (int) TrxCricketFieldIndex.BatsmanEventMask1_i ) ); }
-            set { _data.SetInt32( (int) TrxCricketFieldIndex.BatsmanEventMask1_i, (int) value ); }
+            get { return (TrxCricketStrikerEventMask1Values) ( _data.GetInt32( (int) TrxCricketFieldIndex.fldStrikerEventMask1 ) ); }
+            set { _data.SetInt32( (int) TrxCricketFieldIndex.fldStrikerEventMask1, (int) value ); }
         }
 
         // 114
         public TrxCricketStrikerEventMask2Values StrikerEventMask2
         {
-            get { return (TrxCricketStrikerEventMask2Values) ( _data.GetInt32( (int) TrxCricketFieldIndex.BatsmanEventMask2_i ) ); }
-            set { _data.SetInt32( (int) TrxCricketFieldIndex.BatsmanEventMask2_i, (int) value ); }
+            get { return (TrxCricketStrikerEventMask2Values) ( _data.GetInt32( (int) TrxCricketFieldIndex.fldStrikerEventMask2 ) ); }
+            set { _data.SetInt32( (int) TrxCricketFieldIndex.fldStrikerEventMask2, (int) value ); }
         }
 
 
@@ -1028,172 +1028,172 @@ namespace DalneTor.GameAnalysis.Metadata
         // 115
         public TrxCricketBowlerEventMask1Values BowlerEventMask1
         {
-            get { return ( TrxCricketBowlerEventMask1Values ) ( _data.GetInt32( ( int ) TrxCricketFieldIndex.BowlerEventMask1_i ) ); }
-            set { _data.SetInt32( ( int ) TrxCricketFieldIndex.BowlerEventMask1_i, ( int ) value ); }
+            get { return ( TrxCricketBowlerEventMask1Values ) ( _data.GetInt32( ( int ) TrxCricketFieldIndex.fldBowlerEventMask1 ) ); }
+            set { _data.SetInt32( ( int ) TrxCricketFieldIndex.fldBowlerEventMask1, ( int ) value ); }
         }
 
         // 116
         public TrxCricketBowlerEventMask2Values BowlerEventMask2
         {
-            get { return ( TrxCricketBowlerEventMask2Values ) ( _data.GetInt32( ( int ) TrxCricketFieldIndex.BowlerEventMask2_i ) ); }
-            set { _data.SetInt32( ( int ) TrxCricketFieldIndex.BowlerEventMask2_i, ( int ) value ); }
+            get { return ( TrxCricketBowlerEventMask2Values ) ( _data.GetInt32( ( int ) TrxCricketFieldIndex.fldBowlerEventMask2 ) ); }
+            set { _data.SetInt32( ( int ) TrxCricketFieldIndex.fldBowlerEventMask2, ( int ) value ); }
         }
 
 
         // 117
         public TrxCricketMatchEventMask1Values MatchEventMask1
         {
-            get { return ( TrxCricketMatchEventMask1Values ) ( _data.GetInt32( ( int ) TrxCricketFieldIndex.MatchEventMask1_i ) ); }
-            set { _data.SetInt32( ( int ) TrxCricketFieldIndex.MatchEventMask1_i, ( int ) value ); }
+            get { return ( TrxCricketMatchEventMask1Values ) ( _data.GetInt32( ( int ) TrxCricketFieldIndex.fldMatchEventMask1 ) ); }
+            set { _data.SetInt32( ( int ) TrxCricketFieldIndex.fldMatchEventMask1, ( int ) value ); }
         }
 
         // 118
         public TrxCricketMatchEventMask2Values MatchEventMask2
         {
-            get { return ( TrxCricketMatchEventMask2Values ) ( _data.GetInt32( ( int ) TrxCricketFieldIndex.MatchEventMask2_i ) ); }
-            set { _data.SetInt32( ( int ) TrxCricketFieldIndex.MatchEventMask2_i, ( int ) value ); }
+            get { return ( TrxCricketMatchEventMask2Values ) ( _data.GetInt32( ( int ) TrxCricketFieldIndex.fldMatchEventMask2 ) ); }
+            set { _data.SetInt32( ( int ) TrxCricketFieldIndex.fldMatchEventMask2, ( int ) value ); }
         }
 
         // 119
         public TrxCricketInjuryEventMaskValues InjuryEventMask
         {
-            get { return ( TrxCricketInjuryEventMaskValues ) ( _data.GetInt32( ( int ) TrxCricketFieldIndex.InjuryEventMask_i ) ); }
-            set { _data.SetInt32( ( int ) TrxCricketFieldIndex.InjuryEventMask_i, ( int ) value ); }
+            get { return ( TrxCricketInjuryEventMaskValues ) ( _data.GetInt32( ( int ) TrxCricketFieldIndex.fldInjuryEventMask ) ); }
+            set { _data.SetInt32( ( int ) TrxCricketFieldIndex.fldInjuryEventMask, ( int ) value ); }
         }
 
         // 120
         public byte VideoClipCount
         {
-            get { return ( _data.GetByte( ( int ) TrxCricketFieldIndex.VideoClipCount_c ) ); }
-            set { _data.SetByte( ( int ) TrxCricketFieldIndex.VideoClipCount_c, value ); }
+            get { return ( _data.GetByte( ( int ) TrxCricketFieldIndex.fldVideoClipCount ) ); }
+            set { _data.SetByte( ( int ) TrxCricketFieldIndex.fldVideoClipCount, value ); }
         }
 
         // 121
         public byte VideoAngleCount
         {
-            get { return ( _data.GetByte( ( int ) TrxCricketFieldIndex.VideoAngleCount_c ) ); }
-            set { _data.SetByte( ( int ) TrxCricketFieldIndex.VideoAngleCount_c, value ); }
+            get { return ( _data.GetByte( ( int ) TrxCricketFieldIndex.fldVideoAngleCount ) ); }
+            set { _data.SetByte( ( int ) TrxCricketFieldIndex.fldVideoAngleCount, value ); }
         }
 
         // 123
         public int BallRevolutions
         {
-            get { return ( _data.GetInt32( ( int ) TrxCricketFieldIndex.PitchSpinRevs_i ) ); }
-            set { _data.SetInt32( ( int ) TrxCricketFieldIndex.PitchSpinRevs_i, value ); }
+            get { return ( _data.GetInt32( ( int ) TrxCricketFieldIndex.fldBallRevolutions ) ); }
+            set { _data.SetInt32( ( int ) TrxCricketFieldIndex.fldBallRevolutions, value ); }
         }
 
         // 128
         public byte TemperatureId
         {
-            get { return ( _data.GetByte( ( int ) TrxCricketFieldIndex.C_Temperature_c ) ); }
-            set { _data.SetByte( ( int ) TrxCricketFieldIndex.C_Temperature_c, value ); }
+            get { return ( _data.GetByte( ( int ) TrxCricketFieldIndex.fldTemperatureId ) ); }
+            set { _data.SetByte( ( int ) TrxCricketFieldIndex.fldTemperatureId, value ); }
         }
 
         // 129
         public byte HumidityId
         {
-            get { return ( _data.GetByte( ( int ) TrxCricketFieldIndex.C_Humidity_c ) ); }
-            set { _data.SetByte( ( int ) TrxCricketFieldIndex.C_Humidity_c, value ); }
+            get { return ( _data.GetByte( ( int ) TrxCricketFieldIndex.fldHumidityId ) ); }
+            set { _data.SetByte( ( int ) TrxCricketFieldIndex.fldHumidityId, value ); }
         }
 
         // 130
         public byte WindConditionId
         {
-            get { return ( _data.GetByte( ( int ) TrxCricketFieldIndex.C_WindCondition_c ) ); }
-            set { _data.SetByte( ( int ) TrxCricketFieldIndex.C_WindCondition_c, value ); }
+            get { return ( _data.GetByte( ( int ) TrxCricketFieldIndex.fldWindConditionId ) ); }
+            set { _data.SetByte( ( int ) TrxCricketFieldIndex.fldWindConditionId, value ); }
         }
 
         // 131
         public byte CloudCoverId
         {
-            get { return ( _data.GetByte( ( int ) TrxCricketFieldIndex.C_CloudCover_c ) ); }
-            set { _data.SetByte( ( int ) TrxCricketFieldIndex.C_CloudCover_c, value ); }
+            get { return ( _data.GetByte( ( int ) TrxCricketFieldIndex.fldCloudCoverId ) ); }
+            set { _data.SetByte( ( int ) TrxCricketFieldIndex.fldCloudCoverId, value ); }
         }
 
         // 132
         public byte CloudColorId
         {
-            get { return ( _data.GetByte( ( int ) TrxCricketFieldIndex.C_CloudColor_c ) ); }
-            set { _data.SetByte( ( int ) TrxCricketFieldIndex.C_CloudColor_c, value ); }
+            get { return ( _data.GetByte( ( int ) TrxCricketFieldIndex.fldCloudColorId ) ); }
+            set { _data.SetByte( ( int ) TrxCricketFieldIndex.fldCloudColorId, value ); }
         }
 
         // 133
         public DateTime ExternalDateTimeLocal0
         {
-            get { return _data.GetDateTime( ( int ) TrxCricketFieldIndex.ExternalDateTimeLocal0_d ); }
-            set { _data.SetDateTime( ( int ) TrxCricketFieldIndex.ExternalDateTimeLocal0_d, value ); }
+            get { return _data.GetDateTime( ( int ) TrxCricketFieldIndex.fldExternalDateTimeLocal0 ); }
+            set { _data.SetDateTime( ( int ) TrxCricketFieldIndex.fldExternalDateTimeLocal0, value ); }
         }
 
         // 134
         public DateTime VideoDateTimeStartUtc
         {
-            get { return _data.GetDateTime( ( int ) TrxCricketFieldIndex.Video1DateTimeStartUtc_d ); }
-            set { _data.SetDateTime( ( int ) TrxCricketFieldIndex.Video1DateTimeStartUtc_d, value ); }
+            get { return _data.GetDateTime( ( int ) TrxCricketFieldIndex.fldVideoDateTimeStartUtc ); }
+            set { _data.SetDateTime( ( int ) TrxCricketFieldIndex.fldVideoDateTimeStartUtc, value ); }
         }
 
         // 135
         public short VideoDateTimeOffsetMinutes
         {
-            get { return _data.GetInt16( ( int ) TrxCricketFieldIndex.Video1DateTimeOffsetMinutes_s ); }
-            set { _data.SetInt16( ( int ) TrxCricketFieldIndex.Video1DateTimeOffsetMinutes_s, value ); }
+            get { return _data.GetInt16( ( int ) TrxCricketFieldIndex.fldVideoDateTimeOffsetMinutes ); }
+            set { _data.SetInt16( ( int ) TrxCricketFieldIndex.fldVideoDateTimeOffsetMinutes, value ); }
         }
 
         // 136
         public int VideoDurationMilliseconds
         {
-            get { return _data.GetInt32( ( int ) TrxCricketFieldIndex.Video1DurationMilliseconds_i ); }
-            set { _data.SetInt32( ( int ) TrxCricketFieldIndex.Video1DurationMilliseconds_i, value ); }
+            get { return _data.GetInt32( ( int ) TrxCricketFieldIndex.fldVideoDurationMilliseconds ); }
+            set { _data.SetInt32( ( int ) TrxCricketFieldIndex.fldVideoDurationMilliseconds, value ); }
         }
 
 
         // 139
         public short ReleaseX
         {
-            get { return _data.GetInt16( ( int ) TrxCricketFieldIndex.ReleaseX_s ); }
-            set { _data.SetInt16( ( int ) TrxCricketFieldIndex.ReleaseX_s, value ); }
+            get { return _data.GetInt16( ( int ) TrxCricketFieldIndex.fldReleaseX ); }
+            set { _data.SetInt16( ( int ) TrxCricketFieldIndex.fldReleaseX, value ); }
         }
 
         // 140
         public short ReleaseY
         {
-            get { return _data.GetInt16( ( int ) TrxCricketFieldIndex.ReleaseY_s ); }
-            set { _data.SetInt16( ( int ) TrxCricketFieldIndex.ReleaseY_s, value ); }
+            get { return _data.GetInt16( ( int ) TrxCricketFieldIndex.fldReleaseY ); }
+            set { _data.SetInt16( ( int ) TrxCricketFieldIndex.fldReleaseY, value ); }
         }
 
         // 141
         public short ReleaseZ
         {
-            get { return _data.GetInt16( ( int ) TrxCricketFieldIndex.ReleaseZ_s ); }
-            set { _data.SetInt16( ( int ) TrxCricketFieldIndex.ReleaseZ_s, value ); }
+            get { return _data.GetInt16( ( int ) TrxCricketFieldIndex.fldReleaseZ ); }
+            set { _data.SetInt16( ( int ) TrxCricketFieldIndex.fldReleaseZ, value ); }
         }
 
         // 142
         public short ReleaseSpeedKmhX100
         {
-            get { return _data.GetInt16( ( int ) TrxCricketFieldIndex.ReleaseSpeed_s ); }
-            set { _data.SetInt16( ( int ) TrxCricketFieldIndex.ReleaseSpeed_s, value ); }
+            get { return _data.GetInt16( ( int ) TrxCricketFieldIndex.fldReleaseSpeedKmhX100 ); }
+            set { _data.SetInt16( ( int ) TrxCricketFieldIndex.fldReleaseSpeedKmhX100, value ); }
         }
 
         // 143
         public short ReleaseAngleDegreesX100
         {
-            get { return _data.GetInt16( ( int ) TrxCricketFieldIndex.ReleaseAngle_s ); }
-            set { _data.SetInt16( ( int ) TrxCricketFieldIndex.ReleaseAngle_s, value ); }
+            get { return _data.GetInt16( ( int ) TrxCricketFieldIndex.fldReleaseAngleDegreesX100 ); }
+            set { _data.SetInt16( ( int ) TrxCricketFieldIndex.fldReleaseAngleDegreesX100, value ); }
         }
 
         // 144
         // Tracker: START
         public short MovementInAirAngleDegreesX100
         {
-            get { return _data.GetInt16( ( int ) TrxCricketFieldIndex.MovementAngleInAir_s ); }
-            set { _data.SetInt16( ( int ) TrxCricketFieldIndex.MovementAngleInAir_s, value ); }
+            get { return _data.GetInt16( ( int ) TrxCricketFieldIndex.fldMovementInAirAngleDegreesX100 ); }
+            set { _data.SetInt16( ( int ) TrxCricketFieldIndex.fldMovementInAirAngleDegreesX100, value ); }
         }
 
         // 145
         public short MovementOffPitchAngleDegreesX100
         {
-            get { return _data.GetInt16( ( int ) TrxCricketFieldIndex.MovementAngleOffPitch_s ); }
-            set { _data.SetInt16( ( int ) TrxCricketFieldIndex.MovementAngleOffPitch_s, value ); }
+            get { return _data.GetInt16( ( int ) TrxCricketFieldIndex.fldMovementOffPitchAngleDegreesX100 ); }
+            set { _data.SetInt16( ( int ) TrxCricketFieldIndex.fldMovementOffPitchAngleDegreesX100, value ); }
         }
 
         /// <summary>
@@ -1218,57 +1218,57 @@ namespace DalneTor.GameAnalysis.Metadata
         // 146
         public short DropAngleDegreesX100
         {
-            get { return _data.GetInt16( ( int ) TrxCricketFieldIndex.DropAngle_s ); }
-            set { _data.SetInt16( ( int ) TrxCricketFieldIndex.DropAngle_s, value ); }
+            get { return _data.GetInt16( ( int ) TrxCricketFieldIndex.fldDropAngleDegreesX100 ); }
+            set { _data.SetInt16( ( int ) TrxCricketFieldIndex.fldDropAngleDegreesX100, value ); }
         }
 
         // 147
         public short DropSpeedKmhX100
         {
-            get { return _data.GetInt16( ( int ) TrxCricketFieldIndex.DropSpeed_s ); }
-            set { _data.SetInt16( ( int ) TrxCricketFieldIndex.DropSpeed_s, value ); }
+            get { return _data.GetInt16( ( int ) TrxCricketFieldIndex.fldDropSpeedKmhX100 ); }
+            set { _data.SetInt16( ( int ) TrxCricketFieldIndex.fldDropSpeedKmhX100, value ); }
         }
 
         // 148
         public short BounceSpeedKmhX100
         {
-            get { return _data.GetInt16( ( int ) TrxCricketFieldIndex.BounceSpeed_s ); }
-            set { _data.SetInt16( ( int ) TrxCricketFieldIndex.BounceSpeed_s, value ); }
+            get { return _data.GetInt16( ( int ) TrxCricketFieldIndex.fldBounceSpeedKmhX100 ); }
+            set { _data.SetInt16( ( int ) TrxCricketFieldIndex.fldBounceSpeedKmhX100, value ); }
         }
 
         // 149
         public short BounceAngleDegreesX100
         {
-            get { return _data.GetInt16( ( int ) TrxCricketFieldIndex.BounceAngle_s ); }
-            set { _data.SetInt16( ( int ) TrxCricketFieldIndex.BounceAngle_s, value ); }
+            get { return _data.GetInt16( ( int ) TrxCricketFieldIndex.fldBounceAngleDegreesX100 ); }
+            set { _data.SetInt16( ( int ) TrxCricketFieldIndex.fldBounceAngleDegreesX100, value ); }
         }
 
         // 150
         public short HitToX
         {
-            get { return _data.GetInt16( ( int ) TrxCricketFieldIndex.HitToX_s ); }
-            set { _data.SetInt16( ( int ) TrxCricketFieldIndex.HitToX_s, value ); }
+            get { return _data.GetInt16( ( int ) TrxCricketFieldIndex.fldHitToX ); }
+            set { _data.SetInt16( ( int ) TrxCricketFieldIndex.fldHitToX, value ); }
         }
 
         // 151
         public short HitToY
         {
-            get { return _data.GetInt16( ( int ) TrxCricketFieldIndex.HitToY_s ); }
-            set { _data.SetInt16( ( int ) TrxCricketFieldIndex.HitToY_s, value ); }
+            get { return _data.GetInt16( ( int ) TrxCricketFieldIndex.fldHitToY ); }
+            set { _data.SetInt16( ( int ) TrxCricketFieldIndex.fldHitToY, value ); }
         }
 
         // 152
         public short StumpSpeedKmhX100
         {
-            get { return _data.GetInt16( ( int ) TrxCricketFieldIndex.StumpSpeed_s ); }
-            set { _data.SetInt16( ( int ) TrxCricketFieldIndex.StumpSpeed_s, value ); }
+            get { return _data.GetInt16( ( int ) TrxCricketFieldIndex.fldStumpSpeedKmhX100 ); }
+            set { _data.SetInt16( ( int ) TrxCricketFieldIndex.fldStumpSpeedKmhX100, value ); }
         }
 
         // 153
         public TrxCricketStrokeIntentId StrokeIntentId
         {
-            get { return ( TrxCricketStrokeIntentId ) ( _data.GetByte( ( int ) TrxCricketFieldIndex.Intention_c ) ); }
-            set { _data.SetByte( ( int ) TrxCricketFieldIndex.Intention_c, ( byte ) value ); }
+            get { return ( TrxCricketStrokeIntentId ) ( _data.GetByte( ( int ) TrxCricketFieldIndex.fldStrokeIntent ) ); }
+            set { _data.SetByte( ( int ) TrxCricketFieldIndex.fldStrokeIntent, ( byte ) value ); }
         }
 
 
@@ -1339,43 +1339,43 @@ namespace DalneTor.GameAnalysis.Metadata
         // 198
         public TrxCricketUpdateFlags UpdateFlags
         {
-            get { return ( TrxCricketUpdateFlags ) ( _data.GetInt32( ( int ) TrxCricketFieldIndex.UpdateFlags_i ) ); }
-            set { _data.SetInt32( ( int ) TrxCricketFieldIndex.UpdateFlags_i, ( int ) value ); }
+            get { return ( TrxCricketUpdateFlags ) ( _data.GetInt32( ( int ) TrxCricketFieldIndex.fldUpdateFlags ) ); }
+            set { _data.SetInt32( ( int ) TrxCricketFieldIndex.fldUpdateFlags, ( int ) value ); }
         }
 
         // 199
         public Laterality StrikerHandImported
         {
-            get { return ( Laterality ) ( _data.GetByte( ( int ) TrxCricketFieldIndex.TempBatsmanHand_c ) ); }
-            set { _data.SetByte( ( int ) TrxCricketFieldIndex.TempBatsmanHand_c, checked( (byte) value ) ); }
+            get { return ( Laterality ) ( _data.GetByte( ( int ) TrxCricketFieldIndex.fldStrikerHandIdImported ) ); }
+            set { _data.SetByte( ( int ) TrxCricketFieldIndex.fldStrikerHandIdImported, checked( (byte) value ) ); }
         }
 
         // 200
         public Laterality BowlerHandImported
         {
-            get { return ( Laterality ) ( _data.GetByte( ( int ) TrxCricketFieldIndex.TempBowlerHand_c ) ); }
-            set { _data.SetByte( ( int ) TrxCricketFieldIndex.TempBowlerHand_c, checked( ( byte ) value ) ); }
+            get { return ( Laterality ) ( _data.GetByte( ( int ) TrxCricketFieldIndex.fldBowlerHandIdImported ) ); }
+            set { _data.SetByte( ( int ) TrxCricketFieldIndex.fldBowlerHandIdImported, checked( ( byte ) value ) ); }
         }
 
         // 201
         public TrxCricketOverRoundId OverRoundIdImported
         {
-            get { return ( TrxCricketOverRoundId ) ( _data.GetByte( ( int ) TrxCricketFieldIndex.TempBowlingAction_c ) ); }
-            set { _data.SetByte( ( int ) TrxCricketFieldIndex.TempBowlingAction_c, ( byte ) value ); }
+            get { return ( TrxCricketOverRoundId ) ( _data.GetByte( ( int ) TrxCricketFieldIndex.fldOverRoundIdImported ) ); }
+            set { _data.SetByte( ( int ) TrxCricketFieldIndex.fldOverRoundIdImported, ( byte ) value ); }
         }
 
         // 202
         public TrxCricketYesNoUnknownId KeeperUpImported
         {
-            get { return ( TrxCricketYesNoUnknownId ) ( _data.GetByte( ( int ) TrxCricketFieldIndex.TempKeeperUp_c ) ); }
-            set { _data.SetByte( ( int ) TrxCricketFieldIndex.TempKeeperUp_c, ( byte ) value ); }
+            get { return ( TrxCricketYesNoUnknownId ) ( _data.GetByte( ( int ) TrxCricketFieldIndex.fldKeeperUpIdImported ) ); }
+            set { _data.SetByte( ( int ) TrxCricketFieldIndex.fldKeeperUpIdImported, ( byte ) value ); }
         }
 
         // 203
         public TrxCricketYesNoUnknownId BehindBowlersArmImported
         {
-            get { return ( TrxCricketYesNoUnknownId ) ( _data.GetByte( ( int ) TrxCricketFieldIndex.TempShotBehindBowlersArm_c ) ); }
-            set { _data.SetByte( ( int ) TrxCricketFieldIndex.TempShotBehindBowlersArm_c, ( byte ) value ); }
+            get { return ( TrxCricketYesNoUnknownId ) ( _data.GetByte( ( int ) TrxCricketFieldIndex.fldBehindBowlersArmImported ) ); }
+            set { _data.SetByte( ( int ) TrxCricketFieldIndex.fldBehindBowlersArmImported, ( byte ) value ); }
         }
 
 

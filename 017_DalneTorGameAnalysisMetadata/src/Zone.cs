@@ -87,21 +87,21 @@ namespace DalneTor.GameAnalysis.Metadata
         /// </summary>
         public Int32 ZoneId
         {
-            get { return _data.GetInt32((Int32) ZoneFieldIndex.ZoneId); }
-            set { _data.SetInt32((Int32) ZoneFieldIndex.ZoneId, value); }
+            get { return _data.GetInt32((Int32) ZoneFieldIndex.fldZone); }
+            set { _data.SetInt32((Int32) ZoneFieldIndex.fldZone, value); }
         }
 
         public String DescriptionPreA
         {
-            get { return _data.GetString((Int32) ZoneFieldIndex.DescriptionPreA); }
-            set { _data.SetString((Int32) ZoneFieldIndex.DescriptionPreA, value); }
+            get { return _data.GetString((Int32) ZoneFieldIndex.fldDescriptionPreA); }
+            set { _data.SetString((Int32) ZoneFieldIndex.fldDescriptionPreA, value); }
 
         }
 
         public String DescriptionPostA
         {
-            get { return _data.GetString((Int32) ZoneFieldIndex.DescriptionPostA); }
-            set { _data.SetString((Int32) ZoneFieldIndex.DescriptionPostA, value); }
+            get { return _data.GetString((Int32) ZoneFieldIndex.fldDescriptionPostA); }
+            set { _data.SetString((Int32) ZoneFieldIndex.fldDescriptionPostA, value); }
 
         }
 
@@ -111,114 +111,114 @@ namespace DalneTor.GameAnalysis.Metadata
         /// </summary>
         public String IncludedTeamA
         {
-            get { return _data.GetString((Int32) ZoneFieldIndex.IncludedTeamA); }
-            set { _data.SetString((Int32) ZoneFieldIndex.IncludedTeamA, value); }
+            get { return _data.GetString((Int32) ZoneFieldIndex.fldIncludedTeamA); }
+            set { _data.SetString((Int32) ZoneFieldIndex.fldIncludedTeamA, value); }
         }
 
         public Double XX1A
         {
-            get { return _data.GetDouble((Int32) ZoneFieldIndex.XX1A); }
-            set { _data.SetDouble((Int32) ZoneFieldIndex.XX1A, value); }
+            get { return _data.GetDouble((Int32) ZoneFieldIndex.fldXX1A); }
+            set { _data.SetDouble((Int32) ZoneFieldIndex.fldXX1A, value); }
         }
 
         public Double XX2A
         {
-            get { return _data.GetDouble((Int32) ZoneFieldIndex.XX2A); }
-            set { _data.SetDouble((Int32) ZoneFieldIndex.XX2A, value); }
+            get { return _data.GetDouble((Int32) ZoneFieldIndex.fldXX2A); }
+            set { _data.SetDouble((Int32) ZoneFieldIndex.fldXX2A, value); }
         }
 
         public Double YY1A
         {
-            get { return _data.GetDouble((Int32) ZoneFieldIndex.YY1A); }
-            set { _data.SetDouble((Int32) ZoneFieldIndex.YY1A, value); }
+            get { return _data.GetDouble((Int32) ZoneFieldIndex.fldYY1A); }
+            set { _data.SetDouble((Int32) ZoneFieldIndex.fldYY1A, value); }
         }
 
         public Double YY2A
         {
-            get { return _data.GetDouble((Int32) ZoneFieldIndex.YY2A); }
-            set { _data.SetDouble((Int32) ZoneFieldIndex.YY2A, value); }
+            get { return _data.GetDouble((Int32) ZoneFieldIndex.fldYY2A); }
+            set { _data.SetDouble((Int32) ZoneFieldIndex.fldYY2A, value); }
         }
 
         public String DescriptionPreB
         {
-            get { return _data.GetString((Int32) ZoneFieldIndex.DescriptionPreB); }
-            set { _data.SetString((Int32) ZoneFieldIndex.DescriptionPreB, value); }
+            get { return _data.GetString((Int32) ZoneFieldIndex.fldDescriptionPreB); }
+            set { _data.SetString((Int32) ZoneFieldIndex.fldDescriptionPreB, value); }
 
         }
 
         public String DescriptionPostB
         {
-            get { return _data.GetString((Int32) ZoneFieldIndex.DescriptionPostB); }
-            set { _data.SetString((Int32) ZoneFieldIndex.DescriptionPostB, value); }
+            get { return _data.GetString((Int32) ZoneFieldIndex.fldDescriptionPostB); }
+            set { _data.SetString((Int32) ZoneFieldIndex.fldDescriptionPostB, value); }
 
         }
 
         public String IncludedTeamB
         {
-            get { return _data.GetString((Int32) ZoneFieldIndex.IncludedTeamB); }
-            set { _data.SetString((Int32) ZoneFieldIndex.IncludedTeamB, value); }
+            get { return _data.GetString((Int32) ZoneFieldIndex.fldIncludedTeamB); }
+            set { _data.SetString((Int32) ZoneFieldIndex.fldIncludedTeamB, value); }
         }
 
         public Double XX1B
         {
-            get { return _data.GetDouble((Int32) ZoneFieldIndex.XX1B); }
-            set { _data.SetDouble((Int32) ZoneFieldIndex.XX1B, value); }
+            get { return _data.GetDouble((Int32) ZoneFieldIndex.fldXX1B); }
+            set { _data.SetDouble((Int32) ZoneFieldIndex.fldXX1B, value); }
         }
 
         public Double XX2B
         {
-            get { return _data.GetDouble((Int32) ZoneFieldIndex.XX2B); }
-            set { _data.SetDouble((Int32) ZoneFieldIndex.XX2B, value); }
+            get { return _data.GetDouble((Int32) ZoneFieldIndex.fldXX2B); }
+            set { _data.SetDouble((Int32) ZoneFieldIndex.fldXX2B, value); }
         }
 
         public Double YY1B
         {
-            get { return _data.GetDouble((Int32) ZoneFieldIndex.YY1B); }
-            set { _data.SetDouble((Int32) ZoneFieldIndex.YY1B, value); }
+            get { return _data.GetDouble((Int32) ZoneFieldIndex.fldYY1B); }
+            set { _data.SetDouble((Int32) ZoneFieldIndex.fldYY1B, value); }
         }
 
         public Double YY2B
         {
-            get { return _data.GetDouble((Int32) ZoneFieldIndex.YY2B); }
-            set { _data.SetDouble((Int32) ZoneFieldIndex.YY2B, value); }
+            get { return _data.GetDouble((Int32) ZoneFieldIndex.fldYY2B); }
+            set { _data.SetDouble((Int32) ZoneFieldIndex.fldYY2B, value); }
         }
 
         public Int32 Channel
         {
-            get { return _data.GetInt32((Int32) ZoneFieldIndex.Channel); }
-            set { _data.SetInt32((Int32) ZoneFieldIndex.Channel, value); }
+            get { return _data.GetInt32((Int32) ZoneFieldIndex.fldChannel); }
+            set { _data.SetInt32((Int32) ZoneFieldIndex.fldChannel, value); }
         }
 
         public String ChannelDescription
         {
-            get { return _data.GetString((Int32) ZoneFieldIndex.ChannelDescription); }
-            set { _data.SetString((Int32) ZoneFieldIndex.ChannelDescription, value); }
+            get { return _data.GetString((Int32) ZoneFieldIndex.fldChannelDescription); }
+            set { _data.SetString((Int32) ZoneFieldIndex.fldChannelDescription, value); }
 
         }
 
         public Int32 ChannelFontSize
         {
-            get { return _data.GetInt32((Int32) ZoneFieldIndex.ChannelFontSize); }
-            set { _data.SetInt32((Int32) ZoneFieldIndex.ChannelFontSize, value); }
+            get { return _data.GetInt32((Int32) ZoneFieldIndex.fldChannelFontSize); }
+            set { _data.SetInt32((Int32) ZoneFieldIndex.fldChannelFontSize, value); }
         }
 
         public Int32 Section
         {
-            get { return _data.GetInt32((Int32) ZoneFieldIndex.Section); }
-            set { _data.SetInt32((Int32) ZoneFieldIndex.Section, value); }
+            get { return _data.GetInt32((Int32) ZoneFieldIndex.fldSection); }
+            set { _data.SetInt32((Int32) ZoneFieldIndex.fldSection, value); }
         }
 
         public String SectionDescription
         {
-            get { return _data.GetString((Int32) ZoneFieldIndex.SectionDescription); }
-            set { _data.SetString((Int32) ZoneFieldIndex.SectionDescription, value); }
+            get { return _data.GetString((Int32) ZoneFieldIndex.fldSectionDescription); }
+            set { _data.SetString((Int32) ZoneFieldIndex.fldSectionDescription, value); }
 
         }
 
         public Int32 SectionFontSize
         {
-            get { return _data.GetInt32((Int32) ZoneFieldIndex.SectionFontSize); }
-            set { _data.SetInt32((Int32) ZoneFieldIndex.SectionFontSize, value); }
+            get { return _data.GetInt32((Int32) ZoneFieldIndex.fldSectionFontSize); }
+            set { _data.SetInt32((Int32) ZoneFieldIndex.fldSectionFontSize, value); }
         }
 
         /// <summary>
@@ -228,26 +228,26 @@ namespace DalneTor.GameAnalysis.Metadata
         /// </summary>
         public Int32 PhysicalX1
         {
-            get { return _data.GetInt32((Int32) ZoneFieldIndex.PhysicalX1); }
-            set { _data.SetInt32((Int32) ZoneFieldIndex.PhysicalX1, value); }
+            get { return _data.GetInt32((Int32) ZoneFieldIndex.fldPhysicalX1); }
+            set { _data.SetInt32((Int32) ZoneFieldIndex.fldPhysicalX1, value); }
         }
 
         public Int32 PhysicalY1
         {
-            get { return _data.GetInt32((Int32) ZoneFieldIndex.PhysicalY1); }
-            set { _data.SetInt32((Int32) ZoneFieldIndex.PhysicalY1, value); }
+            get { return _data.GetInt32((Int32) ZoneFieldIndex.fldPhysicalY1); }
+            set { _data.SetInt32((Int32) ZoneFieldIndex.fldPhysicalY1, value); }
         }
 
         public Int32 PhysicalX2
         {
-            get { return _data.GetInt32((Int32) ZoneFieldIndex.PhysicalX2); }
-            set { _data.SetInt32((Int32) ZoneFieldIndex.PhysicalX2, value); }
+            get { return _data.GetInt32((Int32) ZoneFieldIndex.fldPhysicalX2); }
+            set { _data.SetInt32((Int32) ZoneFieldIndex.fldPhysicalX2, value); }
         }
 
         public Int32 PhysicalY2
         {
-            get { return _data.GetInt32((Int32) ZoneFieldIndex.PhysicalY2); }
-            set { _data.SetInt32((Int32) ZoneFieldIndex.PhysicalY2, value); }
+            get { return _data.GetInt32((Int32) ZoneFieldIndex.fldPhysicalY2); }
+            set { _data.SetInt32((Int32) ZoneFieldIndex.fldPhysicalY2, value); }
         }
 
         /// <summary>
@@ -255,8 +255,8 @@ namespace DalneTor.GameAnalysis.Metadata
         /// </summary>
         public bool StartZoneFlag
         {
-            get { return _data.GetBoolean((Int32) ZoneFieldIndex.StartZoneFlag); }
-            set { _data.SetBoolean((Int32) ZoneFieldIndex.StartZoneFlag, value); }
+            get { return _data.GetBoolean((Int32) ZoneFieldIndex.fldStartZoneFlag); }
+            set { _data.SetBoolean((Int32) ZoneFieldIndex.fldStartZoneFlag, value); }
         }
 
         #endregion

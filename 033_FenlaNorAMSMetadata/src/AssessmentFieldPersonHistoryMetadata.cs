@@ -37,7 +37,7 @@ namespace FenlaNor.AMS.Metadata
 		{
 			return new RecordInvariantMetadata
 			(
-				tableName: TableName,
+				TableName,
 				fields: GetFields(),
 				primaryKey: GetPrimaryKey(),
 				foreignKeys: GetForeignKeys(),
@@ -82,9 +82,9 @@ namespace FenlaNor.AMS.Metadata
 			// "fldAssessmentId", while GetFields names position 1 "fldAssessment".
 			return new RecordForeignKey[]
 			{
-				new RecordForeignKey(field: new RecordForeignKeyField(index: 0, name: "fldAssessmentHistoryId"), referencedTable: "tblAssessmentHistory" ),
-				new RecordForeignKey(field: new RecordForeignKeyField(index: 1, name: "fldAssessmentId"), referencedTable: "tblAssessmentHistory" ),
-				new RecordForeignKey(field: new RecordForeignKeyField(3, "fldPerson", new int[]{28}), referencedTable: "tblPerson" )
+				new RecordForeignKey(field: new RecordForeignKeyField(0, name: "fldAssessmentHistoryId"), "tblAssessmentHistory" ),
+				new RecordForeignKey(field: new RecordForeignKeyField(1, name: "fldAssessmentId"), "tblAssessmentHistory" ),
+				new RecordForeignKey(field: new RecordForeignKeyField(3, "fldPerson", new int[]{28}), "tblPerson" )
 			};
 		}
 

@@ -27,7 +27,7 @@ namespace FenlaNor.AMS.Metadata
 		/// </summary>
 		public BenchmarkSet(RecordData data)			
 			{
-			data.ValidateRecordData(BenchmarkSetMetadata.Invariant);
+			Utilities.ValidateRecordData(data, BenchmarkSetMetadata.Invariant);
 			_data = data;
 			}
 		

@@ -28,7 +28,7 @@ namespace FenlaNor.AMS.Metadata
 		/// </summary>
 		public ConversationLayout(RecordData data)
 		{
-			data.ValidateRecordData(ConversationLayoutMetadata.Invariant);
+			Utilities.ValidateRecordData(data, ConversationLayoutMetadata.Invariant);
 			_data=data;
 		}
 

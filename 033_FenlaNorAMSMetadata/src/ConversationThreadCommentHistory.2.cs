@@ -35,7 +35,7 @@ namespace FenlaNor.AMS.Metadata {
 			// Fields, key, foreign keys and indexes are described independently; the field order
 			// returned by GetFields must match ConversationThreadCommentHistoryFieldIndex, since
 			// key and foreign-key entries refer to fields by that enum's integer value.
-			return new RecordInvariantMetadata(TableName: TableName, Fields: GetFields(), PrimaryKey: GetPrimaryKey(), ForeignKeys: GetForeignKeys(), Indexes: GetIndexes());
+			return new RecordInvariantMetadata(TableName, Fields: GetFields(), PrimaryKey: GetPrimaryKey(), ForeignKeys: GetForeignKeys(), Indexes: GetIndexes());
 		}
 		
 		/// <summary>
@@ -152,10 +152,10 @@ namespace FenlaNor.AMS.Metadata {
 		public static bool Select(this ConversationThreadCommentHistory item, IOrm orm, bool mustBeFound, IEnumerable<ConversationThreadCommentHistoryFieldIndex> fieldIndexes) {
 			// The literal "ConversationThreadCommentHistory" is passed as a name to IOrm; it is
 			// not TableName.
-			return orm.Select(item.RecordData, mustBeFound, "ConversationThreadCommentHistory", fieldIndexes: Utils.NullableConvertAll(fieldIndexes, CastFieldIndexToInt));
+			return orm.Select(item.RecordData, mustBeFound, "ConversationThreadCommentHistory", Utils.NullableConvertAll(fieldIndexes, CastFieldIndexToInt));
 		}
 		public static Task<bool> SelectAsync(this ConversationThreadCommentHistory item, IOrm orm, bool mustBeFound, IEnumerable<ConversationThreadCommentHistoryFieldIndex> fieldIndexes) {
-			return orm.SelectAsync(item.RecordData, mustBeFound, "ConversationThreadCommentHistory", fieldIndexes: Utils.NullableConvertAll(fieldIndexes, CastFieldIndexToInt));
+			return orm.SelectAsync(item.RecordData, mustBeFound, "ConversationThreadCommentHistory", Utils.NullableConvertAll(fieldIndexes, CastFieldIndexToInt));
 		}
 		#endregion
 		#region AddNew
@@ -163,10 +163,10 @@ namespace FenlaNor.AMS.Metadata {
 		public static Task AddNewAsync(this ConversationThreadCommentHistory item, IOrm orm) { return AddNewAsync(item, orm, null); }
 		
 		public static void AddNew(this ConversationThreadCommentHistory item, IOrm orm, IEnumerable<ConversationThreadCommentHistoryFieldIndex> fieldIndexes) {
-			orm.Insert(item.RecordData, fieldIndexes: Utils.NullableConvertAll(fieldIndexes, CastFieldIndexToInt));
+			orm.Insert(item.RecordData, Utils.NullableConvertAll(fieldIndexes, CastFieldIndexToInt));
 		}
 		public async static Task AddNewAsync(this ConversationThreadCommentHistory item, IOrm orm, IEnumerable<ConversationThreadCommentHistoryFieldIndex> fieldIndexes) {
-			await orm.InsertAsync(item.RecordData, fieldIndexes: Utils.NullableConvertAll(fieldIndexes, CastFieldIndexToInt));
+			await orm.InsertAsync(item.RecordData, Utils.NullableConvertAll(fieldIndexes, CastFieldIndexToInt));
 		}
 		#endregion
 		#region Update
@@ -174,10 +174,10 @@ namespace FenlaNor.AMS.Metadata {
 		public static Task<bool> UpdateAsync(this ConversationThreadCommentHistory item, IOrm orm) { return UpdateAsync(item, orm, null); }
 		
 		public static bool Update(this ConversationThreadCommentHistory item, IOrm orm, IEnumerable<ConversationThreadCommentHistoryFieldIndex> fieldIndexes) {
-			return orm.Update(item.RecordData, fieldIndexes: Utils.NullableConvertAll(fieldIndexes, CastFieldIndexToInt));
+			return orm.Update(item.RecordData, Utils.NullableConvertAll(fieldIndexes, CastFieldIndexToInt));
 		}
 		public static Task<bool> UpdateAsync(this ConversationThreadCommentHistory item, IOrm orm, IEnumerable<ConversationThreadCommentHistoryFieldIndex> fieldIndexes) {
-			return orm.UpdateAsync(item.RecordData, fieldIndexes: Utils.NullableConvertAll(fieldIndexes, CastFieldIndexToInt));
+			return orm.UpdateAsync(item.RecordData, Utils.NullableConvertAll(fieldIndexes, CastFieldIndexToInt));
 		}
 		#endregion
 		#region InsertOrUpdate
@@ -185,10 +185,10 @@ namespace FenlaNor.AMS.Metadata {
 		public static Task<bool> InsertOrUpdateAsync(this ConversationThreadCommentHistory item, IOrm orm) { return InsertOrUpdateAsync(item, orm, null); }
 		
 		public static bool InsertOrUpdate(this ConversationThreadCommentHistory item, IOrm orm, IEnumerable<ConversationThreadCommentHistoryFieldIndex> fieldIndexes) {
-			return orm.InsertOrUpdate(item.RecordData, fieldIndexes: Utils.NullableConvertAll(fieldIndexes, CastFieldIndexToInt));
+			return orm.InsertOrUpdate(item.RecordData, Utils.NullableConvertAll(fieldIndexes, CastFieldIndexToInt));
 		}
 		public static Task<bool> InsertOrUpdateAsync(this ConversationThreadCommentHistory item, IOrm orm, IEnumerable<ConversationThreadCommentHistoryFieldIndex> fieldIndexes) {
-			return orm.InsertOrUpdateAsync(item.RecordData, fieldIndexes: Utils.NullableConvertAll(fieldIndexes, CastFieldIndexToInt));
+			return orm.InsertOrUpdateAsync(item.RecordData, Utils.NullableConvertAll(fieldIndexes, CastFieldIndexToInt));
 		}
 		#endregion
 		#region Delete
@@ -241,10 +241,10 @@ namespace FenlaNor.AMS.Metadata {
 		/// ReadAll as they are.
 		/// </summary>
 		public static ConversationThreadCommentHistory[] FindAll(IOrm orm, IEnumerable<ConversationThreadCommentHistoryFieldIndex> fieldIndexes, string sqlCondition, IEnumerable<ConversationThreadCommentHistoryFieldIndex> orderByFieldIndexes, int topLimitCount, bool distinct) {
-			return Utils.ConvertAll(orm.ReadAll(ConversationThreadCommentHistoryMetadata.Invariant, fieldIndexes: Utils.NullableConvertAll(fieldIndexes, CastFieldIndexToInt), sqlCondition: sqlCondition, orderByFieldIndexes: Utils.NullableConvertAll(orderByFieldIndexes, CastFieldIndexToInt), topLimitCount: topLimitCount, distinct: distinct), ConversationThreadCommentHistory.Create);
+			return Utils.ConvertAll(orm.ReadAll(ConversationThreadCommentHistoryMetadata.Invariant, Utils.NullableConvertAll(fieldIndexes, CastFieldIndexToInt), sqlCondition: sqlCondition, orderByFieldIndexes: Utils.NullableConvertAll(orderByFieldIndexes, CastFieldIndexToInt), topLimitCount: topLimitCount, distinct: distinct), ConversationThreadCommentHistory.Create);
 		}
 		public async static Task<ConversationThreadCommentHistory[]> FindAllAsync(IOrm orm, IEnumerable<ConversationThreadCommentHistoryFieldIndex> fieldIndexes, string sqlCondition, IEnumerable<ConversationThreadCommentHistoryFieldIndex> orderByFieldIndexes, int topLimitCount, bool distinct) {
-			return Utils.ConvertAll(await orm.ReadAllAsync(ConversationThreadCommentHistoryMetadata.Invariant, fieldIndexes: Utils.NullableConvertAll(fieldIndexes, CastFieldIndexToInt), sqlCondition: sqlCondition, orderByFieldIndexes: Utils.NullableConvertAll(orderByFieldIndexes, CastFieldIndexToInt), topLimitCount: topLimitCount, distinct: distinct), ConversationThreadCommentHistory.Create);
+			return Utils.ConvertAll(await orm.ReadAllAsync(ConversationThreadCommentHistoryMetadata.Invariant, Utils.NullableConvertAll(fieldIndexes, CastFieldIndexToInt), sqlCondition: sqlCondition, orderByFieldIndexes: Utils.NullableConvertAll(orderByFieldIndexes, CastFieldIndexToInt), topLimitCount: topLimitCount, distinct: distinct), ConversationThreadCommentHistory.Create);
 		}
 		#endregion
 		#region InsertAll
@@ -260,10 +260,10 @@ namespace FenlaNor.AMS.Metadata {
 		/// int comes straight from IOrm.InsertAll.
 		/// </summary>
 		public static int InsertAll(IOrm orm, IList<ConversationThreadCommentHistory> items, IEnumerable<ConversationThreadCommentHistoryFieldIndex> fieldIndexes) {
-			return orm.InsertAll(items: Utils.ConvertAll(items, GetRecordData), fieldIndexes: Utils.NullableConvertAll(fieldIndexes, CastFieldIndexToInt));
+			return orm.InsertAll(Utils.ConvertAll(items, GetRecordData), fieldIndexes: Utils.NullableConvertAll(fieldIndexes, CastFieldIndexToInt));
 		}
 		public static Task<int> InsertAllAsync(IOrm orm, IList<ConversationThreadCommentHistory> items, IEnumerable<ConversationThreadCommentHistoryFieldIndex> fieldIndexes) {
-			return orm.InsertAllAsync(items: Utils.ConvertAll(items, GetRecordData), fieldIndexes: Utils.NullableConvertAll(fieldIndexes, CastFieldIndexToInt));
+			return orm.InsertAllAsync(Utils.ConvertAll(items, GetRecordData), fieldIndexes: Utils.NullableConvertAll(fieldIndexes, CastFieldIndexToInt));
 		}
 		#endregion
 		#region UpdateAll
@@ -275,10 +275,10 @@ namespace FenlaNor.AMS.Metadata {
 		}
 		
 		public static int UpdateAll(IOrm orm, IList<ConversationThreadCommentHistory> items, IEnumerable<ConversationThreadCommentHistoryFieldIndex> fieldIndexes) {
-			return orm.UpdateAll(items: Utils.ConvertAll(items, GetRecordData), fieldIndexes: Utils.NullableConvertAll(fieldIndexes, CastFieldIndexToInt));
+			return orm.UpdateAll(Utils.ConvertAll(items, GetRecordData), fieldIndexes: Utils.NullableConvertAll(fieldIndexes, CastFieldIndexToInt));
 		}
 		public static Task<int> UpdateAllAsync(IOrm orm, IList<ConversationThreadCommentHistory> items, IEnumerable<ConversationThreadCommentHistoryFieldIndex> fieldIndexes) {
-			return orm.UpdateAllAsync(items: Utils.ConvertAll(items, GetRecordData), fieldIndexes: Utils.NullableConvertAll(fieldIndexes, CastFieldIndexToInt));
+			return orm.UpdateAllAsync(Utils.ConvertAll(items, GetRecordData), fieldIndexes: Utils.NullableConvertAll(fieldIndexes, CastFieldIndexToInt));
 		}
 		#endregion
 		#region InsertOrUpdateAll
@@ -290,19 +290,19 @@ namespace FenlaNor.AMS.Metadata {
 		}
 		
 		public static int InsertOrUpdateAll(IOrm orm, IList<ConversationThreadCommentHistory> items, IEnumerable<ConversationThreadCommentHistoryFieldIndex> fieldIndexes) {
-			return orm.InsertOrUpdateAll(items: Utils.ConvertAll(items, GetRecordData), fieldIndexes: Utils.NullableConvertAll(fieldIndexes, CastFieldIndexToInt));
+			return orm.InsertOrUpdateAll(Utils.ConvertAll(items, GetRecordData), fieldIndexes: Utils.NullableConvertAll(fieldIndexes, CastFieldIndexToInt));
 		}
 		public static Task<int> InsertOrUpdateAllAsync(IOrm orm, IList<ConversationThreadCommentHistory> items, IEnumerable<ConversationThreadCommentHistoryFieldIndex> fieldIndexes) {
-			return orm.InsertOrUpdateAllAsync(items: Utils.ConvertAll(items, GetRecordData), fieldIndexes: Utils.NullableConvertAll(fieldIndexes, CastFieldIndexToInt));
+			return orm.InsertOrUpdateAllAsync(Utils.ConvertAll(items, GetRecordData), fieldIndexes: Utils.NullableConvertAll(fieldIndexes, CastFieldIndexToInt));
 		}
 		#endregion
 		#region DeleteAll
 		// returns number of records deleted
 		public static int DeleteAll(IOrm orm, IList<ConversationThreadCommentHistory> items) {
-			return orm.DeleteAll(items: Utils.ConvertAll(items, GetRecordData));
+			return orm.DeleteAll(Utils.ConvertAll(items, GetRecordData));
 		}
 		public static Task<int> DeleteAllAsync(IOrm orm, IList<ConversationThreadCommentHistory> items) {
-			return orm.DeleteAllAsync(items: Utils.ConvertAll(items, GetRecordData));
+			return orm.DeleteAllAsync(Utils.ConvertAll(items, GetRecordData));
 		}
 		#endregion
 		

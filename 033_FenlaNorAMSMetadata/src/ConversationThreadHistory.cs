@@ -27,7 +27,7 @@ namespace FenlaNor.AMS.Metadata
 		/// </summary>
 		public ConversationThreadHistory(RecordData data)
 		{
-			data.ValidateRecordData(ConversationThreadHistoryMetadata.Invariant);
+			Utilities.ValidateRecordData(data, ConversationThreadHistoryMetadata.Invariant);
 			_data = data;
 		}
 

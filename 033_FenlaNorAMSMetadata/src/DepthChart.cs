@@ -26,7 +26,7 @@ namespace FenlaNor.AMS.Metadata
 		/// </summary>
 		public DepthChart(RecordData data)
 		{
-			data.ValidateRecordData(DepthChartMetadata.Invariant);
+			Utilities.ValidateRecordData(data, DepthChartMetadata.Invariant);
 			_data = data;
 		}
 

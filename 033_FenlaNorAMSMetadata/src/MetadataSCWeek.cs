@@ -21,7 +21,7 @@ namespace FenlaNor.AMS.Metadata
 		{
 			// Rejects data built for another table before the wrapper can address it with SCWeek
 			// field indexes.
-			data.ValidateRecordData(SCWeekMetadata.Invariant);
+			Utilities.ValidateRecordData(data, SCWeekMetadata.Invariant);
 			_data = data;
 		}
 

@@ -28,7 +28,7 @@ namespace FenlaNor.AMS.Metadata
       /// </summary>
       public PersonIdentity(RecordData data)
       {
-         data.ValidateRecordData(PersonIdentityMetadata.Invariant);
+         Utilities.ValidateRecordData(data, PersonIdentityMetadata.Invariant);
          // The caller's instance is kept as it is, so changes made through this object are visible
          // to anyone else holding that record data.
          _data = data;

@@ -60,7 +60,7 @@ namespace FenlaNor.AMS.Metadata
 		static RecordPrimaryKey GetPrimaryKey()
 		{
 			return new RecordPrimaryKey(
-				idIndex: 1
+				1
 				);
 		}
 

@@ -65,14 +65,14 @@ namespace FenlaNor.AMS.Metadata
             // rather than an empty list. The table name is passed as a literal, unlike FindAll,
             // which uses the metadata.
             return orm.Select(item.RecordData, mustBeFound, "Region", 
-					DalneTor.Utilities.NullableConvertAll(
+					Utilities.NullableConvertAll(
 						fieldIndexes, CastFieldIndexToInt));
         }
 
         public static System.Threading.Tasks.Task<bool> SelectAsync(this Region item, DalneTor.Metadata.IOrm orm, bool mustBeFound, System.Collections.Generic.IEnumerable<RegionFieldIndex> fieldIndexes)
         {
             return orm.SelectAsync(item.RecordData, mustBeFound, "Region", 
-					DalneTor.Utilities.NullableConvertAll(
+					Utilities.NullableConvertAll(
 						fieldIndexes, CastFieldIndexToInt));
         }
 
@@ -91,14 +91,14 @@ namespace FenlaNor.AMS.Metadata
             // The field indexes are cast to their integer values, so the enum order has to match
             // the field positions in the record.
             orm.Insert(item.RecordData, 
-					DalneTor.Utilities.NullableConvertAll(
+					Utilities.NullableConvertAll(
                             fieldIndexes, CastFieldIndexToInt));
         }
 
         public static async System.Threading.Tasks.Task AddNewAsync(this Region item, DalneTor.Metadata.IOrm orm, System.Collections.Generic.IEnumerable<RegionFieldIndex> fieldIndexes)
         {
             await orm.InsertAsync(item.RecordData, 
-					DalneTor.Utilities.NullableConvertAll(
+					Utilities.NullableConvertAll(
                             fieldIndexes, CastFieldIndexToInt));
         }
 
@@ -115,14 +115,14 @@ namespace FenlaNor.AMS.Metadata
         public static bool Update(this Region item, DalneTor.Metadata.IOrm orm, System.Collections.Generic.IEnumerable<RegionFieldIndex> fieldIndexes)
         {
             return orm.Update(item.RecordData, 
-					DalneTor.Utilities.NullableConvertAll(
+					Utilities.NullableConvertAll(
                             fieldIndexes, CastFieldIndexToInt));
         }
 
         public static System.Threading.Tasks.Task<bool> UpdateAsync(this Region item, DalneTor.Metadata.IOrm orm, System.Collections.Generic.IEnumerable<RegionFieldIndex> fieldIndexes)
         {
             return orm.UpdateAsync(item.RecordData, 
-					DalneTor.Utilities.NullableConvertAll(
+					Utilities.NullableConvertAll(
                             fieldIndexes, CastFieldIndexToInt));
         }
 
@@ -139,14 +139,14 @@ namespace FenlaNor.AMS.Metadata
         public static bool InsertOrUpdate(this Region item, DalneTor.Metadata.IOrm orm, System.Collections.Generic.IEnumerable<RegionFieldIndex> fieldIndexes)
         {
             return orm.InsertOrUpdate(item.RecordData,
-					DalneTor.Utilities.NullableConvertAll(
+					Utilities.NullableConvertAll(
 						fieldIndexes, CastFieldIndexToInt));
         }
 
         public static System.Threading.Tasks.Task<bool> InsertOrUpdateAsync(this Region item, DalneTor.Metadata.IOrm orm, System.Collections.Generic.IEnumerable<RegionFieldIndex> fieldIndexes)
         {
             return orm.InsertOrUpdateAsync(item.RecordData,
-					DalneTor.Utilities.NullableConvertAll(
+					Utilities.NullableConvertAll(
 						fieldIndexes, CastFieldIndexToInt));
         }
 
@@ -219,12 +219,12 @@ namespace FenlaNor.AMS.Metadata
             // ReadAll works from RegionMetadata.Invariant, not from a Region instance. Each
             // returned record is wrapped with Region.Create, so the output array keeps the orm's
             // row order.
-            return DalneTor.Utilities.ConvertAll(
+            return Utilities.ConvertAll(
 					orm.ReadAll(RegionMetadata.Invariant,
-							DalneTor.Utilities.NullableConvertAll(
+							Utilities.NullableConvertAll(
 									fieldIndexes, CastFieldIndexToInt),
 							sqlCondition,  
-							DalneTor.Utilities.NullableConvertAll(
+							Utilities.NullableConvertAll(
 									orderByFieldIndexes, CastFieldIndexToInt),
 							topLimitCount, distinct), 
 					Region.Create);
@@ -237,12 +237,12 @@ namespace FenlaNor.AMS.Metadata
 			int topLimitCount,
 			bool distinct)
         {
-            return DalneTor.Utilities.ConvertAll(
+            return Utilities.ConvertAll(
 					await orm.ReadAllAsync(RegionMetadata.Invariant,
-							DalneTor.Utilities.NullableConvertAll(
+							Utilities.NullableConvertAll(
 									fieldIndexes, CastFieldIndexToInt),
 							sqlCondition,  
-							DalneTor.Utilities.NullableConvertAll(
+							Utilities.NullableConvertAll(
 									orderByFieldIndexes, CastFieldIndexToInt),
 							topLimitCount, distinct), 
 					Region.Create);
@@ -263,16 +263,16 @@ namespace FenlaNor.AMS.Metadata
             // The items are converted to their record data up front. These are the same objects,
             // so any changes the orm makes show up on the Region items.
             return orm.InsertAll(
-					DalneTor.Utilities.ConvertAll(items, GetRecordData),
-					DalneTor.Utilities.NullableConvertAll(
+					Utilities.ConvertAll(items, GetRecordData),
+					Utilities.NullableConvertAll(
 							fieldIndexes, CastFieldIndexToInt));
         }
 
         public static System.Threading.Tasks.Task<int> InsertAllAsync(DalneTor.Metadata.IOrm orm, System.Collections.Generic.IList<Region> items, System.Collections.Generic.IEnumerable<RegionFieldIndex> fieldIndexes)
         {
             return orm.InsertAllAsync(
-					DalneTor.Utilities.ConvertAll(items, GetRecordData),
-					DalneTor.Utilities.NullableConvertAll(
+					Utilities.ConvertAll(items, GetRecordData),
+					Utilities.NullableConvertAll(
 							fieldIndexes, CastFieldIndexToInt));
         }
 
@@ -289,16 +289,16 @@ namespace FenlaNor.AMS.Metadata
         public static int UpdateAll(DalneTor.Metadata.IOrm orm, System.Collections.Generic.IList<Region> items, System.Collections.Generic.IEnumerable<RegionFieldIndex> fieldIndexes)
         {
             return orm.UpdateAll(
-					DalneTor.Utilities.ConvertAll(items, GetRecordData),
-					DalneTor.Utilities.NullableConvertAll(
+					Utilities.ConvertAll(items, GetRecordData),
+					Utilities.NullableConvertAll(
 							fieldIndexes, CastFieldIndexToInt));
         }
 
         public static System.Threading.Tasks.Task<int> UpdateAllAsync(DalneTor.Metadata.IOrm orm, System.Collections.Generic.IList<Region> items, System.Collections.Generic.IEnumerable<RegionFieldIndex> fieldIndexes)
         {
             return orm.UpdateAllAsync(
-					DalneTor.Utilities.ConvertAll(items, GetRecordData),
-					DalneTor.Utilities.NullableConvertAll(
+					Utilities.ConvertAll(items, GetRecordData),
+					Utilities.NullableConvertAll(
 							fieldIndexes, CastFieldIndexToInt));
         }
 
@@ -315,16 +315,16 @@ namespace FenlaNor.AMS.Metadata
         public static int InsertOrUpdateAll(DalneTor.Metadata.IOrm orm, System.Collections.Generic.IList<Region> items, System.Collections.Generic.IEnumerable<RegionFieldIndex> fieldIndexes)
         {
             return orm.InsertOrUpdateAll(
-					DalneTor.Utilities.ConvertAll(items, GetRecordData),
-					DalneTor.Utilities.NullableConvertAll(
+					Utilities.ConvertAll(items, GetRecordData),
+					Utilities.NullableConvertAll(
 							fieldIndexes, CastFieldIndexToInt));
         }
 
         public static System.Threading.Tasks.Task<int> InsertOrUpdateAllAsync(DalneTor.Metadata.IOrm orm, System.Collections.Generic.IList<Region> items, System.Collections.Generic.IEnumerable<RegionFieldIndex> fieldIndexes)
         {
             return orm.InsertOrUpdateAllAsync(
-					DalneTor.Utilities.ConvertAll(items, GetRecordData),
-					DalneTor.Utilities.NullableConvertAll(
+					Utilities.ConvertAll(items, GetRecordData),
+					Utilities.NullableConvertAll(
 							fieldIndexes, CastFieldIndexToInt));
         }
 
@@ -332,12 +332,12 @@ namespace FenlaNor.AMS.Metadata
         {
             // The whole items are passed here, with no field list. The count returned is whatever
             // the orm reports.
-            return orm.DeleteAll(DalneTor.Utilities.ConvertAll(items, GetRecordData));
+            return orm.DeleteAll(Utilities.ConvertAll(items, GetRecordData));
         }
 
         public static System.Threading.Tasks.Task<int> DeleteAllAsync(DalneTor.Metadata.IOrm orm, System.Collections.Generic.IList<Region> items)
         {
-            return orm.DeleteAllAsync(DalneTor.Utilities.ConvertAll(items, GetRecordData));
+            return orm.DeleteAllAsync(Utilities.ConvertAll(items, GetRecordData));
         }
 
 		private static int CastFieldIndexToInt(RegionFieldIndex index)

@@ -18,7 +18,7 @@ namespace FenlaNor.AMS.Metadata
 		{
 			// Foreign RecordData is checked against this table's metadata before wrapping, so the
 			// typed accessors below can use fixed indexes.
-			data.ValidateRecordData(ReportLayoutRole2RoleAccessMetadata.Invariant);
+			Utilities.ValidateRecordData(data, ReportLayoutRole2RoleAccessMetadata.Invariant);
 			_data = data;
 		}
 

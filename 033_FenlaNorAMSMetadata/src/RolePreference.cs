@@ -17,7 +17,7 @@ namespace FenlaNor.AMS.Metadata
         {
             // Data passed in from outside is checked against this table's metadata, so a record
             // from another table is not wrapped by mistake.
-            DalneTor.Utilities.ValidateRecordData(data, RolePreferenceMetadata.Invariant);
+            Utilities.ValidateRecordData(data, RolePreferenceMetadata.Invariant);
             // The record is kept by reference, so changes made through either the wrapper or the
             // caller's reference are seen by both.
             _data = data;

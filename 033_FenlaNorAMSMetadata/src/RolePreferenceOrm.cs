@@ -83,10 +83,10 @@ namespace FenlaNor.AMS.Metadata {
             return item.AddNewAsync( orm, fieldIndexes: null );
         }
         public static void AddNew( this RolePreference item, IOrm orm, IEnumerable<RolePreferenceFieldIndex> fieldIndexes ) {
-            orm.Insert( item.RecordData, fieldIndexes: fieldIndexes.NullableConvertAll( CastFieldIndexToInt ) );
+            orm.Insert( item.RecordData, fieldIndexes.NullableConvertAll( CastFieldIndexToInt ) );
         }
         public static async Task AddNewAsync(this RolePreference item, IOrm orm, IEnumerable<RolePreferenceFieldIndex> fieldIndexes ) {
-            await orm.InsertAsync( item.RecordData, fieldIndexes: fieldIndexes.NullableConvertAll( CastFieldIndexToInt ) );
+            await orm.InsertAsync( item.RecordData, fieldIndexes.NullableConvertAll( CastFieldIndexToInt ) );
         }
         public static bool Update( this RolePreference item, IOrm orm ) {
             return item.Update( orm, fieldIndexes: null );
@@ -95,10 +95,10 @@ namespace FenlaNor.AMS.Metadata {
             return item.UpdateAsync( orm, fieldIndexes: null );
         }
         public static bool Update( this RolePreference item, IOrm orm, IEnumerable<RolePreferenceFieldIndex> fieldIndexes ) {
-            return orm.Update( item.RecordData, fieldIndexes: fieldIndexes.NullableConvertAll( CastFieldIndexToInt ) );
+            return orm.Update( item.RecordData, fieldIndexes.NullableConvertAll( CastFieldIndexToInt ) );
         }
         public static Task<bool> UpdateAsync( this RolePreference item, IOrm orm, IEnumerable<RolePreferenceFieldIndex> fieldIndexes ) {
-            return orm.UpdateAsync( item.RecordData, fieldIndexes: fieldIndexes.NullableConvertAll( CastFieldIndexToInt ) );
+            return orm.UpdateAsync( item.RecordData, fieldIndexes.NullableConvertAll( CastFieldIndexToInt ) );
         }
         public static bool InsertOrUpdate( this RolePreference item, IOrm orm ) {
             return item.InsertOrUpdate( orm, fieldIndexes: null );
@@ -107,10 +107,10 @@ namespace FenlaNor.AMS.Metadata {
             return item.InsertOrUpdateAsync( orm, fieldIndexes: null );
         }
         public static bool InsertOrUpdate( this RolePreference item, IOrm orm, IEnumerable<RolePreferenceFieldIndex> fieldIndexes ) {
-            return orm.InsertOrUpdate( item.RecordData, fieldIndexes: fieldIndexes.NullableConvertAll( CastFieldIndexToInt ) );
+            return orm.InsertOrUpdate( item.RecordData, fieldIndexes.NullableConvertAll( CastFieldIndexToInt ) );
         }
         public static Task<bool> InsertOrUpdateAsync( this RolePreference item, IOrm orm, IEnumerable<RolePreferenceFieldIndex> fieldIndexes ) {
-            return orm.InsertOrUpdateAsync( item.RecordData, fieldIndexes: fieldIndexes.NullableConvertAll( CastFieldIndexToInt ) );
+            return orm.InsertOrUpdateAsync( item.RecordData, fieldIndexes.NullableConvertAll( CastFieldIndexToInt ) );
         }
         public static bool Delete( this RolePreference item, IOrm orm, bool mustSucceed ) {
             return orm.Delete( item.RecordData, mustSucceed );
@@ -160,10 +160,10 @@ namespace FenlaNor.AMS.Metadata {
         /// has one item per record read, in the order the IOrm returned them.
         /// </summary>
         public static RolePreference[] FindAll( IOrm orm, IEnumerable<RolePreferenceFieldIndex> fieldIndexes, string sqlCondition, IEnumerable<RolePreferenceFieldIndex> orderByFieldIndexes, int topLimitCount, bool distinct ) {
-            return orm.ReadAll( RolePreferenceMetadata.Invariant, fieldIndexes: fieldIndexes.NullableConvertAll( CastFieldIndexToInt ), sqlCondition: sqlCondition, orderByFieldIndexes: orderByFieldIndexes.NullableConvertAll( CastFieldIndexToInt ), topLimitCount: topLimitCount, distinct: distinct ).ConvertAll( RolePreference.Create );
+            return orm.ReadAll( RolePreferenceMetadata.Invariant, fieldIndexes.NullableConvertAll( CastFieldIndexToInt ), sqlCondition: sqlCondition, orderByFieldIndexes: orderByFieldIndexes.NullableConvertAll( CastFieldIndexToInt ), topLimitCount: topLimitCount, distinct: distinct ).ConvertAll( RolePreference.Create );
         }
         public static async Task<RolePreference[]> FindAllAsync(IOrm orm, IEnumerable<RolePreferenceFieldIndex> fieldIndexes, string sqlCondition, IEnumerable<RolePreferenceFieldIndex> orderByFieldIndexes, int topLimitCount, bool distinct ) {
-            return (await orm.ReadAllAsync( RolePreferenceMetadata.Invariant, fieldIndexes: fieldIndexes.NullableConvertAll( CastFieldIndexToInt ), sqlCondition: sqlCondition, orderByFieldIndexes: orderByFieldIndexes.NullableConvertAll( CastFieldIndexToInt ), topLimitCount: topLimitCount, distinct: distinct )).ConvertAll( RolePreference.Create );
+            return (await orm.ReadAllAsync( RolePreferenceMetadata.Invariant, fieldIndexes.NullableConvertAll( CastFieldIndexToInt ), sqlCondition: sqlCondition, orderByFieldIndexes: orderByFieldIndexes.NullableConvertAll( CastFieldIndexToInt ), topLimitCount: topLimitCount, distinct: distinct )).ConvertAll( RolePreference.Create );
         }
 
         /// <summary>
@@ -177,10 +177,10 @@ namespace FenlaNor.AMS.Metadata {
             return InsertAllAsync( orm, items, fieldIndexes: null );
         }
         public static int InsertAll( IOrm orm, IList<RolePreference> items, IEnumerable<RolePreferenceFieldIndex> fieldIndexes ) {
-            return orm.InsertAll( items.ConvertAll( GetRecordData ), fieldIndexes: fieldIndexes.NullableConvertAll( CastFieldIndexToInt ) );
+            return orm.InsertAll( items.ConvertAll( GetRecordData ), fieldIndexes.NullableConvertAll( CastFieldIndexToInt ) );
         }
         public static Task<int> InsertAllAsync( IOrm orm, IList<RolePreference> items, IEnumerable<RolePreferenceFieldIndex> fieldIndexes ) {
-            return orm.InsertAllAsync( items.ConvertAll( GetRecordData ), fieldIndexes: fieldIndexes.NullableConvertAll( CastFieldIndexToInt ) );
+            return orm.InsertAllAsync( items.ConvertAll( GetRecordData ), fieldIndexes.NullableConvertAll( CastFieldIndexToInt ) );
         }
         public static int UpdateAll( IOrm orm, IList<RolePreference> items ) {
             return UpdateAll( orm, items, fieldIndexes: null );
@@ -189,10 +189,10 @@ namespace FenlaNor.AMS.Metadata {
             return UpdateAllAsync( orm, items, fieldIndexes: null );
         }
         public static int UpdateAll( IOrm orm, IList<RolePreference> items, IEnumerable<RolePreferenceFieldIndex> fieldIndexes ) {
-            return orm.UpdateAll( items.ConvertAll( GetRecordData ), fieldIndexes: fieldIndexes.NullableConvertAll( CastFieldIndexToInt ) );
+            return orm.UpdateAll( items.ConvertAll( GetRecordData ), fieldIndexes.NullableConvertAll( CastFieldIndexToInt ) );
         }
         public static Task<int> UpdateAllAsync( IOrm orm, IList<RolePreference> items, IEnumerable<RolePreferenceFieldIndex> fieldIndexes ) {
-            return orm.UpdateAllAsync( items.ConvertAll( GetRecordData ), fieldIndexes: fieldIndexes.NullableConvertAll( CastFieldIndexToInt ) );
+            return orm.UpdateAllAsync( items.ConvertAll( GetRecordData ), fieldIndexes.NullableConvertAll( CastFieldIndexToInt ) );
         }
         public static int InsertOrUpdateAll( IOrm orm, IList<RolePreference> items ) {
             return InsertOrUpdateAll( orm, items, fieldIndexes: null );
@@ -201,10 +201,10 @@ namespace FenlaNor.AMS.Metadata {
             return InsertOrUpdateAllAsync( orm, items, fieldIndexes: null );
         }
         public static int InsertOrUpdateAll( IOrm orm, IList<RolePreference> items, IEnumerable<RolePreferenceFieldIndex> fieldIndexes ) {
-            return orm.InsertOrUpdateAll( items.ConvertAll( GetRecordData ), fieldIndexes: fieldIndexes.NullableConvertAll( CastFieldIndexToInt ) );
+            return orm.InsertOrUpdateAll( items.ConvertAll( GetRecordData ), fieldIndexes.NullableConvertAll( CastFieldIndexToInt ) );
         }
         public static Task<int> InsertOrUpdateAllAsync(IOrm orm, IList<RolePreference> items, IEnumerable<RolePreferenceFieldIndex> fieldIndexes ) {
-            return orm.InsertOrUpdateAllAsync( items.ConvertAll( GetRecordData ), fieldIndexes: fieldIndexes.NullableConvertAll( CastFieldIndexToInt ) );
+            return orm.InsertOrUpdateAllAsync( items.ConvertAll( GetRecordData ), fieldIndexes.NullableConvertAll( CastFieldIndexToInt ) );
         }
         /// <summary>
         /// Deletes using each item's RecordData; unlike the single Delete, no mustSucceed flag is

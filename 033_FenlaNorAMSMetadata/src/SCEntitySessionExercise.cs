@@ -90,7 +90,7 @@ namespace FenlaNor.AMS.Metadata
     public SCEntitySessionExercise(RecordData data)
     {
       // Rejects record data built for a different layout before it is stored.
-      data.ValidateRecordData(SCEntitySessionExerciseMetadata.Invariant);
+      Utilities.ValidateRecordData(data, SCEntitySessionExerciseMetadata.Invariant);
       // The given RecordData is kept, not copied, so the caller and this object share changes.
       _data = data;
     }

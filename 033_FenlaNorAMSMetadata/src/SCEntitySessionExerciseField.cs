@@ -27,7 +27,7 @@ namespace FenlaNor.AMS.Metadata
     {
       // Fails on record data with another layout, and stores the given instance without copying
       // it.
-      data.ValidateRecordData(SCEntitySessionExerciseFieldMetadata.Invariant);
+      Utilities.ValidateRecordData(data, SCEntitySessionExerciseFieldMetadata.Invariant);
       _data = data;
     }
 

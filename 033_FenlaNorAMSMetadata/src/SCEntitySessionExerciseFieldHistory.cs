@@ -26,7 +26,7 @@ namespace FenlaNor.AMS.Metadata
     public SCEntitySessionExerciseFieldHistory(RecordData data)
     {
       // Layout is checked first, and the given RecordData is kept, not copied.
-      data.ValidateRecordData(SCEntitySessionExerciseFieldHistoryMetadata.Invariant);
+      Utilities.ValidateRecordData(data, SCEntitySessionExerciseFieldHistoryMetadata.Invariant);
       _data = data;
     }
 

@@ -33,7 +33,7 @@ namespace FenlaNor.AMS.Metadata
 		{
 			// The data is checked against the Exercise metadata before it is stored. A record of
 			// another shape is handed to ValidateRecordData before this object takes it.
-			data.ValidateRecordData(SCExerciseMetadata.Invariant);
+			Utilities.ValidateRecordData(data, SCExerciseMetadata.Invariant);
 			// The given object is kept as is, not copied. Changes made through this wrapper are
 			// seen by anyone else holding the same RecordData.
 			_data = data;

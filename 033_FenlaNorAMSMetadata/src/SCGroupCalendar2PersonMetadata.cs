@@ -18,7 +18,7 @@ namespace FenlaNor.AMS.Metadata
 		private static RecordInvariantMetadata GetInvariantMetadata()
 		{
 		    return new RecordInvariantMetadata(
-				tableName: TableName,
+				TableName,
                 fields: GetFields(),
                 primaryKey: GetPrimaryKey(),
                 foreignKeys: GetForeignKeys(),
@@ -47,7 +47,7 @@ namespace FenlaNor.AMS.Metadata
             // The composite key of calendar and person means each person can be linked to a given
             // calendar at most once.
             return new RecordPrimaryKey(
-				fieldIndexes: new int[] {
+				new int[] {
 					0,
 					1,
 					 }

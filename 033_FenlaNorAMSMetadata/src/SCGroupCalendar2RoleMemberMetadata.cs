@@ -24,7 +24,7 @@ namespace FenlaNor.AMS.Metadata
 		/// </summary>
 		public SCGroupCalendar2RoleMember(RecordData data)
 		{
-			data.ValidateRecordData(SCGroupCalendar2RoleMemberMetadata.Invariant);
+			Utilities.ValidateRecordData(data, SCGroupCalendar2RoleMemberMetadata.Invariant);
 			_data = data;
 		}
 

@@ -149,7 +149,7 @@ namespace FenlaNor.AMS.Metadata
             // stays null after NullableConvertAll, which means all fields.
             return orm.Select(
                 data: item.RecordData, mustBeFound: mustBeFound,
-                tableName: "SCPersonWeek",
+                "SCPersonWeek",
                 fieldIndexes: fieldIndexes.NullableConvertAll(CastFieldIndexToInt));
         }
 
@@ -167,7 +167,7 @@ namespace FenlaNor.AMS.Metadata
             // Same table name and null handling as the blocking Select.
             return orm.SelectAsync(
                 data: item.RecordData, mustBeFound: mustBeFound,
-                tableName: "SCPersonWeek",
+                "SCPersonWeek",
                 fieldIndexes: fieldIndexes.NullableConvertAll(CastFieldIndexToInt));
         }
 
@@ -210,7 +210,7 @@ namespace FenlaNor.AMS.Metadata
             // item.
             orm.Insert(
                 data: item.RecordData,
-                fieldIndexes: fieldIndexes.NullableConvertAll(CastFieldIndexToInt));
+                fieldIndexes.NullableConvertAll(CastFieldIndexToInt));
         }
 
         /// <summary>
@@ -228,7 +228,7 @@ namespace FenlaNor.AMS.Metadata
             // item once the task completes.
             await orm.InsertAsync(
                 data: item.RecordData,
-                fieldIndexes: fieldIndexes.NullableConvertAll(CastFieldIndexToInt));
+                fieldIndexes.NullableConvertAll(CastFieldIndexToInt));
         }
 
         // Update
@@ -272,7 +272,7 @@ namespace FenlaNor.AMS.Metadata
             // written when fieldIndexes is not null.
             return orm.Update(
                 data: item.RecordData,
-                fieldIndexes: fieldIndexes.NullableConvertAll(CastFieldIndexToInt));
+                fieldIndexes.NullableConvertAll(CastFieldIndexToInt));
         }
 
         /// <summary>
@@ -289,7 +289,7 @@ namespace FenlaNor.AMS.Metadata
             // The row is matched by the key already held in item.
             return orm.UpdateAsync(
                 data: item.RecordData,
-                fieldIndexes: fieldIndexes.NullableConvertAll(CastFieldIndexToInt));
+                fieldIndexes.NullableConvertAll(CastFieldIndexToInt));
         }
 
         // InsertOrUpdate
@@ -339,7 +339,7 @@ namespace FenlaNor.AMS.Metadata
             // the return value.
             return orm.InsertOrUpdate(
                 data: item.RecordData,
-                fieldIndexes: fieldIndexes.NullableConvertAll(CastFieldIndexToInt));
+                fieldIndexes.NullableConvertAll(CastFieldIndexToInt));
         }
 
         /// <summary>
@@ -359,7 +359,7 @@ namespace FenlaNor.AMS.Metadata
             // the return value.
             return orm.InsertOrUpdateAsync(
                 data: item.RecordData,
-                fieldIndexes: fieldIndexes.NullableConvertAll(CastFieldIndexToInt));
+                fieldIndexes.NullableConvertAll(CastFieldIndexToInt));
         }
 
         // Delete
@@ -507,7 +507,7 @@ namespace FenlaNor.AMS.Metadata
             // Reads into fresh RecordData built from the invariant metadata, then wraps each one
             // as an SCPersonWeek. No existing item is reused.
             return orm.ReadAll(
-                invariant: SCPersonWeekMetadata.Invariant,
+                SCPersonWeekMetadata.Invariant,
                 fieldIndexes: fieldIndexes.NullableConvertAll(CastFieldIndexToInt),
                 sqlCondition: sqlCondition,
                 orderByFieldIndexes: orderByFieldIndexes.NullableConvertAll(CastFieldIndexToInt),
@@ -533,7 +533,7 @@ namespace FenlaNor.AMS.Metadata
             // The await is in parentheses so ConvertAll runs on the finished array, not on the
             // task.
             return (await orm.ReadAllAsync(
-                invariant: SCPersonWeekMetadata.Invariant,
+                SCPersonWeekMetadata.Invariant,
                 fieldIndexes: fieldIndexes.NullableConvertAll(CastFieldIndexToInt),
                 sqlCondition: sqlCondition,
                 orderByFieldIndexes: orderByFieldIndexes.NullableConvertAll(CastFieldIndexToInt),
@@ -584,7 +584,7 @@ namespace FenlaNor.AMS.Metadata
             // Passes each item's own RecordData, so any keys assigned by the insert appear on the
             // caller's objects.
             return orm.InsertAll(
-                items: items.ConvertAll(GetRecordData),
+                items.ConvertAll(GetRecordData),
                 fieldIndexes: fieldIndexes.NullableConvertAll(CastFieldIndexToInt));
         }
 
@@ -603,7 +603,7 @@ namespace FenlaNor.AMS.Metadata
             // Passes each item's own RecordData, so any keys assigned by the insert appear on the
             // caller's objects.
             return orm.InsertAllAsync(
-                items: items.ConvertAll(GetRecordData),
+                items.ConvertAll(GetRecordData),
                 fieldIndexes: fieldIndexes.NullableConvertAll(CastFieldIndexToInt));
         }
 
@@ -649,7 +649,7 @@ namespace FenlaNor.AMS.Metadata
         {
             // Each row is matched by the key held in its item.
             return orm.UpdateAll(
-                items: items.ConvertAll(GetRecordData),
+                items.ConvertAll(GetRecordData),
                 fieldIndexes: fieldIndexes.NullableConvertAll(CastFieldIndexToInt));
         }
 
@@ -667,7 +667,7 @@ namespace FenlaNor.AMS.Metadata
         {
             // Each row is matched by the key held in its item.
             return orm.UpdateAllAsync(
-                items: items.ConvertAll(GetRecordData),
+                items.ConvertAll(GetRecordData),
                 fieldIndexes: fieldIndexes.NullableConvertAll(CastFieldIndexToInt));
         }
 
@@ -717,7 +717,7 @@ namespace FenlaNor.AMS.Metadata
             // Each item's own RecordData is passed, so the insert-or-update outcome is recorded
             // per item.
             return orm.InsertOrUpdateAll(
-                items: items.ConvertAll(GetRecordData),
+                items.ConvertAll(GetRecordData),
                 fieldIndexes: fieldIndexes.NullableConvertAll(CastFieldIndexToInt));
         }
 
@@ -737,7 +737,7 @@ namespace FenlaNor.AMS.Metadata
             // Each item's own RecordData is passed, so the insert-or-update outcome is recorded
             // per item.
             return orm.InsertOrUpdateAllAsync(
-                items: items.ConvertAll(GetRecordData),
+                items.ConvertAll(GetRecordData),
                 fieldIndexes: fieldIndexes.NullableConvertAll(CastFieldIndexToInt));
         }
 

@@ -22,7 +22,7 @@ namespace FenlaNor.AMS.Metadata {
         /// copied, so changes made through this object show up in the caller's RecordData.
         /// </summary>
         public ScheduledTask( RecordData data ) {
-            data.ValidateRecordData( ScheduledTaskMetadata.Invariant );
+            Utilities.ValidateRecordData(data,  ScheduledTaskMetadata.Invariant );
             _data = data;
         }
         public static ScheduledTask Create(RecordData data ) {
