@@ -41,7 +41,7 @@ namespace DalneTor.GameAnalysis.Metadata
 		{
 			return new RecordInvariantMetadata
 			(
-				tableName: TableName,
+				name: TableName,
 				fields: GetInvariantFieldMetadata(),
 				primaryKey: GetPrimaryKey(),
 				foreignKeys: GetForeignKeys(),

@@ -25,8 +25,8 @@ namespace DalneTor.GameAnalysis.Metadata {
 			// The following values don't count as "out":
 			case TrxCricketHowOutId.NotOut:
 			case TrxCricketHowOutId.Absent:
-			case TrxCricketHowOutId.Injured:
-			case TrxCricketHowOutId.Sub:
+			case TrxCricketHowOutId.RetiredHurt:
+			case TrxCricketHowOutId.AbsentInjured:
 				return false;
 			default:
 				return true;
@@ -39,10 +39,10 @@ namespace DalneTor.GameAnalysis.Metadata {
 		/// </summary>
 		public static bool HowOutIdMeansBowlerWicket(TrxCricketHowOutId value) {
 			switch (value) {
-			case TrxCricketHowOutId.CaughtByFielder:
+			case TrxCricketHowOutId.Caught:
 			case TrxCricketHowOutId.Stumped:
 			case TrxCricketHowOutId.HitWicket:
-			case TrxCricketHowOutId.LegBeforeWicket:
+			case TrxCricketHowOutId.Lbw:
 			case TrxCricketHowOutId.Bowled:
 				return true;
 			default:

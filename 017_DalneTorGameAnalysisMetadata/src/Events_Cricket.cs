@@ -30,8 +30,6 @@ namespace DalneTor.GameAnalysis.Metadata
 			switch (value)
 			{
 				case EventCricketType.Fielder:
-				case EventCricketType.BoundaryFielder:
-				case EventCricketType.BoundaryMissedFielder:
 					return true;
 				default:
 					return false;
@@ -39,14 +37,14 @@ namespace DalneTor.GameAnalysis.Metadata
 		}
 
 		/// <summary>
-		/// Only Run events have masks, and each is a single bit, from bit 19 (524288) to bit 24
+		/// Only Match events have masks, and each is a single bit, from bit 19 (524288) to bit 24
 		/// (16777216). Any other type or id throws.
 		/// </summary>
 		public static int GetEventMask(EventCricketType eventType, int eventId)
 		{
 			switch (eventType)
 			{
-				case EventCricketType.Run:
+				case EventCricketType.Match:
 					switch (eventId)
 					{
 						case 710: return 2097152;

@@ -39,7 +39,7 @@ namespace DalneTor.GameAnalysis.Metadata
     /// match ids are used. Otherwise rows are grouped by call number; for example {{7,1,2},{9,1}}
     /// gives (call=1 AND match IN (7,9)) OR (call=2 AND match IN (7)).
     /// </summary>
-    public static string BuildMatchExportSqlCondition(int[][] matchCalls, System.Enum matchFieldName, System.Enum callNumberFieldNameOrNull)
+    public static string BuildMatchExportSqlCondition(int[][] matchCalls, System.Enum matchFieldName, System.Enum callNumberFieldNameOrNull = null)
     {
       var sb = CreateDefaultSqlBuilder();
       if (matchCalls.Length == 0)

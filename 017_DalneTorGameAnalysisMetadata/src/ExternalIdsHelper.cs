@@ -47,7 +47,7 @@ namespace DalneTor.GameAnalysis.Metadata
             return sql;
         }
 
-        internal static string PackExternalIds(ICollection<string> values)
+        internal static string PackExternalIds(this ICollection<string> values)
         {
             return PackExternalIds(
                 values,
@@ -62,7 +62,7 @@ namespace DalneTor.GameAnalysis.Metadata
                 }
             );
         }
-        internal static string PackExternalIds(ICollection<int> values)
+        internal static string PackExternalIds(this ICollection<int> values)
         {
             return PackExternalIds(
                 values,
@@ -70,7 +70,7 @@ namespace DalneTor.GameAnalysis.Metadata
                 value => value.ToString(CultureInfo.InvariantCulture)
             );
         }
-        internal static string PackExternalIds(ICollection<long> values)
+        internal static string PackExternalIds(this ICollection<long> values)
         {
             return PackExternalIds(
                 values,
@@ -92,13 +92,13 @@ namespace DalneTor.GameAnalysis.Metadata
                 builder.Append(IdSplitter); // Ensure last ID can be found by a LIKE clause
             return builder.ToString();
         }
-        internal static string[] UnpackExternalIds(string value)
+        internal static string[] UnpackExternalIds(this string value)
         {
             // RemoveEmptyEntries drops the empty pieces at the leading and trailing splitters; an
             // empty string unpacks to an empty array.
             return value.Split(new char[] { IdSplitter }, StringSplitOptions.RemoveEmptyEntries);
         }
-        internal static int[] UnpackExternalIdsToInt32(string value)
+        internal static int[] UnpackExternalIdsToInt32(this string value)
         {
             // int.Parse throws FormatException or OverflowException if the stored text is not a
             // valid Int32.
@@ -106,14 +106,14 @@ namespace DalneTor.GameAnalysis.Metadata
                 stringId => int.Parse(stringId, CultureInfo.InvariantCulture)
             );
         }
-        internal static long[] UnpackExternalIdsToInt64(string value)
+        internal static long[] UnpackExternalIdsToInt64(this string value)
         {
             return Utilities.ConvertAll(UnpackExternalIds(value),
                 stringId => long.Parse(stringId, CultureInfo.InvariantCulture)
             );
         }
 
-        internal static string[][] GetAllExternalIds(RecordData data, int[] externalIdsFieldIndexes)
+        internal static string[][] GetAllExternalIds(this RecordData data, int[] externalIdsFieldIndexes)
         {
             string[][] result = new string[externalIdsFieldIndexes.Length][];
             for (int iIndex = 0; iIndex < externalIdsFieldIndexes.Length; ++iIndex)
@@ -139,7 +139,7 @@ namespace DalneTor.GameAnalysis.Metadata
             foreach (int fieldIndex in externalIdsFieldIndexes)
                 MergeIntoExternalIdsByIndex(to, fieldIndex, UnpackExternalIds(from.GetString(fieldIndex)));
         }
-        internal static void MergeIntoExternalIdsByIndex(RecordData data, int fieldIndex, ICollection<string> values)
+        internal static void MergeIntoExternalIdsByIndex(this RecordData data, int fieldIndex, ICollection<string> values)
         {
             // Merging goes through a HashSet, so duplicates are removed and the packed order after
             // a merge is not defined.
@@ -147,13 +147,13 @@ namespace DalneTor.GameAnalysis.Metadata
             valuesToStore.UnionWith(values);
             data.SetString(fieldIndex, PackExternalIds(valuesToStore));
         }
-        internal static void MergeIntoExternalIdsByIndex(RecordData data, int fieldIndex, ICollection<int> values)
+        internal static void MergeIntoExternalIdsByIndex(this RecordData data, int fieldIndex, ICollection<int> values)
         {
             HashSet<int> valuesToStore = new HashSet<int>(UnpackExternalIdsToInt32(data.GetString(fieldIndex)));
             valuesToStore.UnionWith(values);
             data.SetString(fieldIndex, PackExternalIds(valuesToStore));
         }
-        internal static void MergeIntoExternalIdsByIndex(RecordData data, int fieldIndex, ICollection<long> values)
+        internal static void MergeIntoExternalIdsByIndex(this RecordData data, int fieldIndex, ICollection<long> values)
         {
             HashSet<long> valuesToStore = new HashSet<long>(UnpackExternalIdsToInt64(data.GetString(fieldIndex)));
             valuesToStore.UnionWith(values);

@@ -24,8 +24,8 @@ namespace DalneTor.GameAnalysis.Metadata
             return
                 new RecordInvariantMetadata(
                     TableName,
-                    fieldsInvariantMetadata: GetInvariantFieldMetadata(),
-                    primaryKeyFields: GetPrimaryKey(),
+                    fields: GetInvariantFieldMetadata(),
+                    primaryKey: GetPrimaryKey(),
                     foreignKeys: GetForeignKeys(),
                     indexes: GetIndexes()
                 );

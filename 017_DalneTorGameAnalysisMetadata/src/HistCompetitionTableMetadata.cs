@@ -116,7 +116,7 @@ namespace DalneTor.GameAnalysis.Metadata
 
             return new[] {
                 new RecordForeignKey(
-                    new RecordForeignKeyField(0, "fldSeason", nullValues: new[] { -1 }), // Links to Season
+                    new RecordForeignKeyField(0, "fldSeason", ignoreValues: new[] { -1 }), // Links to Season
                     "tblSeason"
                 ),
                 new RecordForeignKey(

@@ -6,6 +6,11 @@ namespace DalneTor.GameAnalysis.Metadata
     public enum IanaTimeZoneId
     {
         /// <summary>
+        /// A zone not known by name; the project's unknown id, not the enum's default 0.
+        /// </summary>
+        Unknown = DalneTor.Core.FP.UnknownId,
+
+        /// <summary>
         /// Values are spaced out so new zones can be inserted between neighbours without
         /// renumbering; the gaps vary in size, and any stored or exchanged value must keep its
         /// meaning, so never renumber an existing member.

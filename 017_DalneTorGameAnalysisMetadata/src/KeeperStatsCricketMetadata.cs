@@ -48,14 +48,14 @@ namespace DalneTor.GameAnalysis.Metadata
             return
             new FieldInvariantMetadata[]
             {
-                new FieldInvariantMetadata("fldPlayer", FieldType.Int32),
-                new FieldInvariantMetadata("fldMatch", FieldType.Int32),
-                new FieldInvariantMetadata("fldTeam", FieldType.Int32),
-                new FieldInvariantMetadata("fldInning", FieldType.Int32),
-                new FieldInvariantMetadata("fldStumpingsUngraded", FieldType.Int32),
-                new FieldInvariantMetadata("fldStumpingsGrade1", FieldType.Int32),
-                new FieldInvariantMetadata("fldStumpingsGrade2", FieldType.Int32),
-                new FieldInvariantMetadata("fldStumpingsGrade3", FieldType.Int32)
+                new FieldInvariantMetadata("fldPlayer", 0),
+                new FieldInvariantMetadata("fldMatch", 0),
+                new FieldInvariantMetadata("fldTeam", 0),
+                new FieldInvariantMetadata("fldInning", 0),
+                new FieldInvariantMetadata("fldStumpingsUngraded", 0),
+                new FieldInvariantMetadata("fldStumpingsGrade1", 0),
+                new FieldInvariantMetadata("fldStumpingsGrade2", 0),
+                new FieldInvariantMetadata("fldStumpingsGrade3", 0)
             };
         }
 

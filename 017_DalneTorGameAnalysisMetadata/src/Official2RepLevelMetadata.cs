@@ -38,13 +38,13 @@ namespace DalneTor.GameAnalysis.Metadata
 		{
 			return new FieldInvariantMetadata[]
 			{
-				new FieldInvariantMetadata("fldOfficial", DbVarType.Int32),
-				new FieldInvariantMetadata("fldRepLevel", DbVarType.Int32),
-				new FieldInvariantMetadata("fldDebutSeason", DbVarType.Int32),
-				new FieldInvariantMetadata("fldDebutMatch", DbVarType.Int32),
+				new FieldInvariantMetadata("fldOfficial", 0),
+				new FieldInvariantMetadata("fldRepLevel", 0),
+				new FieldInvariantMetadata("fldDebutSeason", 0),
+				new FieldInvariantMetadata("fldDebutMatch", 0),
 				new FieldInvariantMetadata("fldDebutNote", string.Empty, 0),
-				new FieldInvariantMetadata("fldLastSeason", DbVarType.Int32),
-				new FieldInvariantMetadata("fldLastMatch", DbVarType.Int32),
+				new FieldInvariantMetadata("fldLastSeason", 0),
+				new FieldInvariantMetadata("fldLastMatch", 0),
 			};
 		}
 
@@ -128,7 +128,7 @@ namespace DalneTor.GameAnalysis.Metadata
                 var sqlBuilder = ExtractGameAnalysis.CreateDefaultSqlBuilder();
 				
                 sqlBuilder
-                    .AppendNameEqualsValue(Official2RepLevelFieldIndex.fldOfficial, DbVarType.Int32);
+                    .AppendNameEqualsValue(Official2RepLevelFieldIndex.fldOfficial, DalneTor.Core.FP.UnknownId);
 				
                 // Each official column of tblMatch adds one OR clause, so an official is exported
                 // if they appear in any role.

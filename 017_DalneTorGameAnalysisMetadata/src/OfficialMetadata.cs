@@ -53,7 +53,7 @@ namespace DalneTor.GameAnalysis.Metadata
 				new FieldInvariantMetadata("fldActiveFlag", true),
 				new FieldInvariantMetadata("fldOfficialNumber", 0),
 
-				new FieldInvariantMetadata("fldCountry", DbVarType.Int32),
+				new FieldInvariantMetadata("fldCountry", 0),
 
 				new FieldInvariantMetadata("fldIsOfficialByLevelMask", 1),
 				new FieldInvariantMetadata("fldIsActiveByLevelMask", 1),
@@ -72,7 +72,7 @@ namespace DalneTor.GameAnalysis.Metadata
 				new FieldInvariantMetadata("fldExternalIds11", string.Empty, 0),
 
 				new FieldInvariantMetadata("fldUpdateDateTimeUtc", FP.UnknownDate),
-				new FieldInvariantMetadata("fldUpdateLicenceNumber", DbVarType.Int32),
+				new FieldInvariantMetadata("fldUpdateLicenceNumber", 0),
 			};
 		}
 
@@ -141,7 +141,7 @@ namespace DalneTor.GameAnalysis.Metadata
                 var sqlBuilder = ExtractGameAnalysis.CreateDefaultSqlBuilder();
 				
                 sqlBuilder
-                    .AppendNameEqualsValue(OfficialFieldIndex.fldOfficial, DbVarType.Int32);
+                    .AppendNameEqualsValue(OfficialFieldIndex.fldOfficial, DalneTor.Core.FP.UnknownId);
 				
                 // One OR subquery per official column of tblMatch, so officials in any role of an
                 // exported match are picked.

@@ -64,7 +64,7 @@ namespace DalneTor.GameAnalysis.Metadata
                 new FieldInvariantMetadata("fldQualifier", 0),
                 new FieldInvariantMetadata("fldValue", 0),
                 new FieldInvariantMetadata("fldDescription", "", 50),
-                new FieldInvariantMetadata("fldActiveFlag", value: true)
+                new FieldInvariantMetadata("fldActiveFlag", defaultValue: true)
             };
         }
 

@@ -27,7 +27,7 @@ namespace DalneTor.GameAnalysis.Metadata
             // Round record.
             return new RecordInvariantMetadata(
                 RoundMetadata.TableName,
-                fieldsMetadata: GetInvariantFieldMetadata(),
+                fields: GetInvariantFieldMetadata(),
                 primaryKey: GetPrimaryKey(),
                 foreignKeys: GetForeignKeys(),
                 indexes: GetIndexes()
@@ -42,34 +42,34 @@ namespace DalneTor.GameAnalysis.Metadata
         private static FieldInvariantMetadata[] GetInvariantFieldMetadata()
         {
             return new FieldInvariantMetadata[] {
-                new FieldInvariantMetadata(Name: "fldSeason", DefaultValue: 0),
-                new FieldInvariantMetadata(Name: "fldSeries", DefaultValue: 0),
-                new FieldInvariantMetadata(Name: "fldPool", DefaultValue: 1),
-                new FieldInvariantMetadata(Name: "fldRound", DefaultValue: 0),
-                new FieldInvariantMetadata(Name: "fldRoundNumber", DefaultValue: 1),
-                new FieldInvariantMetadata(Name: "fldName", DefaultValue: "Unknown", ExportImportSizeLimit: 40),
-                new FieldInvariantMetadata(Name: "fldContemporaryName", DefaultValue: "Unknown", ExportImportSizeLimit: 40),
-                new FieldInvariantMetadata(Name: "fldMatchesPerRound", DefaultValue: 1),
-                new FieldInvariantMetadata(Name: "fldActiveFlag", DefaultValue: true),
-                new FieldInvariantMetadata(Name: "fldSortOrder", DefaultValue: 0),
-                new FieldInvariantMetadata(Name: "fldDefault", DefaultValue: false),
-                new FieldInvariantMetadata(Name: "fldIsFinal", DefaultValue: false),
-                new FieldInvariantMetadata(Name: "fldIsGrandFinal", DefaultValue: false),
-                new FieldInvariantMetadata(Name: "fldIsPlayOff", DefaultValue: false),
-                new FieldInvariantMetadata(Name: "fldIsCurrentRound", DefaultValue: false),
-                new FieldInvariantMetadata(Name: "fldExternalIds0", DefaultValue: "", ExportImportSizeLimit: 0),
-                new FieldInvariantMetadata(Name: "fldExternalIds1", DefaultValue: "", ExportImportSizeLimit: 0),
-                new FieldInvariantMetadata(Name: "fldExternalIds2", DefaultValue: "", ExportImportSizeLimit: 0),
-                new FieldInvariantMetadata(Name: "fldExternalIds3", DefaultValue: "", ExportImportSizeLimit: 0),
-                new FieldInvariantMetadata(Name: "fldExternalIds4", DefaultValue: "", ExportImportSizeLimit: 0),
-                new FieldInvariantMetadata(Name: "fldExternalIds5", DefaultValue: "", ExportImportSizeLimit: 0),
-                new FieldInvariantMetadata(Name: "fldExternalIds6", DefaultValue: "", ExportImportSizeLimit: 0),
-                new FieldInvariantMetadata(Name: "fldExternalIds7", DefaultValue: "", ExportImportSizeLimit: 0),
-                new FieldInvariantMetadata(Name: "fldExternalIds8", DefaultValue: "", ExportImportSizeLimit: 0),
-                new FieldInvariantMetadata(Name: "fldExternalIds9", DefaultValue: "", ExportImportSizeLimit: 0),
-                new FieldInvariantMetadata(Name: "fldExternalIds10", DefaultValue: "", ExportImportSizeLimit: 0),
-                new FieldInvariantMetadata(Name: "fldExternalIds11", DefaultValue: "", ExportImportSizeLimit: 0),
-                new FieldInvariantMetadata(Name: "fldUpdateDateTimeUtc", DefaultValue: DalneTor.Core.FP.UnknownDate),
+                new FieldInvariantMetadata(name: "fldSeason", defaultValue: 0),
+                new FieldInvariantMetadata(name: "fldSeries", defaultValue: 0),
+                new FieldInvariantMetadata(name: "fldPool", defaultValue: 1),
+                new FieldInvariantMetadata(name: "fldRound", defaultValue: 0),
+                new FieldInvariantMetadata(name: "fldRoundNumber", defaultValue: 1),
+                new FieldInvariantMetadata(name: "fldName", defaultValue: "Unknown", length: 40),
+                new FieldInvariantMetadata(name: "fldContemporaryName", defaultValue: "Unknown", length: 40),
+                new FieldInvariantMetadata(name: "fldMatchesPerRound", defaultValue: 1),
+                new FieldInvariantMetadata(name: "fldActiveFlag", defaultValue: true),
+                new FieldInvariantMetadata(name: "fldSortOrder", defaultValue: 0),
+                new FieldInvariantMetadata(name: "fldDefault", defaultValue: false),
+                new FieldInvariantMetadata(name: "fldIsFinal", defaultValue: false),
+                new FieldInvariantMetadata(name: "fldIsGrandFinal", defaultValue: false),
+                new FieldInvariantMetadata(name: "fldIsPlayOff", defaultValue: false),
+                new FieldInvariantMetadata(name: "fldIsCurrentRound", defaultValue: false),
+                new FieldInvariantMetadata(name: "fldExternalIds0", defaultValue: "", length: 0),
+                new FieldInvariantMetadata(name: "fldExternalIds1", defaultValue: "", length: 0),
+                new FieldInvariantMetadata(name: "fldExternalIds2", defaultValue: "", length: 0),
+                new FieldInvariantMetadata(name: "fldExternalIds3", defaultValue: "", length: 0),
+                new FieldInvariantMetadata(name: "fldExternalIds4", defaultValue: "", length: 0),
+                new FieldInvariantMetadata(name: "fldExternalIds5", defaultValue: "", length: 0),
+                new FieldInvariantMetadata(name: "fldExternalIds6", defaultValue: "", length: 0),
+                new FieldInvariantMetadata(name: "fldExternalIds7", defaultValue: "", length: 0),
+                new FieldInvariantMetadata(name: "fldExternalIds8", defaultValue: "", length: 0),
+                new FieldInvariantMetadata(name: "fldExternalIds9", defaultValue: "", length: 0),
+                new FieldInvariantMetadata(name: "fldExternalIds10", defaultValue: "", length: 0),
+                new FieldInvariantMetadata(name: "fldExternalIds11", defaultValue: "", length: 0),
+                new FieldInvariantMetadata(name: "fldUpdateDateTimeUtc", defaultValue: DalneTor.Core.FP.UnknownDate),
                 new FieldInvariantMetadata("fldUpdateLicenceNumber", 28)
             };
         }
@@ -106,8 +106,8 @@ namespace DalneTor.GameAnalysis.Metadata
             return new RecordForeignKey[] {
                 new RecordForeignKey(new RecordForeignKeyField((int)RoundFieldIndex.fldSeason, "fldSeason"), "tblSeason"),
                 new RecordForeignKey(new RecordForeignKeyField((int)RoundFieldIndex.fldSeries, "fldSeries"), "tblSeries"),
-                new RecordForeignKey(foreignFields: _foreignKeys, refTableName: "tblSeasonSeries"),
-                new RecordForeignKey(foreignFields: _foreignKeys1, refTableName: "tblPool")
+                new RecordForeignKey(fields: _foreignKeys, foreignTableName: "tblSeasonSeries"),
+                new RecordForeignKey(fields: _foreignKeys1, foreignTableName: "tblPool")
             };
         }
 

@@ -99,8 +99,8 @@ namespace DalneTor.GameAnalysis.Metadata
 
 		private static RecordPrimaryKey GetPrimaryKey()
 		{
-			// The key is given by field position, not name; it is written as 1 in this array.
-			return new RecordPrimaryKey(new[] { 1 });
+			// The key is the first field, fldSeries.
+			return new RecordPrimaryKey(1);
 		}
 
 		/// <summary>

@@ -153,11 +153,11 @@ namespace DalneTor.GameAnalysis.Metadata
         {
             return new FieldInvariantMetadata[]
             {
-                new FieldInvariantMetadata("fldSeason", FieldType.Int32),
-                new FieldInvariantMetadata("fldSeries", FieldType.Int32),
-                new FieldInvariantMetadata("fldMatch", FieldType.Int32),
-                new FieldInvariantMetadata("fldClub", FieldType.Int32),
-                new FieldInvariantMetadata("fldPlayer", FieldType.Int32),
+                new FieldInvariantMetadata("fldSeason", 0),
+                new FieldInvariantMetadata("fldSeries", 0),
+                new FieldInvariantMetadata("fldMatch", 0),
+                new FieldInvariantMetadata("fldClub", 0),
+                new FieldInvariantMetadata("fldPlayer", 0),
                 new FieldInvariantMetadata("fldValue", String.Empty, 0)
             };
         }

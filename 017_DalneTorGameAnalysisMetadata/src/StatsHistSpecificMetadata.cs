@@ -26,14 +26,14 @@ namespace DalneTor.GameAnalysis.Metadata
             // Field order matters: the primary key count and the field-index casts elsewhere
             // address fields by their position in this array.
             return new[] {
-                new FieldInvariantMetadata("fldSeason", FieldType.Int),
-                new FieldInvariantMetadata("fldSeries", FieldType.Int),
-                new FieldInvariantMetadata("fldMatch", FieldType.Int),
-                new FieldInvariantMetadata("fldClub", FieldType.Int),
-                new FieldInvariantMetadata("fldPlayer", FieldType.Int),
-                new FieldInvariantMetadata("fldPositionKey", FieldType.Int),
-                new FieldInvariantMetadata("fldInterchangesOn", FieldType.SmallInt),
-                new FieldInvariantMetadata("fldInterchangesOff", FieldType.SmallInt) };
+                new FieldInvariantMetadata("fldSeason", 0),
+                new FieldInvariantMetadata("fldSeries", 0),
+                new FieldInvariantMetadata("fldMatch", 0),
+                new FieldInvariantMetadata("fldClub", 0),
+                new FieldInvariantMetadata("fldPlayer", 0),
+                new FieldInvariantMetadata("fldPositionKey", 0),
+                new FieldInvariantMetadata("fldInterchangesOn", (short)0),
+                new FieldInvariantMetadata("fldInterchangesOff", (short)0) };
         }
 
         private static RecordPrimaryKey GetPrimaryKey()

@@ -38,19 +38,12 @@ namespace DalneTor.GameAnalysis.Metadata
         }
 
         /// <summary>
-        /// The key order differs from the field order: match, club, opposition, period, summary
-        /// type, zone. fldFiveMins is not part of the key, so two rows that differ only in it would
-        /// clash.
+        /// The key is the first six fields: match, club, period, summary type, zone and five
+        /// minutes, as SummarySecsOrm.SetKey sets them.
         /// </summary>
         private static RecordPrimaryKey GetPrimaryKey()
         {
-            return new RecordPrimaryKey(
-                (Int32)SummarySecsFieldIndex.fldMatch,
-                (Int32)SummarySecsFieldIndex.fldClub,
-                (Int32)SummarySecsFieldIndex.fldOpposition,
-                (Int32)SummarySecsFieldIndex.fldPeriod,
-                (Int32)SummarySecsFieldIndex.fldSummaryType,
-                (Int32)SummarySecsFieldIndex.fldZone);
+            return new RecordPrimaryKey(6);
         }
 
         private static RecordIndex[] GetIndexes()

@@ -969,9 +969,8 @@ namespace DalneTor.GameAnalysis.Metadata
             {
                 case TrxCricketHowOutId.Caught:
                 case TrxCricketHowOutId.Bowled:
-                case TrxCricketHowOutId.LBW:
-                case TrxCricketHowOutId.StumpOrBail:
-                case TrxCricketHowOutId.Edged:
+                case TrxCricketHowOutId.Lbw:
+                case TrxCricketHowOutId.Stumped:
                 return true;
             }
 
@@ -1006,7 +1005,7 @@ namespace DalneTor.GameAnalysis.Metadata
 
         public bool IsBoundary()
         {
-            return ( this.BoundaryTypeId != TrxCricketBoundaryTypeId.NotABoundary ) ;
+            return ( this.BoundaryTypeId != TrxCricketBoundaryTypeId.None ) ;
         }
 
         //=(BatRunCount="0" or BatRunCount=""),(NBRunCount="0" or NBRunCount="")

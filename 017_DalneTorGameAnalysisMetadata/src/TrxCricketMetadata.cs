@@ -184,7 +184,6 @@ namespace DalneTor.GameAnalysis.Metadata
 			{
 				case TrxCricketHowOutId.Caught:
 				case TrxCricketHowOutId.RunOut:
-				case TrxCricketHowOutId.Mankaded:
 					return 3;
 				default:
 					return 0;

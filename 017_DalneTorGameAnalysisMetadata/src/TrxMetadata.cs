@@ -125,7 +125,7 @@ namespace DalneTor.GameAnalysis.Metadata
 				{
 					Security = new FieldSecurity_SecureMillisecs(
 						(int) TrxFieldIndex.fldMilliSecsMode,
-						(int) RecordMilliSecsModeGameAnalysis.Normal,
+						(int) TrxFieldIndex.fldMatch,
 						(int) TrxFieldIndex.fldId,
 						(int) TrxFieldIndex.fldPeriod)
 				},
@@ -133,7 +133,7 @@ namespace DalneTor.GameAnalysis.Metadata
 				{
 					Security = new FieldSecurity_SecureMillisecs(
 						(int) TrxFieldIndex.fldMilliSecsMode,
-						(int) RecordMilliSecsModeGameAnalysis.Normal,
+						(int) TrxFieldIndex.fldMatch,
 						(int) TrxFieldIndex.fldId,
 						(int) TrxFieldIndex.fldPeriod)
 				},

@@ -37,21 +37,21 @@ namespace DalneTor.GameAnalysis.Metadata
                 new FieldInvariantMetadata("fldNEndName", "Nth End", 20),
                 new FieldInvariantMetadata("fldSEndName", "Sth End", 20),
                 new FieldInvariantMetadata("fldNorthAtLeft", true),
-                new FieldInvariantMetadata("fldTimeZone", (DataColumnFieldDataType)68),
+                new FieldInvariantMetadata("fldTimeZone", 68),
                 new FieldInvariantMetadata("fldIanaTimeZoneName", string.Empty, 50),
                 new FieldInvariantMetadata("fldCity", string.Empty, 20),
                 new FieldInvariantMetadata("fldProvince", string.Empty, 20),
-                new FieldInvariantMetadata("fldCountry", DataColumnFieldDataType.fldtLong),
+                new FieldInvariantMetadata("fldCountry", 0),
                 new FieldInvariantMetadata("fldCapacity", 0),
                 new FieldInvariantMetadata("fldAltitude", 90.0d),
                 new FieldInvariantMetadata("fldLatitude", 90.0d),
                 new FieldInvariantMetadata("fldLongitude", 0d),
-                new FieldInvariantMetadata("fldHemisphere", DataColumnFieldDataType.fldtLong),
+                new FieldInvariantMetadata("fldHemisphere", 0),
                 new FieldInvariantMetadata("fldOrientation", 0d),
-                new FieldInvariantMetadata("fldFieldShape", DataColumnFieldDataType.fldtLong),
+                new FieldInvariantMetadata("fldFieldShape", 0),
                 new FieldInvariantMetadata("fldFieldWidth", 0),
                 new FieldInvariantMetadata("fldFieldLength", 0),
-                new FieldInvariantMetadata("fldCurator", DataColumnFieldDataType.fldtLong),
+                new FieldInvariantMetadata("fldCurator", 0),
                 new FieldInvariantMetadata("fldActiveFlag", true),
                 new FieldInvariantMetadata("fldSortOrder", 0),
                 new FieldInvariantMetadata("fldDefault", false),
@@ -92,7 +92,7 @@ namespace DalneTor.GameAnalysis.Metadata
                 new FieldInvariantMetadata("fldSEndExternalIds10", string.Empty, 0),
                 new FieldInvariantMetadata("fldSEndExternalIds11", string.Empty, 0),
                 new FieldInvariantMetadata("fldUpdateDateTimeUtc", FP.UnknownDate),
-                new FieldInvariantMetadata("fldUpdateLicenceNumber", DataColumnFieldDataType.fldtLong)
+                new FieldInvariantMetadata("fldUpdateLicenceNumber", 0)
             };
         }
 

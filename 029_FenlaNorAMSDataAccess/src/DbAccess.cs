@@ -173,8 +173,9 @@ namespace FenlaNor.AMS.DataAccess
 			// Element [0] is the only transform used for writing; the rest are tried only when
 			// reading.
 			IXmlExportTransform[] tempTransforms = _transformFactory.CreateTransforms(
-				_passwordHash,
-				_passwordHashOld);
+				string.IsNullOrEmpty(_passwordHashOld)
+					? new string[] { _passwordHash }
+					: new string[] { _passwordHash, _passwordHashOld });
 
 			if (tempTransforms == null)
 			{
@@ -473,9 +474,9 @@ namespace FenlaNor.AMS.DataAccess
 						// ReadItem splits each returned row into old data, new data and a per-row
 						// result text.
 						tableWrappers[tableSequence].ReadItem(items[tableSequence][i],
-															  ref newData,
-															  ref oldData,
-															  ref strResult);
+															  out newData,
+															  out oldData,
+															  out strResult);
 						tableRows[i] = new DbRowSyncResults(oldData, newData, strResult);
 					}
 

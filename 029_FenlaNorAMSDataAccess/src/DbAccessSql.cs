@@ -484,7 +484,7 @@ namespace FenlaNor.AMS.DataAccess
 
         public void UpdateItem(int tableIndex, RecordData value, int[] fieldIndexes)
         {
-            _helperFactory.Orm.Update<RecordData>(value, fieldIndexes);
+            _helperFactory.Orm.Update(value, fieldIndexes);
         }
         public void UpdateItem(int tableIndex, object[] keyFieldValues, RecordData newValue, int[] fieldIndexes)
         {

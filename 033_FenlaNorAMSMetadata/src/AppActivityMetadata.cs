@@ -79,7 +79,7 @@ namespace FenlaNor.AMS.Metadata
         private static RecordForeignKey[] GetForeignKeys()
         {
             // Links RoleMembershipId to tblRoleMember.fldId as a single Int32 column.
-            int[] columnTypes = { (int)ColumnTypes.Int32 };
+            int[] columnTypes = { FP.UnknownId };
             return new []
             {
                 new RecordForeignKey(new RecordForeignKeyField((int)AppActivityFieldIndex.fldRoleMembership, "fldId", columnTypes), "tblRoleMember")

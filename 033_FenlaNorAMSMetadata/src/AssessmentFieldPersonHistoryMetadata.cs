@@ -82,8 +82,8 @@ namespace FenlaNor.AMS.Metadata
 			// "fldAssessmentId", while GetFields names position 1 "fldAssessment".
 			return new RecordForeignKey[]
 			{
-				new RecordForeignKey(field: new RecordForeignKeyField(0, name: "fldAssessmentHistoryId"), "tblAssessmentHistory" ),
-				new RecordForeignKey(field: new RecordForeignKeyField(1, name: "fldAssessmentId"), "tblAssessmentHistory" ),
+				new RecordForeignKey(field: new RecordForeignKeyField(0, "fldAssessmentHistoryId"), "tblAssessmentHistory" ),
+				new RecordForeignKey(field: new RecordForeignKeyField(1, "fldAssessmentId"), "tblAssessmentHistory" ),
 				new RecordForeignKey(field: new RecordForeignKeyField(3, "fldPerson", new int[]{28}), "tblPerson" )
 			};
 		}

@@ -139,8 +139,8 @@ namespace FenlaNor.AMS.Metadata
 		/// </summary>
 		public DateTime DateCreatedUTC
 		{
-			get { return _data.GetDateTime((Int32)AssessmentHistoryFieldIndex.DateCreatedUTC); }
-			set { _data.SetDateTime((Int32)AssessmentHistoryFieldIndex.DateCreatedUTC, value); }
+			get { return _data.GetDateTime((Int32)AssessmentHistoryFieldIndex.fldDateCreated); }
+			set { _data.SetDateTime((Int32)AssessmentHistoryFieldIndex.fldDateCreated, value); }
 		}
 
 		public Boolean IsDraft

@@ -46,8 +46,8 @@ namespace FenlaNor.AMS.Metadata
 	
 	    public int BenchmarkSetId
 	    {
-		    get { return _data.GetInt32((int)BenchmarkFieldIndex.fldBMSetId); }
-		    set { _data.SetInt32((int)BenchmarkFieldIndex.fldBMSetId, value); }
+		    get { return _data.GetInt32((int)BenchmarkFieldIndex.fldBenchmarkSet); }
+		    set { _data.SetInt32((int)BenchmarkFieldIndex.fldBenchmarkSet, value); }
 	    }
 	
 	    public int Group
@@ -58,8 +58,8 @@ namespace FenlaNor.AMS.Metadata
 	
 	    public int CutOffCount
 	    {
-		    get { return _data.GetInt32((int)BenchmarkFieldIndex.fldCutOffs); }
-		    set { _data.SetInt32((int)BenchmarkFieldIndex.fldCutOffs, value); }
+		    get { return _data.GetInt32((int)BenchmarkFieldIndex.fldCutOffCount); }
+		    set { _data.SetInt32((int)BenchmarkFieldIndex.fldCutOffCount, value); }
 	    }
 
         /// <summary>
@@ -193,33 +193,33 @@ namespace FenlaNor.AMS.Metadata
 
         public int Gender
         {
-            get { return _data.GetInt32((int)BenchmarkFieldIndex.fldBMGender); }
-            set { _data.SetInt32((int)BenchmarkFieldIndex.fldBMGender, value); }
+            get { return _data.GetInt32((int)BenchmarkFieldIndex.fldGender); }
+            set { _data.SetInt32((int)BenchmarkFieldIndex.fldGender, value); }
         }
         public int MinAge
         {
-            get { return _data.GetInt32((int)BenchmarkFieldIndex.fldBMMinAge); }
-            set { _data.SetInt32((int)BenchmarkFieldIndex.fldBMMinAge, value); }
+            get { return _data.GetInt32((int)BenchmarkFieldIndex.fldMinAge); }
+            set { _data.SetInt32((int)BenchmarkFieldIndex.fldMinAge, value); }
         }
         public int MaxAge
         {
-            get { return _data.GetInt32((int)BenchmarkFieldIndex.fldBMMaxAge); }
-            set { _data.SetInt32((int)BenchmarkFieldIndex.fldBMMaxAge, value); }
+            get { return _data.GetInt32((int)BenchmarkFieldIndex.fldMaxAge); }
+            set { _data.SetInt32((int)BenchmarkFieldIndex.fldMaxAge, value); }
         }
         public int Person
         {
-            get { return _data.GetInt32((int)BenchmarkFieldIndex.fldBMPerson); }
-            set { _data.SetInt32((int)BenchmarkFieldIndex.fldBMPerson, value); }
+            get { return _data.GetInt32((int)BenchmarkFieldIndex.fldPerson); }
+            set { _data.SetInt32((int)BenchmarkFieldIndex.fldPerson, value); }
         }
         public double MinimumReasonableValue
         {
-            get { return _data.GetDouble((int)BenchmarkFieldIndex.fldBMMinReasonableValue); }
-            set { _data.SetDouble((int)BenchmarkFieldIndex.fldBMMinReasonableValue, value); }
+            get { return _data.GetDouble((int)BenchmarkFieldIndex.fldMinimumReasonableValue); }
+            set { _data.SetDouble((int)BenchmarkFieldIndex.fldMinimumReasonableValue, value); }
         }
         public double MaximumReasonableValue
         {
-            get { return _data.GetDouble((int)BenchmarkFieldIndex.fldBMMaxReasonableValue); }
-            set { _data.SetDouble((int)BenchmarkFieldIndex.fldBMMaxReasonableValue, value); }
+            get { return _data.GetDouble((int)BenchmarkFieldIndex.fldMaximumReasonableValue); }
+            set { _data.SetDouble((int)BenchmarkFieldIndex.fldMaximumReasonableValue, value); }
         }
         /// <summary>
         /// Returns the band index in the range 0..CutOffCount. Cut-offs must be ascending, because

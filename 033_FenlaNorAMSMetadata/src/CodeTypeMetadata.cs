@@ -1,4 +1,5 @@
 using System;
+using DalneTor.Core;
 using DalneTor.Metadata;
 
 namespace FenlaNor.AMS.Metadata
@@ -50,12 +51,12 @@ namespace FenlaNor.AMS.Metadata
 		{
 			return new[]
 			{
-				new FieldInvariantMetadata("fldCodeType", FPValueType.Int32), // 0
+				new FieldInvariantMetadata("fldCodeType", FP.UnknownId), // 0
 				new FieldInvariantMetadata("fldDescription", "--New Code Type--", 50), // 1
 				new FieldInvariantMetadata("fldSortOrder", 0), // 2
 				new FieldInvariantMetadata("fldIsSystemOnly", false), // 3
 				new FieldInvariantMetadata("fldUseForCodeTypeDropDown", true), // 4
-				new FieldInvariantMetadata("fldValueType", FPValueType.Int32), // 5
+				new FieldInvariantMetadata("fldValueType", (int)FPValueType.Integer), // 5
 				new FieldInvariantMetadata("fldIsActive", true), // 6
 				new FieldInvariantMetadata("fldHasColors", false), // 7
 			};

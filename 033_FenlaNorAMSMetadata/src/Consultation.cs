@@ -403,7 +403,7 @@ namespace FenlaNor.AMS.Metadata
                     }
             }
 
-            var newConsultationMedicalType = ConsultationMedicalType.NA;
+            var newConsultationMedicalType = ConsultationMedicalType.Unknown;
             foreach (var medicalType in fallbackPriority)
             {
                 // The first match wins, so the array order is the priority order. For example, a

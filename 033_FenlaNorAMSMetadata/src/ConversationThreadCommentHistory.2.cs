@@ -35,7 +35,7 @@ namespace FenlaNor.AMS.Metadata {
 			// Fields, key, foreign keys and indexes are described independently; the field order
 			// returned by GetFields must match ConversationThreadCommentHistoryFieldIndex, since
 			// key and foreign-key entries refer to fields by that enum's integer value.
-			return new RecordInvariantMetadata(TableName, Fields: GetFields(), PrimaryKey: GetPrimaryKey(), ForeignKeys: GetForeignKeys(), Indexes: GetIndexes());
+			return new RecordInvariantMetadata(TableName, GetFields(), GetPrimaryKey(), ForeignKeys: GetForeignKeys(), Indexes: GetIndexes());
 		}
 		
 		/// <summary>
@@ -260,10 +260,10 @@ namespace FenlaNor.AMS.Metadata {
 		/// int comes straight from IOrm.InsertAll.
 		/// </summary>
 		public static int InsertAll(IOrm orm, IList<ConversationThreadCommentHistory> items, IEnumerable<ConversationThreadCommentHistoryFieldIndex> fieldIndexes) {
-			return orm.InsertAll(Utils.ConvertAll(items, GetRecordData), fieldIndexes: Utils.NullableConvertAll(fieldIndexes, CastFieldIndexToInt));
+			return orm.InsertAll(Utils.ConvertAll(items, GetRecordData), Utils.NullableConvertAll(fieldIndexes, CastFieldIndexToInt));
 		}
 		public static Task<int> InsertAllAsync(IOrm orm, IList<ConversationThreadCommentHistory> items, IEnumerable<ConversationThreadCommentHistoryFieldIndex> fieldIndexes) {
-			return orm.InsertAllAsync(Utils.ConvertAll(items, GetRecordData), fieldIndexes: Utils.NullableConvertAll(fieldIndexes, CastFieldIndexToInt));
+			return orm.InsertAllAsync(Utils.ConvertAll(items, GetRecordData), Utils.NullableConvertAll(fieldIndexes, CastFieldIndexToInt));
 		}
 		#endregion
 		#region UpdateAll
@@ -275,10 +275,10 @@ namespace FenlaNor.AMS.Metadata {
 		}
 		
 		public static int UpdateAll(IOrm orm, IList<ConversationThreadCommentHistory> items, IEnumerable<ConversationThreadCommentHistoryFieldIndex> fieldIndexes) {
-			return orm.UpdateAll(Utils.ConvertAll(items, GetRecordData), fieldIndexes: Utils.NullableConvertAll(fieldIndexes, CastFieldIndexToInt));
+			return orm.UpdateAll(Utils.ConvertAll(items, GetRecordData), Utils.NullableConvertAll(fieldIndexes, CastFieldIndexToInt));
 		}
 		public static Task<int> UpdateAllAsync(IOrm orm, IList<ConversationThreadCommentHistory> items, IEnumerable<ConversationThreadCommentHistoryFieldIndex> fieldIndexes) {
-			return orm.UpdateAllAsync(Utils.ConvertAll(items, GetRecordData), fieldIndexes: Utils.NullableConvertAll(fieldIndexes, CastFieldIndexToInt));
+			return orm.UpdateAllAsync(Utils.ConvertAll(items, GetRecordData), Utils.NullableConvertAll(fieldIndexes, CastFieldIndexToInt));
 		}
 		#endregion
 		#region InsertOrUpdateAll
@@ -290,10 +290,10 @@ namespace FenlaNor.AMS.Metadata {
 		}
 		
 		public static int InsertOrUpdateAll(IOrm orm, IList<ConversationThreadCommentHistory> items, IEnumerable<ConversationThreadCommentHistoryFieldIndex> fieldIndexes) {
-			return orm.InsertOrUpdateAll(Utils.ConvertAll(items, GetRecordData), fieldIndexes: Utils.NullableConvertAll(fieldIndexes, CastFieldIndexToInt));
+			return orm.InsertOrUpdateAll(Utils.ConvertAll(items, GetRecordData), Utils.NullableConvertAll(fieldIndexes, CastFieldIndexToInt));
 		}
 		public static Task<int> InsertOrUpdateAllAsync(IOrm orm, IList<ConversationThreadCommentHistory> items, IEnumerable<ConversationThreadCommentHistoryFieldIndex> fieldIndexes) {
-			return orm.InsertOrUpdateAllAsync(Utils.ConvertAll(items, GetRecordData), fieldIndexes: Utils.NullableConvertAll(fieldIndexes, CastFieldIndexToInt));
+			return orm.InsertOrUpdateAllAsync(Utils.ConvertAll(items, GetRecordData), Utils.NullableConvertAll(fieldIndexes, CastFieldIndexToInt));
 		}
 		#endregion
 		#region DeleteAll

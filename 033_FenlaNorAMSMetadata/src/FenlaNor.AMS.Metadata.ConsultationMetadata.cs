@@ -4,6 +4,7 @@ namespace FenlaNor.AMS.Metadata
     using System.Collections.Generic;
     using DalneTor;
     using DalneTor.Core;
+    using FenlaNor.AMS.Core;
     using DalneTor.Metadata;
 
     #region 'MetadataInterface.Classes.tt'
@@ -263,7 +264,7 @@ namespace FenlaNor.AMS.Metadata
                         "fldPersonOrGroupId"),
                     "tblPersonFolder",
                     string.Empty,
-                    "fldFolderType=" + (int)FolderType.SportingGroup,
+                    "fldFolderType=" + (int)FPFolderType.Group,
                     true),
             };
         }

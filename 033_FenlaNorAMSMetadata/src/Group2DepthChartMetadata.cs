@@ -39,7 +39,7 @@ namespace FenlaNor.AMS.Metadata
 			return new[]
 			{
 				new FieldInvariantMetadata("fldGroup", FP.UnknownId),
-				new FieldInvariantMetadata("fldDepthChart", (FieldFlags)28)
+				new FieldInvariantMetadata("fldDepthChart", FP.UnknownId)
 			};
 		}
 

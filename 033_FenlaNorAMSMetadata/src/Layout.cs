@@ -691,21 +691,21 @@ namespace FenlaNor.AMS.Metadata
                     return ConsultationMedicalType.Physio;
 				case Metadata.LayoutType.PsychConsultationInitial:
 				case Metadata.LayoutType.PsychConsultationFollowup:
-					return ConsultationMedicalType.Psych;
+					return ConsultationMedicalType.Psychologist;
 				case Metadata.LayoutType.MassageTherapyConsultationInitial:
 				case Metadata.LayoutType.MassageTherapyConsultationFollowup:
 					return ConsultationMedicalType.MassageTherapy;
 				case Metadata.LayoutType.NutritionInitial:
 				case Metadata.LayoutType.NutritionFollowup:
-					return ConsultationMedicalType.Nutrition;
+					return ConsultationMedicalType.Nutritionist;
 				case Metadata.LayoutType.PhysioInterventionInitial:
 				case Metadata.LayoutType.PhysioInterventionFollowup:
 					return ConsultationMedicalType.PhysioIntervention;
 				case Metadata.LayoutType.SAndCConsultationInitial:
 				case Metadata.LayoutType.SAndCConsultationFollowup:
-					return ConsultationMedicalType.StrengthAndConditioning;
+					return ConsultationMedicalType.SAndC;
 				default:
-					return ConsultationMedicalType.None;
+					return ConsultationMedicalType.Unknown;
 			}
 		}
 
@@ -729,7 +729,7 @@ namespace FenlaNor.AMS.Metadata
 					result.Add( Metadata.LayoutType.PhysioConsultationFollowup );
 					result.Add( Metadata.LayoutType.PhysioConsultationInitial );
 					break;
-				case ConsultationMedicalType.Psych:
+				case ConsultationMedicalType.Psychologist:
 					result.Add( Metadata.LayoutType.PsychConsultationFollowup );
 					result.Add( Metadata.LayoutType.PsychConsultationInitial );
 					break;
@@ -737,7 +737,7 @@ namespace FenlaNor.AMS.Metadata
 					result.Add( Metadata.LayoutType.MassageTherapyConsultationFollowup );
 					result.Add( Metadata.LayoutType.MassageTherapyConsultationInitial );
 					break;
-				case ConsultationMedicalType.Nutrition:
+				case ConsultationMedicalType.Nutritionist:
 					result.Add( Metadata.LayoutType.NutritionFollowup );
 					result.Add( Metadata.LayoutType.NutritionInitial );
 					break;
@@ -745,11 +745,11 @@ namespace FenlaNor.AMS.Metadata
 					result.Add( Metadata.LayoutType.PhysioInterventionFollowup );
 					result.Add( Metadata.LayoutType.PhysioInterventionInitial );
 					break;
-				case ConsultationMedicalType.StrengthAndConditioning:
+				case ConsultationMedicalType.SAndC:
 					result.Add( Metadata.LayoutType.SAndCConsultationFollowup );
 					result.Add( Metadata.LayoutType.SAndCConsultationInitial );
 					break;
-				case ConsultationMedicalType.InjuryUpdate:
+				case ConsultationMedicalType.StatusUpdate:
 					result.Add( Metadata.LayoutType.InjuryStatusUpdate );
 					break;
 			}

@@ -139,7 +139,7 @@ namespace FenlaNor.AMS.Metadata
             	new RecordForeignKey(new RecordForeignKeyField(14, "fldCodeType", foreignKeyFieldSubset), "tblCodeType", "fldEntityType=" + (int)EntityType.CodeType, "", true),
             	new RecordForeignKey(new RecordForeignKeyField(14, "fldInjuryCode", foreignKeyFieldSubset), "tblInjuryCode", "fldEntityType=" + (int)EntityType.InjuryCode, "", true),
             	new RecordForeignKey(new RecordForeignKeyField(14, "fldRegion", foreignKeyFieldSubset), "tblRegion", "fldEntityType=" + (int)EntityType.Region, "", true),
-            	new RecordForeignKey(new RecordForeignKeyField(14, "fldTournament", foreignKeyFieldSubset), "tblTournament", "fldEntityType=" + (int)EntityType.Appearance, "", true),
+            	new RecordForeignKey(new RecordForeignKeyField(14, "fldTournament", foreignKeyFieldSubset), "tblTournament", "fldEntityType=" + (int)EntityType.Tournament, "", true),
             	new RecordForeignKey(new RecordForeignKeyField(48, "fldBenchmarkSet", foreignKeyFieldSubset), "tblBenchmarkSet"),
             };
         }

@@ -156,15 +156,15 @@ namespace FenlaNor.AMS.Metadata
 		private static RecordForeignKey[] GetForeignKeys()
 		{
 			// One list instance of the integer type is shared by every conditional link below.
-			var intType = new List<int>() { (int)FieldType.Integer };
+			var intType = new List<int>() { FP.UnknownId };
 			// EntityId is linked to four different tables. Each link carries a condition on
 			// fldEntityType, so the table a given row points at depends on its entity type.
 			return new RecordForeignKey[] {
 				new RecordForeignKey(new RecordForeignKeyField((int)LayoutFieldFieldIndex.fldLayoutId, @"fldLayout"), @"tblLayout"),
-				new RecordForeignKey(new RecordForeignKeyField((int)LayoutFieldFieldIndex.fldEntityId, @"fldCodeType", intType), @"tblCodeType", @"fldEntityType=" + (int)EntityType.PhysicalSimpleCodeSet, "", true),
-				new RecordForeignKey(new RecordForeignKeyField((int)LayoutFieldFieldIndex.fldEntityId, @"fldInjuryCode", intType), @"tblInjuryCode", @"fldEntityType=" + (int)EntityType.PhysicalInjuryCode, "", true),
-				new RecordForeignKey(new RecordForeignKeyField((int)LayoutFieldFieldIndex.fldEntityId, @"fldRegion", intType), @"tblRegion", @"fldEntityType=" + (int)EntityType.PhysicalRegion, "", true),
-				new RecordForeignKey(new RecordForeignKeyField((int)LayoutFieldFieldIndex.fldEntityId, @"fldTournament", intType), @"tblTournament", @"fldEntityType=" + (int)EntityType.PhysicalTournament, "", true),
+				new RecordForeignKey(new RecordForeignKeyField((int)LayoutFieldFieldIndex.fldEntityId, @"fldCodeType", intType), @"tblCodeType", @"fldEntityType=" + (int)EntityType.CodeType, "", true),
+				new RecordForeignKey(new RecordForeignKeyField((int)LayoutFieldFieldIndex.fldEntityId, @"fldInjuryCode", intType), @"tblInjuryCode", @"fldEntityType=" + (int)EntityType.InjuryCode, "", true),
+				new RecordForeignKey(new RecordForeignKeyField((int)LayoutFieldFieldIndex.fldEntityId, @"fldRegion", intType), @"tblRegion", @"fldEntityType=" + (int)EntityType.Region, "", true),
+				new RecordForeignKey(new RecordForeignKeyField((int)LayoutFieldFieldIndex.fldEntityId, @"fldTournament", intType), @"tblTournament", @"fldEntityType=" + (int)EntityType.Tournament, "", true),
 				new RecordForeignKey(new RecordForeignKeyField((int)LayoutFieldFieldIndex.fldBenchmarkSet, @"fldBenchmarkSet", intType), @"tblBenchmarkSet"),
 			};
 		}

@@ -74,8 +74,8 @@ namespace FenlaNor.AMS.Metadata
 
         public System.DateTime DateCreatedUtc
         {
-            get { return _data.GetDateTime((int)LayoutFieldRolePermissionFieldIndex.DateCreatedUtc); }
-            set { _data.SetDateTime((int)LayoutFieldRolePermissionFieldIndex.DateCreatedUtc, value); }
+            get { return _data.GetDateTime((int)LayoutFieldRolePermissionFieldIndex.fldDateCreated); }
+            set { _data.SetDateTime((int)LayoutFieldRolePermissionFieldIndex.fldDateCreated, value); }
         }
 
         public int CreatorId
@@ -86,8 +86,8 @@ namespace FenlaNor.AMS.Metadata
 
         public System.DateTime DateModifiedUtc
         {
-            get { return _data.GetDateTime((int)LayoutFieldRolePermissionFieldIndex.DateModifiedUtc); }
-            set { _data.SetDateTime((int)LayoutFieldRolePermissionFieldIndex.DateModifiedUtc, value); }
+            get { return _data.GetDateTime((int)LayoutFieldRolePermissionFieldIndex.fldDateModified); }
+            set { _data.SetDateTime((int)LayoutFieldRolePermissionFieldIndex.fldDateModified, value); }
         }
 
         public int ModifierId

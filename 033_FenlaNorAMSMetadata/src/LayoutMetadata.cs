@@ -156,10 +156,10 @@ namespace FenlaNor.AMS.Metadata
             return new RecordForeignKey[]
             {
                 new RecordForeignKey(new RecordForeignKeyField((int)LayoutFieldIndex.fldRegion, "fldRegion"), "tblRegion"),
-                new RecordForeignKey(new RecordForeignKeyField((int)LayoutFieldIndex.AssessmentAreaId, "fldArea", unsignedOrMinusOneConstraint), "tblAssessmentArea"),
+                new RecordForeignKey(new RecordForeignKeyField((int)LayoutFieldIndex.fldArea, "fldArea", unsignedOrMinusOneConstraint), "tblAssessmentArea"),
                 new RecordForeignKey(new RecordForeignKeyField((int)LayoutFieldIndex.fldNotificationReportId, "fldReportLayout", unsignedConstraint), "tblReportLayout"),
-                new RecordForeignKey(new RecordForeignKeyField((int)LayoutFieldIndex.CreatorPersonId, "fldPerson", unsignedConstraint), "tblPerson"),
-                new RecordForeignKey(new RecordForeignKeyField((int)LayoutFieldIndex.ModifierPersonId, "fldPerson", unsignedConstraint), "tblPerson")
+                new RecordForeignKey(new RecordForeignKeyField((int)LayoutFieldIndex.fldCreator, "fldPerson", unsignedConstraint), "tblPerson"),
+                new RecordForeignKey(new RecordForeignKeyField((int)LayoutFieldIndex.fldModifier, "fldPerson", unsignedConstraint), "tblPerson")
             };
         }
 

@@ -98,8 +98,8 @@ namespace FenlaNor.AMS.Metadata
 
         public int OnsetActivityId
         {
-            get { return _data.GetInt32((int)MedicalEventFieldIndex.fldOnsetActivity); }
-            set { _data.SetInt32((int)MedicalEventFieldIndex.fldOnsetActivity, value); }
+            get { return _data.GetInt32((int)MedicalEventFieldIndex.fldActivity); }
+            set { _data.SetInt32((int)MedicalEventFieldIndex.fldActivity, value); }
         }
 
         public int ImmediateOutcomeId
@@ -281,8 +281,8 @@ namespace FenlaNor.AMS.Metadata
 
         public int OnsetLocationId
         {
-            get { return _data.GetInt32((int)MedicalEventFieldIndex.fldOnsetLocation); }
-            set { _data.SetInt32((int)MedicalEventFieldIndex.fldOnsetLocation, value); }
+            get { return _data.GetInt32((int)MedicalEventFieldIndex.fldInjuryLocationId); }
+            set { _data.SetInt32((int)MedicalEventFieldIndex.fldInjuryLocationId, value); }
         }
 
         public int InjuryMechanismId

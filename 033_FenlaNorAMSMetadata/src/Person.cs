@@ -1091,11 +1091,11 @@ namespace FenlaNor.AMS.Metadata
 		{
 			get
 			{
-				return this._data.GetDateTime((int)PersonFieldIndex.fldPasswordResetIssueDate);
+				return this._data.GetDateTime((int)PersonFieldIndex.fldPasswordResetIssueDateUtc);
 			}
 			set
 			{
-				this._data.SetDateTime((int)PersonFieldIndex.fldPasswordResetIssueDate, value);
+				this._data.SetDateTime((int)PersonFieldIndex.fldPasswordResetIssueDateUtc, value);
 			}
 		}
 
@@ -1322,12 +1322,12 @@ namespace FenlaNor.AMS.Metadata
 
 		/// <summary>
 		/// Chooses the code list behind a field. Any field without an assignment below keeps
-		/// SportSkillLevels, including every field in the final empty case group. Callers should
+		/// Unknown, including every field in the final empty case group. Callers should
 		/// use IsListItemField to decide whether the code type matters.
 		/// </summary>
 		public static FPCodeTypeId GetCodeTypeId(PersonFieldIndex field, Sport sport)
 		{
-			var result = FPCodeTypeId.SportSkillLevels;
+			var result = FPCodeTypeId.Unknown;
 
 			switch (field)
 			{
@@ -1390,7 +1390,7 @@ namespace FenlaNor.AMS.Metadata
 					result = sport.GetSkillCodeTypeByIndex(index);
 					break;
 				case PersonFieldIndex.fldGender:
-					result = FPCodeTypeId.PersonGender;
+					result = FPCodeTypeId.Gender;
 					break;
 				case PersonFieldIndex.fldResidentialState:
 				case PersonFieldIndex.fldPostalState:
@@ -1407,7 +1407,7 @@ namespace FenlaNor.AMS.Metadata
 					result = FPCodeTypeId.EthnicOrigin;
 					break;
 				case PersonFieldIndex.fldEmergencyRelationship:
-					result = FPCodeTypeId.Relationship;
+					result = FPCodeTypeId.EmergencyRelationship;
 					break;
 				case PersonFieldIndex.fldTitleCode:
 					result = FPCodeTypeId.Title;

@@ -68,18 +68,18 @@ namespace FenlaNor.AMS.Metadata
 
             // Field 2 carries one of four foreign keys, picked by fldFolderType: a person for
             // Individual or Surveyor, or else a consultation, group or region. Each has a
-            // condition built from the PersonFolderTypes values, so renumbering that enum changes
+            // condition built from the FPFolderType values, so renumbering that enum changes
             // the SQL text.
             return new DalneTor.Metadata.RecordForeignKey[]
             {
                 new DalneTor.Metadata.RecordForeignKey(new RecordForeignKeyField(2, "fldPerson"), "tblPerson", 
-                    "fldFolderType IN (" + (int)PersonFolderTypes.Individual + "," + (int)PersonFolderTypes.Surveyor + ")", "", true),
+                    "fldFolderType IN (" + (int)FPFolderType.PersonPrivate + "," + (int)FPFolderType.PersonPublic + ")", "", true),
                 new DalneTor.Metadata.RecordForeignKey(new RecordForeignKeyField(2, "fldConsultation"), "tblConsultation", 
-                    "fldFolderType=" + (int)PersonFolderTypes.Consultation + "", "", true),
+                    "fldFolderType=" + (int)FPFolderType.Consultation + "", "", true),
                 new DalneTor.Metadata.RecordForeignKey(new RecordForeignKeyField(2, "fldGroup"), "tblGroup", 
-                    "fldFolderType=" + (int)PersonFolderTypes.Group + "", "", true),
+                    "fldFolderType=" + (int)FPFolderType.Group + "", "", true),
                 new DalneTor.Metadata.RecordForeignKey(new RecordForeignKeyField(2, "fldRegion"), "tblRegion", 
-                    "fldFolderType=" + (int)PersonFolderTypes.Region + "", "", true),
+                    "fldFolderType=" + (int)FPFolderType.Region + "", "", true),
                 new DalneTor.Metadata.RecordForeignKey(new RecordForeignKeyField(4, "fldPersonFolder", fieldsCanBeNull), TableName),
                 new DalneTor.Metadata.RecordForeignKey(new RecordForeignKeyField(5, "fldPerson", fieldsCanBeNull), "tblPerson"),
                 new DalneTor.Metadata.RecordForeignKey(new RecordForeignKeyField(6, "fldPerson", fieldsCanBeNull), "tblPerson"),

@@ -92,11 +92,11 @@ namespace FenlaNor.AMS.Metadata
         {
             get
             {
-                return _data.GetDateTime((int)PersonHistoryFieldIndex.DateLastUpdated);
+                return _data.GetDateTime((int)PersonHistoryFieldIndex.fldDateLastUpdatedUTC);
             }
             set
             {
-                _data.SetDateTime((int)PersonHistoryFieldIndex.DateLastUpdated, value);
+                _data.SetDateTime((int)PersonHistoryFieldIndex.fldDateLastUpdatedUTC, value);
             }
         }
 

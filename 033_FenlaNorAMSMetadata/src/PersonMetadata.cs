@@ -279,15 +279,15 @@ namespace FenlaNor.AMS.Metadata
                 new RecordForeignKey(
                     new RecordForeignKeyField((int)PersonFieldIndex.fldLastUpdator, nameof(PersonFieldIndex.fldPerson), ignoreUnknown),
                     TableName),
-                CreateCodeForeignKey(PersonFieldIndex.fldTitleCode, FPCodeTypeId.PersonTitle, ignoreUnknown),
+                CreateCodeForeignKey(PersonFieldIndex.fldTitleCode, FPCodeTypeId.Title, ignoreUnknown),
                 CreateCodeForeignKey(PersonFieldIndex.fldGender, FPCodeTypeId.Gender, ignoreUnknown),
                 CreateCodeForeignKey(PersonFieldIndex.fldMaritalStatus, FPCodeTypeId.MaritalStatus, ignoreUnknown),
-                CreateCodeForeignKey(PersonFieldIndex.fldEthnicOrigin, FPCodeTypeId.PersonEthnicOrigin, ignoreUnknown),
-                CreateCodeForeignKey(PersonFieldIndex.fldResidentialState, FPCodeTypeId.FunctionAndValue, ignoreUnknown),
+                CreateCodeForeignKey(PersonFieldIndex.fldEthnicOrigin, FPCodeTypeId.EthnicOrigin, ignoreUnknown),
+                CreateCodeForeignKey(PersonFieldIndex.fldResidentialState, FPCodeTypeId.State, ignoreUnknown),
                 CreateCodeForeignKey(PersonFieldIndex.fldResidentialCountry, FPCodeTypeId.Country, ignoreUnknown),
-                CreateCodeForeignKey(PersonFieldIndex.fldPostalState, FPCodeTypeId.FunctionAndValue, ignoreUnknown),
+                CreateCodeForeignKey(PersonFieldIndex.fldPostalState, FPCodeTypeId.State, ignoreUnknown),
                 CreateCodeForeignKey(PersonFieldIndex.fldPostalCountry, FPCodeTypeId.Country, ignoreUnknown),
-                CreateCodeForeignKey(PersonFieldIndex.fldEmergencyRelationship, FPCodeTypeId.EmergencyContactRelationship, ignoreUnknown),
+                CreateCodeForeignKey(PersonFieldIndex.fldEmergencyRelationship, FPCodeTypeId.EmergencyRelationship, ignoreUnknown),
                 new RecordForeignKey(new RecordForeignKeyField(0, nameof(PersonFieldIndex.fldPerson)), "tblRoleMember")
             };
         }

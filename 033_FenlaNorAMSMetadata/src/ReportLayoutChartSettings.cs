@@ -206,8 +206,8 @@ namespace FenlaNor.AMS.Metadata
 		/// </summary>
 		public DateTime DateCreatedUtc
 		{
-			get { return _data.GetDateTime((int)ReportLayoutChartSettingsFieldIndex.DateCreatedUtc); }
-			set { _data.SetDateTime((int)ReportLayoutChartSettingsFieldIndex.DateCreatedUtc, value); }
+			get { return _data.GetDateTime((int)ReportLayoutChartSettingsFieldIndex.fldDateCreated); }
+			set { _data.SetDateTime((int)ReportLayoutChartSettingsFieldIndex.fldDateCreated, value); }
 		}
 
 		public int Creator
@@ -221,8 +221,8 @@ namespace FenlaNor.AMS.Metadata
 		/// </summary>
 		public DateTime DateModifiedUtc
 		{
-			get { return _data.GetDateTime((int)ReportLayoutChartSettingsFieldIndex.DateModifiedUtc); }
-			set { _data.SetDateTime((int)ReportLayoutChartSettingsFieldIndex.DateModifiedUtc, value); }
+			get { return _data.GetDateTime((int)ReportLayoutChartSettingsFieldIndex.fldDateModified); }
+			set { _data.SetDateTime((int)ReportLayoutChartSettingsFieldIndex.fldDateModified, value); }
 		}
 
 		public int ModifierId

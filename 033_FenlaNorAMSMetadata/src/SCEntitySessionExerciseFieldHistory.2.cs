@@ -62,7 +62,7 @@ namespace FenlaNor.AMS.Metadata
 			{
 				// Foreign key: PersonSessionId -> tblSCPersonSession
 				new RecordForeignKey(
-					new RecordForeignKeyField((int)SCEntitySessionExerciseFieldHistoryFieldIndex.PersonSessionId, "fldPersonSessionId"),
+					new RecordForeignKeyField((int)SCEntitySessionExerciseFieldHistoryFieldIndex.fldEntitySessionId, "fldPersonSessionId"),
 					"tblSCPersonSession"
 				),
 

@@ -50,7 +50,7 @@ namespace FenlaNor.AMS.Metadata
 		{
 			return new RecordIndex[]
 			{
-				new RecordIndex(new int[] { (int)SCEntitySessionExerciseFieldFieldIndex.PersonSessionId }, new int[] { (int)SCEntitySessionExerciseFieldFieldIndex.fldIntegerValue, (int)SCEntitySessionExerciseFieldFieldIndex.fldFloatValue, (int)SCEntitySessionExerciseFieldFieldIndex.fldStringValue }),
+				new RecordIndex(new int[] { (int)SCEntitySessionExerciseFieldFieldIndex.fldEntitySessionId }, new int[] { (int)SCEntitySessionExerciseFieldFieldIndex.fldIntegerValue, (int)SCEntitySessionExerciseFieldFieldIndex.fldFloatValue, (int)SCEntitySessionExerciseFieldFieldIndex.fldStringValue }),
 			};
 		}
 
@@ -60,7 +60,7 @@ namespace FenlaNor.AMS.Metadata
 			{
 				// Foreign key: PersonSessionId -> tblSCPersonSession
 				new RecordForeignKey(
-					new RecordForeignKeyField((int)SCEntitySessionExerciseFieldFieldIndex.PersonSessionId, "fldPersonSessionId"),
+					new RecordForeignKeyField((int)SCEntitySessionExerciseFieldFieldIndex.fldEntitySessionId, "fldPersonSessionId"),
 					"tblSCPersonSession"
 				),
 

@@ -32,7 +32,7 @@ namespace FenlaNor.AMS.Metadata
             {
                 new FieldInvariantMetadata("fldPersonSessionId", FP.UnknownId),
                 new FieldInvariantMetadata("fldId", FP.UnknownId),
-                new FieldInvariantMetadata("fldStringValue", "", FieldType.WString),
+                new FieldInvariantMetadata("fldStringValue", "", 0),
                 new FieldInvariantMetadata("fldIntegerValue", 0),
                 new FieldInvariantMetadata("fldFloatValue", 0f),
             };

@@ -46,12 +46,7 @@ namespace FenlaNor.AMS.Metadata
 		{
             // The composite key of calendar and person means each person can be linked to a given
             // calendar at most once.
-            return new RecordPrimaryKey(
-				new int[] {
-					0,
-					1,
-					 }
-								);
+            return new RecordPrimaryKey(2);
 		}
 
 		private static RecordIndex[] GetIndexes()
@@ -68,7 +63,7 @@ namespace FenlaNor.AMS.Metadata
 					"tblSCGroupCalendar"
 					),
 				new RecordForeignKey(
-					new RecordForeignKeyField(1, "fldPerson", new RecordPropertyType[] { RecordPropertyType.Int32 }),
+					new RecordForeignKeyField(1, "fldPerson", new int[] { FP.UnknownId }),
 					"tblPerson"
 					),
 				}

@@ -45,8 +45,8 @@ namespace FenlaNor.AMS.Metadata
 
 		public int SCGroupCalendarId
 		{
-			get => _data.GetInt32((int)SCGroupCalendar2RoleMemberFieldIndex.SCGroupCalendarId);
-			set => _data.SetInt32((int)SCGroupCalendar2RoleMemberFieldIndex.SCGroupCalendarId, value);
+			get => _data.GetInt32((int)SCGroupCalendar2RoleMemberFieldIndex.fldGroupCalendar);
+			set => _data.SetInt32((int)SCGroupCalendar2RoleMemberFieldIndex.fldGroupCalendar, value);
 		}
 
 		public int RoleMembershipId
@@ -126,7 +126,7 @@ namespace FenlaNor.AMS.Metadata
 		{
 			return new RecordForeignKey[]
 			{
-				new RecordForeignKey(new RecordForeignKeyField((int)SCGroupCalendar2RoleMemberFieldIndex.SCGroupCalendarId, @"fldGroupCalendar"),
+				new RecordForeignKey(new RecordForeignKeyField((int)SCGroupCalendar2RoleMemberFieldIndex.fldGroupCalendar, @"fldGroupCalendar"),
 					@"tblSCGroupCalendar"),
 			};
 		}

@@ -150,7 +150,7 @@ namespace FenlaNor.AMS.Metadata
             return orm.Select(
                 data: item.RecordData, mustBeFound: mustBeFound,
                 "SCPersonWeek",
-                fieldIndexes: fieldIndexes.NullableConvertAll(CastFieldIndexToInt));
+                fieldIndexes.NullableConvertAll(CastFieldIndexToInt));
         }
 
         /// <summary>
@@ -168,7 +168,7 @@ namespace FenlaNor.AMS.Metadata
             return orm.SelectAsync(
                 data: item.RecordData, mustBeFound: mustBeFound,
                 "SCPersonWeek",
-                fieldIndexes: fieldIndexes.NullableConvertAll(CastFieldIndexToInt));
+                fieldIndexes.NullableConvertAll(CastFieldIndexToInt));
         }
 
         // AddNew
@@ -508,7 +508,7 @@ namespace FenlaNor.AMS.Metadata
             // as an SCPersonWeek. No existing item is reused.
             return orm.ReadAll(
                 SCPersonWeekMetadata.Invariant,
-                fieldIndexes: fieldIndexes.NullableConvertAll(CastFieldIndexToInt),
+                fieldIndexes.NullableConvertAll(CastFieldIndexToInt),
                 sqlCondition: sqlCondition,
                 orderByFieldIndexes: orderByFieldIndexes.NullableConvertAll(CastFieldIndexToInt),
                 topLimitCount: topLimitCount,
@@ -534,7 +534,7 @@ namespace FenlaNor.AMS.Metadata
             // task.
             return (await orm.ReadAllAsync(
                 SCPersonWeekMetadata.Invariant,
-                fieldIndexes: fieldIndexes.NullableConvertAll(CastFieldIndexToInt),
+                fieldIndexes.NullableConvertAll(CastFieldIndexToInt),
                 sqlCondition: sqlCondition,
                 orderByFieldIndexes: orderByFieldIndexes.NullableConvertAll(CastFieldIndexToInt),
                 topLimitCount: topLimitCount,
@@ -585,7 +585,7 @@ namespace FenlaNor.AMS.Metadata
             // caller's objects.
             return orm.InsertAll(
                 items.ConvertAll(GetRecordData),
-                fieldIndexes: fieldIndexes.NullableConvertAll(CastFieldIndexToInt));
+                fieldIndexes.NullableConvertAll(CastFieldIndexToInt));
         }
 
         /// <summary>
@@ -604,7 +604,7 @@ namespace FenlaNor.AMS.Metadata
             // caller's objects.
             return orm.InsertAllAsync(
                 items.ConvertAll(GetRecordData),
-                fieldIndexes: fieldIndexes.NullableConvertAll(CastFieldIndexToInt));
+                fieldIndexes.NullableConvertAll(CastFieldIndexToInt));
         }
 
         // Multiple update
@@ -650,7 +650,7 @@ namespace FenlaNor.AMS.Metadata
             // Each row is matched by the key held in its item.
             return orm.UpdateAll(
                 items.ConvertAll(GetRecordData),
-                fieldIndexes: fieldIndexes.NullableConvertAll(CastFieldIndexToInt));
+                fieldIndexes.NullableConvertAll(CastFieldIndexToInt));
         }
 
         /// <summary>
@@ -668,7 +668,7 @@ namespace FenlaNor.AMS.Metadata
             // Each row is matched by the key held in its item.
             return orm.UpdateAllAsync(
                 items.ConvertAll(GetRecordData),
-                fieldIndexes: fieldIndexes.NullableConvertAll(CastFieldIndexToInt));
+                fieldIndexes.NullableConvertAll(CastFieldIndexToInt));
         }
 
         // Multiple InsertOrUpdate
@@ -718,7 +718,7 @@ namespace FenlaNor.AMS.Metadata
             // per item.
             return orm.InsertOrUpdateAll(
                 items.ConvertAll(GetRecordData),
-                fieldIndexes: fieldIndexes.NullableConvertAll(CastFieldIndexToInt));
+                fieldIndexes.NullableConvertAll(CastFieldIndexToInt));
         }
 
         /// <summary>
@@ -738,7 +738,7 @@ namespace FenlaNor.AMS.Metadata
             // per item.
             return orm.InsertOrUpdateAllAsync(
                 items.ConvertAll(GetRecordData),
-                fieldIndexes: fieldIndexes.NullableConvertAll(CastFieldIndexToInt));
+                fieldIndexes.NullableConvertAll(CastFieldIndexToInt));
         }
 
         // Multiple delete

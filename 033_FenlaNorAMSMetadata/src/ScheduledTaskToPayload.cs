@@ -68,8 +68,8 @@ namespace FenlaNor.AMS.Metadata
 
         public Int32 Creator
         {
-            get { return _data.GetInt32((int)ScheduledTaskToPayloadFieldIndex.fldCreatorUserId); }
-            set { _data.SetInt32((int)ScheduledTaskToPayloadFieldIndex.fldCreatorUserId, value); }
+            get { return _data.GetInt32((int)ScheduledTaskToPayloadFieldIndex.fldCreator); }
+            set { _data.SetInt32((int)ScheduledTaskToPayloadFieldIndex.fldCreator, value); }
         }
 
         public Int32 ModifiedBy
@@ -86,8 +86,8 @@ namespace FenlaNor.AMS.Metadata
 
         public DateTime DateModifedUtc
         {
-            get { return _data.GetDateTime((int)ScheduledTaskToPayloadFieldIndex.fldDateModifedUtc); }
-            set { _data.SetDateTime((int)ScheduledTaskToPayloadFieldIndex.fldDateModifedUtc, value); }
+            get { return _data.GetDateTime((int)ScheduledTaskToPayloadFieldIndex.fldDateModifiedUtc); }
+            set { _data.SetDateTime((int)ScheduledTaskToPayloadFieldIndex.fldDateModifiedUtc, value); }
         }
 
         /// <summary>

@@ -41,14 +41,14 @@ namespace FenlaNor.AMS.Metadata
 				new FieldInvariantMetadata("fldReport", 0),
 				new FieldInvariantMetadata("fldReportGroups", "", 0),
 				new FieldInvariantMetadata("fldReportPersons", "", 0),
-				new FieldInvariantMetadata("fldExportType", (int)ExportType.ExportComadWord),
+				new FieldInvariantMetadata("fldExportType", (int)ReportExportFormat.Word),
 				new FieldInvariantMetadata("fldIgnoreIfEmpty", false),
-				new FieldInvariantMetadata("fldExportSourceType", (int)ExportSourceType.EnteredRecords),
-				new FieldInvariantMetadata("fldSelectionStartDateOffsetFromRunDateUtcUnit", (int)DateInterval.Day),
+				new FieldInvariantMetadata("fldExportSourceType", (int)ReportExportTarget.ToGrid),
+				new FieldInvariantMetadata("fldSelectionStartDateOffsetFromRunDateUtcUnit", (int)ScheduledTaskDateOffsetUnit.Days),
 				new FieldInvariantMetadata("fldSelectionStartDateUnitsOffsetFromRunDateUtc", -8),
 				new FieldInvariantMetadata("fldSelectionStartDateTimeOfDay", new DateTime(2000, 1, 1, 0, 0, 0)),
 				new FieldInvariantMetadata("fldSelectionStartDateTimeOfDayIsInclusive", true),
-				new FieldInvariantMetadata("fldSelectionEndDateOffsetFromRunDateUtcUnit", (int)DateInterval.Day),
+				new FieldInvariantMetadata("fldSelectionEndDateOffsetFromRunDateUtcUnit", (int)ScheduledTaskDateOffsetUnit.Days),
 				new FieldInvariantMetadata("fldSelectionEndDateUnitsOffsetFromRunDateUtc", -1),
 				new FieldInvariantMetadata("fldSelectionEndDateTimeOfDay", new DateTime(2000, 1, 1, 23, 59, 59)),
 				new FieldInvariantMetadata("fldSelectionEndDateTimeOfDayIsInclusive", true),
@@ -85,7 +85,7 @@ namespace FenlaNor.AMS.Metadata
 			return new RecordForeignKey[]
 			{
 				new RecordForeignKey(new RecordForeignKeyField((int)ScheduledTaskToPayloadFieldIndex.fldCreator, "fldPerson"), "tblPerson"),
-				new RecordForeignKey(new RecordForeignKeyField((int)ScheduledTaskToPayloadFieldIndex.fldModifiedBy, "fldPerson", new Int32[] { (int)RecordTypeCode.Int32 }), "tblPerson"),
+				new RecordForeignKey(new RecordForeignKeyField((int)ScheduledTaskToPayloadFieldIndex.fldModifiedBy, "fldPerson", new Int32[] { FP.UnknownId }), "tblPerson"),
 				new RecordForeignKey(new RecordForeignKeyField((int)ScheduledTaskToPayloadFieldIndex.fldScheduledTaskId, "fldId"), "tblScheduledTask"),
 			};
 		}

@@ -242,7 +242,7 @@ namespace FenlaNor.AMS.Metadata
         new("fldDurationMilliseconds", 0),
         new("fldAllowDownload", true),
         new("fldEncodedFormats", 0),
-        new("fldServer", FieldDataType.Int64),
+        new("fldServer", 0),
         new("fldServerPreEncoding", 0),
         new("fldServerEncoded", 0),
         new("fldEncodeErrorMessage", "", 0),

@@ -1,0 +1,116 @@
+// Stands in for Xamarin.CommunityToolkit.UI.Views.MediaElement (Xamarin.CommunityToolkit). No platform
+// player is here, so the element plays nothing on screen; it keeps the player's state as a platform
+// player reports it: a new Source opens (MediaOpened), then plays when AutoPlay is set or waits
+// stopped; Play and Pause move the state, and Position counts the time played from the start.
+using System;
+using Xamarin.CommunityToolkit.Core;
+using Xamarin.Forms;
+
+namespace Xamarin.CommunityToolkit.UI.Views
+{
+    public class MediaElement : View
+    {
+        public static readonly BindableProperty AspectProperty =
+            BindableProperty.Create(nameof(Aspect), typeof(Aspect), typeof(MediaElement), Aspect.AspectFit);
+
+        public static readonly BindableProperty AutoPlayProperty =
+            BindableProperty.Create(nameof(AutoPlay), typeof(bool), typeof(MediaElement), true);
+
+        public static readonly BindableProperty CurrentStateProperty =
+            BindableProperty.Create(nameof(CurrentState), typeof(MediaElementState), typeof(MediaElement), MediaElementState.Closed);
+
+        public static readonly BindableProperty PositionProperty =
+            BindableProperty.Create(nameof(Position), typeof(TimeSpan), typeof(MediaElement), TimeSpan.Zero);
+
+        public static readonly BindableProperty ShowsPlaybackControlsProperty =
+            BindableProperty.Create(nameof(ShowsPlaybackControls), typeof(bool), typeof(MediaElement), false);
+
+        public static readonly BindableProperty SourceProperty =
+            BindableProperty.Create(nameof(Source), typeof(MediaSource), typeof(MediaElement), null,
+                propertyChanged: (bindable, oldValue, newValue) => ((MediaElement)bindable).OnSourceChanged());
+
+        DateTime playingSince;
+
+        public event EventHandler MediaOpened;
+
+        public Aspect Aspect
+        {
+            get => (Aspect)GetValue(AspectProperty);
+            set => SetValue(AspectProperty, value);
+        }
+
+        public bool AutoPlay
+        {
+            get => (bool)GetValue(AutoPlayProperty);
+            set => SetValue(AutoPlayProperty, value);
+        }
+
+        public MediaElementState CurrentState
+        {
+            get => (MediaElementState)GetValue(CurrentStateProperty);
+            private set => SetValue(CurrentStateProperty, value);
+        }
+
+        public TimeSpan Position
+        {
+            get => (TimeSpan)GetValue(PositionProperty);
+            private set => SetValue(PositionProperty, value);
+        }
+
+        public bool ShowsPlaybackControls
+        {
+            get => (bool)GetValue(ShowsPlaybackControlsProperty);
+            set => SetValue(ShowsPlaybackControlsProperty, value);
+        }
+
+        public MediaSource Source
+        {
+            get => (MediaSource)GetValue(SourceProperty);
+            set => SetValue(SourceProperty, value);
+        }
+
+        /// <summary>Starts or resumes playback of an opened source; after a stop it starts from the beginning.</summary>
+        public void Play()
+        {
+            if (Source == null || CurrentState == MediaElementState.Playing)
+                return;
+
+            if (CurrentState == MediaElementState.Stopped)
+                Position = TimeSpan.Zero;
+            playingSince = DateTime.UtcNow;
+            CurrentState = MediaElementState.Playing;
+        }
+
+        /// <summary>Pauses playback; Position then holds the time played so far.</summary>
+        public void Pause()
+        {
+            if (CurrentState != MediaElementState.Playing)
+                return;
+
+            Position += DateTime.UtcNow - playingSince;
+            CurrentState = MediaElementState.Paused;
+        }
+
+        void OnSourceChanged()
+        {
+            Position = TimeSpan.Zero;
+            if (Source == null)
+            {
+                CurrentState = MediaElementState.Closed;
+                return;
+            }
+
+            CurrentState = MediaElementState.Opening;
+            MediaOpened?.Invoke(this, EventArgs.Empty);
+            if (AutoPlay)
+            {
+                playingSince = DateTime.UtcNow;
+                CurrentState = MediaElementState.Playing;
+            }
+            else
+            {
+                CurrentState = MediaElementState.Stopped;
+            }
+        }
+    }
+}
