@@ -36,13 +36,13 @@ namespace DalneTor.Playlist
         /// </summary>
         private static PlaylistColumnInvariant[] CreateInvariant()
         {
-            // The size must cover every PlaylistColumnId cast below. An id whose value is 328 or
+            // The size must cover every PlaylistColumnId cast below. An id whose value is 352 or
             // more throws IndexOutOfRangeException inside the static field initializer, which then
             // surfaces as a TypeInitializationException on first use of PlaylistColumns. There are
-            // exactly 328 assignments below, one per slot. A new column therefore needs a new
+            // exactly 352 assignments below, one per slot. A new column therefore needs a new
             // assignment here and a larger size, and any slot that no statement writes to stays
             // null.
-            var list = new PlaylistColumnInvariant[328];
+            var list = new PlaylistColumnInvariant[352];
 
             int i = 0;
             // The C# type of each default literal fixes the type of that column's default: 0 is an
@@ -435,6 +435,30 @@ namespace DalneTor.Playlist
             i++; list[(int)PlaylistColumnId.VideoDateTimeOffsetMinutes] = new PlaylistColumnInvariant("VideoDateTimeOffsetMinutes", 0);
             i++; list[(int)PlaylistColumnId.VideoDurationMilliseconds] = new PlaylistColumnInvariant("VideoDurationMilliseconds", 0);
             i++; list[(int)PlaylistColumnId.ExternalDateTimeLocal0] = new PlaylistColumnInvariant("ExternalDateTimeLocal0", new DateTime(1901, 1, 1));
+            i++; list[(int)PlaylistColumnId.Button_Flags_I] = new PlaylistColumnInvariant("Button_Flags_I", 0);
+            i++; list[(int)PlaylistColumnId.ExtraRow_BallsFaced_I] = new PlaylistColumnInvariant("ExtraRow_BallsFaced_I", 0);
+            i++; list[(int)PlaylistColumnId.ExtraRow_IsHBallContinuation_B] = new PlaylistColumnInvariant("ExtraRow_IsHBallContinuation_B", false);
+            i++; list[(int)PlaylistColumnId.ExtraRow_LegBallsFaced_I] = new PlaylistColumnInvariant("ExtraRow_LegBallsFaced_I", 0);
+            i++; list[(int)PlaylistColumnId.ExtraRow_NoBallRuns_I] = new PlaylistColumnInvariant("ExtraRow_NoBallRuns_I", 0);
+            i++; list[(int)PlaylistColumnId.ExtraRow_Score_I] = new PlaylistColumnInvariant("ExtraRow_Score_I", 0);
+            i++; list[(int)PlaylistColumnId.ExtraText2] = new PlaylistColumnInvariant("ExtraText2", "");
+            i++; list[(int)PlaylistColumnId.Match_DateTime_Local] = new PlaylistColumnInvariant("Match_DateTime_Local", new DateTime(1901, 1, 1));
+            i++; list[(int)PlaylistColumnId.NoReverse] = new PlaylistColumnInvariant("NoReverse", false);
+            i++; list[(int)PlaylistColumnId.MatchDateTime] = new PlaylistColumnInvariant("MatchDateTime", new DateTime(1901, 1, 1));
+            i++; list[(int)PlaylistColumnId.CallTime] = new PlaylistColumnInvariant("CallTime", 0.0);
+            i++; list[(int)PlaylistColumnId.CallTimeText] = new PlaylistColumnInvariant("CallTimeText", DXTimeFormatter.FormatTime(TimeSpan.Zero, false));
+            i++; list[(int)PlaylistColumnId.MatchTime] = new PlaylistColumnInvariant("MatchTime", 0.0);
+            i++; list[(int)PlaylistColumnId.MatchTimeText] = new PlaylistColumnInvariant("MatchTimeText", DXTimeFormatter.FormatTime(TimeSpan.Zero, false));
+            i++; list[(int)PlaylistColumnId.Distance2Decimals] = new PlaylistColumnInvariant("Distance2Decimals", "");
+            i++; list[(int)PlaylistColumnId.MarginRunsMetresEtc] = new PlaylistColumnInvariant("MarginRunsMetresEtc", 0);
+            i++; list[(int)PlaylistColumnId.MarginSecs] = new PlaylistColumnInvariant("MarginSecs", "");
+            i++; list[(int)PlaylistColumnId.PreRoll] = new PlaylistColumnInvariant("PreRoll", 0.0);
+            i++; list[(int)PlaylistColumnId.PostRoll] = new PlaylistColumnInvariant("PostRoll", 0.0);
+            i++; list[(int)PlaylistColumnId.ResultColourTriggerFontId] = new PlaylistColumnInvariant("ResultColourTriggerFontId", 0);
+            i++; list[(int)PlaylistColumnId.SetCustomOrder] = new PlaylistColumnInvariant("SetCustomOrder", "");
+            i++; list[(int)PlaylistColumnId.StreamFilename] = new PlaylistColumnInvariant("StreamFilename", "");
+            i++; list[(int)PlaylistColumnId.StreamSeqNo] = new PlaylistColumnInvariant("StreamSeqNo", 0);
+            i++; list[(int)PlaylistColumnId.Highlight] = new PlaylistColumnInvariant("Highlight", false);
 
             // Returns the single array that Invariant keeps for the life of the process. Every
             // PlaylistColumn built later receives an element of it.
@@ -943,6 +967,30 @@ namespace DalneTor.Playlist
                 i++; list[(int)PlaylistColumnId.VideoDateTimeOffsetMinutes] = new PlaylistColumn(Invariant[(int)PlaylistColumnId.VideoDateTimeOffsetMinutes], cricket, "Video UTC Offset Mins", "VideoDateTimeOffsetMinutes", 60, false, false, true, PlaylistColumnId.VideoDateTimeOffsetMinutes);
                 i++; list[(int)PlaylistColumnId.VideoDurationMilliseconds] = new PlaylistColumn(Invariant[(int)PlaylistColumnId.VideoDurationMilliseconds], cricket, "Video Duration Msecs", "VideoDurationMilliseconds", 60, false, false, true, PlaylistColumnId.VideoDurationMilliseconds);
                 i++; list[(int)PlaylistColumnId.ExternalDateTimeLocal0] = new PlaylistColumn(Invariant[(int)PlaylistColumnId.ExternalDateTimeLocal0], cricket, "External Date Time Local 0", "ExternalDateTimeLocal0", 120, true, false, true, PlaylistColumnId.ExternalDateTimeLocal0);
+                i++; list[(int)PlaylistColumnId.Button_Flags_I] = new PlaylistColumn(Invariant[(int)PlaylistColumnId.Button_Flags_I], cricket, "Button Flags", "Button_Flags_I", 40, false, false, true, PlaylistColumnId.Button_Flags_I);
+                i++; list[(int)PlaylistColumnId.ExtraRow_BallsFaced_I] = new PlaylistColumn(Invariant[(int)PlaylistColumnId.ExtraRow_BallsFaced_I], cricket, "Extra Row Balls Faced", "ExtraRow_BallsFaced_I", 40, false, false, true, PlaylistColumnId.ExtraRow_BallsFaced_I);
+                i++; list[(int)PlaylistColumnId.ExtraRow_IsHBallContinuation_B] = new PlaylistColumn(Invariant[(int)PlaylistColumnId.ExtraRow_IsHBallContinuation_B], cricket, "Extra Row Is H Ball Continuation", "ExtraRow_IsHBallContinuation_B", 27, false, false, true, PlaylistColumnId.ExtraRow_IsHBallContinuation_B);
+                i++; list[(int)PlaylistColumnId.ExtraRow_LegBallsFaced_I] = new PlaylistColumn(Invariant[(int)PlaylistColumnId.ExtraRow_LegBallsFaced_I], cricket, "Extra Row Leg Balls Faced", "ExtraRow_LegBallsFaced_I", 40, false, false, true, PlaylistColumnId.ExtraRow_LegBallsFaced_I);
+                i++; list[(int)PlaylistColumnId.ExtraRow_NoBallRuns_I] = new PlaylistColumn(Invariant[(int)PlaylistColumnId.ExtraRow_NoBallRuns_I], cricket, "Extra Row No Ball Runs", "ExtraRow_NoBallRuns_I", 40, false, false, true, PlaylistColumnId.ExtraRow_NoBallRuns_I);
+                i++; list[(int)PlaylistColumnId.ExtraRow_Score_I] = new PlaylistColumn(Invariant[(int)PlaylistColumnId.ExtraRow_Score_I], cricket, "Extra Row Score", "ExtraRow_Score_I", 40, false, false, true, PlaylistColumnId.ExtraRow_Score_I);
+                i++; list[(int)PlaylistColumnId.ExtraText2] = new PlaylistColumn(Invariant[(int)PlaylistColumnId.ExtraText2], cricket, "Extra Text2", "ExtraText2", 100, true, false, true, PlaylistColumnId.ExtraText2);
+                i++; list[(int)PlaylistColumnId.Match_DateTime_Local] = new PlaylistColumn(Invariant[(int)PlaylistColumnId.Match_DateTime_Local], cricket, "Match Date Time Local", "Match_DateTime_Local", 120, false, false, true, PlaylistColumnId.Match_DateTime_Local);
+                i++; list[(int)PlaylistColumnId.NoReverse] = new PlaylistColumn(Invariant[(int)PlaylistColumnId.NoReverse], cricket, "No Reverse", "NoReverse", 27, false, false, true, PlaylistColumnId.NoReverse);
+                i++; list[(int)PlaylistColumnId.MatchDateTime] = new PlaylistColumn(Invariant[(int)PlaylistColumnId.MatchDateTime], true, "Match Date Time", "MatchDateTime", 120, false, false, true, PlaylistColumnId.MatchDateTime);
+                i++; list[(int)PlaylistColumnId.CallTime] = new PlaylistColumn(Invariant[(int)PlaylistColumnId.CallTime], !cricket, "Call Time", "CallTime", 55, false, false, true, PlaylistColumnId.CallTime);
+                i++; list[(int)PlaylistColumnId.CallTimeText] = new PlaylistColumn(Invariant[(int)PlaylistColumnId.CallTimeText], !cricket, "Call Time Text", "CallTimeText", 55, false, false, true, PlaylistColumnId.CallTime);
+                i++; list[(int)PlaylistColumnId.MatchTime] = new PlaylistColumn(Invariant[(int)PlaylistColumnId.MatchTime], !cricket, "Match Time", "MatchTime", 55, false, false, true, PlaylistColumnId.MatchTime);
+                i++; list[(int)PlaylistColumnId.MatchTimeText] = new PlaylistColumn(Invariant[(int)PlaylistColumnId.MatchTimeText], !cricket, "Match Time Text", "MatchTimeText", 55, false, false, true, PlaylistColumnId.MatchTime);
+                i++; list[(int)PlaylistColumnId.Distance2Decimals] = new PlaylistColumn(Invariant[(int)PlaylistColumnId.Distance2Decimals], !cricket, "Distance2 Decimals", "Distance2Decimals", 100, true, false, true, PlaylistColumnId.Distance2Decimals);
+                i++; list[(int)PlaylistColumnId.MarginRunsMetresEtc] = new PlaylistColumn(Invariant[(int)PlaylistColumnId.MarginRunsMetresEtc], !cricket, "Margin Runs Metres Etc", "MarginRunsMetresEtc", 40, false, false, true, PlaylistColumnId.MarginRunsMetresEtc);
+                i++; list[(int)PlaylistColumnId.MarginSecs] = new PlaylistColumn(Invariant[(int)PlaylistColumnId.MarginSecs], !cricket, "Margin Secs", "MarginSecs", 100, true, false, true, PlaylistColumnId.MarginSecs);
+                i++; list[(int)PlaylistColumnId.PreRoll] = new PlaylistColumn(Invariant[(int)PlaylistColumnId.PreRoll], !cricket, "Pre Roll", "PreRoll", 55, false, false, true, PlaylistColumnId.PreRoll);
+                i++; list[(int)PlaylistColumnId.PostRoll] = new PlaylistColumn(Invariant[(int)PlaylistColumnId.PostRoll], !cricket, "Post Roll", "PostRoll", 55, false, false, true, PlaylistColumnId.PostRoll);
+                i++; list[(int)PlaylistColumnId.ResultColourTriggerFontId] = new PlaylistColumn(Invariant[(int)PlaylistColumnId.ResultColourTriggerFontId], !cricket, "Result Colour Trigger Font Id", "ResultColourTriggerFontId", 40, false, false, true, PlaylistColumnId.ResultColourTriggerFontId);
+                i++; list[(int)PlaylistColumnId.SetCustomOrder] = new PlaylistColumn(Invariant[(int)PlaylistColumnId.SetCustomOrder], !cricket, "Set Custom Order", "SetCustomOrder", 100, true, false, true, PlaylistColumnId.SetCustomOrder);
+                i++; list[(int)PlaylistColumnId.StreamFilename] = new PlaylistColumn(Invariant[(int)PlaylistColumnId.StreamFilename], !cricket, "Stream Filename", "StreamFilename", 100, true, false, true, PlaylistColumnId.StreamFilename);
+                i++; list[(int)PlaylistColumnId.StreamSeqNo] = new PlaylistColumn(Invariant[(int)PlaylistColumnId.StreamSeqNo], !cricket, "Stream Seq No", "StreamSeqNo", 40, false, false, true, PlaylistColumnId.StreamSeqNo);
+                i++; list[(int)PlaylistColumnId.Highlight] = new PlaylistColumn(Invariant[(int)PlaylistColumnId.Highlight], true, "Highlight", "Highlight", 27, false, false, true, PlaylistColumnId.Highlight);
 
                 // The array is new on each call, but the invariants inside it are the shared
                 // Invariant entries.

@@ -17,7 +17,7 @@ namespace DalneTor.Playlist
     {
         public PlaylistRowStoreArray()
         {
-            for (int i = 0; i < 328; i++)
+            for (int i = 0; i < 352; i++)
             {
                 PlaylistColumnInvariant invariant = PlaylistColumns.Invariant[i];
                 _values[i] = PlaylistRow.ValueToRawValue(invariant.ValueType, invariant.DefaultValue);
@@ -34,6 +34,6 @@ namespace DalneTor.Playlist
             return _values[(int)columnId];
         }
 
-        private readonly string[] _values = new string[328];
+        private readonly string[] _values = new string[352];
     }
 }

@@ -54,7 +54,7 @@ namespace DalneTor.Playlist
         /// </summary>
         public static string[] InitializeCustomColumnNames()
         {
-            const int minimumLength = 328;
+            const int minimumLength = 352;
             const string emptyName = "";
 
             string[] customColumnNames = new string[minimumLength];

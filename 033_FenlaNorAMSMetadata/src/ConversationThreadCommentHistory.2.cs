@@ -35,7 +35,7 @@ namespace FenlaNor.AMS.Metadata {
 			// Fields, key, foreign keys and indexes are described independently; the field order
 			// returned by GetFields must match ConversationThreadCommentHistoryFieldIndex, since
 			// key and foreign-key entries refer to fields by that enum's integer value.
-			return new RecordInvariantMetadata(TableName, GetFields(), GetPrimaryKey(), ForeignKeys: GetForeignKeys(), Indexes: GetIndexes());
+			return new RecordInvariantMetadata(TableName, GetFields(), GetPrimaryKey(), GetForeignKeys(), GetIndexes());
 		}
 		
 		/// <summary>

@@ -32,7 +32,7 @@ namespace FenlaNor.AMS.Metadata {
 		};
 		
 		private static RecordInvariantMetadata GetInvariantMetadata() {
-			return new RecordInvariantMetadata(TableName, GetFields(), GetPrimaryKey(), ForeignKeys: GetForeignKeys(), Indexes: GetIndexes());
+			return new RecordInvariantMetadata(TableName, GetFields(), GetPrimaryKey(), GetForeignKeys(), GetIndexes());
 		}
 		
 		/// <summary>

@@ -1,7 +1,6 @@
 // Stand-in for DevExpress.XamarinForms.Charts' series: SeriesBase, XYSeries and the XY series kinds
 // (area, bar, line, point, range area, stock, candle stick, bubble), PieSeries, their styles, labels
 // and hint options. A series holds its data adapter; its points are what that adapter reads.
-using DevExpress.Utils;
 using Xamarin.Forms;
 
 namespace DevExpress.XamarinForms.Charts
