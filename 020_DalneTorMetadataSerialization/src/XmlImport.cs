@@ -107,10 +107,10 @@ namespace DalneTor.Metadata.Serialization
 
         /// <summary>
         /// Reads the database element. Without an "m" attribute the given reader is returned,
-        /// positioned on that element. With one, the transform of that mode decrypts the element's
-        /// content and a new reader over the decrypted XML is returned, positioned on its own
-        /// database element; disposing that reader reads the rest of the content and the end of the
-        /// outer element. dataFormat is set from an "f" attribute, if there is one.
+        /// positioned on that element. With one, the element's content and end are read, and the
+        /// transforms of that mode are tried in their order: a new reader over the XML decrypted by
+        /// the first that yields a database element is returned, positioned on it. dataFormat is
+        /// set from an "f" attribute, if there is one.
         /// </summary>
         internal static XmlReader ReadDatabaseHeader(XmlReader reader, IXmlExportTransform[] supportedTransforms, ref XmlExportDataFormat dataFormat)
         {
@@ -133,19 +133,18 @@ namespace DalneTor.Metadata.Serialization
             }
 
             int modeValue = int.Parse(mode, NumberStyles.Integer, _formatProvider);
-            IXmlExportTransform transform = null;
+            var transforms = new List<IXmlExportTransform>();
             if (supportedTransforms != null)
             {
                 foreach (IXmlExportTransform supportedTransform in supportedTransforms)
                 {
                     if (supportedTransform != null && supportedTransform.Mode == modeValue)
                     {
-                        transform = supportedTransform;
-                        break;
+                        transforms.Add(supportedTransform);
                     }
                 }
             }
-            if (transform == null)
+            if (transforms.Count == 0)
             {
                 throw new InvalidOperationException("Unsupported transform mode = " + mode);
             }
@@ -155,14 +154,31 @@ namespace DalneTor.Metadata.Serialization
             }
 
             reader.Read();
-            Stream contentStream = OpenContentStream(reader, dataFormat, true);
-            Stream innerStream = transform.DecryptStream(contentStream);
+            // The content is buffered once so that each transform of the mode (e.g. the current
+            // password, then older ones) can be tried in turn; a wrong key fails in decryption or
+            // in parsing the decrypted database element.
+            var content = new MemoryStream();
+            using (Stream contentStream = OpenContentStream(reader, dataFormat, true))
+            {
+                contentStream.CopyTo(content);
+            }
             XmlReaderSettings settings = (reader.Settings != null) ? reader.Settings.Clone() : new XmlReaderSettings();
             settings.CloseInput = true;
-            XmlReader innerReader = XmlReader.Create(innerStream, settings);
-            innerReader.MoveToContent();
-            CheckStartElement(innerReader, XmlConstants.ElementDatabase);
-            return innerReader;
+            for (int i = 0; ; ++i)
+            {
+                Stream innerStream = transforms[i].DecryptStream(new MemoryStream(content.GetBuffer(), 0, (int)content.Length));
+                try
+                {
+                    XmlReader innerReader = XmlReader.Create(innerStream, settings);
+                    innerReader.MoveToContent();
+                    CheckStartElement(innerReader, XmlConstants.ElementDatabase);
+                    return innerReader;
+                }
+                catch (Exception) when (i < transforms.Count - 1)
+                {
+                    innerStream.Dispose();
+                }
+            }
         }
 
         /// <summary>

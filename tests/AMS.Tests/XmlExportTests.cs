@@ -130,5 +130,19 @@ namespace AMS.Tests
             Assert.True(reopened.LoadFromDisk());
             Assert.Equal("Cy", reopened.FindItem(0, r => r.GetString(1), new object[] { 5 }));
         }
+
+        [Fact]
+        public void CacheWrittenWithOldPasswordLoadsAfterPasswordChange()
+        {
+            var cache = new MemoryCache();
+            var tables = new[] { Athlete };
+            var old = new DbAccess(cache, new NoService(), tables, new Transforms(), null, Pw1, null);
+            old.AddItem(0, Row(5, "Cy", 80));
+            Assert.True(old.SaveToDisk());
+
+            var reopened = new DbAccess(cache, new NoService(), tables, new Transforms(), null, Pw2, Pw1);
+            Assert.True(reopened.LoadFromDisk());
+            Assert.Equal("Cy", reopened.FindItem(0, r => r.GetString(1), new object[] { 5 }));
+        }
     }
 }
