@@ -198,7 +198,7 @@ namespace DevExpress.XamarinForms.Charts
     public class ChartView : ChartBaseView
     {
         public static readonly BindableProperty ChartStyleProperty =
-            BindableProperty.Create(nameof(ChartStyle), typeof(ChartStyle), typeof(ChartView));
+            BindableProperty.Create(nameof(ChartStyle), typeof(ChartStyle), typeof(ChartView), defaultValueCreator: b => new ChartStyle());
 
         public static readonly BindableProperty AxisXProperty =
             BindableProperty.Create(nameof(AxisX), typeof(AxisX), typeof(ChartView));
@@ -250,7 +250,7 @@ namespace DevExpress.XamarinForms.Charts
     public class PieChartView : ChartBaseView
     {
         public static readonly BindableProperty ChartStyleProperty =
-            BindableProperty.Create(nameof(ChartStyle), typeof(PieChartStyle), typeof(PieChartView));
+            BindableProperty.Create(nameof(ChartStyle), typeof(PieChartStyle), typeof(PieChartView), defaultValueCreator: b => new PieChartStyle());
 
         public ObservableCollection<PieSeries> Series { get; } = new ObservableCollection<PieSeries>();
 
