@@ -287,6 +287,7 @@ namespace FenlaNor.AMS.Core
     {
         // For fp_validation_type
         None = 28,
+        Text = 1,
         Email = 2,
         PositiveInteger = 3
     }
@@ -300,6 +301,9 @@ namespace FenlaNor.AMS.Core
     public enum MedicalField
     {
         // For ml_code_type field value (can be used for html ids and/or i-form editable fields)
+
+        // The shared unknown id: the layout field maps to no medical field
+        NoValue = 28,
 
         // These ids can be used for html
         ConsentCheckbox = 100,

@@ -80,23 +80,23 @@ namespace FenlaNor.AMS.Layouts
 		}
 
 		/// <summary>
-		/// Empty and Text always pass; only EmailAddress and Integer look at the text. A null text
-		/// throws only if the extension method does.
+		/// None and Text always pass; only Email and PositiveInteger look at the text. A null text
+		/// throws for Email.
 		/// </summary>
 		public static bool Validate( string text, FPValidationType validationType )
 		{
 			switch ( validationType )
 			{
-				case FPValidationType.Empty:
+				case FPValidationType.None:
 				case FPValidationType.Text:
-				case FPValidationType.EmailAddress:
+				case FPValidationType.Email:
 				{
-					if ( validationType == FPValidationType.EmailAddress )
-						return text.IsValidEmailAddress();
+					if ( validationType == FPValidationType.Email )
+						return AlvoTix.IsValidEmailAddress( text );
 					break;
 				}
 
-				case FPValidationType.Integer:
+				case FPValidationType.PositiveInteger:
 				{
 					// Only whole numbers from 1 up pass: "0", "-5", "1.5" and values past
 					// Int32.MaxValue all fail.

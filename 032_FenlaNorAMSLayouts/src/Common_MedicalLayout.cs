@@ -32,9 +32,9 @@ namespace FenlaNor.AMS.Layouts
 
             switch (medicalField)
             {
-                case MedicalField.HasConsented: b = consultation.ConsentObtained; break;
-                case MedicalField.AutoNotificationEnabled: b = consultation.AutoNotificationEnabled; break;
-                case MedicalField.MonitorInjuryStatus: b = medicalEvent.MonitorInjuryStatus; break;
+                case MedicalField.ConsentCheckbox: b = consultation.ConsentObtained; break;
+                case MedicalField.ConsultationAutoNotificationEnabled: b = consultation.AutoNotificationEnabled; break;
+                case MedicalField.MonitorInjuryStatusCheckbox: b = medicalEvent.MonitorInjuryStatus; break;
                 case MedicalField.NoValue: break;
                 default:
                     // The checkbox block is tested with literal bounds, not with
@@ -44,7 +44,7 @@ namespace FenlaNor.AMS.Layouts
                     // unlike the other getters.
                     if ((int)medicalField >= 8000 && (int)medicalField <= 8009)
                     {
-                        int idx = (int)medicalField - (int)MedicalField.MedicalEventCheck0;
+                        int idx = (int)medicalField - (int)MedicalField.MedicalEventBoolean0;
                         b = medicalEvent.GetBooleanValue(idx);  // 8000
                         break;
                     }
@@ -79,11 +79,11 @@ namespace FenlaNor.AMS.Layouts
                 case MedicalField.NoValue: break;
                 // InjuryStatus is an int on the consultation and widens to double here;
                 // Consultation_SetDouble truncates on the way back, so 2.7 is stored as 2.
-                case MedicalField.InjuryStatus: r = consultation.InjuryStatus; break;
+                case MedicalField.ConsultationInjuryStatus: r = consultation.InjuryStatus; break;
                 default:
-                    if ((int)medicalField >= (int)MedicalField.MedicalEventText0 && (int)medicalField <= (int)MedicalField.MedicalEventText14)
+                    if ((int)medicalField >= (int)MedicalField.MedicalEventTextBox00 && (int)medicalField <= (int)MedicalField.MedicalEventTextBox14)
                     {
-                        int idx = (int)medicalField - (int)MedicalField.MedicalEventText0;
+                        int idx = (int)medicalField - (int)MedicalField.MedicalEventTextBox00;
                         // The result of TryParse is ignored. A failed parse sets r to 0 rather
                         // than to defaultValue, so empty or non-numeric text reads as 0. Text
                         // written by Consultation_SetDouble uses the invariant culture, while this
@@ -119,7 +119,7 @@ namespace FenlaNor.AMS.Layouts
 
             switch (medicalField)
             {
-                case MedicalField.Maninjury:
+                case MedicalField.InjuryCodeLateralityCombination:
                     injuryCodeId = medicalEvent.InjuryCodeId;
                     lateralityId = medicalEvent.InjuryLateralityId;
                     break;
@@ -148,38 +148,38 @@ namespace FenlaNor.AMS.Layouts
             int r = defaultValue;
             switch (medicalField)
             {
-                case MedicalField.ConsentOptionDropDown: r = consultation.ConsentOptionDropDown; break;
-                case MedicalField.TrainingRestrictions: r = consultation.TrainingRestrictions; break;
-                case MedicalField.PlayingRestrictions: r = consultation.PlayingRestrictions; break;
+                case MedicalField.ConsentDropDown: r = consultation.ConsentOptionDropDown; break;
+                case MedicalField.TrainingRestrictionDropDown: r = consultation.TrainingRestrictions; break;
+                case MedicalField.PlayingRestrictionDropDown: r = consultation.PlayingRestrictions; break;
 
-                case MedicalField.OnsetActivityId: r = medicalEvent.OnsetActivityId; break;
-                case MedicalField.InjuryStatus: r = consultation.InjuryStatus; break;
-                case MedicalField.Chronicity: r = consultation.Chronicity; break;
-                case MedicalField.Consultation_TimeOfDay_X: r = consultation.ConsultationTimeOfDayId; break;
-                case MedicalField.InjuryMechanismId: r = medicalEvent.InjuryMechanismId; break;
-                case MedicalField.InjurySurfaceId: r = medicalEvent.InjurySurfaceId; break;
+                case MedicalField.OnsetActivityDropDown: r = medicalEvent.OnsetActivityId; break;
+                case MedicalField.ConsultationInjuryStatus: r = consultation.InjuryStatus; break;
+                case MedicalField.AcuteChronicRadioButtonList: r = consultation.Chronicity; break;
+                case MedicalField.PartOfDayRadioButtonList: r = consultation.ConsultationTimeOfDayId; break;
+                case MedicalField.InjuryMechanismDropDown: r = medicalEvent.InjuryMechanismId; break;
+                case MedicalField.InjurySurfaceDropDown: r = medicalEvent.InjurySurfaceId; break;
 
-                case MedicalField.InjuryLateralityId: r = medicalEvent.InjuryLateralityId; break;
-                case MedicalField.ImmediateOutcomeId: r = medicalEvent.ImmediateOutcomeId; break;
-                case MedicalField.SeasonId: r = medicalEvent.SeasonId; break;
-                case MedicalField.VenueId: r = medicalEvent.VenueId; break;
-                case MedicalField.MatchId: r = medicalEvent.MatchId; break;
-                case MedicalField.TeamBattingId: r = medicalEvent.TeamBattingId; break;
-                case MedicalField.Inning: r = medicalEvent.Inning; break;
-                case MedicalField.Ball: r = medicalEvent.Ball; break;
-                case MedicalField.Over: r = medicalEvent.Over; break;
-                case MedicalField.InjuryPresentationId: r = medicalEvent.InjuryPresentationId; break;
-                case MedicalField.PositionId: r = medicalEvent.PositionId; break;
+                case MedicalField.InjuryLaterality: r = medicalEvent.InjuryLateralityId; break;
+                case MedicalField.InjuryImmediateOutcome: r = medicalEvent.ImmediateOutcomeId; break;
+                case MedicalField.InjurySeason: r = medicalEvent.SeasonId; break;
+                case MedicalField.InjuryVenue: r = medicalEvent.VenueId; break;
+                case MedicalField.InjuryMatch: r = medicalEvent.MatchId; break;
+                case MedicalField.InjuryTeamBatting: r = medicalEvent.TeamBattingId; break;
+                case MedicalField.InjuryInning: r = medicalEvent.Inning; break;
+                case MedicalField.InjuryBall: r = medicalEvent.Ball; break;
+                case MedicalField.InjuryOver: r = medicalEvent.Over; break;
+                case MedicalField.InjuryPresentation: r = medicalEvent.InjuryPresentationId; break;
+                case MedicalField.InjuryPosition: r = medicalEvent.PositionId; break;
                 case MedicalField.SecurityLevel: r = consultation.SecurityLevel; break;
-                case MedicalField.InjuryCodeId: r = medicalEvent.InjuryCodeId; break;
-                case MedicalField.GroupId: r = consultation.GroupId; break;
-                case MedicalField.Consultant: r = consultation.Consultant; break;
+                case MedicalField.InjuryCode: r = medicalEvent.InjuryCodeId; break;
+                case MedicalField.ConsultationGroup: r = consultation.GroupId; break;
+                case MedicalField.ConsultationConsultant: r = consultation.Consultant; break;
 
                 // The body man field reads the consultation's InjuryCodeId, while the InjuryCodeId
                 // field reads the medical event's copy. Consultation_SetBodyMan and
                 // Consultation_SetInt32 write both copies, so the two values match only when
                 // written through those setters.
-                case MedicalField.Maninjury: r = consultation.InjuryCodeId;  break;
+                case MedicalField.InjuryCodeLateralityCombination: r = consultation.InjuryCodeId;  break;
 
                 case MedicalField.NoValue: break;
 
@@ -187,33 +187,33 @@ namespace FenlaNor.AMS.Layouts
                     // Each indexed block maps a contiguous range of enum values to a zero-based
                     // slot index, e.g. MedicalEventListCode4 becomes slot 4. Range checks run in
                     // this order, and a value in none of the ranges throws.
-                    if ((int)medicalField >= (int)MedicalField.MedicalEventListCode0 && (int)medicalField <= (int)MedicalField.MedicalEventListCode9)
+                    if ((int)medicalField >= (int)MedicalField.MedicalEventList00 && (int)medicalField <= (int)MedicalField.MedicalEventList09)
                     {
-                        int idx = (int)medicalField - (int)MedicalField.MedicalEventListCode0;
+                        int idx = (int)medicalField - (int)MedicalField.MedicalEventList00;
                         r = medicalEvent.GetListCodeTypeId(idx);       // 2000
                         break;
                     }
-                    else if ((int)medicalField >= (int)MedicalField.MedicalEventOnset0 && (int)medicalField <= (int)MedicalField.MedicalEventOnset11)
+                    else if ((int)medicalField >= (int)MedicalField.OnsetInt32Value00 && (int)medicalField <= (int)MedicalField.OnsetInt32Value11)
                     {
-                        int idx = (int)medicalField - (int)MedicalField.MedicalEventOnset0;
+                        int idx = (int)medicalField - (int)MedicalField.OnsetInt32Value00;
                         r = medicalEvent.GetOnsetInt32ValueId(idx);    // 202
                         break;
                     }
-                    else if ((int)medicalField >= (int)MedicalField.MedicalEventInjuryRestriction0 && (int)medicalField <= (int)MedicalField.MedicalEventInjuryRestriction4)
+                    else if ((int)medicalField >= (int)MedicalField.InjuryRestriction0 && (int)medicalField <= (int)MedicalField.InjuryRestriction4)
                     {
-                        int idx = (int)medicalField - (int)MedicalField.MedicalEventInjuryRestriction0;
+                        int idx = (int)medicalField - (int)MedicalField.InjuryRestriction0;
                         r = medicalEvent.GetInjuryRestrictionId(idx);  // 187
                         break;
                     }
-                    else if ((int)medicalField >= (int)MedicalField.MedicalEventSurveyStatus0 && (int)medicalField <= (int)MedicalField.MedicalEventSurveyStatus4)
+                    else if ((int)medicalField >= (int)MedicalField.SurveyStatus0 && (int)medicalField <= (int)MedicalField.SurveyStatus4)
                     {
-                        int idx = (int)medicalField - (int)MedicalField.MedicalEventSurveyStatus0;
+                        int idx = (int)medicalField - (int)MedicalField.SurveyStatus0;
                         r = medicalEvent.GetSurveyStatusId(idx);       // 192
                         break;
                     }
-                    else if ((int)medicalField >= (int)MedicalField.MedicalEventExpectedMissedGames0 && (int)medicalField <= (int)MedicalField.MedicalEventExpectedMissedGames4)
+                    else if ((int)medicalField >= (int)MedicalField.ExpectedMissedGames0 && (int)medicalField <= (int)MedicalField.ExpectedMissedGames4)
                     {
-                        int idx = (int)medicalField - (int)MedicalField.MedicalEventExpectedMissedGames0;
+                        int idx = (int)medicalField - (int)MedicalField.ExpectedMissedGames0;
                         r = medicalEvent.GetExpectedMissedGamesId(idx); // 197
                         break;
                     }
@@ -234,7 +234,7 @@ namespace FenlaNor.AMS.Layouts
         {
             // This matches only the generic layout-defined marker, not named consultation fields
             // such as Diagnosis.
-            return (medicalField == MedicalField.Consultation_X);
+            return (medicalField == MedicalField.ConsultationField);
         }
 
         /// <summary>
@@ -246,7 +246,7 @@ namespace FenlaNor.AMS.Layouts
         {
             // This matches only the generic layout-defined marker, not named event fields such as
             // VenueId.
-            return (medicalField == MedicalField.MedicalEvent_X);
+            return (medicalField == MedicalField.MedicalField);
         }
 
         /// <summary>
@@ -265,36 +265,36 @@ namespace FenlaNor.AMS.Layouts
 
             switch (medicalField)
             {
-                case MedicalField.ConsentNotes: r = consultation.ConsentNotes; break;
-                case MedicalField.PsychologistSpecialSummary: r = consultation.SummaryPsychologist; break;
-                case MedicalField.AthleteHistory: r = consultation.History; break;
-                case MedicalField.ConsultationFriutherActionRequired: r = consultation.ActionFollowUpRequiredAthlete; break;
-                case MedicalField.ConsultationFriutherActionRequiredText: r = consultation.ActionFollowUpRequiredPsychologist; break;
-                case MedicalField.TrainingRestrictionsText: r = consultation.TrainingRestrictionsText; break;
-                case MedicalField.PhysicalExamination: r = consultation.PhysicalExamination; break;
-                case MedicalField.DiagnosticTestResults: r = consultation.DiagnosticTestResults; break;
-                case MedicalField.Diagnosis: r = consultation.Diagnosis; break;
-                case MedicalField.Treatment: r = consultation.Treatment; break;
-                case MedicalField.ManagementPlan: r = consultation.ManagementPlan; break;
+                case MedicalField.ConsentNotesTextbox: r = consultation.ConsentNotes; break;
+                case MedicalField.PsychologistSummaryTextbox: r = consultation.SummaryPsychologist; break;
+                case MedicalField.HistoryTextbox: r = consultation.History; break;
+                case MedicalField.FollowUpRequiredAthleteTextbox: r = consultation.ActionFollowUpRequiredAthlete; break;
+                case MedicalField.FollowUpRequiredPsychologistTextbox: r = consultation.ActionFollowUpRequiredPsychologist; break;
+                case MedicalField.TrainingRestrictionsTextbox: r = consultation.TrainingRestrictionsText; break;
+                case MedicalField.PhysicalExaminationTextbox: r = consultation.PhysicalExamination; break;
+                case MedicalField.DiagnosticTestResultsTextbox: r = consultation.DiagnosticTestResults; break;
+                case MedicalField.DiagnosisTextbox: r = consultation.Diagnosis; break;
+                case MedicalField.TreatmentTextbox: r = consultation.Treatment; break;
+                case MedicalField.ManagementPlanTextbox: r = consultation.ManagementPlan; break;
                 // This field and TrainingRestrictionsText read the same property, so they always
                 // show the same text.
-                case MedicalField.ConsultationRestrictionsComments: r = consultation.TrainingRestrictionsText; break;
-                case MedicalField.PlayingRestrictionsComments: r = consultation.PlayingRestrictionsText; break;
-                case MedicalField.InjuryMechanismText: r = medicalEvent.InjuryMechanismText; break;
-                case MedicalField.WithessedBy : r = consultation.WitnessedBy; break;
+                case MedicalField.TrainingPerformanceImplicationsTextbox: r = consultation.TrainingRestrictionsText; break;
+                case MedicalField.PlayingRestrictionsTextbox: r = consultation.PlayingRestrictionsText; break;
+                case MedicalField.InjuryMechanismTextbox: r = medicalEvent.InjuryMechanismText; break;
+                case MedicalField.WitnessedByTextbox : r = consultation.WitnessedBy; break;
                 // The integer is formatted with the current culture; Consultation_SetString parses
                 // it back with int.TryParse.
-                case MedicalField.ConsultationLength: r = consultation.ConsultationLength.ToString(); break;
+                case MedicalField.ConsultationLengthTextBox: r = consultation.ConsultationLength.ToString(); break;
                 // The two ids are joined with "~", e.g. injury code 12 and laterality 3 give
                 // "12~3". The injury code is the consultation's copy and the laterality is the
                 // medical event's.
-                case MedicalField.Maninjury: r = consultation.InjuryCodeId.ToString()  + "~"  + medicalEvent.InjuryLateralityId.ToString(); break;
+                case MedicalField.InjuryCodeLateralityCombination: r = consultation.InjuryCodeId.ToString()  + "~"  + medicalEvent.InjuryLateralityId.ToString(); break;
                 case MedicalField.NoValue: break;
 
                 default:
-                    if ((int)medicalField >= (int)MedicalField.MedicalEventText0 && (int)medicalField <= (int)MedicalField.MedicalEventText14)
+                    if ((int)medicalField >= (int)MedicalField.MedicalEventTextBox00 && (int)medicalField <= (int)MedicalField.MedicalEventTextBox14)
                     {
-                        int idx = (int)medicalField - (int)MedicalField.MedicalEventText0;
+                        int idx = (int)medicalField - (int)MedicalField.MedicalEventTextBox00;
                         r = medicalEvent.GetTextValue(idx);      // 1000
                         break;
                     }
@@ -325,19 +325,19 @@ namespace FenlaNor.AMS.Layouts
 
             switch (medicalField)
             {
-                case MedicalField.Injury_Consultation_DateTime: r = consultation.DateConsulted; break;
-                case MedicalField.InjuryDateTime: r = medicalEvent.InjuryDateTime; break;
-                case MedicalField.ReturnSportTrainingDate: r = medicalEvent.DateReturnTraining; break;
-                case MedicalField.ReturnSportMatchDate: r = medicalEvent.DateReturnPlay; break;
+                case MedicalField.ConsultationDate: r = consultation.DateConsulted; break;
+                case MedicalField.InjuryDate: r = medicalEvent.InjuryDateTime; break;
+                case MedicalField.InjuryDateReturnTraining: r = medicalEvent.DateReturnTraining; break;
+                case MedicalField.InjuryDateReturnPlay: r = medicalEvent.DateReturnPlay; break;
 
                 case MedicalField.NoValue: break;
                 default:
                     string s;
                     // Only text slots can hold a date. The raw text is parsed below and any other
                     // unmatched field throws.
-                    if ((int)medicalField >= (int)MedicalField.MedicalEventText0 && (int)medicalField <= (int)MedicalField.MedicalEventText14)
+                    if ((int)medicalField >= (int)MedicalField.MedicalEventTextBox00 && (int)medicalField <= (int)MedicalField.MedicalEventTextBox14)
                     {
-                        int idx = (int)medicalField - (int)MedicalField.MedicalEventText0;
+                        int idx = (int)medicalField - (int)MedicalField.MedicalEventTextBox00;
                         s = medicalEvent.GetTextValue(idx);            // 1000
                     }
                     else
@@ -481,9 +481,9 @@ namespace FenlaNor.AMS.Layouts
 
             switch (medicalField)
             {
-                case MedicalField.HasConsented: consultation.ConsentObtained = value; break;
-                case MedicalField.AutoNotificationEnabled: consultation.AutoNotificationEnabled= value; break;
-                case MedicalField.MonitorInjuryStatus: medicalEvent.MonitorInjuryStatus = value; break;
+                case MedicalField.ConsentCheckbox: consultation.ConsentObtained = value; break;
+                case MedicalField.ConsultationAutoNotificationEnabled: consultation.AutoNotificationEnabled= value; break;
+                case MedicalField.MonitorInjuryStatusCheckbox: medicalEvent.MonitorInjuryStatus = value; break;
 
                 case MedicalField.NoValue: break;
                 default:
@@ -491,7 +491,7 @@ namespace FenlaNor.AMS.Layouts
                     // the getter, an unmatched field throws.
                     if ((int)medicalField >= 8000 && (int)medicalField <= 8009)
                     {
-                        int idx = (int)medicalField - (int)MedicalField.MedicalEventCheck0;
+                        int idx = (int)medicalField - (int)MedicalField.MedicalEventBoolean0;
                         medicalEvent.SetBooleanValue(idx, value);  // 8000
                         break;
                     }
@@ -518,11 +518,11 @@ namespace FenlaNor.AMS.Layouts
                 case MedicalField.NoValue: break;
                 // The fractional part is dropped when the double is cast to int, e.g. 3.9 stores
                 // 3.
-                case MedicalField.InjuryStatus: consultation.InjuryStatus = (int)value; break;
+                case MedicalField.ConsultationInjuryStatus: consultation.InjuryStatus = (int)value; break;
                 default:
-                    if ((int)medicalField >= (int)MedicalField.MedicalEventText0 && (int)medicalField <= (int)MedicalField.MedicalEventText14)
+                    if ((int)medicalField >= (int)MedicalField.MedicalEventTextBox00 && (int)medicalField <= (int)MedicalField.MedicalEventTextBox14)
                     {
-                        int idx = (int)medicalField - (int)MedicalField.MedicalEventText0;
+                        int idx = (int)medicalField - (int)MedicalField.MedicalEventTextBox00;
                         // The invariant culture is used so the text round-trips through the
                         // invariant date or number parsing on read.
                         medicalEvent.SetTextValue(idx, value.ToString(System.Globalization.CultureInfo.InvariantCulture));    // 1000
@@ -548,7 +548,7 @@ namespace FenlaNor.AMS.Layouts
             // field written.
             switch (medicalField)
             {
-                case MedicalField.Maninjury:
+                case MedicalField.InjuryCodeLateralityCombination:
                     // The injury code is written to both the medical event and the consultation,
                     // because readers take it from either: Consultation_GetBodyMan uses the event
                     // and Consultation_GetInt32 uses the consultation.
@@ -575,66 +575,66 @@ namespace FenlaNor.AMS.Layouts
 
             switch (medicalField)
             {
-                case MedicalField.InjuryStatus: consultation.InjuryStatus = (int)value; break;
-                case MedicalField.Chronicity: consultation.Chronicity = (int)value; break;
+                case MedicalField.ConsultationInjuryStatus: consultation.InjuryStatus = (int)value; break;
+                case MedicalField.AcuteChronicRadioButtonList: consultation.Chronicity = (int)value; break;
 
-                case MedicalField.Consultation_TimeOfDay_X: consultation.ConsultationTimeOfDayId = (int)value; break;
-                case MedicalField.ConsentOptionDropDown: consultation.ConsentOptionDropDown = (int)value; break;
-                case MedicalField.TrainingRestrictions: consultation.TrainingRestrictions = (int)value; break;
-                case MedicalField.PlayingRestrictions: consultation.PlayingRestrictions = (int)value; break;
+                case MedicalField.PartOfDayRadioButtonList: consultation.ConsultationTimeOfDayId = (int)value; break;
+                case MedicalField.ConsentDropDown: consultation.ConsentOptionDropDown = (int)value; break;
+                case MedicalField.TrainingRestrictionDropDown: consultation.TrainingRestrictions = (int)value; break;
+                case MedicalField.PlayingRestrictionDropDown: consultation.PlayingRestrictions = (int)value; break;
 
-                case MedicalField.OnsetActivityId: medicalEvent.OnsetActivityId = (int)value; break;
-                case MedicalField.InjuryMechanismId: medicalEvent.InjuryMechanismId = (int)value; break;
-                case MedicalField.InjurySurfaceId: medicalEvent.InjurySurfaceId = (int)value; break;
+                case MedicalField.OnsetActivityDropDown: medicalEvent.OnsetActivityId = (int)value; break;
+                case MedicalField.InjuryMechanismDropDown: medicalEvent.InjuryMechanismId = (int)value; break;
+                case MedicalField.InjurySurfaceDropDown: medicalEvent.InjurySurfaceId = (int)value; break;
 
-                case MedicalField.InjuryLateralityId: medicalEvent.InjuryLateralityId = (int)value; break;
-                case MedicalField.ImmediateOutcomeId: medicalEvent.ImmediateOutcomeId = (int)value; break;
-                case MedicalField.SeasonId: medicalEvent.SeasonId = (int)value; break;
-                case MedicalField.VenueId: medicalEvent.VenueId = (int)value; break;
-                case MedicalField.MatchId: medicalEvent.MatchId = (int)value; break;
-                case MedicalField.TeamBattingId: medicalEvent.TeamBattingId = (int)value; break;
-                case MedicalField.Inning: medicalEvent.Inning = (int)value; break;
-                case MedicalField.Ball: medicalEvent.Ball = (int)value; break;
-                case MedicalField.Over: medicalEvent.Over = (int)value; break;
-                case MedicalField.InjuryPresentationId: medicalEvent.InjuryPresentationId = (int)value; break;
-                case MedicalField.PositionId: medicalEvent.PositionId = (int)value; break;
+                case MedicalField.InjuryLaterality: medicalEvent.InjuryLateralityId = (int)value; break;
+                case MedicalField.InjuryImmediateOutcome: medicalEvent.ImmediateOutcomeId = (int)value; break;
+                case MedicalField.InjurySeason: medicalEvent.SeasonId = (int)value; break;
+                case MedicalField.InjuryVenue: medicalEvent.VenueId = (int)value; break;
+                case MedicalField.InjuryMatch: medicalEvent.MatchId = (int)value; break;
+                case MedicalField.InjuryTeamBatting: medicalEvent.TeamBattingId = (int)value; break;
+                case MedicalField.InjuryInning: medicalEvent.Inning = (int)value; break;
+                case MedicalField.InjuryBall: medicalEvent.Ball = (int)value; break;
+                case MedicalField.InjuryOver: medicalEvent.Over = (int)value; break;
+                case MedicalField.InjuryPresentation: medicalEvent.InjuryPresentationId = (int)value; break;
+                case MedicalField.InjuryPosition: medicalEvent.PositionId = (int)value; break;
                 case MedicalField.SecurityLevel: consultation.SecurityLevel = (int)value; break;
                 // Both copies are written so the consultation and medical event stay consistent
                 // for the body man readers.
-                case MedicalField.InjuryCodeId: medicalEvent.InjuryCodeId = (int)value; consultation.InjuryCodeId = (int)value; break;
-                case MedicalField.GroupId: consultation.GroupId = (int)value; break;
-                case MedicalField.Consultant: consultation.Consultant = (int)value; break;
+                case MedicalField.InjuryCode: medicalEvent.InjuryCodeId = (int)value; consultation.InjuryCodeId = (int)value; break;
+                case MedicalField.ConsultationGroup: consultation.GroupId = (int)value; break;
+                case MedicalField.ConsultationConsultant: consultation.Consultant = (int)value; break;
 
                 case MedicalField.NoValue: break;
 
                 default:
-                    if ((int)medicalField >= (int)MedicalField.MedicalEventListCode0 && (int)medicalField <= (int)MedicalField.MedicalEventListCode9)
+                    if ((int)medicalField >= (int)MedicalField.MedicalEventList00 && (int)medicalField <= (int)MedicalField.MedicalEventList09)
                     {
-                        int idx = (int)medicalField - (int)MedicalField.MedicalEventListCode0;
+                        int idx = (int)medicalField - (int)MedicalField.MedicalEventList00;
                         medicalEvent.SetListCodeTypeId(idx, value);     // 2000
                         break;
                     }
-                    else if ((int)medicalField >= (int)MedicalField.MedicalEventOnset0 && (int)medicalField <= (int)MedicalField.MedicalEventOnset11)
+                    else if ((int)medicalField >= (int)MedicalField.OnsetInt32Value00 && (int)medicalField <= (int)MedicalField.OnsetInt32Value11)
                     {
-                        int idx = (int)medicalField - (int)MedicalField.MedicalEventOnset0;
+                        int idx = (int)medicalField - (int)MedicalField.OnsetInt32Value00;
                         medicalEvent.SetOnsetInt32ValueId(idx, value);  // 202
                         break;
                     }
-                    else if ((int)medicalField >= (int)MedicalField.MedicalEventInjuryRestriction0 && (int)medicalField <= (int)MedicalField.MedicalEventInjuryRestriction4)
+                    else if ((int)medicalField >= (int)MedicalField.InjuryRestriction0 && (int)medicalField <= (int)MedicalField.InjuryRestriction4)
                     {
-                        int idx = (int)medicalField - (int)MedicalField.MedicalEventInjuryRestriction0;
+                        int idx = (int)medicalField - (int)MedicalField.InjuryRestriction0;
                         medicalEvent.SetInjuryRestrictionId(idx, value);    // 187
                         break;
                     }
-                    else if ((int)medicalField >= (int)MedicalField.MedicalEventSurveyStatus0 && (int)medicalField <= (int)MedicalField.MedicalEventSurveyStatus4)
+                    else if ((int)medicalField >= (int)MedicalField.SurveyStatus0 && (int)medicalField <= (int)MedicalField.SurveyStatus4)
                     {
-                        int idx = (int)medicalField - (int)MedicalField.MedicalEventSurveyStatus0;
+                        int idx = (int)medicalField - (int)MedicalField.SurveyStatus0;
                         medicalEvent.SetSurveyStatusId(idx, value);     // 192
                         break;
                     }
-                    else if ((int)medicalField >= (int)MedicalField.MedicalEventExpectedMissedGames0 && (int)medicalField <= (int)MedicalField.MedicalEventExpectedMissedGames4)
+                    else if ((int)medicalField >= (int)MedicalField.ExpectedMissedGames0 && (int)medicalField <= (int)MedicalField.ExpectedMissedGames4)
                     {
-                        int idx = (int)medicalField - (int)MedicalField.MedicalEventExpectedMissedGames0;
+                        int idx = (int)medicalField - (int)MedicalField.ExpectedMissedGames0;
                         medicalEvent.SetExpectedMissedGamesId(idx, value);  // 197
                         break;
                     }
@@ -658,25 +658,25 @@ namespace FenlaNor.AMS.Layouts
 
             switch (medicalField)
             {
-                case MedicalField.PsychologistSpecialSummary: consultation.SummaryPsychologist = value; break;
-                case MedicalField.ConsentNotes: consultation.ConsentNotes = value; break;
-                case MedicalField.AthleteHistory: consultation.History = value; break;
-                case MedicalField.ConsultationFriutherActionRequired: consultation.ActionFollowUpRequiredAthlete = value; break;
-                case MedicalField.ConsultationFriutherActionRequiredText: consultation.ActionFollowUpRequiredPsychologist = value; break;
-                case MedicalField.TrainingRestrictionsText: consultation.TrainingRestrictionsText = value; break;
-                case MedicalField.PhysicalExamination: consultation.PhysicalExamination = value; break;
-                case MedicalField.DiagnosticTestResults: consultation.DiagnosticTestResults = value; break;
-                case MedicalField.Diagnosis: consultation.Diagnosis = value; break;
-                case MedicalField.Treatment: consultation.Treatment = value; break;
-                case MedicalField.ManagementPlan: consultation.ManagementPlan = value; break;
+                case MedicalField.PsychologistSummaryTextbox: consultation.SummaryPsychologist = value; break;
+                case MedicalField.ConsentNotesTextbox: consultation.ConsentNotes = value; break;
+                case MedicalField.HistoryTextbox: consultation.History = value; break;
+                case MedicalField.FollowUpRequiredAthleteTextbox: consultation.ActionFollowUpRequiredAthlete = value; break;
+                case MedicalField.FollowUpRequiredPsychologistTextbox: consultation.ActionFollowUpRequiredPsychologist = value; break;
+                case MedicalField.TrainingRestrictionsTextbox: consultation.TrainingRestrictionsText = value; break;
+                case MedicalField.PhysicalExaminationTextbox: consultation.PhysicalExamination = value; break;
+                case MedicalField.DiagnosticTestResultsTextbox: consultation.DiagnosticTestResults = value; break;
+                case MedicalField.DiagnosisTextbox: consultation.Diagnosis = value; break;
+                case MedicalField.TreatmentTextbox: consultation.Treatment = value; break;
+                case MedicalField.ManagementPlanTextbox: consultation.ManagementPlan = value; break;
                 // This field writes the same property as TrainingRestrictionsText, so the last
                 // writer wins.
-                case MedicalField.ConsultationRestrictionsComments: consultation.TrainingRestrictionsText = value; break;
-                case MedicalField.PlayingRestrictionsComments: consultation.PlayingRestrictionsText = value; break;
-                case MedicalField.InjuryMechanismText: medicalEvent.InjuryMechanismText = value; break;
-                case MedicalField.WithessedBy: consultation.WitnessedBy = value; break;
+                case MedicalField.TrainingPerformanceImplicationsTextbox: consultation.TrainingRestrictionsText = value; break;
+                case MedicalField.PlayingRestrictionsTextbox: consultation.PlayingRestrictionsText = value; break;
+                case MedicalField.InjuryMechanismTextbox: medicalEvent.InjuryMechanismText = value; break;
+                case MedicalField.WitnessedByTextbox: consultation.WitnessedBy = value; break;
 
-                case MedicalField.ConsultationLength:
+                case MedicalField.ConsultationLengthTextBox:
                           // The result of TryParse is ignored, so null, empty or non-numeric text
                           // stores 0 and overwrites any existing length.
                           int n;
@@ -687,9 +687,9 @@ namespace FenlaNor.AMS.Layouts
                 case MedicalField.NoValue: break;
                   
                 default:
-                    if ((int)medicalField >= (int)MedicalField.MedicalEventText0 && (int)medicalField <= (int)MedicalField.MedicalEventText14)
+                    if ((int)medicalField >= (int)MedicalField.MedicalEventTextBox00 && (int)medicalField <= (int)MedicalField.MedicalEventTextBox14)
                     {
-                        int idx = (int)medicalField - (int)MedicalField.MedicalEventText0;
+                        int idx = (int)medicalField - (int)MedicalField.MedicalEventTextBox00;
                         medicalEvent.SetTextValue(idx, value);      // 1000
                         break;
                     }
@@ -712,16 +712,16 @@ namespace FenlaNor.AMS.Layouts
 
             switch (medicalField)
             {
-                case MedicalField.InjuryDateTime: medicalEvent.InjuryDateTime = value; break;
-                case MedicalField.Injury_Consultation_DateTime: consultation.DateConsulted = value; break;
-                case MedicalField.ReturnSportTrainingDate: medicalEvent.DateReturnTraining = value; break;
-                case MedicalField.ReturnSportMatchDate: medicalEvent.DateReturnPlay = value; break;
+                case MedicalField.InjuryDate: medicalEvent.InjuryDateTime = value; break;
+                case MedicalField.ConsultationDate: consultation.DateConsulted = value; break;
+                case MedicalField.InjuryDateReturnTraining: medicalEvent.DateReturnTraining = value; break;
+                case MedicalField.InjuryDateReturnPlay: medicalEvent.DateReturnPlay = value; break;
                 case MedicalField.NoValue: break;
 
                 default:
-                    if ((int)medicalField >= (int)MedicalField.MedicalEventText0 && (int)medicalField <= (int)MedicalField.MedicalEventText14)
+                    if ((int)medicalField >= (int)MedicalField.MedicalEventTextBox00 && (int)medicalField <= (int)MedicalField.MedicalEventTextBox14)
                     {
-                        int idx = (int)medicalField - (int)MedicalField.MedicalEventText0;
+                        int idx = (int)medicalField - (int)MedicalField.MedicalEventTextBox00;
                         // The invariant format lets Consultation_GetDateTime parse the text back
                         // on its first attempt.
                         medicalEvent.SetTextValue(idx, value.ToString(System.Globalization.CultureInfo.InvariantCulture));      // 1000
@@ -746,86 +746,86 @@ namespace FenlaNor.AMS.Layouts
             {
                 // Only fields stored on the medical event get an index here; consultation-only
                 // fields fall to -1.
-                case MedicalField.MonitorInjuryStatus: medicalEventFieldIndex = MedicalEventFieldIndex.MonitorReAssessInjuryStatus; break;
+                case MedicalField.MonitorInjuryStatusCheckbox: medicalEventFieldIndex = MedicalEventFieldIndex.fldMonitorInjuryStatus; break;
                 // The body man field maps to the event's InjuryCodeId, so it shares an index with
                 // the InjuryCodeId field.
-                case MedicalField.Maninjury: medicalEventFieldIndex = MedicalEventFieldIndex.InjuryCodeId; break;
-                case MedicalField.OnsetActivityId: medicalEventFieldIndex = MedicalEventFieldIndex.OnsetActivityId; break;
-                case MedicalField.InjuryMechanismId: medicalEventFieldIndex = MedicalEventFieldIndex.InjuryMechanismId; break;
-                case MedicalField.InjurySurfaceId: medicalEventFieldIndex = MedicalEventFieldIndex.InjurySurfaceId; break;
+                case MedicalField.InjuryCodeLateralityCombination: medicalEventFieldIndex = MedicalEventFieldIndex.fldInjuryCode; break;
+                case MedicalField.OnsetActivityDropDown: medicalEventFieldIndex = MedicalEventFieldIndex.fldActivity; break;
+                case MedicalField.InjuryMechanismDropDown: medicalEventFieldIndex = MedicalEventFieldIndex.fldInjuryMechanismId; break;
+                case MedicalField.InjurySurfaceDropDown: medicalEventFieldIndex = MedicalEventFieldIndex.fldInjurySurfaceId; break;
 
-                case MedicalField.InjuryLateralityId: medicalEventFieldIndex = MedicalEventFieldIndex.InjuryLateralityId; break;
-                case MedicalField.ImmediateOutcomeId: medicalEventFieldIndex = MedicalEventFieldIndex.ImmediateOutcomeId; break;
-                case MedicalField.SeasonId: medicalEventFieldIndex = MedicalEventFieldIndex.SeasonId; break;
-                case MedicalField.VenueId: medicalEventFieldIndex = MedicalEventFieldIndex.VenueId; break;
-                case MedicalField.MatchId: medicalEventFieldIndex = MedicalEventFieldIndex.MatchId; break;
+                case MedicalField.InjuryLaterality: medicalEventFieldIndex = MedicalEventFieldIndex.fldInjuryLaterality; break;
+                case MedicalField.InjuryImmediateOutcome: medicalEventFieldIndex = MedicalEventFieldIndex.fldImmediateOutcome; break;
+                case MedicalField.InjurySeason: medicalEventFieldIndex = MedicalEventFieldIndex.fldSeason; break;
+                case MedicalField.InjuryVenue: medicalEventFieldIndex = MedicalEventFieldIndex.fldVenue; break;
+                case MedicalField.InjuryMatch: medicalEventFieldIndex = MedicalEventFieldIndex.fldMatch; break;
 
-                case MedicalField.TeamBattingId: medicalEventFieldIndex = MedicalEventFieldIndex.TeamBattingId; break;
-                case MedicalField.Inning: medicalEventFieldIndex = MedicalEventFieldIndex.Inning; break;
-                case MedicalField.Ball: medicalEventFieldIndex = MedicalEventFieldIndex.Ball; break;
-                case MedicalField.Over: medicalEventFieldIndex = MedicalEventFieldIndex.Over; break;
+                case MedicalField.InjuryTeamBatting: medicalEventFieldIndex = MedicalEventFieldIndex.fldTeamBatting; break;
+                case MedicalField.InjuryInning: medicalEventFieldIndex = MedicalEventFieldIndex.fldInning; break;
+                case MedicalField.InjuryBall: medicalEventFieldIndex = MedicalEventFieldIndex.fldBall; break;
+                case MedicalField.InjuryOver: medicalEventFieldIndex = MedicalEventFieldIndex.fldOver; break;
 
-                case MedicalField.InjuryPresentationId: medicalEventFieldIndex = MedicalEventFieldIndex.InjuryPresentationId; break;
-                case MedicalField.PositionId: medicalEventFieldIndex = MedicalEventFieldIndex.PositionId; break;
-                case MedicalField.InjuryCodeId: medicalEventFieldIndex = MedicalEventFieldIndex.InjuryCodeId; break;
-                case MedicalField.InjuryMechanismText: medicalEventFieldIndex = MedicalEventFieldIndex.InjuryMechanismText; break;
-                case MedicalField.InjuryDateTime: medicalEventFieldIndex = MedicalEventFieldIndex.InjuryDateTime; break;
-                case MedicalField.ReturnSportTrainingDate: medicalEventFieldIndex = MedicalEventFieldIndex.DateReturnTraining; break;
-                case MedicalField.ReturnSportMatchDate: medicalEventFieldIndex = MedicalEventFieldIndex.DateReturnPlay; break;
+                case MedicalField.InjuryPresentation: medicalEventFieldIndex = MedicalEventFieldIndex.fldInjuryPresentation; break;
+                case MedicalField.InjuryPosition: medicalEventFieldIndex = MedicalEventFieldIndex.fldPosition; break;
+                case MedicalField.InjuryCode: medicalEventFieldIndex = MedicalEventFieldIndex.fldInjuryCode; break;
+                case MedicalField.InjuryMechanismTextbox: medicalEventFieldIndex = MedicalEventFieldIndex.fldInjuryMechanismText; break;
+                case MedicalField.InjuryDate: medicalEventFieldIndex = MedicalEventFieldIndex.fldInjuryDateTime; break;
+                case MedicalField.InjuryDateReturnTraining: medicalEventFieldIndex = MedicalEventFieldIndex.fldDateReturnTraining; break;
+                case MedicalField.InjuryDateReturnPlay: medicalEventFieldIndex = MedicalEventFieldIndex.fldDateReturnPlay; break;
 
                 default:
-                    if ((int)medicalField >= (int)MedicalField.MedicalEventText0 && (int)medicalField <= (int)MedicalField.MedicalEventText14)
+                    if ((int)medicalField >= (int)MedicalField.MedicalEventTextBox00 && (int)medicalField <= (int)MedicalField.MedicalEventTextBox14)
                     {
-                        int idx = (int)medicalField - (int)MedicalField.MedicalEventText0;
+                        int idx = (int)medicalField - (int)MedicalField.MedicalEventTextBox00;
                         // Text slot n maps to the index n members after MonitorAssessInjuryStatus,
                         // so the MedicalEventFieldIndex members from there on must stay contiguous
                         // and in slot order. For example, MedicalEventText2 gives
                         // MonitorAssessInjuryStatus + 2.
-                        medicalEventFieldIndex = (MedicalEventFieldIndex)((int)MedicalEventFieldIndex.MonitorAssessInjuryStatus + idx);
+                        medicalEventFieldIndex = (MedicalEventFieldIndex)((int)MedicalEventFieldIndex.fldTextValue0 + idx);
                         break; // 64
                     }
-                    else if ((int)medicalField >= (int)MedicalField.MedicalEventCheck0 && (int)medicalField <= (int)MedicalField.MedicalEventCheck9)
+                    else if ((int)medicalField >= (int)MedicalField.MedicalEventBoolean0 && (int)medicalField <= (int)MedicalField.MedicalEventBoolean9)
                     {
-                        int idx = (int)medicalField - (int)MedicalField.MedicalEventCheck0;
+                        int idx = (int)medicalField - (int)MedicalField.MedicalEventBoolean0;
                         // Checkbox slot n maps to MonitorInjuryReviewTraining + n, which has the
                         // same contiguity requirement as the text block.
-                        medicalEventFieldIndex = (MedicalEventFieldIndex)((int)MedicalEventFieldIndex.MonitorInjuryReviewTraining + idx);
+                        medicalEventFieldIndex = (MedicalEventFieldIndex)((int)MedicalEventFieldIndex.fldBooleanValue0 + idx);
                         break; // 91
                     }
-                    else if ((int)medicalField >= (int)MedicalField.MedicalEventListCode0 && (int)medicalField <= (int)MedicalField.MedicalEventListCode9)
+                    else if ((int)medicalField >= (int)MedicalField.MedicalEventList00 && (int)medicalField <= (int)MedicalField.MedicalEventList09)
                     {
-                        int idx = (int)medicalField - (int)MedicalField.MedicalEventListCode0;
-                        medicalEventFieldIndex = (MedicalEventFieldIndex)((int)MedicalEventFieldIndex.OtherInjuriesListCode + idx);
+                        int idx = (int)medicalField - (int)MedicalField.MedicalEventList00;
+                        medicalEventFieldIndex = (MedicalEventFieldIndex)((int)MedicalEventFieldIndex.fldListCodeType0 + idx);
                         break; // 79
                     }
-                    else if ((int)medicalField >= (int)MedicalField.MedicalEventOnset0 && (int)medicalField <= (int)MedicalField.MedicalEventOnset11)
+                    else if ((int)medicalField >= (int)MedicalField.OnsetInt32Value00 && (int)medicalField <= (int)MedicalField.OnsetInt32Value11)
                     {
-                        int idx = (int)medicalField - (int)MedicalField.MedicalEventOnset0;
-                        medicalEventFieldIndex = (MedicalEventFieldIndex)((int)MedicalEventFieldIndex.OnsetMember + idx);
+                        int idx = (int)medicalField - (int)MedicalField.OnsetInt32Value00;
+                        medicalEventFieldIndex = (MedicalEventFieldIndex)((int)MedicalEventFieldIndex.fldOnsetInt32Value0 + idx);
                         // Onset slot n maps to OnsetMember + n. For example, MedicalEventOnset11
                         // gives OnsetMember + 11, so twelve contiguous members are needed.
                         break;  // 37
                     }
-                    else if ((int)medicalField >= (int)MedicalField.MedicalEventInjuryRestriction0 && (int)medicalField <= (int)MedicalField.MedicalEventInjuryRestriction4)
+                    else if ((int)medicalField >= (int)MedicalField.InjuryRestriction0 && (int)medicalField <= (int)MedicalField.InjuryRestriction4)
                     {
-                        int idx = (int)medicalField - (int)MedicalField.MedicalEventInjuryRestriction0;
-                        medicalEventFieldIndex = (MedicalEventFieldIndex)((int)MedicalEventFieldIndex.MonitorInjuryRestrictions + idx);
+                        int idx = (int)medicalField - (int)MedicalField.InjuryRestriction0;
+                        medicalEventFieldIndex = (MedicalEventFieldIndex)((int)MedicalEventFieldIndex.fldInjuryRestriction0 + idx);
                         // There are five contiguous restriction members starting at
                         // MonitorInjuryRestrictions.
                         break; // 11
                     }
-                    else if ((int)medicalField >= (int)MedicalField.MedicalEventSurveyStatus0 && (int)medicalField <= (int)MedicalField.MedicalEventSurveyStatus4)
+                    else if ((int)medicalField >= (int)MedicalField.SurveyStatus0 && (int)medicalField <= (int)MedicalField.SurveyStatus4)
                     {
-                        int idx = (int)medicalField - (int)MedicalField.MedicalEventSurveyStatus0;
-                        medicalEventFieldIndex = (MedicalEventFieldIndex)((int)MedicalEventFieldIndex.MonitorInjurySurvayStatus + idx);
+                        int idx = (int)medicalField - (int)MedicalField.SurveyStatus0;
+                        medicalEventFieldIndex = (MedicalEventFieldIndex)((int)MedicalEventFieldIndex.fldSurveyStatus0 + idx);
                         // There are five contiguous survey-status members starting at
                         // MonitorInjurySurvayStatus.
                         break;  // 22
                     }
-                    else if ((int)medicalField >= (int)MedicalField.MedicalEventExpectedMissedGames0 && (int)medicalField <= (int)MedicalField.MedicalEventExpectedMissedGames4)
+                    else if ((int)medicalField >= (int)MedicalField.ExpectedMissedGames0 && (int)medicalField <= (int)MedicalField.ExpectedMissedGames4)
                     {
-                        int idx = (int)medicalField - (int)MedicalField.MedicalEventExpectedMissedGames0;
-                        medicalEventFieldIndex = (MedicalEventFieldIndex)((int)MedicalEventFieldIndex.MonitorInjuryExpectedMissedGames + idx);
+                        int idx = (int)medicalField - (int)MedicalField.ExpectedMissedGames0;
+                        medicalEventFieldIndex = (MedicalEventFieldIndex)((int)MedicalEventFieldIndex.fldExpectedMissedGames0 + idx);
                         // There are five contiguous missed-games members starting at
                         // MonitorInjuryExpectedMissedGames.
                         break; // 27
@@ -854,37 +854,37 @@ namespace FenlaNor.AMS.Layouts
 
             switch (medicalField)
             {
-                case MedicalField.HasConsented: consultationFieldIndex = ConsultationFieldIndex.HasConsented; break;
-                case MedicalField.AutoNotificationEnabled: consultationFieldIndex = ConsultationFieldIndex.AutoNotificationEnabled; break;
-                case MedicalField.InjuryStatus: consultationFieldIndex = ConsultationFieldIndex.InjuryStatus; break;
-                case MedicalField.Chronicity: consultationFieldIndex = ConsultationFieldIndex.Chronicity; break;
-                case MedicalField.Consultation_TimeOfDay_X: consultationFieldIndex = ConsultationFieldIndex.ConsultationTimeOfDayId; break;
-                case MedicalField.ConsentOptionDropDown: consultationFieldIndex = ConsultationFieldIndex.ConsentOptionDropDown; break;
-                case MedicalField.TrainingRestrictions: consultationFieldIndex = ConsultationFieldIndex.TrainingRestrictions; break;
-                case MedicalField.PlayingRestrictions: consultationFieldIndex = ConsultationFieldIndex.PlayingRestrictions; break;
-                case MedicalField.SecurityLevel: consultationFieldIndex = ConsultationFieldIndex.SecurityLevel; break;
-                case MedicalField.InjuryCodeId: consultationFieldIndex = ConsultationFieldIndex.InjuryCodeId; break;
-                case MedicalField.GroupId: consultationFieldIndex = ConsultationFieldIndex.GroupId; break;
-                case MedicalField.Consultant: consultationFieldIndex = ConsultationFieldIndex.Consultant; break;
-                case MedicalField.PsychologistSpecialSummary: consultationFieldIndex = ConsultationFieldIndex.SummaryPsychologist; break;
-                case MedicalField.ConsentNotes: consultationFieldIndex = ConsultationFieldIndex.ConsentNotes; break;
-                case MedicalField.AthleteHistory: consultationFieldIndex = ConsultationFieldIndex.History; break;
-                case MedicalField.ConsultationFriutherActionRequired: consultationFieldIndex = ConsultationFieldIndex.ActionFollowUpRequiredAthlete; break;
-                case MedicalField.ConsultationFriutherActionRequiredText: consultationFieldIndex = ConsultationFieldIndex.ActionFollowUpRequiredPsychologist; break;
-                case MedicalField.TrainingRestrictionsText: consultationFieldIndex = ConsultationFieldIndex.TrainingRestrictionsText; break;
-                case MedicalField.PhysicalExamination: consultationFieldIndex = ConsultationFieldIndex.PhysicalExamination; break;
-                case MedicalField.DiagnosticTestResults: consultationFieldIndex = ConsultationFieldIndex.DiagnosticTestResults; break;
-                case MedicalField.Diagnosis: consultationFieldIndex = ConsultationFieldIndex.Diagnosis; break;
-                case MedicalField.Treatment: consultationFieldIndex = ConsultationFieldIndex.Treatment; break;
-                case MedicalField.ManagementPlan: consultationFieldIndex = ConsultationFieldIndex.ManagementPlan; break;
-                case MedicalField.ConsultationRestrictionsComments: consultationFieldIndex = ConsultationFieldIndex.TrainingRestrictionsText; break;
-                case MedicalField.PlayingRestrictionsComments: consultationFieldIndex = ConsultationFieldIndex.PlayingRestrictionsText; break;
-                case MedicalField.WithessedBy: consultationFieldIndex = ConsultationFieldIndex.WitnessedBy; break;
-               case MedicalField.ConsultationLength: consultationFieldIndex = ConsultationFieldIndex.ConsultationLength; break;
-               case MedicalField.Injury_Consultation_DateTime: consultationFieldIndex = ConsultationFieldIndex.DateConsulted; break;
+                case MedicalField.ConsentCheckbox: consultationFieldIndex = ConsultationFieldIndex.fldConsentObtained; break;
+                case MedicalField.ConsultationAutoNotificationEnabled: consultationFieldIndex = ConsultationFieldIndex.fldAutoNotificationEnabled; break;
+                case MedicalField.ConsultationInjuryStatus: consultationFieldIndex = ConsultationFieldIndex.fldInjuryStatus; break;
+                case MedicalField.AcuteChronicRadioButtonList: consultationFieldIndex = ConsultationFieldIndex.fldChronicity; break;
+                case MedicalField.PartOfDayRadioButtonList: consultationFieldIndex = ConsultationFieldIndex.fldConsultationTimeOfDayId; break;
+                case MedicalField.ConsentDropDown: consultationFieldIndex = ConsultationFieldIndex.fldConsentOptionDropDown; break;
+                case MedicalField.TrainingRestrictionDropDown: consultationFieldIndex = ConsultationFieldIndex.fldTrainingRestrictions; break;
+                case MedicalField.PlayingRestrictionDropDown: consultationFieldIndex = ConsultationFieldIndex.fldPlayingRestrictions; break;
+                case MedicalField.SecurityLevel: consultationFieldIndex = ConsultationFieldIndex.fldSecurityLevel; break;
+                case MedicalField.InjuryCode: consultationFieldIndex = ConsultationFieldIndex.fldInjuryCode; break;
+                case MedicalField.ConsultationGroup: consultationFieldIndex = ConsultationFieldIndex.fldGroup; break;
+                case MedicalField.ConsultationConsultant: consultationFieldIndex = ConsultationFieldIndex.fldConsultant; break;
+                case MedicalField.PsychologistSummaryTextbox: consultationFieldIndex = ConsultationFieldIndex.fldSummaryPsychologist; break;
+                case MedicalField.ConsentNotesTextbox: consultationFieldIndex = ConsultationFieldIndex.fldConsentNotes; break;
+                case MedicalField.HistoryTextbox: consultationFieldIndex = ConsultationFieldIndex.fldHistory; break;
+                case MedicalField.FollowUpRequiredAthleteTextbox: consultationFieldIndex = ConsultationFieldIndex.fldActionFollowUpRequiredAthlete; break;
+                case MedicalField.FollowUpRequiredPsychologistTextbox: consultationFieldIndex = ConsultationFieldIndex.fldActionFollowUpRequiredPsychologist; break;
+                case MedicalField.TrainingRestrictionsTextbox: consultationFieldIndex = ConsultationFieldIndex.fldTrainingRestrictionsText; break;
+                case MedicalField.PhysicalExaminationTextbox: consultationFieldIndex = ConsultationFieldIndex.fldPhysicalExamination; break;
+                case MedicalField.DiagnosticTestResultsTextbox: consultationFieldIndex = ConsultationFieldIndex.fldDiagnosticTestResults; break;
+                case MedicalField.DiagnosisTextbox: consultationFieldIndex = ConsultationFieldIndex.fldDiagnosis; break;
+                case MedicalField.TreatmentTextbox: consultationFieldIndex = ConsultationFieldIndex.fldTreatment; break;
+                case MedicalField.ManagementPlanTextbox: consultationFieldIndex = ConsultationFieldIndex.fldManagementPlan; break;
+                case MedicalField.TrainingPerformanceImplicationsTextbox: consultationFieldIndex = ConsultationFieldIndex.fldTrainingRestrictionsText; break;
+                case MedicalField.PlayingRestrictionsTextbox: consultationFieldIndex = ConsultationFieldIndex.fldPlayingRestrictionsText; break;
+                case MedicalField.WitnessedByTextbox: consultationFieldIndex = ConsultationFieldIndex.fldWitnessedBy; break;
+               case MedicalField.ConsultationLengthTextBox: consultationFieldIndex = ConsultationFieldIndex.fldConsultationLength; break;
+               case MedicalField.ConsultationDate: consultationFieldIndex = ConsultationFieldIndex.fldDateConsulted; break;
                // The body man field shares the consultation's InjuryCodeId column with the
                // InjuryCodeId field.
-               case MedicalField.Maninjury: consultationFieldIndex = ConsultationFieldIndex.InjuryCodeId; break;
+               case MedicalField.InjuryCodeLateralityCombination: consultationFieldIndex = ConsultationFieldIndex.fldInjuryCode; break;
 
                 default:
                     // Any field with no consultation column returns -1 cast to the enum, with no
@@ -911,76 +911,76 @@ namespace FenlaNor.AMS.Layouts
 
             switch ((MedicalField)fieldId)
             {
-                case MedicalField.ConsentOptionDropDown: fieldName = ConsultationFieldIndex.ConsentOptionDropDown.ToString(); tableName = "tblConsultation"; break;
-                case MedicalField.TrainingRestrictions: fieldName = ConsultationFieldIndex.TrainingRestrictions.ToString(); tableName = "tblConsultation"; break;
-                case MedicalField.PlayingRestrictions: fieldName = ConsultationFieldIndex.PlayingRestrictions.ToString(); tableName = "tblConsultation"; break;
+                case MedicalField.ConsentDropDown: fieldName = ConsultationFieldIndex.fldConsentOptionDropDown.ToString(); tableName = "tblConsultation"; break;
+                case MedicalField.TrainingRestrictionDropDown: fieldName = ConsultationFieldIndex.fldTrainingRestrictions.ToString(); tableName = "tblConsultation"; break;
+                case MedicalField.PlayingRestrictionDropDown: fieldName = ConsultationFieldIndex.fldPlayingRestrictions.ToString(); tableName = "tblConsultation"; break;
 
-                case MedicalField.OnsetActivityId: fieldName = MedicalEventFieldIndex.OnsetActivityId.ToString(); tableName = "tblMedicalEvent"; break;
-                case MedicalField.InjuryStatus: fieldName = ConsultationFieldIndex.InjuryStatus.ToString(); tableName = "tblConsultation"; break;
-                case MedicalField.Chronicity: fieldName = ConsultationFieldIndex.Chronicity.ToString(); tableName = "tblConsultation"; break;
-                case MedicalField.Consultation_TimeOfDay_X: fieldName = ConsultationFieldIndex.ConsultationTimeOfDayId.ToString(); tableName = "tblConsultation"; break;
-                case MedicalField.InjuryMechanismId: fieldName = MedicalEventFieldIndex.InjuryMechanismId.ToString(); tableName = "tblMedicalEvent"; break;
-                case MedicalField.InjurySurfaceId: fieldName = MedicalEventFieldIndex.InjurySurfaceId.ToString(); tableName = "tblMedicalEvent"; break;
-                case MedicalField.InjuryLateralityId: fieldName = MedicalEventFieldIndex.InjuryLateralityId.ToString(); tableName = "tblMedicalEvent"; break;
-                case MedicalField.ImmediateOutcomeId: fieldName = MedicalEventFieldIndex.ImmediateOutcomeId.ToString(); tableName = "tblMedicalEvent"; break;
-                case MedicalField.SeasonId: fieldName = MedicalEventFieldIndex.SeasonId.ToString(); tableName = "tblMedicalEvent"; break;
-                case MedicalField.VenueId: fieldName = MedicalEventFieldIndex.VenueId.ToString(); tableName = "tblMedicalEvent"; break;
-                case MedicalField.MatchId: fieldName = MedicalEventFieldIndex.MatchId.ToString(); tableName = "tblMedicalEvent"; break;
-                case MedicalField.TeamBattingId: fieldName = MedicalEventFieldIndex.TeamBattingId.ToString(); tableName = "tblMedicalEvent"; break;
-                case MedicalField.Inning: fieldName = MedicalEventFieldIndex.Inning.ToString(); tableName = "tblMedicalEvent"; break;
-                case MedicalField.Ball: fieldName = MedicalEventFieldIndex.Ball.ToString(); tableName = "tblMedicalEvent"; break;
-                case MedicalField.Over: fieldName = MedicalEventFieldIndex.Over.ToString(); tableName = "tblMedicalEvent"; break;
-                case MedicalField.InjuryPresentationId: fieldName = MedicalEventFieldIndex.InjuryPresentationId.ToString(); tableName = "tblMedicalEvent"; break;
-                case MedicalField.PositionId: fieldName = MedicalEventFieldIndex.PositionId.ToString(); tableName = "tblMedicalEvent"; break;
-                case MedicalField.SecurityLevel: fieldName = ConsultationFieldIndex.SecurityLevel.ToString(); tableName = "tblConsultation"; break;
-                case MedicalField.InjuryCodeId: fieldName = MedicalEventFieldIndex.InjuryCodeId.ToString(); tableName = "tblMedicalEvent"; break;
-                case MedicalField.GroupId: fieldName = ConsultationFieldIndex.GroupId.ToString(); tableName = "tblConsultation"; break;
-                case MedicalField.Consultant: fieldName = ConsultationFieldIndex.Consultant.ToString(); tableName = "tblConsultation"; break;
+                case MedicalField.OnsetActivityDropDown: fieldName = MedicalEventFieldIndex.fldActivity.ToString(); tableName = "tblMedicalEvent"; break;
+                case MedicalField.ConsultationInjuryStatus: fieldName = ConsultationFieldIndex.fldInjuryStatus.ToString(); tableName = "tblConsultation"; break;
+                case MedicalField.AcuteChronicRadioButtonList: fieldName = ConsultationFieldIndex.fldChronicity.ToString(); tableName = "tblConsultation"; break;
+                case MedicalField.PartOfDayRadioButtonList: fieldName = ConsultationFieldIndex.fldConsultationTimeOfDayId.ToString(); tableName = "tblConsultation"; break;
+                case MedicalField.InjuryMechanismDropDown: fieldName = MedicalEventFieldIndex.fldInjuryMechanismId.ToString(); tableName = "tblMedicalEvent"; break;
+                case MedicalField.InjurySurfaceDropDown: fieldName = MedicalEventFieldIndex.fldInjurySurfaceId.ToString(); tableName = "tblMedicalEvent"; break;
+                case MedicalField.InjuryLaterality: fieldName = MedicalEventFieldIndex.fldInjuryLaterality.ToString(); tableName = "tblMedicalEvent"; break;
+                case MedicalField.InjuryImmediateOutcome: fieldName = MedicalEventFieldIndex.fldImmediateOutcome.ToString(); tableName = "tblMedicalEvent"; break;
+                case MedicalField.InjurySeason: fieldName = MedicalEventFieldIndex.fldSeason.ToString(); tableName = "tblMedicalEvent"; break;
+                case MedicalField.InjuryVenue: fieldName = MedicalEventFieldIndex.fldVenue.ToString(); tableName = "tblMedicalEvent"; break;
+                case MedicalField.InjuryMatch: fieldName = MedicalEventFieldIndex.fldMatch.ToString(); tableName = "tblMedicalEvent"; break;
+                case MedicalField.InjuryTeamBatting: fieldName = MedicalEventFieldIndex.fldTeamBatting.ToString(); tableName = "tblMedicalEvent"; break;
+                case MedicalField.InjuryInning: fieldName = MedicalEventFieldIndex.fldInning.ToString(); tableName = "tblMedicalEvent"; break;
+                case MedicalField.InjuryBall: fieldName = MedicalEventFieldIndex.fldBall.ToString(); tableName = "tblMedicalEvent"; break;
+                case MedicalField.InjuryOver: fieldName = MedicalEventFieldIndex.fldOver.ToString(); tableName = "tblMedicalEvent"; break;
+                case MedicalField.InjuryPresentation: fieldName = MedicalEventFieldIndex.fldInjuryPresentation.ToString(); tableName = "tblMedicalEvent"; break;
+                case MedicalField.InjuryPosition: fieldName = MedicalEventFieldIndex.fldPosition.ToString(); tableName = "tblMedicalEvent"; break;
+                case MedicalField.SecurityLevel: fieldName = ConsultationFieldIndex.fldSecurityLevel.ToString(); tableName = "tblConsultation"; break;
+                case MedicalField.InjuryCode: fieldName = MedicalEventFieldIndex.fldInjuryCode.ToString(); tableName = "tblMedicalEvent"; break;
+                case MedicalField.ConsultationGroup: fieldName = ConsultationFieldIndex.fldGroup.ToString(); tableName = "tblConsultation"; break;
+                case MedicalField.ConsultationConsultant: fieldName = ConsultationFieldIndex.fldConsultant.ToString(); tableName = "tblConsultation"; break;
                 // The body man lookup resolves to the consultation's InjuryCodeId column, while
                 // the InjuryCodeId field resolves to the medical event's column; the setters write
                 // both, so either column holds the same code after a write.
-                case MedicalField.Maninjury: fieldName = ConsultationFieldIndex.InjuryCodeId.ToString(); tableName = "tblConsultation"; break;
+                case MedicalField.InjuryCodeLateralityCombination: fieldName = ConsultationFieldIndex.fldInjuryCode.ToString(); tableName = "tblConsultation"; break;
 
                 case MedicalField.NoValue: break;
 
                 default:
-                    if ((int)fieldId >= (int)MedicalField.MedicalEventListCode0 && (int)fieldId <= (int)MedicalField.MedicalEventListCode9)
+                    if ((int)fieldId >= (int)MedicalField.MedicalEventList00 && (int)fieldId <= (int)MedicalField.MedicalEventList09)
                     {
-                        int idx = (int)fieldId - (int)MedicalField.MedicalEventListCode0;
+                        int idx = (int)fieldId - (int)MedicalField.MedicalEventList00;
                         // Column names come from the enum member's ToString(), so renaming a
                         // MedicalEventFieldIndex or ConsultationFieldIndex member changes the
                         // column name this method returns. The block offset is added to the first
                         // member of the block, e.g. MedicalEventListCode3 gives
                         // OtherInjuriesListCode + 3.
-                        fieldName = ((MedicalEventFieldIndex)((int)MedicalEventFieldIndex.OtherInjuriesListCode + idx)).ToString();    // 2000
+                        fieldName = ((MedicalEventFieldIndex)((int)MedicalEventFieldIndex.fldListCodeType0 + idx)).ToString();    // 2000
                         tableName = ("tblMedicalEvent");
                         break;
                     }
-                    else if ((int)fieldId >= (int)MedicalField.MedicalEventOnset0 && (int)fieldId <= (int)MedicalField.MedicalEventOnset11)
+                    else if ((int)fieldId >= (int)MedicalField.OnsetInt32Value00 && (int)fieldId <= (int)MedicalField.OnsetInt32Value11)
                     {
-                        int idx = (int)fieldId - (int)MedicalField.MedicalEventOnset0;
-                        fieldName = ((MedicalEventFieldIndex)((int)MedicalEventFieldIndex.OnsetMember + idx)).ToString();    // 202
+                        int idx = (int)fieldId - (int)MedicalField.OnsetInt32Value00;
+                        fieldName = ((MedicalEventFieldIndex)((int)MedicalEventFieldIndex.fldOnsetInt32Value0 + idx)).ToString();    // 202
                         tableName = ("tblMedicalEvent");
                         break;
                     }
-                    else if ((int)fieldId >= (int)MedicalField.MedicalEventInjuryRestriction0 && (int)fieldId <= (int)MedicalField.MedicalEventInjuryRestriction4)
+                    else if ((int)fieldId >= (int)MedicalField.InjuryRestriction0 && (int)fieldId <= (int)MedicalField.InjuryRestriction4)
                     {
-                        int idx = (int)fieldId - (int)MedicalField.MedicalEventInjuryRestriction0;
-                        fieldName = ((MedicalEventFieldIndex)((int)MedicalEventFieldIndex.MonitorInjuryRestrictions + idx)).ToString();    // 187
+                        int idx = (int)fieldId - (int)MedicalField.InjuryRestriction0;
+                        fieldName = ((MedicalEventFieldIndex)((int)MedicalEventFieldIndex.fldInjuryRestriction0 + idx)).ToString();    // 187
                         tableName = ("tblMedicalEvent");
                         break;
                     }
-                    else if ((int)fieldId >= (int)MedicalField.MedicalEventSurveyStatus0 && (int)fieldId <= (int)MedicalField.MedicalEventSurveyStatus4)
+                    else if ((int)fieldId >= (int)MedicalField.SurveyStatus0 && (int)fieldId <= (int)MedicalField.SurveyStatus4)
                     {
-                        int idx = (int)fieldId - (int)MedicalField.MedicalEventSurveyStatus0;
-                        fieldName = ((MedicalEventFieldIndex)((int)MedicalEventFieldIndex.MonitorInjurySurvayStatus + idx)).ToString();    // 192
+                        int idx = (int)fieldId - (int)MedicalField.SurveyStatus0;
+                        fieldName = ((MedicalEventFieldIndex)((int)MedicalEventFieldIndex.fldSurveyStatus0 + idx)).ToString();    // 192
                         tableName = ("tblMedicalEvent");
                         break;
                     }
-                    else if ((int)fieldId >= (int)MedicalField.MedicalEventExpectedMissedGames0 && (int)fieldId <= (int)MedicalField.MedicalEventExpectedMissedGames4)
+                    else if ((int)fieldId >= (int)MedicalField.ExpectedMissedGames0 && (int)fieldId <= (int)MedicalField.ExpectedMissedGames4)
                     {
-                        int idx = (int)fieldId - (int)MedicalField.MedicalEventExpectedMissedGames0;
-                        fieldName = ((MedicalEventFieldIndex)((int)MedicalEventFieldIndex.MonitorInjuryExpectedMissedGames + idx)).ToString();  // 197
+                        int idx = (int)fieldId - (int)MedicalField.ExpectedMissedGames0;
+                        fieldName = ((MedicalEventFieldIndex)((int)MedicalEventFieldIndex.fldExpectedMissedGames0 + idx)).ToString();  // 197
                         tableName = ("tblMedicalEvent");
                         break;
                     }

@@ -66,27 +66,7 @@ namespace FenlaNor.AMS.Layouts
             int consultationFieldIndex = (int) Common_MedicalLayout.GetConsultationFieldIndex((MedicalField) layoutField.MedicalFieldType);
             int medicalEventFieldIndex = (int) Common_MedicalLayout.GetMedicalEventFieldIndex((MedicalField) layoutField.MedicalFieldType);
 
-            // The first three cases reset several related record fields together, so one layout
-            // control clears all of its backing columns. These cases are checked before the
-            // generic index cases, so they take precedence even when a direct index also exists.
-            if (layoutField.MedicalFieldType == (int) MedicalField.ConsultationGroupClubId)
-            {
-                // The value argument is ignored for mapped record fields. They are always reset to
-                // their default, whether the field is being shown or hidden.
-                _consultation.RecordData.SetDefaultValue((int) ConsultationFieldIndex.ConsultationGroupId);
-                _medicalEvent.RecordData.SetDefaultValue((int) MedicalEventFieldIndex.ClubId);
-                _medicalEvent.RecordData.SetDefaultValue((int) MedicalEventFieldIndex.AlternateGroupId);
-            }
-            else if (layoutField.MedicalFieldType == (int) MedicalField.TournamentId)
-            {
-                _consultation.RecordData.SetDefaultValue((int) ConsultationFieldIndex.TournamentTemporaryId);
-            }
-            else if (layoutField.MedicalFieldType == (int) MedicalField.TournamentTournamentTypeId)
-            {
-                _consultation.RecordData.SetDefaultValue((int) ConsultationFieldIndex.ConsultationGroupId);
-                _medicalEvent.RecordData.SetDefaultValue((int) MedicalEventFieldIndex.ClubId); 
-            }
-            else if (consultationFieldIndex >= 0)
+            if (consultationFieldIndex >= 0)
             {
                 _consultation.RecordData.SetDefaultValue(consultationFieldIndex);
             }
@@ -107,7 +87,7 @@ namespace FenlaNor.AMS.Layouts
                 if (!value) // true is assumed by default
                     _medicalEventFields[fieldIndex] = null;
             }
-            else if (layoutField.MedicalFieldType == (int) MedicalField.IgnoreMember)
+            else if (layoutField.MedicalFieldType == (int) MedicalField.Ignore)
             {
                 // Removing the entry makes GetFieldIsPresent report false and makes the typed
                 // getters fall back to their defaults. A later setter call adds the entry back.
@@ -137,7 +117,7 @@ namespace FenlaNor.AMS.Layouts
             {
                 return _medicalEventFields[fieldIndex] != null;
             }
-            else if (layoutField.MedicalFieldType == (int) MedicalField.IgnoreMember)
+            else if (layoutField.MedicalFieldType == (int) MedicalField.Ignore)
             {
                 return _ignoreDictionary.ContainsKey(fieldIndex);
             }
@@ -213,7 +193,7 @@ namespace FenlaNor.AMS.Layouts
             {
                 GetNonNullMedicalEventField(fieldIndex).BooleanValue = value;
             }
-            else if (layoutField.MedicalFieldType == (int) MedicalField.IgnoreMember)
+            else if (layoutField.MedicalFieldType == (int) MedicalField.Ignore)
             {
                 _ignoreDictionary[fieldIndex] = value;
             }
@@ -283,7 +263,7 @@ namespace FenlaNor.AMS.Layouts
                     value = _medicalEventFields[fieldIndex].BooleanValue;
                 }
             }
-            else if (layoutField.MedicalFieldType == (int) MedicalField.IgnoreMember)
+            else if (layoutField.MedicalFieldType == (int) MedicalField.Ignore)
             {
                 object rawValue;
                 if (_ignoreDictionary.TryGetValue(fieldIndex, out rawValue))
@@ -320,7 +300,7 @@ namespace FenlaNor.AMS.Layouts
             {
                 GetNonNullMedicalEventField(fieldIndex).IntegerValue = value;
             }
-            else if (layoutField.MedicalFieldType == (int) MedicalField.IgnoreMember)
+            else if (layoutField.MedicalFieldType == (int) MedicalField.Ignore)
             {
                 _ignoreDictionary[fieldIndex] = value;
             }
@@ -356,7 +336,7 @@ namespace FenlaNor.AMS.Layouts
                     value = _medicalEventFields[fieldIndex].IntegerValue;
                 }
             }
-            else if (layoutField.MedicalFieldType == (int) MedicalField.IgnoreMember)
+            else if (layoutField.MedicalFieldType == (int) MedicalField.Ignore)
             {
                 object rawValue;
                 if (_ignoreDictionary.TryGetValue(fieldIndex, out rawValue))
@@ -393,7 +373,7 @@ namespace FenlaNor.AMS.Layouts
             {
                 GetNonNullMedicalEventField(fieldIndex).FloatValue = value;
             }
-            else if(layoutField.MedicalFieldType == (int) MedicalField.IgnoreMember)
+            else if(layoutField.MedicalFieldType == (int) MedicalField.Ignore)
             {
                 _ignoreDictionary[fieldIndex] = value;
             }
@@ -427,7 +407,7 @@ namespace FenlaNor.AMS.Layouts
                     value = _medicalEventFields[fieldIndex].FloatValue;
                 }
             }
-            else if(layoutField.MedicalFieldType == (int) MedicalField.IgnoreMember)
+            else if(layoutField.MedicalFieldType == (int) MedicalField.Ignore)
             {
                 object rawValue;
                 if (_ignoreDictionary.TryGetValue(fieldIndex, out rawValue))
@@ -467,7 +447,7 @@ namespace FenlaNor.AMS.Layouts
             }
             else if (Common_MedicalLayout.IsConsultationField((MedicalField) layoutField.MedicalFieldType))
             {
-                if (layoutField.ControlType == FPControlType.Checkbox)
+                if (layoutField.ControlType == FPControlType.CheckBox)
                 {
                     // Checkbox controls may receive their value as text. It is converted to a
                     // boolean, so a later GetStringValue on this slot returns the StringValue, not
@@ -481,7 +461,7 @@ namespace FenlaNor.AMS.Layouts
             }
             else if (Common_MedicalLayout.IsMedicalEventField((MedicalField) layoutField.MedicalFieldType))
             {
-                if (layoutField.ControlType == FPControlType.Checkbox)
+                if (layoutField.ControlType == FPControlType.CheckBox)
                 {
                     GetNonNullMedicalEventField(fieldIndex).BooleanValue = AlvoTix.CToTF(value);
                 }
@@ -490,7 +470,7 @@ namespace FenlaNor.AMS.Layouts
                     GetNonNullMedicalEventField(fieldIndex).StringValue = value;
                 }
             }
-            else if (layoutField.MedicalFieldType == (int) MedicalField.IgnoreMember)
+            else if (layoutField.MedicalFieldType == (int) MedicalField.Ignore)
             {
                 // The raw string is stored for IgnoreMember fields, so typed getters on this index
                 // must be GetStringValue.
@@ -498,7 +478,7 @@ namespace FenlaNor.AMS.Layouts
             }
             else
             {
-                if (layoutField.ControlType == FPControlType.Checkbox)
+                if (layoutField.ControlType == FPControlType.CheckBox)
                 {
                     Common_MedicalLayout.Consultation_SetBoolean(layoutField, _consultation, _medicalEvent, AlvoTix.CToTF(value));
                 }
@@ -576,7 +556,7 @@ namespace FenlaNor.AMS.Layouts
                     value = _medicalEventFields[fieldIndex].StringValue;
                 }
             }
-            else if(layoutField.MedicalFieldType == (int) MedicalField.IgnoreMember)
+            else if(layoutField.MedicalFieldType == (int) MedicalField.Ignore)
             {
                 object rawValue;
                 if (_ignoreDictionary.TryGetValue(fieldIndex, out rawValue))
@@ -611,7 +591,7 @@ namespace FenlaNor.AMS.Layouts
             {
                 GetNonNullMedicalEventField(fieldIndex).DateTimeValue = value;
             }
-            else if(layoutField.MedicalFieldType == (int) MedicalField.IgnoreMember)
+            else if(layoutField.MedicalFieldType == (int) MedicalField.Ignore)
             {
                 _ignoreDictionary[fieldIndex] = value;
             }
@@ -647,7 +627,7 @@ namespace FenlaNor.AMS.Layouts
                     value = _medicalEventFields[fieldIndex].DateTimeValue;
                 }
             }
-            else if(layoutField.MedicalFieldType == (int) MedicalField.IgnoreMember)
+            else if(layoutField.MedicalFieldType == (int) MedicalField.Ignore)
             {
                 object rawValue;
                 if (_ignoreDictionary.TryGetValue(fieldIndex, out rawValue))

@@ -40,7 +40,7 @@ namespace FenlaNor.AMS.Layouts
             values.SetFieldIsPresent(fieldIndex, false);
             switch (valueType)
             {
-                case FPValueType.Int32:
+                case FPValueType.Integer:
                     {
                         double? numOpt = value.AsNullableDouble();
                         if (numOpt != null)
@@ -63,7 +63,7 @@ namespace FenlaNor.AMS.Layouts
                     }
                     break;
 
-                case FPValueType.DateTime:
+                case FPValueType.Date:
                     {
                         DateTime? dateOpt = value.AsNullableDate();
                         if (dateOpt != null)

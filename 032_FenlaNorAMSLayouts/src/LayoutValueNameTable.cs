@@ -83,7 +83,7 @@ namespace FenlaNor.AMS.Layouts
                             break;
                         // Only AlphaNumeric and LongId checkboxes get a slot. Their value is 1.0
                         // when checked and 0.0 when not, so expressions can treat them as numbers.
-                        case FPControlType.Checkbox:
+                        case FPControlType.CheckBox:
                             switch (layoutFields[layoutFieldIndex].ValueType)
                             {
                                 case FPValueType.AlphaNumeric:
@@ -102,7 +102,7 @@ namespace FenlaNor.AMS.Layouts
                             break;
                         // Entity defaults are stored as display text looked up from the
                         // dictionary. An id with no entry gives a Null default.
-                        case FPControlType.GameAnalysisMatch:
+                        case FPControlType.MatchPicker:
                         {
                             int gameAnalysisMatchId = layoutFields[layoutFieldIndex].DefaultEntityValue;
                             if (_entityDictionary.GameAnalysisMatchDictionary.TryGetValue(gameAnalysisMatchId, out GameAnalysisMatchDictionaryItem gameAnalysisMatchItem))
@@ -112,7 +112,7 @@ namespace FenlaNor.AMS.Layouts
                             fetchRequired = true;
                             break;
                         }
-                        case FPControlType.Person:
+                        case FPControlType.PersonPicker:
                         {
                             int personId = layoutFields[layoutFieldIndex].DefaultEntityValue;
                             if (entityDictionary.PersonDictionary.TryGetValue(personId, out PersonDictionaryItem personItem))
@@ -125,8 +125,8 @@ namespace FenlaNor.AMS.Layouts
                             fetchRequired = true;
                             break;
                         }
-                        case FPControlType.Combo:
-                        case FPControlType.Radio:
+                        case FPControlType.DropDownList:
+                        case FPControlType.RadioButtonList:
                         case FPControlType.ComboWithAdd:
                             // For Combo, Radio and ComboWithAdd fields, every entity type gets a
                             // slot, because fetchRequired is set after this switch. Types with no
@@ -134,7 +134,7 @@ namespace FenlaNor.AMS.Layouts
                             // Null default but are still filled from entered values.
                             switch (layoutFields[layoutFieldIndex].EntityType)
                             {
-                                case EntityType.Code:
+                                case EntityType.CodeType:
                                     // For codes, EntityId names the code type and
                                     // DefaultEntityValue names the code within it. Both lookups
                                     // must succeed for a default to be set.
@@ -163,7 +163,7 @@ namespace FenlaNor.AMS.Layouts
                                         }
                                     }
                                     break;
-                                case EntityType.Injury:
+                                case EntityType.InjuryCode:
                                 {
                                     int injuryCodeId = layoutFields[layoutFieldIndex].DefaultEntityValue;
                                     if (_entityDictionary.InjuryCodeDictionary.TryGetValue(injuryCodeId, out InjuryCodeDictionaryItem injuryCodeItem))
@@ -195,8 +195,8 @@ namespace FenlaNor.AMS.Layouts
                                 case EntityType.Consultant:
                                 case EntityType.Region:
                                 case EntityType.TournamentType:
-                                case EntityType.Season:
-                                case EntityType.Series:
+                                case EntityType.GameAnalysisSeason:
+                                case EntityType.GameAnalysisSeries:
                                 {
                                     int id = layoutFields[layoutFieldIndex].DefaultEntityValue;
                                     Dictionary<int, DescriptionIdDictionaryItem> itemDictionary;
@@ -220,10 +220,10 @@ namespace FenlaNor.AMS.Layouts
                                         case EntityType.ConsultationGroup:
                                             itemDictionary = _entityDictionary.ConsultationGroupDictionary;
                                             break;
-                                        case EntityType.Season:
+                                        case EntityType.GameAnalysisSeason:
                                             itemDictionary = _entityDictionary.SeasonDictionary;
                                             break;
-                                        case EntityType.Series:
+                                        case EntityType.GameAnalysisSeries:
                                             itemDictionary = _entityDictionary.SeriesDictionary;
                                             break;
                                         default:
@@ -274,7 +274,7 @@ namespace FenlaNor.AMS.Layouts
                             }
                             fetchRequired = true;
                             break;
-                        case FPControlType.Date:
+                        case FPControlType.DatePicker:
                         case FPControlType.DateTime:
                             if (!useNullAsDefault)
                             {
@@ -298,20 +298,20 @@ namespace FenlaNor.AMS.Layouts
                         // Numeric and Time fields never get a default here, so they start as Null.
                         // DateTime is accepted as a value type only for these controls.
                         case FPControlType.Numeric:
-                        case FPControlType.Time:
+                        case FPControlType.TimePicker:
                             switch (layoutFields[layoutFieldIndex].ValueType)
                             {
                                 case FPValueType.Numeric:
                                 case FPValueType.ShortId:
                                 case FPValueType.AlphaNumeric:
-                                case FPValueType.DateTime:
+                                case FPValueType.Date:
                                 case FPValueType.LongId:
                                     fetchRequired = true;
                                     break;
                             }
                             break;
                         case FPControlType.Button:
-                        case FPControlType.Grid:
+                        case FPControlType.DataGrid:
                         case FPControlType.Image:
                         case FPControlType.Label:
                         case FPControlType.Line:
@@ -416,13 +416,13 @@ namespace FenlaNor.AMS.Layouts
                 switch (_layoutFields[layoutFieldIndex].ControlType)
                 {
                     case FPControlType.DateTime:
-                    case FPControlType.Date:
+                    case FPControlType.DatePicker:
                         // Date fields read the entered DateTime directly. No culture parsing is
                         // needed here, unlike for the defaults.
                         _values[valueIndex] = ExpressionValue.Create(values.GetDateTimeValue(layoutFieldIndex));
                         break;
                     case FPControlType.Button:
-                    case FPControlType.Grid:
+                    case FPControlType.DataGrid:
                     case FPControlType.Label:
                     case FPControlType.Line:
                     case FPControlType.ManualModification:
@@ -433,7 +433,7 @@ namespace FenlaNor.AMS.Layouts
                     case FPControlType.VideoAnnotator:
                     case FPControlType.VideoList:
                         break;
-                    case FPControlType.GameAnalysisMatch:
+                    case FPControlType.MatchPicker:
                     {
                         // This starts as Null, so an unknown match id clears the default instead
                         // of keeping it.
@@ -449,7 +449,7 @@ namespace FenlaNor.AMS.Layouts
                     case FPControlType.Image:
                         _values[valueIndex] = ExpressionValue.Create(values.GetStringValue(layoutFieldIndex));
                         break;
-                    case FPControlType.Person:
+                    case FPControlType.PersonPicker:
                     {
                         ExpressionValue personValue = ExpressionValue.Null;
                         int personId = values.GetInt32Value(layoutFieldIndex);
@@ -460,14 +460,14 @@ namespace FenlaNor.AMS.Layouts
                         _values[valueIndex] = personValue; 
                         break;
                     }
-                    case FPControlType.Combo:
-                    case FPControlType.Radio:
+                    case FPControlType.DropDownList:
+                    case FPControlType.RadioButtonList:
                     case FPControlType.ComboWithAdd:
                         ExpressionValue entityValue = ExpressionValue.Null;
 
                         switch (_layoutFields[layoutFieldIndex].EntityType)
                         {
-                            case EntityType.Code:
+                            case EntityType.CodeType:
                                 // As with the defaults, the code type comes from the field
                                 // definition and only the code id comes from the entered value.
                                 int codeTypeId = _layoutFields[layoutFieldIndex].EntityId;
@@ -495,7 +495,7 @@ namespace FenlaNor.AMS.Layouts
                                     }
                                 }
                                 break;
-                            case EntityType.Injury:
+                            case EntityType.InjuryCode:
                             {
                                 int injuryCodeId = values.GetInt32Value(layoutFieldIndex);
                                 if (_entityDictionary.InjuryCodeDictionary.TryGetValue(injuryCodeId, out InjuryCodeDictionaryItem injuryCodeItem))
@@ -522,7 +522,7 @@ namespace FenlaNor.AMS.Layouts
                                 }
                                 break;
                             }
-                            case EntityType.DataCollectionGroup:
+                            case EntityType.Group:
                             {
                                 int groupId = values.GetInt32Value(layoutFieldIndex);
                                 if (_entityDictionary.GroupDictionary.TryGetValue(groupId, out Group group))
@@ -545,8 +545,8 @@ namespace FenlaNor.AMS.Layouts
                             case EntityType.Consultant:
                             case EntityType.Region:
                             case EntityType.TournamentType:
-                            case EntityType.Season:
-                            case EntityType.Series:
+                            case EntityType.GameAnalysisSeason:
+                            case EntityType.GameAnalysisSeries:
                             {
                                 int id = values.GetInt32Value(layoutFieldIndex);
                                 Dictionary<int, DescriptionIdDictionaryItem> itemDictionary;
@@ -567,10 +567,10 @@ namespace FenlaNor.AMS.Layouts
                                     case EntityType.ConsultationGroup:
                                         itemDictionary = _entityDictionary.ConsultationGroupDictionary;
                                         break;
-                                    case EntityType.Season:
+                                    case EntityType.GameAnalysisSeason:
                                         itemDictionary = _entityDictionary.SeasonDictionary;
                                         break;
-                                    case EntityType.Series:
+                                    case EntityType.GameAnalysisSeries:
                                         itemDictionary = _entityDictionary.SeriesDictionary;
                                         break;
                                     default:
@@ -684,7 +684,7 @@ namespace FenlaNor.AMS.Layouts
                     case FPControlType.Manikin:
                         _values[valueIndex] = ExpressionValue.Create(values.GetDoubleValue(layoutFieldIndex));
                         break;
-                    case FPControlType.Checkbox:
+                    case FPControlType.CheckBox:
                         switch (_layoutFields[layoutFieldIndex].ValueType)
                         {
                             case FPValueType.AlphaNumeric:
@@ -703,7 +703,7 @@ namespace FenlaNor.AMS.Layouts
                         }
                         break;
                     case FPControlType.Numeric:
-                    case FPControlType.Time:
+                    case FPControlType.TimePicker:
                         // Here LongId is read as a double, while Integer/MinSec fields read LongId
                         // as a string.
                         switch (_layoutFields[layoutFieldIndex].ValueType)
@@ -718,7 +718,7 @@ namespace FenlaNor.AMS.Layouts
                             case FPValueType.AlphaNumeric:
                                 _values[valueIndex] = ExpressionValue.Create(values.GetStringValue(layoutFieldIndex));
                                 break;
-                            case FPValueType.DateTime:
+                            case FPValueType.Date:
                                 _values[valueIndex] = ExpressionValue.Create(values.GetDateTimeValue(layoutFieldIndex));
                                 break;
                         }

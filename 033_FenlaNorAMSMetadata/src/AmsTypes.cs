@@ -1087,6 +1087,7 @@ namespace FenlaNor.AMS.Metadata
 		VideoLibrary,
         SCType,
         StoredFile = 123,
+        SCExercise,
 	}
 
 

@@ -9,6 +9,15 @@ namespace FenlaNor.AMS.Metadata
 		Double = 2,
 		String = 3,
 		Date = 4,
+		AlphaNumeric = 5,
+		ShortId = 6,
+		Numeric = 7,
+		LongId = 8,
+		HeaderOnly = 9,
+		Memo = 10,
+		Money = 11,
+		Password = 12,
+		ZipCode = 13,
 		Unknown = 28
 	}
 }

@@ -1,0 +1,34 @@
+using FenlaNor.AMS.Core;
+using FenlaNor.AMS.Layouts;
+using FenlaNor.AMS.Metadata;
+using Xunit;
+
+namespace AMS.Tests
+{
+    public class LayoutTests
+    {
+        [Fact]
+        public void MedicalEventListSlotReadsItsOwnColumn()
+        {
+            var medicalEvent = new MedicalEvent();
+            medicalEvent.SetListCodeTypeId(3, 42);
+            medicalEvent.SetListCodeTypeId(4, 7);
+
+            Assert.Equal(42, Common_MedicalLayout.Consultation_GetInt32(MedicalField.MedicalEventList03, new Consultation(), medicalEvent, -1));
+            Assert.Equal(MedicalEventFieldIndex.fldListCodeType3, Common_MedicalLayout.GetMedicalEventFieldIndex(MedicalField.MedicalEventList03));
+            Assert.Equal(MedicalEventFieldIndex.fldTextValue2, Common_MedicalLayout.GetMedicalEventFieldIndex(MedicalField.MedicalEventTextBox02));
+            Assert.Equal(ConsultationFieldIndex.fldGroup, Common_MedicalLayout.GetConsultationFieldIndex(MedicalField.ConsultationGroup));
+        }
+
+        [Fact]
+        public void ValidationRulesCheckTheText()
+        {
+            Assert.True(Common_Layout.Validate("12", FPValidationType.PositiveInteger));
+            Assert.False(Common_Layout.Validate("0", FPValidationType.PositiveInteger));
+            Assert.False(Common_Layout.Validate("1.5", FPValidationType.PositiveInteger));
+            Assert.True(Common_Layout.Validate("anna.smith@example.org", FPValidationType.Email));
+            Assert.False(Common_Layout.Validate("anna.smith@", FPValidationType.Email));
+            Assert.True(Common_Layout.Validate("anything", FPValidationType.Text));
+        }
+    }
+}
