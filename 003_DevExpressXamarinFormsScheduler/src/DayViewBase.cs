@@ -4,7 +4,6 @@ using System.Linq;
 using System.Linq.Expressions;
 using DevExpress.XamarinForms.Core;
 using DevExpress.XamarinForms.Core.Internal;
-using DevExpress.XamarinForms.Core.Scheduler.Internal;
 using DevExpress.XamarinForms.Core.Themes;
 using DevExpress.XamarinForms.Scheduler.Internal;
 using Xamarin.Forms;

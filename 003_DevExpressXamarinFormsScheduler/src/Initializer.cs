@@ -1,6 +1,5 @@
 using System.Diagnostics.CodeAnalysis;
 using System.Runtime.CompilerServices;
-using DevExpress.XamarinForms.Core.Native;
 using DevExpress.XamarinForms.Scheduler.Internal;
 namespace DevExpress.XamarinForms.Scheduler {
     /// <summary>

@@ -1,8 +1,6 @@
 using System.Linq.Expressions;
 using DevExpress.XamarinForms.Core.Internal;
-using DevExpress.XamarinForms.Scheduler.Commands;
 using DevExpress.XamarinForms.Scheduler.Internal;
-using DevExpress.XamarinForms.Scheduler.Localization;
 using Xamarin.Forms;
 namespace DevExpress.XamarinForms.Scheduler {
     /// <summary>

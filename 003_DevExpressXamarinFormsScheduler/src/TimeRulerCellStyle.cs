@@ -1,6 +1,5 @@
 using System.Linq.Expressions;
 using DevExpress.XamarinForms.Core.Internal;
-using DevExpress.XamarinForms.Scheduler.Commands;
 using DevExpress.XamarinForms.Scheduler.Internal;
 using Xamarin.Forms;
 namespace DevExpress.XamarinForms.Scheduler {

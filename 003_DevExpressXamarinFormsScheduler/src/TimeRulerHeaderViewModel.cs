@@ -1,6 +1,5 @@
 namespace DevExpress.XamarinForms.Scheduler {
     using System;
-    using DevExpress.XamarinForms.CollectionView;
     using DevExpress.XamarinForms.Scheduler.Internal;
     using Xamarin.Forms;
 

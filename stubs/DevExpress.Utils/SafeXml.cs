@@ -1,5 +1,4 @@
-// Stand-in for DevExpress.Utils.SafeXml and ReflectionUtils (DevExpress.Utils is not served).
-using System;
+// Stand-in for DevExpress.Utils.SafeXml (DevExpress.Utils is not served).
 using System.IO;
 using System.Xml;
 
@@ -23,13 +22,6 @@ namespace DevExpress.Utils {
             using (var reader = XmlReader.Create(new StringReader(xml), CreateReaderSettings()))
                 document.Load(reader);
             return document;
-        }
-    }
-
-    public static class ReflectionUtils {
-        /// <summary>Creates an instance through the type's public parameterless constructor.</summary>
-        public static object CreateInstance(Type type) {
-            return Activator.CreateInstance(type);
         }
     }
 }

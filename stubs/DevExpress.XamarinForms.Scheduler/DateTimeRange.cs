@@ -7,7 +7,7 @@ namespace DevExpress.XamarinForms.Scheduler {
     /// A span of time from Start (included) to End (excluded). A range whose End is before its
     /// Start is stored with the two swapped.
     /// </summary>
-    [Xamarin.Forms.TypeConverter(typeof(DateTimeRangeTypeConverter))]
+    [System.ComponentModel.TypeConverter(typeof(DateTimeRangeTypeConverter))]
     public struct DateTimeRange : IEquatable<DateTimeRange> {
         const string Separator = " - ";
         public static readonly DateTimeRange Empty = new DateTimeRange(DateTime.MinValue, DateTime.MinValue);
@@ -105,7 +105,7 @@ namespace DevExpress.XamarinForms.Scheduler {
     /// A span of time of day from Start to End (End may pass 24:00 for ranges that run past
     /// midnight). A range whose End is before its Start is stored with the two swapped.
     /// </summary>
-    [Xamarin.Forms.TypeConverter(typeof(TimeSpanRangeTypeConverter))]
+    [System.ComponentModel.TypeConverter(typeof(TimeSpanRangeTypeConverter))]
     public struct TimeSpanRange : IEquatable<TimeSpanRange> {
         const string Separator = " - ";
         public static readonly TimeSpanRange Empty = new TimeSpanRange(TimeSpan.Zero, TimeSpan.Zero);

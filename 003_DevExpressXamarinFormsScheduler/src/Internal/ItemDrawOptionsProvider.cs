@@ -117,9 +117,9 @@ namespace DevExpress.XamarinForms.Scheduler.Internal {
 		protected override int CreateKey(MonthViewCellViewModel vm) {
 			// IsFirstDayOfMonth changes the left border thickness, so it has to be part of the
 			// key.
-			int result = (int)(vm.IsToday ? CellDrawFlags.IsToday : CellDrawFlags.IsNotToday);
+			int result = (int)(vm.IsToday ? CellDrawFlags.Today : CellDrawFlags.NonToday);
 			if(vm.IsFirstDayOfMonth)
-				return result | (int)(CellDrawFlags.IsFirstDayOfMonth);
+				return result | (int)(CellDrawFlags.FirstDayOfMonth);
 			return result;
 		}
 		protected override CellDrawOptions CreateNewOptions(MonthViewCellViewModel vm) {
@@ -142,10 +142,10 @@ namespace DevExpress.XamarinForms.Scheduler.Internal {
 			var isToday = vm.IsToday;
 			// Day-number and week-day text are cached under different keys, so the two styles
 			// don't overwrite each other in the shared text cache.
-			var baseValue = (int)(isToday ? HeaderDrawFlags.IsToday : HeaderDrawFlags.IsNotToday);
-			vm.DayNumberTextDrawOptions = Get(baseValue | (int)HeaderDrawFlags.IsDay, 
+			var baseValue = (int)(isToday ? HeaderDrawFlags.Today : HeaderDrawFlags.NonToday);
+			vm.DayNumberTextDrawOptions = Get(baseValue | (int)HeaderDrawFlags.DayNumber, 
 				isToday ? style.TodayDayNumberTextStyle : style.DayNumberTextStyle);
-			vm.WeekDayTextDrawOptions = Get(baseValue | (int)HeaderDrawFlags.IsWeekDay, 
+			vm.WeekDayTextDrawOptions = Get(baseValue | (int)HeaderDrawFlags.WeekDay, 
 				isToday ? style.TodayWeekDayTextStyle : style.WeekDayTextStyle);
 		}
 		protected override void CustomizeOptions(DayViewHeaderItemViewModel vm) {
@@ -168,8 +168,8 @@ namespace DevExpress.XamarinForms.Scheduler.Internal {
 			var style = ItemStyle;
 			vm.DrawOptions = Get(vm);
 			var isToday = vm.IsToday;
-			var baseValue = (int)(isToday ? HeaderDrawFlags.IsToday : HeaderDrawFlags.IsNotToday);
-			vm.WeekDayTextDrawOptions = Get(baseValue | (int)HeaderDrawFlags.IsWeekDay, 
+			var baseValue = (int)(isToday ? HeaderDrawFlags.Today : HeaderDrawFlags.NonToday);
+			vm.WeekDayTextDrawOptions = Get(baseValue | (int)HeaderDrawFlags.WeekDay, 
 				isToday ? style.TodayWeekDayTextStyle : style.WeekDayTextStyle);
 		}
 		protected override void CustomizeOptions(MonthViewHeaderItemViewModel vm) {
@@ -271,8 +271,8 @@ namespace DevExpress.XamarinForms.Scheduler.Internal {
 			// The label style follows the start boundary, which is not the same as the tick rule
 			// in CreateKey, so the text uses its own flag keys.
 			vm.TextDrawOptions = vm.IsStartTimeIntervalBoundary? 
-				Get((int)TimeRulerCellTextFlags.IsStartTimeIntervalBoundary, style.IntervalLabelTextStyle):
-				Get((int)TimeRulerCellTextFlags.IsNotStartTimeIntervalBoundary, style.SlotLabelTextStyle);
+				Get((int)TimeRulerCellTextDrawFlags.IntervalLabelText, style.IntervalLabelTextStyle):
+				Get((int)TimeRulerCellTextDrawFlags.SlotLabelText, style.SlotLabelTextStyle);
 		}
 		protected override void CustomizeOptions(TimeRulerCellViewModel vm) {
 			var customizer = ItemStyle.Customizer;
@@ -283,10 +283,10 @@ namespace DevExpress.XamarinForms.Scheduler.Internal {
 			// End boundary is checked first. A cell at both boundaries is keyed and drawn as an
 			// end boundary.
 			if(vm.IsEndTimeIntervalBoundary)
-				return (int)TimeRulerCellDrawFlags.IsEndTimeIntervalBoundary;
+				return (int)TimeRulerCellDrawFlags.EndTimeIntervalBoundary;
 			if(vm.IsStartTimeIntervalBoundary)
-				return (int)TimeRulerCellDrawFlags.IsStartTimeIntervalBoundary;
-			return (int)TimeRulerCellDrawFlags.IsNotIntervalBoundary;
+				return (int)TimeRulerCellDrawFlags.StartTimeIntervalBoundary;
+			return (int)TimeRulerCellDrawFlags.None;
 		}
 		protected override TimeRulerCellDrawOptions CreateNewOptions(TimeRulerCellViewModel vm) {
 			var style = ItemStyle;

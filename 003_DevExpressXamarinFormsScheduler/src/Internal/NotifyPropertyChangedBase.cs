@@ -28,7 +28,7 @@ namespace DevExpress.XamarinForms.Scheduler.Internal {
             RaisePropertyChanged(propName, oldValue);
             return true;
         }
-        protected void RaisePropertyChanged(string propertyName, object oldValue) {
+        protected void RaisePropertyChanged(string propertyName, object oldValue = null) {
             if(PropertyChanged != null)
                 PropertyChanged(this, new PropertyChangedEventArgsEx(propertyName, oldValue));
         }

@@ -81,7 +81,7 @@ namespace DevExpress.XamarinForms.Scheduler.Internal {
                 result.OccurrenceCount = ReadAttributeAsInt("OccurrenceCount", 5);
             result.Periodicity = ReadAttributeAsInt("Periodicity", 1);
             result.Range = (RecurrenceRange)ReadAttributeAsInt("Range", (int)RecurrenceRange.NoEndDate);
-            result.SetType((RecurrenceType)ReadAttributeAsInt("Type", (int)RecurrenceType.None));
+            result.SetType((RecurrenceType)ReadAttributeAsInt("Type", (int)RecurrenceType.Daily));
             result.FirstDayOfWeek = (DayOfWeek)ReadAttributeAsInt("FirstDayOfWeek", (int)DayOfWeek.Monday);
             result.TimeZoneEngine = TimeZoneEngine;
             return result;

@@ -60,7 +60,7 @@ namespace DevExpress.XamarinForms.Scheduler.Internal {
 			DateTime end = RecurrenceInfo.End;
 			// All-day rules skip zone conversion, except under the default serialization version,
 			// where every rule is converted.
-			if ((global::DevExpress.XamarinForms.Scheduler.RecurrenceInfo.XmlSerializationVersion == default(RecurrenceInfoXmlSerializationVersions) || !RecurrenceInfo.AllDay) && TimeZoneEngine != null) {
+			if ((global::DevExpress.XamarinForms.Scheduler.RecurrenceInfo.XmlSerializationVersion == default(XmlSerializationVersion) || !RecurrenceInfo.AllDay) && TimeZoneEngine != null) {
 				if (DateTimeSavingMode == DateTimeSavingMode.Utc) {
 					string utcId = TimeZoneInfo.Utc.Id;
 					start = TimeZoneEngine.FromOperationTime(start, utcId);
@@ -92,7 +92,7 @@ namespace DevExpress.XamarinForms.Scheduler.Internal {
 			if (RecurrenceInfo.Range != RecurrenceRange.NoEndDate) {
 				// The default version assumes an OccurrenceCount of 5, while later versions use
 				// -1, so the written value must match the reader's version.
-				int defaultvalue = global::DevExpress.XamarinForms.Scheduler.RecurrenceInfo.XmlSerializationVersion == default(RecurrenceInfoXmlSerializationVersions) ? 5 : -1;
+				int defaultvalue = global::DevExpress.XamarinForms.Scheduler.RecurrenceInfo.XmlSerializationVersion == default(XmlSerializationVersion) ? 5 : -1;
 				context.Attributes.Add(new IntegerContextAttribute("OccurrenceCount", RecurrenceInfo.OccurrenceCount, defaultvalue));
 			}
 			context.Attributes.Add(new IntegerContextAttribute("Periodicity", RecurrenceInfo.Periodicity, 1));
@@ -100,7 +100,7 @@ namespace DevExpress.XamarinForms.Scheduler.Internal {
 			context.Attributes.Add(new IntegerContextAttribute("Type", (int)RecurrenceInfo.Type, (int)RecurrenceType.Daily));
 			context.Attributes.Add(new IntegerContextAttribute("FirstDayOfWeek", (int)RecurrenceInfo.FirstDayOfWeek, (int)DayOfWeek.Monday));
 			// The default serialization version writes Version 1; all others write Version 2.
-			if(global::DevExpress.XamarinForms.Scheduler.RecurrenceInfo.XmlSerializationVersion == default(RecurrenceInfoXmlSerializationVersions))
+			if(global::DevExpress.XamarinForms.Scheduler.RecurrenceInfo.XmlSerializationVersion == default(XmlSerializationVersion))
 				context.Attributes.Add(new IntegerContextAttribute("Version", 1, 0));
 			else context.Attributes.Add(new IntegerContextAttribute("Version", 2, 0)); 
 			return context;

@@ -1,6 +1,5 @@
 using Xamarin.Forms.Xaml;
 namespace DevExpress.XamarinForms.Scheduler.Themes {
-	[XamlFilePath("Themes/UIThemeCore.xaml")]
 	public partial class UIThemeCore : Xamarin.Forms.ResourceDictionary {
 		/// <summary>
 		/// Resources exist only after InitializeComponent loads the XAML-defined entries.

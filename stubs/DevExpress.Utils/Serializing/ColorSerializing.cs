@@ -23,25 +23,4 @@ namespace DevExpress.Utils.Serializing.Helpers {
             return (Color)new ColorTypeConverter().ConvertFromInvariantString(value);
         }
     }
-
-    /// <summary>
-    /// Colour as a 32-bit integer: ARGB (0xAARRGGBB) or OLE (0x00BBGGRR, always opaque).
-    /// </summary>
-    public static class ColorExtensions {
-        public static Color FromArgb(int argb) {
-            return Color.FromRgba((argb >> 16) & 0xFF, (argb >> 8) & 0xFF, argb & 0xFF, (argb >> 24) & 0xFF);
-        }
-        public static Color FromOle(int ole) {
-            return Color.FromRgb(ole & 0xFF, (ole >> 8) & 0xFF, (ole >> 16) & 0xFF);
-        }
-        public static int ToArgb(this Color color) {
-            return (ToByte(color.A) << 24) | (ToByte(color.R) << 16) | (ToByte(color.G) << 8) | ToByte(color.B);
-        }
-        public static int ToOle(this Color color) {
-            return (ToByte(color.B) << 16) | (ToByte(color.G) << 8) | ToByte(color.R);
-        }
-        static int ToByte(double component) {
-            return (int)Math.Round(Math.Max(0, Math.Min(1, component)) * 255);
-        }
-    }
 }
