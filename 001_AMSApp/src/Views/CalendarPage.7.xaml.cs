@@ -1,4 +1,3 @@
-using TouchTracking;
 using AMSApp.Helpers;
 using AMSApp.Helpers.Calendar;
 using AMSApp.Models;
