@@ -18,6 +18,8 @@ namespace DalneTor.GameAnalysis
         Quick       = 16,
         Full        = 32,
         FullPlus    = 64,
-        Level128    = 128
+        Level128    = 128,
+        /// <summary>Every bit set: matches any call level.</summary>
+        All         = -1
     }
 }

@@ -96,35 +96,35 @@ namespace DalneTor.GameAnalysis.EventRef
             switch (field)
             {
                 case EventRefConditionField.StatTypeCode:
-                    return TrxFieldIndex.StatTypeCode;
+                    return TrxFieldIndex.fldTrxType;
                 case EventRefConditionField.FreeReason:
-                    return TrxFieldIndex.FreeReason;
+                    return TrxFieldIndex.fldFreeReason;
                 case EventRefConditionField.DistanceCms:
-                    return TrxFieldIndex.DistanceCms;
+                    return TrxFieldIndex.fldDistanceCms;
                 case EventRefConditionField.ContinuityBit:
-                    return TrxFieldIndex.ContinuityBit;
+                    return TrxFieldIndex.fldContinuityMask;
                 case EventRefConditionField.Tackle:
-                    return TrxFieldIndex.Tackle;
+                    return TrxFieldIndex.fldTackle;
                 case EventRefConditionField.Possession:
-                    return TrxFieldIndex.Possession;
+                    return TrxFieldIndex.fldPossession;
                 case EventRefConditionField.Long1:
-                    return TrxFieldIndex.Long1;
+                    return TrxFieldIndex.fldLong1;
                 case EventRefConditionField.Long2:
-                    return TrxFieldIndex.Long2;
+                    return TrxFieldIndex.fldLong2;
                 case EventRefConditionField.Long3:
-                    return TrxFieldIndex.Long3;
+                    return TrxFieldIndex.fldLong3;
                 case EventRefConditionField.Long4:
-                    return TrxFieldIndex.Long4;
+                    return TrxFieldIndex.fldLong4;
                 case EventRefConditionField.Long5:
-                    return TrxFieldIndex.Long5;
+                    return TrxFieldIndex.fldLong5;
                 case EventRefConditionField.Long6:
-                    return TrxFieldIndex.Long6;
+                    return TrxFieldIndex.fldLong6;
                 case EventRefConditionField.Long7:
-                    return TrxFieldIndex.Long7;
+                    return TrxFieldIndex.fldLong7;
                 case EventRefConditionField.Long8:
-                    return TrxFieldIndex.Long8;
+                    return TrxFieldIndex.fldLong8;
                 case EventRefConditionField.Long9:
-                    return TrxFieldIndex.Long9;
+                    return TrxFieldIndex.fldLong9;
                 case EventRefConditionField.Impact:
                 default:
                     var message = string.Format("Unsupported field = {0}", field);

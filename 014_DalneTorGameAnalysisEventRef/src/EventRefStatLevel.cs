@@ -388,12 +388,12 @@ namespace DalneTor.GameAnalysis.EventRef
 			if (int.TryParse(value, NumberStyles.Integer, CultureInfo.InvariantCulture, out maskInteger))
 				return (CallLevel)maskInteger;
 
-			CallLevel mask = CallLevel.Undefined;
+			CallLevel mask = CallLevel.None;
 			string[] values = value.Split(_callLevelSep);
 			foreach (string subValue in values)
 			{
 				CallLevel subMask = CallLevels.ParseCallLevel(subValue);
-				if (subMask == CallLevel.Undefined)
+				if (subMask == CallLevel.None)
 					throw new InvalidOperationException(string.Format("Unexpected call level = {0}", subValue));
 
 				mask |= subMask;

@@ -166,14 +166,14 @@ namespace DalneTor.GameAnalysis.EventRef
 
 			if (secureMode != (int)SecureTextMode.None)
 			{
-				if (secureMode == (int)SecureTextMode.Xor)
+				if (secureMode == (int)SecureTextMode.V1)
 				{
 					// The decoded text is a full eventref element, so the recursive call checks
 					// its callType against this outer one.
 					_expectedCallType = callType;
 					// ReadInnerXml also moves the reader past this element, so the caller
 					// continues after it as in the plain branch.
-					string xml = Security.ClearText(SecureTextMode.Xor, reader.ReadInnerXml());
+					string xml = Security.ClearText(SecureTextMode.V1, reader.ReadInnerXml());
 
 					using (StringReader stringReader = new StringReader(xml))
 					using (XmlReader xmlReader = XmlReader.Create(stringReader))
@@ -438,7 +438,7 @@ namespace DalneTor.GameAnalysis.EventRef
 
 			if (secureMode != (int)SecureTextMode.None)
 			{
-				if (secureMode == (int)SecureTextMode.Xor)
+				if (secureMode == (int)SecureTextMode.V1)
 				{
 					// Written before the text content, because attributes cannot follow content in
 					// XmlWriter.
@@ -451,7 +451,7 @@ namespace DalneTor.GameAnalysis.EventRef
 						SaveToXml(xmlWriter, (int)SecureTextMode.None, false);
 					}
 
-					writer.WriteValue(Security.SecureText(SecureTextMode.Xor, stringWriter.ToString()));
+					writer.WriteValue(Security.SecureText(SecureTextMode.V1, stringWriter.ToString()));
 				}
 				else
 				{

@@ -27,5 +27,14 @@ namespace DalneTor.Core
         /// Readonly, since DateTime cannot be const.
         /// </summary>
         public static readonly DateTime UnknownDate = new DateTime(1901, 1, 1);
+
+        /// <summary>
+        /// Benchmark set ids with a fixed meaning; Raw, the unknown id, shows values without
+        /// benchmarking.
+        /// </summary>
+        public static class BenchmarkSet
+        {
+            public const int Raw = UnknownId;
+        }
     }
 }
