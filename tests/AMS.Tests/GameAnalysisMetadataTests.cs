@@ -1,0 +1,93 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using DalneTor.GameAnalysis.Core;
+using DalneTor.GameAnalysis.Metadata;
+using DalneTor.Metadata;
+using Xunit;
+
+namespace AMS.Tests
+{
+    public class GameAnalysisMetadataTests
+    {
+        static EventCricket Ev(EventCricketType type, int id, string desc, int sort)
+        {
+            var e = new EventCricket { Description = desc, SortOrder = sort };
+            e.SetKey(type, id);
+            return e;
+        }
+
+        [Fact]
+        public void RecordsRejectNullAndOtherTablesData()
+        {
+            Assert.Throws<ArgumentNullException>(() => new EventCricket(null));
+            Assert.Throws<ArgumentException>(() => EventCricket.Create(new RecordData(ClubMetadata.Invariant)));
+        }
+
+        [Fact]
+        public void OrmTurnsFieldIndexesIntoPositions()
+        {
+            using (var db = new MetadataDb(EventCricketMetadata.Invariant))
+            {
+                Assert.Equal(2, EventCricketOrm.InsertAll(db.Orm, new[] { Ev(EventCricketType.Bowler, 1, "b", 9), Ev(EventCricketType.Out, 2, "o", 3) }));
+                var changed = Ev(EventCricketType.Bowler, 1, "changed", 1);
+                changed.Abbreviation = "not written";
+                Assert.True(changed.Update(db.Orm, new[] { EventCricketFieldIndex.fldDescription }));
+
+                var back = new EventCricket();
+                Assert.True(back.Find(db.Orm, EventCricketType.Bowler, 1, true));
+                Assert.Equal(("changed", 9, ""), (back.Description, back.SortOrder, back.Abbreviation));
+
+                var rows = EventCricketOrm.FindAll(db.Orm, null, null, new[] { EventCricketFieldIndex.fldSortOrder }, -1);
+                Assert.Equal(new[] { EventCricketType.Out, EventCricketType.Bowler }, rows.Select(r => r.EventType));
+                Assert.False(back.Find(db.Orm, EventCricketType.Keeper, 7, false));
+                Assert.Equal((EventCricketType.Bowler, 1), (back.EventType, back.EventId));
+                Assert.Throws<ArgumentNullException>(() => EventCricketOrm.InsertAll(db.Orm, null));
+            }
+        }
+
+        [Fact]
+        public void ClonesAreIndependent()
+        {
+            var indexes = Match.GetImportResultFieldIndexes();
+            indexes[0] = MatchFieldIndex.fldMatch;
+            Assert.Equal(MatchFieldIndex.fldImportResult0, Match.GetImportResultFieldIndexes()[0]);
+
+            var e = Ev(EventCricketType.Striker, 4, "s", 1);
+            var c = e.Clone();
+            c.Description = "copy";
+            Assert.Equal(("s", "copy", EventCricketType.Striker), (e.Description, c.Description, c.EventType));
+        }
+
+        [Fact]
+        public void EventTypeCodesRoundTripAndRejectUnknowns()
+        {
+            foreach (EventCricketType t in Enum.GetValues(typeof(EventCricketType)).Cast<EventCricketType>().Where(t => t != EventCricketType.Count_))
+                Assert.Equal(t, EventCricket.EventTypeFromString(EventCricket.EventTypeToString(t)));
+            Assert.Equal(EventCricketType.None, EventCricket.EventTypeFromString(null));
+            Assert.Throws<ArgumentOutOfRangeException>(() => EventCricket.EventTypeFromString("X"));
+            Assert.Throws<ArgumentOutOfRangeException>(() => EventCricket.EventTypeToString(EventCricketType.Count_));
+        }
+
+        static ImportResult Res(string id, int valid) =>
+            new ImportResult { ExternalId = id, FolderDate = new DateTime(2020, 1, 2), DateTimeImported = new DateTime(2021, 3, 4, 5, 6, 7), ValidCount = valid, InvalidCount = 1 };
+
+        [Fact]
+        public void ImportResultsPackParseAndMergeWithoutDuplicates()
+        {
+            var m = new Match();
+            m.SetImportResultsByIndex(3, new List<ImportResult> { Res("a", 5), Res(null, 0) });
+            Assert.Equal("~a|20200102000000|20210304050607|5|1~|20200102000000|20210304050607|0|1~", m.RecordData.GetString((int)MatchFieldIndex.fldImportResult3));
+            var back = m.GetImportResultsByIndex(3);
+            Assert.Equal(new[] { "a", "" }, back.Select(r => r.ExternalId));
+            Assert.Equal(new DateTime(2021, 3, 4, 5, 6, 7), back[0].DateTimeImported);
+
+            m.MergeImportResultsByIndex(3, new[] { Res("a", 5), Res("a", 6) });
+            Assert.Equal(new[] { 5, 0, 6 }, m.GetImportResultsByIndex(3).Select(r => r.ValidCount));
+            Assert.Empty(m.GetImportResultsByIndex(4));
+            m.SetImportResultsByIndex(4, new List<ImportResult>());
+            Assert.Equal("", m.RecordData.GetString((int)MatchFieldIndex.fldImportResult4));
+            Assert.Throws<ArgumentException>(() => m.SetImportResultsByIndex(4, new List<ImportResult> { Res("x|y", 1) }));
+        }
+    }
+}
