@@ -38,7 +38,8 @@ namespace DalneTor.GameAnalysis
         /// </summary>
         VenueNEnd = 11,
         VenueSEnd = 12,
-        Country   = 13
+        Country   = 13,
+        GlobalOnly = 14
     }
 
 }

@@ -29,6 +29,8 @@ namespace DalneTor.GameAnalysis
         /// <summary>
         /// AllCombined is -1 so it stays apart from every real product.
         /// </summary>
-        AllCombined         = -1     
+        AllCombined         = -1,     
+        PB                  = 43,
+        Productivity        = 44
    }
 }

@@ -125,7 +125,7 @@ namespace DalneTor.GameAnalysis.Cricket.Core.DB
 
 				int esIndex = es - 1;
 
-				sqlWhere.Append( sep ).Append( '(' ).AppendName( TrxCricketFieldIndex.ShotLength );
+				sqlWhere.Append( sep ).Append( '(' ).AppendName( TrxCricketFieldIndex.fldHitToLength );
 
 				bool isShort = esIndex >= halfCount;
 				if( isShort )
@@ -169,12 +169,12 @@ namespace DalneTor.GameAnalysis.Cricket.Core.DB
 				if( minAngle != 2842 )
 				{
 					sqlWhere.Append( " AND " )
-					.AppendNameOpValue( TrxCricketFieldIndex.ShotAngle, ">=", minAngle );
+					.AppendNameOpValue( TrxCricketFieldIndex.fldHitToAngle, ">=", minAngle );
 				}
 
 				if( maxAngle != 2842 )
 				{
-					sqlWhere.Append( " AND " ).AppendNameOpValue( TrxCricketFieldIndex.ShotAngle, "<=", maxAngle );
+					sqlWhere.Append( " AND " ).AppendNameOpValue( TrxCricketFieldIndex.fldHitToAngle, "<=", maxAngle );
 				}
 
 				// A short zone spanning angle 0 would otherwise also catch rows where both length
@@ -183,9 +183,9 @@ namespace DalneTor.GameAnalysis.Cricket.Core.DB
 				if( isShort && minAngle <= 0 && maxAngle >= 0 )
 				{ // Angle = 0 and L = 0 is ambiguous. Interpret as a short ball
 					sqlWhere.Append( " AND (" );
-					sqlWhere.AppendNameOpValue( TrxCricketFieldIndex.ShotLength, '>', 0 );
+					sqlWhere.AppendNameOpValue( TrxCricketFieldIndex.fldHitToLength, '>', 0 );
 					sqlWhere.Append( " OR " );
-					sqlWhere.AppendNameOpValue( TrxCricketFieldIndex.ShotAngle, '>', 0 );
+					sqlWhere.AppendNameOpValue( TrxCricketFieldIndex.fldHitToAngle, '>', 0 );
 					sqlWhere.Append( ')' );
 				}
 
@@ -207,7 +207,7 @@ namespace DalneTor.GameAnalysis.Cricket.Core.DB
 			{
 				SqlBuilder sqlWhere = dbGa.CreateSqlBuilder();
 				sqlWhere.Length = 0;
-				sqlWhere.AppendNameIn( MatchFieldIndex.MatchId, matchIds );
+				sqlWhere.AppendNameIn( MatchFieldIndex.fldMatch, matchIds );
 
 				Match[] matches = MatchOrm.FindAll( dbGa.Orm, null, sqlWhere.ToString(), null, -1 );
 
@@ -231,11 +231,11 @@ namespace DalneTor.GameAnalysis.Cricket.Core.DB
 						int inning = 1 + ( batTheBowl / 2 );
 
 						sqlWhere.Length = 0;
-						sqlWhere.AppendNameEqualsValue( TrxCricketFieldIndex.MatchId, m.MatchId );
+						sqlWhere.AppendNameEqualsValue( TrxCricketFieldIndex.fldMatch, m.MatchId );
 						sqlWhere.Append( " AND " );
-						sqlWhere.AppendNameEqualsValue( TrxCricketFieldIndex.TeamBattingId, teamId );
+						sqlWhere.AppendNameEqualsValue( TrxCricketFieldIndex.fldTeamBatting, teamId );
 						sqlWhere.Append( " AND " );
-						sqlWhere.AppendNameEqualsValue( TrxCricketFieldIndex.Inning, inning );
+						sqlWhere.AppendNameEqualsValue( TrxCricketFieldIndex.fldInning, inning );
 
 						defaultSqlFragment.Add( sqlWhere.ToString() );
 					}
@@ -252,7 +252,7 @@ namespace DalneTor.GameAnalysis.Cricket.Core.DB
 				if( matchIds.Length == 0 )
 					sqlWhere.Append( "1=1" );
 				else
-					sqlWhere.AppendNameIn( TrxCricketFieldIndex.MatchId, matchIds );
+					sqlWhere.AppendNameIn( TrxCricketFieldIndex.fldMatch, matchIds );
 
 				return new string[] { sqlWhere.ToString() };
 			}
@@ -431,16 +431,16 @@ namespace DalneTor.GameAnalysis.Cricket.Core.DB
 
 			if( batterOutIds != null && batterOutIds.Length != 0 && batterOutIds[ 0 ] > 0 )
 			{
-				sqlWhere.Append( " AND " ).AppendNameIn( TrxCricketFieldIndex.HowOutBatterId, batterOutIds );
+				sqlWhere.Append( " AND " ).AppendNameIn( TrxCricketFieldIndex.fldBatterOut, batterOutIds );
 			}
 
 			if( howOutIds != null && howOutIds.Length != 0 && howOutIds[ 0 ] > (CricketPlaylistSqlHowOutId)0 )
 			{
 				// AnyHowOut as the first entry makes the condition "any dismissal" and ignores the
 				// rest of the list.
-				if( howOutIds[ 0 ] == CricketPlaylistSqlHowOutId.AnyHowOut )
+				if( howOutIds[ 0 ] == CricketPlaylistSqlHowOutId.AllOuts )
 				{
-					sqlWhere.Append( " AND " ).AppendNameNotEqualsValue( TrxCricketFieldIndex.HowOut, 0 );
+					sqlWhere.Append( " AND " ).AppendNameNotEqualsValue( TrxCricketFieldIndex.fldHowOutId, 0 );
 
 					return;
 				}
@@ -458,11 +458,11 @@ namespace DalneTor.GameAnalysis.Cricket.Core.DB
 						{
 							sqlWhere.Append( '(' );
 							{
-								sqlWhere.AppendNameEqualsValue( TrxCricketFieldIndex.HowOut, (int)TrxCricketHowOutId.StumpedOrThrownOut );
+								sqlWhere.AppendNameEqualsValue( TrxCricketFieldIndex.fldHowOutId, (int)TrxCricketHowOutId.Stumped );
 
 								sqlWhere.Append( " AND " );
 
-								sqlWhere.AppendName( TrxCricketFieldIndex.Bowler ).Append( '=' ).AppendName( TrxCricketFieldIndex.FielderStumping ); // bowler = stumper
+								sqlWhere.AppendName( TrxCricketFieldIndex.fldBowler ).Append( '=' ).AppendName( TrxCricketFieldIndex.fldWicketKeeper ); // bowler = stumper
 							}
 							sqlWhere.Append( ')' );
 						}
@@ -470,7 +470,7 @@ namespace DalneTor.GameAnalysis.Cricket.Core.DB
 					else
 					{
 						sqlWhere.Append( sep ).Append( conj )
-							.AppendNameEqualsValue( TrxCricketFieldIndex.HowOut, (int)ConvertHowOutToId( howOutId ) );
+							.AppendNameEqualsValue( TrxCricketFieldIndex.fldHowOutId, (int)ConvertHowOutToId( howOutId ) );
 					}
 
 					sep = "";
@@ -487,19 +487,19 @@ namespace DalneTor.GameAnalysis.Cricket.Core.DB
 			switch( howOut )
 			{
 				case CricketPlaylistSqlHowOutId.NotOut: return TrxCricketHowOutId.NotOut;
-				case CricketPlaylistSqlHowOutId.CaughtBowled: return TrxCricketHowOutId.CTAndB;
-				case CricketPlaylistSqlHowOutId.CaughtNotBowled: return TrxCricketHowOutId.Caught;
-				case CricketPlaylistSqlHowOutId.Stumped: return TrxCricketHowOutId.StumpedOrThrownOut;
+				case CricketPlaylistSqlHowOutId.CaughtAndBowled: return TrxCricketHowOutId.Caught;
+				case CricketPlaylistSqlHowOutId.Caught: return TrxCricketHowOutId.Caught;
+				case CricketPlaylistSqlHowOutId.Stumped: return TrxCricketHowOutId.Stumped;
 				case CricketPlaylistSqlHowOutId.RunOut: return TrxCricketHowOutId.RunOut;
-				case CricketPlaylistSqlHowOutId.RunOutThrowDeflect: return TrxCricketHowOutId.ThrownOutDeflected;
-				case CricketPlaylistSqlHowOutId.RunOutThrow: return TrxCricketHowOutId.ThrownOut;
+				case CricketPlaylistSqlHowOutId.RunOutThrowDeflect: return TrxCricketHowOutId.RunOut;
+				case CricketPlaylistSqlHowOutId.RunOutThrow: return TrxCricketHowOutId.RunOut;
 				case CricketPlaylistSqlHowOutId.HitWicket: return TrxCricketHowOutId.HitWicket;
 				case CricketPlaylistSqlHowOutId.TimedOut: return TrxCricketHowOutId.TimedOut;
-				case CricketPlaylistSqlHowOutId.Lbw: return TrxCricketHowOutId.LBW;
-				case CricketPlaylistSqlHowOutId.HitTheBallTwice: return TrxCricketHowOutId.DoubleHit;
-				case CricketPlaylistSqlHowOutId.ObstructedField: return TrxCricketHowOutId.ObstructingTheField;
-				case CricketPlaylistSqlHowOutId.HandledTheBall: return TrxCricketHowOutId.HandlingTheBall;
-				case CricketPlaylistSqlHowOutId.Retired: return TrxCricketHowOutId.RetiredOut;
+				case CricketPlaylistSqlHowOutId.Lbw: return TrxCricketHowOutId.Lbw;
+				case CricketPlaylistSqlHowOutId.HitBallTwice: return TrxCricketHowOutId.HitBallTwice;
+				case CricketPlaylistSqlHowOutId.ObstructedField: return TrxCricketHowOutId.ObstructedField;
+				case CricketPlaylistSqlHowOutId.HandledBall: return TrxCricketHowOutId.HandledBall;
+				case CricketPlaylistSqlHowOutId.Retired: return TrxCricketHowOutId.Retired;
 				// Values with no dismissal code, such as AnyHowOut and StumpedBowled, are handled
 				// before this call and would throw here.
 				default: throw new ArgumentOutOfRangeException( "howOut", "Unexpected how out = " + howOut );
@@ -509,11 +509,11 @@ namespace DalneTor.GameAnalysis.Cricket.Core.DB
 		private static void AppendFragment_OverLimits( SqlBuilder sqlWhere, int overLo, int overHi )
 		{
 			if( overLo > 0 )
-				sqlWhere.Append( " AND " ).AppendNameOpValue( TrxCricketFieldIndex.OverNumber, ">=", overLo );
+				sqlWhere.Append( " AND " ).AppendNameOpValue( TrxCricketFieldIndex.fldOver, ">=", overLo );
 
 			// An upper bound of 0 or int.MaxValue means no limit.
 			if( overHi > 0 && overHi < int.MaxValue )
-				sqlWhere.Append( " AND " ).AppendNameOpValue( TrxCricketFieldIndex.OverNumber, "<=", overHi );
+				sqlWhere.Append( " AND " ).AppendNameOpValue( TrxCricketFieldIndex.fldOver, "<=", overHi );
 		}
 
 		private static void AppendFragment_OverNumber( SqlBuilder sqlWhere, int[] overNumbers )
@@ -521,7 +521,7 @@ namespace DalneTor.GameAnalysis.Cricket.Core.DB
 			if( overNumbers == null || overNumbers.Length == 0 || overNumbers[ 0 ] == -1 )
 				return;
 
-			sqlWhere.Append( " AND " ).AppendNameIn( TrxCricketFieldIndex.OverNumber, overNumbers );
+			sqlWhere.Append( " AND " ).AppendNameIn( TrxCricketFieldIndex.fldOver, overNumbers );
 		}
 
 		private static void AppendFragment_BallNumber( SqlBuilder sqlWhere, int[] ballNumbers )
@@ -529,7 +529,7 @@ namespace DalneTor.GameAnalysis.Cricket.Core.DB
 			if( ballNumbers == null || ballNumbers.Length == 0 || ballNumbers[ 0 ] == -1 )
 				return;
 
-			sqlWhere.Append( " AND " ).AppendNameIn( TrxCricketFieldIndex.BallNumber, ballNumbers );
+			sqlWhere.Append( " AND " ).AppendNameIn( TrxCricketFieldIndex.fldBallInOver, ballNumbers );
 		}
 
 		private static void AppendFragment_DeviationLimits( SqlBuilder sqlWhere, double deviationLo, double deviationHi )
@@ -550,10 +550,10 @@ namespace DalneTor.GameAnalysis.Cricket.Core.DB
 			// double.MinValue and double.MaxValue act as "no bound" sentinels; values are stored
 			// in centimetres.
 			if( deviationLo != double.MinValue )
-				sqlWhere.AppendAndNameOpValue( TrxCricketFieldIndex.ImpactLateralDeviationMetres, ">=", 100.0 * deviationLo ); // metres to cm
+				sqlWhere.AppendAndNameOpValue( TrxCricketFieldIndex.fldMovementOffPitchAngleDegreesX100, ">=", 100.0 * deviationLo ); // stored as hundredths
 
 			if( deviationHi != double.MaxValue && deviationHi < double.MaxValue )
-				sqlWhere.AppendAndNameOpValue( TrxCricketFieldIndex.ImpactLateralDeviationMetres, "<=", 100.0 * deviationHi ); // metres to cm
+				sqlWhere.AppendAndNameOpValue( TrxCricketFieldIndex.fldMovementOffPitchAngleDegreesX100, "<=", 100.0 * deviationHi ); // stored as hundredths
 		}
 
 		private static void AppendFragment_SwingLimits( SqlBuilder sqlWhere, double swingLo, double swingHi )
@@ -572,19 +572,19 @@ namespace DalneTor.GameAnalysis.Cricket.Core.DB
 			}
 
 			if( swingLo != double.MinValue )
-				sqlWhere.AppendAndNameOpValue( TrxCricketFieldIndex.ImpactLateralChangeMetres, ">=", 100.0 * swingLo ); // metres to cm
+				sqlWhere.AppendAndNameOpValue( TrxCricketFieldIndex.fldMovementInAirAngleDegreesX100, ">=", 100.0 * swingLo ); // stored as hundredths
 
 			if( swingHi != double.MaxValue && swingHi < double.MaxValue )
-				sqlWhere.AppendAndNameOpValue( TrxCricketFieldIndex.ImpactLateralChangeMetres, "<=", 100.0 * swingHi ); // metres to cm
+				sqlWhere.AppendAndNameOpValue( TrxCricketFieldIndex.fldMovementInAirAngleDegreesX100, "<=", 100.0 * swingHi ); // stored as hundredths
 		}
 
 		private static void AppendFragment_SpeedLimits( SqlBuilder sqlWhere, int speedLo, int speedHi )
 		{
 			if( speedLo > 0 )
-				sqlWhere.AppendAndNameOpValue( TrxCricketFieldIndex.MPH, ">=", speedLo );
+				sqlWhere.AppendAndNameOpValue( TrxCricketFieldIndex.fldBallSpeed, ">=", speedLo );
 
 			if( speedHi > 0 && speedHi < int.MaxValue )
-				sqlWhere.AppendAndNameOpValue( TrxCricketFieldIndex.MPH, "<=", speedHi );
+				sqlWhere.AppendAndNameOpValue( TrxCricketFieldIndex.fldBallSpeed, "<=", speedHi );
 		}
 
 		private static void AppendFragment_BeehiveLengthAndDirections( SqlBuilder sqlWhere, int[] ids,
@@ -605,13 +605,13 @@ namespace DalneTor.GameAnalysis.Cricket.Core.DB
 				sqlWhere.Append( sep );
 				sqlWhere.Append( conj );
 				sqlWhere.Append( '(' );
-				sqlWhere.AppendNameOpValue( TrxCricketFieldIndex.BeehiveX, ">=", xys.Item1 );
+				sqlWhere.AppendNameOpValue( TrxCricketFieldIndex.fldVerticalX, ">=", xys.Item1 );
 				sqlWhere.Append( " AND " );
-				sqlWhere.AppendNameOpValue( TrxCricketFieldIndex.BeehiveX, "<=", xys.Item2 );
+				sqlWhere.AppendNameOpValue( TrxCricketFieldIndex.fldVerticalX, "<=", xys.Item2 );
 				sqlWhere.Append( " AND " );
-				sqlWhere.AppendNameOpValue( TrxCricketFieldIndex.BeehiveY, ">=", xys.Item3 );
+				sqlWhere.AppendNameOpValue( TrxCricketFieldIndex.fldVerticalY, ">=", xys.Item3 );
 				sqlWhere.Append( " AND " );
-				sqlWhere.AppendNameOpValue( TrxCricketFieldIndex.BeehiveY, "<=", xys.Item4 );
+				sqlWhere.AppendNameOpValue( TrxCricketFieldIndex.fldVerticalY, "<=", xys.Item4 );
 				sqlWhere.Append( ')' );
 
 				conj = " OR ";
@@ -638,13 +638,13 @@ namespace DalneTor.GameAnalysis.Cricket.Core.DB
 				sqlWhere.Append( sep );
 				sqlWhere.Append( conj );
 				sqlWhere.Append( '(' );
-				sqlWhere.AppendNameOpValue( TrxCricketFieldIndex.PitchX, ">=", xys.Item1 );
+				sqlWhere.AppendNameOpValue( TrxCricketFieldIndex.fldHorizontalX, ">=", xys.Item1 );
 				sqlWhere.Append( " AND " );
-				sqlWhere.AppendNameOpValue( TrxCricketFieldIndex.PitchX, "<=", xys.Item2 );
+				sqlWhere.AppendNameOpValue( TrxCricketFieldIndex.fldHorizontalX, "<=", xys.Item2 );
 				sqlWhere.Append( " AND " );
-				sqlWhere.AppendNameOpValue( TrxCricketFieldIndex.PitchY, ">=", xys.Item3 );
+				sqlWhere.AppendNameOpValue( TrxCricketFieldIndex.fldHorizontalY, ">=", xys.Item3 );
 				sqlWhere.Append( " AND " );
-				sqlWhere.AppendNameOpValue( TrxCricketFieldIndex.PitchY, "<=", xys.Item4 );
+				sqlWhere.AppendNameOpValue( TrxCricketFieldIndex.fldHorizontalY, "<=", xys.Item4 );
 				sqlWhere.Append( ')' );
 
 				conj = " OR ";
@@ -657,8 +657,8 @@ namespace DalneTor.GameAnalysis.Cricket.Core.DB
 
 		private static void AppendFragment_TrxType( SqlBuilder sqlWhere )
 		{
-			sqlWhere.AppendNameEqualsValue( TrxCricketFieldIndex.TrxType,
-				(int)TrxCricketTrxTypeId.Delivery ); // Actually a delivery of a ball rather than a shot hit.
+			sqlWhere.AppendNameEqualsValue( TrxCricketFieldIndex.fldTrxTypeId,
+				(int)TrxCricketTypeId.Delivery ); // Actually a delivery of a ball rather than a shot hit.
 		}
 
 		private static void AppendFragment_TeamBatting( SqlBuilder sqlWhere, int[] ids )
@@ -666,7 +666,7 @@ namespace DalneTor.GameAnalysis.Cricket.Core.DB
 			if( ids == null || ids.Length == 0 || ids[ 0 ] == -1 )
 				return;
 
-			sqlWhere.Append( " AND " ).AppendNameIn( TrxCricketFieldIndex.TeamBattingId, ids );
+			sqlWhere.Append( " AND " ).AppendNameIn( TrxCricketFieldIndex.fldTeamBatting, ids );
 		}
 
 		private static void AppendFragment_TeamBowling( SqlBuilder sqlWhere, int[] ids )
@@ -674,7 +674,7 @@ namespace DalneTor.GameAnalysis.Cricket.Core.DB
 			if( ids == null || ids.Length == 0 || ids[ 0 ] == -1 )
 				return;
 
-			sqlWhere.Append( " AND " ).AppendNameIn( TrxCricketFieldIndex.TeamBowlingId, ids );
+			sqlWhere.Append( " AND " ).AppendNameIn( TrxCricketFieldIndex.fldTeamBowling, ids );
 		}
 
 		private static void AppendFragment_Inning( SqlBuilder sqlWhere, int[] ids )
@@ -683,7 +683,7 @@ namespace DalneTor.GameAnalysis.Cricket.Core.DB
 			if( ids == null || ids.Length == 0 || ids.Length == 2 || ids[ 0 ] == -1 )
 				return;
 
-			sqlWhere.Append( " AND " ).AppendNameIn( TrxCricketFieldIndex.Inning, ids );
+			sqlWhere.Append( " AND " ).AppendNameIn( TrxCricketFieldIndex.fldInning, ids );
 		}
 
 		private static void AppendFragment_Day( SqlBuilder sqlWhere, int[] ids )
@@ -691,7 +691,7 @@ namespace DalneTor.GameAnalysis.Cricket.Core.DB
 			if( ids == null || ids.Length == 0 || ids[ 0 ] == -1 )
 				return;
 
-			sqlWhere.Append( " AND " ).AppendNameIn( TrxCricketFieldIndex.Day, ids );
+			sqlWhere.Append( " AND " ).AppendNameIn( TrxCricketFieldIndex.fldDayId, ids );
 		}
 
 		private static void AppendFragment_Spells( SqlBuilder sqlWhere, int[] ids )
@@ -699,7 +699,7 @@ namespace DalneTor.GameAnalysis.Cricket.Core.DB
 			if( ids == null || ids.Length == 0 || ids[ 0 ] == -1 )
 				return;
 
-			sqlWhere.Append( " AND " ).AppendNameIn( TrxCricketFieldIndex.BowlingSpell, ids );
+			sqlWhere.Append( " AND " ).AppendNameIn( TrxCricketFieldIndex.fldSpellId, ids );
 		}
 
 		private static void AppendFragment_Session( SqlBuilder sqlWhere, int[] ids )
@@ -707,7 +707,7 @@ namespace DalneTor.GameAnalysis.Cricket.Core.DB
 			if( ids == null || ids.Length == 0 || ids[ 0 ] == -1 )
 				return;
 
-			sqlWhere.Append( " AND " ).AppendNameIn( TrxCricketFieldIndex.Session, ids );
+			sqlWhere.Append( " AND " ).AppendNameIn( TrxCricketFieldIndex.fldSessionNo, ids );
 		}
 
 		private static bool IsUnspecified( int[] ids )
@@ -726,25 +726,25 @@ namespace DalneTor.GameAnalysis.Cricket.Core.DB
 			}
 			else if( IsUnspecified( nonStrikerIds ) )
 			{
-				sqlWhere.Append( " AND " ).AppendNameIn( TrxCricketFieldIndex.Striker, strikerIds );
+				sqlWhere.Append( " AND " ).AppendNameIn( TrxCricketFieldIndex.fldStriker, strikerIds );
 				return;
 			}
 			else if( IsUnspecified( strikerIds ) )
 			{
-				sqlWhere.Append( " AND " ).AppendNameIn( TrxCricketFieldIndex.NonStriker, nonStrikerIds );
+				sqlWhere.Append( " AND " ).AppendNameIn( TrxCricketFieldIndex.fldNonStriker, nonStrikerIds );
 				return;
 			}
 
 			// (Striker in A and NonStriker in B) or (Striker in B and NonStriker in A)
 			sqlWhere.Append( " AND " ).Append( '(' );
 
-			sqlWhere.Append( '(' ).AppendNameIn( TrxCricketFieldIndex.Striker, strikerIds )
-				.Append( " AND " ).AppendNameIn( TrxCricketFieldIndex.NonStriker, nonStrikerIds ).Append( ')' );
+			sqlWhere.Append( '(' ).AppendNameIn( TrxCricketFieldIndex.fldStriker, strikerIds )
+				.Append( " AND " ).AppendNameIn( TrxCricketFieldIndex.fldNonStriker, nonStrikerIds ).Append( ')' );
 
 			sqlWhere.Append( " OR " );
 
-			sqlWhere.Append( '(' ).AppendNameIn( TrxCricketFieldIndex.Striker, nonStrikerIds )
-				.Append( " AND " ).AppendNameIn( TrxCricketFieldIndex.NonStriker, strikerIds ).Append( ')' );
+			sqlWhere.Append( '(' ).AppendNameIn( TrxCricketFieldIndex.fldStriker, nonStrikerIds )
+				.Append( " AND " ).AppendNameIn( TrxCricketFieldIndex.fldNonStriker, strikerIds ).Append( ')' );
 
 			sqlWhere.Append( ')' );
 		}
@@ -754,7 +754,7 @@ namespace DalneTor.GameAnalysis.Cricket.Core.DB
 			if( IsUnspecified( ids ) )
 				return;
 
-			sqlWhere.Append( " AND " ).AppendNameIn( TrxCricketFieldIndex.Bowler, ids );
+			sqlWhere.Append( " AND " ).AppendNameIn( TrxCricketFieldIndex.fldBowler, ids );
 		}
 
 		private static void AppendFragment_Fielder( SqlBuilder sqlWhere, int[] ids )
@@ -780,7 +780,7 @@ namespace DalneTor.GameAnalysis.Cricket.Core.DB
 
 		private static void AppendFragment_End( SqlBuilder sqlWhere, TrxCricketEndId[] endIds )
 		{
-			// An end id of 0 means unspecified. Only Pavilion and Nursery add conditions; other
+			// An end id of 0 means unspecified. Only North and South add conditions; other
 			// values still close the bracket.
 			if( endIds == null || endIds.Length == 0 || (byte)endIds[ 0 ] <= 0 )
 				return;
@@ -792,10 +792,10 @@ namespace DalneTor.GameAnalysis.Cricket.Core.DB
 			{
 				switch( endId )
 				{
-					case TrxCricketEndId.Pavilion:
-					case TrxCricketEndId.Nursery:
+					case TrxCricketEndId.North:
+					case TrxCricketEndId.South:
 						sqlWhere.Append( sep ).Append( conj )
-							.AppendNameEqualsValue( TrxCricketFieldIndex.EndId, (int)endId );
+							.AppendNameEqualsValue( TrxCricketFieldIndex.fldEndId, (int)endId );
 						break;
 				}
 
@@ -811,7 +811,7 @@ namespace DalneTor.GameAnalysis.Cricket.Core.DB
 		{
 			// Only the first entry is checked for Unknown. Unknown or None entries later in the
 			// list add nothing.
-			if( runIds == null || runIds.Length == 0 || runIds[ 0 ] == CricketRunId.Unknown )
+			if( runIds == null || runIds.Length == 0 || runIds[ 0 ] == CricketRunId.Ignore )
 				return;
 
 			string sep = " AND (";
@@ -821,23 +821,23 @@ namespace DalneTor.GameAnalysis.Cricket.Core.DB
 			{
 				switch( runId )
 				{
-					case CricketRunId.Unknown: continue;
-					case CricketRunId.None: continue;
+					case CricketRunId.Ignore: continue;
+					case CricketRunId.AllRuns: continue;
 
 					case CricketRunId.Boundary:
 						sqlWhere.Append( sep ).Append( conj )
-							.AppendNameEqualsValue( TrxCricketFieldIndex.Boundary, true );
+							.AppendNameEqualsValue( TrxCricketFieldIndex.fldBoundaryTypeId, true );
 						sep = "";
 						conj = " OR ";
 						continue;
 
 					// A dot ball scores no runs and is not a boundary.
-					case CricketRunId.DotBall:
+					case CricketRunId.Runs0:
 						sqlWhere.Append( sep ).Append( conj ).Append( '(' );
 						{
-							sqlWhere.AppendNameEqualsValue( TrxCricketFieldIndex.Runs, 0 );
+							sqlWhere.AppendNameEqualsValue( TrxCricketFieldIndex.fldBatRunCount, 0 );
 							sqlWhere.Append( " AND " );
-							sqlWhere.AppendNameNotEqualsValue( TrxCricketFieldIndex.Boundary, true );
+							sqlWhere.AppendNameNotEqualsValue( TrxCricketFieldIndex.fldBoundaryTypeId, true );
 						}
 						sqlWhere.Append( ')' );
 
@@ -845,14 +845,14 @@ namespace DalneTor.GameAnalysis.Cricket.Core.DB
 						conj = " OR ";
 						continue;
 
-					case CricketRunId.One:
-					case CricketRunId.Two:
-					case CricketRunId.Three:
-					case CricketRunId.Four:
-					case CricketRunId.Five:
-					case CricketRunId.Six:
+					case CricketRunId.Runs1:
+					case CricketRunId.Runs2:
+					case CricketRunId.Runs3:
+					case CricketRunId.Runs4:
+					case CricketRunId.Runs5:
+					case CricketRunId.Runs6:
 						sqlWhere.Append( sep ).Append( conj )
-							.AppendNameEqualsValue( TrxCricketFieldIndex.Runs, CricketCore.ConvertRunValueToInt( runId ) );
+							.AppendNameEqualsValue( TrxCricketFieldIndex.fldBatRunCount, CricketCore.ConvertRunValueToInt( runId ) );
 						sep = "";
 						conj = " OR ";
 						continue;
@@ -860,14 +860,14 @@ namespace DalneTor.GameAnalysis.Cricket.Core.DB
 					// Any run value with no case of its own is matched as more than six runs.
 					default:
 						sqlWhere.Append( sep ).Append( conj )
-							.AppendNameOpValue( TrxCricketFieldIndex.Runs, '>', 6 );
+							.AppendNameOpValue( TrxCricketFieldIndex.fldBatRunCount, '>', 6 );
 						sep = "";
 						conj = " OR ";
 						continue;
 
 					case CricketRunId.SixPlusWickets:
 						sqlWhere.Append( sep ).Append( conj )
-							.AppendNameOpValue( TrxCricketFieldIndex.Wickets, '>', 0 );
+							.AppendNameOpValue( TrxCricketFieldIndex.fldBatterOut, '>', 0 );
 						sep = "";
 						conj = " OR ";
 						continue;
@@ -880,18 +880,18 @@ namespace DalneTor.GameAnalysis.Cricket.Core.DB
 
 		private static void AppendFragment_StrikerHand( SqlBuilder sqlWhere, Laterality[] ids, int[] strikerIds )
 		{
-			if( ids == null || ids.Length == 0 || ids[ 0 ] == Laterality.Any || ( strikerIds != null && strikerIds.Length != 0 && strikerIds[ 0 ] != -1 ) )
+			if( ids == null || ids.Length == 0 || ids[ 0 ] == Laterality.AllCombined || ( strikerIds != null && strikerIds.Length != 0 && strikerIds[ 0 ] != -1 ) )
 				return;
 
-			sqlWhere.Append( " AND " ).AppendNameIn<Laterality>( TrxCricketFieldIndex.StrikerHand, ids );
+			sqlWhere.Append( " AND " ).AppendNameIn<Laterality>( TrxCricketFieldIndex.fldStrikerHandId, ids );
 		}
 
 		private static void AppendFragment_BowlerHand( SqlBuilder sqlWhere, Laterality[] ids, int[] bowlerIds )
 		{
-			if( ids == null || ids.Length == 0 || ids[ 0 ] == Laterality.Any || ( bowlerIds != null && bowlerIds.Length != 0 && bowlerIds[ 0 ] != -1 ) )
+			if( ids == null || ids.Length == 0 || ids[ 0 ] == Laterality.AllCombined || ( bowlerIds != null && bowlerIds.Length != 0 && bowlerIds[ 0 ] != -1 ) )
 				return;
 
-			sqlWhere.Append( " AND " ).AppendNameIn<Laterality>( TrxCricketFieldIndex.BowlerHand, ids );
+			sqlWhere.Append( " AND " ).AppendNameIn<Laterality>( TrxCricketFieldIndex.fldBowlerHandId, ids );
 		}
 
 		private static void AppendFragment_BowlerStyle( SqlBuilder sqlWhere, int[] ids, int[] bowlerIds )
@@ -899,35 +899,35 @@ namespace DalneTor.GameAnalysis.Cricket.Core.DB
 			if( ids == null || ids.Length == 0 || ids[ 0 ] == -1 || ( bowlerIds != null && bowlerIds.Length != 0 && bowlerIds[ 0 ] != -1 ) )
 				return;
 
-			sqlWhere.Append( " AND " ).AppendNameIn( TrxCricketFieldIndex.BowlerStyleId, ids );
+			sqlWhere.Append( " AND " ).AppendNameIn( TrxCricketFieldIndex.fldBowlerStyleId, ids );
 		}
 
 		private static void AppendFragment_Extras( SqlBuilder sqlWhere, CricketExtraId[] ids )
 		{
 			// Unknown anywhere in the list means no extras filter.
-			if( ids == null || ids.Length == 0 || ids.Contains( CricketExtraId.Unknown ) )
+			if( ids == null || ids.Length == 0 || ids.Contains( CricketExtraId.Ignore ) )
 				return;
 
 			string sep = " AND (";
 
 			// NoExtras takes precedence over every other entry and requires all five extra counts
-			// to be zero. Byes (plural) means any extra and likewise ignores the rest.
-			if( ids.Contains( CricketExtraId.NoExtras ) ) // No extras at all
+			// to be zero. AllExtras means any extra and likewise ignores the rest.
+			if( ids.Contains( CricketExtraId.NotAnExtra ) ) // No extras at all
 			{
-				sqlWhere.Append( sep ).AppendNameEqualsValue( TrxCricketFieldIndex.Bye, 0 );
-				sqlWhere.Append( " AND " ).AppendNameEqualsValue( TrxCricketFieldIndex.Wide, 0 );
-				sqlWhere.Append( " AND " ).AppendNameEqualsValue( TrxCricketFieldIndex.NoBall, 0 );
-				sqlWhere.Append( " AND " ).AppendNameEqualsValue( TrxCricketFieldIndex.LegBye, 0 );
-				sqlWhere.Append( " AND " ).AppendNameEqualsValue( TrxCricketFieldIndex.DeadBall, 0 );
+				sqlWhere.Append( sep ).AppendNameEqualsValue( TrxCricketFieldIndex.fldByeRunCount, 0 );
+				sqlWhere.Append( " AND " ).AppendNameEqualsValue( TrxCricketFieldIndex.fldWideRunCount, 0 );
+				sqlWhere.Append( " AND " ).AppendNameEqualsValue( TrxCricketFieldIndex.fldNoBallRunCount, 0 );
+				sqlWhere.Append( " AND " ).AppendNameEqualsValue( TrxCricketFieldIndex.fldLegByeRunCount, 0 );
+				sqlWhere.Append( " AND " ).AppendNameEqualsValue( TrxCricketFieldIndex.fldPenaltyRunCount, 0 );
 				sep = "";
 			}
-			else if( ids.Contains( CricketExtraId.Byes ) ) // Any extra
+			else if( ids.Contains( CricketExtraId.AllExtras ) ) // Any extra
 			{
-				sqlWhere.Append( sep ).AppendNameOpValue( TrxCricketFieldIndex.Bye, '>', 0 );
-				sqlWhere.Append( " OR " ).AppendNameOpValue( TrxCricketFieldIndex.Wide, '>', 0 );
-				sqlWhere.Append( " OR " ).AppendNameOpValue( TrxCricketFieldIndex.NoBall, '>', 0 );
-				sqlWhere.Append( " OR " ).AppendNameOpValue( TrxCricketFieldIndex.LegBye, '>', 0 );
-				sqlWhere.Append( " OR " ).AppendNameOpValue( TrxCricketFieldIndex.DeadBall, '>', 0 );
+				sqlWhere.Append( sep ).AppendNameOpValue( TrxCricketFieldIndex.fldByeRunCount, '>', 0 );
+				sqlWhere.Append( " OR " ).AppendNameOpValue( TrxCricketFieldIndex.fldWideRunCount, '>', 0 );
+				sqlWhere.Append( " OR " ).AppendNameOpValue( TrxCricketFieldIndex.fldNoBallRunCount, '>', 0 );
+				sqlWhere.Append( " OR " ).AppendNameOpValue( TrxCricketFieldIndex.fldLegByeRunCount, '>', 0 );
+				sqlWhere.Append( " OR " ).AppendNameOpValue( TrxCricketFieldIndex.fldPenaltyRunCount, '>', 0 );
 				sep = "";
 			}
 			else
@@ -938,29 +938,29 @@ namespace DalneTor.GameAnalysis.Cricket.Core.DB
 				{
 					switch( id )
 					{
-						case CricketExtraId.Bye:
+						case CricketExtraId.Byes:
 							sqlWhere.Append( sep ).Append( conj )
-								.AppendNameOpValue( TrxCricketFieldIndex.Bye, '>', 0 );
+								.AppendNameOpValue( TrxCricketFieldIndex.fldByeRunCount, '>', 0 );
 							break;
 
-						case CricketExtraId.Wide:
+						case CricketExtraId.Wides:
 							sqlWhere.Append( sep ).Append( conj )
-								.AppendNameOpValue( TrxCricketFieldIndex.Wide, '>', 0 );
+								.AppendNameOpValue( TrxCricketFieldIndex.fldWideRunCount, '>', 0 );
 							break;
 
-						case CricketExtraId.NoBall:
+						case CricketExtraId.NoBalls:
 							sqlWhere.Append( sep ).Append( conj )
-								.AppendNameOpValue( TrxCricketFieldIndex.NoBall, '>', 0 );
+								.AppendNameOpValue( TrxCricketFieldIndex.fldNoBallRunCount, '>', 0 );
 							break;
 
-						case CricketExtraId.LegBye:
+						case CricketExtraId.LegByes:
 							sqlWhere.Append( sep ).Append( conj )
-								.AppendNameOpValue( TrxCricketFieldIndex.LegBye, '>', 0 );
+								.AppendNameOpValue( TrxCricketFieldIndex.fldLegByeRunCount, '>', 0 );
 							break;
 
-						case CricketExtraId.DeadBall:
+						case CricketExtraId.PenaltyRuns:
 							sqlWhere.Append( sep ).Append( conj )
-								.AppendNameOpValue( TrxCricketFieldIndex.DeadBall, '>', 0 );
+								.AppendNameOpValue( TrxCricketFieldIndex.fldPenaltyRunCount, '>', 0 );
 							break;
 					}
 
@@ -980,9 +980,9 @@ namespace DalneTor.GameAnalysis.Cricket.Core.DB
 
 			// A single value is written as an equality and several as IN; empty means no filter.
 			if( ids.Length == 1 )
-				sqlWhere.AppendAndNameEqualsValue( TrxCricketFieldIndex.StrikerEndReason, ids[ 0 ] );
+				sqlWhere.AppendAndNameEqualsValue( TrxCricketFieldIndex.fldStrikerMovementId, ids[ 0 ] );
 			else
-				sqlWhere.AppendAndNameIn( TrxCricketFieldIndex.StrikerEndReason, ids );
+				sqlWhere.AppendAndNameIn( TrxCricketFieldIndex.fldStrikerMovementId, ids );
 		}
 
 		private static void AppendFragment_StrokeIntent( SqlBuilder sqlWhere, TrxCricketStrokeIntentId[] ids )
@@ -991,9 +991,9 @@ namespace DalneTor.GameAnalysis.Cricket.Core.DB
 				return;
 
 			if( ids.Length == 1 )
-				sqlWhere.AppendAndNameEqualsValue( TrxCricketFieldIndex.StrokeIntent, ids[ 0 ] );
+				sqlWhere.AppendAndNameEqualsValue( TrxCricketFieldIndex.fldStrokeIntent, ids[ 0 ] );
 			else
-				sqlWhere.AppendAndNameIn( TrxCricketFieldIndex.StrokeIntent, ids );
+				sqlWhere.AppendAndNameIn( TrxCricketFieldIndex.fldStrokeIntent, ids );
 		}
 
 		private static void AppendFragment_StrikerEvents( DBDatabase dbGa, Events_Cricket eventsCricket, SqlBuilder sqlWhere, int[] ids )
@@ -1011,7 +1011,7 @@ namespace DalneTor.GameAnalysis.Cricket.Core.DB
 				if( esId == 30 )
 				{
 					sqlWhere.Append( sep ).Append( conj )
-						.AppendNameNotEqualsValue( TrxCricketFieldIndex.HowOut, 0 );
+						.AppendNameNotEqualsValue( TrxCricketFieldIndex.fldHowOutId, 0 );
 
 					sep = "";
 					conj = " OR ";

@@ -25,7 +25,7 @@ namespace DalneTor.GameAnalysis.DataHelper
             // Only ball trxs are used; ordering by Id within each innings means balls are read in
             // recorded order.
             foreach (var trx in trxs
-                .Where(t => t.TrxTypeId == TrxCricketTypeId.Ball)
+                .Where(t => t.TrxTypeId == TrxCricketTypeId.Delivery)
                 .OrderBy(t => t.MatchId)
                 .ThenBy(t => t.TeamBattingId)
                 .ThenBy(t => t.InningId)

@@ -43,16 +43,16 @@ namespace DalneTor.GameAnalysis.DataHelper
     }
 
     /// <summary>
-    /// Only the second-half coach column of the club table is repointed here.
+    /// Only the coach column of the club table is repointed here.
     /// </summary>
     internal static void MergeCoaches(DBDatabase db, int fromId, int toId)
     {
-      MergeUtilities.MergeNonKeyField(db, "tblClub", ClubFieldIndex.CoachIdBlackSecondHalf.ToString(), fromId, toId);
+      MergeUtilities.MergeNonKeyField(db, "tblClub", ClubFieldIndex.fldCoach.ToString(), fromId, toId);
     }
 
     internal static void MergeCountries(DBDatabase db, int fromId, int toId)
     {
-      MergeUtilities.MergeNonKeyField(db, "tblClub", ClubFieldIndex.CountryId.ToString(), fromId, toId);
+      MergeUtilities.MergeNonKeyField(db, "tblClub", ClubFieldIndex.fldCountry.ToString(), fromId, toId);
     }
   }
 }

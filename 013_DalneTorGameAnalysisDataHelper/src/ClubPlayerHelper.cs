@@ -20,7 +20,7 @@ namespace DalneTor.GameAnalysis.DataHelper
       {
         sb.Append("DELETE");
         sb.Append("  FROM ").AppendName(_tableName);
-        sb.Append(" WHERE ").AppendNameEqualsValue(ClubPlayerFieldIndex.ClubId, clubId);
+        sb.Append(" WHERE ").AppendNameEqualsValue(ClubPlayerFieldIndex.fldClub, clubId);
       }
 
       return db.Execute(sb.ToString());
@@ -32,7 +32,7 @@ namespace DalneTor.GameAnalysis.DataHelper
       {
         sb.Append("DELETE");
         sb.Append("  FROM ").AppendName(_tableName);
-        sb.Append(" WHERE ").AppendNameEqualsValue(ClubPlayerFieldIndex.PlayerId, playerId);
+        sb.Append(" WHERE ").AppendNameEqualsValue(ClubPlayerFieldIndex.fldPlayer, playerId);
       }
 
       return db.Execute(sb.ToString());
@@ -47,9 +47,9 @@ namespace DalneTor.GameAnalysis.DataHelper
       SqlBuilder sb = db.CreateSqlBuilder();
       {
         sb.Length = 0;
-        sb.AppendNameEqualsValue(MatchPlayerFieldIndex.MatchId, matchId);
+        sb.AppendNameEqualsValue(MatchPlayerFieldIndex.fldMatch, matchId);
       }
-      MatchPlayer[] matchPlayers = MatchPlayerOrm.FindAll(db.Orm, new MatchPlayerFieldIndex[] { MatchPlayerFieldIndex.ClubId, MatchPlayerFieldIndex.PlayerId }, sb.ToString());
+      MatchPlayer[] matchPlayers = MatchPlayerOrm.FindAll(db.Orm, new MatchPlayerFieldIndex[] { MatchPlayerFieldIndex.fldClub, MatchPlayerFieldIndex.fldPlayer }, sb.ToString(), null, -1);
       {
         // Line-up rows with player id 28 are left out so that no link is created for that player.
         matchPlayers = matchPlayers.Where(mp => mp.PlayerId != 28).ToArray();
@@ -59,12 +59,12 @@ namespace DalneTor.GameAnalysis.DataHelper
         sb.Length = 0;
         // The two IN filters can match pairs that are not in the line-up, but that only widens the
         // set of existing links and cannot cause a duplicate insert.
-        sb.AppendNameIn(ClubPlayerFieldIndex.ClubId, matchPlayers.Select(mp => mp.ClubId).Distinct());
-        sb.AppendAndNameIn(ClubPlayerFieldIndex.PlayerId, matchPlayers.Select(mp => mp.PlayerId).Distinct());
+        sb.AppendNameIn(ClubPlayerFieldIndex.fldClub, matchPlayers.Select(mp => mp.ClubId).Distinct());
+        sb.AppendAndNameIn(ClubPlayerFieldIndex.fldPlayer, matchPlayers.Select(mp => mp.PlayerId).Distinct());
 
         // Keys the existing links by (ClubId, PlayerId) so the loop below inserts only missing
         // pairs.
-        HashSet<Tuple<int, int>> previousClubPlayers = new HashSet<Tuple<int, int>>(ClubPlayerOrm.FindAll(db.Orm, null, sb.ToString()).Select(cp => Tuple.Create(cp.ClubId, cp.PlayerId)));
+        HashSet<Tuple<int, int>> previousClubPlayers = new HashSet<Tuple<int, int>>(ClubPlayerOrm.FindAll(db.Orm, null, sb.ToString(), null, -1).Select(cp => Tuple.Create(cp.ClubId, cp.PlayerId)));
 
         List<ClubPlayer> clubPlayers = new List<ClubPlayer>();
         foreach (MatchPlayer matchPlayer in matchPlayers)

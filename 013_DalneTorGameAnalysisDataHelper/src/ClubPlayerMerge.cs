@@ -8,12 +8,12 @@ namespace DalneTor.GameAnalysis.DataHelper
   {
     public static void MergeClubs(DBDatabase db, int fromClubId, int toClubId)
     {
-      MergeKeyField(db, ClubPlayerFieldIndex.ClubId.ToString(), fromClubId, toClubId);
+      MergeKeyField(db, ClubPlayerFieldIndex.fldClub.ToString(), fromClubId, toClubId);
     }
 
     public static void MergePlayers(DBDatabase db, int fromPlayerId, int toPlayerId)
     {
-      MergeKeyField(db, ClubPlayerFieldIndex.PlayerId.ToString(), fromPlayerId, toPlayerId);
+      MergeKeyField(db, ClubPlayerFieldIndex.fldPlayer.ToString(), fromPlayerId, toPlayerId);
     }
 
     /// <summary>

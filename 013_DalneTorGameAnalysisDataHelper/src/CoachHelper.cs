@@ -18,9 +18,9 @@ namespace DalneTor.GameAnalysis.DataHelper
 
       {
         SqlBuilder sb = db.CreateSqlBuilder();
-        sb.AppendNameEqualsValue(ClubFieldIndex.CoachIdBlackSecondHalf, coachId);
+        sb.AppendNameEqualsValue(ClubFieldIndex.fldCoach, coachId);
 
-        Club[] clubs = ClubOrm.FindAll(db.Orm, new ClubFieldIndex[] { ClubFieldIndex.ClubId, ClubFieldIndex.Name }, sb.ToString());
+        Club[] clubs = ClubOrm.FindAll(db.Orm, new ClubFieldIndex[] { ClubFieldIndex.fldClub, ClubFieldIndex.fldName }, sb.ToString(), null, -1);
         // Only the first club found is named in the message; with several, the count is given too.
         if (clubs.Length > 0)
         {
@@ -41,11 +41,11 @@ namespace DalneTor.GameAnalysis.DataHelper
       {
         // A coach in either the home or the away slot of a match blocks deletion.
         SqlBuilder sb = db.CreateSqlBuilder();
-        sb.AppendNameEqualsValue(MatchFieldIndex.CoachIdHome, coachId);
+        sb.AppendNameEqualsValue(MatchFieldIndex.fldCoachA, coachId);
         sb.Append(" OR ");
-        sb.AppendNameEqualsValue(MatchFieldIndex.CoachIdAway, coachId);
+        sb.AppendNameEqualsValue(MatchFieldIndex.fldCoachB, coachId);
 
-        Match[] matches = MatchOrm.FindAll(db.Orm, new MatchFieldIndex[] { MatchFieldIndex.MatchId }, sb.ToString());
+        Match[] matches = MatchOrm.FindAll(db.Orm, new MatchFieldIndex[] { MatchFieldIndex.fldMatch }, sb.ToString(), null, -1);
         if (matches.Length > 0)
         {
           message = $"Coach [{ coachId }] is in use by ";

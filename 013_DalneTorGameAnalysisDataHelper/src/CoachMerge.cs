@@ -34,7 +34,7 @@ namespace DalneTor.GameAnalysis.DataHelper
 
       bool modified = false;
 
-      if (newRecord.DOB == Core.FP.UnknownDate && oldRecord.DOB != Core.FP.UnknownDate)
+      if (newRecord.DOB == DalneTor.Core.FP.UnknownDate && oldRecord.DOB != DalneTor.Core.FP.UnknownDate)
       {
         newRecord.DOB = oldRecord.DOB;
         modified = true;
@@ -45,7 +45,7 @@ namespace DalneTor.GameAnalysis.DataHelper
 
     internal static void MergeClubs(DBDatabase db, int fromId, int toId)
     {
-      MergeUtilities.MergeNonKeyField(db, "tblCoach", CoachFieldIndex.ClubId.ToString(), fromId, toId);
+      MergeUtilities.MergeNonKeyField(db, "tblCoach", CoachFieldIndex.fldClub.ToString(), fromId, toId);
     }
   }
 }

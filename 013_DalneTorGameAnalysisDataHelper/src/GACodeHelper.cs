@@ -1,5 +1,6 @@
 using DalneTor.Data;
 using DalneTor.GameAnalysis.Metadata;
+using DalneTor.Metadata;
 using System;
 using System.Text;
 
@@ -26,7 +27,7 @@ namespace DalneTor.GameAnalysis.DataHelper
           }
         }
         // One row is enough to prove the code is in use, so the query is capped at one.
-        inUse = MatchOrm.FindAll(db.Orm, new MatchFieldIndex[] { MatchFieldIndex.MatchId }, sb.ToString(), maximunRows: 1).Length != 0;
+        inUse = MatchOrm.FindAll(db.Orm, new MatchFieldIndex[] { MatchFieldIndex.fldMatch }, sb.ToString(), null, 1).Length != 0;
       }
       if (inUse)
       {
@@ -45,9 +46,9 @@ namespace DalneTor.GameAnalysis.DataHelper
       switch (codeTypeId)
       {
         case GACodeTypeKnownId.InjuryGrade:
-          return new MatchFieldIndex[] { MatchFieldIndex.InjuryIdBlack, MatchFieldIndex.InjuryIdWhite };
+          return new MatchFieldIndex[] { MatchFieldIndex.fldInjuryIdBlack, MatchFieldIndex.fldInjuryIdWhite };
         case GACodeTypeKnownId.PlayerCondition:
-          return new MatchFieldIndex[] { MatchFieldIndex.PlayerConditionIdBlack, MatchFieldIndex.PlayerConditionIdWhite };
+          return new MatchFieldIndex[] { MatchFieldIndex.fldPlayerConditionIdBlack, MatchFieldIndex.fldPlayerConditionIdWhite };
         default:
           throw new ArgumentOutOfRangeException(nameof(codeTypeId), $"Unexpected match field code type = { codeTypeId }");
       }

@@ -8,7 +8,7 @@ namespace DalneTor.GameAnalysis.DataHelper
   {
     public static bool Delete(DBDatabase db, int gaPersonId)
     {
-      return GAPersonOrm.Delete(db.Orm, gaPersonId);
+      return GAPersonOrm.Delete(db.Orm, gaPersonId, false);
     }
 
     public static bool ValidDelete(DBDatabase db, int gaPersonId, out string message)
@@ -26,7 +26,7 @@ namespace DalneTor.GameAnalysis.DataHelper
         }
 
         // One matching row is enough to block deletion, so only one is fetched.
-        Match[] matches = MatchOrm.FindAll(db.Orm, new MatchFieldIndex[] { MatchFieldIndex.MatchId }, sb.ToString(), maximunRows: 1);
+        Match[] matches = MatchOrm.FindAll(db.Orm, new MatchFieldIndex[] { MatchFieldIndex.fldMatch }, sb.ToString(), null, 1);
         if (matches.Length > 0)
         {
           message = $"This person is referenced at least one match in the database, so cannot be deleted";

@@ -27,7 +27,7 @@ namespace DalneTor.GameAnalysis.DataHelper
 
       bool modified = false;
 
-      if (newRecord.DOB == Core.FP.UnknownDate && oldRecord.DOB != Core.FP.UnknownDate)
+      if (newRecord.DOB == DalneTor.Core.FP.UnknownDate && oldRecord.DOB != DalneTor.Core.FP.UnknownDate)
       {
         newRecord.DOB = oldRecord.DOB;
         modified = true;
@@ -77,7 +77,7 @@ namespace DalneTor.GameAnalysis.DataHelper
 
     internal static void MergeCountries(DBDatabase db, int fromId, int toId)
     {
-      MergeUtilities.MergeNonKeyField(db, "tblGAPerson", GAPersonFieldIndex.CountryId.ToString(), fromId, toId);
+      MergeUtilities.MergeNonKeyField(db, "tblGAPerson", GAPersonFieldIndex.fldNationality.ToString(), fromId, toId);
     }
   }
 }

@@ -12,7 +12,7 @@ namespace DalneTor.GameAnalysis.DataHelper
 		public static void Check(System.Collections.Generic.IList<HealthCheckMessage> messages, Match match)
 		{
 			// Matches before the cut-off are never flagged.
-			if (match.GetMatchDate(true) >= _minDateTimeToCheck && match.CoderId == AppUserId.Requires)
+			if (match.GetMatchDate(true) >= _minDateTimeToCheck && match.CoderId == 28)
 			{
 				messages.Add(new HealthCheckMessage(match, null, "The Analyst has not been entered", false));
 			}

@@ -21,7 +21,7 @@ namespace DalneTor.GameAnalysis.DataHelper
 			var overBalls = new Dictionary<Tuple<int, int, short, byte>, List<TrxCricket>>();
 			// Sorting keeps each duplicate list in delivery order, so the first ball found is the
 			// one reported.
-			foreach (TrxCricket trx in trxs.Where(t => t.TrxTypeId == TrxCricketTypeId.BattingBall).OrderBy(t => t.TeamBattingId).ThenBy(t => t.InningId).ThenBy(t => t.Over).ThenBy(t => t.BallInOver))
+			foreach (TrxCricket trx in trxs.Where(t => t.TrxTypeId == TrxCricketTypeId.Delivery).OrderBy(t => t.TeamBattingId).ThenBy(t => t.InningId).ThenBy(t => t.Over).ThenBy(t => t.BallInOver))
 			{
 				// Unfair balls get no key when fair balls are checked, so no-balls and wides never
 				// collide.

@@ -9,7 +9,7 @@ namespace DalneTor.GameAnalysis.DataHelper
 	{
 		public static void Check(System.Collections.Generic.IList<HealthCheckMessage> messages, Match match)
 		{
-			if (match.BallTypeId <= 0 || match.BallTypeId == BallTypeId.Requires)
+			if (match.BallTypeId <= 0 || match.BallTypeId == (int)GACodeKnownId_BallType_Cricket.Unknown)
 			{
 				messages.Add(new HealthCheckMessage(match, null, "The Ball Type has not been entered", false));
 			}

@@ -15,9 +15,9 @@ namespace DalneTor.GameAnalysis.DataHelper
 			foreach (Match match in matches)
 			{
 				sql.Length = 0;
-				sql.AppendNameEqualsValue(TrxCricketFieldIndex.MatchId, match.MatchId);
-				sql.AppendAndNameEqualsValue(TrxCricketFieldIndex.TrxTypeId, TrxCricketTypeId.BattingBall);
-				TrxCricket[] trxs = TrxCricketOrm.FindAll(db.Orm, null, sql.ToString());
+				sql.AppendNameEqualsValue(TrxCricketFieldIndex.fldMatch, match.MatchId);
+				sql.AppendAndNameEqualsValue(TrxCricketFieldIndex.fldTrxTypeId, TrxCricketTypeId.Delivery);
+				TrxCricket[] trxs = TrxCricketOrm.FindAll(db.Orm, null, sql.ToString(), null, -1);
 				HealthCheckAnalyst.Check(messages, match);
 				HealthCheckReviewer.Check(messages, match);
 				HealthCheckBallType.Check(messages, match);

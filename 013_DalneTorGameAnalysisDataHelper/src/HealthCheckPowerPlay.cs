@@ -15,7 +15,7 @@ namespace DalneTor.GameAnalysis.DataHelper
             // One slot per team index, filled on first use so each team's power plays are loaded
             // once.
             IList<PowerPlayCricket>[] powerPlays = new IList<PowerPlayCricket>[2];
-            foreach (TrxCricket trx in trxs.Where(t => t.TrxTypeId == TrxCricketTypeId.BattingBall).OrderBy(t => t.TeamBattingId).ThenBy(t => t.InningId).ThenBy(t => t.Over).ThenBy(t => t.BallInOver))
+            foreach (TrxCricket trx in trxs.Where(t => t.TrxTypeId == TrxCricketTypeId.Delivery).OrderBy(t => t.TeamBattingId).ThenBy(t => t.InningId).ThenBy(t => t.Over).ThenBy(t => t.BallInOver))
             {
                 PowerPlayCricket powerPlay = null;
                 // A batting team that is not found in the match gets no power play, so any stored

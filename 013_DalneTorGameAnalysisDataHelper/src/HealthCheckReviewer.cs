@@ -14,17 +14,17 @@ namespace DalneTor.GameAnalysis.DataHelper
 
     public static void Check(IList<HealthCheckMessage> messages, Match match)
     {
-      if (match.GetMatchDate() >= _minDateTimeToCheck)
+      if (match.GetMatchDate(true) >= _minDateTimeToCheck)
       {
         // Two fixed reviewer ids are flagged, one meaning no reviewer entered and one meaning the
         // default is still in place.
         if (match.ReviewerId == 28)
         {
-          messages.Add(new HealthCheckMessage(match, null, "The Reviewer has not been entered"));
+          messages.Add(new HealthCheckMessage(match, null, "The Reviewer has not been entered", false));
         }
         else if (match.ReviewerId == 4354653)
         {
-          messages.Add(new HealthCheckMessage(match, null, "The Reviewer is still the default reviewer"));
+          messages.Add(new HealthCheckMessage(match, null, "The Reviewer is still the default reviewer", false));
         }
       }
     }

@@ -11,11 +11,11 @@ namespace DalneTor.GameAnalysis.DataHelper {
 internal static class HistCompetitionTableMerge {
 
     public static void MergeSeasons(DBDatabase db, Int32 fromSeasonId, Int32 toSeasonId) {
-        MergeInt32PrimaryKeyValue(db, HistCompetitionTableFieldIndex.SeasonId, fromSeasonId, toSeasonId, null);
+        MergeInt32PrimaryKeyValue(db, HistCompetitionTableFieldIndex.fldSeason, fromSeasonId, toSeasonId, null);
     }
 
     public static void MergeSeries(DBDatabase db, Int32 fromSeriesId, Int32 toSeriesId) {
-        MergeInt32PrimaryKeyValue(db, HistCompetitionTableFieldIndex.SeriesId, fromSeriesId, toSeriesId, null);
+        MergeInt32PrimaryKeyValue(db, HistCompetitionTableFieldIndex.fldSeries, fromSeriesId, toSeriesId, null);
     }
 
     /// <summary>
@@ -24,16 +24,16 @@ internal static class HistCompetitionTableMerge {
     /// </summary>
     public static void MergeRounds(DBDatabase db, int seasonId, int seriesId, int poolId, Int32 fromRoundId, Int32 toRoundId) {
         SqlBuilder sb = db.CreateSqlBuilder();
-        sb.AppendNameEqualsValue(HistCompetitionTableFieldIndex.SeasonId, seasonId);
+        sb.AppendNameEqualsValue(HistCompetitionTableFieldIndex.fldSeason, seasonId);
         sb.AppendAnd();
-        sb.AppendNameEqualsValue(HistCompetitionTableFieldIndex.SeriesId, seriesId);
+        sb.AppendNameEqualsValue(HistCompetitionTableFieldIndex.fldSeries, seriesId);
         sb.AppendAnd();
-        sb.AppendNameEqualsValue(HistCompetitionTableFieldIndex.PoolId, poolId);
-        MergeInt32PrimaryKeyValue(db, HistCompetitionTableFieldIndex.RoundId, fromRoundId, toRoundId, sb.ToString());
+        sb.AppendNameEqualsValue(HistCompetitionTableFieldIndex.fldPool, poolId);
+        MergeInt32PrimaryKeyValue(db, HistCompetitionTableFieldIndex.fldRound, fromRoundId, toRoundId, sb.ToString());
     }
 
     public static void MergeClubs(DBDatabase db, Int32 fromClubId, Int32 toClubId) {
-        MergeInt32PrimaryKeyValue(db, HistCompetitionTableFieldIndex.ClubId, fromClubId, toClubId, null);
+        MergeInt32PrimaryKeyValue(db, HistCompetitionTableFieldIndex.fldClub, fromClubId, toClubId, null);
     }
 
     private static void MergeInt32PrimaryKeyValue(DBDatabase db, HistCompetitionTableFieldIndex mergeFieldIndex, Int32 fromId, Int32 toId, String extraSqlCondition) {

@@ -6,7 +6,7 @@ namespace DalneTor.GameAnalysis.DataHelper
     internal static class InningCricketMerge
     {
         /// <summary>
-        /// Repoints the first batter and first bowler fields of innings rows from one id to
+        /// Repoints the batting and bowling team fields of innings rows from one id to
         /// another.
         /// </summary>
         public static void MergeClubs(
@@ -20,8 +20,8 @@ namespace DalneTor.GameAnalysis.DataHelper
                     "tblInning",
                     new string[]
                     {
-                        InningCricketFieldIndex.FirstBatterId.ToString(),
-                        InningCricketFieldIndex.FirstBowlerId.ToString()
+                        InningCricketFieldIndex.fldTeamBatting.ToString(),
+                        InningCricketFieldIndex.fldTeamBowling.ToString()
                     },
                     fromId,
                     toId

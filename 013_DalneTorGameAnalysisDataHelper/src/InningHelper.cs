@@ -24,8 +24,8 @@ namespace DalneTor.GameAnalysis.DataHelper
             var sql = db.CreateSqlBuilder();
             var fieldIndexes = new StatsSummaryCricketFieldIndex[]
             {
-                StatsSummaryCricketFieldIndex.TeamId,
-                StatsSummaryCricketFieldIndex.OppositionId
+                StatsSummaryCricketFieldIndex.fldClub,
+                StatsSummaryCricketFieldIndex.fldClub
             };
             // Summary rows are deleted where the batting team is either the team or the
             // opposition, covering both sides' rows.
@@ -35,9 +35,9 @@ namespace DalneTor.GameAnalysis.DataHelper
                 sql.Length = 0;
                 sql.Append("DELETE");
                 sql.Append("  FROM ").AppendName("tblStatsSummaryCricket");
-                sql.Append(" WHERE ").AppendNameEqualsValue(StatsSummaryCricketFieldIndex.MatchId, matchId);
+                sql.Append(" WHERE ").AppendNameEqualsValue(StatsSummaryCricketFieldIndex.fldMatch, matchId);
                 sql.Append("   AND ").AppendNameEqualsValue(fieldIndex, teamBattingId);
-                sql.Append("   AND ").AppendNameEqualsValue(StatsSummaryCricketFieldIndex.InningId, inningId);
+                sql.Append("   AND ").AppendNameEqualsValue(StatsSummaryCricketFieldIndex.fldInning, inningId);
                 db.Execute(sql.ToString());
             }
 
@@ -45,9 +45,9 @@ namespace DalneTor.GameAnalysis.DataHelper
             sql.Length = 0;
             sql.Append("DELETE ");
             sql.Append("  FROM ").AppendName("tblTrxCricket");
-            sql.Append(" WHERE ").AppendNameEqualsValue(TrxCricketFieldIndex.MatchId, matchId);
-            sql.Append("   AND ").AppendNameEqualsValue(TrxCricketFieldIndex.TeamBatting, teamBattingId);
-            sql.Append("   AND ").AppendNameEqualsValue(TrxCricketFieldIndex.InningId, inningId);
+            sql.Append(" WHERE ").AppendNameEqualsValue(TrxCricketFieldIndex.fldMatch, matchId);
+            sql.Append("   AND ").AppendNameEqualsValue(TrxCricketFieldIndex.fldTeamBatting, teamBattingId);
+            sql.Append("   AND ").AppendNameEqualsValue(TrxCricketFieldIndex.fldInning, inningId);
             db.Execute(sql.ToString());
 
             // Update MatchPlayer fields
@@ -63,10 +63,10 @@ namespace DalneTor.GameAnalysis.DataHelper
                 (MatchPlayer.GetHasBowledCricketFieldIndexes()[inningId - 1]).Append('=').AppendValue(false);
             sql.Append(',').AppendName
                 (MatchPlayer.GetHasFieldedCricketFieldIndexes()[inningId - 1]).Append('=').AppendValue(false);
-            sql.Append(" WHERE ").AppendNameEqualsValue(MatchPlayerFieldIndex.MatchId, matchId);
+            sql.Append(" WHERE ").AppendNameEqualsValue(MatchPlayerFieldIndex.fldMatch, matchId);
             // Only players of the batting club are reset; the fielding side's per-innings fields
             // stay as they were.
-            sql.Append("   AND ").AppendNameEqualsValue(MatchPlayerFieldIndex.ClubId, teamBattingId);
+            sql.Append("   AND ").AppendNameEqualsValue(MatchPlayerFieldIndex.fldClub, teamBattingId);
             db.Execute(sql.ToString());
 
             // Delete Inning

@@ -22,7 +22,7 @@ namespace DalneTor.GameAnalysis.DataHelper
 
 			var clubIds = new HashSet<int>() { match.GetTeamId(0), match.GetTeamId(1) };
 			var sb = db.CreateSqlBuilder();
-			sb.AppendNameIn(ClubFieldIndex.ClubId, clubIds);
+			sb.AppendNameIn(ClubFieldIndex.fldClub, clubIds);
 			// FindAll with null fields and -1 is the same call used for the full-row loads below;
 			// the ToDictionary key is ClubId.
 			return	ClubOrm.FindAll(db.Orm, null, sb.ToString(), null, -1).ToDictionary(c => c.ClubId);
@@ -41,7 +41,7 @@ namespace DalneTor.GameAnalysis.DataHelper
 			clubIds.UnionWith(matches.Values.Select(m => m.GetTeamId(1)));
 
 			var sb = db.CreateSqlBuilder();
-			sb.AppendNameIn(ClubFieldIndex.ClubId, clubIds);
+			sb.AppendNameIn(ClubFieldIndex.fldClub, clubIds);
 			return ClubOrm.FindAll(db.Orm, null, sb.ToString(), null, -1).ToDictionary(c => c.ClubId);
 		}
 
@@ -52,7 +52,7 @@ namespace DalneTor.GameAnalysis.DataHelper
 		public static Dictionary<int, Match> MatchIdsToMatches(DBDatabase db, ICollection<int> matchIds)
 		{
 			var sb = db.CreateSqlBuilder();
-			sb.AppendNameIn(MatchFieldIndex.MatchId, matchIds);
+			sb.AppendNameIn(MatchFieldIndex.fldMatch, matchIds);
 			return MatchOrm.FindAll(db.Orm, null, sb.ToString(), null, -1).ToDictionary(m => m.MatchId);
 		}
 
@@ -67,7 +67,7 @@ namespace DalneTor.GameAnalysis.DataHelper
 			if (matchIdsToUpdate.Count > 0)
 			{
 				var sb = db.CreateSqlBuilder();
-				sb.AppendNameIn(MatchFieldIndex.MatchId, matchIdsToUpdate);
+				sb.AppendNameIn(MatchFieldIndex.fldMatch, matchIdsToUpdate);
 				// Only MatchId and CurrentDbVersion are read, because those are the only columns
 				// the private overload writes back.
 				var matchesToUpdate = MatchOrm.FindAll
@@ -75,8 +75,8 @@ namespace DalneTor.GameAnalysis.DataHelper
 					db.Orm,
 					new MatchFieldIndex[]
 					{
-						MatchFieldIndex.MatchId,
-						MatchFieldIndex.CurrentDbVersion,
+						MatchFieldIndex.fldMatch,
+						MatchFieldIndex.fldCurrentDbVersion,
 					},
 					sb.ToString(),
 					null,
@@ -107,7 +107,7 @@ namespace DalneTor.GameAnalysis.DataHelper
 						matchesToUpdate,
 						new MatchFieldIndex[]
 						{
-							MatchFieldIndex.CurrentDbVersion,
+							MatchFieldIndex.fldCurrentDbVersion,
 						}
 					);
 					tran.Commit();
@@ -128,14 +128,14 @@ namespace DalneTor.GameAnalysis.DataHelper
 			IList<MatchFieldIndex> modifiedFields;
 			if (isCricket)
 			{
-				sb.AppendNameEqualsValue(TrxCricketFieldIndex.MatchId, matchId);
+				sb.AppendNameEqualsValue(TrxCricketFieldIndex.fldMatch, matchId);
 				var trxs = TrxCricketOrm.FindAll
 				(
 					db.Orm, 
 					new TrxCricketFieldIndex []
 					{
-						TrxCricketFieldIndex.TeamBattingId,
-						TrxCricketFieldIndex.InningId,
+						TrxCricketFieldIndex.fldTeamBatting,
+						TrxCricketFieldIndex.fldInning,
 					},
 					sb.ToString(),	
 					null,
@@ -145,13 +145,13 @@ namespace DalneTor.GameAnalysis.DataHelper
 			}
 			else
 			{
-				sb.AppendNameEqualsValue(TrxFieldIndex.MatchId, matchId);
+				sb.AppendNameEqualsValue(TrxFieldIndex.fldMatch, matchId);
 				var trxs = TrxOrm.FindAll
 				(
 					db.Orm,
 					new TrxFieldIndex[]
 					{
-						TrxFieldIndex.TrxType,
+						TrxFieldIndex.fldTrxType,
 					},
 					sb.ToString(),
 					null,
@@ -260,12 +260,12 @@ namespace DalneTor.GameAnalysis.DataHelper
 			var fieldMap = new MatchFieldIndex[,] 
 				{ 
 					{ 
-						MatchFieldIndex.NInning1Team1Trx_Cricket, 
-						MatchFieldIndex.NInning2Team1Trx_Cricket
+						MatchFieldIndex.fldTrxCountA1, 
+						MatchFieldIndex.fldTrxCountA2
 					},
 					{ 
-						MatchFieldIndex.NInning1Team2Trx_Cricket, 
-						MatchFieldIndex.NInning2Team2Trx_Cricket
+						MatchFieldIndex.fldTrxCountB1, 
+						MatchFieldIndex.fldTrxCountB2
 					}
 				};
 
@@ -331,13 +331,13 @@ namespace DalneTor.GameAnalysis.DataHelper
 			if (match.StandardTrxCount != standardTrxCount)
 			{
 				match.StandardTrxCount = standardTrxCount;
-				modifiedFields.Add(MatchFieldIndex.StandardTrxCount);
+				modifiedFields.Add(MatchFieldIndex.fldStandardTrxCount);
 			}
 
 			if (match.OvercodeTrxCount != overcodeTrxCount)
 			{
 				match.OvercodeTrxCount = overcodeTrxCount;
-				modifiedFields.Add(MatchFieldIndex.OvercodeTrxCount);
+				modifiedFields.Add(MatchFieldIndex.fldOvercodeTrxCount);
 			}
 
 			return modifiedFields;
@@ -385,14 +385,14 @@ namespace DalneTor.GameAnalysis.DataHelper
 					sb.Length = 0;
 					sb.Append("DELETE")
 						.Append("  FROM ").AppendName("tblTrx");
-					sb.Append(" WHERE ").AppendNameEqualsValue(TrxFieldIndex.MatchId, matchId);
+					sb.Append(" WHERE ").AppendNameEqualsValue(TrxFieldIndex.fldMatch, matchId);
 					if (callNumber != -1)
 					{
-						sb.AppendAndNameEqualsValue(TrxFieldIndex.CallNumber, callNumber);
+						sb.AppendAndNameEqualsValue(TrxFieldIndex.fldCallNumber, callNumber);
 					}
 					if (periodId != -1)
 					{
-						sb.AppendAndNameEqualsValue(TrxFieldIndex.PeriodId, periodId);
+						sb.AppendAndNameEqualsValue(TrxFieldIndex.fldPeriod, periodId);
 					}
 
 					// Keeps the initial interchange transactions (periods 0 and 1 with the two
@@ -401,9 +401,9 @@ namespace DalneTor.GameAnalysis.DataHelper
 					if (retainInitialInterchanges)
 					{
 						sb.Append(" AND NOT (");
-						sb.AppendNameIn(TrxFieldIndex.PeriodId, new int[] { 0, 1 });
+						sb.AppendNameIn(TrxFieldIndex.fldPeriod, new int[] { 0, 1 });
 						sb.Append(" AND ");
-						sb.AppendNameIn(TrxFieldIndex.TrxType, new string[] { inonStatType, inofStatType });
+						sb.AppendNameIn(TrxFieldIndex.fldTrxType, new string[] { inonStatType, inofStatType });
 						sb.Append(")");
 					}
 
@@ -415,13 +415,13 @@ namespace DalneTor.GameAnalysis.DataHelper
 					if (retainInitialInterchanges)
 					{
 						sb.Length = 0;
-						sb.AppendNameEqualsValue(TrxFieldIndex.MatchId, matchId);
+						sb.AppendNameEqualsValue(TrxFieldIndex.fldMatch, matchId);
 						if (callNumber != -1)
 						{
-							sb.AppendAndNameEqualsValue(TrxFieldIndex.CallNumber, callNumber);
+							sb.AppendAndNameEqualsValue(TrxFieldIndex.fldCallNumber, callNumber);
 						}
-						sb.AppendAndNameIn(TrxFieldIndex.PeriodId, new int[] { 0, 1 });
-						sb.AppendAndNameIn(TrxFieldIndex.TrxType, new string[] { inonStatType, inofStatType });
+						sb.AppendAndNameIn(TrxFieldIndex.fldPeriod, new int[] { 0, 1 });
+						sb.AppendAndNameIn(TrxFieldIndex.fldTrxType, new string[] { inonStatType, inofStatType });
 						var trxs = TrxOrm.FindAll(db.Orm, null, sb.ToString(), null, -1);
 						var deadTrxs = new List<Trx>();
 						foreach (var trx in trxs)
@@ -451,10 +451,10 @@ namespace DalneTor.GameAnalysis.DataHelper
 						sb.Length = 0;
 						sb.Append("DELETE")
 							.Append("  FROM ").AppendName("tblSummarySecs");
-						sb.Append(" WHERE ").AppendNameEqualsValue(SummarySecsFieldIndex.MatchId, matchId);
+						sb.Append(" WHERE ").AppendNameEqualsValue(SummarySecsFieldIndex.fldMatch, matchId);
 						if (periodId != -1)
 						{
-							sb.AppendAndNameEqualsValue(SummarySecsFieldIndex.PeriodId, periodId);
+							sb.AppendAndNameEqualsValue(SummarySecsFieldIndex.fldPeriod, periodId);
 						}
 						db.Execute(sb.ToString());
 					}
@@ -467,7 +467,7 @@ namespace DalneTor.GameAnalysis.DataHelper
 					sb.Length = 0;
 					sb.Append("DELETE")
 						.Append("  FROM ").AppendName("tblTrxCricket");
-					sb.Append(" WHERE ").AppendNameEqualsValue(TrxCricketFieldIndex.MatchId, matchId);
+					sb.Append(" WHERE ").AppendNameEqualsValue(TrxCricketFieldIndex.fldMatch, matchId);
 					db.Execute(sb.ToString());
 				}
 
@@ -476,7 +476,7 @@ namespace DalneTor.GameAnalysis.DataHelper
 					sb.Length = 0;
 					sb.Append("DELETE")
 						.Append("  FROM ").AppendName("tblSessionCricket");
-					sb.Append(" WHERE ").AppendNameEqualsValue(SessionCricketFieldIndex.MatchId, matchId);
+					sb.Append(" WHERE ").AppendNameEqualsValue(SessionCricketFieldIndex.fldMatch, matchId);
 					db.Execute(sb.ToString());
 				}
 
@@ -485,7 +485,7 @@ namespace DalneTor.GameAnalysis.DataHelper
 					sb.Length = 0;
 					sb.Append("DELETE")
 						.Append("  FROM ").AppendName("tblStatsSummaryCricket");
-					sb.Append(" WHERE ").AppendNameEqualsValue(StatsSummaryCricketFieldIndex.MatchId, matchId);
+					sb.Append(" WHERE ").AppendNameEqualsValue(StatsSummaryCricketFieldIndex.fldMatch, matchId);
 					db.Execute(sb.ToString());
 				}
 			}
@@ -501,10 +501,10 @@ namespace DalneTor.GameAnalysis.DataHelper
 						sb.Length = 0;
 						sb.Append("DELETE")
 							.Append("  FROM ").AppendName("tblTrace");
-						sb.Append(" WHERE ").AppendNameEqualsValue(BallTraceFieldIndex.MatchId, matchId);
+						sb.Append(" WHERE ").AppendNameEqualsValue(BallTraceFieldIndex.fldMatch, matchId);
 						if (periodId != -1)
 						{
-							sb.AppendAndNameEqualsValue(BallTraceFieldIndex.PeriodId, periodId);
+							sb.AppendAndNameEqualsValue(BallTraceFieldIndex.fldPeriod, periodId);
 						}
 						db.Execute(sb.ToString());
 					}
@@ -525,14 +525,16 @@ namespace DalneTor.GameAnalysis.DataHelper
 						// Uses the match's stored app and engine versions, so recalculating the
 						// started flag does not change them.
 						UpdateMatchStarted(db, productNumber, match.AppVersion, matchId, match.EngineVersion, sperStatType, eperStatType);
-						UpdateMatchResult(db, productNumber, matchId, hardMaxPeriodPtr, eperStatType);
-						match.Status = MatchStatus.Completed;
+						sb.Length = 0;
+						sb.AppendNameEqualsValue(TrxFieldIndex.fldMatch, matchId);
+						UpdateMatchResult(productNumber, match, TrxOrm.FindAll(db.Orm, null, sb.ToString(), null, -1), hardMaxPeriodPtr, eperStatType, ScoreTypeHelper.LoadDictionary(db.Orm, false));
+						match.Status = MatchStatus.Complete;
 						MatchOrm.Update(match, db.Orm);
 					}
 
-					// Player count recalculation is skipped for GAR5. It runs only for a
+					// Player count recalculation is skipped for Cricket. It runs only for a
 					// whole-match delete or call 1, in line with the summary rules above.
-					if (productNumber != ProductNumber.GAR5 && (callNumber == 1 || callNumber == -1)) // Always update counts if there is a call number
+					if (productNumber != ProductNumber.Cricket && (callNumber == 1 || callNumber == -1)) // Always update counts if there is a call number
 					{
 						MatchPlayerHelper.UpdateMatchCounts(db, matchId, normalMaxPeriodId, hardMaxPeriodPtr, maxMinsPerPeriod, ontoFieldStatTypes, offFieldStatTypes, sperStatType, eperStatType, useGameClock, clampPlayingSecsInPeriod);
 
@@ -547,29 +549,29 @@ namespace DalneTor.GameAnalysis.DataHelper
 				sb.Length = 0;
 				sb.Append("DELETE")
 					.Append("  FROM ").AppendName("tblMatchCall");
-				sb.Append(" WHERE ").AppendNameEqualsValue(MatchCallFieldIndex.MatchId, matchId);
+				sb.Append(" WHERE ").AppendNameEqualsValue(MatchCallFieldIndex.fldMatch, matchId);
 				if (callNumber != -1)
 				{
-					sb.AppendAndNameEqualsValue(MatchCallFieldIndex.CallNumber, callNumber);
+					sb.AppendAndNameEqualsValue(MatchCallFieldIndex.fldCallNumber, callNumber);
 				}
 				db.Execute(sb.ToString());
 
 				sb.Length = 0;
 				sb.Append("DELETE")
 					.Append("  FROM ").AppendName("tblNote");
-				sb.Append(" WHERE ").AppendNameEqualsValue(NoteFieldIndex.MatchId, matchId);
+				sb.Append(" WHERE ").AppendNameEqualsValue(NoteFieldIndex.fldMatch, matchId);
 				db.Execute(sb.ToString());
 
 				sb.Length = 0;
 				sb.Append("DELETE")
 					.Append("  FROM ").AppendName("tblMatchPlayer");
-				sb.Append(" WHERE ").AppendNameEqualsValue(MatchPlayerFieldIndex.MatchId, matchId);
+				sb.Append(" WHERE ").AppendNameEqualsValue(MatchPlayerFieldIndex.fldMatch, matchId);
 				db.Execute(sb.ToString());
 
 				sb.Length = 0;
 				sb.Append("DELETE")
 					.Append("  FROM ").AppendName("tblMatchOfficial");
-				sb.Append(" WHERE ").AppendNameEqualsValue(MatchOfficialFieldIndex.MatchId, matchId);
+				sb.Append(" WHERE ").AppendNameEqualsValue(MatchOfficialFieldIndex.fldMatch, matchId);
 				db.Execute(sb.ToString());
 
 				MatchPlayerPositionHelper.DeleteByMatch(db, matchId);
@@ -577,13 +579,13 @@ namespace DalneTor.GameAnalysis.DataHelper
 				sb.Length = 0;
 				sb.Append("DELETE")
 					.Append("  FROM ").AppendName("tblMatchVideo");
-				sb.Append(" WHERE ").AppendNameEqualsValue(MatchVideoFieldIndex.MatchId, matchId);
+				sb.Append(" WHERE ").AppendNameEqualsValue(MatchVideoFieldIndex.fldMatch, matchId);
 				db.Execute(sb.ToString());
 
 				sb.Length = 0;
 				sb.Append("DELETE")
 					.Append("  FROM ").AppendName("tblMatch");
-				sb.Append(" WHERE ").AppendNameEqualsValue(MatchFieldIndex.MatchId, matchId);
+				sb.Append(" WHERE ").AppendNameEqualsValue(MatchFieldIndex.fldMatch, matchId);
 				db.Execute(sb.ToString());
 
 				// Only the inning table is optional here.
@@ -592,7 +594,7 @@ namespace DalneTor.GameAnalysis.DataHelper
 					sb.Length = 0;
 					sb.Append("DELETE")
 						.Append("  FROM ").AppendName("tblInning");
-					sb.Append(" WHERE ").AppendNameEqualsValue(InningCricketFieldIndex.MatchId, matchId);
+					sb.Append(" WHERE ").AppendNameEqualsValue(InningCricketFieldIndex.fldMatch, matchId);
 					db.Execute(sb.ToString());
 				}
 			}
@@ -600,7 +602,7 @@ namespace DalneTor.GameAnalysis.DataHelper
 
 		/// <summary>
 		/// Rebuilds totals, per-period scores and score parts for both teams from the transactions,
-		/// and writes them onto the match without saving it. Returns false for GAR5 and leaves the
+		/// and writes them onto the match without saving it. Returns false for Cricket and leaves the
 		/// match untouched. Otherwise returns true.
 		/// </summary>
 		public static bool UpdateMatchResult
@@ -613,7 +615,7 @@ namespace DalneTor.GameAnalysis.DataHelper
 			Dictionary<string, ScoreType> scoreTypeDictionary
 		)
 		{
-			if (productNumber == ProductNumber.GAR5)
+			if (productNumber == ProductNumber.Cricket)
 			{
 				return false;
 			}
@@ -692,11 +694,11 @@ namespace DalneTor.GameAnalysis.DataHelper
 
 			if (completed)
 			{
-				// GAR20 decides on score parts, scanning from the highest part index down. The
+				// Tennis decides on score parts, scanning from the highest part index down. The
 				// first part where either team has scored decides: the higher count wins, and
 				// equal counts stay a draw ("D", WinningTeamId 0). If no part has any score, the
 				// result is also a draw.
-				if (productNumber == ProductNumber.GAR20)
+				if (productNumber == ProductNumber.Tennis)
 				{
 					// NetBall - check PS1...
 
@@ -770,10 +772,10 @@ namespace DalneTor.GameAnalysis.DataHelper
 			match.AppVersion = appVersion;
 			match.EngineVersion = engineVersion;
 
-			if (productNumber == ProductNumber.GAR5)
+			if (productNumber == ProductNumber.Cricket)
 			{
 				var sb = db.CreateSqlBuilder();
-				sb.AppendNameEqualsValue(TrxCricketFieldIndex.MatchId, matchId);
+				sb.AppendNameEqualsValue(TrxCricketFieldIndex.fldMatch, matchId);
 				// A row limit of 1 is enough because only existence matters. For cricket, any
 				// transaction at all means started.
 				var trxs = TrxCricketOrm.FindAll
@@ -781,7 +783,7 @@ namespace DalneTor.GameAnalysis.DataHelper
 					db.Orm,
 					new TrxCricketFieldIndex[]
 					{
-						TrxCricketFieldIndex.TrxType,
+						TrxCricketFieldIndex.fldTrxTypeId,
 					},
 					sb.ToString(),
 					null,
@@ -792,20 +794,20 @@ namespace DalneTor.GameAnalysis.DataHelper
 			else
 			{
 				var sb = db.CreateSqlBuilder();
-				sb.AppendNameEqualsValue(TrxFieldIndex.MatchId, matchId);
+				sb.AppendNameEqualsValue(TrxFieldIndex.fldMatch, matchId);
 				sb.AppendAnd();
-				sb.AppendNameOpValue(TrxFieldIndex.PeriodId, '>', 0);
+				sb.AppendNameOpValue(TrxFieldIndex.fldPeriod, '>', 0);
 				sb.AppendAnd();
 				// For other sports, only a start-period or end-period transaction in a period
 				// above 0 means started. Period 0 activity, such as initial interchanges, does
 				// not.
-				sb.AppendNameIn(TrxFieldIndex.TrxType, new string[] { trxTypeStartPeriod, trxTypeEndPeriod });
+				sb.AppendNameIn(TrxFieldIndex.fldTrxType, new string[] { trxTypeStartPeriod, trxTypeEndPeriod });
 				var trxs = TrxOrm.FindAll
 				(
 					db.Orm,
 					new TrxFieldIndex[]
 					{
-						TrxFieldIndex.TrxId
+						TrxFieldIndex.fldId
 					},
 					sb.ToString(),
 					null,
@@ -994,7 +996,7 @@ namespace DalneTor.GameAnalysis.DataHelper
 				}
 			}
 
-			if (productParams.ProductNumber == ProductNumber.GAR5)
+			if (productParams.ProductNumber == ProductNumber.Cricket)
 			{
 				if (match1.CodingState != match2.CodingState)
 				{
@@ -1004,14 +1006,14 @@ namespace DalneTor.GameAnalysis.DataHelper
 					}
 
 					GACode gACode1, gACode2;
-					gaCodes.TryGetValue(Tuple.Create(GACodeTypeKnownId.MatchCodingState, (int)match1.CodingState), out gACode1);
-					gaCodes.TryGetValue(Tuple.Create(GACodeTypeKnownId.MatchCodingState, (int)match2.CodingState), out gACode2);
+					gaCodes.TryGetValue(Tuple.Create(GACodeTypeKnownId.Cricket_MatchCodingState, (int)match1.CodingState), out gACode1);
+					gaCodes.TryGetValue(Tuple.Create(GACodeTypeKnownId.Cricket_MatchCodingState, (int)match2.CodingState), out gACode2);
 					sb.Append(sep).Append("Coding Status: " + (gACode1 == null ? "Unknown" : gACode1.Description) + " v " + (gACode2 == null ? "Unknown" : gACode2.Description));
 					sep = ", ";
 				}
 			}
 
-			if (productParams.ProductNumber == ProductNumber.GAR5)
+			if (productParams.ProductNumber == ProductNumber.Cricket)
 			{
 				for (int refIndex = 0; refIndex < 2; ++refIndex)
 				{
@@ -1055,9 +1057,9 @@ namespace DalneTor.GameAnalysis.DataHelper
 				}
 			}
 
-			if (productParams.ProductNumber == ProductNumber.GAR5)
+			if (productParams.ProductNumber == ProductNumber.Cricket)
 			{
-				var extIndexes = new KnownExternalIdIndex_STD[] { KnownExternalIdIndex_STD.HawkeyeXY, KnownExternalIdIndex_STD.StatsDotComUpdated };
+				var extIndexes = new KnownExternalIdIndex_STD[] { KnownExternalIdIndex_STD.HawkeyeId, KnownExternalIdIndex_STD.OptaUuid };
 				var extLabels = new string[] { "Hawkeye X/Y data", "Opta Overlay data" };
 				for (int extIndex = 0; extIndex < extIndexes.Length; ++extIndex)
 				{
@@ -1285,7 +1287,7 @@ namespace DalneTor.GameAnalysis.DataHelper
 				sep = ", ";
 			}
 
-			if (productParams.ProductNumber == ProductNumber.GAR5)
+			if (productParams.ProductNumber == ProductNumber.Cricket)
 			{
 				if (match1.DateStart_Cricket != match2.DateStart_Cricket)
 				{
@@ -1299,7 +1301,7 @@ namespace DalneTor.GameAnalysis.DataHelper
 				}
 			}
 
-			if (productParams.ProductNumber == ProductNumber.GAR5)
+			if (productParams.ProductNumber == ProductNumber.Cricket)
 			{
 				if (match1.ActualDaysPlayed_Cricket != match2.ActualDaysPlayed_Cricket)
 				{
@@ -1313,7 +1315,7 @@ namespace DalneTor.GameAnalysis.DataHelper
 				}
 			}
 
-			if (productParams.ProductNumber == ProductNumber.GAR5)
+			if (productParams.ProductNumber == ProductNumber.Cricket)
 			{
 				if (match1.DateEnd_Cricket != match2.DateEnd_Cricket)
 				{
@@ -1326,7 +1328,7 @@ namespace DalneTor.GameAnalysis.DataHelper
 					sep = ", ";
 				}
 			}
-			if (productParams.ProductNumber == ProductNumber.GAR5)
+			if (productParams.ProductNumber == ProductNumber.Cricket)
 			{
 				if (match1.MatchLengthCricket != match2.MatchLengthCricket)
 				{
@@ -1360,7 +1362,7 @@ namespace DalneTor.GameAnalysis.DataHelper
 				}
 			}
 
-			if (productParams.ProductNumber == ProductNumber.GAR5)
+			if (productParams.ProductNumber == ProductNumber.Cricket)
 			{
 				if (match1.BallTypeId != match2.BallTypeId)
 				{
@@ -1370,10 +1372,10 @@ namespace DalneTor.GameAnalysis.DataHelper
 					}
 
 					GACode gacode1;
-					gaCodes.TryGetValue(Tuple.Create(GACodeTypeKnownId.MatchBallType, match1.BallTypeId), out gacode1);
+					gaCodes.TryGetValue(Tuple.Create(GACodeTypeKnownId.BallType, match1.BallTypeId), out gacode1);
 
 					GACode gacode2;
-					gaCodes.TryGetValue(Tuple.Create(GACodeTypeKnownId.MatchBallType, match2.BallTypeId), out gacode2);
+					gaCodes.TryGetValue(Tuple.Create(GACodeTypeKnownId.BallType, match2.BallTypeId), out gacode2);
 					
 					sb.Append(sep).Append(string.Format("Ball Type Mismatch: [{0}] {1} v [{2}] {3}", 
 						match1.BallTypeId, gacode1 == null ? "Unknown" : gacode1.Description,
@@ -1382,7 +1384,7 @@ namespace DalneTor.GameAnalysis.DataHelper
 				}
 			}
 			
-			if (productParams.ProductNumber == ProductNumber.GAR5)
+			if (productParams.ProductNumber == ProductNumber.Cricket)
 			{
 				for (int teamIndex = 0; teamIndex < 2; ++teamIndex)
 				{
@@ -1510,7 +1512,7 @@ namespace DalneTor.GameAnalysis.DataHelper
 				}
 			}
 
-			if (productParams.ProductNumber == ProductNumber.GAR5)
+			if (productParams.ProductNumber == ProductNumber.Cricket)
 			{
 				int attendance1 = GetTotalAttendance_Cricket(match1);
 				int attendance2 = GetTotalAttendance_Cricket(match2);
@@ -1525,7 +1527,7 @@ namespace DalneTor.GameAnalysis.DataHelper
 				}
 			}
 
-			if (productParams.ProductNumber == ProductNumber.GAR5)
+			if (productParams.ProductNumber == ProductNumber.Cricket)
 			{
 				if (match1.BallsPerOver_Cricket != match2.BallsPerOver_Cricket)
 				{
@@ -1573,7 +1575,7 @@ namespace DalneTor.GameAnalysis.DataHelper
 				sb.Append(sep).Append(string.Format("Reviewer: {0} v {1}", match1.ReviewerId, match2.ReviewerId));
 				sep = ", ";
 			}
-			if (productParams.ProductNumber == ProductNumber.GAR5)
+			if (productParams.ProductNumber == ProductNumber.Cricket)
 			{
 				if (match1.ChosenEnd != match2.ChosenEnd)
 				{
@@ -1603,7 +1605,7 @@ namespace DalneTor.GameAnalysis.DataHelper
 				sb.Append(sep).Append(string.Format("TimeOfDay: {0} v {1}", match1.TimeOfDayId, match2.TimeOfDayId));
 				sep = ", ";
 			}
-			if (productParams.ProductNumber == ProductNumber.GAR5)
+			if (productParams.ProductNumber == ProductNumber.Cricket)
 			{
 				if (match1.DateStart_Cricket != match2.DateStart_Cricket)
 				{
@@ -1616,7 +1618,7 @@ namespace DalneTor.GameAnalysis.DataHelper
 					sep = ", ";
 				}
 			}
-			if (productParams.ProductNumber == ProductNumber.GAR5)
+			if (productParams.ProductNumber == ProductNumber.Cricket)
 			{
 				if (match1.DateEnd_Cricket != match2.DateEnd_Cricket)
 				{
@@ -1660,7 +1662,7 @@ namespace DalneTor.GameAnalysis.DataHelper
 				sb.Append(sep).Append(string.Format("Match rules Id: [{0}] v [{1}]", match1.MatchRules, match2.MatchRules));
 				sep = ", ";
 			}
-			if (productParams.ProductNumber == ProductNumber.GAR5)
+			if (productParams.ProductNumber == ProductNumber.Cricket)
 			{
 				// Power play lists must match element by element and in order. The true and false
 				// arguments are labelled A and B in the text.
@@ -1771,7 +1773,7 @@ namespace DalneTor.GameAnalysis.DataHelper
 				sb.Append(sep).Append("Result Id: [" + match1.Result + "] v [" + match2.Result + "]");
 				sep = ", ";
 			}
-			if (productParams.ProductNumber == ProductNumber.GAR5)
+			if (productParams.ProductNumber == ProductNumber.Cricket)
 			{
 				if (match1.RunsPerIntimidatoryNoBall_Cricket != match2.RunsPerIntimidatoryNoBall_Cricket)
 				{
@@ -1783,7 +1785,7 @@ namespace DalneTor.GameAnalysis.DataHelper
 					sep = ", ";
 				}
 			}
-			if (productParams.ProductNumber == ProductNumber.GAR5)
+			if (productParams.ProductNumber == ProductNumber.Cricket)
 			{
 				if (match1.RunsPerNoBall_Cricket != match2.RunsPerNoBall_Cricket)
 				{
@@ -1795,7 +1797,7 @@ namespace DalneTor.GameAnalysis.DataHelper
 					sep = ", ";
 				}
 			}
-			if (productParams.ProductNumber == ProductNumber.GAR5)
+			if (productParams.ProductNumber == ProductNumber.Cricket)
 			{
 				if (match1.RunsPerWide_Cricket != match2.RunsPerWide_Cricket)
 				{
@@ -1816,7 +1818,7 @@ namespace DalneTor.GameAnalysis.DataHelper
 				sb.Append(sep).Append(string.Format("Started: {0} v {1}", match1.Started, match2.Started));
 				sep = ", ";				
 			}
-			if (productParams.ProductNumber == ProductNumber.GAR5)
+			if (productParams.ProductNumber == ProductNumber.Cricket)
 			{
 				if (match1.TeamA1stComparison_Cricket != match2.TeamA1stComparison_Cricket)
 				{
@@ -1829,7 +1831,7 @@ namespace DalneTor.GameAnalysis.DataHelper
 					sep = ", ";
 				}
 			}
-			if (productParams.ProductNumber == ProductNumber.GAR5)
+			if (productParams.ProductNumber == ProductNumber.Cricket)
 			{
 				if (match1.TeamAMatchResult_Cricket != match2.TeamAMatchResult_Cricket)
 				{
@@ -1850,7 +1852,7 @@ namespace DalneTor.GameAnalysis.DataHelper
 				sb.Append(sep).Append(string.Format("Time Zone Id: [{0}] v [{1}]", match1.TimeZone, match2.TimeZone));
 				sep = ", ";
 			}
-			if (productParams.ProductNumber == ProductNumber.GAR5)
+			if (productParams.ProductNumber == ProductNumber.Cricket)
 			{
 				if (match1.TossDecision_Cricket != match2.TossDecision_Cricket)
 				{
@@ -1942,7 +1944,7 @@ namespace DalneTor.GameAnalysis.DataHelper
 			}
 
 			// Lineup differences are appended last and share the same separator through ref.
-			if (productParams.ProductNumber == ProductNumber.GAR5)
+			if (productParams.ProductNumber == ProductNumber.Cricket)
 			{
 				sb.Append(GetCompareTextMatchPlayers_Cricket(match1, players, matchPlayers, ref sep));
 			}

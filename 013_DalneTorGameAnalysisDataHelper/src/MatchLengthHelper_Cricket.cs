@@ -10,7 +10,7 @@ namespace DalneTor.GameAnalysis.DataHelper
 
         public static Boolean GetMatchLengthIsOneDay(MatchLengthIdCricket matchLengthId)
         {
-            return matchLengthId == MatchLengthIdCricket.OneDayOdi
+            return matchLengthId == MatchLengthIdCricket.OneDay
                 || matchLengthId == MatchLengthIdCricket.LimitOvers96;
         }
 
@@ -22,7 +22,7 @@ namespace DalneTor.GameAnalysis.DataHelper
         public static Boolean GetMatchLengthIsTest(MatchLengthIdCricket matchLengthId)
         {
             return matchLengthId == MatchLengthIdCricket.DayNight
-                || matchLengthId == MatchLengthIdCricket.Test;
+                || matchLengthId == MatchLengthIdCricket.FiveDay;
         }
 
         #endregion

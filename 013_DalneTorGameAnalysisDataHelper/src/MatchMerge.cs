@@ -22,9 +22,9 @@ namespace DalneTor.GameAnalysis.DataHelper
             MergeUtilities.MergeNonKeyFields(db, "tblMatch",
                 new string[] 
                 {
-                    MatchFieldIndex.HomeClubID.ToString(),
-                    MatchFieldIndex.AwayClubID.ToString(),
-                    MatchFieldIndex.OppositeRaceCode.ToString(),
+                    MatchFieldIndex.fldTeamA.ToString(),
+                    MatchFieldIndex.fldTeamB.ToString(),
+                    MatchFieldIndex.fldOppositeRaceCode.ToString(),
                     },
                 fromId, toId);
 
@@ -32,19 +32,19 @@ namespace DalneTor.GameAnalysis.DataHelper
             // checking that it exists; merging a missing column would make the UPDATE fail.
             foreach (MatchFieldIndex field in new MatchFieldIndex[]
                 {
-                    MatchFieldIndex.TacticalAttackSide,
-                    MatchFieldIndex.OppositeRaceCode,
-                    MatchFieldIndex.Side0TopPenaltyFirst,
-                    MatchFieldIndex.Side0BottomPenaltyFirst,
-                    MatchFieldIndex.Side1TopPenaltyFirst,
-                    MatchFieldIndex.Side1BottomPenaltyFirst,
+                    MatchFieldIndex.fldTacticalAttackSide,
+                    MatchFieldIndex.fldOppositeRaceCode,
+                    MatchFieldIndex.fldSide0TopPenaltyFirst,
+                    MatchFieldIndex.fldSide0BottomPenaltyFirst,
+                    MatchFieldIndex.fldSide1TopPenaltyFirst,
+                    MatchFieldIndex.fldSide1BottomPenaltyFirst,
 
-                    MatchFieldIndex.Side0Info0,
-                    MatchFieldIndex.Side0Info1,
-                    MatchFieldIndex.Side0Info2,
-                    MatchFieldIndex.Side1Info0,
-                    MatchFieldIndex.Side1Info1,
-                    MatchFieldIndex.Side1Info2,
+                    MatchFieldIndex.fldSide0Info0,
+                    MatchFieldIndex.fldSide0Info1,
+                    MatchFieldIndex.fldSide0Info2,
+                    MatchFieldIndex.fldSide1Info0,
+                    MatchFieldIndex.fldSide1Info1,
+                    MatchFieldIndex.fldSide1Info2,
                 })
             {
                 // The enum member name is used as the column name, so renaming a member changes
@@ -85,8 +85,8 @@ namespace DalneTor.GameAnalysis.DataHelper
                     db, "tblMatch",
                     new string[]
                         {
-                            MatchFieldIndex.TacticalCoach.ToString(),
-                            MatchFieldIndex.GuestCoach.ToString(),
+                            MatchFieldIndex.fldCoachA.ToString(),
+                            MatchFieldIndex.fldCoachB.ToString(),
                         },
                     fromId, toId);
         }
@@ -105,12 +105,12 @@ namespace DalneTor.GameAnalysis.DataHelper
             // A round id is only unique within its season, series and pool, so all three are in
             // the filter; without them rounds with the same id in other pools would be moved too.
             sql.Append("UPDATE ").AppendName("tblMatch").Append(" SET")
-                .Append(' ').AppendName(MatchFieldIndex.RoundID).Append('=')
+                .Append(' ').AppendName(MatchFieldIndex.fldRound).Append('=')
                 .AppendValue(toRoundId)
-                .Append(" WHERE ").AppendNameEqualsValue(MatchFieldIndex.SeasonID, seasonId)
-                .Append("   AND ").AppendNameEqualsValue(MatchFieldIndex.SeriesID, seriesId)
-                .Append("   AND ").AppendNameEqualsValue(MatchFieldIndex.PoolID, poolId)
-                .Append("   AND ").AppendNameEqualsValue(MatchFieldIndex.RoundID, fromRoundId);
+                .Append(" WHERE ").AppendNameEqualsValue(MatchFieldIndex.fldSeason, seasonId)
+                .Append("   AND ").AppendNameEqualsValue(MatchFieldIndex.fldSeries, seriesId)
+                .Append("   AND ").AppendNameEqualsValue(MatchFieldIndex.fldPool, poolId)
+                .Append("   AND ").AppendNameEqualsValue(MatchFieldIndex.fldRound, fromRoundId);
             // Runs as a single statement with no transaction; if nothing matches, no rows change.
             db.Execute(sql.ToString());
         }
@@ -139,7 +139,7 @@ namespace DalneTor.GameAnalysis.DataHelper
         {
             // Only the match table is touched here; the season record itself is left as it is.
             MergeUtilities.MergeNonKeyField(db, "tblMatch",
-                MatchFieldIndex.SeasonID.ToString(), fromId, toId);
+                MatchFieldIndex.fldSeason.ToString(), fromId, toId);
         }
 
         /// <summary>
@@ -149,7 +149,7 @@ namespace DalneTor.GameAnalysis.DataHelper
             int fromId, int toId)
         {
             MergeUtilities.MergeNonKeyField(db, "tblMatch",
-                MatchFieldIndex.SeriesID.ToString(), fromId, toId);
+                MatchFieldIndex.fldSeries.ToString(), fromId, toId);
         }
 
         /// <summary>
@@ -159,7 +159,7 @@ namespace DalneTor.GameAnalysis.DataHelper
             int fromId, int toId)
         {
             MergeUtilities.MergeNonKeyField(db, "tblMatch",
-                MatchFieldIndex.VenueID.ToString(), fromId, toId);
+                MatchFieldIndex.fldVenue.ToString(), fromId, toId);
         }
 
         /// <summary>

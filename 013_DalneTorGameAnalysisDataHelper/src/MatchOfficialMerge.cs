@@ -26,21 +26,21 @@ namespace DalneTor.GameAnalysis.DataHelper
             sql.Length = 0;
             if (hasMatchIds)
             {
-                sql.AppendNameIn(MatchOfficialFieldIndex.MatchID, matchIds);
+                sql.AppendNameIn(MatchOfficialFieldIndex.fldMatch, matchIds);
                 sql.AppendAnd();
             }
             // With a filter this gives "MatchID IN (...) AND OfficialID = from"; without one, only
             // the official condition.
-            sql.AppendNameEqualsValue(MatchOfficialFieldIndex.OfficialID, fromOfficialId);
+            sql.AppendNameEqualsValue(MatchOfficialFieldIndex.fldOfficial, fromOfficialId);
 
             // 找到本來 fromOfficialId 記錄，找 toOfficialId 有相同的記錄，
             // 若已存在，表示會違反 tblMatchOfficial 的 Primary Key 的定義，則需要先清除
             MatchOfficial[] fromOfficials = MatchOfficialOrm.FindAll(db.Orm,
                 new MatchOfficialFieldIndex[]
                 {
-                    MatchOfficialFieldIndex.MatchID,
-                    MatchOfficialFieldIndex.RoleID,
-                    MatchOfficialFieldIndex.OfficialID,
+                    MatchOfficialFieldIndex.fldMatch,
+                    MatchOfficialFieldIndex.fldRole,
+                    MatchOfficialFieldIndex.fldOfficial,
                 },
                 sql.ToString(), null, -1);
 
@@ -51,13 +51,13 @@ namespace DalneTor.GameAnalysis.DataHelper
                 sql.Length = 0;
                 // All links of the target official are loaded without the match filter; the
                 // comparison below limits them to the matches in question.
-                sql.AppendNameEqualsValue(MatchOfficialFieldIndex.OfficialID, toOfficialId);
+                sql.AppendNameEqualsValue(MatchOfficialFieldIndex.fldOfficial, toOfficialId);
                 MatchOfficial[] toOfficials = MatchOfficialOrm.FindAll(db.Orm,
                     new MatchOfficialFieldIndex[]
                     {
-                        MatchOfficialFieldIndex.MatchID,
-                        MatchOfficialFieldIndex.RoleID,
-                        MatchOfficialFieldIndex.OfficialID,
+                        MatchOfficialFieldIndex.fldMatch,
+                        MatchOfficialFieldIndex.fldRole,
+                        MatchOfficialFieldIndex.fldOfficial,
                     },
                     sql.ToString(), null, -1);
 
@@ -94,7 +94,7 @@ namespace DalneTor.GameAnalysis.DataHelper
 
             sql.Length = 0;  
             sql.Append("UPDATE ").AppendName("tblMatchOfficial").Append(" SET");
-            sql.Append(' ').AppendName(MatchOfficialFieldIndex.OfficialID)
+            sql.Append(' ').AppendName(MatchOfficialFieldIndex.fldOfficial)
                 .Append('=').AppendValue(toOfficialId);
             sql.Append(" WHERE ");
             
@@ -102,10 +102,10 @@ namespace DalneTor.GameAnalysis.DataHelper
             // were checked for collisions.
             if (hasMatchIds)
             {
-                sql.AppendNameIn(MatchOfficialFieldIndex.MatchID, matchIds);
+                sql.AppendNameIn(MatchOfficialFieldIndex.fldMatch, matchIds);
                 sql.AppendAnd();
             }
-            sql.AppendNameEqualsValue(MatchOfficialFieldIndex.OfficialID, fromOfficialId);
+            sql.AppendNameEqualsValue(MatchOfficialFieldIndex.fldOfficial, fromOfficialId);
 
             db.Execute(sql.ToString());
         }

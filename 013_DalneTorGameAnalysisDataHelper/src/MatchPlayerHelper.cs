@@ -49,27 +49,27 @@ namespace DalneTor.GameAnalysis.DataHelper
 			{
 				SqlBuilder sqlBuilder = db.CreateSqlBuilder();
 				sqlBuilder.Append("UPDATE ").AppendName("tblMatchPlayer").Append(" SET");
-				sqlBuilder.Append(" ").AppendName(MatchPlayerFieldIndex.PlayerId).Append("=").AppendValue(playerIdTo);
-				sqlBuilder.Append(" WHERE ").AppendNameEqualsValue(MatchPlayerFieldIndex.MatchId, matchId);
-				sqlBuilder.Append("   AND ").AppendNameEqualsValue(MatchPlayerFieldIndex.ClubId, clubId);
-				sqlBuilder.Append("   AND ").AppendNameEqualsValue(MatchPlayerFieldIndex.PlayerId, playerIdFrom);
+				sqlBuilder.Append(" ").AppendName(MatchPlayerFieldIndex.fldPlayer).Append("=").AppendValue(playerIdTo);
+				sqlBuilder.Append(" WHERE ").AppendNameEqualsValue(MatchPlayerFieldIndex.fldMatch, matchId);
+				sqlBuilder.Append("   AND ").AppendNameEqualsValue(MatchPlayerFieldIndex.fldClub, clubId);
+				sqlBuilder.Append("   AND ").AppendNameEqualsValue(MatchPlayerFieldIndex.fldPlayer, playerIdFrom);
 				db.Execute(sqlBuilder.ToString());
 			}
 
 			SqlBuilder sqlBuilderPos = db.CreateSqlBuilder();
-			sqlBuilderPos.AppendNameEqualsValue(MatchPlayerPositionFieldIndex.MatchId, matchId);
+			sqlBuilderPos.AppendNameEqualsValue(MatchPlayerPositionFieldIndex.fldMatch, matchId);
 			sqlBuilderPos.AppendAnd();
-			sqlBuilderPos.AppendNameEqualsValue(MatchPlayerPositionFieldIndex.ClubId, clubId);
+			sqlBuilderPos.AppendNameEqualsValue(MatchPlayerPositionFieldIndex.fldClub, clubId);
 			sqlBuilderPos.AppendAnd();
-			sqlBuilderPos.AppendNameEqualsValue(MatchPlayerPositionFieldIndex.PlayerId, playerIdTo);
-			if (MatchPlayerPositionOrm.FindAll(db.Orm, null, sqlBuilderPos.ToString()).Length == 0)
+			sqlBuilderPos.AppendNameEqualsValue(MatchPlayerPositionFieldIndex.fldPlayer, playerIdTo);
+			if (MatchPlayerPositionOrm.FindAll(db.Orm, null, sqlBuilderPos.ToString(), null, -1).Length == 0)
 			{
 				sqlBuilderPos = db.CreateSqlBuilder();
 				sqlBuilderPos.Append("UPDATE ").AppendName("tblMatchPlayerPosition").Append(" SET");
-				sqlBuilderPos.Append(" ").AppendName(MatchPlayerPositionFieldIndex.PlayerId).Append("=").AppendValue(playerIdTo);
-				sqlBuilderPos.Append(" WHERE ").AppendNameEqualsValue(MatchPlayerPositionFieldIndex.MatchId, matchId);
-				sqlBuilderPos.Append("   AND ").AppendNameEqualsValue(MatchPlayerPositionFieldIndex.ClubId, clubId);
-				sqlBuilderPos.Append("   AND ").AppendNameEqualsValue(MatchPlayerPositionFieldIndex.PlayerId, playerIdFrom);
+				sqlBuilderPos.Append(" ").AppendName(MatchPlayerPositionFieldIndex.fldPlayer).Append("=").AppendValue(playerIdTo);
+				sqlBuilderPos.Append(" WHERE ").AppendNameEqualsValue(MatchPlayerPositionFieldIndex.fldMatch, matchId);
+				sqlBuilderPos.Append("   AND ").AppendNameEqualsValue(MatchPlayerPositionFieldIndex.fldClub, clubId);
+				sqlBuilderPos.Append("   AND ").AppendNameEqualsValue(MatchPlayerPositionFieldIndex.fldPlayer, playerIdFrom);
 				db.Execute(sqlBuilderPos.ToString());
 			}
 
@@ -77,15 +77,15 @@ namespace DalneTor.GameAnalysis.DataHelper
 			{
 				SqlBuilder sqlBuilderTrx = db.CreateSqlBuilder();
 				sqlBuilderTrx.Append("UPDATE ").AppendName("tblTrx").Append(" SET");
-				sqlBuilderTrx.Append(" ").AppendName(TrxFieldIndex.PlayerId).Append("=").AppendValue(playerIdTo);
-				sqlBuilderTrx.Append(" WHERE ").AppendNameEqualsValue(TrxFieldIndex.MatchId, matchId);
+				sqlBuilderTrx.Append(" ").AppendName(TrxFieldIndex.fldPlayer).Append("=").AppendValue(playerIdTo);
+				sqlBuilderTrx.Append(" WHERE ").AppendNameEqualsValue(TrxFieldIndex.fldMatch, matchId);
 				// A period id of -1 moves the player's trx in every period of the match.
 				if (periodIds[i] != -1)
 				{
-					sqlBuilderTrx.Append("   AND ").AppendNameEqualsValue(TrxFieldIndex.PeriodId, periodIds[i]);
+					sqlBuilderTrx.Append("   AND ").AppendNameEqualsValue(TrxFieldIndex.fldPeriod, periodIds[i]);
 				}
-				sqlBuilderTrx.Append("   AND ").AppendNameEqualsValue(TrxFieldIndex.ClubId, clubId);
-				sqlBuilderTrx.Append("   AND ").AppendNameEqualsValue(TrxFieldIndex.PlayerId, playerIdFrom);
+				sqlBuilderTrx.Append("   AND ").AppendNameEqualsValue(TrxFieldIndex.fldClub, clubId);
+				sqlBuilderTrx.Append("   AND ").AppendNameEqualsValue(TrxFieldIndex.fldPlayer, playerIdFrom);
 				db.Execute(sqlBuilderTrx.ToString());
 			}
 		}
@@ -97,8 +97,8 @@ namespace DalneTor.GameAnalysis.DataHelper
 			SqlBuilder sqlBuilder = db.CreateSqlBuilder();
 			sqlBuilder.Append("DELETE"); //  FROM "tblMatchPlayer" WHERE "MatchId"=? AND "ClubId"=?
 			sqlBuilder.Append("  FROM ").AppendName("tblMatchPlayer");
-			sqlBuilder.Append(" WHERE ").AppendNameEqualsValue(MatchPlayerFieldIndex.MatchId, matchId);
-			sqlBuilder.Append("   AND ").AppendNameEqualsValue(MatchPlayerFieldIndex.ClubId, clubId);
+			sqlBuilder.Append(" WHERE ").AppendNameEqualsValue(MatchPlayerFieldIndex.fldMatch, matchId);
+			sqlBuilder.Append("   AND ").AppendNameEqualsValue(MatchPlayerFieldIndex.fldClub, clubId);
 			return db.Execute(sqlBuilder.ToString());
 		}
 
@@ -113,14 +113,14 @@ namespace DalneTor.GameAnalysis.DataHelper
 			SqlBuilder sqlBuilder = db.CreateSqlBuilder();
 			sqlBuilder.Append("DELETE"); //  FROM "tblMatchPlayer" WHERE "MatchId"=? AND "ClubId" NOT IN ( ... )
 			sqlBuilder.Append("  FROM ").AppendName("tblMatchPlayer");
-			sqlBuilder.Append(" WHERE ").AppendNameEqualsValue(MatchPlayerFieldIndex.MatchId, matchId);
-			sqlBuilder.Append("   AND ").AppendNameNotIn(MatchPlayerFieldIndex.ClubId, clubIds);
+			sqlBuilder.Append(" WHERE ").AppendNameEqualsValue(MatchPlayerFieldIndex.fldMatch, matchId);
+			sqlBuilder.Append("   AND ").AppendNameNotIn(MatchPlayerFieldIndex.fldClub, clubIds);
 			return db.Execute(sqlBuilder.ToString());
 		}
 
 		public static Int32[] GetPlayers(DBDatabase db, Int32 matchId, Int32 clubId)
 		{
-			return GetPlayers(db, matchId, clubId, new MatchPlayerFieldIndex[] { MatchPlayerFieldIndex.JumperNumber });
+			return GetPlayers(db, matchId, clubId, new MatchPlayerFieldIndex[] { MatchPlayerFieldIndex.fldJumper });
 		}
 
 		public static Int32[] GetPlayers(DBDatabase db, Int32 matchId, Int32 clubId, IEnumerable<MatchPlayerFieldIndex> orderByFieldIndexes)
@@ -131,19 +131,19 @@ namespace DalneTor.GameAnalysis.DataHelper
 			// clause is empty.
 			if (matchId != -1)
 			{
-				sqlBuilder.Append(separator).AppendNameEqualsValue(MatchPlayerFieldIndex.MatchId, matchId);
+				sqlBuilder.Append(separator).AppendNameEqualsValue(MatchPlayerFieldIndex.fldMatch, matchId);
 				separator = " AND ";
 			}
 			if (clubId != -1)
 			{
-				sqlBuilder.Append(separator).AppendNameEqualsValue(MatchPlayerFieldIndex.ClubId, clubId);
+				sqlBuilder.Append(separator).AppendNameEqualsValue(MatchPlayerFieldIndex.fldClub, clubId);
 				separator = " AND ";
 			}
 
 			// Duplicate player ids are removed by the HashSet, and its enumeration order is not
 			// guaranteed. Because of that, the returned array may not follow orderByFieldIndexes.
 			HashSet<Int32> valueSet = new HashSet<Int32>(Array.ConvertAll(MatchPlayerOrm.FindAll(db.Orm,
-				new MatchPlayerFieldIndex[] { MatchPlayerFieldIndex.PlayerId }, sqlBuilder.ToString(), orderByFieldIndexes),
+				new MatchPlayerFieldIndex[] { MatchPlayerFieldIndex.fldPlayer }, sqlBuilder.ToString(), orderByFieldIndexes, -1),
 				delegate(MatchPlayer matchPlayer) { return matchPlayer.PlayerId; }));
 			Int32[] idsArray = new Int32[valueSet.Count];
 			valueSet.CopyTo(idsArray);
@@ -168,12 +168,12 @@ namespace DalneTor.GameAnalysis.DataHelper
 		{
 			Dictionary<Int32, Int32> periodDurations = new Dictionary<Int32, Int32>();
 			SqlBuilder sqlBuilder = db.CreateSqlBuilder();
-			sqlBuilder.AppendNameEqualsValue(TrxFieldIndex.MatchId, matchId);
+			sqlBuilder.AppendNameEqualsValue(TrxFieldIndex.fldMatch, matchId);
 			sqlBuilder.AppendAnd();
-			sqlBuilder.AppendNameEqualsValue(TrxFieldIndex.ClubType, (Int32)ClubType.Home);
+			sqlBuilder.AppendNameEqualsValue(TrxFieldIndex.fldClub, (Int32)ClubType.Home);
 			sqlBuilder.AppendAnd();
-			sqlBuilder.AppendNameEqualsValue(TrxFieldIndex.TrxType, endPeriodTrxType);
-			foreach (Trx trx in TrxOrm.FindAll(db.Orm, null, sqlBuilder.ToString()))
+			sqlBuilder.AppendNameEqualsValue(TrxFieldIndex.fldTrxType, endPeriodTrxType);
+			foreach (Trx trx in TrxOrm.FindAll(db.Orm, null, sqlBuilder.ToString(), null, -1))
 			{
 				Int32 millisecs = GetMillisecs(trx, useGameClock);
 				if (clampPlayingSecsInPeriod)
@@ -200,8 +200,8 @@ namespace DalneTor.GameAnalysis.DataHelper
 			Dictionary<Tuple<Int32, Int32>, Stint> stints = new Dictionary<Tuple<Int32, Int32>, Stint>();
 			SqlBuilder sqlBuilder = db.CreateSqlBuilder();
 			sqlBuilder.Length = 0;
-			sqlBuilder.AppendNameEqualsValue(MatchPlayerFieldIndex.MatchId, matchId);
-			foreach (MatchPlayer matchPlayer in MatchPlayerOrm.FindAll(db.Orm, new MatchPlayerFieldIndex[] { MatchPlayerFieldIndex.PlayerId }, sqlBuilder.ToString()))
+			sqlBuilder.AppendNameEqualsValue(MatchPlayerFieldIndex.fldMatch, matchId);
+			foreach (MatchPlayer matchPlayer in MatchPlayerOrm.FindAll(db.Orm, new MatchPlayerFieldIndex[] { MatchPlayerFieldIndex.fldPlayer }, sqlBuilder.ToString(), null, -1))
 			{
 				// Every match player starts period 1 as "on" at 0 ms, so starters need no "on"
 				// trx. A player who is on the bench must have an "off" trx at 0 ms, otherwise they
@@ -228,14 +228,14 @@ namespace DalneTor.GameAnalysis.DataHelper
 				trxTypes.UnionWith(offTrxTypes);
 
 				sqlBuilder.Length = 0;
-				sqlBuilder.AppendNameEqualsValue(TrxFieldIndex.MatchId, matchId);
+				sqlBuilder.AppendNameEqualsValue(TrxFieldIndex.fldMatch, matchId);
 				sqlBuilder.AppendAnd();
-				sqlBuilder.AppendNameEqualsValue(TrxFieldIndex.ClubType, (Int32)ClubType.Home);
+				sqlBuilder.AppendNameEqualsValue(TrxFieldIndex.fldClub, (Int32)ClubType.Home);
 				sqlBuilder.AppendAnd();
-				sqlBuilder.AppendNameIn(TrxFieldIndex.TrxType, trxTypes);
+				sqlBuilder.AppendNameIn(TrxFieldIndex.fldTrxType, trxTypes);
 				// Ordering by period and then by Id replays the events in recording order. The
 				// stint arithmetic depends on each "on" coming before its matching "off".
-				foreach (Trx trx in TrxOrm.FindAll(db.Orm, null, sqlBuilder.ToString(), new TrxFieldIndex[] { TrxFieldIndex.PeriodId, TrxFieldIndex.Id }))
+				foreach (Trx trx in TrxOrm.FindAll(db.Orm, null, sqlBuilder.ToString(), new TrxFieldIndex[] { TrxFieldIndex.fldPeriod, TrxFieldIndex.fldId }, -1))
 				{
 					if (onTrxTypes.Contains(trx.TrxType))
 					{
@@ -339,8 +339,8 @@ namespace DalneTor.GameAnalysis.DataHelper
 			}
 
 			SqlBuilder sqlBuilder = db.CreateSqlBuilder();
-			sqlBuilder.AppendNameEqualsValue(MatchPlayerFieldIndex.MatchId, matchId);
-			MatchPlayer[] matchPlayers = MatchPlayerOrm.FindAll(db.Orm, null, sqlBuilder.ToString());
+			sqlBuilder.AppendNameEqualsValue(MatchPlayerFieldIndex.fldMatch, matchId);
+			MatchPlayer[] matchPlayers = MatchPlayerOrm.FindAll(db.Orm, null, sqlBuilder.ToString(), null, -1);
 			foreach (MatchPlayer matchPlayer in matchPlayers)
 			{
 				Int32 ourTotalMillisecs = 0;
@@ -381,13 +381,13 @@ namespace DalneTor.GameAnalysis.DataHelper
 			}
 
 			MatchPlayerFieldIndex[] updateFields = new MatchPlayerFieldIndex[] {
-				MatchPlayerFieldIndex.MatchCount,
-				MatchPlayerFieldIndex.Period1Secs,
-				MatchPlayerFieldIndex.Period2Secs,
-				MatchPlayerFieldIndex.Period3Secs,
-				MatchPlayerFieldIndex.Period4Secs,
-				MatchPlayerFieldIndex.Period5Secs,
-				MatchPlayerFieldIndex.Period6Secs,
+				MatchPlayerFieldIndex.fldMatchCount,
+				MatchPlayerFieldIndex.fldPlayingSecs1,
+				MatchPlayerFieldIndex.fldPlayingSecs2,
+				MatchPlayerFieldIndex.fldPlayingSecs3,
+				MatchPlayerFieldIndex.fldPlayingSecs4,
+				MatchPlayerFieldIndex.fldPlayingSecs5,
+				MatchPlayerFieldIndex.fldPlayingSecs6,
 			};
 			using (RecordDataDBTransaction matchTrans = RecordDataDB.PrepareTransaction(db))
 			{
@@ -440,35 +440,35 @@ namespace DalneTor.GameAnalysis.DataHelper
 		{
 			SqlBuilder sqlBuilderTrx = db.CreateSqlBuilder();
 			sqlBuilderTrx.Length = 0;
-			sqlBuilderTrx.AppendNameEqualsValue(TrxFieldIndex.MatchId, matchId);
+			sqlBuilderTrx.AppendNameEqualsValue(TrxFieldIndex.fldMatch, matchId);
 			sqlBuilderTrx.AppendAnd();
-			sqlBuilderTrx.AppendNameEqualsValue(TrxFieldIndex.ClubType, (Int32)ClubType.Home);
+			sqlBuilderTrx.AppendNameEqualsValue(TrxFieldIndex.fldClub, (Int32)ClubType.Home);
 			sqlBuilderTrx.AppendAnd();
-			sqlBuilderTrx.AppendNameEqualsValue(TrxFieldIndex.TrxType, trxTypeInterchangeOn);
+			sqlBuilderTrx.AppendNameEqualsValue(TrxFieldIndex.fldTrxType, trxTypeInterchangeOn);
 			// Nothing is changed unless at least one interchange-on trx exists for the home club
 			// in this match.
-			if (TrxOrm.FindAll(db.Orm, new TrxFieldIndex[] { TrxFieldIndex.Id }, sqlBuilderTrx.ToString(),
+			if (TrxOrm.FindAll(db.Orm, new TrxFieldIndex[] { TrxFieldIndex.fldId }, sqlBuilderTrx.ToString(),
 				null, 1).Length != 0)
 			{
 				sqlBuilderTrx.Length = 0;
-				sqlBuilderTrx.AppendNameEqualsValue(MatchPlayerFieldIndex.MatchId, matchId);
+				sqlBuilderTrx.AppendNameEqualsValue(MatchPlayerFieldIndex.fldMatch, matchId);
 				sqlBuilderTrx.AppendAnd();
-				sqlBuilderTrx.AppendNameNotEqualsValue(MatchPlayerFieldIndex.PlayerId, UnknownPlayerId);
+				sqlBuilderTrx.AppendNameNotEqualsValue(MatchPlayerFieldIndex.fldPlayer, UnknownPlayerId);
 				MatchPlayer[] matchPlayers = MatchPlayerOrm.FindAll(db.Orm,
-					new MatchPlayerFieldIndex[] { MatchPlayerFieldIndex.MatchId, MatchPlayerFieldIndex.ClubId, MatchPlayerFieldIndex.PlayerId, MatchPlayerFieldIndex.RunOnStatus },
-					sqlBuilderTrx.ToString());
+					new MatchPlayerFieldIndex[] { MatchPlayerFieldIndex.fldMatch, MatchPlayerFieldIndex.fldClub, MatchPlayerFieldIndex.fldPlayer, MatchPlayerFieldIndex.fldIsRunOn },
+					sqlBuilderTrx.ToString(), null, -1);
 
 				sqlBuilderTrx.Length = 0;
-				sqlBuilderTrx.AppendNameEqualsValue(TrxFieldIndex.MatchId, matchId);
+				sqlBuilderTrx.AppendNameEqualsValue(TrxFieldIndex.fldMatch, matchId);
 				sqlBuilderTrx.AppendAnd();
-				sqlBuilderTrx.AppendNameEqualsValue(TrxFieldIndex.ClubType, (Int32)ClubType.Home);
+				sqlBuilderTrx.AppendNameEqualsValue(TrxFieldIndex.fldClub, (Int32)ClubType.Home);
 				sqlBuilderTrx.AppendAnd();
-				sqlBuilderTrx.AppendNameNotEqualsValue(TrxFieldIndex.TrxType, trxTypeInterchangeOff);
+				sqlBuilderTrx.AppendNameNotEqualsValue(TrxFieldIndex.fldTrxType, trxTypeInterchangeOff);
 				// The trx query here excludes the interchange-off type, so the player ids
 				// collected are those with any other home trx type in the match. Those players
 				// become YesInterchange, and everyone else becomes YesNonInterchange.
 				Int32[] interchangeOffPlayerIds = Array.ConvertAll(TrxOrm.FindAll(db.Orm,
-					new TrxFieldIndex[] { TrxFieldIndex.PlayerId }, sqlBuilderTrx.ToString(),
+					new TrxFieldIndex[] { TrxFieldIndex.fldPlayer }, sqlBuilderTrx.ToString(),
 					null, -1, true), delegate(Trx trx) { return trx.PlayerId; });
 
 
@@ -476,7 +476,7 @@ namespace DalneTor.GameAnalysis.DataHelper
 				using (RecordDataDBTransaction trans = RecordDataDB.PrepareTransaction(db))
 				{
 					MatchPlayerFieldIndex[] updateFields = new MatchPlayerFieldIndex[] {
-						MatchPlayerFieldIndex.RunOnStatus,
+						MatchPlayerFieldIndex.fldIsRunOn,
 					};
 
 					foreach (MatchPlayer matchPlayer in matchPlayers)
@@ -485,15 +485,15 @@ namespace DalneTor.GameAnalysis.DataHelper
 						// status.
 						if (Array.IndexOf(interchangeOffPlayerIds, matchPlayer.PlayerId) >= 0)
 						{
-							if (matchPlayer.RunOnStatus == MatchPlayerRunOnStatus.YesNonInterchange)
+							if (matchPlayer.RunOnStatus == MatchPlayerRunOnStatus.RunOn)
 							{
-								matchPlayer.RunOnStatus = MatchPlayerRunOnStatus.YesInterchange;
+								matchPlayer.RunOnStatus = MatchPlayerRunOnStatus.Interchange;
 								MatchPlayerOrm.Update(matchPlayer, trans, updateFields);
 							}
 						}
-						else if (matchPlayer.RunOnStatus != MatchPlayerRunOnStatus.YesNonInterchange)
+						else if (matchPlayer.RunOnStatus != MatchPlayerRunOnStatus.RunOn)
 						{
-							matchPlayer.RunOnStatus = MatchPlayerRunOnStatus.YesNonInterchange;
+							matchPlayer.RunOnStatus = MatchPlayerRunOnStatus.RunOn;
 							MatchPlayerOrm.Update(matchPlayer, trans, updateFields);
 						}
 					}
@@ -516,24 +516,24 @@ namespace DalneTor.GameAnalysis.DataHelper
 
 			// 1. Load all trx as batter and bowler id's for the inning
 			sqlBuilder.Length = 0;
-			sqlBuilder.AppendNameEqualsValue(TrxCricketFieldIndex.MatchId, matchId);
+			sqlBuilder.AppendNameEqualsValue(TrxCricketFieldIndex.fldMatch, matchId);
 			sqlBuilder.AppendAnd();
-			sqlBuilder.AppendNameEqualsValue(TrxCricketFieldIndex.TeamBattingId, teamBattingId);
+			sqlBuilder.AppendNameEqualsValue(TrxCricketFieldIndex.fldTeamBatting, teamBattingId);
 			sqlBuilder.AppendAnd();
-			sqlBuilder.AppendNameEqualsValue(TrxCricketFieldIndex.InningId, inningId);
+			sqlBuilder.AppendNameEqualsValue(TrxCricketFieldIndex.fldInning, inningId);
 			sqlBuilder.AppendAnd();
-			sqlBuilder.AppendNameEqualsValue(TrxCricketFieldIndex.IsValid, 1);
+			sqlBuilder.AppendNameEqualsValue(TrxCricketFieldIndex.fldTrxTypeId, TrxCricketTypeId.Delivery);
 			// Batting and bowling order come from first appearance in this sequence, so changing
 			// the sort order changes every computed position.
-			TrxCricketFieldIndex[] orderBy = new TrxCricketFieldIndex[] { TrxCricketFieldIndex.BallsInOver, TrxCricketFieldIndex.OverNumber, TrxCricketFieldIndex.Id };
-			TrxCricket[] trxCrickets = TrxCricketOrm.FindAll(db.Orm, new TrxCricketFieldIndex[] { TrxCricketFieldIndex.StrikerId, TrxCricketFieldIndex.NonStrikerId, TrxCricketFieldIndex.BowlerId }, sqlBuilder.ToString(), orderBy);
+			TrxCricketFieldIndex[] orderBy = new TrxCricketFieldIndex[] { TrxCricketFieldIndex.fldOver, TrxCricketFieldIndex.fldBallInOver, TrxCricketFieldIndex.fldId };
+			TrxCricket[] trxCrickets = TrxCricketOrm.FindAll(db.Orm, new TrxCricketFieldIndex[] { TrxCricketFieldIndex.fldStriker, TrxCricketFieldIndex.fldNonStriker, TrxCricketFieldIndex.fldBowler }, sqlBuilder.ToString(), orderBy, -1);
 
 			// 2. Load all match players for the match
 			sqlBuilder.Length = 0;
-			sqlBuilder.AppendNameEqualsValue(MatchPlayerFieldIndex.MatchId, matchId);
+			sqlBuilder.AppendNameEqualsValue(MatchPlayerFieldIndex.fldMatch, matchId);
 			sqlBuilder.AppendAnd();
-			sqlBuilder.AppendNameNotEqualsValue(MatchPlayerFieldIndex.PlayerId, UnknownPlayerId);
-			MatchPlayer[] matchPlayers = MatchPlayerOrm.FindAll(db.Orm, null, sqlBuilder.ToString());
+			sqlBuilder.AppendNameNotEqualsValue(MatchPlayerFieldIndex.fldPlayer, UnknownPlayerId);
+			MatchPlayer[] matchPlayers = MatchPlayerOrm.FindAll(db.Orm, null, sqlBuilder.ToString(), null, -1);
 
 			// 3. Calculate batting positions
 			List<MatchPlayer> changedMatchPlayers = new List<MatchPlayer>();
@@ -659,10 +659,10 @@ namespace DalneTor.GameAnalysis.DataHelper
 					// Second* columns, matching the two inning slots read by the Get/Set accessors
 					// above. Only these four position columns are written, so the HasBatted and
 					// HasBowled flags set above are not persisted by this update.
-					MatchPlayerFieldIndex sposOur = inningId == 1 ? MatchPlayerFieldIndex.FirstBatterPos : MatchPlayerFieldIndex.SecondBatterPos;
-					MatchPlayerFieldIndex sposOp = inningId == 1 ? MatchPlayerFieldIndex.FirstFielderPos : MatchPlayerFieldIndex.SecondFielderPos;
-					MatchPlayerFieldIndex bposOur = inningId == 1 ? MatchPlayerFieldIndex.FirstBowlerPos : MatchPlayerFieldIndex.SecondBowlerPos;
-					MatchPlayerFieldIndex bposOp = inningId == 1 ? MatchPlayerFieldIndex.FirstFielderBowlerPos : MatchPlayerFieldIndex.SecondFielderBowlerPos;
+					MatchPlayerFieldIndex sposOur = inningId == 1 ? MatchPlayerFieldIndex.fldSPos1 : MatchPlayerFieldIndex.fldSPos2;
+					MatchPlayerFieldIndex sposOp = inningId == 1 ? MatchPlayerFieldIndex.fldFirstFielderPos : MatchPlayerFieldIndex.fldSecondFielderPos;
+					MatchPlayerFieldIndex bposOur = inningId == 1 ? MatchPlayerFieldIndex.fldBPos1 : MatchPlayerFieldIndex.fldBPos2;
+					MatchPlayerFieldIndex bposOp = inningId == 1 ? MatchPlayerFieldIndex.fldFirstFielderBowlerPos : MatchPlayerFieldIndex.fldSecondFielderBowlerPos;
 					MatchPlayerOrm.UpdateAll(tran, changedMatchPlayers, new MatchPlayerFieldIndex[] { sposOur, bposOur, sposOp, bposOp });
 					tran.Commit();
 				}

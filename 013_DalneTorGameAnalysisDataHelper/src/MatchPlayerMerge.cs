@@ -18,15 +18,15 @@ namespace DalneTor.GameAnalysis.DataHelper
             SqlBuilder sb = db.CreateSqlBuilder();
 
             sb.Length = 0;
-            sb.AppendNameEqualsValue(MatchPlayerFieldIndex.ClubId, fromClubId);
+            sb.AppendNameEqualsValue(MatchPlayerFieldIndex.fldClub, fromClubId);
             MatchPlayer[] frclub = MatchPlayerOrm.FindAll(db.Orm,
-                new[] { MatchPlayerFieldIndex.MatchId, MatchPlayerFieldIndex.ClubId, MatchPlayerFieldIndex.PlayerId }, sb.ToString(), null, -1);
+                new[] { MatchPlayerFieldIndex.fldMatch, MatchPlayerFieldIndex.fldClub, MatchPlayerFieldIndex.fldPlayer }, sb.ToString(), null, -1);
             if (frclub.Length > 0)
             {
                 sb.Length = 0;
-                sb.AppendNameEqualsValue(MatchPlayerFieldIndex.ClubId, toClubId);
+                sb.AppendNameEqualsValue(MatchPlayerFieldIndex.fldClub, toClubId);
                 MatchPlayer[] toClub = MatchPlayerOrm.FindAll(db.Orm,
-                    new[] { MatchPlayerFieldIndex.MatchId, MatchPlayerFieldIndex.ClubId, MatchPlayerFieldIndex.PlayerId }, sb.ToString(), null, -1);
+                    new[] { MatchPlayerFieldIndex.fldMatch, MatchPlayerFieldIndex.fldClub, MatchPlayerFieldIndex.fldPlayer }, sb.ToString(), null, -1);
 
                 var delMachPlayer = new List<MatchPlayer>();
                 foreach (MatchPlayer oldMatchPlayer in frclub)
@@ -55,8 +55,8 @@ namespace DalneTor.GameAnalysis.DataHelper
             // This runs even when the old club had no rows; the update then touches nothing.
             sb.Length = 0;
             sb.Append("UPDATE ").AppendName("tblMatchPlayer").Append(" SET");
-            sb.Append(' ').AppendName(MatchPlayerFieldIndex.ClubId).Append('=').AppendValue(toClubId);
-            sb.Append(" WHERE ").AppendNameEqualsValue(MatchPlayerFieldIndex.ClubId, fromClubId);
+            sb.Append(' ').AppendName(MatchPlayerFieldIndex.fldClub).Append('=').AppendValue(toClubId);
+            sb.Append(" WHERE ").AppendNameEqualsValue(MatchPlayerFieldIndex.fldClub, fromClubId);
 
             db.Execute(sb.ToString());
         }
@@ -74,21 +74,21 @@ namespace DalneTor.GameAnalysis.DataHelper
             sb.Length = 0;
             if (!isAllMatches)
             {
-                sb.AppendNameIn(MatchPlayerFieldIndex.MatchId, matchIds);
+                sb.AppendNameIn(MatchPlayerFieldIndex.fldMatch, matchIds);
                 sb.AppendAnd();
             }
 
-            sb.AppendNameEqualsValue(MatchPlayerFieldIndex.PlayerId, fromPlayerId);
+            sb.AppendNameEqualsValue(MatchPlayerFieldIndex.fldPlayer, fromPlayerId);
             MatchPlayer[] frplayer = MatchPlayerOrm.FindAll(db.Orm,
-                new[] { MatchPlayerFieldIndex.MatchId, MatchPlayerFieldIndex.ClubId, MatchPlayerFieldIndex.PlayerId }, sb.ToString(), null, -1);
+                new[] { MatchPlayerFieldIndex.fldMatch, MatchPlayerFieldIndex.fldClub, MatchPlayerFieldIndex.fldPlayer }, sb.ToString(), null, -1);
             if (frplayer.Length > 0)
             {
                 sb.Length = 0;
-                sb.AppendNameEqualsValue(MatchPlayerFieldIndex.PlayerId, toPlayerId);
+                sb.AppendNameEqualsValue(MatchPlayerFieldIndex.fldPlayer, toPlayerId);
                 // The surviving player's rows are read across all matches, not only the chosen
                 // ones, because a duplicate can exist in any match being moved.
                 MatchPlayer[] toplayer = MatchPlayerOrm.FindAll(db.Orm,
-                    new[] { MatchPlayerFieldIndex.MatchId, MatchPlayerFieldIndex.ClubId, MatchPlayerFieldIndex.PlayerId }, sb.ToString(), null, -1);
+                    new[] { MatchPlayerFieldIndex.fldMatch, MatchPlayerFieldIndex.fldClub, MatchPlayerFieldIndex.fldPlayer }, sb.ToString(), null, -1);
                 var delMachPlayer = new List<MatchPlayer>();
                 foreach (MatchPlayer oldMatchPlayer in frplayer)
                 {
@@ -113,17 +113,17 @@ namespace DalneTor.GameAnalysis.DataHelper
 
             sb.Length = 0;
             sb.Append("UPDATE ").AppendName("tblMatchPlayer").Append(" SET");
-            sb.Append(' ').AppendName(MatchPlayerFieldIndex.PlayerId).Append('=').AppendValue(toPlayerId);
+            sb.Append(' ').AppendName(MatchPlayerFieldIndex.fldPlayer).Append('=').AppendValue(toPlayerId);
             // The match filter must match the one used for the lookup above, or rows that were not
             // checked for duplicates would be moved.
             sb.Append(" WHERE ");
             if (!isAllMatches)
             {
-                sb.AppendNameIn(MatchPlayerFieldIndex.MatchId, matchIds);
+                sb.AppendNameIn(MatchPlayerFieldIndex.fldMatch, matchIds);
                 sb.AppendAnd();
             }
 
-            sb.AppendNameEqualsValue(MatchPlayerFieldIndex.PlayerId, fromPlayerId);
+            sb.AppendNameEqualsValue(MatchPlayerFieldIndex.fldPlayer, fromPlayerId);
 
             db.Execute(sb.ToString());
         }

@@ -23,12 +23,12 @@ namespace DalneTor.GameAnalysis.DataHelper
 			SqlBuilder sb = db.CreateSqlBuilder();
 			sb.Append("DELETE");
 			sb.Append("  FROM ").AppendName(_tableName);
-			sb.Append(" WHERE ").AppendNameEqualsValue(MatchPlayerPositionFieldIndex.MatchId, matchId);
-			sb.Append("   AND ").AppendNameEqualsValue(MatchPlayerPositionFieldIndex.ClubId, clubId);
-			sb.Append("   AND ").AppendNameEqualsValue(MatchPlayerPositionFieldIndex.PlayerId, playerId);
+			sb.Append(" WHERE ").AppendNameEqualsValue(MatchPlayerPositionFieldIndex.fldMatch, matchId);
+			sb.Append("   AND ").AppendNameEqualsValue(MatchPlayerPositionFieldIndex.fldClub, clubId);
+			sb.Append("   AND ").AppendNameEqualsValue(MatchPlayerPositionFieldIndex.fldPlayer, playerId);
 			// -1 means any position, deleting every position row for this player in the match.
 			if (position != -1) {
-				sb.Append("  AND ").AppendNameEqualsValue(MatchPlayerPositionFieldIndex.PositionId, position);
+				sb.Append("  AND ").AppendNameEqualsValue(MatchPlayerPositionFieldIndex.fldPosition, position);
 			}
 			return db.Execute(sb.ToString());
 		}
@@ -38,7 +38,7 @@ namespace DalneTor.GameAnalysis.DataHelper
 			SqlBuilder sb = db.CreateSqlBuilder();
 			sb.Append("DELETE");
 			sb.Append("  FROM ").AppendName(_tableName);
-			sb.Append(" WHERE ").AppendNameEqualsValue(MatchPlayerPositionFieldIndex.MatchId, matchId);
+			sb.Append(" WHERE ").AppendNameEqualsValue(MatchPlayerPositionFieldIndex.fldMatch, matchId);
 			return db.Execute(sb.ToString());
 		}
 		
@@ -47,8 +47,8 @@ namespace DalneTor.GameAnalysis.DataHelper
 			SqlBuilder sb = db.CreateSqlBuilder();
 			sb.Append("DELETE");
 			sb.Append("  FROM ").AppendName(_tableName);
-			sb.Append(" WHERE ").AppendNameEqualsValue(MatchPlayerPositionFieldIndex.MatchId, matchId);
-			sb.Append("   AND ").AppendNameEqualsValue(MatchPlayerPositionFieldIndex.ClubId, clubId);
+			sb.Append(" WHERE ").AppendNameEqualsValue(MatchPlayerPositionFieldIndex.fldMatch, matchId);
+			sb.Append("   AND ").AppendNameEqualsValue(MatchPlayerPositionFieldIndex.fldClub, clubId);
 			return db.Execute(sb.ToString());
 		}
 		
@@ -62,8 +62,8 @@ namespace DalneTor.GameAnalysis.DataHelper
 			SqlBuilder sb = db.CreateSqlBuilder();
 			sb.Append("DELETE");
 			sb.Append("  FROM ").AppendName(_tableName);
-			sb.Append(" WHERE ").AppendNameEqualsValue(MatchPlayerPositionFieldIndex.MatchId, matchId);
-			sb.Append("   AND ").AppendNameNotIn(MatchPlayerPositionFieldIndex.ClubId, clubIds);
+			sb.Append(" WHERE ").AppendNameEqualsValue(MatchPlayerPositionFieldIndex.fldMatch, matchId);
+			sb.Append("   AND ").AppendNameNotIn(MatchPlayerPositionFieldIndex.fldClub, clubIds);
 			return db.Execute(sb.ToString());
 		}
 		
@@ -73,16 +73,16 @@ namespace DalneTor.GameAnalysis.DataHelper
 			
 			// Get list of playerIds actually in the team
 			sb.Length = 0;
-			sb.AppendNameEqualsValue(MatchPlayerFieldIndex.MatchId, matchId);
-			sb.AppendAndNameEqualsValue(MatchPlayerFieldIndex.ClubId, clubId);
+			sb.AppendNameEqualsValue(MatchPlayerFieldIndex.fldMatch, matchId);
+			sb.AppendAndNameEqualsValue(MatchPlayerFieldIndex.fldClub, clubId);
 			HashSet<int> playerIds = new HashSet<int>();
-			playerIds = new HashSet<int>(Array.ConvertAll(MatchPlayerOrm.FindAll(db.Orm, new MatchPlayerFieldIndex[]{MatchPlayerFieldIndex.PlayerId}, sb.ToString()), matchPlayer => matchPlayer.PlayerId));
+			playerIds = new HashSet<int>(Array.ConvertAll(MatchPlayerOrm.FindAll(db.Orm, new MatchPlayerFieldIndex[]{MatchPlayerFieldIndex.fldPlayer}, sb.ToString(), null, -1), matchPlayer => matchPlayer.PlayerId));
 			
 			// Get list of playerIds in the match-team-position list
 			sb.Length = 0;
-			sb.AppendNameEqualsValue(MatchPlayerPositionFieldIndex.MatchId, matchId);
-			sb.AppendAndNameEqualsValue(MatchPlayerPositionFieldIndex.ClubId, clubId);
-			MatchPlayerPosition [] matchPlayerPositions = MatchPlayerPositionOrm.FindAll(db.Orm, new MatchPlayerPositionFieldIndex[]{MatchPlayerPositionFieldIndex.MatchId, MatchPlayerPositionFieldIndex.ClubId, MatchPlayerPositionFieldIndex.PlayerId}, sb.ToString());
+			sb.AppendNameEqualsValue(MatchPlayerPositionFieldIndex.fldMatch, matchId);
+			sb.AppendAndNameEqualsValue(MatchPlayerPositionFieldIndex.fldClub, clubId);
+			MatchPlayerPosition [] matchPlayerPositions = MatchPlayerPositionOrm.FindAll(db.Orm, new MatchPlayerPositionFieldIndex[]{MatchPlayerPositionFieldIndex.fldMatch, MatchPlayerPositionFieldIndex.fldClub, MatchPlayerPositionFieldIndex.fldPlayer}, sb.ToString(), null, -1);
 			
 			// Delete any in the list of match-team-position entries, but not in the original team playerIds
 			List<MatchPlayerPosition> list = new List<MatchPlayerPosition>();
@@ -103,7 +103,7 @@ namespace DalneTor.GameAnalysis.DataHelper
 		
 		public static int [] GetPlayers(DBDatabase db, int matchId, int clubId, int positionId)
 		{
-			return GetPlayers(db, matchId, clubId, positionId, new MatchPlayerPositionFieldIndex[]{ MatchPlayerPositionFieldIndex.PositionId });
+			return GetPlayers(db, matchId, clubId, positionId, new MatchPlayerPositionFieldIndex[]{ MatchPlayerPositionFieldIndex.fldPosition });
 		}
 		
 		public static int [] GetPlayers(DBDatabase db, int matchId, int clubId, int positionId, IEnumerable<MatchPlayerPositionFieldIndex> orderByFieldIndexes)
@@ -113,15 +113,15 @@ namespace DalneTor.GameAnalysis.DataHelper
 			string sep = string.Empty;
 			// -1 in any filter drops that condition; with all three -1 the where text is empty.
 			if (matchId != -1) {
-				sb.Append(sep).AppendNameEqualsValue(MatchPlayerPositionFieldIndex.MatchId, matchId);
+				sb.Append(sep).AppendNameEqualsValue(MatchPlayerPositionFieldIndex.fldMatch, matchId);
 				sep = " AND ";
 			}
 			if (clubId != -1) {
-				sb.Append(sep).AppendNameEqualsValue(MatchPlayerPositionFieldIndex.ClubId, clubId);
+				sb.Append(sep).AppendNameEqualsValue(MatchPlayerPositionFieldIndex.fldClub, clubId);
 				sep = " AND ";
 			}
 			if (positionId != -1) {
-				sb.Append(sep).AppendNameEqualsValue(MatchPlayerPositionFieldIndex.PositionId, positionId);
+				sb.Append(sep).AppendNameEqualsValue(MatchPlayerPositionFieldIndex.fldPosition, positionId);
 				sep = " AND ";
 			}
 			
@@ -129,7 +129,7 @@ namespace DalneTor.GameAnalysis.DataHelper
 			// ordering is not guaranteed in the returned array.
 			HashSet<int> hash = new HashSet<int>(
 				Array.ConvertAll(
-					MatchPlayerPositionOrm.FindAll(db.Orm, new MatchPlayerPositionFieldIndex[]{ MatchPlayerPositionFieldIndex.PlayerId }, sb.ToString(), orderByFieldIndexes, -1),
+					MatchPlayerPositionOrm.FindAll(db.Orm, new MatchPlayerPositionFieldIndex[]{ MatchPlayerPositionFieldIndex.fldPlayer }, sb.ToString(), orderByFieldIndexes, -1),
 					matchPlayerPosition => matchPlayerPosition.PlayerId
 				)
 			);
@@ -141,11 +141,11 @@ namespace DalneTor.GameAnalysis.DataHelper
 		public static int [] GetPositions(DBDatabase db, int matchId, int playerId)
 		{
 			SqlBuilder sb = db.CreateSqlBuilder();
-			sb.AppendNameEqualsValue(MatchPlayerPositionFieldIndex.MatchId, matchId);
+			sb.AppendNameEqualsValue(MatchPlayerPositionFieldIndex.fldMatch, matchId);
 			sb.AppendAnd();
-			sb.AppendNameEqualsValue(MatchPlayerPositionFieldIndex.PlayerId, playerId);
+			sb.AppendNameEqualsValue(MatchPlayerPositionFieldIndex.fldPlayer, playerId);
 			return Array.ConvertAll(
-					MatchPlayerPositionOrm.FindAll(db.Orm, new MatchPlayerPositionFieldIndex[]{ MatchPlayerPositionFieldIndex.PositionId }, sb.ToString()),
+					MatchPlayerPositionOrm.FindAll(db.Orm, new MatchPlayerPositionFieldIndex[]{ MatchPlayerPositionFieldIndex.fldPosition }, sb.ToString(), null, -1),
 					matchPlayerPosition => matchPlayerPosition.PositionId
 				);
 		}
@@ -205,8 +205,8 @@ namespace DalneTor.GameAnalysis.DataHelper
 
 			// Add stints to list for existing position assignments
 			sb.Length = 0;
-			sb.AppendNameEqualsValue(MatchPlayerPositionFieldIndex.MatchId, matchId);
-			foreach (MatchPlayerPosition matchPlayerPosition in MatchPlayerPositionOrm.FindAll(db.Orm, new MatchPlayerPositionFieldIndex[]{ MatchPlayerPositionFieldIndex.PlayerId, MatchPlayerPositionFieldIndex.PositionId }, sb.ToString())) {
+			sb.AppendNameEqualsValue(MatchPlayerPositionFieldIndex.fldMatch, matchId);
+			foreach (MatchPlayerPosition matchPlayerPosition in MatchPlayerPositionOrm.FindAll(db.Orm, new MatchPlayerPositionFieldIndex[]{ MatchPlayerPositionFieldIndex.fldPlayer, MatchPlayerPositionFieldIndex.fldPosition }, sb.ToString(), null, -1)) {
 				// Every stored assignment is assumed on at the start of period 1 at time 0, so a
 				// player with no on trx is counted from the kick-off until an off or end-of-period
 				// trx.
@@ -233,15 +233,15 @@ namespace DalneTor.GameAnalysis.DataHelper
 			filterTrxTypes.UnionWith(onTrxTypes);
 			filterTrxTypes.UnionWith(offTrxTypes);
 			sb.Length = 0;
-			sb.AppendNameEqualsValue(TrxFieldIndex.MatchId, matchId);
+			sb.AppendNameEqualsValue(TrxFieldIndex.fldMatch, matchId);
 			// Only trxs with club id 1 are read, so on, off and period events of any other club
 			// never change a stint.
-			sb.AppendAndNameEqualsValue(TrxFieldIndex.ClubId, 1);
-			sb.AppendAndNameIn(TrxFieldIndex.TrxType, filterTrxTypes);
+			sb.AppendAndNameEqualsValue(TrxFieldIndex.fldClub, 1);
+			sb.AppendAndNameIn(TrxFieldIndex.fldTrxType, filterTrxTypes);
 			
 			// Trxs are replayed in period then Ord order; the on/off arithmetic relies on this, as
 			// an off is measured against the latest CameOnAtMillisecs for that key.
-			foreach (Trx trx in TrxOrm.FindAll(db.Orm, null, sb.ToString(), new TrxFieldIndex[]{ TrxFieldIndex.PeriodId, TrxFieldIndex.Ord })) {
+			foreach (Trx trx in TrxOrm.FindAll(db.Orm, null, sb.ToString(), new TrxFieldIndex[]{ TrxFieldIndex.fldPeriod, TrxFieldIndex.fldId }, -1)) {
 				if (onTrxTypes.Contains(trx.TrxType)) {
 					// Player came on, so modify their current stint or create a new one
 					Tuple<int,int,int> key = Tuple.Create(trx.PlayerId, trx.PositionKey, trx.PeriodId);
@@ -325,6 +325,48 @@ namespace DalneTor.GameAnalysis.DataHelper
 			return stints;
 		}
 		
+		/// <summary>
+		/// Writes each position row's playing seconds per period and its share of the match, from
+		/// the stints for its player and position. Only periods with an end-of-period trx count
+		/// towards the match total.
+		/// </summary>
+		private static void UpdateMatchPlayerPositionPlayingTimes(DBDatabase db, int matchId, int hardMaxPeriodPtr, Dictionary<Tuple<int,int,int>, Stint> stints, Dictionary<int, int> periodDurations)
+		{
+			int totalMillisecs = 0;
+			foreach (int duration in periodDurations.Values) {
+				totalMillisecs += duration;
+			}
+
+			SqlBuilder sb = db.CreateSqlBuilder();
+			sb.AppendNameEqualsValue(MatchPlayerPositionFieldIndex.fldMatch, matchId);
+			MatchPlayerPosition[] matchPlayerPositions = MatchPlayerPositionOrm.FindAll(db.Orm, null, sb.ToString(), null, -1);
+			foreach (MatchPlayerPosition matchPlayerPosition in matchPlayerPositions) {
+				int ourTotalMillisecs = 0;
+				for (int periodId = 1; periodId <= hardMaxPeriodPtr; periodId++) {
+					Stint stint;
+					if (stints.TryGetValue(Tuple.Create(matchPlayerPosition.PlayerId, matchPlayerPosition.PositionId, periodId), out stint)) {
+						matchPlayerPosition.SetPlayingSecs(periodId, (int)Math.Round(stint.MillisecsToDate / 1000.0));
+						ourTotalMillisecs += stint.MillisecsToDate;
+					} else {
+						matchPlayerPosition.SetPlayingSecs(periodId, 0);
+					}
+				}
+
+				if (totalMillisecs == 0) {
+					matchPlayerPosition.MatchCount = 0.0;
+				} else if (ourTotalMillisecs >= totalMillisecs) {
+					matchPlayerPosition.MatchCount = 1.0;
+				} else {
+					matchPlayerPosition.MatchCount = Math.Round(100.0 * ourTotalMillisecs / totalMillisecs) / 100.0;
+				}
+			}
+
+			List<MatchPlayerPositionFieldIndex> updateFields = new List<MatchPlayerPositionFieldIndex>();
+			updateFields.Add(MatchPlayerPositionFieldIndex.fldMatchCount);
+			updateFields.AddRange(MatchPlayerPosition.GetPlayingSecsFieldIndexes());
+			MatchPlayerPositionOrm.UpdateAll(db.Orm, matchPlayerPositions, updateFields);
+		}
+		
 		private static int GetMillisecs(Trx trx, bool useGameClock)
 		{
 			if (!useGameClock) {
@@ -372,14 +414,14 @@ namespace DalneTor.GameAnalysis.DataHelper
 			int bowlingPos = 1;
 			// Only ball result and ball event trxs are used, sorted so positions are handed out in
 			// the order players first appear in each batting team's inning.
-			foreach (TrxCricket trx in trxs.Where(t => t.TrxTypeId == TrxCricketTypeId.BallResult || t.TrxTypeId == TrxCricketTypeId.BallEvent).OrderBy(t => t.TeamBattingId).ThenBy(t => t.InningId).ThenBy(t => t.Over).ThenBy(t => t.BallInOver)) {
+			foreach (TrxCricket trx in trxs.Where(t => t.TrxTypeId == TrxCricketTypeId.Delivery || t.TrxTypeId == TrxCricketTypeId.Event).OrderBy(t => t.TeamBattingId).ThenBy(t => t.InningId).ThenBy(t => t.Over).ThenBy(t => t.BallInOver)) {
 				if (currentTeamBattingId != trx.TeamBattingId || currentInningId != trx.InningId) {
 					currentTeamBattingId = trx.TeamBattingId;
 					currentInningId = trx.InningId;
 					battingPos = 1;
 					bowlingPos = 1;
 				}
-				if (trx.TrxTypeId == TrxCricketTypeId.BallResult) {
+				if (trx.TrxTypeId == TrxCricketTypeId.Delivery) {
 					foreach (int batterId in new int[]{trx.StrikerId, trx.NonStrikerId}) {
 						Tuple<int,int> indexBA = Tuple.Create(batterId, trx.InningId);
 						MatchPlayer batterMatchPlayer;
@@ -440,9 +482,9 @@ namespace DalneTor.GameAnalysis.DataHelper
 							}
 						}
 					}
-				} else if (trx.TrxTypeId == TrxCricketTypeId.BallEvent) {
+				} else if (trx.TrxTypeId == TrxCricketTypeId.Event) {
 					// Who actually faced the ball
-					if (trx.EventType == EventCricketType.DroppedCatch && (trx.MatchEventMask1 & (EventMask1.BallDeadDead | EventMask1.StrikerHitIt | EventMask1.StrikerMissedIt)) != 0) {
+					if (trx.EventType == EventCricketType.Fielder && (trx.EventMask1 & (TrxCricketEventMask1Values.BallDeadDead | TrxCricketEventMask1Values.StrikerHitIt | TrxCricketEventMask1Values.StrikerMissedIt)) != 0) {
 						MatchPlayer matchPlayer;
 						if (dictMatchPlayers.TryGetValue(trx.StrikerId, out matchPlayer)) {
 							playersWhoWerePlaying.Add(trx.StrikerId);
@@ -529,7 +571,7 @@ namespace DalneTor.GameAnalysis.DataHelper
 				HashSet<Tuple<int,int>> hasGone = new HashSet<Tuple<int, int>>();
 				// A team that bowled any ball in an inning has fielded in it.
 				foreach (TrxCricket trx in trxs) {
-					const TrxCricketTypeId nextInningTrxTypeId = TrxCricketTypeId.BallResult;
+					const TrxCricketTypeId nextInningTrxTypeId = TrxCricketTypeId.Delivery;
 					if (trx.TrxTypeId == nextInningTrxTypeId) {
 						Tuple<int,int> index = Tuple.Create(trx.TeamBowlingId, trx.InningId);
 						hasGone.Add(index);
@@ -572,9 +614,9 @@ namespace DalneTor.GameAnalysis.DataHelper
 				if (updated.Count > 0) {
 					// These fields should be correct only if a match full data load has occurred
 					MatchPlayerFieldIndex [] fields = {
-						MatchPlayerFieldIndex.Inning1Batted, MatchPlayerFieldIndex.Inning1Bowled, MatchPlayerFieldIndex.Inning1Fielded, MatchPlayerFieldIndex.MatchCount,
-						MatchPlayerFieldIndex.Inning2Batted, MatchPlayerFieldIndex.Inning2Bowled, MatchPlayerFieldIndex.Inning2Fielded,
-						MatchPlayerFieldIndex.SPos1, MatchPlayerFieldIndex.SPos2, MatchPlayerFieldIndex.BPos1, MatchPlayerFieldIndex.BPos2
+						MatchPlayerFieldIndex.fldHasBatted1, MatchPlayerFieldIndex.fldHasBowled1, MatchPlayerFieldIndex.fldHasFielded1, MatchPlayerFieldIndex.fldMatchCount,
+						MatchPlayerFieldIndex.fldHasBatted2, MatchPlayerFieldIndex.fldHasBowled2, MatchPlayerFieldIndex.fldHasFielded2,
+						MatchPlayerFieldIndex.fldSPos1, MatchPlayerFieldIndex.fldSPos2, MatchPlayerFieldIndex.fldBPos1, MatchPlayerFieldIndex.fldBPos2
 					};
 					// All changed rows are written in one transaction, only for the listed fields;
 					// with nothing changed no transaction is opened.

@@ -16,8 +16,8 @@ namespace DalneTor.GameAnalysis.DataHelper
 		{
 			string[] fieldnames = new string[]
 				{
-					NoteFieldIndex.CombinedText.ToString(),
-					NoteFieldIndex.PlayerClubCombinedText.ToString(),
+					NoteFieldIndex.fldClub.ToString(),
+					NoteFieldIndex.fldOpposition.ToString(),
 				};
 			MergeUtilities.MergeNonKeyFields(db, "tblNote", fieldnames, fromId, toId);
 		}

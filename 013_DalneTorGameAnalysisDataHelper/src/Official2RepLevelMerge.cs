@@ -17,7 +17,7 @@ namespace DalneTor.GameAnalysis.DataHelper
 		{
 			// For each Official2RepLevel of fromOfficialId
 			SqlBuilder sqlBuilder = db.CreateSqlBuilder();
-			sqlBuilder.AppendNameEqualsValue(Official2RepLevelFieldIndex.OfficialId, fromOfficialId);
+			sqlBuilder.AppendNameEqualsValue(Official2RepLevelFieldIndex.fldOfficial, fromOfficialId);
 			foreach (Official2RepLevel oldItem in Official2RepLevelOrm.FindAll(db.Orm, null, sqlBuilder.ToString(), null, -1))
 			{
 				Official2RepLevel newItem = new Official2RepLevel();
@@ -81,7 +81,7 @@ namespace DalneTor.GameAnalysis.DataHelper
 			// rows.
 			deleteSqlBuilder.Append("DELETE");
 			deleteSqlBuilder.Append("  FROM ").AppendName("tblOfficial2RepLevel");
-			deleteSqlBuilder.Append(" WHERE ").AppendNameEqualsValue(Official2RepLevelFieldIndex.OfficialId, fromOfficialId);
+			deleteSqlBuilder.Append(" WHERE ").AppendNameEqualsValue(Official2RepLevelFieldIndex.fldOfficial, fromOfficialId);
 
 			db.Execute(deleteSqlBuilder.ToString());
 		}
@@ -94,7 +94,7 @@ namespace DalneTor.GameAnalysis.DataHelper
 			MergeUtilities.MergeNonKeyFields(
 				db,
 				"tblOfficial2RepLevel", 
-				new string[] {Official2RepLevelFieldIndex.DebutSeasonId.ToString(), Official2RepLevelFieldIndex.LastSeasonId.ToString()},
+				new string[] {Official2RepLevelFieldIndex.fldDebutSeason.ToString(), Official2RepLevelFieldIndex.fldLastSeason.ToString()},
 				fromSeasonId,
 				toSeasonId);
 		}

@@ -36,7 +36,7 @@ namespace DalneTor.GameAnalysis.DataHelper
 					insert = " OR ";
 				}
 
-				Match[] matches = MatchOrm.FindAll(db.Orm, new MatchFieldIndex[] { MatchFieldIndex.MatchId },
+				Match[] matches = MatchOrm.FindAll(db.Orm, new MatchFieldIndex[] { MatchFieldIndex.fldMatch },
 					sb.ToString(), null, -1);
 				if (matches.Length > 0)
 				{

@@ -35,7 +35,7 @@ namespace DalneTor.GameAnalysis.DataHelper
 
 		internal static void MergeCountries(DBDatabase db, int fromId, int toId)
 		{
-			MergeUtilities.MergeNonKeyField(db, "tblOfficial", OfficialFieldIndex.CountryId.ToString(), fromId, toId);
+			MergeUtilities.MergeNonKeyField(db, "tblOfficial", OfficialFieldIndex.fldCountry.ToString(), fromId, toId);
 		}
 	}
 }

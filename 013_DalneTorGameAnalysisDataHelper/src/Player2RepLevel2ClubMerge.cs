@@ -16,7 +16,7 @@ namespace DalneTor.GameAnalysis.DataHelper
 			MergeUtilities.MergeNonKeyFields(
 				db,
 				_tableName,
-				new string[] { Player2RepLevel2ClubFieldIndex.RunOnDebutSeasonId.ToString(), Player2RepLevel2ClubFieldIndex.SelectionDebutSeasonId.ToString(), Player2RepLevel2ClubFieldIndex.LastSeasonId.ToString() },
+				new string[] { Player2RepLevel2ClubFieldIndex.fldRunOnDebutSeason.ToString(), Player2RepLevel2ClubFieldIndex.fldSelectionDebutSeason.ToString(), Player2RepLevel2ClubFieldIndex.fldLastSeason.ToString() },
 				fromSeasonId, toSeasonId);
 		}
 
@@ -24,12 +24,12 @@ namespace DalneTor.GameAnalysis.DataHelper
 		{
 			// Rows are moved key by key first; the delete below then removes the from-club rows
 			// that were copied.
-			MergePrimaryKeyField(db, Player2RepLevel2ClubFieldIndex.ClubId, fromId, toId); // [ClubId] is part of the pk
+			MergePrimaryKeyField(db, Player2RepLevel2ClubFieldIndex.fldClub, fromId, toId); // [ClubId] is part of the pk
 
 			string[] fieldnames = new string[]
 				{
-					Player2RepLevel2ClubFieldIndex.RunOnDebutOppositionId.ToString(),
-					Player2RepLevel2ClubFieldIndex.SelectionDebutOppositionId.ToString(),
+					Player2RepLevel2ClubFieldIndex.fldRunOnDebutOpposition.ToString(),
+					Player2RepLevel2ClubFieldIndex.fldSelectionDebutOpposition.ToString(),
 				};
 			// Opposition columns also hold club ids but are not part of the key, so a plain update
 			// handles them.
@@ -42,18 +42,18 @@ namespace DalneTor.GameAnalysis.DataHelper
 			SqlBuilder sqlBuilder = db.CreateSqlBuilder();
 			sqlBuilder.Append("DELETE");
 			sqlBuilder.Append("  FROM ").AppendName(_tableName);
-			sqlBuilder.Append(" WHERE ").AppendNameEqualsValue(Player2RepLevel2ClubFieldIndex.ClubId, fromId); // [ClubId] is part of the pk
+			sqlBuilder.Append(" WHERE ").AppendNameEqualsValue(Player2RepLevel2ClubFieldIndex.fldClub, fromId); // [ClubId] is part of the pk
 			db.Execute(sqlBuilder.ToString());
 		}
 
 		public static void MergePlayers(DBDatabase db, int fromId, int toId)
 		{
-			MergePrimaryKeyField(db, Player2RepLevel2ClubFieldIndex.PlayerId, fromId, toId); // [PlayerId] is part of the pk
+			MergePrimaryKeyField(db, Player2RepLevel2ClubFieldIndex.fldPlayer, fromId, toId); // [PlayerId] is part of the pk
 
 			SqlBuilder sqlBuilder = db.CreateSqlBuilder();
 			sqlBuilder.Append("DELETE");
 			sqlBuilder.Append("  FROM ").AppendName(_tableName);
-			sqlBuilder.Append(" WHERE ").AppendNameEqualsValue(Player2RepLevel2ClubFieldIndex.PlayerId, fromId); // [PlayerId] is part of the pk
+			sqlBuilder.Append(" WHERE ").AppendNameEqualsValue(Player2RepLevel2ClubFieldIndex.fldPlayer, fromId); // [PlayerId] is part of the pk
 			db.Execute(sqlBuilder.ToString());
 		}
 

@@ -12,7 +12,7 @@ namespace DalneTor.GameAnalysis.DataHelper
 	{
 		public static bool IsSpinBowlingStyle(BowlingStyle bowlingStyle)
 		{
-			return bowlingStyle == BowlingStyle.Orthodox || bowlingStyle == BowlingStyle.Wrist;
+			return bowlingStyle == BowlingStyle.OrthodoxSpin || bowlingStyle == BowlingStyle.WristSpin;
 		}
 
 		/// <summary>
@@ -146,9 +146,9 @@ namespace DalneTor.GameAnalysis.DataHelper
 		public static bool ValidDelete(DBDatabase db, int playerId, string playerLiteralUL, out string message)
 		{
 			SqlBuilder sqlBuilder = db.CreateSqlBuilder();
-			sqlBuilder.AppendNameEqualsValue(MatchPlayerFieldIndex.PlayerId, playerId);
+			sqlBuilder.AppendNameEqualsValue(MatchPlayerFieldIndex.fldPlayer, playerId);
 			// A limit of 1 is enough because the test is only whether any row exists.
-			MatchPlayer[] mps = MatchPlayerOrm.FindAll(db.Orm, new MatchPlayerFieldIndex[] { MatchPlayerFieldIndex.MatchId }, sqlBuilder.ToString(), null, 1);
+			MatchPlayer[] mps = MatchPlayerOrm.FindAll(db.Orm, new MatchPlayerFieldIndex[] { MatchPlayerFieldIndex.fldMatch }, sqlBuilder.ToString(), null, 1);
 			if (mps.Length > 0)
 			{
 				message = "This " + playerLiteralUL.ToLower() + " is referred to in at least one match, so cannot be deleted";
@@ -169,9 +169,9 @@ namespace DalneTor.GameAnalysis.DataHelper
 				return "Fast-Medium";
 			case BowlingStyle.Medium:
 				return "Medium";
-			case BowlingStyle.Orthodox:
+			case BowlingStyle.OrthodoxSpin:
 				return "Orthodox";
-			case BowlingStyle.Wrist:
+			case BowlingStyle.WristSpin:
 				return "Wrist";
 			default:
 				return "Unknown";

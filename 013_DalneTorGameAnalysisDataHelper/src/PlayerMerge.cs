@@ -50,14 +50,14 @@ namespace DalneTor.GameAnalysis.DataHelper
 				{
 					// In a match-scoped merge, the search is limited to the given matches before
 					// the player filter is added.
-					builder.AppendNameIn(MatchPlayerFieldIndex.MatchId, matchIds);
+					builder.AppendNameIn(MatchPlayerFieldIndex.fldMatch, matchIds);
 					builder.AppendAnd();
 				}
 				// add player-to-be-merged-from/to
-				builder.AppendNameIn(MatchPlayerFieldIndex.PlayerId, new int[] { fromPlayerId, toPlayerId });
+				builder.AppendNameIn(MatchPlayerFieldIndex.fldPlayer, new int[] { fromPlayerId, toPlayerId });
 
 				// find all matches for these players
-				MatchPlayer[] matchPlayers = MatchPlayerOrm.FindAll(db.Orm, new MatchPlayerFieldIndex[] { MatchPlayerFieldIndex.MatchId }, builder.ToString(), null, -1);
+				MatchPlayer[] matchPlayers = MatchPlayerOrm.FindAll(db.Orm, new MatchPlayerFieldIndex[] { MatchPlayerFieldIndex.fldMatch }, builder.ToString(), null, -1);
 				// Both players can sit in the same match, so the match ids are deduplicated before
 				// they are passed to the cricket merges. For example, rows for matches 5, 5 and 7
 				// give [5, 7].
@@ -79,7 +79,7 @@ namespace DalneTor.GameAnalysis.DataHelper
 			}
 			// tblTrx is merged only when it has the TrxTypeCode column. This happens whether or
 			// not the cricket tables exist.
-			if (db.CheckTableExists("tblTrx") && db.CheckFieldExists("tblTrx", TrxFieldIndex.TrxTypeCode.ToString()))
+			if (db.CheckTableExists("tblTrx") && db.CheckFieldExists("tblTrx", TrxFieldIndex.fldTrxType.ToString()))
 			{
 				TrxMerge.MergePlayers(db, fromPlayerId, toPlayerId, matchIds);
 			}
@@ -175,15 +175,15 @@ namespace DalneTor.GameAnalysis.DataHelper
 		internal static void MergeClubs(DBDatabase db, int fromId, int toId)
 		{
 			MergeUtilities.MergeNonKeyFields(db, DBMetadata.TblPrefix + "Player",
-				new string[] { PlayerFieldIndex.ClubId.ToString(),
-							PlayerFieldIndex.Club2Id.ToString(),
-							PlayerFieldIndex.Club3Id.ToString() }, fromId, toId);
+				new string[] { PlayerFieldIndex.fldClub.ToString(),
+							PlayerFieldIndex.fldClub2.ToString(),
+							PlayerFieldIndex.fldClub3.ToString() }, fromId, toId);
 		}
 
 		internal static void MergeJuniorClubs(DBDatabase db, int fromId, int toId)
 		{
 			MergeUtilities.MergeNonKeyField(db, DBMetadata.TblPrefix + "Player",
-				PlayerFieldIndex.JuniorClubId.ToString(),
+				PlayerFieldIndex.fldJuniorClub.ToString(),
 				fromId, toId);
 		}
 
@@ -193,10 +193,10 @@ namespace DalneTor.GameAnalysis.DataHelper
 		internal static void MergeCountries(DBDatabase db, int fromId, int toId)
 		{
 			MergeUtilities.MergeNonKeyField(db, DBMetadata.TblPrefix + "Player",
-				PlayerFieldIndex.BirthCountryId.ToString(),
+				PlayerFieldIndex.fldBirthCountry.ToString(),
 				fromId, toId);
 			MergeUtilities.MergeNonKeyField(db, DBMetadata.TblPrefix + "Player",
-				PlayerFieldIndex.PlayingCountryId.ToString(),
+				PlayerFieldIndex.fldNationality.ToString(),
 				fromId, toId);
 		}
 	}

@@ -15,12 +15,12 @@ namespace DalneTor.GameAnalysis.DataHelper
 		public static bool ValidDelete(DBDatabase db, int seasonId, int seriesId, int poolId, string matchLiteralUL, bool allowMatches, out string message)
 		{
 			SqlBuilder builder = db.CreateSqlBuilder();
-			builder.AppendNameEqualsValue(MatchFieldIndex.SeasonId, seasonId);
+			builder.AppendNameEqualsValue(MatchFieldIndex.fldSeason, seasonId);
 			builder.AppendAnd();
-			builder.AppendNameEqualsValue(MatchFieldIndex.SeriesId, seriesId);
+			builder.AppendNameEqualsValue(MatchFieldIndex.fldSeries, seriesId);
 			builder.AppendAnd();
-			builder.AppendNameEqualsValue(MatchFieldIndex.PoolId, poolId);
-			Match[] matches = MatchOrm.FindAll(db.Orm, new MatchFieldIndex[] { MatchFieldIndex.MatchId }, builder.ToString(), null, 1);
+			builder.AppendNameEqualsValue(MatchFieldIndex.fldPool, poolId);
+			Match[] matches = MatchOrm.FindAll(db.Orm, new MatchFieldIndex[] { MatchFieldIndex.fldMatch }, builder.ToString(), null, 1);
 			// When the pool is in use, the message is always set. The return value then depends
 			// only on allowMatches, so callers may go ahead with a warning.
 			if (matches.Length > 0)

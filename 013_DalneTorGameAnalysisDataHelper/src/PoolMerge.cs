@@ -13,12 +13,12 @@ namespace DalneTor.GameAnalysis.DataHelper
 	{
 		public static void MergeSeasons(DBDatabase db, int fromId, int toId)
 		{
-			MergeFieldInInt32PrimaryKey(db, PoolFieldIndex.SeasonId, fromId, toId);
+			MergeFieldInInt32PrimaryKey(db, PoolFieldIndex.fldSeason, fromId, toId);
 		}
 
 		public static void MergeSeries(DBDatabase db, int fromId, int toId)
 		{
-			MergeFieldInInt32PrimaryKey(db, PoolFieldIndex.SeriesId, fromId, toId);
+			MergeFieldInInt32PrimaryKey(db, PoolFieldIndex.fldSeries, fromId, toId);
 		}
 
 		private static void MergeFieldInInt32PrimaryKey(DBDatabase db, PoolFieldIndex mergeFieldIndex, int fromId, int toId)

@@ -15,7 +15,7 @@ namespace DalneTor.GameAnalysis.DataHelper
 		public static Position FindByPositionCode(DBDatabase db, string positionCode, bool mustBeFound, PositionFieldIndex[] fieldIndexes)
 		{
 			SqlBuilder builder = db.CreateSqlBuilder();
-			builder.AppendNameEqualsValue(PositionFieldIndex.Code, positionCode);
+			builder.AppendNameEqualsValue(PositionFieldIndex.fldPositionCode, positionCode);
 			Position[] positions = PositionOrm.FindAll(db.Orm, fieldIndexes, builder.ToString(), null, -1);
 			if (positions.Length > 0)
 				return positions[0];

@@ -48,7 +48,7 @@ namespace DalneTor.GameAnalysis.DataHelper
             unchangedCount = 0;
             foreach (var trx in trxCrickets)
             {
-                var isBall = (trx.TrxTypeId==TrxCricketTypeId.Ball);
+                var isBall = (trx.TrxTypeId==TrxCricketTypeId.Delivery);
 
                 // determine inning Power Play
                 Boolean usesPowerPlays = false;

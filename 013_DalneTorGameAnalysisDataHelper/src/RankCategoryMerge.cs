@@ -18,8 +18,8 @@ namespace DalneTor.GameAnalysis.DataHelper
 			// tblRankCategory, tblPlayerRank
 			SqlBuilder builder = db.CreateSqlBuilder();
 			// Collects every player ranked under the category being removed.
-			builder.AppendNameEqualsValue(PlayerRankFieldIndex.RankCategoryId, fromId);
-			int[] playerIds = Array.ConvertAll<PlayerRank, int>(PlayerRankOrm.FindAll(db.Orm, new PlayerRankFieldIndex[] { PlayerRankFieldIndex.PlayerId }, builder.ToString(), null, -1),
+			builder.AppendNameEqualsValue(PlayerRankFieldIndex.fldRankCategory, fromId);
+			int[] playerIds = Array.ConvertAll<PlayerRank, int>(PlayerRankOrm.FindAll(db.Orm, new PlayerRankFieldIndex[] { PlayerRankFieldIndex.fldPlayer }, builder.ToString(), null, -1),
 				playerRank => playerRank.PlayerId);
 			SqlBuilder statement = db.CreateSqlBuilder();
 			foreach (int playerId in playerIds)
@@ -40,9 +40,9 @@ namespace DalneTor.GameAnalysis.DataHelper
 					// The builder is reused inside the loop, which is why its Length is cleared
 					// before each statement.
 					statement.Append("UPDATE ").AppendName("tblPlayerRank").Append(" SET");
-					statement.Append(' ').AppendName(PlayerRankFieldIndex.RankCategoryId).Append('=').AppendValue(toId);
-					statement.Append(" WHERE ").AppendNameEqualsValue(PlayerRankFieldIndex.PlayerId, playerId);
-					statement.Append("   AND ").AppendNameEqualsValue(PlayerRankFieldIndex.RankCategoryId, fromId);
+					statement.Append(' ').AppendName(PlayerRankFieldIndex.fldRankCategory).Append('=').AppendValue(toId);
+					statement.Append(" WHERE ").AppendNameEqualsValue(PlayerRankFieldIndex.fldPlayer, playerId);
+					statement.Append("   AND ").AppendNameEqualsValue(PlayerRankFieldIndex.fldRankCategory, fromId);
 					db.Execute(statement.ToString());
 				}
 			}

@@ -18,18 +18,18 @@ namespace DalneTor.GameAnalysis.DataHelper
 		public static bool ValidDelete(DBDatabase db, int seasonId, int seriesId, int poolId, int roundId, bool dbUsesPools, string matchLiteralUL, string roundLiteralUL, bool allowMatches, out string message)
 		{
 			SqlBuilder builder = db.CreateSqlBuilder();
-			builder.AppendNameEqualsValue(MatchFieldIndex.SeasonId, seasonId);
+			builder.AppendNameEqualsValue(MatchFieldIndex.fldSeason, seasonId);
 			builder.AppendAnd();
-			builder.AppendNameEqualsValue(MatchFieldIndex.SeriesId, seriesId);
+			builder.AppendNameEqualsValue(MatchFieldIndex.fldSeries, seriesId);
 			if (dbUsesPools)
 			{
 				// poolId is optional we only care about it if DB uses pools
 				builder.AppendAnd();
-				builder.AppendNameEqualsValue(MatchFieldIndex.PoolId, poolId);
+				builder.AppendNameEqualsValue(MatchFieldIndex.fldPool, poolId);
 			}
 			builder.AppendAnd();
-			builder.AppendNameEqualsValue(MatchFieldIndex.RoundId, roundId);
-			Match[] matches = MatchOrm.FindAll(db.Orm, new MatchFieldIndex[] { MatchFieldIndex.MatchId }, builder.ToString(), null, 1);
+			builder.AppendNameEqualsValue(MatchFieldIndex.fldRound, roundId);
+			Match[] matches = MatchOrm.FindAll(db.Orm, new MatchFieldIndex[] { MatchFieldIndex.fldMatch }, builder.ToString(), null, 1);
 			// Like the pool check, the result depends only on allowMatches once a match is found.
 			if (matches.Length > 0)
 			{

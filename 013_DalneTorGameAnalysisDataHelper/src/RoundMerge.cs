@@ -37,12 +37,12 @@ namespace DalneTor.GameAnalysis.DataHelper
 
 		internal static void MergeSeasons(DBDatabase db, int fromId, int toId)
 		{
-			MergeFieldInInt32PrimaryKey(db, RoundFieldIndex.SeasonId, fromId, toId);
+			MergeFieldInInt32PrimaryKey(db, RoundFieldIndex.fldSeason, fromId, toId);
 		}
 
 		internal static void MergeSeries(DBDatabase db, int fromId, int toId)
 		{
-			MergeFieldInInt32PrimaryKey(db, RoundFieldIndex.SeriesId, fromId, toId);
+			MergeFieldInInt32PrimaryKey(db, RoundFieldIndex.fldSeries, fromId, toId);
 		}
 
 		/// <summary>

@@ -18,7 +18,7 @@ namespace DalneTor.GameAnalysis.DataHelper
 		{
 			SqlBuilder builder = orm.CreateSqlBuilder();
 			// Only ids greater than zero are loaded.
-			builder.AppendNameOpValue(ScoreTypeFieldIndex.ScoreTypeId, '>', 0);
+			builder.AppendNameOpValue(ScoreTypeFieldIndex.fldScoreType, '>', 0);
 			ScoreType[] scoreTypes = ScoreTypeOrm.FindAll(orm, null, builder.ToString(), null, -1);
 			if (mustBeFound)
 			{

@@ -30,14 +30,14 @@ namespace DalneTor.GameAnalysis.DataHelper
 				sqlBuilder.Length = 0;
 				sqlBuilder.Append("DELETE");
 				sqlBuilder.Append("  FROM ").AppendName("tblStatsHistSpecific");
-				sqlBuilder.Append(" WHERE ").AppendNameEqualsValue(StatsHistSpecificFieldIndex.SeasonId, seasonId);
+				sqlBuilder.Append(" WHERE ").AppendNameEqualsValue(StatsHistSpecificFieldIndex.fldSeason, seasonId);
 				db.Execute(sqlBuilder.ToString());
 			}
 			
 			sqlBuilder.Length = 0;
 			sqlBuilder.Append("DELETE");
 			sqlBuilder.Append("  FROM ").AppendName("tblHistCompetitionTable");
-			sqlBuilder.Append(" WHERE ").AppendNameEqualsValue(HistCompetitionTableFieldIndex.SeasonId, seasonId);
+			sqlBuilder.Append(" WHERE ").AppendNameEqualsValue(HistCompetitionTableFieldIndex.fldSeason, seasonId);
 			db.Execute(sqlBuilder.ToString());
 
 			// Rows linking officials and players to the season are moved onto season 28 rather
@@ -51,31 +51,31 @@ namespace DalneTor.GameAnalysis.DataHelper
 			sqlBuilder.Length = 0;
 			sqlBuilder.Append("DELETE");
 			sqlBuilder.Append("  FROM ").AppendName("tblMatch");
-			sqlBuilder.Append(" WHERE ").AppendNameEqualsValue(MatchFieldIndex.SeasonId, seasonId);
+			sqlBuilder.Append(" WHERE ").AppendNameEqualsValue(MatchFieldIndex.fldSeason, seasonId);
 			db.Execute(sqlBuilder.ToString());
 
 			sqlBuilder.Length = 0;
 			sqlBuilder.Append("DELETE");
 			sqlBuilder.Append("  FROM ").AppendName("tblRound");
-			sqlBuilder.Append(" WHERE ").AppendNameEqualsValue(RoundFieldIndex.SeasonId, seasonId);
+			sqlBuilder.Append(" WHERE ").AppendNameEqualsValue(RoundFieldIndex.fldSeason, seasonId);
 			db.Execute(sqlBuilder.ToString());
 
 			sqlBuilder.Length = 0;
 			sqlBuilder.Append("DELETE");
 			sqlBuilder.Append("  FROM ").AppendName("tblPool");
-			sqlBuilder.Append(" WHERE ").AppendNameEqualsValue(PoolFieldIndex.SeasonId, seasonId);
+			sqlBuilder.Append(" WHERE ").AppendNameEqualsValue(PoolFieldIndex.fldSeason, seasonId);
 			db.Execute(sqlBuilder.ToString());
 
 			sqlBuilder.Length = 0;
 			sqlBuilder.Append("DELETE");
 			sqlBuilder.Append("  FROM ").AppendName("tblSeasonSeries");
-			sqlBuilder.Append(" WHERE ").AppendNameEqualsValue(SeasonSeriesFieldIndex.SeasonId, seasonId);
+			sqlBuilder.Append(" WHERE ").AppendNameEqualsValue(SeasonSeriesFieldIndex.fldSeason, seasonId);
 			db.Execute(sqlBuilder.ToString());
 
 			sqlBuilder.Length = 0;
 			sqlBuilder.Append("DELETE");
 			sqlBuilder.Append("  FROM ").AppendName("tblSeason");
-			sqlBuilder.Append(" WHERE ").AppendNameEqualsValue(SeasonFieldIndex.SeasonId, seasonId);
+			sqlBuilder.Append(" WHERE ").AppendNameEqualsValue(SeasonFieldIndex.fldSeason, seasonId);
     		return db.Execute(sqlBuilder.ToString());
     	}
     	
@@ -93,7 +93,7 @@ namespace DalneTor.GameAnalysis.DataHelper
 			}
 
             var sqlBuilder = db.CreateSqlBuilder();
-			sqlBuilder.AppendNameEqualsValue(MatchFieldIndex.SeasonId, seasonId);
+			sqlBuilder.AppendNameEqualsValue(MatchFieldIndex.fldSeason, seasonId);
             // Fetches at most one match, which is enough to know whether any exists.
             if(MatchOrm.FindAll(db.Orm, new MatchFieldIndex[1], sqlBuilder.ToString(), null, 1).Count() > 0)
             {

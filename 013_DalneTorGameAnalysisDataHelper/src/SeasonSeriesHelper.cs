@@ -12,12 +12,12 @@ namespace DalneTor.GameAnalysis.DataHelper
 	{
     	public static int DeleteBySeason(DBDatabase db, int seasonId)
     	{
-			return (DeleteByCondition(db, SeasonSeriesFieldIndex.SeasonId, seasonId));
+			return (DeleteByCondition(db, SeasonSeriesFieldIndex.fldSeason, seasonId));
     	}
 
     	public static int DeleteBySeries(DBDatabase db, int seriesId)
     	{
-			return (DeleteByCondition(db, SeasonSeriesFieldIndex.SeriesId, seriesId));
+			return (DeleteByCondition(db, SeasonSeriesFieldIndex.fldSeries, seriesId));
     	}
 
     	/// <summary>

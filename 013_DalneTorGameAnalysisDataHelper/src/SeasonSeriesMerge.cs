@@ -12,12 +12,12 @@ namespace DalneTor.GameAnalysis.DataHelper
     {
 		public static void MergeSeasons(DBDatabase db, int fromId, int toId)
 		{
-			MergeFieldInInt32PrimaryKey(db, SeasonSeriesFieldIndex.SeasonId, fromId, toId);
+			MergeFieldInInt32PrimaryKey(db, SeasonSeriesFieldIndex.fldSeason, fromId, toId);
 		}
 
 		public static void MergeSeries(DBDatabase db, int fromId, int toId)
 		{
-			MergeFieldInInt32PrimaryKey(db, SeasonSeriesFieldIndex.SeriesId, fromId, toId);
+			MergeFieldInInt32PrimaryKey(db, SeasonSeriesFieldIndex.fldSeries, fromId, toId);
 		}
 
 		/// <summary>

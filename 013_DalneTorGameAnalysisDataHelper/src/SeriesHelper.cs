@@ -21,9 +21,9 @@ namespace DalneTor.GameAnalysis.DataHelper
         {
             var series = UpdatePermittedLicencees(SeriesOrm.FindAll(db.Orm, new SeriesFieldIndex[]
                 {
-                    SeriesFieldIndex.SeriesId,
-                    SeriesFieldIndex.PermittedLicenceeNames,
-                    SeriesFieldIndex.PermittedLicenceeNamesDateTimeUpdatedUtcTicks,
+                    SeriesFieldIndex.fldSeries,
+                    SeriesFieldIndex.fldPermittedLicenceeNames,
+                    SeriesFieldIndex.fldPermittedLicenceeNamesDateTimeUpdatedUtc,
                 }, null, null, -1), permittedSeriesLicencees);
 
             if(series.Count > 0)
@@ -32,8 +32,8 @@ namespace DalneTor.GameAnalysis.DataHelper
                 {
                     SeriesOrm.UpdateAll(transaction, series, new SeriesFieldIndex[]
                     {
-                        SeriesFieldIndex.PermittedLicenceeNames,
-                        SeriesFieldIndex.PermittedLicenceeNamesDateTimeUpdatedUtcTicks,
+                        SeriesFieldIndex.fldPermittedLicenceeNames,
+                        SeriesFieldIndex.fldPermittedLicenceeNamesDateTimeUpdatedUtc,
                     });
 
                     transaction.Commit();
@@ -89,44 +89,44 @@ namespace DalneTor.GameAnalysis.DataHelper
 				sqlBuilder.Length = 0;
 				sqlBuilder.Append("DELETE");
 				sqlBuilder.Append("  FROM ").AppendName("tblStatsHistSpecific");
-				sqlBuilder.Append(" WHERE ").AppendNameEqualsValue(StatsHistSpecificFieldIndex.SeriesId, seriesId);
+				sqlBuilder.Append(" WHERE ").AppendNameEqualsValue(StatsHistSpecificFieldIndex.fldSeries, seriesId);
 				db.Execute(sqlBuilder.ToString());
 			}
 			
 			sqlBuilder.Length = 0;
 			sqlBuilder.Append("DELETE");
 			sqlBuilder.Append("  FROM ").AppendName("tblHistCompetitionTable");
-			sqlBuilder.Append(" WHERE ").AppendNameEqualsValue(HistCompetitionTableFieldIndex.SeriesId, seriesId);
+			sqlBuilder.Append(" WHERE ").AppendNameEqualsValue(HistCompetitionTableFieldIndex.fldSeries, seriesId);
 			db.Execute(sqlBuilder.ToString());
 
 			sqlBuilder.Length = 0;
 			sqlBuilder.Append("DELETE");
 			sqlBuilder.Append("  FROM ").AppendName("tblMatch");
-			sqlBuilder.Append(" WHERE ").AppendNameEqualsValue(MatchFieldIndex.SeriesId, seriesId);
+			sqlBuilder.Append(" WHERE ").AppendNameEqualsValue(MatchFieldIndex.fldSeries, seriesId);
 			db.Execute(sqlBuilder.ToString());
 
 			sqlBuilder.Length = 0;
 			sqlBuilder.Append("DELETE");
 			sqlBuilder.Append("  FROM ").AppendName("tblRound");
-			sqlBuilder.Append(" WHERE ").AppendNameEqualsValue(RoundFieldIndex.SeriesId, seriesId);
+			sqlBuilder.Append(" WHERE ").AppendNameEqualsValue(RoundFieldIndex.fldSeries, seriesId);
 			db.Execute(sqlBuilder.ToString());
 
 			sqlBuilder.Length = 0;
 			sqlBuilder.Append("DELETE");
 			sqlBuilder.Append("  FROM ").AppendName("tblPool");
-			sqlBuilder.Append(" WHERE ").AppendNameEqualsValue(PoolFieldIndex.SeriesId, seriesId);
+			sqlBuilder.Append(" WHERE ").AppendNameEqualsValue(PoolFieldIndex.fldSeries, seriesId);
 			db.Execute(sqlBuilder.ToString());
 
 			sqlBuilder.Length = 0;
 			sqlBuilder.Append("DELETE");
 			sqlBuilder.Append("  FROM ").AppendName("tblSeasonSeries");
-			sqlBuilder.Append(" WHERE ").AppendNameEqualsValue(SeasonSeriesFieldIndex.SeriesId, seriesId);
+			sqlBuilder.Append(" WHERE ").AppendNameEqualsValue(SeasonSeriesFieldIndex.fldSeries, seriesId);
 			db.Execute(sqlBuilder.ToString());
 
 			sqlBuilder.Length = 0;
 			sqlBuilder.Append("DELETE");
 			sqlBuilder.Append("  FROM ").AppendName("tblSeries");
-			sqlBuilder.Append(" WHERE ").AppendNameEqualsValue(SeriesFieldIndex.SeriesId, seriesId);
+			sqlBuilder.Append(" WHERE ").AppendNameEqualsValue(SeriesFieldIndex.fldSeries, seriesId);
     		return db.Execute(sqlBuilder.ToString());
     	}
     	
@@ -137,7 +137,7 @@ namespace DalneTor.GameAnalysis.DataHelper
         public static bool ValidDelete(DBDatabase db, int seriesId, string matchLiteralUL, string seriesLiteralUL, bool allowMatches, out string message)
         {
             var sqlBuilder = db.CreateSqlBuilder();
-			sqlBuilder.AppendNameEqualsValue(MatchFieldIndex.SeriesId, seriesId);
+			sqlBuilder.AppendNameEqualsValue(MatchFieldIndex.fldSeries, seriesId);
             if(MatchOrm.FindAll(db.Orm, new MatchFieldIndex[1], sqlBuilder.ToString(), null, 1).Count() > 0)
             {
 				message = "At least one " + matchLiteralUL.ToLower() + " uses " + seriesLiteralUL.ToLower() + " " + seriesId.ToString() + ", so it cannot be deleted";

@@ -10,7 +10,7 @@ namespace DalneTor.GameAnalysis.DataHelper
         {
             // Repoints the recording team of session rows from one club id to another.
             MergeUtilities.MergeNonKeyField(db,
-                "tblSessionCricket", SessionCricketFieldIndex.RecordingTeamId.ToString(), fromId, toId);
+                "tblSessionCricket", SessionCricketFieldIndex.fldClub.ToString(), fromId, toId);
         }
     }
 }

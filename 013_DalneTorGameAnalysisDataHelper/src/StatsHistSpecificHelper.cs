@@ -16,11 +16,11 @@ namespace DalneTor.GameAnalysis.DataHelper
 			var sqlBuilder = db.CreateSqlBuilder();
 			sqlBuilder.Append("DELETE");
 			sqlBuilder.Append("  FROM ").AppendName("tblStatsHistSpecific");
-			sqlBuilder.Append(" WHERE ").AppendNameEqualsValue(StatsHistSpecificFieldIndex.SeasonId, seasonId);
-			sqlBuilder.Append("   AND ").AppendNameEqualsValue(StatsHistSpecificFieldIndex.SeriesId, seriesId);
-			sqlBuilder.Append("   AND ").AppendNameEqualsValue(StatsHistSpecificFieldIndex.MatchId, matchId);
-			sqlBuilder.Append("   AND ").AppendNameEqualsValue(StatsHistSpecificFieldIndex.ClubId, clubId);
-			sqlBuilder.Append("   AND ").AppendNameEqualsValue(StatsHistSpecificFieldIndex.PlayerId, playerId);
+			sqlBuilder.Append(" WHERE ").AppendNameEqualsValue(StatsHistSpecificFieldIndex.fldSeason, seasonId);
+			sqlBuilder.Append("   AND ").AppendNameEqualsValue(StatsHistSpecificFieldIndex.fldSeries, seriesId);
+			sqlBuilder.Append("   AND ").AppendNameEqualsValue(StatsHistSpecificFieldIndex.fldMatch, matchId);
+			sqlBuilder.Append("   AND ").AppendNameEqualsValue(StatsHistSpecificFieldIndex.fldClub, clubId);
+			sqlBuilder.Append("   AND ").AppendNameEqualsValue(StatsHistSpecificFieldIndex.fldPlayer, playerId);
 			db.Execute(sqlBuilder.ToString());
     	}
 	}

@@ -37,9 +37,9 @@ namespace DalneTor.GameAnalysis.DataHelper
             var invariantMetadata = genericStatsHist.InvariantMetadata;
 
             var selectSqlBuilder = db.CreateSqlBuilder();
-            selectSqlBuilder.AppendNameEqualsValue(StatsHistSpecificFieldIndex.SeasonId, seasonFromId);
+            selectSqlBuilder.AppendNameEqualsValue(StatsHistSpecificFieldIndex.fldSeason, seasonFromId);
 
-            var statsHistReadFromDb = db.Orm.ReadAll(invariantMetadata, null, selectSqlBuilder.ToString());
+            var statsHistReadFromDb = db.Orm.ReadAll(invariantMetadata, null, selectSqlBuilder.ToString(), null, -1, false);
             if (statsHistReadFromDb.Length != 0)
             {
                 using (var tr = RecordDataDB.PrepareTransaction(db))
@@ -58,7 +58,7 @@ namespace DalneTor.GameAnalysis.DataHelper
                         // Select loads any row that already has the target key, so the sums below
                         // start from its stored values; when it returns false the sums start from
                         // a fresh instance.
-                        var existInDb = StatsHistSpecificOrm.Select(newStatsHist, tr);
+                        var existInDb = StatsHistSpecificOrm.Select(newStatsHist, tr, false);
                         // Appearances and Interchanges are summed here because AddValuesFrom is
                         // called separately; checked makes an overflow throw and abandons the
                         // uncommitted transaction.
@@ -84,7 +84,7 @@ namespace DalneTor.GameAnalysis.DataHelper
             var sqlBuilder = db.CreateSqlBuilder();
             sqlBuilder.Append("DELETE");
             sqlBuilder.Append("  FROM ").AppendName("tblStatsHistSpecific");
-            sqlBuilder.Append(" WHERE ").AppendNameEqualsValue(StatsHistSpecificFieldIndex.SeasonId, seasonFromId);
+            sqlBuilder.Append(" WHERE ").AppendNameEqualsValue(StatsHistSpecificFieldIndex.fldSeason, seasonFromId);
             db.Execute(sqlBuilder.ToString());
         }
 
@@ -108,9 +108,9 @@ namespace DalneTor.GameAnalysis.DataHelper
             var invariantMetadata = genericStatsHist.InvariantMetadata;
 
             var selectSqlBuilder = db.CreateSqlBuilder();
-            selectSqlBuilder.AppendNameEqualsValue(StatsHistSpecificFieldIndex.SeriesId, seriesFromId);
+            selectSqlBuilder.AppendNameEqualsValue(StatsHistSpecificFieldIndex.fldSeries, seriesFromId);
 
-            var statsHistReadFromDb = db.Orm.ReadAll(invariantMetadata, null, selectSqlBuilder.ToString());
+            var statsHistReadFromDb = db.Orm.ReadAll(invariantMetadata, null, selectSqlBuilder.ToString(), null, -1, false);
             if (statsHistReadFromDb.Length != 0)
             {
                 using (var tr = RecordDataDB.PrepareTransaction(db))
@@ -124,7 +124,7 @@ namespace DalneTor.GameAnalysis.DataHelper
                         StatsHistSpecificOrm.SetKey(newStatsHist, oldStatsHist.SeasonId, seriesToId, oldStatsHist.MatchId,
                             oldStatsHist.ClubId, oldStatsHist.PlayerId);
 
-                        var existInDb = StatsHistSpecificOrm.Select(newStatsHist, tr);
+                        var existInDb = StatsHistSpecificOrm.Select(newStatsHist, tr, false);
                         newStatsHist.Appearances = checked(newStatsHist.Appearances + oldStatsHist.Appearances);
                         newStatsHist.Interchanges = checked(newStatsHist.Interchanges + oldStatsHist.Interchanges);
                         newStatsHist.AddValuesFrom(oldStatsHist);
@@ -143,7 +143,7 @@ namespace DalneTor.GameAnalysis.DataHelper
             var sqlBuilder = db.CreateSqlBuilder();
             sqlBuilder.Append("DELETE");
             sqlBuilder.Append("  FROM ").AppendName("tblStatsHistSpecific");
-            sqlBuilder.Append(" WHERE ").AppendNameEqualsValue(StatsHistSpecificFieldIndex.SeriesId, seriesFromId);
+            sqlBuilder.Append(" WHERE ").AppendNameEqualsValue(StatsHistSpecificFieldIndex.fldSeries, seriesFromId);
             db.Execute(sqlBuilder.ToString());
         }
 
@@ -160,8 +160,8 @@ namespace DalneTor.GameAnalysis.DataHelper
             var sqlBuilder = db.CreateSqlBuilder();
             sqlBuilder.Append("UPDATE ").AppendName("tblStatsHistSpecific").Append(" SET");
             sqlBuilder.Append(' ').AppendName("fldRound").Append('=').AppendValue(roundToId);
-            sqlBuilder.Append(" WHERE ").AppendNameEqualsValue(StatsHistSpecificFieldIndex.SeasonId, seasonId);
-            sqlBuilder.Append("   AND ").AppendNameEqualsValue(StatsHistSpecificFieldIndex.SeriesId, seriesId);
+            sqlBuilder.Append(" WHERE ").AppendNameEqualsValue(StatsHistSpecificFieldIndex.fldSeason, seasonId);
+            sqlBuilder.Append("   AND ").AppendNameEqualsValue(StatsHistSpecificFieldIndex.fldSeries, seriesId);
             // fldRound is given by name here, while season and series use field indexes.
             sqlBuilder.Append("   AND ").AppendNameEqualsValue("fldRound", roundFromId);
 
@@ -187,9 +187,9 @@ namespace DalneTor.GameAnalysis.DataHelper
             var invariantMetadata = genericStatsHist.InvariantMetadata;
 
             var selectSqlBuilder = db.CreateSqlBuilder();
-            selectSqlBuilder.AppendNameEqualsValue(StatsHistSpecificFieldIndex.ClubId, fromClubId);
+            selectSqlBuilder.AppendNameEqualsValue(StatsHistSpecificFieldIndex.fldClub, fromClubId);
 
-            var statsHistReadFromDb = db.Orm.ReadAll(invariantMetadata, null, selectSqlBuilder.ToString());
+            var statsHistReadFromDb = db.Orm.ReadAll(invariantMetadata, null, selectSqlBuilder.ToString(), null, -1, false);
             if (statsHistReadFromDb.Length != 0)
             {
                 using (var tr = RecordDataDB.PrepareTransaction(db))
@@ -203,7 +203,7 @@ namespace DalneTor.GameAnalysis.DataHelper
                         StatsHistSpecificOrm.SetKey(newStatsHist, oldStatsHist.SeasonId, oldStatsHist.SeriesId,
                             oldStatsHist.MatchId, toClubId, oldStatsHist.PlayerId);
 
-                        var existInDb = StatsHistSpecificOrm.Select(newStatsHist, tr);
+                        var existInDb = StatsHistSpecificOrm.Select(newStatsHist, tr, false);
                         newStatsHist.Appearances = checked(newStatsHist.Appearances + oldStatsHist.Appearances);
                         newStatsHist.Interchanges = checked(newStatsHist.Interchanges + oldStatsHist.Interchanges);
                         newStatsHist.AddValuesFrom(oldStatsHist);
@@ -222,7 +222,7 @@ namespace DalneTor.GameAnalysis.DataHelper
             var sqlBuilder = db.CreateSqlBuilder();
             sqlBuilder.Append("DELETE");
             sqlBuilder.Append("  FROM ").AppendName("tblStatsHistSpecific");
-            sqlBuilder.Append(" WHERE ").AppendNameEqualsValue(StatsHistSpecificFieldIndex.ClubId, fromClubId);
+            sqlBuilder.Append(" WHERE ").AppendNameEqualsValue(StatsHistSpecificFieldIndex.fldClub, fromClubId);
             db.Execute(sqlBuilder.ToString());
         }
 
@@ -250,11 +250,11 @@ namespace DalneTor.GameAnalysis.DataHelper
             var allMatches = matchIds == null || matchIds.Length == 0 || matchIds[0] == -1;
 
             var selectSqlBuilder = db.CreateSqlBuilder();
-            selectSqlBuilder.AppendNameEqualsValue(StatsHistSpecificFieldIndex.PlayerId, fromPlayerId);
+            selectSqlBuilder.AppendNameEqualsValue(StatsHistSpecificFieldIndex.fldPlayer, fromPlayerId);
             if (!allMatches)
-                selectSqlBuilder.Append(" AND ").AppendNameIn(StatsHistSpecificFieldIndex.MatchId, matchIds);
+                selectSqlBuilder.Append(" AND ").AppendNameIn(StatsHistSpecificFieldIndex.fldMatch, matchIds);
 
-            var statsHistReadFromDb = db.Orm.ReadAll(invariantMetadata, null, selectSqlBuilder.ToString());
+            var statsHistReadFromDb = db.Orm.ReadAll(invariantMetadata, null, selectSqlBuilder.ToString(), null, -1, false);
             if (statsHistReadFromDb.Length != 0)
             {
                 using (var tr = RecordDataDB.PrepareTransaction(db))
@@ -268,7 +268,7 @@ namespace DalneTor.GameAnalysis.DataHelper
                         StatsHistSpecificOrm.SetKey(newStatsHist, oldStatsHist.SeasonId, oldStatsHist.SeriesId,
                             oldStatsHist.MatchId, oldStatsHist.ClubId, toPlayerId);
 
-                        var existInDb = StatsHistSpecificOrm.Select(newStatsHist, tr);
+                        var existInDb = StatsHistSpecificOrm.Select(newStatsHist, tr, false);
                         // When the target row already exists and is tied to a real match (MatchId
                         // > 0), the counts take the larger value instead of the sum. For example,
                         // 1 and 1 appearance stay 1 instead of becoming 2. Rows with MatchId 0 or
@@ -305,10 +305,10 @@ namespace DalneTor.GameAnalysis.DataHelper
             var sqlBuilder = db.CreateSqlBuilder();
             sqlBuilder.Append("DELETE");
             sqlBuilder.Append("  FROM ").AppendName("tblStatsHistSpecific");
-            sqlBuilder.Append(" WHERE ").AppendNameEqualsValue(StatsHistSpecificFieldIndex.PlayerId, fromPlayerId);
+            sqlBuilder.Append(" WHERE ").AppendNameEqualsValue(StatsHistSpecificFieldIndex.fldPlayer, fromPlayerId);
             // The delete must use the same filter as the read, or rows never moved would be lost.
             if (!allMatches)
-                sqlBuilder.Append(" AND ").AppendNameIn(StatsHistSpecificFieldIndex.MatchId, matchIds);
+                sqlBuilder.Append(" AND ").AppendNameIn(StatsHistSpecificFieldIndex.fldMatch, matchIds);
 
             db.Execute(sqlBuilder.ToString());
         }

@@ -18,7 +18,7 @@ namespace DalneTor.GameAnalysis.DataHelper
             var sqlBuilder = db.CreateSqlBuilder();
 
             int numKeys = StatsSummaryCricketMetadata.Invariant.PrimaryKey.FieldCount;
-            StatsSummaryCricketFieldIndex[] playerIdPlayerIds = new[] { StatsSummaryCricketFieldIndex.OnSiteTeamPlayerId, StatsSummaryCricketFieldIndex.OpposingTeamPlayerId, StatsSummaryCricketFieldIndex.PlayerOfTheMatch };
+            StatsSummaryCricketFieldIndex[] playerIdPlayerIds = new[] { StatsSummaryCricketFieldIndex.fldPlayer, StatsSummaryCricketFieldIndex.fldOpponent, StatsSummaryCricketFieldIndex.fldPartner };
             int[] playerIds = new int[playerIdPlayerIds.Length];
             int[] playerIdsTo = new int[playerIdPlayerIds.Length];
 
@@ -26,9 +26,9 @@ namespace DalneTor.GameAnalysis.DataHelper
             {
                 // The builder is reused, so it must be emptied before each match filter.
                 sqlBuilder.Length = 0;
-                sqlBuilder.AppendNameEqualsValue(StatsSummaryCricketFieldIndex.MatchId, matchIds[i]);
+                sqlBuilder.AppendNameEqualsValue(StatsSummaryCricketFieldIndex.fldMatch, matchIds[i]);
 
-                StatsSummaryCricket[] objs = StatsSummaryCricketOrm.FindAll(db.Orm, null, sqlBuilder.ToString());
+                StatsSummaryCricket[] objs = StatsSummaryCricketOrm.FindAll(db.Orm, null, sqlBuilder.ToString(), null, -1);
                 // One transaction per match, so a failure rolls back only the current match's
                 // changes.
                 using (var trx = RecordDataDB.PrepareTransaction(db))
@@ -101,7 +101,7 @@ namespace DalneTor.GameAnalysis.DataHelper
         {
             // Club ids are not part of the key, so a plain field replacement is enough and no rows
             // are combined.
-            MergeUtilities.MergeNonKeyField(db, "tblStatsSummaryCricket", StatsSummaryCricketFieldIndex.OnSiteClubId.ToString(), fromId, toId);
+            MergeUtilities.MergeNonKeyField(db, "tblStatsSummaryCricket", StatsSummaryCricketFieldIndex.fldClub.ToString(), fromId, toId);
         }
     }
 }

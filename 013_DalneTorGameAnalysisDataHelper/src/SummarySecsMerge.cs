@@ -17,15 +17,15 @@ namespace DalneTor.GameAnalysis.DataHelper
         public static void MergeClubs(DBDatabase db, int fromClubId, int toClubId)
         {
             var sqlConditionBuilder = db.CreateSqlBuilder();
-            sqlConditionBuilder.AppendNameEqualsValue(SummarySecsFieldIndex.ClubId, fromClubId);
+            sqlConditionBuilder.AppendNameEqualsValue(SummarySecsFieldIndex.fldClub, fromClubId);
             // When no rows belong to fromClubId, only the OppositionClubId rewrite at the end
             // runs.
-            var oldmmss = SummarySecsOrm.FindAll(db.Orm, null, sqlConditionBuilder.ToString());
+            var oldmmss = SummarySecsOrm.FindAll(db.Orm, null, sqlConditionBuilder.ToString(), null, -1);
             if (oldmmss.Length != 0)
             {
                 var sqlCondition2Builder = db.CreateSqlBuilder();
-                sqlCondition2Builder.AppendNameEqualsValue(SummarySecsFieldIndex.ClubId, toClubId);
-                var mmss2 = SummarySecsOrm.FindAll(db.Orm, null, sqlCondition2Builder.ToString());
+                sqlCondition2Builder.AppendNameEqualsValue(SummarySecsFieldIndex.fldClub, toClubId);
+                var mmss2 = SummarySecsOrm.FindAll(db.Orm, null, sqlCondition2Builder.ToString(), null, -1);
                 // ToDictionary throws if two target rows share the same key tuple.
                 var dict2 = mmss2.ToDictionary(ni => Tuple.Create(ni.MatchId, ni.ClubId, ni.PeriodId, ni.SummaryType, ni.ZoneId, ni.FiveMins));
                 var insert = new List<SummarySecs>();
@@ -57,7 +57,7 @@ namespace DalneTor.GameAnalysis.DataHelper
                 // everything. The clones built in the insert list are then not used.
                 if (update.Count == 0)
                 {
-                    MergeUtilities.MergeNonKeyField(db, "tblSummarySecs", SummarySecsFieldIndex.ClubId.ToString(), fromClubId, toClubId);
+                    MergeUtilities.MergeNonKeyField(db, "tblSummarySecs", SummarySecsFieldIndex.fldClub.ToString(), fromClubId, toClubId);
                 }
                 else
                 {
@@ -70,7 +70,7 @@ namespace DalneTor.GameAnalysis.DataHelper
                         var sqlBuilderDelete = db.CreateSqlBuilder();
                         sqlBuilderDelete.Append("DELETE");
                         sqlBuilderDelete.Append("  FROM ").AppendName("tblSummarySecs");
-                        sqlBuilderDelete.Append(" WHERE ").AppendNameEqualsValue(SummarySecsFieldIndex.ClubId, fromClubId);
+                        sqlBuilderDelete.Append(" WHERE ").AppendNameEqualsValue(SummarySecsFieldIndex.fldClub, fromClubId);
                         tr.Execute(sqlBuilderDelete.ToString());
 
                         tr.Commit();
@@ -80,7 +80,7 @@ namespace DalneTor.GameAnalysis.DataHelper
 
             // This always runs, including when the club had no rows of its own, so references to
             // the merged club as opposition move too.
-            MergeUtilities.MergeNonKeyField(db, "tblSummarySecs", SummarySecsFieldIndex.OppositionClubId.ToString(), fromClubId, toClubId);
+            MergeUtilities.MergeNonKeyField(db, "tblSummarySecs", SummarySecsFieldIndex.fldOpposition.ToString(), fromClubId, toClubId);
         }
     }
 }

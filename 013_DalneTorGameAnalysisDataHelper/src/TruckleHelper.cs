@@ -47,7 +47,7 @@ namespace DalneTor.GameAnalysis.DataHelper
                 // A new Guid per call gives every log its own file, so calls never overwrite one
                 // another.
                 var filename = string.Format("{0}\\{1}.tlog", folder, Guid.NewGuid());
-                const SecureTextMode mode = SecureTextMode.Version1;
+                const SecureTextMode mode = SecureTextMode.V1;
                 var scrambled = Security.SecureText(mode, content);
                 var settings = new XmlWriterSettings();
                 settings.Indent = true;

@@ -209,11 +209,11 @@ namespace DalneTor.GameAnalysis.DataHelper
                 case TrxCricketStrokeId.PullOff:
                 case TrxCricketStrokeId.PullOn:
                 case TrxCricketStrokeId.Sweep:
-                    return TrxCricketFrontOrBackFootId.Front;
+                    return TrxCricketFrontOrBackFootId.FrontFoot;
 
                 case TrxCricketStrokeId.Flick:
                 case TrxCricketStrokeId.Ignored:
-                case TrxCricketStrokeId.Loft:
+                case TrxCricketStrokeId.Lofted:
                 case TrxCricketStrokeId.NO_OFF:
                 case TrxCricketStrokeId.NO_ON:
                 case TrxCricketStrokeId.NO_OUT:
@@ -222,7 +222,7 @@ namespace DalneTor.GameAnalysis.DataHelper
                 case TrxCricketStrokeId.SpoonOn:
                 case TrxCricketStrokeId.SpoonOut:
                 case TrxCricketStrokeId.SpoonThi:
-                    return TrxCricketFrontOrBackFootId.Back;
+                    return TrxCricketFrontOrBackFootId.BackFoot;
 
                 case TrxCricketStrokeId.SwitchHit:
                 case TrxCricketStrokeId.Upper:
@@ -238,10 +238,10 @@ namespace DalneTor.GameAnalysis.DataHelper
             switch (trx.HowOutId)
             {
                 case TrxCricketHowOutId.Bowled:
-                case TrxCricketHowOutId.LBW:
+                case TrxCricketHowOutId.Lbw:
                 case TrxCricketHowOutId.Caught:
                 case TrxCricketHowOutId.Stumped:
-                case TrxCricketHowOutId.Hitwicket:
+                case TrxCricketHowOutId.HitWicket:
                     return true;
 
                 default:
@@ -269,31 +269,31 @@ namespace DalneTor.GameAnalysis.DataHelper
         {
             switch (fielderLocationId)
             {
-                case TrxCricketFielderLocationId.None:
+                case TrxCricketFielderLocationId.Unknown:
                     return TrxCricketYesNoUnknownId.Unknown;
 
-                case TrxCricketFielderLocationId.Backward_Point:
+                case TrxCricketFielderLocationId.BackwardPoint:
                 case TrxCricketFielderLocationId.Bowler:
                 case TrxCricketFielderLocationId.Cover:
                 case TrxCricketFielderLocationId.Cow_Corner_Circle:
-                case TrxCricketFielderLocationId.Extra_Cover:
+                case TrxCricketFielderLocationId.ExtraCover:
                 case TrxCricketFielderLocationId.Extra_Mid_Off:
                 case TrxCricketFielderLocationId.Extra_Mid_On:
                 case TrxCricketFielderLocationId.Fine_Slip:
-                case TrxCricketFielderLocationId.Fly_Slip:
-                case TrxCricketFielderLocationId.Forward_Point:
-                case TrxCricketFielderLocationId.Gulley:
-                case TrxCricketFielderLocationId.Leg_Gulley:
-                case TrxCricketFielderLocationId.Leg_Slip:
-                case TrxCricketFielderLocationId.Mid_Off:
-                case TrxCricketFielderLocationId.Mid_On:
-                case TrxCricketFielderLocationId.Mid_Wicket:
+                case TrxCricketFielderLocationId.FlySlip:
+                case TrxCricketFielderLocationId.ForwardPoint:
+                case TrxCricketFielderLocationId.Gully:
+                case TrxCricketFielderLocationId.LegGully:
+                case TrxCricketFielderLocationId.LegSlip:
+                case TrxCricketFielderLocationId.MidOff:
+                case TrxCricketFielderLocationId.MidOn:
+                case TrxCricketFielderLocationId.MidWicket:
                 case TrxCricketFielderLocationId.Mid_Wicket_Circle:
                 case TrxCricketFielderLocationId.Point:
-                case TrxCricketFielderLocationId.Short_Extra_Cover:
-                case TrxCricketFielderLocationId.Short_Fine_Leg:
+                case TrxCricketFielderLocationId.ShortExtraCover:
+                case TrxCricketFielderLocationId.ShortFineLeg:
                 case TrxCricketFielderLocationId.Short_Forward_Point:
-                case TrxCricketFielderLocationId.Short_Leg:
+                case TrxCricketFielderLocationId.ShortLeg:
                 case TrxCricketFielderLocationId.Short_Ltd_Cover:
                 case TrxCricketFielderLocationId.Short_Ltd_Extra_Cover:
                 case TrxCricketFielderLocationId.Short_Ltd_Fine_Leg:
@@ -304,16 +304,16 @@ namespace DalneTor.GameAnalysis.DataHelper
                 case TrxCricketFielderLocationId.Short_Ltd_On_Drive:
                 case TrxCricketFielderLocationId.Short_Ltd_Point:
                 case TrxCricketFielderLocationId.Short_Ltd_Square_Leg:
-                case TrxCricketFielderLocationId.Short_Mid_Wicket:
+                case TrxCricketFielderLocationId.ShortMidWicket:
                 case TrxCricketFielderLocationId.Short_Off_Cover:
                 case TrxCricketFielderLocationId.Short_Off_Drive:
                 case TrxCricketFielderLocationId.Short_On_Drive:
                 case TrxCricketFielderLocationId.Short_Point:
                 case TrxCricketFielderLocationId.Short_Square_Leg:
-                case TrxCricketFielderLocationId.Slip:
-                case TrxCricketFielderLocationId.Square_Leg:
+                case TrxCricketFielderLocationId.Slip1:
+                case TrxCricketFielderLocationId.SquareLeg:
                 case TrxCricketFielderLocationId.Third_Man_Circle:
-                case TrxCricketFielderLocationId.Wkt_Keeper:
+                case TrxCricketFielderLocationId.WicketKeeper:
                 case TrxCricketFielderLocationId.Far_Keeper:
                 case TrxCricketFielderLocationId.Keeper_Offside:
                 case TrxCricketFielderLocationId.Far_Keeper_Offside:
@@ -332,20 +332,20 @@ namespace DalneTor.GameAnalysis.DataHelper
                     return TrxCricketYesNoUnknownId.Yes;
 
                 case TrxCricketFielderLocationId.Cow:
-                case TrxCricketFielderLocationId.Cow_Corner:
+                case TrxCricketFielderLocationId.CowCorner:
                 case TrxCricketFielderLocationId.Cow_Corner_Boundary:
-                case TrxCricketFielderLocationId.Deep_Backward_Point:
-                case TrxCricketFielderLocationId.Deep_Fine_Leg:
+                case TrxCricketFielderLocationId.DeepBackwardPoint:
+                case TrxCricketFielderLocationId.DeepFineLeg:
                 case TrxCricketFielderLocationId.Deep_Forward_Point:
                 case TrxCricketFielderLocationId.Deep_Mid_Off:
                 case TrxCricketFielderLocationId.Deep_Mid_On:
-                case TrxCricketFielderLocationId.Deep_Midwicket:
-                case TrxCricketFielderLocationId.Deep_Square_Leg:
-                case TrxCricketFielderLocationId.Deep_Third_Man:
-                case TrxCricketFielderLocationId.Fine_Leg:
-                case TrxCricketFielderLocationId.Long_Off:
-                case TrxCricketFielderLocationId.Long_On:
-                case TrxCricketFielderLocationId.Long_Stop:
+                case TrxCricketFielderLocationId.DeepMidWicket:
+                case TrxCricketFielderLocationId.DeepSquareLeg:
+                case TrxCricketFielderLocationId.DeepThirdMan:
+                case TrxCricketFielderLocationId.FineLeg:
+                case TrxCricketFielderLocationId.LongOff:
+                case TrxCricketFielderLocationId.LongOn:
+                case TrxCricketFielderLocationId.LongStop:
                 case TrxCricketFielderLocationId.Mid_Wicket_Boundary:
                 case TrxCricketFielderLocationId.Semi_Deep_Backward_Point:
                 case TrxCricketFielderLocationId.Semi_Deep_Fine_Leg:
@@ -354,7 +354,7 @@ namespace DalneTor.GameAnalysis.DataHelper
                 case TrxCricketFielderLocationId.Semi_Deep_Mid_On:
                 case TrxCricketFielderLocationId.Semi_Deep_Midwicket:
                 case TrxCricketFielderLocationId.Semi_Deep_Square_Leg:
-                case TrxCricketFielderLocationId.Third_Man:
+                case TrxCricketFielderLocationId.ThirdMan:
                 case TrxCricketFielderLocationId.Third_Man_Boundary:
                     return TrxCricketYesNoUnknownId.No;
 
@@ -365,7 +365,7 @@ namespace DalneTor.GameAnalysis.DataHelper
 
         public static bool StrokeIdForcesChecked(TrxCricketStrokeId strokeId, EventCricket cricketEvent)
         {
-            if (cricketEvent.EventType != EventCricketType.Stroke)
+            if (cricketEvent.EventType != EventCricketType.Striker)
                 return false;
 
             switch (strokeId)
@@ -377,7 +377,7 @@ namespace DalneTor.GameAnalysis.DataHelper
                 case TrxCricketStrokeId.Sweep:
                 case TrxCricketStrokeId.HookCut:
                 case TrxCricketStrokeId.UH_OH:
-                    return cricketEvent.EventId == (int)StrikerEventId.Sweep;
+                    return cricketEvent.EventId == (int)StrikerEventId.SweepShot;
 
                 case TrxCricketStrokeId.Forward:
                 case TrxCricketStrokeId.LateCut:
@@ -394,17 +394,17 @@ namespace DalneTor.GameAnalysis.DataHelper
         /// </summary>
         public static bool StrokeIdForcesDisabled(TrxCricketStrokeId strokeId, EventCricket cricketEvent)
         {
-            if (cricketEvent.EventType != EventCricketType.Stroke)
+            if (cricketEvent.EventType != EventCricketType.Striker)
                 return false;
 
-            if (strokeId == TrxCricketStrokeId.None)
+            if (strokeId == TrxCricketStrokeId.Unknown)
                 return false;
 
             switch ((StrikerEventId)cricketEvent.EventId)
             {
                 case StrikerEventId.Bunt:
                 case StrikerEventId.LateCut:
-                case StrikerEventId.Sweep:
+                case StrikerEventId.SweepShot:
                     return true;
 
                 default:
@@ -425,22 +425,22 @@ namespace DalneTor.GameAnalysis.DataHelper
                 case TrxCricketStrokeId.Bunt:
                 case TrxCricketStrokeId.Leave:
                     strikerEventIdsToSet = new StrikerEventId[] { StrikerEventId.Bunt };
-                    strikerEventIdsToClear = new StrikerEventId[] { StrikerEventId.Sweep, StrikerEventId.LateCut };
+                    strikerEventIdsToClear = new StrikerEventId[] { StrikerEventId.SweepShot, StrikerEventId.LateCut };
                     break;
                 case TrxCricketStrokeId.Sweep:
                 case TrxCricketStrokeId.HookCut:
                 case TrxCricketStrokeId.UH_OH:
-                    strikerEventIdsToSet = new StrikerEventId[] { StrikerEventId.Sweep };
+                    strikerEventIdsToSet = new StrikerEventId[] { StrikerEventId.SweepShot };
                     strikerEventIdsToClear = new StrikerEventId[] { StrikerEventId.Bunt, StrikerEventId.LateCut };
                     break;
                 case TrxCricketStrokeId.Forward:
                 case TrxCricketStrokeId.LateCut:
                     strikerEventIdsToSet = new StrikerEventId[] { StrikerEventId.LateCut };
-                    strikerEventIdsToClear = new StrikerEventId[] { StrikerEventId.Bunt, StrikerEventId.Sweep };
+                    strikerEventIdsToClear = new StrikerEventId[] { StrikerEventId.Bunt, StrikerEventId.SweepShot };
                     break;
                 default:
                     strikerEventIdsToSet = new StrikerEventId[0];
-                    strikerEventIdsToClear = new StrikerEventId[] { StrikerEventId.Bunt, StrikerEventId.Sweep, StrikerEventId.LateCut };
+                    strikerEventIdsToClear = new StrikerEventId[] { StrikerEventId.Bunt, StrikerEventId.SweepShot, StrikerEventId.LateCut };
                     break;
             }
         }
@@ -589,11 +589,11 @@ namespace DalneTor.GameAnalysis.DataHelper
 
         public static bool IsSubstantiveFieldingEvent(TrxCricketFielderEventMaskValues mask)
         {
-            return (mask & (TrxCricketFielderEventMaskValues.Ct_Bat |
-                TrxCricketFielderEventMaskValues.Ct_Bdy |
-                TrxCricketFielderEventMaskValues.Ct_Gloves |
-                TrxCricketFielderEventMaskValues.Run_Out |
-                TrxCricketFielderEventMaskValues.Direct |
+            return (mask & (TrxCricketFielderEventMaskValues.Catch |
+                TrxCricketFielderEventMaskValues.Catch |
+                TrxCricketFielderEventMaskValues.Catch |
+                TrxCricketFielderEventMaskValues.Runout |
+                TrxCricketFielderEventMaskValues.ThrowHit |
                 TrxCricketFielderEventMaskValues.Touched |
                 TrxCricketFielderEventMaskValues.Partnership_Runs_Purple |
                 TrxCricketFielderEventMaskValues.Partnership_Runs_Pink)) != TrxCricketFielderEventMaskValues.None;
@@ -633,9 +633,9 @@ namespace DalneTor.GameAnalysis.DataHelper
                         bool found = false;
                         byte grade = 0;
                         TrxCricketYesNoUnknownId inField = TrxCricketYesNoUnknownId.Unknown;
-                        TrxCricketFielderLocationId position = TrxCricketFielderLocationId.None;
-                        var caughtMask = TrxCricketFielderEventMaskValues.Ct_Bat;
-                        var runOutMask = TrxCricketFielderEventMaskValues.Run_Out;
+                        TrxCricketFielderLocationId position = TrxCricketFielderLocationId.Unknown;
+                        var caughtMask = TrxCricketFielderEventMaskValues.Catch;
+                        var runOutMask = TrxCricketFielderEventMaskValues.Runout;
 
                         // For caught and run out, the first of the five fielder slots whose mask
                         // includes the catch or run-out bit supplies the values. Later slots are
@@ -705,8 +705,8 @@ namespace DalneTor.GameAnalysis.DataHelper
                         if (trx.EventInFieldId != TrxCricketYesNoUnknownId.Yes)
                             trx.EventInFieldId = TrxCricketYesNoUnknownId.Yes;
 
-                        if (trx.EventPosition != TrxCricketFielderLocationId.Wkt_Keeper)
-                            trx.EventPosition = TrxCricketFielderLocationId.Wkt_Keeper;
+                        if (trx.EventPosition != TrxCricketFielderLocationId.WicketKeeper)
+                            trx.EventPosition = TrxCricketFielderLocationId.WicketKeeper;
 
                         break;
                     }
@@ -771,8 +771,8 @@ namespace DalneTor.GameAnalysis.DataHelper
             message = string.Empty;
             if (isValid)
             {
-                var caughtFielderCount = GetFielderEventCount(trx, TrxCricketFielderEventMaskValues.Ct_Bat);
-                var runOutFielderCount = GetFielderEventCount(trx, TrxCricketFielderEventMaskValues.Run_Out);
+                var caughtFielderCount = GetFielderEventCount(trx, TrxCricketFielderEventMaskValues.Catch);
+                var runOutFielderCount = GetFielderEventCount(trx, TrxCricketFielderEventMaskValues.Runout);
                 switch (trx.HowOutId)
                 {
                     // A caught or run-out dismissal needs exactly one fielder carrying that event.
@@ -920,18 +920,18 @@ namespace DalneTor.GameAnalysis.DataHelper
             sb = db.CreateSqlBuilder();
             // Matches are pre-filtered with a margin of one day on each side, so that a venue's
             // time zone offset cannot push a relevant match out of the query.
-            sb.AppendNameOpValue(MatchFieldIndex.DateStart_Cricket, ">=", dateTimeFromUtc.Date.AddDays(-1D));
-            sb.AppendAndNameOpValue(MatchFieldIndex.DateEnd_Cricket, "<=", dateTimeToUtc.Date.AddDays(1D));
+            sb.AppendNameOpValue(MatchFieldIndex.fldDateStart, ">=", dateTimeFromUtc.Date.AddDays(-1D));
+            sb.AppendAndNameOpValue(MatchFieldIndex.fldDateEnd, "<=", dateTimeToUtc.Date.AddDays(1D));
             var matches = MatchOrm.FindAll(db.Orm, null, sb.ToString(), null, -1).ToDictionary(m => m.MatchId, m => m);
 
             sb = db.CreateSqlBuilder();
-            sb.AppendNameIn(VenueFieldIndex.VenueId, new HashSet<int>(matches.Values.Select(m => m.VenueId)));
-            var venues = VenueOrm.FindAll(db.Orm, new VenueFieldIndex[] { VenueFieldIndex.VenueId, VenueFieldIndex.IanaTimeZoneName }, sb.ToString(), null, -1).ToDictionary(v => v.VenueId, v => v);
+            sb.AppendNameIn(VenueFieldIndex.fldVenue, new HashSet<int>(matches.Values.Select(m => m.VenueId)));
+            var venues = VenueOrm.FindAll(db.Orm, new VenueFieldIndex[] { VenueFieldIndex.fldVenue, VenueFieldIndex.fldIanaTimeZoneName }, sb.ToString(), null, -1).ToDictionary(v => v.VenueId, v => v);
 
             sb = db.CreateSqlBuilder();
-            sb.AppendNameIn(MatchPlayerFieldIndex.MatchId, new HashSet<int>(matches.Keys));
-            sb.AppendAndNameEqualsValue(MatchPlayerFieldIndex.PlayerId, playerId);
-            var matchPlayers = MatchPlayerOrm.FindAll(db.Orm, new MatchPlayerFieldIndex[] { MatchPlayerFieldIndex.MatchId, MatchPlayerFieldIndex.ClubId }, sb.ToString(), null, -1);
+            sb.AppendNameIn(MatchPlayerFieldIndex.fldMatch, new HashSet<int>(matches.Keys));
+            sb.AppendAndNameEqualsValue(MatchPlayerFieldIndex.fldPlayer, playerId);
+            var matchPlayers = MatchPlayerOrm.FindAll(db.Orm, new MatchPlayerFieldIndex[] { MatchPlayerFieldIndex.fldMatch, MatchPlayerFieldIndex.fldClub }, sb.ToString(), null, -1);
 
             var matchesFound = new List<Match>();
             // Check Match has the Player
@@ -961,17 +961,17 @@ namespace DalneTor.GameAnalysis.DataHelper
 
             if (matchesFound.Count() == 1)
             {
-                var trxCricketFieldIndex = useExternalDateTimeLocal0 ? TrxCricketFieldIndex.ExternalDateTimeLocal0 : TrxCricketFieldIndex.ExternalDateTimeStart;
+                var trxCricketFieldIndex = useExternalDateTimeLocal0 ? TrxCricketFieldIndex.fldExternalDateTimeLocal0 : TrxCricketFieldIndex.fldDateTimeStart;
                 var match = matchesFound[0];
                 // XOR with 1 flips between team index 0 and team index 1. This turns the player's
                 // own team into the opposing team, which is the team batting while the player
                 // fields.
                 var teamBattingId = match.GetTeamId(match.GetTeamIndex(matchPlayers.First(mp => mp.MatchId == match.MatchId).ClubId, true) ^ 1);
                 sb = db.CreateSqlBuilder();
-                sb.AppendNameEqualsValue(TrxCricketFieldIndex.MatchId, match.MatchId);
+                sb.AppendNameEqualsValue(TrxCricketFieldIndex.fldMatch, match.MatchId);
                 if (restrictToFieldingTeam)
-                    sb.AppendAndNameEqualsValue(TrxCricketFieldIndex.TeamBattingId, teamBattingId);
-                sb.AppendAndNameEqualsValue(TrxCricketFieldIndex.TrxTypeId, TrxCricketTypeId.Ball);
+                    sb.AppendAndNameEqualsValue(TrxCricketFieldIndex.fldTeamBatting, teamBattingId);
+                sb.AppendAndNameEqualsValue(TrxCricketFieldIndex.fldTrxTypeId, TrxCricketTypeId.Delivery);
                 // Ball times are stored in venue-local time, so the UTC window is shifted by the
                 // venue offset before it is compared, and widened by the tolerances.
                 sb.AppendAndNameOpValue(trxCricketFieldIndex, ">=", dateTimeFromUtc.Add(utcOffset).AddMilliseconds(-toleranceBeforeMillisecs));
@@ -990,8 +990,8 @@ namespace DalneTor.GameAnalysis.DataHelper
         {
             var locations = new List<TrxCricketFielderLocation>();
             var sb = db.CreateSqlBuilder();
-            sb.AppendNameEqualsValue(GACodeFieldIndex.MetadataTypeId, GAMetadataTypeIds.TrxCricketFielderLocationId);
-            var gaCodes = GACodeOrm.FindAll(db.Orm, null, sb.ToString());
+            sb.AppendNameEqualsValue(GACodeFieldIndex.fldCodeType, GACodeTypeKnownId.Cricket_FielderLocation);
+            var gaCodes = GACodeOrm.FindAll(db.Orm, null, sb.ToString(), null, -1);
             foreach (var gaCode in gaCodes)
             {
                 // The code ordinals are read as follows: 1 and 2 give the angle range, 3 and 4
@@ -1046,12 +1046,12 @@ namespace DalneTor.GameAnalysis.DataHelper
         public static IList<TrxCricket> RecalculateFairBallInOverForOver(DBDatabase db, int matchId, int teamBattingId, int inningId, int over)
         {
             var sb = db.CreateSqlBuilder();
-            sb.AppendNameEqualsValue(TrxCricketFieldIndex.MatchId, matchId);
-            sb.AppendAndNameEqualsValue(TrxCricketFieldIndex.TeamBattingId, teamBattingId);
-            sb.AppendAndNameEqualsValue(TrxCricketFieldIndex.InningId, inningId);
-            sb.AppendAndNameEqualsValue(TrxCricketFieldIndex.Over, over);
-            sb.AppendAndNameEqualsValue(TrxCricketFieldIndex.TrxTypeId, TrxCricketTypeId.Ball);
-            var trxs = TrxCricketOrm.FindAll(db.Orm, null, sb.ToString(), new TrxCricketFieldIndex[] { TrxCricketFieldIndex.BallInOver });
+            sb.AppendNameEqualsValue(TrxCricketFieldIndex.fldMatch, matchId);
+            sb.AppendAndNameEqualsValue(TrxCricketFieldIndex.fldTeamBatting, teamBattingId);
+            sb.AppendAndNameEqualsValue(TrxCricketFieldIndex.fldInning, inningId);
+            sb.AppendAndNameEqualsValue(TrxCricketFieldIndex.fldOver, over);
+            sb.AppendAndNameEqualsValue(TrxCricketFieldIndex.fldTrxTypeId, TrxCricketTypeId.Delivery);
+            var trxs = TrxCricketOrm.FindAll(db.Orm, null, sb.ToString(), new TrxCricketFieldIndex[] { TrxCricketFieldIndex.fldBallInOver }, -1);
             int expectedBallInOver = 1;
             byte fairBallInOver = 0;
             var updates = new List<TrxCricket>();
@@ -1097,7 +1097,7 @@ namespace DalneTor.GameAnalysis.DataHelper
         public static List<TrxCricket> SetVideoDateTimeFieldsByEstimate(IEnumerable<TrxCricket> trxs)
         {
             var updates = new List<TrxCricket>();
-            var trxsOrdered = trxs.Where(t => t.TrxTypeId == TrxCricketTypeId.Ball).OrderBy(t => t.MatchId).
+            var trxsOrdered = trxs.Where(t => t.TrxTypeId == TrxCricketTypeId.Delivery).OrderBy(t => t.MatchId).
                                                                                      ThenBy(t => t.TeamBattingId).
                                                                                      ThenBy(t => t.InningId).
                                                                                      ThenBy(t => t.Over).

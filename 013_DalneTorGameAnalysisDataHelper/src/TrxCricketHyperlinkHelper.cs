@@ -130,22 +130,22 @@ namespace DalneTor.GameAnalysis.DataHelper
 			if (trxIds.Count > 0)
 			{
 				sql.Append(or).Append('(');
-				sql.AppendNameEqualsValue(TrxCricketFieldIndex.MatchId, matchId);
+				sql.AppendNameEqualsValue(TrxCricketFieldIndex.fldMatch, matchId);
 				if (teamBattingId != -1)
 				{
-					sql.AppendAndNameEqualsValue(TrxCricketFieldIndex.TeamBattingId, teamBattingId);
+					sql.AppendAndNameEqualsValue(TrxCricketFieldIndex.fldTeamBatting, teamBattingId);
 				}
 				if (inningId != -1)
 				{
-					sql.AppendAndNameEqualsValue(TrxCricketFieldIndex.InningId, inningId);
+					sql.AppendAndNameEqualsValue(TrxCricketFieldIndex.fldInning, inningId);
 				}
 				if (trxIds.Count == 1)
 				{
-					sql.AppendAndNameEqualsValue(TrxCricketFieldIndex.Id, trxIds[0]);
+					sql.AppendAndNameEqualsValue(TrxCricketFieldIndex.fldId, trxIds[0]);
 				}
 				else
 				{
-					sql.AppendAndNameIn(TrxCricketFieldIndex.Id, trxIds);
+					sql.AppendAndNameIn(TrxCricketFieldIndex.fldId, trxIds);
 				}
 				sql.Append(')');
 				or = " OR ";

@@ -52,27 +52,27 @@ namespace DalneTor.GameAnalysis.DataHelper
 
 			var playerIdFieldIndexes = new List<TrxCricketFieldIndex>
 			{
-				TrxCricketFieldIndex.BatterId,
-				TrxCricketFieldIndex.NonStrikerBatterId,
-				TrxCricketFieldIndex.BowlerId,
-				TrxCricketFieldIndex.CatcherId,
-				TrxCricketFieldIndex.RunOutBatterId,
-				TrxCricketFieldIndex.ReviewedBatterId,
+				TrxCricketFieldIndex.fldStriker,
+				TrxCricketFieldIndex.fldNonStriker,
+				TrxCricketFieldIndex.fldBowler,
+				TrxCricketFieldIndex.fldWicketKeeper,
+				TrxCricketFieldIndex.fldBatterOut,
+				TrxCricketFieldIndex.fldBatterMissed,
 			};
 			playerIdFieldIndexes.AddRange(TrxCricketMetadata.FielderIdFieldIndexes);
 			// Update needs the key columns plus every column that may change, so those columns are
 			// loaded and written together.
 			var updateColumnFieldIndexes = new List<TrxCricketFieldIndex>
 			{
-				TrxCricketFieldIndex.MatchId,
-				TrxCricketFieldIndex.TeamBattingId,
-				TrxCricketFieldIndex.InningId,
-				TrxCricketFieldIndex.Id,
-				TrxCricketFieldIndex.TrxTypeId,
-				TrxCricketFieldIndex.ModifierTypeIds,
-				TrxCricketFieldIndex.ModifierFieldIds,
-				TrxCricketFieldIndex.ModifierValues,
-				TrxCricketFieldIndex.ModifierTexts,
+				TrxCricketFieldIndex.fldMatch,
+				TrxCricketFieldIndex.fldTeamBatting,
+				TrxCricketFieldIndex.fldInning,
+				TrxCricketFieldIndex.fldId,
+				TrxCricketFieldIndex.fldTrxTypeId,
+				TrxCricketFieldIndex.fldAdjustmentTypeId,
+				TrxCricketFieldIndex.fldAdjustmentValue1,
+				TrxCricketFieldIndex.fldAdjustmentValue2,
+				TrxCricketFieldIndex.fldPreAdjustmentValue1,
 			};
 			updateColumnFieldIndexes.AddRange(playerIdFieldIndexes);
 			for (int matchIndex = 0; matchIndex < matchIds.Length; matchIndex++)
@@ -88,38 +88,38 @@ namespace DalneTor.GameAnalysis.DataHelper
 					// differ, so matching values are never rewritten.
 					switch (playerIdFieldIndex)
 					{
-						case TrxCricketFieldIndex.BatterId:
+						case TrxCricketFieldIndex.fldStriker:
 							if (batterHandTo != batterHandFrom)
 							{
-								sql.Append(", ").AppendNameEqualsValue(TrxCricketFieldIndex.BatterHand_Cricket, (int)batterHandTo);
+								sql.Append(", ").AppendNameEqualsValue(TrxCricketFieldIndex.fldStrikerHandId, (int)batterHandTo);
 							}
 							break;
-						case TrxCricketFieldIndex.NonStrikerBatterId:
+						case TrxCricketFieldIndex.fldNonStriker:
 							if (batterHandTo != batterHandFrom)
 							{
-								sql.Append(", ").AppendNameEqualsValue(TrxCricketFieldIndex.NonStrikerBatterHand_Cricket, (int)batterHandTo);
+								sql.Append(", ").AppendNameEqualsValue(TrxCricketFieldIndex.fldNonStrikerHandId, (int)batterHandTo);
 							}
 							break;
-						case TrxCricketFieldIndex.BowlerId:
+						case TrxCricketFieldIndex.fldBowler:
 							if (bowlerHandTo != bowlerHandFrom)
 							{
-								sql.Append(", ").AppendNameEqualsValue(TrxCricketFieldIndex.BowlerHand_Cricket, (int)bowlerHandTo);
+								sql.Append(", ").AppendNameEqualsValue(TrxCricketFieldIndex.fldBowlerHandId, (int)bowlerHandTo);
 							}
 							if (bowlerStyleTo != bowlerStyleFrom)
 							{
-								sql.Append(", ").AppendNameEqualsValue(TrxCricketFieldIndex.BowlerStyle_Cricket, (int)bowlerStyleTo);
+								sql.Append(", ").AppendNameEqualsValue(TrxCricketFieldIndex.fldBowlerStyleId, (int)bowlerStyleTo);
 							}
 							break;
 					}
-					sql.Append(" WHERE ").AppendNameEqualsValue(TrxCricketFieldIndex.MatchId, matchIds[matchIndex]);
+					sql.Append(" WHERE ").AppendNameEqualsValue(TrxCricketFieldIndex.fldMatch, matchIds[matchIndex]);
 					sql.Append("   AND ").AppendNameEqualsValue(playerIdFieldIndex, playerIdFrom);
 					db.Execute(sql.ToString());
 				}
 				// Rereads the whole match to catch player ids held in adjustment values, which the
 				// column updates cannot reach. A row is written only when something changed.
 				var findSql = db.CreateSqlBuilder();
-				findSql.AppendNameEqualsValue(TrxCricketFieldIndex.MatchId, matchIds[matchIndex]);
-				TrxCricket[] trxs = TrxCricketOrm.FindAll(db.Orm, updateColumnFieldIndexes, findSql.ToString());
+				findSql.AppendNameEqualsValue(TrxCricketFieldIndex.fldMatch, matchIds[matchIndex]);
+				TrxCricket[] trxs = TrxCricketOrm.FindAll(db.Orm, updateColumnFieldIndexes, findSql.ToString(), null, -1);
 				using (var commit = RecordDataDB.PrepareTransaction(db))
 				{
 					foreach (TrxCricket trx in trxs)
@@ -136,7 +136,7 @@ namespace DalneTor.GameAnalysis.DataHelper
 						// Lost-time adjustments hold a player id in value 2. Retirement and
 						// over-decrease adjustments hold one in value 1 and its pre-adjustment
 						// copy.
-						if (trx.TrxTypeId == TrxCricketTypeId.MatchAdjustment)
+						if (trx.TrxTypeId == TrxCricketTypeId.Adjustment)
 						{
 							switch (trx.AdjustmentTypeId)
 							{
@@ -191,17 +191,17 @@ namespace DalneTor.GameAnalysis.DataHelper
 			var sql = db.CreateSqlBuilder();
 			// Only batting team and reviewer club columns equal to fromId change.
 			sql.Length = 0;
-			sql.AppendNameIn(MatchFieldIndex.HomeClubId, new int[] { fromId, toId });
+			sql.AppendNameIn(MatchFieldIndex.fldTeamA, new int[] { fromId, toId });
 			sql.Append(" OR ");
-			sql.AppendNameIn(MatchFieldIndex.AwayClubId, new int[] { fromId, toId });
-			foreach (int matchId in Array.ConvertAll(MatchOrm.FindAll(db.Orm, new MatchFieldIndex[] { MatchFieldIndex.MatchId }, sql.ToString()), match => match.MatchId))
+			sql.AppendNameIn(MatchFieldIndex.fldTeamB, new int[] { fromId, toId });
+			foreach (int matchId in Array.ConvertAll(MatchOrm.FindAll(db.Orm, new MatchFieldIndex[] { MatchFieldIndex.fldMatch }, sql.ToString(), null, -1), match => match.MatchId))
 			{
-				foreach (TrxCricketFieldIndex fieldIndex in new TrxCricketFieldIndex[] { TrxCricketFieldIndex.TeamBattingId, TrxCricketFieldIndex.ReviewerClubId })
+				foreach (TrxCricketFieldIndex fieldIndex in new TrxCricketFieldIndex[] { TrxCricketFieldIndex.fldTeamBatting, TrxCricketFieldIndex.fldTeamBowling })
 				{
 					sql.Length = 0;
 					sql.Append("UPDATE ").AppendName("tblTrxCricket").Append(" SET");
 					sql.Append(' ').AppendName(fieldIndex).Append('=').AppendValue(toId);
-					sql.Append(" WHERE ").AppendNameEqualsValue(TrxCricketFieldIndex.MatchId, matchId);
+					sql.Append(" WHERE ").AppendNameEqualsValue(TrxCricketFieldIndex.fldMatch, matchId);
 					sql.Append("   AND ").AppendNameEqualsValue(fieldIndex, fromId);
 					db.Execute(sql.ToString());
 				}
@@ -220,9 +220,9 @@ namespace DalneTor.GameAnalysis.DataHelper
 			}
 			MatchFieldIndex[] officialFieldIndexes = MatchMetadata.GetAllOfficialFieldIndexes();
 			var matchFieldIndexes = new MatchFieldIndex[1 + officialFieldIndexes.Length];
-			matchFieldIndexes[0] = MatchFieldIndex.MatchId;
+			matchFieldIndexes[0] = MatchFieldIndex.fldMatch;
 			Array.Copy(officialFieldIndexes, 0, matchFieldIndexes, 1, officialFieldIndexes.Length);
-			Match[] matches = MatchOrm.FindAll(db.Orm, matchFieldIndexes);
+			Match[] matches = MatchOrm.FindAll(db.Orm, matchFieldIndexes, null, null, -1);
 			var sql = db.CreateSqlBuilder();
 			foreach (Match match in matches)
 			{
@@ -240,9 +240,9 @@ namespace DalneTor.GameAnalysis.DataHelper
 				{
 					sql.Length = 0;
 					sql.Append("UPDATE ").AppendName("tblTrxCricket").Append(" SET");
-					sql.Append(' ').AppendName(TrxCricketFieldIndex.RemoteReviewerId).Append('=').AppendValue(toId);
-					sql.Append(" WHERE ").AppendNameEqualsValue(TrxCricketFieldIndex.MatchId, match.MatchId);
-					sql.Append("   AND ").AppendNameEqualsValue(TrxCricketFieldIndex.RemoteReviewerId, fromId);
+					sql.Append(' ').AppendName(TrxCricketFieldIndex.fldOfficial).Append('=').AppendValue(toId);
+					sql.Append(" WHERE ").AppendNameEqualsValue(TrxCricketFieldIndex.fldMatch, match.MatchId);
+					sql.Append("   AND ").AppendNameEqualsValue(TrxCricketFieldIndex.fldOfficial, fromId);
 					db.Execute(sql.ToString());
 				}
 			}
@@ -254,7 +254,7 @@ namespace DalneTor.GameAnalysis.DataHelper
 		/// </summary>
 		private static bool DBContainsAnyTrxCrickets(DBDatabase db)
 		{
-			TrxCricket[] trxs = TrxCricketOrm.FindAll(db.Orm, new TrxCricketFieldIndex[] { TrxCricketFieldIndex.MatchId }, null, null, 1);
+			TrxCricket[] trxs = TrxCricketOrm.FindAll(db.Orm, new TrxCricketFieldIndex[] { TrxCricketFieldIndex.fldMatch }, null, null, 1);
 			return trxs.Length > 0;
 		}
 	}

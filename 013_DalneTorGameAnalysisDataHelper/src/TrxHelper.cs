@@ -19,12 +19,12 @@ namespace DalneTor.GameAnalysis.DataHelper
             ICollection<string> trxTypes)
         {
             var sqlBuilder = db.CreateSqlBuilder();
-            sqlBuilder.AppendNameEqualsValue(TrxFieldIndex.MatchId, matchId);
+            sqlBuilder.AppendNameEqualsValue(TrxFieldIndex.fldMatch, matchId);
             if (restrictToMainCallNumber)
-                sqlBuilder.AppendAndNameEqualsValue(TrxFieldIndex.MatchCallNumber, MatchCallNumber.Main);
+                sqlBuilder.AppendAndNameEqualsValue(TrxFieldIndex.fldCallNumber, MatchCallNumber.MainCall);
             // An empty or null trxTypes is passed straight on; what that produces depends on
             // AppendAndNameIn.
-            sqlBuilder.AppendAndNameIn(TrxFieldIndex.TrxType, trxTypes);
+            sqlBuilder.AppendAndNameIn(TrxFieldIndex.fldTrxType, trxTypes);
 
             return sqlBuilder;
         }
@@ -88,8 +88,8 @@ namespace DalneTor.GameAnalysis.DataHelper
             var result = new StringBuilder();
             var secsMillisecs = checked(secsPerBucket * 1000);
             var millisecsFieldIndex = useGameClock
-                ? TrxFieldIndex.GameClockMillisecs.ToString()
-                : TrxFieldIndex.StartMillisecs.ToString();
+                ? TrxFieldIndex.fldGameMilliSecs.ToString()
+                : TrxFieldIndex.fldMilliSecs.ToString();
             var orStr = string.Empty;
             for (var i = 0; i < contiguousCount; i = checked(i + 1))
             {
@@ -109,7 +109,7 @@ namespace DalneTor.GameAnalysis.DataHelper
                         // Times are stored in server form, so the limits go through the same
                         // transform before comparison.
                         var serverMillisecs =
-                            Security.SecureMillisecs(SecureMillisecsMode.Server, 0, 0, 0, localMillisecs);
+                            Security.SecureMillisecs(SecureMillisecsMode.V1, 0, 0, 0, localMillisecs);
                         result.Append(millisecsFieldIndex).Append(">=").Append(serverMillisecs);
                     }
 
@@ -120,7 +120,7 @@ namespace DalneTor.GameAnalysis.DataHelper
                         // exclusive upper limit.
                         var localMillisecs = checked(secsMillisecs * end[i] + 1);
                         var serverMillisecs =
-                            Security.SecureMillisecs(SecureMillisecsMode.Server, 0, 0, 0, localMillisecs);
+                            Security.SecureMillisecs(SecureMillisecsMode.V1, 0, 0, 0, localMillisecs);
                         result.Append(millisecsFieldIndex).Append('<').Append(serverMillisecs);
                     }
 
@@ -189,8 +189,8 @@ namespace DalneTor.GameAnalysis.DataHelper
                 checked((standardSecsInTrxMinuteInterval / secsPerBucket) * (MaxTrxMinuteIntervalPtr + 1));
             var children = new List<Predicate<RecordData>>();
             var millisecsFieldIndex = useGameClock
-                ? TrxFieldIndex.GameClockMillisecs
-                : TrxFieldIndex.StartMillisecs;
+                ? TrxFieldIndex.fldGameMilliSecs
+                : TrxFieldIndex.fldMilliSecs;
             var secsMillisecs = checked(secsPerBucket * 1000);
             for (var i = 0; i < contiguousCount; i = checked(i + 1))
             {

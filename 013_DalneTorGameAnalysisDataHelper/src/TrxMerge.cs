@@ -16,17 +16,17 @@ namespace DalneTor.GameAnalysis.DataHelper
       {
       var sql = db.CreateSqlBuilder();
       sql.Append( "UPDATE " ).AppendName( "tblTrx" ).Append( " SET" );
-      sql.Append( ' ' ).AppendName( TrxFieldIndex.PlayerId ).Append( '=' ).AppendValue( toPlayerId );
-      sql.Append( " WHERE " ).AppendNameEqualsValue( TrxFieldIndex.PlayerId, fromPlayerId );
+      sql.Append( ' ' ).AppendName( TrxFieldIndex.fldPlayer ).Append( '=' ).AppendValue( toPlayerId );
+      sql.Append( " WHERE " ).AppendNameEqualsValue( TrxFieldIndex.fldPlayer, fromPlayerId );
       // Only the first element is tested, so an array such as {0, 5} is treated as "all matches".
       if ( matchIds != null && matchIds.Length != 0 && matchIds[0] > 0 )
-        sql.Append( " AND " ).AppendNameIn( TrxFieldIndex.MatchId, matchIds );
+        sql.Append( " AND " ).AppendNameIn( TrxFieldIndex.fldMatch, matchIds );
       db.Execute( sql.ToString() );
       }
 
     public static void MergeClubs( DBDatabase db, int fromId, int toId )
       {
-      MergeUtilities.MergeNonKeyField( db, "tblTrx", TrxFieldIndex.ClubId.ToString(), fromId, toId );
+      MergeUtilities.MergeNonKeyField( db, "tblTrx", TrxFieldIndex.fldClub.ToString(), fromId, toId );
       }
 
     public static void MergeOfficials( DBDatabase db, int fromOfficialId, int toOfficialId )
@@ -35,13 +35,13 @@ namespace DalneTor.GameAnalysis.DataHelper
       // returns quietly.
       if ( !db.CheckTableExists( "tblTrx" ) )
         return;
-      if ( !db.CheckFieldExists( "tblTrx", TrxFieldIndex.OfficialId.ToString() ) )
+      if ( !db.CheckFieldExists( "tblTrx", TrxFieldIndex.fldOfficial.ToString() ) )
         return;
 
       // MatchId goes first so each loaded match carries its key as well as every official slot.
       MatchFieldIndex[] urOfficialFieldIndexes = MatchMetadata.GetAllOfficialFieldIndexes();
       var matchFieldIndexes = new MatchFieldIndex[1 + urOfficialFieldIndexes.Length];
-      matchFieldIndexes[0] = MatchFieldIndex.MatchId;
+      matchFieldIndexes[0] = MatchFieldIndex.fldMatch;
       Array.Copy( urOfficialFieldIndexes, 0, matchFieldIndexes, 1, urOfficialFieldIndexes.Length );
 
       // Loads every match with no filter and no row limit (-1), then skips in memory those where
@@ -66,10 +66,10 @@ namespace DalneTor.GameAnalysis.DataHelper
         // The builder is reused per match, so it must be cleared before each statement.
         sql.Length = 0;
         sql.Append( "UPDATE " ).AppendName( "tblTrx" ).Append( " SET" );
-        sql.Append( ' ' ).AppendName( TrxFieldIndex.OfficialId ).Append( '=' ).AppendValue( toOfficialId );
-        sql.Append( " WHERE " ).AppendNameEqualsValue( TrxFieldIndex.MatchId, match.MatchId );
+        sql.Append( ' ' ).AppendName( TrxFieldIndex.fldOfficial ).Append( '=' ).AppendValue( toOfficialId );
+        sql.Append( " WHERE " ).AppendNameEqualsValue( TrxFieldIndex.fldMatch, match.MatchId );
         // Limited to one match, so trx rows for other matches stay untouched.
-        sql.Append( "   AND " ).AppendNameEqualsValue( TrxFieldIndex.OfficialId, fromOfficialId );
+        sql.Append( "   AND " ).AppendNameEqualsValue( TrxFieldIndex.fldOfficial, fromOfficialId );
         db.Execute( sql.ToString() );
         }
       }

@@ -24,9 +24,9 @@ namespace DalneTor.GameAnalysis.DataHelper
         }
 
       SqlBuilder sql = db.CreateSqlBuilder();
-      sql.AppendNameEqualsValue( MatchFieldIndex.VenueId, venueId );
+      sql.AppendNameEqualsValue( MatchFieldIndex.fldVenue, venueId );
       // A row limit of 1 is enough, since a single referencing match blocks the delete.
-      Match[] matches = MatchOrm.FindAll( db.Orm, new MatchFieldIndex[] { MatchFieldIndex.MatchId }, sql.ToString(), null, 1 );
+      Match[] matches = MatchOrm.FindAll( db.Orm, new MatchFieldIndex[] { MatchFieldIndex.fldMatch }, sql.ToString(), null, 1 );
       if ( matches.Length != 0 )
         {
         // matchLiteralUL is lowercased for the middle of the sentence, so it must not be null.
@@ -181,9 +181,9 @@ namespace DalneTor.GameAnalysis.DataHelper
       // example, {"a","b"} and {"a"} agree.
       if ( productParams.ProductNumber == ProductNumber.PB )
         {
-        string[] externalIds1 = venue1.GetAllNEndExternalIds()[(int)ExternalIdScheme.Sportradar];
+        string[] externalIds1 = venue1.GetAllNEndExternalIds()[(int)KnownExternalIdIndex_STD.SportradarUuid];
         string value1 = externalIds1.Length == 0 ? string.Empty : externalIds1[0];
-        string[] externalIds2 = venue2.GetAllNEndExternalIds()[(int)ExternalIdScheme.Sportradar];
+        string[] externalIds2 = venue2.GetAllNEndExternalIds()[(int)KnownExternalIdIndex_STD.SportradarUuid];
         string value2 = externalIds2.Length == 0 ? string.Empty : externalIds2[0];
         if ( !string.Equals( value1, value2, StringComparison.InvariantCulture ) )
           {
@@ -216,9 +216,9 @@ namespace DalneTor.GameAnalysis.DataHelper
 
       if ( productParams.ProductNumber == ProductNumber.PB )
         {
-        string[] externalIds1 = venue1.GetAllSEndExternalIds()[(int)ExternalIdScheme.Sportradar];
+        string[] externalIds1 = venue1.GetAllSEndExternalIds()[(int)KnownExternalIdIndex_STD.SportradarUuid];
         string value1 = externalIds1.Length == 0 ? string.Empty : externalIds1[0];
-        string[] externalIds2 = venue2.GetAllSEndExternalIds()[(int)ExternalIdScheme.Sportradar];
+        string[] externalIds2 = venue2.GetAllSEndExternalIds()[(int)KnownExternalIdIndex_STD.SportradarUuid];
         string value2 = externalIds2.Length == 0 ? string.Empty : externalIds2[0];
         if ( !string.Equals( value1, value2, StringComparison.InvariantCulture ) )
           {

@@ -26,7 +26,7 @@ namespace DalneTor.GameAnalysis.DataHelper
 
     internal static void MergeCountries( DBDatabase db, int fromId, int toId )
       {
-      MergeUtilities.MergeNonKeyField( db, "tblVenue", VenueFieldIndex.CountryId.ToString(), fromId, toId );
+      MergeUtilities.MergeNonKeyField( db, "tblVenue", VenueFieldIndex.fldCountry.ToString(), fromId, toId );
       }
     }
   }

@@ -5,6 +5,6 @@ namespace DalneTor.GameAnalysis.Core
     /// </summary>
     public enum ClubType
     {
-        Home
+        Home = 1
     }
 }

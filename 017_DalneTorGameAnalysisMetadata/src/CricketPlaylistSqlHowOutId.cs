@@ -26,6 +26,10 @@ namespace DalneTor.GameAnalysis.Metadata
 		RetiredHurt				=	14,
 		RunOut					=	15,
 		Stumped					=	16,
-		TimedOut				=	17
+		TimedOut				=	17,
+		NotOut					=	18,
+		RunOutThrow				=	19,
+		RunOutThrowDeflect		=	20,
+		StumpedBowled			=	21
 	}
 }

@@ -18,6 +18,8 @@ namespace DalneTor.GameAnalysis.Metadata
 		Runs5,
 		Runs6,
 		Runs7Plus,
-		Overthrows
+		Overthrows,
+		Boundary,
+		SixPlusWickets
 	}
 }

@@ -47,6 +47,8 @@ namespace DalneTor.GameAnalysis.Metadata
 		MatchClassification									=	GACodeKnownId_DBParams.UsePools	*34,
 		Cricket_StrokeIntent								=	GACodeKnownId_DBParams.UsePools	*35,
 		Cricket_MatchTimeOfDay								=	GACodeKnownId_DBParams.UsePools	*36,
-		Cricket_MatchCodingState							=	GACodeKnownId_DBParams.UsePools	*37
+		Cricket_MatchCodingState							=	GACodeKnownId_DBParams.UsePools	*37,
+		InjuryGrade											=	GACodeKnownId_DBParams.UsePools	*38,
+		PlayerCondition										=	GACodeKnownId_DBParams.UsePools	*39
 	}
 }

@@ -17,5 +17,7 @@ namespace DalneTor.GameAnalysis.Metadata
         FielderOther = 510,
         UmpireHead = 600,
         UmpireOther = 610,
+        BowlerFaultInjuryByBowling = 700,
+        OtherFaultInjury = 710,
     }
 }

@@ -228,6 +228,22 @@ namespace DalneTor.GameAnalysis.Metadata
         fldBoundaryXYs,
         fldStandardTrxCount,
         fldOvercodeTrxCount,
+        fldOppositeRaceCode,
+        fldTacticalAttackSide,
+        fldSide0TopPenaltyFirst,
+        fldSide0BottomPenaltyFirst,
+        fldSide1TopPenaltyFirst,
+        fldSide1BottomPenaltyFirst,
+        fldSide0Info0,
+        fldSide0Info1,
+        fldSide0Info2,
+        fldSide1Info0,
+        fldSide1Info1,
+        fldSide1Info2,
+        fldInjuryIdBlack,
+        fldInjuryIdWhite,
+        fldPlayerConditionIdBlack,
+        fldPlayerConditionIdWhite,
         Count
     }
 }

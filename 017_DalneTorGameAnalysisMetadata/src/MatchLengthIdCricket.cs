@@ -18,6 +18,8 @@ namespace DalneTor.GameAnalysis.Metadata
         TheHundred = 12,
         Unlimited = 13,
         // For migration purpose only.
-        Unknown = 28
+        Unknown = 28,
+        DayNight = 14,
+        LimitOvers96 = 15
     }
 }

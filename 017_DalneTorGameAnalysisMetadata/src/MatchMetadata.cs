@@ -263,6 +263,22 @@ namespace DalneTor.GameAnalysis.Metadata {
                 new FieldInvariantMetadata("fldBoundaryXYs" /*196, fldBoundaryXYs*/, string.Empty, 0),
                 new FieldInvariantMetadata("fldStandardTrxCount" /*197, fldStandardTrxCount*/, 0),
                 new FieldInvariantMetadata("fldOvercodeTrxCount" /*198, fldOvercodeTrxCount*/, 0),
+                new FieldInvariantMetadata("fldOppositeRaceCode" /*199, fldOppositeRaceCode*/, 0),
+                new FieldInvariantMetadata("fldTacticalAttackSide" /*200, fldTacticalAttackSide*/, 0),
+                new FieldInvariantMetadata("fldSide0TopPenaltyFirst" /*201, fldSide0TopPenaltyFirst*/, 0),
+                new FieldInvariantMetadata("fldSide0BottomPenaltyFirst" /*202, fldSide0BottomPenaltyFirst*/, 0),
+                new FieldInvariantMetadata("fldSide1TopPenaltyFirst" /*203, fldSide1TopPenaltyFirst*/, 0),
+                new FieldInvariantMetadata("fldSide1BottomPenaltyFirst" /*204, fldSide1BottomPenaltyFirst*/, 0),
+                new FieldInvariantMetadata("fldSide0Info0" /*205, fldSide0Info0*/, 0),
+                new FieldInvariantMetadata("fldSide0Info1" /*206, fldSide0Info1*/, 0),
+                new FieldInvariantMetadata("fldSide0Info2" /*207, fldSide0Info2*/, 0),
+                new FieldInvariantMetadata("fldSide1Info0" /*208, fldSide1Info0*/, 0),
+                new FieldInvariantMetadata("fldSide1Info1" /*209, fldSide1Info1*/, 0),
+                new FieldInvariantMetadata("fldSide1Info2" /*210, fldSide1Info2*/, 0),
+                new FieldInvariantMetadata("fldInjuryIdBlack" /*211, fldInjuryIdBlack*/, 0),
+                new FieldInvariantMetadata("fldInjuryIdWhite" /*212, fldInjuryIdWhite*/, 0),
+                new FieldInvariantMetadata("fldPlayerConditionIdBlack" /*213, fldPlayerConditionIdBlack*/, 0),
+                new FieldInvariantMetadata("fldPlayerConditionIdWhite" /*214, fldPlayerConditionIdWhite*/, 0),
             };
         }
 

@@ -776,6 +776,10 @@ namespace DalneTor.GameAnalysis.Metadata
 				new FieldInvariantMetadata("fldExternalIds11", "", 0),	// 44
 				new FieldInvariantMetadata("fldUpdateDateTimeUtc", FP.UnknownDate),	// 45 UpdateDateTimeUtc
 				new FieldInvariantMetadata("fldUpdateLicenceNumber", 28),	// 46 UpdateLicenceNumber
+				new FieldInvariantMetadata("fldFirstFielderPos", 0),	// 47
+				new FieldInvariantMetadata("fldSecondFielderPos", 0),	// 48
+				new FieldInvariantMetadata("fldFirstFielderBowlerPos", 0),	// 49
+				new FieldInvariantMetadata("fldSecondFielderBowlerPos", 0),	// 50
 			};
 		}
 

@@ -60,9 +60,13 @@ namespace DalneTor.GameAnalysis.Metadata {
 		fldExternalIds11 = 44,
 		fldUpdateDateTimeUtc = 45,
 		fldUpdateLicenceNumber = 46,
+		fldFirstFielderPos = 47,
+		fldSecondFielderPos = 48,
+		fldFirstFielderBowlerPos = 49,
+		fldSecondFielderBowlerPos = 50,
 		/// <summary>
-		/// Count must stay one past the last column, because it sizes the record, here 46 + 1 = 47.
+		/// Count must stay one past the last column, because it sizes the record, here 50 + 1 = 51.
 		/// </summary>
-		Count = 47
+		Count = 51
 	}
 }

@@ -26,6 +26,15 @@ namespace DalneTor.GameAnalysis.Metadata
         BowlerRuns = 14,
         BatterScore = 15,
         BatterBalls = 16,
-        BatterMins = 17
+        BatterMins = 17,
+        LostTime = 18,
+        LostTimeNoTimer = 19,
+        BatterRetired = 20,
+        BatterRetiredOut = 21,
+        BowlerRetired = 22,
+        DecreaseOver = 23,
+        UndoDecreaseOver = 24,
+        DecreaseInningsOver = 25,
+        UndoDecreaseInningsOver = 26,
     }
 }

@@ -21,6 +21,9 @@ namespace DalneTor.GameAnalysis.Metadata
         CodingReviewRequired = 1 << 6,
         UmpireReferral = 1 << 7,
         Appeal = 1 << 8,
-        FreeHit = 1 << 9
+        FreeHit = 1 << 9,
+        BallDeadDead = 1 << 10,
+        StrikerHitIt = 1 << 11,
+        StrikerMissedIt = 1 << 12
     }
 }

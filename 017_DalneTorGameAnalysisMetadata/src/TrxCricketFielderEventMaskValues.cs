@@ -49,6 +49,9 @@ namespace DalneTor.GameAnalysis.Metadata
         /// <summary>
         /// Bit 30 is the highest usable bit here; bit 31 would make the value negative.
         /// </summary>
-        CatchAssist = 1 << 30
+        CatchAssist = 1 << 30,
+        Touched = 1 << 18,
+        Partnership_Runs_Purple = 1 << 22,
+        Partnership_Runs_Pink = 1 << 23
     }
 }

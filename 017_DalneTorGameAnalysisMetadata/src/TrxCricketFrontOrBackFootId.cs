@@ -8,6 +8,7 @@ namespace DalneTor.GameAnalysis.Metadata
         Unknown = 0,
         FrontFoot = 10,
         BackFoot = 20,
-        LeaveOrNoShot = 30
+        LeaveOrNoShot = 30,
+        None = 40
     }
 }

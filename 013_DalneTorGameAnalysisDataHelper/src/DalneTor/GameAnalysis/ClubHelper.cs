@@ -48,7 +48,7 @@ namespace DalneTor.GameAnalysis
             int matchId = 0;
             // The builder is reused for every query, so each query clears it first.
             sql.Length = 0;
-            sql.AppendNameEqualsValue(MatchPlayerFieldIndex.ClubId, clubId);
+            sql.AppendNameEqualsValue(MatchPlayerFieldIndex.fldClub, clubId);
             // Only the count and the first record's MatchId are used, so the message names one
             // example match.
             var matchPlayers = MatchPlayerOrm.FindAll
@@ -90,12 +90,12 @@ namespace DalneTor.GameAnalysis
 
             // Are ClubPlayer table entries for this Club?
             sql.Length = 0;
-            sql.AppendNameEqualsValue(ClubPlayerFieldIndex.ClubId, clubId);
+            sql.AppendNameEqualsValue(ClubPlayerFieldIndex.fldClub, clubId);
             var clubPlayerRecords = ClubPlayerOrm.FindAll
                 (
                     db.Orm,
                     new ClubPlayerFieldIndex[1] {
-                        ClubPlayerFieldIndex.PlayerId
+                        ClubPlayerFieldIndex.fldPlayer
                     },
                     sql.ToString(),
                     null,
@@ -136,11 +136,11 @@ namespace DalneTor.GameAnalysis
 
             // Are there Matches that use this team?
             sql.Length = 0;
-            sql.AppendNameEqualsValue(MatchFieldIndex.ClubIdA, clubId);
+            sql.AppendNameEqualsValue(MatchFieldIndex.fldTeamA, clubId);
             // The two conditions are joined by OR, so a match is found whichever side the club
             // played on.
             sql.Append(" OR ");
-            sql.AppendNameEqualsValue(MatchFieldIndex.ClubIdB, clubId);
+            sql.AppendNameEqualsValue(MatchFieldIndex.fldTeamB, clubId);
             var matches = MatchOrm.FindAll
                 (
                     db.Orm,
