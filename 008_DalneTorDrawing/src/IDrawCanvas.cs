@@ -24,6 +24,7 @@ namespace DalneTor.Drawing
 	{
 		ShrinkToFit,
 		Clip,
+		NoClip,
 	}
 
 	public interface IDrawCanvas
@@ -94,7 +95,7 @@ namespace DalneTor.Drawing
 
 		/// <summary>
 		/// ShrinkToFit reduces the font size to fit the box, while Clip keeps the size and cuts the
-		/// text off.
+		/// text off. NoClip keeps the size and lets the text run past the box.
 		/// </summary>
 		void DrawText(
 			int callerContext,

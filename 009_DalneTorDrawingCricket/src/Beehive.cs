@@ -1,7 +1,6 @@
 using System;
 using System.Drawing;
 using System.Linq;
-using DalneTor.GameAnalysis.Utilities;
 
 namespace DalneTor.Drawing.Cricket
 {
@@ -334,7 +333,7 @@ public static PointF GetCellDefaultOriginMillimetres()
 						int zone = backgroundColLefts.Length * j + zoneCol;
 						if (Array.IndexOf(highlightZones, zone) >= 0)
 						{
-							canvas.DrawRectangle(callerContext, backgroundColLefts[i], backgroundRowTops[j], backgroundColLefts[i] + backgroundColWidths[i], backgroundRowTops[j] + backgroundRowHeights[j], -16192, 1, DrawCanvasDashStyle.Solid, fillShape: true, -16192);
+							canvas.DrawRectangle(callerContext, backgroundColLefts[i], backgroundRowTops[j], backgroundColLefts[i] + backgroundColWidths[i], backgroundRowTops[j] + backgroundRowHeights[j], -16192, 1, DrawCanvasDashStyle.Solid, isFilled: true, -16192, null);
 						}
 					}
 				}
@@ -391,13 +390,13 @@ public static PointF GetCellDefaultOriginMillimetres()
 						if (dataValue > 0 || !suppressZeroes)
 						{
 							int colorArgb = heat.GetColorArgb(dataValue);
-							canvas.DrawRectangle(callerContext, colLefts[drawCol], rowTops[j], colLefts[drawCol] + colWidths[drawCol], rowTops[j] + rowHeights[j], colorArgb, 0, DrawCanvasDashStyle.Solid, fillShape: true, colorArgb, hyperlinkValues[zone]);
+							canvas.DrawRectangle(callerContext, colLefts[drawCol], rowTops[j], colLefts[drawCol] + colWidths[drawCol], rowTops[j] + rowHeights[j], colorArgb, 0, DrawCanvasDashStyle.Solid, isFilled: true, colorArgb, hyperlinkValues[zone]);
 						}
 					}
 					string text = zoneMapValue.ToString(zoneMapValueType, zoneMapDisplayOptionId, dataValueCount, suppressZeroes);
 					if (!string.IsNullOrEmpty(text))
 					{
-						canvas.DrawText(callerContext, colLefts[drawCol], rowTops[j], colLefts[drawCol] + colWidths[drawCol], rowTops[j] + rowHeights[j], -16777216, text, "Arial", 14f, fontBold: false, fontItalic: false, fontUnderline: false, DrawCanvasTextAlignment.Middle, hyperlinkValues[zone]);
+						canvas.DrawText(callerContext, colLefts[drawCol], rowTops[j], colLefts[drawCol] + colWidths[drawCol], rowTops[j] + rowHeights[j], -16777216, text, "Arial", 14f, fontBold: false, fontItalic: false, fontUnderline: false, DrawCanvasTextAlignment.MiddleCenter, hyperlinkValues[zone], DrawCanvasClipMode.NoClip, false);
 					}
 				}
 			}
@@ -417,7 +416,7 @@ public static PointF GetCellDefaultOriginMillimetres()
 			// = 1700 mm by default. The width is a constant in millimetres.
 			double strikerImageHeight = (double)_strikerHeightMillimetres * 0.9444444444444444;
 			double strikerImageWidth = 794.3925233644859;
-			canvas.DrawRectangle(callerContext, backgroundColLefts[0], backgroundRowTops[0], backgroundColLefts[backgroundColLefts.Length - 1] + backgroundColWidths[backgroundColLefts.Length - 1], backgroundRowTops[backgroundRowTops.Length - 1] + backgroundRowHeights[backgroundRowTops.Length - 1], -1, 1, DrawCanvasDashStyle.Solid, fillShape: true, -1);
+			canvas.DrawRectangle(callerContext, backgroundColLefts[0], backgroundRowTops[0], backgroundColLefts[backgroundColLefts.Length - 1] + backgroundColWidths[backgroundColLefts.Length - 1], backgroundRowTops[backgroundRowTops.Length - 1] + backgroundRowHeights[backgroundRowTops.Length - 1], -1, 1, DrawCanvasDashStyle.Solid, isFilled: true, -1, null);
 			if (_strikerAtTop)
 			{
 				// The 0.65 and 0.55 factors narrow the crease and pitch end to suggest distance.
@@ -440,7 +439,7 @@ public static PointF GetCellDefaultOriginMillimetres()
 					backgroundRowTops[backgroundRowTops.Length - 1] + backgroundRowHeights[backgroundRowTops.Length - 1],
 					_depthOfPitch
 				};
-				canvas.DrawPolygon(callerContext, xs, ys, -992584, 1, DrawCanvasDashStyle.Solid, fillShape: true, -992584);
+				canvas.DrawPolygon(callerContext, xs, ys, -992584, 1, DrawCanvasDashStyle.Solid, isFilled: true, -992584);
 				// The popping crease sits halfway between the far end of the pitch and the top of
 				// the last row.
 				float creaseY = _depthOfPitch + (backgroundRowTops[backgroundRowTops.Length - 1] - _depthOfPitch) / 2f;
@@ -460,7 +459,7 @@ public static PointF GetCellDefaultOriginMillimetres()
 					(double)creaseY + (double)creaseThickness / 2.0,
 					(double)creaseY + (double)creaseThickness / 2.0
 				};
-				canvas.DrawPolygon(callerContext, xs, ys, -992584, 0, DrawCanvasDashStyle.Solid, fillShape: true, -1);
+				canvas.DrawPolygon(callerContext, xs, ys, -992584, 0, DrawCanvasDashStyle.Solid, isFilled: true, -1);
 				canvas.DrawLine(callerContext, backgroundColLefts[5] - creaseLineWidth / 2f, _depthOfPitch, backgroundColLefts[2], backgroundRowTops[backgroundRowTops.Length - 2] + backgroundRowHeights[backgroundRowTops.Length - 2], -1, 4, DrawCanvasDashStyle.Solid);
 				canvas.DrawLine(callerContext, backgroundColLefts[5] + creaseLineWidth / 2f, _depthOfPitch, backgroundColLefts[backgroundColLefts.Length - 2], backgroundRowTops[backgroundRowTops.Length - 2] + backgroundRowHeights[backgroundRowTops.Length - 2], -1, 4, DrawCanvasDashStyle.Solid);
 				double returnCreaseHeight = 30f * _relativeMillimetreY;
@@ -488,10 +487,10 @@ public static PointF GetCellDefaultOriginMillimetres()
 					(double)(backgroundRowTops[backgroundRowTops.Length - 2] + backgroundRowHeights[backgroundRowTops.Length - 2]) + (double)nearCreaseThickness / 2.0,
 					(double)(backgroundRowTops[backgroundRowTops.Length - 2] + backgroundRowHeights[backgroundRowTops.Length - 2]) + (double)nearCreaseThickness / 2.0
 				};
-				canvas.DrawPolygon(callerContext, xs, ys, -1, 0, DrawCanvasDashStyle.Solid, fillShape: true, -1);
-				canvas.DrawLine(callerContext, (double)backgroundColLefts[5] - (double)pitchEndWidth / 2.0, _depthOfPitch, (double)backgroundColLefts[5] + (double)pitchEndWidth / 2.0, _depthOfPitch, -16777216);
-				canvas.DrawLine(callerContext, (double)backgroundColLefts[5] - (double)pitchEndWidth / 2.0, _depthOfPitch, backgroundColLefts[0], backgroundRowTops[backgroundRowTops.Length - 1] + backgroundRowHeights[backgroundRowTops.Length - 1], -16777216);
-				canvas.DrawLine(callerContext, (double)backgroundColLefts[5] + (double)pitchEndWidth / 2.0, _depthOfPitch, backgroundColLefts[backgroundColLefts.Length - 1] + backgroundColWidths[backgroundColLefts.Length - 1], backgroundRowTops[backgroundRowTops.Length - 1] + backgroundRowHeights[backgroundRowTops.Length - 1], -16777216);
+				canvas.DrawPolygon(callerContext, xs, ys, -1, 0, DrawCanvasDashStyle.Solid, isFilled: true, -1);
+				canvas.DrawLine(callerContext, (double)backgroundColLefts[5] - (double)pitchEndWidth / 2.0, _depthOfPitch, (double)backgroundColLefts[5] + (double)pitchEndWidth / 2.0, _depthOfPitch, -16777216, 1, DrawCanvasDashStyle.Solid);
+				canvas.DrawLine(callerContext, (double)backgroundColLefts[5] - (double)pitchEndWidth / 2.0, _depthOfPitch, backgroundColLefts[0], backgroundRowTops[backgroundRowTops.Length - 1] + backgroundRowHeights[backgroundRowTops.Length - 1], -16777216, 1, DrawCanvasDashStyle.Solid);
+				canvas.DrawLine(callerContext, (double)backgroundColLefts[5] + (double)pitchEndWidth / 2.0, _depthOfPitch, backgroundColLefts[backgroundColLefts.Length - 1] + backgroundColWidths[backgroundColLefts.Length - 1], backgroundRowTops[backgroundRowTops.Length - 1] + backgroundRowHeights[backgroundRowTops.Length - 1], -16777216, 1, DrawCanvasDashStyle.Solid);
 				double stumpWidth = 36.66 * (double)_relativeMillimetreX * 0.64999997615814209;
 				double stumpGap = 60f * _relativeMillimetreX * 0.65f;
 				double bailHeight = 20f * _relativeMillimetreY * 0.65f;
@@ -502,7 +501,7 @@ public static PointF GetCellDefaultOriginMillimetres()
 				float stumpTop = creaseY - stumpHeight;
 				for (int i = 1; i <= 3; i++)
 				{
-					canvas.DrawRectangle(callerContext, stumpX, stumpTop, stumpX + stumpWidth, stumpTop + stumpHeight, -16777216, 1, DrawCanvasDashStyle.Solid, fillShape: true, _stumpColorArgb);
+					canvas.DrawRectangle(callerContext, stumpX, stumpTop, stumpX + stumpWidth, stumpTop + stumpHeight, -16777216, 1, DrawCanvasDashStyle.Solid, isFilled: true, _stumpColorArgb, null);
 					if (i == 1)
 					{
 						// Dotted guides run from the outer stumps down to 115 mm either side of
@@ -518,7 +517,7 @@ public static PointF GetCellDefaultOriginMillimetres()
 					// stump.
 					if (i < 3)
 					{
-						canvas.DrawRectangle(callerContext, stumpX, stumpTop - bailHeight / 2.0, stumpX + stumpGap, stumpTop + bailHeight / 2.0, -16777216, 1, DrawCanvasDashStyle.Solid, fillShape: true, _stumpColorArgb);
+						canvas.DrawRectangle(callerContext, stumpX, stumpTop - bailHeight / 2.0, stumpX + stumpGap, stumpTop + bailHeight / 2.0, -16777216, 1, DrawCanvasDashStyle.Solid, isFilled: true, _stumpColorArgb, null);
 					}
 					stumpX += stumpGap;
 				}
@@ -556,14 +555,14 @@ public static PointF GetCellDefaultOriginMillimetres()
 				backgroundRowTops[backgroundRowTops.Length - 1] + backgroundRowHeights[backgroundRowTops.Length - 1],
 				pitchTopY
 			};
-			canvas.DrawPolygon(callerContext, pitchXs, pitchYs, -992584, 1, DrawCanvasDashStyle.Solid, fillShape: true, -992584);
+			canvas.DrawPolygon(callerContext, pitchXs, pitchYs, -992584, 1, DrawCanvasDashStyle.Solid, isFilled: true, -992584);
 			canvas.DrawLine(callerContext, (double)backgroundColLefts[5] - (double)wideCreaseLength / 2.0, backgroundRowTops[backgroundRowTops.Length - 1] + backgroundRowHeights[backgroundRowTops.Length - 1], (double)backgroundColLefts[5] + (double)wideCreaseLength / 2.0, backgroundRowTops[backgroundRowTops.Length - 1] + backgroundRowHeights[backgroundRowTops.Length - 1], -1, 4, DrawCanvasDashStyle.Solid);
 			canvas.DrawLine(callerContext, backgroundColLefts[2], backgroundRowTops[backgroundRowTops.Length - 2] + backgroundRowHeights[backgroundRowTops.Length - 2], (double)backgroundColLefts[5] - (double)wideCreaseLength / 2.0, backgroundRowTops[backgroundRowTops.Length - 1] + backgroundRowHeights[backgroundRowTops.Length - 1], -1, 4, DrawCanvasDashStyle.Solid);
 			canvas.DrawLine(callerContext, backgroundColLefts[backgroundColLefts.Length - 2], backgroundRowTops[backgroundRowTops.Length - 2] + backgroundRowHeights[backgroundRowTops.Length - 2], (double)backgroundColLefts[5] + (double)wideCreaseLength / 2.0, backgroundRowTops[backgroundRowTops.Length - 1] + backgroundRowHeights[backgroundRowTops.Length - 1], -1, 4, DrawCanvasDashStyle.Solid);
 			canvas.DrawLine(callerContext, backgroundColLefts[1], backgroundRowTops[backgroundRowTops.Length - 2] + backgroundRowHeights[backgroundRowTops.Length - 2], backgroundColLefts[backgroundColLefts.Length - 2] + backgroundColWidths[backgroundColLefts.Length - 2], backgroundRowTops[backgroundRowTops.Length - 2] + backgroundRowHeights[backgroundRowTops.Length - 2], -1, 4, DrawCanvasDashStyle.Solid);
-			canvas.DrawLine(callerContext, (double)backgroundColLefts[5] - (double)pitchTopWidth / 2.0, pitchTopY, (double)backgroundColLefts[5] + (double)pitchTopWidth / 2.0, pitchTopY, -16777216);
-			canvas.DrawLine(callerContext, (double)backgroundColLefts[5] - (double)pitchTopWidth / 2.0, pitchTopY, backgroundColLefts[0], backgroundRowTops[backgroundRowTops.Length - 1] + backgroundRowHeights[backgroundRowTops.Length - 1], -16777216);
-			canvas.DrawLine(callerContext, (double)backgroundColLefts[5] + (double)pitchTopWidth / 2.0, pitchTopY, backgroundColLefts[backgroundColLefts.Length - 1] + backgroundColWidths[backgroundColLefts.Length - 1], backgroundRowTops[backgroundRowTops.Length - 1] + backgroundRowHeights[backgroundRowTops.Length - 1], -16777216);
+			canvas.DrawLine(callerContext, (double)backgroundColLefts[5] - (double)pitchTopWidth / 2.0, pitchTopY, (double)backgroundColLefts[5] + (double)pitchTopWidth / 2.0, pitchTopY, -16777216, 1, DrawCanvasDashStyle.Solid);
+			canvas.DrawLine(callerContext, (double)backgroundColLefts[5] - (double)pitchTopWidth / 2.0, pitchTopY, backgroundColLefts[0], backgroundRowTops[backgroundRowTops.Length - 1] + backgroundRowHeights[backgroundRowTops.Length - 1], -16777216, 1, DrawCanvasDashStyle.Solid);
+			canvas.DrawLine(callerContext, (double)backgroundColLefts[5] + (double)pitchTopWidth / 2.0, pitchTopY, backgroundColLefts[backgroundColLefts.Length - 1] + backgroundColWidths[backgroundColLefts.Length - 1], backgroundRowTops[backgroundRowTops.Length - 1] + backgroundRowHeights[backgroundRowTops.Length - 1], -16777216, 1, DrawCanvasDashStyle.Solid);
 			if (_isLeftHand)
 			{
 				canvas.DrawImage(callerContext, (float)((double)_originX + (strikerImageWidth - 220.0) * (double)_relativeMillimetreX), (double)_originY - strikerImageHeight * (double)_relativeMillimetreY, (double)_originX - 220.0 * (double)_relativeMillimetreX, (float)((double)_originY + 30f * (double)_relativeMillimetreY), "C:\\DalneTor\\Cricket\\bin\\bstk.png");
@@ -581,7 +580,7 @@ public static PointF GetCellDefaultOriginMillimetres()
 			float largeStumpTop = backgroundRowTops[backgroundRowTops.Length - 1] + backgroundRowHeights[backgroundRowTops.Length - 1] - largeStumpHeight;
 			for (int j = 1; j <= 3; j++)
 			{
-				canvas.DrawRectangle(callerContext, largeStumpX, largeStumpTop, largeStumpX + largeStumpWidth, largeStumpTop + largeStumpHeight, -16777216, 1, DrawCanvasDashStyle.Solid, fillShape: true, _stumpColorArgb);
+				canvas.DrawRectangle(callerContext, largeStumpX, largeStumpTop, largeStumpX + largeStumpWidth, largeStumpTop + largeStumpHeight, -16777216, 1, DrawCanvasDashStyle.Solid, isFilled: true, _stumpColorArgb, null);
 				if (j == 1)
 				{
 					canvas.DrawLine(callerContext, largeStumpX, largeStumpTop + largeStumpHeight, backgroundColLefts[4], backgroundRowTops[backgroundRowTops.Length - 1] + backgroundRowHeights[backgroundRowTops.Length - 1], -8355712, 1, DrawCanvasDashStyle.Dot);
@@ -593,7 +592,7 @@ public static PointF GetCellDefaultOriginMillimetres()
 				largeStumpX += largeStumpWidth;
 				if (j < 3)
 				{
-					canvas.DrawRectangle(callerContext, largeStumpX, largeStumpTop - largeBailHeight / 2.0, largeStumpX + largeStumpGap, largeStumpTop + largeBailHeight / 2.0, -16777216, 1, DrawCanvasDashStyle.Solid, fillShape: true, _stumpColorArgb);
+					canvas.DrawRectangle(callerContext, largeStumpX, largeStumpTop - largeBailHeight / 2.0, largeStumpX + largeStumpGap, largeStumpTop + largeBailHeight / 2.0, -16777216, 1, DrawCanvasDashStyle.Solid, isFilled: true, _stumpColorArgb, null);
 				}
 				largeStumpX += largeStumpGap;
 			}
@@ -606,10 +605,10 @@ public static PointF GetCellDefaultOriginMillimetres()
 	/// </summary>
 	private void DrawBorders(IDrawCanvas canvas, int callerContext, float[] beehiveColLefts, float[] beehiveRowTops, float[] beehiveColWidths, float[] beehiveRowHeights)
 	{
-		canvas.DrawLine(callerContext, _backgroundOuterBorderLeft, _backgroundOuterBorderBottom, _backgroundOuterBorderLeft, _backgroundOuterBorderBottom + _backgroundOuterBorderHeight, -16777216);
-		canvas.DrawLine(callerContext, _backgroundOuterBorderLeft + _backgroundOuterBorderWidth, _backgroundOuterBorderBottom, _backgroundOuterBorderLeft + _backgroundOuterBorderWidth, _backgroundOuterBorderBottom + _backgroundOuterBorderHeight, -16777216);
-		canvas.DrawLine(callerContext, _backgroundOuterBorderLeft, _backgroundOuterBorderBottom + _backgroundOuterBorderHeight, _backgroundOuterBorderLeft + _backgroundOuterBorderWidth, _backgroundOuterBorderBottom + _backgroundOuterBorderHeight, -16777216);
-		canvas.DrawLine(callerContext, _backgroundOuterBorderLeft, _backgroundOuterBorderBottom, _backgroundOuterBorderLeft + _backgroundOuterBorderWidth, _backgroundOuterBorderBottom, -16777216);
+		canvas.DrawLine(callerContext, _backgroundOuterBorderLeft, _backgroundOuterBorderBottom, _backgroundOuterBorderLeft, _backgroundOuterBorderBottom + _backgroundOuterBorderHeight, -16777216, 1, DrawCanvasDashStyle.Solid);
+		canvas.DrawLine(callerContext, _backgroundOuterBorderLeft + _backgroundOuterBorderWidth, _backgroundOuterBorderBottom, _backgroundOuterBorderLeft + _backgroundOuterBorderWidth, _backgroundOuterBorderBottom + _backgroundOuterBorderHeight, -16777216, 1, DrawCanvasDashStyle.Solid);
+		canvas.DrawLine(callerContext, _backgroundOuterBorderLeft, _backgroundOuterBorderBottom + _backgroundOuterBorderHeight, _backgroundOuterBorderLeft + _backgroundOuterBorderWidth, _backgroundOuterBorderBottom + _backgroundOuterBorderHeight, -16777216, 1, DrawCanvasDashStyle.Solid);
+		canvas.DrawLine(callerContext, _backgroundOuterBorderLeft, _backgroundOuterBorderBottom, _backgroundOuterBorderLeft + _backgroundOuterBorderWidth, _backgroundOuterBorderBottom, -16777216, 1, DrawCanvasDashStyle.Solid);
 		DrawImpactBorders(canvas, callerContext, beehiveColLefts, beehiveRowTops, beehiveColWidths, beehiveRowHeights);
 	}
 
@@ -627,10 +626,10 @@ public static PointF GetCellDefaultOriginMillimetres()
 			int lastCol = beehiveColLefts.Length - 2;
 			int firstRow = 1;
 			int lastRow = beehiveRowTops.Length - 2;
-			canvas.DrawLine(callerContext, beehiveColLefts[firstCol], beehiveRowTops[firstRow], beehiveColLefts[firstCol], beehiveRowTops[lastRow] + beehiveRowHeights[lastRow], colorArgb);
-			canvas.DrawLine(callerContext, beehiveColLefts[lastCol] + beehiveColWidths[lastCol], beehiveRowTops[firstRow], beehiveColLefts[lastCol] + beehiveColWidths[lastCol], beehiveRowTops[lastRow] + beehiveRowHeights[lastRow], colorArgb);
-			canvas.DrawLine(callerContext, beehiveColLefts[firstCol], beehiveRowTops[firstRow], beehiveColLefts[lastCol] + beehiveColWidths[lastCol], beehiveRowTops[firstRow], colorArgb);
-			canvas.DrawLine(callerContext, beehiveColLefts[firstCol], beehiveRowTops[lastRow] + beehiveRowHeights[lastRow], beehiveColLefts[lastCol] + beehiveColWidths[lastCol], beehiveRowTops[lastRow] + beehiveRowHeights[lastRow], colorArgb);
+			canvas.DrawLine(callerContext, beehiveColLefts[firstCol], beehiveRowTops[firstRow], beehiveColLefts[firstCol], beehiveRowTops[lastRow] + beehiveRowHeights[lastRow], colorArgb, 1, DrawCanvasDashStyle.Solid);
+			canvas.DrawLine(callerContext, beehiveColLefts[lastCol] + beehiveColWidths[lastCol], beehiveRowTops[firstRow], beehiveColLefts[lastCol] + beehiveColWidths[lastCol], beehiveRowTops[lastRow] + beehiveRowHeights[lastRow], colorArgb, 1, DrawCanvasDashStyle.Solid);
+			canvas.DrawLine(callerContext, beehiveColLefts[firstCol], beehiveRowTops[firstRow], beehiveColLefts[lastCol] + beehiveColWidths[lastCol], beehiveRowTops[firstRow], colorArgb, 1, DrawCanvasDashStyle.Solid);
+			canvas.DrawLine(callerContext, beehiveColLefts[firstCol], beehiveRowTops[lastRow] + beehiveRowHeights[lastRow], beehiveColLefts[lastCol] + beehiveColWidths[lastCol], beehiveRowTops[lastRow] + beehiveRowHeights[lastRow], colorArgb, 1, DrawCanvasDashStyle.Solid);
 		}
 	}
 
@@ -767,7 +766,7 @@ public static PointF GetCellDefaultOriginMillimetres()
 				drawX2 = _backgroundColLefts[0] + right - x1;
 			}
 		}
-		canvas.DrawText(callerContext, drawX1, y1, drawX2, y2, textColorArgb, text, fontName, fontSize, fontBold, fontItalic, fontUnderline, alignment, hyperlinkText, clipMode);
+		canvas.DrawText(callerContext, drawX1, y1, drawX2, y2, textColorArgb, text, fontName, fontSize, fontBold, fontItalic, fontUnderline, alignment, hyperlinkText, clipMode, false);
 	}
 
 	/// <summary>
@@ -781,7 +780,7 @@ public static PointF GetCellDefaultOriginMillimetres()
 			GetDrawXYFromXYMillimetres(impactX, impactY, out var drawX, out var drawY);
 			double radiusMillimetres = 35.0 * ballScaleFactor;
 			double radius = (double)_atStumpsReductionRatio * radiusMillimetres * (double)_relativeMillimetreX;
-			canvas.DrawEllipse(callerContext, (double)drawX - radius, (double)drawY - radius, (double)drawX + radius, (double)drawY + radius, borderColorArgb, 1, DrawCanvasDashStyle.Solid, fillShape: true, fillColorArgb, hyperlink);
+			canvas.DrawEllipse(callerContext, (double)drawX - radius, (double)drawY - radius, (double)drawX + radius, (double)drawY + radius, borderColorArgb, 1, DrawCanvasDashStyle.Solid, isFilled: true, fillColorArgb, hyperlink);
 		}
 	}
 

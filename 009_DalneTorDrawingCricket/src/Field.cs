@@ -7,7 +7,6 @@ using System.Collections.Generic;
     using System.Linq;
     using System.Drawing;
     using DalneTor.Drawing;
-    using DalneTor.GameAnalysis.Utilities;
     using DalneTor.GameAnalysis.Metadata;
     
 
@@ -191,7 +190,7 @@ using System.Collections.Generic;
                     fontBold, fontItalic, fontUnderline,
                     DrawCanvasTextAlignment.TopLeft,
                     ""/*hyperlink*/,
-                    DrawCanvasClipMode.None,
+                    DrawCanvasClipMode.NoClip,
                     false/*double height*/);
             }
 
@@ -390,26 +389,26 @@ using System.Collections.Generic;
             // label is on.
             double x1WithPadding = x1 + sizeX / 2;
 
-            var alignment = DrawCanvasTextAlignment.Left;
+            var alignment = DrawCanvasTextAlignment.MiddleLeft;
             // Left of centre, the box is widened outward to the left and the text is
             // right-aligned, so labels grow away from the midline. The 1/16 inset keeps the text
             // clear of the anchor point.
             if (x1WithPadding < this.CentreX)
             {
-                alignment = DrawCanvasTextAlignment.Right;
+                alignment = DrawCanvasTextAlignment.MiddleRight;
                 x1 -= sizeX;
                 x2 -= sizeX / 16;
             }
             else if (x1WithPadding > this.CentreX)
             {
-                alignment = DrawCanvasTextAlignment.Left;
+                alignment = DrawCanvasTextAlignment.MiddleLeft;
                 x2 += sizeX;
                 x1 += sizeX / 16;
             }
             else
             {
                 // A box exactly on the centre line is widened equally on both sides and centred.
-                alignment = DrawCanvasTextAlignment.Center;
+                alignment = DrawCanvasTextAlignment.MiddleCenter;
                 x1 -= sizeX / 2;
                 x2 += sizeX / 2;
             }
@@ -417,7 +416,7 @@ using System.Collections.Generic;
                 x1, y1, x2, y2,
                 -16777216/*Black*/,
                 text, _zoneTextFontName, _zoneTextFontSize, false, false, false,
-                alignment, hyperlinkValue, DrawCanvasClipMode.None, false);
+                alignment, hyperlinkValue, DrawCanvasClipMode.NoClip, false);
         }
 
         private void DrawZone(IDrawCanvas canvas, int callerContext, int zoneIndex, int fillColorArgb)
@@ -715,9 +714,10 @@ using System.Collections.Generic;
             float x = this.StrikerX, y = this.StrikerY;
             double angleRadians = (Math.PI * angle / 180);
             // The point 400 units away only fixes a direction. The intersection routine extends
-            // the ray as far as needed, so the distance itself does not matter.
+            // the ray as far as needed, so the distance itself does not matter. The ray runs up
+            // or down the field as the result below does, by the striker's end.
             float outsideX = (float)(x + (400 * Math.Sin(angleRadians)));
-            float outsideY = (float)(y + (400 * Math.Cos(angleRadians)));
+            float outsideY = (float)(y + ((strikerAtTop ? 400 : -400) * Math.Cos(angleRadians)));
 
             PointF ptIntersection; byte ptLen;
             FindDirectedLineIntersectionWithEllipse(this._enclosingRectangle, new PointF(x, y), new PointF(outsideX, outsideY), out ptIntersection, out ptLen);

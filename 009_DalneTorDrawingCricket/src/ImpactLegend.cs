@@ -70,7 +70,7 @@ namespace DalneTor.Drawing.Cricket
                 // The text starts 200 X units right of the centre. With a 100-unit radius, that
                 // leaves a gap of one radius after the circle.
                 locationX += 200 * _relativeMillimetreX;
-                canvas.DrawText(callerContext, locationX, locationY, locationX + 5000 * 2 * _relativeMillimetreX, locationY + 400 * 2 * _relativeMillimetreY, unchecked((int)0xFF000000), _legendLines[index].Text, "Arial", 8, false, false, false, DrawCanvasTextAlignment.Left, "", DrawCanvasClipMode.NoClip, false);
+                canvas.DrawText(callerContext, locationX, locationY, locationX + 5000 * 2 * _relativeMillimetreX, locationY + 400 * 2 * _relativeMillimetreY, unchecked((int)0xFF000000), _legendLines[index].Text, "Arial", 8, false, false, false, DrawCanvasTextAlignment.MiddleLeft, "", DrawCanvasClipMode.NoClip, false);
                 // Each row is 800 Y units tall, so the four rows use 3200 of the 14280-unit
                 // height.
                 locationY += 400 * 2 * _relativeMillimetreY;

@@ -409,12 +409,12 @@ namespace DalneTor.Drawing.Cricket
 				defaultColLefts[1], defaultRowTops[0], defaultColLefts[3], topDepthPlusYLeft,
 				Color.Black.ToArgb(), GetOffsideLegsideText(isLeftHand, true), _zoneTextFontName, 12,
 				false, false, false,
-				DrawCanvasTextAlignment.Centre, "", DrawCanvasClipMode.None);
+				DrawCanvasTextAlignment.MiddleCenter, "", DrawCanvasClipMode.NoClip);
 			DrawText(canvas, callerContext, defaultRowTops, defaultRowHeights, defaultColLefts, defaultColWidths, strikerAtTop,
 				defaultColLefts[5], defaultRowTops[0], defaultColLefts[7], topDepthPlusYLeft,
 				Color.Black.ToArgb(), GetOffsideLegsideText(isLeftHand, false), _zoneTextFontName, 12,
 				false, false, false,
-				DrawCanvasTextAlignment.Centre, "", DrawCanvasClipMode.None);
+				DrawCanvasTextAlignment.MiddleCenter, "", DrawCanvasClipMode.NoClip);
 
 			GetHorizontalLineOrigins(defaultColLefts, defaultColWidths, relativeMillimetreX, isLeftHand, out double yTextPos, out double yEndTextPos, out double yPos, out double yEndPos);
 			// i takes the values 1, 3, 5, ..., 13, so a tick is drawn at every second row top.
@@ -428,7 +428,7 @@ namespace DalneTor.Drawing.Cricket
 						yTextPos, (defaultRowTops[i] - (500.0f * relativeMillimetreY)), yEndTextPos, defaultRowTops[i],
 						Color.Black.ToArgb(), distanceText, _zoneTextFontName, _zoneTextFontSize,
 						false, false, false,
-						GetDistanceTextAlignment(strikerAtTop, isLeftHand), "", DrawCanvasClipMode.None);
+						GetDistanceTextAlignment(strikerAtTop, isLeftHand), "", DrawCanvasClipMode.NoClip);
 				}
 
 				// and the vertical line tick markers
@@ -473,22 +473,22 @@ namespace DalneTor.Drawing.Cricket
 				if (!isLeftHand)
 				{
 					// TRUE, FALSE => 5 flipped for right-hander Offside
-					return DrawCanvasTextAlignment.Far;
+					return DrawCanvasTextAlignment.MiddleRight;
 				}
 				else
 				{
 					// TRUE, TRUE => 3 Legside
-					return DrawCanvasTextAlignment.Near;
+					return DrawCanvasTextAlignment.MiddleLeft;
 				}
 			}
 
 			if (!isLeftHand)
 			{
-				return DrawCanvasTextAlignment.Near;
+				return DrawCanvasTextAlignment.MiddleLeft;
 			}
 			else
 			{
-				return DrawCanvasTextAlignment.Far;
+				return DrawCanvasTextAlignment.MiddleRight;
 			}
 		}
 
@@ -780,7 +780,7 @@ namespace DalneTor.Drawing.Cricket
 				double textHeight = 1000 * _relativeMillimetreY;
 				DrawText(canvas, callerContext, _defaultRowTops, _defaultRowHeights, _defaultColLefts, _defaultColWidths, _strikerAtTop,
 					xLocation - 0.5 * textWidth, yLocation - 0.5 * textHeight, xLocation + 0.5 * textWidth, yLocation + 0.5 * textHeight, lineColorArgb, text, fontName, fontSize,
-					fontBold, fontItalic, fontUnderline, DrawCanvasTextAlignment.Centre, hyperlink, DrawCanvasClipMode.None);
+					fontBold, fontItalic, fontUnderline, DrawCanvasTextAlignment.MiddleCenter, hyperlink, DrawCanvasClipMode.NoClip);
 			}
 
 			if (showShotDirection)
@@ -859,7 +859,7 @@ namespace DalneTor.Drawing.Cricket
 					const int deltaTextXYPos = 500;
 					DrawText(canvas, callerContext, _defaultRowTops, _defaultRowHeights, _defaultColLefts, _defaultColWidths, _strikerAtTop,
 						x2, y2, x2 + deltaTextXYPos, y2 + deltaTextXYPos, lineColorArgb, batRunCount.ToString(),
-						fontName, fontSize, fontBold, fontItalic, fontUnderline, DrawCanvasTextAlignment.TopNear, hyperlink, DrawCanvasClipMode.None);
+						fontName, fontSize, fontBold, fontItalic, fontUnderline, DrawCanvasTextAlignment.TopLeft, hyperlink, DrawCanvasClipMode.NoClip);
 				}
 			}
 		}
@@ -1069,7 +1069,7 @@ namespace DalneTor.Drawing.Cricket
 					{
 						// No need to reverse column lefts, they are defined in a mirrored order above.
 						canvas.DrawText(callerContext, (double)_colLefts[j1], (double)_rowTops[i], (double)(_colLefts[j1] + _colWidths[j1]), (double)(_rowTops[i] + _rowHeights[i]),
-							Color.Black.ToArgb(), drawableValueText, _zoneTextFontName, _zoneTextFontSize, false, false, false, DrawCanvasTextAlignment.Centre, hyperlinkValues[zoneIndex], DrawCanvasClipMode.None, false);
+							Color.Black.ToArgb(), drawableValueText, _zoneTextFontName, _zoneTextFontSize, false, false, false, DrawCanvasTextAlignment.MiddleCenter, hyperlinkValues[zoneIndex], DrawCanvasClipMode.NoClip, false);
 					}
 				}
 			}

@@ -1,6 +1,5 @@
 using System;
 using DalneTor.GameAnalysis.Metadata;
-using DalneTor.GameAnalysis.Utilities;
 
 namespace DalneTor.Drawing.Cricket
 {
@@ -49,7 +48,7 @@ namespace DalneTor.Drawing.Cricket
             double x0 = _field.CentreX, y0 = _field.StrikerY, x1, y1;
 
             //convert polar measurements from DB (angle and length off the metreline and then translate the length to a X,Y co-od. system in pixels
-            _field.ConvertPolarToCartesian2(length2, angle2, Laterality.None, currentStrikerAtTop, out x1, out y1);
+            _field.ConvertPolarToCartesian2(length2, angle2, Laterality.Unknown, currentStrikerAtTop, out x1, out y1);
 
             // A ball line is drawn only when the batter scored. For a bowler's wheel it is also
             // drawn unless the keeper took the ball, so dots and extras still show. For a batter's
@@ -107,7 +106,7 @@ namespace DalneTor.Drawing.Cricket
                     display += seperator + "c";
                 }
 
-                var position = DrawCanvasTextAlignment.MiddleCentre;
+                var position = DrawCanvasTextAlignment.MiddleCenter;
 
                 // Labels for balls hit almost straight, within 20 degrees of zero, sit above the
                 // end point. Those near plus or minus 180 sit below it, and all others are centred
@@ -115,10 +114,10 @@ namespace DalneTor.Drawing.Cricket
                 switch (angle2)
                 {
                     case var @case when -20 < @case && @case < 20:
-                        position = DrawCanvasTextAlignment.TopCentre;
+                        position = DrawCanvasTextAlignment.TopCenter;
                         break;
                     case var case1 when case1 < -160 || angle2 > 160:
-                        position = DrawCanvasTextAlignment.BottomCentre;
+                        position = DrawCanvasTextAlignment.BottomCenter;
                         break;
                 }
 
@@ -167,7 +166,7 @@ namespace DalneTor.Drawing.Cricket
         public void DrawFielder(IDrawCanvas canvas, int callerContext, byte length, short angle, bool currentStrikerAtTop, string fielderName, bool showText, string fontName, float fontSize, bool fontBold, bool fontItalic, bool fontUnderline, int textColor)
         {
             //convert polar measurements from DB (angle and length off the metreline and then translate the length to a X,Y co-od. system in pixels
-            _field.ConvertPolarToCartesian2(length, angle, Laterality.None, currentStrikerAtTop, out var x0, out var y0);
+            _field.ConvertPolarToCartesian2(length, angle, Laterality.Unknown, currentStrikerAtTop, out var x0, out var y0);
 
             // A zero length marks a fielder with no recorded position, so nothing is drawn for
             // them.
@@ -245,11 +244,11 @@ namespace DalneTor.Drawing.Cricket
             DrawCanvasDashStyle pattern;
             if (extras > 0)
             {
-                pattern = DrawCanvasDashStyle.Dashed;
+                pattern = DrawCanvasDashStyle.Dash;
             }
             else if (batRunCount == 0)
             {
-                pattern = DrawCanvasDashStyle.Dotted;
+                pattern = DrawCanvasDashStyle.Dot;
             }
             else
             {

@@ -11,8 +11,8 @@ namespace DalneTor.Drawing.Generic
         public static void GetPitchColors(Pitch pitch, out int backColorArgb, out int zoneHighlightColorArgb)
         {
             backColorArgb = TranslateOleToArgb(pitch.PitchBackColor);
-            // Darkens each channel by 60, clamped at 0. Example: back colour 0x40A050 gives
-            // 0x006014 plus full alpha for the highlight.
+            // Darkens each channel by 60, clamped at 0. Example: back colour 0x30A050 gives
+            // 0x006414 plus full alpha for the highlight.
             int red = Math.Max(checked(((backColorArgb >> 16) & 0xFF) - 60), 0);
             int green = Math.Max(checked(((backColorArgb >> 8) & 0xFF) - 60), 0);
             int blue = Math.Max(checked((backColorArgb & 0xFF) - 60), 0);
@@ -60,7 +60,7 @@ namespace DalneTor.Drawing.Generic
                 double x2 = ((!mirrorX) ? ScaleValue(scaleX, pitchItems[i].XX2) : ScaleValue(scaleX, 0.0 - pitchItems[i].XX1));
                 switch (pitchItems[i].ItemType)
                 {
-                    case PitchItemType.Line:
+                    case PitchItemType.SolidLine:
                         canvas.DrawLine(callerContext, x1, y1, x2, y2, TranslateOleToArgb(pitchItems[i].ForeColor), pitchItems[i].LineWeight, DrawCanvasDashStyle.Solid);
                         break;
                     case PitchItemType.DashedLine:
@@ -102,12 +102,12 @@ namespace DalneTor.Drawing.Generic
                             break;
                         }
                     case PitchItemType.Text:
-                        canvas.DrawText(callerContext, x1, y1, x2, y2, TranslateOleToArgb(pitchItems[i].ForeColor), pitchItems[i].Text, pitchItems[i].FontName, (float)pitchItems[i].FontSize, pitchItems[i].FontBold, pitchItems[i].FontItalic, false, DrawCanvasTextAlignment.Left, null, DrawCanvasClipMode.Rectangle, false);
+                        canvas.DrawText(callerContext, x1, y1, x2, y2, TranslateOleToArgb(pitchItems[i].ForeColor), pitchItems[i].Text, pitchItems[i].FontName, (float)pitchItems[i].FontSize, pitchItems[i].FontBold, pitchItems[i].FontItalic, false, DrawCanvasTextAlignment.MiddleLeft, null, DrawCanvasClipMode.Clip, false);
                         break;
-                    case PitchItemType.Circle:
+                    case PitchItemType.Ellipse:
                         canvas.DrawEllipse(callerContext, x1, y1, x2, y2, TranslateOleToArgb(pitchItems[i].ForeColor), pitchItems[i].LineWeight, DrawCanvasDashStyle.Solid, pitchItems[i].IsFilled, TranslateOleToArgb(pitchItems[i].FillColor), null);
                         break;
-                    case PitchItemType.Box:
+                    case PitchItemType.Rectangle:
                         canvas.DrawRectangle(callerContext, x1, y1, x2, y2, TranslateOleToArgb(pitchItems[i].ForeColor), pitchItems[i].LineWeight, DrawCanvasDashStyle.Solid, pitchItems[i].IsFilled, TranslateOleToArgb(pitchItems[i].FillColor), null);
                         break;
                     case PitchItemType.Arc:

@@ -166,7 +166,7 @@ namespace DalneTor.GameAnalysis.Metadata
         /// </summary>
         private static RecordPrimaryKey GetPrimaryKey()
         {
-            return new RecordPrimaryKey((Int32)PlayerFieldIndex.fldPlayer);
+            return new RecordPrimaryKey(1);
         }
 
         private static RecordIndex[] GetIndexes()

@@ -179,8 +179,8 @@ namespace DalneTor.Playlist
 
         public void CopyValuesFrom(PlaylistRow row)
         {
-            // Only column ids 0 through 327 are copied.
-            for (int i = 0; i < 328; i++)
+            // Every column id below Count is copied.
+            for (int i = 0; i < (int)PlaylistColumnId.Count; i++)
             {
                 PlaylistColumnId columnId = (PlaylistColumnId)i;
 
@@ -382,8 +382,8 @@ namespace DalneTor.Playlist
 
             IFormatProvider culture = CultureInfo.CurrentCulture;
 
-            // Only column ids 0 through 327 are loaded.
-            for (int columnIndex = 0; columnIndex < 328; columnIndex++)
+            // Every column id below Count is loaded.
+            for (int columnIndex = 0; columnIndex < (int)PlaylistColumnId.Count; columnIndex++)
             {
                 PlaylistColumnId columnId = (PlaylistColumnId)columnIndex;
                 // A negative entry in columnIndexes means the import has no such column, so that

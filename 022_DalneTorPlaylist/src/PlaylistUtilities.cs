@@ -281,14 +281,14 @@ namespace DalneTor.Playlist
             {
                 throw new ArgumentNullException("playlistColumns");
             }
-            if (playlistColumns.Count != 328)
+            if (playlistColumns.Count != (int)PlaylistColumnId.Count)
             {
-                string message = string.Format("Invalid {0} count = {1} (expected {2}.{3} = {4})", "playlistColumns", playlistColumns.Count, "PlaylistColumnId", "Count", 328);
+                string message = string.Format("Invalid {0} count = {1} (expected {2}.{3} = {4})", "playlistColumns", playlistColumns.Count, "PlaylistColumnId", "Count", (int)PlaylistColumnId.Count);
                 throw new ArgumentException(message, "playlistColumns");
             }
 
-            Dictionary<string, PlaylistColumnId> playlistColumnKeyToId = new Dictionary<string, PlaylistColumnId>(328, StringComparer.OrdinalIgnoreCase);
-            for (int index = 0; index < 328; index++)
+            Dictionary<string, PlaylistColumnId> playlistColumnKeyToId = new Dictionary<string, PlaylistColumnId>((int)PlaylistColumnId.Count, StringComparer.OrdinalIgnoreCase);
+            for (int index = 0; index < (int)PlaylistColumnId.Count; index++)
             {
                 playlistColumnKeyToId.Add(playlistColumns[index].Invariant.Key, (PlaylistColumnId)index);
             }

@@ -1,11 +1,6 @@
-using DalneTor.Metadata.DataAccess;
 using DalneTor.Utilities;
-using DalneTor.Utilities.Collections;
-using DalneTor.Utilities.Validation;
 using System.Linq;
 using System.Text;
-using DalneTor.Utilities.Extensions;
-using DalneTor.Utilities.Validation;
 
 using DalneTor.Utilities;
 

@@ -227,7 +227,7 @@ namespace DalneTor.Playlist.Cricket
                     matchOfficialIds[i] = match.GetOfficialIdByIndex(i);
                 }
 
-                isDayNight = match.TimeOfDayId == MatchTimeOfDayId.DayNight_Cricket || match.TimeOfDayId == MatchTimeOfDayId.DayNightPink_Cricket;
+                isDayNight = match.TimeOfDayId == MatchTimeOfDayId.DayNight;
 
                 for (var i = 0; i < 4; i++)
                 {
@@ -337,40 +337,40 @@ namespace DalneTor.Playlist.Cricket
                 // Result values not listed here leave the description empty.
                 switch (matchResult)
                 {
-                case MatchResultCricket.ICC_HomeWonOnFirstInnings_Cricket:
-                case MatchResultCricket.ICC_AwayWonOnFirstInnings_Cricket:
+                case MatchResultCricket.WonOn1st:
+                case MatchResultCricket.LostOn1st:
                     matchResultDescription = "Won on 1st innings";
                     break;
-                case MatchResultCricket.ICC_HomeWonOutright_Cricket:
-                case MatchResultCricket.ICC_AwayWonOutright_Cricket:
+                case MatchResultCricket.WonOutright:
+                case MatchResultCricket.LostOutright:
                     matchResultDescription = "Won outright";
                     break;
-                case MatchResultCricket.ICC_HomeWonAbandonedDay_Cricket:
-                case MatchResultCricket.ICC_AwayWonAbandonedDay_Cricket:
+                case MatchResultCricket.Won1Day:
+                case MatchResultCricket.Lost1Day:
                     matchResultDescription = "Won by one day rules";
                     break;
-                case MatchResultCricket.ICC_HomeWonDuckworthLewis_Cricket:
-                case MatchResultCricket.ICC_AwayWonDuckworthLewis_Cricket:
+                case MatchResultCricket.WonOnDuckworthLewis:
+                case MatchResultCricket.LostOnDuckworthLewis:
                     matchResultDescription = "Won by Duckworth-Lewis";
                     break;
-                case MatchResultCricket.ICC_HomeWonForfeit_Cricket:
-                case MatchResultCricket.ICC_AwayWonForfeit_Cricket:
+                case MatchResultCricket.WonOnForfeit:
+                case MatchResultCricket.LostOnForfeit:
                     matchResultDescription = "Won by forfeit";
                     break;
-                case MatchResultCricket.ICC_Drawn_Cricket:
+                case MatchResultCricket.Drawn:
                     matchResultDescription = "Drawn";
                     break;
-                case MatchResultCricket.ICC_Tied_Cricket:
+                case MatchResultCricket.Tied:
                     matchResultDescription = "Tied";
                     break;
-                case MatchResultCricket.ICC_Abandoned_Cricket:
+                case MatchResultCricket.Abandoned:
                     matchResultDescription = "Abandoned";
                     break;
-                case MatchResultCricket.ICC_HomeWonT20_Cricket:
-                case MatchResultCricket.ICC_AwayWonT20_Cricket:
+                case MatchResultCricket.WonTwenty20:
+                case MatchResultCricket.LostTwenty20:
                     matchResultDescription = "Won by Twenty20 rules";
                     break;
-                case MatchResultCricket.ICC_NoResult_Cricket:
+                case MatchResultCricket.NoResult:
                     matchResultDescription = "No result";
                     break;
                 }
@@ -506,11 +506,11 @@ namespace DalneTor.Playlist.Cricket
             var strikerId = trx.StrikerId;
             var strikerName = "Unknown";
             var strikerHand = trx.StrikerHand;
-            // A hand of Unknown or lower becomes N, so the player's stored hand can fill it in
-            // below.
-            if (strikerHand <= Laterality.Unknown)
+            // A hand other than Right or Left becomes Unknown, so the player's stored hand can fill
+            // it in below.
+            if (strikerHand != Laterality.Right && strikerHand != Laterality.Left)
             {
-                strikerHand = Laterality.N;
+                strikerHand = Laterality.Unknown;
             }
             
             if (strikerId > 0)
@@ -524,8 +524,8 @@ namespace DalneTor.Playlist.Cricket
                 strikerName = striker.FullName;
 
                 // The record's own hand wins. The player's stored hand is used only when the
-                // record gave N and the stored value is known and is not N.
-                if (strikerHand == Laterality.N && striker.BatterHand_Cricket > Laterality.Unknown && striker.BatterHand_Cricket != Laterality.N)
+                // record gave none and the stored value is Right or Left.
+                if (strikerHand == Laterality.Unknown && (striker.BatterHand_Cricket == Laterality.Right || striker.BatterHand_Cricket == Laterality.Left))
                 {
                     strikerHand = striker.BatterHand_Cricket;
                 }
@@ -534,9 +534,9 @@ namespace DalneTor.Playlist.Cricket
             var nonStrikerId = trx.NonStrikerId;
             string nonStrikerName = "Unknown";
             var nonStrikerHand = trx.NonStrikerHand;
-            if (nonStrikerHand <= Laterality.Unknown)
+            if (nonStrikerHand != Laterality.Right && nonStrikerHand != Laterality.Left)
             {
-                nonStrikerHand = Laterality.N;
+                nonStrikerHand = Laterality.Unknown;
             }
 
             if (nonStrikerId > 0)
@@ -549,7 +549,7 @@ namespace DalneTor.Playlist.Cricket
 
                 nonStrikerName = nonStriker.FullName;
                 
-                if (nonStrikerHand == Laterality.N && nonStriker.BatterHand_Cricket > Laterality.Unknown && nonStriker.BatterHand_Cricket != Laterality.N)
+                if (nonStrikerHand == Laterality.Unknown && (nonStriker.BatterHand_Cricket == Laterality.Right || nonStriker.BatterHand_Cricket == Laterality.Left))
                 {
                     nonStrikerHand = nonStriker.BatterHand_Cricket;
                 }
@@ -558,15 +558,15 @@ namespace DalneTor.Playlist.Cricket
             var bowlerId = trx.BowlerId;
             var bowlerName = "Unknown";
             var bowlerHand = trx.BowlerHand;
-            if (bowlerHand <= Laterality.Unknown)
+            if (bowlerHand != Laterality.Right && bowlerHand != Laterality.Left)
             {
-                bowlerHand = Laterality.N;
+                bowlerHand = Laterality.Unknown;
             }
 
             var bowlerStyle = trx.BowlerStyle;
-            if (bowlerStyle <= BowlingStyle.Unknown)
+            if (bowlerStyle < BowlingStyle.Fast || bowlerStyle > BowlingStyle.WristSpin)
             {
-                bowlerStyle = BowlingStyle.N;
+                bowlerStyle = BowlingStyle.Unknown;
             }
 
             if (bowlerId > 0)
@@ -579,14 +579,14 @@ namespace DalneTor.Playlist.Cricket
 
                 bowlerName = bowler.FullName;
 
-                if (bowlerHand == Laterality.N && bowler.BowlerHand_Cricket > Laterality.Unknown && bowler.BowlerHand_Cricket != Laterality.N)
+                if (bowlerHand == Laterality.Unknown && (bowler.BowlerHand_Cricket == Laterality.Right || bowler.BowlerHand_Cricket == Laterality.Left))
                 {
                     bowlerHand = bowler.BowlerHand_Cricket;
                 }
 
                 // The bowling style follows the same rule: the record's value wins, and the
-                // player's stored style is used only when the record gave N.
-                if (bowlerStyle == BowlingStyle.N && bowler.BowlerStyle_Cricket > BowlingStyle.Unknown && bowler.BowlerStyle_Cricket != BowlingStyle.N)
+                // player's stored style is used only when the record gave none.
+                if (bowlerStyle == BowlingStyle.Unknown && bowler.BowlerStyle_Cricket >= BowlingStyle.Fast && bowler.BowlerStyle_Cricket <= BowlingStyle.WristSpin)
                 {
                     bowlerStyle = bowler.BowlerStyle_Cricket;
                 }
@@ -669,7 +669,7 @@ namespace DalneTor.Playlist.Cricket
                     case TrxCricketHowOutId.HitWicket:
                         sb.Append(eventSep).Append("Out: hw b.").Append(bowlerName);
                         break;
-                    case TrxCricketHowOutId.LBW:
+                    case TrxCricketHowOutId.Lbw:
                         sb.Append(eventSep).Append("Out: lbw b.").Append(bowlerName);
                         break;
                     case TrxCricketHowOutId.RunOut:
@@ -853,7 +853,7 @@ namespace DalneTor.Playlist.Cricket
             var temperatureDescription = String.Empty;
             if (temperatureId > 0)
             {
-                temperatureDescription = entityCache.TryGetCodeDescriptionById(GACodeTypeKnownId.Temperature, temperatureId);
+                temperatureDescription = entityCache.TryGetCodeDescriptionById(GACodeTypeKnownId.Cricket_Temperature, temperatureId);
                 if (temperatureDescription == null)
                 {
                     temperatureDescription = String.Empty;
@@ -864,7 +864,7 @@ namespace DalneTor.Playlist.Cricket
             var humidityDescription = String.Empty;
             if (humidityId > 0)
             {
-                humidityDescription = entityCache.TryGetCodeDescriptionById(GACodeTypeKnownId.Humidity, humidityId);
+                humidityDescription = entityCache.TryGetCodeDescriptionById(GACodeTypeKnownId.Cricket_Humidity, humidityId);
                 if (humidityDescription == null)
                 {
                     humidityDescription = String.Empty;
@@ -875,7 +875,7 @@ namespace DalneTor.Playlist.Cricket
             var windConditionDescription = String.Empty;
             if (windConditionId > 0)
             {
-                windConditionDescription = entityCache.TryGetCodeDescriptionById(GACodeTypeKnownId.Wind, windConditionId);
+                windConditionDescription = entityCache.TryGetCodeDescriptionById(GACodeTypeKnownId.WindCondition, windConditionId);
                 if (windConditionDescription == null)
                 {
                     windConditionDescription = String.Empty;
@@ -886,7 +886,7 @@ namespace DalneTor.Playlist.Cricket
             var cloudCoverDescription = String.Empty;
             if (cloudCoverId > 0)
             {
-                cloudCoverDescription = entityCache.TryGetCodeDescriptionById(GACodeTypeKnownId.CloudCover, cloudCoverId);
+                cloudCoverDescription = entityCache.TryGetCodeDescriptionById(GACodeTypeKnownId.Cricket_CloudCover, cloudCoverId);
                 if (cloudCoverDescription == null)
                 {
                     cloudCoverDescription = String.Empty;
@@ -897,7 +897,7 @@ namespace DalneTor.Playlist.Cricket
             var cloudColorDescription = String.Empty;
             if (cloudColorId > 0)
             {
-                cloudColorDescription = entityCache.TryGetCodeDescriptionById(GACodeTypeKnownId.CloudColor, cloudColorId);
+                cloudColorDescription = entityCache.TryGetCodeDescriptionById(GACodeTypeKnownId.Cricket_CloudColor, cloudColorId);
                 if (cloudColorDescription == null)
                 {
                     cloudColorDescription = String.Empty;
@@ -1051,10 +1051,10 @@ namespace DalneTor.Playlist.Cricket
             row.SetInt32(PlaylistColumnId.Match, matchId);
             row.SetString(PlaylistColumnId.MatchDescription, matchDescription);
 
-            // The Venue columns hold the batting and bowling team names and ids, not the match
-            // venue, which has its own Match_Venue columns.
+            // The Venue columns hold the batting and bowling team names, not the match venue,
+            // which has its own Match_Venue columns.
             row.SetString(PlaylistColumnId.Venue, teamBattingName);
-            row.SetInt32(PlaylistColumnId.VenueId, teamBattingId);
+            row.SetInt32(PlaylistColumnId.TeamBattingId, teamBattingId);
             row.SetString(PlaylistColumnId.VenueSubLocation, teamBowlingName);
             row.SetInt32(PlaylistColumnId.Period, inningId);
             // Over is stored zero-based here and in the $Over$ template tag.
@@ -1404,7 +1404,7 @@ namespace DalneTor.Playlist.Cricket
                 return "Bowled";
             case TrxCricketHowOutId.Caught:
                 return "Caught";
-            case TrxCricketHowOutId.LBW:
+            case TrxCricketHowOutId.Lbw:
                 return "LBW";
             case TrxCricketHowOutId.HitWicket:
                 return "Hit Wkt";
@@ -1453,9 +1453,9 @@ namespace DalneTor.Playlist.Cricket
         {
             switch (value)
             {
-            case TrxCricketOverRoundId.OverTheWicket:
+            case TrxCricketOverRoundId.Over:
                 return "O";
-            case TrxCricketOverRoundId.RoundTheWicket:
+            case TrxCricketOverRoundId.Round:
                 return "R";
             default:
                 return " ";
