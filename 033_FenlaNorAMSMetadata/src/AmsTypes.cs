@@ -1088,6 +1088,7 @@ namespace FenlaNor.AMS.Metadata
         SCType,
         StoredFile = 123,
         SCExercise,
+        Benchmark,
 	}
 
 

@@ -68,6 +68,27 @@ namespace FenlaNor.AMS.Metadata
 		Text = 66,
 		TextList = 67,
 		VideoAnnotator = 68,
-		VideoList = 69
+		VideoList = 69,
+		CasePanel = 70,
+		CheckBoxList = 71,
+		CodePickerDateList = 72,
+		CodePickerInjuryCodingAthleteSelect = 73,
+		CodePickerListCategoryMultiNested = 74,
+		DropDownList_Code = 75,
+		DropDownList_CodeDecimal = 76,
+		DropDownListToBeImplemented = 77,
+		FileAttachmentMultiple = 78,
+		Group = 79,
+		HistoryPanel = 80,
+		InjuryStatus = 81,
+		InjurySummary = 82,
+		LayoutMultiTab = 83,
+		MapV2 = 84,
+		MedicalEvent = 85,
+		PopupMessage = 86,
+		TBC = 87,
+		TextBox_SLE = 88,
+		TextBoxCaption = 89,
+		ThumbnailButton = 90
 	}
 }

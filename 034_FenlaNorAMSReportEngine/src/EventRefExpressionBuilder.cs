@@ -25,8 +25,8 @@ namespace FenlaNor.AMS.ReportEngine
             // rejected here rather than at the first field lookup.
             switch (breakdownType)
             {
-                case ReportBreakdownType.Transactions:
-                case ReportBreakdownType.ConversationThreads:
+                case ReportBreakdownType.Trx:
+                case ReportBreakdownType.ConversationThread:
                 {
                     _breakdownType = breakdownType;
                     break;
@@ -253,16 +253,16 @@ namespace FenlaNor.AMS.ReportEngine
         {
             switch (field)
             {
-                case EventRefConditionField.EventType:
+                case EventRefConditionField.StatTypeCode:
                 {
                     switch (_breakdownType)
                     {
-                        case ReportBreakdownType.Transactions:
+                        case ReportBreakdownType.Trx:
                         {
                             return "Trx.TrxType";
                         }
 
-                        case ReportBreakdownType.ConversationThreads:
+                        case ReportBreakdownType.ConversationThread:
                         {
                             return "ConversationThread.TrxType";
                         }
@@ -273,25 +273,25 @@ namespace FenlaNor.AMS.ReportEngine
                     break;
                 }
 
-                case EventRefConditionField.FreeReasonId:
+                case EventRefConditionField.FreeReason:
                 {
-                    if (_breakdownType == ReportBreakdownType.Transactions)
+                    if (_breakdownType == ReportBreakdownType.Trx)
                     {
                         return "Trx.FreeReason";
                     }
 
                     break;
                 }
-                case EventRefConditionField.AttributeSpecific1:
+                case EventRefConditionField.Long1:
                 {
                     switch (_breakdownType)
                     {
-                        case ReportBreakdownType.Transactions:
+                        case ReportBreakdownType.Trx:
                         {
                             return "Trx.Long1";
                         }
 
-                        case ReportBreakdownType.ConversationThreads:
+                        case ReportBreakdownType.ConversationThread:
                         {
                             return "ConversationThread.Long1";
                         }
@@ -300,16 +300,16 @@ namespace FenlaNor.AMS.ReportEngine
                     break;
                 }
 
-                case EventRefConditionField.AttributeSpecific2:
+                case EventRefConditionField.Long2:
                 {
                     switch (_breakdownType)
                     {
-                        case ReportBreakdownType.Transactions:
+                        case ReportBreakdownType.Trx:
                         {
                             return "Trx.Long2";
                         }
 
-                        case ReportBreakdownType.ConversationThreads:
+                        case ReportBreakdownType.ConversationThread:
                         {
                             return "ConversationThread.Long2";
                         }
@@ -318,16 +318,16 @@ namespace FenlaNor.AMS.ReportEngine
                     break;
                 }
 
-                case EventRefConditionField.AttributeSpecific3:
+                case EventRefConditionField.Long3:
                 {
                     switch (_breakdownType)
                     {
-                        case ReportBreakdownType.Transactions:
+                        case ReportBreakdownType.Trx:
                         {
                             return "Trx.Long3";
                         }
 
-                        case ReportBreakdownType.ConversationThreads:
+                        case ReportBreakdownType.ConversationThread:
                         {
                             return "ConversationThread.Long3";
                         }
@@ -336,16 +336,16 @@ namespace FenlaNor.AMS.ReportEngine
                     break;
                 }
 
-                case EventRefConditionField.AttributeSpecific4:
+                case EventRefConditionField.Long4:
                 {
                     switch (_breakdownType)
                     {
-                        case ReportBreakdownType.Transactions:
+                        case ReportBreakdownType.Trx:
                         {
                             return "Trx.Long4";
                         }
 
-                        case ReportBreakdownType.ConversationThreads:
+                        case ReportBreakdownType.ConversationThread:
                         {
                             return "ConversationThread.Long4";
                         }
@@ -354,16 +354,16 @@ namespace FenlaNor.AMS.ReportEngine
                     break;
                 }
 
-                case EventRefConditionField.AttributeSpecific5:
+                case EventRefConditionField.Long5:
                 {
                     switch (_breakdownType)
                     {
-                        case ReportBreakdownType.Transactions:
+                        case ReportBreakdownType.Trx:
                         {
                             return "Trx.Long5";
                         }
 
-                        case ReportBreakdownType.ConversationThreads:
+                        case ReportBreakdownType.ConversationThread:
                         {
                             return "ConversationThread.Long5";
                         }
@@ -372,16 +372,16 @@ namespace FenlaNor.AMS.ReportEngine
                     break;
                 }
 
-                case EventRefConditionField.AttributeSpecific6:
+                case EventRefConditionField.Long6:
                 {
                     switch (_breakdownType)
                     {
-                        case ReportBreakdownType.Transactions:
+                        case ReportBreakdownType.Trx:
                         {
                             return "Trx.Long6";
                         }
 
-                        case ReportBreakdownType.ConversationThreads:
+                        case ReportBreakdownType.ConversationThread:
                         {
                             return "ConversationThread.Long6";
                         }
@@ -390,16 +390,16 @@ namespace FenlaNor.AMS.ReportEngine
                     break;
                 }
 
-                case EventRefConditionField.AttributeSpecific7:
+                case EventRefConditionField.Long7:
                 {
                     switch (_breakdownType)
                     {
-                        case ReportBreakdownType.Transactions:
+                        case ReportBreakdownType.Trx:
                         {
                             return "Trx.Long7";
                         }
 
-                        case ReportBreakdownType.ConversationThreads:
+                        case ReportBreakdownType.ConversationThread:
                         {
                             return "ConversationThread.Long7";
                         }
@@ -408,16 +408,16 @@ namespace FenlaNor.AMS.ReportEngine
                     break;
                 }
 
-                case EventRefConditionField.AttributeSpecific8:
+                case EventRefConditionField.Long8:
                 {
                     switch (_breakdownType)
                     {
-                        case ReportBreakdownType.Transactions:
+                        case ReportBreakdownType.Trx:
                         {
                             return "Trx.Long8";
                         }
 
-                        case ReportBreakdownType.ConversationThreads:
+                        case ReportBreakdownType.ConversationThread:
                         {
                             return "ConversationThread.Long8";
                         }
@@ -426,16 +426,16 @@ namespace FenlaNor.AMS.ReportEngine
                     break;
                 }
 
-                case EventRefConditionField.AttributeSpecific9:
+                case EventRefConditionField.Long9:
                 {
                     switch (_breakdownType)
                     {
-                        case ReportBreakdownType.Transactions:
+                        case ReportBreakdownType.Trx:
                         {
                             return "Trx.Long9";
                         }
 
-                        case ReportBreakdownType.ConversationThreads:
+                        case ReportBreakdownType.ConversationThread:
                         {
                             return "ConversationThread.Long9";
                         }

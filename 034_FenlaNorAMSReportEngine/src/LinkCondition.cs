@@ -72,7 +72,7 @@ namespace FenlaNor.AMS.ReportEngine
             // default instance and an element with no attributes read the same.
             this.Mode = LinkConditionMode.Default;
             this.RowMode = LinkConditionMode.Default;
-            this.Target = ReportBreakdownType.Unknown;
+            this.Target = ReportBreakdownType.None_;
             this.ConditionFormula = string.Empty;
             this.RowConditionFormula = string.Empty;
             this.MustExistForParent = MustExistForParentMode.Default;
@@ -95,7 +95,7 @@ namespace FenlaNor.AMS.ReportEngine
             }
 
             // Each attribute missing from the element keeps the default set here.
-            ReportBreakdownType target = ReportBreakdownType.Unknown;
+            ReportBreakdownType target = ReportBreakdownType.None_;
 
             string conditionFormula = string.Empty;
             LinkConditionMode linkConditionMode = LinkConditionMode.Default;

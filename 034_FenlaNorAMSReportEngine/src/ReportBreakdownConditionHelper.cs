@@ -17,10 +17,10 @@ namespace FenlaNor.AMS.ReportEngine
         {
             switch (condition.Type)
             {
-                case ReportBreakdownConditionType.In:
-                case ReportBreakdownConditionType.Between:
-                case ReportBreakdownConditionType.EqualTo:
-                case ReportBreakdownConditionType.NotEqualTo:
+                case ReportBreakdownConditionType.Equals:
+                case ReportBreakdownConditionType.NotEquals:
+                case ReportBreakdownConditionType.LessThanOrEqualTo:
+                case ReportBreakdownConditionType.GreaterThanOrEqualTo:
                 case ReportBreakdownConditionType.GreaterThan:
                 case ReportBreakdownConditionType.LessThan:
                     string[] resolvedValues = new string[condition.Values.Length];
@@ -44,7 +44,7 @@ namespace FenlaNor.AMS.ReportEngine
                                 ReportBenchmarkInfo resolvedTopResultsOrBenchmark;
                                 ReportResolverValueType valueType =
                                     resolver.ResolveValue(fieldName, fieldName, out resolvedValue, 0x1C, out resolvedTopResultsOrBenchmark,
-                                    ReportAggregateFunction.None, 0);
+                                    ReportAggregateFunction.None_, 0);
                                 if (valueType != ReportResolverValueType.None)
                                 {
                                     // The offset is added in the value's own unit: an Int32 of 10
@@ -82,9 +82,9 @@ namespace FenlaNor.AMS.ReportEngine
                         return ReportBreakdownCondition.CreateFromValues(condition.Type, condition.RawFieldType, condition.RawFieldName, resolvedValues);
                     break;
 
-                case ReportBreakdownConditionType.AllOf:
-                case ReportBreakdownConditionType.AnyOf:
-                case ReportBreakdownConditionType.NoneOf:
+                case ReportBreakdownConditionType.And:
+                case ReportBreakdownConditionType.Or:
+                case ReportBreakdownConditionType.Not:
                     ReportBreakdownCondition[] resolvedChildConditions = new ReportBreakdownCondition[condition.ChildConditions.Length];
                     bool childConditionsWereResolved = false;
                     for (int childConditionNo = 0; childConditionNo < condition.ChildConditions.Length; ++childConditionNo)
@@ -118,10 +118,10 @@ namespace FenlaNor.AMS.ReportEngine
         {
             switch (condition.Type)
             {
-                case ReportBreakdownConditionType.In:
-                case ReportBreakdownConditionType.Between:
-                case ReportBreakdownConditionType.EqualTo:
-                case ReportBreakdownConditionType.NotEqualTo:
+                case ReportBreakdownConditionType.Equals:
+                case ReportBreakdownConditionType.NotEquals:
+                case ReportBreakdownConditionType.LessThanOrEqualTo:
+                case ReportBreakdownConditionType.GreaterThanOrEqualTo:
                 case ReportBreakdownConditionType.GreaterThan:
                 case ReportBreakdownConditionType.LessThan:
                     string[] resolvedValues = new string[condition.Values.Length];
@@ -148,7 +148,7 @@ namespace FenlaNor.AMS.ReportEngine
                                 ReportBenchmarkInfo resolvedTopResultsOrBenchmark;
                                 ReportResolverValueType valueType =
                                     resolver.ResolveValue(fieldName, fieldName, out resolvedValueObject, 0x1C, out resolvedTopResultsOrBenchmark,
-                                    ReportAggregateFunction.None, 0);
+                                    ReportAggregateFunction.None_, 0);
                                 if (valueType != ReportResolverValueType.None)
                                 {
                                     if (offset != 0)
@@ -211,9 +211,9 @@ namespace FenlaNor.AMS.ReportEngine
                     }
                     break;
 
-                case ReportBreakdownConditionType.AllOf:
-                case ReportBreakdownConditionType.AnyOf:
-                case ReportBreakdownConditionType.NoneOf:
+                case ReportBreakdownConditionType.And:
+                case ReportBreakdownConditionType.Or:
+                case ReportBreakdownConditionType.Not:
                     // Only AllOf can be split into a resolved and an unresolved part; the others need all child conditions to resolve
                     ReportBreakdownCondition[] resolvedChildConditions = new ReportBreakdownCondition[condition.ChildConditions.Length];
                     int resolvedChildCount = 0;
@@ -250,7 +250,7 @@ namespace FenlaNor.AMS.ReportEngine
                         // AnyOf and NoneOf cannot be split safely because dropping children
                         // changes their meaning, so anything short of full resolution returns the
                         // whole condition as unresolved.
-                        if (resolvedChildCount > 0 && condition.Type == ReportBreakdownConditionType.AllOf)
+                        if (resolvedChildCount > 0 && condition.Type == ReportBreakdownConditionType.And)
                         {
                             Array.Resize(ref resolvedChildConditions, resolvedChildCount);
                             Array.Resize(ref unresolvedChildConditions, unresolvedChildCount);

@@ -20,7 +20,7 @@ namespace FenlaNor.AMS.ReportEngine
 		/// The event reference requirements to use when generating the report.
 		/// </summary>
 		public const DalneTor.GameAnalysis.EventRef.EventRefRequirements EventRefRequirements =
-			DalneTor.GameAnalysis.EventRef.EventRefRequirements.ZoneId;
+			DalneTor.GameAnalysis.EventRef.EventRefRequirements.None;
 
 		/// <summary>
 		/// The event reference filters to support for Trx.
@@ -32,7 +32,7 @@ namespace FenlaNor.AMS.ReportEngine
 		/// The event reference filters to support for ConversationThread.
 		/// </summary>
 		public const DalneTor.GameAnalysis.EventRef.EventRefFilters EventRefSupportedFilters_ConversationThread =
-			DalneTor.GameAnalysis.EventRef.EventRefFilters.TypeId;
+			DalneTor.GameAnalysis.EventRef.EventRefFilters.StatType;
 
 		#region Variables
 
@@ -185,9 +185,9 @@ namespace FenlaNor.AMS.ReportEngine
 				case ReportBreakdownConditionType.Equals:
 				case ReportBreakdownConditionType.NotEquals:
 				case ReportBreakdownConditionType.LessThan:
-				case ReportBreakdownConditionType.LessThanOrEquals:
+				case ReportBreakdownConditionType.LessThanOrEqualTo:
 				case ReportBreakdownConditionType.GreaterThan:
-				case ReportBreakdownConditionType.GreaterThanOrEquals:
+				case ReportBreakdownConditionType.GreaterThanOrEqualTo:
 					// Every comparison leaf in the tree must use the same RawFieldType. The ref
 					// parameter carries the first type found across the recursion, and a different
 					// one throws.
@@ -207,9 +207,9 @@ namespace FenlaNor.AMS.ReportEngine
 						case ReportBreakdownConditionType.Equals: op = "="; break;
 						case ReportBreakdownConditionType.NotEquals: op = "<>"; break;
 						case ReportBreakdownConditionType.LessThan: op = "<"; break;
-						case ReportBreakdownConditionType.LessThanOrEquals: op = "<="; break;
+						case ReportBreakdownConditionType.LessThanOrEqualTo: op = "<="; break;
 						case ReportBreakdownConditionType.GreaterThan: op = ">"; break;
-						case ReportBreakdownConditionType.GreaterThanOrEquals: op = ">="; break;
+						case ReportBreakdownConditionType.GreaterThanOrEqualTo: op = ">="; break;
 						default: throw new InvalidOperationException("Unexpected condition type = " + condition.Type);
 					}
 					// Several values are joined with OR inside one pair of parentheses, so they
@@ -692,8 +692,8 @@ namespace FenlaNor.AMS.ReportEngine
 				// Each range must be a single non-null point where the minimum equals the maximum.
 				// For example, [3,3] gives 3, while [3,5] or an open end makes the whole result
 				// null.
-				if (valueRange.Minimum.Type == ExpressionValueType.Null ||
-					valueRange.Maximum.Type == ExpressionValueType.Null ||
+				if (valueRange.Minimum.Type == ExpressionValueType.None ||
+					valueRange.Maximum.Type == ExpressionValueType.None ||
 					valueRange.Minimum.CompareTo(valueRange.Maximum) != 0)
 				{
 					// Not a single point. Nothing to combine.
@@ -739,53 +739,53 @@ namespace FenlaNor.AMS.ReportEngine
 				switch (name)
 				{
 					// Reports.
-					case "Group.Group": return FormatFieldName("tblGroup", GroupFieldIndex.GroupId, _includeTableName);
-					case "Person.Person": return FormatFieldName("tblPerson", PersonFieldIndex.PersonId, _includeTableName);
-					case "Person.GameAnalysisPlayerId": return FormatFieldName("tblPerson", PersonFieldIndex.GameAnalysisPlayerId, _includeTableName);
-					case "Person.GameAnalysisOfficialId": return FormatFieldName("tblPerson", PersonFieldIndex.GameAnalysisOfficialId, _includeTableName);
-					case "Person.GameAnalysisCoachId": return FormatFieldName("tblPerson", PersonFieldIndex.GameAnalysisCoachId, _includeTableName);
-					case "Person.GameAnalysisPersonId": return FormatFieldName("tblPerson", PersonFieldIndex.GameAnalysisPersonId, _includeTableName);
-					case "AssessmentLayout.AssessmentLayout": return FormatFieldName("tblLayout", LayoutFieldIndex.LayoutId, _includeTableName);
-					case "Assessment.Assessment": return FormatFieldName("tblTest", AssessmentFieldIndex.TestId, _includeTableName);
-					case "Assessment.Layout": return FormatFieldName("tblTest", AssessmentFieldIndex.LayoutId, _includeTableName);
-					case "Assessment.Date": return FormatFieldName("tblTest", AssessmentFieldIndex.DateTest, _includeTableName);
-					case "Consultation.Consultation": return FormatFieldName("tblConsultation", ConsultationFieldIndex.ConsultationId, _includeTableName);
-					case "Consultation.Layout": return FormatFieldName("tblConsultation", ConsultationFieldIndex.LayoutId, _includeTableName);
-					case "Consultation.Date": return FormatFieldName("tblConsultation", ConsultationFieldIndex.Date, _includeTableName);
-					case "Consultation.ConsultationTypeId": return FormatFieldName("tblConsultation", ConsultationFieldIndex._ConsultationTypeId_Migrate, _includeTableName);
+					case "Group.Group": return FormatFieldName("tblGroup", GroupFieldIndex.fldGroup, _includeTableName);
+					case "Person.Person": return FormatFieldName("tblPerson", PersonFieldIndex.fldPerson, _includeTableName);
+					case "Person.GameAnalysisPlayerId": return FormatFieldName("tblPerson", PersonFieldIndex.fldGameAnalysisPlayerId, _includeTableName);
+					case "Person.GameAnalysisOfficialId": return FormatFieldName("tblPerson", PersonFieldIndex.fldGameAnalysisOfficialId, _includeTableName);
+					case "Person.GameAnalysisCoachId": return FormatFieldName("tblPerson", PersonFieldIndex.fldGameAnalysisCoachId, _includeTableName);
+					case "Person.GameAnalysisPersonId": return FormatFieldName("tblPerson", PersonFieldIndex.fldGameAnalysisPersonId, _includeTableName);
+					case "AssessmentLayout.AssessmentLayout": return FormatFieldName("tblLayout", LayoutFieldIndex.fldLayout, _includeTableName);
+					case "Assessment.Assessment": return FormatFieldName("tblTest", AssessmentFieldIndex.fldTest, _includeTableName);
+					case "Assessment.Layout": return FormatFieldName("tblTest", AssessmentFieldIndex.fldTestTemplate, _includeTableName);
+					case "Assessment.Date": return FormatFieldName("tblTest", AssessmentFieldIndex.fldTestDate, _includeTableName);
+					case "Consultation.Consultation": return FormatFieldName("tblConsultation", ConsultationFieldIndex.fldConsultation, _includeTableName);
+					case "Consultation.Layout": return FormatFieldName("tblConsultation", ConsultationFieldIndex.fldLayout, _includeTableName);
+					case "Consultation.Date": return FormatFieldName("tblConsultation", ConsultationFieldIndex.fldDateConsulted, _includeTableName);
+					case "Consultation.ConsultationTypeId": return FormatFieldName("tblConsultation", ConsultationFieldIndex.fldConsultationType, _includeTableName);
 					case "Consultation.MedicalType":
 					// Both expression names map to the same column.
-					case "Consultation.ConsultationMedicalTypeId": return FormatFieldName("tblConsultation", ConsultationFieldIndex.ConsultationMedicalTypeId, _includeTableName);
-					case "Consultation.MedicalEvent": return FormatFieldName("tblConsultation", ConsultationFieldIndex.MedicalEventId, _includeTableName);
-					case "Consultation.InjuryStatusId": return FormatFieldName("tblConsultation", ConsultationFieldIndex.InjuryStatusId, _includeTableName);
-					case "MedicalEvent.MedicalEvent": return FormatFieldName("tblMedicalEvent", MedicalEventFieldIndex.MedicalEventId, _includeTableName);
-					case "MedicalEvent.Layout": return FormatFieldName("tblMedicalEvent", MedicalEventFieldIndex.AssessmentLayoutId, _includeTableName);
-					case "MedicalEvent.Date": return FormatFieldName("tblMedicalEvent", MedicalEventFieldIndex.Date, _includeTableName);
-					case "MedicalEvent.InjuryCodeId": return FormatFieldName("tblMedicalEvent", MedicalEventFieldIndex.InjuryCodeId, _includeTableName);
-					case "Audit.Audit": return FormatFieldName("tblAudit", AuditFieldIndex.AuditId, _includeTableName);
-					case "Audit.Date": return FormatFieldName("tblAudit", AuditFieldIndex.DateOfAudit, _includeTableName);
-					case "Audit.AuditTypeId": return FormatFieldName("tblAudit", AuditFieldIndex.AuditTypeId, _includeTableName);
-					case "Audit.Role": return FormatFieldName("tblAudit", AuditFieldIndex.UserRoleId, _includeTableName);
-					case "Audit.Region": return FormatFieldName("tblAudit", AuditFieldIndex.RegionId, _includeTableName);
-					case "Audit.Person": return FormatFieldName("tblAudit", AuditFieldIndex.PersonId, _includeTableName);
-					case "ScheduleItem.ScheduleItem": return FormatFieldName("tblPersonScheduleItem", PersonScheduleItemFieldIndex.PersonScheduleItemId, _includeTableName);
-					case "ScheduleItem.DateStart": return FormatFieldName("tblPersonScheduleItem", PersonScheduleItemFieldIndex.DateStart, _includeTableName);
-					case "SCPersonSession.SCPersonSession": return FormatFieldName("tblSCPersonSession", SCPersonSessionFieldIndex.SCPersonSessionId, _includeTableName);
-					case "SCPersonSessionElement.SCPersonSessionElement": return FormatFieldName("tblSCEntitySessionExercise", SCEntitySessionExerciseFieldIndex.SCEntitySessionExerciseId, _includeTableName);
-					case "SCSession.SCSession": return FormatFieldName("tblSCSession", SCSessionFieldIndex.SCSessionId, _includeTableName);
-					case "SCSessionElement.SCSessionElement": return FormatFieldName("tblSCSessionElement", SCSessionElementFieldIndex.SCSessionElementId, _includeTableName);
-					case "SCPersonSession.Date": return FormatFieldName("tblSCPersonSession", SCPersonSessionFieldIndex.Date, _includeTableName);
+					case "Consultation.ConsultationMedicalTypeId": return FormatFieldName("tblConsultation", ConsultationFieldIndex.fldConsultationMedicalType, _includeTableName);
+					case "Consultation.MedicalEvent": return FormatFieldName("tblConsultation", ConsultationFieldIndex.fldMedicalEvent, _includeTableName);
+					case "Consultation.InjuryStatusId": return FormatFieldName("tblConsultation", ConsultationFieldIndex.fldInjuryStatus, _includeTableName);
+					case "MedicalEvent.MedicalEvent": return FormatFieldName("tblMedicalEvent", MedicalEventFieldIndex.fldMedicalEvent, _includeTableName);
+					case "MedicalEvent.Layout": return FormatFieldName("tblMedicalEvent", MedicalEventFieldIndex.fldLayout, _includeTableName);
+					case "MedicalEvent.Date": return FormatFieldName("tblMedicalEvent", MedicalEventFieldIndex.fldInjuryDateTime, _includeTableName);
+					case "MedicalEvent.InjuryCodeId": return FormatFieldName("tblMedicalEvent", MedicalEventFieldIndex.fldInjuryCode, _includeTableName);
+					case "Audit.Audit": return FormatFieldName("tblAudit", AuditFieldIndex.fldAudit, _includeTableName);
+					case "Audit.Date": return FormatFieldName("tblAudit", AuditFieldIndex.fldDateTime, _includeTableName);
+					case "Audit.AuditTypeId": return FormatFieldName("tblAudit", AuditFieldIndex.fldAction, _includeTableName);
+					case "Audit.Role": return FormatFieldName("tblAudit", AuditFieldIndex.fldRole, _includeTableName);
+					case "Audit.Region": return FormatFieldName("tblAudit", AuditFieldIndex.fldRegion, _includeTableName);
+					case "Audit.Person": return FormatFieldName("tblAudit", AuditFieldIndex.fldPerson, _includeTableName);
+					case "ScheduleItem.ScheduleItem": return FormatFieldName("tblPersonScheduleItem", PersonScheduleItemFieldIndex.fldPersonScheduleItem, _includeTableName);
+					case "ScheduleItem.DateStart": return FormatFieldName("tblPersonScheduleItem", PersonScheduleItemFieldIndex.fldDateStart, _includeTableName);
+					case "SCPersonSession.SCPersonSession": return FormatFieldName("tblSCPersonSession", SCPersonSessionFieldIndex.fldPersonSessionId, _includeTableName);
+					case "SCPersonSessionElement.SCPersonSessionElement": return FormatFieldName("tblSCEntitySessionExercise", SCEntitySessionExerciseFieldIndex.EntitySessionExerciseId, _includeTableName);
+					case "SCSession.SCSession": return FormatFieldName("tblSCSession", SCSessionFieldIndex.fldSessionId, _includeTableName);
+					case "SCSessionElement.SCSessionElement": return FormatFieldName("tblSCSessionElement", SCSessionElementFieldIndex.fldSessionElementId, _includeTableName);
+					case "SCPersonSession.Date": return FormatFieldName("tblSCPersonSession", SCPersonSessionFieldIndex.fldDateSession, _includeTableName);
 					case "StoredFile.StoredFile": return FormatFieldName("tblStoredFile", StoredFileFieldIndex.StoredFileId, _includeTableName);
-					case "StoredFile.Date": return FormatFieldName("tblStoredFile", StoredFileFieldIndex.Date, _includeTableName);
-					case "StoredFile.DateUploaded": return FormatFieldName("tblStoredFile", StoredFileFieldIndex.DateUploaded, _includeTableName);
-					case "StoredFile.DateModified": return FormatFieldName("tblStoredFile", StoredFileFieldIndex.DateModified, _includeTableName);
+					case "StoredFile.Date": return FormatFieldName("tblStoredFile", StoredFileFieldIndex.ResourceDate, _includeTableName);
+					case "StoredFile.DateUploaded": return FormatFieldName("tblStoredFile", StoredFileFieldIndex.DateUploadedUtc, _includeTableName);
+					case "StoredFile.DateModified": return FormatFieldName("tblStoredFile", StoredFileFieldIndex.DateUpdatedUtc, _includeTableName);
 					case "Match.Match":
-					case "Match.MatchId": return FormatFieldName("tblMatch", GameAnalysis.Metadata.MatchFieldIndex.MatchId, _includeTableName);
+					case "Match.MatchId": return FormatFieldName("tblMatch", GameAnalysis.Metadata.MatchFieldIndex.fldMatch, _includeTableName);
 					// The column chosen for the Match date fields depends on whether the formatter
 					// is set up for cricket.
-					case "Match.Date": return FormatFieldName("tblMatch", (_isCricket ? GameAnalysis.Metadata.MatchFieldIndex.TBD_Cricket_MatchPartInSeries : GameAnalysis.Metadata.MatchFieldIndex.DateStart), _includeTableName);
-					case "Match.DateStart": return FormatFieldName("tblMatch", (_isCricket ? GameAnalysis.Metadata.MatchFieldIndex.TBD_Cricket_MatchPartInSeries : GameAnalysis.Metadata.MatchFieldIndex.DateStart), _includeTableName);
-					case "Match.DateEnd": return FormatFieldName("tblMatch", (_isCricket ? GameAnalysis.Metadata.MatchFieldIndex.TBD_Cricket_MatchTotalPartsInSeries : GameAnalysis.Metadata.MatchFieldIndex.DateStart), _includeTableName);
+					case "Match.Date": return FormatFieldName("tblMatch", (_isCricket ? GameAnalysis.Metadata.MatchFieldIndex.fldMatchDate : GameAnalysis.Metadata.MatchFieldIndex.fldDateStart), _includeTableName);
+					case "Match.DateStart": return FormatFieldName("tblMatch", (_isCricket ? GameAnalysis.Metadata.MatchFieldIndex.fldMatchDate : GameAnalysis.Metadata.MatchFieldIndex.fldDateStart), _includeTableName);
+					case "Match.DateEnd": return FormatFieldName("tblMatch", (_isCricket ? GameAnalysis.Metadata.MatchFieldIndex.fldDateEnd : GameAnalysis.Metadata.MatchFieldIndex.fldDateStart), _includeTableName);
 					// These columns are given by name rather than by a field index enum.
 					case "Match.SeasonId": return FormatFieldName("tblMatch", "SeasonId", _includeTableName);
 					case "Match.SeriesId": return FormatFieldName("tblMatch", "SeriesId", _includeTableName);
@@ -797,63 +797,63 @@ namespace FenlaNor.AMS.ReportEngine
 					case "Match.CuratorId": return FormatFieldName("tblMatch", "CuratorId", _includeTableName);
 					case "Match.CoderId": return FormatFieldName("tblMatch", "CoderId", _includeTableName);
 					case "Match.ReviewerId": return FormatFieldName("tblMatch", "ReviewerId", _includeTableName);
-					case "Region.Region": return FormatFieldName("tblRegion", RegionFieldIndex.RegionId, _includeTableName);
-					case "AppActivity.AppActivity": return FormatFieldName("tblAppActivity", AppActivityFieldIndex.AppActivityId, _includeTableName);
-					case "AppActivity.DateTimeUpdatedUtc": return FormatFieldName("tblAppActivity", AppActivityFieldIndex.DateTimeUpdatedUtc, _includeTableName);
-					case "AppActivity.DateTimeCreatedUtc": return FormatFieldName("tblAppActivity", AppActivityFieldIndex.DateTimeCreatedUtc, _includeTableName);
-					case "Season.Season": return FormatFieldName("tblSeason", GameAnalysis.Metadata.SeasonFieldIndex.SeasonId, _includeTableName);
-					case "Series.Series": return FormatFieldName("tblSeries", GameAnalysis.Metadata.SeriesFieldIndex.SeriesId, _includeTableName);
-					case "Venue.Venue": return FormatFieldName("tblVenue", GameAnalysis.Metadata.VenueFieldIndex.VenueId, _includeTableName);
-					case "Club.Club": return FormatFieldName("tblClub", GameAnalysis.Metadata.ClubFieldIndex.ClubId, _includeTableName);
-					case "Trx.MatchId": return FormatFieldName("tblTrx", GameAnalysis.Metadata.TrxFieldIndex.MatchId, _includeTableName);
-					case "Trx.CallNumber": return FormatFieldName("tblTrx", GameAnalysis.Metadata.TrxFieldIndex.CallNumber, _includeTableName);
-					case "Trx.TrxId": return FormatFieldName("tblTrx", GameAnalysis.Metadata.TrxFieldIndex.TrxId, _includeTableName);
-					case "Trx.TrxType": return FormatFieldName("tblTrx", GameAnalysis.Metadata.TrxFieldIndex.TrxType, _includeTableName);
-					case "Trx.ClubId": return FormatFieldName("tblTrx", GameAnalysis.Metadata.TrxFieldIndex.ClubId, _includeTableName);
-					case "Trx.PlayerId": return FormatFieldName("tblTrx", GameAnalysis.Metadata.TrxFieldIndex.PlayerId, _includeTableName);
-					case "Trx.OfficialId": return FormatFieldName("tblTrx", GameAnalysis.Metadata.TrxFieldIndex.OfficialId, _includeTableName);
-					case "Trx.FreeReason": return FormatFieldName("tblTrx", GameAnalysis.Metadata.TrxFieldIndex.FreeReason, _includeTableName);
-					case "Trx.Long1": return FormatFieldName("tblTrx", GameAnalysis.Metadata.TrxFieldIndex.XY1, _includeTableName);
-					case "Trx.Long2": return FormatFieldName("tblTrx", GameAnalysis.Metadata.TrxFieldIndex.XY2, _includeTableName);
-					case "Trx.Long3": return FormatFieldName("tblTrx", GameAnalysis.Metadata.TrxFieldIndex.XY3, _includeTableName);
-					case "Trx.Long4": return FormatFieldName("tblTrx", GameAnalysis.Metadata.TrxFieldIndex.XY4, _includeTableName);
-					case "Trx.Long5": return FormatFieldName("tblTrx", GameAnalysis.Metadata.TrxFieldIndex.XY5, _includeTableName);
-					case "Trx.Long6": return FormatFieldName("tblTrx", GameAnalysis.Metadata.TrxFieldIndex.XY6, _includeTableName);
-					case "Trx.Long7": return FormatFieldName("tblTrx", GameAnalysis.Metadata.TrxFieldIndex.XY7, _includeTableName);
-					case "Trx.Long8": return FormatFieldName("tblTrx", GameAnalysis.Metadata.TrxFieldIndex.XY8, _includeTableName);
-					case "Trx.Long9": return FormatFieldName("tblTrx", GameAnalysis.Metadata.TrxFieldIndex.XY9, _includeTableName);
-					case "Trx.ZoneId": return FormatFieldName("tblTrx", GameAnalysis.Metadata.TrxFieldIndex.ZoneId, _includeTableName);
-					case "TrxCricket.MatchId": return FormatFieldName("tblTrxCricket", GameAnalysis.Metadata.TrxCricketFieldIndex.MatchId, _includeTableName);
-					case "TrxCricket.TeamBattingId": return FormatFieldName("tblTrxCricket", GameAnalysis.Metadata.TrxCricketFieldIndex.TeamBattingId, _includeTableName);
-					case "TrxCricket.InningId": return FormatFieldName("tblTrxCricket", GameAnalysis.Metadata.TrxCricketFieldIndex.InningId, _includeTableName);
-					case "TrxCricket.TrxId": return FormatFieldName("tblTrxCricket", GameAnalysis.Metadata.TrxCricketFieldIndex.TrxId, _includeTableName);
-					case "TrxCricket.TrxType": return FormatFieldName("tblTrxCricket", GameAnalysis.Metadata.TrxCricketFieldIndex.TrxType, _includeTableName);
-					case "Tournament.TournamentId": return FormatFieldName("tblTournament", TournamentFieldIndex.TournamentId, _includeTableName);
-					case "Tournament.TournamentTypeId": return FormatFieldName("tblTournament", TournamentFieldIndex.TournamentTypeId, _includeTableName);
-					case "TournamentType.TournamentTypeId": return FormatFieldName("tblTournamentType", TournamentTypeFieldIndex.TournamentTypeId, _includeTableName);
-					case "Conversation.ConversationId": return FormatFieldName("tblConversation", ConversationFieldIndex.ConversationId, _includeTableName);
-					case "Conversation.DateCreatedUtc": return FormatFieldName("tblConversation", ConversationFieldIndex.DateCreatedUtc, _includeTableName);
-					case "Conversation.DateModifiedUtc": return FormatFieldName("tblConversation", ConversationFieldIndex.DateModifiedUtc, _includeTableName);
-					case "ConversationThread.ConversationThreadId": return FormatFieldName("tblConversationThread", ConversationThreadFieldIndex.ConversationThreadId, _includeTableName);
-					case "ConversationThread.DateCreatedUtc": return FormatFieldName("tblConversationThread", ConversationThreadFieldIndex.DateCreatedUtc, _includeTableName);
-					case "ConversationThread.DateModifiedUtc": return FormatFieldName("tblConversationThread", ConversationThreadFieldIndex.DateModifiedUtc, _includeTableName);
-					case "ConversationThreadRole.ThreadId": return FormatFieldName("tblConversationThreadRole", ConversationThreadRoleFieldIndex.ConversationThreadId, _includeTableName);
-					case "ConversationThreadRole.RoleTypeId": return FormatFieldName("tblConversationThreadRole", ConversationThreadRoleFieldIndex.RoleTypeId, _includeTableName);
-					case "ConversationThreadRole.PersonId": return FormatFieldName("tblConversationThreadRole", ConversationThreadRoleFieldIndex.PersonId, _includeTableName);
-					case "ConversationThreadComment.ConversationThreadCommentId": return FormatFieldName("tblConversationThreadComment", ConversationThreadCommentFieldIndex.ConversationThreadCommentId, _includeTableName);
-					case "ConversationThreadComment.DateCreatedUtc": return FormatFieldName("tblConversationThreadComment", ConversationThreadCommentFieldIndex.DateCreatedUtc, _includeTableName);
-					case "ConversationThreadComment.DateModifiedUtc": return FormatFieldName("tblConversationThreadComment", ConversationThreadCommentFieldIndex.DateModifiedUtc, _includeTableName);
-					case "SCProgram.SCProgramId": return FormatFieldName("tblSCProgram", SCProgramFieldIndex.SCProgramId, _includeTableName);
-					case "SCWeek.SCWeekId": return FormatFieldName("tblSCWeek", SCWeekFieldIndex.SCWeekId, _includeTableName);
-					case "SCPersonProgram.SCPersonProgramId": return FormatFieldName("tblSCPersonProgram", SCPersonProgramFieldIndex.SCPersonProgramId, _includeTableName);
-					case "SCPersonWeek.SCPersonWeekId": return FormatFieldName("tblSCPersonWeek", SCPersonWeekFieldIndex.SCPersonWeekId, _includeTableName);
-					case "Player.PlayerId": return FormatFieldName("tblPlayer", GameAnalysis.Metadata.PlayerFieldIndex.PlayerId, _includeTableName);
-					case "CodeType.CodeTypeId": return FormatFieldName("tblCodeType", CodeTypeFieldIndex.CodeTypeId, _includeTableName);
-					case "Code.CodeTypeId": return FormatFieldName("tblCode", CodeFieldIndex.CodeTypeId, _includeTableName);
-					case "Code.Code": return FormatFieldName("tblCode", CodeFieldIndex.Code, _includeTableName);
-					case "SCType.SCType": return FormatFieldName("tblSCType", SCTypeFieldIndex.SCType, _includeTableName);
-					case "SCPersonSession.TimeMinutes": return FormatFieldName("tblSCPersonSession", SCPersonSessionFieldIndex.TimeMinutes, _includeTableName);
-					case "SCPersonSession.ActualTimeMinutes": return FormatFieldName("tblSCPersonSession", SCPersonSessionFieldIndex.ActualTimeMinutes, _includeTableName);
+					case "Region.Region": return FormatFieldName("tblRegion", RegionFieldIndex.fldRegion, _includeTableName);
+					case "AppActivity.AppActivity": return FormatFieldName("tblAppActivity", AppActivityFieldIndex.fldAppActivity, _includeTableName);
+					case "AppActivity.DateTimeUpdatedUtc": return FormatFieldName("tblAppActivity", AppActivityFieldIndex.fldDateTimeUpdatedUtc, _includeTableName);
+					case "AppActivity.DateTimeCreatedUtc": return FormatFieldName("tblAppActivity", AppActivityFieldIndex.fldDateTimeCreatedUtc, _includeTableName);
+					case "Season.Season": return FormatFieldName("tblSeason", GameAnalysis.Metadata.SeasonFieldIndex.fldSeason, _includeTableName);
+					case "Series.Series": return FormatFieldName("tblSeries", GameAnalysis.Metadata.SeriesFieldIndex.fldSeries, _includeTableName);
+					case "Venue.Venue": return FormatFieldName("tblVenue", GameAnalysis.Metadata.VenueFieldIndex.fldVenue, _includeTableName);
+					case "Club.Club": return FormatFieldName("tblClub", GameAnalysis.Metadata.ClubFieldIndex.fldClub, _includeTableName);
+					case "Trx.MatchId": return FormatFieldName("tblTrx", GameAnalysis.Metadata.TrxFieldIndex.fldMatch, _includeTableName);
+					case "Trx.CallNumber": return FormatFieldName("tblTrx", GameAnalysis.Metadata.TrxFieldIndex.fldCallNumber, _includeTableName);
+					case "Trx.TrxId": return FormatFieldName("tblTrx", GameAnalysis.Metadata.TrxFieldIndex.fldId, _includeTableName);
+					case "Trx.TrxType": return FormatFieldName("tblTrx", GameAnalysis.Metadata.TrxFieldIndex.fldTrxType, _includeTableName);
+					case "Trx.ClubId": return FormatFieldName("tblTrx", GameAnalysis.Metadata.TrxFieldIndex.fldClub, _includeTableName);
+					case "Trx.PlayerId": return FormatFieldName("tblTrx", GameAnalysis.Metadata.TrxFieldIndex.fldPlayer, _includeTableName);
+					case "Trx.OfficialId": return FormatFieldName("tblTrx", GameAnalysis.Metadata.TrxFieldIndex.fldOfficial, _includeTableName);
+					case "Trx.FreeReason": return FormatFieldName("tblTrx", GameAnalysis.Metadata.TrxFieldIndex.fldFreeReason, _includeTableName);
+					case "Trx.Long1": return FormatFieldName("tblTrx", GameAnalysis.Metadata.TrxFieldIndex.fldLong1, _includeTableName);
+					case "Trx.Long2": return FormatFieldName("tblTrx", GameAnalysis.Metadata.TrxFieldIndex.fldLong2, _includeTableName);
+					case "Trx.Long3": return FormatFieldName("tblTrx", GameAnalysis.Metadata.TrxFieldIndex.fldLong3, _includeTableName);
+					case "Trx.Long4": return FormatFieldName("tblTrx", GameAnalysis.Metadata.TrxFieldIndex.fldLong4, _includeTableName);
+					case "Trx.Long5": return FormatFieldName("tblTrx", GameAnalysis.Metadata.TrxFieldIndex.fldLong5, _includeTableName);
+					case "Trx.Long6": return FormatFieldName("tblTrx", GameAnalysis.Metadata.TrxFieldIndex.fldLong6, _includeTableName);
+					case "Trx.Long7": return FormatFieldName("tblTrx", GameAnalysis.Metadata.TrxFieldIndex.fldLong7, _includeTableName);
+					case "Trx.Long8": return FormatFieldName("tblTrx", GameAnalysis.Metadata.TrxFieldIndex.fldLong8, _includeTableName);
+					case "Trx.Long9": return FormatFieldName("tblTrx", GameAnalysis.Metadata.TrxFieldIndex.fldLong9, _includeTableName);
+					case "Trx.ZoneId": return FormatFieldName("tblTrx", GameAnalysis.Metadata.TrxFieldIndex.fldZone, _includeTableName);
+					case "TrxCricket.MatchId": return FormatFieldName("tblTrxCricket", GameAnalysis.Metadata.TrxCricketFieldIndex.fldMatch, _includeTableName);
+					case "TrxCricket.TeamBattingId": return FormatFieldName("tblTrxCricket", GameAnalysis.Metadata.TrxCricketFieldIndex.fldTeamBatting, _includeTableName);
+					case "TrxCricket.InningId": return FormatFieldName("tblTrxCricket", GameAnalysis.Metadata.TrxCricketFieldIndex.fldInning, _includeTableName);
+					case "TrxCricket.TrxId": return FormatFieldName("tblTrxCricket", GameAnalysis.Metadata.TrxCricketFieldIndex.fldId, _includeTableName);
+					case "TrxCricket.TrxType": return FormatFieldName("tblTrxCricket", GameAnalysis.Metadata.TrxCricketFieldIndex.fldTrxTypeId, _includeTableName);
+					case "Tournament.TournamentId": return FormatFieldName("tblTournament", TournamentFieldIndex.fldTournament, _includeTableName);
+					case "Tournament.TournamentTypeId": return FormatFieldName("tblTournament", TournamentFieldIndex.fldTournamentType, _includeTableName);
+					case "TournamentType.TournamentTypeId": return FormatFieldName("tblTournamentType", TournamentTypeFieldIndex.fldTournamentTypeId, _includeTableName);
+					case "Conversation.ConversationId": return FormatFieldName("tblConversation", ConversationFieldIndex.fldId, _includeTableName);
+					case "Conversation.DateCreatedUtc": return FormatFieldName("tblConversation", ConversationFieldIndex.fldDateCreatedUtc, _includeTableName);
+					case "Conversation.DateModifiedUtc": return FormatFieldName("tblConversation", ConversationFieldIndex.fldDateModifiedUtc, _includeTableName);
+					case "ConversationThread.ConversationThreadId": return FormatFieldName("tblConversationThread", ConversationThreadFieldIndex.fldId, _includeTableName);
+					case "ConversationThread.DateCreatedUtc": return FormatFieldName("tblConversationThread", ConversationThreadFieldIndex.fldDateCreatedUtc, _includeTableName);
+					case "ConversationThread.DateModifiedUtc": return FormatFieldName("tblConversationThread", ConversationThreadFieldIndex.fldDateModifiedUtc, _includeTableName);
+					case "ConversationThreadRole.ThreadId": return FormatFieldName("tblConversationThreadRole", ConversationThreadRoleFieldIndex.fldThreadId, _includeTableName);
+					case "ConversationThreadRole.RoleTypeId": return FormatFieldName("tblConversationThreadRole", ConversationThreadRoleFieldIndex.fldRoleTypeId, _includeTableName);
+					case "ConversationThreadRole.PersonId": return FormatFieldName("tblConversationThreadRole", ConversationThreadRoleFieldIndex.fldPersonId, _includeTableName);
+					case "ConversationThreadComment.ConversationThreadCommentId": return FormatFieldName("tblConversationThreadComment", ConversationThreadCommentFieldIndex.fldId, _includeTableName);
+					case "ConversationThreadComment.DateCreatedUtc": return FormatFieldName("tblConversationThreadComment", ConversationThreadCommentFieldIndex.fldDateCreatedUtc, _includeTableName);
+					case "ConversationThreadComment.DateModifiedUtc": return FormatFieldName("tblConversationThreadComment", ConversationThreadCommentFieldIndex.fldDateModifiedUtc, _includeTableName);
+					case "SCProgram.SCProgramId": return FormatFieldName("tblSCProgram", SCProgramFieldIndex.fldProgramId, _includeTableName);
+					case "SCWeek.SCWeekId": return FormatFieldName("tblSCWeek", SCWeekFieldIndex.fldWeekId, _includeTableName);
+					case "SCPersonProgram.SCPersonProgramId": return FormatFieldName("tblSCPersonProgram", SCPersonProgramFieldIndex.fldPersonProgramId, _includeTableName);
+					case "SCPersonWeek.SCPersonWeekId": return FormatFieldName("tblSCPersonWeek", SCPersonWeekFieldIndex.fldPersonWeekId, _includeTableName);
+					case "Player.PlayerId": return FormatFieldName("tblPlayer", GameAnalysis.Metadata.PlayerFieldIndex.fldPlayer, _includeTableName);
+					case "CodeType.CodeTypeId": return FormatFieldName("tblCodeType", CodeTypeFieldIndex.fldCodeType, _includeTableName);
+					case "Code.CodeTypeId": return FormatFieldName("tblCode", CodeFieldIndex.fldCodeType, _includeTableName);
+					case "Code.Code": return FormatFieldName("tblCode", CodeFieldIndex.fldCode, _includeTableName);
+					case "SCType.SCType": return FormatFieldName("tblSCType", SCTypeFieldIndex.fldTypeId, _includeTableName);
+					case "SCPersonSession.TimeMinutes": return FormatFieldName("tblSCPersonSession", SCPersonSessionFieldIndex.fldTimeMinutes, _includeTableName);
+					case "SCPersonSession.ActualTimeMinutes": return FormatFieldName("tblSCPersonSession", SCPersonSessionFieldIndex.fldActualTimeMinutes, _includeTableName);
 					default:
 						// "Environment." names are replaced by their literal value from the name
 						// table passed as caller state. Any other unknown name returns null,
@@ -866,11 +866,11 @@ namespace FenlaNor.AMS.ReportEngine
 								var value2 = nameTable.GetValue(name);
 								switch (value2.Type)
 								{
-									case ExpressionValueType.Date:
+									case ExpressionValueType.DateTime:
 										// sqlFormatOptions must be non-null for date and string
 										// values, because its delimiter and prefix are read here.
 										return Expression.FormatSqlValue(value2.AsNullableDate().Value, sqlFormatOptions.DateLiteralDelimiter);
-									case ExpressionValueType.Numeric:
+									case ExpressionValueType.Double:
 										return Expression.FormatSqlValue(value2.AsNullableDouble().Value);
 									case ExpressionValueType.String:
 										return Expression.FormatSqlValue(value2.AsString(), sqlFormatOptions.StringLiteralPrefix);

@@ -31,7 +31,7 @@ namespace FenlaNor.AMS.ReportEngine
                     return false;
                 // Only whether each breakdown aggregates matters here; two different aggregate
                 // functions still match.
-                if (isAggregatedMustMatch && ((breakdown1.AggregateFunction == ReportAggregateFunction.None) != (breakdown2.AggregateFunction == ReportAggregateFunction.None)))
+                if (isAggregatedMustMatch && ((breakdown1.AggregateFunction == ReportAggregateFunction.None_) != (breakdown2.AggregateFunction == ReportAggregateFunction.None_)))
                     return false;
                 if (breakdown1.IsSubset != breakdown2.IsSubset)
                     return false;
@@ -251,7 +251,7 @@ namespace FenlaNor.AMS.ReportEngine
         {
             string conditionFormula = breakdownConditionFormula;
 
-            if (breakdownType == ReportBreakdownType.Event || breakdownType == ReportBreakdownType.Play)
+            if (breakdownType == ReportBreakdownType.Trx || breakdownType == ReportBreakdownType.ConversationThread)
             {
                 string eventRefConditionFormula = ReportBreakdownConditionParsed.BuildEventRefConditionFormula(
                     findEventRefLevel, breakdownType, breakdownEventRefLevelId, breakdownEventRefItemKeys);

@@ -66,7 +66,7 @@ namespace FenlaNor.AMS.ReportEngine {
 			if(joinCondition != null) {
 				conditionType = joinCondition.Type;
 				switch(conditionType) {
-					case ReportBreakdownConditionType.Field:
+					case ReportBreakdownConditionType.Equals:
 						if(!string.IsNullOrEmpty(joinCondition.LocalField)) {
 							localFields = new string[] { joinCondition.LocalField };
 						}
@@ -125,7 +125,7 @@ namespace FenlaNor.AMS.ReportEngine {
 			if(joinCondition == null) return null;
 
 			switch(joinCondition.Type) {
-				case ReportBreakdownConditionType.Field:
+				case ReportBreakdownConditionType.Equals:
 					string fieldName;
 					if(useLocalField) {
 						fieldName = joinCondition.LocalField;
@@ -173,12 +173,12 @@ namespace FenlaNor.AMS.ReportEngine {
 		/// </summary>
 		public static ReportBreakdownJoinCondition BuildCondition(FenlaNor.AMS.Expressions.Expression expression, bool expressionFieldsAreLocal, string joinWithField) {
 			switch(expression.NodeType) {
-				case FenlaNor.AMS.Expressions.ExpressionNodeType.Parenthesis:
+				case FenlaNor.AMS.Expressions.ExpressionNodeType.Bracket:
 					// Only the first child of a parenthesis is used; any further children are
 					// ignored.
 					if(expression.Children == null || expression.Children.Count <= 0) return null;
 					return BuildCondition(expression.Children[0], expressionFieldsAreLocal, joinWithField);
-				case FenlaNor.AMS.Expressions.ExpressionNodeType.Identifier:
+				case FenlaNor.AMS.Expressions.ExpressionNodeType.Name:
 					string identifier = expression.Name;
 					if(string.IsNullOrEmpty(identifier)) return null;
 					string localField, targetField;
@@ -189,7 +189,7 @@ namespace FenlaNor.AMS.ReportEngine {
 						localField = joinWithField;
 						targetField = identifier;
 					}
-					return ReportBreakdownJoinCondition.CreateLeaf(ReportBreakdownConditionType.Field, localField, targetField);
+					return ReportBreakdownJoinCondition.CreateLeaf(ReportBreakdownConditionType.Equals, localField, targetField);
 				case FenlaNor.AMS.Expressions.ExpressionNodeType.And:
 				case FenlaNor.AMS.Expressions.ExpressionNodeType.Or:
 					if(expression.Children == null || expression.Children.Count <= 0) return null;

@@ -82,16 +82,16 @@ namespace FenlaNor.AMS.ReportEngine
 			var newConversationLayoutId = 28;
 			var newReportItemLinkMode = (ReportItemLinkMode)(-1);
 			var newReportLayoutLinkDateEndOffset = 0;
-			var newReportLayoutLinkShowMode = AssessmentDefaultShowMode.Unanswered;
+			var newReportLayoutLinkShowMode = AssessmentDefaultShowMode.Athletes;
 			var newCurrentGroupMembersOnly = CurrentGroupMembersOnly.Inherit;
 			var newIncludeSubGroupMembers = CurrentGroupMembersOnly.Inherit;
 			var newIncludeSubGroups = CurrentGroupMembersOnly.Inherit;
 			string newSortByControlName = null;
 			var newSortByControlNameAscending = false;
-			var newDateStyle = ReportDateStyle.Relative;
+			var newDateStyle = ReportDateStyle.DaysBeforeDateNow;
 			var newDateKey = string.Empty;
-			var newDateStartStyle = ReportDateStyle.Absolute;
-			var newDateEndStyle = ReportDateStyle.Absolute;
+			var newDateStartStyle = ReportDateStyle.Literal;
+			var newDateEndStyle = ReportDateStyle.Literal;
 			var newDateStartValue = string.Empty;
 			var newDateEndValue = string.Empty;
 			var newDateStartKey = string.Empty;
@@ -400,16 +400,16 @@ namespace FenlaNor.AMS.ReportEngine
 		public int AssessmentLayoutLinkId = 28;
 		public ReportItemLinkMode LinkMode = (ReportItemLinkMode)(-1);
 		public int ConversationLayoutId = 28;
-		public AssessmentDefaultShowMode ReportLayoutLinkShowMode = AssessmentDefaultShowMode.Unanswered;
+		public AssessmentDefaultShowMode ReportLayoutLinkShowMode = AssessmentDefaultShowMode.Athletes;
 		public CurrentGroupMembersOnly ReportLayoutLinkCurrentGroupMembersOnly = CurrentGroupMembersOnly.Inherit;
 		public CurrentGroupMembersOnly ReportLayoutLinkIncludeSubGroupMembers = CurrentGroupMembersOnly.Inherit;
 		public CurrentGroupMembersOnly ReportLayoutLinkIncludeSubGroups = CurrentGroupMembersOnly.Inherit;
 		public string ReportLayoutLinkSortByControlName = "";
 		public bool ReportLayoutLinkSortByControlNameAscending;
-		public ReportDateStyle AssessmentLayoutLinkDateStyle = ReportDateStyle.Relative;
+		public ReportDateStyle AssessmentLayoutLinkDateStyle = ReportDateStyle.DaysBeforeDateNow;
 		public string AssessmentLayoutLinkDateKey = "";
-		public ReportDateStyle ReportLayoutLinkDateStartStyle = ReportDateStyle.Absolute;
-		public ReportDateStyle ReportLayoutLinkDateEndStyle = ReportDateStyle.Absolute;
+		public ReportDateStyle ReportLayoutLinkDateStartStyle = ReportDateStyle.Literal;
+		public ReportDateStyle ReportLayoutLinkDateEndStyle = ReportDateStyle.Literal;
 		public string ReportLayoutLinkDateStartValue = "";
 		public string ReportLayoutLinkDateEndValue = "";
 		public string ReportLayoutLinkDateStartKey = "";
@@ -716,14 +716,14 @@ namespace FenlaNor.AMS.ReportEngine
 						// fail to show data, let the control with a formula
 						// or datasource get into the dictionary.
 						if (
-							(control.Type != ReportControlType.Text || control.Expression == null
+							(control.Type != ReportControlType.Label || control.Expression == null
 								||
-								control.Expression.Type != ReportExpressionType.Constant)
+								control.Expression.Type != ReportExpressionType.LiteralString)
 							&&
 								(
-									dictionaryValue.Type == ReportControlType.Text
+									dictionaryValue.Type == ReportControlType.Label
 									&& dictionaryValue.Expression != null
-									&& dictionaryValue.Expression.Type == ReportExpressionType.Constant
+									&& dictionaryValue.Expression.Type == ReportExpressionType.LiteralString
 								)
 							)
 						{
@@ -850,25 +850,25 @@ namespace FenlaNor.AMS.ReportEngine
 				writer.WriteAttributeString(_attributeReportItemLinkMode, ReportControl.ReportItemLinkMode_ToString(this.LinkMode));
 			}
 
-			if (this.ReportLayoutLinkShowMode != AssessmentDefaultShowMode.Unanswered)
+			if (this.ReportLayoutLinkShowMode != AssessmentDefaultShowMode.Athletes)
 			{
 				writer.WriteAttributeString(_attributeReportLayoutLinkShowMode, ReportControl.ReportItemShowMode_ToString(ReportLayoutLinkShowMode));
 			}
 
-			if (this.AssessmentLayoutLinkDateStyle != ReportDateStyle.Relative)
+			if (this.AssessmentLayoutLinkDateStyle != ReportDateStyle.DaysBeforeDateNow)
 			{
 				writer.WriteAttributeString(_attributeAssessmentLayoutLinkDateStyle, ReportControl.ReportDateStyle_ToString(
 						this.AssessmentLayoutLinkDateStyle,
 						this.AssessmentLayoutLinkDateKey));
 			}
 
-			if (this.ReportLayoutLinkDateStartStyle != ReportDateStyle.Absolute)
+			if (this.ReportLayoutLinkDateStartStyle != ReportDateStyle.Literal)
 			{
 				writer.WriteAttributeString(_attributeReportLayoutLinkDateStartStyle, ReportControl.ReportDateStyle_ToString(this.ReportLayoutLinkDateStartStyle,
 						this.ReportLayoutLinkDateStartKey));
 			}
 
-			if (this.ReportLayoutLinkDateEndStyle != ReportDateStyle.Absolute)
+			if (this.ReportLayoutLinkDateEndStyle != ReportDateStyle.Literal)
 			{
 				writer.WriteAttributeString(_attributeReportLayoutLinkDateEndStyle, ReportControl.ReportDateStyle_ToString(this.ReportLayoutLinkDateEndStyle,
 						this.ReportLayoutLinkDateEndKey));
@@ -910,7 +910,7 @@ namespace FenlaNor.AMS.ReportEngine
 			if (this.LinkedControlExpression != null)
 			{
 				// Skip if value is the literal "".
-				if (this.LinkedControlExpression.Type != ReportExpressionType.Constant
+				if (this.LinkedControlExpression.Type != ReportExpressionType.LiteralString
 					||
 					!string.IsNullOrEmpty(LinkedControlExpression.LiteralStringValue))
 				{

@@ -38,5 +38,9 @@ namespace FenlaNor.AMS.ReportEngine
 		/// come after the predefined canvases.
 		/// </summary>
 		GroupFooter,
+		/// <summary>The header canvas of a table; a report may hold several, found by name.</summary>
+		TableInnerHeader,
+		/// <summary>The body canvas of a table; a report may hold several, found by name.</summary>
+		TableInnerBody,
 	}
 }

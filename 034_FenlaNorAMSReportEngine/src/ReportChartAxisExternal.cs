@@ -10,11 +10,11 @@ namespace FenlaNor.AMS.ReportEngine
     /// </summary>
     public class ReportChartAxisExternal
     {
-        [System.ComponentModel.DefaultValue(ReportChartAxisTarget.CategoryXAxis)]
-        public ReportChartAxisTarget Target { get; set; } = ReportChartAxisTarget.CategoryXAxis;
+        [System.ComponentModel.DefaultValue(ReportChartAxisTarget.X)]
+        public ReportChartAxisTarget Target { get; set; } = ReportChartAxisTarget.X;
 
-        [System.ComponentModel.DefaultValue(ReportChartAxisType.Scaled)]
-        public ReportChartAxisType Type { get; set; } = ReportChartAxisType.Scaled;
+        [System.ComponentModel.DefaultValue(ReportChartAxisType.Value)]
+        public ReportChartAxisType Type { get; set; } = ReportChartAxisType.Value;
 
         public ReportChartTitleExternal Title { get; set; }
 

@@ -117,7 +117,7 @@ namespace FenlaNor.AMS.ReportEngine
                                                                          chartResolver,
                                                                          nameTable,
                                                                          externalFunctions);
-                    if (value.Type == ExpressionValueType.Number)
+                    if (value.Type == ExpressionValueType.Double)
 					{
                         if (value.AsNullableDouble() != null)
 						{
@@ -521,7 +521,7 @@ namespace FenlaNor.AMS.ReportEngine
 
 			// With no breakdown, the point follows every detail item. With a breakdown, it follows
 			// only the items where that breakdown's group header starts.
-			if (templateBreakdownType != ReportBreakdownType.None)
+			if (templateBreakdownType != ReportBreakdownType.None_)
 			{
 				canvasType = ReportCanvasType.DefaultCount_;
 				groupHeaderName =
@@ -612,7 +612,7 @@ namespace FenlaNor.AMS.ReportEngine
 					var canvasType = ReportCanvasType.Detail;
 					var groupHeaderName = "Detail";
 
-					if (strip.TemplateBreakdownType != ReportBreakdownType.None)
+					if (strip.TemplateBreakdownType != ReportBreakdownType.None_)
 					{
 						canvasType = ReportCanvasType.DefaultCount_;
 						groupHeaderName =
@@ -692,7 +692,7 @@ namespace FenlaNor.AMS.ReportEngine
                     var canvasType = ReportCanvasType.Detail;
                     var groupHeaderName = "Detail";
 
-                    if (series.TemplateBreakdownType != ReportBreakdownType.None)
+                    if (series.TemplateBreakdownType != ReportBreakdownType.None_)
                     {
                         canvasType = ReportCanvasType.DefaultCount_;
                         groupHeaderName =
@@ -796,7 +796,7 @@ namespace FenlaNor.AMS.ReportEngine
 
 		private static bool PointExpressionHasControlNameReference(ReportExpression expression)
 		{
-            return expression != null && expression.Type == ReportExpressionType.ControlNameReferenceString;
+            return expression != null && expression.Type == ReportExpressionType.ControlReference;
 		}
 
 		/// <summary>
@@ -890,12 +890,12 @@ namespace FenlaNor.AMS.ReportEngine
             switch (series.Type)
             {
                 case ReportChartType.GantRasterBand:
-                case ReportChartType.BarBandRange:
+                case ReportChartType.RangeBar2D:
                 case ReportChartType.BarBandRangeDashed:
                 case ReportChartType.PointFromTo:
                     pointCountPerSeriesPerItem = 2;
                     break;
-                case ReportChartType.GantBar:
+                case ReportChartType.Gantt2D:
                 case ReportChartType.GantBarMilestone:
                     pointCountPerSeriesPerItem = 4;
                     break;
@@ -1415,16 +1415,16 @@ namespace FenlaNor.AMS.ReportEngine
             IExpressionNameTable controlNameTable,
             ReportExpression defaultValue)
         {
-            if (expression != null && expression.Type == ReportExpressionType.ControlNameReferenceString)
+            if (expression != null && expression.Type == ReportExpressionType.ControlReference)
             {
                 // controlNameTable must be non-null whenever expression is a reference.
                 ExpressionValue value = controlNameTable.GetValue(expression.ControlReferenceString);
 
-                if (value.Type != ExpressionValueType.Null)
+                if (value.Type != ExpressionValueType.None)
                 {
                     switch (value.Type)
                     {
-                        case ExpressionValueType.Number:
+                        case ExpressionValueType.Double:
                             double? numberValue = value.AsNullableDouble();
                             if (numberValue.HasValue)
                             {
@@ -1440,7 +1440,7 @@ namespace FenlaNor.AMS.ReportEngine
                             }
                             break;
 
-                        case ExpressionValueType.Date:
+                        case ExpressionValueType.DateTime:
                             DateTime? dateValue = value.AsNullableDate();
                             if (dateValue.HasValue)
                             {

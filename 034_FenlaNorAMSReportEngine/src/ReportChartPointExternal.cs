@@ -18,8 +18,8 @@ namespace FenlaNor.AMS.ReportEngine
         public ReportExpressionExternal? Color { get; set; }
         public ReportExpressionExternal? ForeColor { get; set; }
 
-        [System.ComponentModel.DefaultValue(ReportBreakdownType.Undefined)]
-        public ReportBreakdownType CustomFilterType { get; set; } = ReportBreakdownType.Undefined;
+        [System.ComponentModel.DefaultValue(ReportBreakdownType.None_)]
+        public ReportBreakdownType CustomFilterType { get; set; } = ReportBreakdownType.None_;
         [System.ComponentModel.DefaultValue("")]
         public string CustomFilterKey { get; set; } = string.Empty;
         [System.ComponentModel.DefaultValue("")]
@@ -28,8 +28,8 @@ namespace FenlaNor.AMS.ReportEngine
         public string LinkedControl { get; set; } = string.Empty;
 
         public bool IsTemplate { get; set; }
-        [System.ComponentModel.DefaultValue(ReportBreakdownType.Undefined)]
-        public ReportBreakdownType TemplateBreakdownType { get; set; } = ReportBreakdownType.Undefined;
+        [System.ComponentModel.DefaultValue(ReportBreakdownType.None_)]
+        public ReportBreakdownType TemplateBreakdownType { get; set; } = ReportBreakdownType.None_;
 
         public ReportChartPointExternal()
         {

@@ -13,8 +13,8 @@ namespace FenlaNor.AMS.ReportEngine
     /// </summary>
     public class ReportChartSeriesExternal
     {
-        [System.ComponentModel.DefaultValue(ReportChartType.Undefined)]
-        public ReportChartType Type { get; set; } = ReportChartType.Undefined;
+        [System.ComponentModel.DefaultValue(ReportChartType.Unspecified)]
+        public ReportChartType Type { get; set; } = ReportChartType.Unspecified;
         public ReportChartTitleExternal? Title { get; set; }
         public ReportChartLabelExternal? Label { get; set; }
         public ReportExpressionExternal? Argument { get; set; }
@@ -35,7 +35,7 @@ namespace FenlaNor.AMS.ReportEngine
         public bool HideMarkers { get; set; }
         [System.ComponentModel.DefaultValue(10)]
         public int MarkerSize { get; set; } = 10;
-        [System.ComponentModel.DefaultValue(ReportChartSeriesMarkerType.NotSet)]
+        [System.ComponentModel.DefaultValue(ReportChartSeriesMarkerType.Circle)]
         public ReportChartSeriesMarkerType MarkerType { get; set; }
         [System.ComponentModel.DefaultValue(true)]
         public bool ShowEmptyValues { get; set; } = true;
@@ -52,8 +52,8 @@ namespace FenlaNor.AMS.ReportEngine
         public bool HasFillColor1 { get; set; }
         public bool HasFillColor2 { get; set; }
 
-        [System.ComponentModel.DefaultValue(ReportChartSeriesRadarDrawingStyle.Undefined)]
-        public ReportChartSeriesRadarDrawingStyle RadarDrawingStyle { get; set; } = ReportChartSeriesRadarDrawingStyle.Undefined;
+        [System.ComponentModel.DefaultValue(ReportChartSeriesRadarDrawingStyle.Auto)]
+        public ReportChartSeriesRadarDrawingStyle RadarDrawingStyle { get; set; } = ReportChartSeriesRadarDrawingStyle.Auto;
 
         /// <summary>
         /// ColorFormula1 is never copied in either conversion.
@@ -71,8 +71,8 @@ namespace FenlaNor.AMS.ReportEngine
         public ReportExpressionExternal? Stack { get; set; }
         public ReportExpressionExternal? Visible { get; set; }
         public bool IsTemplate { get; set; }
-        [System.ComponentModel.DefaultValue(ReportBreakdownType.Undefined)]
-        public ReportBreakdownType TemplateBreakdownType { get; set; } = ReportBreakdownType.Undefined;
+        [System.ComponentModel.DefaultValue(ReportBreakdownType.None_)]
+        public ReportBreakdownType TemplateBreakdownType { get; set; } = ReportBreakdownType.None_;
         /// <summary>
         /// true if minimum and maximum data points should be circled
         /// </summary>

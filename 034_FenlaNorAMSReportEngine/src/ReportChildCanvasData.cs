@@ -127,7 +127,7 @@ namespace FenlaNor.AMS.ReportEngine
 
             if (controlDef is not null)
             {
-                if (controlDef.LinkMode == ReportItemLinkMode.ByControlName)
+                if (controlDef.LinkMode == ReportItemLinkMode.LinkedControl)
                 {
                     if (controlDef.LinkedControlExpression is not null)
                     {

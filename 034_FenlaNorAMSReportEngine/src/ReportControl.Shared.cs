@@ -17,7 +17,7 @@ namespace FenlaNor.AMS.ReportEngine
     public static class ReportControl_Shared
     {
         /// <summary>
-        /// Defaults describe "no layout": FP.Unknown layout, constant date style, zero offset, and
+        /// Defaults describe "no layout": FP.UnknownId layout, constant date style, zero offset, and
         /// empty keys meaning fall back to the built-in person key.
         /// </summary>
         public class ReportLinkContext
@@ -31,8 +31,8 @@ namespace FenlaNor.AMS.ReportEngine
             public ReportLinkContext()
             {
                 LinkPerson = string.Empty;
-                AssessmentLayoutLinkId = FP.Unknown;
-                AssessmentLayoutLinkDateStyle = ReportDateStyle.Constant;
+                AssessmentLayoutLinkId = FP.UnknownId;
+                AssessmentLayoutLinkDateStyle = ReportDateStyle.None;
                 ReportLayoutLinkDateEndOffset = 0;
                 AssessmentLayoutLinkDateKey = string.Empty;
             }
@@ -57,7 +57,7 @@ namespace FenlaNor.AMS.ReportEngine
             {
                 ReportBenchmarkInfo benchmarkInfo;
                 object value = null;
-                switch (ReportUtilsDB.ResolveValue(name, null, _resolver, _dataSource, out value, FP.Unknown, out benchmarkInfo))
+                switch (ReportUtilsDB.ResolveValue(name, null, _resolver, _dataSource, out value, FP.UnknownId, out benchmarkInfo))
                 {
                     case ReportResolverValueType.None:
                         return ExpressionValue.Null;
@@ -93,7 +93,7 @@ namespace FenlaNor.AMS.ReportEngine
             return reportControl.BenchmarkSetId != FP.BenchmarkSet.Raw;
         }
 
-        public static ReportResolverValueType ResolveValue(ReportControl control, IReportResolver resolver, IExpressionFunctions externalFunctions, ReportExpressionNameTable nameTable, out object value, out ReportBenchmarkInfo benchmarkInfo)
+        public static ReportResolverValueType ResolveValue(this ReportControl control, IReportResolver resolver, IExpressionFunctions externalFunctions, ReportExpressionNameTable nameTable, out object value, out ReportBenchmarkInfo benchmarkInfo)
         {
             return ReportExpressionDB.ResolveValue(control.Expression, resolver, externalFunctions, nameTable, control.Name, control.NameTableMode, out value, control.BenchmarkSetId, out benchmarkInfo);
         }
@@ -107,20 +107,20 @@ namespace FenlaNor.AMS.ReportEngine
             ReportLinkParams linkParams;
             switch (editMode)
             {
-                case ReportItemEditMode.Visible:
-                    linkParams = GetResolvedItemLinkParamsViewAssessment(ReportItemLinkMode.Assessment, resolver, dataSource, expression);
+                case ReportItemEditMode.EditAssessmentSetValue:
+                    linkParams = GetResolvedItemLinkParamsViewAssessment(ReportItemLinkMode.ViewAssessment, resolver, dataSource, expression);
                     break;
-                case ReportItemEditMode.WindowOpener:
+                case ReportItemEditMode.NewAssessmentSetValue:
                     linkParams = GetResolvedItemLinkParamsNewAssessmentOrMedicalGeneric(ReportItemLinkMode.NewAssessment, context, resolver, dataSource, baseDate, expression);
                     break;
-                case ReportItemEditMode.New:
-                    if (GetAssessmentId(resolver, dataSource) == FP.Unknown)
+                case ReportItemEditMode.NewEditAssessmentSetValue:
+                    if (GetAssessmentId(resolver, dataSource) == FP.UnknownId)
                     {
                         linkParams = GetResolvedItemLinkParamsNewAssessmentOrMedicalGeneric(ReportItemLinkMode.NewAssessment, context, resolver, dataSource, baseDate, expression);
                     }
                     else
                     {
-                        linkParams = GetResolvedItemLinkParamsViewAssessment(ReportItemLinkMode.Assessment, resolver, dataSource, expression);
+                        linkParams = GetResolvedItemLinkParamsViewAssessment(ReportItemLinkMode.ViewAssessment, resolver, dataSource, expression);
                     }
                     break;
                 default:
@@ -158,11 +158,11 @@ namespace FenlaNor.AMS.ReportEngine
                     {
                         case ReportAggregateFunction.Count:
                         case ReportAggregateFunction.Sum:
-                        case ReportAggregateFunction.Average:
+                        case ReportAggregateFunction.Mean:
                         case ReportAggregateFunction.Median:
-                        case ReportAggregateFunction.StandardDeviation:
+                        case ReportAggregateFunction.StDev:
                         case ReportAggregateFunction.Difference:
-                        case ReportAggregateFunction.DistinctCount:
+                        case ReportAggregateFunction.CountDistinct:
                             return false;
                     }
                 }
@@ -172,10 +172,10 @@ namespace FenlaNor.AMS.ReportEngine
 
         public static ReportLinkParams GetResolvedItemLinkParamsViewAssessment(ReportItemLinkMode linkMode, IReportResolver resolver, ReportDataSource dataSource, ReportExpression expression)
         {
-            ReportBreakdownType breakType = ReportBreakdownType.None;
+            ReportBreakdownType breakType = ReportBreakdownType.None_;
             switch (linkMode)
             {
-                case ReportItemLinkMode.Assessment:
+                case ReportItemLinkMode.ViewAssessment:
                 case ReportItemLinkMode.CurrentAssessment:
                 case ReportItemLinkMode.ViewOnlyAssessment:
                 case ReportItemLinkMode.ViewAndEditAssessment:
@@ -183,12 +183,12 @@ namespace FenlaNor.AMS.ReportEngine
                     breakType = ReportBreakdownType.Assessment;
                     break;
                 default:
-                    breakType = ReportBreakdownType.None;
+                    breakType = ReportBreakdownType.None_;
                     break;
             }
 
             ReportLinkParams linkParams = null;
-            if (breakType != ReportBreakdownType.None)
+            if (breakType != ReportBreakdownType.None_)
             {
                 string[] keyFields = ReportBreakdown.GetKeyFieldsFromBreakdownType(breakType);
                 // Only single-key breakdowns are linked; composite keys cannot be carried as one
@@ -200,7 +200,7 @@ namespace FenlaNor.AMS.ReportEngine
                     string strPeopleResolverName = itemName + ".Person";
                     string strDateResolverName = itemName + ".Date";
                     string bindingDataFieldName = null;
-                    if (expression != null && expression.Type == ReportExpressionType.FieldExpression)
+                    if (expression != null && expression.Type == ReportExpressionType.Binding)
                     {
                         // Binding data field name
                         bindingDataFieldName = expression.BindingDataField;
@@ -223,14 +223,14 @@ namespace FenlaNor.AMS.ReportEngine
                     ReportBenchmarkInfo benchmarkInfo;
                     // The assessment id must be Int32 or no link is made. Layout, date and person
                     // fall back to the unknown value and do not block the link.
-                    if (ReportUtilsDB.ResolveValue(keyFields[0], bindingDataFieldName, resolver, dataSource, out dsValue, FP.Unknown, out benchmarkInfo) == ReportResolverValueType.Int32)
+                    if (ReportUtilsDB.ResolveValue(keyFields[0], bindingDataFieldName, resolver, dataSource, out dsValue, FP.UnknownId, out benchmarkInfo) == ReportResolverValueType.Int32)
                     {
                         int assessmentId = (int)dsValue;
 
                         // Assessment layout
                         object layoutValue;
-                        ReportResolverValueType layoutValueType = ReportUtilsDB.ResolveValue(strLayoutResolverName, bindingDataFieldName, resolver, dataSource, out layoutValue, FP.Unknown, out benchmarkInfo);
-                        int layoutId = FP.Unknown;
+                        ReportResolverValueType layoutValueType = ReportUtilsDB.ResolveValue(strLayoutResolverName, bindingDataFieldName, resolver, dataSource, out layoutValue, FP.UnknownId, out benchmarkInfo);
+                        int layoutId = FP.UnknownId;
                         if (layoutValueType == ReportResolverValueType.Int32)
                         {
                             layoutId = (int)layoutValue;
@@ -238,7 +238,7 @@ namespace FenlaNor.AMS.ReportEngine
 
                         // Date
                         object dateValue;
-                        ReportResolverValueType dateValueType = ReportUtilsDB.ResolveValue(strDateResolverName, bindingDataFieldName, resolver, dataSource, out dateValue, FP.Unknown, out benchmarkInfo);
+                        ReportResolverValueType dateValueType = ReportUtilsDB.ResolveValue(strDateResolverName, bindingDataFieldName, resolver, dataSource, out dateValue, FP.UnknownId, out benchmarkInfo);
                         DateTime testDate = FP.UnknownDate;
                         if (dateValueType == ReportResolverValueType.DateTime)
                         {
@@ -247,8 +247,8 @@ namespace FenlaNor.AMS.ReportEngine
 
                         // Person
                         object personValue;
-                        ReportResolverValueType personValueType = ReportUtilsDB.ResolveValue(strPeopleResolverName, bindingDataFieldName, resolver, dataSource, out personValue, FP.Unknown, out benchmarkInfo);
-                        int personId = FP.Unknown;
+                        ReportResolverValueType personValueType = ReportUtilsDB.ResolveValue(strPeopleResolverName, bindingDataFieldName, resolver, dataSource, out personValue, FP.UnknownId, out benchmarkInfo);
+                        int personId = FP.UnknownId;
                         if (personValueType == ReportResolverValueType.Int32)
                         {
                             personId = (int)personValue;
@@ -256,13 +256,13 @@ namespace FenlaNor.AMS.ReportEngine
 
                         linkParams = new ReportLinkParams();
                         // Only AssessmentChart carries match and club. A club that does not
-                        // resolve is sent as 0, not FP.Unknown.
+                        // resolve is sent as 0, not FP.UnknownId.
                         if (linkMode == ReportItemLinkMode.AssessmentChart)
                         {
                             // Match
                             object matchValue;
-                            ReportResolverValueType matchValueType = ReportUtilsDB.ResolveValue("Match.Match", null, resolver, dataSource, out matchValue, FP.Unknown, out benchmarkInfo);
-                            int matchId = FP.Unknown;
+                            ReportResolverValueType matchValueType = ReportUtilsDB.ResolveValue("Match.Match", null, resolver, dataSource, out matchValue, FP.UnknownId, out benchmarkInfo);
+                            int matchId = FP.UnknownId;
                             if (matchValueType == ReportResolverValueType.Int32)
                             {
                                 matchId = (int)matchValue;
@@ -271,7 +271,7 @@ namespace FenlaNor.AMS.ReportEngine
 
                             // Club
                             object clubValue;
-                            ReportResolverValueType clubValueType = ReportUtilsDB.ResolveValue("Club.Club", null, resolver, dataSource, out clubValue, FP.Unknown, out benchmarkInfo);
+                            ReportResolverValueType clubValueType = ReportUtilsDB.ResolveValue("Club.Club", null, resolver, dataSource, out clubValue, FP.UnknownId, out benchmarkInfo);
                             int clubId = 0;
                             if (clubValueType == ReportResolverValueType.Int32)
                             {
@@ -295,11 +295,11 @@ namespace FenlaNor.AMS.ReportEngine
         /// <summary>
         /// Reads the field id from a display field of the form
         /// "Assessment.&lt;layout&gt;~&lt;field&gt;.&lt;rest&gt;". For example layout 12 with
-        /// "Assessment.12~345.Value" gives 345. Any other shape gives FP.Unknown.
+        /// "Assessment.12~345.Value" gives 345. Any other shape gives FP.UnknownId.
         /// </summary>
         private static int GetFieldId(ReportExpression expression, int layoutId)
         {
-            int fieldId = FP.Unknown;
+            int fieldId = FP.UnknownId;
             string itemAssessmentLayoutDone = "Assessment." + layoutId.ToString(CultureInfo.InvariantCulture) + "~";
             if (expression.BindingDisplayField != null && expression.BindingDisplayField.StartsWith(itemAssessmentLayoutDone))
             {
@@ -323,20 +323,20 @@ namespace FenlaNor.AMS.ReportEngine
             ReportLinkParams linkParams = null;
             int assessmentLayoutId = linkProperties.AssessmentLayoutLinkId;
 
-            if (assessmentLayoutId != FP.Unknown)
+            if (assessmentLayoutId != FP.UnknownId)
             {
                 ReportBenchmarkInfo benchmarkInfo;
 
                 object personValue;
-                ReportResolverValueType personValueType = ReportUtilsDB.ResolveValue("Assessment.Person", null, resolver, dataSource, out personValue, FP.Unknown, out benchmarkInfo);
-                int personId = FP.Unknown;
+                ReportResolverValueType personValueType = ReportUtilsDB.ResolveValue("Assessment.Person", null, resolver, dataSource, out personValue, FP.UnknownId, out benchmarkInfo);
+                int personId = FP.UnknownId;
                 if (personValueType == ReportResolverValueType.Int32)
                 {
                     personId = (int)personValue;
                 }
 
                 object groupValue;
-                ReportResolverValueType groupValueType = ReportUtilsDB.ResolveValue( "Group.Group", null, resolver, dataSource, out groupValue, FP.Unknown, out benchmarkInfo);
+                ReportResolverValueType groupValueType = ReportUtilsDB.ResolveValue( "Group.Group", null, resolver, dataSource, out groupValue, FP.UnknownId, out benchmarkInfo);
                 int[] groupIds = null;
                 if (groupValueType == ReportResolverValueType.Int32)
                 {
@@ -344,7 +344,7 @@ namespace FenlaNor.AMS.ReportEngine
                 }
 
                 string baseDateKey = GetBaseDateKey(linkProperties.AssessmentLayoutLinkDateStyle, linkProperties.AssessmentLayoutLinkDateKey);
-                DateTime testDate = ResolveDate(resolver, dataSource, baseDate, FP.Unknown, ref benchmarkInfo, baseDateKey);
+                DateTime testDate = ResolveDate(resolver, dataSource, baseDate, FP.UnknownId, ref benchmarkInfo, baseDateKey);
 
                 linkParams = new ReportLinkParams();
 
@@ -380,16 +380,16 @@ namespace FenlaNor.AMS.ReportEngine
             string baseDateKey;
             switch (style)
             {
-                case ReportDateStyle.ReportTo:
+                case ReportDateStyle.DaysBeforeDateTo:
                     baseDateKey = "Environment.Date.ReportTo";
                     break;
-                case ReportDateStyle.ReportFrom:
+                case ReportDateStyle.DaysBeforeDateFrom:
                     baseDateKey = "Environment.Date.ReportFrom";
                     break;
-                case ReportDateStyle.Assessment:
+                case ReportDateStyle.DaysBeforeDateNow:
                     baseDateKey = null;
                     break;
-                case ReportDateStyle.LastResource:
+                case ReportDateStyle.DaysBeforeRowBinding:
                     baseDateKey = key;
                     break;
                 default:
@@ -403,41 +403,41 @@ namespace FenlaNor.AMS.ReportEngine
         {
             ReportLinkParams linkParams = null;
             // No link is made without a target layout. All other ids are optional and fall back to
-            // FP.Unknown, or 0 for club.
-            if (context.AssessmentLayoutLinkId != FP.Unknown)
+            // FP.UnknownId, or 0 for club.
+            if (context.AssessmentLayoutLinkId != FP.UnknownId)
             {
                 ReportBenchmarkInfo benchmarkInfo;
 
-                int matchId = FP.Unknown;
+                int matchId = FP.UnknownId;
                 object matchValue;
-                if (ReportUtilsDB.ResolveValue("Match.Match", null, resolver, dataSource, out matchValue, FP.Unknown, out benchmarkInfo) == ReportResolverValueType.Int32)
+                if (ReportUtilsDB.ResolveValue("Match.Match", null, resolver, dataSource, out matchValue, FP.UnknownId, out benchmarkInfo) == ReportResolverValueType.Int32)
                 {
                     matchId = (int)matchValue;
                 }
 
-                int fileId = FP.Unknown;
+                int fileId = FP.UnknownId;
                 object fileValue;
                 // expression is dereferenced unconditionally here.
-                if (ReportUtilsDB.ResolveValue(expression.BindingDisplayField, null, resolver, dataSource, out fileValue, FP.Unknown, out benchmarkInfo) == ReportResolverValueType.Int32)
+                if (ReportUtilsDB.ResolveValue(expression.BindingDisplayField, null, resolver, dataSource, out fileValue, FP.UnknownId, out benchmarkInfo) == ReportResolverValueType.Int32)
                 {
                     fileId = (int)fileValue;
                 }
 
                 int clubId = 0;
                 object clubValue;
-                if (ReportUtilsDB.ResolveValue("Club.Club", null, resolver, dataSource, out clubValue, FP.Unknown, out benchmarkInfo) == ReportResolverValueType.Int32)
+                if (ReportUtilsDB.ResolveValue("Club.Club", null, resolver, dataSource, out clubValue, FP.UnknownId, out benchmarkInfo) == ReportResolverValueType.Int32)
                 {
                     clubId = (int)clubValue;
                 }
 
-                int medicalEventId = FP.Unknown;
+                int medicalEventId = FP.UnknownId;
                 object medicalEventValue;
-                if (ReportUtilsDB.ResolveValue("MedicalEvent.MedicalEvent", null, resolver, dataSource, out medicalEventValue, FP.Unknown, out benchmarkInfo) == ReportResolverValueType.Int32)
+                if (ReportUtilsDB.ResolveValue("MedicalEvent.MedicalEvent", null, resolver, dataSource, out medicalEventValue, FP.UnknownId, out benchmarkInfo) == ReportResolverValueType.Int32)
                 {
                     medicalEventId = (int)medicalEventValue;
                 }
 
-                int personId = FP.Unknown;
+                int personId = FP.UnknownId;
                 object personValue;
                 string linkPerson;
 
@@ -457,13 +457,13 @@ namespace FenlaNor.AMS.ReportEngine
                     linkPerson = context.LinkPerson;
                 }
 
-                if (ReportUtilsDB.ResolveValue(linkPerson, null, resolver, dataSource, out personValue, FP.Unknown, out benchmarkInfo) == ReportResolverValueType.Int32)
+                if (ReportUtilsDB.ResolveValue(linkPerson, null, resolver, dataSource, out personValue, FP.UnknownId, out benchmarkInfo) == ReportResolverValueType.Int32)
                 {
                     personId = (int)personValue;
                 }
 
                 object groupValue;
-                ReportResolverValueType groupValueType = ReportUtilsDB.ResolveValue( "Group.Group", null, resolver, dataSource, out groupValue, FP.Unknown, out benchmarkInfo);
+                ReportResolverValueType groupValueType = ReportUtilsDB.ResolveValue( "Group.Group", null, resolver, dataSource, out groupValue, FP.UnknownId, out benchmarkInfo);
                 int[] groupIds = null;
                 if (groupValueType == ReportResolverValueType.Int32)
                 {
@@ -471,7 +471,7 @@ namespace FenlaNor.AMS.ReportEngine
                 }
 
 
-                GetBaseDate(context, resolver, dataSource, ref baseDate, FP.Unknown, ref benchmarkInfo);
+                GetBaseDate(context, resolver, dataSource, ref baseDate, FP.UnknownId, ref benchmarkInfo);
 
                 linkParams = new ReportLinkParams();
 
@@ -519,7 +519,7 @@ namespace FenlaNor.AMS.ReportEngine
         {
             AssessmentDefaultShowMode showMode = linkProperties.ReportLayoutLinkShowMode;
 
-            if (linkProperties.ReportLayoutLinkShowMode == AssessmentDefaultShowMode.Inherit)
+            if (linkProperties.ReportLayoutLinkShowMode == AssessmentDefaultShowMode.Unknown)
             {
                 object showModeValue = null;
                 ReportBenchmarkInfo benchmarkInfo;
@@ -530,7 +530,7 @@ namespace FenlaNor.AMS.ReportEngine
                     resolver,
                     dataSource,
                     out showModeValue,
-                    FP.Unknown,
+                    FP.UnknownId,
                     out benchmarkInfo) == ReportResolverValueType.Int32)
                 {
                     showMode = (AssessmentDefaultShowMode)(int)showModeValue;
@@ -554,7 +554,7 @@ namespace FenlaNor.AMS.ReportEngine
 
                 switch (linkProperties.LinkMode)
                 {
-                    case ReportItemLinkMode.Assessment:
+                    case ReportItemLinkMode.ViewAssessment:
                     case ReportItemLinkMode.CurrentAssessment:
                     case ReportItemLinkMode.ViewOnlyAssessment:
                     case ReportItemLinkMode.ViewAndEditAssessment:
@@ -582,35 +582,35 @@ namespace FenlaNor.AMS.ReportEngine
                             dataSource,
                             baseDate);
                         break;
-                    case ReportItemLinkMode.Consultation:
+                    case ReportItemLinkMode.ViewConsultation:
                         object consultationValue;
                         object layoutValue;
                         object personValue;
                         object medicalTypeValue;
 
                         // Consultation 
-                        if (ReportUtilsDB.ResolveValue("Consultation.Consultation", null, resolver, dataSource, out consultationValue, FP.Unknown, out benchmarkInfo) != ReportResolverValueType.Int32)
+                        if (ReportUtilsDB.ResolveValue("Consultation.Consultation", null, resolver, dataSource, out consultationValue, FP.UnknownId, out benchmarkInfo) != ReportResolverValueType.Int32)
                         {
                             break;
                         }
                         int consultationId = (int)consultationValue;
 
                         // Layout
-                        if (ReportUtilsDB.ResolveValue("Consultation.Layout", null, resolver, dataSource, out layoutValue, FP.Unknown, out benchmarkInfo) != ReportResolverValueType.Int32)
+                        if (ReportUtilsDB.ResolveValue("Consultation.Layout", null, resolver, dataSource, out layoutValue, FP.UnknownId, out benchmarkInfo) != ReportResolverValueType.Int32)
                         {
                             break;
                         }
                         int consultationLayoutId = (int)layoutValue;
 
                         // Person
-                        if (ReportUtilsDB.ResolveValue("Consultation.Person", null, resolver, dataSource, out personValue, FP.Unknown, out benchmarkInfo) != ReportResolverValueType.Int32)
+                        if (ReportUtilsDB.ResolveValue("Consultation.Person", null, resolver, dataSource, out personValue, FP.UnknownId, out benchmarkInfo) != ReportResolverValueType.Int32)
                         {
                             break;
                         }
                         int consultationPersonId = (int)personValue;
 
                         // Medical Type
-                        if (ReportUtilsDB.ResolveValue("Consultation.MedicalType", null, resolver, dataSource, out medicalTypeValue, FP.Unknown, out benchmarkInfo) != ReportResolverValueType.Int32)
+                        if (ReportUtilsDB.ResolveValue("Consultation.MedicalType", null, resolver, dataSource, out medicalTypeValue, FP.UnknownId, out benchmarkInfo) != ReportResolverValueType.Int32)
                         {
                             break;
                         }
@@ -626,21 +626,21 @@ namespace FenlaNor.AMS.ReportEngine
                         linkParams.HasLink = true;
 
                         break;
-                    case ReportItemLinkMode.PlayerProfile:
-                        int medicalEventPersonId = FP.Unknown;
+                    case ReportItemLinkMode.Profile:
+                        int medicalEventPersonId = FP.UnknownId;
                         object medicalEventPersonValue;
                         // The order sets priority: Person.Person wins over Consultation,
                         // MedicalEvent and Assessment person ids.
                         string[] resolverPlayer = { "Person.Person", "Consultation.Person", "MedicalEvent.Person", "Assessment.Person" };
                         foreach (string resolver1 in resolverPlayer)
                         {
-                            if (ReportUtilsDB.ResolveValue(resolver1, null, resolver, dataSource, out medicalEventPersonValue, FP.Unknown, out benchmarkInfo) == ReportResolverValueType.Int32)
+                            if (ReportUtilsDB.ResolveValue(resolver1, null, resolver, dataSource, out medicalEventPersonValue, FP.UnknownId, out benchmarkInfo) == ReportResolverValueType.Int32)
                             {
                                 medicalEventPersonId = (int)medicalEventPersonValue;
                                 break;
                             }
                         }
-                        if (medicalEventPersonId == FP.Unknown)
+                        if (medicalEventPersonId == FP.UnknownId)
                         {
                             break;
                         }
@@ -655,13 +655,13 @@ namespace FenlaNor.AMS.ReportEngine
                     case ReportItemLinkMode.MatchProfile:
                         object matchValueMatchProfile;
 
-                        ReportResolverValueType matchValueMatchProfileType = ReportUtilsDB.ResolveValue("Match.Match", null, resolver, dataSource, out matchValueMatchProfile, FP.Unknown, out benchmarkInfo);
+                        ReportResolverValueType matchValueMatchProfileType = ReportUtilsDB.ResolveValue("Match.Match", null, resolver, dataSource, out matchValueMatchProfile, FP.UnknownId, out benchmarkInfo);
 
                         // Unlike most modes, the link exists even when no match resolves; MatchIds
                         // is then left unset.
                         linkParams = new ReportLinkParams();
                         linkParams.LinkMode = linkProperties.LinkMode;
-                        linkParams.PersonId = FP.Unknown;
+                        linkParams.PersonId = FP.UnknownId;
                         linkParams.HasLink = true;
 
                         if (matchValueMatchProfileType != ReportResolverValueType.Int32)
@@ -681,18 +681,18 @@ namespace FenlaNor.AMS.ReportEngine
                         break;
                     case ReportItemLinkMode.PersonAnalysisDetailLink:
                     case ReportItemLinkMode.PersonAnalysisDetailLinkWithSeriesParameter:
-                        int linkPlayerProfilePersonId = FP.Unknown;
+                        int linkPlayerProfilePersonId = FP.UnknownId;
                         object linkPlayerProfilePersonValue;
                         string[] resolverPlayerProfile = { "Person.Person", "Consultation.Person", "MedicalEvent.Person", "Assessment.Person" };
                         foreach (string resolver1 in resolverPlayerProfile)
                         {
-                            if (ReportUtilsDB.ResolveValue(resolver1, null, resolver, dataSource, out linkPlayerProfilePersonValue, FP.Unknown, out benchmarkInfo) == ReportResolverValueType.Int32)
+                            if (ReportUtilsDB.ResolveValue(resolver1, null, resolver, dataSource, out linkPlayerProfilePersonValue, FP.UnknownId, out benchmarkInfo) == ReportResolverValueType.Int32)
                             {
                                 linkPlayerProfilePersonId = (int)linkPlayerProfilePersonValue;
                                 break;
                             }
                         }
-                        if (linkPlayerProfilePersonId == FP.Unknown)
+                        if (linkPlayerProfilePersonId == FP.UnknownId)
                         {
                             break;
                         }
@@ -714,7 +714,7 @@ namespace FenlaNor.AMS.ReportEngine
                             break;
                         }
                         object groupValueExpression;
-                        if (ReportUtilsDB.ResolveValue(expression.BindingDisplayField + ".GroupId", null, resolver, dataSource, out groupValueExpression, FP.Unknown, out benchmarkInfo) != ReportResolverValueType.Int32)
+                        if (ReportUtilsDB.ResolveValue(expression.BindingDisplayField + ".GroupId", null, resolver, dataSource, out groupValueExpression, FP.UnknownId, out benchmarkInfo) != ReportResolverValueType.Int32)
                         {
                             break;
                         }
@@ -733,7 +733,7 @@ namespace FenlaNor.AMS.ReportEngine
                             break;
                         }
                         object exerciseLinkValue;
-                        if (ReportUtilsDB.ResolveValue(expression.BindingDisplayField, null, resolver, dataSource, out exerciseLinkValue, FP.Unknown, out benchmarkInfo) != ReportResolverValueType.Int32)
+                        if (ReportUtilsDB.ResolveValue(expression.BindingDisplayField, null, resolver, dataSource, out exerciseLinkValue, FP.UnknownId, out benchmarkInfo) != ReportResolverValueType.Int32)
                         {
                             break;
                         }
@@ -772,21 +772,21 @@ namespace FenlaNor.AMS.ReportEngine
                     case ReportItemLinkMode.PersonTrainingLoad:
                     case ReportItemLinkMode.PersonAvailability:
                         object personValueReport;
-                        if (ReportUtilsDB.ResolveValue("Person.Person", null, resolver, dataSource, out personValueReport, FP.Unknown, out benchmarkInfo) != ReportResolverValueType.Int32)
+                        if (ReportUtilsDB.ResolveValue("Person.Person", null, resolver, dataSource, out personValueReport, FP.UnknownId, out benchmarkInfo) != ReportResolverValueType.Int32)
                         {
                             break;
                         }
                         int personIdReport = (int)personValueReport;
 
                         object fromDateValueReport;
-                        if (ReportUtilsDB.ResolveValue("Environment.Date.ReportFrom", null, resolver, dataSource, out fromDateValueReport, FP.Unknown, out benchmarkInfo) != ReportResolverValueType.DateTime)
+                        if (ReportUtilsDB.ResolveValue("Environment.Date.ReportFrom", null, resolver, dataSource, out fromDateValueReport, FP.UnknownId, out benchmarkInfo) != ReportResolverValueType.DateTime)
                         {
                             break;
                         }
                         DateTime fromDateReport = (DateTime)fromDateValueReport;
 
                         object toDateValueReport;
-                        if (ReportUtilsDB.ResolveValue("Environment.Date.ReportTo", null, resolver, dataSource, out toDateValueReport, FP.Unknown, out benchmarkInfo) != ReportResolverValueType.DateTime)
+                        if (ReportUtilsDB.ResolveValue("Environment.Date.ReportTo", null, resolver, dataSource, out toDateValueReport, FP.UnknownId, out benchmarkInfo) != ReportResolverValueType.DateTime)
                         {
                             break;
                         }
@@ -805,7 +805,7 @@ namespace FenlaNor.AMS.ReportEngine
                     case ReportItemLinkMode.EditConsultation:
                     case ReportItemLinkMode.EditMedicalEvent:
                         object personValueEdit;
-                        if (ReportUtilsDB.ResolveValue("Person.Person", null, resolver, dataSource, out personValueEdit, FP.Unknown, out benchmarkInfo) != ReportResolverValueType.Int32)
+                        if (ReportUtilsDB.ResolveValue("Person.Person", null, resolver, dataSource, out personValueEdit, FP.UnknownId, out benchmarkInfo) != ReportResolverValueType.Int32)
                         {
                             break;
                         }
@@ -821,27 +821,27 @@ namespace FenlaNor.AMS.ReportEngine
                     case ReportItemLinkMode.AssessmentOverview:
                     case ReportItemLinkMode.InjuryOverview:
                     case ReportItemLinkMode.GroupAttendanceOverview:
-                        if (linkProperties.ReportLayoutLinkId == FP.Unknown)
+                        if (linkProperties.ReportLayoutLinkId == FP.UnknownId)
                         {
                             break;
                         }
 
                         object personValueOverview;
-                        if (ReportUtilsDB.ResolveValue("Person.Person", null, resolver, dataSource, out personValueOverview, FP.Unknown, out benchmarkInfo) != ReportResolverValueType.Int32)
+                        if (ReportUtilsDB.ResolveValue("Person.Person", null, resolver, dataSource, out personValueOverview, FP.UnknownId, out benchmarkInfo) != ReportResolverValueType.Int32)
                         {
                             break;
                         }
                         int personIdOverview = (int)personValueOverview;
 
                         object fromDateValueOverview;
-                        if (ReportUtilsDB.ResolveValue("Environment.Date.ReportFrom", null, resolver, dataSource, out fromDateValueOverview, FP.Unknown, out benchmarkInfo) != ReportResolverValueType.DateTime)
+                        if (ReportUtilsDB.ResolveValue("Environment.Date.ReportFrom", null, resolver, dataSource, out fromDateValueOverview, FP.UnknownId, out benchmarkInfo) != ReportResolverValueType.DateTime)
                         {
                             break;
                         }
                         DateTime fromDateOverview = (DateTime)fromDateValueOverview;
 
                         object toDateValueOverview;
-                        if (ReportUtilsDB.ResolveValue("Environment.Date.ReportTo", null, resolver, dataSource, out toDateValueOverview, FP.Unknown, out benchmarkInfo) != ReportResolverValueType.DateTime)
+                        if (ReportUtilsDB.ResolveValue("Environment.Date.ReportTo", null, resolver, dataSource, out toDateValueOverview, FP.UnknownId, out benchmarkInfo) != ReportResolverValueType.DateTime)
                         {
                             break;
                         }
@@ -872,7 +872,7 @@ namespace FenlaNor.AMS.ReportEngine
                             linkParams.SortByControlNameAscending = linkProperties.ReportLayoutLinkSortByControlNameAscending;
                         }
 
-                        linkParams.LayoutId = FP.Unknown;
+                        linkParams.LayoutId = FP.UnknownId;
                         linkParams.HasLink = true;
                         // When the group resolves, the person moves from PersonIds to a row
                         // condition on that group, and sub-groups are off. Sub-group members are
@@ -880,7 +880,7 @@ namespace FenlaNor.AMS.ReportEngine
                         if (linkProperties.LinkMode == ReportItemLinkMode.GroupAttendanceOverview)
                         {
                             object groupIdAttendance;
-                            ReportResolverValueType groupIdAttendanceType = ReportUtilsDB.ResolveValue("Group.Group", null, resolver, dataSource, out groupIdAttendance, FP.Unknown, out benchmarkInfo);
+                            ReportResolverValueType groupIdAttendanceType = ReportUtilsDB.ResolveValue("Group.Group", null, resolver, dataSource, out groupIdAttendance, FP.UnknownId, out benchmarkInfo);
 
                             if (groupIdAttendanceType == ReportResolverValueType.Int32)
                             {
@@ -900,12 +900,12 @@ namespace FenlaNor.AMS.ReportEngine
                     case ReportItemLinkMode.GroupSeriesComparisonByGroup:
                     case ReportItemLinkMode.ImpairmentsByGroup:
                     case ReportItemLinkMode.ImpairmentsByGroupAggregateByGroup:
-                        if (linkProperties.ReportLayoutLinkId == FP.Unknown)
+                        if (linkProperties.ReportLayoutLinkId == FP.UnknownId)
                         {
                             break;
                         }
                         object groupValueReport;
-                        if (ReportUtilsDB.ResolveValue("Group.Group", null, resolver, dataSource, out groupValueReport, FP.Unknown, out benchmarkInfo) != ReportResolverValueType.Int32)
+                        if (ReportUtilsDB.ResolveValue("Group.Group", null, resolver, dataSource, out groupValueReport, FP.UnknownId, out benchmarkInfo) != ReportResolverValueType.Int32)
                         {
                             break;
                         }
@@ -914,13 +914,13 @@ namespace FenlaNor.AMS.ReportEngine
 
                         object fromDateReportValue;
                         object toDateReportValue;
-                        if (ReportUtilsDB.ResolveValue("Environment.Date.ReportFrom", null, resolver, dataSource, out fromDateReportValue, FP.Unknown, out benchmarkInfo) != ReportResolverValueType.DateTime)
+                        if (ReportUtilsDB.ResolveValue("Environment.Date.ReportFrom", null, resolver, dataSource, out fromDateReportValue, FP.UnknownId, out benchmarkInfo) != ReportResolverValueType.DateTime)
                         {
                             break;
                         }
                         DateTime fromDateReportRange = (DateTime)fromDateReportValue;
 
-                        if (ReportUtilsDB.ResolveValue("Environment.Date.ReportTo", null, resolver, dataSource, out toDateReportValue, FP.Unknown, out benchmarkInfo) != ReportResolverValueType.DateTime)
+                        if (ReportUtilsDB.ResolveValue("Environment.Date.ReportTo", null, resolver, dataSource, out toDateReportValue, FP.UnknownId, out benchmarkInfo) != ReportResolverValueType.DateTime)
                         {
                             break;
                         }
@@ -947,7 +947,7 @@ namespace FenlaNor.AMS.ReportEngine
                             linkParams.SortByControlName = linkProperties.ReportLayoutLinkSortByControlName;
                             linkParams.SortByControlNameAscending = linkProperties.ReportLayoutLinkSortByControlNameAscending;
                         }
-                        linkParams.LayoutId = FP.Unknown;
+                        linkParams.LayoutId = FP.UnknownId;
                         linkParams.HasLink = true;
                         // These overrides replace the values read from the link properties just
                         // above.
@@ -959,7 +959,7 @@ namespace FenlaNor.AMS.ReportEngine
                         break;
                     case ReportItemLinkMode.AssessmentComparison:
                         object groupValueReportRange;
-                        if (ReportUtilsDB.ResolveValue("Group.Group", null, resolver, dataSource, out groupValueReportRange, FP.Unknown, out benchmarkInfo) != ReportResolverValueType.Int32)
+                        if (ReportUtilsDB.ResolveValue("Group.Group", null, resolver, dataSource, out groupValueReportRange, FP.UnknownId, out benchmarkInfo) != ReportResolverValueType.Int32)
                         {
                             break;
                         }
@@ -983,18 +983,18 @@ namespace FenlaNor.AMS.ReportEngine
                     case ReportItemLinkMode.ExerciseSeriesComparison:
                     case ReportItemLinkMode.AssessmentByDate1:
                     case ReportItemLinkMode.FullReportSeriesComparison:
-                        if (linkProperties.ReportLayoutLinkId == FP.Unknown)
+                        if (linkProperties.ReportLayoutLinkId == FP.UnknownId)
                         {
                             break;
                         }
                         object groupIdsValue;
-                        ReportResolverValueType groupIdsValueType = ReportUtilsDB.ResolveValue("Environment.GroupIds", null, resolver, dataSource, out groupIdsValue, FP.Unknown, out benchmarkInfo);
+                        ReportResolverValueType groupIdsValueType = ReportUtilsDB.ResolveValue("Environment.GroupIds", null, resolver, dataSource, out groupIdsValue, FP.UnknownId, out benchmarkInfo);
 
                         object environmentPersonIds;
-                        ReportUtilsDB.ResolveValue("Environment.PersonIds", null, resolver, dataSource, out environmentPersonIds, FP.Unknown, out benchmarkInfo);
+                        ReportUtilsDB.ResolveValue("Environment.PersonIds", null, resolver, dataSource, out environmentPersonIds, FP.UnknownId, out benchmarkInfo);
 
                         object fromDateSeriesComparison;
-                        if (ReportUtilsDB.ResolveValue("Environment.Date.ReportFrom", null, resolver, dataSource, out fromDateSeriesComparison, FP.Unknown, out benchmarkInfo) != ReportResolverValueType.DateTime)
+                        if (ReportUtilsDB.ResolveValue("Environment.Date.ReportFrom", null, resolver, dataSource, out fromDateSeriesComparison, FP.UnknownId, out benchmarkInfo) != ReportResolverValueType.DateTime)
                         {
                             break;
                         }
@@ -1004,7 +1004,7 @@ namespace FenlaNor.AMS.ReportEngine
                         object toDateSeriesComparison;
                         // Environment.GroupIds must resolve as a comma-separated string.
                         // Environment.PersonIds may fail, and then gives an empty array.
-                        if (ReportUtilsDB.ResolveValue("Environment.Date.ReportTo", null, resolver, dataSource, out toDateSeriesComparison, FP.Unknown, out benchmarkInfo) != ReportResolverValueType.DateTime
+                        if (ReportUtilsDB.ResolveValue("Environment.Date.ReportTo", null, resolver, dataSource, out toDateSeriesComparison, FP.UnknownId, out benchmarkInfo) != ReportResolverValueType.DateTime
                             || groupIdsValueType != ReportResolverValueType.String)
                         {
                             break;
@@ -1018,7 +1018,7 @@ namespace FenlaNor.AMS.ReportEngine
                             linkProperties.LinkMode == ReportItemLinkMode.FullReportSeriesComparison)
                         {
                             int assessmentIdValue = GetAssessmentId(resolver, dataSource);
-                            if (assessmentIdValue != FP.Unknown)
+                            if (assessmentIdValue != FP.UnknownId)
                             {
                                 int[] assessmentIds = GetAssessmentIds(linkProperties, resolver, dataSource, assessmentIdValue);
 
@@ -1057,7 +1057,7 @@ namespace FenlaNor.AMS.ReportEngine
                             linkParams.SortByControlNameAscending = linkProperties.ReportLayoutLinkSortByControlNameAscending;
                         }
 
-                        linkParams.PersonId = FP.Unknown;
+                        linkParams.PersonId = FP.UnknownId;
                         linkParams.TestDate = FP.UnknownDate;
                         linkParams.HasLink = true;
                         break;
@@ -1065,20 +1065,20 @@ namespace FenlaNor.AMS.ReportEngine
                     case ReportItemLinkMode.PersonSummaryTableWithFilters:
                     case ReportItemLinkMode.PersonAssessmentChartWithFilters:
                     case ReportItemLinkMode.PersonMultipleAssessmentTableWithFilters:
-                        if (linkProperties.ReportLayoutLinkId == FP.Unknown)
+                        if (linkProperties.ReportLayoutLinkId == FP.UnknownId)
                         {
                             break;
                         }
 
                         int assessmentIdReportLink = GetAssessmentId(resolver, dataSource);
-                        if (assessmentIdReportLink == FP.Unknown)
+                        if (assessmentIdReportLink == FP.UnknownId)
                         {
                             break;
                         }
 
                         object layoutValueReportLink;
-                        ReportResolverValueType layoutValueTypeReportLink = ReportUtilsDB.ResolveValue("Assessment.Layout", null, resolver, dataSource, out layoutValueReportLink, FP.Unknown, out benchmarkInfo);
-                        int layoutValueReportLinkType = FP.Unknown;
+                        ReportResolverValueType layoutValueTypeReportLink = ReportUtilsDB.ResolveValue("Assessment.Layout", null, resolver, dataSource, out layoutValueReportLink, FP.UnknownId, out benchmarkInfo);
+                        int layoutValueReportLinkType = FP.UnknownId;
                         if (layoutValueTypeReportLink == ReportResolverValueType.Int32)
                         {
                             layoutValueReportLinkType = (int)layoutValueReportLink;
@@ -1087,26 +1087,26 @@ namespace FenlaNor.AMS.ReportEngine
 
                         // Date
                         object fromDateValueReportLink;
-                        if (ReportUtilsDB.ResolveValue("Environment.Date.ReportFrom", null, resolver, dataSource, out fromDateValueReportLink, FP.Unknown, out benchmarkInfo) != ReportResolverValueType.DateTime)
+                        if (ReportUtilsDB.ResolveValue("Environment.Date.ReportFrom", null, resolver, dataSource, out fromDateValueReportLink, FP.UnknownId, out benchmarkInfo) != ReportResolverValueType.DateTime)
                         {
                             break;
                         }
                         DateTime fromDateReportLink = (DateTime)fromDateValueReportLink;
 
                         object toDateValueReportLink;
-                        if (ReportUtilsDB.ResolveValue("Environment.Date.ReportTo", null, resolver, dataSource, out toDateValueReportLink, FP.Unknown, out benchmarkInfo) != ReportResolverValueType.DateTime)
+                        if (ReportUtilsDB.ResolveValue("Environment.Date.ReportTo", null, resolver, dataSource, out toDateValueReportLink, FP.UnknownId, out benchmarkInfo) != ReportResolverValueType.DateTime)
                         {
                             break;
                         }
 
                         // Person
                         object personValueReportLink;
-                        ReportResolverValueType personValueTypeReportLink = ReportUtilsDB.ResolveValue("Person.Person", null, resolver, dataSource, out personValueReportLink, FP.Unknown, out benchmarkInfo);
+                        ReportResolverValueType personValueTypeReportLink = ReportUtilsDB.ResolveValue("Person.Person", null, resolver, dataSource, out personValueReportLink, FP.UnknownId, out benchmarkInfo);
                         // Falls back to the assessment's person only when Person.Person resolved
                         // to None, not when it resolved to another type.
                         if (personValueTypeReportLink == ReportResolverValueType.None)
                         {
-                            personValueTypeReportLink = ReportUtilsDB.ResolveValue("Assessment.Person", null, resolver, dataSource, out personValueReportLink, FP.Unknown, out benchmarkInfo);
+                            personValueTypeReportLink = ReportUtilsDB.ResolveValue("Assessment.Person", null, resolver, dataSource, out personValueReportLink, FP.UnknownId, out benchmarkInfo);
                         }
 
                         if (personValueTypeReportLink != ReportResolverValueType.Int32)
@@ -1116,7 +1116,7 @@ namespace FenlaNor.AMS.ReportEngine
 
                         // group
                         object groupValueReportLink;
-                        if (ReportUtilsDB.ResolveValue("Environment.GroupIds", null, resolver, dataSource, out groupValueReportLink, FP.Unknown, out benchmarkInfo) != ReportResolverValueType.String)
+                        if (ReportUtilsDB.ResolveValue("Environment.GroupIds", null, resolver, dataSource, out groupValueReportLink, FP.UnknownId, out benchmarkInfo) != ReportResolverValueType.String)
                         {
                             break;
                         }
@@ -1157,7 +1157,7 @@ namespace FenlaNor.AMS.ReportEngine
                         }
 
                         linkParams.LayoutId = layoutValueReportLinkType;
-                        linkParams.PersonId = FP.Unknown;
+                        linkParams.PersonId = FP.UnknownId;
                         linkParams.TestDate = FP.UnknownDate;
                         linkParams.HasLink = true;
 
@@ -1165,35 +1165,35 @@ namespace FenlaNor.AMS.ReportEngine
                     case ReportItemLinkMode.Match:
                     case ReportItemLinkMode.TeamBattingSummaryPage:
                     case ReportItemLinkMode.TeamBattingSummaryBalls:
-                        if (linkProperties.ReportLayoutLinkId == FP.Unknown)
+                        if (linkProperties.ReportLayoutLinkId == FP.UnknownId)
                         {
                             break;
                         }
                         object matchValue;
-                        if (ReportUtilsDB.ResolveValue("Match.Match", null, resolver, dataSource, out matchValue, FP.Unknown, out benchmarkInfo) != ReportResolverValueType.Int32)
+                        if (ReportUtilsDB.ResolveValue("Match.Match", null, resolver, dataSource, out matchValue, FP.UnknownId, out benchmarkInfo) != ReportResolverValueType.Int32)
                         {
                             break;
                         }
                         int matchIdReport = (int)matchValue;
 
                         object fromDateValue;
-                        if (ReportUtilsDB.ResolveValue("Environment.Date.ReportFrom", null, resolver, dataSource, out fromDateValue, FP.Unknown, out benchmarkInfo) != ReportResolverValueType.DateTime)
+                        if (ReportUtilsDB.ResolveValue("Environment.Date.ReportFrom", null, resolver, dataSource, out fromDateValue, FP.UnknownId, out benchmarkInfo) != ReportResolverValueType.DateTime)
                         {
                             break;
                         }
                         DateTime matchFromDate = (DateTime)fromDateValue;
 
                         object toDateValue;
-                        if (ReportUtilsDB.ResolveValue("Environment.Date.ReportTo", null, resolver, dataSource, out toDateValue, FP.Unknown, out benchmarkInfo) != ReportResolverValueType.DateTime)
+                        if (ReportUtilsDB.ResolveValue("Environment.Date.ReportTo", null, resolver, dataSource, out toDateValue, FP.UnknownId, out benchmarkInfo) != ReportResolverValueType.DateTime)
                         {
                             break;
                         }
                         DateTime matchToDate = (DateTime)toDateValue;
 
                         object groupValueMatch;
-                        ReportUtilsDB.ResolveValue("Environment.GroupIds", null, resolver, dataSource, out groupValueMatch, FP.Unknown, out benchmarkInfo);
+                        ReportUtilsDB.ResolveValue("Environment.GroupIds", null, resolver, dataSource, out groupValueMatch, FP.UnknownId, out benchmarkInfo);
                         object personValueMatch;
-                        ReportUtilsDB.ResolveValue("Environment.PersonIds", null, resolver, dataSource, out personValueMatch, FP.Unknown, out benchmarkInfo);
+                        ReportUtilsDB.ResolveValue("Environment.PersonIds", null, resolver, dataSource, out personValueMatch, FP.UnknownId, out benchmarkInfo);
 
                         linkParams = new ReportLinkParams();
                         linkParams.MatchIds = new int[] { matchIdReport };
@@ -1216,7 +1216,7 @@ namespace FenlaNor.AMS.ReportEngine
                         }
                         linkParams.GroupIds = GetElementIds(groupValueMatch);
                         linkParams.PersonIds = GetElementIds(personValueMatch);
-                        linkParams.PersonId = FP.Unknown;
+                        linkParams.PersonId = FP.UnknownId;
                         linkParams.TestDate = FP.UnknownDate;
                         linkParams.HasLink = true;
 
@@ -1224,35 +1224,35 @@ namespace FenlaNor.AMS.ReportEngine
                     case ReportItemLinkMode.PersonMedicalTableWithFilterByClub:
                     case ReportItemLinkMode.PersonMedicalListWithFilterByClub:
                     case ReportItemLinkMode.PersonMedicalChartWithFilterByClub:
-                        if (linkProperties.ReportLayoutLinkId == FP.Unknown)
+                        if (linkProperties.ReportLayoutLinkId == FP.UnknownId)
                         {
                             break;
                         }
                         object clubValueReport;
-                        if (ReportUtilsDB.ResolveValue("Club.Club", null, resolver, dataSource, out clubValueReport, FP.Unknown, out benchmarkInfo) != ReportResolverValueType.Int32)
+                        if (ReportUtilsDB.ResolveValue("Club.Club", null, resolver, dataSource, out clubValueReport, FP.UnknownId, out benchmarkInfo) != ReportResolverValueType.Int32)
                         {
                             break;
                         }
                         int clubIdReport = (int)clubValueReport;
 
                         object fromDateValueClub;
-                        if (ReportUtilsDB.ResolveValue("Environment.Date.ReportFrom", null, resolver, dataSource, out fromDateValueClub, FP.Unknown, out benchmarkInfo) != ReportResolverValueType.DateTime)
+                        if (ReportUtilsDB.ResolveValue("Environment.Date.ReportFrom", null, resolver, dataSource, out fromDateValueClub, FP.UnknownId, out benchmarkInfo) != ReportResolverValueType.DateTime)
                         {
                             break;
                         }
                         DateTime clubFromDate = (DateTime)fromDateValueClub;
 
                         object toDateValueClub;
-                        if (ReportUtilsDB.ResolveValue("Environment.Date.ReportTo", null, resolver, dataSource, out toDateValueClub, FP.Unknown, out benchmarkInfo) != ReportResolverValueType.DateTime)
+                        if (ReportUtilsDB.ResolveValue("Environment.Date.ReportTo", null, resolver, dataSource, out toDateValueClub, FP.UnknownId, out benchmarkInfo) != ReportResolverValueType.DateTime)
                         {
                             break;
                         }
                         DateTime clubToDate = (DateTime)toDateValueClub;
 
                         object groupValueClub;
-                        ReportUtilsDB.ResolveValue("Environment.GroupIds", null, resolver, dataSource, out groupValueClub, FP.Unknown, out benchmarkInfo);
+                        ReportUtilsDB.ResolveValue("Environment.GroupIds", null, resolver, dataSource, out groupValueClub, FP.UnknownId, out benchmarkInfo);
                         object personValueClub;
-                        ReportUtilsDB.ResolveValue("Environment.PersonIds", null, resolver, dataSource, out personValueClub, FP.Unknown, out benchmarkInfo);
+                        ReportUtilsDB.ResolveValue("Environment.PersonIds", null, resolver, dataSource, out personValueClub, FP.UnknownId, out benchmarkInfo);
 
                         linkParams = new ReportLinkParams();
                         linkParams.ClubId = clubIdReport;
@@ -1275,7 +1275,7 @@ namespace FenlaNor.AMS.ReportEngine
                         }
                         linkParams.GroupIds = GetElementIds(groupValueClub);
                         linkParams.PersonIds = GetElementIds(personValueClub);
-                        linkParams.PersonId = FP.Unknown;
+                        linkParams.PersonId = FP.UnknownId;
                         linkParams.TestDate = FP.UnknownDate;
                         linkParams.HasLink = true;
 
@@ -1283,7 +1283,7 @@ namespace FenlaNor.AMS.ReportEngine
                     case ReportItemLinkMode.PersonMedicalTableWithFilters:
                     case ReportItemLinkMode.PersonMedicalTableWithFiltersRaw:
                     case ReportItemLinkMode.PersonMedicalListWithFilters:
-                        if (linkProperties.ReportLayoutLinkId == FP.Unknown)
+                        if (linkProperties.ReportLayoutLinkId == FP.UnknownId)
                         {
                             break;
                         }
@@ -1292,14 +1292,14 @@ namespace FenlaNor.AMS.ReportEngine
                         int filteredPersonId = -1;
 
                         object fromDateValueFiltered;
-                        if (ReportUtilsDB.ResolveValue("Environment.Date.ReportFrom", null, resolver, dataSource, out fromDateValueFiltered, FP.Unknown, out benchmarkInfo) != ReportResolverValueType.DateTime)
+                        if (ReportUtilsDB.ResolveValue("Environment.Date.ReportFrom", null, resolver, dataSource, out fromDateValueFiltered, FP.UnknownId, out benchmarkInfo) != ReportResolverValueType.DateTime)
                         {
                             break;
                         }
                         DateTime fromDateFiltered = (DateTime)fromDateValueFiltered;
 
                         object toDateValueFiltered;
-                        if (ReportUtilsDB.ResolveValue("Environment.Date.ReportTo", null, resolver, dataSource, out toDateValueFiltered, FP.Unknown, out benchmarkInfo) != ReportResolverValueType.DateTime)
+                        if (ReportUtilsDB.ResolveValue("Environment.Date.ReportTo", null, resolver, dataSource, out toDateValueFiltered, FP.UnknownId, out benchmarkInfo) != ReportResolverValueType.DateTime)
                         {
                             break;
                         }
@@ -1325,12 +1325,12 @@ namespace FenlaNor.AMS.ReportEngine
                             linkParams.SortByControlName = linkProperties.ReportLayoutLinkSortByControlName;
                             linkParams.SortByControlNameAscending = linkProperties.ReportLayoutLinkSortByControlNameAscending;
                         }
-                        linkParams.LayoutId = FP.Unknown;
+                        linkParams.LayoutId = FP.UnknownId;
                         linkParams.HasLink = true;
                         break;
 
                     case ReportItemLinkMode.StoredFile:
-                    case ReportItemLinkMode.StoredFileDownload:
+                    case ReportItemLinkMode.Download:
                     case ReportItemLinkMode.Dosing:
                         if (expression == null)
                         {
@@ -1343,13 +1343,13 @@ namespace FenlaNor.AMS.ReportEngine
                                 resolver,
                                 dataSource,
                                 out expressionValueDosingScreen,
-                                FP.Unknown,
+                                FP.UnknownId,
                                 out benchmarkInfo) != ReportResolverValueType.Int32)
                         {
                             break;
                         }
                         int fileIdDosingScreen = (int)expressionValueDosingScreen;
-                        if (fileIdDosingScreen == FP.Unknown)
+                        if (fileIdDosingScreen == FP.UnknownId)
                         {
                             break;
                         }
@@ -1357,7 +1357,7 @@ namespace FenlaNor.AMS.ReportEngine
 
                         linkParams.LinkMode = linkProperties.LinkMode;
                         // Only Dosing is marked as a link; StoredFile and StoredFileDownload
-                        // return params with HasLink false. A resolved id equal to FP.Unknown
+                        // return params with HasLink false. A resolved id equal to FP.UnknownId
                         // yields no params at all.
                         linkParams.HasLink = (linkProperties.LinkMode == ReportItemLinkMode.Dosing);
                         linkParams.StoredFileId = fileIdDosingScreen;
@@ -1379,10 +1379,10 @@ namespace FenlaNor.AMS.ReportEngine
 
                     case ReportItemLinkMode.PersonSummary:
                         object personSummaryValue = null;
-                        ReportResolverValueType personSummaryValueType = ReportUtilsDB.ResolveValue("Person.Person", null, resolver, dataSource, out personSummaryValue, FP.Unknown, out benchmarkInfo);
+                        ReportResolverValueType personSummaryValueType = ReportUtilsDB.ResolveValue("Person.Person", null, resolver, dataSource, out personSummaryValue, FP.UnknownId, out benchmarkInfo);
                         if (personSummaryValueType == ReportResolverValueType.None)
                         {
-                            personSummaryValueType = ReportUtilsDB.ResolveValue("Assessment.Person", null, resolver, dataSource, out personSummaryValue, FP.Unknown, out benchmarkInfo);
+                            personSummaryValueType = ReportUtilsDB.ResolveValue("Assessment.Person", null, resolver, dataSource, out personSummaryValue, FP.UnknownId, out benchmarkInfo);
                         }
 
                         if (personSummaryValueType != ReportResolverValueType.Int32)
@@ -1406,11 +1406,11 @@ namespace FenlaNor.AMS.ReportEngine
                         object fromDateValueConversation;
                         // Dates are set only when both report bounds resolve; otherwise the
                         // conversation link is made without them.
-                        if (ReportUtilsDB.ResolveValue("Environment.Date.ReportFrom", null, resolver, dataSource, out fromDateValueConversation, FP.Unknown, out benchmarkInfo) == ReportResolverValueType.DateTime)
+                        if (ReportUtilsDB.ResolveValue("Environment.Date.ReportFrom", null, resolver, dataSource, out fromDateValueConversation, FP.UnknownId, out benchmarkInfo) == ReportResolverValueType.DateTime)
                         {
                             DateTime fromDateConversation = (DateTime)fromDateValueConversation;
                             object toDateValueConversation;
-                            if (ReportUtilsDB.ResolveValue("Environment.Date.ReportTo", null, resolver, dataSource, out toDateValueConversation, FP.Unknown, out benchmarkInfo) == ReportResolverValueType.DateTime)
+                            if (ReportUtilsDB.ResolveValue("Environment.Date.ReportTo", null, resolver, dataSource, out toDateValueConversation, FP.UnknownId, out benchmarkInfo) == ReportResolverValueType.DateTime)
                             {
                                 DateTime toDateConversation = (DateTime)toDateValueConversation;
                                 linkParams.FromDate = GetDate(linkProperties.ReportLayoutLinkDateStartStyle, linkProperties.ReportLayoutLinkDateStartKey, linkProperties.ReportLayoutLinkDateStartValue, fromDateConversation, resolver, dataSource, baseDate);
@@ -1434,7 +1434,7 @@ namespace FenlaNor.AMS.ReportEngine
                             break;
                         }
                         object documentValue;
-                        if (ReportUtilsDB.ResolveValue(expression.BindingDisplayField, null, resolver, dataSource, out documentValue, FP.Unknown, out benchmarkInfo) != ReportResolverValueType.Int32)
+                        if (ReportUtilsDB.ResolveValue(expression.BindingDisplayField, null, resolver, dataSource, out documentValue, FP.UnknownId, out benchmarkInfo) != ReportResolverValueType.Int32)
                         {
                             break;
                         }
@@ -1447,42 +1447,42 @@ namespace FenlaNor.AMS.ReportEngine
                         break;
 
                     case ReportItemLinkMode.MedicalEventBall:
-                        int ballMedicalEventId = FP.Unknown;
+                        int ballMedicalEventId = FP.UnknownId;
                         object ballMedicalEventValue;
-                        if (ReportUtilsDB.ResolveValue("MedicalEvent.MedicalEvent", null, resolver, dataSource, out ballMedicalEventValue, FP.Unknown, out benchmarkInfo) == ReportResolverValueType.Int32)
+                        if (ReportUtilsDB.ResolveValue("MedicalEvent.MedicalEvent", null, resolver, dataSource, out ballMedicalEventValue, FP.UnknownId, out benchmarkInfo) == ReportResolverValueType.Int32)
                         {
                             ballMedicalEventId = (int)ballMedicalEventValue;
                         }
-                        if (ballMedicalEventId == FP.Unknown)
+                        if (ballMedicalEventId == FP.UnknownId)
                         {
                             break;
                         }
 
-                        int ballMatchId = FP.Unknown;
+                        int ballMatchId = FP.UnknownId;
                         object ballMatchValue;
-                        if (ReportUtilsDB.ResolveValue("MedicalEvent.MatchId", null, resolver, dataSource, out ballMatchValue, FP.Unknown, out benchmarkInfo) == ReportResolverValueType.Int32)
+                        if (ReportUtilsDB.ResolveValue("MedicalEvent.MatchId", null, resolver, dataSource, out ballMatchValue, FP.UnknownId, out benchmarkInfo) == ReportResolverValueType.Int32)
                         {
                             ballMatchId = (int)ballMatchValue;
                         }
-                        if (ballMatchId == FP.Unknown)
+                        if (ballMatchId == FP.UnknownId)
                         {
                             break;
                         }
 
-                        int ballTeamBattingId = FP.Unknown;
+                        int ballTeamBattingId = FP.UnknownId;
                         object ballTeamBattingValue;
-                        if (ReportUtilsDB.ResolveValue("MedicalEvent.TeamBattingId", null, resolver, dataSource, out ballTeamBattingValue, FP.Unknown, out benchmarkInfo) == ReportResolverValueType.Int32)
+                        if (ReportUtilsDB.ResolveValue("MedicalEvent.TeamBattingId", null, resolver, dataSource, out ballTeamBattingValue, FP.UnknownId, out benchmarkInfo) == ReportResolverValueType.Int32)
                         {
                             ballTeamBattingId = (int)ballTeamBattingValue;
                         }
-                        if (ballTeamBattingId == FP.Unknown)
+                        if (ballTeamBattingId == FP.UnknownId)
                         {
                             break;
                         }
 
                         int ballInning = 0;
                         object ballInningValue;
-                        if (ReportUtilsDB.ResolveValue("MedicalEvent.Inning", null, resolver, dataSource, out ballInningValue, FP.Unknown, out benchmarkInfo) == ReportResolverValueType.Int32)
+                        if (ReportUtilsDB.ResolveValue("MedicalEvent.Inning", null, resolver, dataSource, out ballInningValue, FP.UnknownId, out benchmarkInfo) == ReportResolverValueType.Int32)
                         {
                             ballInning = (int)ballInningValue;
                         }
@@ -1494,7 +1494,7 @@ namespace FenlaNor.AMS.ReportEngine
 
                         int ballOver = 0;
                         object ballOverValue;
-                        if (ReportUtilsDB.ResolveValue("MedicalEvent.Over", null, resolver, dataSource, out ballOverValue, FP.Unknown, out benchmarkInfo) == ReportResolverValueType.Int32)
+                        if (ReportUtilsDB.ResolveValue("MedicalEvent.Over", null, resolver, dataSource, out ballOverValue, FP.UnknownId, out benchmarkInfo) == ReportResolverValueType.Int32)
                         {
                             ballOver = (int)ballOverValue;
                         }
@@ -1505,7 +1505,7 @@ namespace FenlaNor.AMS.ReportEngine
 
                         int ballNumber = 0;
                         object ballNumberValue;
-                        if (ReportUtilsDB.ResolveValue("MedicalEvent.Ball", null, resolver, dataSource, out ballNumberValue, FP.Unknown, out benchmarkInfo) == ReportResolverValueType.Int32)
+                        if (ReportUtilsDB.ResolveValue("MedicalEvent.Ball", null, resolver, dataSource, out ballNumberValue, FP.UnknownId, out benchmarkInfo) == ReportResolverValueType.Int32)
                         {
                             ballNumber = (int)ballNumberValue;
                         }
@@ -1554,7 +1554,7 @@ namespace FenlaNor.AMS.ReportEngine
                                 case "player":
                                 case "over":
                                 case "ball":
-                                    if (ReportUtilsDB.ResolveValue(customKeyValue[1], null, resolver, dataSource, out customValue, FP.Unknown, out benchmarkInfo) != ReportResolverValueType.Int32)
+                                    if (ReportUtilsDB.ResolveValue(customKeyValue[1], null, resolver, dataSource, out customValue, FP.UnknownId, out benchmarkInfo) != ReportResolverValueType.Int32)
                                     {
                                         break;
                                     }
@@ -1584,7 +1584,7 @@ namespace FenlaNor.AMS.ReportEngine
                                     }
                                     break;
                                 case "utcTimestamp":
-                                    if (ReportUtilsDB.ResolveValue(customKeyValue[1], null, resolver, dataSource, out customValue, FP.Unknown, out benchmarkInfo) == ReportResolverValueType.DateTime)
+                                    if (ReportUtilsDB.ResolveValue(customKeyValue[1], null, resolver, dataSource, out customValue, FP.UnknownId, out benchmarkInfo) == ReportResolverValueType.DateTime)
                                     {
                                         hasCustomValue = true;
                                         customUtcTimestamps = new DateTime[] { (DateTime)customValue };
@@ -1616,7 +1616,7 @@ namespace FenlaNor.AMS.ReportEngine
                     case ReportItemLinkMode.PlayerMultipleAssessmentTable:
                     case ReportItemLinkMode.SelectPerson:
                         object groupValueForSelectPersonForm;
-                        if (ReportUtilsDB.ResolveValue("Group.Group", null, resolver, dataSource, out groupValueForSelectPersonForm, FP.Unknown, out benchmarkInfo) != ReportResolverValueType.Int32)
+                        if (ReportUtilsDB.ResolveValue("Group.Group", null, resolver, dataSource, out groupValueForSelectPersonForm, FP.UnknownId, out benchmarkInfo) != ReportResolverValueType.Int32)
                         {
                             break;
                         }
@@ -1629,7 +1629,7 @@ namespace FenlaNor.AMS.ReportEngine
 
                     case ReportItemLinkMode.Scouting:
                         object scoutingPersonSessionValue = null;
-                        ReportResolverValueType scoutingSessionValueType = ReportUtilsDB.ResolveValue("SCPersonSession.SCPersonSession", null, resolver, dataSource, out scoutingPersonSessionValue, FP.Unknown, out benchmarkInfo);
+                        ReportResolverValueType scoutingSessionValueType = ReportUtilsDB.ResolveValue("SCPersonSession.SCPersonSession", null, resolver, dataSource, out scoutingPersonSessionValue, FP.UnknownId, out benchmarkInfo);
                         if (scoutingSessionValueType != ReportResolverValueType.Int32)
                         {
                             break;
@@ -1645,10 +1645,10 @@ namespace FenlaNor.AMS.ReportEngine
                     case ReportItemLinkMode.ScoutingOverview:
 
                         object scoutingOverviewPersonValue = null;
-                        ReportResolverValueType scoutingOverviewPersonValueType = ReportUtilsDB.ResolveValue("Person.Person", null, resolver, dataSource, out scoutingOverviewPersonValue, FP.Unknown, out benchmarkInfo);
+                        ReportResolverValueType scoutingOverviewPersonValueType = ReportUtilsDB.ResolveValue("Person.Person", null, resolver, dataSource, out scoutingOverviewPersonValue, FP.UnknownId, out benchmarkInfo);
                         if (scoutingOverviewPersonValueType == ReportResolverValueType.None)
                         {
-                            scoutingOverviewPersonValueType = ReportUtilsDB.ResolveValue("Assessment.Person", null, resolver, dataSource, out scoutingOverviewPersonValue, FP.Unknown, out benchmarkInfo);
+                            scoutingOverviewPersonValueType = ReportUtilsDB.ResolveValue("Assessment.Person", null, resolver, dataSource, out scoutingOverviewPersonValue, FP.UnknownId, out benchmarkInfo);
                         }
 
                         if (scoutingOverviewPersonValueType != ReportResolverValueType.Int32)
@@ -1657,7 +1657,7 @@ namespace FenlaNor.AMS.ReportEngine
                         }
 
                         ReportLinkContext scoutingPersonContext = linkProperties.GetContext();
-                        GetBaseDate(scoutingPersonContext, resolver, dataSource, ref baseDate, FP.Unknown, ref benchmarkInfo);
+                        GetBaseDate(scoutingPersonContext, resolver, dataSource, ref baseDate, FP.UnknownId, ref benchmarkInfo);
                         
                         linkParams = new ReportLinkParams();
                         linkParams.LinkMode = linkProperties.LinkMode;
@@ -1667,16 +1667,16 @@ namespace FenlaNor.AMS.ReportEngine
                         linkParams.TestDate = baseDate.AddDays(scoutingPersonContext.ReportLayoutLinkDateEndOffset);
                         break;
 
+                    case ReportItemLinkMode.CallMobilePhone:
+                    case ReportItemLinkMode.CallHomePhone1:
+                    case ReportItemLinkMode.CallHomePhone2:
+                    case ReportItemLinkMode.CallWorkPhone:
+                    case ReportItemLinkMode.SMSMobilePhone:
                     case ReportItemLinkMode.Call:
-                    case ReportItemLinkMode.CallHome:
-                    case ReportItemLinkMode.CallHome2:
-                    case ReportItemLinkMode.CallWork:
                     case ReportItemLinkMode.SMS:
-                    case ReportItemLinkMode.Navigate:
-                    case ReportItemLinkMode.NavigateSMS:
                         string[] resolverValueKeys;
                         string[] resolverDataKeys;
-                        if (linkProperties.LinkMode == ReportItemLinkMode.Navigate || linkProperties.LinkMode == ReportItemLinkMode.NavigateSMS)
+                        if (linkProperties.LinkMode == ReportItemLinkMode.Call || linkProperties.LinkMode == ReportItemLinkMode.SMS)
                         {
                             if (expression == null)
                             {
@@ -1722,7 +1722,7 @@ namespace FenlaNor.AMS.ReportEngine
                         // instead of trying the next key.
                         for (int i = 0; i < resolverValueKeys.Length; i++)
                         {
-                            phoneNumberValueType = ReportUtilsDB.ResolveValue(resolverValueKeys[i], resolverDataKeys[i], resolver, dataSource, out phoneNumberValue, FP.Unknown, out benchmarkInfo);
+                            phoneNumberValueType = ReportUtilsDB.ResolveValue(resolverValueKeys[i], resolverDataKeys[i], resolver, dataSource, out phoneNumberValue, FP.UnknownId, out benchmarkInfo);
                             if (phoneNumberValueType != ReportResolverValueType.None)
                             {
                                 break;
@@ -1743,12 +1743,12 @@ namespace FenlaNor.AMS.ReportEngine
                         // every phone and SMS mode.
                         linkParams.HasLink = false;
                         break;
+                    case ReportItemLinkMode.EmailPrimary:
+                    case ReportItemLinkMode.EmailSecondary:
                     case ReportItemLinkMode.Email:
-                    case ReportItemLinkMode.EmailHome2:
-                    case ReportItemLinkMode.NavigateExternal:
                         string[] emailResolverValueKeys;
                         string[] emailResolverDataKeys;
-                        if (linkProperties.LinkMode == ReportItemLinkMode.NavigateExternal)
+                        if (linkProperties.LinkMode == ReportItemLinkMode.Email)
                         {
                             if (expression == null)
                             {
@@ -1787,7 +1787,7 @@ namespace FenlaNor.AMS.ReportEngine
                         ReportResolverValueType emailValueType = ReportResolverValueType.None;
                         for (int i = 0; i < emailResolverValueKeys.Length; i++)
                         {
-                            emailValueType = ReportUtilsDB.ResolveValue(emailResolverValueKeys[i], emailResolverDataKeys[i], resolver, dataSource, out emailValue, FP.Unknown, out benchmarkInfo);
+                            emailValueType = ReportUtilsDB.ResolveValue(emailResolverValueKeys[i], emailResolverDataKeys[i], resolver, dataSource, out emailValue, FP.UnknownId, out benchmarkInfo);
                             if (emailValueType != ReportResolverValueType.None)
                             {
                                 break;
@@ -1809,7 +1809,7 @@ namespace FenlaNor.AMS.ReportEngine
                         linkParams.HasLink = false;
                         break;
 
-                    case ReportItemLinkMode.ExternalUrl:
+                    case ReportItemLinkMode.WebLink:
                         if (expression == null)
                         {
                             break;
@@ -1821,7 +1821,7 @@ namespace FenlaNor.AMS.ReportEngine
                                 resolver,
                                 dataSource,
                                 out expressionValue,
-                                FP.Unknown,
+                                FP.UnknownId,
                                 out benchmarkInfo) != ReportResolverValueType.String)
                         {
                             break;
@@ -1837,7 +1837,7 @@ namespace FenlaNor.AMS.ReportEngine
 
                     case ReportItemLinkMode.IccMatchBreakdown:
                     case ReportItemLinkMode.IccMatchGUIDBreakdown:
-                        // With a data source, the first IccMatch or IccMatchGUID breakdown is
+                        // With a data source, the first Trx or TrxCricket breakdown is
                         // used. Without one, the definition's own data source is searched instead.
                         ReportBreakdown matchBreakdown = null;
                         if (dataSource != null)
@@ -1846,7 +1846,7 @@ namespace FenlaNor.AMS.ReportEngine
                             {
                                 if (breakdown != null)
                                 {
-                                    if (breakdown.Type == ReportBreakdownType.IccMatch || breakdown.Type == ReportBreakdownType.IccMatchGUID)
+                                    if (breakdown.Type == ReportBreakdownType.Trx || breakdown.Type == ReportBreakdownType.TrxCricket)
                                     {
                                         matchBreakdown = breakdown;
                                         break;
@@ -1857,7 +1857,7 @@ namespace FenlaNor.AMS.ReportEngine
                         else
                         {
 #pragma warning disable CS0612 // Type or member is obsolete
-                            matchBreakdown = definition.DataSource.Breakdowns.Where(x => x.Type == ReportBreakdownType.IccMatch || x.Type == ReportBreakdownType.IccMatchGUID).FirstOrDefault();
+                            matchBreakdown = definition.DataSource.Breakdowns.Where(x => x.Type == ReportBreakdownType.Trx || x.Type == ReportBreakdownType.TrxCricket).FirstOrDefault();
 #pragma warning restore CS0612 // Type or member is obsolete
                         }
 
@@ -1867,13 +1867,13 @@ namespace FenlaNor.AMS.ReportEngine
                             // Without an aggregate, every key field must resolve to Int32. If any
                             // field fails, the inner break leaves linkParams null, and the code
                             // falls back to Match.Match below.
-                            if (matchBreakdown.AggregateFunction == ReportAggregateFunction.None)
+                            if (matchBreakdown.AggregateFunction == ReportAggregateFunction.None_)
                             {
                                 switch (matchBreakdown.Type)
                                 {
-                                    case ReportBreakdownType.IccMatch:
+                                    case ReportBreakdownType.Trx:
                                     {
-                                        string matchBreakdownName = ReportBreakdown.GetItemNameFromBreakdownType(ReportBreakdownType.IccMatch);
+                                        string matchBreakdownName = ReportBreakdown.GetItemNameFromBreakdownType(ReportBreakdownType.Trx);
                                         string[] fieldNames = new string[] { "MatchId", "CallNumber", "TrxId" };
 
                                         int[] fieldValues = new int[fieldNames.Length];
@@ -1883,7 +1883,7 @@ namespace FenlaNor.AMS.ReportEngine
                                         for (; resolvedCount < fieldNames.Length; resolvedCount++)
                                         {
                                             object fieldValue;
-                                            if (ReportUtilsDB.ResolveValue(matchBreakdownName + "." + fieldNames[resolvedCount], null, resolver, dataSource, out fieldValue, FP.Unknown, out benchmarkInfo) != ReportResolverValueType.Int32)
+                                            if (ReportUtilsDB.ResolveValue(matchBreakdownName + "." + fieldNames[resolvedCount], null, resolver, dataSource, out fieldValue, FP.UnknownId, out benchmarkInfo) != ReportResolverValueType.Int32)
                                             {
                                                 break;
                                             }
@@ -1906,9 +1906,9 @@ namespace FenlaNor.AMS.ReportEngine
                                         linkParams.TrxId = fieldValues[2];
                                     }
                                     break;
-                                    case ReportBreakdownType.IccMatchGUID:
+                                    case ReportBreakdownType.TrxCricket:
                                     {
-                                        string matchBreakdownName = ReportBreakdown.GetItemNameFromBreakdownType(ReportBreakdownType.IccMatchGUID);
+                                        string matchBreakdownName = ReportBreakdown.GetItemNameFromBreakdownType(ReportBreakdownType.TrxCricket);
                                         string[] fieldNames = new string[] { "MatchId", "TeamBattingId", "InningId", "TrxId" };
 
                                         int[] fieldValues = new int[fieldNames.Length];
@@ -1916,7 +1916,7 @@ namespace FenlaNor.AMS.ReportEngine
                                         for (; resolvedCount < fieldNames.Length; resolvedCount++)
                                         {
                                             object fieldValue;
-                                            if (ReportUtilsDB.ResolveValue(matchBreakdownName + "." + fieldNames[resolvedCount], null, resolver, dataSource, out fieldValue, FP.Unknown, out benchmarkInfo) != ReportResolverValueType.Int32)
+                                            if (ReportUtilsDB.ResolveValue(matchBreakdownName + "." + fieldNames[resolvedCount], null, resolver, dataSource, out fieldValue, FP.UnknownId, out benchmarkInfo) != ReportResolverValueType.Int32)
                                             {
                                                 break;
                                             }
@@ -1944,7 +1944,7 @@ namespace FenlaNor.AMS.ReportEngine
                                     break;
                                 }
                             }
-                            else if (matchBreakdown.Type == ReportBreakdownType.IccMatch)
+                            else if (matchBreakdown.Type == ReportBreakdownType.Trx)
                             {
                                 int[] matchIds = GetDistinctMatchIds(resolver, dataSource);
                                 if (matchIds.Length > 0)
@@ -1965,7 +1965,7 @@ namespace FenlaNor.AMS.ReportEngine
                         if (linkParams == null)
                         {
                             object matchValueIcc;
-                            if (ReportUtilsDB.ResolveValue("Match.Match", null, resolver, dataSource, out matchValueIcc, FP.Unknown, out benchmarkInfo) == ReportResolverValueType.Int32)
+                            if (ReportUtilsDB.ResolveValue("Match.Match", null, resolver, dataSource, out matchValueIcc, FP.UnknownId, out benchmarkInfo) == ReportResolverValueType.Int32)
                             {
                                 int matchIdIcc = (int)matchValueIcc;
                                 // Only positive match ids produce a fallback link.
@@ -1998,7 +1998,7 @@ namespace FenlaNor.AMS.ReportEngine
 
         public static int[] GetDistinctMatchIds(IReportResolver resolver, ReportDataSource dataSource)
         {
-            string breakdownName = ReportBreakdown.GetItemNameFromBreakdownType(ReportBreakdownType.IccMatch);
+            string breakdownName = ReportBreakdown.GetItemNameFromBreakdownType(ReportBreakdownType.Trx);
             List<int> matchIds = new List<int>();
             int callItems = 0;
             // The loop asks for item 0, 1, 2 and so on, and stops at the first index that does not
@@ -2006,7 +2006,7 @@ namespace FenlaNor.AMS.ReportEngine
             while (true)
             {
                 object value;
-                if (ReportUtilsDB.ResolveValue(breakdownName + ".MatchId", null, resolver, dataSource, out value, FP.Unknown, out _, ReportAggregateFunction.MultipleBreakdownFirst, callItems) != ReportResolverValueType.Int32)
+                if (ReportUtilsDB.ResolveValue(breakdownName + ".MatchId", null, resolver, dataSource, out value, FP.UnknownId, out _, ReportAggregateFunction.NthFromStart, callItems) != ReportResolverValueType.Int32)
                 {
                     break;
                 }
@@ -2041,7 +2041,7 @@ namespace FenlaNor.AMS.ReportEngine
         {
             ReportBenchmarkInfo benchmarkInfo;
             object seriesIdsFromGroup = null;
-            if (ReportUtilsDB.ResolveValue("Group.ExternalId2", null, resolver, dataSource, out seriesIdsFromGroup, FP.Unknown, out benchmarkInfo) == ReportResolverValueType.String)
+            if (ReportUtilsDB.ResolveValue("Group.ExternalId2", null, resolver, dataSource, out seriesIdsFromGroup, FP.UnknownId, out benchmarkInfo) == ReportResolverValueType.String)
             {
                 return GetSeriesIds((string)seriesIdsFromGroup);
             }
@@ -2052,33 +2052,33 @@ namespace FenlaNor.AMS.ReportEngine
         {
             ReportBenchmarkInfo benchmarkInfo;
             object value = null;
-            if (ReportUtilsDB.ResolveValue("Series.Series", null, resolver, dataSource, out value, FP.Unknown, out benchmarkInfo) == ReportResolverValueType.Int32)
+            if (ReportUtilsDB.ResolveValue("Series.Series", null, resolver, dataSource, out value, FP.UnknownId, out benchmarkInfo) == ReportResolverValueType.Int32)
             {
                 return (int)value;
             }
-            return FP.Unknown;
+            return FP.UnknownId;
         }
 
         private static int GetConversationThreadId(IReportResolver resolver, ReportDataSource dataSource)
         {
             ReportBenchmarkInfo benchmarkInfo;
             object value = null;
-            if (ReportUtilsDB.ResolveValue("ConversationThread.ConversationThreadId", null, resolver, dataSource, out value, FP.Unknown, out benchmarkInfo) == ReportResolverValueType.Int32)
+            if (ReportUtilsDB.ResolveValue("ConversationThread.ConversationThreadId", null, resolver, dataSource, out value, FP.UnknownId, out benchmarkInfo) == ReportResolverValueType.Int32)
             {
                 return (int)value;
             }
-            return FP.Unknown;
+            return FP.UnknownId;
         }
 
         private static int GetAssessmentId(IReportResolver resolver, ReportDataSource dataSource)
         {
             ReportBenchmarkInfo benchmarkInfo;
             object value = null;
-            if (ReportUtilsDB.ResolveValue("Assessment.Assessment", null, resolver, dataSource, out value, FP.Unknown, out benchmarkInfo) == ReportResolverValueType.Int32)
+            if (ReportUtilsDB.ResolveValue("Assessment.Assessment", null, resolver, dataSource, out value, FP.UnknownId, out benchmarkInfo) == ReportResolverValueType.Int32)
             {
                 return (int)value;
             }
-            return FP.Unknown;
+            return FP.UnknownId;
         }
 
 
@@ -2108,10 +2108,10 @@ namespace FenlaNor.AMS.ReportEngine
                 // Without a Series breakdown, or with one that has no aggregate, the single
                 // Series.Series id is used. If that is unknown, the group's ExternalId2 list is
                 // tried. An aggregated breakdown instead walks every aggregated row.
-                if (breakdown == null || breakdown.AggregateFunction == ReportAggregateFunction.None)
+                if (breakdown == null || breakdown.AggregateFunction == ReportAggregateFunction.None_)
                 {
                     int seriesId = GetSeriesId(resolver, dataSource);
-                    if (seriesId != FP.Unknown)
+                    if (seriesId != FP.UnknownId)
                     {
                         seriesIds = new int[] { seriesId };
                     }
@@ -2131,7 +2131,7 @@ namespace FenlaNor.AMS.ReportEngine
                     while (true)
                     {
                         object value;
-                        if (ReportUtilsDB.ResolveValue("Series.Series", null, resolver, dataSource, out value, FP.Unknown, out _, ReportAggregateFunction.MultipleBreakdownFirst, callItem) != ReportResolverValueType.Int32)
+                        if (ReportUtilsDB.ResolveValue("Series.Series", null, resolver, dataSource, out value, FP.UnknownId, out _, ReportAggregateFunction.NthFromStart, callItem) != ReportResolverValueType.Int32)
                         {
                             break;
                         }
@@ -2166,10 +2166,10 @@ namespace FenlaNor.AMS.ReportEngine
                 }
                 // This mirrors GetSeriesIds but has no group fallback, so an unresolved single
                 // thread gives null and the caller drops the link.
-                if (breakdown == null || breakdown.AggregateFunction == ReportAggregateFunction.None)
+                if (breakdown == null || breakdown.AggregateFunction == ReportAggregateFunction.None_)
                 {
                     int conversationThreadId = GetConversationThreadId(resolver, dataSource);
-                    if (conversationThreadId != FP.Unknown)
+                    if (conversationThreadId != FP.UnknownId)
                     {
                         conversationThreadIds = new int[] { conversationThreadId };
                     }
@@ -2181,7 +2181,7 @@ namespace FenlaNor.AMS.ReportEngine
                     while (true)
                     {
                         object value;
-                        if (ReportUtilsDB.ResolveValue("ConversationThread.ConversationThreadId", null, resolver, dataSource, out value, FP.Unknown, out _, ReportAggregateFunction.MultipleBreakdownFirst, callItem) != ReportResolverValueType.Int32)
+                        if (ReportUtilsDB.ResolveValue("ConversationThread.ConversationThreadId", null, resolver, dataSource, out value, FP.UnknownId, out _, ReportAggregateFunction.NthFromStart, callItem) != ReportResolverValueType.Int32)
                         {
                             break;
                         }
@@ -2200,7 +2200,7 @@ namespace FenlaNor.AMS.ReportEngine
             int[] assessmentIds = null;
 
             // Returns null when the id is unknown or the mode is not one of the four series modes.
-            if (assessmentId != FP.Unknown)
+            if (assessmentId != FP.UnknownId)
             {
                 if (linkProperties.LinkMode == ReportItemLinkMode.AssessmentByDate1 ||
                     linkProperties.LinkMode == ReportItemLinkMode.SeriesComparison ||
@@ -2219,7 +2219,7 @@ namespace FenlaNor.AMS.ReportEngine
                             }
                         }
                     }
-                    if (breakdown == null || breakdown.AggregateFunction == ReportAggregateFunction.None)
+                    if (breakdown == null || breakdown.AggregateFunction == ReportAggregateFunction.None_)
                     {
                         assessmentIds = new int[] { assessmentId };
                     }
@@ -2230,7 +2230,7 @@ namespace FenlaNor.AMS.ReportEngine
                         while (true)
                         {
                             object value;
-                            if (ReportUtilsDB.ResolveValue("Assessment.Assessment", null, resolver, dataSource, out value, FP.Unknown, out _, ReportAggregateFunction.MultipleBreakdownFirst, callItem) != ReportResolverValueType.Int32)
+                            if (ReportUtilsDB.ResolveValue("Assessment.Assessment", null, resolver, dataSource, out value, FP.UnknownId, out _, ReportAggregateFunction.NthFromStart, callItem) != ReportResolverValueType.Int32)
                             {
                                 break;
                             }
@@ -2257,20 +2257,20 @@ namespace FenlaNor.AMS.ReportEngine
 
             switch (style)
             {
-                case ReportDateStyle.Constant:
+                case ReportDateStyle.None:
                     date = defaultDate;
                     break;
-                case ReportDateStyle.Absolute:
+                case ReportDateStyle.Literal:
                     DateTime newDate;
                     if (DateTime.TryParse(value, out newDate))
                     {
                         date = newDate;
                     }
                     break;
-                case ReportDateStyle.ReportFrom:
-                case ReportDateStyle.ReportTo:
-                case ReportDateStyle.Assessment:
-                case ReportDateStyle.LastResource:
+                case ReportDateStyle.DaysBeforeDateFrom:
+                case ReportDateStyle.DaysBeforeDateTo:
+                case ReportDateStyle.DaysBeforeDateNow:
+                case ReportDateStyle.DaysBeforeRowBinding:
                     int resourceOffsetDays;
                     if (int.TryParse(value, out resourceOffsetDays))
                     {
@@ -2278,10 +2278,10 @@ namespace FenlaNor.AMS.ReportEngine
                         date = GetBaseDate(style, key, resolver, dataSource, baseDate).AddDays(0 - resourceOffsetDays);
                     }
                     break;
-                case ReportDateStyle.Expression:
+                case ReportDateStyle.Formula:
                     ReportBreakdownNameTable nameTable = new ReportBreakdownNameTable(resolver, dataSource);
                     ExpressionValue evalResult = TryEvaluateExpression(value, nameTable);
-                    if (evalResult.Type == ExpressionValueType.Date)
+                    if (evalResult.Type == ExpressionValueType.DateTime)
                     {
                         if (evalResult.AsNullableDate() != null)
                         {
@@ -2308,14 +2308,14 @@ namespace FenlaNor.AMS.ReportEngine
 
                 switch (evalResult.Type)
                 {
-                    case ExpressionValueType.Date:
+                    case ExpressionValueType.DateTime:
                         DateTime? date = evalResult.AsNullableDate();
                         if (date != null)
                         {
                             ret[ev.Name] = ReportExpression.CreateLiteral(date.Value);
                         }
                         break;
-                    case ExpressionValueType.Number:
+                    case ExpressionValueType.Double:
                         double? number = evalResult.AsNullableDouble();
                         if (number != null)
                         {
@@ -2339,7 +2339,7 @@ namespace FenlaNor.AMS.ReportEngine
         {
             string baseDateKey = GetBaseDateKey(style, key);
             ReportBenchmarkInfo benchmarkInfoUnused = null;
-            return ResolveDate(resolver, dataSource, baseDate, FP.Unknown, ref benchmarkInfoUnused, baseDateKey);
+            return ResolveDate(resolver, dataSource, baseDate, FP.UnknownId, ref benchmarkInfoUnused, baseDateKey);
         }
 
         /// <summary>
@@ -2368,7 +2368,7 @@ namespace FenlaNor.AMS.ReportEngine
             Dictionary<string, List<int>> result = new Dictionary<string, List<int>>();
             ReportBenchmarkInfo benchmarkInfo;
             object value;
-            if (ReportUtilsDB.ResolveValue("Environment.SelectedFiltersCount", null, resolver, dataSource, out value, FP.Unknown, out benchmarkInfo) == ReportResolverValueType.Int32)
+            if (ReportUtilsDB.ResolveValue("Environment.SelectedFiltersCount", null, resolver, dataSource, out value, FP.UnknownId, out benchmarkInfo) == ReportResolverValueType.Int32)
             {
                 int filterCount = (int)value;
                 // Filter and item names are 1-based: the first filter's third item is
@@ -2376,20 +2376,20 @@ namespace FenlaNor.AMS.ReportEngine
                 for (int i = 0; i < filterCount; i++)
                 {
                     object newValue;
-                    if (ReportUtilsDB.ResolveValue(string.Format("Environment.Filter{0}.Field", i + 1), null, resolver, dataSource, out newValue, FP.Unknown, out benchmarkInfo) == ReportResolverValueType.String)
+                    if (ReportUtilsDB.ResolveValue(string.Format("Environment.Filter{0}.Field", i + 1), null, resolver, dataSource, out newValue, FP.UnknownId, out benchmarkInfo) == ReportResolverValueType.String)
                     {
                         string fieldName = (string)newValue;
                         // A filter whose field resolves still gets an entry, empty if its item
                         // count does not resolve.
                         result[fieldName] = new List<int>();
                         object newValue2;
-                        if (ReportUtilsDB.ResolveValue(string.Format("Environment.Filter{0}.SelectedItemsCount", i + 1), null, resolver, dataSource, out newValue2, FP.Unknown, out benchmarkInfo) == ReportResolverValueType.Int32)
+                        if (ReportUtilsDB.ResolveValue(string.Format("Environment.Filter{0}.SelectedItemsCount", i + 1), null, resolver, dataSource, out newValue2, FP.UnknownId, out benchmarkInfo) == ReportResolverValueType.Int32)
                         {
                             int itemCount = (int)newValue2;
                             for (int j = 0; j < itemCount; j++)
                             {
                                 object newValue3;
-                                if (ReportUtilsDB.ResolveValue(string.Format("Environment.Filter{0}.Item{1}.Value", i + 1, j + 1), null, resolver, dataSource, out newValue3, FP.Unknown, out benchmarkInfo) == ReportResolverValueType.Int32)
+                                if (ReportUtilsDB.ResolveValue(string.Format("Environment.Filter{0}.Item{1}.Value", i + 1, j + 1), null, resolver, dataSource, out newValue3, FP.UnknownId, out benchmarkInfo) == ReportResolverValueType.Int32)
                                 {
                                     int itemId = (int)newValue3;
                                     result[fieldName].Add(itemId);
@@ -2425,7 +2425,7 @@ namespace FenlaNor.AMS.ReportEngine
                                 foreach (string formula in expression.Values)
                                 {
                                     ExpressionValue evalResult = TryEvaluateExpression(formula, nameTable);
-                                    if (evalResult.Type == ExpressionValueType.Number)
+                                    if (evalResult.Type == ExpressionValueType.Double)
                                     {
                                         double? number = evalResult.AsNullableDouble();
                                         if (number != null)
@@ -2610,7 +2610,7 @@ namespace FenlaNor.AMS.ReportEngine
                         resolver,
                         dataSource,
                         out currentGroupMembersOnly,
-                        FP.Unknown,
+                        FP.UnknownId,
                         out benchmarkInfo) == ReportResolverValueType.Int32)
                     {
                         boolValue = (int)currentGroupMembersOnly == 1;
@@ -2628,32 +2628,32 @@ namespace FenlaNor.AMS.ReportEngine
             string fieldName = string.Empty;
             switch (linkMode)
             {
-                case ReportItemLinkMode.CallHome:
+                case ReportItemLinkMode.CallHomePhone1:
                     fieldName = "TelephoneHome";
                     break;
-                case ReportItemLinkMode.CallHome2:
+                case ReportItemLinkMode.CallHomePhone2:
                     fieldName = "TelephoneHome2";
                     break;
-                case ReportItemLinkMode.Call:
-                case ReportItemLinkMode.SMS:
+                case ReportItemLinkMode.CallMobilePhone:
+                case ReportItemLinkMode.SMSMobilePhone:
                     fieldName = "TelephoneMobile";
                     break;
-                case ReportItemLinkMode.CallWork:
+                case ReportItemLinkMode.CallWorkPhone:
                     fieldName = "TelephoneWork";
                     break;
-                case ReportItemLinkMode.Email:
+                case ReportItemLinkMode.EmailPrimary:
                     fieldName = "Email";
                     break;
-                case ReportItemLinkMode.EmailHome2:
+                case ReportItemLinkMode.EmailSecondary:
                     fieldName = "Email2";
                     break;
-                case ReportItemLinkMode.Navigate:
+                case ReportItemLinkMode.Call:
                     fieldName = "Call";
                     break;
-                case ReportItemLinkMode.NavigateSMS:
+                case ReportItemLinkMode.SMS:
                     fieldName = "SMS";
                     break;
-                case ReportItemLinkMode.NavigateExternal:
+                case ReportItemLinkMode.Email:
                     fieldName = "Email";
                     break;
             }
@@ -2676,7 +2676,7 @@ namespace FenlaNor.AMS.ReportEngine
                     string[] idItem = ids.Split(',');
                     foreach (string id in idItem)
                     {
-                        int iGroupId = FP.Unknown;
+                        int iGroupId = FP.UnknownId;
                         if (int.TryParse(id, NumberStyles.Integer, CultureInfo.InvariantCulture, out iGroupId))
                         {
                             idList.Add(iGroupId);

@@ -927,7 +927,7 @@ namespace FenlaNor.AMS.ReportEngine
 				case "staff": return FenlaNor.AMS.Metadata.AssessmentDefaultShowMode.Staff;
 				case "opponents": return FenlaNor.AMS.Metadata.AssessmentDefaultShowMode.Opponents;
 				case "bothAthletesAndOpponents": return FenlaNor.AMS.Metadata.AssessmentDefaultShowMode.BothAthletesAndOpponents;
-				case "inherit": return FenlaNor.AMS.Metadata.AssessmentDefaultShowMode.Inherit;
+				case "inherit": return FenlaNor.AMS.Metadata.AssessmentDefaultShowMode.Unknown;
 				// All the string parsers here, except the link-mode parser, throw
 				// ArgumentOutOfRangeException on unknown text, which aborts loading the control.
 				// Matching is exact and case-sensitive.
@@ -944,7 +944,7 @@ namespace FenlaNor.AMS.ReportEngine
 				case FenlaNor.AMS.Metadata.AssessmentDefaultShowMode.Staff: return "staff";
 				case FenlaNor.AMS.Metadata.AssessmentDefaultShowMode.Opponents: return "opponents";
 				case FenlaNor.AMS.Metadata.AssessmentDefaultShowMode.BothAthletesAndOpponents: return "bothAthletesAndOpponents";
-				case FenlaNor.AMS.Metadata.AssessmentDefaultShowMode.Inherit: return "inherit";
+				case FenlaNor.AMS.Metadata.AssessmentDefaultShowMode.Unknown: return "inherit";
 				default: throw new ArgumentOutOfRangeException(_attributeValue_Legacy, "Unexpected value = " + value);
 			}
 		}
@@ -1146,9 +1146,9 @@ namespace FenlaNor.AMS.ReportEngine
 		{
 			switch(value)
 			{
-				case "assessment": return ReportItemLinkMode.Assessment;
-				case "addAssessmentByAssessmentPerson": return ReportItemLinkMode.AddAssessmentByAssessmentPerson;
-				case "addAssessment": return ReportItemLinkMode.AddAssessment;
+				case "assessment": return ReportItemLinkMode.ViewAssessment;
+				case "addAssessmentByAssessmentPerson": return ReportItemLinkMode.NewAssessmentByAssessmentPerson;
+				case "addAssessment": return ReportItemLinkMode.NewAssessment;
 				case "personReport": return ReportItemLinkMode.PersonReport;
 				case "assessmentReport": return ReportItemLinkMode.AssessmentReport;
 				case "assessmentReportPopup": return ReportItemLinkMode.AssessmentReportPopup;
@@ -1159,17 +1159,17 @@ namespace FenlaNor.AMS.ReportEngine
 				case "medicalDashboard": return ReportItemLinkMode.MedicalDashboard;
 				case "notifications": return ReportItemLinkMode.Notifications;
 				case "matchScoreCard": return ReportItemLinkMode.MatchScoreCard;
-				case "addAssessmentPopupByAssessmentPerson": return ReportItemLinkMode.AddAssessmentPopupByAssessmentPerson;
-				case "addAssessmentPopup": return ReportItemLinkMode.AddAssessmentPopup;
-				case "addAssessmentPopupByEnvironmentPerson": return ReportItemLinkMode.AddAssessmentPopupByEnvironmentPerson;
-				case "addAssessmentWizardPopup": return ReportItemLinkMode.AddAssessmentWizardPopup;
-				case "addAssessmentWizardPopupByEnvironmentPerson": return ReportItemLinkMode.AddAssessmentWizardPopupByEnvironmentPerson;
+				case "addAssessmentPopupByAssessmentPerson": return ReportItemLinkMode.NewAssessmentPopupByAssessmentPerson;
+				case "addAssessmentPopup": return ReportItemLinkMode.NewAssessmentPopup;
+				case "addAssessmentPopupByEnvironmentPerson": return ReportItemLinkMode.NewAssessmentPopupByEnvironmentPerson;
+				case "addAssessmentWizardPopup": return ReportItemLinkMode.NewAssessmentWizardPopup;
+				case "addAssessmentWizardPopupByEnvironmentPerson": return ReportItemLinkMode.NewAssessmentWizardPopupByEnvironmentPerson;
 				case "editAssessmentWizardPopup": return ReportItemLinkMode.EditAssessmentWizardPopup;
 				case "viewAssessmentPopup": return ReportItemLinkMode.ViewAssessmentPopup;
 				case "personReportPopup": return ReportItemLinkMode.PersonReportPopup;
-				case "plannerTabLink": return ReportItemLinkMode.PlannerTabLink;
-				case "plannerTabLinkOverallLoad": return ReportItemLinkMode.PlannerTabLinkOverallLoad;
-				case "plannerTabLinkIndividualCalendar": return ReportItemLinkMode.PlannerTabLinkIndividualCalendar;
+				case "plannerTabLink": return ReportItemLinkMode.PlannerTabLink_Bowling;
+				case "plannerTabLinkOverallLoad": return ReportItemLinkMode.PlannerTabLink_OverallLoad;
+				case "plannerTabLinkIndividualCalendar": return ReportItemLinkMode.PlannerTabLink_IndividualCalendar;
 				case "profile": return ReportItemLinkMode.Profile;
 				case "groupReportReplacePopup": return ReportItemLinkMode.GroupReportReplacePopup;
 				case "assessmentReportReplacePopup": return ReportItemLinkMode.AssessmentReportReplacePopup;
@@ -1177,8 +1177,8 @@ namespace FenlaNor.AMS.ReportEngine
 				case "personReportReplacePopup": return ReportItemLinkMode.PersonReportReplacePopup;
 				// The XML name differs from the enum name. "download" means DownloadFile and
 				// "camp" means CampRegistration, and the writer below must use the same strings.
-				case "download": return ReportItemLinkMode.DownloadFile;
-				case "camp": return ReportItemLinkMode.CampRegistration;
+				case "download": return ReportItemLinkMode.Download;
+				case "camp": return ReportItemLinkMode.Camp;
 				case "viewMedicalGeneric": return ReportItemLinkMode.ViewMedicalGeneric;
 				case "viewMedicalGenericPopup": return ReportItemLinkMode.ViewMedicalGenericPopup;
 				case "groupInjuryStatusPopup": return ReportItemLinkMode.GroupInjuryStatusPopup;
@@ -1198,7 +1198,7 @@ namespace FenlaNor.AMS.ReportEngine
 				case "groupReportPopupWithSubGroups": return ReportItemLinkMode.GroupReportPopupWithSubGroups;
 				case "groupReportReplacePopupWithSubGroups": return ReportItemLinkMode.GroupReportReplacePopupWithSubGroups;
 				case "callMobilePhone": return ReportItemLinkMode.CallMobilePhone;
-				case "smsMobilePhone": return ReportItemLinkMode.SmsMobilePhone;
+				case "smsMobilePhone": return ReportItemLinkMode.SMSMobilePhone;
 				case "callHomePhone1": return ReportItemLinkMode.CallHomePhone1;
 				case "callHomePhone2": return ReportItemLinkMode.CallHomePhone2;
 				case "callWorkPhone": return ReportItemLinkMode.CallWorkPhone;
@@ -1215,7 +1215,7 @@ namespace FenlaNor.AMS.ReportEngine
 				case "matchCenter": return ReportItemLinkMode.MatchCenter;
 				case "emailSecondary": return ReportItemLinkMode.EmailSecondary;
 				case "call": return ReportItemLinkMode.Call;
-				case "sms": return ReportItemLinkMode.Sms;
+				case "sms": return ReportItemLinkMode.SMS;
 				case "email": return ReportItemLinkMode.Email;
 				case "plannerPopupDailyBarChart_OverallLoad": return ReportItemLinkMode.PlannerPopupDailyBarChart_OverallLoad;
 				case "plannerPopupWeeklyBarChart_OverallLoad": return ReportItemLinkMode.PlannerPopupWeeklyBarChart_OverallLoad;
@@ -1229,8 +1229,8 @@ namespace FenlaNor.AMS.ReportEngine
 				case "matchReportPopup": return ReportItemLinkMode.MatchReportPopup;
 				case "matchReportReplacePopup": return ReportItemLinkMode.MatchReportReplacePopup;
 				case "webLink": return ReportItemLinkMode.WebLink;
-				case "viewPlaylist": return ReportItemLinkMode.ViewPlayList;
-				case "viewPlaylistPopup": return ReportItemLinkMode.ViewPlayListPopup;
+				case "viewPlaylist": return ReportItemLinkMode.ViewPlaylist;
+				case "viewPlaylistPopup": return ReportItemLinkMode.ViewPlaylistPopup;
 				case "clubReport": return ReportItemLinkMode.ClubReport;
 				case "clubReportPopup": return ReportItemLinkMode.ClubReportPopup;
 				case "clubReportReplacePopup": return ReportItemLinkMode.ClubReportReplacePopup;
@@ -1278,9 +1278,9 @@ namespace FenlaNor.AMS.ReportEngine
 		{
 			switch (value)
 			{
-				case ReportItemLinkMode.Assessment: return "assessment";
-				case ReportItemLinkMode.AddAssessmentByAssessmentPerson: return "addAssessmentByAssessmentPerson";
-				case ReportItemLinkMode.AddAssessment: return "addAssessment";
+				case ReportItemLinkMode.ViewAssessment: return "assessment";
+				case ReportItemLinkMode.NewAssessmentByAssessmentPerson: return "addAssessmentByAssessmentPerson";
+				case ReportItemLinkMode.NewAssessment: return "addAssessment";
 				case ReportItemLinkMode.PersonReport: return "personReport";
 				case ReportItemLinkMode.AssessmentReport: return "assessmentReport";
 				case ReportItemLinkMode.AssessmentReportPopup: return "assessmentReportPopup";
@@ -1291,24 +1291,24 @@ namespace FenlaNor.AMS.ReportEngine
 				case ReportItemLinkMode.MedicalDashboard: return "medicalDashboard";
 				case ReportItemLinkMode.Notifications: return "notifications";
 				case ReportItemLinkMode.MatchScoreCard: return "matchScoreCard";
-				case ReportItemLinkMode.AddAssessmentPopupByAssessmentPerson: return "addAssessmentPopupByAssessmentPerson";
-				case ReportItemLinkMode.AddAssessmentPopup: return "addAssessmentPopup";
-				case ReportItemLinkMode.AddAssessmentPopupByEnvironmentPerson: return "addAssessmentPopupByEnvironmentPerson";
-				case ReportItemLinkMode.AddAssessmentWizardPopup: return "addAssessmentWizardPopup";
-				case ReportItemLinkMode.AddAssessmentWizardPopupByEnvironmentPerson: return "addAssessmentWizardPopupByEnvironmentPerson";
+				case ReportItemLinkMode.NewAssessmentPopupByAssessmentPerson: return "addAssessmentPopupByAssessmentPerson";
+				case ReportItemLinkMode.NewAssessmentPopup: return "addAssessmentPopup";
+				case ReportItemLinkMode.NewAssessmentPopupByEnvironmentPerson: return "addAssessmentPopupByEnvironmentPerson";
+				case ReportItemLinkMode.NewAssessmentWizardPopup: return "addAssessmentWizardPopup";
+				case ReportItemLinkMode.NewAssessmentWizardPopupByEnvironmentPerson: return "addAssessmentWizardPopupByEnvironmentPerson";
 				case ReportItemLinkMode.EditAssessmentWizardPopup: return "editAssessmentWizardPopup";
 				case ReportItemLinkMode.ViewAssessmentPopup: return "viewAssessmentPopup";
 				case ReportItemLinkMode.PersonReportPopup: return "personReportPopup";
-				case ReportItemLinkMode.PlannerTabLink: return "plannerTabLink";
-				case ReportItemLinkMode.PlannerTabLinkOverallLoad: return "plannerTabLinkOverallLoad";
-				case ReportItemLinkMode.PlannerTabLinkIndividualCalendar: return "plannerTabLinkIndividualCalendar";
+				case ReportItemLinkMode.PlannerTabLink_Bowling: return "plannerTabLink";
+				case ReportItemLinkMode.PlannerTabLink_OverallLoad: return "plannerTabLinkOverallLoad";
+				case ReportItemLinkMode.PlannerTabLink_IndividualCalendar: return "plannerTabLinkIndividualCalendar";
 				case ReportItemLinkMode.Profile: return "profile";
 				case ReportItemLinkMode.GroupReportReplacePopup: return "groupReportReplacePopup";
 				case ReportItemLinkMode.AssessmentReportReplacePopup: return "assessmentReportReplacePopup";
 				case ReportItemLinkMode.ViewPersonLayout: return "viewPersonLayout";
 				case ReportItemLinkMode.PersonReportReplacePopup: return "personReportReplacePopup";
-				case ReportItemLinkMode.DownloadFile: return "download";
-				case ReportItemLinkMode.CampRegistration: return "camp";
+				case ReportItemLinkMode.Download: return "download";
+				case ReportItemLinkMode.Camp: return "camp";
 				case ReportItemLinkMode.ViewMedicalGeneric: return "viewMedicalGeneric";
 				case ReportItemLinkMode.ViewMedicalGenericPopup: return "viewMedicalGenericPopup";
 				case ReportItemLinkMode.GroupInjuryStatusPopup: return "groupInjuryStatusPopup";
@@ -1328,7 +1328,7 @@ namespace FenlaNor.AMS.ReportEngine
 				case ReportItemLinkMode.GroupReportPopupWithSubGroups: return "groupReportPopupWithSubGroups";
 				case ReportItemLinkMode.GroupReportReplacePopupWithSubGroups: return "groupReportReplacePopupWithSubGroups";
 				case ReportItemLinkMode.CallMobilePhone: return "callMobilePhone";
-				case ReportItemLinkMode.SmsMobilePhone: return "smsMobilePhone";
+				case ReportItemLinkMode.SMSMobilePhone: return "smsMobilePhone";
 				case ReportItemLinkMode.CallHomePhone1: return "callHomePhone1";
 				case ReportItemLinkMode.CallHomePhone2: return "callHomePhone2";
 				case ReportItemLinkMode.CallWorkPhone: return "callWorkPhone";
@@ -1345,7 +1345,7 @@ namespace FenlaNor.AMS.ReportEngine
 				case ReportItemLinkMode.MatchCenter: return "matchCenter";
 				case ReportItemLinkMode.EmailSecondary: return "emailSecondary";
 				case ReportItemLinkMode.Call: return "call";
-				case ReportItemLinkMode.Sms: return "sms";
+				case ReportItemLinkMode.SMS: return "sms";
 				case ReportItemLinkMode.Email: return "email";
 				case ReportItemLinkMode.PlannerPopupDailyBarChart_OverallLoad: return "plannerPopupDailyBarChart_OverallLoad";
 				case ReportItemLinkMode.PlannerPopupWeeklyBarChart_OverallLoad: return "plannerPopupWeeklyBarChart_OverallLoad";
@@ -1359,8 +1359,8 @@ namespace FenlaNor.AMS.ReportEngine
 				case ReportItemLinkMode.MatchReportPopup: return "matchReportPopup";
 				case ReportItemLinkMode.MatchReportReplacePopup: return "matchReportReplacePopup";
 				case ReportItemLinkMode.WebLink: return "webLink";
-				case ReportItemLinkMode.ViewPlayList: return "viewPlaylist";
-				case ReportItemLinkMode.ViewPlayListPopup: return "viewPlaylistPopup";
+				case ReportItemLinkMode.ViewPlaylist: return "viewPlaylist";
+				case ReportItemLinkMode.ViewPlaylistPopup: return "viewPlaylistPopup";
 				case ReportItemLinkMode.ClubReport: return "clubReport";
 				case ReportItemLinkMode.ClubReportPopup: return "clubReportPopup";
 				case ReportItemLinkMode.ClubReportReplacePopup: return "clubReportReplacePopup";
@@ -1457,7 +1457,7 @@ namespace FenlaNor.AMS.ReportEngine
 		{
 			switch (value)
 			{
-				case FieldLayoutHorizontalAlign.Centered: return ReportControlAlignmentX.Center;
+				case FieldLayoutHorizontalAlign.Center: return ReportControlAlignmentX.Center;
 				case FieldLayoutHorizontalAlign.Right: return ReportControlAlignmentX.Right;
 				default: return ReportControlAlignmentX.Left;
 			}
@@ -1468,7 +1468,7 @@ namespace FenlaNor.AMS.ReportEngine
 			switch (value)
 			{
 				case ReportControlAlignmentX.Right: return FieldLayoutHorizontalAlign.Right;
-				case ReportControlAlignmentX.Center: return FieldLayoutHorizontalAlign.Centered;
+				case ReportControlAlignmentX.Center: return FieldLayoutHorizontalAlign.Center;
 			}
 
 			return FieldLayoutHorizontalAlign.Left;
@@ -1645,7 +1645,7 @@ namespace FenlaNor.AMS.ReportEngine
 			// A literal with an empty string is treated as absent and is not written. The same
 			// rule applies to the tooltip, link params, and the position, size, font-size and
 			// border-width expressions below.
-			if(LinkedControlExpression != null && (LinkedControlExpression.Type != ReportExpressionType.Literal || !String.IsNullOrEmpty(LinkedControlExpression.LiteralStringValue)))
+			if(LinkedControlExpression != null && (LinkedControlExpression.Type != ReportExpressionType.LiteralString || !String.IsNullOrEmpty(LinkedControlExpression.LiteralStringValue)))
 				LinkedControlExpression.WriteXml(writer, _childLinkedControlExpression);
 
 			foreach (EnvironmentVariable environmentData in EnvironmentData)
@@ -1717,44 +1717,44 @@ namespace FenlaNor.AMS.ReportEngine
 			}
 
 			// tooltip
-			if (Tooltip != null && (Tooltip.Type != ReportExpressionType.Literal || String.IsNullOrEmpty(Tooltip.LiteralStringValue) == false))
+			if (Tooltip != null && (Tooltip.Type != ReportExpressionType.LiteralString || String.IsNullOrEmpty(Tooltip.LiteralStringValue) == false))
 			{
 				Tooltip.WriteXml(writer, _childTooltip);
 			}
 
 			// Link Params
-			if (LinkParams != null && (LinkParams.Type != ReportExpressionType.Literal || !String.IsNullOrEmpty(LinkParams.LiteralStringValue)))
+			if (LinkParams != null && (LinkParams.Type != ReportExpressionType.LiteralString || !String.IsNullOrEmpty(LinkParams.LiteralStringValue)))
 			{
 				LinkParams.WriteXml(writer, _childLinkParams);
 			}
 
 			// locationXExpression
-			if (LocationXExpression != null && (LocationXExpression.Type != ReportExpressionType.Literal || !String.IsNullOrEmpty(LocationXExpression.LiteralStringValue))) LocationXExpression.WriteXml(writer, _childLocationXExpression);
+			if (LocationXExpression != null && (LocationXExpression.Type != ReportExpressionType.LiteralString || !String.IsNullOrEmpty(LocationXExpression.LiteralStringValue))) LocationXExpression.WriteXml(writer, _childLocationXExpression);
 
 			// locationYExpression
-			if (LocationYExpression != null && (LocationYExpression.Type != ReportExpressionType.Literal || !String.IsNullOrEmpty(LocationYExpression.LiteralStringValue))) LocationYExpression.WriteXml(writer, _childLocationYExpression);
+			if (LocationYExpression != null && (LocationYExpression.Type != ReportExpressionType.LiteralString || !String.IsNullOrEmpty(LocationYExpression.LiteralStringValue))) LocationYExpression.WriteXml(writer, _childLocationYExpression);
 
 			// sizeXExpression
-			if (SizeXExpression != null && (SizeXExpression.Type != ReportExpressionType.Literal || !String.IsNullOrEmpty(SizeXExpression.LiteralStringValue))) SizeXExpression.WriteXml(writer, _childSizeXExpression);
+			if (SizeXExpression != null && (SizeXExpression.Type != ReportExpressionType.LiteralString || !String.IsNullOrEmpty(SizeXExpression.LiteralStringValue))) SizeXExpression.WriteXml(writer, _childSizeXExpression);
 
 			// sizeYExpression
-			if (SizeYExpression != null && (SizeYExpression.Type != ReportExpressionType.Literal || !String.IsNullOrEmpty(SizeYExpression.LiteralStringValue))) SizeYExpression.WriteXml(writer, _childSizeYExpression);
+			if (SizeYExpression != null && (SizeYExpression.Type != ReportExpressionType.LiteralString || !String.IsNullOrEmpty(SizeYExpression.LiteralStringValue))) SizeYExpression.WriteXml(writer, _childSizeYExpression);
 
 			// fontSizeExpression
-			if (FontSizeExpression != null && (FontSizeExpression.Type != ReportExpressionType.Literal || !String.IsNullOrEmpty(FontSizeExpression.LiteralStringValue))) FontSizeExpression.WriteXml(writer, _childFontSizeExpression);
+			if (FontSizeExpression != null && (FontSizeExpression.Type != ReportExpressionType.LiteralString || !String.IsNullOrEmpty(FontSizeExpression.LiteralStringValue))) FontSizeExpression.WriteXml(writer, _childFontSizeExpression);
 
 			// Border, Padding and CornerRadius
 			// borderWidthLeftExpression
-			if (BorderWidthLeftExpression != null && (BorderWidthLeftExpression.Type != ReportExpressionType.Literal || !String.IsNullOrEmpty(BorderWidthLeftExpression.LiteralStringValue))) BorderWidthLeftExpression.WriteXml(writer, _childBorderWidthLeftExpression);
+			if (BorderWidthLeftExpression != null && (BorderWidthLeftExpression.Type != ReportExpressionType.LiteralString || !String.IsNullOrEmpty(BorderWidthLeftExpression.LiteralStringValue))) BorderWidthLeftExpression.WriteXml(writer, _childBorderWidthLeftExpression);
 
 			// borderWidthTopExpression
-			if (BorderWidthTopExpression != null && (BorderWidthTopExpression.Type != ReportExpressionType.Literal || !String.IsNullOrEmpty(BorderWidthTopExpression.LiteralStringValue))) BorderWidthTopExpression.WriteXml(writer, _childBorderWidthTopExpression);
+			if (BorderWidthTopExpression != null && (BorderWidthTopExpression.Type != ReportExpressionType.LiteralString || !String.IsNullOrEmpty(BorderWidthTopExpression.LiteralStringValue))) BorderWidthTopExpression.WriteXml(writer, _childBorderWidthTopExpression);
 
 			// borderWidthRightExpression
-			if (BorderWidthRightExpression != null && (BorderWidthRightExpression.Type != ReportExpressionType.Literal || !String.IsNullOrEmpty(BorderWidthRightExpression.LiteralStringValue))) BorderWidthRightExpression.WriteXml(writer, _childBorderWidthRightExpression);
+			if (BorderWidthRightExpression != null && (BorderWidthRightExpression.Type != ReportExpressionType.LiteralString || !String.IsNullOrEmpty(BorderWidthRightExpression.LiteralStringValue))) BorderWidthRightExpression.WriteXml(writer, _childBorderWidthRightExpression);
 
 			// borderWidthBottomExpression
-			if (BorderWidthBottomExpression != null && (BorderWidthBottomExpression.Type != ReportExpressionType.Literal || !String.IsNullOrEmpty(BorderWidthBottomExpression.LiteralStringValue))) BorderWidthBottomExpression.WriteXml(writer, _childBorderWidthBottomExpression);
+			if (BorderWidthBottomExpression != null && (BorderWidthBottomExpression.Type != ReportExpressionType.LiteralString || !String.IsNullOrEmpty(BorderWidthBottomExpression.LiteralStringValue))) BorderWidthBottomExpression.WriteXml(writer, _childBorderWidthBottomExpression);
 		
 			// expression
 			if (Expression != null) Expression.WriteXml(writer, _childExpression);

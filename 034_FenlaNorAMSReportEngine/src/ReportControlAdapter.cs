@@ -263,7 +263,7 @@ namespace FenlaNor.AMS.ReportEngine
 				{
 					Text = tooltipText,
 					Placement = control.TooltipPlacement,
-					Popup = control.DisplayMode == (FenlaNor.AMS.Metadata.DisplayMode.HoverText)
+					Popup = control.DisplayMode == (FenlaNor.AMS.Metadata.DisplayMode.Popup)
 				};
 			}
 		}
@@ -273,7 +273,7 @@ namespace FenlaNor.AMS.ReportEngine
 			// Hyperlinks are produced only when the hyperlink user has the same role membership as
 			// the viewing role member. The control must also have a link mode, or be a web link or
 			// resource link.
-			bool includeHyperlink = (userContextForHyperlinksOnly.RoleMembershipId == roleMember.RoleMembershipId && (control.LinkMode != ReportItemLinkMode.NoLink || control.Type == ReportControlType.WebLink || control.Type == ReportControlType.ResourceHyperLink));
+			bool includeHyperlink = (userContextForHyperlinksOnly.RoleMembershipId == roleMember.RoleMembershipId && (control.LinkMode != ReportItemLinkMode.None || control.Type == ReportControlType.WebLink || control.Type == ReportControlType.ResourceHyperLink));
 
 			// Benchmark colors
 			int? benchmarkBackColor = default(int?);
@@ -331,7 +331,7 @@ namespace FenlaNor.AMS.ReportEngine
 
 					// Tooltip
 					ReportExpression expression = control.Tooltip;
-					if (expression != null && expression.Type == ReportExpressionType.Literal)
+					if (expression != null && expression.Type == ReportExpressionType.LiteralString)
 					{
 						object tempTooltipColor;
 						ReportBenchmarkInfo tempTooltipInfo;
@@ -345,7 +345,7 @@ namespace FenlaNor.AMS.ReportEngine
 
 					// If there is an expression for the height property then resolve it.
 					ReportExpression heightExp = control.SizeYExpression;
-					if (heightExp != null && heightExp.Type == ReportExpressionType.DoubleLiteral)
+					if (heightExp != null && heightExp.Type == ReportExpressionType.LiteralDouble)
 					{
 						object tempHeightValue;
 						ReportBenchmarkInfo tempHeightInfo;
@@ -509,7 +509,7 @@ namespace FenlaNor.AMS.ReportEngine
 
 					// Tooltip
 					ReportExpression expImgTooltip = control.Tooltip;
-					if (expImgTooltip != null && expImgTooltip.Type == ReportExpressionType.Literal)
+					if (expImgTooltip != null && expImgTooltip.Type == ReportExpressionType.LiteralString)
 					{
 						object tempTooltipColor;
 						ReportBenchmarkInfo tempTooltipInfo;
@@ -537,7 +537,7 @@ namespace FenlaNor.AMS.ReportEngine
 
 						object indirectAssessmentId;
                         ReportBenchmarkInfo assessmentBenchmarkInfo;
-						if (control.Expression.Type == ReportExpressionType.BindingExpression
+						if (control.Expression.Type == ReportExpressionType.Binding
 						    && control.Expression.BindingDisplayField.StartsWith("Assessment.")
 						    && ReportUtilsDB.ResolveValue("Assessment.Assessment", null, resolver, control.Expression.DataSource, out indirectAssessmentId, 28, out assessmentBenchmarkInfo) == ReportResolverValueType.Int32)
 						{
@@ -548,7 +548,7 @@ namespace FenlaNor.AMS.ReportEngine
 					bool isPortrait = false;
 					// When no file id resolved, a binding whose display field contains ".Portrait"
 					// (any case) asks for a portrait image instead.
-					if (storedFileId == 28 && control.Expression.Type == ReportExpressionType.BindingExpression && control.Expression.BindingDisplayField != null && control.Expression.BindingDisplayField.IndexOf(".Portrait", StringComparison.OrdinalIgnoreCase) >= 0)
+					if (storedFileId == 28 && control.Expression.Type == ReportExpressionType.Binding && control.Expression.BindingDisplayField != null && control.Expression.BindingDisplayField.IndexOf(".Portrait", StringComparison.OrdinalIgnoreCase) >= 0)
 					{
 						isPortrait = true;
 					}
@@ -605,7 +605,7 @@ namespace FenlaNor.AMS.ReportEngine
 
 					// Tooltip
 					ReportExpression expResourceHyperlinkTooltip = control.Tooltip;
-					if (expResourceHyperlinkTooltip != null && expResourceHyperlinkTooltip.Type == ReportExpressionType.Literal)
+					if (expResourceHyperlinkTooltip != null && expResourceHyperlinkTooltip.Type == ReportExpressionType.LiteralString)
 					{
 						object tempTooltipColor;
 						ReportBenchmarkInfo tempTooltipInfo;
@@ -917,12 +917,12 @@ namespace FenlaNor.AMS.ReportEngine
 						}
 					}
 				}
-				else if (fillExpression.Type == ReportExpressionType.DoubleLiteral)
+				else if (fillExpression.Type == ReportExpressionType.LiteralDouble)
 				{
 					// Double literals are truncated to an int colour.
 					color = (int)fillExpression.LiteralDoubleValue;
 				}
-				else if (fillExpression.Type == ReportExpressionType.Int32Literal)
+				else if (fillExpression.Type == ReportExpressionType.LiteralInt32)
 				{
 					color = fillExpression.LiteralInt32Value;
 				}
@@ -960,7 +960,7 @@ namespace FenlaNor.AMS.ReportEngine
 				.GroupBy(x => x.Name)
 				.ToDictionary(x => x.Key, x => x.First());
 
-			if (SvgElement.HasProperty(element.Type, SvgElementProperty.HasFill))
+			if (SvgElement.HasProperty(element.Type, SvgElementProperty.Fill))
 			{
 				// A non-empty expression string overrides the stored colour. Otherwise the stored
 				// colour is resolved as a literal, and it falls back to Black if it cannot be
@@ -970,7 +970,7 @@ namespace FenlaNor.AMS.ReportEngine
 				element.SelectedFill = ResolveColor(GetColorExpression(element.SelectedFillExpressionString, element.SelectedFill), resolver, nameTable, expressionFunctions);
 			}
 
-			if (SvgElement.HasProperty(element.Type, SvgElementProperty.HasLink))
+			if (SvgElement.HasProperty(element.Type, SvgElementProperty.LinkedControl))
 			{
 				if (!string.IsNullOrEmpty(element.LinkedControl))
 				{
@@ -994,14 +994,14 @@ namespace FenlaNor.AMS.ReportEngine
 				}
 			}
 
-			if (SvgElement.HasProperty(element.Type, SvgElementProperty.HasText))
+			if (SvgElement.HasProperty(element.Type, SvgElementProperty.Text))
 			{
 				element.Text = ResolveText(element, resolver, nameTable, expressionFunctions);
 			}
 
 			// Recurses depth-first into children with the same dictionary, so links from nested
 			// elements land in one flat map.
-			if (SvgElement.HasProperty(element.Type, SvgElementProperty.HasChildren))
+			if (SvgElement.HasProperty(element.Type, SvgElementProperty.Children))
 			{
 				foreach (SvgElement child in element.Children)
 				{
@@ -1018,16 +1018,16 @@ namespace FenlaNor.AMS.ReportEngine
 				string axisName = string.Empty;
 				switch (axis.Target)
 				{
-					case ReportChartAxisTarget.AxisX:
+					case ReportChartAxisTarget.X:
 						axisName = "X";
 						break;
-					case ReportChartAxisTarget.AxisY:
+					case ReportChartAxisTarget.Y:
 						axisName = "Y";
 						break;
-					case ReportChartAxisTarget.AlternateAxisX:
+					case ReportChartAxisTarget.X2:
 						axisName = "X2";
 						break;
-					case ReportChartAxisTarget.AlternateAxisY:
+					case ReportChartAxisTarget.Y2:
 						axisName = "Y2";
 						break;
 				}
@@ -1107,7 +1107,7 @@ namespace FenlaNor.AMS.ReportEngine
 				// An empty literal title is left alone. Any other title is replaced with its
 				// evaluated text, falling back to the create-time string when evaluation gives
 				// null.
-				if (chartDefinition.Title.Expression.Type != ReportExpressionType.Literal || !string.IsNullOrEmpty(initialTitleExpressionString))
+				if (chartDefinition.Title.Expression.Type != ReportExpressionType.LiteralString || !string.IsNullOrEmpty(initialTitleExpressionString))
 				{
 					string title = ReportControl_SharedHelper.GetChartTitle(chartDefinition.Title, chartResolver, nameTable, expressionFunctions);
 					chartDefinition.Title.Expression = ReportExpression.CreateLiteral(title ?? initialTitleExpressionString);
@@ -1214,7 +1214,7 @@ namespace FenlaNor.AMS.ReportEngine
 			// and non-date arguments are left as they are.
 			if (args == "%d" || args == "d/MM")
 			{
-				if (data.Points[valueIndex].Argument.Type == ReportExpressionType.DateTimeLiteral)
+				if (data.Points[valueIndex].Argument.Type == ReportExpressionType.LiteralDateTime)
 				{
 					data.Points[valueIndex].Argument = FenlaNor.AMS.Reporting.ReportExpression.CreateLiteral(data.Points[valueIndex].Argument.LiteralDateTimeValue.ToString(chartDefinition.ArgumentFormatString));
 				}
@@ -1224,7 +1224,7 @@ namespace FenlaNor.AMS.ReportEngine
 		public static void BindDynamicExpressions(ReportDefinition definition, ReportCanvas parentCanvas, ReportControl control, ReportControlLoadState loadState, IReportResolver resolver, ReportExpressionNameTable nameTable, UserContextRoleMember roleMember, UserContextRoleMember userContextForHyperlinksOnly, IUrlResolver urlResolver, IExpressionFunctions expressionFunctions, int timeZoneOffsetMinutes, Dictionary<string, ReportControl> allCanvasControlsDictionary)
 		{
 			// bind dynamic expressions
-			bool includeHyperlink = (userContextForHyperlinksOnly.RoleMembershipId == roleMember.RoleMembershipId && (control.LinkMode != ReportItemLinkMode.NoLink || control.Type == ReportControlType.WebLink || control.Type == ReportControlType.ResourceHyperLink));
+			bool includeHyperlink = (userContextForHyperlinksOnly.RoleMembershipId == roleMember.RoleMembershipId && (control.LinkMode != ReportItemLinkMode.None || control.Type == ReportControlType.WebLink || control.Type == ReportControlType.ResourceHyperLink));
 
 			// Cache some benchmark info for the colors.
 			int? benchmarkBackColor = loadState.BenchmarkBackColor;
@@ -1337,7 +1337,7 @@ namespace FenlaNor.AMS.ReportEngine
 					object bwObj;
 					ReportBenchmarkInfo benchmarkInfo;
 					ReportResolverValueType valueType = ReportExpressionDB.ResolveValue(control.BorderWidthBottomExpression, resolver, expressionFunctions, nameTable, null, ReportExpressionNameTableMode.None, out bwObj, 28, out benchmarkInfo);
-					if (valueType == ReportResolverValueType.Decimal || valueType == ReportResolverValueType.Double)
+					if (valueType == ReportResolverValueType.Double || valueType == ReportResolverValueType.Double)
 					{
 						if (bwObj != null)
 						{
@@ -1355,7 +1355,7 @@ namespace FenlaNor.AMS.ReportEngine
 					object bwObj;
 					ReportBenchmarkInfo benchmarkInfo;
 					ReportResolverValueType valueType = ReportExpressionDB.ResolveValue(control.BorderWidthTopExpression, resolver, expressionFunctions, nameTable, null, ReportExpressionNameTableMode.None, out bwObj, 28, out benchmarkInfo);
-					if (valueType == ReportResolverValueType.Decimal || valueType == ReportResolverValueType.Double)
+					if (valueType == ReportResolverValueType.Double || valueType == ReportResolverValueType.Double)
 					{
 						if (bwObj != null)
 						{
@@ -1370,7 +1370,7 @@ namespace FenlaNor.AMS.ReportEngine
 					object bwObj;
 					ReportBenchmarkInfo benchmarkInfo;
 					ReportResolverValueType valueType = ReportExpressionDB.ResolveValue(control.BorderWidthLeftExpression, resolver, expressionFunctions, nameTable, null, ReportExpressionNameTableMode.None, out bwObj, 28, out benchmarkInfo);
-					if (valueType == ReportResolverValueType.Decimal || valueType == ReportResolverValueType.Double)
+					if (valueType == ReportResolverValueType.Double || valueType == ReportResolverValueType.Double)
 					{
 						if (bwObj != null)
 						{
@@ -1385,7 +1385,7 @@ namespace FenlaNor.AMS.ReportEngine
 					object bwObj;
 					ReportBenchmarkInfo benchmarkInfo;
 					ReportResolverValueType valueType = ReportExpressionDB.ResolveValue(control.BorderWidthRightExpression, resolver, expressionFunctions, nameTable, null, ReportExpressionNameTableMode.None, out bwObj, 28, out benchmarkInfo);
-					if (valueType == ReportResolverValueType.Decimal || valueType == ReportResolverValueType.Double)
+					if (valueType == ReportResolverValueType.Double || valueType == ReportResolverValueType.Double)
 					{
 						if (bwObj != null)
 						{
@@ -1430,7 +1430,7 @@ namespace FenlaNor.AMS.ReportEngine
 				object fontSizeObj;
 				ReportBenchmarkInfo benchmarkInfo;
 				ReportResolverValueType valueType = ReportExpressionDB.ResolveValue(control.FontSizeExpression, resolver, expressionFunctions, nameTable, null, ReportExpressionNameTableMode.None, out fontSizeObj, 28, out benchmarkInfo);
-				if (valueType == ReportResolverValueType.Decimal || valueType == ReportResolverValueType.Double)
+				if (valueType == ReportResolverValueType.Double || valueType == ReportResolverValueType.Double)
 				{
 					if (fontSizeObj != null)
 					{
@@ -1470,7 +1470,7 @@ namespace FenlaNor.AMS.ReportEngine
 					// a fraction and turns on the matching proportional layout flag.
 					if (valueType != ReportResolverValueType.String)
 					{
-						if ((valueType == ReportResolverValueType.Decimal || valueType == ReportResolverValueType.Double) && tempLocationXObj != null)
+						if ((valueType == ReportResolverValueType.Double || valueType == ReportResolverValueType.Double) && tempLocationXObj != null)
 						{
 							locationChanged = true;
 							controlLocationX = (int)((double)tempLocationXObj);
@@ -1501,7 +1501,7 @@ namespace FenlaNor.AMS.ReportEngine
 					ReportResolverValueType valueType = ReportExpressionDB.ResolveValue(control.LocationYExpression, resolver, expressionFunctions, nameTable, null, ReportExpressionNameTableMode.None, out tempLocationYObj, 28, out benchmarkInfo);
 					if (valueType != ReportResolverValueType.String)
 					{
-						if ((valueType == ReportResolverValueType.Decimal || valueType == ReportResolverValueType.Double) && tempLocationYObj != null)
+						if ((valueType == ReportResolverValueType.Double || valueType == ReportResolverValueType.Double) && tempLocationYObj != null)
 						{
 							locationChanged2 = true;
 							controlLocationY = (int)((double)tempLocationYObj);
@@ -1530,7 +1530,7 @@ namespace FenlaNor.AMS.ReportEngine
 					ReportResolverValueType valueType = ReportExpressionDB.ResolveValue(control.SizeYExpression, resolver, expressionFunctions, nameTable, null, ReportExpressionNameTableMode.None, out tempSizeYObj, 28, out benchmarkInfo);
 					if (valueType != ReportResolverValueType.String)
 					{
-						if ((valueType == ReportResolverValueType.Decimal || valueType == ReportResolverValueType.Double) && tempSizeYObj != null)
+						if ((valueType == ReportResolverValueType.Double || valueType == ReportResolverValueType.Double) && tempSizeYObj != null)
 						{
 							heightChanged = true;
 							controlSizeY = (int)((double)tempSizeYObj);
@@ -1559,7 +1559,7 @@ namespace FenlaNor.AMS.ReportEngine
 					ReportResolverValueType valueType = ReportExpressionDB.ResolveValue(control.SizeXExpression, resolver, expressionFunctions, nameTable, null, ReportExpressionNameTableMode.None, out tempSizeXObj, 28, out benchmarkInfo);
 					if (valueType != ReportResolverValueType.String)
 					{
-						if ((valueType == ReportResolverValueType.Decimal || valueType == ReportResolverValueType.Double) && tempSizeXObj != null)
+						if ((valueType == ReportResolverValueType.Double || valueType == ReportResolverValueType.Double) && tempSizeXObj != null)
 						{
 							widthChanged = true;
 							controlSizeX = (int)((double)tempSizeXObj);

@@ -45,21 +45,21 @@ namespace FenlaNor.AMS.ReportEngine
 			bool supports = false;
 			switch (type)
 			{
-				case ReportChartType.Area:
-				case ReportChartType.Bar:
-				case ReportChartType.Line:
-				case ReportChartType.StackedArea:
-				case ReportChartType.StackedBar:
+				case ReportChartType.Area2D:
+				case ReportChartType.Bar2D:
+				case ReportChartType.Line2D:
+				case ReportChartType.StackedArea2D:
+				case ReportChartType.StackedBar2D:
 					supports = true;
 					break;
-				case ReportChartType.StackedArea100:
-				case ReportChartType.StackedBar100:
+				case ReportChartType.FullStackedArea2D:
+				case ReportChartType.FullStackedBar2D:
 					supports = true;
 					break;
-				case ReportChartType.StackedLine:
-				case ReportChartType.StackedLine100:
-				case ReportChartType.StackedSplineArea:
-				case ReportChartType.StackedSplineArea100:
+				case ReportChartType.StackedLine2D:
+				case ReportChartType.FullStackedLine2D:
+				case ReportChartType.StackedSplineArea2D:
+				case ReportChartType.FullStackedSplineArea2D:
 					supports = true;
 					break;
 				default:
@@ -80,7 +80,7 @@ namespace FenlaNor.AMS.ReportEngine
 			switch (type)
 			{
 				case ReportChartType.Bubble:
-				case ReportChartType.Scatter:
+				case ReportChartType.Point:
 					supports = true;
 					break;
 				default:
@@ -167,7 +167,7 @@ namespace FenlaNor.AMS.ReportEngine
 					ReportBenchmarkInfo bInfo;
 					ReportExpressionType xType = chartTitleDefinition.Expression.Type;
 
-					if (xType != ReportExpressionType.String_ && xType != ReportExpressionType.Double)
+					if (xType != ReportExpressionType.LiteralString && xType != ReportExpressionType.LiteralDouble)
 					{
 						chartTitle = ""; // return empty string if not, for those who want an empty string instead of null
 						switch (ReportExpressionDB.ResolveValue(chartTitleDefinition.Expression, chartResolver, expressionFunctions, nameTable, null, ReportExpressionNameTableMode.None, out val, 28, out bInfo))
@@ -258,7 +258,7 @@ namespace FenlaNor.AMS.ReportEngine
 							// Create an overlay strip from the benchmark
 							string name = benchmark.GetCutOffFieldNameByIndex(index);
 							ReportChartOverlayStrip newStripFromBenchmark = ReportChartOverlayStrip.CreateDefault
-								(benchmark.GetCutOffFieldBackColorByIndex(index), ReportChartAxisTarget.Vertical);
+								(benchmark.GetCutOffFieldBackColorByIndex(index), ReportChartAxisTarget.Y);
 							newStripFromBenchmark.Name = ReportExpression.CreateLiteral(name);
 							newStripFromBenchmark.ValueMin = ReportExpression.CreateLiteral(minValue);
 							newStripFromBenchmark.ValueMax = ReportExpression.CreateLiteral(maxValue);
@@ -319,12 +319,12 @@ namespace FenlaNor.AMS.ReportEngine
 				DateTime? valueMinT = null;
 				DateTime? valueMaxT = null;
 
-				if (strip.Target == ReportChartAxisTarget.Vertical)
+				if (strip.Target == ReportChartAxisTarget.Y)
 				{
 					valueMinD = ResolveDouble(strip.ValueMin, chartResolver, nameTable, expressionFunctions);
 					valueMaxD = ResolveDouble(strip.ValueMax, chartResolver, nameTable, expressionFunctions);
 				}
-				else if (chartDefinition.Series[0].ArgumentScaleType == ReportChartSeriesArgumentScaleType.String_)
+				else if (chartDefinition.Series[0].ArgumentScaleType == ReportChartSeriesArgumentScaleType.Qualitative)
 				{
 					valueMinD = ResolveDouble(strip.ValueMin, chartResolver, nameTable, expressionFunctions);
 					valueMaxD = ResolveDouble(strip.ValueMax, chartResolver, nameTable, expressionFunctions);
@@ -333,11 +333,11 @@ namespace FenlaNor.AMS.ReportEngine
 				{
 					// Only formula and DateTime expressions are resolved on a date axis. Any other
 					// type leaves the bound null, and the strip is left unresolved.
-					if (strip.ValueMin.Type == ReportExpressionType.Formula || strip.ValueMin.Type == ReportExpressionType.DateTime)
+					if (strip.ValueMin.Type == ReportExpressionType.Formula || strip.ValueMin.Type == ReportExpressionType.LiteralDateTime)
 					{
 						valueMinT = ResolveDateTime(strip.ValueMin, chartResolver, nameTable, expressionFunctions);
 					}
-					if (strip.ValueMax.Type == ReportExpressionType.Formula || strip.ValueMax.Type == ReportExpressionType.DateTime)
+					if (strip.ValueMax.Type == ReportExpressionType.Formula || strip.ValueMax.Type == ReportExpressionType.LiteralDateTime)
 					{
 						valueMaxT = ResolveDateTime(strip.ValueMax, chartResolver, nameTable, expressionFunctions);
 					}
@@ -473,7 +473,7 @@ namespace FenlaNor.AMS.ReportEngine
 					// A breakdown type switches from the detail canvas to that breakdown's group
 					// header canvas. Only items that start a group and fall inside Lo..Hi are
 					// used.
-					if (line.TemplateBreakdownType != ReportBreakdownType.None)
+					if (line.TemplateBreakdownType != ReportBreakdownType.None_)
 					{
 						canvasType = ReportCanvasType.DefaultCount_;
 						canvasName = ReportDefinition.GetGroupHeaderOrFooterCanvasName(true, line.TemplateBreakdownType);
@@ -592,7 +592,7 @@ namespace FenlaNor.AMS.ReportEngine
 				// This decides both the crossing shift and the literal type.
 				bool lineType = false;
 				object? valueT = null;
-				if (line.Target == ReportChartAxisTarget.Vertical)
+				if (line.Target == ReportChartAxisTarget.Y)
 				{
 					double? valueD = ResolveDouble(line.Value, chartResolver, nameTable, expressionFunctions);
 					if (valueD != null)
@@ -622,7 +622,7 @@ namespace FenlaNor.AMS.ReportEngine
 								}
 							}
 							break;
-						case ReportChartSeriesArgumentScaleType.String_:
+						case ReportChartSeriesArgumentScaleType.Qualitative:
 							{
 								double? dt = ResolveDouble(line.Value, chartResolver, nameTable, expressionFunctions);
 								if (dt != null)
@@ -700,7 +700,7 @@ namespace FenlaNor.AMS.ReportEngine
 		{
 			// Only a literal double is read here. Formulas and any other type return defaultValue
 			// without being evaluated.
-			if (expression.Type == ReportExpressionType.Double)
+			if (expression.Type == ReportExpressionType.LiteralDouble)
 			{
 				return expression.LiteralDoubleValue;
 			}
@@ -713,13 +713,13 @@ namespace FenlaNor.AMS.ReportEngine
 		/// <param name="expression">The expression to resolve</param>
 		/// <param name="defaultValue">The default value</param>
 		/// <returns>The expression as a string</returns>
-		public static string GetExpressionAsStringAtCreateTime(ReportExpression expression, string defaultValue)
+		public static string GetExpressionAsStringAtCreateTime(this ReportExpression expression, string defaultValue)
 		{
 			switch (expression.Type)
 			{
-				case ReportExpressionType.String_:
+				case ReportExpressionType.LiteralString:
 					return expression.LiteralStringValue;
-				case ReportExpressionType.Double:
+				case ReportExpressionType.LiteralDouble:
 					return expression.LiteralDoubleValue.ToString();
 			}
 			return defaultValue;
@@ -768,7 +768,7 @@ namespace FenlaNor.AMS.ReportEngine
 				//
 				//	FillColor1
 				//
-				if (series.FillMode != ReportChartSeriesFillMode.None)
+				if (series.FillMode != ReportChartSeriesFillMode.Auto)
 				{
 					series.FillColor1 = ReportExpression.CreateLiteral(ReportChartHelper.GetSeriesColor(nameTable, series, chartResolver, expressionFunctions));
 				}
@@ -833,7 +833,7 @@ namespace FenlaNor.AMS.ReportEngine
 						// Links are recorded only for cells whose Link is ControlData with a
 						// non-empty reference. They are keyed by cell and then by column, because
 						// the same cell object can sit under more than one column.
-						if (cell.Link != null && cell.Link.Type == ReportExpressionType.ControlData && !string.IsNullOrEmpty(cell.Link.ControlReferenceString))
+						if (cell.Link != null && cell.Link.Type == ReportExpressionType.ControlReference && !string.IsNullOrEmpty(cell.Link.ControlReferenceString))
 						{
 							if (!temp.ContainsKey(cell))
 							{
@@ -942,7 +942,7 @@ namespace FenlaNor.AMS.ReportEngine
 			ReportGridDataSourceRecord newSeries = new ReportGridDataSourceRecord();
 
 			newSeries.IsTemplate = false;
-			newSeries.TemplateBreakdownType = ReportBreakdownType.None;
+			newSeries.TemplateBreakdownType = ReportBreakdownType.None_;
 
 			newSeries.Include = ReportChartHelper.ReplaceExpressionFromPrototype(seriesPrototype.Include, controlNameTable);
 				
@@ -984,7 +984,7 @@ namespace FenlaNor.AMS.ReportEngine
 				new ReportGridDataSourceRecordProperty
 				{
 					IsTemplate = false,
-					TemplateBreakdownType = ReportBreakdownType.None,
+					TemplateBreakdownType = ReportBreakdownType.None_,
 					Name = ReportChartHelper.ReplaceExpressionFromPrototype(seriesPrototype.Name, controlNameTable),
 					Value = ReportChartHelper.ReplaceExpressionFromPrototype(seriesPrototype.Value, controlNameTable)
 				};
@@ -1004,7 +1004,7 @@ namespace FenlaNor.AMS.ReportEngine
 				new ReportGridCell
 				{
 					IsTemplate = false,
-					TemplateBreakdownType = ReportBreakdownType.None,
+					TemplateBreakdownType = ReportBreakdownType.None_,
 					BackgroundColor = ReportChartHelper.ReplaceExpressionFromPrototype(seriesPrototype.BackgroundColor, controlNameTable),
 					TextColor = ReportChartHelper.ReplaceExpressionFromPrototype(seriesPrototype.TextColor, controlNameTable),
 					Link = seriesPrototype.Link == null ? null : seriesPrototype.Link.Clone(),
@@ -1026,7 +1026,7 @@ namespace FenlaNor.AMS.ReportEngine
 		{
 			ReportGridColumn newSeries = new ReportGridColumn();
 			newSeries.IsTemplate = false;
-			newSeries.TemplateBreakdownType = ReportBreakdownType.None;
+			newSeries.TemplateBreakdownType = ReportBreakdownType.None_;
 			newSeries.Name = ReportChartHelper.ReplaceExpressionFromPrototype(seriesPrototype.Name, controlNameTable);
 			newSeries.SortValue = ReportChartHelper.ReplaceExpressionFromPrototype(seriesPrototype.SortValue, controlNameTable);
 			newSeries.SortOrderAsc = ReportChartHelper.ReplaceExpressionFromPrototype(seriesPrototype.SortOrderAsc, controlNameTable);
@@ -1143,7 +1143,7 @@ namespace FenlaNor.AMS.ReportEngine
 					string canvasName = "Detail";
 					// A breakdown type switches from the detail canvas to that breakdown's group
 					// header canvas.
-					if (getBreakdownType(series) != ReportBreakdownType.None)
+					if (getBreakdownType(series) != ReportBreakdownType.None_)
 					{
 						canvasType = ReportCanvasType.DefaultCount_;
 						canvasName = ReportDefinition.GetGroupHeaderOrFooterCanvasName(true, getBreakdownType(series));
@@ -1291,7 +1291,7 @@ namespace FenlaNor.AMS.ReportEngine
 					ReportBreakdownType breakdownType = getBreakdownType(x);
 					ReportCanvasType canvasType = ReportCanvasType.Detail;
 					string canvasName = "Detail";
-					if (breakdownType != ReportBreakdownType.None)
+					if (breakdownType != ReportBreakdownType.None_)
 					{
 						canvasType = ReportCanvasType.DefaultCount_;
 						canvasName = ReportDefinition.GetGroupHeaderOrFooterCanvasName(true, breakdownType);
@@ -1382,7 +1382,7 @@ namespace FenlaNor.AMS.ReportEngine
 			{
 				// ByFieldName expressions are cloned without being evaluated, so they stay bound
 				// to a field name.
-				if (source.Type == ReportExpressionType.ByFieldName)
+				if (source.Type == ReportExpressionType.Binding)
 				{
 					newExpr = source.Clone();
 				}
@@ -1399,7 +1399,7 @@ namespace FenlaNor.AMS.ReportEngine
 								newExpr = ReportExpression.CreateLiteral((DateTime)valueDt);
 							}
 							break;
-						case ExpressionValueType.Number:
+						case ExpressionValueType.Double:
 							double? valueNum = value.AsNullableDouble();
 							if (valueNum != null)
 							{
@@ -1529,8 +1529,8 @@ namespace FenlaNor.AMS.ReportEngine
 					// A null Include keeps the record. Otherwise only a literal Int32 or Double
 					// equal to 1 keeps it.
 					if (record.Include != null &&
-						!((record.Include.Type == ReportExpressionType.Int32 && record.Include.LiteralInt32Value == 1) ||
-							(record.Include.Type == ReportExpressionType.Double && record.Include.LiteralDoubleValue == 1)))
+						!((record.Include.Type == ReportExpressionType.LiteralInt32 && record.Include.LiteralInt32Value == 1) ||
+							(record.Include.Type == ReportExpressionType.LiteralDouble && record.Include.LiteralDoubleValue == 1)))
 					{
 						return false;
 					}
@@ -1776,7 +1776,7 @@ namespace FenlaNor.AMS.ReportEngine
 			{
 				foreach (ReportGridColumn column in GetAllColumns(grid.Columns))
 				{
-					if (column.Type != null && column.Type.Type == ReportExpressionType.Double && column.Type.LiteralDoubleValue == 6)
+					if (column.Type != null && column.Type.Type == ReportExpressionType.LiteralDouble && column.Type.LiteralDoubleValue == 6)
 					{
 						object? columnName = GetExpressionAsObjectAtCreateTime(column.Name, null);
 						if (columnName != null)
@@ -1786,7 +1786,7 @@ namespace FenlaNor.AMS.ReportEngine
 								// Records are matched by literal property name. A property with a
 								// non-literal name makes Equals throw on null.
 								ReportGridDataSourceRecordProperty recordColumn = record.Data.FirstOrDefault(x => GetExpressionAsObjectAtCreateTime(x.Name, null).Equals(columnName));
-								if (recordColumn != null && recordColumn.Value != null && recordColumn.Value.Type == ReportExpressionType.Double)
+								if (recordColumn != null && recordColumn.Value != null && recordColumn.Value.Type == ReportExpressionType.LiteralDouble)
 								{
 									// The image id is rounded with Convert.ToInt32. Only literal
 									// double values produce an image entry.
@@ -1841,13 +1841,13 @@ namespace FenlaNor.AMS.ReportEngine
 			{
 				switch (expression.Type)
 				{
-					case ReportExpressionType.String_:
+					case ReportExpressionType.LiteralString:
 						return expression.LiteralStringValue;
-					case ReportExpressionType.Double:
+					case ReportExpressionType.LiteralDouble:
 						return expression.LiteralDoubleValue;
-					case ReportExpressionType.DateTime:
+					case ReportExpressionType.LiteralDateTime:
 						return expression.LiteralDateTimeValue;
-					case ReportExpressionType.Int32:
+					case ReportExpressionType.LiteralInt32:
 						return expression.LiteralInt32Value;
 				}
 				// Formulas and other non-literal types return defaultValue.
@@ -1929,12 +1929,12 @@ namespace FenlaNor.AMS.ReportEngine
 				ExpressionValue valueMaxT = ReportChartHelper.GetExpressionValueAtBindTime(overlayStrip.ValueMax, gaugeResolver, nameTable, expressionFunctions);
 				// A strip whose bounds do not both resolve to numbers keeps its original
 				// expressions.
-				if (valueMinT.Type == ExpressionValueType.Number && valueMaxT.Type == ExpressionValueType.Number)
+				if (valueMinT.Type == ExpressionValueType.Double && valueMaxT.Type == ExpressionValueType.Double)
 				{
 					// A colour that does not resolve to a number defaults to -1.
 					int stripValueArgbAsInt = -1;
 					ExpressionValue stripValue = ReportChartHelper.GetExpressionValueAtBindTime(overlayStrip.Color, gaugeResolver, nameTable, expressionFunctions);
-					if (stripValue.Type == ExpressionValueType.Number)
+					if (stripValue.Type == ExpressionValueType.Double)
 					{
 						double? colorResolved = stripValue.AsNullableDouble();
 						if (colorResolved != null)
@@ -2034,15 +2034,15 @@ namespace FenlaNor.AMS.ReportEngine
 			}
 
 			// Only Needle, Digital and Linear gauges have their values and strips resolved.
-			if ((gaugeDefinition.Type == ReportGaugeType.Needle) ||
-				(gaugeDefinition.Type == ReportGaugeType.Digital) ||
+			if ((gaugeDefinition.Type == ReportGaugeType.Radial) ||
+				(gaugeDefinition.Type == ReportGaugeType.Arc) ||
 				(gaugeDefinition.Type == ReportGaugeType.Linear))
 			{
 				// Resolve values
 				if (gaugeDefinition.Value != null)
 				{
 					ExpressionValue value = ReportChartHelper.GetExpressionValueAtBindTime(gaugeDefinition.Value, gaugeResolver, nameTable, expressionFunctions);
-					if (value.Type == ExpressionValueType.Number)
+					if (value.Type == ExpressionValueType.Double)
 					{
 						gaugeDefinition.Value = ReportExpression.CreateLiteral((double)value.AsNullableDouble());
 					}
@@ -2050,7 +2050,7 @@ namespace FenlaNor.AMS.ReportEngine
 				if (gaugeDefinition.Value2 != null)
 				{
 					ExpressionValue value = ReportChartHelper.GetExpressionValueAtBindTime(gaugeDefinition.Value2, gaugeResolver, nameTable, expressionFunctions);
-					if (value.Type == ExpressionValueType.Number)
+					if (value.Type == ExpressionValueType.Double)
 					{
 						gaugeDefinition.Value2 = ReportExpression.CreateLiteral((double)value.AsNullableDouble());
 					}
@@ -2058,7 +2058,7 @@ namespace FenlaNor.AMS.ReportEngine
 				if (gaugeDefinition.Value3 != null)
 				{
 					ExpressionValue value = ReportChartHelper.GetExpressionValueAtBindTime(gaugeDefinition.Value3, gaugeResolver, nameTable, expressionFunctions);
-					if (value.Type == ExpressionValueType.Number)
+					if (value.Type == ExpressionValueType.Double)
 					{
 						gaugeDefinition.Value3 = ReportExpression.CreateLiteral((double)value.AsNullableDouble());
 					}
@@ -2066,7 +2066,7 @@ namespace FenlaNor.AMS.ReportEngine
 				if (gaugeDefinition.Minimum != null)
 				{
 					ExpressionValue value = ReportChartHelper.GetExpressionValueAtBindTime(gaugeDefinition.Minimum, gaugeResolver, nameTable, expressionFunctions);
-					if (value.Type == ExpressionValueType.Number)
+					if (value.Type == ExpressionValueType.Double)
 					{
 						gaugeDefinition.Minimum = ReportExpression.CreateLiteral((double)value.AsNullableDouble());
 					}
@@ -2074,7 +2074,7 @@ namespace FenlaNor.AMS.ReportEngine
 				if (gaugeDefinition.Maximum != null)
 				{
 					ExpressionValue value = ReportChartHelper.GetExpressionValueAtBindTime(gaugeDefinition.Maximum, gaugeResolver, nameTable, expressionFunctions);
-					if (value.Type == ExpressionValueType.Number)
+					if (value.Type == ExpressionValueType.Double)
 					{
 						gaugeDefinition.Maximum = ReportExpression.CreateLiteral((double)value.AsNullableDouble());
 					}

@@ -23,7 +23,7 @@ namespace FenlaNor.AMS.ReportEngine
 
             switch (expression.Type)
             {
-                case ReportExpressionType.Literal_String:
+                case ReportExpressionType.LiteralString:
                 value = expression.LiteralStringValue;
                 benchmarkInfo = null;
                 // Literals force nameMode to None, so nothing is written to the name table for
@@ -32,7 +32,7 @@ namespace FenlaNor.AMS.ReportEngine
                 returnType = ReportResolverValueType.String;
                 break;
 
-                case ReportExpressionType.Literal_Double:
+                case ReportExpressionType.LiteralDouble:
                 value = expression.LiteralDoubleValue;
                 // Benchmarks are looked up only for positive set ids other than 28. The same guard
                 // is repeated for Int32 literals and formulas.
@@ -49,7 +49,7 @@ namespace FenlaNor.AMS.ReportEngine
                 returnType = ReportResolverValueType.Double;
                 break;
 
-                case ReportExpressionType.Literal_Int32:
+                case ReportExpressionType.LiteralInt32:
                 value = expression.LiteralInt32Value;
                 if (benchmarkSetId > 0 && benchmarkSetId != 28)
                 {
@@ -64,7 +64,7 @@ namespace FenlaNor.AMS.ReportEngine
                 returnType = ReportResolverValueType.Int32;
                 break;
 
-                case ReportExpressionType.Literal_DateTime:
+                case ReportExpressionType.LiteralDateTime:
                 value = expression.LiteralDateTimeValue;
                 benchmarkInfo = null;
                 nameMode = ReportExpressionNameTableMode.None;

@@ -40,7 +40,7 @@ namespace FenlaNor.AMS.ReportEngine
             {
                 // None converts to null rather than to an empty expression, so a round trip of a
                 // None expression loses the object.
-                case ReportExpressionType.None:
+                case ReportExpressionType.None_:
                     return null;
                 case ReportExpressionType.LiteralString:
                     return ReportExpression.CreateLiteral(value.LiteralStringValue);

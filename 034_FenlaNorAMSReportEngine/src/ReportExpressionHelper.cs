@@ -26,15 +26,15 @@ namespace FenlaNor.AMS.ReportEngine
                 if (!string.IsNullOrEmpty(expression.BindingDataField)) fieldNames.AddRange(ReportResolver.GetReferencedFieldNames(siteParams, sport, expression.BindingDataField, breakdownType, definition));
                 break;
 
-                case ReportExpressionType.Literal_String:
-                case ReportExpressionType.Literal_Double:
-                case ReportExpressionType.Literal_Int32:
-                case ReportExpressionType.Literal_DateTime:
+                case ReportExpressionType.LiteralString:
+                case ReportExpressionType.LiteralDouble:
+                case ReportExpressionType.LiteralInt32:
+                case ReportExpressionType.LiteralDateTime:
                 // Formulas add no field names here, even though they can be evaluated in
                 // ReportExpressionDB.ResolveValue.
                 case ReportExpressionType.Formula:
-                case ReportExpressionType.SpecialFunctionCall_SubAction:
-                case ReportExpressionType.SpecialFunctionCall_FieldResult:
+                case ReportExpressionType.ControlReference:
+                case ReportExpressionType.DataGridCellReference:
                 break;
 
                 default:

@@ -18,13 +18,13 @@ namespace FenlaNor.AMS.ReportEngine
         public int ReportLayoutLinkId { get; set; } = 28;
         public int AssessmentLayoutLinkId { get; set; } = 28;
         public int PersonSessionLayoutLinkId { get; set; } = 28;
-        public ReportItemLinkMode LinkMode { get; set; } = ReportItemLinkMode.Inherit;
-        public AssessmentDefaultShowMode ReportLayoutLinkShowMode { get; set; } = AssessmentDefaultShowMode.FirstAssessment;
+        public ReportItemLinkMode LinkMode { get; set; } = ReportItemLinkMode.None;
+        public AssessmentDefaultShowMode ReportLayoutLinkShowMode { get; set; } = AssessmentDefaultShowMode.Athletes;
         public CurrentGroupMembersOnly ReportLayoutLinkCurrentGroupMembersOnly { get; set; } = CurrentGroupMembersOnly.Inherit;
         public CurrentGroupMembersOnly ReportLayoutLinkIncludeSubGroupMembers { get; set; } = CurrentGroupMembersOnly.Inherit;
         public CurrentGroupMembersOnly ReportLayoutLinkIncludeSubGroups { get; set; } = CurrentGroupMembersOnly.Inherit;
         public string ReportLayoutLinkSortByControlName { get; set; } = "";
-        public ReportDateStyle AssessmentLayoutLinkDateStyle { get; set; } = ReportDateStyle.RelativeToHierarchy_MostRecentInPeriod;
+        public ReportDateStyle AssessmentLayoutLinkDateStyle { get; set; } = ReportDateStyle.DaysBeforeDateNow;
         public string AssessmentLayoutLinkDateKey { get; set; } = "";
         public string ReportLayoutLinkDateStartValue { get; set; } = "";
         public string ReportLayoutLinkDateEndValue { get; set; } = "";

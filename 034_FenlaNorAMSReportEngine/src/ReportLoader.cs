@@ -309,14 +309,14 @@ namespace FenlaNor.AMS.ReportEngine
                     }
 
                     ReportBreakdownCondition conditions = ReportBreakdownCondition.CreateFromValues(
-                        ReportBreakdownConditionType.In, selectionKey, selectionValuesAsStrings);
+                        ReportBreakdownConditionType.Equals, selectionKey, selectionValuesAsStrings);
 
                     // Layout ids of 0 or below, and Golf, get no layout condition.
                     if (parentLayoutId > 0 && parentLayoutId != (int)AssessmentLayout.Golf)
                     {
                         ReportBreakdownCondition layoutCondition =
                             ReportBreakdownCondition.CreateFromValues(
-                                ReportBreakdownConditionType.NotIn, ReportBreakdown.GetItemNameFromBreakdownType(breakdownType) + ".Layout.AssessmentLayout",
+                                ReportBreakdownConditionType.NotEquals, ReportBreakdown.GetItemNameFromBreakdownType(breakdownType) + ".Layout.AssessmentLayout",
                                 new[] { parentLayoutId.ToString(System.Globalization.CultureInfo.InvariantCulture) });
 
                         // if the filter selection specifies a parent layout, then we need to 'not' that condition, because
@@ -384,7 +384,7 @@ namespace FenlaNor.AMS.ReportEngine
             if (formulaStartOrNull == null && dateMin != FP.UnknownDate)
             {
                 // no report conditions, so this must be an absolute date condition.
-                dateStyleStart = ReportDateStyle.Absolute;
+                dateStyleStart = ReportDateStyle.Literal;
                 fieldOrNameStart = null;
                 valueMinOrNull = dateMin;
             }
@@ -395,7 +395,7 @@ namespace FenlaNor.AMS.ReportEngine
             if (formulaFinishOrNull == null && dateMax != FP.UnknownDate)
             {
                 // no report conditions, so this must be an absolute datecondition.
-                dateStyleFinish = ReportDateStyle.Absolute;
+                dateStyleFinish = ReportDateStyle.Literal;
                 fieldOrNameFinish = null;
                 valueMaxOrNull = dateMax;
             }
@@ -472,7 +472,7 @@ namespace FenlaNor.AMS.ReportEngine
                 {
                     ReportBreakdownCondition[] orConditions =
                         condition.Field.Split(new[] { " OR " }, StringSplitOptions.RemoveEmptyEntries)
-                            .Select(x => ReportBreakdownCondition.CreateFromValues(ReportBreakdownConditionType.In, x, condition.Values))
+                            .Select(x => ReportBreakdownCondition.CreateFromValues(ReportBreakdownConditionType.Equals, x, condition.Values))
                             .ToArray();
                     ReportBreakdownCondition or = ReportBreakdownCondition.CreateFromChildConditions(ReportBreakdownConditionType.Or, orConditions);
 
@@ -663,7 +663,7 @@ namespace FenlaNor.AMS.ReportEngine
             }
 
             Panel p = new Panel();
-            p.Position = Position.Relative;
+            p.Position = Rendering.Position.Relative;
             p.SetHeight(c.SizeY + definition.RenderMarginTop);
             p.SetWidth(definition.WidthRender > 0 ? definition.WidthRender : -1);
             parentControl.Controls.Add(p);
@@ -759,7 +759,7 @@ namespace FenlaNor.AMS.ReportEngine
                 }
                 Panel p = new Panel();
                 p.CanvasType = ReportCanvasType.ReportHeader;
-                p.Position = Position.Relative;
+                p.Position = Rendering.Position.Relative;
                 p.SetHeight(reportHeaderCanvas.SizeY + definition.RenderMarginTop);
                 p.SetWidth(definition.WidthRender > 0 ? definition.WidthRender : -1);
                 parentControl.Controls.Add(p);
@@ -806,7 +806,7 @@ namespace FenlaNor.AMS.ReportEngine
                 }
                 Panel p = new Panel();
                 p.CanvasType = ReportCanvasType.PageHeader;
-                p.Position = Position.Relative;
+                p.Position = Rendering.Position.Relative;
                 p.SetHeight(pageHeaderCanvas.SizeY + pageHeaderMarginTop);
                 p.SetWidth(definition.WidthRender > 0 ? definition.WidthRender : -1);
                 parentControl.Controls.Add(p);
@@ -862,7 +862,7 @@ namespace FenlaNor.AMS.ReportEngine
                         object result;
                         ReportBenchmarkInfo resultBenchmark;
                         ReportResolverValueType valueType = resolver.ResolveValue(
-                            fieldName, fieldName, out result, (int)ReportDataType.Int32, out resultBenchmark, ReportAggregateFunction.Unknown, 0);
+                            fieldName, fieldName, out result, (int)ReportDataType.Int32, out resultBenchmark, ReportAggregateFunction.None_, 0);
                         int resultInt32;
                         if (valueType == ReportResolverValueType.Int32)
                         {
@@ -879,13 +879,13 @@ namespace FenlaNor.AMS.ReportEngine
 
                 double groupHeaderLeft = 0, groupHeaderTop = 0;
                 Panel groupHeaderPanel = new Panel();
-                groupHeaderPanel.Position = Position.Relative;
+                groupHeaderPanel.Position = Rendering.Position.Relative;
                 groupHeaderPanel.SetWidth(definition.WidthRender > 0 ? definition.WidthRender : -1);
                 double groupHeaderPanelHeight = 0;
 
                 double groupFooterLeft = 0, groupFooterTop = 0;
                 Panel groupFooterPanel = new Panel();
-                groupFooterPanel.Position = Position.Relative;
+                groupFooterPanel.Position = Rendering.Position.Relative;
                 groupFooterPanel.SetWidth(definition.WidthRender > 0 ? definition.WidthRender : -1);
                 double groupFooterPanelHeight = 0;
 
@@ -937,7 +937,7 @@ namespace FenlaNor.AMS.ReportEngine
                                 object result;
                                 ReportBenchmarkInfo resultBenchmark;
                                 ReportResolverValueType valueType = resolver.ResolveValue(
-                                    fieldName, fieldName, out result, (int)ReportDataType.Int32, out resultBenchmark, ReportAggregateFunction.Unknown, 0);
+                                    fieldName, fieldName, out result, (int)ReportDataType.Int32, out resultBenchmark, ReportAggregateFunction.None_, 0);
                                 int resultInt32;
                                 if (valueType == ReportResolverValueType.Int32)
                                 {
@@ -1020,7 +1020,7 @@ namespace FenlaNor.AMS.ReportEngine
                             detailPositionX = 0;
                             panel = new Panel();
                             panel.CanvasType = ReportCanvasType.Detail;
-                            panel.Position = Position.Relative;
+                            panel.Position = Rendering.Position.Relative;
                             panel.SetWidth(definition.WidthRender > 0 ? definition.WidthRender : -1);
                             runningHeight = detailCanvasSizeY;
                             panel.SetHeight(runningHeight);
@@ -1148,7 +1148,7 @@ namespace FenlaNor.AMS.ReportEngine
                     resolver.ItemIndex = resolver.ItemCount - 1;
                 }
                 Panel p = new Panel();
-                p.Position = Position.Relative;
+                p.Position = Rendering.Position.Relative;
                 p.SetHeight(pageFooterCanvas.SizeY + pageFooterMarginTop);
                 p.SetWidth(definition.WidthRender > 0 ? definition.WidthRender : -1);
                 parentControl.Controls.Add(p);
@@ -1186,7 +1186,7 @@ namespace FenlaNor.AMS.ReportEngine
                 }
                 Panel p = new Panel();
                 p.CanvasType = ReportCanvasType.ReportFooter;
-                p.Position = Position.Relative;
+                p.Position = Rendering.Position.Relative;
                 p.SetHeight(reportFooterCanvas.SizeY + reportFooterMarginTop);
                 p.SetWidth(definition.WidthRender > 0 ? definition.WidthRender : -1);
                 parentControl.Controls.Add(p);
@@ -1289,7 +1289,7 @@ namespace FenlaNor.AMS.ReportEngine
                     groupHeaderTop = 0;
                     groupHeaderPanel = new Panel();
                     groupHeaderPanel.CanvasType = ReportCanvasType.DefaultCount_;
-                    groupHeaderPanel.Position = Position.Relative;
+                    groupHeaderPanel.Position = Rendering.Position.Relative;
                     groupHeaderPanel.SetWidth(definition.WidthRender > 0 ? definition.WidthRender : -1);
                     groupHeaderPanel.Visible = false;
                     groupHeaderPanelHeight = 0;
@@ -1413,7 +1413,7 @@ namespace FenlaNor.AMS.ReportEngine
                     groupFooterTop = 0;
                     groupFooterPanel = new Panel();
                     groupFooterPanel.CanvasType = ReportCanvasType.GroupFooter;
-                    groupFooterPanel.Position = Position.Relative;
+                    groupFooterPanel.Position = Rendering.Position.Relative;
                     groupFooterPanel.SetWidth(definition.WidthRender > 0 ? definition.WidthRender : -1);
                     groupFooterPanel.Visible = false;
                     groupFooterPanelHeight = 0;

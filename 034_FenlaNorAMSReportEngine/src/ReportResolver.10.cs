@@ -96,7 +96,7 @@ namespace FenlaNor.AMS.ReportEngine
                     ReportBindingItem[] childItems = null;
                     FenlaNor.AMS.Metadata.FPControlType controlType = sport.GetSkillControlTypeByIndex(skillIndex);
 
-                    if (controlType == FenlaNor.AMS.Metadata.FPControlType.ComboBox || controlType == FenlaNor.AMS.Metadata.FPControlType.ListBox)
+                    if (controlType == FenlaNor.AMS.Metadata.FPControlType.DropDownList || controlType == FenlaNor.AMS.Metadata.FPControlType.RadioButtonList)
                     {
                         key = "SkillValue" + skillIndex.ToString();
                         fieldIndex = FenlaNor.AMS.Metadata.Person.GetSkillCodeValueFieldIndex(skillIndex);

@@ -295,13 +295,13 @@ namespace FenlaNor.AMS.ReportEngine
                         // Each injury-days key counts the days spent in one status zone between
                         // dateFrom and dateTo, using the site parameters. Only the status argument
                         // differs between these keys.
-                        return ResolveValue_InjuryStatus_DaysInZone_Single(out value, personInjuryStatusData, InjuryStatus.Available, dateFrom, dateTo, storeLevel.Environment.SiteParameters, true, false);
+                        return ResolveValue_InjuryStatus_DaysInZone_Single(out value, personInjuryStatusData, InjuryStatus.Good, dateFrom, dateTo, storeLevel.Environment.SiteParameters, true, false);
                     case "InjuryDaysModified":
                         return ResolveValue_InjuryStatus_DaysInZone_Single(out value, personInjuryStatusData, InjuryStatus.Modified, dateFrom, dateTo, storeLevel.Environment.SiteParameters, true, false);
                     case "InjuryDaysModifiedMinor":
-                        return ResolveValue_InjuryStatus_DaysInZone_Single(out value, personInjuryStatusData, InjuryStatus.MinorTraining, dateFrom, dateTo, storeLevel.Environment.SiteParameters, true, false);
+                        return ResolveValue_InjuryStatus_DaysInZone_Single(out value, personInjuryStatusData, InjuryStatus.ModifiedMinor, dateFrom, dateTo, storeLevel.Environment.SiteParameters, true, false);
                     case "InjuryDaysUnavailable":
-                        return ResolveValue_InjuryStatus_DaysInZone_Single(out value, personInjuryStatusData, InjuryStatus.Unavailable, dateFrom, dateTo, storeLevel.Environment.SiteParameters, true, false);
+                        return ResolveValue_InjuryStatus_DaysInZone_Single(out value, personInjuryStatusData, InjuryStatus.Injured, dateFrom, dateTo, storeLevel.Environment.SiteParameters, true, false);
                     case "InjuryDaysNotKnown":
                         return ResolveValue_InjuryStatus_DaysInZone_Single(out value, personInjuryStatusData, InjuryStatus.Unknown, dateFrom, dateTo, storeLevel.Environment.SiteParameters, true, false);
                     case "InjuryCodeTextsInjured":
@@ -324,7 +324,7 @@ namespace FenlaNor.AMS.ReportEngine
                                     // dateFrom or starts on dateTo.
                                     if (sea.StartDate <= dateTo && sea.EndDate >= dateFrom && !string.IsNullOrEmpty(sea.Name))
                                     {
-                                        if (sea.BarInjuryStatus == InjuryStatus.Unavailable)
+                                        if (sea.BarInjuryStatus == InjuryStatus.Injured)
                                         {
                                             injuryCodeTexts += injuryCodeTextsDelimiter + sea.Name;
                                             injuryCodeTextsDelimiter = ", ";
@@ -664,7 +664,7 @@ namespace FenlaNor.AMS.ReportEngine
             switch (keyFieldToken0)
             {
                 case "Title":
-                    fpSkillCodeTypeId = FPCodeTypeId.Prefixes;
+                    fpSkillCodeTypeId = FPCodeTypeId.Title;
                     idSkill = person.TitleCode;
                     break;
 
@@ -674,27 +674,27 @@ namespace FenlaNor.AMS.ReportEngine
                     break;
 
                 case "ResidentialAddressStateName":
-                    fpSkillCodeTypeId = FPCodeTypeId.States;
+                    fpSkillCodeTypeId = FPCodeTypeId.State;
                     idSkill = person.ResidentialStateId;
                     break;
 
                 case "ResidentialAddressCountryName":
-                    fpSkillCodeTypeId = FPCodeTypeId.Countries;
+                    fpSkillCodeTypeId = FPCodeTypeId.Country;
                     idSkill = person.ResidentialCountryId;
                     break;
 
                 case "PostalAddressStateName":
-                    fpSkillCodeTypeId = FPCodeTypeId.States;
+                    fpSkillCodeTypeId = FPCodeTypeId.State;
                     idSkill = person.PostalStateId;
                     break;
 
                 case "PostalAddressCountryName":
-                    fpSkillCodeTypeId = FPCodeTypeId.Countries;
+                    fpSkillCodeTypeId = FPCodeTypeId.Country;
                     idSkill = person.PostalCountryId;
                     break;
 
                 case "EmergencyContactRelationship":
-                    fpSkillCodeTypeId = FPCodeTypeId.Relationship;
+                    fpSkillCodeTypeId = FPCodeTypeId.EmergencyRelationship;
                     idSkill = person.EmergencyRelationshipId;
                     break;
 
@@ -704,7 +704,7 @@ namespace FenlaNor.AMS.ReportEngine
                     break;
 
                 case "EthnicOrigin":
-                    fpSkillCodeTypeId = FPCodeTypeId.Ethnic;
+                    fpSkillCodeTypeId = FPCodeTypeId.EthnicOrigin;
                     idSkill = person.EthnicOriginId;
                     break;
             }
@@ -726,7 +726,7 @@ namespace FenlaNor.AMS.ReportEngine
                     // A text-box skill slot gives a number only for the exact texts "Y" and "N",
                     // which become 1 and 0. Any other text, or any remainder, falls through and
                     // ends as None.
-                    if (storeLevel.Environment.Sport.GetSkillControlTypeByIndex(slotIndex) == FPControlType.FPControlTypeTextEditBox10)
+                    if (storeLevel.Environment.Sport.GetSkillControlTypeByIndex(slotIndex) == FPControlType.TextBox)
                     {
                         if (string.IsNullOrEmpty(keyFieldRemainder))
                         {
@@ -752,7 +752,7 @@ namespace FenlaNor.AMS.ReportEngine
                         int idSkillA = person.GetSkillCodeValueIdByIndex(slotIndex);
                         switch (storeLevel.Environment.Sport.GetEntityTypeByIndex(slotIndex))
                         {
-                            case EntityType.PERSON:
+                            case EntityType.Person:
                                 SplitField(keyFieldRemainder, "Description", out string entityFieldNameToken1, out string entityFieldNameRemainder1);
                                 return ResolveValue_PersonEntity(entityFieldNameToken1, entityFieldNameRemainder1, idSkillA, out value, out benchmarkInfo, storeLevel, null, null, null, null, null, null, null, null, null, null);
 

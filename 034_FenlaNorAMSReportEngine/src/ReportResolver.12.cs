@@ -197,7 +197,7 @@ namespace FenlaNor.AMS.ReportEngine
 					case "Value":
 						switch (codeType.ValueType)
 						{
-							case FPValueType.Int32:
+							case FPValueType.Integer:
 								value = code.IntegerValue;
 								typeCode = ReportResolverValueType.Int32;
 								break;
@@ -259,11 +259,11 @@ namespace FenlaNor.AMS.ReportEngine
 		private static ReportBindingItem[] GetDataBindingItemsInjuryCode(SiteParametersContext siteParams)
 		{
 			return new ReportBindingItem[]{
-				new ReportBindingItem("NameWithoutAbbreviation", "Description", FPValueType.String, (int)FPCodeTypeId.MedicalCode, (int)FPCodeTypeId.MedicalTreatment, ReportBindingReference.None),
-				new ReportBindingItem("Abbreviation", "Code", FPValueType.String, (int)FPCodeTypeId.MedicalCode, (int)FPCodeTypeId.MedicalTreatment, ReportBindingReference.None),
-				new ReportBindingItem("Name", "Code and description", FPValueType.String, (int)FPCodeTypeId.MedicalCode, (int)FPCodeTypeId.MedicalTreatment, ReportBindingReference.None),
+				new ReportBindingItem("NameWithoutAbbreviation", "Description", FPValueType.String, (int)FPCodeTypeId.MedicalCode, (int)FPCodeTypeId.Unknown, ReportBindingReference.None),
+				new ReportBindingItem("Abbreviation", "Code", FPValueType.String, (int)FPCodeTypeId.MedicalCode, (int)FPCodeTypeId.Unknown, ReportBindingReference.None),
+				new ReportBindingItem("Name", "Code and description", FPValueType.String, (int)FPCodeTypeId.MedicalCode, (int)FPCodeTypeId.Unknown, ReportBindingReference.None),
 				new ReportBindingItem("Category1", siteParams.InjuryCodeCategory1Name, FPValueType.String, (int)FPCodeTypeId.MedicalCode, (int)FPCodeTypeId.MedicalTreatmentExpected, ReportBindingReference.None),
-				new ReportBindingItem("Category2", siteParams.InjuryCodeCategory2Name, FPValueType.String, (int)FPCodeTypeId.MedicalCode, (int)FPCodeTypeId.MedicalInjuryMechanism, ReportBindingReference.None),
+				new ReportBindingItem("Category2", siteParams.InjuryCodeCategory2Name, FPValueType.String, (int)FPCodeTypeId.MedicalCode, (int)FPCodeTypeId.InjuryMechanism, ReportBindingReference.None),
 				new ReportBindingItem("Category3", siteParams.InjuryCodeCategory3Name, FPValueType.String, (int)FPCodeTypeId.MedicalCode, (int)FPCodeTypeId.MedicalTreatmentAdditional, ReportBindingReference.None)
 			};
 		}
@@ -318,8 +318,8 @@ namespace FenlaNor.AMS.ReportEngine
 			// MedicalTreatment is the "no category matched" marker: codeType keeps this value only
 			// when keyFieldToken0 is not Category1, Category2 or Category3, and the check after
 			// the switch then falls through to None.
-			FPCodeTypeId codeType = FPCodeTypeId.MedicalTreatment;
-			int codeId = (int)FPCodeTypeId.MedicalTreatment;
+			FPCodeTypeId codeType = FPCodeTypeId.Unknown;
+			int codeId = (int)FPCodeTypeId.Unknown;
 			switch (keyFieldToken0)
 			{
 				case "Category1":
@@ -327,7 +327,7 @@ namespace FenlaNor.AMS.ReportEngine
 					codeId = code.Category1;
 					break;
 				case "Category2":
-					codeType = FPCodeTypeId.MedicalInjuryMechanism;
+					codeType = FPCodeTypeId.InjuryMechanism;
 					codeId = code.Category2;
 					break;
 				case "Category3":
@@ -335,7 +335,7 @@ namespace FenlaNor.AMS.ReportEngine
 					codeId = code.Category3;
 					break;
 			}
-			if (codeType != FPCodeTypeId.MedicalTreatment)
+			if (codeType != FPCodeTypeId.Unknown)
 			{
 				string fieldToken0, fieldRemainder;
 				// A bare "Category1" with no remainder defaults to "Value", so it resolves to the
@@ -386,7 +386,7 @@ namespace FenlaNor.AMS.ReportEngine
 							SplitField(keyFieldRemainder, "Value", out fieldToken0, out fieldRemainder);
 							// Laterality codes use the caller's colour choice, unlike injury
 							// categories, which always pass false.
-							ReportResolverValueType rvtLaterality = ResolveValue_Code((int)FPCodeTypeId.CodeTypeMedicalLaterality, lateralityId, fieldToken0, fieldRemainder, out value, out benchmarkInfo, storeLevel, useCodeColors);
+							ReportResolverValueType rvtLaterality = ResolveValue_Code((int)FPCodeTypeId.InjuryLaterality, lateralityId, fieldToken0, fieldRemainder, out value, out benchmarkInfo, storeLevel, useCodeColors);
 							if (rvtLaterality != ReportResolverValueType.None)
 								return rvtLaterality;
 						}

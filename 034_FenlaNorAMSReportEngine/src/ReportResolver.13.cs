@@ -10,9 +10,6 @@ using FenlaNor.AMS.Expressions;
 using FenlaNor.AMS.Layouts;
 using FenlaNor.AMS.Metadata;
 using FenlaNor.AMS.Reporting;
-using FenlaNor.AMS.Reporting.Constraints;
-using FenlaNor.AMS.Reporting.Reports;
-using FenlaNor.AMS.Reporting.Variables;
 
 using DalneTor;
 using DalneTor.Core;
@@ -25,7 +22,6 @@ namespace FenlaNor.AMS.ReportEngine
 	{
 		#region ConversationThread
 
-		private static readonly ReportBindingItem[] _dataBindingItems_ConversationThread;
 
 		#region ResolveValue_ConversationThreadRole
 
@@ -149,39 +145,39 @@ namespace FenlaNor.AMS.ReportEngine
 			ReportBindingItem[] dataBindingItems_Conversation = GetDataBindingItems_Conversation(siteParams, sport);
 
 			// Creator
-			list.Add(new ReportBindingItem("CreatorId", "CreatorId", FPValueType.Int32, 0, (int) FPCodeTypeId.None,
-				new ReportBindingReference(ReportBreakdownType.ConversationThread, (int) ConversationThreadFieldIndex.Creator)));
-			AppendChildDataBindingItems(list, dataBindingItems_Person, "Creator.", "Creator ", new ReportBindingReference(ReportBreakdownType.ConversationThread, (int) ConversationThreadFieldIndex.Creator));
+			list.Add(new ReportBindingItem("CreatorId", "CreatorId", FPValueType.Integer, 0, (int) FPCodeTypeId.Unknown,
+				new ReportBindingReference(ReportBreakdownType.ConversationThread, (int) ConversationThreadFieldIndex.fldCreator)));
+			AppendChildDataBindingItems(list, dataBindingItems_Person, "Creator.", "Creator ", new ReportBindingReference(ReportBreakdownType.ConversationThread, (int) ConversationThreadFieldIndex.fldCreator));
 
 			// ModifiedBy
-			list.Add(new ReportBindingItem("ModifiedById", "ModifiedById", FPValueType.Int32, 0, (int) FPCodeTypeId.None,
-				new ReportBindingReference(ReportBreakdownType.ConversationThread, (int) ConversationThreadFieldIndex.ModifiedBy)));
-			AppendChildDataBindingItems(list, dataBindingItems_Person, "ModifiedBy.", "Modified By ", new ReportBindingReference(ReportBreakdownType.ConversationThread, (int) ConversationThreadFieldIndex.ModifiedBy));
+			list.Add(new ReportBindingItem("ModifiedById", "ModifiedById", FPValueType.Integer, 0, (int) FPCodeTypeId.Unknown,
+				new ReportBindingReference(ReportBreakdownType.ConversationThread, (int) ConversationThreadFieldIndex.fldModifiedBy)));
+			AppendChildDataBindingItems(list, dataBindingItems_Person, "ModifiedBy.", "Modified By ", new ReportBindingReference(ReportBreakdownType.ConversationThread, (int) ConversationThreadFieldIndex.fldModifiedBy));
 
 			// Rating
-			list.Add(new ReportBindingItem("Rating", "Rating", FPValueType.Int32, 0, (int) FPCodeTypeId.None,
-				new ReportBindingReference(ReportBreakdownType.ConversationThread, (int) ConversationThreadFieldIndex.Rating)));
-			AppendChildDataBindingItems(list, dataBindingItems_Code, "Rating.", "Rating ", new ReportBindingReference(ReportBreakdownType.ConversationThread, (int) ConversationThreadFieldIndex.Rating));
+			list.Add(new ReportBindingItem("Rating", "Rating", FPValueType.Integer, 0, (int) FPCodeTypeId.Unknown,
+				new ReportBindingReference(ReportBreakdownType.ConversationThread, (int) ConversationThreadFieldIndex.fldRating)));
+			AppendChildDataBindingItems(list, dataBindingItems_Code, "Rating.", "Rating ", new ReportBindingReference(ReportBreakdownType.ConversationThread, (int) ConversationThreadFieldIndex.fldRating));
 			
 			// Rating2
-			list.Add(new ReportBindingItem("Rating2", "Rating 2", FPValueType.Int32, 0, (int) FPCodeTypeId.None,
-				new ReportBindingReference(ReportBreakdownType.ConversationThread, (int) ConversationThreadFieldIndex.Rating2)));
-			AppendChildDataBindingItems(list, dataBindingItems_Code, "Rating2.", "Rating 2 ", new ReportBindingReference(ReportBreakdownType.ConversationThread, (int) ConversationThreadFieldIndex.Rating2));
+			list.Add(new ReportBindingItem("Rating2", "Rating 2", FPValueType.Integer, 0, (int) FPCodeTypeId.Unknown,
+				new ReportBindingReference(ReportBreakdownType.ConversationThread, (int) ConversationThreadFieldIndex.fldRating2)));
+			AppendChildDataBindingItems(list, dataBindingItems_Code, "Rating2.", "Rating 2 ", new ReportBindingReference(ReportBreakdownType.ConversationThread, (int) ConversationThreadFieldIndex.fldRating2));
 
 			// TriggerAreaId
-			list.Add(new ReportBindingItem("TriggerAreaId", "TriggerAreaId", FPValueType.Int32, 0, (int) FPCodeTypeId.None,
-				new ReportBindingReference(ReportBreakdownType.ConversationThread, (int) ConversationThreadFieldIndex.TriggerAreaId)));
-			AppendChildDataBindingItems(list, dataBindingItems_Code, "TriggerAreaId.", "TriggerAreaId ", new ReportBindingReference(ReportBreakdownType.ConversationThread, (int) ConversationThreadFieldIndex.TriggerAreaId));
+			list.Add(new ReportBindingItem("TriggerAreaId", "TriggerAreaId", FPValueType.Integer, 0, (int) FPCodeTypeId.Unknown,
+				new ReportBindingReference(ReportBreakdownType.ConversationThread, (int) ConversationThreadFieldIndex.fldTriggerAreaId)));
+			AppendChildDataBindingItems(list, dataBindingItems_Code, "TriggerAreaId.", "TriggerAreaId ", new ReportBindingReference(ReportBreakdownType.ConversationThread, (int) ConversationThreadFieldIndex.fldTriggerAreaId));
 			
 			// TriggerAreaId2
-			list.Add(new ReportBindingItem("TriggerAreaId2", "TriggerAreaId2", FPValueType.Int32, 0, (int) FPCodeTypeId.None,
-				new ReportBindingReference(ReportBreakdownType.ConversationThread, (int) ConversationThreadFieldIndex.TriggerAreaId2)));
-			AppendChildDataBindingItems(list, dataBindingItems_Code, "TriggerAreaId2.", "TriggerAreaId2 ", new ReportBindingReference(ReportBreakdownType.ConversationThread, (int) ConversationThreadFieldIndex.TriggerAreaId2));
+			list.Add(new ReportBindingItem("TriggerAreaId2", "TriggerAreaId2", FPValueType.Integer, 0, (int) FPCodeTypeId.Unknown,
+				new ReportBindingReference(ReportBreakdownType.ConversationThread, (int) ConversationThreadFieldIndex.fldTriggerAreaId2)));
+			AppendChildDataBindingItems(list, dataBindingItems_Code, "TriggerAreaId2.", "TriggerAreaId2 ", new ReportBindingReference(ReportBreakdownType.ConversationThread, (int) ConversationThreadFieldIndex.fldTriggerAreaId2));
 
 			// Trx
-			list.Add(new ReportBindingItem("Trx", "Trx", FPValueType.Int32, 0, (int) FPCodeTypeId.None,
-				new ReportBindingReference(ReportBreakdownType.ConversationThread, (int) ConversationThreadFieldIndex.Trx)));
-			AppendChildDataBindingItems(list, dataBindingItems_Trx, "Trx.", "Trx ", new ReportBindingReference(ReportBreakdownType.ConversationThread, (int) ConversationThreadFieldIndex.Trx));
+			list.Add(new ReportBindingItem("Trx", "Trx", FPValueType.Integer, 0, (int) FPCodeTypeId.Unknown,
+				new ReportBindingReference(ReportBreakdownType.ConversationThread, (int) ConversationThreadFieldIndex.fldTrxId)));
+			AppendChildDataBindingItems(list, dataBindingItems_Trx, "Trx.", "Trx ", new ReportBindingReference(ReportBreakdownType.ConversationThread, (int) ConversationThreadFieldIndex.fldTrxId));
 			
 			// Long qualifier fields
 			ReportBindingItem[] dataBindingItems_QualifierValue = GetDataBindingItems_QualifierValue (siteParams, sport);
@@ -198,7 +194,7 @@ namespace FenlaNor.AMS.ReportEngine
 			}
 			
 			// Conversation
-			AppendChildDataBindingItems(list, dataBindingItems_Conversation, "Conversation.", "Conversation ", new ReportBindingReference(ReportBreakdownType.ConversationThread, (int) ConversationThreadFieldIndex.Conversation));
+			AppendChildDataBindingItems(list, dataBindingItems_Conversation, "Conversation.", "Conversation ", new ReportBindingReference(ReportBreakdownType.ConversationThread, (int) ConversationThreadFieldIndex.fldConversationId));
 			
 			return list.ToArray();
 		}
@@ -209,7 +205,7 @@ namespace FenlaNor.AMS.ReportEngine
 			ReportBindingItem[] items = new ReportBindingItem[9];
 			for (int i = 1; i <= 9; i++) {
 				ConversationThreadFieldIndex fieldIndex = ConversationThreadMetadata.GetLongFieldIndexByNumber(i);
-				items[i - 1] = new ReportBindingItem("Long" + i.ToString (CultureInfo.InvariantCulture), "Long " + i.ToString(), FPValueType.Int32, 0, (int) FPCodeTypeId.None,
+				items[i - 1] = new ReportBindingItem("Long" + i.ToString (CultureInfo.InvariantCulture), "Long " + i.ToString(), FPValueType.Integer, 0, (int) FPCodeTypeId.Unknown,
 					new ReportBindingReference(ReportBreakdownType.ConversationThread, (int) fieldIndex));
 			}
 			return items;
@@ -347,7 +343,7 @@ namespace FenlaNor.AMS.ReportEngine
 				ReportResolverValueType resolverValueType = ResolveValue_Person (keyFieldToken0_1, keyFieldRemainder_1, out value, out benchmarkInfo, storeLevel, person, injurySummary, injuryStatus, storeLevel.Environment.DateFrom, storeLevel.Environment.DateTo, null, null, null, null, null, null, null, null, null);
 				return resolverValueType;
 			} else {
-				FPCodeTypeId codeId = FPCodeTypeId.None;
+				FPCodeTypeId codeId = FPCodeTypeId.Unknown;
 				int ratingIndex;
 				Conversation parentConversation;
 				int codeKeyId;
@@ -368,7 +364,7 @@ namespace FenlaNor.AMS.ReportEngine
 						}
 						// With no conversation, no layout, or a layout without a rating code type,
 						// the rating cannot be interpreted as a code, so None is returned.
-						if (codeId == FPCodeTypeId.None) {
+						if (codeId == FPCodeTypeId.Unknown) {
 							value = null;
 							return ReportResolverValueType.None;
 						}
@@ -384,7 +380,7 @@ namespace FenlaNor.AMS.ReportEngine
 						// TriggerAreaId maps to index 0 and TriggerAreaId2 to index 1. Unlike
 						// ratings, the trigger code type is stored on the thread itself.
 						ratingIndex = (keyFieldToken0 == "TriggerAreaId") ? 0 : 1;
-						if (conversationThread.GetTriggerCodeTypeIdByIndex (ratingIndex) == (int) FPCodeTypeId.None) {
+						if (conversationThread.GetTriggerCodeTypeIdByIndex (ratingIndex) == (int) FPCodeTypeId.Unknown) {
 							value = null;
 							return ReportResolverValueType.None;
 						}
@@ -471,7 +467,6 @@ namespace FenlaNor.AMS.ReportEngine
 
 		#region ConversationThreadComment
 
-		private static readonly ReportBindingItem[] _dataBindingItems_ConversationThreadComment;
 
 		public static ReportBindingItem[] GetDataBindingItems_ConversationThreadComment(SiteParametersContext siteParams, Sport sport)
 		{
@@ -483,12 +478,12 @@ namespace FenlaNor.AMS.ReportEngine
 			ReportBindingItem[] dataBindingItems_Person = GetDataBindingItems_Person(siteParams, sport);
 	
 			// Creator
-			list.Add(new ReportBindingItem("CreatorId", "CreatorId", FPValueType.Int32, 0, (int) FPCodeTypeId.None,
+			list.Add(new ReportBindingItem("CreatorId", "CreatorId", FPValueType.Integer, 0, (int) FPCodeTypeId.Unknown,
 				new ReportBindingReference(ReportBreakdownType.ConversationThreadComment, (int) ConversationThreadCommentEntityReferenceType.Creator)));
 			AppendChildDataBindingItems(list, dataBindingItems_Person, "Creator.", "Creator ", new ReportBindingReference(ReportBreakdownType.ConversationThreadComment, (int) ConversationThreadCommentEntityReferenceType.Creator));
 
 			// ModifiedBy
-			list.Add(new ReportBindingItem("ModifiedById", "ModifiedById", FPValueType.Int32, 0, (int) FPCodeTypeId.None,
+			list.Add(new ReportBindingItem("ModifiedById", "ModifiedById", FPValueType.Integer, 0, (int) FPCodeTypeId.Unknown,
 				new ReportBindingReference(ReportBreakdownType.ConversationThreadComment, (int) ConversationThreadCommentEntityReferenceType.ModifiedBy)));
 			AppendChildDataBindingItems(list, dataBindingItems_Person, "ModifiedBy.", "Modified By ", new ReportBindingReference(ReportBreakdownType.ConversationThreadComment, (int) ConversationThreadCommentEntityReferenceType.ModifiedBy));
 
@@ -685,7 +680,6 @@ namespace FenlaNor.AMS.ReportEngine
 
 		#region Layout
 
-		private static readonly ReportBindingItem[] _dataBindingItems_Layout;
 
 		private static ReportBindingItem[] GetDataBindingItems_Layout()
 		{

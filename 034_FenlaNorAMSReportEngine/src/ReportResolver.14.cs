@@ -145,22 +145,22 @@ namespace FenlaNor.AMS.ReportEngine
             // its children.
             ret.Add(_dataBindingItem_MedicalEvent_LayoutId);
             AppendChildDataBindingItems(ret, GetDataBindingItems_Layout(), "Layout.", "Layout "
-                , new ReportBindingReference(ReportBreakdownType.Injury, 89));
+                , new ReportBindingReference(ReportBreakdownType.MedicalEvent, 89));
             AppendChildDataBindingItems(ret, GetDataBindingItems_InjuryCode(siteParams), "InjuryCode.", "InjuryCode "
-                , new ReportBindingReference(ReportBreakdownType.Injury, 2));
+                , new ReportBindingReference(ReportBreakdownType.MedicalEvent, 2));
 
             ReportBindingReference[] references = new ReportBindingReference[] { 
-                new ReportBindingReference(ReportBreakdownType.Athlete, 14)
-                ,new ReportBindingReference(ReportBreakdownType.Injury, 4)
+                new ReportBindingReference(ReportBreakdownType.Person, 14)
+                ,new ReportBindingReference(ReportBreakdownType.MedicalEvent, 4)
             };
             // Age fields are attached to the athlete, creator and modifier groups. They are worked
             // out from that person's birth date and the event date.
             ReportBindingItem[] medicalEventItems = new ReportBindingItem[] { 
-                new ReportBindingItem("AgeOnMedicalEventDate", "Age at time (years)", FPValueType.Int32, 0, (int)FPBinderItems.AthleteBirthDateTime, references)
-                , new ReportBindingItem("AgeOnMedicalEventDateDays", "Age at time (days into year)", FPValueType.Int32, 0, (int)FPBinderItems.AthleteBirthDateTime, references)
-                , new ReportBindingItem("AgeOnMedicalEventDateYearsAndDays", "Age at time (years and days)", FPValueType.DoubleYearsAndDays, 0, (int)FPBinderItems.AthleteBirthDateTime, references)
+                new ReportBindingItem("AgeOnMedicalEventDate", "Age at time (years)", FPValueType.Integer, 0, (int)FPBinderItems.AthleteBirthDateTime, references)
+                , new ReportBindingItem("AgeOnMedicalEventDateDays", "Age at time (days into year)", FPValueType.Integer, 0, (int)FPBinderItems.AthleteBirthDateTime, references)
+                , new ReportBindingItem("AgeOnMedicalEventDateYearsAndDays", "Age at time (years and days)", FPValueType.Double, 0, (int)FPBinderItems.AthleteBirthDateTime, references)
                 , new ReportBindingItem("AgeOnMedicalEventDateYearsFraction", "Age at time (years fraction)", FPValueType.Double, 0, (int)FPBinderItems.AthleteBirthDateTime, references)
-                , new ReportBindingItem("AgeOnMedicalEventDateAfterCutOff", "Age after birthday in injury year", FPValueType.Int32, 0, (int)FPBinderItems.AthleteBirthDateTime, references)
+                , new ReportBindingItem("AgeOnMedicalEventDateAfterCutOff", "Age after birthday in injury year", FPValueType.Integer, 0, (int)FPBinderItems.AthleteBirthDateTime, references)
             };
 
             // Person, creator and modifier items are added only when asked for, so callers that
@@ -170,21 +170,21 @@ namespace FenlaNor.AMS.ReportEngine
                 ReportBindingItem[] personItems = GetDataBindingItems_Person(siteParams, sport);
                 ret.Add(_dataBindingItem_MedicalEvent_PersonId);
                 AppendChildDataBindingItems(ret, personItems, "Person.", "Athlete "
-                    , new ReportBindingReference(ReportBreakdownType.Injury, 1));
+                    , new ReportBindingReference(ReportBreakdownType.MedicalEvent, 1));
                 AppendChildDataBindingItems(ret, medicalEventItems, "Person.", "Athlete "
-                    , new ReportBindingReference(ReportBreakdownType.Injury, 1));
+                    , new ReportBindingReference(ReportBreakdownType.MedicalEvent, 1));
 
                 ret.Add(_dataBindingItem_MedicalEvent_CreatorId);
                 AppendChildDataBindingItems(ret, personItems, "Creator.", "Creator "
-                    , new ReportBindingReference(ReportBreakdownType.Injury, 34));
+                    , new ReportBindingReference(ReportBreakdownType.MedicalEvent, 34));
                 AppendChildDataBindingItems(ret, medicalEventItems, "Creator.", "Creator "
-                    , new ReportBindingReference(ReportBreakdownType.Injury, 34));
+                    , new ReportBindingReference(ReportBreakdownType.MedicalEvent, 34));
 
                 ret.Add(_dataBindingItem_MedicalEvent_ModifierId);
                 AppendChildDataBindingItems(ret, personItems, "Modifier.", "Modifier "
-                    , new ReportBindingReference(ReportBreakdownType.Injury, 36));
+                    , new ReportBindingReference(ReportBreakdownType.MedicalEvent, 36));
                 AppendChildDataBindingItems(ret, medicalEventItems, "Modifier.", "Modifier "
-                    , new ReportBindingReference(ReportBreakdownType.Injury, 36));
+                    , new ReportBindingReference(ReportBreakdownType.MedicalEvent, 36));
             }
 
             return ret.ToArray();
@@ -316,29 +316,29 @@ namespace FenlaNor.AMS.ReportEngine
                         value = medicalEvent.DateLastUpdated;
                         return ReportResolverValueType.DateTime;
                     case "DaysAvailable":
-                        return ResolveValue_InjuryStatus_DaysInZone_Single(out value, injuryStatusData, InjuryStatus.Available, storeLevel.Environment.DateFrom, storeLevel.Environment.DateTo, storeLevel.Environment.SiteParameters, false, true);
+                        return ResolveValue_InjuryStatus_DaysInZone_Single(out value, injuryStatusData, InjuryStatus.Good, storeLevel.Environment.DateFrom, storeLevel.Environment.DateTo, storeLevel.Environment.SiteParameters, false, true);
                     case "DaysModified":
                         return ResolveValue_InjuryStatus_DaysInZone_Single(out value, injuryStatusData, InjuryStatus.Modified, storeLevel.Environment.DateFrom, storeLevel.Environment.DateTo, storeLevel.Environment.SiteParameters, false, true);
                     case "DaysModifiedMinor":
                         return ResolveValue_InjuryStatus_DaysInZone_Single(out value, injuryStatusData, InjuryStatus.ModifiedMinor, storeLevel.Environment.DateFrom, storeLevel.Environment.DateTo, storeLevel.Environment.SiteParameters, false, true);
                     case "DaysUnavailable":
-                        return ResolveValue_InjuryStatus_DaysInZone_Single(out value, injuryStatusData, InjuryStatus.Unavailable, storeLevel.Environment.DateFrom, storeLevel.Environment.DateTo, storeLevel.Environment.SiteParameters, false, true);
+                        return ResolveValue_InjuryStatus_DaysInZone_Single(out value, injuryStatusData, InjuryStatus.Injured, storeLevel.Environment.DateFrom, storeLevel.Environment.DateTo, storeLevel.Environment.SiteParameters, false, true);
                     case "DaysNotKnown":
-                        return ResolveValue_InjuryStatus_DaysInZone_Single(out value, injuryStatusData, InjuryStatus.NotKnown, storeLevel.Environment.DateFrom, storeLevel.Environment.DateTo, storeLevel.Environment.SiteParameters, false, true);
+                        return ResolveValue_InjuryStatus_DaysInZone_Single(out value, injuryStatusData, InjuryStatus.NotSet, storeLevel.Environment.DateFrom, storeLevel.Environment.DateTo, storeLevel.Environment.SiteParameters, false, true);
 
                     case "TotalDaysAvailable":
                         // The "Total" fields count days from 1950-01-01 up to today's date, so
                         // they cover the whole history of the event instead of the report's date
                         // range used by the "Days" fields above.
-                        return ResolveValue_InjuryStatus_DaysInZone_Single(out value, injuryStatusData, InjuryStatus.Available, new DateTime(1950, 1, 1), storeLevel.Environment.DateNow.Date, storeLevel.Environment.SiteParameters, false, true);
+                        return ResolveValue_InjuryStatus_DaysInZone_Single(out value, injuryStatusData, InjuryStatus.Good, new DateTime(1950, 1, 1), storeLevel.Environment.DateNow.Date, storeLevel.Environment.SiteParameters, false, true);
                     case "TotalDaysModified":
                         return ResolveValue_InjuryStatus_DaysInZone_Single(out value, injuryStatusData, InjuryStatus.Modified, new DateTime(1950, 1, 1), storeLevel.Environment.DateNow.Date, storeLevel.Environment.SiteParameters, false, true);
                     case "TotalDaysModifiedMinor":
                         return ResolveValue_InjuryStatus_DaysInZone_Single(out value, injuryStatusData, InjuryStatus.ModifiedMinor, new DateTime(1950, 1, 1), storeLevel.Environment.DateNow.Date, storeLevel.Environment.SiteParameters, false, true);
                     case "TotalDaysUnavailable":
-                        return ResolveValue_InjuryStatus_DaysInZone_Single(out value, injuryStatusData, InjuryStatus.Unavailable, new DateTime(1950, 1, 1), storeLevel.Environment.DateNow.Date, storeLevel.Environment.SiteParameters, false, true);
+                        return ResolveValue_InjuryStatus_DaysInZone_Single(out value, injuryStatusData, InjuryStatus.Injured, new DateTime(1950, 1, 1), storeLevel.Environment.DateNow.Date, storeLevel.Environment.SiteParameters, false, true);
                     case "TotalDaysNotKnown":
-                        return ResolveValue_InjuryStatus_DaysInZone_Single(out value, injuryStatusData, InjuryStatus.NotKnown, new DateTime(1950, 1, 1), storeLevel.Environment.DateNow.Date, storeLevel.Environment.SiteParameters, false, true);
+                        return ResolveValue_InjuryStatus_DaysInZone_Single(out value, injuryStatusData, InjuryStatus.NotSet, new DateTime(1950, 1, 1), storeLevel.Environment.DateNow.Date, storeLevel.Environment.SiteParameters, false, true);
 
                     case "CurrentInjuryStatus":
                         // The current status, its code and its colour are all taken as at the
@@ -482,10 +482,10 @@ namespace FenlaNor.AMS.ReportEngine
 
                 switch (layoutField.ControlType)
                 {
-                    case FPControlType.CodePickerList:
+                    case FPControlType.DropDownList:
                     case FPControlType.CodePickerDateList:
                     case FPControlType.CodePickerListCategoryMultiNested:
-                    case FPControlType.CodePickerInjuryCoding:
+                    case FPControlType.InjuryCodePicker:
                     case FPControlType.CodePickerInjuryCodingAthleteSelect:
                         {
                             // For every picker control the stored value is an id, and the entity
@@ -495,7 +495,7 @@ namespace FenlaNor.AMS.ReportEngine
                             int codeId = consultationLayoutValues.GetInt32Value(0);
                             switch (layoutField.EntityType)
                             {
-                                case EntityType.Code:
+                                case EntityType.CodeType:
                                     {
                                         // map column to data property
                                         int code_CodeTypeId = layoutFieldDetails.CodeTypeId;
@@ -527,25 +527,25 @@ namespace FenlaNor.AMS.ReportEngine
                                         SplitField(keyFieldRemainderNew, "Description", out regionKeyField, out regionKeyFieldRemainder);
                                         return ResolveValue_AllRegions(regionKeyField, regionKeyFieldRemainder, codeId, out value, storeLevel);
                                     }
-                                case EntityType.Match:
+                                case EntityType.GameAnalysisMatch:
                                     {
                                         string matchesKeyField, matchesKeyFieldRemainder;
                                         SplitField(keyFieldRemainderNew, "Description", out matchesKeyField, out matchesKeyFieldRemainder);
                                         return ResolveValue_AllMatches(matchesKeyField, matchesKeyFieldRemainder, codeId, out value, out benchmarkInfo, storeLevel);
                                     }
-                                case EntityType.Club:
+                                case EntityType.GameAnalysisClub:
                                     {
                                         string clubKeyField, clubKeyFieldRemainder;
                                         SplitField(keyFieldRemainderNew, "Description", out clubKeyField, out clubKeyFieldRemainder);
                                         return ResolveValue_AllClubs(clubKeyField, clubKeyFieldRemainder, codeId, out value, storeLevel);
                                     }
-                                case EntityType.InjuryCoding:
+                                case EntityType.InjuryCode:
                                     {
                                         string entityKeyField, entityKeyFieldRemainder;
                                         SplitField(keyFieldRemainderNew, "Name", out entityKeyField, out entityKeyFieldRemainder);
                                         return ResolveValue_InjuryCodePicker(entityKeyField, entityKeyFieldRemainder, codeId, medicalEvent.InjuryLateralityId, out value, out benchmarkInfo, storeLevel, layoutField.UseCodeColors);
                                     }
-                                case EntityType.Athlete:
+                                case EntityType.Person:
                                     {
                                         // Athlete pickers always resolve the "Description" of the
                                         // chosen person and ignore any sub-key in the request.
@@ -553,9 +553,9 @@ namespace FenlaNor.AMS.ReportEngine
                                         , null, medicalEvent, null
                                         , null, null, null, null, null, null, null);
                                     }
-                                case EntityType.Team:
-                                case EntityType.TeamBatting:
-                                case EntityType.TeamBowling:
+                                case EntityType.Group:
+                                case EntityType.Camp:
+                                case EntityType.ConsultationGroup:
                                     {
                                         // Team pickers take the whole remainder as the field name,
                                         // so an empty one falls back to "Description".
@@ -586,13 +586,13 @@ namespace FenlaNor.AMS.ReportEngine
                             return ReportResolverValueType.None;
                         }
 
-                    case FPControlType.TextBox140:
+                    case FPControlType.TextBox:
                         {
                             value = consultationLayoutValues.GetStringValue(0);
                             return ReportResolverValueType.String;
                         }
                     case FPControlType.DateTime:
-                    case FPControlType.Date:
+                    case FPControlType.DatePicker:
                         {
                             DateTime dt = consultationLayoutValues.GetDateTimeValue(0);
                             // A date equal to FP.UnknownDate means no date was entered and gives
@@ -617,15 +617,15 @@ namespace FenlaNor.AMS.ReportEngine
                             value = consultationLayoutValues.GetBooleanValue(0) ? 1 : 0;
                             return ReportResolverValueType.Int32;
                         }
-                    case FPControlType.RadioButton:
+                    case FPControlType.RadioButtonList:
                     case FPControlType.CheckBox:
                         {
                             value = null;
                             return ReportResolverValueType.None;
                         }
-                    case FPControlType.FileAttachment:
+                    case FPControlType.Attachment:
                     case FPControlType.FileAttachmentMultiple:
-                    case FPControlType.LayoutPanel:
+                    case FPControlType.Panel:
                     case FPControlType.LayoutMultiTab:
                     case FPControlType.CasePanel:
                     case FPControlType.HistoryPanel:
@@ -738,11 +738,11 @@ namespace FenlaNor.AMS.ReportEngine
             // With coloured injury status turned off the status stays Undefined. With it on, an
             // Undefined status is replaced by the site's default status when one is set. In both
             // cases a value is returned.
-            InjuryStatus status = InjuryStatus.Undefined;
+            InjuryStatus status = InjuryStatus.Unknown;
             if (siteParams.SiteSupportsColouredInjuryStatus)
             {
                 status = Common_InjuryStatus_Core.GetSummaryStatusAsAt(asAtDate, injuryStatusData);
-                if (status == InjuryStatus.Undefined && siteParams.DefaultInjuryStatusWhenNotSet != (int)InjuryStatus.Undefined)
+                if (status == InjuryStatus.Unknown && siteParams.DefaultInjuryStatusWhenNotSet != (int)InjuryStatus.Unknown)
                 {
                     status = (InjuryStatus)siteParams.DefaultInjuryStatusWhenNotSet;
                 }

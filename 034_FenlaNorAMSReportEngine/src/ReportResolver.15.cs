@@ -79,38 +79,38 @@ namespace FenlaNor.AMS.ReportEngine
 			// The list starts from a copy so the shared static items are never changed.
 			List<ReportBindingItem> list = new List<ReportBindingItem>(_dataBindingItems_Consultation);
 			list.Add(_dataBindingItem_Consultation_LayoutId);
-			AppendChildDataBindingItems(list, GetDataBindingItems_Layout(), "Layout.", "Layout ", new ReportBindingReference(ReportBreakdownType.ConsultationHeader, 35));
-			AppendChildDataBindingItems(list, GetDataBindingItems_InjuryCode(siteParams), "InjuryCode.", "InjuryCode ", new ReportBindingReference(ReportBreakdownType.ConsultationHeader, 37));
-			AppendChildDataBindingItems(list, GetDataBindingItems_MedicalEvent(siteParams, sport, isForInjuryConsultation: true), "MedicalEvent.", "MedicalEvent ", new ReportBindingReference(ReportBreakdownType.ConsultationHeader, 3));
+			AppendChildDataBindingItems(list, GetDataBindingItems_Layout(), "Layout.", "Layout ", new ReportBindingReference(ReportBreakdownType.Consultation, 35));
+			AppendChildDataBindingItems(list, GetDataBindingItems_InjuryCode(siteParams), "InjuryCode.", "InjuryCode ", new ReportBindingReference(ReportBreakdownType.Consultation, 37));
+			AppendChildDataBindingItems(list, GetDataBindingItems_MedicalEvent(siteParams, sport, isForInjuryConsultation: true), "MedicalEvent.", "MedicalEvent ", new ReportBindingReference(ReportBreakdownType.Consultation, 3));
 			// The person items are built once and reused for each role prefix below.
 			ReportBindingItem[] dataBindingItems_Person = GetDataBindingItems_Person(siteParams, sport);
 			ReportBindingReference[] references = new ReportBindingReference[2]
 			{
-				new ReportBindingReference(ReportBreakdownType.PersonTest, 14),
-				new ReportBindingReference(ReportBreakdownType.ConsultationHeader, 5)
+				new ReportBindingReference(ReportBreakdownType.Person, 14),
+				new ReportBindingReference(ReportBreakdownType.Consultation, 5)
 			};
 			ReportBindingItem[] items = new ReportBindingItem[5]
 			{
-				new ReportBindingItem("AgeOnConsultationDate", "Age at time (years)", FPValueType.Int32, 0, 28, references),
-				new ReportBindingItem("AgeOnConsultationDateDays", "Age at time (days into year)", FPValueType.Int32, 0, 28, references),
+				new ReportBindingItem("AgeOnConsultationDate", "Age at time (years)", FPValueType.Integer, 0, 28, references),
+				new ReportBindingItem("AgeOnConsultationDateDays", "Age at time (days into year)", FPValueType.Integer, 0, 28, references),
 				new ReportBindingItem("AgeOnConsultationDateYearsAndDays", "Age at time (years and days)", FPValueType.String, 0, 28, references),
 				new ReportBindingItem("AgeOnConsultationDateYearsFraction", "Age at time (years fraction)", FPValueType.Double, 0, 28, references),
-				new ReportBindingItem("AgeOnConsultationDateAfterCutOff", "Age after birthday in consultation year", FPValueType.Int32, 0, 28, references)
+				new ReportBindingItem("AgeOnConsultationDateAfterCutOff", "Age after birthday in consultation year", FPValueType.Integer, 0, 28, references)
 			};
 			list.Add(_dataBindingItem_Consultation_PersonId);
 			// The same person fields and age-at-consultation fields are listed under each role
 			// prefix. Each set is tied to the consultation-header reference for that role.
-			AppendChildDataBindingItems(list, dataBindingItems_Person, "Person.", "Athlete ", new ReportBindingReference(ReportBreakdownType.ConsultationHeader, 2));
-			AppendChildDataBindingItems(list, items, "Person.", "Athlete ", new ReportBindingReference(ReportBreakdownType.ConsultationHeader, 2));
+			AppendChildDataBindingItems(list, dataBindingItems_Person, "Person.", "Athlete ", new ReportBindingReference(ReportBreakdownType.Consultation, 2));
+			AppendChildDataBindingItems(list, items, "Person.", "Athlete ", new ReportBindingReference(ReportBreakdownType.Consultation, 2));
 			list.Add(_dataBindingItem_Consultation_CreatorId);
-			AppendChildDataBindingItems(list, dataBindingItems_Person, "Creator.", "Creator ", new ReportBindingReference(ReportBreakdownType.ConsultationHeader, 19));
-			AppendChildDataBindingItems(list, items, "Creator.", "Creator ", new ReportBindingReference(ReportBreakdownType.ConsultationHeader, 19));
+			AppendChildDataBindingItems(list, dataBindingItems_Person, "Creator.", "Creator ", new ReportBindingReference(ReportBreakdownType.Consultation, 19));
+			AppendChildDataBindingItems(list, items, "Creator.", "Creator ", new ReportBindingReference(ReportBreakdownType.Consultation, 19));
 			list.Add(_dataBindingItem_Consultation_ModifierId);
-			AppendChildDataBindingItems(list, dataBindingItems_Person, "Modifier.", "Modifier ", new ReportBindingReference(ReportBreakdownType.ConsultationHeader, 21));
-			AppendChildDataBindingItems(list, items, "Modifier.", "Modifier ", new ReportBindingReference(ReportBreakdownType.ConsultationHeader, 21));
+			AppendChildDataBindingItems(list, dataBindingItems_Person, "Modifier.", "Modifier ", new ReportBindingReference(ReportBreakdownType.Consultation, 21));
+			AppendChildDataBindingItems(list, items, "Modifier.", "Modifier ", new ReportBindingReference(ReportBreakdownType.Consultation, 21));
 			list.Add(_dataBindingItem_Consultation_ConsultantId);
-			AppendChildDataBindingItems(list, dataBindingItems_Person, "Consultant.", "Consultant ", new ReportBindingReference(ReportBreakdownType.ConsultationHeader, 4));
-			AppendChildDataBindingItems(list, items, "Consultant.", "Consultant ", new ReportBindingReference(ReportBreakdownType.ConsultationHeader, 4));
+			AppendChildDataBindingItems(list, dataBindingItems_Person, "Consultant.", "Consultant ", new ReportBindingReference(ReportBreakdownType.Consultation, 4));
+			AppendChildDataBindingItems(list, items, "Consultant.", "Consultant ", new ReportBindingReference(ReportBreakdownType.Consultation, 4));
 			return list.ToArray();
 		}
 
@@ -416,7 +416,7 @@ namespace FenlaNor.AMS.ReportEngine
 				case FPControlType.TextBox:
 					value = consultationLayoutValues.GetStringValue(0);
 					return ReportResolverValueType.String;
-				case FPControlType.Date:
+				case FPControlType.DatePicker:
 				case FPControlType.DateTime:
 				{
 					DateTime dateTimeValue = consultationLayoutValues.GetDateTimeValue(0);
@@ -439,7 +439,7 @@ namespace FenlaNor.AMS.ReportEngine
 					int int32Value = consultationLayoutValues.GetInt32Value(0);
 					switch (layoutFieldByLayoutIndexAndFieldIndex.EntityType)
 					{
-					case EntityType.Code:
+					case EntityType.CodeType:
 					{
 						int codeTypeId = layoutFieldDetailsByLayoutIndexAndFieldIndex.CodeTypeId;
 						// Code lookups need a code type. Without one the switch falls through to
@@ -451,32 +451,32 @@ namespace FenlaNor.AMS.ReportEngine
 						}
 						break;
 					}
-					case EntityType.TournamentId:
+					case EntityType.Tournament:
 					{
 						SplitField(keyFieldRemainder, "Description", out string keyFieldToken0_sub2, out string keyFieldRemainder_sub3);
 						return ResolveValue_AllTournament(keyFieldToken0_sub2, keyFieldRemainder_sub3, int32Value, out value, storeLevel);
 					}
-					case EntityType.TournamentTypeId:
+					case EntityType.TournamentType:
 					{
 						SplitField(keyFieldRemainder, "Description", out string keyFieldToken0_sub6, out string keyFieldRemainder_sub7);
 						return ResolveValue_AllTournamentType(keyFieldToken0_sub6, keyFieldRemainder_sub7, int32Value, out value, storeLevel);
 					}
-					case EntityType.RegionId:
+					case EntityType.Region:
 					{
 						SplitField(keyFieldRemainder, "Description", out string keyFieldToken0_sub12, out string keyFieldRemainder_sub13);
 						return ResolveValue_AllRegions(keyFieldToken0_sub12, keyFieldRemainder_sub13, int32Value, out value, storeLevel);
 					}
-					case EntityType.MatchId:
+					case EntityType.GameAnalysisMatch:
 					{
 						SplitField(keyFieldRemainder, "Description", out string keyFieldToken0_sub8, out string keyFieldRemainder_sub9);
 						return ResolveValue_AllMatches(keyFieldToken0_sub8, keyFieldRemainder_sub9, int32Value, out value, out benchmarkInfo, storeLevel);
 					}
-					case EntityType.ClubId:
+					case EntityType.GameAnalysisClub:
 					{
 						SplitField(keyFieldRemainder, "Description", out string keyFieldToken0_sub16, out string keyFieldRemainder_sub17);
 						return ResolveValue_AllClubs(keyFieldToken0_sub16, keyFieldRemainder_sub17, int32Value, out value, storeLevel);
 					}
-					case EntityType.InjuryCodeId:
+					case EntityType.InjuryCode:
 					{
 						// The fallback laterality value is passed on unchanged to the picker
 						// resolver.
@@ -484,13 +484,13 @@ namespace FenlaNor.AMS.ReportEngine
 						SplitField(keyFieldRemainder, "Name", out string keyFieldToken0_sub14, out string keyFieldRemainder_sub15);
 						return ResolveValue_InjuryCodePicker(keyFieldToken0_sub14, keyFieldRemainder_sub15, int32Value, medicalEvent_InjuryLateralityId, out value, out benchmarkInfo, storeLevel, layoutFieldByLayoutIndexAndFieldIndex.UseCodeColors);
 					}
-					case EntityType.CreatedByUpdatedBy:
+					case EntityType.Person:
 						return ResolveValue_PersonEntity("Description", "", int32Value, out value, out benchmarkInfo, storeLevel, null, null, consultationByIndex);
-					case EntityType.ConsultantId:
-					case EntityType.PersonId:
-					case EntityType.CoachId:
+					case EntityType.Group:
+					case EntityType.Camp:
+					case EntityType.ConsultationGroup:
 					{
-						// These person-like ids go through the group resolver with the whole
+						// These group ids go through the group resolver with the whole
 						// remainder as one token, defaulting to "Description".
 						string keyFieldToken0_sub10 = keyFieldRemainder;
 						if (string.IsNullOrEmpty(keyFieldToken0_sub10))
@@ -499,7 +499,7 @@ namespace FenlaNor.AMS.ReportEngine
 						}
 						return ResolveValue_GroupEntity(keyFieldToken0_sub10, int32Value, out value, storeLevel);
 					}
-					case EntityType.MedicalEventId:
+					case EntityType.MedicalEvent:
 					{
 						SplitField(keyFieldRemainder, "MedicalEvent", out string keyFieldToken0_sub, out string keyFieldRemainder_sub);
 						ReportResolverValueType result = ResolveValue_MedicalEventEntity(keyFieldToken0_sub, keyFieldRemainder_sub, int32Value, out value, benchmarkSetId, out benchmarkInfo, out Benchmark[] benchmarks_MedicalEvent, storeLevel);
@@ -518,11 +518,11 @@ namespace FenlaNor.AMS.ReportEngine
 				case FPControlType.Label:
 				case FPControlType.TextBoxCaption:
 				case FPControlType.DropDownListToBeImplemented:
-				case FPControlType.HyperLink:
+				case FPControlType.WebLink:
 				case FPControlType.Panel:
-				case FPControlType.PopupButton:
+				case FPControlType.Button:
 				case FPControlType.PopupMessage:
-				case FPControlType.Separator:
+				case FPControlType.Line:
 					value = null;
 					return ReportResolverValueType.None;
 				case FPControlType.TextBox_SLE:
@@ -556,16 +556,16 @@ namespace FenlaNor.AMS.ReportEngine
 			ReportBindingItem[] dataBindingItems_Person = GetDataBindingItems_Person(siteParams, sport);
 			ReportBindingReference[] references = new ReportBindingReference[2]
 			{
-				new ReportBindingReference(ReportBreakdownType.PersonTest, 14),
+				new ReportBindingReference(ReportBreakdownType.Person, 14),
 				new ReportBindingReference(ReportBreakdownType.Audit, 2)
 			};
 			ReportBindingItem[] items = new ReportBindingItem[5]
 			{
-				new ReportBindingItem("AgeOnAuditDate", "Age at time (years)", FPValueType.Int32, 0, 28, references),
-				new ReportBindingItem("AgeOnAuditDateDays", "Age at time (days into year)", FPValueType.Int32, 0, 28, references),
+				new ReportBindingItem("AgeOnAuditDate", "Age at time (years)", FPValueType.Integer, 0, 28, references),
+				new ReportBindingItem("AgeOnAuditDateDays", "Age at time (days into year)", FPValueType.Integer, 0, 28, references),
 				new ReportBindingItem("AgeOnAuditDateYearsAndDays", "Age at time (years and days)", FPValueType.String, 0, 28, references),
 				new ReportBindingItem("AgeOnAuditDateYearsFraction", "Age at time (years fraction)", FPValueType.Double, 0, 28, references),
-				new ReportBindingItem("AgeOnAuditDateAfterCutOff", "Age after birthday in audit year", FPValueType.Int32, 0, 28, references)
+				new ReportBindingItem("AgeOnAuditDateAfterCutOff", "Age after birthday in audit year", FPValueType.Integer, 0, 28, references)
 			};
 			list.Add(_dataBindingItem_Audit_PersonId);
 			AppendChildDataBindingItems(list, dataBindingItems_Person, "Person.", "Person ", new ReportBindingReference(ReportBreakdownType.Audit, 1));

@@ -344,29 +344,29 @@ namespace FenlaNor.AMS.ReportEngine
            switch (keyField)
            {
                case "BatterRunCount":
-                   statsType = DalneTor.GameAnalysis.Metadata.StatsSummaryCricketType.Bat;
+                   statsType = DalneTor.GameAnalysis.Metadata.StatsSummaryCricketType.Batting;
                    recordDataFieldIndex = 9;
                    break;
                case "BatterBallCount":
-                   statsType = DalneTor.GameAnalysis.Metadata.StatsSummaryCricketType.Bat;
+                   statsType = DalneTor.GameAnalysis.Metadata.StatsSummaryCricketType.Batting;
                    recordDataFieldIndex = 10;
                    break;
                case "BowlerOverCount":
-                   statsType = DalneTor.GameAnalysis.Metadata.StatsSummaryCricketType.Bowl;
+                   statsType = DalneTor.GameAnalysis.Metadata.StatsSummaryCricketType.Bowling;
                    recordDataFieldIndex = 21;
                    break;
                case "BowlerMaidenCount":
-                   statsType = DalneTor.GameAnalysis.Metadata.StatsSummaryCricketType.Bowl;
+                   statsType = DalneTor.GameAnalysis.Metadata.StatsSummaryCricketType.Bowling;
                    recordDataFieldIndex = 45;
                    break;
                case "BowlerRunCount":
-                   statsType = DalneTor.GameAnalysis.Metadata.StatsSummaryCricketType.Bowl;
+                   statsType = DalneTor.GameAnalysis.Metadata.StatsSummaryCricketType.Bowling;
                    // Bowler runs read the same column index (9) as batter runs. They differ only
                    // in the row type they filter on.
                    recordDataFieldIndex = 9;
                    break;
                case "BowlerWicketCount":
-                   statsType = DalneTor.GameAnalysis.Metadata.StatsSummaryCricketType.Bowl;
+                   statsType = DalneTor.GameAnalysis.Metadata.StatsSummaryCricketType.Bowling;
                    recordDataFieldIndex = 20;
                    break;
                default:

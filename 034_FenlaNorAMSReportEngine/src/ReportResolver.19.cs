@@ -497,7 +497,7 @@ namespace FenlaNor.AMS.ReportEngine
                 GA.TrxFieldIndex tfi = GA.TrxMetadata.GetLongFieldIndexByNumber(index);
                 // The prefix "Long2." must match the token "Long2" that ResolveValue_Trx parses
                 // before the remainder.
-                AppendChildDataBindingItems(bindings, qualBindings, "Long" + index.ToString(CultureInfo.InvariantCulture) + ".", "Long " + index.ToString(CultureInfo.InvariantCulture) + " ", new ReportBindingReference(ReportBreakdownType.TrxField, (int)tfi));
+                AppendChildDataBindingItems(bindings, qualBindings, "Long" + index.ToString(CultureInfo.InvariantCulture) + ".", "Long " + index.ToString(CultureInfo.InvariantCulture) + " ", new ReportBindingReference(ReportBreakdownType.Trx, (int)tfi));
             }
 
             ReportBindingItem[] matchBindings = GetDataBindingItems_Match(siteParams, sport);
@@ -506,9 +506,9 @@ namespace FenlaNor.AMS.ReportEngine
 
             // These prefixes must match the "Match", "Club" and "StatType" cases in
             // ResolveValue_Trx.
-            AppendChildDataBindingItems(bindings, matchBindings, "Match.", "Match ", new ReportBindingReference(ReportBreakdownType.TrxField, (int)GA.TrxFieldIndex.TrxMatchId));
-            AppendChildDataBindingItems(bindings, clubBindings, "Club.", "Club ", new ReportBindingReference(ReportBreakdownType.TrxField, (int)GA.TrxFieldIndex.TrxClubId));
-            AppendChildDataBindingItems(bindings, statTypeBindings, "StatType.", "Stat Type ", new ReportBindingReference(ReportBreakdownType.TrxField, (int)GA.TrxFieldIndex.TrxType));
+            AppendChildDataBindingItems(bindings, matchBindings, "Match.", "Match ", new ReportBindingReference(ReportBreakdownType.Trx, (int)GA.TrxFieldIndex.fldMatch));
+            AppendChildDataBindingItems(bindings, clubBindings, "Club.", "Club ", new ReportBindingReference(ReportBreakdownType.Trx, (int)GA.TrxFieldIndex.fldClub));
+            AppendChildDataBindingItems(bindings, statTypeBindings, "StatType.", "Stat Type ", new ReportBindingReference(ReportBreakdownType.Trx, (int)GA.TrxFieldIndex.fldTrxType));
 
             return bindings.ToArray();
         }
@@ -525,7 +525,7 @@ namespace FenlaNor.AMS.ReportEngine
             {
                 GA.TrxFieldIndex tfi = GA.TrxMetadata.GetLongFieldIndexByNumber(index);
                 // Slot index - 1 holds LongN, so Long1 is at [0] and Long9 is at [8].
-                bindings[index - 1] = new ReportBindingItem("Long" + index.ToString(CultureInfo.InvariantCulture), "Long " + index.ToString(), FPValueType.Int32, 0, 28, new ReportBindingReference(ReportBreakdownType.TrxField, (int)tfi));
+                bindings[index - 1] = new ReportBindingItem("Long" + index.ToString(CultureInfo.InvariantCulture), "Long " + index.ToString(), FPValueType.Integer, 0, 28, new ReportBindingReference(ReportBreakdownType.Trx, (int)tfi));
             }
             return bindings;
         }

@@ -2,22 +2,11 @@ using System;
 using System.Xml.XPath;
 using DalneTor.Metadata;
 using DalneTor.GameAnalysis.Metadata;
-using DalneTor.Utilities.DataHandling;
-using DalneTor.Utilities.ErrorHandling;
-using DalneTor.Utilities.Resources;
 using FenlaNor.AMS.Core;
 using FenlaNor.AMS.Expressions;
-using FenlaNor.AMS.GameAnalysis.Metadata;
-using FenlaNor.AMS.GameAnalysis.Metadata.Perfects;
 using FenlaNor.AMS.Layouts;
 using FenlaNor.AMS.Metadata;
-using FenlaNor.AMS.Metadata.Calendar;
-using FenlaNor.AMS.Metadata.Perfects;
 using FenlaNor.AMS.Reporting;
-using FenlaNor.AMS.Reporting.Code;
-using FenlaNor.AMS.Reporting.DataDependency;
-using FenlaNor.AMS.Reporting.Expression;
-using FenlaNor.AMS.ReportEngine.Utility;
 
 namespace FenlaNor.AMS.ReportEngine
 {
@@ -507,7 +496,7 @@ namespace FenlaNor.AMS.ReportEngine
 					int[] parentItemIndexes15 = null;
 					if (parentStoreLevel != null)
 					{
-						parentItemIndexes15 = parentStoreLevel.GetItemIndexesRaw(ReportBreakdownType.SCEntitySessionElement);
+						parentItemIndexes15 = parentStoreLevel.GetItemIndexesRaw(ReportBreakdownType.SCEntitySessionExercise);
 					}
 					itemIndexes[17] = store.LoadSCEntitySessionExercFromExisting(scPersonSessionIndexes, condition19, parentItemIndexes15);
 				}

@@ -53,7 +53,7 @@ namespace FenlaNor.AMS.ReportEngine
                 Dictionary<ReportBreakdownType, CoreBreakdownAggregateInfo> aggregateInfoByType = new Dictionary<ReportBreakdownType, CoreBreakdownAggregateInfo>();
                 foreach (ReportBreakdown breakdown in breakdowns)
                 {
-                    if (breakdown.AggregateFunction != ReportAggregateFunction.None)
+                    if (breakdown.AggregateFunction != ReportAggregateFunction.None_)
                     {
                         // Add throws if two breakdowns with aggregates share a Type.
                         aggregateInfoByType.Add(breakdown.Type, new CoreBreakdownAggregateInfo(breakdown.AggregateFunction, breakdown.AggregateOffset));
@@ -299,7 +299,7 @@ namespace FenlaNor.AMS.ReportEngine
                             {
                                 // Find the value type to determine how we'll search for the value
                                 bool valueTypeFound = false;
-                                ExpressionValueType commonValueType = ExpressionValueType.Null;
+                                ExpressionValueType commonValueType = ExpressionValueType.None;
                                 foreach (ExpressionValueRange range in ranges)
                                 {
                                     bool valueFoundInThisRange = false;
@@ -308,7 +308,7 @@ namespace FenlaNor.AMS.ReportEngine
                                     foreach (ExpressionValue value in new ExpressionValue[] { range.Minimum, range.Maximum })
                                     {
                                         ExpressionValueType valueType = value.Type;
-                                        if (valueType != ExpressionValueType.Null)
+                                        if (valueType != ExpressionValueType.None)
                                         {
                                             valueFoundInThisRange = true;
                                             if (valueTypeFound)
@@ -325,7 +325,7 @@ namespace FenlaNor.AMS.ReportEngine
                                                     // out a typed lookup, so the name is skipped. The
                                                     // break leaves only the inner loop, but the outer
                                                     // ranges cannot set a type again once it is Null.
-                                                    commonValueType = ExpressionValueType.Null;
+                                                    commonValueType = ExpressionValueType.None;
                                                     break;
                                                 }
                                             }
@@ -339,13 +339,13 @@ namespace FenlaNor.AMS.ReportEngine
                                     if (!valueFoundInThisRange)
                                     {
                                         // Found a range with both null values; no lookup at all is possible
-                                        commonValueType = ExpressionValueType.Null;
+                                        commonValueType = ExpressionValueType.None;
                                         // A range open on both ends has no type to index by, so
                                         // the whole name is given up.
                                         break;
                                     }
                                 }
-                                if (valueTypeFound && commonValueType != ExpressionValueType.Null)
+                                if (valueTypeFound && commonValueType != ExpressionValueType.None)
                                 {
                                     // A null result means at least one range is a real span rather
                                     // than a single value, so the sorted range index is needed.
@@ -378,10 +378,10 @@ namespace FenlaNor.AMS.ReportEngine
                             // indexes are then left unnarrowed for this name.
                             switch (values[0].Type)
                             {
-                                case ExpressionValueType.Number:
+                                case ExpressionValueType.Double:
                                     indexesForLookup = GetMatchingIndexesForValueType<double>(values, nameTable, name, ExpressionValueAsNullableDouble, _indexedNameToDoubleLookup);
                                     break;
-                                case ExpressionValueType.Date:
+                                case ExpressionValueType.DateTime:
                                     indexesForLookup = GetMatchingIndexesForValueType<DateTime>(values, nameTable, name, ExpressionValueAsNullableDate, _indexedNameToDateLookup);
                                     break;
                                 case ExpressionValueType.String:
@@ -408,7 +408,7 @@ namespace FenlaNor.AMS.ReportEngine
                             // is the minimum if present and otherwise the maximum. Ranges with
                             // both bounds Null were excluded above.
                             ExpressionValueType valueType = ranges[0].Minimum.Type;
-                            if (valueType == ExpressionValueType.Null)
+                            if (valueType == ExpressionValueType.None)
                             {
                                 valueType = ranges[0].Maximum.Type;
                             }
@@ -416,10 +416,10 @@ namespace FenlaNor.AMS.ReportEngine
                             int[] indexesForRange;
                             switch (valueType)
                             {
-                                case ExpressionValueType.Number:
+                                case ExpressionValueType.Double:
                                     indexesForRange = GetMatchingIndexesForValueType<double>(ranges, nameTable, name, ExpressionValueAsNullableDouble, _indexedNameToItemsSortedByDouble);
                                     break;
-                                case ExpressionValueType.Date:
+                                case ExpressionValueType.DateTime:
                                     indexesForRange = GetMatchingIndexesForValueType<DateTime>(ranges, nameTable, name, ExpressionValueAsNullableDate, _indexedNameToItemsSortedByDateTime);
                                     break;
                                 case ExpressionValueType.String:
@@ -724,7 +724,7 @@ namespace FenlaNor.AMS.ReportEngine
                 foreach (ExpressionValueRange range in ranges)
                 {
                     int i;
-                    if (range.Minimum.Type == ExpressionValueType.Null)
+                    if (range.Minimum.Type == ExpressionValueType.None)
                     {
                         // An absent or unconvertible minimum starts the scan at the first sorted
                         // entry, so the range is open below.
@@ -767,7 +767,7 @@ namespace FenlaNor.AMS.ReportEngine
                     }
 
                     int j;
-                    if (range.Maximum.Type == ExpressionValueType.Null)
+                    if (range.Maximum.Type == ExpressionValueType.None)
                     {
                         // An absent maximum ends at the last entry. On an empty list j is -1, and
                         // when i is also 0 the check below treats the range as matching

@@ -86,7 +86,7 @@ namespace FenlaNor.AMS.ReportEngine
                 {
                     int minIndex, maxIndex;
 
-                    if (range.Minimum.Type == ExpressionValueType.Unbound)
+                    if (range.Minimum.Type == ExpressionValueType.None)
                         minIndex = 0;
                     else 
                     {
@@ -118,7 +118,7 @@ namespace FenlaNor.AMS.ReportEngine
                         }
                     }
 
-                    if (range.Maximum.Type == ExpressionValueType.Unbound)
+                    if (range.Maximum.Type == ExpressionValueType.None)
                         maxIndex = keysSortedByValue.Count - 1;
                     else
                     {
@@ -491,10 +491,10 @@ namespace FenlaNor.AMS.ReportEngine
                         {
                             case FenlaNor.AMS.Metadata.FPValueType.String:
                                 return DalneTor.Metadata.FieldType.String;
-                            case FenlaNor.AMS.Metadata.FPValueType.DateTime:
+                            case FenlaNor.AMS.Metadata.FPValueType.Date:
                                 return DalneTor.Metadata.FieldType.DateTime;
                             case FenlaNor.AMS.Metadata.FPValueType.Double:
-                                return DalneTor.Metadata.FieldType.Number;
+                                return DalneTor.Metadata.FieldType.Double;
                         }
                 return DalneTor.Metadata.FieldType.String;
             }
@@ -712,7 +712,7 @@ namespace FenlaNor.AMS.ReportEngine
                         {
                             case FenlaNor.AMS.Metadata.FPValueType.String:
                                 return DalneTor.Metadata.FieldType.String;
-                            case FenlaNor.AMS.Metadata.FPValueType.DateTime:
+                            case FenlaNor.AMS.Metadata.FPValueType.Date:
                                 return DalneTor.Metadata.FieldType.DateTime;
                         }
                 return DalneTor.Metadata.FieldType.String;

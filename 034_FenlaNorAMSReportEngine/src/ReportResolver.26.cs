@@ -8,7 +8,6 @@ using FenlaNor.AMS.Expressions;
 using FenlaNor.AMS.Layouts;
 using FenlaNor.AMS.Metadata;
 using FenlaNor.AMS.Reporting;
-using FenlaNor.AMS.Reporting.Layouts;
 
 namespace FenlaNor.AMS.ReportEngine
 {

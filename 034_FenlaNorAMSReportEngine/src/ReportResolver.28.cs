@@ -28,21 +28,21 @@ namespace FenlaNor.AMS.ReportEngine
                     case ReportBreakdownType.Person: return index => GetPersonByIndex(index).RecordData;
                     case ReportBreakdownType.Layout: return index => GetLayoutByIndex(index).RecordData;
                     case ReportBreakdownType.Assessment: return index => GetAssessmentByIndex(index).RecordData;
-                    case ReportBreakdownType.MedEventCategory1: return index => GetMedicalEventCategory1ByIndex(index).RecordData;
-                    case ReportBreakdownType.MedEventCategory2: return index => GetMedicalEventCategory2ByIndex(index).RecordData;
-                    case ReportBreakdownType.MedEventCategory3: return index => GetMedicalEventCategory3ByIndex(index).RecordData;
+                    case ReportBreakdownType.MedicalEventCategory1: return index => GetMedicalEventCategory1ByIndex(index).RecordData;
+                    case ReportBreakdownType.MedicalEventCategory2: return index => GetMedicalEventCategory2ByIndex(index).RecordData;
+                    case ReportBreakdownType.MedicalEventCategory3: return index => GetMedicalEventCategory3ByIndex(index).RecordData;
                     case ReportBreakdownType.MedicalEvent: return index => GetMedicalEventByIndex(index).RecordData;
                     case ReportBreakdownType.Consultation: return index => GetConsultationByIndex(index).RecordData;
                     case ReportBreakdownType.Audit: return index => GetAuditByIndex(index).RecordData;
-                    case ReportBreakdownType.Attend: return index => GetScheduleItemByIndex(index).RecordData;
+                    case ReportBreakdownType.ScheduleItem: return index => GetScheduleItemByIndex(index).RecordData;
                     case ReportBreakdownType.SCPersonSession: return index => GetSCPersonSessionByIndex(index).RecordData;
                     case ReportBreakdownType.SCEntitySessionExercise: return index => GetSCEntitySessionExerciseByIndex(index).RecordData;
                     case ReportBreakdownType.SCExercise: return index => GetSCExerciseByIndex(index).RecordData;
                     case ReportBreakdownType.SCSession: return index => GetSCSessionByIndex(index).RecordData;
                     case ReportBreakdownType.SCSessionElement: return index => GetSCSessionElementByIndex(index).RecordData;
-                    // Date, Calendar_Year and Week items are stored as RecordData directly, so
+                    // Day, Year and Week items are stored as RecordData directly, so
                     // these accessors return the element itself rather than a RecordData member.
-                    case ReportBreakdownType.Date: return index => GetDayByIndex(index);
+                    case ReportBreakdownType.Day: return index => GetDayByIndex(index);
                     case ReportBreakdownType.Role: return index => GetRoleByIndex(index).RecordData;
                     case ReportBreakdownType.RoleMembership: return index => GetRoleMembershipByIndex(index).RecordData;
                     case ReportBreakdownType.StoredFile: return index => GetStoredFileByIndex(index).RecordData;
@@ -68,9 +68,9 @@ namespace FenlaNor.AMS.ReportEngine
                     case ReportBreakdownType.SCType: return index => GetSCTypeByIndex(index).RecordData;
                     case ReportBreakdownType.SCWeek: return index => GetSCWeekByIndex(index).RecordData;
                     case ReportBreakdownType.Player: return index => GetPlayerByIndex(index).RecordData;
-                    case ReportBreakdownType.Code_Type: return index => GetCodeTypeByIndex(index).RecordData;
+                    case ReportBreakdownType.CodeType: return index => GetCodeTypeByIndex(index).RecordData;
                     case ReportBreakdownType.Code: return index => GetCodeByIndex(index).RecordData;
-                    case ReportBreakdownType.Calendar_Year: return index => GetYearByIndex(index);
+                    case ReportBreakdownType.Year: return index => GetYearByIndex(index);
                     case ReportBreakdownType.Week: return index => GetWeekByIndex(index);
                     case ReportBreakdownType.StatType: return index => GetStatTypeByIndex(index).RecordData;
                     case ReportBreakdownType.QualifierValue: return index => GetQualifierValueByIndex(index).RecordData;

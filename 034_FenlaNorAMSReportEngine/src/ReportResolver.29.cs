@@ -1,23 +1,17 @@
 using FenlaNor.AMS.ReportEngine;
-using FenlaNor.AMS.ReportEngine.Context;
 using FenlaNor.AMS.Reporting;
 using FenlaNor.AMS.Expressions;
 using FenlaNor.AMS.Metadata;
 using FenlaNor.AMS.Layouts;
 using FenlaNor.AMS.Core;
-using DalneTor.Diagnostics;
 using DalneTor.Core;
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Runtime.CompilerServices;
-using FenlaNor.AMS.Expressions.Serialization;
-using FenlaNor.AMS.Reporting.AC;
 using DalneTor.Utilities;
 using System.Collections;
-using RC = DalneTor.Resources.ResourceCenter;
-using SC = FenlaNor.AMS.Core.SharedConstants;
 
 namespace FenlaNor.AMS.ReportEngine
 {
@@ -463,7 +457,7 @@ namespace FenlaNor.AMS.ReportEngine
 					int min_index;
 					int max_index;
 
-					if (range.Minimum.Type == ExpressionValueType.Unbounded)
+					if (range.Minimum.Type == ExpressionValueType.None)
 					{
 						min_index = 0;
 					}
@@ -510,7 +504,7 @@ namespace FenlaNor.AMS.ReportEngine
 						}
 					}
 
-					if (range.Maximum.Type == ExpressionValueType.Unbounded)
+					if (range.Maximum.Type == ExpressionValueType.None)
 					{
 						max_index = checked(itemCount - 1);
 					}
@@ -612,7 +606,7 @@ namespace FenlaNor.AMS.ReportEngine
 					int min_index;
 					int max_index;
 
-					if (range.Minimum.Type == ExpressionValueType.Unbounded)
+					if (range.Minimum.Type == ExpressionValueType.None)
 					{
 						min_index = 0;
 					}
@@ -651,7 +645,7 @@ namespace FenlaNor.AMS.ReportEngine
 						}
 					}
 
-					if (range.Maximum.Type == ExpressionValueType.Unbounded)
+					if (range.Maximum.Type == ExpressionValueType.None)
 					{
 						max_index = checked(itemCount - 1);
 					}
@@ -739,10 +733,10 @@ namespace FenlaNor.AMS.ReportEngine
 			/// <returns>The IndexedAssessmentLite collection of integer indexes (e.g. sequence numbers) of the persons indicated as included on each assessment.</returns>
 			public int[] LoadAssessmentsFromDataSource(IReportResolverDataSource dataSource, ReportResolverAssessmentPersonJoinField[] personJoinFieldIds, int[] restrictToPersonIndexes, int[] restrictToLayoutIndexes, ReportBreakdownConditionParsed condition, EnvironmentNameTable environmentNameTable, bool loadPersonPortraits, bool loadInjurySummaryDataByPerson, bool loadInjuryStatusDataByPerson, bool loadClubImages, bool loadSeriesImages, bool loadStatsSummaryCricket, bool loadSummarySecs, bool loadPersonProfileData, bool loadThumbnailImages)
 			{
-				// This overload targets the summary breakdown. It loads into this store's own
+				// This overload targets the assessment breakdown. It loads into this store's own
 				// assessment, person, index and field-value collections, which are passed by
 				// reference so the loader can replace them.
-				return LoadAssessmentsFromDataSource(dataSource, personJoinFieldIds, restrictToPersonIndexes, restrictToLayoutIndexes, condition, environmentNameTable, loadPersonPortraits, loadInjurySummaryDataByPerson, loadInjuryStatusDataByPerson, Reporting.ReportBreakdownType.Summary, ref _assessments, ref _assessmentFieldPersons, ref _assessmentIdToIndex_LoadOnDemand, ref Assessment_LayoutIndexes, ref AssessmentFieldValues, loadClubImages, loadSeriesImages, loadStatsSummaryCricket, loadSummarySecs, loadPersonProfileData, loadThumbnailImages);
+				return LoadAssessmentsFromDataSource(dataSource, personJoinFieldIds, restrictToPersonIndexes, restrictToLayoutIndexes, condition, environmentNameTable, loadPersonPortraits, loadInjurySummaryDataByPerson, loadInjuryStatusDataByPerson, Reporting.ReportBreakdownType.Assessment, ref _assessments, ref _assessmentFieldPersons, ref _assessmentIdToIndex_LoadOnDemand, ref Assessment_LayoutIndexes, ref AssessmentFieldValues, loadClubImages, loadSeriesImages, loadStatsSummaryCricket, loadSummarySecs, loadPersonProfileData, loadThumbnailImages);
 			}
 		}
 

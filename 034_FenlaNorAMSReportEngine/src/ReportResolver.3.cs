@@ -158,7 +158,7 @@ namespace FenlaNor.AMS.ReportEngine
             {
                 // Only breakdowns that must exist for the parent and are not aggregated take part
                 // in the pruning. Aggregated breakdowns never remove items.
-                if (breakdowns[breakdownIndex].MustExistForParent && breakdowns[breakdownIndex].AggregateFunction == FenlaNor.AMS.Reporting.ReportAggregateFunction.NotSet)
+                if (breakdowns[breakdownIndex].MustExistForParent && breakdowns[breakdownIndex].AggregateFunction == FenlaNor.AMS.Reporting.ReportAggregateFunction.None_)
                 {
                     requiredTypes[requiredCount++] = breakdowns[breakdownIndex].Type;
                 }
@@ -327,7 +327,7 @@ namespace FenlaNor.AMS.ReportEngine
             if (otherBreakdown == null)
             {
                 joinIsNull = false;
-                conditionType = FenlaNor.AMS.Reporting.ReportBreakdownConditionType.NotSet;
+                conditionType = FenlaNor.AMS.Reporting.ReportBreakdownConditionType.None_;
                 fields = null;
                 return;
             }
@@ -343,7 +343,7 @@ namespace FenlaNor.AMS.ReportEngine
                 if (!(otherBreakdown.FindJoinByType(breakdown.Type) is FenlaNor.AMS.Reporting.ReportBreakdownJoin reverseJoin))
                 {
                     joinIsNull = false;
-                    conditionType = FenlaNor.AMS.Reporting.ReportBreakdownConditionType.NotSet;
+                    conditionType = FenlaNor.AMS.Reporting.ReportBreakdownConditionType.None_;
                     fields = null;
                     return;
                 }
@@ -353,7 +353,7 @@ namespace FenlaNor.AMS.ReportEngine
             joinIsNull = join.IsNull;
             if (joinIsNull)
             {
-                conditionType = FenlaNor.AMS.Reporting.ReportBreakdownConditionType.NotSet;
+                conditionType = FenlaNor.AMS.Reporting.ReportBreakdownConditionType.None_;
                 fields = null;
                 return;
             }
@@ -416,7 +416,7 @@ namespace FenlaNor.AMS.ReportEngine
                     FenlaNor.AMS.Reporting.ReportBreakdownCondition[] conditions = new FenlaNor.AMS.Reporting.ReportBreakdownCondition[personJoinFields.Length];
                     for (int k = 0; k < personJoinFields.Length; k++)
                     {
-                        conditions[k] = FenlaNor.AMS.Reporting.ReportBreakdownCondition.CreateFromValues(FenlaNor.AMS.Reporting.ReportBreakdownConditionType.Is, personJoinFields[k], values);
+                        conditions[k] = FenlaNor.AMS.Reporting.ReportBreakdownCondition.CreateFromValues(FenlaNor.AMS.Reporting.ReportBreakdownConditionType.Equals, personJoinFields[k], values);
                     }
                     if (personJoinFields.Length == 1)
                     {
@@ -441,7 +441,7 @@ namespace FenlaNor.AMS.ReportEngine
             }
             switch (condition.Type)
             {
-                case FenlaNor.AMS.Reporting.ReportBreakdownConditionType.Is:
+                case FenlaNor.AMS.Reporting.ReportBreakdownConditionType.Equals:
                     if (!string.Equals(condition.Field, layoutFieldName, System.StringComparison.Ordinal))
                     {
                         return null;
@@ -455,7 +455,7 @@ namespace FenlaNor.AMS.ReportEngine
                         }
                         return layoutIds;
                     }
-                case FenlaNor.AMS.Reporting.ReportBreakdownConditionType.AndIs:
+                case FenlaNor.AMS.Reporting.ReportBreakdownConditionType.And:
                     {
                         int[] result = null;
                         FenlaNor.AMS.Reporting.ReportBreakdownCondition[] childConditions = condition.ChildConditions;

@@ -46,7 +46,7 @@ namespace FenlaNor.AMS.ReportEngine
                 {
                     // A condition that is just a list of person program ids is resolved through
                     // the id map instead of being evaluated. Ids not in the store are dropped.
-                    if (condition.IdType == ReportBreakdownType.PersonProgramId
+                    if (condition.IdType == ReportBreakdownType.SCPersonProgram
                         && condition.Ids.Length > 0)
                     {
                         swsDirectCandIndexes = new int[condition.Ids.Length];
@@ -65,7 +65,7 @@ namespace FenlaNor.AMS.ReportEngine
                     // The evaluator is created only when no direct indexes were found. When the
                     // ids resolved, the condition is not evaluated again per item.
                     if (swsDirectCandIndexes == null)
-                        condEvaluator = StoreLevelNameTable.CreateForStore(ReportBreakdownType.PersonProgramId, this, null, StoreLevelNameTableCacheMode.WithinItem);
+                        condEvaluator = StoreLevelNameTable.CreateForStore(ReportBreakdownType.SCPersonProgram, this, null, StoreLevelNameTableCacheMode.WithinItem);
                 }
 
                 // Combine the direct indexes of person programs specified by the caller with the ones calculated (if any).
@@ -213,7 +213,7 @@ namespace FenlaNor.AMS.ReportEngine
                     // The evaluator is built over the match list, so ItemIndex is a position in
                     // that list, not a store index. That is why it is set to i below rather than
                     // to the store index.
-                    StoreLevelNameTable condEvaluator = StoreLevelNameTable.CreateForStore(ReportBreakdownType.PersonProgramId, this, spwsMatchIndexes, StoreLevelNameTableCacheMode.WithinItem);
+                    StoreLevelNameTable condEvaluator = StoreLevelNameTable.CreateForStore(ReportBreakdownType.SCPersonProgram, this, spwsMatchIndexes, StoreLevelNameTableCacheMode.WithinItem);
 
                     spwsMatchIndexesFinal = new int[spwsMatchCount];
                     int spwsMatchFinalCount = 0;
@@ -264,7 +264,7 @@ namespace FenlaNor.AMS.ReportEngine
                 {
                     // A week-id-only condition is resolved through the id map. Unknown ids are
                     // dropped, and if none resolve, the code falls back to full evaluation.
-                    if (condition.IdType == ReportBreakdownType.PersonWeekId
+                    if (condition.IdType == ReportBreakdownType.SCPersonWeek
                         && condition.Ids.Length > 0)
                     {
                         swsDirectCandIndexes = new int[condition.Ids.Length];
@@ -279,7 +279,7 @@ namespace FenlaNor.AMS.ReportEngine
                     }
 
                     if (swsDirectCandIndexes == null)
-                        condEvaluator = StoreLevelNameTable.CreateForStore(ReportBreakdownType.PersonWeekId, this, null, StoreLevelNameTableCacheMode.WithinItem);
+                        condEvaluator = StoreLevelNameTable.CreateForStore(ReportBreakdownType.SCPersonWeek, this, null, StoreLevelNameTableCacheMode.WithinItem);
                 }
 
                 // Combine the direct indexes of person weeks specified by the caller with the ones calculated (if any).
@@ -406,7 +406,7 @@ namespace FenlaNor.AMS.ReportEngine
                 {
                     Array.Resize(ref spwsMatchIndexes, spwsMatchCount);
                     // ItemIndex here is a position in spwsMatchIndexes, not a store index.
-                    StoreLevelNameTable condEvaluator = StoreLevelNameTable.CreateForStore(ReportBreakdownType.PersonWeekId, this, spwsMatchIndexes, StoreLevelNameTableCacheMode.WithinItem);
+                    StoreLevelNameTable condEvaluator = StoreLevelNameTable.CreateForStore(ReportBreakdownType.SCPersonWeek, this, spwsMatchIndexes, StoreLevelNameTableCacheMode.WithinItem);
 
                     spwsMatchIndexesFinal = new int[spwsMatchCount];
                     int spwsMatchFinalCount = 0;
@@ -457,7 +457,7 @@ namespace FenlaNor.AMS.ReportEngine
                 {
                     // A condition listing only session ids is answered from the id map without
                     // per-item evaluation. Ids not loaded are ignored.
-                    if (condition.IdType == ReportBreakdownType.PersonSessionId
+                    if (condition.IdType == ReportBreakdownType.SCPersonSession
                         && condition.Ids.Length > 0)
                     {
                         spsDirectCandIndexes = new int[condition.Ids.Length];
@@ -472,7 +472,7 @@ namespace FenlaNor.AMS.ReportEngine
                     }
 
                     if (spsDirectCandIndexes == null)
-                        condEvaluator = StoreLevelNameTable.CreateForStore(ReportBreakdownType.PersonSessionId, this, null, StoreLevelNameTableCacheMode.WithinItem);
+                        condEvaluator = StoreLevelNameTable.CreateForStore(ReportBreakdownType.SCPersonSession, this, null, StoreLevelNameTableCacheMode.WithinItem);
                 }
 
                 // Combine the direct indexes of sessions specified by the caller with the ones calculated (if any).
@@ -600,7 +600,7 @@ namespace FenlaNor.AMS.ReportEngine
                     Array.Resize(ref spsMatchIndexes, spsMatchCount);
                     // The evaluator indexes into spsMatchIndexes, so ItemIndex is set to the list
                     // position i.
-                    StoreLevelNameTable condEvaluator = StoreLevelNameTable.CreateForStore(ReportBreakdownType.PersonSessionId, this, spsMatchIndexes, StoreLevelNameTableCacheMode.WithinItem);
+                    StoreLevelNameTable condEvaluator = StoreLevelNameTable.CreateForStore(ReportBreakdownType.SCPersonSession, this, spsMatchIndexes, StoreLevelNameTableCacheMode.WithinItem);
 
                     spsMatchIndexesFinal = new int[spsMatchCount];
                     int spsMatchFinalCount = 0;
@@ -641,7 +641,7 @@ namespace FenlaNor.AMS.ReportEngine
                 {
                     // An exercise-id-only condition is resolved through the id map. Unknown ids
                     // are dropped, and if none resolve, the code falls back to evaluation.
-                    if (condition.IdType == ReportBreakdownType.EntitySessionExerciseId
+                    if (condition.IdType == ReportBreakdownType.SCEntitySessionExercise
                         && condition.Ids.Length > 0)
                     {
                         eswsDirectCandIndexes = new int[condition.Ids.Length];
@@ -656,7 +656,7 @@ namespace FenlaNor.AMS.ReportEngine
                     }
 
                     if (eswsDirectCandIndexes == null)
-                        condEvaluator = StoreLevelNameTable.CreateForStore(ReportBreakdownType.EntitySessionExerciseId, this, null, StoreLevelNameTableCacheMode.WithinItem);
+                        condEvaluator = StoreLevelNameTable.CreateForStore(ReportBreakdownType.SCEntitySessionExercise, this, null, StoreLevelNameTableCacheMode.WithinItem);
                 }
 
                 // Combine the direct indexes of session exercises specified by the caller with the ones calculated (if any).
@@ -786,7 +786,7 @@ namespace FenlaNor.AMS.ReportEngine
                 {
                     Array.Resize(ref eswsMatchIndexes, eswsMatchCount);
                     // ItemIndex is a position in eswsMatchIndexes, not a store index.
-                    StoreLevelNameTable condEvaluator = StoreLevelNameTable.CreateForStore(ReportBreakdownType.EntitySessionExerciseId, this, eswsMatchIndexes, StoreLevelNameTableCacheMode.WithinItem);
+                    StoreLevelNameTable condEvaluator = StoreLevelNameTable.CreateForStore(ReportBreakdownType.SCEntitySessionExercise, this, eswsMatchIndexes, StoreLevelNameTableCacheMode.WithinItem);
 
                     eswsMatchIndexesFinal = new int[eswsMatchCount];
                     int eswsMatchFinalCount = 0;
@@ -817,7 +817,7 @@ namespace FenlaNor.AMS.ReportEngine
                     // An exercise-id-only condition is looked up directly. Unknown ids are
                     // ignored, and if none resolve, the code falls back to evaluating the
                     // condition.
-                    if (condition.IdType == ReportBreakdownType.ExerciseId
+                    if (condition.IdType == ReportBreakdownType.SCExercise
                         && condition.Ids.Length > 0)
                     {
                         scDirectCandIndexes = new int[condition.Ids.Length];
@@ -832,7 +832,7 @@ namespace FenlaNor.AMS.ReportEngine
                     }
 
                     if (scDirectCandIndexes == null)
-                        condEvaluator = StoreLevelNameTable.CreateForStore(ReportBreakdownType.ExerciseId, this, null, StoreLevelNameTableCacheMode.WithinItem);
+                        condEvaluator = StoreLevelNameTable.CreateForStore(ReportBreakdownType.SCExercise, this, null, StoreLevelNameTableCacheMode.WithinItem);
                 }
 
                 // Combine the direct indexes of specified by the caller with the ones calculated (if any).

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using FenlaNor.AMS.Core.Reporting;
-using FenlaNor.AMS.Core.Reporting.SeriesGeneration;
 using FenlaNor.AMS.Reporting;
 using FenlaNor.AMS.Metadata;
 using DalneTor;

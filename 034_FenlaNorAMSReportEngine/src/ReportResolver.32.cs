@@ -117,9 +117,9 @@ namespace FenlaNor.AMS.ReportEngine
                         {
                             switch (personFolder.FolderType)
                             {
-                                case FPFolderType.Person:
-                                case FPFolderType.IndividualPerson:
-                                case FPFolderType.Squad:
+                                case FPFolderType.PersonPublic:
+                                case FPFolderType.PersonPrivate:
+                                case FPFolderType.GroupMember:
                                 case FPFolderType.Staff:
                                     personIdsToLoad.Add(personFolder.PersonOrGroupId);
                                     break;
@@ -243,9 +243,9 @@ namespace FenlaNor.AMS.ReportEngine
             {
                 switch (folderType)
                 {
-                    case FPFolderType.Person:
-                    case FPFolderType.IndividualPerson:
-                    case FPFolderType.Squad:
+                    case FPFolderType.PersonPublic:
+                    case FPFolderType.PersonPrivate:
+                    case FPFolderType.GroupMember:
                     case FPFolderType.Staff:
                         {
                             string personName;
@@ -295,9 +295,9 @@ namespace FenlaNor.AMS.ReportEngine
             {
                 switch (folderType)
                 {
-                    case FPFolderType.Person:
-                    case FPFolderType.IndividualPerson:
-                    case FPFolderType.Squad:
+                    case FPFolderType.PersonPublic:
+                    case FPFolderType.PersonPrivate:
+                    case FPFolderType.GroupMember:
                         return "Person";
                     case FPFolderType.Group:
                         return "Group";
@@ -358,7 +358,7 @@ namespace FenlaNor.AMS.ReportEngine
                 {
                     // Matching ids are mapped straight to indexes, so the condition is not
                     // evaluated per item when at least one id is found in the cache.
-                    if (condition.IdType == ReportBreakdownType.FilmedEvent && condition.Ids.Length > 0) //only bother to use ids if @EventId is directly filtered on, rather than a child field. Remember LHS vs RHS of condition doesn't matter
+                    if (condition.IdType == ReportBreakdownType.Match && condition.Ids.Length > 0) //only bother to use ids if @EventId is directly filtered on, rather than a child field. Remember LHS vs RHS of condition doesn't matter
                     {
                         matchIndexesFromIds = new int[condition.Ids.Length];
                         int j = 0;
@@ -374,7 +374,7 @@ namespace FenlaNor.AMS.ReportEngine
                             matchIndexesFromIds = null;//means will have to test the conditions instead later on
                     }
                     if (matchIndexesFromIds == null)
-                        nameTable = StoreLevelNameTable.CreateForStore(ReportBreakdownType.FilmedEvent, this, null, ReportResolver.StoreLevelNameTableCacheMode.WithinItem);//takes this._matches.Length into account for return values of GetItem
+                        nameTable = StoreLevelNameTable.CreateForStore(ReportBreakdownType.Match, this, null, ReportResolver.StoreLevelNameTableCacheMode.WithinItem);//takes this._matches.Length into account for return values of GetItem
                 }
 
                 //combine indexes from ids and previous
@@ -488,7 +488,7 @@ namespace FenlaNor.AMS.ReportEngine
                 ReportResolver.StoreLevelNameTable nameTable = null;
                 if (condition != null)
                 {
-                    if (condition.IdType == ReportBreakdownType.FileTransferFolder && condition.Ids.Length > 0) //only bother to use ids if @RegionId is directly filtered on, rather than a child field. Remember LHS vs RHS of condition doesn't matter
+                    if (condition.IdType == ReportBreakdownType.Region && condition.Ids.Length > 0) //only bother to use ids if @RegionId is directly filtered on, rather than a child field. Remember LHS vs RHS of condition doesn't matter
                     {
                         regionIndexesFromIds = new int[condition.Ids.Length];
                         int j = 0;
@@ -501,7 +501,7 @@ namespace FenlaNor.AMS.ReportEngine
                             regionIndexesFromIds = null;//means will have to test the conditions instead later on
                     }
                     if (regionIndexesFromIds == null)
-                        nameTable = StoreLevelNameTable.CreateForStore(ReportBreakdownType.FileTransferFolder, this, null, ReportResolver.StoreLevelNameTableCacheMode.WithinItem);//takes this._regions.Length into account for return values of GetItem
+                        nameTable = StoreLevelNameTable.CreateForStore(ReportBreakdownType.Region, this, null, ReportResolver.StoreLevelNameTableCacheMode.WithinItem);//takes this._regions.Length into account for return values of GetItem
                 }
 
                 //combine indexes from ids and previous
@@ -602,7 +602,7 @@ namespace FenlaNor.AMS.ReportEngine
 
                 Array.Resize(ref indexes, n);
 
-                ReportResolver.StoreLevelNameTable nameTable = StoreLevelNameTable.CreateForStore(ReportBreakdownType.FileTransferFolder, this, indexes, ReportResolver.StoreLevelNameTableCacheMode.WithinItem);//takes this._regions.Length into account for return values of GetItem
+                ReportResolver.StoreLevelNameTable nameTable = StoreLevelNameTable.CreateForStore(ReportBreakdownType.Region, this, indexes, ReportResolver.StoreLevelNameTableCacheMode.WithinItem);//takes this._regions.Length into account for return values of GetItem
                 int[] matchIndexes = new int[n];
                 int matchN = 0;
                 for (int i = 0; i < n; i++)

@@ -13,7 +13,6 @@ using FenlaNor.AMS.Layouts;
 using FenlaNor.AMS.Metadata;
 using FenlaNor.AMS.Expressions;
 using FenlaNor.AMS.Reporting;
-using ReportField = FenlaNor.AMS.Reporting.ReportField;
 
 
 namespace FenlaNor.AMS.ReportEngine
@@ -165,7 +164,7 @@ namespace FenlaNor.AMS.ReportEngine
                 // resolved.
                 var oldSeriesCount = _series.Length;
 
-                var loadFields = new SeriesFieldIndex[] { SeriesFieldIndex.SeriesId, SeriesFieldIndex.Name };
+                var loadFields = new SeriesFieldIndex[] { SeriesFieldIndex.fldSeries, SeriesFieldIndex.fldName };
 
                 // Only SeriesId and Name are loaded. A condition that reads other series fields
                 // cannot see them on entries added here.
@@ -234,7 +233,7 @@ namespace FenlaNor.AMS.ReportEngine
                     // Each returned stored file carries the owning series id in its Description.
                     // Entries whose Description does not parse as an invariant-culture integer are
                     // ignored.
-                    var storedFiles = _dataSource.LoadGameAnalysisEntityStoredFiles(new StoredFileFieldIndex[] { StoredFileFieldIndex.Id, StoredFileFieldIndex.Description }, FPFolderType.SeriesImage, emptyIds);
+                    var storedFiles = _dataSource.LoadGameAnalysisEntityStoredFiles(new StoredFileFieldIndex[] { StoredFileFieldIndex.StoredFileId, StoredFileFieldIndex.Description }, FPFolderType.SeriesLogo, emptyIds);
                     foreach (var storedFile in storedFiles)
                     {
                         int intDescription;
@@ -478,7 +477,7 @@ namespace FenlaNor.AMS.ReportEngine
                 }
 
                 // Only id, name and external id are loaded for venues.
-                var loadFields = new VenueFieldIndex[] { VenueFieldIndex.VenueId, VenueFieldIndex.Name, VenueFieldIndex.ExternalId };
+                var loadFields = new VenueFieldIndex[] { VenueFieldIndex.fldVenue, VenueFieldIndex.fldName, VenueFieldIndex.fldExternalIds0 };
 
                 var newVenues = dataSource.LoadVenues(loadFields, venueIds);
                 if (newVenues.Length > 0)
@@ -769,7 +768,7 @@ namespace FenlaNor.AMS.ReportEngine
 
                     // The owning club id is carried in each stored file's Description.
                     // Descriptions that do not parse as an integer are skipped.
-                    var storedFiles = _dataSource.LoadGameAnalysisEntityStoredFiles(new StoredFileFieldIndex[] { StoredFileFieldIndex.Id, StoredFileFieldIndex.Description }, FPFolderType.ClubImage, emptyIds);
+                    var storedFiles = _dataSource.LoadGameAnalysisEntityStoredFiles(new StoredFileFieldIndex[] { StoredFileFieldIndex.StoredFileId, StoredFileFieldIndex.Description }, FPFolderType.Club, emptyIds);
                     foreach (var storedFile in storedFiles)
                     {
                         int intDescription;
@@ -1395,7 +1394,7 @@ namespace FenlaNor.AMS.ReportEngine
                     // ItemIndex is the position p in scTypeIndexes, not the store index. This
                     // array is not an identity sequence, so the table maps each position to its
                     // index.
-                    var nameTable = ReportResolver.StoreLevelNameTable.CreateForStore(ReportBreakdownType.EventType, this, scTypeIndexes, ReportResolver.StoreLevelNameTableCacheMode.WithinItem);
+                    var nameTable = ReportResolver.StoreLevelNameTable.CreateForStore(ReportBreakdownType.SCType, this, scTypeIndexes, ReportResolver.StoreLevelNameTableCacheMode.WithinItem);
 
                     resultIndexes = new int[scTypeIndexes.Length];
 

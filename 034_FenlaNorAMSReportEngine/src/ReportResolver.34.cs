@@ -23,7 +23,7 @@ namespace FenlaNor.AMS.ReportEngine
 				ReportResolver.StoreLevelNameTable storeLevelNameTable = null;
 				if (condition != null)
 				{
-					if (condition.IdType == ReportBreakdownType.scTypeId && condition.Ids.Length != 0)
+					if (condition.IdType == ReportBreakdownType.SCType && condition.Ids.Length != 0)
 					{
 						idIndexes = new int[checked(condition.Ids.Length)];
 						int found = 0;
@@ -56,7 +56,7 @@ namespace FenlaNor.AMS.ReportEngine
 					// called.
 					if (idIndexes == null)
 					{
-						storeLevelNameTable = ReportResolver.StoreLevelNameTable.CreateForStore(ReportBreakdownType.scTypeId, this, null, ReportResolver.StoreLevelNameTableCacheMode.WithinItem);
+						storeLevelNameTable = ReportResolver.StoreLevelNameTable.CreateForStore(ReportBreakdownType.SCType, this, null, ReportResolver.StoreLevelNameTableCacheMode.WithinItem);
 					}
 				}
 				// Both arrays narrow the candidates. A null result means no restriction at all,
@@ -126,7 +126,7 @@ namespace FenlaNor.AMS.ReportEngine
 				// name table, never by id.
 				if (condition != null && idIndexes == null)
 				{
-					storeLevelNameTable = ReportResolver.StoreLevelNameTable.CreateForStore(ReportBreakdownType.gameStatTypeId, this, null, ReportResolver.StoreLevelNameTableCacheMode.WithinItem);
+					storeLevelNameTable = ReportResolver.StoreLevelNameTable.CreateForStore(ReportBreakdownType.StatType, this, null, ReportResolver.StoreLevelNameTableCacheMode.WithinItem);
 				}
 				int count;
 				if (restrictToStatTypeIndexes == null)
@@ -259,7 +259,7 @@ namespace FenlaNor.AMS.ReportEngine
 				}
 				else
 				{
-					ReportResolver.StoreLevelNameTable storeLevelNameTable = ReportResolver.StoreLevelNameTable.CreateForStore(ReportBreakdownType.gameStatTypeId, this, loadedIndexes, ReportResolver.StoreLevelNameTableCacheMode.WithinItem);
+					ReportResolver.StoreLevelNameTable storeLevelNameTable = ReportResolver.StoreLevelNameTable.CreateForStore(ReportBreakdownType.StatType, this, loadedIndexes, ReportResolver.StoreLevelNameTableCacheMode.WithinItem);
 					// This array is sized for the worst case, where every item matches, and is
 					// trimmed to resultCount afterwards.
 					result = new int[checked(loadedIndexes.Length)];
@@ -323,7 +323,7 @@ namespace FenlaNor.AMS.ReportEngine
 				ReportResolver.StoreLevelNameTable storeLevelNameTable = null;
 				if (condition != null && idIndexes == null)
 				{
-					storeLevelNameTable = ReportResolver.StoreLevelNameTable.CreateForStore(ReportBreakdownType.qualifierValueId, this, null, ReportResolver.StoreLevelNameTableCacheMode.WithinItem);
+					storeLevelNameTable = ReportResolver.StoreLevelNameTable.CreateForStore(ReportBreakdownType.QualifierValue, this, null, ReportResolver.StoreLevelNameTableCacheMode.WithinItem);
 				}
 				// idIndexes is still null here, so the combined array is just
 				// restrictToQualifierValueIndexes. restrictToQualifierIndexes is not read in this
@@ -430,7 +430,7 @@ namespace FenlaNor.AMS.ReportEngine
 				}
 				else
 				{
-					ReportResolver.StoreLevelNameTable storeLevelNameTable = ReportResolver.StoreLevelNameTable.CreateForStore(ReportBreakdownType.qualifierValueId, this, loadedIndexes, ReportResolver.StoreLevelNameTableCacheMode.WithinItem);
+					ReportResolver.StoreLevelNameTable storeLevelNameTable = ReportResolver.StoreLevelNameTable.CreateForStore(ReportBreakdownType.QualifierValue, this, loadedIndexes, ReportResolver.StoreLevelNameTableCacheMode.WithinItem);
 					result = new int[checked(loadedIndexes.Length)];
 					int resultCount = 0;
 					for (int j = 0; j < loadedIndexes.Length; j = checked(j + 1))
@@ -462,7 +462,7 @@ namespace FenlaNor.AMS.ReportEngine
 				{
 					// The condition's ids are used only when they are tournament type ids. Any
 					// other id type falls through to name-table matching below.
-					if (condition.IdType == ReportBreakdownType.tournamentTypeId && condition.Ids.Length != 0)
+					if (condition.IdType == ReportBreakdownType.TournamentType && condition.Ids.Length != 0)
 					{
 						idIndexes = new int[checked(condition.Ids.Length)];
 						int found = 0;
@@ -486,7 +486,7 @@ namespace FenlaNor.AMS.ReportEngine
 					}
 					if (idIndexes == null)
 					{
-						storeLevelNameTable = ReportResolver.StoreLevelNameTable.CreateForStore(ReportBreakdownType.tournamentTypeId, this, null, ReportResolver.StoreLevelNameTableCacheMode.WithinItem);
+						storeLevelNameTable = ReportResolver.StoreLevelNameTable.CreateForStore(ReportBreakdownType.TournamentType, this, null, ReportResolver.StoreLevelNameTableCacheMode.WithinItem);
 					}
 				}
 				int[] candidates = ReportResolver.CombineIndexArrays(restrictToTournamentTypeIndexes, idIndexes);
@@ -577,7 +577,7 @@ namespace FenlaNor.AMS.ReportEngine
 				}
 				else
 				{
-					ReportResolver.StoreLevelNameTable storeLevelNameTable = ReportResolver.StoreLevelNameTable.CreateForStore(ReportBreakdownType.tournamentTypeId, this, loadedIndexes, ReportResolver.StoreLevelNameTableCacheMode.WithinItem);
+					ReportResolver.StoreLevelNameTable storeLevelNameTable = ReportResolver.StoreLevelNameTable.CreateForStore(ReportBreakdownType.TournamentType, this, loadedIndexes, ReportResolver.StoreLevelNameTableCacheMode.WithinItem);
 					result = new int[checked(loadedIndexes.Length)];
 					int resultCount = 0;
 					for (int j = 0; j < loadedIndexes.Length; j = checked(j + 1))
@@ -648,7 +648,7 @@ namespace FenlaNor.AMS.ReportEngine
 				ReportResolver.StoreLevelNameTable storeLevelNameTable = null;
 				if (condition != null)
 				{
-					if (condition.IdType == ReportBreakdownType.tournamentId && condition.Ids.Length != 0)
+					if (condition.IdType == ReportBreakdownType.Tournament && condition.Ids.Length != 0)
 					{
 						idIndexes = new int[checked(condition.Ids.Length)];
 						int found = 0;
@@ -672,7 +672,7 @@ namespace FenlaNor.AMS.ReportEngine
 					}
 					if (idIndexes == null)
 					{
-						storeLevelNameTable = ReportResolver.StoreLevelNameTable.CreateForStore(ReportBreakdownType.tournamentId, this, null, ReportResolver.StoreLevelNameTableCacheMode.WithinItem);
+						storeLevelNameTable = ReportResolver.StoreLevelNameTable.CreateForStore(ReportBreakdownType.Tournament, this, null, ReportResolver.StoreLevelNameTableCacheMode.WithinItem);
 					}
 				}
 				int[] candidates = ReportResolver.CombineIndexArrays(restrictToTournamentIndexes, idIndexes);
@@ -768,7 +768,7 @@ namespace FenlaNor.AMS.ReportEngine
 				}
 				else
 				{
-					ReportResolver.StoreLevelNameTable storeLevelNameTable = ReportResolver.StoreLevelNameTable.CreateForStore(ReportBreakdownType.tournamentId, this, loadedIndexes, ReportResolver.StoreLevelNameTableCacheMode.WithinItem);
+					ReportResolver.StoreLevelNameTable storeLevelNameTable = ReportResolver.StoreLevelNameTable.CreateForStore(ReportBreakdownType.Tournament, this, loadedIndexes, ReportResolver.StoreLevelNameTableCacheMode.WithinItem);
 					result = new int[checked(loadedIndexes.Length)];
 					int resultCount = 0;
 					for (int j = 0; j < loadedIndexes.Length; j = checked(j + 1))
@@ -827,7 +827,7 @@ namespace FenlaNor.AMS.ReportEngine
 				ReportResolver.StoreLevelNameTable storeLevelNameTable = null;
 				if (condition != null)
 				{
-					if (condition.IdType == ReportBreakdownType.conversationLayoutId && condition.Ids.Length != 0)
+					if (condition.IdType == ReportBreakdownType.ConversationLayout && condition.Ids.Length != 0)
 					{
 						idIndexes = new int[checked(condition.Ids.Length)];
 						int found = 0;
@@ -851,7 +851,7 @@ namespace FenlaNor.AMS.ReportEngine
 					}
 					if (idIndexes == null)
 					{
-						storeLevelNameTable = ReportResolver.StoreLevelNameTable.CreateForStore(ReportBreakdownType.conversationLayoutId, this, null, ReportResolver.StoreLevelNameTableCacheMode.WithinItem);
+						storeLevelNameTable = ReportResolver.StoreLevelNameTable.CreateForStore(ReportBreakdownType.ConversationLayout, this, null, ReportResolver.StoreLevelNameTableCacheMode.WithinItem);
 					}
 				}
 				int[] candidates = ReportResolver.CombineIndexArrays(restrictToConversationLayoutIndexes, idIndexes);
@@ -994,7 +994,7 @@ namespace FenlaNor.AMS.ReportEngine
 				}
 				else
 				{
-					ReportResolver.StoreLevelNameTable storeLevelNameTable = ReportResolver.StoreLevelNameTable.CreateForStore(ReportBreakdownType.conversationLayoutId, this, loadedIndexes, ReportResolver.StoreLevelNameTableCacheMode.WithinItem);
+					ReportResolver.StoreLevelNameTable storeLevelNameTable = ReportResolver.StoreLevelNameTable.CreateForStore(ReportBreakdownType.ConversationLayout, this, loadedIndexes, ReportResolver.StoreLevelNameTableCacheMode.WithinItem);
 					result = new int[checked(loadedIndexes.Length)];
 					int resultCount = 0;
 					for (int k = 0; k < loadedIndexes.Length; k = checked(k + 1))
@@ -1027,7 +1027,7 @@ namespace FenlaNor.AMS.ReportEngine
 				ReportResolver.StoreLevelNameTable storeLevelNameTable = null;
 				if (condition != null)
 				{
-					if (condition.IdType == ReportBreakdownType.conversationId && condition.Ids.Length != 0)
+					if (condition.IdType == ReportBreakdownType.Conversation && condition.Ids.Length != 0)
 					{
 						idIndexes = new int[checked(condition.Ids.Length)];
 						int found = 0;
@@ -1051,7 +1051,7 @@ namespace FenlaNor.AMS.ReportEngine
 					}
 					if (idIndexes == null)
 					{
-						storeLevelNameTable = ReportResolver.StoreLevelNameTable.CreateForStore(ReportBreakdownType.conversationId, this, null, ReportResolver.StoreLevelNameTableCacheMode.WithinItem);
+						storeLevelNameTable = ReportResolver.StoreLevelNameTable.CreateForStore(ReportBreakdownType.Conversation, this, null, ReportResolver.StoreLevelNameTableCacheMode.WithinItem);
 					}
 				}
 				int[] candidates = ReportResolver.CombineIndexArrays(restrictToConversationIndexes, idIndexes);

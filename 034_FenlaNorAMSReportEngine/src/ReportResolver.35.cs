@@ -7,7 +7,6 @@ using FenlaNor.AMS.Metadata;
 using FenlaNor.AMS.Reporting;
 using DalneTor;
 using System.IO;
-using FenlaNor.AMS.ReportEngine.Properties;
 
 namespace FenlaNor.AMS.ReportEngine
 {

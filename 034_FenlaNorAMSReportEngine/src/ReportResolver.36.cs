@@ -6,16 +6,11 @@ using System.Collections.Generic;
 
 using DalneTor.Metadata;
 
-using FenlaNor.AMS.Commands;
 using FenlaNor.AMS.Core;
-using FenlaNor.AMS.EntityBrokers;
 using FenlaNor.AMS.Expressions;
 using FenlaNor.AMS.Layouts;
 using FenlaNor.AMS.Metadata;
 using FenlaNor.AMS.Reporting;
-using FenlaNor.AMS.Resources;
-using FenlaNor.AMS.Security;
-using FenlaNor.AMS.Utilities;
 
 using DalneTor.GameAnalysis.EventRef;
 using DalneTor.GameAnalysis.Metadata;

@@ -37,10 +37,10 @@ namespace FenlaNor.AMS.ReportEngine
             DateTime? fieldDateResolved = null;
             switch (dateStyle)
             {
-            case ReportDateStyle.Months:
-            case ReportDateStyle.Days:
-            case ReportDateStyle.Hours:
-            case ReportDateStyle.Seconds:
+            case ReportDateStyle.DaysBeforeDateFrom:
+            case ReportDateStyle.DaysBeforeDateTo:
+            case ReportDateStyle.DaysBeforeDateNow:
+            case ReportDateStyle.DaysBeforeRowBinding:
                 // This is an unboxing cast, so the parsed parameter must be a boxed int for these
                 // styles or it throws InvalidCastException.
                 int addDays = (int)dateArgumentParameter;
@@ -48,7 +48,7 @@ namespace FenlaNor.AMS.ReportEngine
                 ReportBenchmarkInfo benchmarkInfo;
                 // The argument is resolved as a value of its own. A date is produced only when
                 // that value resolves to a DateTime; any other result type leaves the result null.
-                if (reportResolver.ResolveValue(dateArgument, dateArgument, out addEventDenseDate, 28, out benchmarkInfo, ReportAggregateFunction.None, 0) == ReportResolverValueType.DateTime)
+                if (reportResolver.ResolveValue(dateArgument, dateArgument, out addEventDenseDate, 28, out benchmarkInfo, ReportAggregateFunction.None_, 0) == ReportResolverValueType.DateTime)
                     fieldDateResolved = ((DateTime)addEventDenseDate).AddDays(addDays);
                 break;
             default:
@@ -155,7 +155,7 @@ namespace FenlaNor.AMS.ReportEngine
                     {
                         breakdownSortArray[breakdownCount] = breakdown.SortExpressions;
                     }
-                    breakdownHasAggregatesArray[breakdownCount] = (breakdown.AggregateFunction != ReportAggregateFunction.None);
+                    breakdownHasAggregatesArray[breakdownCount] = (breakdown.AggregateFunction != ReportAggregateFunction.None_);
                     breakdownPageBreakArray[breakdownCount] = breakdown.PageBreakBefore;
                     breakdownPageHeaderArray[breakdownCount] = breakdown.HeaderRepeatEveryPage;
                     breakdownPageFooterArray[breakdownCount] = breakdown.FooterRepeatEveryPage;
@@ -303,7 +303,7 @@ namespace FenlaNor.AMS.ReportEngine
                     {
                         switch (breakdownLimitStyleArray[i])
                         {
-                        case ReportLimitStyle.TopOverall:
+                        case ReportLimitStyle.TopN:
                             {
                                 // A negative max count means no limit. Zero keeps no rows, and the
                                 // empty-level handling below then applies.
@@ -319,7 +319,7 @@ namespace FenlaNor.AMS.ReportEngine
                                 }
                                 break;
                             }
-                        case ReportLimitStyle.TopPerDistinctValue:
+                        case ReportLimitStyle.TopNPerDistinctValue:
                             {
                                 // This stops the row list short based on the count of distinct values encountered in order.  The
                                 // caller can arrange to have the duplicated values sorted together to make this more effective.
@@ -336,7 +336,7 @@ namespace FenlaNor.AMS.ReportEngine
                                 }
                                 break;
                             }
-                        case ReportLimitStyle.TopOverallPerDistinctValue:
+                        case ReportLimitStyle.TopNDistinct:
                             {
                                 if (breakdownLimitMaxCountArray[i] >= 0 && breakdownLimitFieldsToken0Array[i] != null)
                                 {
@@ -491,7 +491,7 @@ namespace FenlaNor.AMS.ReportEngine
                     double? benchmarkValue;
                     Benchmark[] benchmarkSummary;
                     BenchmarkContext benchmarkContext;
-                    ResolveValue_Row(limitFieldsToken0TableName[j],  limitFieldsRemainderPropertyName[j],  limitFieldsRemainderPropertyName[j], out values[j], out benchmarkInfo, out benchmarkValue, out benchmarkSummary, 28, storeLevel, row, coreBreakdownParameters, ReportAggregateFunction.None, 0, out benchmarkContext);
+                    ResolveValue_Row(limitFieldsToken0TableName[j],  limitFieldsRemainderPropertyName[j],  limitFieldsRemainderPropertyName[j], out values[j], out benchmarkInfo, out benchmarkValue, out benchmarkSummary, 28, storeLevel, row, coreBreakdownParameters, ReportAggregateFunction.None_, 0, out benchmarkContext);
                 }
                 indexes[i] = i;
                 sortedRows[i] = row;
@@ -587,7 +587,7 @@ namespace FenlaNor.AMS.ReportEngine
                     ResolveValue_Row(limitFieldsToken0[i], limitFieldsRemainder[i], limitFieldsRemainder[i], 
                         out limitFieldValueSet[i], out benchmarkInfo, out benchmarkValue, out benchmarkSummary,
                         28, storeLevel, coreRows[rowIndexStore], coreBreakdownParameters,
-                        ReportAggregateFunction.None, 0, out benchmarkContext);
+                        ReportAggregateFunction.None_, 0, out benchmarkContext);
                 }
                 int limitFieldValueSetIndex;
                 for (limitFieldValueSetIndex = 0; limitFieldValueSetIndex < limitFieldValueSetTotal; limitFieldValueSetIndex++)
@@ -671,7 +671,7 @@ namespace FenlaNor.AMS.ReportEngine
                     ResolveValue_Row(limitFieldsToken0[i], limitFieldsRemainder[i], limitFieldsRemainder[i],
                         out limitFieldValueSet[i], out benchmarkInfo, out benchmarkValue, out benchmarkSummary,
                         28, storeLevel, coreRows[rowIndexStore], coreBreakdownParameters,
-                        ReportAggregateFunction.None, 0, out benchmarkContext);
+                        ReportAggregateFunction.None_, 0, out benchmarkContext);
                 }
                 int limitFieldValueSetIndex;
                 for (limitFieldValueSetIndex = 0; limitFieldValueSetIndex < limitFieldValueSetTotal; limitFieldValueSetIndex++)
@@ -910,7 +910,7 @@ namespace FenlaNor.AMS.ReportEngine
                 ReportBreakdownConditionType conditionType = breakdownJoinCondition.Type;
                 // A nested tree becomes a BreakdownJoinParent only when some child is itself an
                 // And or Or group. A flat group goes to the field-list path below instead.
-                if(conditionType == ReportBreakdownConditionType.AndChildren ||  conditionType == ReportBreakdownConditionType.OrChildren)
+                if(conditionType == ReportBreakdownConditionType.And ||  conditionType == ReportBreakdownConditionType.Or)
                 {
                     // Note: We don't enforce join type matching (BreakdownJoinType.Inner with And A and B, and BreakdownJoinType.Inner with Or A and B).
                     // That's plausible, but doesn't really apply per se, since implicit joins don't engage in that same formula of deciding based on
@@ -923,7 +923,7 @@ namespace FenlaNor.AMS.ReportEngine
                         if (childCondition != null)
                         {
                             ReportBreakdownConditionType childConditionType = childCondition.Type;
-                            if (childConditionType == ReportBreakdownConditionType.AndChildren || childConditionType == ReportBreakdownConditionType.OrChildren)
+                            if (childConditionType == ReportBreakdownConditionType.And || childConditionType == ReportBreakdownConditionType.Or)
                                 hasChildJoin = true;
                             if (hasChildJoin)
                                 break;
@@ -947,7 +947,7 @@ namespace FenlaNor.AMS.ReportEngine
                         // actually created.
                         Array.Resize(ref joins, joinsCount);
 
-                        return  new BreakdownJoinParent(breakdownJoinCondition.Type == ReportBreakdownConditionType.OrChildren, joins);
+                        return  new BreakdownJoinParent(breakdownJoinCondition.Type == ReportBreakdownConditionType.Or, joins);
                     }
                 }
             }
@@ -967,7 +967,7 @@ namespace FenlaNor.AMS.ReportEngine
                     ReportBreakdownJoinConditionHelper.GetFields(breakdownJoinCondition, out conditionType, out restrictionFieldsFull, out lookupFieldsFull);
                 // For a flat group, an Or at the top level is passed to the factory as
                 // isCondition.
-                isCondition = (conditionType == ReportBreakdownConditionType.OrChildren);
+                isCondition = (conditionType == ReportBreakdownConditionType.Or);
             }
 
             // If fields are of the form <itemType>.<itemPropName>, remove the <itemType> prefix, as per the ReportBreakdownJoin XML spec.

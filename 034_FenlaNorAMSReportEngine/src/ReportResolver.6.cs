@@ -2,7 +2,6 @@ namespace FenlaNor.AMS.ReportEngine
 {
 	using System;
 	using FenlaNor.AMS.Core;
-	using FenlaNor.AMS.Core.DataBinding;
 	using FenlaNor.AMS.Expressions;
 	using FenlaNor.AMS.Metadata;
 	using FenlaNor.AMS.Reporting;
@@ -45,22 +44,22 @@ namespace FenlaNor.AMS.ReportEngine
 							// The third argument starts from the fixed assessment person fields
 							// and adds the layout's Person fields. The same call, with false,
 							// appears under Assessment to Group.
-							return new BreakdownJoinFactoryGroupMembership(true, AddLayoutFieldBindingItemsByEntityType(ReportBindingItem.None, parentLayoutIdsAndNames, parentLayoutFields, new EntityType[] { EntityType.Club, EntityType.Team, EntityType.Category }), AddLayoutFieldBindingItemsByEntityType(_assessment_PersonFields, parentLayoutIdsAndNames, parentLayoutFields, new EntityType[] { EntityType.Person }), ReportBindingItem.None, 4, 4);
+							return new BreakdownJoinFactoryGroupMembership(true, AddLayoutFieldBindingItemsByEntityType(ReportBindingItem.None, parentLayoutIdsAndNames, parentLayoutFields, new EntityType[] { EntityType.GameAnalysisClub, EntityType.Group, EntityType.Camp }), AddLayoutFieldBindingItemsByEntityType(_assessment_PersonFields, parentLayoutIdsAndNames, parentLayoutFields, new EntityType[] { EntityType.Person }), ReportBindingItem.None, 4, 4);
 						case ReportBreakdownType.MedicalEvent: // 5
-							return new BreakdownJoinFactoryGroupMembership(true, AddLayoutFieldBindingItemsByEntityType(ReportBindingItem.None, parentLayoutIdsAndNames, parentLayoutFields, new EntityType[] { EntityType.Club, EntityType.Team, EntityType.Category }), AddLayoutFieldBindingItemsByEntityType(_medicalEvent_PersonFields, parentLayoutIdsAndNames, parentLayoutFields, new EntityType[] { EntityType.Person }), ReportBindingItem.None, 4, 4);
+							return new BreakdownJoinFactoryGroupMembership(true, AddLayoutFieldBindingItemsByEntityType(ReportBindingItem.None, parentLayoutIdsAndNames, parentLayoutFields, new EntityType[] { EntityType.GameAnalysisClub, EntityType.Group, EntityType.Camp }), AddLayoutFieldBindingItemsByEntityType(_medicalEvent_PersonFields, parentLayoutIdsAndNames, parentLayoutFields, new EntityType[] { EntityType.Person }), ReportBindingItem.None, 4, 4);
 						case ReportBreakdownType.Consultation: // 4
-							return new BreakdownJoinFactoryGroupMembership(true, AddLayoutFieldBindingItemsByEntityType(ReportBindingItem.None, parentLayoutIdsAndNames, parentLayoutFields, new EntityType[] { EntityType.Club, EntityType.Team, EntityType.Category }), AddLayoutFieldBindingItemsByEntityType(_consultation_PersonFields, parentLayoutIdsAndNames, parentLayoutFields, new EntityType[] { EntityType.Person }), ReportBindingItem.None, 5, 5);
+							return new BreakdownJoinFactoryGroupMembership(true, AddLayoutFieldBindingItemsByEntityType(ReportBindingItem.None, parentLayoutIdsAndNames, parentLayoutFields, new EntityType[] { EntityType.GameAnalysisClub, EntityType.Group, EntityType.Camp }), AddLayoutFieldBindingItemsByEntityType(_consultation_PersonFields, parentLayoutIdsAndNames, parentLayoutFields, new EntityType[] { EntityType.Person }), ReportBindingItem.None, 5, 5);
 						case ReportBreakdownType.Audit: // 6
 							// Audit rows join to groups only through the audit's person. No layout
 							// fields are added here, because audits are not layout-driven.
 							return new BreakdownJoinFactoryGroupMembership(true, ReportBindingItem.None, new ReportBindingItem[] { _dataBindingItem_Audit_PersonId }, ReportBindingItem.None, 2, 2);
-						case ReportBreakdownType.Schedule: // 7
+						case ReportBreakdownType.ScheduleItem: // 7
 							// Schedule is the only layout-backed child whose two trailing integers
 							// differ (3 and 4). The reverse case under Schedule to Group uses the
 							// same pair.
-							return new BreakdownJoinFactoryGroupMembership(true, AddLayoutFieldBindingItemsByEntityType(ReportBindingItem.None, parentLayoutIdsAndNames, parentLayoutFields, new EntityType[] { EntityType.Club, EntityType.Team, EntityType.Category }), AddLayoutFieldBindingItemsByEntityType(_scheduleItem_PersonFields, parentLayoutIdsAndNames, parentLayoutFields, new EntityType[] { EntityType.Person }), ReportBindingItem.None, 3, 4);
-						case ReportBreakdownType.Workout: // 11
-							return new BreakdownJoinFactoryGroupMembership(true, AddLayoutFieldBindingItemsByEntityType(ReportBindingItem.None, parentLayoutIdsAndNames, parentLayoutFields, new EntityType[] { EntityType.Club, EntityType.Team, EntityType.Category }), AddLayoutFieldBindingItemsByEntityType(_scPersonSession_PersonFields, parentLayoutIdsAndNames, parentLayoutFields, new EntityType[] { EntityType.Person }), ReportBindingItem.None, 4, 4);
+							return new BreakdownJoinFactoryGroupMembership(true, AddLayoutFieldBindingItemsByEntityType(ReportBindingItem.None, parentLayoutIdsAndNames, parentLayoutFields, new EntityType[] { EntityType.GameAnalysisClub, EntityType.Group, EntityType.Camp }), AddLayoutFieldBindingItemsByEntityType(_scheduleItem_PersonFields, parentLayoutIdsAndNames, parentLayoutFields, new EntityType[] { EntityType.Person }), ReportBindingItem.None, 3, 4);
+						case ReportBreakdownType.SCPersonSession: // 11
+							return new BreakdownJoinFactoryGroupMembership(true, AddLayoutFieldBindingItemsByEntityType(ReportBindingItem.None, parentLayoutIdsAndNames, parentLayoutFields, new EntityType[] { EntityType.GameAnalysisClub, EntityType.Group, EntityType.Camp }), AddLayoutFieldBindingItemsByEntityType(_scPersonSession_PersonFields, parentLayoutIdsAndNames, parentLayoutFields, new EntityType[] { EntityType.Person }), ReportBindingItem.None, 4, 4);
 						case ReportBreakdownType.RoleMembership: // 14
 							return new BreakdownJoinFactoryGroupMembership(true, ReportBindingItem.None, new ReportBindingItem[] { _dataBindingItem_RoleMembership_PersonId }, ReportBindingItem.None, 4, 5);
 						case ReportBreakdownType.StoredFile: // 15
@@ -110,9 +109,9 @@ namespace FenlaNor.AMS.ReportEngine
 							// where the person item on the child may be empty. The matching Audit
 							// to Person and StoredFile to Person cases set it too.
 							return new BreakdownJoinFactoryFieldEquals(_dataBindingItem_Person_PersonId, _dataBindingItem_Audit_PersonId) { AllowNullOverride = true };
-						case ReportBreakdownType.Schedule: // 7
+						case ReportBreakdownType.ScheduleItem: // 7
 							return new BreakdownJoinFactoryFieldEquals(_dataBindingItem_Person_PersonId, AddLayoutFieldBindingItemsByEntityType(_scheduleItem_PersonFields, parentLayoutIdsAndNames, parentLayoutFields, new EntityType[] { EntityType.Person }));
-						case ReportBreakdownType.Workout: // 11
+						case ReportBreakdownType.SCPersonSession: // 11
 							return new BreakdownJoinFactoryFieldEquals(_dataBindingItem_Person_PersonId, AddLayoutFieldBindingItemsByEntityType(_scPersonSession_PersonFields, parentLayoutIdsAndNames, parentLayoutFields, new EntityType[] { EntityType.Person }));
 						case ReportBreakdownType.Role: // 13
 							// Person and Role have no direct field in common, so a dedicated
@@ -164,7 +163,7 @@ namespace FenlaNor.AMS.ReportEngine
 					switch (breakdownTypeTo)
 					{
 						case ReportBreakdownType.Group: // 0
-							return new BreakdownJoinFactoryGroupMembership(false, AddLayoutFieldBindingItemsByEntityType(ReportBindingItem.None, parentLayoutIdsAndNames, parentLayoutFields, new EntityType[] { EntityType.Club, EntityType.Team, EntityType.Category }), AddLayoutFieldBindingItemsByEntityType(_assessment_PersonFields, parentLayoutIdsAndNames, parentLayoutFields, new EntityType[] { EntityType.Person }), ReportBindingItem.None, 4, 4);
+							return new BreakdownJoinFactoryGroupMembership(false, AddLayoutFieldBindingItemsByEntityType(ReportBindingItem.None, parentLayoutIdsAndNames, parentLayoutFields, new EntityType[] { EntityType.GameAnalysisClub, EntityType.Group, EntityType.Camp }), AddLayoutFieldBindingItemsByEntityType(_assessment_PersonFields, parentLayoutIdsAndNames, parentLayoutFields, new EntityType[] { EntityType.Person }), ReportBindingItem.None, 4, 4);
 						case ReportBreakdownType.Person: // 1
 							return new BreakdownJoinFactoryFieldEquals(AddLayoutFieldBindingItemsByEntityType(_assessment_PersonFields, parentLayoutIdsAndNames, parentLayoutFields, new EntityType[] { EntityType.Person }), _dataBindingItem_Person_PersonId);
 						case ReportBreakdownType.Assessment: // 3
@@ -182,11 +181,11 @@ namespace FenlaNor.AMS.ReportEngine
 							// Every id link from an assessment to a code, stored file, match, club
 							// or player is taken from layout fields of the matching entity type.
 							// Assessments carry these ids only through their layout.
-							return new BreakdownJoinFactoryFieldEquals(AddLayoutFieldBindingItemsByEntityType(ReportBindingItem.None, parentLayoutIdsAndNames, parentLayoutFields, new EntityType[] { EntityType.Code }), _dataBindingItem_Code_CodeId);
+							return new BreakdownJoinFactoryFieldEquals(AddLayoutFieldBindingItemsByEntityType(ReportBindingItem.None, parentLayoutIdsAndNames, parentLayoutFields, new EntityType[] { EntityType.CodeType }), _dataBindingItem_Code_CodeId);
 						case ReportBreakdownType.StoredFile: // 15
 							return new BreakdownJoinFactoryFieldEquals(AddLayoutFieldBindingItemsByEntityType(ReportBindingItem.None, parentLayoutIdsAndNames, parentLayoutFields, new EntityType[] { EntityType.StoredFile }), _dataBindingItem_StoredFile_StoredFileId);
 						case ReportBreakdownType.Match: // 16
-							return new BreakdownJoinFactoryFieldEquals(AddLayoutFieldBindingItemsByEntityType(ReportBindingItem.None, parentLayoutIdsAndNames, parentLayoutFields, new EntityType[] { EntityType.Match }), _dataBindingItem_Match_MatchId);
+							return new BreakdownJoinFactoryFieldEquals(AddLayoutFieldBindingItemsByEntityType(ReportBindingItem.None, parentLayoutIdsAndNames, parentLayoutFields, new EntityType[] { EntityType.GameAnalysisMatch }), _dataBindingItem_Match_MatchId);
 						case ReportBreakdownType.Club: // 25
 							// The layout entity type here is GameAnalysisClub, not Club. Club is
 							// used only as a group-membership type in the Group cases.
@@ -196,16 +195,16 @@ namespace FenlaNor.AMS.ReportEngine
 							// layout. The first list is the layout's direct Season or Series
 							// fields, the second is its Match fields, and MatchFieldIndex selects
 							// which column of the match is compared.
-							return new BreakdownJoinFactoryFieldEqualsViaMatch(MatchFieldIndex.Season, AddLayoutFieldBindingItemsByEntityType(ReportBindingItem.None, parentLayoutIdsAndNames, parentLayoutFields, new EntityType[] { EntityType.Season }), AddLayoutFieldBindingItemsByEntityType(ReportBindingItem.None, parentLayoutIdsAndNames, parentLayoutFields, new EntityType[] { EntityType.Match }), _dataBindingItem_Season_SeasonId);
+							return new BreakdownJoinFactoryFieldEqualsViaMatch(MatchFieldIndex.fldSeason, AddLayoutFieldBindingItemsByEntityType(ReportBindingItem.None, parentLayoutIdsAndNames, parentLayoutFields, new EntityType[] { EntityType.GameAnalysisSeason }), AddLayoutFieldBindingItemsByEntityType(ReportBindingItem.None, parentLayoutIdsAndNames, parentLayoutFields, new EntityType[] { EntityType.GameAnalysisMatch }), _dataBindingItem_Season_SeasonId);
 						case ReportBreakdownType.Series: // 23
-							return new BreakdownJoinFactoryFieldEqualsViaMatch(MatchFieldIndex.Series, AddLayoutFieldBindingItemsByEntityType(ReportBindingItem.None, parentLayoutIdsAndNames, parentLayoutFields, new EntityType[] { EntityType.Series }), AddLayoutFieldBindingItemsByEntityType(ReportBindingItem.None, parentLayoutIdsAndNames, parentLayoutFields, new EntityType[] { EntityType.Match }), _dataBindingItem_Series_SeriesId);
+							return new BreakdownJoinFactoryFieldEqualsViaMatch(MatchFieldIndex.fldSeries, AddLayoutFieldBindingItemsByEntityType(ReportBindingItem.None, parentLayoutIdsAndNames, parentLayoutFields, new EntityType[] { EntityType.GameAnalysisSeries }), AddLayoutFieldBindingItemsByEntityType(ReportBindingItem.None, parentLayoutIdsAndNames, parentLayoutFields, new EntityType[] { EntityType.GameAnalysisMatch }), _dataBindingItem_Series_SeriesId);
 						case ReportBreakdownType.Venue: //24
 							// Venue passes ReportBindingItem.None where Season and Series pass a
 							// direct layout field list, so a venue is reached only through the
 							// layout's Match fields.
-							return new BreakdownJoinFactoryFieldEqualsViaMatch(MatchFieldIndex.Venue, ReportBindingItem.None, AddLayoutFieldBindingItemsByEntityType(ReportBindingItem.None, parentLayoutIdsAndNames, parentLayoutFields, new EntityType[] { EntityType.Match }), _dataBindingItem_Venue_VenueId);
+							return new BreakdownJoinFactoryFieldEqualsViaMatch(MatchFieldIndex.fldVenue, ReportBindingItem.None, AddLayoutFieldBindingItemsByEntityType(ReportBindingItem.None, parentLayoutIdsAndNames, parentLayoutFields, new EntityType[] { EntityType.GameAnalysisMatch }), _dataBindingItem_Venue_VenueId);
 						case ReportBreakdownType.Player: // 38
-							return new BreakdownJoinFactoryFieldEquals(AddLayoutFieldBindingItemsByEntityType(ReportBindingItem.None, parentLayoutIdsAndNames, parentLayoutFields, new EntityType[] { EntityType.Player }), _dataBindingItem_Player_PlayerId);
+							return new BreakdownJoinFactoryFieldEquals(AddLayoutFieldBindingItemsByEntityType(ReportBindingItem.None, parentLayoutIdsAndNames, parentLayoutFields, new EntityType[] { EntityType.GameAnalysisPlayer }), _dataBindingItem_Player_PlayerId);
 						case ReportBreakdownType.Year: // 41
 							// Year and Week use the array overload, which puts the parent's single
 							// date first and then the child's start and end. Contrast the Day
@@ -224,7 +223,7 @@ namespace FenlaNor.AMS.ReportEngine
 							// when MedicalEvent is the parent. InjuryCodeFieldIndex picks which
 							// category column of the injury code is compared with the category's
 							// CodeId.
-							return new BreakdownJoinFactoryFieldEqualsViaInjuryCode(false, InjuryCodeFieldIndex.Category1, _dataBindingItem_MedicalEventCategory1_CodeId, _dataBindingItem_MedicalEvent_InjuryCodeId);
+							return new BreakdownJoinFactoryFieldEqualsViaInjuryCode(false, InjuryCodeFieldIndex.fldCategory1, _dataBindingItem_MedicalEventCategory1_CodeId, _dataBindingItem_MedicalEvent_InjuryCodeId);
 						case ReportBreakdownType.MedicalEventCategory1: // 8
 							return new BreakdownJoinFactorySelf(_dataBindingItem_MedicalEventCategory1_CodeId);
 					}
@@ -234,7 +233,7 @@ namespace FenlaNor.AMS.ReportEngine
 					switch (breakdownTypeTo)
 					{
 						case ReportBreakdownType.MedicalEvent: // 5
-							return new BreakdownJoinFactoryFieldEqualsViaInjuryCode(false, InjuryCodeFieldIndex.Category2, _dataBindingItem_MedicalEventCategory2_CodeId, _dataBindingItem_MedicalEvent_InjuryCodeId);
+							return new BreakdownJoinFactoryFieldEqualsViaInjuryCode(false, InjuryCodeFieldIndex.fldCategory2, _dataBindingItem_MedicalEventCategory2_CodeId, _dataBindingItem_MedicalEvent_InjuryCodeId);
 						case ReportBreakdownType.MedicalEventCategory2: // 9
 							return new BreakdownJoinFactorySelf(_dataBindingItem_MedicalEventCategory2_CodeId);
 					}
@@ -244,7 +243,7 @@ namespace FenlaNor.AMS.ReportEngine
 					switch (breakdownTypeTo)
 					{
 						case ReportBreakdownType.MedicalEvent: // 5
-							return new BreakdownJoinFactoryFieldEqualsViaInjuryCode(false, InjuryCodeFieldIndex.Category3, _dataBindingItem_MedicalEventCategory3_CodeId, _dataBindingItem_MedicalEvent_InjuryCodeId);
+							return new BreakdownJoinFactoryFieldEqualsViaInjuryCode(false, InjuryCodeFieldIndex.fldCategory3, _dataBindingItem_MedicalEventCategory3_CodeId, _dataBindingItem_MedicalEvent_InjuryCodeId);
 						case ReportBreakdownType.MedicalEventCategory3: // 10
 							return new BreakdownJoinFactorySelf(_dataBindingItem_MedicalEventCategory3_CodeId);
 					}
@@ -254,7 +253,7 @@ namespace FenlaNor.AMS.ReportEngine
 					switch (breakdownTypeTo)
 					{
 						case ReportBreakdownType.Group: // 0
-							return new BreakdownJoinFactoryGroupMembership(false, AddLayoutFieldBindingItemsByEntityType(ReportBindingItem.None, parentLayoutIdsAndNames, parentLayoutFields, new EntityType[] { EntityType.Club, EntityType.Team, EntityType.Category }), AddLayoutFieldBindingItemsByEntityType(_medicalEvent_PersonFields, parentLayoutIdsAndNames, parentLayoutFields, new EntityType[] { EntityType.Person }), ReportBindingItem.None, 4, 4);
+							return new BreakdownJoinFactoryGroupMembership(false, AddLayoutFieldBindingItemsByEntityType(ReportBindingItem.None, parentLayoutIdsAndNames, parentLayoutFields, new EntityType[] { EntityType.GameAnalysisClub, EntityType.Group, EntityType.Camp }), AddLayoutFieldBindingItemsByEntityType(_medicalEvent_PersonFields, parentLayoutIdsAndNames, parentLayoutFields, new EntityType[] { EntityType.Person }), ReportBindingItem.None, 4, 4);
 						case ReportBreakdownType.Person: // 1
 							return new BreakdownJoinFactoryFieldEquals(AddLayoutFieldBindingItemsByEntityType(_medicalEvent_PersonFields, parentLayoutIdsAndNames, parentLayoutFields, new EntityType[] { EntityType.Person }), _dataBindingItem_Person_PersonId);
 						case ReportBreakdownType.Assessment: // 3
@@ -266,11 +265,11 @@ namespace FenlaNor.AMS.ReportEngine
 							// The true flag marks MedicalEvent as the parent. The same injury code
 							// and category items appear in the other order under each
 							// MedicalEventCategory case.
-							return new BreakdownJoinFactoryFieldEqualsViaInjuryCode(true, InjuryCodeFieldIndex.Category1, _dataBindingItem_MedicalEvent_InjuryCodeId, _dataBindingItem_MedicalEventCategory1_CodeId);
+							return new BreakdownJoinFactoryFieldEqualsViaInjuryCode(true, InjuryCodeFieldIndex.fldCategory1, _dataBindingItem_MedicalEvent_InjuryCodeId, _dataBindingItem_MedicalEventCategory1_CodeId);
 						case ReportBreakdownType.MedicalEventCategory2: // 9
-							return new BreakdownJoinFactoryFieldEqualsViaInjuryCode(true, InjuryCodeFieldIndex.Category2, _dataBindingItem_MedicalEvent_InjuryCodeId, _dataBindingItem_MedicalEventCategory2_CodeId);
+							return new BreakdownJoinFactoryFieldEqualsViaInjuryCode(true, InjuryCodeFieldIndex.fldCategory2, _dataBindingItem_MedicalEvent_InjuryCodeId, _dataBindingItem_MedicalEventCategory2_CodeId);
 						case ReportBreakdownType.MedicalEventCategory3: // 10
-							return new BreakdownJoinFactoryFieldEqualsViaInjuryCode(true, InjuryCodeFieldIndex.Category3, _dataBindingItem_MedicalEvent_InjuryCodeId, _dataBindingItem_MedicalEventCategory3_CodeId);
+							return new BreakdownJoinFactoryFieldEqualsViaInjuryCode(true, InjuryCodeFieldIndex.fldCategory3, _dataBindingItem_MedicalEvent_InjuryCodeId, _dataBindingItem_MedicalEventCategory3_CodeId);
 
 						case ReportBreakdownType.MedicalEvent: // 5
 							return new BreakdownJoinFactorySelf(_dataBindingItem_MedicalEvent_MedicalEventId);
@@ -285,17 +284,17 @@ namespace FenlaNor.AMS.ReportEngine
 							// Assessment cases exactly, using the medical-event layout fields. A
 							// change to one block usually belongs in all three (Assessment,
 							// MedicalEvent, Consultation).
-							return new BreakdownJoinFactoryFieldEquals(AddLayoutFieldBindingItemsByEntityType(ReportBindingItem.None, parentLayoutIdsAndNames, parentLayoutFields, new EntityType[] { EntityType.Match }), _dataBindingItem_Match_MatchId);
+							return new BreakdownJoinFactoryFieldEquals(AddLayoutFieldBindingItemsByEntityType(ReportBindingItem.None, parentLayoutIdsAndNames, parentLayoutFields, new EntityType[] { EntityType.GameAnalysisMatch }), _dataBindingItem_Match_MatchId);
 						case ReportBreakdownType.Club: // 25
 							return new BreakdownJoinFactoryFieldEquals(AddLayoutFieldBindingItemsByEntityType(ReportBindingItem.None, parentLayoutIdsAndNames, parentLayoutFields, new EntityType[] { EntityType.GameAnalysisClub }), _dataBindingItem_Club_ClubId);
 						case ReportBreakdownType.Season: // 22
-							return new BreakdownJoinFactoryFieldEqualsViaMatch(MatchFieldIndex.Season, AddLayoutFieldBindingItemsByEntityType(ReportBindingItem.None, parentLayoutIdsAndNames, parentLayoutFields, new EntityType[] { EntityType.Season }), AddLayoutFieldBindingItemsByEntityType(ReportBindingItem.None, parentLayoutIdsAndNames, parentLayoutFields, new EntityType[] { EntityType.Match }), _dataBindingItem_Season_SeasonId);
+							return new BreakdownJoinFactoryFieldEqualsViaMatch(MatchFieldIndex.fldSeason, AddLayoutFieldBindingItemsByEntityType(ReportBindingItem.None, parentLayoutIdsAndNames, parentLayoutFields, new EntityType[] { EntityType.GameAnalysisSeason }), AddLayoutFieldBindingItemsByEntityType(ReportBindingItem.None, parentLayoutIdsAndNames, parentLayoutFields, new EntityType[] { EntityType.GameAnalysisMatch }), _dataBindingItem_Season_SeasonId);
 						case ReportBreakdownType.Series: // 23
-							return new BreakdownJoinFactoryFieldEqualsViaMatch(MatchFieldIndex.Series, AddLayoutFieldBindingItemsByEntityType(ReportBindingItem.None, parentLayoutIdsAndNames, parentLayoutFields, new EntityType[] { EntityType.Series }), AddLayoutFieldBindingItemsByEntityType(ReportBindingItem.None, parentLayoutIdsAndNames, parentLayoutFields, new EntityType[] { EntityType.Match }), _dataBindingItem_Series_SeriesId);
+							return new BreakdownJoinFactoryFieldEqualsViaMatch(MatchFieldIndex.fldSeries, AddLayoutFieldBindingItemsByEntityType(ReportBindingItem.None, parentLayoutIdsAndNames, parentLayoutFields, new EntityType[] { EntityType.GameAnalysisSeries }), AddLayoutFieldBindingItemsByEntityType(ReportBindingItem.None, parentLayoutIdsAndNames, parentLayoutFields, new EntityType[] { EntityType.GameAnalysisMatch }), _dataBindingItem_Series_SeriesId);
 						case ReportBreakdownType.Venue: //24
-							return new BreakdownJoinFactoryFieldEqualsViaMatch(MatchFieldIndex.Venue, ReportBindingItem.None, AddLayoutFieldBindingItemsByEntityType(ReportBindingItem.None, parentLayoutIdsAndNames, parentLayoutFields, new EntityType[] { EntityType.Match }), _dataBindingItem_Venue_VenueId);
+							return new BreakdownJoinFactoryFieldEqualsViaMatch(MatchFieldIndex.fldVenue, ReportBindingItem.None, AddLayoutFieldBindingItemsByEntityType(ReportBindingItem.None, parentLayoutIdsAndNames, parentLayoutFields, new EntityType[] { EntityType.GameAnalysisMatch }), _dataBindingItem_Venue_VenueId);
 						case ReportBreakdownType.Player: // 38
-							return new BreakdownJoinFactoryFieldEquals(AddLayoutFieldBindingItemsByEntityType(ReportBindingItem.None, parentLayoutIdsAndNames, parentLayoutFields, new EntityType[] { EntityType.Player }), _dataBindingItem_Player_PlayerId);
+							return new BreakdownJoinFactoryFieldEquals(AddLayoutFieldBindingItemsByEntityType(ReportBindingItem.None, parentLayoutIdsAndNames, parentLayoutFields, new EntityType[] { EntityType.GameAnalysisPlayer }), _dataBindingItem_Player_PlayerId);
 						case ReportBreakdownType.Year: // 41
 							return new BreakdownJoinFactoryFieldEqualsRange(new ReportBindingItem[] { _dataBindingItem_MedicalEvent_Date }, _dataBindingItem_Year_DateStart, _dataBindingItem_Year_DateEnd);
 						case ReportBreakdownType.Week: // 43
@@ -309,7 +308,7 @@ namespace FenlaNor.AMS.ReportEngine
 						case ReportBreakdownType.Group: // 0
 							// The two 5s match the Group to Consultation case, which differs from
 							// the 4, 4 used for assessments and medical events.
-							return new BreakdownJoinFactoryGroupMembership(false, AddLayoutFieldBindingItemsByEntityType(ReportBindingItem.None, parentLayoutIdsAndNames, parentLayoutFields, new EntityType[] { EntityType.Club, EntityType.Team, EntityType.Category }), AddLayoutFieldBindingItemsByEntityType(_consultation_PersonFields, parentLayoutIdsAndNames, parentLayoutFields, new EntityType[] { EntityType.Person }), ReportBindingItem.None, 5, 5);
+							return new BreakdownJoinFactoryGroupMembership(false, AddLayoutFieldBindingItemsByEntityType(ReportBindingItem.None, parentLayoutIdsAndNames, parentLayoutFields, new EntityType[] { EntityType.GameAnalysisClub, EntityType.Group, EntityType.Camp }), AddLayoutFieldBindingItemsByEntityType(_consultation_PersonFields, parentLayoutIdsAndNames, parentLayoutFields, new EntityType[] { EntityType.Person }), ReportBindingItem.None, 5, 5);
 						case ReportBreakdownType.Person: // 1
 							return new BreakdownJoinFactoryFieldEquals(AddLayoutFieldBindingItemsByEntityType(_consultation_PersonFields, parentLayoutIdsAndNames, parentLayoutFields, new EntityType[] { EntityType.Person }), _dataBindingItem_Person_PersonId);
 						case ReportBreakdownType.MedicalEvent: // 5
@@ -319,17 +318,17 @@ namespace FenlaNor.AMS.ReportEngine
 						case ReportBreakdownType.Day: // 12
 							return new BreakdownJoinFactoryFieldEqualsRange(_dataBindingItem_Consultation_Date, _dataBindingItem_Day_Date);
 						case ReportBreakdownType.Match: // 16
-							return new BreakdownJoinFactoryFieldEquals(AddLayoutFieldBindingItemsByEntityType(ReportBindingItem.None, parentLayoutIdsAndNames, parentLayoutFields, new EntityType[] { EntityType.Match }), _dataBindingItem_Match_MatchId);
+							return new BreakdownJoinFactoryFieldEquals(AddLayoutFieldBindingItemsByEntityType(ReportBindingItem.None, parentLayoutIdsAndNames, parentLayoutFields, new EntityType[] { EntityType.GameAnalysisMatch }), _dataBindingItem_Match_MatchId);
 						case ReportBreakdownType.Club: // 25
 							return new BreakdownJoinFactoryFieldEquals(AddLayoutFieldBindingItemsByEntityType(ReportBindingItem.None, parentLayoutIdsAndNames, parentLayoutFields, new EntityType[] { EntityType.GameAnalysisClub }), _dataBindingItem_Club_ClubId);
 						case ReportBreakdownType.Season: // 22
-							return new BreakdownJoinFactoryFieldEqualsViaMatch(MatchFieldIndex.Season, AddLayoutFieldBindingItemsByEntityType(ReportBindingItem.None, parentLayoutIdsAndNames, parentLayoutFields, new EntityType[] { EntityType.Season }), AddLayoutFieldBindingItemsByEntityType(ReportBindingItem.None, parentLayoutIdsAndNames, parentLayoutFields, new EntityType[] { EntityType.Match }), _dataBindingItem_Season_SeasonId);
+							return new BreakdownJoinFactoryFieldEqualsViaMatch(MatchFieldIndex.fldSeason, AddLayoutFieldBindingItemsByEntityType(ReportBindingItem.None, parentLayoutIdsAndNames, parentLayoutFields, new EntityType[] { EntityType.GameAnalysisSeason }), AddLayoutFieldBindingItemsByEntityType(ReportBindingItem.None, parentLayoutIdsAndNames, parentLayoutFields, new EntityType[] { EntityType.GameAnalysisMatch }), _dataBindingItem_Season_SeasonId);
 						case ReportBreakdownType.Series: // 23
-							return new BreakdownJoinFactoryFieldEqualsViaMatch(MatchFieldIndex.Series, AddLayoutFieldBindingItemsByEntityType(ReportBindingItem.None, parentLayoutIdsAndNames, parentLayoutFields, new EntityType[] { EntityType.Series }), AddLayoutFieldBindingItemsByEntityType(ReportBindingItem.None, parentLayoutIdsAndNames, parentLayoutFields, new EntityType[] { EntityType.Match }), _dataBindingItem_Series_SeriesId);
+							return new BreakdownJoinFactoryFieldEqualsViaMatch(MatchFieldIndex.fldSeries, AddLayoutFieldBindingItemsByEntityType(ReportBindingItem.None, parentLayoutIdsAndNames, parentLayoutFields, new EntityType[] { EntityType.GameAnalysisSeries }), AddLayoutFieldBindingItemsByEntityType(ReportBindingItem.None, parentLayoutIdsAndNames, parentLayoutFields, new EntityType[] { EntityType.GameAnalysisMatch }), _dataBindingItem_Series_SeriesId);
 						case ReportBreakdownType.Venue: //24
-							return new BreakdownJoinFactoryFieldEqualsViaMatch(MatchFieldIndex.Venue, ReportBindingItem.None, AddLayoutFieldBindingItemsByEntityType(ReportBindingItem.None, parentLayoutIdsAndNames, parentLayoutFields, new EntityType[] { EntityType.Match }), _dataBindingItem_Venue_VenueId);
+							return new BreakdownJoinFactoryFieldEqualsViaMatch(MatchFieldIndex.fldVenue, ReportBindingItem.None, AddLayoutFieldBindingItemsByEntityType(ReportBindingItem.None, parentLayoutIdsAndNames, parentLayoutFields, new EntityType[] { EntityType.GameAnalysisMatch }), _dataBindingItem_Venue_VenueId);
 						case ReportBreakdownType.Player:
-							return new BreakdownJoinFactoryFieldEquals(AddLayoutFieldBindingItemsByEntityType(ReportBindingItem.None, parentLayoutIdsAndNames, parentLayoutFields, new EntityType[] { EntityType.Player }), _dataBindingItem_Player_PlayerId);
+							return new BreakdownJoinFactoryFieldEquals(AddLayoutFieldBindingItemsByEntityType(ReportBindingItem.None, parentLayoutIdsAndNames, parentLayoutFields, new EntityType[] { EntityType.GameAnalysisPlayer }), _dataBindingItem_Player_PlayerId);
 						case ReportBreakdownType.Year: // 41
 							return new BreakdownJoinFactoryFieldEqualsRange(new ReportBindingItem[] { _dataBindingItem_Consultation_Date }, _dataBindingItem_Year_DateStart, _dataBindingItem_Year_DateEnd);
 						case ReportBreakdownType.Week: // 43
@@ -358,7 +357,7 @@ namespace FenlaNor.AMS.ReportEngine
 						case ReportBreakdownType.Region: // 20
 							return new BreakdownJoinFactoryFieldEquals(_dataBindingItem_Audit_RegionId, _dataBindingItem_Region_RegionId);
 
-						case ReportBreakdownType.Workout: // 11
+						case ReportBreakdownType.SCPersonSession: // 11
 							return new BreakdownJoinFactoryFieldEquals(_dataBindingItem_Audit_KeyValue1, _dataBindingItem_SCPersonSession_PersonSessionId);
 
 						case ReportBreakdownType.Year: // 41
@@ -368,14 +367,14 @@ namespace FenlaNor.AMS.ReportEngine
 					}
 					break;
 
-				case ReportBreakdownType.Schedule: // 7
+				case ReportBreakdownType.ScheduleItem: // 7
 					switch (breakdownTypeTo)
 					{
 						case ReportBreakdownType.Group: // 0
-							return new BreakdownJoinFactoryGroupMembership(false, AddLayoutFieldBindingItemsByEntityType(ReportBindingItem.None, parentLayoutIdsAndNames, parentLayoutFields, new EntityType[] { EntityType.Club, EntityType.Team, EntityType.Category }), AddLayoutFieldBindingItemsByEntityType(_scheduleItem_PersonFields, parentLayoutIdsAndNames, parentLayoutFields, new EntityType[] { EntityType.Person }), ReportBindingItem.None, 3, 4);
+							return new BreakdownJoinFactoryGroupMembership(false, AddLayoutFieldBindingItemsByEntityType(ReportBindingItem.None, parentLayoutIdsAndNames, parentLayoutFields, new EntityType[] { EntityType.GameAnalysisClub, EntityType.Group, EntityType.Camp }), AddLayoutFieldBindingItemsByEntityType(_scheduleItem_PersonFields, parentLayoutIdsAndNames, parentLayoutFields, new EntityType[] { EntityType.Person }), ReportBindingItem.None, 3, 4);
 						case ReportBreakdownType.Person: // 1
 							return new BreakdownJoinFactoryFieldEquals(AddLayoutFieldBindingItemsByEntityType(_scheduleItem_PersonFields, parentLayoutIdsAndNames, parentLayoutFields, new EntityType[] { EntityType.Person }), _dataBindingItem_Person_PersonId);
-						case ReportBreakdownType.Schedule: // 7
+						case ReportBreakdownType.ScheduleItem: // 7
 							return new BreakdownJoinFactorySelf(_dataBindingItem_ScheduleItem_ScheduleItemId);
 						case ReportBreakdownType.Day: // 12
 							// A schedule item spans DateStart to DateEnd, so the range overload
@@ -398,20 +397,20 @@ namespace FenlaNor.AMS.ReportEngine
 					}
 					break;
 
-				case ReportBreakdownType.Workout: // 11
+				case ReportBreakdownType.SCPersonSession: // 11
 					switch (breakdownTypeTo)
 					{
 						case ReportBreakdownType.Group: // 0
-							return new BreakdownJoinFactoryGroupMembership(false, AddLayoutFieldBindingItemsByEntityType(ReportBindingItem.None, parentLayoutIdsAndNames, parentLayoutFields, new EntityType[] { EntityType.Club, EntityType.Team, EntityType.Category }), AddLayoutFieldBindingItemsByEntityType(_scPersonSession_PersonFields, parentLayoutIdsAndNames, parentLayoutFields, new EntityType[] { EntityType.Person }), ReportBindingItem.None, 4, 4);
+							return new BreakdownJoinFactoryGroupMembership(false, AddLayoutFieldBindingItemsByEntityType(ReportBindingItem.None, parentLayoutIdsAndNames, parentLayoutFields, new EntityType[] { EntityType.GameAnalysisClub, EntityType.Group, EntityType.Camp }), AddLayoutFieldBindingItemsByEntityType(_scPersonSession_PersonFields, parentLayoutIdsAndNames, parentLayoutFields, new EntityType[] { EntityType.Person }), ReportBindingItem.None, 4, 4);
 						case ReportBreakdownType.Person: // 1
 							return new BreakdownJoinFactoryFieldEquals(AddLayoutFieldBindingItemsByEntityType(_scPersonSession_PersonFields, parentLayoutIdsAndNames, parentLayoutFields, new EntityType[] { EntityType.Person }), _dataBindingItem_Person_PersonId);
-						case ReportBreakdownType.Workout: // 11
+						case ReportBreakdownType.SCPersonSession: // 11
 							return new BreakdownJoinFactorySelf(_dataBindingItem_SCPersonSession_PersonSessionId);
-						case ReportBreakdownType.WorkoutExercise: // 17
+						case ReportBreakdownType.SCEntitySessionExercise: // 17
 							return new BreakdownJoinFactoryFieldEquals(_dataBindingItem_SCPersonSession_PersonSessionId, _dataBindingItem_SCEntitySessionExercise_PersonSessionId);
-						case ReportBreakdownType.Session: // 18
+						case ReportBreakdownType.SCSession: // 18
 							return new BreakdownJoinFactoryFieldEquals(_dataBindingItem_SCPersonSession_SessionId, _dataBindingItem_SCSession_SessionId);
-						case ReportBreakdownType.SessionElement: // 19
+						case ReportBreakdownType.SCSessionElement: // 19
 							return new BreakdownJoinFactoryFieldEquals(_dataBindingItem_SCPersonSession_SessionId, _dataBindingItem_SCSessionElement_SessionId);
 						case ReportBreakdownType.Day: // 12
 							// A workout spans Date to DateEnd, so a single day is matched against
@@ -425,17 +424,17 @@ namespace FenlaNor.AMS.ReportEngine
 							return new BreakdownJoinFactoryFieldEqualsRange(_dataBindingItem_SCPersonSession_Date, _dataBindingItem_SCPersonSession_DateEnd, _dataBindingItem_Year_DateStart, _dataBindingItem_Year_DateEnd);
 						case ReportBreakdownType.Week: // 43
 							return new BreakdownJoinFactoryFieldEqualsRange(_dataBindingItem_SCPersonSession_Date, _dataBindingItem_SCPersonSession_DateEnd, _dataBindingItem_Week_DateStart, _dataBindingItem_Week_DateEnd);
-						case ReportBreakdownType.Type: // 42
+						case ReportBreakdownType.SCType: // 42
 							// Workout, Session, Program and PersonProgram each carry their own
 							// TypeId. Type to X reverses these operands.
 							return new BreakdownJoinFactoryFieldEquals(_dataBindingItem_SCPersonSession_TypeId, _dataBindingItem_SCType_TypeId);
 					}
 					break;
 
-				case ReportBreakdownType.Exercise: // 44
+				case ReportBreakdownType.SCExercise: // 44
 					switch (breakdownTypeTo)
 					{
-						case ReportBreakdownType.WorkoutExercise: // 17
+						case ReportBreakdownType.SCEntitySessionExercise: // 17
 							// Exercise has only one child mapping and no Exercise self-join. Any
 							// other child, including Exercise itself, gets
 							// BreakdownJoinFactoryNone.
@@ -444,46 +443,46 @@ namespace FenlaNor.AMS.ReportEngine
 					}
 					break;
 
-				case ReportBreakdownType.WorkoutExercise: // 17
+				case ReportBreakdownType.SCEntitySessionExercise: // 17
 					switch (breakdownTypeTo)
 					{
-						case ReportBreakdownType.Workout: // 11
+						case ReportBreakdownType.SCPersonSession: // 11
 							return new BreakdownJoinFactoryFieldEquals(_dataBindingItem_SCEntitySessionExercise_PersonSessionId, _dataBindingItem_SCPersonSession_PersonSessionId);
-						case ReportBreakdownType.WorkoutExercise: // 17
+						case ReportBreakdownType.SCEntitySessionExercise: // 17
 							return new BreakdownJoinFactorySelf(_dataBindingItem_SCEntitySessionExercise_EntitySessionExerciseId);
-						case ReportBreakdownType.Exercise: // 44
+						case ReportBreakdownType.SCExercise: // 44
 							return new BreakdownJoinFactoryFieldEquals(_dataBindingItem_SCEntitySessionExercise_ExerciseLinkId, _dataBindingItem_SCExercise_ExerciseId);
 					}
 					break;
 
-				case ReportBreakdownType.Session: // 18
+				case ReportBreakdownType.SCSession: // 18
 					switch (breakdownTypeTo)
 					{
-						case ReportBreakdownType.Workout: // 11
+						case ReportBreakdownType.SCPersonSession: // 11
 							return new BreakdownJoinFactoryFieldEquals(_dataBindingItem_SCSession_SessionId, _dataBindingItem_SCPersonSession_SessionId);
-						case ReportBreakdownType.Session: // 18
+						case ReportBreakdownType.SCSession: // 18
 							return new BreakdownJoinFactorySelf(_dataBindingItem_SCSession_SessionId);
-						case ReportBreakdownType.SessionElement: // 19
+						case ReportBreakdownType.SCSessionElement: // 19
 							return new BreakdownJoinFactoryFieldEquals(_dataBindingItem_SCSession_SessionId, _dataBindingItem_SCSessionElement_SessionId);
-						case ReportBreakdownType.ProgramWeek: // 35
+						case ReportBreakdownType.SCWeek: // 35
 							// Sessions belong to program weeks through SCSession_WeekId.
 							// ProgramWeek to Session reverses the operands.
 							return new BreakdownJoinFactoryFieldEquals(_dataBindingItem_SCSession_WeekId, _dataBindingItem_SCWeek_WeekId);
-						case ReportBreakdownType.Type: // 42
+						case ReportBreakdownType.SCType: // 42
 							return new BreakdownJoinFactoryFieldEquals(_dataBindingItem_SCSession_TypeId, _dataBindingItem_SCType_TypeId);
 					}
 					break;
 
-				case ReportBreakdownType.SessionElement: // 19
+				case ReportBreakdownType.SCSessionElement: // 19
 					switch (breakdownTypeTo)
 					{
-						case ReportBreakdownType.Workout: // 11
+						case ReportBreakdownType.SCPersonSession: // 11
 							// A session element reaches workouts through the shared SessionId, not
 							// through any id of its own.
 							return new BreakdownJoinFactoryFieldEquals(_dataBindingItem_SCSessionElement_SessionId, _dataBindingItem_SCPersonSession_SessionId);
-						case ReportBreakdownType.Session: // 18
+						case ReportBreakdownType.SCSession: // 18
 							return new BreakdownJoinFactoryFieldEquals(_dataBindingItem_SCSessionElement_SessionId, _dataBindingItem_SCSession_SessionId);
-						case ReportBreakdownType.SessionElement: // 19
+						case ReportBreakdownType.SCSessionElement: // 19
 							return new BreakdownJoinFactorySelf(_dataBindingItem_SCSessionElement_SessionElementId);
 					}
 					break;
@@ -499,11 +498,11 @@ namespace FenlaNor.AMS.ReportEngine
 							return new BreakdownJoinFactoryFieldEqualsRange(_dataBindingItem_Day_Date, _dataBindingItem_Consultation_Date);
 						case ReportBreakdownType.Audit: // 6
 							return new BreakdownJoinFactoryFieldEqualsRange(_dataBindingItem_Day_Date, _dataBindingItem_Audit_Date);
-						case ReportBreakdownType.Schedule: // 7
+						case ReportBreakdownType.ScheduleItem: // 7
 							// Day is the parent, so its single date comes first in the array and
 							// the child's start and end follow.
 							return new BreakdownJoinFactoryFieldEqualsRange(new ReportBindingItem[] { _dataBindingItem_Day_Date }, _dataBindingItem_ScheduleItem_DateStart, _dataBindingItem_ScheduleItem_DateEnd);
-						case ReportBreakdownType.Workout: // 11
+						case ReportBreakdownType.SCPersonSession: // 11
 							return new BreakdownJoinFactoryFieldEqualsRange(new ReportBindingItem[] { _dataBindingItem_Day_Date }, _dataBindingItem_SCPersonSession_Date, _dataBindingItem_SCPersonSession_DateEnd);
 						case ReportBreakdownType.Day: // 12
 							return new BreakdownJoinFactorySelf(_dataBindingItem_Day_Date);
@@ -601,7 +600,7 @@ namespace FenlaNor.AMS.ReportEngine
 						case ReportBreakdownType.Person: // 1
 							return new BreakdownJoinFactoryMatchPerson(true, new ReportBindingItem[] { _dataBindingItem_Person_GameAnalysisPlayerId, _dataBindingItem_Person_GameAnalysisCoachId, _dataBindingItem_Person_GameAnalysisOfficialId, _dataBindingItem_Person_GameAnalysisPersonId }, new ReportBindingItem[] { _dataBindingItem_Match_OfficialId1, _dataBindingItem_Match_OfficialId2, _dataBindingItem_Match_OfficialId3, _dataBindingItem_Match_OfficialId4, _dataBindingItem_Match_OfficialId5, _dataBindingItem_Match_OfficialId6, _dataBindingItem_Match_VideoOfficialId1, _dataBindingItem_Match_VideoOfficialId2 });
 						case ReportBreakdownType.Assessment: // 3
-							return new BreakdownJoinFactoryFieldEquals(_dataBindingItem_Match_MatchId, AddLayoutFieldBindingItemsByEntityType(ReportBindingItem.None, parentLayoutIdsAndNames, parentLayoutFields, new EntityType[] { EntityType.Match }));
+							return new BreakdownJoinFactoryFieldEquals(_dataBindingItem_Match_MatchId, AddLayoutFieldBindingItemsByEntityType(ReportBindingItem.None, parentLayoutIdsAndNames, parentLayoutFields, new EntityType[] { EntityType.GameAnalysisMatch }));
 						case ReportBreakdownType.Day: // 12
 							return new BreakdownJoinFactoryFieldEqualsRange(_dataBindingItem_Match_Date, _dataBindingItem_Match_DateEnd, new ReportBindingItem[] { _dataBindingItem_Day_Date });
 						case ReportBreakdownType.Match: // 16
@@ -673,7 +672,7 @@ namespace FenlaNor.AMS.ReportEngine
 							// from the Assessment to Season order, where the layout lists come
 							// first and the season id last. Assessment, MedicalEvent and
 							// Consultation share this one rule.
-							return new BreakdownJoinFactoryFieldEqualsViaMatch(MatchFieldIndex.Season, _dataBindingItem_Season_SeasonId, AddLayoutFieldBindingItemsByEntityType(ReportBindingItem.None, parentLayoutIdsAndNames, parentLayoutFields, new EntityType[] { EntityType.Season }), AddLayoutFieldBindingItemsByEntityType(ReportBindingItem.None, parentLayoutIdsAndNames, parentLayoutFields, new EntityType[] { EntityType.Match }));
+							return new BreakdownJoinFactoryFieldEqualsViaMatch(MatchFieldIndex.fldSeason, _dataBindingItem_Season_SeasonId, AddLayoutFieldBindingItemsByEntityType(ReportBindingItem.None, parentLayoutIdsAndNames, parentLayoutFields, new EntityType[] { EntityType.GameAnalysisSeason }), AddLayoutFieldBindingItemsByEntityType(ReportBindingItem.None, parentLayoutIdsAndNames, parentLayoutFields, new EntityType[] { EntityType.GameAnalysisMatch }));
 						case ReportBreakdownType.Match: // 16
 							return new BreakdownJoinFactoryFieldEquals(_dataBindingItem_Season_SeasonId, _dataBindingItem_Match_SeasonId);
 						case ReportBreakdownType.Season: // 22
@@ -687,7 +686,7 @@ namespace FenlaNor.AMS.ReportEngine
 						case ReportBreakdownType.Assessment: // 3
 						case ReportBreakdownType.MedicalEvent: // 5
 						case ReportBreakdownType.Consultation: // 4
-							return new BreakdownJoinFactoryFieldEqualsViaMatch(MatchFieldIndex.Series, _dataBindingItem_Series_SeriesId, AddLayoutFieldBindingItemsByEntityType(ReportBindingItem.None, parentLayoutIdsAndNames, parentLayoutFields, new EntityType[] { EntityType.Series }), AddLayoutFieldBindingItemsByEntityType(ReportBindingItem.None, parentLayoutIdsAndNames, parentLayoutFields, new EntityType[] { EntityType.Match }));
+							return new BreakdownJoinFactoryFieldEqualsViaMatch(MatchFieldIndex.fldSeries, _dataBindingItem_Series_SeriesId, AddLayoutFieldBindingItemsByEntityType(ReportBindingItem.None, parentLayoutIdsAndNames, parentLayoutFields, new EntityType[] { EntityType.GameAnalysisSeries }), AddLayoutFieldBindingItemsByEntityType(ReportBindingItem.None, parentLayoutIdsAndNames, parentLayoutFields, new EntityType[] { EntityType.GameAnalysisMatch }));
 						case ReportBreakdownType.Match: // 16
 							return new BreakdownJoinFactoryFieldEquals(_dataBindingItem_Series_SeriesId, _dataBindingItem_Match_SeriesId);
 						case ReportBreakdownType.Series: // 23
@@ -705,7 +704,7 @@ namespace FenlaNor.AMS.ReportEngine
 						case ReportBreakdownType.Consultation: // 4
 							// Venue passes None for direct layout fields, as in the reverse cases,
 							// so the link runs only through a match.
-							return new BreakdownJoinFactoryFieldEqualsViaMatch(MatchFieldIndex.Venue, _dataBindingItem_Venue_VenueId, ReportBindingItem.None, AddLayoutFieldBindingItemsByEntityType(ReportBindingItem.None, parentLayoutIdsAndNames, parentLayoutFields, new EntityType[] { EntityType.Match }));
+							return new BreakdownJoinFactoryFieldEqualsViaMatch(MatchFieldIndex.fldVenue, _dataBindingItem_Venue_VenueId, ReportBindingItem.None, AddLayoutFieldBindingItemsByEntityType(ReportBindingItem.None, parentLayoutIdsAndNames, parentLayoutFields, new EntityType[] { EntityType.GameAnalysisMatch }));
 						case ReportBreakdownType.Match: // 16
 							return new BreakdownJoinFactoryFieldEquals(_dataBindingItem_Venue_VenueId, _dataBindingItem_Match_VenueId);
 						case ReportBreakdownType.Venue: // 24
@@ -782,7 +781,7 @@ namespace FenlaNor.AMS.ReportEngine
 				case ReportBreakdownType.Tournament: // 29
 					switch (breakdownTypeTo)
 					{
-						case ReportBreakdownType.Schedule: // 7
+						case ReportBreakdownType.ScheduleItem: // 7
 							return new BreakdownJoinFactoryFieldEquals(_dataBindingItem_Tournament_TournamentId, GetDataBindingItem_ScheduleItem_TournamentId("Tournament"));
 						case ReportBreakdownType.Day: // 12
 							return new BreakdownJoinFactoryFieldEqualsRange(_dataBindingItem_Tournament_DateStart, _dataBindingItem_Tournament_DateEnd, new ReportBindingItem[] { _dataBindingItem_Day_Date });
@@ -875,68 +874,68 @@ namespace FenlaNor.AMS.ReportEngine
 					}
 					break;
 
-				case ReportBreakdownType.Type: // 42
+				case ReportBreakdownType.SCType: // 42
 					switch (breakdownTypeTo)
 					{
-						case ReportBreakdownType.Type: // 42
+						case ReportBreakdownType.SCType: // 42
 							return new BreakdownJoinFactorySelf(_dataBindingItem_SCType_TypeId);
-						case ReportBreakdownType.Program: // 34
+						case ReportBreakdownType.SCProgram: // 34
 							return new BreakdownJoinFactoryFieldEquals(_dataBindingItem_SCType_TypeId, _dataBindingItem_SCProgram_TypeId);
-						case ReportBreakdownType.PersonProgram: // 36
+						case ReportBreakdownType.SCPersonProgram: // 36
 							return new BreakdownJoinFactoryFieldEquals(_dataBindingItem_SCType_TypeId, _dataBindingItem_SCPersonProgram_TypeId);
 
-						case ReportBreakdownType.Workout: // 11
+						case ReportBreakdownType.SCPersonSession: // 11
 							return new BreakdownJoinFactoryFieldEquals(_dataBindingItem_SCType_TypeId, _dataBindingItem_SCPersonSession_TypeId);
 
-						case ReportBreakdownType.Session: // 18
+						case ReportBreakdownType.SCSession: // 18
 							return new BreakdownJoinFactoryFieldEquals(_dataBindingItem_SCType_TypeId, _dataBindingItem_SCSession_TypeId);
 					}
 					break;
 
-				case ReportBreakdownType.Program: // 34
+				case ReportBreakdownType.SCProgram: // 34
 					switch (breakdownTypeTo)
 					{
-						case ReportBreakdownType.Program: // 34
+						case ReportBreakdownType.SCProgram: // 34
 							return new BreakdownJoinFactorySelf(_dataBindingItem_SCProgram_ProgramId);
-						case ReportBreakdownType.ProgramWeek: // 35
+						case ReportBreakdownType.SCWeek: // 35
 							return new BreakdownJoinFactoryFieldEquals(_dataBindingItem_SCProgram_ProgramId, _dataBindingItem_SCWeek_ProgramId);
-						case ReportBreakdownType.Type: // 42
+						case ReportBreakdownType.SCType: // 42
 							return new BreakdownJoinFactoryFieldEquals(_dataBindingItem_SCProgram_TypeId, _dataBindingItem_SCType_TypeId);
 					}
 					break;
 
-				case ReportBreakdownType.ProgramWeek: // 35
+				case ReportBreakdownType.SCWeek: // 35
 					switch (breakdownTypeTo)
 					{
-						case ReportBreakdownType.Session: // 18
+						case ReportBreakdownType.SCSession: // 18
 							return new BreakdownJoinFactoryFieldEquals(_dataBindingItem_SCWeek_WeekId, _dataBindingItem_SCSession_WeekId);
-						case ReportBreakdownType.Program: // 34
+						case ReportBreakdownType.SCProgram: // 34
 							return new BreakdownJoinFactoryFieldEquals(_dataBindingItem_SCWeek_ProgramId, _dataBindingItem_SCProgram_ProgramId);
-						case ReportBreakdownType.ProgramWeek: // 35
+						case ReportBreakdownType.SCWeek: // 35
 							return new BreakdownJoinFactorySelf(_dataBindingItem_SCWeek_WeekId);
 					}
 					break;
 
-				case ReportBreakdownType.PersonProgram: // 36
+				case ReportBreakdownType.SCPersonProgram: // 36
 					switch (breakdownTypeTo)
 					{
-						case ReportBreakdownType.PersonProgram: // 36
+						case ReportBreakdownType.SCPersonProgram: // 36
 							return new BreakdownJoinFactorySelf(_dataBindingItem_SCPersonProgram_PersonProgramId);
-						case ReportBreakdownType.PersonWeek: // 37
+						case ReportBreakdownType.SCPersonWeek: // 37
 							return new BreakdownJoinFactoryFieldEquals(_dataBindingItem_SCPersonProgram_PersonProgramId, _dataBindingItem_SCPersonWeek_PersonProgramId);
-						case ReportBreakdownType.Type: // 42
+						case ReportBreakdownType.SCType: // 42
 							return new BreakdownJoinFactoryFieldEquals(_dataBindingItem_SCPersonProgram_TypeId, _dataBindingItem_SCType_TypeId);
 					}
 					break;
 
-				case ReportBreakdownType.PersonWeek: // 37
+				case ReportBreakdownType.SCPersonWeek: // 37
 					switch (breakdownTypeTo)
 					{
-						case ReportBreakdownType.Workout: // 11
+						case ReportBreakdownType.SCPersonSession: // 11
 							return new BreakdownJoinFactoryFieldEquals(_dataBindingItem_SCPersonWeek_PersonWeekId, _dataBindingItem_SCPersonSession_PersonWeekId);
-						case ReportBreakdownType.PersonProgram: // 36
+						case ReportBreakdownType.SCPersonProgram: // 36
 							return new BreakdownJoinFactoryFieldEquals(_dataBindingItem_SCPersonWeek_PersonProgramId, _dataBindingItem_SCPersonProgram_PersonProgramId);
-						case ReportBreakdownType.PersonWeek: // 37
+						case ReportBreakdownType.SCPersonWeek: // 37
 							return new BreakdownJoinFactorySelf(_dataBindingItem_SCPersonWeek_PersonWeekId);
 					}
 					break;
@@ -949,7 +948,7 @@ namespace FenlaNor.AMS.ReportEngine
 						case ReportBreakdownType.Assessment: // 3
 						case ReportBreakdownType.MedicalEvent: // 5
 						case ReportBreakdownType.Consultation: // 4
-							return new BreakdownJoinFactoryFieldEquals(_dataBindingItem_Player_PlayerId, AddLayoutFieldBindingItemsByEntityType(ReportBindingItem.None, parentLayoutIdsAndNames, parentLayoutFields, new EntityType[] { EntityType.Player }));
+							return new BreakdownJoinFactoryFieldEquals(_dataBindingItem_Player_PlayerId, AddLayoutFieldBindingItemsByEntityType(ReportBindingItem.None, parentLayoutIdsAndNames, parentLayoutFields, new EntityType[] { EntityType.GameAnalysisPlayer }));
 						case ReportBreakdownType.Match: // 16
 							return new BreakdownJoinFactoryMatchPlayer(false, _dataBindingItem_Match_MatchId, _dataBindingItem_Player_PlayerId);
 						case ReportBreakdownType.Player: // 38
@@ -971,7 +970,7 @@ namespace FenlaNor.AMS.ReportEngine
 					switch (breakdownTypeTo)
 					{
 						case ReportBreakdownType.Assessment: // 3
-							return new BreakdownJoinFactoryFieldEquals(_dataBindingItem_Code_CodeId, AddLayoutFieldBindingItemsByEntityType(ReportBindingItem.None, parentLayoutIdsAndNames, parentLayoutFields, new EntityType[] { EntityType.Code }));
+							return new BreakdownJoinFactoryFieldEquals(_dataBindingItem_Code_CodeId, AddLayoutFieldBindingItemsByEntityType(ReportBindingItem.None, parentLayoutIdsAndNames, parentLayoutFields, new EntityType[] { EntityType.CodeType }));
 						case ReportBreakdownType.CodeType: // 39
 							return new BreakdownJoinFactoryFieldEquals(_dataBindingItem_Code_CodeTypeId, _dataBindingItem_CodeType_CodeTypeId);
 						case ReportBreakdownType.Code: // 40
@@ -990,9 +989,9 @@ namespace FenlaNor.AMS.ReportEngine
 							return new BreakdownJoinFactoryFieldEqualsRange(_dataBindingItem_Year_DateStart, _dataBindingItem_Year_DateEnd, new ReportBindingItem[] { _dataBindingItem_Consultation_Date });
 						case ReportBreakdownType.Audit: // 6
 							return new BreakdownJoinFactoryFieldEqualsRange(_dataBindingItem_Year_DateStart, _dataBindingItem_Year_DateEnd, new ReportBindingItem[] { _dataBindingItem_Audit_Date });
-						case ReportBreakdownType.Schedule: // 7
+						case ReportBreakdownType.ScheduleItem: // 7
 							return new BreakdownJoinFactoryFieldEqualsRange(_dataBindingItem_Year_DateStart, _dataBindingItem_Year_DateEnd, _dataBindingItem_ScheduleItem_DateStart, _dataBindingItem_ScheduleItem_DateEnd);
-						case ReportBreakdownType.Workout: // 11
+						case ReportBreakdownType.SCPersonSession: // 11
 							return new BreakdownJoinFactoryFieldEqualsRange(_dataBindingItem_Year_DateStart, _dataBindingItem_Year_DateEnd, _dataBindingItem_SCPersonSession_Date, _dataBindingItem_SCPersonSession_DateEnd);
 						case ReportBreakdownType.Day: // 12
 							return new BreakdownJoinFactoryFieldEqualsRange(_dataBindingItem_Year_DateStart, _dataBindingItem_Year_DateEnd, new ReportBindingItem[] { _dataBindingItem_Day_Date });
@@ -1026,9 +1025,9 @@ namespace FenlaNor.AMS.ReportEngine
 							return new BreakdownJoinFactoryFieldEqualsRange(_dataBindingItem_Week_DateStart, _dataBindingItem_Week_DateEnd, new ReportBindingItem[] { _dataBindingItem_Consultation_Date });
 						case ReportBreakdownType.Audit: // 6
 							return new BreakdownJoinFactoryFieldEqualsRange(_dataBindingItem_Week_DateStart, _dataBindingItem_Week_DateEnd, new ReportBindingItem[] { _dataBindingItem_Audit_Date });
-						case ReportBreakdownType.Schedule: // 7
+						case ReportBreakdownType.ScheduleItem: // 7
 							return new BreakdownJoinFactoryFieldEqualsRange(_dataBindingItem_Week_DateStart, _dataBindingItem_Week_DateEnd, _dataBindingItem_ScheduleItem_DateStart, _dataBindingItem_ScheduleItem_DateEnd);
-						case ReportBreakdownType.Workout: // 11
+						case ReportBreakdownType.SCPersonSession: // 11
 							return new BreakdownJoinFactoryFieldEqualsRange(_dataBindingItem_Week_DateStart, _dataBindingItem_Week_DateEnd, _dataBindingItem_SCPersonSession_Date, _dataBindingItem_SCPersonSession_DateEnd);
 						case ReportBreakdownType.Day: // 12
 							return new BreakdownJoinFactoryFieldEqualsRange(_dataBindingItem_Week_DateStart, _dataBindingItem_Week_DateEnd, new ReportBindingItem[] { _dataBindingItem_Day_Date });

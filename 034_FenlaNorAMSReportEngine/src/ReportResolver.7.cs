@@ -3,7 +3,6 @@ using DalneTor.Core;
 using DalneTor.GameAnalysis.EventRef;
 using DalneTor.GameAnalysis.Metadata;
 using DalneTor.Metadata;
-using DalneTor.Utilities.Localization;
 using FenlaNor.AMS.Core;
 using FenlaNor.AMS.Expressions;
 using FenlaNor.AMS.Metadata;
@@ -31,7 +30,7 @@ namespace FenlaNor.AMS.ReportEngine
 		private static ReportBindingItem[] AddLayoutFieldBindingItemsByEntityType(ReportBindingItem[] items, Layout[] parentLayoutIdsAndNames, LayoutField[] parentLayoutFields, EntityType[] entityTypes)
 		{
 			// keySuffixes is parallel to entityTypes, so the index found later by Array.IndexOf
-			// selects the suffix for that entity type. Group, Team and Squad all share ".Group".
+			// selects the suffix for that entity type. Group, Camp and ConsultationGroup all share ".Group".
 			string[] keySuffixes = new string[entityTypes.Length];
 
 			for (int i = 0; i < entityTypes.Length; i++)
@@ -42,23 +41,23 @@ namespace FenlaNor.AMS.ReportEngine
 						keySuffixes[i] = ".Person";
 						break;
 					case EntityType.Group:
-					case EntityType.Team:
-					case EntityType.Squad:
+					case EntityType.Camp:
+					case EntityType.ConsultationGroup:
 						keySuffixes[i] = ".Group";
 						break;
-					case EntityType.Match:
+					case EntityType.GameAnalysisMatch:
 						keySuffixes[i] = ".MatchId";
 						break;
-					case EntityType.Club:
+					case EntityType.GameAnalysisClub:
 						keySuffixes[i] = ".Club";
 						break;
-					case EntityType.Player:
+					case EntityType.GameAnalysisPlayer:
 						keySuffixes[i] = ".PlayerId";
 						break;
-					case EntityType.Season:
+					case EntityType.GameAnalysisSeason:
 						keySuffixes[i] = ".Season";
 						break;
-					case EntityType.Series:
+					case EntityType.GameAnalysisSeries:
 						keySuffixes[i] = ".Series";
 						break;
 					case EntityType.MedicalEvent:
@@ -67,7 +66,7 @@ namespace FenlaNor.AMS.ReportEngine
 					case EntityType.StoredFile:
 						keySuffixes[i] = ".StoredFile";
 						break;
-					case EntityType.Code:
+					case EntityType.CodeType:
 						keySuffixes[i] = ".Code";
 						break;
 					default:
@@ -124,14 +123,14 @@ namespace FenlaNor.AMS.ReportEngine
 					// field's EntityType.
 					switch (layoutField.ControlType)
 					{
-						case FPControlType.MatchSelector:
-							fieldEntityType = EntityType.Match;
+						case FPControlType.MatchPicker:
+							fieldEntityType = EntityType.GameAnalysisMatch;
 							break;
-						case FPControlType.PersonSelector:
+						case FPControlType.PersonPicker:
 							fieldEntityType = EntityType.Person;
 							break;
 						case FPControlType.Image:
-						case FPControlType.FileUpload:
+						case FPControlType.FilePicker:
 							fieldEntityType = EntityType.StoredFile;
 							break;
 						default:
@@ -439,9 +438,9 @@ namespace FenlaNor.AMS.ReportEngine
 		{
 			RecordInvariantMetadata referencedMetadataRecord;
 
-			// Breakdown types mapped to null (Environment, GlobalData, CustomImage and anything
-			// unlisted) never report referenced fields, so the method returns an empty array for
-			// them.
+			// Breakdown types not listed never report referenced fields (Environment, GlobalData and
+			// CustomImage are item names, not breakdown types), so the method returns an empty array
+			// for them.
 			switch (breakdownType)
 			{
 				case ReportBreakdownType.Person:
@@ -456,13 +455,13 @@ namespace FenlaNor.AMS.ReportEngine
 				case ReportBreakdownType.Assessment:
 					referencedMetadataRecord = AssessmentMetadata.Invariant;
 					break;
-				case ReportBreakdownType.CodeLevel1:
+				case ReportBreakdownType.MedicalEventCategory1:
 					referencedMetadataRecord = CodeMetadata.Invariant;
 					break;
-				case ReportBreakdownType.CodeLevel2:
+				case ReportBreakdownType.MedicalEventCategory2:
 					referencedMetadataRecord = CodeMetadata.Invariant;
 					break;
-				case ReportBreakdownType.CodeLevel3:
+				case ReportBreakdownType.MedicalEventCategory3:
 					referencedMetadataRecord = CodeMetadata.Invariant;
 					break;
 				case ReportBreakdownType.MedicalEvent:
@@ -474,7 +473,7 @@ namespace FenlaNor.AMS.ReportEngine
 				case ReportBreakdownType.Audit:
 					referencedMetadataRecord = AuditMetadata.Invariant;
 					break;
-				case ReportBreakdownType.PersonScheduleItem:
+				case ReportBreakdownType.ScheduleItem:
 					referencedMetadataRecord = PersonScheduleItemMetadata.Invariant;
 					break;
 				case ReportBreakdownType.SCPersonSession:
@@ -492,13 +491,10 @@ namespace FenlaNor.AMS.ReportEngine
 				case ReportBreakdownType.SCSessionElement:
 					referencedMetadataRecord = SCSessionElementMetadata.Invariant;
 					break;
-				case ReportBreakdownType.Environment:
-					referencedMetadataRecord = null;
-					break;
 				case ReportBreakdownType.Role:
 					referencedMetadataRecord = RoleMetadata.Invariant;
 					break;
-				case ReportBreakdownType.RoleMember:
+				case ReportBreakdownType.RoleMembership:
 					referencedMetadataRecord = RoleMemberMetadata.Invariant;
 					break;
 				case ReportBreakdownType.StoredFile:
@@ -546,7 +542,7 @@ namespace FenlaNor.AMS.ReportEngine
 				case ReportBreakdownType.ConversationThreadRole:
 					referencedMetadataRecord = ConversationThreadRoleMetadata.Invariant;
 					break;
-				case ReportBreakdownType.ConversationComment:
+				case ReportBreakdownType.ConversationThreadComment:
 					referencedMetadataRecord = ConversationThreadCommentMetadata.Invariant;
 					break;
 				case ReportBreakdownType.ConversationLayout:
@@ -575,12 +571,6 @@ namespace FenlaNor.AMS.ReportEngine
 					break;
 				case ReportBreakdownType.Code:
 					referencedMetadataRecord = CodeMetadata.Invariant;
-					break;
-				case ReportBreakdownType.GlobalData:
-					referencedMetadataRecord = null;
-					break;
-				case ReportBreakdownType.CustomImage:
-					referencedMetadataRecord = null;
 					break;
 				case ReportBreakdownType.StatType:
 					referencedMetadataRecord = StatTypeMetadata.Invariant;
@@ -617,7 +607,7 @@ namespace FenlaNor.AMS.ReportEngine
 						break;
 					default:
 						ReportBreakdownType itemTypeBreakdown = ReportBreakdown.TryParseItemName(itemName);
-						ok = (itemTypeBreakdown != ReportBreakdownType.General);
+						ok = (itemTypeBreakdown != ReportBreakdownType.None_);
 						if (ok)
 						{
 							bindingItems = ReportResolver.GetDataBindingItems(siteParams, sport, itemTypeBreakdown);
@@ -682,7 +672,7 @@ namespace FenlaNor.AMS.ReportEngine
 		/// <returns>Resolution result.</returns>
 		public ReportResolverValueType ResolveValue(string displayKey, string dataKey, out object value, int benchmarkSetId, out ReportBenchmarkInfo benchmarkInfo)
 		{
-			return ResolveValue(displayKey, dataKey, out value, benchmarkSetId, out benchmarkInfo, ReportAggregateFunction.Invalid, 0);
+			return ResolveValue(displayKey, dataKey, out value, benchmarkSetId, out benchmarkInfo, ReportAggregateFunction.None_, 0);
 		}
 
 		public ReportResolverValueType ResolveValue(string displayKey, string dataKey, out object value, int benchmarkSetId, out ReportBenchmarkInfo benchmarkInfo, ReportAggregateFunction overrideAggregateFunction, int overrideAggregateOffset)
@@ -865,7 +855,7 @@ namespace FenlaNor.AMS.ReportEngine
 			// Item names that do not parse to a breakdown type resolve to None.
 			ReportBreakdownType itemTypeBreakdown = ReportBreakdown.TryParseItemName(itemName);
 
-			if (itemTypeBreakdown == ReportBreakdownType.General)
+			if (itemTypeBreakdown == ReportBreakdownType.None_)
 			{
 				value = null;
 				benchmarkInfo = null;
@@ -887,7 +877,7 @@ namespace FenlaNor.AMS.ReportEngine
 				// index.
 				if (coreBreakdownAggregateInfo == null)
 				{
-					aggregateFunction = ReportAggregateFunction.Invalid;
+					aggregateFunction = ReportAggregateFunction.None_;
 					aggregateOffset = 0;
 				}
 				else
@@ -915,7 +905,7 @@ namespace FenlaNor.AMS.ReportEngine
 				ReportResolver.SplitField(dataField, null, out dataFieldToken0, out dataFieldRemainder);
 			}
 
-			if (aggregateFunction == ReportAggregateFunction.Invalid)
+			if (aggregateFunction == ReportAggregateFunction.None_)
 			{
 				return ReportResolver.ResolveValue_ScalarAndBenchmarkValue(itemTypeBreakdown, displayFieldToken0, displayFieldRemainder, dataFieldToken0, dataFieldRemainder, out value, out benchmarkInfo, out benchmarkValue, out benchmarks, benchmarkSetId, storeLevel, coreRowComponent.Index, out benchmarkContext);
 			}
@@ -923,7 +913,7 @@ namespace FenlaNor.AMS.ReportEngine
 			{
 				// The caller's override only replaces an aggregate the breakdown already has; it
 				// cannot turn a scalar breakdown into an aggregate.
-				if (overrideAggregateFunction != ReportAggregateFunction.Invalid)
+				if (overrideAggregateFunction != ReportAggregateFunction.None_)
 				{
 					aggregateFunction = overrideAggregateFunction;
 					aggregateOffset = overrideAggregateOffset;

@@ -23,7 +23,7 @@ namespace FenlaNor.AMS.ReportEngine
 				return GetDataBindingItems_Environment(siteParams, sport, definition);
 
 			var breakdownType = ReportBreakdown.TryParseItemName(dataBindingFieldKey);
-			if (breakdownType == ReportBreakdownType.None)
+			if (breakdownType == ReportBreakdownType.None_)
 			{
 				throw new ArgumentOutOfRangeException(nameof(dataBindingFieldKey), "Unexpected key = " + dataBindingFieldKey);
 			}
@@ -138,7 +138,7 @@ namespace FenlaNor.AMS.ReportEngine
 					benchmarks = null;
 					return ResolveValue_RoleMembership(keyFieldToken0, keyFieldRemainder, out value, out benchmarkInfo, storeLevel, index);
 
-				case ReportBreakdownType.File:
+				case ReportBreakdownType.StoredFile:
 					benchmarks = null;
 					return ResolveValue_StoredFile(keyFieldToken0, keyFieldRemainder, out value, out benchmarkInfo, storeLevel, index);
 
@@ -306,13 +306,13 @@ namespace FenlaNor.AMS.ReportEngine
 
 			switch (aggregateFunction)
 			{
-				case ReportAggregateFunction.First:
-				case ReportAggregateFunction.Last:
+				case ReportAggregateFunction.NthFromStart:
+				case ReportAggregateFunction.NthFromEnd:
 					// aggregateOffset counts inward from either end. With 5 indexes and an offset
 					// of 1, First picks position 1 and Last picks position 5 - 1 - 1 = 3. An
 					// offset that falls outside the array gives None.
 					int index;
-					if (aggregateFunction == ReportAggregateFunction.First)
+					if (aggregateFunction == ReportAggregateFunction.NthFromStart)
 						index = aggregateOffset;
 					else
 						index = indexes.Length - 1 - aggregateOffset;
@@ -321,11 +321,11 @@ namespace FenlaNor.AMS.ReportEngine
 					else
 						break;
 
-				case ReportAggregateFunction.FirstValid:
-				case ReportAggregateFunction.LastValid:
+				case ReportAggregateFunction.NthFromStartNonNull:
+				case ReportAggregateFunction.NthFromEndNonNull:
 					bool isFirst;
 					int offsetCount;
-					if (aggregateFunction == ReportAggregateFunction.FirstValid)
+					if (aggregateFunction == ReportAggregateFunction.NthFromStartNonNull)
 					{
 						isFirst = true;
 						offsetCount = aggregateOffset;

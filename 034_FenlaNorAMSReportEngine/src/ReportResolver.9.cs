@@ -6,10 +6,7 @@ using System.Linq;
 using System.Text;
 using FenlaNor.AMS.Core;
 using FenlaNor.AMS.Metadata;
-using FenlaNor.AMS.ReportEngine.SQlBuilders;
 using FenlaNor.AMS.Reporting;
-using FenlaNor.Metadata;
-using FenlaNor.AMS.Metadata.Impl;
 
 namespace FenlaNor.AMS.ReportEngine
 {
@@ -120,7 +117,7 @@ namespace FenlaNor.AMS.ReportEngine
             // looked up in EnvironmentData under "Parameters.<name>".
             foreach (ReportParameter parameter in definition.Parameters.Parameters)
             {
-                bindingItems.Add(new ReportBindingItem(parameter.Name, parameter.Name, FPValueType.Invalid, 28, (int)FPCodeTypeId.Invalid, ReportBindingReference.None));
+                bindingItems.Add(new ReportBindingItem(parameter.Name, parameter.Name, FPValueType.Unknown, 28, (int)FPCodeTypeId.Unknown, ReportBindingReference.None));
             }
             return bindingItems.ToArray();
         }
@@ -352,22 +349,22 @@ namespace FenlaNor.AMS.ReportEngine
                     {
                         switch (paramsValue.Type)
                         {
-                            case ReportExpressionType.DateTime:
+                            case ReportExpressionType.LiteralDateTime:
                                 benchmarkInfo = null;
                                 value = paramsValue.LiteralDateTimeValue;
                                 return ReportResolverValueType.DateTime;
 
-                            case ReportExpressionType.Double:
+                            case ReportExpressionType.LiteralDouble:
                                 benchmarkInfo = null;
                                 value = paramsValue.LiteralDoubleValue;
                                 return ReportResolverValueType.Double;
 
-                            case ReportExpressionType.Int32:
+                            case ReportExpressionType.LiteralInt32:
                                 benchmarkInfo = null;
                                 value = paramsValue.LiteralInt32Value;
                                 return ReportResolverValueType.Int32;
 
-                            case ReportExpressionType.String:
+                            case ReportExpressionType.LiteralString:
                                 benchmarkInfo = null;
                                 value = paramsValue.LiteralStringValue;
                                 return ReportResolverValueType.String;
@@ -470,13 +467,13 @@ namespace FenlaNor.AMS.ReportEngine
             // still answers these keys whatever the site setting.
             if (siteParams.SiteSupportsCamps)
             {
-                bindingItems.Add(new ReportBindingItem("GroupType",           "Group Type",         FPValueType.String,  0, (int)FPCodeTypeId.Invalid, new ReportBindingReference(ReportBreakdownType.Group, 3)));
-                bindingItems.Add(new ReportBindingItem("Location",            "Location",           FPValueType.String,  0, (int)FPCodeTypeId.Invalid, new ReportBindingReference(ReportBreakdownType.Group, 8)));
-                bindingItems.Add(new ReportBindingItem("Level",               "Level",              FPValueType.Int32,   0, (int)FPCodeTypeId.Level,   new ReportBindingReference(ReportBreakdownType.Group, 7)));
-                bindingItems.Add(new ReportBindingItem("DateCutOff",          "Cut Off Date",       FPValueType.DateTime,0, (int)FPCodeTypeId.Invalid, new ReportBindingReference(ReportBreakdownType.Group, 6)));
+                bindingItems.Add(new ReportBindingItem("GroupType",           "Group Type",         FPValueType.String,  0, (int)FPCodeTypeId.Unknown, new ReportBindingReference(ReportBreakdownType.Group, 3)));
+                bindingItems.Add(new ReportBindingItem("Location",            "Location",           FPValueType.String,  0, (int)FPCodeTypeId.Unknown, new ReportBindingReference(ReportBreakdownType.Group, 8)));
+                bindingItems.Add(new ReportBindingItem("Level",               "Level",              FPValueType.Integer,   0, (int)FPCodeTypeId.GroupLevel,   new ReportBindingReference(ReportBreakdownType.Group, 7)));
+                bindingItems.Add(new ReportBindingItem("DateCutOff",          "Cut Off Date",       FPValueType.Date,0, (int)FPCodeTypeId.Unknown, new ReportBindingReference(ReportBreakdownType.Group, 6)));
             }
-            bindingItems.Add(new ReportBindingItem("ForegroundColor",     "Fore color",         FPValueType.Int32,   0, (int)FPCodeTypeId.Invalid, new ReportBindingReference(ReportBreakdownType.Group, 24)));
-            bindingItems.Add(new ReportBindingItem("BackgroundColor",     "Back color",         FPValueType.Int32,   0, (int)FPCodeTypeId.Invalid, new ReportBindingReference(ReportBreakdownType.Group, 23)));
+            bindingItems.Add(new ReportBindingItem("ForegroundColor",     "Fore color",         FPValueType.Integer,   0, (int)FPCodeTypeId.Unknown, new ReportBindingReference(ReportBreakdownType.Group, 24)));
+            bindingItems.Add(new ReportBindingItem("BackgroundColor",     "Back color",         FPValueType.Integer,   0, (int)FPCodeTypeId.Unknown, new ReportBindingReference(ReportBreakdownType.Group, 23)));
             // The same Person item list is reused under two prefixes, so Creator.* and
             // ModifiedBy.* expose identical person fields.
             ReportBindingItem[] childBindingItems = GetDataBindingItems_Person(siteParams, sport);
@@ -574,19 +571,19 @@ namespace FenlaNor.AMS.ReportEngine
                         // The day counts are computed over the group's members within dateFrom to
                         // dateTo. Those are the range passed in, not necessarily the environment's
                         // range used for Creator and ModifiedBy.
-                        return ResolveValue_InjuryStatus_DaysInZone_Group(out value, groupMembers, storeLevel, InjuryStatus.Zone_Available, dateFrom, dateTo);
+                        return ResolveValue_InjuryStatus_DaysInZone_Group(out value, groupMembers, storeLevel, InjuryStatus.Good, dateFrom, dateTo);
 
                     case "InjuryDaysModified":
-                        return ResolveValue_InjuryStatus_DaysInZone_Group(out value, groupMembers, storeLevel, InjuryStatus.Zone_Modified, dateFrom, dateTo);
+                        return ResolveValue_InjuryStatus_DaysInZone_Group(out value, groupMembers, storeLevel, InjuryStatus.Modified, dateFrom, dateTo);
 
                     case "InjuryDaysModifiedMinor":
-                        return ResolveValue_InjuryStatus_DaysInZone_Group(out value, groupMembers, storeLevel, InjuryStatus.Zone_ModifiedMinor, dateFrom, dateTo);
+                        return ResolveValue_InjuryStatus_DaysInZone_Group(out value, groupMembers, storeLevel, InjuryStatus.ModifiedMinor, dateFrom, dateTo);
 
                     case "InjuryDaysUnavailable":
-                        return ResolveValue_InjuryStatus_DaysInZone_Group(out value, groupMembers, storeLevel, InjuryStatus.Zone_Unavailable, dateFrom, dateTo);
+                        return ResolveValue_InjuryStatus_DaysInZone_Group(out value, groupMembers, storeLevel, InjuryStatus.Injured, dateFrom, dateTo);
 
                     case "InjuryDaysNotKnown":
-                        return ResolveValue_InjuryStatus_DaysInZone_Group(out value, groupMembers, storeLevel, InjuryStatus.Zone_NotKnown, dateFrom, dateTo);
+                        return ResolveValue_InjuryStatus_DaysInZone_Group(out value, groupMembers, storeLevel, InjuryStatus.NotSet, dateFrom, dateTo);
                 }
             }
             // Extract detail from the field we were given, in case it includes a shortcut
@@ -624,16 +621,16 @@ namespace FenlaNor.AMS.ReportEngine
                 return ResolveValue_Person(keyFieldRemainderToken0, keyFieldRemainderResultRemainder, out value, out benchmarkInfo, storeLevel, person, summary, injuryStatus, storeLevel.Environment.DateFrom, storeLevel.Environment.DateTo, null, null, null, null, null, null, null, null, null);
             }
             // Finially, we handle all other cases with a shortcut field
-            FPCodeTypeId serieCodeType = FPCodeTypeId.Invalid;
+            FPCodeTypeId serieCodeType = FPCodeTypeId.Unknown;
             // This value is only used when a code type is set below, which happens only for
             // "Level". In that case it is replaced by LevelId.
             int serieId = 28;
             if (keyFieldToken0 == "Level")
             {
-                serieCodeType = FPCodeTypeId.Level;
+                serieCodeType = FPCodeTypeId.GroupLevel;
                 serieId = group.LevelId;
             }
-            if (serieCodeType != FPCodeTypeId.Invalid)
+            if (serieCodeType != FPCodeTypeId.Unknown)
             {
                 string keyFieldToken1;
                 string keyFieldResultRemainder;

@@ -6,20 +6,13 @@ using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 
 using DalneTor;
-using DalneTor.Collections;
-using DalneTor.Compilers;
-using DalneTor.Serialization;
 using DalneTor.Metadata;
-using DalneTor.Metadata.EventTypes;
-using DalneTor.EventRef.Instance;
 
 using FenlaNor.AMS;
 using FenlaNor.AMS.Core;
 using FenlaNor.AMS.Metadata;
 using FenlaNor.AMS.Reporting;
 using FenlaNor.AMS.Expressions;
-using FenlaNor.Bll.AMSLayouts;
-using FenlaNor.Bll.Report.Layouts;
 
 #endregion
 
@@ -48,7 +41,7 @@ namespace FenlaNor.AMS.ReportEngine
 					"Importance Rating",
 					FPValueType.Integer, 0,
 					siteParams.TournamentImportanceRatingCodeType,
-					new ReportBindingReference(ReportBreakdownType.Record, 5)));
+					new ReportBindingReference(ReportBreakdownType.ScheduleItem, 5)));
 			}
 
 			if (siteParams.SiteSupportsTournaments)
@@ -59,19 +52,19 @@ namespace FenlaNor.AMS.ReportEngine
 					siteParams.TournamentLiteralUL + " name",
 					FPValueType.String, 0,
 					28,
-					new ReportBindingReference(ReportBreakdownType.Record, 5, 10)));
+					new ReportBindingReference(ReportBreakdownType.ScheduleItem, 5, 10)));
 				items.Add(new ReportBindingItem(
 					"TournamentTypeId",
 					siteParams.TournamentLiteralUL + " type Id",
 					FPValueType.Integer, 0,
 					28,
-					new ReportBindingReference(ReportBreakdownType.Record, 5, 10)));
+					new ReportBindingReference(ReportBreakdownType.ScheduleItem, 5, 10)));
 				items.Add(new ReportBindingItem(
 					"TournamentTypeName",
 					siteParams.TournamentLiteralUL + " type name",
 					FPValueType.String, 0,
 					28,
-					new ReportBindingReference(ReportBreakdownType.Record, 5, 10)));
+					new ReportBindingReference(ReportBreakdownType.ScheduleItem, 5, 10)));
 
 				// Venue state and win/loss counts are nested inside the tournament check. They are
 				// never offered on sites without tournament support, even if their own flags are
@@ -83,7 +76,7 @@ namespace FenlaNor.AMS.ReportEngine
 						"State",
 						FPValueType.String, 0,
 						28,
-						new ReportBindingReference(ReportBreakdownType.Record, 17)));
+						new ReportBindingReference(ReportBreakdownType.ScheduleItem, 17)));
 				}
 
 				if (siteParams.SiteSupportsTournamentWinsLosses)
@@ -93,35 +86,35 @@ namespace FenlaNor.AMS.ReportEngine
 						"Singles wins",
 						FPValueType.Integer, 0,
 						28,
-						new ReportBindingReference(ReportBreakdownType.Record, 6)));
+						new ReportBindingReference(ReportBreakdownType.ScheduleItem, 6)));
 					items.Add(new ReportBindingItem(
 						"SinglesLosses",
 						"Singles losses",
 						FPValueType.Integer, 0,
 						28,
-						new ReportBindingReference(ReportBreakdownType.Record, 7)));
+						new ReportBindingReference(ReportBreakdownType.ScheduleItem, 7)));
 					items.Add(new ReportBindingItem(
 						"DoublesWins",
 						"Doubles wins",
 						FPValueType.Integer, 0,
 						28,
-						new ReportBindingReference(ReportBreakdownType.Record, 8)));
+						new ReportBindingReference(ReportBreakdownType.ScheduleItem, 8)));
 					items.Add(new ReportBindingItem(
 						"DoublesLosses",
 						"Doubles losses",
 						FPValueType.Integer, 0,
 						28,
-						new ReportBindingReference(ReportBreakdownType.Record, 9)));
+						new ReportBindingReference(ReportBreakdownType.ScheduleItem, 9)));
 				}
 			}
 
 			ReportBindingItem[] personBindingItems = GetDataBindingItems_Person(siteParams, sport);
-			// Age-at-time fields depend on both the date breakdown and the schedule-item record.
+			// Age-at-time fields depend on the person's date of birth and the schedule-item record.
 			// The same refs array is shared by all five items.
 			ReportBindingReference[] refs = new ReportBindingReference[]
 			{
-				new ReportBindingReference(ReportBreakdownType.Date, 14),
-				new ReportBindingReference(ReportBreakdownType.Record, 3),
+				new ReportBindingReference(ReportBreakdownType.Person, 14),
+				new ReportBindingReference(ReportBreakdownType.ScheduleItem, 3),
 			};
 			ReportBindingItem[] additionalPersonBindingItems = new ReportBindingItem[]
 			{
@@ -146,7 +139,7 @@ namespace FenlaNor.AMS.ReportEngine
 				new ReportBindingItem(
 					"AgeOnScheduleItemDateYearsFraction",
 					"Age at time (years fraction)",
-					FPValueType.Decimal, 0,
+					FPValueType.Double, 0,
 					28,
 					refs),
 				new ReportBindingItem(
@@ -161,14 +154,14 @@ namespace FenlaNor.AMS.ReportEngine
 			// base person fields and the age-at-item-date fields are appended under the same
 			// prefix.
 			items.Add(_dataBindingItem_ScheduleItem_PersonId);
-			AppendChildDataBindingItems(items, personBindingItems, "Person.", "Person ", new ReportBindingReference(ReportBreakdownType.Record, 1));
-			AppendChildDataBindingItems(items, additionalPersonBindingItems, "Person.", "Person ", new ReportBindingReference(ReportBreakdownType.Record, 1));
+			AppendChildDataBindingItems(items, personBindingItems, "Person.", "Person ", new ReportBindingReference(ReportBreakdownType.ScheduleItem, 1));
+			AppendChildDataBindingItems(items, additionalPersonBindingItems, "Person.", "Person ", new ReportBindingReference(ReportBreakdownType.ScheduleItem, 1));
 			items.Add(_dataBindingItem_ScheduleItem_CreatorId);
-			AppendChildDataBindingItems(items, personBindingItems, "Creator.", "Creator ", new ReportBindingReference(ReportBreakdownType.Record, 11));
-			AppendChildDataBindingItems(items, additionalPersonBindingItems, "Creator.", "Creator ", new ReportBindingReference(ReportBreakdownType.Record, 11));
+			AppendChildDataBindingItems(items, personBindingItems, "Creator.", "Creator ", new ReportBindingReference(ReportBreakdownType.ScheduleItem, 11));
+			AppendChildDataBindingItems(items, additionalPersonBindingItems, "Creator.", "Creator ", new ReportBindingReference(ReportBreakdownType.ScheduleItem, 11));
 			items.Add(_dataBindingItem_ScheduleItem_ModifierId);
-			AppendChildDataBindingItems(items, personBindingItems, "Modifier.", "Modifier ", new ReportBindingReference(ReportBreakdownType.Record, 13));
-			AppendChildDataBindingItems(items, additionalPersonBindingItems, "Modifier.", "Modifier ", new ReportBindingReference(ReportBreakdownType.Record, 13));
+			AppendChildDataBindingItems(items, personBindingItems, "Modifier.", "Modifier ", new ReportBindingReference(ReportBreakdownType.ScheduleItem, 13));
+			AppendChildDataBindingItems(items, additionalPersonBindingItems, "Modifier.", "Modifier ", new ReportBindingReference(ReportBreakdownType.ScheduleItem, 13));
 
 			return items.ToArray();
 		}
@@ -180,7 +173,7 @@ namespace FenlaNor.AMS.ReportEngine
 				tournamentLiteralUL + " Id",
 				FPValueType.String, 0,
 				28,
-				new ReportBindingReference(ReportBreakdownType.Record, 5, 10));
+				new ReportBindingReference(ReportBreakdownType.ScheduleItem, 5, 10));
 		}
 
 		private static ReportResolverValueType ResolveValue_ScheduleItem(
@@ -333,7 +326,7 @@ namespace FenlaNor.AMS.ReportEngine
 							// that is not found, falls through to None.
 							switch (scheduleItem.Type)
 							{
-								case (int)PersonScheduleItemType.Code:
+								case (int)PersonScheduleItemType.Normal:
 									{
 										CodeType codeType;
 										Dictionary<int, Code> codes;
@@ -369,7 +362,7 @@ namespace FenlaNor.AMS.ReportEngine
 						{
 							switch (scheduleItem.Type)
 							{
-								case (int)PersonScheduleItemType.Code:
+								case (int)PersonScheduleItemType.Normal:
 									{
 										CodeType codeType;
 										Dictionary<int, Code> codes;
@@ -400,7 +393,7 @@ namespace FenlaNor.AMS.ReportEngine
 						{
 							switch (scheduleItem.Type)
 							{
-								case (int)PersonScheduleItemType.Code:
+								case (int)PersonScheduleItemType.Normal:
 									{
 										CodeType codeType;
 										Dictionary<int, Code> codes;
@@ -431,7 +424,7 @@ namespace FenlaNor.AMS.ReportEngine
 						{
 							switch (scheduleItem.Type)
 							{
-								case (int)PersonScheduleItemType.Code:
+								case (int)PersonScheduleItemType.Normal:
 									{
 										CodeType codeType;
 										Dictionary<int, Code> codes;
@@ -895,7 +888,7 @@ namespace FenlaNor.AMS.ReportEngine
 			ReportBindingItem[] personBindingItems = GetDataBindingItems_Person(siteParams, sport);
 			ReportBindingReference[] refs = new ReportBindingReference[]
 			{
-				new ReportBindingReference(ReportBreakdownType.Date, 14),
+				new ReportBindingReference(ReportBreakdownType.Person, 14),
 				new ReportBindingReference(ReportBreakdownType.SCPersonSession, 4),
 			};
 			ReportBindingItem[] additionalPersonBindingItems = new ReportBindingItem[]
@@ -921,7 +914,7 @@ namespace FenlaNor.AMS.ReportEngine
 				new ReportBindingItem(
 					"AgeOnSessionDateYearsFraction",
 					"Age at time (years fraction)",
-					FPValueType.Decimal, 0,
+					FPValueType.Double, 0,
 					28,
 					refs),
 				new ReportBindingItem(

@@ -1023,7 +1023,7 @@ namespace FenlaNor.AMS.ReportEngine
                 if (condition != null)
                 {
                     // Load only stats of selected ids?
-                    if (condition.IdType == ReportBreakdownType.PersonSchedule
+                    if (condition.IdType == ReportBreakdownType.ScheduleItem
                             && condition.Ids.Length > 0)
                     {
                         conditionIndexes = new int[condition.Ids.Length];
@@ -1050,7 +1050,7 @@ namespace FenlaNor.AMS.ReportEngine
                     if (conditionIndexes == null)
                     {
                         conditionReportLevelValues = StoreLevelNameTable.CreateForStore(
-                                ReportBreakdownType.PersonSchedule,
+                                ReportBreakdownType.ScheduleItem,
                                 this, null, StoreLevelNameTableCacheMode.WithinItem);
                     }
                 }
@@ -1262,7 +1262,7 @@ namespace FenlaNor.AMS.ReportEngine
 
                     // The table is over resultScheduleItemIndexes, so ItemIndex below is the list
                     // position i.
-                    StoreLevelNameTable reportValues = StoreLevelNameTable.CreateForStore(ReportBreakdownType.PersonSchedule, this,
+                    StoreLevelNameTable reportValues = StoreLevelNameTable.CreateForStore(ReportBreakdownType.ScheduleItem, this,
                             resultScheduleItemIndexes, StoreLevelNameTableCacheMode.WithinItem);
 
                     resultScheduleItemIndexes2 = new int[resultScheduleItemIndexCount];

@@ -23,7 +23,7 @@ namespace FenlaNor.AMS.ReportEngine
                 if (condition != null)
                 {
                     conditionNameTable = StoreLevelNameTable.CreateForStore(
-                        ReportBreakdownType.Time,
+                        ReportBreakdownType.Day,
                         this,
                         null,
                         StoreLevelNameTableCacheMode.WithinItem);
@@ -162,7 +162,7 @@ namespace FenlaNor.AMS.ReportEngine
                     // Apply a filter on the expanded days.
                     Array.Resize(ref expandedResult, expandedResultCount); 
                     StoreLevelNameTable conditionNameTable = StoreLevelNameTable.CreateForStore(
-                        ReportBreakdownType.Time,
+                        ReportBreakdownType.Day,
                         this,
                         expandedResult,
                         StoreLevelNameTableCacheMode.WithinItem);
@@ -572,7 +572,7 @@ namespace FenlaNor.AMS.ReportEngine
                 {
                     // An id condition with no ids falls through to the general name-table match
                     // below.
-                    if (condition.IdType == ReportBreakdownType.RoleType && condition.Ids.Length > 0)
+                    if (condition.IdType == ReportBreakdownType.Role && condition.Ids.Length > 0)
                     {
                         filteredByConditionIdType = new int[condition.Ids.Length];
                         int filteredCount = 0;
@@ -595,7 +595,7 @@ namespace FenlaNor.AMS.ReportEngine
                     if (filteredByConditionIdType == null)
                     {
                         conditionNameTable = StoreLevelNameTable.CreateForStore(
-                            ReportBreakdownType.RoleType,
+                            ReportBreakdownType.Role,
                             this,
                             null,
                             StoreLevelNameTableCacheMode.WithinItem);
@@ -727,7 +727,7 @@ namespace FenlaNor.AMS.ReportEngine
                     // The name table is built over expandedRoleIndexes, so ItemIndex below is a
                     // position in that list.
                     StoreLevelNameTable conditionNameTable = StoreLevelNameTable.CreateForStore(
-                        ReportBreakdownType.RoleType,
+                        ReportBreakdownType.Role,
                         this,
                         expandedRoleIndexes,
                         StoreLevelNameTableCacheMode.WithinItem);
@@ -789,7 +789,7 @@ namespace FenlaNor.AMS.ReportEngine
                 if (condition != null)
                 {
                     conditionNameTable = StoreLevelNameTable.CreateForStore(
-                        ReportBreakdownType.Membership,
+                        ReportBreakdownType.RoleMembership,
                         this,
                         null,
                         StoreLevelNameTableCacheMode.WithinItem);
@@ -915,7 +915,7 @@ namespace FenlaNor.AMS.ReportEngine
                     // ItemIndex below is a position in expandedMemberIndexes, because the table is
                     // built over that list.
                     StoreLevelNameTable conditionNameTable = StoreLevelNameTable.CreateForStore(
-                        ReportBreakdownType.Membership,
+                        ReportBreakdownType.RoleMembership,
                         this,
                         expandedMemberIndexes,
                         StoreLevelNameTableCacheMode.WithinItem);

@@ -2,18 +2,14 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using DalneTor.Core;
-using DalneTor.EventRef;
 using DalneTor.GameAnalysis.EventRef;
 using DalneTor.GameAnalysis.Metadata;
 using FenlaNor.AMS.Core;
-using FenlaNor.AMS.DataSources;
 using FenlaNor.AMS.Expressions;
-using FenlaNor.AMS.Expressions.ValueRefs;
 using FenlaNor.AMS.Layouts;
 using FenlaNor.AMS.Metadata;
 using FenlaNor.AMS.Reporting;
 using DalneTor.Utilities;
-using DalneTor.Utilities.ResultsSites;
 
 namespace FenlaNor.AMS.ReportEngine
 {
@@ -435,11 +431,11 @@ namespace FenlaNor.AMS.ReportEngine
                 {
                     case FPValueType.Integer:
                         return assessmentField.IntegerValue;
-                    case FPValueType.Float:
+                    case FPValueType.Double:
                         return assessmentField.FloatValue;
                     case FPValueType.String:
                         return assessmentField.StringValue;
-                    case FPValueType.DateTime:
+                    case FPValueType.Date:
                         return assessmentField.DateTimeValue;
                     default:
                         return assessmentField.IntegerValue;

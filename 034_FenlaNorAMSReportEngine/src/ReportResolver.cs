@@ -38,12 +38,12 @@ namespace FenlaNor.AMS.ReportEngine
             // order as the parameter list.
             var loadPersonPortraits = ((loadFlags & ReportLayoutLoadFlags.PersonPortraits) == ReportLayoutLoadFlags.PersonPortraits);
             var loadInjurySummaryDataByPerson = ((loadFlags & ReportLayoutLoadFlags.InjurySummaryDataByPerson) == ReportLayoutLoadFlags.InjurySummaryDataByPerson);
-            var loadInjuryStatusDataByPerson = ((loadFlags & ReportLayoutLoadFlags.InjuryStatusDataByPerson) == ReportLayoutLoadFlags.InjuryStatusDataByPerson);
-            var loadInjuryStatusDataByMedicalEvent = ((loadFlags & ReportLayoutLoadFlags.InjuryStatusDataByMedicalEvent) == ReportLayoutLoadFlags.InjuryStatusDataByMedicalEvent);
+            var loadInjuryStatusDataByPerson = ((loadFlags & ReportLayoutLoadFlags.InjuryStatusByPerson) == ReportLayoutLoadFlags.InjuryStatusByPerson);
+            var loadInjuryStatusDataByMedicalEvent = ((loadFlags & ReportLayoutLoadFlags.InjuryStatusByMedicalEvent) == ReportLayoutLoadFlags.InjuryStatusByMedicalEvent);
             var loadGroupImages = ((loadFlags & ReportLayoutLoadFlags.GroupImages) == ReportLayoutLoadFlags.GroupImages);
             var loadClubImages = ((loadFlags & ReportLayoutLoadFlags.ClubImages) == ReportLayoutLoadFlags.ClubImages);
             var loadSeriesImages = ((loadFlags & ReportLayoutLoadFlags.SeriesImages) == ReportLayoutLoadFlags.SeriesImages);
-            var loadInjuryStatusDataByGroup = ((loadFlags & ReportLayoutLoadFlags.InjuryStatusDataByGroup) == ReportLayoutLoadFlags.InjuryStatusDataByGroup);
+            var loadInjuryStatusDataByGroup = ((loadFlags & ReportLayoutLoadFlags.InjuryStatusByGroup) == ReportLayoutLoadFlags.InjuryStatusByGroup);
             var loadMatchStatsSummaryCricket = ((loadFlags & ReportLayoutLoadFlags.MatchStatsSummaryCricket) == ReportLayoutLoadFlags.MatchStatsSummaryCricket);
             var loadMatchSummarySecs = ((loadFlags & ReportLayoutLoadFlags.MatchSummarySecs) == ReportLayoutLoadFlags.MatchSummarySecs);
             var loadSCTypeImages = ((loadFlags & ReportLayoutLoadFlags.SCTypeImages) == ReportLayoutLoadFlags.SCTypeImages);

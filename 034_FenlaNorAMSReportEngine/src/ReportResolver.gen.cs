@@ -31,28 +31,28 @@ namespace FenlaNor.AMS.ReportEngine
 																				_dataBindingItem_Assessment_Date,
 																				new ReportBindingItem(	"DateCreated",
 																										"Date created",
-																										FPValueType.DateTime,
+																										FPValueType.Date,
 																										0, //maxLength
 																										28,
-																										new ReportBindingReference(ReportBreakdownType.Field, 7)),
+																										new ReportBindingReference(ReportBreakdownType.Assessment, 7)),
 																				new ReportBindingItem(	"DateModified",
 																										"Date modified",
-																										FPValueType.DateTime,
+																										FPValueType.Date,
 																										0, //maxLength
 																										28,
-																										new ReportBindingReference(ReportBreakdownType.Field, 9))
+																										new ReportBindingReference(ReportBreakdownType.Assessment, 9))
 
 																			});
 
 			items.Add(_dataBindingItem_Assessment_LayoutId);
-			AppendChildDataBindingItems(items, GetDataBindingItems_Layout(), "Layout.", "Layout ", new ReportBindingReference(ReportBreakdownType.Field, 1));
+			AppendChildDataBindingItems(items, GetDataBindingItems_Layout(), "Layout.", "Layout ", new ReportBindingReference(ReportBreakdownType.Assessment, 1));
 
 			ReportBindingItem[] dataBindingItem_Person = GetDataBindingItems_Person(siteParams, sport);
 			// Every age item depends on both the person's date of birth and the assessment's test
 			// date, so a change to either invalidates all of them.
 			ReportBindingReference[] athleteDateReferences = new ReportBindingReference[]
 			{	new ReportBindingReference(ReportBreakdownType.Person, 14),	//date of birth
-				new ReportBindingReference(ReportBreakdownType.Field, 4)	//test date
+				new ReportBindingReference(ReportBreakdownType.Assessment, 4)	//test date
 			};
 			ReportBindingItem[] dataBindingItem_AthleteDate = new ReportBindingItem[]
 			{	new ReportBindingItem(	"AgeOnAssessmentDate",
@@ -95,7 +95,7 @@ namespace FenlaNor.AMS.ReportEngine
 			// test date.
 			ReportBindingReference[] injuryDataReferences = new ReportBindingReference[]
 			{	new ReportBindingReference(ReportBreakdownType.Person, 0),	//Injury status
-				new ReportBindingReference(ReportBreakdownType.Field, 4)	//Test Date
+				new ReportBindingReference(ReportBreakdownType.Assessment, 4)	//Test Date
 			};
 			ReportBindingItem[] dataBindingItem_InjuryData = new ReportBindingItem[]
 			{	new ReportBindingItem(	"InjuryStatusOnAssessmentDate",
@@ -116,19 +116,19 @@ namespace FenlaNor.AMS.ReportEngine
 			items.Add(_dataBindingItem_Assessment_AthleteId);
 			// Each prefix group is bound through a different assessment field (2, 5 or 6) with its
 			// matching PersonSelectItems selector; the three must stay paired.
-			AppendChildDataBindingItems(items, dataBindingItem_Person, "Person.", "Athlete ", new ReportBindingReference(ReportBreakdownType.Field, 2, (int)PersonSelectItems.Self));
-			AppendChildDataBindingItems(items, dataBindingItem_AthleteDate, "Person.", "Athlete ", new ReportBindingReference(ReportBreakdownType.Field, 2, (int)PersonSelectItems.Self));
-			AppendChildDataBindingItems(items, dataBindingItem_InjuryData, "Person.", "Athlete ", new ReportBindingReference(ReportBreakdownType.Field, 2, (int)PersonSelectItems.Self));
+			AppendChildDataBindingItems(items, dataBindingItem_Person, "Person.", "Athlete ", new ReportBindingReference(ReportBreakdownType.Assessment, 2, (int)PersonSelectItems.Self));
+			AppendChildDataBindingItems(items, dataBindingItem_AthleteDate, "Person.", "Athlete ", new ReportBindingReference(ReportBreakdownType.Assessment, 2, (int)PersonSelectItems.Self));
+			AppendChildDataBindingItems(items, dataBindingItem_InjuryData, "Person.", "Athlete ", new ReportBindingReference(ReportBreakdownType.Assessment, 2, (int)PersonSelectItems.Self));
 
 			items.Add(_dataBindingItem_Assessment_CreatorId);
-			AppendChildDataBindingItems(items, dataBindingItem_Person, "Creator.", "Creator ", new ReportBindingReference(ReportBreakdownType.Field, 5, (int)PersonSelectItems.Creator));
-			AppendChildDataBindingItems(items, dataBindingItem_AthleteDate, "Creator.", "Creator ", new ReportBindingReference(ReportBreakdownType.Field, 5, (int)PersonSelectItems.Creator));
-			AppendChildDataBindingItems(items, dataBindingItem_InjuryData, "Creator.", "Creator ", new ReportBindingReference(ReportBreakdownType.Field, 5, (int)PersonSelectItems.Creator));
+			AppendChildDataBindingItems(items, dataBindingItem_Person, "Creator.", "Creator ", new ReportBindingReference(ReportBreakdownType.Assessment, 5, (int)PersonSelectItems.Creator));
+			AppendChildDataBindingItems(items, dataBindingItem_AthleteDate, "Creator.", "Creator ", new ReportBindingReference(ReportBreakdownType.Assessment, 5, (int)PersonSelectItems.Creator));
+			AppendChildDataBindingItems(items, dataBindingItem_InjuryData, "Creator.", "Creator ", new ReportBindingReference(ReportBreakdownType.Assessment, 5, (int)PersonSelectItems.Creator));
 
 			items.Add(_dataBindingItem_Assessment_ModifierId);
-			AppendChildDataBindingItems(items, dataBindingItem_Person, "Modifier.", "Modifier ", new ReportBindingReference(ReportBreakdownType.Field, 6, (int)PersonSelectItems.Modifier));
-			AppendChildDataBindingItems(items, dataBindingItem_AthleteDate, "Modifier.", "Modifier ", new ReportBindingReference(ReportBreakdownType.Field, 6, (int)PersonSelectItems.Modifier));
-			AppendChildDataBindingItems(items, dataBindingItem_InjuryData, "Modifier.", "Modifier ", new ReportBindingReference(ReportBreakdownType.Field, 6, (int)PersonSelectItems.Modifier));
+			AppendChildDataBindingItems(items, dataBindingItem_Person, "Modifier.", "Modifier ", new ReportBindingReference(ReportBreakdownType.Assessment, 6, (int)PersonSelectItems.Modifier));
+			AppendChildDataBindingItems(items, dataBindingItem_AthleteDate, "Modifier.", "Modifier ", new ReportBindingReference(ReportBreakdownType.Assessment, 6, (int)PersonSelectItems.Modifier));
+			AppendChildDataBindingItems(items, dataBindingItem_InjuryData, "Modifier.", "Modifier ", new ReportBindingReference(ReportBreakdownType.Assessment, 6, (int)PersonSelectItems.Modifier));
 
 			return items.ToArray();
 		}
@@ -492,13 +492,13 @@ namespace FenlaNor.AMS.ReportEngine
 			switch (layoutFieldControlType)
 			{	case FPControlType.ThumbnailButton:
 				case FPControlType.InjuryStatus:
-				case FPControlType.Picture:
+				case FPControlType.Image:
 				case FPControlType.MapV2:
 					checkEmptyKeyFieldSuffix = false;
 					break;
-				case FPControlType.Person:
+				case FPControlType.PersonPicker:
 				case FPControlType.Group:
-				case FPControlType.FileUpload:
+				case FPControlType.FilePicker:
 				case FPControlType.MedicalEvent:
 					checkEmptyKeyFieldSuffix = (layoutField.EntityType == EntityType.Benchmark);
 					break;
@@ -512,11 +512,11 @@ namespace FenlaNor.AMS.ReportEngine
 
 			if (assessmentFieldValue != null)
 			{	switch (layoutFieldControlType)
-				{	case FPControlType.Checkbox:
+				{	case FPControlType.CheckBox:
 					{	value = (AlvoTix.CToTF((string)assessmentFieldValue) ? 1 : 0);
 						return ReportResolverValueType.Int32;
 					}
-					case FPControlType.Picture:
+					case FPControlType.Image:
 					case FPControlType.ThumbnailButton:
 					{	int storedFileId = (int)assessmentFieldValue;
 						if (!String.IsNullOrEmpty(keyFieldSuffix))
@@ -596,7 +596,7 @@ namespace FenlaNor.AMS.ReportEngine
 							{	value = (string)assessmentFieldValue;
 								return ReportResolverValueType.String;
 							}
-							case FPValueType.DateTime:
+							case FPValueType.Date:
 							{	DateTime dateValue = (DateTime)assessmentFieldValue;
 								// FP.UnknownDate counts as no value, so control falls through to
 								// the layout field's default value below.
@@ -645,7 +645,7 @@ namespace FenlaNor.AMS.ReportEngine
 			// locale-formatted defaults still parse.
 			FPValueType valueType = layoutField.ValueType;
 			switch (valueType)
-			{	case FPValueType.DateTime:
+			{	case FPValueType.Date:
 					if (	DateTime.TryParse(	layoutField.DefaultStringValue,
 												CultureInfo.InvariantCulture,
 												DateTimeStyles.None,
@@ -707,7 +707,7 @@ namespace FenlaNor.AMS.ReportEngine
 
 				case FPValueType.String:
 					// Video fields have a String value type but their default is never reported.
-					if (layoutField.ControlType != FPControlType.Video)
+					if (layoutField.ControlType != FPControlType.VideoPlayer)
 					{	value = layoutField.DefaultStringValue;
 						return ReportResolverValueType.String;
 					}
@@ -716,11 +716,11 @@ namespace FenlaNor.AMS.ReportEngine
 
 				default:
 					switch (layoutField.ControlType)
-					{	case FPControlType.Checkbox:
+					{	case FPControlType.CheckBox:
 						{	value = (AlvoTix.CToTF(layoutField.DefaultStringValue) ? 1 : 0);
 							return ReportResolverValueType.Int32;
 						}
-						case FPControlType.Calendar:
+						case FPControlType.DatePicker:
 						{	if (	DateTime.TryParse(	layoutField.DefaultStringValue,
 														CultureInfo.InvariantCulture,
 														DateTimeStyles.None,
@@ -778,16 +778,16 @@ namespace FenlaNor.AMS.ReportEngine
 		{	switch (layoutField.ControlType)
 			{	case FPControlType.InjurySummary:
 					return FPValueType.Integer;
-				case FPControlType.Picture:
+				case FPControlType.Image:
 					return FPValueType.Integer;
 				case FPControlType.ThumbnailButton:
 					return FPValueType.Integer;
-				case FPControlType.Calendar:
-					return FPValueType.DateTime;
-				case FPControlType.Checkbox:
+				case FPControlType.DatePicker:
+					return FPValueType.Date;
+				case FPControlType.CheckBox:
 					return FPValueType.String;
-				case FPControlType.FileUpload:
-					return FPValueType.StoredFileId;
+				case FPControlType.FilePicker:
+					return FPValueType.Integer;
 				default:
 					return layoutField.ValueType;
 			}

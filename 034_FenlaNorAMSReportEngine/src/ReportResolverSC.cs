@@ -687,7 +687,7 @@ namespace FenlaNor.AMS.ReportEngine
 
             // SCSessionTypes is used only as a "no code field matched" marker. Any token that maps
             // to a code field must set codeType to something else.
-            FPCodeTypeId codeType = FPCodeTypeId.SCSessionTypes;
+            FPCodeTypeId codeType = FPCodeTypeId.Unknown;
             int intensity = 0;
 
             // Both branches above fall through to here when nothing matched, so a bare
@@ -695,12 +695,12 @@ namespace FenlaNor.AMS.ReportEngine
             switch (keyFieldToken0)
             {
                 case "PredictedRPE":
-                    codeType = FPCodeTypeId.RatedPerceivedExertion;
+                    codeType = FPCodeTypeId.SandCPlannedRPECodes;
                     intensity = scSession.PredictedRPE;
                     break;
             }
 
-            if (codeType != FPCodeTypeId.SCSessionTypes)
+            if (codeType != FPCodeTypeId.Unknown)
             {
                 string codeFieldToken;
                 string codeFieldRemainder;

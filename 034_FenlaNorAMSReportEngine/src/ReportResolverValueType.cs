@@ -19,5 +19,8 @@ namespace FenlaNor.AMS.ReportEngine
 
 		/// <summary>Date/time value.</summary>
 		DateTime,
+
+		/// <summary>Benchmark number value.</summary>
+		BenchmarkNumber,
 	}
 }

@@ -25,7 +25,7 @@ namespace FenlaNor.AMS.ReportEngine
         public static ReportResolverValueType ResolveValue(string displayKey, string dataKey, IReportResolver baseReportResolver, ReportDataSource childReportDataSource, out object value, int benchmarkSetId, out ReportBenchmarkInfo benchmarkInfo)
         {
             // Inherit with offset 0 applies no aggregate override.
-            return ResolveValue(displayKey, dataKey, baseReportResolver, childReportDataSource, out value, benchmarkSetId, out benchmarkInfo, ReportAggregateFunction.Inherit, 0);
+            return ResolveValue(displayKey, dataKey, baseReportResolver, childReportDataSource, out value, benchmarkSetId, out benchmarkInfo, ReportAggregateFunction.None_, 0);
         }
 
         /// <summary>

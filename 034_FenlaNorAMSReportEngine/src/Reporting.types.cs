@@ -275,8 +275,8 @@ namespace FenlaNor.AMS.ReportEngine
 		/// missing element reads back as Unknown because the initializer sets the same value. The
 		/// attribute and the initializer must name the same member.
 		/// </summary>
-		[DefaultValue( global::FenlaNor.AMS.Reporting.ReportBreakdownType.Unknown )]
-		public global::FenlaNor.AMS.Reporting.ReportBreakdownType TemplateBreakdownType { get; set; } = global::FenlaNor.AMS.Reporting.ReportBreakdownType.Unknown;
+		[DefaultValue( global::FenlaNor.AMS.Reporting.ReportBreakdownType.None_ )]
+		public global::FenlaNor.AMS.Reporting.ReportBreakdownType TemplateBreakdownType { get; set; } = global::FenlaNor.AMS.Reporting.ReportBreakdownType.None_;
 
 		/// <summary>
 		/// Nested Columns convert by calling this same method for each child, so a column tree of
@@ -368,8 +368,8 @@ namespace FenlaNor.AMS.ReportEngine
 		/// The DefaultValue attribute and the initializer must agree, so that an omitted element
 		/// reads back as Unknown.
 		/// </summary>
-		[DefaultValue( global::FenlaNor.AMS.Reporting.ReportBreakdownType.Unknown )]
-		public global::FenlaNor.AMS.Reporting.ReportBreakdownType TemplateBreakdownType { get; set; } = global::FenlaNor.AMS.Reporting.ReportBreakdownType.Unknown;
+		[DefaultValue( global::FenlaNor.AMS.Reporting.ReportBreakdownType.None_ )]
+		public global::FenlaNor.AMS.Reporting.ReportBreakdownType TemplateBreakdownType { get; set; } = global::FenlaNor.AMS.Reporting.ReportBreakdownType.None_;
 
 		/// <summary>
 		/// IsTemplate and TemplateBreakdownType are value types and are copied as they are, so
@@ -422,8 +422,8 @@ namespace FenlaNor.AMS.ReportEngine
 		/// The DefaultValue attribute and the initializer must agree, so that an omitted element
 		/// reads back as Unknown.
 		/// </summary>
-		[DefaultValue( global::FenlaNor.AMS.Reporting.ReportBreakdownType.Unknown )]
-		public global::FenlaNor.AMS.Reporting.ReportBreakdownType TemplateBreakdownType { get; set; } = global::FenlaNor.AMS.Reporting.ReportBreakdownType.Unknown;
+		[DefaultValue( global::FenlaNor.AMS.Reporting.ReportBreakdownType.None_ )]
+		public global::FenlaNor.AMS.Reporting.ReportBreakdownType TemplateBreakdownType { get; set; } = global::FenlaNor.AMS.Reporting.ReportBreakdownType.None_;
 
 		/// <summary>
 		/// The template markers are copied directly. Name and Value stay null when they are
@@ -475,8 +475,8 @@ namespace FenlaNor.AMS.ReportEngine
 		/// The DefaultValue attribute and the initializer must agree, so that an omitted element
 		/// reads back as Unknown.
 		/// </summary>
-		[DefaultValue( global::FenlaNor.AMS.Reporting.ReportBreakdownType.Unknown )]
-		public global::FenlaNor.AMS.Reporting.ReportBreakdownType TemplateBreakdownType { get; set; } = global::FenlaNor.AMS.Reporting.ReportBreakdownType.Unknown;
+		[DefaultValue( global::FenlaNor.AMS.Reporting.ReportBreakdownType.None_ )]
+		public global::FenlaNor.AMS.Reporting.ReportBreakdownType TemplateBreakdownType { get; set; } = global::FenlaNor.AMS.Reporting.ReportBreakdownType.None_;
 
 		/// <summary>
 		/// The font conversion uses ReportFontExternal.ToReportFontXml, and the reverse direction

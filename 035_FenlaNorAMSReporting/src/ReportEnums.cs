@@ -41,7 +41,8 @@ namespace FenlaNor.AMS.Reporting
         Mode = 12,
         StDev = 13,
         Percentile = 14,
-        Count_ = 15
+        Difference = 15,
+        Count_ = 16
     }
 
     public enum ReportBreakdownConditionType
@@ -317,7 +318,7 @@ namespace FenlaNor.AMS.Reporting
     }
 
     /// <summary>
-    /// The numbers are explicit and continuous from 0 to 49. New chart types should be added at the
+    /// The numbers are explicit and continuous from 0 to 53. New chart types should be added at the
     /// end so stored numbers keep their meaning.
     /// </summary>
     public enum ReportChartType
@@ -422,6 +423,14 @@ namespace FenlaNor.AMS.Reporting
         SparklineStepArea = 48,
 
         SparklineStepLine = 49,
+
+        GantRasterBand = 50,
+
+        BarBandRangeDashed = 51,
+
+        PointFromTo = 52,
+
+        GantBarMilestone = 53,
     }
 
     /// <summary>
@@ -501,7 +510,7 @@ namespace FenlaNor.AMS.Reporting
     }
 
     /// <summary>
-    /// Unlike the enums that use Count_, here Count is one past the last link mode (101), so it
+    /// Unlike the enums that use Count_, here Count is one past the last link mode (184), so it
     /// must be raised when a mode is added.
     /// </summary>
     public enum ReportItemLinkMode
@@ -614,7 +623,92 @@ namespace FenlaNor.AMS.Reporting
         OpenInjuryVideo = 100,
         GameAnalysisPopupLink = 101,
 
-        Count = 102
+        // Modes the engine's link resolution handles; no XML name reads or writes them.
+        CurrentAssessment = 102,
+        ViewOnlyAssessment = 103,
+        ViewAndEditAssessment = 104,
+        AssessmentChart = 105,
+        NewReporter = 106,
+        MedicalReporter = 107,
+        NewMedical = 108,
+        MedicalReporterWebPage = 109,
+        ReportNewAssessment = 110,
+        ReportNewMedical = 111,
+        MatchProfile = 112,
+        PersonAssessmentSummary = 113,
+        PersonAssessmentSummaryFor14Day = 114,
+        PersonAnalysisDetailLink = 115,
+        PersonAnalysisDetailLinkWithSeriesParameter = 116,
+        Group = 117,
+        ExerciseLink = 118,
+        ExerciseLinkWebPage = 119,
+        ConversationThread = 120,
+        ConversationThreadInbox = 121,
+        Period = 122,
+        PeriodByPerson = 123,
+        PersonTimeline = 124,
+        PersonCalendar = 125,
+        PersonDiary = 126,
+        PersonWellness = 127,
+        PersonTrainingLoad = 128,
+        PersonAvailability = 129,
+        EditPlayer = 130,
+        EditConsultation = 131,
+        EditMedicalEvent = 132,
+        PersonOverview = 133,
+        AssessmentOverview = 134,
+        InjuryOverview = 135,
+        GroupAttendanceOverview = 136,
+        Group1 = 137,
+        GroupWithSortByControlName = 138,
+        GroupsComparison = 139,
+        GroupSeriesComparisonByGroup = 140,
+        ImpairmentsByGroup = 141,
+        ImpairmentsByGroupAggregateByGroup = 142,
+        AssessmentComparison = 143,
+        BatterySeriesComparison = 144,
+        SeriesComparison = 145,
+        PersonSeriesComparison = 146,
+        GroupAssessmentSeriesComparison = 147,
+        GroupSeriesComparison = 148,
+        ExerciseSeriesComparison = 149,
+        AssessmentByDate1 = 150,
+        FullReportSeriesComparison = 151,
+        PersonAssessmentTableWithFilters = 152,
+        PersonSummaryTableWithFilters = 153,
+        PersonAssessmentChartWithFilters = 154,
+        PersonMultipleAssessmentTableWithFilters = 155,
+        Match = 156,
+        TeamBattingSummaryPage = 157,
+        TeamBattingSummaryBalls = 158,
+        PersonMedicalTableWithFilterByClub = 159,
+        PersonMedicalListWithFilterByClub = 160,
+        PersonMedicalChartWithFilterByClub = 161,
+        PersonMedicalTableWithFilters = 162,
+        PersonMedicalTableWithFiltersRaw = 163,
+        PersonMedicalListWithFilters = 164,
+        StoredFile = 165,
+        Dosing = 166,
+        Series = 167,
+        PersonSummary = 168,
+        NewConversation = 169,
+        NewConversationForSeries = 170,
+        NewConversationForSeriesComparison = 171,
+        NewConversationForGroup = 172,
+        Document = 173,
+        MedicalEventBall = 174,
+        CustomLinkParams = 175,
+        PlayerMultipleAssessmentTable = 176,
+        SelectPerson = 177,
+        Scouting = 178,
+        ScoutingOverview = 179,
+        IccMatchBreakdown = 180,
+        IccMatchGUIDBreakdown = 181,
+        AssessmentRating = 182,
+        ReportRating = 183,
+        CategoricalRating = 184,
+
+        Count = 185
     }
 
     public enum ReportItemTooltipPlacement

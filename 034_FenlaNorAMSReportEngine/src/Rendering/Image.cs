@@ -1,0 +1,20 @@
+using FenlaNor.AMS.Metadata;
+
+namespace FenlaNor.AMS.ReportEngine.Rendering
+{
+	public class Image : Control
+	{
+		public Image()
+		{
+			Type = FPControlType.Image;
+		}
+
+		public string ImageUrl { get; set; } = string.Empty;
+
+		public int StoredFileId { get; set; } = 28;
+
+		public string Filename { get; set; }
+
+		public Aspect Aspect { get; set; } = Aspect.AspectFit;
+	}
+}
