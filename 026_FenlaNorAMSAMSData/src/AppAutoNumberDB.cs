@@ -84,7 +84,7 @@ namespace FenlaNor.AMS.AMSData
 			int retryCount = 1;
 			for (;;)
 			{
-                bool autoNumberFound = AutoNumberOrm.Select(autoNumber, db.Orm, false, new[] { AutoNumberFieldIndex.NextValue });
+                bool autoNumberFound = AutoNumberOrm.Select(autoNumber, db.Orm, false, new[] { AutoNumberFieldIndex.fldNext });
                 if (autoNumberFound)
 				{
 					originalBaseValue = autoNumber.NextValue;

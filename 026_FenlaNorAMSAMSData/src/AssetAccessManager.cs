@@ -24,7 +24,7 @@ namespace FenlaNor.AMS.AMSData
 
 		public static void LoadCacheFromDb(IOrm orm)
 		{
-			_cache = new AssetAccessCache(AssetAccessOrm.FindAll(orm));
+			_cache = new AssetAccessCache(AssetAccessOrm.FindAll(orm, null, null, null, -1));
 			// Expiry is set only after the new cache is built, so a failed load leaves the old
 			// cache and expiry unchanged.
 			_validUntil = DateTime.UtcNow.AddMinutes(_timeoutMins);
@@ -32,7 +32,7 @@ namespace FenlaNor.AMS.AMSData
 
 		public static async Task LoadCacheFromDbAsync(IOrm orm)
 		{
-			_cache = new AssetAccessCache(await AssetAccessOrm.FindAllAsync(orm));
+			_cache = new AssetAccessCache(await AssetAccessOrm.FindAllAsync(orm, null, null, null, -1));
 			_validUntil = DateTime.UtcNow.AddMinutes(_timeoutMins);
 		}
 

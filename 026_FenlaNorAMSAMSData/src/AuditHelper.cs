@@ -26,9 +26,9 @@ namespace FenlaNor.AMS.AMSData
 			{
 				case AuditAction.Add: actionDescription = "Created"; break;
 				// Save is recorded with the text "Viewed".
-				case AuditAction.Save: actionDescription = "Viewed"; break;
-				case AuditAction.Update: actionDescription = "Updated"; break;
-				case AuditAction.Delete1: actionDescription = "Deleted"; break;
+				case AuditAction.View: actionDescription = "Viewed"; break;
+				case AuditAction.Edit: actionDescription = "Updated"; break;
+				case AuditAction.Delete: actionDescription = "Deleted"; break;
 				// Any other action, including Delete variants other than Delete1, is rejected.
 				default: throw new ArgumentOutOfRangeException("auditAction", "Unexpected action = "+auditAction);
 			}
@@ -67,7 +67,7 @@ namespace FenlaNor.AMS.AMSData
 		{
 			Audit audit = GetAuditPlaylist (dataAccess, userId, regionId, roleId, playlistStoredFile, auditType, auditAction, rowCountIfKnown, userHostAddress);
 			// The id is taken before the insert; if the insert fails, that number is not reused.
-			audit.AuditId = dataAccess.GetNextNumber(AutoNumberType.GenericAudit, 1);
+			audit.AuditId = dataAccess.GetNextNumber(AutoNumberType.Audit, 1);
 			AuditOrm.AddNew (audit, dataAccess.Orm);
 		}
 	}

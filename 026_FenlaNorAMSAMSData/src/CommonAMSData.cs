@@ -95,7 +95,7 @@ namespace FenlaNor.AMS.AMSData
             }
             // Add throws if a layout field has the same name as a fixed field such as "Athlete",
             // compared case-insensitively.
-            foreach (KeyValuePair<string, int> kvp in GetLayoutFieldNameToValueDictionaryFromLayoutValues(layoutFields, values, EntityType.Person, FPControlType.PersonDropDown, referencedFieldNamesIncludingRoots))
+            foreach (KeyValuePair<string, int> kvp in GetLayoutFieldNameToValueDictionaryFromLayoutValues(layoutFields, values, EntityType.Person, FPControlType.PersonPicker, referencedFieldNamesIncludingRoots))
             {
                 result.Add(kvp.Key, kvp.Value);
             }
@@ -114,7 +114,7 @@ namespace FenlaNor.AMS.AMSData
             {
                 AddField(personContext.AlertPersonId, FieldNames.AlertPerson, includeIfUnknown, referencedFieldNamesIncludingRoots, result);
             }
-            foreach (KeyValuePair<string, int> kvp in GetLayoutFieldNameToValueDictionary(layoutFields, testFields, EntityType.Person, FPControlType.PersonDropDown, referencedFieldNamesIncludingRoots))
+            foreach (KeyValuePair<string, int> kvp in GetLayoutFieldNameToValueDictionary(layoutFields, testFields, EntityType.Person, FPControlType.PersonPicker, referencedFieldNamesIncludingRoots))
             {
                 result.Add(kvp.Key, kvp.Value);
             }
@@ -281,7 +281,7 @@ namespace FenlaNor.AMS.AMSData
                                 int value;
                                 // An injury code picker stores its id in the text before '~', not
                                 // in IntegerValue.
-                                if (layoutField.ControlType == FPControlType.InjuryCodePickerDropDown)
+                                if (layoutField.ControlType == FPControlType.InjuryCodePicker)
                                 {
                                     value = GetEntityIdFromAssessmentField_InjuryCodePicker(assessmentField);
                                 }
@@ -375,7 +375,7 @@ namespace FenlaNor.AMS.AMSData
                         // above.
                         var items = testFields.Where(x => x != null && x.Id == layoutField.FieldId);
                         IEnumerable<int> values;
-                        if (layoutField.ControlType == FPControlType.InjuryCodePickerDropDown)
+                        if (layoutField.ControlType == FPControlType.InjuryCodePicker)
                         {
                             values = items.Select(x => GetEntityIdFromAssessmentField_InjuryCodePicker(x));
                         }
@@ -394,7 +394,7 @@ namespace FenlaNor.AMS.AMSData
         {
             // When controlType is UnknownFP, any control type matches. Only field names in the
             // referenced set are kept.
-            return layoutFields.Where(x => x.EntityType == entityType && (controlType == FPControlType.UnknownFP || x.ControlType == controlType) && IsFieldNameReferenced(referencedFieldNamesIncludingRoots, x.Name)).ToList();
+            return layoutFields.Where(x => x.EntityType == entityType && (controlType == FPControlType.Unknown || x.ControlType == controlType) && IsFieldNameReferenced(referencedFieldNamesIncludingRoots, x.Name)).ToList();
         }
 
         /// <summary>
@@ -433,29 +433,29 @@ namespace FenlaNor.AMS.AMSData
             {
                 var matchFieldIndexes = new List<MatchFieldIndex>
                 {
-                    MatchFieldIndex.MatchId,
-                    MatchFieldIndex.SeasonId,
-                    MatchFieldIndex.PoolId,
-                    MatchFieldIndex.VenueId,
-                    MatchFieldIndex.LeagueBallTypeId,
-                    MatchFieldIndex.CuratorId,
-                    MatchFieldIndex.SeriesId,
-                    MatchFieldIndex.RoundId,
-                    MatchFieldIndex.VideoOfficialId,
-                    MatchFieldIndex.VideoOfficial2Id,
+                    MatchFieldIndex.fldMatch,
+                    MatchFieldIndex.fldSeason,
+                    MatchFieldIndex.fldPool,
+                    MatchFieldIndex.fldVenue,
+                    MatchFieldIndex.fldBallType,
+                    MatchFieldIndex.fldCurator,
+                    MatchFieldIndex.fldSeries,
+                    MatchFieldIndex.fldRound,
+                    MatchFieldIndex.fldVideoOfficial,
+                    MatchFieldIndex.fldVideoOfficial2,
                 };
                 // Official ids are loaded so the item builder below can read all six officials.
                 matchFieldIndexes.AddRange(MatchMetadata.GetAllOfficialFieldIndexes());
                 if (isCricket)
                 {
-                    matchFieldIndexes.Add(MatchFieldIndex.DateTimeStart_Cricket);
-                    matchFieldIndexes.Add(MatchFieldIndex.DateTimeEnd_Cricket);
-                    matchFieldIndexes.Add(MatchFieldIndex.MatchLengthCricket);
-                    matchFieldIndexes.Add(MatchFieldIndex.LeagueCodeMatchTypeCC);
+                    matchFieldIndexes.Add(MatchFieldIndex.fldDateStart);
+                    matchFieldIndexes.Add(MatchFieldIndex.fldDateEnd);
+                    matchFieldIndexes.Add(MatchFieldIndex.fldMatchLength);
+                    matchFieldIndexes.Add(MatchFieldIndex.fldClassification);
                 }
                 else
                 {
-                    matchFieldIndexes.Add(MatchFieldIndex.DateTimeStart_NonCricket);
+                    matchFieldIndexes.Add(MatchFieldIndex.fldDateStart);
                 }
                 matches = dataAccess.GetMatchesByMatchIds(matchFieldIndexes.ToArray(), matchIds, null);
                 if (loadMatchPlayerIds)
@@ -469,7 +469,7 @@ namespace FenlaNor.AMS.AMSData
                     {
                         lookupMatchIds = matches.Select(match => match.MatchId).ToList();
                     }
-                    var matchPlayers = dataAccess.GetMatchPlayers(new MatchPlayerFieldIndex[] { MatchPlayerFieldIndex.MatchId, MatchPlayerFieldIndex.ClubId, MatchPlayerFieldIndex.PlayerId }, lookupMatchIds);
+                    var matchPlayers = dataAccess.GetMatchPlayers(new MatchPlayerFieldIndex[] { MatchPlayerFieldIndex.fldMatch, MatchPlayerFieldIndex.fldClub, MatchPlayerFieldIndex.fldPlayer }, lookupMatchIds);
                     matchIdToClubIdToPlayerIds = new Dictionary<int, Dictionary<int, HashSet<int>>>(matches.Count);
                     foreach (MatchPlayer matchPlayer in matchPlayers)
                     {
@@ -515,7 +515,7 @@ namespace FenlaNor.AMS.AMSData
                         lookupClubIds = null;
                     }
                 }
-                var clubArray = dataAccess.GetClubsByClubIds(new ClubFieldIndex[] { ClubFieldIndex.ClubId, ClubFieldIndex.Name }, lookupClubIds);
+                var clubArray = dataAccess.GetClubsByClubIds(new ClubFieldIndex[] { ClubFieldIndex.fldClub, ClubFieldIndex.fldName }, lookupClubIds);
                 clubIdToName = new Dictionary<int, string>(clubArray.Length);
                 foreach (Club club in clubArray)
                 {
@@ -577,7 +577,7 @@ namespace FenlaNor.AMS.AMSData
                     }
                     var officialIds = new int[] { match.GetOfficialIdByIndex(0), match.GetOfficialIdByIndex(1), match.GetOfficialIdByIndex(2), match.GetOfficialIdByIndex(3), match.GetOfficialIdByIndex(4), match.GetOfficialIdByIndex(5) };
                     var videoOfficialIds = new int[] { match.VideoOfficialId, match.VideoOfficial2Id };
-                    var confiscationTypeIds = new int[] { match.RecordData.GetInt32((int)MatchFieldIndex.LeagueCodeConfiscationTypeId), match.RecordData.GetInt32((int)MatchFieldIndex.LeagueCodeConfiscationType2Id) };
+                    var confiscationTypeIds = new int[] { match.RecordData.GetInt32((int)MatchFieldIndex.fldOfficialReplacement1), match.RecordData.GetInt32((int)MatchFieldIndex.fldOfficialReplacement2) };
                     result.Add(new GameAnalysisMatchDictionaryItem(match.MatchId, description, dateStart, dateEnd, match.SeasonId, match.SeriesId, match.PoolId, match.RoundId, match.VenueId, (int)match.MatchLengthCricket, match.BallTypeId, teamIds, coachIds, playerIdss, officialIds, videoOfficialIds, confiscationTypeIds, match.CuratorId, match.CoderId, match.ReviewerId));
                 }
             }
@@ -594,15 +594,15 @@ namespace FenlaNor.AMS.AMSData
             {
                 return new Dictionary<int, string>();
             }
-            var columns = new List<MatchFieldIndex> { MatchFieldIndex.MatchId, MatchFieldIndex.SeriesId, MatchFieldIndex.RoundId };
+            var columns = new List<MatchFieldIndex> { MatchFieldIndex.fldMatch, MatchFieldIndex.fldSeries, MatchFieldIndex.fldRound };
             if (isCricket)
             {
-                columns.Add(MatchFieldIndex.DateTimeStart_Cricket);
-                columns.Add(MatchFieldIndex.DateTimeEnd_Cricket);
+                columns.Add(MatchFieldIndex.fldDateStart);
+                columns.Add(MatchFieldIndex.fldDateEnd);
             }
             else
             {
-                columns.Add(MatchFieldIndex.DateTimeStart_NonCricket);
+                columns.Add(MatchFieldIndex.fldDateStart);
             }
             ICollection<int> lookupMatchIds = null;
             // With 500 or more ids the query runs with null, which loads all matches and makes a
@@ -636,7 +636,7 @@ namespace FenlaNor.AMS.AMSData
             {
                 lookupClubIds2 = lookupClubIds;
             }
-            var clubs = dataAccess.GetClubsByClubIds(new ClubFieldIndex[] { ClubFieldIndex.ClubId, ClubFieldIndex.Name }, lookupClubIds2);
+            var clubs = dataAccess.GetClubsByClubIds(new ClubFieldIndex[] { ClubFieldIndex.fldClub, ClubFieldIndex.fldName }, lookupClubIds2);
 
             var clubIdToName = new Dictionary<int, string>(clubs.Length);
             foreach (Club club in clubs)

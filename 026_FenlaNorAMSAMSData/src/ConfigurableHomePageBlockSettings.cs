@@ -173,7 +173,7 @@ namespace FenlaNor.AMS.AMSData
                     ReportLayout reportLayout = new ReportLayout();
                     // If the layout row is not found, the result stays true, so a missing layout
                     // does not hide the block.
-                    if (ReportLayoutOrm.Find(reportLayout, db.Orm, BlockSettings.ReportLayoutId, false, new[] { ReportLayoutFieldIndex.IsActive }))
+                    if (ReportLayoutOrm.Find(reportLayout, db.Orm, BlockSettings.ReportLayoutId, false, new[] { ReportLayoutFieldIndex.fldIsActive }))
                     {
                         res = reportLayout.IsActive;
                     }
@@ -190,7 +190,7 @@ namespace FenlaNor.AMS.AMSData
                     }
                     // check the report layout
                     ReportLayout reportLayout2 = new ReportLayout();
-                    if (ReportLayoutOrm.Find(reportLayout2, db.Orm, BlockSettings.ReportLayoutId, false, new[] { ReportLayoutFieldIndex.IsActive }))
+                    if (ReportLayoutOrm.Find(reportLayout2, db.Orm, BlockSettings.ReportLayoutId, false, new[] { ReportLayoutFieldIndex.fldIsActive }))
                     {
                         res = reportLayout2.IsActive;
                     }
@@ -684,7 +684,7 @@ namespace FenlaNor.AMS.AMSData
                 // get a list of the groups for this person
                 // or if we are an administrator get all groups
                 groupIds = db.GetCommonGroups(blockSettingsRoleMember, store
-                , new[] { GroupFieldIndex.GroupId },
+                , new[] { GroupFieldIndex.fldGroup },
                 new GetCommonGroupsParams()
                 {
                     ActiveOnly = true,
@@ -695,7 +695,7 @@ namespace FenlaNor.AMS.AMSData
                     ComparisonField = string.Empty,
                     GroupCanSelectSensitive = store.AssetId_Item_Group_SelectGroupsAllowSensitive,
                     GroupCanSelectSensitiveIfGroupMember = store.AssetId_Item_Group_SelectGroupsAllowSensitiveIfGroupMember,
-                    GroupTypes = new[] { CodeId_GroupType.Usable },
+                    GroupTypes = new[] { CodeId_GroupType.AllCombined },
                     IncludeFutureGroups = true,
                     IncludePastGroups = includePastGroups,
                     IncludeRestricedMembership = true,
@@ -783,7 +783,7 @@ namespace FenlaNor.AMS.AMSData
                     // ids save only the column count.
                     switch (BlockSettings.ReportLayoutId)
                     {
-                        case (int)WellKnownLayout.MedicalAthlete:
+                        case (int)ConfigurableHomePageBlockCustomView.MedicalAthletes:
                             UpdatePreferenceString(ColumnIndex, RowIndex, ConfigurableHomePageReportBlockPreferenceIndex.ShowMode, ((int)this.BlockSettings.ShowMode).ToString(), ref s);
                             UpdatePreferenceString(ColumnIndex, RowIndex, ConfigurableHomePageReportBlockPreferenceIndex.CurrentGroupMembersOnly, this.BlockSettings.CurrentGroupMembersOnly.ToString(), ref s);
                             UpdatePreferenceString(ColumnIndex, RowIndex, ConfigurableHomePageReportBlockPreferenceIndex.GroupIds, Int32ArrayToString(this.BlockSettings.GroupIds), ref s);
@@ -1344,7 +1344,7 @@ namespace FenlaNor.AMS.AMSData
             string pref = string.Empty;
 
             // get pref string
-            if (preferenceId != PreferenceStringIds.Unknown)
+            if (preferenceId != PreferenceStringIds.Lo)
             {
                 if (personId == (int)PersonIds.Everyone)
                 {
@@ -1832,7 +1832,7 @@ namespace FenlaNor.AMS.AMSData
                     case ConfigurableHomePageReportBlockPreferenceIndex.ConfigurableHomePageBlockType:
                         return ((int)ConfigurableHomePageBlockType.AssessmentReport).ToString(CultureInfo.InvariantCulture);
                     case ConfigurableHomePageReportBlockPreferenceIndex.ShowMode:
-                        return ((int)AssessmentDefaultShowMode.AllPeopleAsResult).ToString(CultureInfo.InvariantCulture);
+                        return ((int)AssessmentDefaultShowMode.All).ToString(CultureInfo.InvariantCulture);
                     case ConfigurableHomePageReportBlockPreferenceIndex.CurrentGroupMembersOnly:
                         return true.ToString(CultureInfo.InvariantCulture);
                     case ConfigurableHomePageReportBlockPreferenceIndex.IncludeSubGroups:
@@ -1858,9 +1858,9 @@ namespace FenlaNor.AMS.AMSData
                     case ConfigurableHomePageReportBlockPreferenceIndex.PageSize:
                         return 25.ToString(CultureInfo.InvariantCulture);
                     case ConfigurableHomePageReportBlockPreferenceIndex.ViewMode:
-                        return ((int)ConfigurableHomePageBlockViewMode.MemberView).ToString(CultureInfo.InvariantCulture);
+                        return ((int)ConfigurableHomePageBlockViewMode.GridView).ToString(CultureInfo.InvariantCulture);
                     case ConfigurableHomePageReportBlockPreferenceIndex.Gender:
-                        return ((int)ReportBlockGenders.Men).ToString(CultureInfo.InvariantCulture);
+                        return ((int)CodeId_Gender.Male).ToString(CultureInfo.InvariantCulture);
                     case ConfigurableHomePageReportBlockPreferenceIndex.IncludeRecordsWithoutData:
                         return false.ToString(CultureInfo.InvariantCulture);
                     case ConfigurableHomePageReportBlockPreferenceIndex.ColumnCount:
@@ -1868,7 +1868,7 @@ namespace FenlaNor.AMS.AMSData
                     case ConfigurableHomePageReportBlockPreferenceIndex.ColumnIndex:
                         return 0.ToString(CultureInfo.InvariantCulture);
                     case ConfigurableHomePageReportBlockPreferenceIndex.ReportLayoutId:
-                        return ((int)WellKnownLayout.ExportAssessmentByAssessment).ToString(CultureInfo.InvariantCulture);
+                        return ((int)ExportSourceIds.AssessmentByAssessment).ToString(CultureInfo.InvariantCulture);
                     case ConfigurableHomePageReportBlockPreferenceIndex.SelectedRegionId:
                         return ((int)RegionIds.AllRegions).ToString(CultureInfo.InvariantCulture);
                     case ConfigurableHomePageReportBlockPreferenceIndex.CustomSelections:

@@ -13,7 +13,7 @@ namespace FenlaNor.AMS.AMSData
     {
         private static string GetOversByTeamInnings(int teamId, int inningsId, Match match)
         {
-            double num = match.GetOvers_Cricket(match.GetTeamIndex(teamId, false), inningsId);
+            int num = match.GetOvers_Cricket(match.GetTeamIndex(teamId, false), inningsId);
             int latestFairBallInOver = match.GetLatestFairBallInOver_Cricket(match.GetTeamIndex(teamId, false), inningsId);
             return Match.FormatOverBallDescription_Cricket(num, latestFairBallInOver);
         }

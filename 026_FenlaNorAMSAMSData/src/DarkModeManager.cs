@@ -18,12 +18,12 @@ namespace FenlaNor.AMS.AMSData
         public static void LoadCacheFromDb(IOrm orm)
         {
             SqlBuilder whereClause = orm.CreateSqlBuilder();
-            whereClause.AppendNameEqualsValue(PersonPreferenceFieldIndex.PreferenceId, PreferenceBooleanIds.DarkMode);
+            whereClause.AppendNameEqualsValue(PersonPreferenceFieldIndex.fldPreference, PreferenceBooleanIds.UseDarkMode);
 
             PersonPreference[] personPreferences = PersonPreferenceOrm.FindAll(orm, null, whereClause.ToString(), null, -1);
 
             whereClause = orm.CreateSqlBuilder();
-            whereClause.AppendNameEqualsValue(RolePreferenceFieldIndex.PreferenceId, PreferenceBooleanIds.DarkMode);
+            whereClause.AppendNameEqualsValue(RolePreferenceFieldIndex.fldPreference, PreferenceBooleanIds.UseDarkMode);
 
             RolePreference[] rolePreferences = RolePreferenceOrm.FindAll(orm, null, whereClause.ToString(), null, -1);
 

@@ -35,6 +35,6 @@ namespace FenlaNor.AMS.AMSData
         /// This initializer is always overwritten by the constructor, which is the only one, so it
         /// has no effect.
         /// </summary>
-        public FPControlType ControlType { get; set; } = FPControlType.label;
+        public FPControlType ControlType { get; set; } = FPControlType.Label;
     }
 }

@@ -33,7 +33,7 @@ namespace FenlaNor.AMS.AMSData
 
 			// All injury codes are loaded once with only id, name and abbreviation, so each event
 			// is matched by lookup instead of a query per event.
-			Dictionary<int, InjuryCode> allInjuryCodesById = dataAccess.GetAllInjuryCodesIntoDictionary(new InjuryCodeFieldIndex[] { InjuryCodeFieldIndex.InjuryCode_Id, InjuryCodeFieldIndex.InjuryCode_Name, InjuryCodeFieldIndex.InjuryCode_Abbreviation });
+			Dictionary<int, InjuryCode> allInjuryCodesById = dataAccess.GetAllInjuryCodesIntoDictionary(new InjuryCodeFieldIndex[] { InjuryCodeFieldIndex.fldInjuryCode, InjuryCodeFieldIndex.fldName, InjuryCodeFieldIndex.fldAbbreviation });
 
 			MedicalEventDictionaryItem medicalEventDictionaryItem;
 
@@ -78,9 +78,9 @@ namespace FenlaNor.AMS.AMSData
 		{
 			// P restricts items to mainAssessmentPersonId; N and M restrict items to the diagnosis
 			// abbreviation lists below.
-			bool HasP = ((flags & MedicalEventEntityIdFlags.P) != 0);    //Suggested/Allowed Person
-			bool HasN = ((flags & MedicalEventEntityIdFlags.N) != 0);
-			bool HasM = ((flags & MedicalEventEntityIdFlags.M) != 0);
+			bool HasP = ((flags & MedicalEventEntityIdFlags.CurrentPerson) != 0);    //Suggested/Allowed Person
+			bool HasN = ((flags & MedicalEventEntityIdFlags.HeadNeckInjuryCodes) != 0);
+			bool HasM = ((flags & MedicalEventEntityIdFlags.ConcussionInjuryCodes) != 0);
 
 			List<string> diagnosisAbbreviations = new List<string>();
 
@@ -160,8 +160,8 @@ namespace FenlaNor.AMS.AMSData
 		/// </summary>
 		public static void LoadInjuryCodeValuesFromDictionary<T, K>(InjuryCodeEntityIdFlags flags, bool IsPsychologicalOnly, Dictionary<int, T> dictionary, Func<T, string> getTextFromItem, Func<T, K> sortOrderFromItem, Func<T, string> getAbbreviationTextFromItem, Func<T, bool> getIsPsychologicalFromItem, Func<T, bool> getIsActiveFromItem, out string[] texts, out int[] values, out string[] tooltips, out int[] benchmarkBackColorsArgb, out int[] benchmarkForeColorsArgb, out bool[] active)
 		{
-			bool HasN = ((flags & InjuryCodeEntityIdFlags.N) != 0);
-			bool HasM = ((flags & InjuryCodeEntityIdFlags.M) != 0);
+			bool HasN = ((flags & InjuryCodeEntityIdFlags.HeadNeckInjuryCodes) != 0);
+			bool HasM = ((flags & InjuryCodeEntityIdFlags.ConcussionInjuryCodes) != 0);
 
 			List<string> diagnosisAbbreviations = new List<string>();
 
@@ -275,7 +275,7 @@ namespace FenlaNor.AMS.AMSData
 			{
 				SearchText = null,
 				CreatedBy = -1,
-				VideoType = VideoType.Unassigned,
+				VideoType = VideoType.AllCombined,
 				PersonIds = new int[0],
 				OrderByFieldIndexes = null,
 				OnlyMeCreatorOrMyPersons = true,
@@ -291,8 +291,8 @@ namespace FenlaNor.AMS.AMSData
 		public static void AddValuesForConsultationGroups(UserContextRoleMember userContextRoleMember, Dictionary<int, DescriptionIdDictionaryItem> dictionary, IDataAccess dataAccess, SiteParametersContext store, IList<FenlaNor.AMS.Core.CodeId_GroupType> groupTypes, ICollection<int> restrictToGroupIds)
 		{
 			GroupFieldIndex[] groupFieldIndexes = new GroupFieldIndex[] 
-			{ GroupFieldIndex.Group_GroupId,
-				GroupFieldIndex.Group_Name };
+			{ GroupFieldIndex.fldGroup,
+				GroupFieldIndex.fldName };
 			Group[] groups = dataAccess.GetCommonGroups(
 							userContextRoleMember,
 							store,
@@ -345,9 +345,9 @@ namespace FenlaNor.AMS.AMSData
 			if (filteredCodeTypeIds.Count == 0)
 				return;
 
-			Dictionary<int, CodeType> codeTypesInDictionary = dataAccess.GetCodeTypesByCodeTypeIds(new CodeTypeFieldIndex[]{ CodeTypeFieldIndex.CodeType_Id, 
-				CodeTypeFieldIndex.CodeType_ValueType, 
-				CodeTypeFieldIndex.CodeType_ShowColors }, filteredCodeTypeIds).ToDictionary(x => x.CodeTypeId);
+			Dictionary<int, CodeType> codeTypesInDictionary = dataAccess.GetCodeTypesByCodeTypeIds(new CodeTypeFieldIndex[]{ CodeTypeFieldIndex.fldCodeType, 
+				CodeTypeFieldIndex.fldValueType, 
+				CodeTypeFieldIndex.fldHasColors }, filteredCodeTypeIds).ToDictionary(x => x.CodeTypeId);
 
 			// Codes are grouped per code type; a code type with no codes gets an empty list below
 			// rather than being skipped.
@@ -438,8 +438,8 @@ namespace FenlaNor.AMS.AMSData
 		/// <summary> 20100330 - Tournament.TournamentTypeId dictionary (aka Matches, MatchListings) </summary> 
 		public static void AddValuesForTournamentType(EntityDictionary entityDictionary, IOrm orm)
 		{
-            TournamentTypeFieldIndex[] tournamentTypeFieldIndexes = { TournamentTypeFieldIndex.TournamentType_TournamentTypeId,
-                TournamentTypeFieldIndex.TournamentType_Name };
+            TournamentTypeFieldIndex[] tournamentTypeFieldIndexes = { TournamentTypeFieldIndex.fldTournamentTypeId,
+                TournamentTypeFieldIndex.fldName };
 
             // Every tournament type is loaded, with only id and name filled.
             TournamentType[] tournamentTypes = TournamentTypeOrm.FindAll(orm, tournamentTypeFieldIndexes, null, null, -1);
@@ -459,11 +459,11 @@ namespace FenlaNor.AMS.AMSData
             // Only SeasonId and Name are copied into the dictionary items; already present seasons
             // are kept.
             Season[] seasons = gADataAccess.GetSeasonsBySeasonIds(
-                new SeasonFieldIndex[]{ SeasonFieldIndex.Season_SeasonId, 
-                    SeasonFieldIndex.Season_Name },
+                new SeasonFieldIndex[]{ SeasonFieldIndex.fldSeason, 
+                    SeasonFieldIndex.fldName },
                 restrictToSeasonIds,
                 false,
-                new SeasonFieldIndex[]{ SeasonFieldIndex.Season_ClubId });
+                new SeasonFieldIndex[]{ SeasonFieldIndex.fldSortOrder });
 
             foreach (Season season in seasons)
 			{
@@ -479,11 +479,11 @@ namespace FenlaNor.AMS.AMSData
 		{
 			// Same pattern as seasons: id and name only, existing keys kept.
 			Series[] seriess = gADataAccess.GetSeriessBySeriesIds(
-                new SeriesFieldIndex[]{ SeriesFieldIndex.Series_SeriesId, 
-                    SeriesFieldIndex.Series_Name },
+                new SeriesFieldIndex[]{ SeriesFieldIndex.fldSeries, 
+                    SeriesFieldIndex.fldName },
                 restrictToSeriesIds,
                 false,
-                new SeriesFieldIndex[]{ SeriesFieldIndex.Series_ClubId });
+                new SeriesFieldIndex[]{ SeriesFieldIndex.fldSortOrder });
 
 			foreach (Series series in seriess)
 			{

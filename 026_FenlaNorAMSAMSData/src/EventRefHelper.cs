@@ -20,8 +20,8 @@ namespace FenlaNor.AMS.AMSData
             // failing.
             IList<StatType> statTypeList = dataAccess == null ? (IList<StatType>)new StatType[0] : dataAccess.GetStatTypes(new StatTypeFieldIndex[2]
             {
-                StatTypeFieldIndex.Code,
-                StatTypeFieldIndex.Description
+                StatTypeFieldIndex.fldStatType,
+                StatTypeFieldIndex.fldDescription
             }, statLevelId);
             // Codes and descriptions share an index, so position i in both arrays describes the
             // same stat type.

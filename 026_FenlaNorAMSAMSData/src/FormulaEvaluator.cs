@@ -168,7 +168,7 @@ namespace FenlaNor.AMS.AMSData
                     // A referenced derived field is usable only if its Value flag is already set.
                     // Derived fields flagged by earlier formulas in this pass therefore unblock
                     // later ones, which makes the evaluation order significant.
-                    if (referencedIndex < layoutFields.Count && layoutFields[referencedIndex].ControlType == FPControlType.DerivedField)
+                    if (referencedIndex < layoutFields.Count && layoutFields[referencedIndex].ControlType == FPControlType.Formula)
                         {
                         if (outputFieldsArray[referencedIndex].Value)
                             {
@@ -266,7 +266,7 @@ namespace FenlaNor.AMS.AMSData
                 string[] orderedExpressionsName = orderedExpressions.Select(x => x == null ? string.Empty : x.Name).
                     ToArray();
                 FPValueType[] orderedExpressionsType = orderedExpressions.Select(
-                    x => x == null ? FPValueType.Undefined : x.ValueType).
+                    x => x == null ? FPValueType.Unknown : x.ValueType).
                     ToArray();
 
                 int[] orderedExpressionsDynamicExpressionIndex;
@@ -788,7 +788,7 @@ namespace FenlaNor.AMS.AMSData
                 if (layoutValues.GetFieldIsPresent(fieldIndex))
                     {
                     // Diagram fields always send their stored string, whatever their ValueType.
-                    if (layoutField.ControlType == FPControlType.Doodle)
+                    if (layoutField.ControlType == FPControlType.SVG)
                         {
                         resultingFieldValue = layoutValues.GetStringValue(fieldIndex);
                         }
@@ -796,19 +796,19 @@ namespace FenlaNor.AMS.AMSData
                         {
                         switch (layoutField.ValueType)
                             {
-                            case FPValueType.Int32:
+                            case FPValueType.Integer:
                                 resultingFieldValue = layoutValues.GetInt32Value(fieldIndex).ToString(layoutField.FormatString);
                                 break;
-                            case FPValueType.Float:
+                            case FPValueType.Double:
                             // Undefined is formatted as a double with the field's format string.
-                            case FPValueType.Undefined:
+                            case FPValueType.Unknown:
                                 double doubleValue = layoutValues.GetDoubleValue(fieldIndex);
                                 resultingFieldValue = doubleValue.ToString(layoutField.FormatString);
                                 break;
                             case FPValueType.String:
                                 resultingFieldValue = layoutValues.GetStringValue(fieldIndex);
                                 break;
-                            case FPValueType.DateTime:
+                            case FPValueType.Date:
                                 resultingFieldValue = layoutValues.GetDateTimeValue(fieldIndex).ToString(layoutField.FormatString);
                                 break;
                             default:
@@ -916,7 +916,7 @@ namespace FenlaNor.AMS.AMSData
             if (!string.IsNullOrEmpty(element.FillExpressionString))
                 {
                 DynamicExpression backColorExpression = new DynamicExpression(FormulaType.BackgroundColorExpression,
-                    layoutId, layoutFieldId, fieldIndex, element.FillExpressionString, FPControlType.Doodle)
+                    layoutId, layoutFieldId, fieldIndex, element.FillExpressionString, FPControlType.SVG)
                 {
                     FieldOptionName = element.Name
                 };
@@ -926,7 +926,7 @@ namespace FenlaNor.AMS.AMSData
             if (!string.IsNullOrEmpty(element.GoToExpressionString))
                 {
                 DynamicExpression goToExpression = new DynamicExpression(FormulaType.GoToExpression, layoutId,
-                    layoutFieldId, fieldIndex, element.GoToExpressionString, FPControlType.Doodle)
+                    layoutFieldId, fieldIndex, element.GoToExpressionString, FPControlType.SVG)
                 {
                     FieldOptionName = element.Name
                 };
@@ -962,13 +962,13 @@ namespace FenlaNor.AMS.AMSData
                     // Layout-level expressions use -1 for both the field id and the field index,
                     // which routes their flags to the shared layout output field.
                     DynamicExpression dynamicExpression = new DynamicExpression(FormulaType.HeightExpression, layout.LayoutId,
-                        -1, -1, layout.HeightFormula, FPControlType.Undefined);
+                        -1, -1, layout.HeightFormula, FPControlType.Unknown);
                     dynamicExpressions.Add(dynamicExpression);
                     }
 
                 if (!string.IsNullOrEmpty(layout.WidthFormula))
                     {
-                    DynamicExpression dynamicExpression = new DynamicExpression(FormulaType.WidthExpression, layout.LayoutId, -1, -1, layout.WidthFormula, FPControlType.Undefined);
+                    DynamicExpression dynamicExpression = new DynamicExpression(FormulaType.WidthExpression, layout.LayoutId, -1, -1, layout.WidthFormula, FPControlType.Unknown);
                     dynamicExpressions.Add(dynamicExpression);
                     }
                 }
@@ -976,7 +976,7 @@ namespace FenlaNor.AMS.AMSData
                 {
                 LayoutField layoutField = layoutFields[i];
 
-                if (layoutField.ControlType == FPControlType.DerivedField)
+                if (layoutField.ControlType == FPControlType.Formula)
                     {
                     // A derived field's formula text normally comes from its DefaultStringValue,
                     // but may be replaced by the text of a parent layout field.
@@ -986,7 +986,7 @@ namespace FenlaNor.AMS.AMSData
                     dynamicExpressions.Add(dynamicExpression);
                     }
 
-                if (layoutField.ControlType == FPControlType.Doodle)
+                if (layoutField.ControlType == FPControlType.SVG)
                     {
                     // Doodle expression
                     SvgSettings svgSettings = null;
@@ -1157,15 +1157,15 @@ namespace FenlaNor.AMS.AMSData
                 {
                 switch (layoutField.ControlType)
                     {
-                    case FPControlType.Combobox:
+                    case FPControlType.DropDownList:
                         {
                         // Combo boxes are benchmarked only on Create, Update and Report. Any other
                         // page action leaves the field's default colours.
                         switch (action)
                             {
-                            case PageAction.Create:
-                            case PageAction.Update:
-                            case PageAction.Report:
+                            case PageAction.Add:
+                            case PageAction.Edit:
+                            case PageAction.View:
                                 {
                                 GetBenchmarkValues(layoutValues, fieldIndex, layoutField,
                                     entityDictionary, ref benchmarkValueFound, ref benchmarkValue);
@@ -1179,21 +1179,21 @@ namespace FenlaNor.AMS.AMSData
                         break;
                         }
 
-                    case FPControlType.Textbox:
-                    case FPControlType.DerivedField:
+                    case FPControlType.TextBox:
+                    case FPControlType.Formula:
                     case FPControlType.Hour:
                         {
                         // Only Int32 and Float values are benchmarked directly. Other value types
                         // use the field's colours.
                         switch (layoutField.ValueType)
                             {
-                            case FPValueType.Int32:
+                            case FPValueType.Integer:
                                 {
                                 benchmarkValue = layoutValues.GetInt32Value(fieldIndex);
                                 benchmarkValueFound = true;
                                 break;
                                 }
-                            case FPValueType.Float:
+                            case FPValueType.Double:
                                 {
                                 benchmarkValue = layoutValues.GetDoubleValue(fieldIndex);
                                 benchmarkValueFound = true;
@@ -1208,7 +1208,7 @@ namespace FenlaNor.AMS.AMSData
                     case FPControlType.Benchmark:
                         {
                         // Benchmark controls take a value only when reporting.
-                        if (action == PageAction.Report)
+                        if (action == PageAction.View)
                             {
                             GetBenchmarkValues(layoutValues, fieldIndex, layoutField,
                                 entityDictionary, ref benchmarkValueFound, ref benchmarkValue);
@@ -1251,8 +1251,8 @@ namespace FenlaNor.AMS.AMSData
                     CodeTypeDictionaryItem codeTypeDictionaryItem;
                     if (entityDictionary.CodeTypeDictionary.TryGetValue(entityId, out codeTypeDictionaryItem))
                         {
-                        if (codeTypeDictionaryItem.ValueType == FPValueType.Int32 ||
-                            codeTypeDictionaryItem.ValueType == FPValueType.Float) // Guarantee int or float
+                        if (codeTypeDictionaryItem.ValueType == FPValueType.Integer ||
+                            codeTypeDictionaryItem.ValueType == FPValueType.Double) // Guarantee int or float
                             {
                             // The stored field value is the code id used as the dictionary key.
                             // The value that is actually benchmarked is the code's IntegerValue or
@@ -1261,12 +1261,12 @@ namespace FenlaNor.AMS.AMSData
                             Code code;
                             if (codeTypeDictionaryItem.CodeDictionary.TryGetValue(codeValue, out code))
                                 {
-                                if (codeTypeDictionaryItem.ValueType == FPValueType.Int32)
+                                if (codeTypeDictionaryItem.ValueType == FPValueType.Integer)
                                     {
                                     benchmarkValue = code.IntegerValue;
                                     benchmarkValueFound = true;
                                     }
-                                else if (codeTypeDictionaryItem.ValueType == FPValueType.Float)
+                                else if (codeTypeDictionaryItem.ValueType == FPValueType.Double)
                                     {
                                     benchmarkValue = code.FloatValue;
                                     benchmarkValueFound = true;

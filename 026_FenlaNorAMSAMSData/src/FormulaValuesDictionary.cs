@@ -172,12 +172,12 @@ namespace FenlaNor.AMS.AMSData
             Dictionary<int, Person> personDictionary = LoadPersonDictionary(dataAccess, CommonAMSData.GetReferencedPersonEntityIds(
                 layoutContexts, userId, alertPersonId, allLayoutFields, valuess, includeAllFields, true, referencedFieldNamesIncludingRoots));
             Dictionary<int, GameAnalysisMatchDictionaryItem> matchDictionary = LoadMatchDictionary(entityDictionary, gaDataAccess, isCricket,
-                CommonAMSData.GetReferencedEntityIds(allLayoutFields,EntityType.GameAnalysis_Match, FPControlType.GameAnalysisMatchPicker,valuess.Values.ToList(), referencedFieldNamesIncludingRoots ));
-            Dictionary<int, Tournament> tournamentDictionary = LoadTournamentDictionary(entityDictionary, dataAccess, CommonAMSData.GetReferencedEntityIds(allLayoutFields, EntityType.Tournament, FPControlType.TPCodePicker, valuess.Values.ToList(), referencedFieldNamesIncludingRoots));
-            Dictionary<int, MedicalEvent> medicalEventDictionary = LoadMedicalEventDictionary(entityDictionary, dataAccess, CommonAMSData.GetReferencedEntityIds(allLayoutFields, EntityType.MedicalEvents, FPControlType.TPCodePicker, valuess.Values.ToList(), referencedFieldNamesIncludingRoots));
-            Dictionary<int, SCType> scTypeDictionary = LoadSCTypeDictionary(entityDictionary, dataAccess, CommonAMSData.GetReferencedEntityIds(allLayoutFields, EntityType.Player_State, FPControlType.TPCodePicker, valuess.Values.ToList(), referencedFieldNamesIncludingRoots));
-            Dictionary<int, Group> groupDictionary = LoadGroupDictionary(entityDictionary, dataAccess, CommonAMSData.GetReferencedEntityIds(allLayoutFields, EntityType.Groups, FPControlType.TPCodePicker, valuess.Values.ToList(), referencedFieldNamesIncludingRoots));
-            Dictionary<int, InjuryCode> injuryCodeDictionary = LoadInjuryCodeDictionary(entityDictionary, dataAccess, CommonAMSData.GetReferencedEntityIds(allLayoutFields, EntityType.Body_Part, FPControlType.BodyPartPicker, valuess.Values.ToList(), referencedFieldNamesIncludingRoots));
+                CommonAMSData.GetReferencedEntityIds(allLayoutFields,EntityType.GameAnalysisMatch, FPControlType.MatchPicker,valuess.Values.ToList(), referencedFieldNamesIncludingRoots ));
+            Dictionary<int, Tournament> tournamentDictionary = LoadTournamentDictionary(entityDictionary, dataAccess, CommonAMSData.GetReferencedEntityIds(allLayoutFields, EntityType.Tournament, FPControlType.DropDownList, valuess.Values.ToList(), referencedFieldNamesIncludingRoots));
+            Dictionary<int, MedicalEvent> medicalEventDictionary = LoadMedicalEventDictionary(entityDictionary, dataAccess, CommonAMSData.GetReferencedEntityIds(allLayoutFields, EntityType.MedicalEvent, FPControlType.DropDownList, valuess.Values.ToList(), referencedFieldNamesIncludingRoots));
+            Dictionary<int, SCType> scTypeDictionary = LoadSCTypeDictionary(entityDictionary, dataAccess, CommonAMSData.GetReferencedEntityIds(allLayoutFields, EntityType.SCType, FPControlType.DropDownList, valuess.Values.ToList(), referencedFieldNamesIncludingRoots));
+            Dictionary<int, Group> groupDictionary = LoadGroupDictionary(entityDictionary, dataAccess, CommonAMSData.GetReferencedEntityIds(allLayoutFields, EntityType.Group, FPControlType.DropDownList, valuess.Values.ToList(), referencedFieldNamesIncludingRoots));
+            Dictionary<int, InjuryCode> injuryCodeDictionary = LoadInjuryCodeDictionary(entityDictionary, dataAccess, CommonAMSData.GetReferencedEntityIds(allLayoutFields, EntityType.InjuryCode, FPControlType.BodyAreaPicker, valuess.Values.ToList(), referencedFieldNamesIncludingRoots));
             Role role = new Role();
             RoleOrm.Find(role, dataAccess.Orm, roleId, false);
             Dictionary<int, string> matchSeasonIdToName, matchSeriesIdToName, matchVenueIdToName, matchClubIdToName, matchLengthIdToDescription, matchBallTypeIdToDescription, officialIdToName;
@@ -204,11 +204,11 @@ namespace FenlaNor.AMS.AMSData
                 FieldValueDictionary fieldValueDictionary = new FieldValueDictionary
                 {
                     GroupDictionary = CommonAMSData.GetLayoutFieldNameToEntityDictionary(
-                        CommonAMSData.GetLayoutFieldNameToValueDictionaryFromLayoutValues(allLayoutFields, values, EntityType.Groups, FPControlType.TPCodePicker, referencedFieldNamesIncludingRoots), groupDictionary),
+                        CommonAMSData.GetLayoutFieldNameToValueDictionaryFromLayoutValues(allLayoutFields, values, EntityType.Group, FPControlType.DropDownList, referencedFieldNamesIncludingRoots), groupDictionary),
                     InjuryCodeDictionary = CommonAMSData.GetLayoutFieldNameToEntityDictionary(
-                        CommonAMSData.GetLayoutFieldNameToValueDictionaryFromLayoutValues(allLayoutFields, values, EntityType.Body_Part, FPControlType.BodyPartPicker, referencedFieldNamesIncludingRoots), injuryCodeDictionary),
+                        CommonAMSData.GetLayoutFieldNameToValueDictionaryFromLayoutValues(allLayoutFields, values, EntityType.InjuryCode, FPControlType.BodyAreaPicker, referencedFieldNamesIncludingRoots), injuryCodeDictionary),
                     MatchDictionary = CommonAMSData.GetLayoutFieldNameToEntityDictionary(
-                        CommonAMSData.GetLayoutFieldNameToValueDictionaryFromLayoutValues(allLayoutFields, values, EntityType.GameAnalysis_Match, FPControlType.GameAnalysisMatchPicker, referencedFieldNamesIncludingRoots), matchDictionary),
+                        CommonAMSData.GetLayoutFieldNameToValueDictionaryFromLayoutValues(allLayoutFields, values, EntityType.GameAnalysisMatch, FPControlType.MatchPicker, referencedFieldNamesIncludingRoots), matchDictionary),
                     MatchSeasonIdToName = matchSeasonIdToName,
                     MatchSeriesIdToName = matchSeriesIdToName,
                     MatchVenueIdToName = matchVenueIdToName,
@@ -218,12 +218,12 @@ namespace FenlaNor.AMS.AMSData
                     OfficialIdToName = officialIdToName,
                     CodeDictionary = GetCodeDictionary(allLayoutFields, referencedFieldNamesIncludingRoots, result, values),  // Code lookups
                     SCTypeDictionary = CommonAMSData.GetLayoutFieldNameToEntityDictionary(
-                        CommonAMSData.GetLayoutFieldNameToValueDictionaryFromLayoutValues(allLayoutFields, values, EntityType.Player_State, FPControlType.TPCodePicker, referencedFieldNamesIncludingRoots), scTypeDictionary),
+                        CommonAMSData.GetLayoutFieldNameToValueDictionaryFromLayoutValues(allLayoutFields, values, EntityType.SCType, FPControlType.DropDownList, referencedFieldNamesIncludingRoots), scTypeDictionary),
                     TournamentDictionary = CommonAMSData.GetLayoutFieldNameToEntityDictionary(
-                        CommonAMSData.GetLayoutFieldNameToValueDictionaryFromLayoutValues(allLayoutFields, values, EntityType.Tournament, FPControlType.TPCodePicker, referencedFieldNamesIncludingRoots),
+                        CommonAMSData.GetLayoutFieldNameToValueDictionaryFromLayoutValues(allLayoutFields, values, EntityType.Tournament, FPControlType.DropDownList, referencedFieldNamesIncludingRoots),
                         tournamentDictionary),
                     MedicalEventDictionary = CommonAMSData.GetLayoutFieldNameToEntityDictionary(
-                        CommonAMSData.GetLayoutFieldNameToValueDictionaryFromLayoutValues(allLayoutFields, values, EntityType.MedicalEvents, FPControlType.TPCodePicker, referencedFieldNamesIncludingRoots),
+                        CommonAMSData.GetLayoutFieldNameToValueDictionaryFromLayoutValues(allLayoutFields, values, EntityType.MedicalEvent, FPControlType.DropDownList, referencedFieldNamesIncludingRoots),
                         medicalEventDictionary),
 
                     DateDictionary = CommonAMSData.GetLayoutFieldNameToDateDictionary(layoutContext.Date, layoutContext.DateCreatedUTC, layoutContext.DateModifiedUTC, includeAllFields,
@@ -248,7 +248,7 @@ namespace FenlaNor.AMS.AMSData
         {
             // Each code field value is paired with its layout field's EntityId, which is the code
             // type. A code is found only if that exact code ID and code type ID pair was loaded.
-            Dictionary<string, Tuple<int, int>> layoutFieldNameToCode = CommonAMSData.GetLayoutFieldNameToValueDictionaryFromLayoutValues(allLayoutFields, values, EntityType.Code, FPControlType.TPCodePicker, referencedFieldNamesIncludingRoots,
+            Dictionary<string, Tuple<int, int>> layoutFieldNameToCode = CommonAMSData.GetLayoutFieldNameToValueDictionaryFromLayoutValues(allLayoutFields, values, EntityType.CodeType, FPControlType.DropDownList, referencedFieldNamesIncludingRoots,
             (value, layoutField) => new Tuple<int, int>(value, layoutField.EntityId));
             // The key includes the code type, so the same code ID under two code types does not
             // clash. ToDictionary still throws if one pair appears twice.
@@ -262,7 +262,7 @@ namespace FenlaNor.AMS.AMSData
             // A null assessmentFields is passed through unchanged. The single-entry
             // CreateForAssessment overload relies on how GetLayoutFieldNameToValueDictionary
             // treats null.
-            Dictionary<string, Tuple<int, int>> layoutFieldNameToCode = CommonAMSData.GetLayoutFieldNameToValueDictionary(allLayoutFields, assessmentFields, EntityType.Code, FPControlType.TPCodePicker, referencedFieldNamesIncludingRoots,
+            Dictionary<string, Tuple<int, int>> layoutFieldNameToCode = CommonAMSData.GetLayoutFieldNameToValueDictionary(allLayoutFields, assessmentFields, EntityType.CodeType, FPControlType.DropDownList, referencedFieldNamesIncludingRoots,
                 (value, layoutField) => new Tuple<int, int>(value, layoutField.EntityId));
             Dictionary<Tuple<int, int>, Code> codeIdAndCodeTypeIdToCode = result.CodeTypeDictionary.SelectMany(x => x.Value.Codes.Select(y => y)).ToDictionary(x => new Tuple<int, int>(x.CodeId, x.CodeTypeId), x => x);
             Dictionary<string, Code> result2 = CommonAMSData.GetLayoutFieldNameToEntityDictionary(layoutFieldNameToCode, codeIdAndCodeTypeIdToCode);
@@ -290,17 +290,17 @@ namespace FenlaNor.AMS.AMSData
                 CommonAMSData.GetReferencedPersonEntityIds(assessments, userId, alertPersonId, allLayoutFields, assessmentIdToFieldNameToAssessmentFieldDictionary, includeAllFields, true,
                 referencedFieldNamesIncludingRoots));
             Dictionary<int, GameAnalysisMatchDictionaryItem> matchDictionary = LoadMatchDictionary(entityDictionary, gaDataAccess, isCricket,
-                CommonAMSData.GetReferencedEntityIds(allLayoutFields, EntityType.GameAnalysis_Match, FPControlType.GameAnalysisMatchPicker, assessmentIdToFieldNameToAssessmentFieldDictionary.Values.SelectMany(x => x.Values).ToList(), referencedFieldNamesIncludingRoots ));
-            Dictionary<int, Tournament> tournamentDictionary = LoadTournamentDictionary(entityDictionary, dataAccess, CommonAMSData.GetReferencedEntityIds(allLayoutFields, EntityType.Tournament, FPControlType.TPCodePicker, assessmentIdToFieldNameToAssessmentFieldDictionary.Values.SelectMany(x => x.Values).ToList(), referencedFieldNamesIncludingRoots));
-            Dictionary<int, MedicalEvent> medicalEventDictionary = LoadMedicalEventDictionary(entityDictionary, dataAccess, CommonAMSData.GetReferencedEntityIds(allLayoutFields, EntityType.MedicalEvents, FPControlType.TPCodePicker, assessmentIdToFieldNameToAssessmentFieldDictionary.Values.SelectMany(x => x.Values).ToList(), referencedFieldNamesIncludingRoots));
-            Dictionary<int, SCType> scTypeDictionary = LoadSCTypeDictionary(entityDictionary, dataAccess, CommonAMSData.GetReferencedEntityIds(allLayoutFields, EntityType.Player_State, FPControlType.TPCodePicker, assessmentIdToFieldNameToAssessmentFieldDictionary.Values.SelectMany(x => x.Values).ToList(), referencedFieldNamesIncludingRoots));
-            Dictionary<int, Group> groupDictionary = LoadGroupDictionary(entityDictionary, dataAccess, CommonAMSData.GetReferencedEntityIds(allLayoutFields, EntityType.Groups, FPControlType.TPCodePicker, assessmentIdToFieldNameToAssessmentFieldDictionary.Values.SelectMany(x => x.Values).ToList(), referencedFieldNamesIncludingRoots));
-            Dictionary<int, InjuryCode> injuryCodeDictionary = LoadInjuryCodeDictionary(entityDictionary, dataAccess, CommonAMSData.GetReferencedEntityIds(allLayoutFields, EntityType.Body_Part, FPControlType.BodyPartPicker, assessmentIdToFieldNameToAssessmentFieldDictionary.Values.SelectMany(x => x.Values).ToList(), referencedFieldNamesIncludingRoots));
+                CommonAMSData.GetReferencedEntityIds(allLayoutFields, EntityType.GameAnalysisMatch, FPControlType.MatchPicker, assessmentIdToFieldNameToAssessmentFieldDictionary.Values.SelectMany(x => x.Values).ToList(), referencedFieldNamesIncludingRoots ));
+            Dictionary<int, Tournament> tournamentDictionary = LoadTournamentDictionary(entityDictionary, dataAccess, CommonAMSData.GetReferencedEntityIds(allLayoutFields, EntityType.Tournament, FPControlType.DropDownList, assessmentIdToFieldNameToAssessmentFieldDictionary.Values.SelectMany(x => x.Values).ToList(), referencedFieldNamesIncludingRoots));
+            Dictionary<int, MedicalEvent> medicalEventDictionary = LoadMedicalEventDictionary(entityDictionary, dataAccess, CommonAMSData.GetReferencedEntityIds(allLayoutFields, EntityType.MedicalEvent, FPControlType.DropDownList, assessmentIdToFieldNameToAssessmentFieldDictionary.Values.SelectMany(x => x.Values).ToList(), referencedFieldNamesIncludingRoots));
+            Dictionary<int, SCType> scTypeDictionary = LoadSCTypeDictionary(entityDictionary, dataAccess, CommonAMSData.GetReferencedEntityIds(allLayoutFields, EntityType.SCType, FPControlType.DropDownList, assessmentIdToFieldNameToAssessmentFieldDictionary.Values.SelectMany(x => x.Values).ToList(), referencedFieldNamesIncludingRoots));
+            Dictionary<int, Group> groupDictionary = LoadGroupDictionary(entityDictionary, dataAccess, CommonAMSData.GetReferencedEntityIds(allLayoutFields, EntityType.Group, FPControlType.DropDownList, assessmentIdToFieldNameToAssessmentFieldDictionary.Values.SelectMany(x => x.Values).ToList(), referencedFieldNamesIncludingRoots));
+            Dictionary<int, InjuryCode> injuryCodeDictionary = LoadInjuryCodeDictionary(entityDictionary, dataAccess, CommonAMSData.GetReferencedEntityIds(allLayoutFields, EntityType.InjuryCode, FPControlType.BodyAreaPicker, assessmentIdToFieldNameToAssessmentFieldDictionary.Values.SelectMany(x => x.Values).ToList(), referencedFieldNamesIncludingRoots));
             Role role = new Role();
             // For UnknownId the role query is skipped, and the role keeps its default values.
             // Otherwise only the sport ID and the other-sports-view fields are read.
             if (roleId != UnknownId)
-                RoleOrm.Find(role, dataAccess.Orm, roleId, false, new[] { RoleFieldIndex.SportId, RoleFieldIndex.OtherSportsView });
+                RoleOrm.Find(role, dataAccess.Orm, roleId, false, new[] { RoleFieldIndex.fldRole, RoleFieldIndex.fldRoleType });
             Dictionary<int, string> matchSeasonIdToName, matchSeriesIdToName, matchVenueIdToName, matchClubIdToName, matchLengthIdToDescription, matchBallTypeIdToDescription, officialIdToName;
             LoadDerivedMatchDictionaries(matchDictionary, entityDictionary, gaDataAccess, out matchSeasonIdToName, out matchSeriesIdToName, out matchVenueIdToName, out matchClubIdToName, out matchLengthIdToDescription, out matchBallTypeIdToDescription, out officialIdToName);
 
@@ -325,12 +325,12 @@ namespace FenlaNor.AMS.AMSData
                 FieldValueDictionary fieldValueDictionary = new FieldValueDictionary
                 {
                     GroupDictionary = CommonAMSData.GetLayoutFieldNameToEntityDictionary(
-                        CommonAMSData.GetLayoutFieldNameToValueDictionary(allLayoutFields, assessmentFields, EntityType.Groups, FPControlType.TPCodePicker, referencedFieldNamesIncludingRoots), groupDictionary),
+                        CommonAMSData.GetLayoutFieldNameToValueDictionary(allLayoutFields, assessmentFields, EntityType.Group, FPControlType.DropDownList, referencedFieldNamesIncludingRoots), groupDictionary),
                     InjuryCodeDictionary = CommonAMSData.GetLayoutFieldNameToEntityDictionary(
-                        CommonAMSData.GetLayoutFieldNameToValueDictionary(allLayoutFields, assessmentFields, EntityType.Body_Part, FPControlType.BodyPartPicker, referencedFieldNamesIncludingRoots), injuryCodeDictionary),
+                        CommonAMSData.GetLayoutFieldNameToValueDictionary(allLayoutFields, assessmentFields, EntityType.InjuryCode, FPControlType.BodyAreaPicker, referencedFieldNamesIncludingRoots), injuryCodeDictionary),
                     MatchDictionary =
                         CommonAMSData.GetLayoutFieldNameToEntityDictionary(
-                        CommonAMSData.GetLayoutFieldNameToValueDictionary(allLayoutFields, assessmentFields, EntityType.GameAnalysis_Match, FPControlType.GameAnalysisMatchPicker, referencedFieldNamesIncludingRoots), matchDictionary),
+                        CommonAMSData.GetLayoutFieldNameToValueDictionary(allLayoutFields, assessmentFields, EntityType.GameAnalysisMatch, FPControlType.MatchPicker, referencedFieldNamesIncludingRoots), matchDictionary),
                     MatchSeasonIdToName = matchSeasonIdToName,
                     MatchSeriesIdToName = matchSeriesIdToName,
                     MatchVenueIdToName = matchVenueIdToName,
@@ -341,12 +341,12 @@ namespace FenlaNor.AMS.AMSData
                     CodeDictionary = GetCodeDictionaryFromAssessmentFields(allLayoutFields, referencedFieldNamesIncludingRoots, result, assessmentFields),  // Code lookups
                     IntegerDictionary = CommonAMSData.GetLayoutFieldNameToIntegerDictionary(role, includeAllFields, referencedFieldNamesIncludingRoots),
                     SCTypeDictionary = CommonAMSData.GetLayoutFieldNameToEntityDictionary(
-                        CommonAMSData.GetLayoutFieldNameToValueDictionary(allLayoutFields, assessmentFields, EntityType.Player_State, FPControlType.TPCodePicker, referencedFieldNamesIncludingRoots), scTypeDictionary),
+                        CommonAMSData.GetLayoutFieldNameToValueDictionary(allLayoutFields, assessmentFields, EntityType.SCType, FPControlType.DropDownList, referencedFieldNamesIncludingRoots), scTypeDictionary),
                     TournamentDictionary = CommonAMSData.GetLayoutFieldNameToEntityDictionary(
-                        CommonAMSData.GetLayoutFieldNameToValueDictionary(allLayoutFields, assessmentFields, EntityType.Tournament, FPControlType.TPCodePicker, referencedFieldNamesIncludingRoots),
+                        CommonAMSData.GetLayoutFieldNameToValueDictionary(allLayoutFields, assessmentFields, EntityType.Tournament, FPControlType.DropDownList, referencedFieldNamesIncludingRoots),
                         tournamentDictionary),
                     MedicalEventDictionary = CommonAMSData.GetLayoutFieldNameToEntityDictionary(
-                        CommonAMSData.GetLayoutFieldNameToValueDictionary(allLayoutFields, assessmentFields, EntityType.MedicalEvents, FPControlType.TPCodePicker, referencedFieldNamesIncludingRoots),
+                        CommonAMSData.GetLayoutFieldNameToValueDictionary(allLayoutFields, assessmentFields, EntityType.MedicalEvent, FPControlType.DropDownList, referencedFieldNamesIncludingRoots),
                         medicalEventDictionary),
 
                     DateDictionary = CommonAMSData.GetLayoutFieldNameToDateDictionary(assessment.TestDate, assessment.DateCreatedUTC,
@@ -404,14 +404,14 @@ namespace FenlaNor.AMS.AMSData
             FieldValueDictionary fieldValueDictionary = new FieldValueDictionary
             {
                 GroupDictionary = CommonAMSData.GetLayoutFieldNameToEntityDictionary(
-                    CommonAMSData.GetLayoutFieldNameToValueDictionary(allLayoutFields, null, EntityType.Groups, FPControlType.TPCodePicker, referencedFieldNamesIncludingRoots),
+                    CommonAMSData.GetLayoutFieldNameToValueDictionary(allLayoutFields, null, EntityType.Group, FPControlType.DropDownList, referencedFieldNamesIncludingRoots),
                     null as Dictionary<int, Group>),
                 InjuryCodeDictionary = CommonAMSData.GetLayoutFieldNameToEntityDictionary(
-                    CommonAMSData.GetLayoutFieldNameToValueDictionary(allLayoutFields, null, EntityType.Body_Part, FPControlType.BodyPartPicker, referencedFieldNamesIncludingRoots),
+                    CommonAMSData.GetLayoutFieldNameToValueDictionary(allLayoutFields, null, EntityType.InjuryCode, FPControlType.BodyAreaPicker, referencedFieldNamesIncludingRoots),
                     null as Dictionary<int, InjuryCode>),
                 MatchDictionary =
                     CommonAMSData.GetLayoutFieldNameToEntityDictionary(
-                    CommonAMSData.GetLayoutFieldNameToValueDictionary(allLayoutFields, null, EntityType.GameAnalysis_Match, FPControlType.GameAnalysisMatchPicker, referencedFieldNamesIncludingRoots), matchDictionary),
+                    CommonAMSData.GetLayoutFieldNameToValueDictionary(allLayoutFields, null, EntityType.GameAnalysisMatch, FPControlType.MatchPicker, referencedFieldNamesIncludingRoots), matchDictionary),
                 MatchSeasonIdToName = matchSeasonIdToName,
                 MatchSeriesIdToName = matchSeriesIdToName,
                 MatchVenueIdToName = matchVenueIdToName,
@@ -422,13 +422,13 @@ namespace FenlaNor.AMS.AMSData
                 CodeDictionary = GetCodeDictionaryFromAssessmentFields(allLayoutFields, referencedFieldNamesIncludingRoots, result, null),  // Code lookups
                 IntegerDictionary = CommonAMSData.GetLayoutFieldNameToIntegerDictionary(role, result.IncludeAllFields, referencedFieldNamesIncludingRoots),
                 SCTypeDictionary = CommonAMSData.GetLayoutFieldNameToEntityDictionary(
-                    CommonAMSData.GetLayoutFieldNameToValueDictionary(allLayoutFields, null, EntityType.Player_State, FPControlType.TPCodePicker, referencedFieldNamesIncludingRoots),
+                    CommonAMSData.GetLayoutFieldNameToValueDictionary(allLayoutFields, null, EntityType.SCType, FPControlType.DropDownList, referencedFieldNamesIncludingRoots),
                     null as Dictionary<int, SCType>),
                 TournamentDictionary = CommonAMSData.GetLayoutFieldNameToEntityDictionary(
-                    CommonAMSData.GetLayoutFieldNameToValueDictionary(allLayoutFields, null, EntityType.Tournament, FPControlType.TPCodePicker, referencedFieldNamesIncludingRoots),
+                    CommonAMSData.GetLayoutFieldNameToValueDictionary(allLayoutFields, null, EntityType.Tournament, FPControlType.DropDownList, referencedFieldNamesIncludingRoots),
                     null as Dictionary<int, Tournament>),
                 MedicalEventDictionary = CommonAMSData.GetLayoutFieldNameToEntityDictionary(
-                    CommonAMSData.GetLayoutFieldNameToValueDictionary(allLayoutFields, null, EntityType.MedicalEvents, FPControlType.TPCodePicker, referencedFieldNamesIncludingRoots),
+                    CommonAMSData.GetLayoutFieldNameToValueDictionary(allLayoutFields, null, EntityType.MedicalEvent, FPControlType.DropDownList, referencedFieldNamesIncludingRoots),
                     null as Dictionary<int, MedicalEvent>),
 
                 DateDictionary = CommonAMSData.GetLayoutFieldNameToDateDictionary(FP.UnknownDate, FP.UnknownDate, FP.UnknownDate,
@@ -671,7 +671,7 @@ namespace FenlaNor.AMS.AMSData
 
             Season[] matchSeasons;
             if (matchSeasonIdsToLookUp.Count > 0)
-                matchSeasons = dataAccess.GetSeasonsBySeasonIds([SeasonFieldIndex.SeasonId, SeasonFieldIndex.Name], matchSeasonIdsToLookUp);
+                matchSeasons = dataAccess.GetSeasonsBySeasonIds([SeasonFieldIndex.fldSeason, SeasonFieldIndex.fldName], matchSeasonIdsToLookUp);
             else
                 matchSeasons = [];
             matchSeasonIdToName = [];
@@ -680,7 +680,7 @@ namespace FenlaNor.AMS.AMSData
 
             Series[] matchSeriess;
             if (matchSeriesIdsToLookUp.Count > 0)
-                matchSeriess = dataAccess.GetSeriessBySeriesIds([SeriesFieldIndex.SeriesId, SeriesFieldIndex.Name], matchSeriesIdsToLookUp);
+                matchSeriess = dataAccess.GetSeriessBySeriesIds([SeriesFieldIndex.fldSeries, SeriesFieldIndex.fldName], matchSeriesIdsToLookUp);
             else
                 matchSeriess = [];
             matchSeriesIdToName = [];
@@ -689,7 +689,7 @@ namespace FenlaNor.AMS.AMSData
 
             Venue[] matchVenues;
             if (matchVenueIdsToLookUp.Count > 0)
-                matchVenues = dataAccess.GetVenuesByVenueIds([VenueFieldIndex.VenueId, VenueFieldIndex.Name], matchVenueIdsToLookUp);
+                matchVenues = dataAccess.GetVenuesByVenueIds([VenueFieldIndex.fldVenue, VenueFieldIndex.fldName], matchVenueIdsToLookUp);
             else
                 matchVenues = [];
             matchVenueIdToName = [];
@@ -698,7 +698,7 @@ namespace FenlaNor.AMS.AMSData
 
             GACode[] matchLengthGACodes;
             if (matchLengthIdsToLookUp.Count > 0)
-                matchLengthGACodes = dataAccess.GetGACodes([GACodeFieldIndex.CodeId, GACodeFieldIndex.Description], MatchLengthGACodeType, false);
+                matchLengthGACodes = dataAccess.GetGACodes([GACodeFieldIndex.fldCode, GACodeFieldIndex.fldDescription], MatchLengthGACodeType, false, null);
             else
                 matchLengthGACodes = [];
             matchLengthIdToDescription = [];
@@ -707,7 +707,7 @@ namespace FenlaNor.AMS.AMSData
 
             GACode[] matchBallTypeGACodes;
             if (matchBallTypeIdsToLookUp.Count > 0)
-                matchBallTypeGACodes = dataAccess.GetGACodes([GACodeFieldIndex.CodeId, GACodeFieldIndex.Description], MatchBallTypeGACodeType, false);
+                matchBallTypeGACodes = dataAccess.GetGACodes([GACodeFieldIndex.fldCode, GACodeFieldIndex.fldDescription], MatchBallTypeGACodeType, false, null);
             else
                 matchBallTypeGACodes = [];
             matchBallTypeIdToDescription = [];
@@ -716,7 +716,7 @@ namespace FenlaNor.AMS.AMSData
 
             Official[] officials;
             if (officialIdsToLookUp.Count > 0)
-                officials = dataAccess.GetOfficials([OfficialFieldIndex.OfficialId, OfficialFieldIndex.FirstName, OfficialFieldIndex.LastName], officialIdsToLookUp, true);
+                officials = dataAccess.GetOfficials([OfficialFieldIndex.fldOfficial, OfficialFieldIndex.fldOtherNames, OfficialFieldIndex.fldSurname], officialIdsToLookUp, true, null);
             else
                 officials = [];
             officialIdToName = [];
@@ -748,7 +748,7 @@ namespace FenlaNor.AMS.AMSData
 
             if (clubIdsToLoad.Count > 0)
             {
-                foreach (Club club in dataAccess.GetClubsByClubIds([ClubFieldIndex.ClubId, ClubFieldIndex.Name], clubIdsToLoad))
+                foreach (Club club in dataAccess.GetClubsByClubIds([ClubFieldIndex.fldClub, ClubFieldIndex.fldName], clubIdsToLoad))
                     matchClubIdToName.Add(club.ClubId, club.Name);
             }
         }

@@ -161,12 +161,12 @@ namespace FenlaNor.AMS.AMSData
             // positive; a first entry of 0 or below means no filter.
             if (rowStateCricket.MatchIds != null && rowStateCricket.MatchIds.Length != 0 && rowStateCricket.MatchIds[0] > 0)
             {
-                sqlBuilder.Append(empty).AppendNameIn(TrxCricketFieldIndex.MatchId, rowStateCricket.MatchIds);
+                sqlBuilder.Append(empty).AppendNameIn(TrxCricketFieldIndex.fldMatch, rowStateCricket.MatchIds);
                 empty = " AND ";
             }
             if (rowStateCricket.TeamBattingIds != null && rowStateCricket.TeamBattingIds.Length != 0 && rowStateCricket.TeamBattingIds[0] > 0)
             {
-                sqlBuilder.Append(empty).AppendNameIn(TrxCricketFieldIndex.TeamBattingId, rowStateCricket.TeamBattingIds);
+                sqlBuilder.Append(empty).AppendNameIn(TrxCricketFieldIndex.fldTeamBatting, rowStateCricket.TeamBattingIds);
                 empty = " AND ";
             }
             int enumValue = 0;
@@ -190,7 +190,7 @@ namespace FenlaNor.AMS.AMSData
                 }
                 if (enumValue > 0)
                 {
-                    sqlBuilder.Append(empty).AppendNameIn(TrxCricketFieldIndex.InningsId, new int[1]
+                    sqlBuilder.Append(empty).AppendNameIn(TrxCricketFieldIndex.fldInning, new int[1]
                     {
                         enumValue
                     });
@@ -201,32 +201,32 @@ namespace FenlaNor.AMS.AMSData
             // both filter innings.
             if (rowStateCricket.InningIds != null && rowStateCricket.InningIds.Length != 0 && (rowStateCricket.InningIds[0] > 0 && enumValue <= 0))
             {
-                sqlBuilder.Append(empty).AppendNameIn(TrxCricketFieldIndex.InningsId, rowStateCricket.InningIds);
+                sqlBuilder.Append(empty).AppendNameIn(TrxCricketFieldIndex.fldInning, rowStateCricket.InningIds);
                 empty = " AND ";
             }
             // This condition is always added, so the result is never empty.
-            sqlBuilder.Append(empty).AppendNameEqualsValue(TrxCricketFieldIndex.WithPreviousBall, 1);
+            sqlBuilder.Append(empty).AppendNameEqualsValue(TrxCricketFieldIndex.fldTrxTypeId, 1);
             empty = " AND ";
             if (rowStateCricket.DayIds != null && rowStateCricket.DayIds.Length != 0 && rowStateCricket.DayIds[0] > 0)
             {
-                sqlBuilder.Append(empty).AppendNameIn(TrxCricketFieldIndex.DayNo, rowStateCricket.DayIds);
+                sqlBuilder.Append(empty).AppendNameIn(TrxCricketFieldIndex.fldDayId, rowStateCricket.DayIds);
                 empty = " AND ";
             }
             if (rowStateCricket.SessionIds != null && rowStateCricket.SessionIds.Length != 0 && rowStateCricket.SessionIds[0] > 0)
             {
-                sqlBuilder.Append(empty).AppendNameIn(TrxCricketFieldIndex.SessionId, rowStateCricket.SessionIds);
+                sqlBuilder.Append(empty).AppendNameIn(TrxCricketFieldIndex.fldSessionNo, rowStateCricket.SessionIds);
                 empty = " AND ";
             }
             // Over numbers start at 0, so here 0 counts as a real filter and only negative values
             // skip it.
             if (rowStateCricket.OverIds != null && rowStateCricket.OverIds.Length != 0 && rowStateCricket.OverIds[0] >= 0)
             {
-                sqlBuilder.Append(empty).AppendNameIn(TrxCricketFieldIndex.OverNo, rowStateCricket.OverIds);
+                sqlBuilder.Append(empty).AppendNameIn(TrxCricketFieldIndex.fldOver, rowStateCricket.OverIds);
                 empty = " AND ";
             }
             if (rowStateCricket.BallIds != null && rowStateCricket.BallIds.Length != 0 && rowStateCricket.BallIds[0] > 0)
             {
-                sqlBuilder.Append(empty).AppendNameIn(TrxCricketFieldIndex.NoBall, rowStateCricket.BallIds);
+                sqlBuilder.Append(empty).AppendNameIn(TrxCricketFieldIndex.fldBallInOver, rowStateCricket.BallIds);
                 empty = " AND ";
             }
             return sqlBuilder.ToString();
@@ -241,9 +241,9 @@ namespace FenlaNor.AMS.AMSData
             GARowStateCricket rowStateCricket = (GARowStateCricket)mergedRowState;
             List<Predicate<RecordData>> children = new List<Predicate<RecordData>>();
             if (rowStateCricket.MatchIds != null && rowStateCricket.MatchIds.Length != 0 && rowStateCricket.MatchIds[0] > 0)
-                children.Add(CreateNameInPredicateInt32(TrxCricketFieldIndex.MatchId, (ICollection<int>)rowStateCricket.MatchIds));
+                children.Add(CreateNameInPredicateInt32(TrxCricketFieldIndex.fldMatch, (ICollection<int>)rowStateCricket.MatchIds));
             if (rowStateCricket.TeamBattingIds != null && rowStateCricket.TeamBattingIds.Length != 0 && rowStateCricket.TeamBattingIds[0] > 0)
-                children.Add(CreateNameInPredicateInt32(TrxCricketFieldIndex.TeamBattingId, (ICollection<int>)rowStateCricket.TeamBattingIds));
+                children.Add(CreateNameInPredicateInt32(TrxCricketFieldIndex.fldTeamBatting, (ICollection<int>)rowStateCricket.TeamBattingIds));
             int enumValue = 0;
             // Same match innings to innings mapping as the SQL form; the two must filter the same
             // way.
@@ -261,23 +261,23 @@ namespace FenlaNor.AMS.AMSData
                     }
                 }
                 if (enumValue > 0)
-                    children.Add(CreateNameInPredicateInt32(TrxCricketFieldIndex.InningsId, new int[1] {
+                    children.Add(CreateNameInPredicateInt32(TrxCricketFieldIndex.fldInning, new int[1] {
             enumValue
           } ));
             }
             if (rowStateCricket.InningIds != null && rowStateCricket.InningIds.Length != 0 && (rowStateCricket.InningIds[0] > 0 && enumValue <= 0))
-                children.Add(CreateNameInPredicateInt32(TrxCricketFieldIndex.InningsId, (ICollection<int>)rowStateCricket.InningIds));
+                children.Add(CreateNameInPredicateInt32(TrxCricketFieldIndex.fldInning, (ICollection<int>)rowStateCricket.InningIds));
             // Matches the always-added previous-ball condition of the SQL form by reading record
             // field 4 directly.
             children.Add((Predicate<RecordData>)(data => data.GetByte(4) == (byte)1));
             if (rowStateCricket.DayIds != null && rowStateCricket.DayIds.Length != 0 && rowStateCricket.DayIds[0] > 0)
-                children.Add(CreateNameInPredicateByte(TrxCricketFieldIndex.DayNo, (ICollection<int>)rowStateCricket.DayIds));
+                children.Add(CreateNameInPredicateByte(TrxCricketFieldIndex.fldDayId, (ICollection<int>)rowStateCricket.DayIds));
             if (rowStateCricket.SessionIds != null && rowStateCricket.SessionIds.Length != 0 && rowStateCricket.SessionIds[0] > 0)
-                children.Add(CreateNameInPredicateByte(TrxCricketFieldIndex.SessionId, (ICollection<int>)rowStateCricket.SessionIds));
+                children.Add(CreateNameInPredicateByte(TrxCricketFieldIndex.fldSessionNo, (ICollection<int>)rowStateCricket.SessionIds));
             if (rowStateCricket.OverIds != null && rowStateCricket.OverIds.Length != 0 && rowStateCricket.OverIds[0] >= 0)
-                children.Add(CreateNameInPredicateInt32(TrxCricketFieldIndex.OverNo, (ICollection<int>)rowStateCricket.OverIds));
+                children.Add(CreateNameInPredicateInt32(TrxCricketFieldIndex.fldOver, (ICollection<int>)rowStateCricket.OverIds));
             if (rowStateCricket.BallIds != null && rowStateCricket.BallIds.Length != 0 && rowStateCricket.BallIds[0] > 0)
-                children.Add(CreateNameInPredicateByte(TrxCricketFieldIndex.NoBall, (ICollection<int>)rowStateCricket.BallIds));
+                children.Add(CreateNameInPredicateByte(TrxCricketFieldIndex.fldBallInOver, (ICollection<int>)rowStateCricket.BallIds));
             return CreateAllPredicate(children);
         }
 

@@ -46,7 +46,7 @@ namespace FenlaNor.AMS.AMSData
 		{
 			// Defaults to plain groups only; a null GroupTypes is passed through as-is by the
 			// callers when they have no type list.
-			this.GroupTypes = new FenlaNor.AMS.Core.CodeId_GroupType[]{FenlaNor.AMS.Core.CodeId_GroupType.Group};
+			this.GroupTypes = new FenlaNor.AMS.Core.CodeId_GroupType[]{FenlaNor.AMS.Core.CodeId_GroupType.Standard};
 			this.SearchText = string.Empty;
 			this.ComparisonField = string.Empty;
 			// Empty, not null, defaults so the query can use these values without null checks.

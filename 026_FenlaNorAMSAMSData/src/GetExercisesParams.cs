@@ -17,7 +17,7 @@ namespace FenlaNor.AMS.AMSData
 		{
 			this.SearchText = null;
 			this.CreatedBy = 28;
-			this.VideoType = VideoType.Exercise;
+			this.VideoType = VideoType.ExerciseLibrary;
 			// Null lists mean no person or region filter is given.
 			this.PersonIds = null;
 			this.RegionIds = null;

@@ -6,7 +6,7 @@ using Group = FenlaNor.AMS.Metadata.Group;
 using Tournament = FenlaNor.AMS.Metadata.Tournament;
 using Person = FenlaNor.AMS.Metadata.Person;
 using StoredFile = FenlaNor.AMS.Metadata.StoredFile;
-using FenlaNor.AMS.Layouts.ExportReports;
+
 
 
 namespace FenlaNor.AMS.AMSData

@@ -8,6 +8,6 @@ namespace FenlaNor.AMS.AMSData
         /// <summary>
         /// Saves edited model values for the given id and returns the outcome.
         /// </summary>
-        SaveEditModelResult Save(IDataAccess dataAccess, List<ViewEditModelShared.ModelValue> items, int id);
+        SaveEditModelResult Save(IDataAccess dataAccess, List<ModelValue> items, int id);
     }
 }

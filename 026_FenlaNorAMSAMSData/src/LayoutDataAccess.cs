@@ -33,9 +33,9 @@ namespace FenlaNor.AMS.AMSData
 
             switch (field.ControlType)
             {
-                case FPControlType.DataEntryCodePicker:
-                case FPControlType.DataEntryNamePicker:
-                case FPControlType.DataEntryFKGrid:
+                case FPControlType.DropDownList:
+                case FPControlType.PersonPicker:
+                case FPControlType.DataGrid:
                 case FPControlType.DataEntryFKGridC:
                 case FPControlType.StaticLinkLabel:
 
@@ -216,9 +216,9 @@ namespace FenlaNor.AMS.AMSData
                         case EntityType.TournamentType:
                         case EntityType.Region:
                         case EntityType.ConsultationGroup:
-                        case EntityType.Surgeon:
-                        case EntityType.Season:
-                        case EntityType.Series:
+                        case EntityType.Surgery:
+                        case EntityType.GameAnalysisSeason:
+                        case EntityType.GameAnalysisSeries:
 
                             if (canParseId)
                             {
@@ -232,9 +232,9 @@ namespace FenlaNor.AMS.AMSData
                                     case EntityType.TournamentType: itemDictionary = entityDictionary.TournamentTypeDictionary; break;
                                     case EntityType.Region: itemDictionary = entityDictionary.RegionDictionary; break;
                                     case EntityType.ConsultationGroup: itemDictionary = entityDictionary.ConsultationGroupDictionary; break;
-                                    case EntityType.Surgeon: itemDictionary = entityDictionary.SurgeonDictionary; break;
-                                    case EntityType.Season: itemDictionary = entityDictionary.SeasonDictionary; break;
-                                    case EntityType.Series: itemDictionary = entityDictionary.SeriesDictionary; break;
+                                    case EntityType.Surgery: itemDictionary = entityDictionary.SurgeonDictionary; break;
+                                    case EntityType.GameAnalysisSeason: itemDictionary = entityDictionary.SeasonDictionary; break;
+                                    case EntityType.GameAnalysisSeries: itemDictionary = entityDictionary.SeriesDictionary; break;
 
                                     default: throw new InvalidOperationException("Unexpected entity type = " + field.EntityType);
                                 }
@@ -299,7 +299,7 @@ namespace FenlaNor.AMS.AMSData
 
                     break;
 
-                case FPControlType.DataEntryCheckbox:
+                case FPControlType.CheckBox:
 
                     // Checkbox text is mapped to a boolean by AlvoTix.CToTF; no error is ever
                     // reported for a checkbox.
@@ -315,20 +315,20 @@ namespace FenlaNor.AMS.AMSData
 
                     switch (field.ControlType)
                     {
-                        case FPControlType.DataEntryPassword:
+                        case FPControlType.MaskedTextBox:
 
-                            valueType = FPValueType.R;
+                            valueType = FPValueType.Double;
 
                             break;
 
-                        case FPControlType.DataEntryTextbox:
-                        case FPControlType.DataEntryEditMemo:
+                        case FPControlType.TextBox:
+                        case FPControlType.Memo:
                         case FPControlType.DataEntryTextboxE:
                         case FPControlType.DataEntryEditMemoE:
 
-                            if (valueType == FPValueType.Decide)
+                            if (valueType == FPValueType.Unknown)
                             {
-                                valueType = FPValueType.S;
+                                valueType = FPValueType.String;
                             }
 
                             break;
@@ -338,45 +338,45 @@ namespace FenlaNor.AMS.AMSData
                         case FPControlType.DataEntrySpinEdit:
                         case FPControlType.DataEntryCheckedListBox:
 
-                            valueType = FPValueType.D;
+                            valueType = FPValueType.Date;
 
                             break;
 
-                        case FPControlType.DataEntryDateEdit:
+                        case FPControlType.DatePicker:
 
-                            valueType = FPValueType.I;
+                            valueType = FPValueType.Integer;
 
                             break;
 
                         case FPControlType.DataEntryPickListDisabled:
 
-                            valueType = FPValueType.I;
+                            valueType = FPValueType.Integer;
 
                             break;
 
                         case FPControlType.DataEntryPickList:
 
-                            valueType = FPValueType.I;
+                            valueType = FPValueType.Integer;
 
                             break;
 
                         case FPControlType.DataEntryAmbiguousDate:
 
-                            valueType = FPValueType.I;
+                            valueType = FPValueType.Integer;
 
                             break;
 
-                        case FPControlType.DataEntryTime:
+                        case FPControlType.TimePicker:
 
-                            valueType = FPValueType.S;
+                            valueType = FPValueType.String;
 
                             break;
 
                         default:
 
-                            if (valueType == FPValueType.Decide)
+                            if (valueType == FPValueType.Unknown)
                             {
-                                valueType = FPValueType.S;
+                                valueType = FPValueType.String;
                             }
 
                             break;
@@ -426,7 +426,7 @@ namespace FenlaNor.AMS.AMSData
         {
             switch (valueType)
             {
-                case FPValueType.S:
+                case FPValueType.String:
 
                     var text = rawValue;
                     // Null text is stored as an empty string. A MaximumLength of zero or less
@@ -446,7 +446,7 @@ namespace FenlaNor.AMS.AMSData
 
                     return true;
 
-                case FPValueType.R:
+                case FPValueType.Double:
 
                     double valueR;
 
@@ -479,7 +479,7 @@ namespace FenlaNor.AMS.AMSData
 
                     return true;
 
-                case FPValueType.I:
+                case FPValueType.Integer:
 
                     int valueI;
 
@@ -505,7 +505,7 @@ namespace FenlaNor.AMS.AMSData
 
                     return true;
 
-                case FPValueType.D:
+                case FPValueType.Date:
 
                     DateTime valueD;
 
@@ -526,7 +526,7 @@ namespace FenlaNor.AMS.AMSData
                     DateTimeEntryStyle dateTimeEntryStyle = layoutField.DateTimeEntryStyle;
                     switch (dateTimeEntryStyle)
                     {
-                        case DateTimeEntryStyle.DateOnly:
+                        case DateTimeEntryStyle.Date:
                             {
                                 DateTime dtCurrent = FP.UnknownDate;
                                 if (layoutValues.GetFieldIsPresent(fieldIndex))
@@ -538,7 +538,7 @@ namespace FenlaNor.AMS.AMSData
                             }
                             break;
 
-                        case DateTimeEntryStyle.TimeOnly:
+                        case DateTimeEntryStyle.Time:
                             {
                                 DateTime dtCurrent = FP.UnknownDate;
                                 if (layoutValues.GetFieldIsPresent(fieldIndex))
@@ -571,8 +571,8 @@ namespace FenlaNor.AMS.AMSData
         {
             switch (value)
             {
-                case FPValidationType.Any:
-                case FPValidationType.Decide:
+                case FPValidationType.None:
+                case FPValidationType.Text:
 
                     return "";
 
@@ -611,7 +611,7 @@ namespace FenlaNor.AMS.AMSData
 
             switch (controlType)
             {
-                case FPControlType.DataEntryTextbox:
+                case FPControlType.TextBox:
 
                     string answerError = null;
 
@@ -696,7 +696,7 @@ namespace FenlaNor.AMS.AMSData
                         // A field is processed when there is no permission map, when it maps to
                         // IncludeData, or when it is absent from the map. A field mapped to any
                         // other level is skipped and keeps its current value.
-                        if (fieldIdToRolePermissionLevel == null || (fieldIdToRolePermissionLevel.TryGetValue(layoutField.FieldId, out permissionLevel) && permissionLevel == LayoutFieldRolePermissionLevel.IncludeData) || !fieldIdToRolePermissionLevel.ContainsKey(layoutField.FieldId))
+                        if (fieldIdToRolePermissionLevel == null || (fieldIdToRolePermissionLevel.TryGetValue(layoutField.FieldId, out permissionLevel) && permissionLevel == LayoutFieldRolePermissionLevel.Full) || !fieldIdToRolePermissionLevel.ContainsKey(layoutField.FieldId))
                         {
                             // Validation runs first, so a textbox can collect both a format error
                             // and a parse error.
@@ -752,19 +752,19 @@ namespace FenlaNor.AMS.AMSData
                     {
                         switch (layoutField.ValueType)
                         {
-                            case FPValueType.D:
+                            case FPValueType.Date:
                                 layoutValues.SetDateTimeValue(i, athleteLatestLayoutValues.GetDateTimeValue(i));
                                 break;
 
-                            case FPValueType.R:
+                            case FPValueType.Double:
                                 layoutValues.SetDoubleValue(i, athleteLatestLayoutValues.GetDoubleValue(i));
                                 break;
 
-                            case FPValueType.I:
+                            case FPValueType.Integer:
                                 layoutValues.SetInt32Value(i, athleteLatestLayoutValues.GetInt32Value(i));
                                 break;
 
-                            case FPValueType.S:
+                            case FPValueType.String:
                                 layoutValues.SetStringValue(i, athleteLatestLayoutValues.GetStringValue(i));
                                 break;
                         }
@@ -775,7 +775,7 @@ namespace FenlaNor.AMS.AMSData
 
         /// <summary>
         /// A follow-up tries the follow-up layout type first, then falls back to the standard type.
-        /// LayoutType.Security means no default layout exists, and null is returned when neither
+        /// LayoutType.Unknown means no default layout exists, and null is returned when neither
         /// type finds one. The action parameter is not used.
         /// </summary>
         public static Layout FindDefaultConsultationLayout(IDataAccess dal, ConsultationMedicalType consultationMedicalType, bool isFollowup, PageAction action, LayoutFieldIndex[] fieldIndexes)
@@ -784,7 +784,7 @@ namespace FenlaNor.AMS.AMSData
             {
                 var layoutType = Consultation.GetDefaultConsultationLayoutType(consultationMedicalType, true/*isFollowup*/);
 
-                if (layoutType != LayoutType.Security)
+                if (layoutType != LayoutType.Unknown)
                 {
                     var layouts = dal.FindMultiLayouts(new LayoutType[] { layoutType }, true/*consultationMode*/, false, false/*excludeProformas*/, fieldIndexes);
 
@@ -797,7 +797,7 @@ namespace FenlaNor.AMS.AMSData
 
             var layoutType2 = Consultation.GetDefaultConsultationLayoutType(consultationMedicalType, false/*isFollowup*/);
 
-            if (layoutType2 != LayoutType.Security)
+            if (layoutType2 != LayoutType.Unknown)
             {
                 var layouts2 = dal.FindMultiLayouts(new LayoutType[] { layoutType2 }, true/*consultationMode*/, false/*selectFieldRoles*/, false/*excludeProfomas*/, fieldIndexes);
 
@@ -820,19 +820,19 @@ namespace FenlaNor.AMS.AMSData
             switch (action)
             {
                 case PageAction.View:
-                    return LayoutRole2RoleAccessType.Data;
+                    return LayoutRole2RoleAccessType.View;
                     
                 case PageAction.AddConsent:
                 case PageAction.Edit:
                 case PageAction.Add:
                 case PageAction.Copy:
-                    if (layoutType == LayoutType.Fracture)
+                    if (layoutType == LayoutType.MedicalEvent_Injury)
                     {
-                        return LayoutRole2RoleAccessType.Annotation;
+                        return LayoutRole2RoleAccessType.Edit;
                     }
                     else
                     {
-                        return LayoutRole2RoleAccessType.Data;
+                        return LayoutRole2RoleAccessType.View;
                     }
                     
                 default:
@@ -852,7 +852,7 @@ namespace FenlaNor.AMS.AMSData
             {
                 result = false;
             }
-            else if (layoutType == LayoutType.Situation)
+            else if (layoutType == LayoutType.EntitySession)
             {
                 result = false;
             }
@@ -867,7 +867,7 @@ namespace FenlaNor.AMS.AMSData
         {
             var result = true;
 
-            if (layoutType == LayoutType.Situation)
+            if (layoutType == LayoutType.EntitySession)
             {
                 result = false;
             }

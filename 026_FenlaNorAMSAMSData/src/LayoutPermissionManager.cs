@@ -367,7 +367,7 @@ namespace FenlaNor.AMS.AMSData
             {
                 // Only the id, active flag and type columns are read. If an id is repeated, the
                 // last row wins.
-                Layout[] layouts = LayoutOrm.FindAll(orm, new LayoutFieldIndex[] { LayoutFieldIndex.LayoutId, LayoutFieldIndex.IsActive, LayoutFieldIndex.LayoutType }
+                Layout[] layouts = LayoutOrm.FindAll(orm, new LayoutFieldIndex[] { LayoutFieldIndex.fldLayout, LayoutFieldIndex.fldIsActive, LayoutFieldIndex.fldLayoutType }
                     , null, null, -1);
                 Dictionary<int, bool> active = new Dictionary<int, bool>(layouts.Length);
                 Dictionary<int, LayoutType> types = new Dictionary<int, LayoutType>(layouts.Length);

@@ -49,11 +49,11 @@ namespace FenlaNor.AMS.AMSData
             }
             else if (toRoleIds.Length == 1)
             {
-                return AccessAllowedByRoles(dataAccess, layoutId, fromRoleId, toRoleIds[0], LayoutRole2RoleAccessType.Any);
+                return AccessAllowedByRoles(dataAccess, layoutId, fromRoleId, toRoleIds[0], LayoutRole2RoleAccessType.View);
             }
             else
             {
-                IEnumerable<int> accessibleByIds = dataAccess.FindAllToRoleIdsByLayoutIdFromRoleId(layoutId, fromRoleId, LayoutRole2RoleAccessType.Any)
+                IEnumerable<int> accessibleByIds = dataAccess.FindAllToRoleIdsByLayoutIdFromRoleId(layoutId, fromRoleId, LayoutRole2RoleAccessType.View)
                     .Select(x => x.RoleToId).ToList();
                 foreach (int accessibleById in accessibleByIds)
                 {

@@ -61,7 +61,7 @@ namespace FenlaNor.AMS.AMSData
         public static ConversationThread[] FindAllByConversationIds(IDataAccess dataAccess, IGADataAccess gaDataAccess, UserContextRoleMember roleMember, SiteParametersContext store, ConversationThreadFieldIndex[] fieldIndexes, ICollection<int> conversationIds)
         {
             // Defaults the ordering to period only.
-            return FindAllByConversationIds(dataAccess, gaDataAccess, roleMember, store, fieldIndexes, conversationIds, new ConversationThreadFieldIndex[] { ConversationThreadFieldIndex.Period });
+            return FindAllByConversationIds(dataAccess, gaDataAccess, roleMember, store, fieldIndexes, conversationIds, new ConversationThreadFieldIndex[] { ConversationThreadFieldIndex.fldPeriod });
         }
 
         public static ConversationThread[] FindAllByConversationIds(IDataAccess dataAccess, IGADataAccess gaDataAccess, UserContextRoleMember roleMember, SiteParametersContext store, ConversationThreadFieldIndex[] fieldIndexes, ICollection<int> conversationIds, IEnumerable<ConversationThreadFieldIndex> orderByFieldIndexes)
@@ -78,11 +78,11 @@ namespace FenlaNor.AMS.AMSData
             // The entity type is appended when a field list is given because GetIsAllowed reads it
             // to decide access; without it every conversation could be filtered out. A null list
             // is passed through unchanged.
-            if (fieldIndexes != null && !fieldIndexes.Contains(ConversationFieldIndex.EntityType))
+            if (fieldIndexes != null && !fieldIndexes.Contains(ConversationFieldIndex.fldEntityType))
             {
                 List<ConversationFieldIndex> list = new();
                 list.AddRange(fieldIndexes);
-                list.Add(ConversationFieldIndex.EntityType);
+                list.Add(ConversationFieldIndex.fldEntityType);
                 fieldIndexes = list.ToArray();
             }
 
@@ -151,7 +151,7 @@ namespace FenlaNor.AMS.AMSData
                 store,
                 new GroupFieldIndex[]
                 {
-                    GroupFieldIndex.ExternalId2,
+                    GroupFieldIndex.fldExternalId2,
                 },
                 new GetCommonGroupsParams
                 {
@@ -191,6 +191,58 @@ namespace FenlaNor.AMS.AMSData
             }
 
             return conversationSeriesIdsHashSet;
+        }
+
+        /// <summary>
+        /// The matches, groups and folders of the given conversations that the user may see. Each
+        /// set holds only ids that some conversation names under that entity type.
+        /// </summary>
+        public static ConversationEntityRestriction GetConversationEntityRestriction(IDataAccess dataAccess, IGADataAccess gaDataAccess, UserContextRoleMember roleMember, SiteParametersContext store, IList<Conversation> conversations, DateTime fromMatchDate)
+        {
+            List<int> matchIds = conversations.Where(x => (ConversationEntityType)x.EntityType == ConversationEntityType.Match).Select(x => x.EntityId).Distinct().ToList();
+            HashSet<int> groupIds = new(conversations.Where(x => (ConversationEntityType)x.EntityType == ConversationEntityType.Group).Select(x => x.EntityId));
+            HashSet<int> folderIds = new(conversations.Where(x => (ConversationEntityType)x.EntityType == ConversationEntityType.PersonFolder).Select(x => x.EntityId));
+
+            ConversationEntityRestriction result = new()
+            {
+                MatchIds = new HashSet<int>(),
+                GroupIds = new HashSet<int>(),
+                FolderIds = new HashSet<int>(),
+            };
+            if (matchIds.Count > 0)
+            {
+                result.MatchIds = new HashSet<int>(GetMatchIdsWithAccess(dataAccess, gaDataAccess, roleMember, store, matchIds, fromMatchDate));
+            }
+            if (groupIds.Count > 0)
+            {
+                Group[] groups = dataAccess.GetCommonGroups(roleMember, store, new GroupFieldIndex[] { GroupFieldIndex.fldGroup },
+                    new GetCommonGroupsParams
+                    {
+                        GroupTypes = null,
+                        ActiveOnly = false,
+                        IncludePastGroups = true,
+                        IncludeFutureGroups = true,
+                        RequireMembershipToday = false,
+                        IncludeRestricedMembership = false,
+                        IncludeAncestors = false,
+                        IncludeDescendants = false,
+                        GroupCanSeeAllWithinRegionWithoutMembership = store.AssetId_Item_Group_CanSeeAllWithinRegionWithoutMembership,
+                        CanCreateVisibleOnlyToMembers = store.AssetId_CanCreateVisibleOnlyToMembers,
+                        ComparisonField = string.Empty,
+                        GroupCanSelectSensitive = store.AssetId_Item_Group_SelectGroupsAllowSensitive,
+                        GroupCanSelectSensitiveIfGroupMember = store.AssetId_Item_Group_SelectGroupsAllowSensitiveIfGroupMember,
+                        ParentIdShortList = new int[0],
+                        SearchText = string.Empty,
+                    });
+                result.GroupIds = new HashSet<int>(groups.Select(x => x.GroupId).Where(groupIds.Contains));
+            }
+            if (folderIds.Count > 0)
+            {
+                IList<int> accessibleFolderIds = PersonFolderHelper.GetAccessibleFolderIds(dataAccess, roleMember, false, null, false, null, store,
+                    true, new int[0], null, false);
+                result.FolderIds = new HashSet<int>(accessibleFolderIds.Where(folderIds.Contains));
+            }
+            return result;
         }
 
         public static Conversation[] RestrictByEntityIds(IDataAccess dataAccess, IGADataAccess gaDataAccess, UserContextRoleMember roleMember, SiteParametersContext store, IList<Conversation> conversations, DateTime fromMatchDate)
@@ -242,7 +294,7 @@ namespace FenlaNor.AMS.AMSData
 
                         if (conversationLayoutDictionary.TryGetValue(conversation.SubEntityId, out conversationLayout))
                         {
-                            if (conversationLayout!.AutoGenType == ConversationAutoGenType.Match)
+                            if (conversationLayout!.AutoGenType == ConversationAutoGenType.Stats)
                             {
                                 retval = true;
                             }
@@ -250,7 +302,7 @@ namespace FenlaNor.AMS.AMSData
                     }
 
                     break;
-                case ConversationEntityType.Folder:
+                case ConversationEntityType.PersonFolder:
                     retval = conversationEntityRestriction.FolderIds.Contains(conversation.EntityId);
                     break;
                 case ConversationEntityType.Group:
@@ -346,22 +398,22 @@ namespace FenlaNor.AMS.AMSData
 
             switch (value)
             {
-                case ConversationThreadSortOrder.PeriodAndTime:
+                case ConversationThreadSortOrder.GameTimeAscending:
                     retval = values.OrderBy(x => x.Period).ThenBy(x => x.MarkInMillisecs).ToList();
                     break;
-                case ConversationThreadSortOrder.RatingPeriodAndTime:
+                case ConversationThreadSortOrder.RatingAscendingThenGameTimeAscending:
                     // Threads whose rating has no matching code sort with order 0, ahead of any
                     // positive sort orders.
                     retval = values.OrderBy(x => ratings.FirstOrDefault(z => z.CodeId == x.Rating)?.SortOrder ?? 0).ThenBy(x => x.Period).ThenBy(x => x.MarkInMillisecs).ToList();
                     break;
-                case ConversationThreadSortOrder.Create:
+                case ConversationThreadSortOrder.DateCreatedAscending:
                     retval = values.OrderBy(z => z.DateCreatedUtc).ThenBy(x => x.MarkInMillisecs).ToList();
                     break;
-                case ConversationThreadSortOrder.CreateReverse:
+                case ConversationThreadSortOrder.DateCreatedDescending:
                     // Newest first, with ties still broken by ascending mark-in time.
                     retval = values.OrderByDescending(z => z.DateCreatedUtc).ThenBy(x => x.MarkInMillisecs).ToList();
                     break;
-                case ConversationThreadSortOrder.TriggerPeriodAndTime:
+                case ConversationThreadSortOrder.TriggerAreaAscendingThenGameTimeAscending:
                     retval = values.OrderBy(x => triggers.FirstOrDefault(z => z.CodeId == x.TriggerAreaId)?.SortOrder ?? 0).ThenBy(x => x.Period).ThenBy(x => x.MarkInMillisecs).ToList();
                     break;
             }

@@ -65,19 +65,19 @@ namespace FenlaNor.AMS.AMSData
 					result = amsStrings.Settings;
 					break;
 				case MenuItem.Home1:
-					result = PersonPreferenceDataAccess.GetStringValue(dal, personId, roleId, roleMembershipId, regionId, PreferenceStringIds.AppMenu_Preferences_Home_1_Title);
+					result = PersonPreferenceDataAccess.GetStringValue(dal, personId, roleId, roleMembershipId, regionId, PreferenceStringIds.AppHomePageScreen1Name);
 					break;
 				case MenuItem.Home2:
 					result = PersonPreferenceDataAccess.GetStringValue(dal, personId, roleId, roleMembershipId, regionId,
-						PreferenceStringIds.AppMenu_Preferences_Home_2_Title);
+						PreferenceStringIds.AppHomePageScreen2Name);
 					break;
 				case MenuItem.Home3:
 					result = PersonPreferenceDataAccess.GetStringValue(dal, personId, roleId, roleMembershipId, regionId,
-						PreferenceStringIds.AppMenu_Preferences_Home_3_Title);
+						PreferenceStringIds.AppHomePageScreen3Name);
 					break;
 				case MenuItem.Home4:
 					result = PersonPreferenceDataAccess.GetStringValue(dal, personId, roleId, roleMembershipId, regionId,
-						PreferenceStringIds.AppMenu_Preferences_Home_4_Title);
+						PreferenceStringIds.AppHomePageScreen4Name);
 					break;
 				case MenuItem.Users:
 					result = "Users";
@@ -128,12 +128,12 @@ namespace FenlaNor.AMS.AMSData
 			var menuItems = GetMenuItems(amsDAL, personId, roleId, roleMembershipId, regionId, store, appInfo, productParams);
 
 			var defaultMenuItem = PersonPreferenceDataAccess.GetInt32Value(amsDAL, personId, roleId, roleMembershipId,
-				regionId, FenlaNor.AMS.Metadata.PreferenceInt32Ids.User_Preferences_Default_App_Menu_Item_MenuItemId);
+				regionId, FenlaNor.AMS.Metadata.PreferenceInt32Ids.AMSDataApp_FavouriteMenuItem);
 
 			// A stored default of Videos is never opened directly; the first item in the cascade
 			// below that is on the menu is chosen, so Assessments wins over Videos whenever both
 			// are present.
-			if (defaultMenuItem == (int) FenlaNor.AMS.Metadata.MenuItem.Videos)
+			if (defaultMenuItem == (int) MenuItem.Videos)
 			{
 				// if 'videos' is the default, then work out which item to select on the menu
 				// this will be the sort order 
@@ -165,7 +165,7 @@ namespace FenlaNor.AMS.AMSData
 		{
 			// The preference lookup runs first, and the sport check only runs when the permission
 			// is granted.
-			var result = PersonPreferenceDataAccess.GetBooleanValue(amsDAL, personId, roleId, roleMembershipId, regionId, PreferenceBooleanIds.NOC_WebAll_Permission_MatchScorecard);
+			var result = PersonPreferenceDataAccess.GetBooleanValue(amsDAL, personId, roleId, roleMembershipId, regionId, PreferenceBooleanIds.AppSupportsGameAnalysis);
 			if (result)
 				result = IsCricket(productParams, appInfo);
 			return result;
@@ -177,7 +177,7 @@ namespace FenlaNor.AMS.AMSData
 			// non-cricket products.
 			var result = store.MatchViewCentreIsVisibleOnMenu  &&
 				PersonPreferenceDataAccess.GetBooleanValue(amsDAL, personId, roleId, roleMembershipId, regionId,
-					PreferenceBooleanIds.NOC_WebAll_Permission_MatchScorecard);
+					PreferenceBooleanIds.AppSupportsGameAnalysis);
 			if (result)
 				result = !IsCricket(productParams, appInfo);
 			return result;
@@ -203,43 +203,43 @@ namespace FenlaNor.AMS.AMSData
 		switch (item)
 		{
 			case MenuItem.Assessments:
-				result = PreferenceInt32Ids.User_Preferences_Default_App_Menu_Sort_Order_Assessments_MenuSortOrder;
+				result = PreferenceInt32Ids.AppMenuSortOrderAssessments;
 				break;
 			case MenuItem.Resources:
-				result = PreferenceInt32Ids.User_Preferences_Default_App_Menu_Sort_Order_Resources_MenuSortOrder;
+				result = PreferenceInt32Ids.AppMenuSortOrderResources;
 				break;
 			case MenuItem.Settings:
-				result = PreferenceInt32Ids.User_Preferences_Default_App_Menu_Sort_Order_Settings_MenuSortOrder;
+				result = PreferenceInt32Ids.AppMenuSortOrderSettings;
 				break;
 			case MenuItem.Calendar:
-				result = PreferenceInt32Ids.User_Preferences_Default_App_Menu_Sort_Order_Calendar_MenuSortOrder;
+				result = PreferenceInt32Ids.AppMenuSortOrderCalendar;
 				break;
 			case MenuItem.Home1:
-				result = PreferenceInt32Ids.User_Preferences_Default_App_Menu_Sort_Order_Home_1_MenuSortOrder;
+				result = PreferenceInt32Ids.AppMenuSortOrderHome1;
 				break;
 			case MenuItem.Home2:
-				result = PreferenceInt32Ids.User_Preferences_Default_App_Menu_Sort_Order_Home_2_MenuSortOrder;
+				result = PreferenceInt32Ids.AppMenuSortOrderHome2;
 				break;
 			case MenuItem.Home3:
-				result = PreferenceInt32Ids.User_Preferences_Default_App_Menu_Sort_Order_Home_3_MenuSortOrder;
+				result = PreferenceInt32Ids.AppMenuSortOrderHome3;
 				break;
 			case MenuItem.Home4:
-				result = PreferenceInt32Ids.User_Preferences_Default_App_Menu_Sort_Order_Home_4_MenuSortOrder;
+				result = PreferenceInt32Ids.AppMenuSortOrderHome4;
 				break;
 			case MenuItem.Notifications:
-				result = PreferenceInt32Ids.User_Preferences_Default_App_Menu_Sort_Order_Notifications_MenuSortOrder;
+				result = PreferenceInt32Ids.AppMenuSortOrderNotifications;
 				break;
 			case MenuItem.Medical:
-				result = PreferenceInt32Ids.User_Preferences_Default_App_Menu_Sort_Order_Medical_MenuSortOrder;
+				result = PreferenceInt32Ids.AppMenuSortOrderMedical;
 				break;
 			case MenuItem.Videos:
-				result = PreferenceInt32Ids.User_Preferences_Default_App_Menu_Sort_Order_Videos_MenuSortOrder;
+				result = PreferenceInt32Ids.AppMenuSortOrderVideos;
 				break;
 			case MenuItem.SelectEvents:
-				result = PreferenceInt32Ids.User_Preferences_Default_App_Menu_Sort_Order_SelectEvents_MenuSortOrder;
+				result = PreferenceInt32Ids.AppMenuSortOrderSelectEvents;
 				break;
 			case MenuItem.Users:
-				result = PreferenceInt32Ids.User_Preferences_Default_App_Menu_Sort_Order_Users_MenuSortOrder;
+				result = PreferenceInt32Ids.AppMenuSortOrderUsers;
 				break;
 			default:
 				throw new ArgumentOutOfRangeException(item.ToString());
@@ -282,7 +282,7 @@ namespace FenlaNor.AMS.AMSData
 		{
 			if (PersonPreferenceDataAccess.GetBooleanValue(amsDAL, personId, roleId,
 					roleMembershipId,
-					regionId, PreferenceBooleanIds.NOC_WebAll_Permission_Medical))
+					regionId, PreferenceBooleanIds.App_Has_Medical_Menu))
 			result.Add(MenuItem.Medical);
 
 		}
@@ -305,13 +305,13 @@ namespace FenlaNor.AMS.AMSData
 			// select events only if the PPM is set AND you are allowed to use PPM
 			if (PersonPreferenceDataAccess.GetBooleanValue(amsDAL, personId, roleId,
 				    roleMembershipId,
-				    regionId, PreferenceBooleanIds.User_Preferences_Select_Events_PPM) && (PersonPreferenceDataAccess.GetBooleanValue(
+				    regionId, PreferenceBooleanIds.AppSupportsSelectEventsOnMenu) && (PersonPreferenceDataAccess.GetBooleanValue(
 					    amsDAL, personId, roleId,
 					    roleMembershipId,
-					    regionId, PreferenceBooleanIds.NOC_WebAll_Permission_PlayerProfileMode))
+					    regionId, PreferenceBooleanIds.AppSupportsSelectEvents))
 					    && (PersonPreferenceDataAccess.GetBooleanValue(amsDAL, personId, roleId,
 						    roleMembershipId,
-						    regionId, PreferenceBooleanIds.NOC_WebAll_Permission_MatchScorecard) && appInfo.SupportsSelectEvents))
+						    regionId, PreferenceBooleanIds.AppSupportsGameAnalysis) && appInfo.SupportsSelectEvents))
 				result.Add(MenuItem.SelectEvents);
 
 		// Notifications
@@ -323,16 +323,16 @@ namespace FenlaNor.AMS.AMSData
 			{
 				// A Home entry appears only when the user has given it a non-empty title, which is
 				// also the text GetMenuItemText shows for it.
-				if (!String.IsNullOrEmpty(PersonPreferenceDataAccess.GetStringValue(amsDAL, personId, roleId, roleMembershipId, regionId, FenlaNor.AMS.Metadata.PreferenceStringIds.AppMenu_Preferences_Home_1_Title)))
+				if (!String.IsNullOrEmpty(PersonPreferenceDataAccess.GetStringValue(amsDAL, personId, roleId, roleMembershipId, regionId, FenlaNor.AMS.Metadata.PreferenceStringIds.AppHomePageScreen1Name)))
 					result.Add(MenuItem.Home1);
 
-				if (!String.IsNullOrEmpty(PersonPreferenceDataAccess.GetStringValue(amsDAL, personId, roleId, roleMembershipId, regionId, FenlaNor.AMS.Metadata.PreferenceStringIds.AppMenu_Preferences_Home_2_Title)))
+				if (!String.IsNullOrEmpty(PersonPreferenceDataAccess.GetStringValue(amsDAL, personId, roleId, roleMembershipId, regionId, FenlaNor.AMS.Metadata.PreferenceStringIds.AppHomePageScreen2Name)))
 					result.Add(MenuItem.Home2);
 
-				if (!String.IsNullOrEmpty(PersonPreferenceDataAccess.GetStringValue(amsDAL, personId, roleId, roleMembershipId, regionId, FenlaNor.AMS.Metadata.PreferenceStringIds.AppMenu_Preferences_Home_3_Title)))
+				if (!String.IsNullOrEmpty(PersonPreferenceDataAccess.GetStringValue(amsDAL, personId, roleId, roleMembershipId, regionId, FenlaNor.AMS.Metadata.PreferenceStringIds.AppHomePageScreen3Name)))
 					result.Add(MenuItem.Home3);
 
-				if (!String.IsNullOrEmpty(PersonPreferenceDataAccess.GetStringValue(amsDAL, personId, roleId, roleMembershipId, regionId, FenlaNor.AMS.Metadata.PreferenceStringIds.AppMenu_Preferences_Home_4_Title)))
+				if (!String.IsNullOrEmpty(PersonPreferenceDataAccess.GetStringValue(amsDAL, personId, roleId, roleMembershipId, regionId, FenlaNor.AMS.Metadata.PreferenceStringIds.AppHomePageScreen4Name)))
 					result.Add(MenuItem.Home4);
 
 

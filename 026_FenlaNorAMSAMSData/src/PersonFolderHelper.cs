@@ -58,8 +58,8 @@ namespace FenlaNor.AMS.AMSData
                     false, null,
                     new ConsultationFieldIndex[]
                     {
-                        ConsultationFieldIndex.ConsultationId,
-                        ConsultationFieldIndex.PersonId
+                        ConsultationFieldIndex.fldConsultation,
+                        ConsultationFieldIndex.fldPerson
                     }, new ConsultationFieldIndex[ 1 ], false, groupIds )
                 .Select( x => x.ConsultationId )
                 .ToArray();
@@ -104,8 +104,8 @@ namespace FenlaNor.AMS.AMSData
             Metadata.LayoutType[] layoutTypesTacticalALL
                 = new Metadata.LayoutType[]
                 {
-                    Metadata.LayoutType.LayoutEvent,
-                    Metadata.LayoutType.LayoutStatistics
+                    Metadata.LayoutType.Assessment,
+                    Metadata.LayoutType.ReportDetail
                 };
 
             // Any one of the four actions is enough to count a layout as permitted. The union
@@ -114,10 +114,10 @@ namespace FenlaNor.AMS.AMSData
 
             foreach ( PageAction pa in new PageAction[]
             {
-                PageAction.ModifyContent,
-                PageAction.Progress,
-                PageAction.AddVideo,
-                PageAction.AddContent
+                PageAction.Edit,
+                PageAction.View,
+                PageAction.Add,
+                PageAction.Add
             } )
             {
                 allLayoutIdsWithSomePermissions.UnionWith(
@@ -144,19 +144,19 @@ namespace FenlaNor.AMS.AMSData
             if ( preferenceAppSupportsGameAnalysis || refersToMatchInLayouts )
             {
                 // Irresistible - make sure GameAnalysis folders sync
-                folderTypeList.Add( FPFolderType.TacticalVideoData );
+                folderTypeList.Add( FPFolderType.TacticalVideo );
             }
 
             if ( preferenceAppSupportsGameAnalysis )
             {
-                folderTypeList.Add( FPFolderType.SeriesImages );
-                folderTypeList.Add( FPFolderType.ClubImages );
+                folderTypeList.Add( FPFolderType.SeriesLogo );
+                folderTypeList.Add( FPFolderType.Club );
             }
 
             if ( canSeeMedicalFiles )
             {
                 // Get all the consultation ids for Medical folders
-                folderTypeList.Add( FPFolderType.Medical );
+                folderTypeList.Add( FPFolderType.Consultation );
                 // Null stays null rather than turning into an empty array, so the consultation
                 // query gets no group filter, as opposed to an empty one.
                 int[] groupIdsToSyncArray  = groupIdsToSync == null ? null :groupIdsToSync.ToArray();
@@ -175,32 +175,32 @@ namespace FenlaNor.AMS.AMSData
                 // Private folders need both the personal permission and the private permission.
                 if ( canSeePersonalFiles && canSeePrivateFiles )
                 {
-                    folderTypeList.Add( FPFolderType.PersonPrivateFolder );
+                    folderTypeList.Add( FPFolderType.PersonPrivate );
                 }
                 if ( ( canSeePersonalFiles || canSeeGroupMembersFiles ) )
                 {
-                    folderTypeList.Add( FPFolderType.Sessions );
+                    folderTypeList.Add( FPFolderType.PersonPublic );
                 }
 
                 if ( canSeeGroupsFiles )
                 {
-                    folderTypeList.Add( FPFolderType.GroupData );
+                    folderTypeList.Add( FPFolderType.Group );
                 }
 
                 if ( canSeeGlobalFiles )
                 {
-                    folderTypeList.Add( FPFolderType.GlobalResources );
+                    folderTypeList.Add( FPFolderType.Global );
                 }
 
                 if ( canSeeRegionalFiles )
                 {
-                    folderTypeList.Add( FPFolderType.RegionalResources );
+                    folderTypeList.Add( FPFolderType.Region );
                 }
             }
 
             if ( canSeeExerciseFiles )
             {
-                folderTypeList.Add( FPFolderType.ExerciseCategory );
+                folderTypeList.Add( FPFolderType.Exercises );
             }
 
             // Group images load for everyone, with no permission check.
@@ -209,16 +209,16 @@ namespace FenlaNor.AMS.AMSData
             if ( allVisibleLayoutIds.Count > 0 )
             {
                 // Irresistible - this causes the grid layouts folders to sync
-                folderTypeList.Add( FPFolderType.ReportGridData );
+                folderTypeList.Add( FPFolderType.LayoutSpecific );
             }
 
             if ( canSeeReportFiles )
             {
                 folderTypeList.Add( FPFolderType.GameReport );
                 folderTypeList.Add( FPFolderType.SetReport );
-                folderTypeList.Add( FPFolderType.GameAnalysisVideoTag );
-                folderTypeList.Add( FPFolderType.PlayerReport );
-                folderTypeList.Add( FPFolderType.ReportImage );
+                folderTypeList.Add( FPFolderType.ReportFiles_Global );
+                folderTypeList.Add( FPFolderType.ReportFiles_Specific );
+                folderTypeList.Add( FPFolderType.ReportLayout_Images );
             }
 
             if ( canSeeGroupCalendar )
@@ -233,19 +233,19 @@ namespace FenlaNor.AMS.AMSData
                 // Calendar session folders need the calendar permission and a caller that opts in.
                 if ( includePersonSessionFolders )
                 {
-                    folderTypeList.Add( FPFolderType.CalendarSessionGroupAndTemplateType );
+                    folderTypeList.Add( FPFolderType.SCPersonSession );
                 }
             }
 
             if ( canSeeMatchCentreFiles )
             {
-                folderTypeList.Add( FPFolderType.MatchCentreAttachment );
+                folderTypeList.Add( FPFolderType.MatchCenterAttachment );
             }
 
 
             if ( canSeeAssessments )
             {
-                folderTypeList.Add( FPFolderType.AssessmentContentAssessmentLibrary );
+                folderTypeList.Add( FPFolderType.AssessmentFiles );
             }
 
             // tableCondition is passed straight to the data layer. This step narrows by folder
@@ -392,13 +392,13 @@ namespace FenlaNor.AMS.AMSData
                         // Folders that exist at the root level, and have no restrictions
                         include = true;
                         break;
-                    case FPFolderType.TacticalVideoData:
+                    case FPFolderType.TacticalVideo:
                         if ( preferenceAppSupportsGameAnalysis || refersToMatchInLayouts )
                         {
                             include = true;
                         }
                         break;
-                    case FPFolderType.PersonPrivateFolder:
+                    case FPFolderType.PersonPrivate:
                         // Private folders match only the member's own person id; other people's
                         // are never included.
                         if ( folder.PersonOrGroupId == roleMember.PersonId )
@@ -406,18 +406,18 @@ namespace FenlaNor.AMS.AMSData
                             include = canSeePersonalFiles && canSeePrivateFiles;
                         }
                         break;
-                    case FPFolderType.Medical:
+                    case FPFolderType.Consultation:
                         // Medical folders are owned by a consultation id, not a person id.
                         if ( consultationIds.Contains( folder.PersonOrGroupId ) )
                         {
                             include = canSeeMedicalFiles;
                         }
                         break;
-                    case FPFolderType.CalendarSessionGroupAndTemplateType:
+                    case FPFolderType.SCPersonSession:
                         // controlled by how we call this method
                         include = canSeeAppCalendar;
                         break;
-                    case FPFolderType.Sessions:
+                    case FPFolderType.PersonPublic:
                         // The member's own sessions need the personal permission. Other people's
                         // sessions need the group-members permission and a person reached through
                         // group membership.
@@ -430,7 +430,7 @@ namespace FenlaNor.AMS.AMSData
                             include = canSeeGroupMembersFiles;
                         }
                         break;
-                    case FPFolderType.GroupData:
+                    case FPFolderType.Group:
                         if ( groupIdsWithAccess.Contains( folder.PersonOrGroupId ) )
                         {
                             // An empty groupIdsForGroupFolders means no extra limit, so every
@@ -443,29 +443,29 @@ namespace FenlaNor.AMS.AMSData
                             }
                         }
                         break;
-                    case FPFolderType.GlobalResources:
+                    case FPFolderType.Global:
                         // Access to all Global files
                         include = canSeeGlobalFiles;
                         break;
-                    case FPFolderType.ReportGridData:
+                    case FPFolderType.LayoutSpecific:
                         // For report grid folders, PersonOrGroupId holds a layout id.
                         if ( allLayoutIdsWithSomePermissions.Contains( folder.PersonOrGroupId ) )
                         {
                             include = true;
                         }
                         break;
-                    case FPFolderType.RegionalResources:
+                    case FPFolderType.Region:
                         // For regional folders, PersonOrGroupId holds a region id.
                         if ( Array.IndexOf( accessibleRegionIds, folder.PersonOrGroupId ) >= 0 )
                         {
                             include = true;
                         }
                         break;
-                    case FPFolderType.GameAnalysisVideoTag:
+                    case FPFolderType.ReportFiles_Global:
                     case FPFolderType.GameReport:
                     case FPFolderType.SetReport:
-                    case FPFolderType.ReportImage:
-                    case FPFolderType.PlayerReport:
+                    case FPFolderType.ReportLayout_Images:
+                    case FPFolderType.ReportFiles_Specific:
 
                         // Access to all Report files
                         include = canSeeReportFiles;
@@ -477,11 +477,11 @@ namespace FenlaNor.AMS.AMSData
                     case FPFolderType.TournamentType:
                         include = canSeeAppCalendar;
                         break;
-                    case FPFolderType.ClubImages:
-                    case FPFolderType.SeriesImages:
+                    case FPFolderType.Club:
+                    case FPFolderType.SeriesLogo:
                         include = preferenceAppSupportsGameAnalysis;
                         break;
-                    case FPFolderType.AssessmentContentAssessmentLibrary:
+                    case FPFolderType.AssessmentFiles:
                         if ( canSeeAssessments )
                         {
                             // The top-level assessment folder is the one owned by -1 under the
@@ -501,14 +501,14 @@ namespace FenlaNor.AMS.AMSData
                             }
                         }
                         break;
-                    case FPFolderType.ExerciseCategory:
+                    case FPFolderType.Exercises:
                         include = canSeeExerciseFiles;
                         break;
                     case FPFolderType.GroupImages:
                         // Always include
                         include = true;
                         break;
-                    case FPFolderType.MatchCentreAttachment:
+                    case FPFolderType.MatchCenterAttachment:
                         include = canSeeMatchCentreFiles;
                         break;
                 }
@@ -532,7 +532,7 @@ namespace FenlaNor.AMS.AMSData
             DateTime utcNow = DateTime.UtcNow;
             PersonFolder personFolder = new Metadata.PersonFolder();
 
-            personFolder.PersonFolderId = dataAccess.GetNextNumber( Metadata.AutoNumberType.AMSMobile_PersonFolders, 1 );
+            personFolder.PersonFolderId = dataAccess.GetNextNumber( Metadata.AutoNumberType.Folder, 1 );
             personFolder.PersonOrGroupId = personOrGroupId;
             personFolder.FolderType = folderType;
             personFolder.ParentFolderId = SystemRootFolderId;
@@ -564,41 +564,41 @@ namespace FenlaNor.AMS.AMSData
         {
             switch ( folderType )
             {
-                case FPFolderType.GlobalResources:
+                case FPFolderType.Global:
                     return "Global";
-                case FPFolderType.GlobalSearch:
+                case FPFolderType.Search:
                     return "Search";
-                case FPFolderType.GameAnalysisVideoTag:
+                case FPFolderType.ReportFiles_Global:
                     return "Report Images";
-                case FPFolderType.TacticalVideoData:
+                case FPFolderType.TacticalVideo:
                     return "Tactical Video";
-                case FPFolderType.HomeSyncTacticalVideo:
+                case FPFolderType.DartfishTab:
                     return "Dartfish";
-                case FPFolderType.ConsultationLayout:
+                case FPFolderType.ConsultationLayoutImages:
                     return "Consultation Layout Images";
-                case FPFolderType.AssessmentLayoutImage:
+                case FPFolderType.AssessmentLayoutImages:
                     return "Assessment Layout Images";
-                case FPFolderType.AssessmentContentAssessmentLibrary:
+                case FPFolderType.AssessmentFiles:
                     return "Assessment Files";
                 case FPFolderType.System:
                     return "System";
-                case FPFolderType.MatchImportEvents:
+                case FPFolderType.MatchImport:
                     return "Match Import";
-                case FPFolderType.ExerciseCategory:
+                case FPFolderType.Exercises:
                     return "Exercises";
-                case FPFolderType.WebCoachELearnVideo:
+                case FPFolderType.ELearnVideo:
                     return "ELearn Video";
-                case FPFolderType.WebCoachELearnGeneric:
+                case FPFolderType.ELearnResource:
                     return "ELearn Resource";
-                case FPFolderType.WebCoachELearnAudio:
+                case FPFolderType.ELearnAudio:
                     return "ELearn Audio";
-                case FPFolderType.WebCoachELearnImage:
+                case FPFolderType.ELearnImage:
                     return "ELearn Image";
                 case FPFolderType.GroupImages:
                     return "Group Images";
-                case FPFolderType.ReportImage:
+                case FPFolderType.ReportLayout_Images:
                     return "Report Images";
-                case FPFolderType.CoreTennisGeneric:
+                case FPFolderType.CoreTennisImport:
                     return "Core Tennis Files";
                 case FPFolderType.SCType:
                     return "SCType Files";
@@ -606,15 +606,15 @@ namespace FenlaNor.AMS.AMSData
                     return "Tournament Type Files";
                 case FPFolderType.GroupCalendarImages:
                     return "Group Calendar Images";
-                case FPFolderType.ClubImages:
+                case FPFolderType.Club:
                     return "Club Images";
-                case FPFolderType.SeriesImages:
+                case FPFolderType.SeriesLogo:
                     return "Series Images";
-                case FPFolderType.DomoExportFiles:
+                case FPFolderType.DomoExport:
                     return "Domo Export Files";
-                case FPFolderType.MatchCentreAttachment:
+                case FPFolderType.MatchCenterAttachment:
                     return "Match Centre Attachments";
-                case FPFolderType.SonicHealthImportFiles:
+                case FPFolderType.SonicHealthImport:
                     return "Sonic Health Import Files";
                 default:
                     return null;

@@ -24,7 +24,7 @@ namespace FenlaNor.AMS.AMSData
 
             // The audit id is allocated only just before the insert, so a built entry that is
             // never saved uses up no number.
-            auditEntry.AuditId = dataAccess.GetNextNumber( AutoNumberType.AMSAmdAuditAudits, 1 );
+            auditEntry.AuditId = dataAccess.GetNextNumber( AutoNumberType.Audit, 1 );
 
             Metadata.AuditOrm.AddNew( auditEntry, dataAccess.Orm );
         }
@@ -37,8 +37,8 @@ namespace FenlaNor.AMS.AMSData
         {
             return new Metadata.Audit
             {
-                AuditItem = AuditType.PersonLegalAgreement,
-                Action = AuditAction.DontAgreeLegalAgreement,
+                AuditItem = AuditType.LegalAgreement,
+                Action = AuditAction.Decline,
                 KeyValue1 = pendingLegalAgreementId,
                 IPAddress = requestUserHostAddress,
                 PersonId = userId,
@@ -80,7 +80,7 @@ namespace FenlaNor.AMS.AMSData
                 userId, roleId, regionId, pendingLegalAgreementId, legalAgreementTitle,
                 requestUserHostAddress );
 
-            auditEntry.AuditId = dataAccess.GetNextNumber( AutoNumberType.AMSAmdAuditAudits, 1 );
+            auditEntry.AuditId = dataAccess.GetNextNumber( AutoNumberType.Audit, 1 );
 
             Metadata.AuditOrm.AddNew( auditEntry, dataAccess.Orm );
         }
@@ -99,7 +99,7 @@ namespace FenlaNor.AMS.AMSData
                 personLegalAgreement = new Metadata.PersonLegalAgreement();
 
                 personLegalAgreement.PersonLegalAgreementId 
-                    = dataAccess.GetNextNumber( AutoNumberType.AMSMobileAgreements, 1 );
+                    = dataAccess.GetNextNumber( AutoNumberType.PersonLegalAgreement, 1 );
                 personLegalAgreement.PersonId = userId;
                 personLegalAgreement.LegalAgreementId = pendingLegalAgreementId;
 
@@ -128,8 +128,8 @@ namespace FenlaNor.AMS.AMSData
         {
             return new Metadata.Audit
             {
-                AuditItem = AuditType.PersonLegalAgreement,
-                Action = AuditAction.AcceptLegalAgreement,
+                AuditItem = AuditType.LegalAgreement,
+                Action = AuditAction.Accept,
                 KeyValue1 = pendingLegalAgreementId,
                 IPAddress = requestUserHostAddress,
                 PersonId = userId,

@@ -260,7 +260,7 @@ namespace FenlaNor.AMS.AMSData
             }
 
             PersonPreference prefRaw = new PersonPreference();
-            if (!PersonPreferenceOrm.Find(prefRaw, db.Orm, personId, roleMembershipId, preferenceId, false, new PersonPreferenceFieldIndex[] { PersonPreferenceFieldIndex.Value }))
+            if (!PersonPreferenceOrm.Find(prefRaw, db.Orm, personId, roleMembershipId, preferenceId, false, new PersonPreferenceFieldIndex[] { PersonPreferenceFieldIndex.fldValue }))
                 prefRaw = null;
             if (prefRaw != null)
             {
@@ -308,7 +308,7 @@ namespace FenlaNor.AMS.AMSData
                 prf.DateCreatedUTC = now;
                 prf.CreatorId = setByPersonId;
                 PersonPreferenceOrm.AddNew(prf, db.Orm);
-                Debug.Assert(prf.PersonPreferenceId > 0);
+                Debug.Assert(prf.PreferenceId > 0);
             }
 
             return prf;

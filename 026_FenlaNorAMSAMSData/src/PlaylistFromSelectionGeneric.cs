@@ -44,7 +44,7 @@ namespace FenlaNor.AMS.AMSData
             {
                 StatType[] statTypes = DalneTor.GameAnalysis.Metadata.StatTypeOrm.FindAll(ormGA, new StatTypeFieldIndex[]
                 {
-                    StatTypeFieldIndex.Code, StatTypeFieldIndex.PlaylistForeColorArgb, StatTypeFieldIndex.PlaylistBackColorArgb
+                    StatTypeFieldIndex.fldStatType, StatTypeFieldIndex.PlaylistForeColorArgb, StatTypeFieldIndex.PlaylistBackColorArgb
                 }, null, null, -1);
 
                 _statTypeDictionary = new Dictionary<string, PlaylistColors>(statTypes.Length);

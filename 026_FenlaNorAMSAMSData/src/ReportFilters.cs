@@ -533,7 +533,7 @@ namespace FenlaNor.AMS.AMSData
                             case FPControlType.CodeMultipleAdvanced:
                                 switch (et)
                                 {
-                                    case EntityType.Code:
+                                    case EntityType.CodeType:
                                         bindingItems = ReportResolver.GetDataBindingItems_CodeType();
                                         break;
                                     case EntityType.Competition:
@@ -554,10 +554,10 @@ namespace FenlaNor.AMS.AMSData
                                     case EntityType.OrganisationUnit:
                                         bindingItems = ReportResolver.GetDataBindingItems_Club(siteParams, sportRow);
                                         break;
-                                    case EntityType.Season:
+                                    case EntityType.GameAnalysisSeason:
                                         bindingItems = ReportResolver.GetDataBindingItems_Season();
                                         break;
-                                    case EntityType.Series:
+                                    case EntityType.GameAnalysisSeries:
                                         bindingItems = ReportResolver.GetDataBindingItems_Series();
                                         break;
                                     case EntityType.Person:
@@ -601,7 +601,7 @@ namespace FenlaNor.AMS.AMSData
                                 sourceLayoutFieldTypes[layoutIndex][index + bindingIndex] = bindingItems[bindingIndex].FieldType;
                                 // A binding with a code type becomes a Code entity carrying that
                                 // code type id. A binding without one stays Empty.
-                                sourceLayoutFieldEntityTypes[layoutIndex][index + bindingIndex] = bindingItems[bindingIndex].CodeTypeId == (int)EntityType.Empty ? EntityType.Empty : EntityType.Code;
+                                sourceLayoutFieldEntityTypes[layoutIndex][index + bindingIndex] = bindingItems[bindingIndex].CodeTypeId == (int)EntityType.Empty ? EntityType.Empty : EntityType.CodeType;
                                 sourceLayoutFieldEntityIds[layoutIndex][index + bindingIndex] = bindingItems[bindingIndex].CodeTypeId;
 
                                 sourceLayoutFieldSuffixes[layoutIndex][index + bindingIndex] = "." + bindingItems[bindingIndex].Key;
@@ -772,7 +772,7 @@ namespace FenlaNor.AMS.AMSData
 
                             switch (sourceLayoutFieldEntityTypes[index1][index2])
                             {
-                                case EntityType.Code:
+                                case EntityType.CodeType:
                                     suffixes = new string[] { ".Code" };
                                     texts = new string[] { "" };
                                     break;
@@ -903,28 +903,28 @@ namespace FenlaNor.AMS.AMSData
 
                         // Collects the distinct non-empty trigger code types across all
                         // conversation layouts. For example, layouts with 4, 4 and Empty give [4].
-                        values.Add(GetValue(selectionValue, selectionText, EntityType.Code, itemTypes.Select(x => x.TriggerCodeTypeId).Distinct().Where(x => x != (int)EntityType.Empty).ToList()));
+                        values.Add(GetValue(selectionValue, selectionText, EntityType.CodeType, itemTypes.Select(x => x.TriggerCodeTypeId).Distinct().Where(x => x != (int)EntityType.Empty).ToList()));
                     }
                     else if (IsTriggerArea2BindingItem(bindingItem))
                     {
                         var selectionValue = selectionSuffix + "." + bindingItem.Key;
                         var selectionText = bindingItem.Text;
 
-                        values.Add(GetValue(selectionValue, selectionText, EntityType.Code, itemTypes.Select(x => x.TriggerCodeTypeId2).Distinct().Where(x => x != (int)EntityType.Empty).ToList()));
+                        values.Add(GetValue(selectionValue, selectionText, EntityType.CodeType, itemTypes.Select(x => x.TriggerCodeTypeId2).Distinct().Where(x => x != (int)EntityType.Empty).ToList()));
                     }
                     else if (IsRatingBindingItem(bindingItem))
                     {
                         var selectionValue = selectionSuffix + "." + bindingItem.Key;
                         var selectionText = bindingItem.Text;
 
-                        values.Add(GetValue(selectionValue, selectionText, EntityType.Code, itemTypes.Select(x => x.RatingCodeTypeId).Distinct().Where(x => x != (int)EntityType.Empty).ToList()));
+                        values.Add(GetValue(selectionValue, selectionText, EntityType.CodeType, itemTypes.Select(x => x.RatingCodeTypeId).Distinct().Where(x => x != (int)EntityType.Empty).ToList()));
                     }
                     else if (IsRating2BindingItem(bindingItem))
                     {
                         var selectionValue = selectionSuffix + "." + bindingItem.Key;
                         var selectionText = bindingItem.Text;
 
-                        values.Add(GetValue(selectionValue, selectionText, EntityType.Code, itemTypes.Select(x => x.RatingCodeTypeId2).Distinct().Where(x => x != (int)EntityType.Empty).ToList()));
+                        values.Add(GetValue(selectionValue, selectionText, EntityType.CodeType, itemTypes.Select(x => x.RatingCodeTypeId2).Distinct().Where(x => x != (int)EntityType.Empty).ToList()));
                     }
                     else if (bindingItem.Key == "ProgramType")
                     {
@@ -950,7 +950,7 @@ namespace FenlaNor.AMS.AMSData
                         selectionValue += ".Code";
                     }
                     var selectionText = bindingItem.Text;
-                    var selectionEntityType = EntityType.Code;
+                    var selectionEntityType = EntityType.CodeType;
                     // may have additional entityIds - unknown just now!!! But once report is showing use actual results to filter by metadata.codesinuse
                     var ci = bindingItem.CodeTypeId;
                     int[] cii;

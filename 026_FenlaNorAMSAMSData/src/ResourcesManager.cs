@@ -29,7 +29,7 @@ namespace FenlaNor.AMS.AMSData
             }
 
             // A field length of zero or less means no limit is enforced.
-            int maxLength = PersonFolderMetadata.Invariant.Fields[(int)PersonFolderFieldId.Name].Length;
+            int maxLength = PersonFolderMetadata.Invariant.Fields[(int)PersonFolderFieldIndex.fldName].Length;
             if ((maxLength > 0) && (newName.Length > maxLength))
             {
                 return "Folder name cannot be longer than " + maxLength + " characters";
@@ -37,7 +37,7 @@ namespace FenlaNor.AMS.AMSData
 
             // Only the id and name of each child are fetched, which is all the duplicate check
             // reads.
-            PersonFolder[] children = dataAccess.GetChildren(new PersonFolderFieldIndex[] { PersonFolderFieldId.PersonFolderId, PersonFolderFieldId.Name }, parentFolderId, null);
+            PersonFolder[] children = dataAccess.GetChildren(new PersonFolderFieldIndex[] { PersonFolderFieldIndex.fldPersonFolder, PersonFolderFieldIndex.fldName }, parentFolderId, null);
 
             bool success = true;
             foreach (PersonFolder item in children)
@@ -97,7 +97,7 @@ namespace FenlaNor.AMS.AMSData
                 case FPFolderType.Group:
                     result = enablePotentialFolderEditing && store.AssetId_Resources_CanUploadGroup;
                     break;
-                case FPFolderType.Assessment:
+                case FPFolderType.AssessmentFiles:
                     result = enablePotentialFolderEditing && store.AssetId_CanViewAssessments;
                     break;
             }
@@ -121,7 +121,7 @@ namespace FenlaNor.AMS.AMSData
             // type returns false even when the ids match.
             return (personOrGroupId == userContextPersonId)
                    &&
-                   ((folderType == FPFolderType.Private)
+                   ((folderType == FPFolderType.PersonPrivate)
                     || (folderType == FPFolderType.PersonPublic));
         }
 
@@ -149,7 +149,7 @@ namespace FenlaNor.AMS.AMSData
                     return store.AssetId_Resources_CanAddUpdateDeleteGlobal;
                 case FPFolderType.Group:
                     return store.AssetId_Resources_CanAddUpdateDeleteGroup;
-                case FPFolderType.Regional:
+                case FPFolderType.Region:
                     return store.AssetId_Resources_CanAddUpdateDeleteRegion;
                 default:
                     // Types without their own site permission (such as Private, PersonPublic or
@@ -174,7 +174,7 @@ namespace FenlaNor.AMS.AMSData
                 case FPFolderType.Group:
                     allowEdit = store.AssetId_Resources_CanAddUpdateDeleteGroup;
                     break;
-                case FPFolderType.Staff:
+                case FPFolderType.GroupMember:
                     allowEdit = store.AssetId_Resources_CanAddUpdateDeleteGroupMembers;
                     break;
                 case FPFolderType.PersonPublic:
@@ -182,13 +182,13 @@ namespace FenlaNor.AMS.AMSData
                     // group-member permission.
                     allowEdit = (personId == userId) || store.AssetId_Resources_CanAddUpdateDeleteGroupMembers;
                     break;
-                case FPFolderType.Private:
+                case FPFolderType.PersonPrivate:
                     allowEdit = (personId == userId);
                     break;
-                case FPFolderType.Regional:
+                case FPFolderType.Region:
                     allowEdit = store.AssetId_Resources_CanAddUpdateDeleteRegion;
                     break;
-                case FPFolderType.Tactical:
+                case FPFolderType.TacticalVideo:
                     allowEdit = store.AssetId_Files_CanManageVideoContentTactical;
                     break;
                 default:
@@ -217,7 +217,7 @@ namespace FenlaNor.AMS.AMSData
             {
                 switch (folderType)
                 {
-                    case FPFolderType.MyTop:
+                    case FPFolderType.Unknown:
                         break;
 
                     case FPFolderType.Global:
@@ -228,24 +228,24 @@ namespace FenlaNor.AMS.AMSData
                         result = (store.AssetId_Resources_CanAddUpdateDeleteGroup || store.AssetId_Resources_CanUploadGroup);
                         break;
 
-                    case FPFolderType.Regional:
+                    case FPFolderType.Region:
                         result = store.AssetId_Resources_CanAddUpdateDeleteRegion;
                         break;
 
                     // Uploads are never offered in this folder type.
-                    case FPFolderType.CricketTactical:
+                    case FPFolderType.TacticalVideo:
                         result = false;
                         break;
 
-                    case FPFolderType.Assessment:
+                    case FPFolderType.AssessmentFiles:
                         result = (store.SiteSupportsAssessments && store.AssetId_CanViewAssessments);
                         break;
 
-                    case FPFolderType.MatchDayAnalysis: // Match Day and Video Centre folders
+                    case FPFolderType.MatchCenterAttachment: // Match Day and Video Centre folders
                         result = store.MatchViewCentre;
                         break;
 
-                    case FPFolderType.HDSSWeek:
+                    case FPFolderType.Exercises:
                         // Either library is enough, but each one needs both its access flag and
                         // its edit flag.
                         bool editExercise = store.AssetId_SandC_ExerciseManager && store.AssetId_SandC_ExerciseManager_AllowEdit;
@@ -255,8 +255,8 @@ namespace FenlaNor.AMS.AMSData
 
                     default:
                         // staff/private/personpublic
-                        if ((folderType == FPFolderType.Staff) ||
-                            (folderType == FPFolderType.Private) ||
+                        if ((folderType == FPFolderType.GroupMember) ||
+                            (folderType == FPFolderType.PersonPrivate) ||
                             (folderType == FPFolderType.PersonPublic))
                         {
                             // Owner first, then sensitive access, then the group-member

@@ -64,17 +64,17 @@ namespace FenlaNor.AMS.AMSData
 		{
 			switch (showMode)
 			{
-				case AssessmentDefaultShowMode.NoDefault: // NoDefault
+				case AssessmentDefaultShowMode.All: // NoDefault
 					return AllRoleIds();
-				case AssessmentDefaultShowMode.AthleteStaff:
+				case AssessmentDefaultShowMode.BothAthletesAndStaff:
 					return AthleteAndStaffRoleIds();
-				case AssessmentDefaultShowMode.Athlete:
+				case AssessmentDefaultShowMode.Athletes:
 					return AthleteRoleIds();
 				case AssessmentDefaultShowMode.Staff:
 					return StaffRoleIds();
-				case AssessmentDefaultShowMode.Opponent:
+				case AssessmentDefaultShowMode.Opponents:
 					return OpponentRoleIds();
-				case AssessmentDefaultShowMode.Athlete_Opponent:
+				case AssessmentDefaultShowMode.BothAthletesAndOpponents:
 					return AthleteAndOpponentRoleIds();
 				default:
 					// Unrecognised show modes return an empty array, unlike GetRoleIdsByShowMode,
@@ -92,7 +92,7 @@ namespace FenlaNor.AMS.AMSData
 		{
 			// Select lists are filtered by the Assets access entries; setup lists use RoleSetup
 			// entries instead.
-			var assetAccesses = GetAssetAccesses(assetAccessCache, AssetId.Assets);
+			var assetAccesses = GetAssetAccesses(assetAccessCache, AssetId.UserRoles_CanSee);
 			return RolesByRoleType(null, useActiveOnly, assetAccesses, accessorRoleId);
 		}
 
@@ -103,7 +103,7 @@ namespace FenlaNor.AMS.AMSData
 
 		public Role[] AllAccessibleRolesSetup(AssetAccessCache assetAccessCache, int accessorRoleId, bool useActiveOnly)
 		{
-			var assetAccesses = GetAssetAccesses(assetAccessCache, AssetId.RoleSetup);
+			var assetAccesses = GetAssetAccesses(assetAccessCache, AssetId.UserRoles_CanAdd);
 			return RolesByRoleType(null, useActiveOnly, assetAccesses, accessorRoleId);
 		}
 
@@ -112,19 +112,19 @@ namespace FenlaNor.AMS.AMSData
 		{
 			switch (showMode)
 			{
-				case AssessmentDefaultShowMode.NoDefault: // NoDefault
+				case AssessmentDefaultShowMode.All: // NoDefault
 					// Every case here passes useActiveOnly false, so inactive roles are still
 					// offered.
 					return AllAccessibleRoleIdsSelect(assetAccessCache, accessorRoleId, false);
-				case AssessmentDefaultShowMode.AthleteStaff:
+				case AssessmentDefaultShowMode.BothAthletesAndStaff:
 					return AccessibleAthleteOrStaffOrAdminRoleIdsSelect(assetAccessCache, accessorRoleId);
-				case AssessmentDefaultShowMode.Athlete:
+				case AssessmentDefaultShowMode.Athletes:
 					return AccessibleAthleteRoleIdsSelect(assetAccessCache, accessorRoleId, false);
 				case AssessmentDefaultShowMode.Staff:
 					return AccessibleStaffOrAdminRoleIdsSelect(assetAccessCache, accessorRoleId, false);
-				case AssessmentDefaultShowMode.Opponent:
+				case AssessmentDefaultShowMode.Opponents:
 					return AccessibleOpponentRoleIdsSelect(assetAccessCache, accessorRoleId);
-				case AssessmentDefaultShowMode.Athlete_Opponent:
+				case AssessmentDefaultShowMode.BothAthletesAndOpponents:
 					return AccessibleAthleteOrOpponentRoleIdsSelect(assetAccessCache, accessorRoleId, false);
 				default:
 					// Unrecognised show modes fall back to athlete roles.
@@ -134,14 +134,14 @@ namespace FenlaNor.AMS.AMSData
 
 		public int[] AccessibleAthleteRoleIdsSelect(AssetAccessCache assetAccessCache, int accessorRoleId, bool useActiveOnly)
 		{
-			var assetAccesses = GetAssetAccesses(assetAccessCache, AssetId.Assets);
+			var assetAccesses = GetAssetAccesses(assetAccessCache, AssetId.UserRoles_CanSee);
 			return RoleIdsFromRoles(
 				RolesByRoleType(new[] { KnownRoleType.Athlete }, useActiveOnly, assetAccesses, accessorRoleId));
 		}
 
 		public int[] AccessibleAthleteOrOpponentRoleIdsSelect(AssetAccessCache assetAccessCache, int accessorRoleId, bool useActiveOnly)
 		{
-			var assetAccesses = GetAssetAccesses(assetAccessCache, AssetId.Assets);
+			var assetAccesses = GetAssetAccesses(assetAccessCache, AssetId.UserRoles_CanSee);
 			var roles = RolesByRoleType(new[] { KnownRoleType.Athlete, KnownRoleType.Opponent }, useActiveOnly, assetAccesses, accessorRoleId);
 			return RoleIdsFromRoles(roles);
 		}
@@ -166,7 +166,7 @@ namespace FenlaNor.AMS.AMSData
 		public int[] StaffRoleIds()
 		{
 			int[] idArray =
-				RoleIdsFromRoles(RolesByRoleType(new[] { KnownRoleType.Staff }, false, null, -1));
+				RoleIdsFromRoles(RolesByRoleType(new[] { KnownRoleType.StaffOrAdmin }, false, null, -1));
 			return idArray;
 		}
 
@@ -203,7 +203,7 @@ namespace FenlaNor.AMS.AMSData
 			int[] idArray =
 				RoleIdsFromRoles(
 					RolesByRoleType(
-						new[] { KnownRoleType.Athlete, KnownRoleType.Staff }, false, null, -1));
+						new[] { KnownRoleType.Athlete, KnownRoleType.StaffOrAdmin }, false, null, -1));
 			return idArray;
 		}
 
@@ -226,23 +226,23 @@ namespace FenlaNor.AMS.AMSData
 
 		public int[] AccessibleAthleteOrStaffOrAdminRoleIdsSelect(AssetAccessCache assetAccessCache, int accessorRoleId)
 		{
-			var assetAccesses = GetAssetAccesses(assetAccessCache, AssetId.Assets);
+			var assetAccesses = GetAssetAccesses(assetAccessCache, AssetId.UserRoles_CanSee);
 			// athlete + staff + admin(which is within staff)
 			return RoleIdsFromRoles(
-				RolesByRoleType(new[] { KnownRoleType.Athlete, KnownRoleType.Staff }, false, assetAccesses, accessorRoleId));
+				RolesByRoleType(new[] { KnownRoleType.Athlete, KnownRoleType.StaffOrAdmin }, false, assetAccesses, accessorRoleId));
 		}
 
 		public int[] AccessibleStaffOrAdminOrOpponentRoleIdsSelect(AssetAccessCache assetAccessCache, int accessorRoleId)
 		{
-			var assetAccesses = GetAssetAccesses(assetAccessCache, AssetId.Assets);
+			var assetAccesses = GetAssetAccesses(assetAccessCache, AssetId.UserRoles_CanSee);
 			return RoleIdsFromRoles(
-				RolesByRoleType(new[] { KnownRoleType.Staff, KnownRoleType.Opponent }, false, assetAccesses, accessorRoleId));
+				RolesByRoleType(new[] { KnownRoleType.StaffOrAdmin, KnownRoleType.Opponent }, false, assetAccesses, accessorRoleId));
 		}
 
 		public int[] AccessibleStaffOrAdminRoleIdsSelect(AssetAccessCache assetAccessCache, int accessorRoleId, bool useActiveOnly)
 		{
-			var assetAccesses = GetAssetAccesses(assetAccessCache, AssetId.Assets);
-			return RoleIdsFromRoles(RolesByRoleType(new[] { KnownRoleType.Staff }, useActiveOnly, assetAccesses, accessorRoleId));
+			var assetAccesses = GetAssetAccesses(assetAccessCache, AssetId.UserRoles_CanSee);
+			return RoleIdsFromRoles(RolesByRoleType(new[] { KnownRoleType.StaffOrAdmin }, useActiveOnly, assetAccesses, accessorRoleId));
 		}
 
 		public int[] AccessibleOpponentRoleIdsSelect(AssetAccessCache assetAccessCache, int accessorRoleId)
@@ -252,7 +252,7 @@ namespace FenlaNor.AMS.AMSData
 
 		public Role[] AccessibleOpponentRolesSelect(AssetAccessCache assetAccessCache, int accessorRoleId)
 		{
-			var assetAccesses = GetAssetAccesses(assetAccessCache, AssetId.Assets);
+			var assetAccesses = GetAssetAccesses(assetAccessCache, AssetId.UserRoles_CanSee);
 			return RolesByRoleType(new[] { KnownRoleType.Opponent }, false, assetAccesses, accessorRoleId);
 		}
 
@@ -281,7 +281,7 @@ namespace FenlaNor.AMS.AMSData
 
 		public bool IsStaffOrAdmin(int[] roleIds)
 		{
-			return IsInRoleType(new[] { KnownRoleType.Staff }, roleIds);
+			return IsInRoleType(new[] { KnownRoleType.StaffOrAdmin }, roleIds);
 		}
 
 		public bool IsOpponent(int[] roleIds)

@@ -80,18 +80,18 @@ namespace FenlaNor.AMS.AMSData
 		{
 			switch (showMode)
 			{
-				case AssessmentDefaultShowMode.NoDefault: // NoDefault
+				case AssessmentDefaultShowMode.All: // NoDefault
 					// Null means no role type filter, which RoleCache treats as all types.
 					return null;
-				case AssessmentDefaultShowMode.AthleteStaff:
-					return new[] { KnownRoleType.Athlete, KnownRoleType.Staff };
-				case AssessmentDefaultShowMode.Athlete:
+				case AssessmentDefaultShowMode.BothAthletesAndStaff:
+					return new[] { KnownRoleType.Athlete, KnownRoleType.StaffOrAdmin };
+				case AssessmentDefaultShowMode.Athletes:
 					return new[] { KnownRoleType.Athlete };
 				case AssessmentDefaultShowMode.Staff:
-					return new[] { KnownRoleType.Staff };
-				case AssessmentDefaultShowMode.Opponent:
+					return new[] { KnownRoleType.StaffOrAdmin };
+				case AssessmentDefaultShowMode.Opponents:
 					return new[] { KnownRoleType.Opponent };
-				case AssessmentDefaultShowMode.Athlete_Opponent:
+				case AssessmentDefaultShowMode.BothAthletesAndOpponents:
 					return new[] { KnownRoleType.Opponent, KnownRoleType.Athlete };
 				default:
 					// Unrecognised modes return an empty array, which matches no roles, unlike

@@ -29,10 +29,10 @@ namespace FenlaNor.AMS.AMSData
 
             Audit audit = new Audit();
             // One general number is used for each audit id.
-            audit.AuditId = dataAccess.GetNextNumber(AutoNumberType.General, 1);
+            audit.AuditId = dataAccess.GetNextNumber(AutoNumberType.Audit, 1);
             audit.AuditItem = AuditType.Person;
             audit.IPAddress = userHostAddress;
-            audit.Action = AuditAction.Insert;
+            audit.Action = AuditAction.Add;
             // Dates use the current culture's short date format here, unlike the fixed yyyy-MM-dd
             // used for updates.
             audit.Text = string.Format(
@@ -118,10 +118,10 @@ namespace FenlaNor.AMS.AMSData
                 }
 
                 Audit auditRecord = new Audit();
-                auditRecord.AuditId = dataAccess.GetNextNumber(AutoNumberType.General, 1);
+                auditRecord.AuditId = dataAccess.GetNextNumber(AutoNumberType.Audit, 1);
                 auditRecord.AuditItem = AuditType.Person;
                 auditRecord.IPAddress = requestUserHostAddress;
-                auditRecord.Action = AuditAction.Update;
+                auditRecord.Action = AuditAction.Edit;
                 auditRecord.Text = auditText;
                 auditRecord.PersonId = userContext.PersonId;
                 auditRecord.RegionId = userContext.RegionId;

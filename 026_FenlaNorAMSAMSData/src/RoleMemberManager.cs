@@ -26,7 +26,7 @@ namespace FenlaNor.AMS.AMSData
 
         private static void LoadCacheFromDb(IOrm orm, int siteCentralTimeZoneOffsetMinutes)
         {
-            RoleMember[] allRoleMemberships = RoleMemberOrm.FindAll(orm);
+            RoleMember[] allRoleMemberships = RoleMemberOrm.FindAll(orm, null, null, null, -1);
             ISet<int> roleIdsThatCanLogOn = new HashSet<int>(
                 Array.FindAll(RoleManager.GetCache(orm).AllRoles(false), role => role.CanLogOn).Select(role => role.RoleId));
             _cache = new RoleMemberCache(allRoleMemberships, roleIdsThatCanLogOn, siteCentralTimeZoneOffsetMinutes);
@@ -37,7 +37,7 @@ namespace FenlaNor.AMS.AMSData
 
         private static async Task LoadCacheFromDbAsync(IOrm orm, int siteCentralTimeZoneOffsetMinutes)
         {
-            RoleMember[] allRoleMemberships = await RoleMemberOrm.FindAllAsync(orm);
+            RoleMember[] allRoleMemberships = await RoleMemberOrm.FindAllAsync(orm, null, null, null, -1);
             ISet<int> roleIdsThatCanLogOn = new HashSet<int>(
                 Array.FindAll((await RoleManager.GetCacheAsync(orm)).AllRoles(false), role => role.CanLogOn).Select(role => role.RoleId));
             _cache = new RoleMemberCache(allRoleMemberships, roleIdsThatCanLogOn, siteCentralTimeZoneOffsetMinutes);

@@ -60,7 +60,7 @@ namespace FenlaNor.AMS.AMSData
 
                 foreach (ModelValue item in items)
                 {
-                    if (item.Name == RoleMemberFieldIndex.RoleId.ToString())
+                    if (item.Name == RoleMemberFieldIndex.fldRole.ToString())
                     {
                         // The value is checked only when it differs from the stored one, so an
                         // unchanged value that is no longer accessible still passes.
@@ -78,7 +78,7 @@ namespace FenlaNor.AMS.AMSData
                         }
                         continue;
                     }
-                    if (item.Name == RoleMemberFieldIndex.RegionId.ToString())
+                    if (item.Name == RoleMemberFieldIndex.fldRegion.ToString())
                     {
                         if (item.IntValue != newObject.RegionId)
                         {
@@ -92,7 +92,7 @@ namespace FenlaNor.AMS.AMSData
                         }
                         continue;
                     }
-                    if (item.Name == RoleMemberFieldIndex.DateStartCentral.ToString())
+                    if (item.Name == RoleMemberFieldIndex.fldDateStart.ToString())
                     {
                         if (item.DateTimeValue != newObject.DateStartCentral)
                         {
@@ -101,7 +101,7 @@ namespace FenlaNor.AMS.AMSData
                         }
                         continue;
                     }
-                    if (item.Name == RoleMemberFieldIndex.DateEndCentral.ToString())
+                    if (item.Name == RoleMemberFieldIndex.fldDateEnd.ToString())
                     {
                         if (item.DateTimeValue != newObject.DateEndCentral)
                         {
@@ -166,7 +166,7 @@ namespace FenlaNor.AMS.AMSData
 
             // Ids are written with the invariant culture so the posted values match RoleId across
             // locales.
-            result.Add(ViewEditModelShared.CreateDropdownList(RoleMemberFieldIndex.RoleId.ToString(), "Role",
+            result.Add(ViewEditModelShared.CreateDropdownList(RoleMemberFieldIndex.fldRole.ToString(), "Role",
                             obj.RoleId.ToString(CultureInfo.InvariantCulture),
                             allRoles.Select(x => x.RoleId.ToString(CultureInfo.InvariantCulture)).ToArray(),
                             allRoles.Select(x => x.Name).ToArray(),
@@ -174,15 +174,15 @@ namespace FenlaNor.AMS.AMSData
                             false));
             
             Region[] regions = RegionManager.GetCache(dataAccess.Orm).GetAccessibleRegions(UserContext.RegionId, false, true);
-            result.Add(ViewEditModelShared.CreateDropdownList(RoleMemberFieldIndex.RegionId.ToString(), "Region",
+            result.Add(ViewEditModelShared.CreateDropdownList(RoleMemberFieldIndex.fldRegion.ToString(), "Region",
                             obj.RegionId.ToString(CultureInfo.InvariantCulture),
                             regions.Select(x => x.RegionId.ToString(CultureInfo.InvariantCulture)).ToArray(),
                             regions.Select(x => x.Text).ToArray(),
                             false,
                             false));
 
-            result.Add(ViewEditModelShared.CreateDatebox(RoleMemberFieldIndex.DateStartCentral.ToString(), "Date Start", obj.DateStartCentral));
-            result.Add(ViewEditModelShared.CreateDatebox(RoleMemberFieldIndex.DateEndCentral.ToString(), "Date End", obj.DateEndCentral));
+            result.Add(ViewEditModelShared.CreateDatebox(RoleMemberFieldIndex.fldDateStart.ToString(), "Date Start", obj.DateStartCentral));
+            result.Add(ViewEditModelShared.CreateDatebox(RoleMemberFieldIndex.fldDateEnd.ToString(), "Date End", obj.DateEndCentral));
 
             return result;
         }

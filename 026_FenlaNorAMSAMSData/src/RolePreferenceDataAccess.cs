@@ -130,7 +130,7 @@ namespace FenlaNor.AMS.AMSData
             String value = null;
 
             RolePreference prefRaw = new RolePreference();
-            if (!RolePreferenceOrm.Find(prefRaw, db.Orm, roleId, regionId, preferenceId, false, new RolePreferenceFieldIndex[] { RolePreferenceFieldIndex.Value }))
+            if (!RolePreferenceOrm.Find(prefRaw, db.Orm, roleId, regionId, preferenceId, false, new RolePreferenceFieldIndex[] { RolePreferenceFieldIndex.fldValue }))
                 prefRaw = null;
             if (prefRaw != null)
             {
@@ -158,7 +158,7 @@ namespace FenlaNor.AMS.AMSData
             {
                 RolePreferenceOrm.AddNew(prf, db.Orm);
 
-                Debug.Assert(prf.RolePreferenceId > 0);
+                Debug.Assert(prf.PreferenceId > 0);
             }
         }
 

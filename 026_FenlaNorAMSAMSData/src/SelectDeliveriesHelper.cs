@@ -26,7 +26,7 @@ namespace FenlaNor.AMS.AMSData
             {
                 // Only these event ids are offered for ATTACK. Ids of that type not listed here
                 // are dropped.
-                case EventCricketType.ATTACK:
+                case EventCricketType.Striker:
                     eventIds = new HashSet<int>
                     {
                         10,
@@ -44,7 +44,7 @@ namespace FenlaNor.AMS.AMSData
                     break;
 
                 // Ids 72 and 73 also appear in the ATTACK set, so the two filters overlap.
-                case EventCricketType.DISCIPLINE:
+                case EventCricketType.Bowler:
                     eventIds = new HashSet<int>
                     {
                         60,
@@ -58,21 +58,21 @@ namespace FenlaNor.AMS.AMSData
 
                 // MEDIA keeps every event but replaces the description of the listed injury events
                 // with a role and body-part label.
-                case EventCricketType.MEDIA:
+                case EventCricketType.Injury:
                     eventIdToDescription = new Dictionary<int, string>
                     {
-                        {(int) CricketPlayerEvent.STRIKER_INJURY_EVENTS_HED, "Striker: Head"},
-                        {(int) CricketPlayerEvent.STRIKER_INJURY_EVENTS_OTHER, "Striker: Other"},
-                        {(int) CricketPlayerEvent.NON_STRIKER_INJURY_EVENTS_HED, "Non-Striker: Head"},
-                        {(int) CricketPlayerEvent.NON_STRIKER_INJURY_EVENTS_OTHER, "Non-Striker: Other"},
-                        {(int) CricketPlayerEvent.FIELDER_INJURY_EVENTS_HED, "Fielder: Head"},
-                        {(int) CricketPlayerEvent.FIELDER_INJURY_EVENTS_OTHER, "Fielder: Other"},
-                        {(int) CricketPlayerEvent.BOWLER_INJURY_EVENTS_HED, "Bowler: Head"},
-                        {(int) CricketPlayerEvent.BOWLER_INJURY_EVENTS_OTHER, "Bowler: Other"},
-                        {(int) CricketPlayerEvent.KEEPER_INJURY_EVENTS_HED, "Keeper: Head"},
-                        {(int) CricketPlayerEvent.KEEPER_INJURY_EVENTS_OTHER, "Keeper: Other"},
-                        {(int) CricketPlayerEvent.UMPIRE_EVENTS_HED, "Umpire: Head"},
-                        {(int) CricketPlayerEvent.UMPIRE_EVENTS_OTHER, "Umpire: Other"}
+                        {(int) InjuryEventId.StrikerHead, "Striker: Head"},
+                        {(int) InjuryEventId.StrikerOther, "Striker: Other"},
+                        {(int) InjuryEventId.NonStrikerHead, "Non-Striker: Head"},
+                        {(int) InjuryEventId.NonStrikerOther, "Non-Striker: Other"},
+                        {(int) InjuryEventId.FielderHead, "Fielder: Head"},
+                        {(int) InjuryEventId.FielderOther, "Fielder: Other"},
+                        {(int) InjuryEventId.BowlerHead, "Bowler: Head"},
+                        {(int) InjuryEventId.BowlerOther, "Bowler: Other"},
+                        {(int) InjuryEventId.KeeperHead, "Keeper: Head"},
+                        {(int) InjuryEventId.KeeperOther, "Keeper: Other"},
+                        {(int) InjuryEventId.UmpireHead, "Umpire: Head"},
+                        {(int) InjuryEventId.UmpireOther, "Umpire: Other"}
                     };
                     break;
             }
@@ -115,16 +115,16 @@ namespace FenlaNor.AMS.AMSData
             {
                 new Run("To WK", 1),
                 new Run("0 to field", 2),
-                new Run("1 run", (int) CricketRunId.ONE)
+                new Run("1 run", (int) CricketRunId.Runs1)
             };
 
             foreach (var enm in new[]
             {
-                CricketRunId.TWO,
-                CricketRunId.THREE,
-                CricketRunId.FOUR,
-                CricketRunId.FIVE,
-                CricketRunId.SIX
+                CricketRunId.Runs2,
+                CricketRunId.Runs3,
+                CricketRunId.Runs4,
+                CricketRunId.Runs5,
+                CricketRunId.Runs6
             })
             {
                 // The label takes its number from CricketCore.ConvertRunValueToInt, and the id is
@@ -132,7 +132,7 @@ namespace FenlaNor.AMS.AMSData
                 ans.Add(new Run(string.Format("{0} runs", CricketCore.ConvertRunValueToInt(enm)), (int) enm));
             }
 
-            ans.Add(new Run(">6 runs", (int) CricketRunId.MORE_THAN_6));
+            ans.Add(new Run(">6 runs", (int) CricketRunId.Runs7Plus));
 
             return ans.ToArray();
         }
@@ -141,11 +141,11 @@ namespace FenlaNor.AMS.AMSData
         {
             return new[]
             {
-                new Extra("No balls", (int) CricketExtraId.NO_BALLS),
-                new Extra("Wides", (int) CricketExtraId.WIDES),
-                new Extra("Leg byes", (int) CricketExtraId.LEG_BYES),
-                new Extra("Byes", (int) CricketExtraId.BYES),
-                new Extra("Penalties", (int) CricketExtraId.PENALTIES)
+                new Extra("No balls", (int) CricketExtraId.NoBalls),
+                new Extra("Wides", (int) CricketExtraId.Wides),
+                new Extra("Leg byes", (int) CricketExtraId.LegByes),
+                new Extra("Byes", (int) CricketExtraId.Byes),
+                new Extra("Penalties", (int) CricketExtraId.PenaltyRuns)
 
             };
         }
@@ -159,19 +159,19 @@ namespace FenlaNor.AMS.AMSData
             return new[]
             {
                 new HowOut("All Outs", 1),
-                new HowOut("Caught", (int) CricketPlaylistSqlHowOutId.CAUGHT),
-                new HowOut("Caught & Bowled", (int) CricketPlaylistSqlHowOutId.CAUGHT_AND_BOWLED),
-                new HowOut("Bowled", (int) CricketPlaylistSqlHowOutId.BOWLED),
-                new HowOut("LBW", (int) CricketPlaylistSqlHowOutId.LEG_BEFORE_WICKET),
-                new HowOut("Stumped", (int) CricketPlaylistSqlHowOutId.STUMPED),
-                new HowOut("Hit Wicket", (int) CricketPlaylistSqlHowOutId.HIT_WICKET),
-                new HowOut("Run out", (int) CricketPlaylistSqlHowOutId.RUNOUT),
-                new HowOut("Handled ball",(int) CricketPlaylistSqlHowOutId.HANDLED_THE_BALL),
-                new HowOut("Hit ball twice",(int) CricketPlaylistSqlHowOutId.HIT_THE_BALL_TWICE),
-                new HowOut("Retired hurt",(int) CricketPlaylistSqlHowOutId.RETIRED_HURT),
-                new HowOut("Retired",(int) CricketPlaylistSqlHowOutId.RETIRED),
-                new HowOut("Timed out",(int) CricketPlaylistSqlHowOutId.TIMED_OUT),
-                new HowOut("Obstructed field",(int) CricketPlaylistSqlHowOutId.OBSTRUCTED_THE_FIELD)
+                new HowOut("Caught", (int) CricketPlaylistSqlHowOutId.Caught),
+                new HowOut("Caught & Bowled", (int) CricketPlaylistSqlHowOutId.CaughtAndBowled),
+                new HowOut("Bowled", (int) CricketPlaylistSqlHowOutId.Bowled),
+                new HowOut("LBW", (int) CricketPlaylistSqlHowOutId.Lbw),
+                new HowOut("Stumped", (int) CricketPlaylistSqlHowOutId.Stumped),
+                new HowOut("Hit Wicket", (int) CricketPlaylistSqlHowOutId.HitWicket),
+                new HowOut("Run out", (int) CricketPlaylistSqlHowOutId.RunOut),
+                new HowOut("Handled ball",(int) CricketPlaylistSqlHowOutId.HandledBall),
+                new HowOut("Hit ball twice",(int) CricketPlaylistSqlHowOutId.HitBallTwice),
+                new HowOut("Retired hurt",(int) CricketPlaylistSqlHowOutId.RetiredHurt),
+                new HowOut("Retired",(int) CricketPlaylistSqlHowOutId.Retired),
+                new HowOut("Timed out",(int) CricketPlaylistSqlHowOutId.TimedOut),
+                new HowOut("Obstructed field",(int) CricketPlaylistSqlHowOutId.ObstructedField)
             };
         }
 
@@ -183,19 +183,19 @@ namespace FenlaNor.AMS.AMSData
         {
             switch (bowlingStyle)
             {
-                case BowlingStyle.ALL:
+                case BowlingStyle.AllCombined:
                     return "All";
-                case BowlingStyle.FAST_BOWLING:
+                case BowlingStyle.Fast:
                     return "Fast";
-                case BowlingStyle.FAST_MEDIUM:
+                case BowlingStyle.FastMedium:
                     return "Fast Medium";
-                case BowlingStyle.MEDIUM:
+                case BowlingStyle.Medium:
                     return "Medium";
-                case BowlingStyle.ORTHODOX_SPIN:
+                case BowlingStyle.OrthodoxSpin:
                     return "Orthodox Spin";
-                case BowlingStyle.WRIST_SPIN:
+                case BowlingStyle.WristSpin:
                     return "Wrist Spin";
-                case BowlingStyle.UNKNOWN:
+                case BowlingStyle.Unknown:
                     return "Unknown";
                 default:
                     throw new System.ArgumentOutOfRangeException("Unknown bowling style");
@@ -210,10 +210,10 @@ namespace FenlaNor.AMS.AMSData
         {
             return new[]
             {
-                new BowlerStyle(BowlerStyleToString(BowlingStyle.FAST_BOWLING), (int) BowlingStyle.FAST_BOWLING),
-                new BowlerStyle(BowlerStyleToString(BowlingStyle.MEDIUM), (int) BowlingStyle.MEDIUM),
-                new BowlerStyle(BowlerStyleToString(BowlingStyle.ORTHODOX_SPIN), (int) BowlingStyle.ORTHODOX_SPIN),
-                new BowlerStyle(BowlerStyleToString(BowlingStyle.WRIST_SPIN), (int) BowlingStyle.WRIST_SPIN)
+                new BowlerStyle(BowlerStyleToString(BowlingStyle.Fast), (int) BowlingStyle.Fast),
+                new BowlerStyle(BowlerStyleToString(BowlingStyle.Medium), (int) BowlingStyle.Medium),
+                new BowlerStyle(BowlerStyleToString(BowlingStyle.OrthodoxSpin), (int) BowlingStyle.OrthodoxSpin),
+                new BowlerStyle(BowlerStyleToString(BowlingStyle.WristSpin), (int) BowlingStyle.WristSpin)
             };
         }
 
@@ -224,13 +224,13 @@ namespace FenlaNor.AMS.AMSData
         {
             switch (laterality)
             {
-                case Laterality.ALL:
+                case Laterality.AllCombined:
                     return "Both Hands";
-                case Laterality.RIGHT:
+                case Laterality.Right:
                     return "Right";
-                case Laterality.LEFT:
+                case Laterality.Left:
                     return "Left";
-                case Laterality.UNKNOWN:
+                case Laterality.Unknown:
                     return "Unknown";
                 default:
                     throw new System.ArgumentOutOfRangeException("Unknown laterality");
@@ -244,8 +244,8 @@ namespace FenlaNor.AMS.AMSData
         {
             return new[]
             {
-                new LateralityHand(LateralityToHandsString(Laterality.LEFT), (int) Laterality.LEFT),
-                new LateralityHand(LateralityToHandsString(Laterality.RIGHT), (int) Laterality.RIGHT)
+                new LateralityHand(LateralityToHandsString(Laterality.Left), (int) Laterality.Left),
+                new LateralityHand(LateralityToHandsString(Laterality.Right), (int) Laterality.Right)
             };
         }
     }

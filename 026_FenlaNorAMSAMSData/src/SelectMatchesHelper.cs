@@ -37,7 +37,7 @@ namespace FenlaNor.AMS.AMSData
             }
 
             var storedFiles = new StoredFileDictionary(dal.GetKnownTacticalStoredFiles(store,
-                new[] {StoredFileFieldIndex.FILENAME, StoredFileFieldIndex.STORED_FILE_TYPE_ID}, true,
+                new[] {StoredFileFieldIndex.Name, StoredFileFieldIndex.ServerEncodedId}, true,
                 knownFolderIds));
 
             var ans = new HashSet<int>();
@@ -72,7 +72,7 @@ namespace FenlaNor.AMS.AMSData
                 }
 
                 foreach (var vid in dalGA.GetMatchVideos(
-                    new[] {MatchVideoFieldIndex.MATCH_ID, MatchVideoFieldIndex.FILENAME}, ids2))
+                    new[] {MatchVideoFieldIndex.fldMatch, MatchVideoFieldIndex.fldFilename}, ids2))
                 {
                     var matchId = vid.MatchId;
 

@@ -97,8 +97,8 @@ namespace FenlaNor.AMS.AMSData
         public int[] BallIds { get; set; }
 
         /// <summary>
-        /// Defaults to AuditType.NOT_RUBBISH unless the caller sets another value.
+        /// Defaults to AuditType.SelectEvents unless the caller sets another value.
         /// </summary>
-        public AuditType AuditType { get; set; } = AuditType.NOT_RUBBISH;
+        public AuditType AuditType { get; set; } = AuditType.SelectEvents;
     }
 }

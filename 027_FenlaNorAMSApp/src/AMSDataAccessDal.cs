@@ -1,6 +1,5 @@
 using FenlaNor.AMS.Core;
 using FenlaNor.AMS.Metadata;
-using FenlaNor.AMS.Metadata.Extender;
 using FenlaNor.AMS.SC;
 using FenlaNor.AMS.Expressions;
 using FenlaNor.AMS.AMSData;

@@ -3,18 +3,13 @@ using System.Collections.Generic;
 using System.Linq;
 using DalneTor.Core;
 using DalneTor.Utilities;
-using DalneTor.Collections;
-using DalneTor.Diagnostics;
 using DalneTor.GameAnalysis;
 using DalneTor.GameAnalysis.EventRef;
-using DalneTor.GameAnalysis.Broadcast;
 using DalneTor.GameAnalysis.Metadata;
 using FenlaNor.AMS.Core;
-using FenlaNor.AMS.Data;
 using FenlaNor.AMS.Metadata;
 using FenlaNor.AMS.Expressions;
 using FenlaNor.AMS.DataAccess;
-using FenlaNor.AMS.DataAccess.Superclasses;
 
 namespace FenlaNor.AMS.App
 {
@@ -54,7 +49,7 @@ namespace FenlaNor.AMS.App
 
             // Get the venues based on the given venue ids
             Venue[] venues = _db.GetItems<Venue>(
-                                    (int)TableId.Venue,
+                                    (int)DbTable.Venue,
                                     Venue.Create,
                                     matcher);
 
@@ -75,7 +70,7 @@ namespace FenlaNor.AMS.App
             HashSet<int> venueIdsHashSet = venueIds == null ? null : new HashSet<int>(venueIds);
 
             var venues = _db.GetItems<Venue>(
-                                    (int)TableId.Venue,
+                                    (int)DbTable.Venue,
                                     Venue.Create,
                                     x =>
                                     ((venueIds == null || venueIdsHashSet.Contains(x.VenueId)) &&
@@ -103,7 +98,7 @@ namespace FenlaNor.AMS.App
             HashSet<int> officialIdsHashSet = officialIds == null ? null : new HashSet<int>(officialIds);
 
             var officials = _db.GetItems<Official>(
-                                    (int)TableId.Official,
+                                    (int)DbTable.Official,
                                     Official.Create,
                                     x => 
                                     ((officialIds == null || officialIdsHashSet.Contains(x.OfficialId)) &&
@@ -142,7 +137,7 @@ namespace FenlaNor.AMS.App
 
             // Get the records based on the given assessment layout ids
             ReportLayoutAssessmentLayout[] officials = _db.GetItems<ReportLayoutAssessmentLayout>(
-                                    (int)TableId.ReportLayoutAssessmentLayout,
+                                    (int)DbTable.ReportLayoutAssessmentLayout,
                                     ReportLayoutAssessmentLayout.Create,
                                     matcher);
 
@@ -162,7 +157,7 @@ namespace FenlaNor.AMS.App
         public EventCricket[] GetEventCrickets(EventCricketType eventType, IEnumerable<EventCricketFieldIndex> orderByFieldIndexes)
         {
             var eventcrickets = _db.GetItems<EventCricket>(
-                                            (int)TableId.EventCricket,
+                                            (int)DbTable.EventCricket,
                                             EventCricket.Create,
                                             x =>
                                             (x.EventType == eventType || (int)eventType == -1));
@@ -350,7 +345,7 @@ namespace FenlaNor.AMS.App
             }
 
             // Get the matches based on given matchLIds
-            var matches = _db.GetItems<Match>((int)TableId.Match, Match.Create, matcher);
+            var matches = _db.GetItems<Match>((int)DbTable.Match, Match.Create, matcher);
 
             return OrderByHelper.OrderBy(matches, item => item.RecordData, orderByFieldIndexes, fieldIndex => (int)fieldIndex).ToArray();
         }
@@ -364,7 +359,7 @@ namespace FenlaNor.AMS.App
         {
             // The store looks up the match by its primary key.
             return _db.FindItem<Match>(
-                        (int)TableId.Match,
+                        (int)DbTable.Match,
                         Match.Create,
                         matchId);
         }
@@ -380,7 +375,7 @@ namespace FenlaNor.AMS.App
         public TournamentType[] GetTournamentTypes()
         {
             return _db.GetItems<TournamentType>(
-                                    (int)TableId.TournamentType,
+                                    (int)DbTable.TournamentType,
                                     TournamentType.Create,
                                     null);
         }
@@ -391,7 +386,7 @@ namespace FenlaNor.AMS.App
         public TournamentType FindTournamentType(int tournamentTypeId)
         {
             return _db.FindItem<TournamentType>(
-                                    (int)TableId.TournamentType,
+                                    (int)DbTable.TournamentType,
                                     TournamentType.Create,
                                     tournamentTypeId);
         }
@@ -407,7 +402,7 @@ namespace FenlaNor.AMS.App
         public Tournament[] GetTournaments()
         {
             return _db.GetItems<Tournament>(
-                                StandardTableId.Tournament.ToInt(),
+                                (int)DbTable.Tournament,
                                 Tournament.Create,
                                 null);
         }
@@ -435,7 +430,7 @@ namespace FenlaNor.AMS.App
         {
             return GetItemsByPrimaryKeyIds(
                                 tournamentIds,
-                                (int)TableId.Tournament,
+                                (int)DbTable.Tournament,
                                 Tournament.Create,
                                 x => x.TournamentId);
         }
@@ -451,7 +446,7 @@ namespace FenlaNor.AMS.App
         {
             var tournaments = GetItemsByPrimaryKeyIds(
                                 tournamentIds,
-                                (int)TableId.Tournament,
+                                (int)DbTable.Tournament,
                                 Tournament.Create,
                                 x => x.TournamentId);
 
@@ -488,7 +483,7 @@ namespace FenlaNor.AMS.App
         public Tournament FindTournament(int tournamentId)
         {
             return _db.FindItem<Tournament>(
-                                    (int)TableId.Tournament,
+                                    (int)DbTable.Tournament,
                                     Tournament.Create,
                                     tournamentId);
         }
@@ -510,7 +505,7 @@ namespace FenlaNor.AMS.App
             // The results are sorted by start date after filtering. The default OrderBy is stable,
             // so tournaments with the same start date keep the order the store returned them in.
             return _db.GetItems<Tournament>(
-                                        (int)TableId.Tournament,
+                                        (int)DbTable.Tournament,
                                         Tournament.Create,
                                         item => ApplyTournamentCondition(matchString,
                                                                          tournamentTypeId,
@@ -581,7 +576,7 @@ namespace FenlaNor.AMS.App
         public Region[] GetRegions()
         {
             return _db.GetItems<Region>(
-                            StandardTableId.Region.ToInt(),
+                            (int)DbTable.Region,
                             Region.Create,
                             null);
         }
@@ -592,7 +587,7 @@ namespace FenlaNor.AMS.App
         public Region GetRegion(int regionId)
         {
             return _db.FindItem<Region>(
-                        StandardTableId.Region.ToInt(),
+                        (int)DbTable.Region,
                         Region.Create,
                         regionId);
         }
@@ -609,7 +604,7 @@ namespace FenlaNor.AMS.App
         {
             // Only persons whose id is below _maxIDValue are kept. The bound is strict, so an id
             // equal to _maxIDValue is left out.
-            return _db.GetItems<Person>((int)TableId.Person
+            return _db.GetItems<Person>((int)DbTable.Person
                                         , Person.Create
                                         , item => item.PersonId < _maxIDValue);
         }
@@ -644,7 +639,7 @@ namespace FenlaNor.AMS.App
         /// <returns>A array of 0..m persons.</returns>
         public Person[] GetPersons()
         {
-            return _db.GetItems<Person>( (int)TableId.Person, Person.Create, null);
+            return _db.GetItems<Person>( (int)DbTable.Person, Person.Create, null);
         }
                 
         #endregion

@@ -3,7 +3,6 @@ using DalneTor.GameAnalysis.EventRef;
 using FenlaNor.AMS.AMSData;
 using FenlaNor.AMS.DataAccess;
 using FenlaNor.AMS.Metadata;
-using FenlaNor.AMS.Reports;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -24,18 +24,18 @@ namespace FenlaNor.AMS.App
 		public void AddSCEntitySessionExerciseFields(IList<SCEntitySessionExerciseField> value)
 		{
 			// Only the RecordData of each item is stored. An empty list adds nothing.
-			_db.AddItems(DbObjectType.SCEntitySessionExerciseField, value.Select(x => x.RecordData).ToArray());
+			_db.AddItems((int)DbTable.SCEntitySessionExerciseField, value.Select(x => x.RecordData).ToArray());
 		}
 
 		public SCEntitySessionExerciseField[] GetSCEntitySessionExerciseFields()
 		{
 			// Passing a null filter returns every field record.
-			return _db.GetItems<SCEntitySessionExerciseField>(DbObjectType.SCEntitySessionExerciseField, SCEntitySessionExerciseField.Create, null);
+			return _db.GetItems<SCEntitySessionExerciseField>((int)DbTable.SCEntitySessionExerciseField, SCEntitySessionExerciseField.Create, null);
 		}
 
 		public SCEntitySessionExerciseField[] GetSCEntitySessionExerciseFieldsByPersonSessionId(int personSessionId)
 		{
-			return _db.GetItems<SCEntitySessionExerciseField>(DbObjectType.SCEntitySessionExerciseField, SCEntitySessionExerciseField.Create,
+			return _db.GetItems<SCEntitySessionExerciseField>((int)DbTable.SCEntitySessionExerciseField, SCEntitySessionExerciseField.Create,
 				item => item.EntitySessionId == personSessionId);
 		}
 
@@ -44,7 +44,7 @@ namespace FenlaNor.AMS.App
 			// The ids are copied into a HashSet, so each scanned row is checked in constant time.
 			// Duplicate ids in the input make no difference.
 			HashSet<int> personSessionIdsHashSet = new HashSet<int>(personSessionIds);
-			return _db.GetItems<SCEntitySessionExerciseField>(DbObjectType.SCEntitySessionExerciseField, SCEntitySessionExerciseField.Create,
+			return _db.GetItems<SCEntitySessionExerciseField>((int)DbTable.SCEntitySessionExerciseField, SCEntitySessionExerciseField.Create,
 				item => personSessionIdsHashSet.Contains(item.EntitySessionId));
 		}
 
@@ -58,7 +58,7 @@ namespace FenlaNor.AMS.App
 			// record.
 			return GetItemsByPrimaryKeyIds(
 				entitySessionExerciseIds,
-				DbObjectType.SCEntitySessionExercise, SCEntitySessionExercise.Create,
+				(int)DbTable.SCEntitySessionExercise, SCEntitySessionExercise.Create,
 				x => x.EntitySessionExerciseId);
 		}
 
@@ -67,14 +67,14 @@ namespace FenlaNor.AMS.App
 			// Despite the method name, every exercise of the given sessions is returned. The ids
 			// are hashed for the row check.
 			HashSet<int> personSessionIdsHashSet = new HashSet<int>(personSessionIds);
-			return _db.GetItems<SCEntitySessionExercise>(DbObjectType.SCEntitySessionExercise, SCEntitySessionExercise.Create,
+			return _db.GetItems<SCEntitySessionExercise>((int)DbTable.SCEntitySessionExercise, SCEntitySessionExercise.Create,
 				item => personSessionIdsHashSet.Contains(item.PersonSessionId));
 		}
 
 		public SCEntitySessionExercise[] GetSCEntitySessionExercisesByPersonSessionIds(IList<int> personSessionIds)
 		{
 			HashSet<int> personSessionIdsHashSet = new HashSet<int>(personSessionIds);
-			return _db.GetItems<SCEntitySessionExercise>(DbObjectType.SCEntitySessionExercise, SCEntitySessionExercise.Create,
+			return _db.GetItems<SCEntitySessionExercise>((int)DbTable.SCEntitySessionExercise, SCEntitySessionExercise.Create,
 				item => personSessionIdsHashSet.Contains(item.PersonSessionId));
 		}
 
@@ -83,7 +83,7 @@ namespace FenlaNor.AMS.App
 			// The result is 0 for a session with no exercises, or when all sort orders are below
 			// zero. For example, sort orders 3, 7 and 5 give 7.
 			int maxSortOrder = 0;
-			SCEntitySessionExercise[] entitySessionExercises = _db.GetItems<SCEntitySessionExercise>(DbObjectType.SCEntitySessionExercise, SCEntitySessionExercise.Create,
+			SCEntitySessionExercise[] entitySessionExercises = _db.GetItems<SCEntitySessionExercise>((int)DbTable.SCEntitySessionExercise, SCEntitySessionExercise.Create,
 				item => item.PersonSessionId == scPersonSessionId);
 			for (int i = 0; i < entitySessionExercises.Length; ++i)
 			{
@@ -94,7 +94,7 @@ namespace FenlaNor.AMS.App
 
 		public SCEntitySessionExercise[] GetSCEntitySessionExercisesByPersonSessionId(int personSessionId)
 		{
-			return _db.GetItems<SCEntitySessionExercise>(DbObjectType.SCEntitySessionExercise, SCEntitySessionExercise.Create,
+			return _db.GetItems<SCEntitySessionExercise>((int)DbTable.SCEntitySessionExercise, SCEntitySessionExercise.Create,
 				item => item.PersonSessionId == personSessionId);
 		}
 
@@ -130,14 +130,14 @@ namespace FenlaNor.AMS.App
 		{
 			// Items are written through their RecordData. A null list throws before the store is
 			// reached.
-			_db.AddItems(DbObjectType.SCEntitySessionExercise, value.Select(x => x.RecordData).ToArray());
+			_db.AddItems((int)DbTable.SCEntitySessionExercise, value.Select(x => x.RecordData).ToArray());
 		}
 
 		public void DeleteSCEntitySessionExercises(IList<SCEntitySessionExercise> value)
 		{
 			// Deletion is keyed by each item's RecordData, and the result of the store call is not
 			// checked.
-			_db.DeleteItems(DbObjectType.SCEntitySessionExercise, value.Select(x => x.RecordData).ToArray());
+			_db.DeleteItems((int)DbTable.SCEntitySessionExercise, value.Select(x => x.RecordData).ToArray());
 		}
 
 		#endregion
@@ -147,7 +147,7 @@ namespace FenlaNor.AMS.App
 		public PitchItem[] GetPitchItemsByPitchId(ICollection<int> pitchIds)
 		{
 			HashSet<int> pitchIdsHashSet = new HashSet<int>(pitchIds);
-			return _db.GetItems<PitchItem>(DbObjectType.PitchItem, PitchItem.Create,
+			return _db.GetItems<PitchItem>((int)DbTable.PitchItem, PitchItem.Create,
 				x => pitchIdsHashSet.Contains(x.PitchId));
 		}
 
@@ -159,13 +159,13 @@ namespace FenlaNor.AMS.App
 		{
 			// Duplicate session ids collapse, so each matching session is returned once.
 			HashSet<int> scSessionIdsHashSet = new HashSet<int>(scSessionIds);
-			return _db.GetItems<SCSession>(DbObjectType.SCSession, SCSession.Create,
+			return _db.GetItems<SCSession>((int)DbTable.SCSession, SCSession.Create,
 				item => scSessionIdsHashSet.Contains(item.SessionId));
 		}
 
 		public SCSession[] GetSCSessionsBySCWeekId(int scWeekId)
 		{
-			return _db.GetItems<SCSession>(DbObjectType.SCSession, SCSession.Create,
+			return _db.GetItems<SCSession>((int)DbTable.SCSession, SCSession.Create,
 				item => item.WeekId == scWeekId);
 		}
 
@@ -173,7 +173,7 @@ namespace FenlaNor.AMS.App
 		{
 			// Weeks are matched through a set, so repeated week ids do not repeat sessions.
 			HashSet<int> weekIdsHashSet = new HashSet<int>(scWeekIds);
-			return _db.GetItems<SCSession>(DbObjectType.SCSession, SCSession.Create,
+			return _db.GetItems<SCSession>((int)DbTable.SCSession, SCSession.Create,
 				item => weekIdsHashSet.Contains(item.WeekId));
 		}
 
@@ -212,7 +212,7 @@ namespace FenlaNor.AMS.App
 				return false;
 			};
 
-			return _db.GetItems<SCSession>(DbObjectType.SCSession, SCSession.Create, whereClause);
+			return _db.GetItems<SCSession>((int)DbTable.SCSession, SCSession.Create, whereClause);
 		}
 
 		#endregion
@@ -221,7 +221,7 @@ namespace FenlaNor.AMS.App
 
 		public PersonScheduleItem FindPersonScheduleItem(int personScheduleItemId)
 		{
-			return _db.FindItem<PersonScheduleItem>(DbObjectType.PersonScheduleItem, PersonScheduleItem.Create, personScheduleItemId);
+			return _db.FindItem<PersonScheduleItem>((int)DbTable.PersonScheduleItem, PersonScheduleItem.Create, personScheduleItemId);
 		}
 
 		public PersonScheduleItem[] GetPersonScheduleItems(ICollection<int> scheduleItemIds)
@@ -229,18 +229,18 @@ namespace FenlaNor.AMS.App
 			// The lookup goes by primary key, using PersonScheduleItemId as the key.
 			return GetItemsByPrimaryKeyIds(
 				scheduleItemIds,
-				DbObjectType.PersonScheduleItem, PersonScheduleItem.Create,
+				(int)DbTable.PersonScheduleItem, PersonScheduleItem.Create,
 				x => x.PersonScheduleItemId);
 		}
 
 		public PersonScheduleItem[] GetPersonScheduleItems()
 		{
-			return _db.GetItems<PersonScheduleItem>(DbObjectType.PersonScheduleItem, PersonScheduleItem.Create, null);
+			return _db.GetItems<PersonScheduleItem>((int)DbTable.PersonScheduleItem, PersonScheduleItem.Create, null);
 		}
 
 		public PersonScheduleItem[] GetPersonScheduleItemsByPersonId(int personId)
 		{
-			return _db.GetItems<PersonScheduleItem>(DbObjectType.PersonScheduleItem, PersonScheduleItem.Create,
+			return _db.GetItems<PersonScheduleItem>((int)DbTable.PersonScheduleItem, PersonScheduleItem.Create,
 				item => item.PersonId == personId);
 		}
 
@@ -248,7 +248,7 @@ namespace FenlaNor.AMS.App
 		{
 			// When RestrictByEntityIds_Deprecated returns false, personIds is ignored and every
 			// item of the given entity type is returned.
-			return _db.GetItems<PersonScheduleItem>(DbObjectType.PersonScheduleItem, PersonScheduleItem.Create,
+			return _db.GetItems<PersonScheduleItem>((int)DbTable.PersonScheduleItem, PersonScheduleItem.Create,
 				item => (!RestrictByEntityIds_Deprecated(personIds) || personIds.Contains(item.PersonId)) && item.EntityType == (int)entityType);
 		}
 
@@ -266,7 +266,7 @@ namespace FenlaNor.AMS.App
 					return true;
 				return false;
 			};
-			return _db.GetItems<PersonScheduleItem>(DbObjectType.PersonScheduleItem, PersonScheduleItem.Create, whereClause);
+			return _db.GetItems<PersonScheduleItem>((int)DbTable.PersonScheduleItem, PersonScheduleItem.Create, whereClause);
 		}
 
 		public PersonScheduleItem[] GetPersonScheduleItemsForUpdate(int userId, DateTime lastSyncDate)
@@ -300,17 +300,17 @@ namespace FenlaNor.AMS.App
 
 		public SCSessionElement FindSCSessionElement(int scSessionElementId)
 		{
-			return _db.FindItem<SCSessionElement>(DbObjectType.SCSessionElement, SCSessionElement.Create, scSessionElementId);
+			return _db.FindItem<SCSessionElement>((int)DbTable.SCSessionElement, SCSessionElement.Create, scSessionElementId);
 		}
 
 		public SCSessionElement[] GetSCSessionElements()
 		{
-			return _db.GetItems<SCSessionElement>(DbObjectType.SCSessionElement, SCSessionElement.Create, null);
+			return _db.GetItems<SCSessionElement>((int)DbTable.SCSessionElement, SCSessionElement.Create, null);
 		}
 
 		public SCSessionElement[] GetSCSessionElementsBySCSessionId(int scSessionId)
 		{
-			SCSessionElement[] elements = _db.GetItems<SCSessionElement>(DbObjectType.SCSessionElement, SCSessionElement.Create,
+			SCSessionElement[] elements = _db.GetItems<SCSessionElement>((int)DbTable.SCSessionElement, SCSessionElement.Create,
 				item => item.SessionId == scSessionId);
 
 			// Results are ordered by sort order here only. The plural and unfiltered element
@@ -324,7 +324,7 @@ namespace FenlaNor.AMS.App
 		{
 			// Elements come back unsorted, unlike the single-session query.
 			HashSet<int> sessionIdsHashSet = new HashSet<int>(scSessionIds);
-			return _db.GetItems<SCSessionElement>(DbObjectType.SCSessionElement, SCSessionElement.Create,
+			return _db.GetItems<SCSessionElement>((int)DbTable.SCSessionElement, SCSessionElement.Create,
 				item => sessionIdsHashSet.Contains(item.SessionId));
 		}
 
@@ -333,7 +333,7 @@ namespace FenlaNor.AMS.App
 			// The result starts at 0, so a session with no elements gives 0. It also stays 0 when
 			// every sort order is negative.
 			int maxSortOrder = 0;
-			SCSessionElement[] elements = _db.GetItems<SCSessionElement>(DbObjectType.SCSessionElement, SCSessionElement.Create,
+			SCSessionElement[] elements = _db.GetItems<SCSessionElement>((int)DbTable.SCSessionElement, SCSessionElement.Create,
 				item => item.SessionId == scSessionId);
 			for (int i = 0; i < elements.Length; ++i)
 			{
@@ -353,7 +353,7 @@ namespace FenlaNor.AMS.App
 			// many programs they wrote.
 			int[] regions = RegionManager.GetCache(dal.Orm).AccessibleRegionIds(userRegionId, true, true);
 			HashSet<int> regionIdsHashSet = new HashSet<int>(regions);
-			SCProgram[] programs = _db.GetItems<SCProgram>(DbObjectType.SCProgram, SCProgram.Create,
+			SCProgram[] programs = _db.GetItems<SCProgram>((int)DbTable.SCProgram, SCProgram.Create,
 				item => regionIdsHashSet.Contains(item.RegionId));
 			HashSet<int> creatorIdsHashSet = new HashSet<int>(programs.Select(x => x.CreatedById).ToList());
 			// A creator id with no matching person is silently dropped.
@@ -365,14 +365,14 @@ namespace FenlaNor.AMS.App
 		public void AddSCPersonPrograms(IList<SCPersonProgram> personPrograms)
 		{
 			// Each program is stored through its RecordData.
-			_db.AddItems(DbObjectType.SCPersonProgram, personPrograms.Select(x => x.RecordData).ToArray());
+			_db.AddItems((int)DbTable.SCPersonProgram, personPrograms.Select(x => x.RecordData).ToArray());
 		}
 
 		public int DeleteSCPersonPrograms(IList<SCPersonProgram> personPrograms)
 		{
 			// On success this returns the number of items that were passed in, not a count
 			// confirmed by the store. Any failure returns 0, even if some rows were removed.
-			if (!_db.DeleteItems(DbObjectType.SCPersonProgram, personPrograms.Select(x => x.RecordData).ToArray()))
+			if (!_db.DeleteItems((int)DbTable.SCPersonProgram, personPrograms.Select(x => x.RecordData).ToArray()))
 			{
 				return 0;
 			}
@@ -382,7 +382,7 @@ namespace FenlaNor.AMS.App
 		public SCPersonProgram[] GetPersonPrograms(IOrm orm, SCPersonProgramFieldIndex[] fieldIndexes, int[] personProgramIds)
 		{
 			HashSet<int> personProgramIdsHashSet = new HashSet<int>(personProgramIds);
-			return _db.GetItems<SCPersonProgram>(DbObjectType.SCPersonProgram, SCPersonProgram.Create,
+			return _db.GetItems<SCPersonProgram>((int)DbTable.SCPersonProgram, SCPersonProgram.Create,
 				item => personProgramIdsHashSet.Contains(item.PersonProgramId));
 		}
 
@@ -394,7 +394,7 @@ namespace FenlaNor.AMS.App
 		{
 			// As with person programs, the count equals personWeeks.Count on success and 0 on
 			// failure.
-			if (!_db.DeleteItems(DbObjectType.SCPersonWeek, personWeeks.Select(x => x.RecordData).ToArray()))
+			if (!_db.DeleteItems((int)DbTable.SCPersonWeek, personWeeks.Select(x => x.RecordData).ToArray()))
 			{
 				return 0;
 			}
@@ -403,7 +403,7 @@ namespace FenlaNor.AMS.App
 
 		public void AddSCPersonWeeks(IList<SCPersonWeek> personWeeks)
 		{
-			_db.AddItems(DbObjectType.SCPersonWeek, personWeeks.Select(x => x.RecordData).ToArray());
+			_db.AddItems((int)DbTable.SCPersonWeek, personWeeks.Select(x => x.RecordData).ToArray());
 		}
 		#endregion
 	}

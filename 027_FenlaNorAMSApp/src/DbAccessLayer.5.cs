@@ -15,20 +15,20 @@ namespace FenlaNor.AMS.App
         public FenlaNor.AMS.Metadata.ReportLayout[] GetReportLayouts(ICollection<int> reportLayoutIds)
         {
             return GetItemsByPrimaryKeyIds<FenlaNor.AMS.Metadata.ReportLayout>(reportLayoutIds,
-                                                    (int)MetadataName.ReportLayout,
+                                                    (int)DbTable.ReportLayout,
                                                     FenlaNor.AMS.Metadata.ReportLayout.Create,
                                                     delegate(FenlaNor.AMS.Metadata.ReportLayout item) { return item.ReportLayoutId; });
         }
 
         public IList<FenlaNor.AMS.Metadata.DeleteQueue> GetDeleteQueues()
         {
-            return _db.GetItems<FenlaNor.AMS.Metadata.DeleteQueue>((int)MetadataName.DeleteQueue, FenlaNor.AMS.Metadata.DeleteQueue.Create);
+            return _db.GetItems<FenlaNor.AMS.Metadata.DeleteQueue>((int)DbTable.DeleteQueue, FenlaNor.AMS.Metadata.DeleteQueue.Create);
         }
 
         public FenlaNor.AMS.Metadata.DeleteQueue[] GetDeleteQueues(ICollection<int> deleteQueueIds)
         {
             return GetItemsByPrimaryKeyIds<FenlaNor.AMS.Metadata.DeleteQueue>(deleteQueueIds,
-                                                    (int)MetadataName.DeleteQueue,
+                                                    (int)DbTable.DeleteQueue,
                                                     FenlaNor.AMS.Metadata.DeleteQueue.Create,
                                                     delegate(FenlaNor.AMS.Metadata.DeleteQueue x) { return x.DeleteQueueId; });
         }
@@ -39,32 +39,32 @@ namespace FenlaNor.AMS.App
         /// </summary>
         public IList<FenlaNor.AMS.Metadata.DeleteQueue> GetDeleteQueuesWithinNewDeleteQueueIdRange()
         {
-            return _db.GetItems<FenlaNor.AMS.Metadata.DeleteQueue>((int)MetadataName.DeleteQueue,
+            return _db.GetItems<FenlaNor.AMS.Metadata.DeleteQueue>((int)DbTable.DeleteQueue,
                                                     FenlaNor.AMS.Metadata.DeleteQueue.Create,
                                                     item => item.DeleteQueueId < _maxIDValue);
         }
 
         public void DeleteHealthDataPoints()
         {
-            _db.DeleteItems((int)MetadataName.HealthDataPoint);
+            _db.DeleteItems((int)DbTable.HealthDataPoint);
         }
 
         public IList<FenlaNor.AMS.Metadata.HealthDataPoint> GetHealthDataPoints()
         {
-            return _db.GetItems<FenlaNor.AMS.Metadata.HealthDataPoint>((int)MetadataName.HealthDataPoint, FenlaNor.AMS.Metadata.HealthDataPoint.Create);
+            return _db.GetItems<FenlaNor.AMS.Metadata.HealthDataPoint>((int)DbTable.HealthDataPoint, FenlaNor.AMS.Metadata.HealthDataPoint.Create);
         }
 
         public FenlaNor.AMS.Metadata.HealthDataPoint[] GetHealthDataPoints(ICollection<int> healthDataPointIds)
         {
             return GetItemsByPrimaryKeyIds<FenlaNor.AMS.Metadata.HealthDataPoint>(healthDataPointIds,
-                                                    (int)MetadataName.HealthDataPoint,
+                                                    (int)DbTable.HealthDataPoint,
                                                     FenlaNor.AMS.Metadata.HealthDataPoint.Create,
                                                     delegate(FenlaNor.AMS.Metadata.HealthDataPoint x) { return x.HealthDataPointId; });
         }
 
         public IList<FenlaNor.AMS.Metadata.HealthDataPoint> GetHealthDataPointsWithinNewHealthDataPointIdRange()
         {
-            return _db.GetItems<FenlaNor.AMS.Metadata.HealthDataPoint>((int)MetadataName.HealthDataPoint,
+            return _db.GetItems<FenlaNor.AMS.Metadata.HealthDataPoint>((int)DbTable.HealthDataPoint,
                                                     FenlaNor.AMS.Metadata.HealthDataPoint.Create,
                                                     item => item.HealthDataPointId < _maxIDValue);
         }
@@ -73,17 +73,17 @@ namespace FenlaNor.AMS.App
         {
             // Only the RecordData of each value is stored. The whole array is built before
             // AddItems is called, so a null element throws before anything is added.
-            _db.AddItems((int)MetadataName.HealthDataPoint, values.Select(x => x.RecordData).ToArray());
+            _db.AddItems((int)DbTable.HealthDataPoint, values.Select(x => x.RecordData).ToArray());
         }
 
         public void DeleteHealthDataFields()
         {
-            _db.DeleteItems((int)MetadataName.HealthDataField);
+            _db.DeleteItems((int)DbTable.HealthDataField);
         }
 
         public IList<FenlaNor.AMS.Metadata.HealthDataField> GetHealthDataFields()
         {
-            return _db.GetItems<FenlaNor.AMS.Metadata.HealthDataField>((int)MetadataName.HealthDataField, FenlaNor.AMS.Metadata.HealthDataField.Create);
+            return _db.GetItems<FenlaNor.AMS.Metadata.HealthDataField>((int)DbTable.HealthDataField, FenlaNor.AMS.Metadata.HealthDataField.Create);
         }
 
         public IList<FenlaNor.AMS.Metadata.HealthDataField> GetHealthDataFields(IList<int> healthDataPointIds)
@@ -91,19 +91,19 @@ namespace FenlaNor.AMS.App
             // The ids go into a HashSet so that each lookup in the per-record filter runs in
             // constant time. Duplicate ids collapse, and an empty list gives no fields.
             HashSet<int> id_hashSet = new HashSet<int>(healthDataPointIds);
-            return _db.GetItems<FenlaNor.AMS.Metadata.HealthDataField>((int)MetadataName.HealthDataField,
+            return _db.GetItems<FenlaNor.AMS.Metadata.HealthDataField>((int)DbTable.HealthDataField,
                                                     FenlaNor.AMS.Metadata.HealthDataField.Create,
                                                     x => id_hashSet.Contains(x.HealthDataPointId));
         }
 
         public void AddHealthDataFields(IList<FenlaNor.AMS.Metadata.HealthDataField> values)
         {
-            _db.AddItems((int)MetadataName.HealthDataField, values.Select(x => x.RecordData).ToArray());
+            _db.AddItems((int)DbTable.HealthDataField, values.Select(x => x.RecordData).ToArray());
         }
 
         public int GetUnreadPushNotificationCount(int personId)
         {
-            IList<FenlaNor.AMS.Metadata.Notification> records = _db.GetItems<FenlaNor.AMS.Metadata.Notification>((int)MetadataName.Notification,
+            IList<FenlaNor.AMS.Metadata.Notification> records = _db.GetItems<FenlaNor.AMS.Metadata.Notification>((int)DbTable.Notification,
                                                     FenlaNor.AMS.Metadata.Notification.Create,
                                                      x => x.RecipientId == personId && false == x.IsRead && false == x.IsDeletedByRecipient && NotificationMechanism.Phone == x.Mechanism);
 
@@ -145,27 +145,27 @@ namespace FenlaNor.AMS.App
 
         public FenlaNor.AMS.Metadata.Notification[] GetNotifications()
         {
-            return _db.GetItems<FenlaNor.AMS.Metadata.Notification>((int)MetadataName.Notification, FenlaNor.AMS.Metadata.Notification.Create);
+            return _db.GetItems<FenlaNor.AMS.Metadata.Notification>((int)DbTable.Notification, FenlaNor.AMS.Metadata.Notification.Create);
         }
 
         public FenlaNor.AMS.Metadata.Notification[] GetNotifications(ICollection<int> notificationIds)
         {
             return GetItemsByPrimaryKeyIds<FenlaNor.AMS.Metadata.Notification>(notificationIds,
-                                                    (int)MetadataName.Notification,
+                                                    (int)DbTable.Notification,
                                                     FenlaNor.AMS.Metadata.Notification.Create,
                                                     delegate(FenlaNor.AMS.Metadata.Notification x) { return x.NotificationId; });
         }
 
         public FenlaNor.AMS.Metadata.Notification[] GetNotificationsByRecipientId(int personId)
         {
-            return _db.GetItems<FenlaNor.AMS.Metadata.Notification>((int)MetadataName.Notification,
+            return _db.GetItems<FenlaNor.AMS.Metadata.Notification>((int)DbTable.Notification,
                                                     FenlaNor.AMS.Metadata.Notification.Create,
                                                     x => x.RecipientId == personId);
         }
 
         public FenlaNor.AMS.Metadata.Notification[] GetNotificationsWithinNewNotificationIdRange()
         {
-            return _db.GetItems<FenlaNor.AMS.Metadata.Notification>((int)MetadataName.Notification,
+            return _db.GetItems<FenlaNor.AMS.Metadata.Notification>((int)DbTable.Notification,
                                                     FenlaNor.AMS.Metadata.Notification.Create,
                                                     item => item.NotificationId < _maxIDValue);
         }
@@ -174,7 +174,7 @@ namespace FenlaNor.AMS.App
         {
             // This filters on ThreadId rather than NotificationId, so it returns notifications
             // whose thread was created locally.
-            return _db.GetItems<FenlaNor.AMS.Metadata.Notification>((int)MetadataName.Notification,
+            return _db.GetItems<FenlaNor.AMS.Metadata.Notification>((int)DbTable.Notification,
                                                     FenlaNor.AMS.Metadata.Notification.Create,
                                                     item => item.ThreadId < _maxIDValue);
 
@@ -195,20 +195,20 @@ namespace FenlaNor.AMS.App
 
         public Audit[] GetAudits()
         {
-            return _db.GetItems<Audit>((int)MetadataName.Audit, FenlaNor.AMS.Metadata.Audit.Create);
+            return _db.GetItems<Audit>((int)DbTable.Audit, FenlaNor.AMS.Metadata.Audit.Create);
         }
 
         public Audit[] GetAudits(ICollection<int> auditIds)
         {
             return GetItemsByPrimaryKeyIds(auditIds,
-                                           (int)MetadataName.Audit,
+                                           (int)DbTable.Audit,
                                             Audit.Create,
                                             x => x.AuditId);
         }
 
         public Audit[] GetAudits(int personId, int roleId, int regionId, int keyValue1, AuditType auditType, AuditAction auditAction)
         {
-            return _db.GetItems<Audit>((int)MetadataName.Audit,
+            return _db.GetItems<Audit>((int)DbTable.Audit,
                                          Audit.Create,
                                          x => x.PersonId == personId && x.RoleId == roleId && x.RegionId == regionId && x.KeyValue1 == keyValue1 && x.AuditItem == auditType && x.Action == auditAction);
         }
@@ -239,7 +239,7 @@ namespace FenlaNor.AMS.App
         public StoredFile[] GetStoredFiles(ICollection<int> storedFileIds)
         {
             return GetItemsByPrimaryKeyIds(storedFileIds,
-                                           (int)MetadataName.StoredFile,
+                                           (int)DbTable.StoredFile,
                                            StoredFile.Create,
                                            item => item.StoredFileId);
         }
@@ -249,7 +249,7 @@ namespace FenlaNor.AMS.App
             PersonFolder[] personFolders = GetPersonFolders(folderType);
             HashSet<int> folderIds = new HashSet<int>(personFolders.Select(x => x.PersonFolderId).ToList());
 
-            return _db.GetItems<StoredFile>((int)MetadataName.StoredFile,
+            return _db.GetItems<StoredFile>((int)DbTable.StoredFile,
                                          StoredFile.Create,
                                          item => folderIds.Contains(item.Folder));
         }
@@ -276,7 +276,7 @@ namespace FenlaNor.AMS.App
             }
 
             // only return tactical files
-            StoredFile[] storedFiles = _db.GetItems<StoredFile>((int)MetadataName.StoredFile,
+            StoredFile[] storedFiles = _db.GetItems<StoredFile>((int)DbTable.StoredFile,
                                                                 StoredFile.Create,
                                                                 item => folderIds.Contains(item.Folder) &&
                                                                                 (!mustBeEncoded || item.DateEncodedUTC != FP.UnknownDate));
@@ -350,7 +350,7 @@ namespace FenlaNor.AMS.App
             // When storedFileIds is null, this does not filter by file id. An empty collection
             // matches no files.
             HashSet<int> folderIds = new HashSet<int>(personFolders.Select(x => x.PersonFolderId).ToList());
-            return _db.GetItems<StoredFile>((int)MetadataName.StoredFile,
+            return _db.GetItems<StoredFile>((int)DbTable.StoredFile,
                                         StoredFile.Create,
                                         item => folderIds.Contains(item.Folder) &&
                                         ((storedFileIds == null) || storedFileIds.Contains(item.StoredFileId)));
@@ -359,7 +359,7 @@ namespace FenlaNor.AMS.App
         public StoredFile[] GetStoredFiles(ICollection<int> folderIds, string searchText)
         {
             HashSet<int> folderIdsHashSet = new HashSet<int>(folderIds);
-            return _db.GetItems<StoredFile>((int)MetadataName.StoredFile,
+            return _db.GetItems<StoredFile>((int)DbTable.StoredFile,
                                             StoredFile.Create,
                                             item => (folderIdsHashSet.Contains(item.Folder))
                                             && !(item.FileName.IndexOf(searchText, StringComparison.OrdinalIgnoreCase) < 0));
@@ -367,14 +367,14 @@ namespace FenlaNor.AMS.App
 
         public StoredFile[] GetStoredFiles(int folderId)
         {
-            return _db.GetItems<StoredFile>((int)MetadataName.StoredFile,
+            return _db.GetItems<StoredFile>((int)DbTable.StoredFile,
                                             StoredFile.Create,
                                             item => folderId == item.Folder);
         }
 
         public bool DeleteStoredFile(int storedFileId)
         {
-            return (_db.DeleteItem((int)MetadataName.StoredFile, storedFileId));
+            return (_db.DeleteItem((int)DbTable.StoredFile, storedFileId));
         }
 
         /// <summary>
@@ -463,7 +463,7 @@ namespace FenlaNor.AMS.App
 
         public StoredFile[] FindAllByFolderIdFileName(StoredFileFieldIndex[] fieldIndexes, int folderId, string fileName, int topLimitCount)
         {
-            return _db.GetItems<FenlaNor.AMS.Metadata.StoredFile>((int)MetadataName.StoredFile,
+            return _db.GetItems<FenlaNor.AMS.Metadata.StoredFile>((int)DbTable.StoredFile,
                                                 FenlaNor.AMS.Metadata.StoredFile.Create,
                                                 item => folderId == item.Folder && fileName == item.FileName);
         }
@@ -471,12 +471,12 @@ namespace FenlaNor.AMS.App
         public AssessmentFieldPerson FindAssessmentFieldPerson(int assessmentId, int fieldId)
         {
             // The key is composite: the assessment id first, then the field id.
-            return _db.FindItem<FenlaNor.AMS.Metadata.AssessmentFieldPerson>((int)MetadataName.AssessmentFieldPerson, AssessmentFieldPerson.Create, assessmentId, fieldId);
+            return _db.FindItem<FenlaNor.AMS.Metadata.AssessmentFieldPerson>((int)DbTable.AssessmentFieldPerson, AssessmentFieldPerson.Create, assessmentId, fieldId);
         }
 
         public AssessmentFieldPerson[] GetAssessmentFieldPersons()
         {
-            return _db.GetItems<FenlaNor.AMS.Metadata.AssessmentFieldPerson>((int)MetadataName.AssessmentFieldPerson, FenlaNor.AMS.Metadata.AssessmentFieldPerson.Create);
+            return _db.GetItems<FenlaNor.AMS.Metadata.AssessmentFieldPerson>((int)DbTable.AssessmentFieldPerson, FenlaNor.AMS.Metadata.AssessmentFieldPerson.Create);
         }
 
         public AssessmentFieldPerson[] GetAssessmentFieldPersons(int assessmentId)
@@ -490,7 +490,7 @@ namespace FenlaNor.AMS.App
             // AssessmentFieldPerson records are looked up by a prefix of their key, the assessment
             // id. Each id can therefore return several field rows.
             return GetItemsByPrimaryKeyPrefixIds(assessmentIds,
-                                                 (int)MetadataName.AssessmentFieldPerson,
+                                                 (int)DbTable.AssessmentFieldPerson,
                                                  FenlaNor.AMS.Metadata.AssessmentFieldPerson.Create,
                                                  item => item.AssessmentId);
         }

@@ -3,11 +3,9 @@ using System.Collections.Generic;
 using System.Linq;
 using DalneTor;
 using DalneTor.Core;
-using DalneTor.Collections;
 using DalneTor.Metadata;
 using FenlaNor.AMS.Metadata;
 using FenlaNor.AMS.DataAccess;
-using FenlaNor.AMS.Data;
 using FenlaNor.AMS.AMSData;
 namespace FenlaNor.AMS.App
 {
@@ -24,7 +22,7 @@ namespace FenlaNor.AMS.App
             // inside the per-item predicate.
             HashSet<int> assessmentIds = new HashSet<int>(assessmentFieldPersons.Select(x => x.AssessmentId).ToList());
 
-            return _db.GetItems<Assessment>((int)FPData.Assessment, Assessment.Create, delegate (Assessment item)
+            return _db.GetItems<Assessment>((int)DbTable.Assessment, Assessment.Create, delegate (Assessment item)
             {
                 return ((item.AssessmentLayoutId == layoutId || layoutId == -1)
                     && assessmentIds.Contains(item.TestId)
@@ -38,7 +36,7 @@ namespace FenlaNor.AMS.App
         /// </summary>
         public Assessment GetLatestAssessmentByLayoutIdCreatorId(int layoutId, int creatorId)
         {
-            Assessment[] assessments = _db.GetItems<Assessment>((int)FPData.Assessment, Assessment.Create, delegate (Assessment item)
+            Assessment[] assessments = _db.GetItems<Assessment>((int)DbTable.Assessment, Assessment.Create, delegate (Assessment item)
             {
                 return ((item.AssessmentLayoutId == layoutId || layoutId == -1)
                     && item.CreatorId == creatorId);
@@ -58,7 +56,7 @@ namespace FenlaNor.AMS.App
         AssessmentFieldPerson[] assessmentFieldPersons = this.GetAssessmentFieldPersonsByPersonId(personId);
         HashSet<int> assessmentIds = new HashSet<int>(assessmentFieldPersons.Select(x => x.AssessmentId).ToList());
 
-        return _db.GetItems<Assessment>((int)FPData.Assessment, Assessment.Create, delegate (Assessment item)
+        return _db.GetItems<Assessment>((int)DbTable.Assessment, Assessment.Create, delegate (Assessment item)
         {
             return ((item.AssessmentLayoutId == layoutId || layoutId == -1) && (item.CreatorId == creatorId || creatorId == -1));
 
@@ -69,7 +67,7 @@ namespace FenlaNor.AMS.App
             AssessmentFieldPerson[] assessmentFieldPersons = this.GetAssessmentFieldPersonsByPersonId(personId);
             HashSet<int> assessmentIds = new HashSet<int>(assessmentFieldPersons.Select(x => x.AssessmentId).ToList());
 
-            return _db.GetItems<Assessment>((int)FPData.Assessment, Assessment.Create, 
+            return _db.GetItems<Assessment>((int)DbTable.Assessment, Assessment.Create, 
                 delegate (Assessment item)
             {  return ((item.AssessmentLayoutId == layoutId || layoutId == -1)); }
                 ).Where(x => assessmentIds.Contains(x.TestId)).OrderByDescending(x=>x.TestDate).ThenByDescending(x=>x.DateModifiedUTC).FirstOrDefault();
@@ -81,7 +79,7 @@ namespace FenlaNor.AMS.App
             // layout, or for all layouts when layoutId is also -1.
             if (groupId == -1)
             {
-                return _db.GetItems<Assessment>((int)FPData.Assessment, Assessment.Create, delegate (Assessment item)
+                return _db.GetItems<Assessment>((int)DbTable.Assessment, Assessment.Create, delegate (Assessment item)
                 {
                     return ((item.AssessmentLayoutId == layoutId || layoutId == -1));
                 });
@@ -95,16 +93,16 @@ namespace FenlaNor.AMS.App
 
             HashSet<int> assessmentIds = new HashSet<int>(assessmentFieldPersons.Select(x => x.AssessmentId).ToList());
 
-            return _db.GetItems<Assessment>((int)FPData.Assessment, Assessment.Create, delegate (Assessment item)
+            return _db.GetItems<Assessment>((int)DbTable.Assessment, Assessment.Create, delegate (Assessment item)
             {
                 return ((item.AssessmentLayoutId == layoutId || layoutId == -1)&&assessmentIds.Contains(item.TestId));
             });
         }
 
 
-        public void AddAssessment(Assessment value) {_db.AddItem((int)FPData.Assessment, value.RecordData); }
-        public void UpdateAssessment(Assessment value) { _db.UpdateItem((int)FPData.Assessment, value.RecordData); }
-        public bool DeleteAssessment(int assessmentId) { return _db.DeleteItem((int)FPData.Assessment, assessmentId); }
+        public void AddAssessment(Assessment value) {_db.AddItem((int)DbTable.Assessment, value.RecordData); }
+        public void UpdateAssessment(Assessment value) { _db.UpdateItem((int)DbTable.Assessment, value.RecordData); }
+        public bool DeleteAssessment(int assessmentId) { return _db.DeleteItem((int)DbTable.Assessment, assessmentId); }
         public void DeleteAssessments(IList<int> assessmentIds)
         {
             // Each id is deleted on its own and the bool result is discarded, so ids that are
@@ -130,17 +128,17 @@ namespace FenlaNor.AMS.App
         /// </summary>
         public MedicalEventField[] GetMedicalEventFieldsByMedicalEventIds(MedicalEventFieldFieldIndex[] fieldIndexes, ICollection<int> medicalEventIds)
         {
-            return this.GetItemsByPrimaryKeyPrefixIds<MedicalEventField>(medicalEventIds, (int)FPData.MedicalEventField
+            return this.GetItemsByPrimaryKeyPrefixIds<MedicalEventField>(medicalEventIds, (int)DbTable.MedicalEventField
                 , MedicalEventField.Create, delegate (MedicalEventField item) { return item.MedicalEventId; });
         }
         public ConsultationField[] GetConsultationFieldsByConsultationIds(ConsultationFieldFieldIndex[] fieldIndexes, ICollection<int> consultationIds)            
         {
-            return this.GetItemsByPrimaryKeyPrefixIds<ConsultationField>(consultationIds, (int)FPData.ConsultationField
+            return this.GetItemsByPrimaryKeyPrefixIds<ConsultationField>(consultationIds, (int)DbTable.ConsultationField
                 , ConsultationField.Create, delegate (ConsultationField item) { return item.ConsultationId; });
         }
         public SCEntitySessionField[] GetSCEntitySessionFields(SCEntitySessionFieldFieldIndex[] fieldIndexes, ICollection<int> personSessionIds)
         {
-            return this.GetItemsByPrimaryKeyPrefixIds<SCEntitySessionField>(personSessionIds, (int)FPData.SCEntitySessionField
+            return this.GetItemsByPrimaryKeyPrefixIds<SCEntitySessionField>(personSessionIds, (int)DbTable.SCEntitySessionField
                 , SCEntitySessionField.Create, delegate (SCEntitySessionField item) { return item.PersonSessionId; });
         }
 
@@ -152,21 +150,21 @@ namespace FenlaNor.AMS.App
 
         public AssessmentField[] GetAssessmentFieldsByTestIds(ICollection<int> assessmentIds)
         {
-            return this.GetItemsByPrimaryKeyPrefixIds<AssessmentField>(assessmentIds, (int)FPData.AssessmentField, 
+            return this.GetItemsByPrimaryKeyPrefixIds<AssessmentField>(assessmentIds, (int)DbTable.AssessmentField, 
                 AssessmentField.Create, delegate (AssessmentField item) { return item.TestId; });
         }
         public AssessmentField FindAssessmentField(int assessmentId, int assessmentFieldId) { 
-           return _db.FindItem<AssessmentField>((int)FPData.AssessmentField, AssessmentField.Create, assessmentId, assessmentFieldId); }
+           return _db.FindItem<AssessmentField>((int)DbTable.AssessmentField, AssessmentField.Create, assessmentId, assessmentFieldId); }
 
-        public void AddAssessmentField(AssessmentField value) { _db.AddItem((int)FPData.AssessmentField, value.RecordData); }
-        public void UpdateAssessmentField(AssessmentField value) { _db.UpdateItem((int)FPData.AssessmentField, value.RecordData); }
-        public bool DeleteAssessmentField(int assessmentId, int assessmentFieldId) { return _db.DeleteItem((int)FPData.AssessmentField, assessmentId, assessmentFieldId); }
+        public void AddAssessmentField(AssessmentField value) { _db.AddItem((int)DbTable.AssessmentField, value.RecordData); }
+        public void UpdateAssessmentField(AssessmentField value) { _db.UpdateItem((int)DbTable.AssessmentField, value.RecordData); }
+        public bool DeleteAssessmentField(int assessmentId, int assessmentFieldId) { return _db.DeleteItem((int)DbTable.AssessmentField, assessmentId, assessmentFieldId); }
 
         public LayoutRole2RoleAccess FindLayoutRole2RoleAccess(int layoutId, int accessorRoleId, int assetRoleId, LayoutRole2RoleAccessType accessType)
         {
             // The access rule is found by its full four-part key of layout, accessor role, asset
             // role and access type.
-            return _db.FindItem<LayoutRole2RoleAccess>((int)FPData.LayoutRole2RoleAccess, LayoutRole2RoleAccess.Create, layoutId, accessorRoleId, assetRoleId, accessType);
+            return _db.FindItem<LayoutRole2RoleAccess>((int)DbTable.LayoutRole2RoleAccess, LayoutRole2RoleAccess.Create, layoutId, accessorRoleId, assetRoleId, accessType);
         }
 
         /// <summary>
@@ -175,7 +173,7 @@ namespace FenlaNor.AMS.App
         /// </summary>
         public LayoutRole2RoleAccess[] FindAllToRoleIdsByLayoutIdsFromRoleId(ICollection<int> layoutIds, int fromRoleId, LayoutRole2RoleAccessType accessType)
         {
-            return _db.GetItems<LayoutRole2RoleAccess>((int)FPData.LayoutRole2RoleAccess,
+            return _db.GetItems<LayoutRole2RoleAccess>((int)DbTable.LayoutRole2RoleAccess,
                 LayoutRole2RoleAccess.Create,
                 delegate (LayoutRole2RoleAccess item)
                 {
@@ -184,7 +182,7 @@ namespace FenlaNor.AMS.App
         }
         public LayoutRole2RoleAccess[] FindAllToRoleIdsByLayoutIdFromRoleId(int layoutId, int fromRoleId, LayoutRole2RoleAccessType accessType)
         {
-            return _db.GetItems<LayoutRole2RoleAccess>((int)FPData.LayoutRole2RoleAccess,
+            return _db.GetItems<LayoutRole2RoleAccess>((int)DbTable.LayoutRole2RoleAccess,
                  LayoutRole2RoleAccess.Create,
                  delegate (LayoutRole2RoleAccess item)
                  {
@@ -193,7 +191,7 @@ namespace FenlaNor.AMS.App
         }
         public LayoutRole2RoleAccess[] FindAllToRoleIdsByLayoutIdFromRoleId(int layoutId, int fromRoleId)
         {
-            return _db.GetItems<LayoutRole2RoleAccess>((int)FPData.LayoutRole2RoleAccess,
+            return _db.GetItems<LayoutRole2RoleAccess>((int)DbTable.LayoutRole2RoleAccess,
                  LayoutRole2RoleAccess.Create,
                  delegate (LayoutRole2RoleAccess item)
                  {
@@ -253,14 +251,14 @@ namespace FenlaNor.AMS.App
 
             return layouts;
         }
-        public Layout[] GetLayouts() { return _db.GetItems<Layout>((int)FPData.Layout, Layout.Create); }
+        public Layout[] GetLayouts() { return _db.GetItems<Layout>((int)DbTable.Layout, Layout.Create); }
         /// <summary>
         /// This overload looks layouts up by primary key. The overloads below instead scan all
         /// layouts and can sort them.
         /// </summary>
         public Layout[] GetLayoutsByLayoutIds(ICollection<int> layoutIds)
         {
-            return this.GetItemsByPrimaryKeyIds<Layout>(layoutIds, (int)FPData.Layout, Layout.Create, delegate (Layout layout) { return layout.LayoutId; });
+            return this.GetItemsByPrimaryKeyIds<Layout>(layoutIds, (int)DbTable.Layout, Layout.Create, delegate (Layout layout) { return layout.LayoutId; });
         }
         public Layout[] GetLayoutsByLayoutIds(ICollection<int> layoutIds, IEnumerable<LayoutFieldIndex> orderByFieldIndexes)
         {
@@ -274,7 +272,7 @@ namespace FenlaNor.AMS.App
 
             // The records are sorted by the given field indexes, each cast to its int column
             // index.
-            return _db.GetItems<Layout>((int)FPData.Layout, Layout.Create,
+            return _db.GetItems<Layout>((int)DbTable.Layout, Layout.Create,
                 delegate (Layout x) { return ((layoutIds == null || _layoutIds.Contains(x.LayoutId)) && (activeOnly == false || x.IsActive)); }).
                 OrderBy(item => item.RecordData, orderByFieldIndexes, fieldIndex => (int)fieldIndex).ToArray();
         }
@@ -286,7 +284,7 @@ namespace FenlaNor.AMS.App
         public Layout[] FindMultiLayouts(ICollection<LayoutType> layoutTypes, bool mustBeActive, bool mustBeVisibleOnProfile, bool mustBeVisibleOnMedical)
         {
             HashSet<LayoutType> layoutTypesHashSet = new HashSet<LayoutType>(layoutTypes);
-            return _db.GetItems<Layout>((int)FPData.Layout, Layout.Create,
+            return _db.GetItems<Layout>((int)DbTable.Layout, Layout.Create,
                 delegate (Layout item) {
                     if (layoutTypesHashSet.Contains((LayoutType)item.LayoutType)) {
                         if (mustBeActive == false || item.IsActive == true) {
@@ -305,7 +303,7 @@ namespace FenlaNor.AMS.App
             // Converting to a HashSet makes each per-item type check constant-time. An empty
             // collection returns no layouts.
             HashSet<LayoutType> layoutTypesHashSet = new HashSet<LayoutType>(layoutTypes);
-            return _db.GetItems<Layout>((int)FPData.Layout, Layout.Create, delegate (Layout item) { return layoutTypesHashSet.Contains((LayoutType)item.LayoutType); });
+            return _db.GetItems<Layout>((int)DbTable.Layout, Layout.Create, delegate (Layout item) { return layoutTypesHashSet.Contains((LayoutType)item.LayoutType); });
         }
     }
 }

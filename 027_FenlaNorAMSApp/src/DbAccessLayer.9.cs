@@ -4,7 +4,6 @@ using System.Linq;
 using FenlaNor.AMS.DataAccess;
 using FenlaNor.AMS.Core;
 using FenlaNor.AMS.Metadata;
-using FenlaNor.AMS.Data;
 using DalneTor.Core;
 using DalneTor.GameAnalysis.Metadata;
 using FenlaNor.AMS.AMSData;
@@ -17,7 +16,7 @@ namespace FenlaNor.AMS.App
   {
     public Layout[] GetLayouts( LayoutType layoutType )
     {
-      return _db.GetItems<Layout>( (int)MetadataTableType.Layout, new DbAccess.CreateRecordDelegate<Layout>( Layout.Create ),
+      return _db.GetItems<Layout>( (int)DbTable.Layout, new DbAccess.CreateRecordDelegate<Layout>( Layout.Create ),
         item =>
         {
           return item.LayoutType == (int)layoutType;
@@ -26,7 +25,7 @@ namespace FenlaNor.AMS.App
 
     public Layout[] GetLayouts( LayoutType layoutType, int siteId )
     {
-      return _db.GetItems<Layout>( (int)MetadataTableType.Layout, new DbAccess.CreateRecordDelegate<Layout>( Layout.Create ),
+      return _db.GetItems<Layout>( (int)DbTable.Layout, new DbAccess.CreateRecordDelegate<Layout>( Layout.Create ),
         item =>
         {
           // Layouts are matched on both type and site. A layout for another site is not returned
@@ -37,7 +36,7 @@ namespace FenlaNor.AMS.App
 
     public Layout[] GetLayoutsByLayoutId( int layoutId )
     {
-      return _db.GetItems<Layout>( (int)MetadataTableType.Layout, new DbAccess.CreateRecordDelegate<Layout>( Layout.Create ),
+      return _db.GetItems<Layout>( (int)DbTable.Layout, new DbAccess.CreateRecordDelegate<Layout>( Layout.Create ),
         item =>
         {
           // -1 is a wildcard that returns every layout, not a single match.
@@ -47,7 +46,7 @@ namespace FenlaNor.AMS.App
 
     public Layout[] GetLayoutsByParentLayoutId( int layoutId )
     {
-      return _db.GetItems<Layout>( (int)MetadataTableType.Layout, new DbAccess.CreateRecordDelegate<Layout>( Layout.Create ),
+      return _db.GetItems<Layout>( (int)DbTable.Layout, new DbAccess.CreateRecordDelegate<Layout>( Layout.Create ),
         item =>
         {
           // Only direct children of the given layout are returned. Unlike layoutId in
@@ -58,7 +57,7 @@ namespace FenlaNor.AMS.App
 
     public Layout FindLayout( int layoutId )
     {
-      return _db.FindItem<Layout>( (int)MetadataTableType.Layout, new DbAccess.CreateRecordDelegate<Layout>( Layout.Create ), layoutId );
+      return _db.FindItem<Layout>( (int)DbTable.Layout, new DbAccess.CreateRecordDelegate<Layout>( Layout.Create ), layoutId );
     }
 
     public Layout[] GetLayoutsWithWizards( ICollection<LayoutType> layoutTypes )
@@ -66,7 +65,7 @@ namespace FenlaNor.AMS.App
       // Layout types are copied into a set so the per-row check inside the scan stays a hash
       // lookup.
       var layoutTypesHashSet = new HashSet<LayoutType>( layoutTypes );
-      Layout[] layouts = _db.GetItems<Layout>( (int)MetadataTableType.Layout, new DbAccess.CreateRecordDelegate<Layout>( Layout.Create ),
+      Layout[] layouts = _db.GetItems<Layout>( (int)DbTable.Layout, new DbAccess.CreateRecordDelegate<Layout>( Layout.Create ),
         item =>
         {
           return layoutTypesHashSet.Contains( (LayoutType)item.LayoutType );
@@ -87,12 +86,12 @@ namespace FenlaNor.AMS.App
     public LayoutPermission[] GetLayoutPermissions()
     {
       // A null filter returns every row in the table.
-      return _db.GetItems<LayoutPermission>( (int)MetadataTableType.LayoutPermission, new DbAccess.CreateRecordDelegate<LayoutPermission>( LayoutPermission.Create ), null );
+      return _db.GetItems<LayoutPermission>( (int)DbTable.LayoutPermission, new DbAccess.CreateRecordDelegate<LayoutPermission>( LayoutPermission.Create ), null );
     }
 
     public LayoutPermission[] GetLayoutPermissions( int layoutId, int roleId )
     {
-      return _db.GetItems<LayoutPermission>( (int)MetadataTableType.LayoutPermission, new DbAccess.CreateRecordDelegate<LayoutPermission>( LayoutPermission.Create ),
+      return _db.GetItems<LayoutPermission>( (int)DbTable.LayoutPermission, new DbAccess.CreateRecordDelegate<LayoutPermission>( LayoutPermission.Create ),
             item =>
             {
               return ( item.LayoutId == layoutId && item.RoleId == roleId );
@@ -101,7 +100,7 @@ namespace FenlaNor.AMS.App
 
     public LayoutPermission[] GetLayoutPermissions( int roleId )
     {
-      return _db.GetItems<LayoutPermission>( (int)MetadataTableType.LayoutPermission, new DbAccess.CreateRecordDelegate<LayoutPermission>( LayoutPermission.Create ),
+      return _db.GetItems<LayoutPermission>( (int)DbTable.LayoutPermission, new DbAccess.CreateRecordDelegate<LayoutPermission>( LayoutPermission.Create ),
         item =>
         {
           return ( item.RoleId == roleId );
@@ -119,7 +118,7 @@ namespace FenlaNor.AMS.App
     {
       // Permission rows are keyed with LayoutId as the primary key prefix, so they are fetched by
       // prefix instead of by scanning the whole table.
-      return GetItemsByPrimaryKeyPrefixIds( layoutIds, (int)MetadataTableType.LayoutPermission, LayoutPermission.Create, item => item.LayoutId );
+      return GetItemsByPrimaryKeyPrefixIds( layoutIds, (int)DbTable.LayoutPermission, LayoutPermission.Create, item => item.LayoutId );
     }
 
     public LayoutPermission[] GetLayoutPermissions( ICollection<int> layoutIds, int roleId )
@@ -128,7 +127,7 @@ namespace FenlaNor.AMS.App
       // the result.
       HashSet<int> layoutIdsHashSet = new HashSet<int>( layoutIds );
 
-      return _db.GetItems<LayoutPermission>( (int)MetadataTableType.LayoutPermission, new DbAccess.CreateRecordDelegate<LayoutPermission>( LayoutPermission.Create ),
+      return _db.GetItems<LayoutPermission>( (int)DbTable.LayoutPermission, new DbAccess.CreateRecordDelegate<LayoutPermission>( LayoutPermission.Create ),
         item =>
         {
           return ( layoutIdsHashSet.Contains( item.LayoutId ) && item.RoleId == roleId );
@@ -137,19 +136,19 @@ namespace FenlaNor.AMS.App
 
     public InjuryCode[] GetInjuryCodes()
     {
-      return _db.GetItems<InjuryCode>( (int)MetadataTableType.InjuryCode, new DbAccess.CreateRecordDelegate<InjuryCode>( InjuryCode.Create ), null );
+      return _db.GetItems<InjuryCode>( (int)DbTable.InjuryCode, new DbAccess.CreateRecordDelegate<InjuryCode>( InjuryCode.Create ), null );
     }
 
     public LayoutFieldRolePermission[] GetLayoutFieldRolePermissions()
     {
-      return _db.GetItems<LayoutFieldRolePermission>( (int)MetadataTableType.LayoutFieldRolePermission, new DbAccess.CreateRecordDelegate<LayoutFieldRolePermission>( LayoutFieldRolePermission.Create ), null );
+      return _db.GetItems<LayoutFieldRolePermission>( (int)DbTable.LayoutFieldRolePermission, new DbAccess.CreateRecordDelegate<LayoutFieldRolePermission>( LayoutFieldRolePermission.Create ), null );
     }
 
     public LayoutFieldRolePermission[] GetLayoutFieldRolePermissions( ICollection<int> layoutIds, int roleId )
     {
       HashSet<int> layoutIdsHashSet = new HashSet<int>( layoutIds );
 
-      return _db.GetItems<LayoutFieldRolePermission>( (int)MetadataTableType.LayoutFieldRolePermission, new DbAccess.CreateRecordDelegate<LayoutFieldRolePermission>( LayoutFieldRolePermission.Create ),
+      return _db.GetItems<LayoutFieldRolePermission>( (int)DbTable.LayoutFieldRolePermission, new DbAccess.CreateRecordDelegate<LayoutFieldRolePermission>( LayoutFieldRolePermission.Create ),
         item =>
         {
           return ( layoutIdsHashSet.Contains( item.LayoutId ) && item.RoleId == roleId );
@@ -158,7 +157,7 @@ namespace FenlaNor.AMS.App
 
     public LayoutFieldRolePermission[] GetLayoutFieldRolePermissions( int layoutId, int roleId )
     {
-      return _db.GetItems<LayoutFieldRolePermission>( (int)MetadataTableType.LayoutFieldRolePermission, new DbAccess.CreateRecordDelegate<LayoutFieldRolePermission>( LayoutFieldRolePermission.Create ),
+      return _db.GetItems<LayoutFieldRolePermission>( (int)DbTable.LayoutFieldRolePermission, new DbAccess.CreateRecordDelegate<LayoutFieldRolePermission>( LayoutFieldRolePermission.Create ),
         item =>
         {
           return ( item.LayoutId == layoutId && item.RoleId == roleId );
@@ -167,7 +166,7 @@ namespace FenlaNor.AMS.App
 
     public SiteParams[] GetSiteParams()
     {
-      return _db.GetItems<SiteParams>( (int)MetadataTableType.SiteParams, new DbAccess.CreateRecordDelegate<SiteParams>( SiteParams.Create ), null );
+      return _db.GetItems<SiteParams>( (int)DbTable.SiteParams, new DbAccess.CreateRecordDelegate<SiteParams>( SiteParams.Create ), null );
     }
 
     public LayoutField[] GetLayoutFieldsByLayoutIdsControlTypes( ICollection<int> layoutIds, ICollection<FPControlType> controlTypes )
@@ -177,7 +176,7 @@ namespace FenlaNor.AMS.App
       // empty set for either one returns no fields.
       HashSet<FPControlType> controlTypesHashSet = new HashSet<FPControlType>( controlTypes );
 
-      return _db.GetItems<LayoutField>( (int)MetadataTableType.LayoutField, new DbAccess.CreateRecordDelegate<LayoutField>( LayoutField.Create ),
+      return _db.GetItems<LayoutField>( (int)DbTable.LayoutField, new DbAccess.CreateRecordDelegate<LayoutField>( LayoutField.Create ),
         item =>
         {
           return ( layoutIdsHashSet.Contains( item.LayoutId ) && controlTypesHashSet.Contains( item.ControlType ) );
@@ -186,12 +185,12 @@ namespace FenlaNor.AMS.App
 
     public LayoutField[] GetLayoutFieldsByMedicalFieldType( MedicalField medicalField )
     {
-      return _db.GetItems<LayoutField>( (int)MetadataTableType.LayoutField, new DbAccess.CreateRecordDelegate<LayoutField>( LayoutField.Create ), item => item.MedicalFieldType == (int)medicalField );
+      return _db.GetItems<LayoutField>( (int)DbTable.LayoutField, new DbAccess.CreateRecordDelegate<LayoutField>( LayoutField.Create ), item => item.MedicalFieldType == (int)medicalField );
     }
 
     public LayoutField[] GetLayoutFields()
     {
-      return _db.GetItems<LayoutField>( (int)MetadataTableType.LayoutField, new DbAccess.CreateRecordDelegate<LayoutField>( LayoutField.Create ), null );
+      return _db.GetItems<LayoutField>( (int)DbTable.LayoutField, new DbAccess.CreateRecordDelegate<LayoutField>( LayoutField.Create ), null );
     }
 
     public LayoutField[] GetLayoutFieldsByLayoutId( int layoutId )
@@ -203,14 +202,14 @@ namespace FenlaNor.AMS.App
     {
       // Field rows are fetched by the LayoutId prefix of their primary key, as layout permissions
       // are.
-      return GetItemsByPrimaryKeyPrefixIds( layoutIds, (int)MetadataTableType.LayoutField,
+      return GetItemsByPrimaryKeyPrefixIds( layoutIds, (int)DbTable.LayoutField,
               LayoutField.Create, delegate ( LayoutField item ) { return item.LayoutId; } );
 
     }
 
     public LayoutValidationRule[] GetLayoutValidationRulesByLayoutId( int layoutId )
     {
-      return _db.GetItems<LayoutValidationRule>( (int)MetadataTableType.LayoutValidationRule, new DbAccess.CreateRecordDelegate<LayoutValidationRule>( LayoutValidationRule.Create ),
+      return _db.GetItems<LayoutValidationRule>( (int)DbTable.LayoutValidationRule, new DbAccess.CreateRecordDelegate<LayoutValidationRule>( LayoutValidationRule.Create ),
             item =>
             {
               return ( item.LayoutId == layoutId );
@@ -219,14 +218,14 @@ namespace FenlaNor.AMS.App
 
     public Benchmark[] GetBenchmarks()
     {
-      return _db.GetItems<Benchmark>( (int)MetadataTableType.Benchmark, new DbAccess.CreateRecordDelegate<Benchmark>( Benchmark.Create ), null );
+      return _db.GetItems<Benchmark>( (int)DbTable.Benchmark, new DbAccess.CreateRecordDelegate<Benchmark>( Benchmark.Create ), null );
     }
 
     public Benchmark[] GetBenchmarks( ICollection<int> benchmarkSetIds )
     {
       HashSet<int> benchmarkSetIdsHashSet = new HashSet<int>( benchmarkSetIds );
 
-      return _db.GetItems<Benchmark>( (int)MetadataTableType.Benchmark, new DbAccess.CreateRecordDelegate<Benchmark>( Benchmark.Create ),
+      return _db.GetItems<Benchmark>( (int)DbTable.Benchmark, new DbAccess.CreateRecordDelegate<Benchmark>( Benchmark.Create ),
         item =>
         {
           return benchmarkSetIdsHashSet.Contains( item.BenchmarkSetId );
@@ -247,9 +246,9 @@ namespace FenlaNor.AMS.App
       for ( int i = 0; i < layoutFieldArr.Length; i++ )
       {
         LayoutField layoutField = layoutFieldArr[i];
-        // Fields whose BenchmarkSetId equals MetadataTableType.BenchmarksOther are skipped.
+        // Fields without a benchmark set (BenchmarkSetId 28) are skipped.
         // Duplicate set ids are not removed and are passed on as they stand.
-        if ( layoutField.BenchmarkSetId != (int)MetadataTableType.BenchmarksOther )
+        if ( layoutField.BenchmarkSetId != 28 )
         {
           benchmarkSetIds[cnt] = layoutField.BenchmarkSetId;
           cnt++;
@@ -271,14 +270,14 @@ namespace FenlaNor.AMS.App
 
     public Code[] GetCodes()
     {
-      return _db.GetItems<Code>( (int)MetadataTableType.Code, new DbAccess.CreateRecordDelegate<Code>( Code.Create ), null );
+      return _db.GetItems<Code>( (int)DbTable.Code, new DbAccess.CreateRecordDelegate<Code>( Code.Create ), null );
     }
 
     public Code[] GetCodes( ICollection<int> codeTypeIds )
     {
       HashSet<int> codeTypeIdsHashSet = new HashSet<int>( codeTypeIds );
 
-      return _db.GetItems<Code>( (int)MetadataTableType.Code, new DbAccess.CreateRecordDelegate<Code>( Code.Create ),
+      return _db.GetItems<Code>( (int)DbTable.Code, new DbAccess.CreateRecordDelegate<Code>( Code.Create ),
         item =>
         {
           return codeTypeIdsHashSet.Contains( item.CodeTypeId );
@@ -287,7 +286,7 @@ namespace FenlaNor.AMS.App
 
     public Code[] GetCodes( int codeTypeId )
     {
-      return _db.GetItems<Code>( (int)MetadataTableType.Code, new DbAccess.CreateRecordDelegate<Code>( Code.Create ),
+      return _db.GetItems<Code>( (int)DbTable.Code, new DbAccess.CreateRecordDelegate<Code>( Code.Create ),
         item =>
         {
           return item.CodeTypeId == codeTypeId;
@@ -297,19 +296,19 @@ namespace FenlaNor.AMS.App
     public Code FindCode( int codeTypeId, int codeId )
     {
       // Codes have a two-part key, so both the type id and the code id are needed to find one.
-      return _db.FindItem<Code>( (int)MetadataTableType.Code, new DbAccess.CreateRecordDelegate<Code>( Code.Create ), codeTypeId, codeId );
+      return _db.FindItem<Code>( (int)DbTable.Code, new DbAccess.CreateRecordDelegate<Code>( Code.Create ), codeTypeId, codeId );
     }
 
     public CodeType[] GetCodeTypes()
     {
-      return _db.GetItems<CodeType>( (int)MetadataTableType.CodeType, new DbAccess.CreateRecordDelegate<CodeType>( CodeType.Create ), null );
+      return _db.GetItems<CodeType>( (int)DbTable.CodeType, new DbAccess.CreateRecordDelegate<CodeType>( CodeType.Create ), null );
     }
 
     public CodeType[] GetCodeTypes( ICollection<int> codeTypeIds )
     {
       HashSet<int> codeTypeIdsHashSet = new HashSet<int>( codeTypeIds );
 
-      return _db.GetItems<CodeType>( (int)MetadataTableType.CodeType, new DbAccess.CreateRecordDelegate<CodeType>( CodeType.Create ),
+      return _db.GetItems<CodeType>( (int)DbTable.CodeType, new DbAccess.CreateRecordDelegate<CodeType>( CodeType.Create ),
         item =>
         {
           return codeTypeIdsHashSet.Contains( item.CodeTypeId );
@@ -318,19 +317,19 @@ namespace FenlaNor.AMS.App
 
     public CodeType FindCodeType( int codeTypeId )
     {
-      return _db.FindItem<CodeType>( (int)MetadataTableType.CodeType, new DbAccess.CreateRecordDelegate<CodeType>( CodeType.Create ), codeTypeId );
+      return _db.FindItem<CodeType>( (int)DbTable.CodeType, new DbAccess.CreateRecordDelegate<CodeType>( CodeType.Create ), codeTypeId );
     }
 
     public Group[] GetGroups()
     {
-      return _db.GetItems<Group>( (int)MetadataTableType.Group, new DbAccess.CreateRecordDelegate<Group>( Group.Create ), null );
+      return _db.GetItems<Group>( (int)DbTable.Group, new DbAccess.CreateRecordDelegate<Group>( Group.Create ), null );
     }
 
     public Group[] GetGroupsByGroupIds( ICollection<int> groupIds )
     {
       HashSet<int> groupIdsHashSet = new HashSet<int>( groupIds );
 
-      return _db.GetItems<Group>( (int)MetadataTableType.Group, new DbAccess.CreateRecordDelegate<Group>( Group.Create ),
+      return _db.GetItems<Group>( (int)DbTable.Group, new DbAccess.CreateRecordDelegate<Group>( Group.Create ),
         item =>
         {
           return groupIdsHashSet.Contains( item.GroupId );
@@ -339,17 +338,17 @@ namespace FenlaNor.AMS.App
 
     public Group FindGroup( int groupId )
     {
-      return _db.FindItem<Group>( (int)MetadataTableType.Group, new DbAccess.CreateRecordDelegate<Group>( Group.Create ), groupId );
+      return _db.FindItem<Group>( (int)DbTable.Group, new DbAccess.CreateRecordDelegate<Group>( Group.Create ), groupId );
     }
 
     public GroupMember[] GetGroupMembers()
     {
-      return _db.GetItems<GroupMember>( (int)MetadataTableType.GroupMember, new DbAccess.CreateRecordDelegate<GroupMember>( GroupMember.Create ), null );
+      return _db.GetItems<GroupMember>( (int)DbTable.GroupMember, new DbAccess.CreateRecordDelegate<GroupMember>( GroupMember.Create ), null );
     }
 
     public GroupMember[] GetGroupMembersByRoleMembershipId( int roleMembershipId )
     {
-      return _db.GetItems<GroupMember>( (int)MetadataTableType.GroupMember, new DbAccess.CreateRecordDelegate<GroupMember>( GroupMember.Create ),
+      return _db.GetItems<GroupMember>( (int)DbTable.GroupMember, new DbAccess.CreateRecordDelegate<GroupMember>( GroupMember.Create ),
         item =>
         {
           return item.RoleMembershipId == roleMembershipId;
@@ -360,7 +359,7 @@ namespace FenlaNor.AMS.App
     {
       HashSet<int> roleMembershipIdsHashSet = new HashSet<int>( roleMembershipIds );
 
-      return _db.GetItems<GroupMember>( (int)MetadataTableType.GroupMember, new DbAccess.CreateRecordDelegate<GroupMember>( GroupMember.Create ),
+      return _db.GetItems<GroupMember>( (int)DbTable.GroupMember, new DbAccess.CreateRecordDelegate<GroupMember>( GroupMember.Create ),
         item =>
         {
           return roleMembershipIdsHashSet.Contains( item.RoleMembershipId );
@@ -369,7 +368,7 @@ namespace FenlaNor.AMS.App
 
     public GroupMember[] GetGroupMembers( int groupId )
     {
-      return _db.GetItems<GroupMember>( (int)MetadataTableType.GroupMember, new DbAccess.CreateRecordDelegate<GroupMember>( GroupMember.Create ),
+      return _db.GetItems<GroupMember>( (int)DbTable.GroupMember, new DbAccess.CreateRecordDelegate<GroupMember>( GroupMember.Create ),
         item =>
         {
           // -1 is a wildcard that returns every group member.
@@ -381,7 +380,7 @@ namespace FenlaNor.AMS.App
     {
       HashSet<int> groupIdsHashSet = new HashSet<int>( groupIds );
 
-      return _db.GetItems<GroupMember>( (int)MetadataTableType.GroupMember, new DbAccess.CreateRecordDelegate<GroupMember>( GroupMember.Create ),
+      return _db.GetItems<GroupMember>( (int)DbTable.GroupMember, new DbAccess.CreateRecordDelegate<GroupMember>( GroupMember.Create ),
         item =>
         {
           // A -1 anywhere in groupIds turns the filter into "all members", whatever other ids are
@@ -398,7 +397,7 @@ namespace FenlaNor.AMS.App
       if ( currentGroupMembersOnly )
       {
         HashSet<int> groupIdsHashSet = new HashSet<int>( groupIds );
-        return _db.GetItems<GroupMember>( (int)MetadataTableType.GroupMember, new DbAccess.CreateRecordDelegate<GroupMember>( GroupMember.Create ),
+        return _db.GetItems<GroupMember>( (int)DbTable.GroupMember, new DbAccess.CreateRecordDelegate<GroupMember>( GroupMember.Create ),
         item =>
         {
           // The group test reads the same as the overload without the flag, with -1 in groupIds
@@ -421,7 +420,7 @@ namespace FenlaNor.AMS.App
     {
       HashSet<int> groupIdsHashset = new HashSet<int>( groupIds );
 
-      return _db.GetItems<GroupMember>( (int)MetadataTableType.GroupMember, new DbAccess.CreateRecordDelegate<GroupMember>( GroupMember.Create ),
+      return _db.GetItems<GroupMember>( (int)DbTable.GroupMember, new DbAccess.CreateRecordDelegate<GroupMember>( GroupMember.Create ),
         item =>
         {
           // Unlike the other group lookups, -1 here is not a wildcard, so only the listed group
@@ -449,7 +448,7 @@ namespace FenlaNor.AMS.App
     public Club[] GetClubsByClubIds( ICollection<int> clubIds )
     {
       // Clubs are fetched by their full primary key, ClubId.
-      return GetItemsByPrimaryKeyIds( clubIds, (int)MetadataTableType.Club, Club.Create, delegate( Club club ) { return club.ClubId; } );
+      return GetItemsByPrimaryKeyIds( clubIds, (int)DbTable.Club, Club.Create, delegate( Club club ) { return club.ClubId; } );
     }
 
   }

@@ -26,7 +26,7 @@ namespace FenlaNor.AMS.App
             HashSet<int> tempPersonIds = new HashSet<int>(GetRoleMembersByRoleIds(roleIds).Select(x => x.PersonId).ToList());
             // Ordering is applied after filtering, using the record data and the given field
             // indexes in the order they are listed.
-            return OrderByHelper.OrderBy(_db.GetItems<Person>((int)KnownDatabaseTable.Person, Person.Create, (Person item) => tempPersonIds.Contains(item.PersonId)), item => item.RecordData, orderByFieldIndexes, fieldIndex => (int)fieldIndex).ToArray();
+            return OrderByHelper.OrderBy(_db.GetItems<Person>((int)DbTable.Person, Person.Create, (Person item) => tempPersonIds.Contains(item.PersonId)), item => item.RecordData, orderByFieldIndexes, fieldIndex => (int)fieldIndex).ToArray();
         }
 
         /// <summary>
@@ -49,7 +49,7 @@ namespace FenlaNor.AMS.App
             // The ids are copied into a set so each record check is a constant-time lookup, and
             // duplicate ids have no effect.
             HashSet<int> tempPersonIds = new HashSet<int>(personIds);
-            return _db.GetItems<Person>((int)KnownDatabaseTable.Person, Person.Create, item => tempPersonIds.Contains(item.PersonId));
+            return _db.GetItems<Person>((int)DbTable.Person, Person.Create, item => tempPersonIds.Contains(item.PersonId));
         }
 
         /// <summary>
@@ -59,7 +59,7 @@ namespace FenlaNor.AMS.App
         /// <returns></returns>
         public Person FindPerson(int personId)
         {
-            return _db.FindItem<Person>((int)KnownDatabaseTable.Person, Person.Create, personId);
+            return _db.FindItem<Person>((int)DbTable.Person, Person.Create, personId);
         }
     }
 }

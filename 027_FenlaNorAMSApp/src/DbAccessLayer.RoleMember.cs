@@ -18,7 +18,7 @@ namespace FenlaNor.AMS.App
         /// <returns></returns>
         public RoleMember[] GetRoleMembers()
         {
-            return _db.GetItems<RoleMember>((int)KnownDatabaseTable.RoleMembership, RoleMember.Create);
+            return _db.GetItems<RoleMember>((int)DbTable.RoleMember, RoleMember.Create);
         }
 
         /// <summary>
@@ -99,7 +99,7 @@ namespace FenlaNor.AMS.App
         public RoleMember[] GetRoleMembers(ICollection<int> roleMembershipIds)
         {
             var roleMembershipIdsHashSet = new HashSet<int>(roleMembershipIds);
-            return _db.GetItems<RoleMember>((int)KnownDatabaseTable.RoleMembership, RoleMember.Create, item => roleMembershipIdsHashSet.Contains(item.RoleMembershipId));
+            return _db.GetItems<RoleMember>((int)DbTable.RoleMember, RoleMember.Create, item => roleMembershipIdsHashSet.Contains(item.RoleMembershipId));
         }
 
         /// <summary>
@@ -121,7 +121,7 @@ namespace FenlaNor.AMS.App
                 }
                 return ok;
             });
-            return _db.GetItems<RoleMember>((int)KnownDatabaseTable.RoleMembership, RoleMember.Create, criteria);
+            return _db.GetItems<RoleMember>((int)DbTable.RoleMember, RoleMember.Create, criteria);
         }
 
         /// <summary>
@@ -132,7 +132,7 @@ namespace FenlaNor.AMS.App
         public RoleMember[] GetRoleMembersByRegionIds(ICollection<int> regionIds)
         {
             var regionIdsHashSet = new HashSet<int>(regionIds);
-            return _db.GetItems<RoleMember>((int)KnownDatabaseTable.RoleMembership, RoleMember.Create, item => regionIdsHashSet.Contains(item.RegionId));
+            return _db.GetItems<RoleMember>((int)DbTable.RoleMember, RoleMember.Create, item => regionIdsHashSet.Contains(item.RegionId));
         }
 
         /// <summary>
@@ -145,7 +145,7 @@ namespace FenlaNor.AMS.App
         {
             var personIdsHashSet = new HashSet<int>(personIds);
             var roleMembershipIdsHashSet = new HashSet<int>(roleMembershipIds);
-            return _db.GetItems<RoleMember>((int)KnownDatabaseTable.RoleMembership, RoleMember.Create, item => personIdsHashSet.Contains(item.PersonId) && roleMembershipIdsHashSet.Contains(item.RoleMembershipId));
+            return _db.GetItems<RoleMember>((int)DbTable.RoleMember, RoleMember.Create, item => personIdsHashSet.Contains(item.PersonId) && roleMembershipIdsHashSet.Contains(item.RoleMembershipId));
         }
 
         /// <summary>
@@ -155,7 +155,7 @@ namespace FenlaNor.AMS.App
         /// <returns></returns>
         public RoleMember[] GetRoleMembers(int personId)
         {
-            return _db.GetItems<RoleMember>((int)KnownDatabaseTable.RoleMembership, RoleMember.Create, item => item.PersonId == personId);
+            return _db.GetItems<RoleMember>((int)DbTable.RoleMember, RoleMember.Create, item => item.PersonId == personId);
         }
 
         /// <summary>
@@ -166,7 +166,7 @@ namespace FenlaNor.AMS.App
         public RoleMember[] GetRoleMembersByPersonIds(ICollection<int> personIds)
         {
             var personIdsHashSet = new HashSet<int>(personIds);
-            return _db.GetItems<RoleMember>((int)KnownDatabaseTable.RoleMembership, RoleMember.Create, item => personIdsHashSet.Contains(item.PersonId));
+            return _db.GetItems<RoleMember>((int)DbTable.RoleMember, RoleMember.Create, item => personIdsHashSet.Contains(item.PersonId));
         }
 
         /// <summary>
@@ -176,7 +176,7 @@ namespace FenlaNor.AMS.App
         /// <returns></returns>
         public RoleMember GetRoleMember(int roleMembershipId)
         {
-            return _db.FindItem<RoleMember>((int)KnownDatabaseTable.RoleMembership, RoleMember.Create, roleMembershipId);
+            return _db.FindItem<RoleMember>((int)DbTable.RoleMember, RoleMember.Create, roleMembershipId);
         }
 
         /// <summary>
@@ -197,7 +197,7 @@ namespace FenlaNor.AMS.App
             {
                 return GetRoleMembers();
             }
-            return _db.GetItems<RoleMember>((int)KnownDatabaseTable.RoleMembership, RoleMember.Create, item => roleIdsHashSet.Contains(item.RoleId));
+            return _db.GetItems<RoleMember>((int)DbTable.RoleMember, RoleMember.Create, item => roleIdsHashSet.Contains(item.RoleId));
         }
 
         /// <summary>
@@ -212,7 +212,7 @@ namespace FenlaNor.AMS.App
             HashSet<int> roleIdsHashSet = new HashSet<int>(roleIds);
             // An unknown date on either end leaves that side open; otherwise a membership is kept
             // when its range overlaps the given range, bounds inclusive.
-            return _db.GetItems<RoleMember>((int)KnownDatabaseTable.RoleMembership, RoleMember.Create, item => roleIdsHashSet.Contains(item.RoleId) &&
+            return _db.GetItems<RoleMember>((int)DbTable.RoleMember, RoleMember.Create, item => roleIdsHashSet.Contains(item.RoleId) &&
                 (toDate == FP.UnknownDate || toDate >= item.DateStartCentral) &&
                 (fromDate == FP.UnknownDate || fromDate <= item.DateEndCentral));
         }
@@ -233,7 +233,7 @@ namespace FenlaNor.AMS.App
             }
             var roleMembershipIdsHashSet = new HashSet<int>(roleMembershipIds);
             var roleIdsHashSet = new HashSet<int>(roleIds);
-            return _db.GetItems<RoleMember>((int)KnownDatabaseTable.RoleMembership, RoleMember.Create, item => roleMembershipIdsHashSet.Contains(item.RoleMembershipId) && roleIdsHashSet.Contains(item.RoleId));
+            return _db.GetItems<RoleMember>((int)DbTable.RoleMember, RoleMember.Create, item => roleMembershipIdsHashSet.Contains(item.RoleMembershipId) && roleIdsHashSet.Contains(item.RoleId));
         }
 
         /// <summary>

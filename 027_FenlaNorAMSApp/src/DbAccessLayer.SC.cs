@@ -15,7 +15,7 @@ namespace FenlaNor.AMS.App
         /// <returns></returns>
         public SCType FindSCType(int scTypeId)
         {
-            return _db.FindItem<SCType>((int)KnownDatabaseTable.SCType, SCType.Create, scTypeId);
+            return _db.FindItem<SCType>((int)DbTable.SCType, SCType.Create, scTypeId);
         }
 
         /// <summary>
@@ -27,7 +27,7 @@ namespace FenlaNor.AMS.App
         {
             // Only types whose Region is in the list are returned; an empty array returns none.
             var regionIdsHashSet = new HashSet<int>(regionIds);
-            return _db.GetItems<SCType>((int)KnownDatabaseTable.SCType, SCType.Create, item => regionIdsHashSet.Contains(item.Region));
+            return _db.GetItems<SCType>((int)DbTable.SCType, SCType.Create, item => regionIdsHashSet.Contains(item.Region));
         }
 
         /// <summary>
@@ -36,7 +36,7 @@ namespace FenlaNor.AMS.App
         /// <returns></returns>
         public SCType[] GetSCTypes()
         {
-            return _db.GetItems<SCType>((int)KnownDatabaseTable.SCType, SCType.Create);
+            return _db.GetItems<SCType>((int)DbTable.SCType, SCType.Create);
         }
 
         /// <summary>
@@ -48,7 +48,7 @@ namespace FenlaNor.AMS.App
         {
             // A null list returns every type, while an empty list returns none.
             var scTypeIdsHashSet = scTypeIds == null ? null : new HashSet<int>(scTypeIds);
-            return _db.GetItems<SCType>((int)KnownDatabaseTable.SCType, SCType.Create, item => (scTypeIdsHashSet == null || scTypeIdsHashSet.Contains(item.TypeId)));
+            return _db.GetItems<SCType>((int)DbTable.SCType, SCType.Create, item => (scTypeIdsHashSet == null || scTypeIdsHashSet.Contains(item.TypeId)));
         }
     }
 }

@@ -13,7 +13,7 @@ namespace FenlaNor.AMS.App
         public Sport FindSport(int sportId)
         {
             // The sport is looked up by its key in the sport table.
-            return _db.FindItem<Sport>((int)KnownDatabaseTable.Sport, Sport.Create, sportId);
+            return _db.FindItem<Sport>((int)DbTable.Sport, Sport.Create, sportId);
         }
     }
 }

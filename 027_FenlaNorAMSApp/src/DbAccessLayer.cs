@@ -1,17 +1,10 @@
-using CustomUtilitiesLib;
 using DalneTor.GameAnalysis.Metadata;
 using DalneTor.Metadata;
 using DalneTor.Playlist;
-using FPDataAccessLayer;
-using MRCUtilitiesLib;
-using MRCUtilitiesLib.DataSynchronization;
 using System;
 using System.Linq;
-using DBManager;
 using System.Data;
 using System.Data.Common;
-using CommonUtilitiesLib;
-using System.Data.SQLite;
 namespace FenlaNor.AMS.App
 {
     /// <summary>

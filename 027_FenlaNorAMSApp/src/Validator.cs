@@ -10,9 +10,7 @@ using DalneTor.Metadata;
 using System.IO;
 using FenlaNor.AMS.SC;
 using FenlaNor.AMS.AMSData.DataAccess;
-using FenlaNor.AMS.Layouts.FormulaVersionHandlers;
 using FenlaNor.AMS.AMSData;
-using FenlaNor.AMS.AMSData.DALHelpers;
 using FenlaNor.AMS.Expressions;
 using FenlaNor.AMS.Core;
 
