@@ -44,7 +44,7 @@ namespace FenlaNor.AMS.AMSData
             {
                 StatType[] statTypes = DalneTor.GameAnalysis.Metadata.StatTypeOrm.FindAll(ormGA, new StatTypeFieldIndex[]
                 {
-                    StatTypeFieldIndex.fldStatType, StatTypeFieldIndex.PlaylistForeColorArgb, StatTypeFieldIndex.PlaylistBackColorArgb
+                    StatTypeFieldIndex.fldStatType, StatTypeFieldIndex.fldPlaylistForeColorArgb, StatTypeFieldIndex.fldPlaylistBackColorArgb
                 }, null, null, -1);
 
                 _statTypeDictionary = new Dictionary<string, PlaylistColors>(statTypes.Length);
@@ -85,7 +85,7 @@ namespace FenlaNor.AMS.AMSData
         {
             if (productParams.ProductNumber == ProductNumber.Cricket)
             {
-                // For cricket, all event types are loaded, ordered by type and then by time.
+                // For cricket, all event types are loaded, ordered by type and then by sort order.
                 PlaylistFromTrxCricketEntityCache entityCache = new PlaylistFromTrxCricketEntityCache(ormGA, GetEvents(ormGA, null, EventCricketType.None));
                 PlaylistFromTrxCricket playlist = new PlaylistFromTrxCricket(entityCache,
                     playlistColumns, true, includeAddOnClips, notesTemplate);
@@ -116,7 +116,7 @@ namespace FenlaNor.AMS.AMSData
         /// </summary>
         public static bool ExpressionIsBallInPlay(Expression expression)
         {
-            if (expression.NodeType == ExpressionNodeType.Value)
+            if (expression.NodeType == ExpressionNodeType.Specific)
             {
                 GAExpressionNonCricket specific = expression.Specific as GAExpressionNonCricket;
                 if (specific != null && specific.NodeType == GAExpressionNonCricketNodeType.ValuePossessionSecs)
@@ -191,7 +191,7 @@ namespace FenlaNor.AMS.AMSData
 
         /// <summary>
         /// Passing None loads every event type, ordered by type; any other type adds a filter on
-        /// that type. Events are always ordered by time.
+        /// that type. Events are always ordered by sort order.
         /// </summary>
         public static EventCricket[] GetEvents(IOrm ormGA,EventCricketFieldIndex[] fieldIndexes, EventCricketType eventType)
         {
@@ -200,13 +200,13 @@ namespace FenlaNor.AMS.AMSData
             List<EventCricketFieldIndex> orderByFieldIndexes = new List<EventCricketFieldIndex>();
             if (eventType == EventCricketType.None)
             {
-                orderByFieldIndexes.Add(EventCricketFieldIndex.EventType);
+                orderByFieldIndexes.Add(EventCricketFieldIndex.fldEventType);
             }
             else
             {
-                sqlBuilder.AppendNameEqualsValue(EventCricketFieldIndex.EventType, EventCricket.EventTypeToString(eventType));
+                sqlBuilder.AppendNameEqualsValue(EventCricketFieldIndex.fldEventType, EventCricket.EventTypeToString(eventType));
             }
-            orderByFieldIndexes.Add(EventCricketFieldIndex.EventTime);
+            orderByFieldIndexes.Add(EventCricketFieldIndex.fldSortOrder);
 
             return EventCricketOrm.FindAll(ormGA ,fieldIndexes, sqlBuilder.ToString(), orderByFieldIndexes, -1);
         }

@@ -242,7 +242,9 @@ namespace FenlaNor.AMS.Core
         Search = 4,
         Consultation = 6,
         PersonPublic = 7,
+        GameReport = 8,
         ReportFiles_Global = 9,
+        SetReport = 10,
         MedicalGeneral = 11,
         TacticalVideo = 13,
         LayoutSpecific = 14,
@@ -608,6 +610,8 @@ namespace FenlaNor.AMS.Core
         Delete = 6,
         Search = 10,
         Open = 20,
+        Copy = 21,
+        AddConsent = 22,
         Unknown = 28
     }
 }

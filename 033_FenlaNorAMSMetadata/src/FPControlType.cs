@@ -89,6 +89,17 @@ namespace FenlaNor.AMS.Metadata
 		TBC = 87,
 		TextBox_SLE = 88,
 		TextBoxCaption = 89,
-		ThumbnailButton = 90
+		ThumbnailButton = 90,
+		Benchmark = 91,
+		DataEntryAmbiguousDate = 92,
+		DataEntryCheckedListBox = 93,
+		DataEntryEditMemoE = 94,
+		DataEntryFKGridC = 95,
+		DataEntryPickList = 96,
+		DataEntryPickListDisabled = 97,
+		DataEntrySpinEdit = 98,
+		DataEntryTextboxE = 99,
+		Hour = 100,
+		StaticLinkLabel = 101
 	}
 }

@@ -264,6 +264,10 @@ namespace FenlaNor.AMS.Metadata
         AMSAppMacOS = 12,
         GerAMSMacOS = 13,
         AnalyzerWindows = 14,
+        Cricket = 15,
+        NcaaCricket = 16,
+        HsCricket = 17,
+        CricketOnlineLibraries = 18,
         Unknown = 28,
     }
     /// <summary>
