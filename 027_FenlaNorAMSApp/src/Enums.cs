@@ -8,7 +8,7 @@ namespace FenlaNor.AMS.App
     }
 
     /// <summary>
-    /// Success is 100 so it stays apart from the failure codes 0 to 8 and Unknown.
+    /// Success is 100 so it stays apart from the failure codes 0 to 11 and Unknown.
     /// </summary>
     public enum AppAuthenticationStatusCode
     {
@@ -21,14 +21,24 @@ namespace FenlaNor.AMS.App
         PersonNotFound = 6,
         PasswordExpired = 7,
         Unauthorized = 8,
+        InvalidVersion = 9,
+        Creds = 10,
+        NetworkError = 11,
         Unknown = 28,
         Success = 100,
     }
 
+    /// <summary>
+    /// FileStorage is the encrypted file cache (also named DataAccessLayer and Json by callers);
+    /// SQLite is the encrypted database (also named Database).
+    /// </summary>
     public enum DbAccessProviderType
     {
         FileStorage = 0,
         SQLite = 1,
+        DataAccessLayer = FileStorage,
+        Json = FileStorage,
+        Database = SQLite,
     }
 
     /// <summary>

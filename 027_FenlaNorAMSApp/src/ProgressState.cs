@@ -4,6 +4,7 @@ namespace FenlaNor.AMS.App
     {
         Sending,
         ServerProcessing,
-        Retrieving
+        Retrieving,
+        Unknown
     }
 }

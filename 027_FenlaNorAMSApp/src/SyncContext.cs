@@ -2,6 +2,6 @@ namespace FenlaNor.AMS.App
 {
     public enum SyncContext
     {
-        None, AssessmentEntry, Unknown = 28
+        None, AssessmentEntry, AppForeground, Unknown = 28
     }
 }

@@ -186,6 +186,8 @@ namespace FenlaNor.AMS.ReportEngine
 		ConversationThreadCommentId = (int)FenlaNor.AMS.Metadata.ConversationThreadCommentFieldIndex.fldId,
 		ConversationThreadId = (int)FenlaNor.AMS.Metadata.ConversationThreadCommentFieldIndex.fldParentThreadId,
 		Text = (int)FenlaNor.AMS.Metadata.ConversationThreadCommentFieldIndex.fldText,
+		Creator = (int)FenlaNor.AMS.Metadata.ConversationThreadCommentFieldIndex.fldCreator,
+		ModifiedBy = (int)FenlaNor.AMS.Metadata.ConversationThreadCommentFieldIndex.fldModifiedBy,
 		DateCreated = (int)FenlaNor.AMS.Metadata.ConversationThreadCommentFieldIndex.fldDateCreatedUtc,
 		DateModified = (int)FenlaNor.AMS.Metadata.ConversationThreadCommentFieldIndex.fldDateModifiedUtc,
 	}

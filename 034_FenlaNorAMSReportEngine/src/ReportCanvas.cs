@@ -641,8 +641,8 @@ namespace FenlaNor.AMS.ReportEngine
 				var isIndirectByIndex = LayoutFormulae.GetFormulaIsIndirect(calcCount, expressionByIndex);
 
 				var dependentIndexesInEvaluationOrder = LayoutFormulae.GetFormulaIndexesInEvaluationOrder(
-					newCount: calcCount,
-					newReferencedIndexesByFormulaIndex: sortedReferencesByIndex,
+					calcCount,
+					sortedReferencesByIndex,
 					isIndirectByIndex);
 
 				for (var c = 0; c < calcCount; c++)

@@ -22,7 +22,7 @@ namespace FenlaNor.AMS.ReportEngine
         /// </summary>
         public static ReportCanvasLoadState Load(ReportCanvas canvas, Panel parentControl, bool includeHyperlinks, IExpressionFunctions expressionFunctions)
         {
-            Panel rootControl = canvas.LinkMode == ReportLinkMode.Disabled ? new Panel() : new Panel();
+            Panel rootControl = canvas.LinkMode == ReportItemLinkMode.None ? new Panel() : new Panel();
             // The root starts hidden; Bind decides whether it is shown.
             rootControl.Visible = false;
 

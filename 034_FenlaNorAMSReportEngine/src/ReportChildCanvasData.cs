@@ -59,12 +59,12 @@ namespace FenlaNor.AMS.ReportEngine
 
             Panel? parentPanel = null;
 
-            // Loaded with no parent panel and outside parent grid data, so the child canvas is
+            // Loaded with no parent panel and without hyperlinks, so the child canvas is
             // laid out on its own.
             _childCanvasLoadState = ReportCanvasAdapter.Load(
                 _childCanvas,
                 parentPanel,
-                partOfParentGridData: false,
+                includeHyperlinks: false,
                 expressionFunctions
                 );
         }

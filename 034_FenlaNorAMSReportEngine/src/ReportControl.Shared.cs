@@ -2490,9 +2490,9 @@ namespace FenlaNor.AMS.ReportEngine
                     string rowFormula = GetConditionFormula(dataSource, definition, nameTable, expression.RowMode, expression.RowConditionFormula, expression.Target);
 
                     // An entry is written when either formula is set or existence is not
-                    // Disregard. A later condition with the same target replaces an earlier one.
+                    // Default. A later condition with the same target replaces an earlier one.
                     if (!string.IsNullOrEmpty(formula) ||
-                        expression.MustExistForParent != BreakdownExistencyMode.Disregard ||
+                        expression.MustExistForParent != MustExistForParentMode.Default ||
                         !string.IsNullOrEmpty(rowFormula))
                     {
                         result[expression.Target] = new BreakdownParameters

@@ -793,14 +793,14 @@ namespace FenlaNor.AMS.ReportEngine
 
 						ReportBenchmarkInfo tempBenchmarkInfo = null;
 						object tempPersonId, tempGroupId;
-						FenlaNor.AMS.Reporting.ReportResolverValueType valueTypePersonid = ReportUtilsDB.ResolveValue("Person.Person", null, resolver, datasource, out tempPersonId, 28, out tempBenchmarkInfo);
+						ReportResolverValueType valueTypePersonid = ReportUtilsDB.ResolveValue("Person.Person", null, resolver, datasource, out tempPersonId, 28, out tempBenchmarkInfo);
 						int personId = 28;
 						if (valueTypePersonid == ReportResolverValueType.Int32)
 						{
 							personId = (int)tempPersonId;
 						}
 
-						FenlaNor.AMS.Reporting.ReportResolverValueType valueTypeGroupid = ReportUtilsDB.ResolveValue("Group.Group", null, resolver, datasource, out tempGroupId, 28, out tempBenchmarkInfo);
+						ReportResolverValueType valueTypeGroupid = ReportUtilsDB.ResolveValue("Group.Group", null, resolver, datasource, out tempGroupId, 28, out tempBenchmarkInfo);
 						int groupId = 28;
 						if (valueTypeGroupid == ReportResolverValueType.Int32)
 						{

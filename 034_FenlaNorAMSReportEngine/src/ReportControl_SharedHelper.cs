@@ -498,7 +498,7 @@ namespace FenlaNor.AMS.ReportEngine
 							break;
 						case ReportCanvasType.DefaultCount_:
 							{
-								List<int> itemIndexesOfInterest = ReportChartHelper.GetItemIndexesWithGroupHeaderCanvas(
+								IList<int> itemIndexesOfInterest = ReportChartHelper.GetItemIndexesWithGroupHeaderCanvas(
 									definition,
 									resolver,
 									canvasName);
@@ -1172,7 +1172,7 @@ namespace FenlaNor.AMS.ReportEngine
 							{
 								int itemIndexLo = childCanvasData.ItemIndexLo;
 								int itemIndexHi = childCanvasData.ItemIndexHi;
-								List<int> itemIndexesOfInterest = ReportChartHelper.GetItemIndexesWithGroupHeaderCanvas(
+								IList<int> itemIndexesOfInterest = ReportChartHelper.GetItemIndexesWithGroupHeaderCanvas(
 									definition,
 									resolver,
 									canvasName);
@@ -1316,7 +1316,7 @@ namespace FenlaNor.AMS.ReportEngine
 							break;
 						case ReportCanvasType.DefaultCount_:
 							{
-								List<int> itemIndexesOfInterest = ReportChartHelper.GetItemIndexesWithGroupHeaderCanvas(
+								IList<int> itemIndexesOfInterest = ReportChartHelper.GetItemIndexesWithGroupHeaderCanvas(
 									reportDefinition,
 									resolver,
 									canvasName);

@@ -16,6 +16,8 @@ namespace FenlaNor.AMS.ReportEngine
     public sealed class ReportDefinition
     {
         public const string ElementName = "reportDefinition";
+        // The default name of the detail canvas (ReportCanvas gives it when the XML names none).
+        public const string ReportCanvasNameDetail = "Detail";
 
 
         //

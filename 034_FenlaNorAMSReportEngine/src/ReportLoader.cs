@@ -862,7 +862,7 @@ namespace FenlaNor.AMS.ReportEngine
                         object result;
                         ReportBenchmarkInfo resultBenchmark;
                         ReportResolverValueType valueType = resolver.ResolveValue(
-                            fieldName, fieldName, out result, (int)ReportDataType.Int32, out resultBenchmark, ReportAggregateFunction.None_, 0);
+                            fieldName, fieldName, out result, FP.BenchmarkSet.Raw, out resultBenchmark, ReportAggregateFunction.None_, 0);
                         int resultInt32;
                         if (valueType == ReportResolverValueType.Int32)
                         {
@@ -937,7 +937,7 @@ namespace FenlaNor.AMS.ReportEngine
                                 object result;
                                 ReportBenchmarkInfo resultBenchmark;
                                 ReportResolverValueType valueType = resolver.ResolveValue(
-                                    fieldName, fieldName, out result, (int)ReportDataType.Int32, out resultBenchmark, ReportAggregateFunction.None_, 0);
+                                    fieldName, fieldName, out result, FP.BenchmarkSet.Raw, out resultBenchmark, ReportAggregateFunction.None_, 0);
                                 int resultInt32;
                                 if (valueType == ReportResolverValueType.Int32)
                                 {

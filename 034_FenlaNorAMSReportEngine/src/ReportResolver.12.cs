@@ -262,9 +262,9 @@ namespace FenlaNor.AMS.ReportEngine
 				new ReportBindingItem("NameWithoutAbbreviation", "Description", FPValueType.String, (int)FPCodeTypeId.MedicalCode, (int)FPCodeTypeId.Unknown, ReportBindingReference.None),
 				new ReportBindingItem("Abbreviation", "Code", FPValueType.String, (int)FPCodeTypeId.MedicalCode, (int)FPCodeTypeId.Unknown, ReportBindingReference.None),
 				new ReportBindingItem("Name", "Code and description", FPValueType.String, (int)FPCodeTypeId.MedicalCode, (int)FPCodeTypeId.Unknown, ReportBindingReference.None),
-				new ReportBindingItem("Category1", siteParams.InjuryCodeCategory1Name, FPValueType.String, (int)FPCodeTypeId.MedicalCode, (int)FPCodeTypeId.MedicalTreatmentExpected, ReportBindingReference.None),
-				new ReportBindingItem("Category2", siteParams.InjuryCodeCategory2Name, FPValueType.String, (int)FPCodeTypeId.MedicalCode, (int)FPCodeTypeId.InjuryMechanism, ReportBindingReference.None),
-				new ReportBindingItem("Category3", siteParams.InjuryCodeCategory3Name, FPValueType.String, (int)FPCodeTypeId.MedicalCode, (int)FPCodeTypeId.MedicalTreatmentAdditional, ReportBindingReference.None)
+				new ReportBindingItem("Category1", siteParams.InjuryCodeCategory1Name, FPValueType.String, (int)FPCodeTypeId.MedicalCode, (int)FPCodeTypeId.InjuryBodyRegion, ReportBindingReference.None),
+				new ReportBindingItem("Category2", siteParams.InjuryCodeCategory2Name, FPValueType.String, (int)FPCodeTypeId.MedicalCode, (int)FPCodeTypeId.InjuryBodySite, ReportBindingReference.None),
+				new ReportBindingItem("Category3", siteParams.InjuryCodeCategory3Name, FPValueType.String, (int)FPCodeTypeId.MedicalCode, (int)FPCodeTypeId.InjuryBodyRegionSpecific, ReportBindingReference.None)
 			};
 		}
 		public static ReportBindingItem[] GetDataBindingItems_InjuryCode(SiteParametersContext siteParams)
@@ -315,7 +315,7 @@ namespace FenlaNor.AMS.ReportEngine
 						return ReportResolverValueType.String;
 				}
 			}
-			// MedicalTreatment is the "no category matched" marker: codeType keeps this value only
+			// Unknown is the "no category matched" marker: codeType keeps this value only
 			// when keyFieldToken0 is not Category1, Category2 or Category3, and the check after
 			// the switch then falls through to None.
 			FPCodeTypeId codeType = FPCodeTypeId.Unknown;
@@ -323,15 +323,15 @@ namespace FenlaNor.AMS.ReportEngine
 			switch (keyFieldToken0)
 			{
 				case "Category1":
-					codeType = FPCodeTypeId.MedicalTreatmentExpected;
+					codeType = FPCodeTypeId.InjuryBodyRegion;
 					codeId = code.Category1;
 					break;
 				case "Category2":
-					codeType = FPCodeTypeId.InjuryMechanism;
+					codeType = FPCodeTypeId.InjuryBodySite;
 					codeId = code.Category2;
 					break;
 				case "Category3":
-					codeType = FPCodeTypeId.MedicalTreatmentAdditional;
+					codeType = FPCodeTypeId.InjuryBodyRegionSpecific;
 					codeId = code.Category3;
 					break;
 			}
@@ -663,10 +663,10 @@ namespace FenlaNor.AMS.ReportEngine
 			// Each id item is added just before its expanded child items, so the list keeps the
 			// raw id and its fields together.
 			itemList.Add(_dataBindingItem_Conversation_SubEntityId);
-			AppendChildDataBindingItems(itemList, conversationLayoutDataBindingItems, "SubEntity.", "Sub-entity ", new ReportBindingReference(ReportBreakdownType.Conversation, (int)ConversationHistoryClassificationType.SubEntity));
+			AppendChildDataBindingItems(itemList, conversationLayoutDataBindingItems, "SubEntity.", "Sub-entity ", new ReportBindingReference(ReportBreakdownType.Conversation, (int)ConversationBreakdownType.SubEntity));
 			var matchDataBindingItems = GetDataBindingItems_Match(siteParams, sport);
 			itemList.Add(_dataBindingItem_Conversation_EntityId);
-			AppendChildDataBindingItems(itemList, matchDataBindingItems, "Match.", "Match ", new ReportBindingReference(ReportBreakdownType.Conversation, (int)ConversationHistoryClassificationType.Group));
+			AppendChildDataBindingItems(itemList, matchDataBindingItems, "Match.", "Match ", new ReportBindingReference(ReportBreakdownType.Conversation, (int)ConversationBreakdownType.EntityId));
 
 			return itemList.ToArray();
 		}
@@ -753,11 +753,11 @@ namespace FenlaNor.AMS.ReportEngine
 			List<ReportBindingItem> itemList = new List<ReportBindingItem>(_dataBindingItems_ConversationThreadRole);
 
 			var itemListPerson = GetDataBindingItems_Person(siteParams, sport);
-			AppendChildDataBindingItems(itemList, itemListPerson, "Person.", "Person ", new ReportBindingReference(ReportBreakdownType.ConversationThreadRole, (int)ConversationThreadRoleField.Person));
+			AppendChildDataBindingItems(itemList, itemListPerson, "Person.", "Person ", new ReportBindingReference(ReportBreakdownType.ConversationThreadRole, (int)ConversationThreadRoleBreakdownType.Person));
 			var itemListRoleType = GetDataBindingItems_Code();
-			AppendChildDataBindingItems(itemList, itemListRoleType, "RoleType.", "Role Type ", new ReportBindingReference(ReportBreakdownType.ConversationThreadRole, (int)ConversationThreadRoleField.RoleType));
+			AppendChildDataBindingItems(itemList, itemListRoleType, "RoleType.", "Role Type ", new ReportBindingReference(ReportBreakdownType.ConversationThreadRole, (int)ConversationThreadRoleBreakdownType.RoleType));
 			var itemListThread = GetDataBindingItems_ConversationThread(siteParams, sport);
-			AppendChildDataBindingItems(itemList, itemListThread, "Thread.", "Thread ", new ReportBindingReference(ReportBreakdownType.ConversationThreadRole, (int)ConversationThreadRoleField.Thread));
+			AppendChildDataBindingItems(itemList, itemListThread, "Thread.", "Thread ", new ReportBindingReference(ReportBreakdownType.ConversationThreadRole, (int)ConversationThreadRoleBreakdownType.ThreadId));
 
 			return itemList.ToArray();
 		}

@@ -479,16 +479,16 @@ namespace FenlaNor.AMS.ReportEngine
 	
 			// Creator
 			list.Add(new ReportBindingItem("CreatorId", "CreatorId", FPValueType.Integer, 0, (int) FPCodeTypeId.Unknown,
-				new ReportBindingReference(ReportBreakdownType.ConversationThreadComment, (int) ConversationThreadCommentEntityReferenceType.Creator)));
-			AppendChildDataBindingItems(list, dataBindingItems_Person, "Creator.", "Creator ", new ReportBindingReference(ReportBreakdownType.ConversationThreadComment, (int) ConversationThreadCommentEntityReferenceType.Creator));
+				new ReportBindingReference(ReportBreakdownType.ConversationThreadComment, (int) ConversationThreadCommentBreakdownType.Creator)));
+			AppendChildDataBindingItems(list, dataBindingItems_Person, "Creator.", "Creator ", new ReportBindingReference(ReportBreakdownType.ConversationThreadComment, (int) ConversationThreadCommentBreakdownType.Creator));
 
 			// ModifiedBy
 			list.Add(new ReportBindingItem("ModifiedById", "ModifiedById", FPValueType.Integer, 0, (int) FPCodeTypeId.Unknown,
-				new ReportBindingReference(ReportBreakdownType.ConversationThreadComment, (int) ConversationThreadCommentEntityReferenceType.ModifiedBy)));
-			AppendChildDataBindingItems(list, dataBindingItems_Person, "ModifiedBy.", "Modified By ", new ReportBindingReference(ReportBreakdownType.ConversationThreadComment, (int) ConversationThreadCommentEntityReferenceType.ModifiedBy));
+				new ReportBindingReference(ReportBreakdownType.ConversationThreadComment, (int) ConversationThreadCommentBreakdownType.ModifiedBy)));
+			AppendChildDataBindingItems(list, dataBindingItems_Person, "ModifiedBy.", "Modified By ", new ReportBindingReference(ReportBreakdownType.ConversationThreadComment, (int) ConversationThreadCommentBreakdownType.ModifiedBy));
 
 			// ConversationThread
-			AppendChildDataBindingItems(list, dataBindingItems_ConversationThread, "ConversationThread.", "Conversation Thread ", new ReportBindingReference(ReportBreakdownType.ConversationThreadComment, (int) ConversationThreadCommentEntityReferenceType.ConversationThread));
+			AppendChildDataBindingItems(list, dataBindingItems_ConversationThread, "ConversationThread.", "Conversation Thread ", new ReportBindingReference(ReportBreakdownType.ConversationThreadComment, (int) ConversationThreadCommentBreakdownType.ConversationThreadId));
 
 			return list.ToArray();
 		}

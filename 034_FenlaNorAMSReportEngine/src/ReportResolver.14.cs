@@ -3,6 +3,7 @@ namespace FenlaNor.AMS.ReportEngine
     using System;
     using System.Collections.Generic;
     using System.Globalization;
+    using FenlaNor.AMS.Core;
     using FenlaNor.AMS.Expressions;
     using FenlaNor.AMS.Layouts;
     using FenlaNor.AMS.Metadata;
@@ -156,11 +157,11 @@ namespace FenlaNor.AMS.ReportEngine
             // Age fields are attached to the athlete, creator and modifier groups. They are worked
             // out from that person's birth date and the event date.
             ReportBindingItem[] medicalEventItems = new ReportBindingItem[] { 
-                new ReportBindingItem("AgeOnMedicalEventDate", "Age at time (years)", FPValueType.Integer, 0, (int)FPBinderItems.AthleteBirthDateTime, references)
-                , new ReportBindingItem("AgeOnMedicalEventDateDays", "Age at time (days into year)", FPValueType.Integer, 0, (int)FPBinderItems.AthleteBirthDateTime, references)
-                , new ReportBindingItem("AgeOnMedicalEventDateYearsAndDays", "Age at time (years and days)", FPValueType.Double, 0, (int)FPBinderItems.AthleteBirthDateTime, references)
-                , new ReportBindingItem("AgeOnMedicalEventDateYearsFraction", "Age at time (years fraction)", FPValueType.Double, 0, (int)FPBinderItems.AthleteBirthDateTime, references)
-                , new ReportBindingItem("AgeOnMedicalEventDateAfterCutOff", "Age after birthday in injury year", FPValueType.Integer, 0, (int)FPBinderItems.AthleteBirthDateTime, references)
+                new ReportBindingItem("AgeOnMedicalEventDate", "Age at time (years)", FPValueType.Integer, 0, (int)FPCodeTypeId.Unknown, references)
+                , new ReportBindingItem("AgeOnMedicalEventDateDays", "Age at time (days into year)", FPValueType.Integer, 0, (int)FPCodeTypeId.Unknown, references)
+                , new ReportBindingItem("AgeOnMedicalEventDateYearsAndDays", "Age at time (years and days)", FPValueType.Double, 0, (int)FPCodeTypeId.Unknown, references)
+                , new ReportBindingItem("AgeOnMedicalEventDateYearsFraction", "Age at time (years fraction)", FPValueType.Double, 0, (int)FPCodeTypeId.Unknown, references)
+                , new ReportBindingItem("AgeOnMedicalEventDateAfterCutOff", "Age after birthday in injury year", FPValueType.Integer, 0, (int)FPCodeTypeId.Unknown, references)
             };
 
             // Person, creator and modifier items are added only when asked for, so callers that

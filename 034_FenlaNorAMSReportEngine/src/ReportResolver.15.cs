@@ -81,7 +81,7 @@ namespace FenlaNor.AMS.ReportEngine
 			list.Add(_dataBindingItem_Consultation_LayoutId);
 			AppendChildDataBindingItems(list, GetDataBindingItems_Layout(), "Layout.", "Layout ", new ReportBindingReference(ReportBreakdownType.Consultation, 35));
 			AppendChildDataBindingItems(list, GetDataBindingItems_InjuryCode(siteParams), "InjuryCode.", "InjuryCode ", new ReportBindingReference(ReportBreakdownType.Consultation, 37));
-			AppendChildDataBindingItems(list, GetDataBindingItems_MedicalEvent(siteParams, sport, isForInjuryConsultation: true), "MedicalEvent.", "MedicalEvent ", new ReportBindingReference(ReportBreakdownType.Consultation, 3));
+			AppendChildDataBindingItems(list, GetDataBindingItems_MedicalEvent(siteParams, sport, includeChildPersonItems: true), "MedicalEvent.", "MedicalEvent ", new ReportBindingReference(ReportBreakdownType.Consultation, 3));
 			// The person items are built once and reused for each role prefix below.
 			ReportBindingItem[] dataBindingItems_Person = GetDataBindingItems_Person(siteParams, sport);
 			ReportBindingReference[] references = new ReportBindingReference[2]
@@ -236,7 +236,7 @@ namespace FenlaNor.AMS.ReportEngine
 				case "InjuryStatusColor":
 					// The colour comes back as an ARGB integer, which is why this case reports
 					// Int32 and not String.
-					value = Common_InjuryStatus_Core.GetColorCssColorArgb(storeLevel.Environment.SiteParameters, (InjuryStatus)consultationByIndex.InjuryStatus);
+					value = Common_InjuryStatus_Core.GetColorCssColorArgb(storeLevel.Environment.SiteParameters, (InjuryStatus)consultationByIndex.InjuryStatus, false);
 					return ReportResolverValueType.Int32;
 				}
 			}
@@ -317,7 +317,7 @@ namespace FenlaNor.AMS.ReportEngine
 					// The report environment's date range is passed in, together with the
 					// consultation, so person fields can be worked out relative to that
 					// consultation.
-					return ResolveValue_Person(keyFieldToken0_sub2, keyFieldRemainder_sub3, out value, out benchmarkInfo, storeLevel, personInfo2, injurySummaryData2, injuryStatusData2, storeLevel.Environment.DateFrom, storeLevel.Environment.DateTo, null, null, consultation_Injury);
+					return ResolveValue_Person(keyFieldToken0_sub2, keyFieldRemainder_sub3, out value, out benchmarkInfo, storeLevel, personInfo2, injurySummaryData2, injuryStatusData2, storeLevel.Environment.DateFrom, storeLevel.Environment.DateTo, null, null, consultation_Injury, null, null, null, null, null, null);
 				}
 			}
 			// Any token not handled above is treated as a layout field name or id, which needs a
@@ -485,7 +485,7 @@ namespace FenlaNor.AMS.ReportEngine
 						return ResolveValue_InjuryCodePicker(keyFieldToken0_sub14, keyFieldRemainder_sub15, int32Value, medicalEvent_InjuryLateralityId, out value, out benchmarkInfo, storeLevel, layoutFieldByLayoutIndexAndFieldIndex.UseCodeColors);
 					}
 					case EntityType.Person:
-						return ResolveValue_PersonEntity("Description", "", int32Value, out value, out benchmarkInfo, storeLevel, null, null, consultationByIndex);
+						return ResolveValue_PersonEntity("Description", "", int32Value, out value, out benchmarkInfo, storeLevel, null, null, consultationByIndex, null, null, null, null, null, null, null);
 					case EntityType.Group:
 					case EntityType.Camp:
 					case EntityType.ConsultationGroup:
@@ -650,7 +650,7 @@ namespace FenlaNor.AMS.ReportEngine
 					string keyFieldToken0_sub;
 					string keyFieldRemainder_sub;
 					SplitField(keyFieldRemainder, null, out keyFieldToken0_sub, out keyFieldRemainder_sub);
-					return ResolveValue_Person(keyFieldToken0_sub, keyFieldRemainder_sub, out value, out benchmarkInfo, storeLevel, personInfo, injurySummaryData, injuryStatusData, storeLevel.Environment.DateFrom, storeLevel.Environment.DateTo, null, null, null, auditByIndex);
+					return ResolveValue_Person(keyFieldToken0_sub, keyFieldRemainder_sub, out value, out benchmarkInfo, storeLevel, personInfo, injurySummaryData, injuryStatusData, storeLevel.Environment.DateFrom, storeLevel.Environment.DateTo, null, null, null, auditByIndex, null, null, null, null, null);
 				}
 			}
 			value = null;

@@ -478,7 +478,7 @@ namespace FenlaNor.AMS.ReportEngine
                 else
                 {
                     int count = 0;
-                    if (condition.IdType == IdType.Id)
+                    if (condition.IdType == ReportBreakdownType.Group)
                     {
                         // Sized for the worst case, where every requested id matches; it is
                         // trimmed to the real count further down.

@@ -68,11 +68,9 @@ namespace FenlaNor.AMS.ReportEngine
             // GetJoinCondition is given null indexes, so it always returns null here, and the
             // combined condition is the breakdown condition alone. The restriction by group
             // travels through personIndexes instead.
-            ReportBreakdownConditionParsed condition = ParseBreakdownCondition(FenlaNor.AMS.Reporting.ReportBreakdownCondition.CombineConditions(new FenlaNor.AMS.Reporting.ReportBreakdownCondition[]
-            {
+            ReportBreakdownConditionParsed condition = ParseBreakdownCondition(FenlaNor.AMS.Reporting.ReportBreakdownCondition.CombineConditions(
                 reportBreakdown.Condition,
-                ReportResolver.GetJoinCondition(joinConditionType, joinFields, personJoinFieldIds, store, null)
-            }), reportBreakdown.ConditionFormula, store.Environment.ExternalFunctions, environmentNameTable);
+                ReportResolver.GetJoinCondition(joinConditionType, joinFields, personJoinFieldIds, store, null)), reportBreakdown.ConditionFormula, store.Environment.ExternalFunctions, environmentNameTable);
             if (isChildDataSource)
             {
                 if (reportBreakdown.IsSubset)
@@ -116,11 +114,9 @@ namespace FenlaNor.AMS.ReportEngine
             ReportResolver.GetJoinFields(reportBreakdown, tablet, out bool joinIsNull, out joinConditionType, out joinFields);
             int[] seriesIndexes = joinIsNull ? null : itemTypeIndexes[23];
             int[] joinFieldIds = GetJoinFieldIds(store.Environment, reportBreakdown, joinFields, false, 2, definition);
-            ReportBreakdownConditionParsed condition = ParseBreakdownCondition(FenlaNor.AMS.Reporting.ReportBreakdownCondition.CombineConditions(new FenlaNor.AMS.Reporting.ReportBreakdownCondition[]
-            {
+            ReportBreakdownConditionParsed condition = ParseBreakdownCondition(FenlaNor.AMS.Reporting.ReportBreakdownCondition.CombineConditions(
                 reportBreakdown.Condition,
-                ReportResolver.GetJoinCondition(joinConditionType, joinFields, joinFieldIds, store, areaIndexes)
-            }), reportBreakdown.ConditionFormula, store.Environment.ExternalFunctions, environmentNameTable);
+                ReportResolver.GetJoinCondition(joinConditionType, joinFields, joinFieldIds, store, areaIndexes)), reportBreakdown.ConditionFormula, store.Environment.ExternalFunctions, environmentNameTable);
             if (isChildDataSource)
             {
                 if (reportBreakdown.IsSubset)
@@ -673,11 +669,9 @@ namespace FenlaNor.AMS.ReportEngine
                                     {
                                         if (parentBreakdown.Condition != null)
                                         {
-                                            resolvedCondition = FenlaNor.AMS.Reporting.ReportBreakdownCondition.CombineConditions(new FenlaNor.AMS.Reporting.ReportBreakdownCondition[]
-                                            {
+                                            resolvedCondition = FenlaNor.AMS.Reporting.ReportBreakdownCondition.CombineConditions(
                                                 resolvedCondition,
-                                                parentBreakdown.Condition
-                                            });
+                                                parentBreakdown.Condition);
                                         }
                                         if (!string.IsNullOrEmpty(parentBreakdown.ConditionFormula))
                                         {
@@ -717,7 +711,7 @@ namespace FenlaNor.AMS.ReportEngine
                                 rowConditions[m] = rowCondition;
                             }
                             rowConditionsByChild[l] = rowConditions;
-                            childStoreLevels[l] = this.LoadStoreLevel(resolverDataSource, resolvedBreakdowns, store, environmentNameTable, true, storeLevel, loadPersonPortraits, loadInjurySummaryDataByPerson, loadInjuryStatusDataByPerson, loadInjuryStatusDataByMedicalEvent, loadGroupImages, loadInjuryStatusDataByGroup, loadClubImages, loadSeriesImages, loadMatchStatsSummaryCricket, loadMatchSummarySecs, loadSCTypeImages, loadStoredFileParentFolders, loadStatTypes, loadQualifierValues, loadPersonProfileData, loadThumbnailImages, definition);
+                            childStoreLevels[l] = LoadStoreLevel(resolverDataSource, resolvedBreakdowns, store, environmentNameTable, true, storeLevel, loadPersonPortraits, loadInjurySummaryDataByPerson, loadInjuryStatusDataByPerson, loadInjuryStatusDataByMedicalEvent, loadGroupImages, loadInjuryStatusDataByGroup, loadClubImages, loadSeriesImages, loadMatchStatsSummaryCricket, loadMatchSummarySecs, loadSCTypeImages, loadStoredFileParentFolders, loadStatTypes, loadQualifierValues, loadPersonProfileData, loadThumbnailImages, definition);
                         }
                     }
                     int reportEngineFlags = store.Environment.SiteParameters.ReportEngineFlags;
@@ -782,11 +776,9 @@ namespace FenlaNor.AMS.ReportEngine
                                         FenlaNor.AMS.Reporting.ReportBreakdown parentBreakdown = ReportResolver.FindBreakdownByType(breakdowns, reportBreakdown.Type);
                                         if (parentBreakdown != null && parentBreakdown.Condition != null)
                                         {
-                                            condition = FenlaNor.AMS.Reporting.ReportBreakdownCondition.CombineConditions(new FenlaNor.AMS.Reporting.ReportBreakdownCondition[]
-                                            {
+                                            condition = FenlaNor.AMS.Reporting.ReportBreakdownCondition.CombineConditions(
                                                 condition,
-                                                parentBreakdown.Condition
-                                            });
+                                                parentBreakdown.Condition);
                                         }
                                     }
                                     bool isSubset = wasSubset;

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using FenlaNor.AMS.Core;
 using FenlaNor.AMS.Reporting;
 using FenlaNor.AMS.Metadata;
 using DalneTor;
@@ -898,7 +899,7 @@ namespace FenlaNor.AMS.ReportEngine
 
 			public int[] LoadMedicalEventCategory1sFromDataSource(IReportResolverDataSource dataSource, ReportBreakdownConditionParsed condition, EnvironmentNameTable environmentNameTable)
 			{
-				return LoadMedicalEventCodesFromDataSourceInternal(dataSource, condition, environmentNameTable, (int)CodeTypeId.MedicalEventCategory1, ReportBreakdownType.MedicalEventCategory1, ref _medicalEventCategory1s, ref _medicalEventCategory1IdToIndex_LoadOnDemand);
+				return LoadMedicalEventCodesFromDataSourceInternal(dataSource, condition, environmentNameTable, (int)FPCodeTypeId.InjuryBodyRegion, ReportBreakdownType.MedicalEventCategory1, ref _medicalEventCategory1s, ref _medicalEventCategory1IdToIndex_LoadOnDemand);
 			}
 
 			public int[] LoadMedicalEventCategory2sFromExisting(ReportBreakdownConditionParsed condition, int[] restrictToMedicalEventCategory2Indexes)
@@ -908,7 +909,7 @@ namespace FenlaNor.AMS.ReportEngine
 
 			public int[] LoadMedicalEventCategory2sFromDataSource(IReportResolverDataSource dataSource, ReportBreakdownConditionParsed condition, EnvironmentNameTable environmentNameTable)
 			{
-				return LoadMedicalEventCodesFromDataSourceInternal(dataSource, condition, environmentNameTable, (int)CodeTypeId.MedicalEventCategory2, ReportBreakdownType.MedicalEventCategory2, ref _medicalEventCategory2s, ref _medicalEventCategory2IdToIndex_LoadOnDemand);
+				return LoadMedicalEventCodesFromDataSourceInternal(dataSource, condition, environmentNameTable, (int)FPCodeTypeId.InjuryBodySite, ReportBreakdownType.MedicalEventCategory2, ref _medicalEventCategory2s, ref _medicalEventCategory2IdToIndex_LoadOnDemand);
 			}
 
 			public int[] LoadMedicalEventCategory3sFromExisting(ReportBreakdownConditionParsed condition, int[] restrictToMedicalEventCategory3Indexes)
@@ -918,7 +919,7 @@ namespace FenlaNor.AMS.ReportEngine
 
 			public int[] LoadMedicalEventCategory3sFromDataSource(IReportResolverDataSource dataSource, ReportBreakdownConditionParsed condition, EnvironmentNameTable environmentNameTable)
 			{
-				return LoadMedicalEventCodesFromDataSourceInternal(dataSource, condition, environmentNameTable, (int)CodeTypeId.MedicalEventCategory3, ReportBreakdownType.MedicalEventCategory3, ref _medicalEventCategory3s, ref _medicalEventCategory3IdToIndex_LoadOnDemand);
+				return LoadMedicalEventCodesFromDataSourceInternal(dataSource, condition, environmentNameTable, (int)FPCodeTypeId.InjuryBodyRegionSpecific, ReportBreakdownType.MedicalEventCategory3, ref _medicalEventCategory3s, ref _medicalEventCategory3IdToIndex_LoadOnDemand);
 			}
 
 			/// <summary>

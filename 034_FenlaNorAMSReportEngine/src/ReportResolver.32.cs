@@ -1,4 +1,5 @@
 using DalneTor;
+using DalneTor.Core;
 using DalneTor.GameAnalysis.EventRef;
 using DalneTor.GameAnalysis.Metadata;
 using FenlaNor.AMS.Core;
@@ -113,7 +114,7 @@ namespace FenlaNor.AMS.ReportEngine
                         // Only top-level folders directly under the stored-file page, whose owning
                         // entity is a real id, name a person, group or region whose names must be
                         // loaded for folder labels.
-                        if (personFolder.ParentFolderId == FPConstant.StoredFilePageId && personFolder.PersonOrGroupId > 0 && personFolder.PersonOrGroupId != FPConstant.StoredFilePageId)
+                        if (personFolder.ParentFolderId == FP.UnknownId && personFolder.PersonOrGroupId > 0 && personFolder.PersonOrGroupId != FP.UnknownId)
                         {
                             switch (personFolder.FolderType)
                             {
@@ -185,7 +186,7 @@ namespace FenlaNor.AMS.ReportEngine
             private FolderNode GetStoredFileFolderNode(int folderId, Dictionary<int, FenlaNor.AMS.Metadata.PersonFolder> personFolderDictionary)
             {
                 //_storedFileFolderNodes should already be populated with all types in FPFolderType.Store and FPFolderType.FileTransfer and _storedFileAllFolderNodes should already be populated up to folder type of FPFolderType.PersonStats
-                if (folderId <= 0 || folderId == FPConstant.StoredFilePageId)
+                if (folderId <= 0 || folderId == FP.UnknownId)
                     return null; //none
 
 
@@ -206,7 +207,7 @@ namespace FenlaNor.AMS.ReportEngine
                 // A top-level folder gets a two-level label: a parent node with the folder type
                 // text (e.g. "Person") and a child with the entity name. When no entity name
                 // exists, a single node with the type text is used.
-                if (personFolder.ParentFolderId <= 0 || personFolder.ParentFolderId == FPConstant.StoredFilePageId)
+                if (personFolder.ParentFolderId <= 0 || personFolder.ParentFolderId == FP.UnknownId)
                 {
                     string textType = GetFolderTypeText(personFolder.FolderType);
                     FolderNode parentOfTop = null;
@@ -279,7 +280,7 @@ namespace FenlaNor.AMS.ReportEngine
                     default:
                         {
                             // Null makes the caller fall back to the folder type text alone.
-                            if (entityId <= 0 || entityId == FPConstant.StoredFilePageId)
+                            if (entityId <= 0 || entityId == FP.UnknownId)
                                 return null; //none
 
                             return folderType + " " + entityId;

@@ -189,7 +189,7 @@ namespace FenlaNor.AMS.ReportEngine
 				}
 				// Loading by id runs even when some types are already cached. Codes already in
 				// _statTypeToIndex are skipped, so a second load never duplicates an entry.
-				StatType[] loaded = dataSource.LoadStatTypes(this._statTypeFieldIndexes, statTypes);
+				StatType[] loaded = dataSource.LoadStatTypes(_statTypeFieldIndexes, statTypes);
 				if (loaded.Length != 0)
 				{
 					// The array is first grown by the full loaded count, and new items are written
@@ -220,7 +220,7 @@ namespace FenlaNor.AMS.ReportEngine
 				bool filteredFully;
 				// The data source may already have applied the condition. filteredFully tells this
 				// method whether it can skip filtering again below.
-				StatType[] loaded = dataSource.LoadStatTypes(this._statTypeFieldIndexes, null, condition, environmentNameTable, out filteredPartially, out filteredFully);
+				StatType[] loaded = dataSource.LoadStatTypes(_statTypeFieldIndexes, null, condition, environmentNameTable, out filteredPartially, out filteredFully);
 				int[] loadedIndexes = new int[checked(loaded.Length)];
 				int loadedCount = 0;
 				int[] result;
@@ -293,7 +293,7 @@ namespace FenlaNor.AMS.ReportEngine
 				{
 					return;
 				}
-				QualifierValue[] loaded = dataSource.LoadQualifierValues(this._qualifierValueFieldIndexes, null);
+				QualifierValue[] loaded = dataSource.LoadQualifierValues(_qualifierValueFieldIndexes, null);
 				if (loaded.Length != 0)
 				{
 					int nextIndex = this._qualifierValues.Length;
@@ -546,7 +546,7 @@ namespace FenlaNor.AMS.ReportEngine
 				int existingCount = this._tournamentTypes.Length;
 				bool filteredPartially;
 				bool filteredFully;
-				TournamentType[] loaded = dataSource.LoadTournamentTypes(this._tournamentTypeFieldIndexes, null, condition, environmentNameTable, out filteredPartially, out filteredFully);
+				TournamentType[] loaded = dataSource.LoadTournamentTypes(_tournamentTypeFieldIndexes, null, condition, environmentNameTable, out filteredPartially, out filteredFully);
 				int[] loadedIndexes = new int[checked(loaded.Length)];
 				int loadedCount = 0;
 				int[] result;
@@ -611,7 +611,7 @@ namespace FenlaNor.AMS.ReportEngine
 				bool filteredFully;
 				// The condition argument is null, so every tournament type is loaded. That makes
 				// setting _allTournamentTypesLoaded afterwards valid.
-				TournamentType[] loaded = dataSource.LoadTournamentTypes(this._tournamentTypeFieldIndexes, null, null, environmentNameTable, out filteredPartially, out filteredFully);
+				TournamentType[] loaded = dataSource.LoadTournamentTypes(_tournamentTypeFieldIndexes, null, null, environmentNameTable, out filteredPartially, out filteredFully);
 				if (loaded.Length != 0)
 				{
 					int nextIndex = this._tournamentTypes.Length;
@@ -737,7 +737,7 @@ namespace FenlaNor.AMS.ReportEngine
 				bool filteredFully;
 				// tournamentTypeIndexes is not passed to the data source, and no type filter is
 				// applied afterwards. The loaded tournaments are not limited by type here.
-				Tournament[] loaded = dataSource.LoadTournaments(this._tournamentFieldIndexes, null, condition, environmentNameTable, out filteredPartially, out filteredFully);
+				Tournament[] loaded = dataSource.LoadTournaments(_tournamentFieldIndexes, null, condition, environmentNameTable, out filteredPartially, out filteredFully);
 				int[] loadedIndexes = new int[checked(loaded.Length)];
 				int loadedCount = 0;
 				int[] result;
@@ -802,7 +802,7 @@ namespace FenlaNor.AMS.ReportEngine
 				bool filteredFully;
 				// Both the id list and the condition are null, so the whole tournament set is
 				// loaded before the all-loaded flag is set.
-				Tournament[] loaded = dataSource.LoadTournaments(this._tournamentFieldIndexes, null, null, environmentNameTable, out filteredPartially, out filteredFully);
+				Tournament[] loaded = dataSource.LoadTournaments(_tournamentFieldIndexes, null, null, environmentNameTable, out filteredPartially, out filteredFully);
 				if (loaded.Length != 0)
 				{
 					int nextIndex = this._tournaments.Length;

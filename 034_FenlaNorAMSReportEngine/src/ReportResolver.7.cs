@@ -710,7 +710,7 @@ namespace FenlaNor.AMS.ReportEngine
 				// When the resolver gave no benchmarks, an explicit set id is looked up in the
 				// store. The primary set id and 28 are left to whatever the resolver itself
 				// supplied.
-				if (benchmarks == null && benchmarkSetId != 28 && benchmarkSetId != ItemModel.BenchmarkSetIdPrimary)
+				if (benchmarks == null && benchmarkSetId != 28 && benchmarkSetId != -1)
 				{
 					int benchmarkSetIndex = _storeLevel.FindBenchmarkSetIndex(benchmarkSetId);
 

@@ -110,6 +110,25 @@ namespace FenlaNor.AMS.ReportEngine
             }
             return bindingItems.ToArray();
         }
+        /// <summary>
+        /// The "Environment" items: the report-wide values, the reporter's person fields under
+        /// "Reporter.", the definition's parameters under "Parameters." and the filter slots
+        /// "Filter1." to "Filter10." (1-based, as ResolveValue_Environment parses them).
+        /// </summary>
+        public static ReportBindingItem[] GetDataBindingItems_Environment(SiteParametersContext siteParams, Sport sport, ReportDefinition definition)
+        {
+            List<ReportBindingItem> bindingItems = new List<ReportBindingItem>(_dataBindingItems_Environment);
+            AppendChildDataBindingItems(bindingItems, GetDataBindingItems_Person(siteParams, sport), "Reporter.", "Reporter ", null);
+            if (definition != null)
+            {
+                AppendChildDataBindingItems(bindingItems, GetDataBindingItems_EnvironmentParameters(definition), "Parameters.", "Parameter ", null);
+            }
+            for (int iFilter = 1; iFilter <= 10; iFilter++)
+            {
+                AppendChildDataBindingItems(bindingItems, GetDataBindingItems_EnvironmentFilter(), "Filter" + iFilter.ToString(CultureInfo.InvariantCulture) + ".", "Filter " + iFilter.ToString() + " ", null);
+            }
+            return bindingItems.ToArray();
+        }
         private static ReportBindingItem[] GetDataBindingItems_EnvironmentParameters(ReportDefinition definition)
         {
             List<ReportBindingItem> bindingItems = new List<ReportBindingItem>();

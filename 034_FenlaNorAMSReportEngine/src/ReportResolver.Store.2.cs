@@ -477,7 +477,7 @@ namespace FenlaNor.AMS.ReportEngine
                     {
                         // All missing people are fetched in one call, selected by a condition
                         // built from their ids.
-                        ReportBreakdownConditionParsed personIdCondition = this.BuildPersonIdCondition(missingPersonIds, environmentNameTable);
+                        ReportBreakdownConditionParsed personIdCondition = BuildPersonIdCondition(missingPersonIds, environmentNameTable);
                         this.LoadPersonsFromDataSource(
                                     dataSource, personIdCondition, environmentNameTable,
                                     loadPersonPortraits, loadInjurySummaryDataByPerson, loadInjuryStatusDataByPerson, false,
@@ -510,7 +510,7 @@ namespace FenlaNor.AMS.ReportEngine
                     // Reload any missing layouts.
                     if (missingLayoutIds.Count > 0)
                     {
-                        ReportBreakdownConditionParsed layoutIdCondition = this.BuildLayoutIdCondition(missingLayoutIds, environmentNameTable);
+                        ReportBreakdownConditionParsed layoutIdCondition = BuildLayoutIdCondition(missingLayoutIds, environmentNameTable);
                         this.LoadLayoutsFromDataSource(
                                     dataSource, layoutIdCondition, environmentNameTable,
                                     loadClubImages, loadSeriesImages);
@@ -520,7 +520,7 @@ namespace FenlaNor.AMS.ReportEngine
                     if (missingMedicalEventIds.Count > 0)
                     {
                         ReportBreakdownConditionParsed medicalEventIdCondition
-                                = this.BuildMedicalEventIdCondition(missingMedicalEventIds, environmentNameTable);
+                                = BuildMedicalEventIdCondition(missingMedicalEventIds, environmentNameTable);
 
                         // Medical events are loaded after layouts, with the same layout
                         // restriction as this call.
@@ -912,7 +912,7 @@ namespace FenlaNor.AMS.ReportEngine
                     if (missingPersonIds.Count > 0)
                     {
                         // Missing people are fetched in a single call.
-                        ReportBreakdownConditionParsed personIdCondition = this.BuildPersonIdCondition(missingPersonIds, environmentNameTable);
+                        ReportBreakdownConditionParsed personIdCondition = BuildPersonIdCondition(missingPersonIds, environmentNameTable);
                         this.LoadPersonsFromDataSource(
                                     dataSource, personIdCondition, environmentNameTable,
                                     loadPersonPortraits, loadInjurySummaryDataByPerson, loadInjuryStatusDataByPerson, false,
@@ -1240,7 +1240,7 @@ namespace FenlaNor.AMS.ReportEngine
                     // Get the missing persons.
                     if (missingPersonIds.Count > 0)
                     {
-                        ReportBreakdownConditionParsed personIdCondition = this.BuildPersonIdCondition(missingPersonIds, environmentNameTable);
+                        ReportBreakdownConditionParsed personIdCondition = BuildPersonIdCondition(missingPersonIds, environmentNameTable);
                         this.LoadPersonsFromDataSource(
                                     dataSource, personIdCondition, environmentNameTable,
                                     loadPersonPortraits, loadInjurySummaryDataByPerson, loadInjuryStatusDataByPerson, false,

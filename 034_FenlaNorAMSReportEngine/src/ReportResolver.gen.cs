@@ -115,20 +115,20 @@ namespace FenlaNor.AMS.ReportEngine
 
 			items.Add(_dataBindingItem_Assessment_AthleteId);
 			// Each prefix group is bound through a different assessment field (2, 5 or 6) with its
-			// matching PersonSelectItems selector; the three must stay paired.
-			AppendChildDataBindingItems(items, dataBindingItem_Person, "Person.", "Athlete ", new ReportBindingReference(ReportBreakdownType.Assessment, 2, (int)PersonSelectItems.Self));
-			AppendChildDataBindingItems(items, dataBindingItem_AthleteDate, "Person.", "Athlete ", new ReportBindingReference(ReportBreakdownType.Assessment, 2, (int)PersonSelectItems.Self));
-			AppendChildDataBindingItems(items, dataBindingItem_InjuryData, "Person.", "Athlete ", new ReportBindingReference(ReportBreakdownType.Assessment, 2, (int)PersonSelectItems.Self));
+			// matching ReportResolverAssessmentPersonJoinField; the three must stay paired.
+			AppendChildDataBindingItems(items, dataBindingItem_Person, "Person.", "Athlete ", new ReportBindingReference(ReportBreakdownType.Assessment, 2, (int)ReportResolverAssessmentPersonJoinField.Person));
+			AppendChildDataBindingItems(items, dataBindingItem_AthleteDate, "Person.", "Athlete ", new ReportBindingReference(ReportBreakdownType.Assessment, 2, (int)ReportResolverAssessmentPersonJoinField.Person));
+			AppendChildDataBindingItems(items, dataBindingItem_InjuryData, "Person.", "Athlete ", new ReportBindingReference(ReportBreakdownType.Assessment, 2, (int)ReportResolverAssessmentPersonJoinField.Person));
 
 			items.Add(_dataBindingItem_Assessment_CreatorId);
-			AppendChildDataBindingItems(items, dataBindingItem_Person, "Creator.", "Creator ", new ReportBindingReference(ReportBreakdownType.Assessment, 5, (int)PersonSelectItems.Creator));
-			AppendChildDataBindingItems(items, dataBindingItem_AthleteDate, "Creator.", "Creator ", new ReportBindingReference(ReportBreakdownType.Assessment, 5, (int)PersonSelectItems.Creator));
-			AppendChildDataBindingItems(items, dataBindingItem_InjuryData, "Creator.", "Creator ", new ReportBindingReference(ReportBreakdownType.Assessment, 5, (int)PersonSelectItems.Creator));
+			AppendChildDataBindingItems(items, dataBindingItem_Person, "Creator.", "Creator ", new ReportBindingReference(ReportBreakdownType.Assessment, 5, (int)ReportResolverAssessmentPersonJoinField.Creator));
+			AppendChildDataBindingItems(items, dataBindingItem_AthleteDate, "Creator.", "Creator ", new ReportBindingReference(ReportBreakdownType.Assessment, 5, (int)ReportResolverAssessmentPersonJoinField.Creator));
+			AppendChildDataBindingItems(items, dataBindingItem_InjuryData, "Creator.", "Creator ", new ReportBindingReference(ReportBreakdownType.Assessment, 5, (int)ReportResolverAssessmentPersonJoinField.Creator));
 
 			items.Add(_dataBindingItem_Assessment_ModifierId);
-			AppendChildDataBindingItems(items, dataBindingItem_Person, "Modifier.", "Modifier ", new ReportBindingReference(ReportBreakdownType.Assessment, 6, (int)PersonSelectItems.Modifier));
-			AppendChildDataBindingItems(items, dataBindingItem_AthleteDate, "Modifier.", "Modifier ", new ReportBindingReference(ReportBreakdownType.Assessment, 6, (int)PersonSelectItems.Modifier));
-			AppendChildDataBindingItems(items, dataBindingItem_InjuryData, "Modifier.", "Modifier ", new ReportBindingReference(ReportBreakdownType.Assessment, 6, (int)PersonSelectItems.Modifier));
+			AppendChildDataBindingItems(items, dataBindingItem_Person, "Modifier.", "Modifier ", new ReportBindingReference(ReportBreakdownType.Assessment, 6, (int)ReportResolverAssessmentPersonJoinField.Modifier));
+			AppendChildDataBindingItems(items, dataBindingItem_AthleteDate, "Modifier.", "Modifier ", new ReportBindingReference(ReportBreakdownType.Assessment, 6, (int)ReportResolverAssessmentPersonJoinField.Modifier));
+			AppendChildDataBindingItems(items, dataBindingItem_InjuryData, "Modifier.", "Modifier ", new ReportBindingReference(ReportBreakdownType.Assessment, 6, (int)ReportResolverAssessmentPersonJoinField.Modifier));
 
 			return items.ToArray();
 		}
