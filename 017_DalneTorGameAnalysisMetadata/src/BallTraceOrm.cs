@@ -195,7 +195,7 @@ namespace DalneTor.GameAnalysis.Metadata
             periodId = item.PeriodId;
             millisecs = item.Millisecs;
         }
-        public static BallTrace[] FindAll(IOrm orm, IEnumerable<BallTraceFieldIndex> fieldIndexes, string sqlCondition, IEnumerable<BallTraceFieldIndex> orderByFieldIndexes, int topLimitCount)
+        public static BallTrace[] FindAll(IOrm orm, IEnumerable<BallTraceFieldIndex> fieldIndexes = null, string sqlCondition = null, IEnumerable<BallTraceFieldIndex> orderByFieldIndexes = null, int topLimitCount = -1)
         {
             return FindAll(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, false);
         }

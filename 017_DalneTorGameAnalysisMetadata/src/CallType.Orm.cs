@@ -200,7 +200,7 @@ namespace DalneTor.GameAnalysis.Metadata
 		/// The defaults to distinct = false. sqlCondition is passed to the mapper as raw text, so
 		/// callers must build it from their own values and not from user input.
 		/// </summary>
-		public static CallType[] FindAll(IOrm orm, IEnumerable<CallTypeFieldIndex> fieldIndexes, string sqlCondition, IEnumerable<CallTypeFieldIndex> orderByFieldIndexes, int topLimitCount)
+		public static CallType[] FindAll(IOrm orm, IEnumerable<CallTypeFieldIndex> fieldIndexes = null, string sqlCondition = null, IEnumerable<CallTypeFieldIndex> orderByFieldIndexes = null, int topLimitCount = -1)
 		{
 			return FindAll(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, false);
 		}

@@ -301,8 +301,8 @@ namespace DalneTor.GameAnalysis.Metadata
         #region Multiple-item methods
 
         /// <summary>Find all Clubs.</summary>
-        public static Club[] FindAll(IOrm orm, IEnumerable<ClubFieldIndex> fieldIndexes,
-            string sqlCondition, IEnumerable<ClubFieldIndex> orderByFieldIndexes, int topLimitCount)
+        public static Club[] FindAll(IOrm orm, IEnumerable<ClubFieldIndex> fieldIndexes = null,
+            string sqlCondition = null, IEnumerable<ClubFieldIndex> orderByFieldIndexes = null, int topLimitCount = -1)
         {
             return FindAll(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, false);
         }

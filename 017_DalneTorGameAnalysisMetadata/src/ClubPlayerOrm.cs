@@ -365,10 +365,10 @@ namespace DalneTor.GameAnalysis.Metadata
         #region FindAllItems
 
         public static ClubPlayer[] FindAll(IOrm orm,
-                                           IEnumerable<ClubPlayerFieldIndex> fieldIndexes,
-                                           string sqlCondition,
-                                           IEnumerable<ClubPlayerFieldIndex> orderByFieldIndexes,
-                                           int topLimitCount)
+                                           IEnumerable<ClubPlayerFieldIndex> fieldIndexes = null,
+                                           string sqlCondition = null,
+                                           IEnumerable<ClubPlayerFieldIndex> orderByFieldIndexes = null,
+                                           int topLimitCount = -1)
         {
             return FindAll(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, false);
         }

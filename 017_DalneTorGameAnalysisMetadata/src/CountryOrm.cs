@@ -271,8 +271,8 @@ namespace DalneTor.GameAnalysis.Metadata {
       countryId = item.CountryId;
     }
 
-    public static Country[] FindAll(IOrm orm, IEnumerable<CountryFieldIndex> fieldIndexes, string sqlCondition,
-      IEnumerable<CountryFieldIndex> orderByFieldIndexes, int topLimitCount) {
+    public static Country[] FindAll(IOrm orm, IEnumerable<CountryFieldIndex> fieldIndexes = null, string sqlCondition = null,
+      IEnumerable<CountryFieldIndex> orderByFieldIndexes = null, int topLimitCount = -1) {
       return FindAll(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, false);
     }
 

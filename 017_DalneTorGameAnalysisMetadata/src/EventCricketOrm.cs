@@ -303,7 +303,7 @@ namespace DalneTor.GameAnalysis.Metadata
 		/// <summary>
 		/// <see cref="DalneTor.Metadata.EventCricketMetadata"/>
 		/// </summary>
-		public static EventCricket[] FindAll(IOrm orm, IEnumerable<EventCricketFieldIndex> fieldIndexes, String sqlCondition, IEnumerable<EventCricketFieldIndex> orderByFieldIndexes, Int32 topLimitCount)
+		public static EventCricket[] FindAll(IOrm orm, IEnumerable<EventCricketFieldIndex> fieldIndexes = null, String sqlCondition = null, IEnumerable<EventCricketFieldIndex> orderByFieldIndexes = null, Int32 topLimitCount = -1)
 		{
 			return FindAll(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, false);
 		}

@@ -180,7 +180,7 @@ namespace DalneTor.GameAnalysis.Metadata
 		/// <summary>
 		/// Non-distinct read; forwards to the overload below with distinct set to false.
 		/// </summary>
-		public static FielderLocationsCricket[] FindAll(IOrm orm, IEnumerable<FielderLocationsCricketFieldIndex> fieldIndexes, string sqlCondition, IEnumerable<FielderLocationsCricketFieldIndex> orderByFieldIndexes, int topLimitCount)
+		public static FielderLocationsCricket[] FindAll(IOrm orm, IEnumerable<FielderLocationsCricketFieldIndex> fieldIndexes = null, string sqlCondition = null, IEnumerable<FielderLocationsCricketFieldIndex> orderByFieldIndexes = null, int topLimitCount = -1)
 		{
             return FindAll(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, false);
 		}

@@ -209,8 +209,8 @@ namespace DalneTor.GameAnalysis.Metadata
 
 		#region Multiple item member methods
 
-		public static FreeReason[] FindAll(IOrm orm, IEnumerable<FreeReasonFieldIndex> fieldIndexes, string sqlCondition,
-			IEnumerable<FreeReasonFieldIndex> orderByFieldIndexes, int topLimitCount)
+		public static FreeReason[] FindAll(IOrm orm, IEnumerable<FreeReasonFieldIndex> fieldIndexes = null, string sqlCondition = null,
+			IEnumerable<FreeReasonFieldIndex> orderByFieldIndexes = null, int topLimitCount = -1)
 		{
 			return FindAll(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, false);
 		}

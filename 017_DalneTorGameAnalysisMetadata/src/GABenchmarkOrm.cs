@@ -211,7 +211,7 @@ namespace DalneTor.GameAnalysis.Metadata
 		/// The overloads without a distinct flag pass false. sqlCondition, the ordering and
 		/// topLimitCount go to ReadAll unchanged.
 		/// </summary>
-		public static GABenchmark[] FindAll(IOrm orm, IEnumerable<GABenchmarkFieldIndex> fieldIndexes, string sqlCondition, IEnumerable<GABenchmarkFieldIndex> orderByFieldIndexes, int topLimitCount)
+		public static GABenchmark[] FindAll(IOrm orm, IEnumerable<GABenchmarkFieldIndex> fieldIndexes = null, string sqlCondition = null, IEnumerable<GABenchmarkFieldIndex> orderByFieldIndexes = null, int topLimitCount = -1)
 		{
 			return
 				GABenchmarkOrm.FindAll(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, false);

@@ -179,7 +179,7 @@ namespace DalneTor.GameAnalysis.Metadata
 
         // bulk operations
 
-        public static GACode[] FindAll(IOrm orm, IEnumerable<GACodeFieldIndex> fieldIndexes, string sqlCondition, IEnumerable<GACodeFieldIndex> orderByFieldIndexes, int topLimitCount)
+        public static GACode[] FindAll(IOrm orm, IEnumerable<GACodeFieldIndex> fieldIndexes = null, string sqlCondition = null, IEnumerable<GACodeFieldIndex> orderByFieldIndexes = null, int topLimitCount = -1)
             => FindAll(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, false);
 
         public static Task<GACode[]> FindAllAsync(IOrm orm, IEnumerable<GACodeFieldIndex> fieldIndexes, string sqlCondition, IEnumerable<GACodeFieldIndex> orderByFieldIndexes, int topLimitCount) 

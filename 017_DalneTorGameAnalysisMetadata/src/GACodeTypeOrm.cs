@@ -422,9 +422,9 @@ namespace DalneTor.GameAnalysis.Metadata
         /// <param name="topLimitCount">The top limit count.</param>
         /// <returns>An array containing all matching records.</returns>
         public static GACodeType[] FindAll(IOrm orm,
-            IEnumerable<GACodeTypeFieldIndex> fieldIndexes,
-            string sqlCondition, IEnumerable<GACodeTypeFieldIndex> orderByFieldIndexes,
-            int topLimitCount)
+            IEnumerable<GACodeTypeFieldIndex> fieldIndexes = null,
+            string sqlCondition = null, IEnumerable<GACodeTypeFieldIndex> orderByFieldIndexes = null,
+            int topLimitCount = -1)
         {
             // Defaults distinct to false.
             return FindAll(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, false);

@@ -288,7 +288,7 @@ namespace DalneTor.GameAnalysis.Metadata
 		/// <summary>
 		/// Calls without the distinct flag read non-distinct rows.
 		/// </summary>
-		public static GAPerson[] FindAll(IOrm orm, IEnumerable<GAPersonFieldIndex> fieldIndexes, string sqlCondition, IEnumerable<GAPersonFieldIndex> orderByFieldIndexes, int topLimitCount)
+		public static GAPerson[] FindAll(IOrm orm, IEnumerable<GAPersonFieldIndex> fieldIndexes = null, string sqlCondition = null, IEnumerable<GAPersonFieldIndex> orderByFieldIndexes = null, int topLimitCount = -1)
 		{
 			return FindAll(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, false);
 		}

@@ -210,7 +210,7 @@ namespace DalneTor.GameAnalysis.Metadata
         /// <summary>
         /// Shorthand for FindAll with distinct set to false.
         /// </summary>
-        public static GpsDataMatchOffset[] FindAll(IOrm orm, IEnumerable<GpsDataMatchOffsetFieldIndex> fieldIndexes, string sqlCondition, IEnumerable<GpsDataMatchOffsetFieldIndex> orderByFieldIndexes, int topLimitCount)
+        public static GpsDataMatchOffset[] FindAll(IOrm orm, IEnumerable<GpsDataMatchOffsetFieldIndex> fieldIndexes = null, string sqlCondition = null, IEnumerable<GpsDataMatchOffsetFieldIndex> orderByFieldIndexes = null, int topLimitCount = -1)
         {
             return FindAll(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, false);
         }

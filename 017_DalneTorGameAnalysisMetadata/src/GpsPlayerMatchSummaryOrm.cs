@@ -213,7 +213,7 @@ namespace DalneTor.GameAnalysis.Metadata
         /// <summary>
         /// Same as the overload below with distinct set to false.
         /// </summary>
-        public static GpsPlayerMatchSummary[] FindAll(IOrm orm, IEnumerable<GpsPlayerMatchSummaryFieldIndex> fieldIndexes, string sqlCondition, IEnumerable<GpsPlayerMatchSummaryFieldIndex> orderByFieldIndexes, int topLimitCount)
+        public static GpsPlayerMatchSummary[] FindAll(IOrm orm, IEnumerable<GpsPlayerMatchSummaryFieldIndex> fieldIndexes = null, string sqlCondition = null, IEnumerable<GpsPlayerMatchSummaryFieldIndex> orderByFieldIndexes = null, int topLimitCount = -1)
         {
             return FindAll(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, false);
         }

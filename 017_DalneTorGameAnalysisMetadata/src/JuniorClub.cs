@@ -907,7 +907,7 @@ namespace DalneTor.GameAnalysis.Metadata
 
 		#region Non-Static
 
-		public static JuniorClub[] FindAll(IOrm orm, IEnumerable<JuniorClubFieldIndex> fieldIndexes, string sqlCondition, IEnumerable<JuniorClubFieldIndex> orderByFieldIndexes, int topLimitCount)
+		public static JuniorClub[] FindAll(IOrm orm, IEnumerable<JuniorClubFieldIndex> fieldIndexes = null, string sqlCondition = null, IEnumerable<JuniorClubFieldIndex> orderByFieldIndexes = null, int topLimitCount = -1)
 		{
 			return FindAll(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, false);
 		}

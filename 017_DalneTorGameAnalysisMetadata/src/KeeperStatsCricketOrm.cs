@@ -235,8 +235,8 @@ namespace DalneTor.GameAnalysis.Metadata
 		/// The overload without a distinct flag always passes false, so duplicate rows are kept.
 		/// </summary>
 		public static KeeperStatsCricket[] FindAll(
-			IOrm orm, IEnumerable<KeeperStatsCricketFieldIndex> fieldIndexes,
-			string sqlCondition, IEnumerable<KeeperStatsCricketFieldIndex> orderByFieldIndexes, int topLimitCount)
+			IOrm orm, IEnumerable<KeeperStatsCricketFieldIndex> fieldIndexes = null,
+			string sqlCondition = null, IEnumerable<KeeperStatsCricketFieldIndex> orderByFieldIndexes = null, int topLimitCount = -1)
 		{
 			return FindAll(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, false);
 		}

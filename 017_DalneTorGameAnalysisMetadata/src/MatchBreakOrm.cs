@@ -146,10 +146,10 @@ namespace DalneTor.GameAnalysis.Metadata
         /// </summary>
         public static MatchBreak[] FindAll(
             IOrm orm,
-            IEnumerable<NoteFieldIndex> fieldIndexes,
-            string sqlCondition,
-            IEnumerable<NoteFieldIndex> orderByFieldIndexes,
-            int topLimitCount)
+            IEnumerable<NoteFieldIndex> fieldIndexes = null,
+            string sqlCondition = null,
+            IEnumerable<NoteFieldIndex> orderByFieldIndexes = null,
+            int topLimitCount = -1)
         {
             return FindAll(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, false);
         }

@@ -311,7 +311,7 @@ namespace DalneTor.GameAnalysis.Metadata
         /// topLimitCount and distinct are handed to the ORM unchanged; these overloads pass
         /// distinct as false.
         /// </summary>
-        public static MatchCall[] FindAll(IOrm orm, IEnumerable<MatchCallFieldIndex> fieldIndexes, string sqlCondition, IEnumerable<MatchCallFieldIndex> orderByFieldIndexes, int topLimitCount)
+        public static MatchCall[] FindAll(IOrm orm, IEnumerable<MatchCallFieldIndex> fieldIndexes = null, string sqlCondition = null, IEnumerable<MatchCallFieldIndex> orderByFieldIndexes = null, int topLimitCount = -1)
         {
             return FindAll(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, false);
         }

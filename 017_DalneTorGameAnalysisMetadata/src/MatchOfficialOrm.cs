@@ -583,7 +583,7 @@ namespace DalneTor.GameAnalysis.Metadata
         /// <param name="orderByFieldIndexes">The selective field indexes to use for ascending order. Note the database engine has no idea which indexes are good candidates so they should be specified carefully by the calling code to avoid sluggish queries. Null will not add an ORDER BY clause to the SQL.</param>
         /// <param name="topLimitCount">The final number of rows from the results of the query to return. Specify 0 to return all results of the query.</param>
         /// <returns>The list of instances.</returns>
-        public static MatchOfficial[] FindAll(IOrm orm, IEnumerable<MatchOfficialFieldIndex> fieldIndexes, string sqlCondition, IEnumerable<MatchOfficialFieldIndex> orderByFieldIndexes, int topLimitCount)
+        public static MatchOfficial[] FindAll(IOrm orm, IEnumerable<MatchOfficialFieldIndex> fieldIndexes = null, string sqlCondition = null, IEnumerable<MatchOfficialFieldIndex> orderByFieldIndexes = null, int topLimitCount = -1)
         {
             // Non-distinct results are the default.
             return FindAll(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, false);

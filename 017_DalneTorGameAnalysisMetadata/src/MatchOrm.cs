@@ -300,7 +300,7 @@ namespace DalneTor.GameAnalysis.Metadata
         #endregion
 
         #region FindAll.
-        public static Match[] FindAll(IOrm orm, IEnumerable<MatchFieldIndex> fieldIndexes, string sqlCondition, IEnumerable<MatchFieldIndex> orderByFieldIndexes, int topLimitCount)
+        public static Match[] FindAll(IOrm orm, IEnumerable<MatchFieldIndex> fieldIndexes = null, string sqlCondition = null, IEnumerable<MatchFieldIndex> orderByFieldIndexes = null, int topLimitCount = -1)
         {
             return FindAll(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, false);
         }

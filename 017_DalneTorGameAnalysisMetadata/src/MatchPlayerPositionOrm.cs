@@ -578,7 +578,7 @@ namespace DalneTor.GameAnalysis.Metadata
         /// <remarks> WARNING: if you do not specify an orderBy list then the returned order may change unexpectedly; the default is to order by the primary key fields</remarks>
         /// <exception cref="InvalidOperationException">Thrown if the ORM detects invalid parameter(s)</exception>
         public static MatchPlayerPosition[] FindAll(IOrm orm,
-            IEnumerable<MatchPlayerPositionFieldIndex> fieldIndexes, string sqlCondition, IEnumerable<MatchPlayerPositionFieldIndex> orderByFieldIndexes, int topLimitCount)
+            IEnumerable<MatchPlayerPositionFieldIndex> fieldIndexes = null, string sqlCondition = null, IEnumerable<MatchPlayerPositionFieldIndex> orderByFieldIndexes = null, int topLimitCount = -1)
         {
             return FindAll(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, false);
         }

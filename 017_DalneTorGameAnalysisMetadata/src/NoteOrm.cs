@@ -176,7 +176,7 @@ namespace DalneTor.GameAnalysis.Metadata
         }
 
         // Bulk access methods.
-        public static Note[] FindAll(IOrm orm, IEnumerable<NoteFieldIndex> fieldIndexes, string sqlCondition, IEnumerable<NoteFieldIndex> orderByFieldIndexes, int topLimitCount)
+        public static Note[] FindAll(IOrm orm, IEnumerable<NoteFieldIndex> fieldIndexes = null, string sqlCondition = null, IEnumerable<NoteFieldIndex> orderByFieldIndexes = null, int topLimitCount = -1)
         {
             return FindAll(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, false);
         }

@@ -258,8 +258,8 @@ namespace DalneTor.GameAnalysis.Metadata
     /// Shorthand that passes distinct as false.
     /// </summary>
     public static Period[] FindAll(IOrm orm,
-      IEnumerable<PeriodFieldIndex> fieldIndexes, string sqlCondition,
-      IEnumerable<PeriodFieldIndex> orderByFieldIndexes, int topLimitCount)
+      IEnumerable<PeriodFieldIndex> fieldIndexes = null, string sqlCondition = null,
+      IEnumerable<PeriodFieldIndex> orderByFieldIndexes = null, int topLimitCount = -1)
     {
       return FindAll(orm, fieldIndexes, sqlCondition, orderByFieldIndexes,
         topLimitCount, false);

@@ -206,7 +206,7 @@ namespace DalneTor.GameAnalysis.Metadata
         /// <summary>
         /// Non-distinct read. The same as the six-argument overload with distinct set to false.
         /// </summary>
-        public static PitchItem[] FindAll(IOrm orm, IEnumerable<PitchItemFieldIndex> fieldIndexes, string sqlCondition, IEnumerable<PitchItemFieldIndex> orderByFieldIndexes, int topLimitCount)
+        public static PitchItem[] FindAll(IOrm orm, IEnumerable<PitchItemFieldIndex> fieldIndexes = null, string sqlCondition = null, IEnumerable<PitchItemFieldIndex> orderByFieldIndexes = null, int topLimitCount = -1)
         {
             return FindAll(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, false);
         }

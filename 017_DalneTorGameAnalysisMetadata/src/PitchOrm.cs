@@ -226,10 +226,10 @@ namespace DalneTor.GameAnalysis.Metadata
         /// Same as the full overload with distinct set to false.
         /// </summary>
         public static Pitch[] FindAll(IOrm orm,
-            IEnumerable<PitchFieldIndex> fieldIndexes,
-            string sqlCondition,
-            IEnumerable<PitchFieldIndex> orderByFieldIndexes,
-            int topLimitCount)
+            IEnumerable<PitchFieldIndex> fieldIndexes = null,
+            string sqlCondition = null,
+            IEnumerable<PitchFieldIndex> orderByFieldIndexes = null,
+            int topLimitCount = -1)
         {
             return FindAll(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, false);
         }

@@ -225,7 +225,7 @@ namespace DalneTor.GameAnalysis.Metadata
         /// <summary>
         /// The overload without a distinct flag always passes false.
         /// </summary>
-        public static Player2RepLevel2Club[] FindAll(IOrm orm, IEnumerable<Player2RepLevel2ClubFieldIndex> fieldIndexes, String sqlCondition, IEnumerable<Player2RepLevel2ClubFieldIndex> orderByFieldIndexes, Int32 topLimitCount)
+        public static Player2RepLevel2Club[] FindAll(IOrm orm, IEnumerable<Player2RepLevel2ClubFieldIndex> fieldIndexes = null, String sqlCondition = null, IEnumerable<Player2RepLevel2ClubFieldIndex> orderByFieldIndexes = null, Int32 topLimitCount = -1)
         {
             return FindAll(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, false);
         }

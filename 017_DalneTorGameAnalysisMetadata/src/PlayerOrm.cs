@@ -294,7 +294,7 @@ namespace DalneTor.GameAnalysis.Metadata
 			playerId = item.PlayerId;
 		}
 
-		public static Player[] FindAll(IOrm orm, IEnumerable<PlayerFieldIndex> fieldIndexes, string sqlCondition, IEnumerable<PlayerFieldIndex> orderByFieldIndexes, int topLimitCount)
+		public static Player[] FindAll(IOrm orm, IEnumerable<PlayerFieldIndex> fieldIndexes = null, string sqlCondition = null, IEnumerable<PlayerFieldIndex> orderByFieldIndexes = null, int topLimitCount = -1)
 		{
 			return FindAll(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, distinct: false);
 		}

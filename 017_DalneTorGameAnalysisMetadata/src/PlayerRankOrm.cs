@@ -164,7 +164,7 @@ namespace DalneTor.GameAnalysis.Metadata {
       return FindAllAsync(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, false);
     }
 
-    public static PlayerRank[] FindAll(IOrm orm, IEnumerable<PlayerRankFieldIndex> fieldIndexes, string sqlCondition, IEnumerable<PlayerRankFieldIndex> orderByFieldIndexes, int topLimitCount) {
+    public static PlayerRank[] FindAll(IOrm orm, IEnumerable<PlayerRankFieldIndex> fieldIndexes = null, string sqlCondition = null, IEnumerable<PlayerRankFieldIndex> orderByFieldIndexes = null, int topLimitCount = -1) {
       return FindAll(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, false);
     }
 

@@ -272,7 +272,7 @@ namespace DalneTor.GameAnalysis.Metadata {
 		// =================================================================================
 		// FIND ALL
 		// =================================================================================
-		public static PlayerStatsCricket[] FindAll(IOrm orm, IEnumerable<PlayerStatsCricketFieldIndex> fieldIndexes, string sqlCondition, IEnumerable<PlayerStatsCricketFieldIndex> orderByFieldIndexes, int topLimitCount) {
+		public static PlayerStatsCricket[] FindAll(IOrm orm, IEnumerable<PlayerStatsCricketFieldIndex> fieldIndexes = null, string sqlCondition = null, IEnumerable<PlayerStatsCricketFieldIndex> orderByFieldIndexes = null, int topLimitCount = -1) {
 			// Passes distinct as false to the full overload.
 			return FindAll(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, false);
 		}

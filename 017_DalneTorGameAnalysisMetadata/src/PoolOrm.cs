@@ -314,7 +314,7 @@ namespace DalneTor.GameAnalysis.Metadata
             poolId = item.PoolId;
         }
 
-        public static Pool[] FindAll(IOrm orm, IEnumerable<PoolFieldIndex> fieldIndexes, string sqlCondition, IEnumerable<PoolFieldIndex> orderByFieldIndexes, int topLimitCount)
+        public static Pool[] FindAll(IOrm orm, IEnumerable<PoolFieldIndex> fieldIndexes = null, string sqlCondition = null, IEnumerable<PoolFieldIndex> orderByFieldIndexes = null, int topLimitCount = -1)
         {
             return FindAll(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, false);
         }

@@ -221,7 +221,7 @@ namespace DalneTor.GameAnalysis.Metadata
         /// topLimitCount and sqlCondition go to the ORM unchanged; each record it returns is
         /// wrapped by Position.Create.
         /// </summary>
-        public static Position[] FindAll(IOrm orm, IEnumerable<PositionFieldIndex> fieldIndexes, string sqlCondition, IEnumerable<PositionFieldIndex> orderByFieldIndexes, int topLimitCount)
+        public static Position[] FindAll(IOrm orm, IEnumerable<PositionFieldIndex> fieldIndexes = null, string sqlCondition = null, IEnumerable<PositionFieldIndex> orderByFieldIndexes = null, int topLimitCount = -1)
         {
             return FindAll(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, false);
         }

@@ -191,7 +191,7 @@ namespace DalneTor.GameAnalysis.Metadata
             qualifierId = item.QualifierId;
         }
 
-        public static Qualifier[] FindAll(IOrm orm, IEnumerable<QualifierFieldIndex> fieldIndexes, string sqlCondition, IEnumerable<QualifierFieldIndex> orderByFieldIndexes, int topLimitCount)
+        public static Qualifier[] FindAll(IOrm orm, IEnumerable<QualifierFieldIndex> fieldIndexes = null, string sqlCondition = null, IEnumerable<QualifierFieldIndex> orderByFieldIndexes = null, int topLimitCount = -1)
         {
             return FindAll(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, distinct: false);
         }

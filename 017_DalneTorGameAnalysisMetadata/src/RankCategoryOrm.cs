@@ -236,9 +236,9 @@ namespace DalneTor.GameAnalysis.Metadata
 
     //-----------------------------------------------------------------------------
 
-    public static RankCategory[] FindAll(IOrm orm, IEnumerable<RankCategoryFieldIndex> fieldIndexes,
-                                         string sqlCondition, IEnumerable<RankCategoryFieldIndex> orderByFieldIndexes,
-                                         int topLimitCount)
+    public static RankCategory[] FindAll(IOrm orm, IEnumerable<RankCategoryFieldIndex> fieldIndexes = null,
+                                         string sqlCondition = null, IEnumerable<RankCategoryFieldIndex> orderByFieldIndexes = null,
+                                         int topLimitCount = -1)
     {
       // This overload passes distinct as false, so duplicate rows from the condition are all kept.
       return FindAll(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, false);

@@ -353,10 +353,10 @@ namespace DalneTor.GameAnalysis.Metadata
         /// Defaults distinct to false.
         /// </summary>
         public static StatType[] FindAll(IOrm orm,
-            IEnumerable<StatTypeFieldIndex> fieldIndexes,
-            String sqlCondition,
-            IEnumerable<StatTypeFieldIndex> orderByFieldIndexes,
-            Int32 topLimitCount)
+            IEnumerable<StatTypeFieldIndex> fieldIndexes = null,
+            String sqlCondition = null,
+            IEnumerable<StatTypeFieldIndex> orderByFieldIndexes = null,
+            Int32 topLimitCount = -1)
             { return FindAll(orm, fieldIndexes, sqlCondition,
                 orderByFieldIndexes, topLimitCount, false); }
         public static Task<StatType[]> FindAllAsync(IOrm orm,

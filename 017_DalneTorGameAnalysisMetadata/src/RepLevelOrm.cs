@@ -214,7 +214,7 @@ namespace DalneTor.GameAnalysis.Metadata
 
         // Database FindAll methods also include a parameter list version with and without the field index list.
 
-        public static RepLevel[] FindAll(IOrm orm, IEnumerable<RepLevelFieldIndex> fieldIndexes, string sqlCondition, IEnumerable<RepLevelFieldIndex> orderByFieldIndexes, int topLimitCount)
+        public static RepLevel[] FindAll(IOrm orm, IEnumerable<RepLevelFieldIndex> fieldIndexes = null, string sqlCondition = null, IEnumerable<RepLevelFieldIndex> orderByFieldIndexes = null, int topLimitCount = -1)
         {
             // Defaults to distinct = false, so duplicate rows come back as they are.
             return FindAll(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, false);

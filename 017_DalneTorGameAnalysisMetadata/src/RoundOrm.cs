@@ -85,7 +85,7 @@ namespace DalneTor.GameAnalysis.Metadata
         public static Task<bool> DeleteAsync(IOrm orm, int seasonId, int seriesId, int poolId, int roundId, bool mustSucceed) { var item = new Round(); SetKey(item, seasonId, seriesId, poolId, roundId); return DeleteAsync(item, orm, mustSucceed); }
         public static void SetKey(this Round item, int seasonId, int seriesId, int poolId, int roundId) { item.SeasonId = seasonId; item.SeriesId = seriesId; item.PoolId = poolId; item.RoundId = roundId; }
         public static void GetKey(this Round item, out int seasonId, out int seriesId, out int poolId, out int roundId) { seasonId = item.SeasonId; seriesId = item.SeriesId; poolId = item.PoolId; roundId = item.RoundId; }
-        public static Round[] FindAll(IOrm orm, IEnumerable<RoundFieldIndex> fieldIndexes, string sqlCondition, IEnumerable<RoundFieldIndex> orderByFieldIndexes, int topLimitCount) { return FindAll(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, distinct: false); }
+        public static Round[] FindAll(IOrm orm, IEnumerable<RoundFieldIndex> fieldIndexes = null, string sqlCondition = null, IEnumerable<RoundFieldIndex> orderByFieldIndexes = null, int topLimitCount = -1) { return FindAll(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, distinct: false); }
         public static Task<Round[]> FindAllAsync(IOrm orm, IEnumerable<RoundFieldIndex> fieldIndexes, string sqlCondition, IEnumerable<RoundFieldIndex> orderByFieldIndexes, int topLimitCount) { return FindAllAsync(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, distinct: false); }
         /// <summary>
         /// Reads rows matching sqlCondition and wraps each one as a Round. The field list,

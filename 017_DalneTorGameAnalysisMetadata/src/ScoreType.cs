@@ -500,10 +500,10 @@ namespace DalneTor.GameAnalysis.Metadata
         public static ScoreType[] FindAll
         (
             IOrm orm,
-            IEnumerable<ScoreTypeFieldIndex> fieldIndexes,
-            string sqlCondition,
-            IEnumerable<ScoreTypeFieldIndex> orderByFieldIndexes,
-            int topLimitCount
+            IEnumerable<ScoreTypeFieldIndex> fieldIndexes = null,
+            string sqlCondition = null,
+            IEnumerable<ScoreTypeFieldIndex> orderByFieldIndexes = null,
+            int topLimitCount = -1
         )
         {
             return FindAll

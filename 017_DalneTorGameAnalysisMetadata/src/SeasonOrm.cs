@@ -310,7 +310,7 @@ namespace DalneTor.GameAnalysis.Metadata
             seasonId = item.SeasonId;
         }
 
-        public static Season[] FindAll(IOrm orm, IEnumerable<SeasonFieldIndex> fieldIndexes, string sqlCondition, IEnumerable<SeasonFieldIndex> orderByFieldIndexes, int topLimitCount)
+        public static Season[] FindAll(IOrm orm, IEnumerable<SeasonFieldIndex> fieldIndexes = null, string sqlCondition = null, IEnumerable<SeasonFieldIndex> orderByFieldIndexes = null, int topLimitCount = -1)
         {
             return FindAll(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, false);
         }

@@ -259,7 +259,7 @@ namespace DalneTor.GameAnalysis.Metadata
         /// This overload reads without distinct. The overload that follows is the only way to ask
         /// for distinct rows.
         /// </summary>
-        public static SeasonSeries[] FindAll(IOrm orm, IEnumerable<SeasonSeriesFieldIndex> fieldIndexes, string sqlCondition, IEnumerable<SeasonSeriesFieldIndex> orderByFieldIndexes, int topLimitCount)
+        public static SeasonSeries[] FindAll(IOrm orm, IEnumerable<SeasonSeriesFieldIndex> fieldIndexes = null, string sqlCondition = null, IEnumerable<SeasonSeriesFieldIndex> orderByFieldIndexes = null, int topLimitCount = -1)
         {
             return FindAll(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, false);
         }

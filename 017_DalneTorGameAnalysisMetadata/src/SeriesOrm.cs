@@ -328,8 +328,8 @@ namespace DalneTor.GameAnalysis.Metadata
         /// topLimitCount and distinct are passed through unchanged; their meaning, including for
         /// zero, belongs to the ORM's ReadAll.
         /// </summary>
-        public static Series[] FindAll(IOrm orm, IEnumerable<SeriesFieldIndex> fieldIndexes,
-            string sqlCondition, IEnumerable<SeriesFieldIndex> orderByFieldIndexes, int topLimitCount)
+        public static Series[] FindAll(IOrm orm, IEnumerable<SeriesFieldIndex> fieldIndexes = null,
+            string sqlCondition = null, IEnumerable<SeriesFieldIndex> orderByFieldIndexes = null, int topLimitCount = -1)
         {
             return FindAll(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, false);
         }

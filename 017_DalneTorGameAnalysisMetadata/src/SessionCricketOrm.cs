@@ -276,10 +276,10 @@ namespace DalneTor.GameAnalysis.Metadata
 
         /// <inheritdoc cref="FindAll(IOrm, IEnumerable{SessionCricketFieldIndex}, string, IEnumerable{SessionCricketFieldIndex}, int, bool)"/>
         public static SessionCricket[] FindAll(IOrm orm,
-                                               IEnumerable<SessionCricketFieldIndex> fieldIndexes,
-                                               string sqlCondition,
-                                               IEnumerable<SessionCricketFieldIndex> orderByFieldIndexes,
-                                               int topLimitCount)
+                                               IEnumerable<SessionCricketFieldIndex> fieldIndexes = null,
+                                               string sqlCondition = null,
+                                               IEnumerable<SessionCricketFieldIndex> orderByFieldIndexes = null,
+                                               int topLimitCount = -1)
         {
             return FindAll(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, false);
         }

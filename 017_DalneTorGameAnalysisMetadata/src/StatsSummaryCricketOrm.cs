@@ -705,10 +705,10 @@ namespace DalneTor.GameAnalysis.Metadata
 		public static StatsSummaryCricket[] FindAll
 		(
 			IOrm orm,
-			IEnumerable<StatsSummaryCricketFieldIndex> fieldIndexes,
-			string sqlCondition,
-			IEnumerable<StatsSummaryCricketFieldIndex> orderByFieldIndexes,
-			int topLimitCount
+			IEnumerable<StatsSummaryCricketFieldIndex> fieldIndexes = null,
+			string sqlCondition = null,
+			IEnumerable<StatsSummaryCricketFieldIndex> orderByFieldIndexes = null,
+			int topLimitCount = -1
 		)
 		{
 			// The overload without distinct always asks for non-distinct rows.

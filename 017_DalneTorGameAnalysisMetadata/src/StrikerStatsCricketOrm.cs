@@ -223,7 +223,7 @@ namespace DalneTor.GameAnalysis.Metadata
         /// <summary>
         /// Overload that asks for non-distinct rows.
         /// </summary>
-        public static StrikerStatsCricket[] FindAll(IOrm orm, IEnumerable<StrikerStatsCricketFieldIndex> fieldIndexes, string sqlCondition, IEnumerable<StrikerStatsCricketFieldIndex> orderByFieldIndexes, int topLimitCount)
+        public static StrikerStatsCricket[] FindAll(IOrm orm, IEnumerable<StrikerStatsCricketFieldIndex> fieldIndexes = null, string sqlCondition = null, IEnumerable<StrikerStatsCricketFieldIndex> orderByFieldIndexes = null, int topLimitCount = -1)
         {
             return FindAll(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, false);
         }

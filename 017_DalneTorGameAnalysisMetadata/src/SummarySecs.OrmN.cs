@@ -208,7 +208,7 @@ namespace DalneTor.GameAnalysis.Metadata
     /// <summary>
     /// Non-distinct overload of FindAll.
     /// </summary>
-    public static SummarySecs[] FindAll(IOrm orm, IEnumerable<SummarySecsFieldIndex> fieldIndexes, String sqlCondition, IEnumerable<SummarySecsFieldIndex> orderByFieldIndexes, Int32 topLimitCount)
+    public static SummarySecs[] FindAll(IOrm orm, IEnumerable<SummarySecsFieldIndex> fieldIndexes = null, String sqlCondition = null, IEnumerable<SummarySecsFieldIndex> orderByFieldIndexes = null, Int32 topLimitCount = -1)
     {
       return SummarySecsOrm.FindAll(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, false /* distinct */);
     }

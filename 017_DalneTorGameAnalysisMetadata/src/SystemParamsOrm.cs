@@ -215,7 +215,7 @@ namespace DalneTor.GameAnalysis.Metadata
 			key = item.Key;
 		}
 
-		public static SystemParams [] FindAll (IOrm orm, IEnumerable <SystemParamsFieldIndex> fieldIndexes, String sqlCondition, IEnumerable <SystemParamsFieldIndex> orderByFieldIndexes, Int32 topLimitCount)
+		public static SystemParams [] FindAll (IOrm orm, IEnumerable <SystemParamsFieldIndex> fieldIndexes = null, String sqlCondition = null, IEnumerable <SystemParamsFieldIndex> orderByFieldIndexes = null, Int32 topLimitCount = -1)
 		{
 			return FindAll (orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, false);
 		}

@@ -195,7 +195,7 @@ namespace DalneTor.GameAnalysis.Metadata
     /// This overload always asks for non-distinct rows. sqlCondition is handed to the store as raw
     /// text.
     /// </summary>
-    public static Trunk[] FindAll(IOrm orm, IEnumerable<TrunkFieldIndex> fieldIndexes, string sqlCondition, IEnumerable<TrunkFieldIndex> orderByFieldIndexes, int topLimitCount)
+    public static Trunk[] FindAll(IOrm orm, IEnumerable<TrunkFieldIndex> fieldIndexes = null, string sqlCondition = null, IEnumerable<TrunkFieldIndex> orderByFieldIndexes = null, int topLimitCount = -1)
     {
       return FindAll(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, false);
     }

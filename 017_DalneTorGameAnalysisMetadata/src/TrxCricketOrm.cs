@@ -180,7 +180,7 @@ namespace DalneTor.GameAnalysis.Metadata
 			id = item.Id;
 		}
 
-		public static TrxCricket[] FindAll(IOrm orm, IEnumerable<TrxCricketFieldIndex> fieldIndexes, string sqlCondition, IEnumerable<TrxCricketFieldIndex> orderByFieldIndexes, int topLimitCount)
+		public static TrxCricket[] FindAll(IOrm orm, IEnumerable<TrxCricketFieldIndex> fieldIndexes = null, string sqlCondition = null, IEnumerable<TrxCricketFieldIndex> orderByFieldIndexes = null, int topLimitCount = -1)
 		{
 			return FindAll(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, false);
 		}

@@ -183,7 +183,7 @@ namespace DalneTor.GameAnalysis.Metadata
 			id = item.Id;
 		}
 
-		public static Trx[] FindAll(IOrm orm, IEnumerable<TrxFieldIndex> fieldIndexes, string sqlCondition, IEnumerable<TrxFieldIndex> orderByFieldIndexes, int topLimitCount)
+		public static Trx[] FindAll(IOrm orm, IEnumerable<TrxFieldIndex> fieldIndexes = null, string sqlCondition = null, IEnumerable<TrxFieldIndex> orderByFieldIndexes = null, int topLimitCount = -1)
 		{
 			return FindAll(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, false);
 		}

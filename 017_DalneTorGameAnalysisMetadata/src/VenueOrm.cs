@@ -596,9 +596,9 @@ namespace DalneTor.GameAnalysis.Metadata
         /// <param name="orderByFieldIndexes"></param>
         /// <param name="topLimitCount"></param>
         public static Venue[] FindAll(IOrm orm,
-            IEnumerable<VenueFieldIndex> fieldIndexes, string sqlCondition,
-            IEnumerable<VenueFieldIndex> orderByFieldIndexes,
-            Int32 topLimitCount)
+            IEnumerable<VenueFieldIndex> fieldIndexes = null, string sqlCondition = null,
+            IEnumerable<VenueFieldIndex> orderByFieldIndexes = null,
+            Int32 topLimitCount = -1)
         {
             // Forwards with distinct set to false.
             return FindAll(orm, fieldIndexes, sqlCondition, orderByFieldIndexes,

@@ -182,7 +182,7 @@ namespace DalneTor.GameAnalysis.Metadata
     /// <summary>
     /// Uses distinct = false; call the overload with the extra flag for a distinct read.
     /// </summary>
-    public static Zone[] FindAll(IOrm orm, IEnumerable<ZoneFieldIndex> fieldIndexes, string sqlCondition, IEnumerable<ZoneFieldIndex> orderByFieldIndexes, int topLimitCount)
+    public static Zone[] FindAll(IOrm orm, IEnumerable<ZoneFieldIndex> fieldIndexes = null, string sqlCondition = null, IEnumerable<ZoneFieldIndex> orderByFieldIndexes = null, int topLimitCount = -1)
     {
       return FindAll(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, false);
     }

@@ -19,7 +19,7 @@ namespace FenlaNor.AMS.App
         public SCProgram[] GetSCProgramsByTypeId(int typeId)
         {
             SCProgram[] result = _db.GetItems<SCProgram>(
-                SCProgram.StorageType,
+                (int)DbTable.SCProgram,
                 SCProgram.Create,
                 item => item.ProgramType == typeId
             );
@@ -38,7 +38,7 @@ namespace FenlaNor.AMS.App
             var regionIds = RegionManager.GetCache(new AMSDataAccessDal(this).Orm).AccessibleRegionIds(userRegionId, true, true);
 
             return _db.GetItems<SCProgram>(
-                SCProgram.StorageType,
+                (int)DbTable.SCProgram,
                 SCProgram.Create,
                 item => RestrictPrograms(accessorUserId, regionIds, restrictToCloneable, filterTypeId, filterLevelId, searchText, createdBy, item)
             );
@@ -51,7 +51,7 @@ namespace FenlaNor.AMS.App
             var scProgramIdsHashSet = new HashSet<int>(programIds);
 
             return _db.GetItems<SCProgram>(
-                SCProgram.StorageType,
+                (int)DbTable.SCProgram,
                 SCProgram.Create,
                 item => scProgramIdsHashSet.Contains(item.ProgramId)
             );
@@ -65,7 +65,7 @@ namespace FenlaNor.AMS.App
             var personProgramIdsHashSet = new HashSet<int>(personProgramIds);
 
             return _db.GetItems<SCPersonProgram>(
-                SCPersonProgram.StorageType,
+                (int)DbTable.SCPersonProgram,
                 SCPersonProgram.Create,
                 item => personProgramIds.Contains(item.PersonProgramId)  // reverted from a hash set since for the current use case we regularly only have one id item
             );
@@ -136,7 +136,7 @@ namespace FenlaNor.AMS.App
             };
 
             var result = _db.GetItems<SCProgram>(
-                SCProgram.StorageType,
+                (int)DbTable.SCProgram,
                 SCProgram.Create,
                 predicate
             );
@@ -154,7 +154,7 @@ namespace FenlaNor.AMS.App
             );
 
             return _db.GetItems<SCWeek>(
-                SCWeek.StorageType, SCWeek.Create, predicate);
+                (int)DbTable.SCWeek, SCWeek.Create, predicate);
         }
 
         public SCWeek[] GetSCWeeksBySCProgramIds(List<int> programIds)
@@ -162,7 +162,7 @@ namespace FenlaNor.AMS.App
             var programIdsHashSet = new HashSet<int>(programIds);
 
             return _db.GetItems<SCWeek>(
-                SCWeek.StorageType, SCWeek.Create,
+                (int)DbTable.SCWeek, SCWeek.Create,
                 item => programIdsHashSet.Contains(item.ProgramId)
             );
         }
@@ -194,7 +194,7 @@ namespace FenlaNor.AMS.App
         public IList<SCPersonSessionHistory> GetSCPersonSessionHistories(System.Collections.Generic.ICollection<Tuple<int, int>> primaryKeys)
         {
             return _db.GetItems<SCPersonSessionHistory>(
-                SCPersonSessionHistory.StorageType, SCPersonSessionHistory.Create,
+                (int)DbTable.SCPersonSessionHistory, SCPersonSessionHistory.Create,
                 item => primaryKeys.Any(x => x.Item1 == item.HistoryId && x.Item2 == item.PersonSessionId)
             );
         }
@@ -222,7 +222,7 @@ namespace FenlaNor.AMS.App
         public SCPersonOneRM[] GetSCPersonOneRMsByPersonId(int personId)
         {
             return _db.GetItems<SCPersonOneRM>(
-                SCPersonOneRM.StorageType, SCPersonOneRM.Create,
+                (int)DbTable.SCPersonOneRM, SCPersonOneRM.Create,
                 item => item.Person == personId
             );
         }
@@ -241,7 +241,7 @@ namespace FenlaNor.AMS.App
             }
 
             foreach (var item in _db.GetItems<SCPersonOneRM>(
-                SCPersonOneRM.StorageType, SCPersonOneRM.Create,
+                (int)DbTable.SCPersonOneRM, SCPersonOneRM.Create,
                 item => personIds.Contains(item.Person)
             ))
             {
@@ -268,7 +268,7 @@ namespace FenlaNor.AMS.App
         public Dictionary<int, Dictionary<DateTime, Dictionary<int, List<SCPersonSession>>>> GetSCPersonSessionsByPersonDateSCSessionId(int personId, DateTime sessionMinDate, DateTime sessionMaxDate, int[] sessionIds, int personWeekId)
         {
             var items = _db.GetItems<SCPersonSession>(
-              SCPersonSession.StorageType, SCPersonSession.Create,
+              (int)DbTable.SCPersonSession, SCPersonSession.Create,
               item => (item.PersonId == personId) && (item.DateSession >= sessionMinDate) && (item.DateSession.Date < sessionMaxDate.Date.AddDays(1)) && sessionIds.Contains(item.SessionId) && (item.PersonWeekId == personWeekId)
             );
 
@@ -317,7 +317,7 @@ namespace FenlaNor.AMS.App
         public SCPersonSession[] GetSCPersonSessionsByEntityIds(IList<int> entityIds, SCPersonSessionEntityType personSessionEntityType)
         {
             return _db.GetItems<SCPersonSession>(
-                SCPersonSession.StorageType, SCPersonSession.Create,
+                (int)DbTable.SCPersonSession, SCPersonSession.Create,
                 item => (RestrictByEntityIds_Deprecated(entityIds) ? entityIds.Contains(item.PersonId) : true) && item.EntityType == (int)personSessionEntityType
             );
         }
@@ -340,7 +340,7 @@ namespace FenlaNor.AMS.App
             var personSessionIdsHashSet = new HashSet<int>(personSessionIds);
 
             return _db.GetItems<SCPersonSession>(
-                SCPersonSession.StorageType, SCPersonSession.Create,
+                (int)DbTable.SCPersonSession, SCPersonSession.Create,
                 item => personSessionIdsHashSet.Contains(item.PersonSessionId)
             );
         }
@@ -348,7 +348,7 @@ namespace FenlaNor.AMS.App
         public SCPersonSession[] GetSCPersonSessionsBySessionId(int scSessionId)
         {
             return _db.GetItems<SCPersonSession>(
-                SCPersonSession.StorageType, SCPersonSession.Create,
+                (int)DbTable.SCPersonSession, SCPersonSession.Create,
                 item => item.SessionId == scSessionId
             );
         }
@@ -356,7 +356,7 @@ namespace FenlaNor.AMS.App
         public SCPersonSession[] GetSCPersonSessionsByPersonWeekId(int scPersonWeekId)
         {
             return _db.GetItems<SCPersonSession>(
-                SCPersonSession.StorageType, SCPersonSession.Create,
+                (int)DbTable.SCPersonSession, SCPersonSession.Create,
                 item => item.PersonWeekId == scPersonWeekId
             );
         }
@@ -366,7 +366,7 @@ namespace FenlaNor.AMS.App
             var personWeekIdsHashSet = new HashSet<int>(personWeekIds);
 
             return _db.GetItems<SCPersonSession>(
-                SCPersonSession.StorageType, SCPersonSession.Create,
+                (int)DbTable.SCPersonSession, SCPersonSession.Create,
                 item => personWeekIdsHashSet.Contains(item.PersonWeekId)
             );
         }
@@ -374,7 +374,7 @@ namespace FenlaNor.AMS.App
         public SCPersonSession[] GetSCPersonSessionsBySessionGroupId(int scSessionGroupId)
         {
             return _db.GetItems<SCPersonSession>(
-                SCPersonSession.StorageType, SCPersonSession.Create,
+                (int)DbTable.SCPersonSession, SCPersonSession.Create,
                 item => item.SessionGroupId == scSessionGroupId
             );
         }
@@ -436,7 +436,7 @@ namespace FenlaNor.AMS.App
             );
 
             return _db.GetItems<SCPersonSession>(
-                SCPersonSession.StorageType, SCPersonSession.Create,
+                (int)DbTable.SCPersonSession, SCPersonSession.Create,
                 predicate
             );
         }
@@ -497,13 +497,13 @@ namespace FenlaNor.AMS.App
                        ((includeGroupedSessions && includeUnGroupedSessions) ? true : (includeGroupedSessions && !includeUnGroupedSessions) ? (item.SessionGroupId != (int)SCSessionGroup.Unknown) : (item.SessionGroupId == (int)SCSessionGroup.Unknown));
             
             return _db.GetItems<SCPersonSession>(
-                SCPersonSession.StorageType, SCPersonSession.Create, predicate);
+                (int)DbTable.SCPersonSession, SCPersonSession.Create, predicate);
         }
 
         public void AddSCPersonSessions(IList<SCPersonSession> value)
         {
             _db.AddItems(
-                SCPersonSession.StorageType,
+                (int)DbTable.SCPersonSession,
                 value.Select(x => x.RecordData).ToArray()
             );
         }
@@ -514,7 +514,7 @@ namespace FenlaNor.AMS.App
         /// </summary>
         public int DeleteSCPersonSessions(IList<SCPersonSession> personSessions)
         {
-            if (!_db.DeleteItems(SCPersonSession.StorageType, personSessions.Select(x => x.RecordData).ToArray()))
+            if (!_db.DeleteItems((int)DbTable.SCPersonSession, personSessions.Select(x => x.RecordData).ToArray()))
             {
                 return 0;
             }
@@ -529,7 +529,7 @@ namespace FenlaNor.AMS.App
             var personSessionBatchIdsHashSet = new HashSet<int>(personSessionBatchIds);
 
             return _db.GetItems<SCPersonSessionBatch>(
-                SCPersonSessionBatch.StorageType, SCPersonSessionBatch.Create,
+                (int)DbTable.SCPersonSessionBatch, SCPersonSessionBatch.Create,
                 item => personSessionBatchIdsHashSet.Contains(item.BatchId)
             );
         }
@@ -539,7 +539,7 @@ namespace FenlaNor.AMS.App
         public void DeleteSCEntitySessionExerciseFields(IList<SCEntitySessionExerciseField> value)
         {
             _db.DeleteItems(
-                SCEntitySessionExerciseField.StorageType,
+                (int)DbTable.SCEntitySessionExerciseField,
                 value.Select(x => x.RecordData).ToArray()
             );
         }

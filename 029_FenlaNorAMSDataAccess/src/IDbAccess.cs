@@ -63,7 +63,7 @@ namespace FenlaNor.AMS.DataAccess
         /// </summary>
         /// <param name="tableIndex">index of a table</param>
         /// <param name="keyFieldValues">values for all key fields of the item to delete</param>
-        bool DeleteItem(int tableIndex, object[] keyFieldValues);
+        bool DeleteItem(int tableIndex, params object[] keyFieldValues);
 
         /// <summary>
         /// Finds an item in a table.
@@ -72,7 +72,7 @@ namespace FenlaNor.AMS.DataAccess
         /// <param name="keyFieldValues">values for the all key fields in the table</param>
         /// <param name="createDelegate">delegate to create a typed C# instance from an invariant RecordData</param>
         /// <returns>Item with the specified values for the table's fields, or null if not found</returns>
-        T FindItem<T>(int tableIndex, DbAccess.CreateRecordDelegate<T> createDelegate, object[] keyFieldValues);
+        T FindItem<T>(int tableIndex, DbAccess.CreateRecordDelegate<T> createDelegate, params object[] keyFieldValues);
 
         /// <summary>
         /// Finds all items in a table that match the specified prefix of key fields.
@@ -81,7 +81,7 @@ namespace FenlaNor.AMS.DataAccess
         /// <param name="keyFieldPrefixValues">prefix values for the table's key fields</param>
         /// <param name="createDelegate">delegate to create a typed C# instance from an invariant RecordData</param>
         /// <returns>Array of items that match</returns>
-        T[] FindItemsByKeyPrefix<T>(int tableIndex, DbAccess.CreateRecordDelegate<T> createDelegate, object[] keyFieldPrefixValues);
+        T[] FindItemsByKeyPrefix<T>(int tableIndex, DbAccess.CreateRecordDelegate<T> createDelegate, params object[] keyFieldPrefixValues);
 
         /// <summary>
         /// Gets items from a table that match the specified filter or null to get all items.
@@ -90,7 +90,7 @@ namespace FenlaNor.AMS.DataAccess
         /// <param name="createDelegate">delegate to create a typed C# instance from an invariant RecordData</param>
         /// <param name="matchDelegate">delegate to match individual records against filter criteria, or null to match all records</param>
         /// <returns>Array of items that match</returns>
-        T[] GetItems<T>(int tableIndex, DbAccess.CreateRecordDelegate<T> createDelegate, Predicate<T> matchDelegate);
+        T[] GetItems<T>(int tableIndex, DbAccess.CreateRecordDelegate<T> createDelegate, Predicate<T> matchDelegate = null);
 
         /// <summary>
         /// Loads items from persistent storage.
@@ -129,7 +129,7 @@ namespace FenlaNor.AMS.DataAccess
         /// <param name="tableIndex">index of a table</param>
         /// <param name="value">item to update (key fields used to locate specific item)</param>
         /// <param name="fieldIndexes">indexes of fields to be updated, or null to update all fields</param>
-        void UpdateItem(int tableIndex, RecordData value, int[] fieldIndexes);
+        void UpdateItem(int tableIndex, RecordData value, int[] fieldIndexes = null);
 
         /// <summary>
         /// Updates items in a table with the values of the item, except for key fields.

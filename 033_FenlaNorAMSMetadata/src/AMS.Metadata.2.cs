@@ -499,7 +499,7 @@ namespace FenlaNor.AMS.Metadata
     /// not raw SQL.</param>
     /// <param name="topLimitCount">A maximum number of records to return.</param>
     /// <returns>An array of <seealso cref="SCOneRMTag"/> items.</returns>
-    public static SCOneRMTag[] FindAll(IOrm orm, IEnumerable<SCOneRMTagFieldIndex> fieldIndexes, string sqlCondition, IEnumerable<SCOneRMTagFieldIndex> orderByFieldIndexes, int topLimitCount)
+    public static SCOneRMTag[] FindAll(IOrm orm, IEnumerable<SCOneRMTagFieldIndex> fieldIndexes = null, string sqlCondition = null, IEnumerable<SCOneRMTagFieldIndex> orderByFieldIndexes = null, int topLimitCount = -1)
     {
       // Distinct is off by default, so duplicate rows are returned as they are.
       return FindAll(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, false);

@@ -222,8 +222,8 @@ namespace FenlaNor.AMS.Metadata
 		/// <summary>
 		/// Same as the overload below with distinct set to false.
 		/// </summary>
-		public static PersonMedicalAlert[] FindAll(IOrm orm, IEnumerable<PersonMedicalAlertFieldIndex> fieldIndexes,
-			string sqlCondition, IEnumerable<PersonMedicalAlertFieldIndex> orderByFieldIndexes, int topLimitCount)
+		public static PersonMedicalAlert[] FindAll(IOrm orm, IEnumerable<PersonMedicalAlertFieldIndex> fieldIndexes = null,
+			string sqlCondition = null, IEnumerable<PersonMedicalAlertFieldIndex> orderByFieldIndexes = null, int topLimitCount = -1)
 		{
 			return FindAll(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, false);
 		}

@@ -165,7 +165,7 @@ namespace FenlaNor.AMS.Metadata
             alertTemplateId = item.AlertTemplateId;
         }
 
-        public static AlertTemplate[] FindAll(IOrm orm, IEnumerable<AlertTemplateFieldIndex> fieldIndexes, string sqlCondition, IEnumerable<AlertTemplateFieldIndex> orderByFieldIndexes, int topLimitCount)
+        public static AlertTemplate[] FindAll(IOrm orm, IEnumerable<AlertTemplateFieldIndex> fieldIndexes = null, string sqlCondition = null, IEnumerable<AlertTemplateFieldIndex> orderByFieldIndexes = null, int topLimitCount = -1)
         {
             return FindAll(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, false);
         }

@@ -234,10 +234,10 @@ namespace FenlaNor.AMS.Metadata
         /// </summary>
         public static AppActivity[] FindAll(
                         IOrm orm,
-                        IEnumerable<AppActivityFieldIndex> fieldIndexes,
-                        string sqlCondition,
-                        IEnumerable<AppActivityFieldIndex> orderByFieldIndexes,
-                        int topLimitCount)
+                        IEnumerable<AppActivityFieldIndex> fieldIndexes = null,
+                        string sqlCondition = null,
+                        IEnumerable<AppActivityFieldIndex> orderByFieldIndexes = null,
+                        int topLimitCount = -1)
         {
             return FindAll(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, false);
         }

@@ -186,7 +186,7 @@ namespace FenlaNor.AMS.Metadata
 		/// <summary>
 		/// These overloads pass distinct as false.
 		/// </summary>
-		public static Assessment[] FindAll(IOrm orm, IEnumerable<AssessmentFieldIndex> fieldIndexes, string sqlCondition,  IEnumerable<AssessmentFieldIndex> orderByFieldIndexes, int topLimitCount)
+		public static Assessment[] FindAll(IOrm orm, IEnumerable<AssessmentFieldIndex> fieldIndexes = null, string sqlCondition = null,  IEnumerable<AssessmentFieldIndex> orderByFieldIndexes = null, int topLimitCount = -1)
 		{
 			return FindAll(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, false);			
 		}

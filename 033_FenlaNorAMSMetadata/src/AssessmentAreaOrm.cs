@@ -198,8 +198,8 @@ namespace FenlaNor.AMS.Metadata
         // Read-related methods
 
         public static AssessmentArea[] FindAll(IOrm orm, 
-            IEnumerable<AssessmentAreaFieldIndex> fieldIndexes, string sqlCondition, 
-            IEnumerable<AssessmentAreaFieldIndex> orderByFieldIndexes, int topLimitCount)
+            IEnumerable<AssessmentAreaFieldIndex> fieldIndexes = null, string sqlCondition = null, 
+            IEnumerable<AssessmentAreaFieldIndex> orderByFieldIndexes = null, int topLimitCount = -1)
         {
             return FindAll(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, false);
         }

@@ -406,7 +406,7 @@ namespace FenlaNor.AMS.Metadata
 		/// <param name="orderByFieldIndexes">The fields to order by.</param>
 		/// <param name="topLimitCount">The maximum number of records to return.</param>
 		/// <returns>An array of each matching record.</returns>
-		public static AssessmentFieldGroupHistory[] FindAll(IOrm orm, IEnumerable<AssessmentFieldGroupHistoryFieldIndex> fieldIndexes, string sqlCondition, IEnumerable<AssessmentFieldGroupHistoryFieldIndex> orderByFieldIndexes, int topLimitCount)
+		public static AssessmentFieldGroupHistory[] FindAll(IOrm orm, IEnumerable<AssessmentFieldGroupHistoryFieldIndex> fieldIndexes = null, string sqlCondition = null, IEnumerable<AssessmentFieldGroupHistoryFieldIndex> orderByFieldIndexes = null, int topLimitCount = -1)
 		{
 			// Defaults distinct to false, so duplicate rows are kept.
 			return FindAll(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, false);

@@ -174,7 +174,7 @@ namespace FenlaNor.AMS.Metadata {
 		/// <summary>
 		/// Defaults distinct to false.
 		/// </summary>
-		public static AssessmentFieldGroup[] FindAll(IOrm orm, IEnumerable<AssessmentFieldGroupFieldIndex> fieldIndexes, String sqlCondition, IEnumerable<AssessmentFieldGroupFieldIndex> orderByFieldIndexes, Int32 topLimitCount) {
+		public static AssessmentFieldGroup[] FindAll(IOrm orm, IEnumerable<AssessmentFieldGroupFieldIndex> fieldIndexes = null, String sqlCondition = null, IEnumerable<AssessmentFieldGroupFieldIndex> orderByFieldIndexes = null, Int32 topLimitCount = -1) {
 			return FindAll(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, false);
 		}
 

@@ -223,10 +223,10 @@ namespace FenlaNor.AMS.Metadata
 		
 		// orm.FindAll
 		public static AssessmentFieldHistory[] FindAll(IOrm orm,
-			IEnumerable<AssessmentFieldHistoryFieldIndex> fieldIndexes,
-			string sqlCondition,
-			IEnumerable<AssessmentFieldHistoryFieldIndex> orderByFieldIndexes,
-			int topLimitCount)
+			IEnumerable<AssessmentFieldHistoryFieldIndex> fieldIndexes = null,
+			string sqlCondition = null,
+			IEnumerable<AssessmentFieldHistoryFieldIndex> orderByFieldIndexes = null,
+			int topLimitCount = -1)
 		{
 			return FindAll(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, false);
 		}

@@ -548,10 +548,10 @@ namespace FenlaNor.AMS.Metadata
 		public static AssessmentField[] FindAll
 		(
 			IOrm orm,
-			IEnumerable<AssessmentFieldFieldIndex> fieldIndexes,
-			string sqlCondition,
-			IEnumerable<AssessmentFieldFieldIndex> orderByFieldIndexes,
-			int topLimitCount
+			IEnumerable<AssessmentFieldFieldIndex> fieldIndexes = null,
+			string sqlCondition = null,
+			IEnumerable<AssessmentFieldFieldIndex> orderByFieldIndexes = null,
+			int topLimitCount = -1
 		)
 		{
 			// This overload always asks for non-distinct rows.

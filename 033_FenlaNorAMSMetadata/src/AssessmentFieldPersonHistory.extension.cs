@@ -205,8 +205,8 @@ namespace FenlaNor.AMS.Metadata
             id = item.Id;
         }
 
-        public static AssessmentFieldPersonHistory[] FindAll(IOrm orm, IEnumerable<AssessmentFieldPersonHistoryFieldIndex> fieldIndexes, string sqlCondition, 
-            IEnumerable<AssessmentFieldPersonHistoryFieldIndex> orderByFieldIndexes, int topLimitCount)
+        public static AssessmentFieldPersonHistory[] FindAll(IOrm orm, IEnumerable<AssessmentFieldPersonHistoryFieldIndex> fieldIndexes = null, string sqlCondition = null, 
+            IEnumerable<AssessmentFieldPersonHistoryFieldIndex> orderByFieldIndexes = null, int topLimitCount = -1)
         {
             return FindAll(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, false);
         }

@@ -304,10 +304,10 @@ namespace FenlaNor.AMS.Metadata
         /// </summary>
         public static AssessmentFieldPerson[] FindAll(
             IOrm orm,
-            IEnumerable<AssessmentFieldPersonFieldIndex> fieldIndexes,
-            string sqlCondition,
-            IEnumerable<AssessmentFieldPersonFieldIndex> orderByFieldIndexes,
-            int topLimitCount)
+            IEnumerable<AssessmentFieldPersonFieldIndex> fieldIndexes = null,
+            string sqlCondition = null,
+            IEnumerable<AssessmentFieldPersonFieldIndex> orderByFieldIndexes = null,
+            int topLimitCount = -1)
         {
             return FindAll(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, false);
         }

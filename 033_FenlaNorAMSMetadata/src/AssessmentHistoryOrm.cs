@@ -244,7 +244,7 @@ namespace FenlaNor.AMS.Metadata
       /// Reads many rows with distinct set to false. A null field list or order list is converted
       /// the same way as a filled one.
       /// </summary>
-      public static AssessmentHistory[] FindAll(IOrm orm, IEnumerable<AssessmentHistoryFieldIndex> fieldIndexes, string sqlCondition, IEnumerable<AssessmentHistoryFieldIndex> orderByFieldIndexes, int topLimitCount)
+      public static AssessmentHistory[] FindAll(IOrm orm, IEnumerable<AssessmentHistoryFieldIndex> fieldIndexes = null, string sqlCondition = null, IEnumerable<AssessmentHistoryFieldIndex> orderByFieldIndexes = null, int topLimitCount = -1)
       {
          return FindAll(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, false);
       }

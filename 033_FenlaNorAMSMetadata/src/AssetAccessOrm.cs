@@ -440,7 +440,7 @@ namespace FenlaNor.AMS.Metadata
 		/// <param name="orderByFieldIndexes">A collection of field indexes by which to sort the rows (or <c>null</c> for none).</param>
 		/// <param name="topLimitCount">A count to limit the number of top rows retrieved, if supported.</param>
 		/// <returns>Returns an array of retrieved records.</returns>
-		public static AssetAccess[] FindAll(IOrm orm, IEnumerable<AssetAccessFieldIndex> fieldIndexes, string sqlCondition, IEnumerable<AssetAccessFieldIndex> orderByFieldIndexes, int topLimitCount)
+		public static AssetAccess[] FindAll(IOrm orm, IEnumerable<AssetAccessFieldIndex> fieldIndexes = null, string sqlCondition = null, IEnumerable<AssetAccessFieldIndex> orderByFieldIndexes = null, int topLimitCount = -1)
 		{
 			// Routes to the overload taking a distinct flag, with false, so a plain SELECT is
 			// used.

@@ -288,10 +288,10 @@ namespace FenlaNor.AMS.Metadata
 		public static AutoNumber[] FindAll
 			(
 			IOrm orm,
-			IEnumerable < AutoNumberFieldIndex > fieldIndexes,
-			String sqlCondition,
-			IEnumerable < AutoNumberFieldIndex > orderByFieldIndexes,
-			Int32 topLimitCount )
+			IEnumerable < AutoNumberFieldIndex > fieldIndexes = null,
+			String sqlCondition = null,
+			IEnumerable < AutoNumberFieldIndex > orderByFieldIndexes = null,
+			Int32 topLimitCount = -1 )
 		{
 			// distinct defaults to false, so duplicate rows are returned as they are stored.
 			return FindAll( orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, false );

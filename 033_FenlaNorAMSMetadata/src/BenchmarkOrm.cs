@@ -230,8 +230,8 @@ namespace FenlaNor.AMS.Metadata
 		/// <summary>
 		/// With no distinct argument this always reads with distinct set to false.
 		/// </summary>
-		public static Benchmark[] FindAll(IOrm orm, IEnumerable<BenchmarkFieldIndex> fieldIndexes, string sqlCondition, 
-			IEnumerable<BenchmarkFieldIndex> orderByFieldIndexes, int topLimitCount)
+		public static Benchmark[] FindAll(IOrm orm, IEnumerable<BenchmarkFieldIndex> fieldIndexes = null, string sqlCondition = null, 
+			IEnumerable<BenchmarkFieldIndex> orderByFieldIndexes = null, int topLimitCount = -1)
 			{
 			return FindAll(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, false);
 			}

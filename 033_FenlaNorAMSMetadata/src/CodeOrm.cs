@@ -196,7 +196,7 @@ namespace FenlaNor.AMS.Metadata
 			codeId = item.CodeId;
 		}
 
-		public static Code[] FindAll(IOrm orm, IEnumerable<CodeFieldIndex> fieldIndexes, string sqlCondition, IEnumerable<CodeFieldIndex> orderByFieldIndexes, int topLimitCount)
+		public static Code[] FindAll(IOrm orm, IEnumerable<CodeFieldIndex> fieldIndexes = null, string sqlCondition = null, IEnumerable<CodeFieldIndex> orderByFieldIndexes = null, int topLimitCount = -1)
 		{
 			return FindAll(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, false);
 		}

@@ -198,8 +198,8 @@ namespace FenlaNor.AMS.Metadata
 		/// The distinct flag is false here, so duplicate rows are kept.
 		/// </summary>
 		public static CodeType[] FindAll(IOrm orm,
-			IEnumerable<CodeTypeFieldIndex> fieldIndexes, string sqlCondition,
-			IEnumerable<CodeTypeFieldIndex> orderByFieldIndexes, int topLimitCount)
+			IEnumerable<CodeTypeFieldIndex> fieldIndexes = null, string sqlCondition = null,
+			IEnumerable<CodeTypeFieldIndex> orderByFieldIndexes = null, int topLimitCount = -1)
 		{
 			return FindAll(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, false);
 		}

@@ -193,7 +193,7 @@ namespace FenlaNor.AMS.Metadata
 			conversationHistoryId=item.ConversationHistoryId;
 		}
 		
-		public static ConversationHistory[] FindAll(IOrm orm,IEnumerable<ConversationHistoryFieldIndex> fieldIndexes,string sqlCondition,IEnumerable<ConversationHistoryFieldIndex> orderByFieldIndexes,int topLimitCount)
+		public static ConversationHistory[] FindAll(IOrm orm,IEnumerable<ConversationHistoryFieldIndex> fieldIndexes = null,string sqlCondition = null,IEnumerable<ConversationHistoryFieldIndex> orderByFieldIndexes = null,int topLimitCount = -1)
 		{
 			return FindAll(orm,fieldIndexes,sqlCondition,orderByFieldIndexes,topLimitCount,false);
 		}

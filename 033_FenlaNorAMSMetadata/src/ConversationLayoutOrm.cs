@@ -308,10 +308,10 @@ namespace FenlaNor.AMS.Metadata
         }
         public static ConversationLayout[] FindAll(
             IOrm orm,
-            IEnumerable<ConversationLayoutFieldIndex> fieldIndexes,
-            string sqlCondition,
-            IEnumerable<ConversationLayoutFieldIndex> orderByFieldIndexes,
-            int topLimitCount)
+            IEnumerable<ConversationLayoutFieldIndex> fieldIndexes = null,
+            string sqlCondition = null,
+            IEnumerable<ConversationLayoutFieldIndex> orderByFieldIndexes = null,
+            int topLimitCount = -1)
         {
             // Passes false for distinct, so duplicate rows are not collapsed by default.
             return FindAll(

@@ -228,7 +228,7 @@ namespace FenlaNor.AMS.Metadata {
 		}
 		
 		#region FindAll
-		public static ConversationThreadCommentHistory[] FindAll(IOrm orm, IEnumerable<ConversationThreadCommentHistoryFieldIndex> fieldIndexes, string sqlCondition, IEnumerable<ConversationThreadCommentHistoryFieldIndex> orderByFieldIndexes, int topLimitCount) {
+		public static ConversationThreadCommentHistory[] FindAll(IOrm orm, IEnumerable<ConversationThreadCommentHistoryFieldIndex> fieldIndexes = null, string sqlCondition = null, IEnumerable<ConversationThreadCommentHistoryFieldIndex> orderByFieldIndexes = null, int topLimitCount = -1) {
 			return FindAll(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, false);
 		}
 		public static Task<ConversationThreadCommentHistory[]> FindAllAsync(IOrm orm, IEnumerable<ConversationThreadCommentHistoryFieldIndex> fieldIndexes, string sqlCondition, IEnumerable<ConversationThreadCommentHistoryFieldIndex> orderByFieldIndexes, int topLimitCount) {

@@ -277,9 +277,9 @@ namespace FenlaNor.AMS.Metadata
 		/// </summary>
 		public static ConversationThreadComment[] FindAll(
 			IOrm orm,
-			IEnumerable<ConversationThreadCommentFieldIndex> fieldIndexes,
-			string sqlCondition, IEnumerable<ConversationThreadCommentFieldIndex> orderByFieldIndexes,
-			int topLimitCount)
+			IEnumerable<ConversationThreadCommentFieldIndex> fieldIndexes = null,
+			string sqlCondition = null, IEnumerable<ConversationThreadCommentFieldIndex> orderByFieldIndexes = null,
+			int topLimitCount = -1)
 		{
 			return FindAll(orm,
 				fieldIndexes, sqlCondition, orderByFieldIndexes,

@@ -395,7 +395,7 @@ namespace FenlaNor.AMS.Metadata
         /// <param name="sqlCondition">Optional sql condition, the sql select condition part to append after WHERE keyword or null if not used.</param>
         /// <param name="orderByFieldIndexes">Optional sort on field indexes.</param>
         /// <param name="topLimitCount">Top limit count or 0 for full record list.</param>
-        public static ConversationThreadHistory[] FindAll(IOrm orm, IEnumerable<ConversationThreadHistoryFieldIndex> fieldIndexes, string sqlCondition, IEnumerable<ConversationThreadHistoryFieldIndex> orderByFieldIndexes, int topLimitCount)
+        public static ConversationThreadHistory[] FindAll(IOrm orm, IEnumerable<ConversationThreadHistoryFieldIndex> fieldIndexes = null, string sqlCondition = null, IEnumerable<ConversationThreadHistoryFieldIndex> orderByFieldIndexes = null, int topLimitCount = -1)
         {
             // The default is not distinct. A topLimitCount of 0 returns all rows.
             return FindAll(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, false);

@@ -227,7 +227,7 @@ namespace FenlaNor.AMS.Metadata
         /// <summary>
         /// Same as the full overload with distinct set to false.
         /// </summary>
-        public static ConversationThread[] FindAll(IOrm orm, IEnumerable<ConversationThreadFieldIndex> fieldIndexes, string sqlCondition, IEnumerable<ConversationThreadFieldIndex> orderByFieldIndexes, int topLimitCount)
+        public static ConversationThread[] FindAll(IOrm orm, IEnumerable<ConversationThreadFieldIndex> fieldIndexes = null, string sqlCondition = null, IEnumerable<ConversationThreadFieldIndex> orderByFieldIndexes = null, int topLimitCount = -1)
         {
             return FindAll(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, false);
         }

@@ -203,7 +203,7 @@ namespace FenlaNor.AMS.Metadata
         /// <summary>
         /// Convenience overload that always reads without DISTINCT.
         /// </summary>
-        public static DeleteQueue[] FindAll(IOrm orm, IEnumerable<DeleteQueueFieldIndex> fieldIndexes, string sqlCondition, IEnumerable<DeleteQueueFieldIndex> orderByFieldIndexes, int topLimitCount)
+        public static DeleteQueue[] FindAll(IOrm orm, IEnumerable<DeleteQueueFieldIndex> fieldIndexes = null, string sqlCondition = null, IEnumerable<DeleteQueueFieldIndex> orderByFieldIndexes = null, int topLimitCount = -1)
         {
             return DeleteQueueOrm.FindAll(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, false);
         }

@@ -217,7 +217,7 @@ namespace FenlaNor.AMS.Metadata
 		/// <summary>
 		/// Same as the full overload with distinct set to false.
 		/// </summary>
-		public static DepthChart[] FindAll(IOrm orm, IEnumerable<DepthChartFieldIndex> fieldIndexes, string sqlCondition, IEnumerable<DepthChartFieldIndex> orderByFieldIndexes, int topLimitCount)
+		public static DepthChart[] FindAll(IOrm orm, IEnumerable<DepthChartFieldIndex> fieldIndexes = null, string sqlCondition = null, IEnumerable<DepthChartFieldIndex> orderByFieldIndexes = null, int topLimitCount = -1)
 		{
 			return FindAll(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, false);
 		}

@@ -782,10 +782,10 @@ namespace FenlaNor.AMS.Metadata
         /// </returns>
         public static ConsultationField[] FindAll(
             IOrm orm,
-            IEnumerable<ConsultationFieldFieldIndex> fieldIndexes,
-            string sqlCondition,
-            IEnumerable<ConsultationFieldFieldIndex> orderByFieldIndexes,
-            int topLimitCount)
+            IEnumerable<ConsultationFieldFieldIndex> fieldIndexes = null,
+            string sqlCondition = null,
+            IEnumerable<ConsultationFieldFieldIndex> orderByFieldIndexes = null,
+            int topLimitCount = -1)
         {
             // This overload passes false for distinct, so duplicate rows are not filtered out.
             return FindAll(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, false);

@@ -202,7 +202,7 @@ namespace FenlaNor.AMS.Metadata
 				/// <summary>
 		/// Finds all Group2DepthChart objects in the database.
 		/// </summary>
-		public static Group2DepthChart[] FindAll(IOrm orm, IEnumerable<Group2DepthChartFieldIndex> fieldIndexes, string sqlCondition, IEnumerable<Group2DepthChartFieldIndex> orderByFieldIndexes, int topLimitCount)
+		public static Group2DepthChart[] FindAll(IOrm orm, IEnumerable<Group2DepthChartFieldIndex> fieldIndexes = null, string sqlCondition = null, IEnumerable<Group2DepthChartFieldIndex> orderByFieldIndexes = null, int topLimitCount = -1)
 		{
 			return FindAll(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, false);
 		}

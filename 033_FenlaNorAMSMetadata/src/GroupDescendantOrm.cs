@@ -238,7 +238,7 @@ namespace FenlaNor.AMS.Metadata
 		/// <summary>
 		/// Overload with distinct set to false.
 		/// </summary>
-		public static GroupDescendant[] FindAll(IOrm orm, IEnumerable<GroupDescendantFieldIndex> fieldIndexes, string sqlCondition, IEnumerable<GroupDescendantFieldIndex> orderByFieldIndexes, int topLimitCount)
+		public static GroupDescendant[] FindAll(IOrm orm, IEnumerable<GroupDescendantFieldIndex> fieldIndexes = null, string sqlCondition = null, IEnumerable<GroupDescendantFieldIndex> orderByFieldIndexes = null, int topLimitCount = -1)
 		{
 			return FindAll(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, false);
 		}

@@ -222,7 +222,7 @@ namespace FenlaNor.AMS.Metadata
 		}
 
 		// From database query
-		public static GroupMemberHistory[] FindAll( IOrm orm, IEnumerable<GroupMemberHistoryFieldIndex> fieldIndexes, string sqlCondition, IEnumerable<GroupMemberHistoryFieldIndex> orderByFieldIndexes, int topLimitCount )
+		public static GroupMemberHistory[] FindAll( IOrm orm, IEnumerable<GroupMemberHistoryFieldIndex> fieldIndexes = null, string sqlCondition = null, IEnumerable<GroupMemberHistoryFieldIndex> orderByFieldIndexes = null, int topLimitCount = -1 )
 		{
 			return FindAll( orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, false );
 		}

@@ -238,7 +238,7 @@ namespace FenlaNor.AMS.Metadata
 
          #region All
 
-         public static GroupMember[] FindAll(IOrm orm, IEnumerable<GroupMemberFieldIndex> fieldIndexes, string sqlCondition, IEnumerable<GroupMemberFieldIndex> orderByFieldIndexes, int topLimitCount)
+         public static GroupMember[] FindAll(IOrm orm, IEnumerable<GroupMemberFieldIndex> fieldIndexes = null, string sqlCondition = null, IEnumerable<GroupMemberFieldIndex> orderByFieldIndexes = null, int topLimitCount = -1)
          {
             return FindAll(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, false);
          }

@@ -509,9 +509,9 @@ namespace FenlaNor.AMS.Metadata
         /// <param name="orderByFieldIndexes">The subset of fields to sort by - leave null for a non-ordered result set.</param>
         /// <param name="topLimitCount">A limit on the number of returned items - use zero for no limit.</param>
         /// <returns>An array, contaning all selected items' data.</returns>
-        public static Group[] FindAll(IOrm orm, IEnumerable<GroupFieldIndex> fieldIndexes,
-                                         string sqlCondition, IEnumerable<GroupFieldIndex> orderByFieldIndexes,
-                                         int topLimitCount)
+        public static Group[] FindAll(IOrm orm, IEnumerable<GroupFieldIndex> fieldIndexes = null,
+                                         string sqlCondition = null, IEnumerable<GroupFieldIndex> orderByFieldIndexes = null,
+                                         int topLimitCount = -1)
         {
             // Defaults distinct to false, so duplicate rows are kept.
             return FindAll(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, false);

@@ -241,7 +241,7 @@ public static class HealthDataFieldOrm
   /// <summary>
   /// Shorthand for FindAll with distinct set to false.
   /// </summary>
-  public static HealthDataField[] FindAll(IOrm orm, IEnumerable<HealthDataFieldFieldIndex> fieldIndexes, string sqlCondition, IEnumerable<HealthDataFieldFieldIndex> orderByFieldIndexes, int topLimitCount) 
+  public static HealthDataField[] FindAll(IOrm orm, IEnumerable<HealthDataFieldFieldIndex> fieldIndexes = null, string sqlCondition = null, IEnumerable<HealthDataFieldFieldIndex> orderByFieldIndexes = null, int topLimitCount = -1) 
   {
     return FindAll(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, false);
   }

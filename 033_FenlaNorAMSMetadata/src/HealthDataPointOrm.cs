@@ -193,8 +193,8 @@ namespace FenlaNor.AMS.Metadata
 			healthDataPointId = item.HealthDataPointId;
 		}
 
-		public static HealthDataPoint[] FindAll(IOrm orm, IEnumerable<HealthDataPointFieldIndex> fieldIndexes, string sqlCondition,
-			IEnumerable<HealthDataPointFieldIndex> orderByFieldIndexes, int topLimitCount)
+		public static HealthDataPoint[] FindAll(IOrm orm, IEnumerable<HealthDataPointFieldIndex> fieldIndexes = null, string sqlCondition = null,
+			IEnumerable<HealthDataPointFieldIndex> orderByFieldIndexes = null, int topLimitCount = -1)
 		{
 			return FindAll(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, false);
 		}

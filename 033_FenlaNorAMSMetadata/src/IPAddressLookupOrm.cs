@@ -196,7 +196,7 @@ namespace FenlaNor.AMS.Metadata
 			ipAddress = item.IPAddress;
 		}
 
-		public static IPAddressLookup[] FindAll(IOrm orm, IEnumerable<IPAddressLookupFieldIndex> fieldIndexes, string sqlCondition, IEnumerable<IPAddressLookupFieldIndex> orderByFieldIndexes, int topLimitCount)
+		public static IPAddressLookup[] FindAll(IOrm orm, IEnumerable<IPAddressLookupFieldIndex> fieldIndexes = null, string sqlCondition = null, IEnumerable<IPAddressLookupFieldIndex> orderByFieldIndexes = null, int topLimitCount = -1)
 		{
 			return FindAll(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, false);
 		}

@@ -184,7 +184,7 @@ namespace FenlaNor.AMS.Metadata
         /// <summary>
         /// Overload with distinct set to false.
         /// </summary>
-        public static InjuryCode[] FindAll(IOrm orm, IEnumerable<InjuryCodeFieldIndex> fieldIndexes, string sqlCondition, IEnumerable<InjuryCodeFieldIndex> orderByFieldIndexes, int topLimitCount)
+        public static InjuryCode[] FindAll(IOrm orm, IEnumerable<InjuryCodeFieldIndex> fieldIndexes = null, string sqlCondition = null, IEnumerable<InjuryCodeFieldIndex> orderByFieldIndexes = null, int topLimitCount = -1)
         {
             return FindAll(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, false);
         }

@@ -279,7 +279,7 @@ namespace FenlaNor.AMS.Metadata
 		#region FindAll
 
 		/// <summary>Performs a query of all the items in the database that match the specified condition, optionally sorts the results by the specified fields and only returns up to the specified number of results. This method actually just calls <see cref="IOrm.ReadAll(RecordInvariantMetadata, IEnumerable{Int32}, string, IEnumerable{Int32}, int, bool)"/>, treating each <see cref="LayoutFieldHistoryFieldIndex"/> enumerated in the <paramref name="fieldIndexes"/> as an Int32. Returns a collection of any results, which are all instances of the type <see cref="LayoutFieldHistory"/>.</summary>
-		public static LayoutFieldHistory[] FindAll(IOrm orm, IEnumerable<LayoutFieldHistoryFieldIndex> fieldIndexes, string sqlCondition, IEnumerable<LayoutFieldHistoryFieldIndex> orderByFieldIndexes, int topLimitCount)
+		public static LayoutFieldHistory[] FindAll(IOrm orm, IEnumerable<LayoutFieldHistoryFieldIndex> fieldIndexes = null, string sqlCondition = null, IEnumerable<LayoutFieldHistoryFieldIndex> orderByFieldIndexes = null, int topLimitCount = -1)
 		{
 			// The non-distinct form passes distinct as false.
 			return FindAll(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, false);

@@ -170,7 +170,7 @@ namespace FenlaNor.AMS.Metadata
 		/// <summary>
 		/// Distinct defaults to false. The SQL condition is passed to the ORM as given.
 		/// </summary>
-		public static LayoutFieldRolePermission[] FindAll(IOrm orm, IEnumerable<LayoutFieldRolePermissionFieldIndex> fieldIndexes, string sqlCondition, IEnumerable<LayoutFieldRolePermissionFieldIndex> orderByFieldIndexes, int topLimitCount)
+		public static LayoutFieldRolePermission[] FindAll(IOrm orm, IEnumerable<LayoutFieldRolePermissionFieldIndex> fieldIndexes = null, string sqlCondition = null, IEnumerable<LayoutFieldRolePermissionFieldIndex> orderByFieldIndexes = null, int topLimitCount = -1)
 		{
 			return FindAll(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, false);
 		}

@@ -201,7 +201,7 @@ namespace FenlaNor.AMS.Metadata
             layoutId = item.LayoutId;
         }
 
-        public static LayoutHistory[] FindAll(IOrm orm, IEnumerable<LayoutHistoryFieldIndex> fieldIndexes, string sqlCondition, IEnumerable<LayoutHistoryFieldIndex> orderByFieldIndexes, int topLimitCount)
+        public static LayoutHistory[] FindAll(IOrm orm, IEnumerable<LayoutHistoryFieldIndex> fieldIndexes = null, string sqlCondition = null, IEnumerable<LayoutHistoryFieldIndex> orderByFieldIndexes = null, int topLimitCount = -1)
         {
             return FindAll(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, false);
         }

@@ -201,7 +201,7 @@ namespace FenlaNor.AMS.Metadata
 		/// <summary>
 		/// Convenience overload that passes distinct as false.
 		/// </summary>
-		public static LayoutValidationRule[] FindAll(IOrm orm, IEnumerable<LayoutValidationRuleFieldIndex> fieldIndexes, String sqlCondition, IEnumerable<LayoutValidationRuleFieldIndex> orderByFieldIndexes, Int32 topLimitCount)
+		public static LayoutValidationRule[] FindAll(IOrm orm, IEnumerable<LayoutValidationRuleFieldIndex> fieldIndexes = null, String sqlCondition = null, IEnumerable<LayoutValidationRuleFieldIndex> orderByFieldIndexes = null, Int32 topLimitCount = -1)
 		{
 			return (FindAll(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, false));
 		}

@@ -167,7 +167,7 @@ namespace FenlaNor.AMS.Metadata
         {
             legalAgreementId = item.LegalAgreementId;
         }
-        public static LegalAgreement[] FindAll(IOrm orm, IEnumerable<LegalAgreementFieldIndex> fieldIndexes, string sqlCondition, IEnumerable<LegalAgreementFieldIndex> orderByFieldIndexes, int topLimitCount)
+        public static LegalAgreement[] FindAll(IOrm orm, IEnumerable<LegalAgreementFieldIndex> fieldIndexes = null, string sqlCondition = null, IEnumerable<LegalAgreementFieldIndex> orderByFieldIndexes = null, int topLimitCount = -1)
         {
             return FindAll(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, false);
         }

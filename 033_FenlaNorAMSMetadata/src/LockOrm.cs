@@ -237,7 +237,7 @@ namespace FenlaNor.AMS.Metadata {
 		/// This overload fixes distinct to false. A null fieldIndexes or orderByFieldIndexes is
 		/// passed on as null, and sqlCondition reaches the ORM without any change.
 		/// </summary>
-		public static Lock[] FindAll(IOrm orm, IEnumerable<LockFieldIndex> fieldIndexes, string sqlCondition, IEnumerable<LockFieldIndex> orderByFieldIndexes, int topLimitCount) {
+		public static Lock[] FindAll(IOrm orm, IEnumerable<LockFieldIndex> fieldIndexes = null, string sqlCondition = null, IEnumerable<LockFieldIndex> orderByFieldIndexes = null, int topLimitCount = -1) {
 			return FindAll(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, false);
 		}
 

@@ -214,7 +214,7 @@ namespace FenlaNor.AMS.Metadata
         /// The short FindAll overloads always ask for non-distinct rows; topLimitCount and
         /// sqlCondition are passed straight to the ORM unchanged.
         /// </summary>
-        public static MedicalEventField[] FindAll(IOrm orm, IEnumerable<MedicalEventFieldFieldIndex> fieldIndexes, string sqlCondition, IEnumerable<MedicalEventFieldFieldIndex> orderByFieldIndexes, int topLimitCount)
+        public static MedicalEventField[] FindAll(IOrm orm, IEnumerable<MedicalEventFieldFieldIndex> fieldIndexes = null, string sqlCondition = null, IEnumerable<MedicalEventFieldFieldIndex> orderByFieldIndexes = null, int topLimitCount = -1)
         {
             return FindAll(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, false);
         }

@@ -244,7 +244,7 @@ namespace FenlaNor.AMS.Metadata
 		/// <summary>
 		/// MedicalEvent = tblMedicalEvent
 		/// </summary>
-		public static MedicalEvent[] FindAll(IOrm orm, IEnumerable<MedicalEventFieldIndex> fieldIndexes, string sqlCondition, IEnumerable<MedicalEventFieldIndex> orderByFieldIndexes, int topLimitCount)
+		public static MedicalEvent[] FindAll(IOrm orm, IEnumerable<MedicalEventFieldIndex> fieldIndexes = null, string sqlCondition = null, IEnumerable<MedicalEventFieldIndex> orderByFieldIndexes = null, int topLimitCount = -1)
 		{
 			return FindAll(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, false);
 		}

@@ -148,8 +148,8 @@ namespace FenlaNor.AMS.Metadata
 		// FIND ALL
 
 		public static Notification[] FindAll(IOrm orm,
-			IEnumerable<NotificationFieldIndex> fieldIndexes, string sqlCondition,
-			IEnumerable<NotificationFieldIndex> orderByFieldIndexes, int topLimitCount) =>
+			IEnumerable<NotificationFieldIndex> fieldIndexes = null, string sqlCondition = null,
+			IEnumerable<NotificationFieldIndex> orderByFieldIndexes = null, int topLimitCount = -1) =>
 			FindAll(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, false);
 
 		public static Task<Notification[]> FindAllAsync(IOrm orm,

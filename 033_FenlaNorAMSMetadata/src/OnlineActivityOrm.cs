@@ -206,7 +206,7 @@ namespace FenlaNor.AMS.Metadata
     /// <summary>
     /// Forwards with distinct set to false; sqlCondition and topLimitCount are passed on as given.
     /// </summary>
-    public static OnlineActivity[] FindAll(IOrm orm, IEnumerable<OnlineActivityFieldIndex> fieldIndexes, string sqlCondition, IEnumerable<OnlineActivityFieldIndex> orderByFieldIndexes, int topLimitCount )
+    public static OnlineActivity[] FindAll(IOrm orm, IEnumerable<OnlineActivityFieldIndex> fieldIndexes = null, string sqlCondition = null, IEnumerable<OnlineActivityFieldIndex> orderByFieldIndexes = null, int topLimitCount = -1 )
     {
       return FindAll(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, false);
     }

@@ -209,7 +209,7 @@ namespace FenlaNor.AMS.Metadata
          tagId = item.TagId;
       }
 
-      public static SCTag[] FindAll(IOrm orm, IEnumerable<SCTagFieldIndex> fieldIndexes, string sqlCondition, IEnumerable<SCTagFieldIndex> orderByFieldIndexes, int topLimitCount)
+      public static SCTag[] FindAll(IOrm orm, IEnumerable<SCTagFieldIndex> fieldIndexes = null, string sqlCondition = null, IEnumerable<SCTagFieldIndex> orderByFieldIndexes = null, int topLimitCount = -1)
       {
          return FindAll(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, false);
       }

@@ -181,7 +181,7 @@ namespace FenlaNor.AMS.Metadata {
             pendingUploadId = item.PendingUploadId;
         }
 
-        public static PendingUpload[] FindAll(IOrm orm, IEnumerable<PendingUploadFieldIndex> fieldIndexes, string sqlCondition, IEnumerable<PendingUploadFieldIndex> orderByFieldIndexes, int topLimitCount) {
+        public static PendingUpload[] FindAll(IOrm orm, IEnumerable<PendingUploadFieldIndex> fieldIndexes = null, string sqlCondition = null, IEnumerable<PendingUploadFieldIndex> orderByFieldIndexes = null, int topLimitCount = -1) {
             return FindAll(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, false);
         }
 

@@ -307,10 +307,10 @@ namespace FenlaNor.AMS.Metadata
         #region FindAll (overloads, sync: 2 of 4)
 
         public static Person2DepthChart[] FindAll(  IOrm                                  orm, 
-                                                    IEnumerable<Person2DepthChartFieldIndex>  fieldIndexes, 
-                                                    String                                sqlCondition, 
-                                                    IEnumerable<Person2DepthChartFieldIndex>  orderByFieldIndexes, 
-                                                    Int32                                 topLimitCount )
+                                                    IEnumerable<Person2DepthChartFieldIndex>  fieldIndexes = null, 
+                                                    String                                sqlCondition = null, 
+                                                    IEnumerable<Person2DepthChartFieldIndex>  orderByFieldIndexes = null, 
+                                                    Int32                                 topLimitCount = -1 )
         {
             return FindAll( orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, false );
         }

@@ -422,8 +422,8 @@ namespace FenlaNor.AMS.Metadata
 		}
 
 		public static PersonAutomaticNotification[] FindAll(IOrm orm,
-			IEnumerable<PersonAutomaticNotificationFieldIndex> fieldIndexes, String sqlCondition,
-			IEnumerable<PersonAutomaticNotificationFieldIndex> orderByFieldIndexes, Int32 topLimitCount)
+			IEnumerable<PersonAutomaticNotificationFieldIndex> fieldIndexes = null, String sqlCondition = null,
+			IEnumerable<PersonAutomaticNotificationFieldIndex> orderByFieldIndexes = null, Int32 topLimitCount = -1)
 		{
 			return FindAll(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, false);
 		}

@@ -218,8 +218,8 @@ namespace FenlaNor.AMS.Metadata
         /// <summary>
         /// Overload with distinct set to false.
         /// </summary>
-        public static PersonFolder[] FindAll(IOrm orm, IEnumerable<PersonFolderFieldIndex> fieldIndexes, string sqlCondition, 
-                                             IEnumerable<PersonFolderFieldIndex> orderByFieldIndexes, int topLimitCount)
+        public static PersonFolder[] FindAll(IOrm orm, IEnumerable<PersonFolderFieldIndex> fieldIndexes = null, string sqlCondition = null, 
+                                             IEnumerable<PersonFolderFieldIndex> orderByFieldIndexes = null, int topLimitCount = -1)
         {
             return FindAll(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, false);
         }

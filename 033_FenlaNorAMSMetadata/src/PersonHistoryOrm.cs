@@ -187,7 +187,7 @@ namespace FenlaNor.AMS.Metadata
          personHistoryId = item.PersonHistoryId;
       }
 
-      public static PersonHistory[] FindAll(IOrm orm, IEnumerable<PersonHistoryFieldIndex> fieldIndexes, String sqlCondition, IEnumerable<PersonHistoryFieldIndex> orderByFieldIndexes, Int32 topLimitCount)
+      public static PersonHistory[] FindAll(IOrm orm, IEnumerable<PersonHistoryFieldIndex> fieldIndexes = null, String sqlCondition = null, IEnumerable<PersonHistoryFieldIndex> orderByFieldIndexes = null, Int32 topLimitCount = -1)
       {
          return FindAll(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, false);
       }

@@ -332,7 +332,7 @@ namespace FenlaNor.AMS.Metadata
 		/// <param name="sqlCondition">The optional where-clause to filter the rows.</param>
 		/// <param name="orderByFieldIndexes">The optional order-by clause to use.</param>
 		/// <param name="topLimitCount">The limit count used in the top clause.</param>
-		public static PersonIdentity[] FindAll(IOrm orm, IEnumerable<PersonIdentityFieldIndex> fieldIndexes, string sqlCondition, IEnumerable<PersonIdentityFieldIndex> orderByFieldIndexes, int topLimitCount)
+		public static PersonIdentity[] FindAll(IOrm orm, IEnumerable<PersonIdentityFieldIndex> fieldIndexes = null, string sqlCondition = null, IEnumerable<PersonIdentityFieldIndex> orderByFieldIndexes = null, int topLimitCount = -1)
 			=> FindAll(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, false);
 
 		/// <summary>

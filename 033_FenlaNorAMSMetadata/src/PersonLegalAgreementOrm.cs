@@ -417,7 +417,7 @@ namespace FenlaNor.AMS.Metadata
         /// <param name="orderByFieldIndexes">The optional sort order to use.</param>
         /// <param name="topLimitCount">The optional limit to apply, zero to skip.</param>
         /// <returns>The array of PersonLegalAgreement found.</returns>
-        public static PersonLegalAgreement[] FindAll(IOrm orm, IEnumerable<PersonLegalAgreementFieldIndex> fieldIndexes, string sqlCondition, IEnumerable<PersonLegalAgreementFieldIndex> orderByFieldIndexes, int topLimitCount)
+        public static PersonLegalAgreement[] FindAll(IOrm orm, IEnumerable<PersonLegalAgreementFieldIndex> fieldIndexes = null, string sqlCondition = null, IEnumerable<PersonLegalAgreementFieldIndex> orderByFieldIndexes = null, int topLimitCount = -1)
         {
             // Distinct defaults to false, so duplicate rows are returned as they come from the
             // store.

@@ -441,7 +441,7 @@ namespace FenlaNor.AMS.Metadata
         /// <param name="orderByFieldIndexes">field indexes specifying which fields to order by, null to skip</param>
         /// <param name="topLimitCount">top results limit count</param>
         /// <returns>FIND operations return list of matching PersonMatchException</returns>
-        public static PersonMatchException[] FindAll(IOrm orm, IEnumerable<PersonMatchExceptionFieldIndex> fieldIndexes, string sqlCondition, IEnumerable<PersonMatchExceptionFieldIndex> orderByFieldIndexes, int topLimitCount)
+        public static PersonMatchException[] FindAll(IOrm orm, IEnumerable<PersonMatchExceptionFieldIndex> fieldIndexes = null, string sqlCondition = null, IEnumerable<PersonMatchExceptionFieldIndex> orderByFieldIndexes = null, int topLimitCount = -1)
         {
             // This overload fixes distinct to false, so duplicate rows returned by the query are
             // kept.

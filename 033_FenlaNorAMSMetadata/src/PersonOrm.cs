@@ -167,7 +167,7 @@ namespace FenlaNor.AMS.Metadata
 		{
 			personId = item.PersonId;
 		}
-		public static Person[] FindAll(IOrm orm, IEnumerable<PersonFieldIndex> fieldIndexes, string sqlCondition, IEnumerable<PersonFieldIndex> orderByFieldIndexes, int topLimitCount)
+		public static Person[] FindAll(IOrm orm, IEnumerable<PersonFieldIndex> fieldIndexes = null, string sqlCondition = null, IEnumerable<PersonFieldIndex> orderByFieldIndexes = null, int topLimitCount = -1)
 		{
 			return FindAll(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, false);
 		}

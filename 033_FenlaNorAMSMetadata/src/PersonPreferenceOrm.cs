@@ -83,7 +83,7 @@ namespace FenlaNor.AMS.Metadata
         public static void GetKey(this PersonPreference item, out int personId, out int roleMembershipId, out int preferenceId) { personId = item.PersonId; roleMembershipId = item.RoleMembershipId; preferenceId = item.PreferenceId; }
         #endregion
         #region Search
-        public static PersonPreference[] FindAll(IOrm orm, IEnumerable<PersonPreferenceFieldIndex> fieldIndexes, string sqlCondition, IEnumerable<PersonPreferenceFieldIndex> orderByFieldIndexes, int topLimitCount) { return FindAll(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, false); }
+        public static PersonPreference[] FindAll(IOrm orm, IEnumerable<PersonPreferenceFieldIndex> fieldIndexes = null, string sqlCondition = null, IEnumerable<PersonPreferenceFieldIndex> orderByFieldIndexes = null, int topLimitCount = -1) { return FindAll(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, false); }
         public static Task<PersonPreference[]> FindAllAsync(IOrm orm, IEnumerable<PersonPreferenceFieldIndex> fieldIndexes, string sqlCondition, IEnumerable<PersonPreferenceFieldIndex> orderByFieldIndexes, int topLimitCount) { return FindAllAsync(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, false); }
         /// <summary>
         /// Field and order lists may be null; each returned row is wrapped with

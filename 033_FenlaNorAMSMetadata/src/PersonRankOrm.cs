@@ -153,10 +153,10 @@ namespace FenlaNor.AMS.Metadata {
 		/// Shorthand for FindAll with distinct set to false.
 		/// </summary>
 		public static PersonRank[] FindAll(IOrm orm,
-			IEnumerable<PersonRankFieldIndex> fieldIndexes,
-			string sqlCondition,
-			IEnumerable<PersonRankFieldIndex> orderByFieldIndexes,
-			int topLimitCount) {
+			IEnumerable<PersonRankFieldIndex> fieldIndexes = null,
+			string sqlCondition = null,
+			IEnumerable<PersonRankFieldIndex> orderByFieldIndexes = null,
+			int topLimitCount = -1) {
 			return FindAll(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, false);
 		}
 		public static Task<PersonRank[]> FindAllAsync(IOrm orm,

@@ -199,7 +199,7 @@ namespace FenlaNor.AMS.Metadata
         /// <summary>
         /// FindAll with distinct set to false.
         /// </summary>
-        public static PersonScheduleItem[] FindAll(IOrm orm, IEnumerable<PersonScheduleItemFieldIndex> fieldIndexes, string sqlCondition, IEnumerable<PersonScheduleItemFieldIndex> orderByFieldIndexes, int topLimitCount)
+        public static PersonScheduleItem[] FindAll(IOrm orm, IEnumerable<PersonScheduleItemFieldIndex> fieldIndexes = null, string sqlCondition = null, IEnumerable<PersonScheduleItemFieldIndex> orderByFieldIndexes = null, int topLimitCount = -1)
         {
             return FindAll(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, false);
         }

@@ -208,7 +208,7 @@ namespace FenlaNor.AMS.Metadata
       descendantId = item.DescendantId;
     }
 
-    public static RegionDescendant[] FindAll(IOrm orm, IEnumerable<RegionDescendantFieldIndex> fieldIndexes, string sqlCondition, IEnumerable<RegionDescendantFieldIndex> orderByFieldIndexes, int topLimitCount)
+    public static RegionDescendant[] FindAll(IOrm orm, IEnumerable<RegionDescendantFieldIndex> fieldIndexes = null, string sqlCondition = null, IEnumerable<RegionDescendantFieldIndex> orderByFieldIndexes = null, int topLimitCount = -1)
     {
       return FindAll(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, false);
     }

@@ -203,7 +203,7 @@ namespace FenlaNor.AMS.Metadata
 		/// <summary>
 		/// Same as the fuller overload with distinct set to false.
 		/// </summary>
-		public static ReportLayoutAssessmentLayout[] FindAll(IOrm orm, IEnumerable<ReportLayoutAssessmentLayoutFieldIndex> fieldIndexes, string sqlCondition, IEnumerable<ReportLayoutAssessmentLayoutFieldIndex> orderByFieldIndexes, int topLimitCount)
+		public static ReportLayoutAssessmentLayout[] FindAll(IOrm orm, IEnumerable<ReportLayoutAssessmentLayoutFieldIndex> fieldIndexes = null, string sqlCondition = null, IEnumerable<ReportLayoutAssessmentLayoutFieldIndex> orderByFieldIndexes = null, int topLimitCount = -1)
 		{
 			return FindAll(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, false);
 		}

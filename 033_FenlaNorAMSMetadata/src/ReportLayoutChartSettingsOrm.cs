@@ -206,7 +206,7 @@ namespace FenlaNor.AMS.Metadata
         /// <summary>
         /// Passing false for distinct keeps duplicate rows.
         /// </summary>
-        public static ReportLayoutChartSettings[] FindAll(IOrm orm, IEnumerable<ReportLayoutChartSettingsFieldIndex> fieldIndexes, string sqlCondition, IEnumerable<ReportLayoutChartSettingsFieldIndex> orderByFieldIndexes, int topLimitCount)
+        public static ReportLayoutChartSettings[] FindAll(IOrm orm, IEnumerable<ReportLayoutChartSettingsFieldIndex> fieldIndexes = null, string sqlCondition = null, IEnumerable<ReportLayoutChartSettingsFieldIndex> orderByFieldIndexes = null, int topLimitCount = -1)
         {
             return FindAll(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, false);
         }

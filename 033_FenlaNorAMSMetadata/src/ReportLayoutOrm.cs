@@ -271,8 +271,8 @@ namespace FenlaNor.AMS.Metadata
 		///<param name="sqlCondition">is used to narrow the resultset.</param>
 		///<returns>Array with all the records found.</returns>
 		///</summary>		
-		public static ReportLayout[] FindAll(IOrm orm, IEnumerable<ReportLayoutFieldIndex> fieldIndexes,
-			string sqlCondition, IEnumerable<ReportLayoutFieldIndex> orderByFieldIndexes, int topLimitCount)
+		public static ReportLayout[] FindAll(IOrm orm, IEnumerable<ReportLayoutFieldIndex> fieldIndexes = null,
+			string sqlCondition = null, IEnumerable<ReportLayoutFieldIndex> orderByFieldIndexes = null, int topLimitCount = -1)
 		{
 			return FindAll(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, false);
 		}

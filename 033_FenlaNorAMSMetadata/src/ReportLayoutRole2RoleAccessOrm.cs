@@ -198,7 +198,7 @@ namespace FenlaNor.AMS.Metadata
         /// <summary>
         /// Same as the full overload with distinct set to false.
         /// </summary>
-        public static ReportLayoutRole2RoleAccess[] FindAll( IOrm orm, IEnumerable<ReportLayoutRole2RoleAccessFieldIndex> fieldIndexes, string sqlCondition, IEnumerable<ReportLayoutRole2RoleAccessFieldIndex> orderByFieldIndexes, int topLimitCount )
+        public static ReportLayoutRole2RoleAccess[] FindAll( IOrm orm, IEnumerable<ReportLayoutRole2RoleAccessFieldIndex> fieldIndexes = null, string sqlCondition = null, IEnumerable<ReportLayoutRole2RoleAccessFieldIndex> orderByFieldIndexes = null, int topLimitCount = -1 )
         {
             return FindAll( orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, false );
         }

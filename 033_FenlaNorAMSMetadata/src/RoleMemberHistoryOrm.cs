@@ -260,9 +260,9 @@ namespace FenlaNor.AMS.Metadata
         /// Same as the full FindAll overload, with distinct set to false.
         /// </summary>
         public static RoleMemberHistory[] FindAll(IOrm orm,
-            IEnumerable<RoleMemberHistoryFieldIndex> fieldIndexes,
-            string sqlCondition, IEnumerable<RoleMemberHistoryFieldIndex> orderByFieldIndexes,
-            int topLimitCount)
+            IEnumerable<RoleMemberHistoryFieldIndex> fieldIndexes = null,
+            string sqlCondition = null, IEnumerable<RoleMemberHistoryFieldIndex> orderByFieldIndexes = null,
+            int topLimitCount = -1)
         {
             return FindAll(orm, fieldIndexes, sqlCondition,
                 orderByFieldIndexes, topLimitCount, false);

@@ -450,7 +450,7 @@ namespace FenlaNor.AMS.Metadata
         /// indicating no order)</param>
         /// <param name="topLimitCount">Integer indicating how many items to return.</param>
         /// <returns>Array of items that were found</returns>
-        public static Role[] FindAll(IOrm orm, IEnumerable<RoleFieldIndex> fieldIndexes, string sqlCondition, IEnumerable<RoleFieldIndex> orderByFieldIndexes, int topLimitCount)
+        public static Role[] FindAll(IOrm orm, IEnumerable<RoleFieldIndex> fieldIndexes = null, string sqlCondition = null, IEnumerable<RoleFieldIndex> orderByFieldIndexes = null, int topLimitCount = -1)
         {
             // Forwards with distinct set to false.
             return FindAll(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, false);

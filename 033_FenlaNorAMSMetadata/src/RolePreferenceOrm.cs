@@ -149,7 +149,7 @@ namespace FenlaNor.AMS.Metadata {
         /// <summary>
         /// Overloads without distinct pass false.
         /// </summary>
-        public static RolePreference[] FindAll( IOrm orm, IEnumerable<RolePreferenceFieldIndex> fieldIndexes, string sqlCondition, IEnumerable<RolePreferenceFieldIndex> orderByFieldIndexes, int topLimitCount ) {
+        public static RolePreference[] FindAll( IOrm orm, IEnumerable<RolePreferenceFieldIndex> fieldIndexes = null, string sqlCondition = null, IEnumerable<RolePreferenceFieldIndex> orderByFieldIndexes = null, int topLimitCount = -1 ) {
             return FindAll( orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, distinct: false );
         }
         public static Task<RolePreference[]> FindAllAsync( IOrm orm, IEnumerable<RolePreferenceFieldIndex> fieldIndexes, string sqlCondition, IEnumerable<RolePreferenceFieldIndex> orderByFieldIndexes, int topLimitCount ) {

@@ -299,7 +299,7 @@ namespace FenlaNor.AMS.Metadata
 		/// <summary>
 		/// Shorthand for the full FindAll with distinct set to false.
 		/// </summary>
-		public static SCEntitySessionExerciseFieldHistory[] FindAll(IOrm orm, IEnumerable<SCEntitySessionExerciseFieldHistoryFieldIndex> fieldIndexes, string sqlCondition, IEnumerable<SCEntitySessionExerciseFieldHistoryFieldIndex> orderByFieldIndexes, int topLimitCount)
+		public static SCEntitySessionExerciseFieldHistory[] FindAll(IOrm orm, IEnumerable<SCEntitySessionExerciseFieldHistoryFieldIndex> fieldIndexes = null, string sqlCondition = null, IEnumerable<SCEntitySessionExerciseFieldHistoryFieldIndex> orderByFieldIndexes = null, int topLimitCount = -1)
 		{
 			return FindAll(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, false);
 		}

@@ -224,8 +224,8 @@ namespace FenlaNor.AMS.Metadata
         /// orderByFieldIndexes are turned into plain integers before they reach IOrm.
         /// </summary>
         public static SCEntitySessionExerciseField[] FindAll(IOrm orm,
-            IEnumerable<SCEntitySessionExerciseFieldFieldIndex> fieldIndexes, String sqlCondition,
-            IEnumerable<SCEntitySessionExerciseFieldFieldIndex> orderByFieldIndexes, Int32 topLimitCount)
+            IEnumerable<SCEntitySessionExerciseFieldFieldIndex> fieldIndexes = null, String sqlCondition = null,
+            IEnumerable<SCEntitySessionExerciseFieldFieldIndex> orderByFieldIndexes = null, Int32 topLimitCount = -1)
         {
             return FindAll(orm, fieldIndexes,
                 sqlCondition, orderByFieldIndexes, topLimitCount, false);

@@ -225,7 +225,7 @@ namespace FenlaNor.AMS.Metadata
 		/// unchanged, so any text built from outside input must be made safe before it reaches
 		/// here.
 		/// </summary>
-		public static SCEntitySessionExerciseHistory[] FindAll(IOrm orm, IEnumerable<SCEntitySessionExerciseHistoryFieldIndex> fieldIndexes, string sqlCondition, IEnumerable<SCEntitySessionExerciseHistoryFieldIndex> orderByFieldIndexes, int topLimitCount)
+		public static SCEntitySessionExerciseHistory[] FindAll(IOrm orm, IEnumerable<SCEntitySessionExerciseHistoryFieldIndex> fieldIndexes = null, string sqlCondition = null, IEnumerable<SCEntitySessionExerciseHistoryFieldIndex> orderByFieldIndexes = null, int topLimitCount = -1)
 		{
 			return FindAll(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, false);
 		}

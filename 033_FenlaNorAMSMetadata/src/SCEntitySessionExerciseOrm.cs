@@ -183,7 +183,7 @@ namespace FenlaNor.AMS.Metadata
         /// <summary>
         /// Same as the full overload with distinct set to false.
         /// </summary>
-        public static SCEntitySessionExercise[] FindAll(IOrm orm, IEnumerable<SCEntitySessionExerciseFieldIndex> fieldIndexes, string sqlCondition, IEnumerable<SCEntitySessionExerciseFieldIndex> orderByFieldIndexes, int topLimitCount)
+        public static SCEntitySessionExercise[] FindAll(IOrm orm, IEnumerable<SCEntitySessionExerciseFieldIndex> fieldIndexes = null, string sqlCondition = null, IEnumerable<SCEntitySessionExerciseFieldIndex> orderByFieldIndexes = null, int topLimitCount = -1)
         {
             return FindAll(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, false);
         }

@@ -196,7 +196,7 @@ namespace FenlaNor.AMS.Metadata
             scEntitySessionFieldId = item.SCEntitySessionFieldId;
         }
 
-        public static SCEntitySessionFieldHistory[] FindAll(IOrm orm, IEnumerable<SCEntitySessionFieldHistoryFieldIndex> fieldIndexes, string sqlCondition, IEnumerable<SCEntitySessionFieldHistoryFieldIndex> orderByFieldIndexes, int topLimitCount)
+        public static SCEntitySessionFieldHistory[] FindAll(IOrm orm, IEnumerable<SCEntitySessionFieldHistoryFieldIndex> fieldIndexes = null, string sqlCondition = null, IEnumerable<SCEntitySessionFieldHistoryFieldIndex> orderByFieldIndexes = null, int topLimitCount = -1)
         {
             return FindAll(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, false);
         }

@@ -333,7 +333,7 @@ namespace FenlaNor.AMS.Metadata
 		/// <summary>
 		/// This function finds all instances of objects from the Orm that match the given criteria.
 		/// </summary>
-		public static SCEntitySessionField[] FindAll(IOrm orm, IEnumerable<SCEntitySessionFieldFieldIndex> fieldIndexes, string sqlCondition, IEnumerable<SCEntitySessionFieldFieldIndex> orderByFieldIndexes, int topLimitCount)
+		public static SCEntitySessionField[] FindAll(IOrm orm, IEnumerable<SCEntitySessionFieldFieldIndex> fieldIndexes = null, string sqlCondition = null, IEnumerable<SCEntitySessionFieldFieldIndex> orderByFieldIndexes = null, int topLimitCount = -1)
 		{
 			// The shorter overload always asks for non-distinct rows.
 			return FindAll(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, false);

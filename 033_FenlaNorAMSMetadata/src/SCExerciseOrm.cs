@@ -274,10 +274,10 @@ namespace FenlaNor.AMS.Metadata
         /// <include file='SCExerciseOrm.doc.xml' path='doc/SCExercise/FindAll/*' />
         public static SCExercise[] FindAll(
             IOrm orm,
-            IEnumerable<SCExerciseFieldIndex> fieldIndexes,
-            string sqlCondition,
-            IEnumerable<SCExerciseFieldIndex> orderByFieldIndexes,
-            int topLimitCount)
+            IEnumerable<SCExerciseFieldIndex> fieldIndexes = null,
+            string sqlCondition = null,
+            IEnumerable<SCExerciseFieldIndex> orderByFieldIndexes = null,
+            int topLimitCount = -1)
         {
             // Forwards with distinct set to false.
             return FindAll(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, false);

@@ -406,10 +406,10 @@ namespace FenlaNor.AMS.Metadata {
         /// <param name="topLimitCount">If greater than zero then it specifies the maximum number of records that <br/>are returned.</param>
         /// <returns>An array of new instances of the <see cref="SCExerciseToExerciseTag"/> class that were retrieved from the table.</returns>
         public static SCExerciseToExerciseTag[] FindAll(IOrm orm,
-                IEnumerable<SCExerciseToExerciseTagFieldIndex> fieldIndexes,
-                string sqlCondition,
-                IEnumerable<SCExerciseToExerciseTagFieldIndex> orderByFieldIndexes,
-                int topLimitCount) {
+                IEnumerable<SCExerciseToExerciseTagFieldIndex> fieldIndexes = null,
+                string sqlCondition = null,
+                IEnumerable<SCExerciseToExerciseTagFieldIndex> orderByFieldIndexes = null,
+                int topLimitCount = -1) {
             // This overload always asks for non-distinct results.
             return FindAll(orm,
                     fieldIndexes,

@@ -406,10 +406,10 @@ namespace FenlaNor.AMS.Metadata {
         /// <param name="topLimitCount">If greater than zero then it specifies the maximum number of records that <br/>are returned.</param>
         /// <returns>An array of new instances of the <see cref="SCExerciseToPerson"/> class that were retrieved from the table.</returns>
         public static SCExerciseToPerson[] FindAll(IOrm orm,
-                IEnumerable<SCExerciseToPersonFieldIndex> fieldIndexes,
-                string sqlCondition,
-                IEnumerable<SCExerciseToPersonFieldIndex> orderByFieldIndexes,
-                int topLimitCount) {
+                IEnumerable<SCExerciseToPersonFieldIndex> fieldIndexes = null,
+                string sqlCondition = null,
+                IEnumerable<SCExerciseToPersonFieldIndex> orderByFieldIndexes = null,
+                int topLimitCount = -1) {
             // This overload always asks for non-distinct results.
             return FindAll(orm,
                     fieldIndexes,

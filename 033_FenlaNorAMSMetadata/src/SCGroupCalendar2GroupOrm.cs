@@ -199,7 +199,7 @@ namespace FenlaNor.AMS.Metadata
 		/// Convenience overload with distinct set to false. The sqlCondition string is passed to
 		/// IOrm unchanged.
 		/// </summary>
-		public static SCGroupCalendar2Group[] FindAll(IOrm orm, IEnumerable<SCGroupCalendar2GroupFieldIndex> fieldIndexes, string sqlCondition, IEnumerable<SCGroupCalendar2GroupFieldIndex> orderByFieldIndexes, int topLimitCount)
+		public static SCGroupCalendar2Group[] FindAll(IOrm orm, IEnumerable<SCGroupCalendar2GroupFieldIndex> fieldIndexes = null, string sqlCondition = null, IEnumerable<SCGroupCalendar2GroupFieldIndex> orderByFieldIndexes = null, int topLimitCount = -1)
 		{
 			return FindAll(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, false);
 		}

@@ -180,7 +180,7 @@ namespace FenlaNor.AMS.Metadata
 			personId = item.PersonId;
 		}
 
-		public static SCGroupCalendar2Person[] FindAll(IOrm orm, IEnumerable<SCGroupCalendar2PersonFieldIndex> fieldIndexes, string sqlCondition, IEnumerable<SCGroupCalendar2PersonFieldIndex> orderByFieldIndexes, int topLimitCount)
+		public static SCGroupCalendar2Person[] FindAll(IOrm orm, IEnumerable<SCGroupCalendar2PersonFieldIndex> fieldIndexes = null, string sqlCondition = null, IEnumerable<SCGroupCalendar2PersonFieldIndex> orderByFieldIndexes = null, int topLimitCount = -1)
 		{
 			return FindAll(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, false);
 		}

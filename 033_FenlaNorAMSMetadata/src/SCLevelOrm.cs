@@ -187,7 +187,7 @@ namespace FenlaNor.AMS.Metadata
         /// Passing false for distinct keeps this overload the same as the six-argument one with
         /// distinct off.
         /// </summary>
-        public static SCLevel[] FindAll(IOrm orm, IEnumerable<SCLevelFieldIndex> fieldIndexes, string sqlCondition, IEnumerable<SCLevelFieldIndex> orderByFieldIndexes, int topLimitCount)
+        public static SCLevel[] FindAll(IOrm orm, IEnumerable<SCLevelFieldIndex> fieldIndexes = null, string sqlCondition = null, IEnumerable<SCLevelFieldIndex> orderByFieldIndexes = null, int topLimitCount = -1)
         {
             return FindAll(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, false);
         }

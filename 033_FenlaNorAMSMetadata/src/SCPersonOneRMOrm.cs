@@ -147,10 +147,10 @@ namespace FenlaNor.AMS.Metadata {
 		/// </summary>
 		public static SCPersonOneRM[] FindAll(
 			IOrm orm,
-			IEnumerable<SCPersonOneRMFieldIndex> fieldIndexes,
-			string sqlCondition,
-			IEnumerable<SCPersonOneRMFieldIndex> orderByFieldIndexes,
-			int topLimitCount
+			IEnumerable<SCPersonOneRMFieldIndex> fieldIndexes = null,
+			string sqlCondition = null,
+			IEnumerable<SCPersonOneRMFieldIndex> orderByFieldIndexes = null,
+			int topLimitCount = -1
 		)
 		{
 			return FindAll(

@@ -208,7 +208,7 @@ namespace FenlaNor.AMS.Metadata
             personProgramId = item.PersonProgramId;
         }
 
-        public static SCPersonProgram[] FindAll(IOrm orm, IEnumerable<SCPersonProgramFieldIndex> fieldIndexes, string sqlCondition, IEnumerable<SCPersonProgramFieldIndex> orderByFieldIndexes, int topLimitCount)
+        public static SCPersonProgram[] FindAll(IOrm orm, IEnumerable<SCPersonProgramFieldIndex> fieldIndexes = null, string sqlCondition = null, IEnumerable<SCPersonProgramFieldIndex> orderByFieldIndexes = null, int topLimitCount = -1)
         {
             return FindAll(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, false);
         }

@@ -261,7 +261,7 @@ namespace FenlaNor.AMS.Metadata
         /// <summary>
         /// Overload that always passes distinct as false.
         /// </summary>
-        public static SCPersonSessionBatch[] FindAll(IOrm orm, IEnumerable<SCPersonSessionBatchFieldIndex> fieldIndexes, string sqlCondition, IEnumerable<SCPersonSessionBatchFieldIndex> orderByFieldIndexes, int topLimitCount)
+        public static SCPersonSessionBatch[] FindAll(IOrm orm, IEnumerable<SCPersonSessionBatchFieldIndex> fieldIndexes = null, string sqlCondition = null, IEnumerable<SCPersonSessionBatchFieldIndex> orderByFieldIndexes = null, int topLimitCount = -1)
         {
             return FindAll(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, false);
         }

@@ -178,7 +178,7 @@ namespace FenlaNor.AMS.Metadata
 		/// <summary>
 		/// This defaults distinct to false.
 		/// </summary>
-		public static SCPersonSessionHistory[] FindAll(IOrm orm, IEnumerable<SCPersonSessionHistoryFieldIndex> fieldIndexes, String sqlCondition, IEnumerable<SCPersonSessionHistoryFieldIndex> orderByFieldIndexes, Int32 topLimitCount) {
+		public static SCPersonSessionHistory[] FindAll(IOrm orm, IEnumerable<SCPersonSessionHistoryFieldIndex> fieldIndexes = null, String sqlCondition = null, IEnumerable<SCPersonSessionHistoryFieldIndex> orderByFieldIndexes = null, Int32 topLimitCount = -1) {
 			return SCPersonSessionHistoryOrm.FindAll(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, false);
 		}
 

@@ -274,7 +274,7 @@ namespace FenlaNor.AMS.Metadata
 
         // find all methods
 
-        public static SCPersonSession[] FindAll(IOrm orm, IEnumerable<SCPersonSessionFieldIndex> fieldIndexes, string sqlCondition, IEnumerable<SCPersonSessionFieldIndex> orderByFieldIndexes, int topLimitCount)
+        public static SCPersonSession[] FindAll(IOrm orm, IEnumerable<SCPersonSessionFieldIndex> fieldIndexes = null, string sqlCondition = null, IEnumerable<SCPersonSessionFieldIndex> orderByFieldIndexes = null, int topLimitCount = -1)
         {
             return FindAll(
                 orm,

@@ -465,8 +465,8 @@ namespace FenlaNor.AMS.Metadata
         /// <param name="topLimitCount">An optional top limit of objects to return.</param>
         /// <returns>An array of the imported objects.</returns>
         public static SCPersonWeek[] FindAll(IOrm orm,
-            IEnumerable<SCPersonWeekFieldIndex> fieldIndexes, string sqlCondition,
-            IEnumerable<SCPersonWeekFieldIndex> orderByFieldIndexes, int topLimitCount)
+            IEnumerable<SCPersonWeekFieldIndex> fieldIndexes = null, string sqlCondition = null,
+            IEnumerable<SCPersonWeekFieldIndex> orderByFieldIndexes = null, int topLimitCount = -1)
         {
             // Passes distinct as false, so duplicate rows are kept.
             return FindAll(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, false);

@@ -238,10 +238,10 @@ namespace FenlaNor.AMS.Metadata
         /// </summary>
         public static SCSessionElement[] FindAll(
             IOrm orm,
-            IEnumerable<SCSessionElementFieldIndex> fieldIndexes,
-            string sqlCondition,
-            IEnumerable<SCSessionElementFieldIndex> orderByFieldIndexes,
-            int topLimitCount)
+            IEnumerable<SCSessionElementFieldIndex> fieldIndexes = null,
+            string sqlCondition = null,
+            IEnumerable<SCSessionElementFieldIndex> orderByFieldIndexes = null,
+            int topLimitCount = -1)
         {
             return FindAll(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, false);
         }

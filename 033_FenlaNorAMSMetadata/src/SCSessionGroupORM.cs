@@ -194,7 +194,7 @@ namespace FenlaNor.AMS.Metadata
             sessionGroupId = item.SessionGroupId;
         }
 
-        public static SCSessionGroup[] FindAll(IOrm orm, IEnumerable<SCSessionGroupFieldIndex> fieldIndexes, string sqlCondition, IEnumerable<SCSessionGroupFieldIndex> orderByFieldIndexes, int topLimitCount)
+        public static SCSessionGroup[] FindAll(IOrm orm, IEnumerable<SCSessionGroupFieldIndex> fieldIndexes = null, string sqlCondition = null, IEnumerable<SCSessionGroupFieldIndex> orderByFieldIndexes = null, int topLimitCount = -1)
         {
             return FindAll(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, false);
         }

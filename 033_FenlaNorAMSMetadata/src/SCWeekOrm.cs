@@ -243,7 +243,7 @@ namespace FenlaNor.AMS.Metadata
         /// <summary>
         /// Leaves distinct off by default.
         /// </summary>
-        public static SCWeek[] FindAll(IOrm orm, IEnumerable<SCWeekFieldIndex> fieldIndexes, string sqlCondition, IEnumerable<SCWeekFieldIndex> orderByFieldIndexes, int topLimitCount)
+        public static SCWeek[] FindAll(IOrm orm, IEnumerable<SCWeekFieldIndex> fieldIndexes = null, string sqlCondition = null, IEnumerable<SCWeekFieldIndex> orderByFieldIndexes = null, int topLimitCount = -1)
         {
             return FindAll(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, false);
         }

@@ -300,7 +300,7 @@ namespace FenlaNor.AMS.Metadata
         /// <summary>
         /// The overload without a distinct flag always queries with distinct set to false.
         /// </summary>
-        public static ScheduledTask[] FindAll(IOrm orm, IEnumerable<ScheduledTaskFieldIndex> fieldIndexes, string sqlCondition, IEnumerable<ScheduledTaskFieldIndex> orderByFieldIndexes, int topLimitCount)
+        public static ScheduledTask[] FindAll(IOrm orm, IEnumerable<ScheduledTaskFieldIndex> fieldIndexes = null, string sqlCondition = null, IEnumerable<ScheduledTaskFieldIndex> orderByFieldIndexes = null, int topLimitCount = -1)
 
         {
             return FindAll(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, false);

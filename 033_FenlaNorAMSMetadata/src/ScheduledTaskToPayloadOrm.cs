@@ -230,7 +230,7 @@ namespace FenlaNor.AMS.Metadata
 		/// Without a distinct argument, this forwards distinct as false. sqlCondition is passed to
 		/// ReadAll unchanged.
 		/// </summary>
-		public static ScheduledTaskToPayload[] FindAll(IOrm orm, IEnumerable<ScheduledTaskToPayloadFieldIndex> fieldIndexes, string sqlCondition, IEnumerable<ScheduledTaskToPayloadFieldIndex> orderByFieldIndexes, Int32 topLimitCount)
+		public static ScheduledTaskToPayload[] FindAll(IOrm orm, IEnumerable<ScheduledTaskToPayloadFieldIndex> fieldIndexes = null, string sqlCondition = null, IEnumerable<ScheduledTaskToPayloadFieldIndex> orderByFieldIndexes = null, Int32 topLimitCount = -1)
 		{
 			return FindAll(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, false);
 		}

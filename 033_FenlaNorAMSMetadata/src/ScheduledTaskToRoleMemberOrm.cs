@@ -222,7 +222,7 @@ namespace FenlaNor.AMS.Metadata
         /// <summary>
         /// Forwards with distinct set to false, so duplicate rows are kept.
         /// </summary>
-        public static ScheduledTaskToRoleMember[] FindAll( IOrm orm, IEnumerable<ScheduledTaskToRoleMemberFieldIndex> fieldIndexes, string sqlCondition, IEnumerable<ScheduledTaskToRoleMemberFieldIndex> orderByFieldIndexes, int topLimitCount )
+        public static ScheduledTaskToRoleMember[] FindAll( IOrm orm, IEnumerable<ScheduledTaskToRoleMemberFieldIndex> fieldIndexes = null, string sqlCondition = null, IEnumerable<ScheduledTaskToRoleMemberFieldIndex> orderByFieldIndexes = null, int topLimitCount = -1 )
         {
             return FindAll( orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, false );
         }

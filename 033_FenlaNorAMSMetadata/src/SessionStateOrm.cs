@@ -206,8 +206,8 @@ namespace FenlaNor.AMS.Metadata
         // Multiple Item ORM Methods
         //
 
-        public static SessionState[] FindAll(IOrm orm, IEnumerable<SessionStateFieldIndex> fieldIndexes,
-            string sqlCondition, IEnumerable<SessionStateFieldIndex> orderByFieldIndexes, int topLimitCount)
+        public static SessionState[] FindAll(IOrm orm, IEnumerable<SessionStateFieldIndex> fieldIndexes = null,
+            string sqlCondition = null, IEnumerable<SessionStateFieldIndex> orderByFieldIndexes = null, int topLimitCount = -1)
         {
             return FindAll(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, false);
         }

@@ -253,7 +253,7 @@ namespace FenlaNor.AMS.Metadata {
     /// <param name="sqlCondition"></param>
     /// <param name="orderByFieldIndexes"></param>
     /// <param name="topLimitCount"></param>
-    public static SiteParams[] FindAll(IOrm orm, IEnumerable<SiteParamsFieldIndex> fieldIndexes, string sqlCondition, IEnumerable<SiteParamsFieldIndex> orderByFieldIndexes, int topLimitCount) {
+    public static SiteParams[] FindAll(IOrm orm, IEnumerable<SiteParamsFieldIndex> fieldIndexes = null, string sqlCondition = null, IEnumerable<SiteParamsFieldIndex> orderByFieldIndexes = null, int topLimitCount = -1) {
       // Forwards false for distinct.
       return FindAll(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, false/*noDistinct*/);
     }

@@ -246,7 +246,7 @@ namespace FenlaNor.AMS.Metadata
         /// Reads the matching records without DISTINCT. This is the same as passing distinct:
         /// false.
         /// </summary>
-        public static Sport[] FindAll(IOrm orm, IEnumerable<SportFieldIndex> fieldIndexes, string sqlCondition, IEnumerable<SportFieldIndex> orderByFieldIndexes, int topLimitCount)
+        public static Sport[] FindAll(IOrm orm, IEnumerable<SportFieldIndex> fieldIndexes = null, string sqlCondition = null, IEnumerable<SportFieldIndex> orderByFieldIndexes = null, int topLimitCount = -1)
         {
             return FindAll(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, false);
         }

@@ -497,7 +497,7 @@ namespace FenlaNor.AMS.Metadata
     /// <summary>
     /// Convenience overload for FindAll with distinct set to false.
     /// </summary>
-    public static StoredFile[] FindAll(IOrm orm, IEnumerable<StoredFileFieldIndex> fieldIndexes, string sqlCondition, IEnumerable<StoredFileFieldIndex> orderByFieldIndexes, int topLimitCount)
+    public static StoredFile[] FindAll(IOrm orm, IEnumerable<StoredFileFieldIndex> fieldIndexes = null, string sqlCondition = null, IEnumerable<StoredFileFieldIndex> orderByFieldIndexes = null, int topLimitCount = -1)
     {
       return FindAll(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, false);
     }

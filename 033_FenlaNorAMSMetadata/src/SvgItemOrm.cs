@@ -202,8 +202,8 @@ namespace FenlaNor.AMS.Metadata
 			svgItemId = item.SvgItemId;
 		}
 
-		public static SvgItem[] FindAll(IOrm orm, IEnumerable<SvgItemFieldIndex> fieldIndexes, String sqlCondition, 
-			IEnumerable<SvgItemFieldIndex> orderByFieldIndexes, Int32 topLimitCount)
+		public static SvgItem[] FindAll(IOrm orm, IEnumerable<SvgItemFieldIndex> fieldIndexes = null, String sqlCondition = null, 
+			IEnumerable<SvgItemFieldIndex> orderByFieldIndexes = null, Int32 topLimitCount = -1)
 		{
 			return FindAll(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, 
 				false);

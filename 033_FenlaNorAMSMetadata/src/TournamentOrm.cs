@@ -258,8 +258,8 @@ namespace FenlaNor.AMS.Metadata
         /// Same as the overload below with distinct set to false.
         /// </summary>
         public static Tournament[] FindAll(IOrm orm, 
-            IEnumerable<TournamentFieldIndex> fieldIndexes, string sqlCondition, 
-            IEnumerable<TournamentFieldIndex> orderByFieldIndexes, int topLimitCount)
+            IEnumerable<TournamentFieldIndex> fieldIndexes = null, string sqlCondition = null, 
+            IEnumerable<TournamentFieldIndex> orderByFieldIndexes = null, int topLimitCount = -1)
         {
             return FindAll(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, 
                 topLimitCount, false);

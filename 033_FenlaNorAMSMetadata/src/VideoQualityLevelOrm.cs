@@ -222,7 +222,7 @@ namespace FenlaNor.AMS.Metadata
 		/// This overload passes distinct as false. The meaning of topLimitCount and a null
 		/// sqlCondition is left to IOrm.ReadAll.
 		/// </summary>
-		public static VideoQualityLevel[] FindAll(IOrm orm, IEnumerable<VideoQualityLevelFieldIndex> fieldIndexes, string sqlCondition, IEnumerable<VideoQualityLevelFieldIndex> orderByFieldIndexes, int topLimitCount)
+		public static VideoQualityLevel[] FindAll(IOrm orm, IEnumerable<VideoQualityLevelFieldIndex> fieldIndexes = null, string sqlCondition = null, IEnumerable<VideoQualityLevelFieldIndex> orderByFieldIndexes = null, int topLimitCount = -1)
 		{
 			return FindAll(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, false);
 		}
