@@ -8,6 +8,7 @@ using DalneTor.GameAnalysis.Metadata;
 using DalneTor.Metadata;
 using DalneTor.Playlist;
 using DalneTor.Playlist.Cricket;
+using DalneTor.Playlist.NonCricket;
 using DalneTor.Video;
 using Xunit;
 
@@ -26,7 +27,8 @@ namespace AMS.Tests
             provider.CreateDatabase(_file, null);
             _db.OpenDB(provider, _file, null, false, false);
             foreach (var table in new[] { ClubMetadata.Invariant, MatchMetadata.Invariant, PlayerMetadata.Invariant, MatchPlayerMetadata.Invariant,
-                OfficialMetadata.Invariant, VenueMetadata.Invariant, GAPersonMetadata.Invariant, GACodeMetadata.Invariant, MatchVideoMetadata.Invariant })
+                OfficialMetadata.Invariant, VenueMetadata.Invariant, GAPersonMetadata.Invariant, GACodeMetadata.Invariant, MatchVideoMetadata.Invariant,
+                StatTypeMetadata.Invariant, QualifierMetadata.Invariant, QualifierValueMetadata.Invariant, PositionMetadata.Invariant })
                 _db.CreateTable(table.Name, table.Fields.Select(f => new DBFieldDefinition(f.Name,
                     new DBDataType(RecordData.FieldTypeToType(f.DataType), f.Length), f.DefaultValue)).ToList());
 
@@ -78,6 +80,28 @@ namespace AMS.Tests
         public void CricketBallWithUnknownStrikerIsRefused()
         {
             Assert.Throws<InvalidOperationException>(() => Build(99));
+        }
+
+        [Fact]
+        public void NonCricketTouchBecomesRowWithPlayerJumperQualifierAndVideo()
+        {
+            var tackle = new StatType { Code = "TK", Description = "Tackle" };
+            tackle.SetQualifier(2, 3);
+            foreach (var record in new[] { tackle.RecordData, new QualifierValue { Qualifier = 3, Value = 2, Description = "Dominant" }.RecordData,
+                new MatchVideo { MatchId = 7, VideoSeqNo = 1, Angle = 1, Filename = "m7p1.mp4", Offset = 2500 }.RecordData,
+                new MatchPlayer { MatchId = 7, ClubId = 1, PlayerId = 10, Jumper = 9 }.RecordData })
+                _db.Orm.Insert(record, null);
+            var productParams = ProductParams.InitProductParams(ProductNumber.Rugby);
+            var columns = PlaylistColumns.LoadPlaylistColumns(productParams, 2, false, "", "", false, false, false, true, false, false, new string[5], false);
+            var builder = new PlaylistFromTrxNonCricket(new PlaylistFromTrxNonCricketEntityCache(_db.Orm, columns, new Zone[0]), columns, false, new string[5],
+                true, true, true, false, ProductNumber.Rugby, productParams.PeriodChar, "", new System.Collections.Generic.Dictionary<string, string>(), null);
+            var trx = new Trx { MatchId = 7, TrxType = "TK", ClubId = 1, PlayerId = 10, PeriodId = 1, Millisecs = 65000 };
+            trx.SetLongByNumber(2, 2);
+            var row = builder.CreateRowsFromTrx(true, new[] { trx.RecordData }, null).Single();
+            Assert.Equal(_striker.FullName, row.GetString(PlaylistColumnId.PlayerName));
+            Assert.Equal("9", row.GetString(PlaylistColumnId.JumperNo));
+            Assert.Equal("Dominant", row.GetString(PlaylistColumnId.Qualifier2ValueDescription));
+            Assert.Equal("m7p1.mp4", row.GetString(PlaylistColumnId.VideoFilename));
         }
 
         [Theory]
