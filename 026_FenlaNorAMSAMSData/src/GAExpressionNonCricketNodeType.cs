@@ -10,6 +10,17 @@ namespace FenlaNor.AMS.AMSData
         ValueStat,
         ValueDistanceMs,
         ValueDistanceCms,
-        ValuePossessionSecs
+        ValuePossessionSecs,
+
+        // The same four values under the names the evaluators and match views use: a count of
+        // events, a summed field (cms), the same sum over 100 (metres), and ball-in-play
+        // milliseconds over 1000 (seconds). FilterEventCode counts events by code and
+        // ContactType marks a ball-in-play node.
+        CountAction = ValueStat,
+        FilterEventCode = ValueStat,
+        Dividend = ValueDistanceMs,
+        SumField = ValueDistanceCms,
+        CountMinute1000 = ValuePossessionSecs,
+        ContactType = ValuePossessionSecs
     }
 }
