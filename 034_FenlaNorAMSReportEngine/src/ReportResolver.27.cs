@@ -98,9 +98,9 @@ namespace FenlaNor.AMS.ReportEngine
             /// store. Code that receives them must not add to them, or every store would see the
             /// change.
             /// </summary>
-            private static readonly HashSet<int> _matchPlayerIdsEmpty;
-            private static readonly StatsSummaryCricket[] _matchStatsSummaryCricketEmpty;
-            private static readonly SummarySecs[] _matchSummarySecsEmpty;
+            private static readonly HashSet<int> _matchPlayerIdsEmpty = new HashSet<int>();
+            private static readonly StatsSummaryCricket[] _matchStatsSummaryCricketEmpty = new StatsSummaryCricket[0];
+            private static readonly SummarySecs[] _matchSummarySecsEmpty = new SummarySecs[0];
             private bool _allVenuesLoaded;
             private bool _allClubsLoaded;
             private static readonly StatTypeFieldIndex[] _statTypeFieldIndexes;

@@ -121,7 +121,6 @@ namespace FenlaNor.AMS.ReportEngine
                                 case FPFolderType.PersonPublic:
                                 case FPFolderType.PersonPrivate:
                                 case FPFolderType.GroupMember:
-                                case FPFolderType.Staff:
                                     personIdsToLoad.Add(personFolder.PersonOrGroupId);
                                     break;
                                 case FPFolderType.Group:
@@ -247,7 +246,6 @@ namespace FenlaNor.AMS.ReportEngine
                     case FPFolderType.PersonPublic:
                     case FPFolderType.PersonPrivate:
                     case FPFolderType.GroupMember:
-                    case FPFolderType.Staff:
                         {
                             string personName;
                             Person person;
@@ -288,10 +286,6 @@ namespace FenlaNor.AMS.ReportEngine
                 }
             }
 
-            /// <summary>
-            /// Staff is not grouped with the person types here, so it falls through to its enum
-            /// name.
-            /// </summary>
             private static string GetFolderTypeText(FenlaNor.AMS.Core.FPFolderType folderType)
             {
                 switch (folderType)
