@@ -10,26 +10,11 @@ namespace DalneTor.Metadata.Serialization
     /// reader is left on the node after it (past the end element too, when readEndElement is set).
     /// The reader is borrowed: closing this stream leaves it open.
     /// </summary>
-    internal sealed class XmlReaderBase64ContentStream : Stream
+    internal sealed class XmlReaderBase64ContentStream : XmlReaderContentStream
     {
-        private XmlReader _reader;
-        private readonly bool _readEndElement;
-        private long _position;
-
         public XmlReaderBase64ContentStream(XmlReader reader, bool readEndElement)
+            : base(reader, readEndElement)
         {
-            _reader = reader ?? throw new ArgumentNullException("reader");
-            _readEndElement = readEndElement;
-        }
-
-        public override bool CanRead => _reader != null;
-        public override bool CanSeek => false;
-        public override bool CanWrite => false;
-        public override long Length => throw new NotSupportedException();
-        public override long Position
-        {
-            get => _position;
-            set => throw new NotSupportedException();
         }
 
         public override int Read(byte[] buffer, int offset, int count)
@@ -45,30 +30,6 @@ namespace DalneTor.Metadata.Serialization
             int n = _reader.ReadContentAsBase64(buffer, offset, count);
             _position += n;
             return n;
-        }
-
-        public override void Flush()
-        {
-        }
-
-        public override void Write(byte[] buffer, int offset, int count) => throw new NotSupportedException();
-        public override long Seek(long offset, SeekOrigin origin) => throw new NotSupportedException();
-        public override void SetLength(long value) => throw new NotSupportedException();
-
-        protected override void Dispose(bool disposing)
-        {
-            if (disposing && _reader != null && _reader.ReadState == ReadState.Interactive)
-            {
-                var temp = new byte[4096];
-                while (Read(temp, 0, temp.Length) > 0)
-                { }
-                if (_readEndElement && _reader.NodeType == XmlNodeType.EndElement)
-                {
-                    _reader.ReadEndElement();
-                }
-            }
-            _reader = null;
-            base.Dispose(disposing);
         }
     }
 }

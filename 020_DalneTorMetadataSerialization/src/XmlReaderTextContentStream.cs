@@ -11,10 +11,8 @@ namespace DalneTor.Metadata.Serialization
     /// rest of that content, so the reader is left on the node after it (past the end element too,
     /// when readEndElement is set). The reader is borrowed: closing this stream leaves it open.
     /// </summary>
-    internal sealed class XmlReaderTextContentStream : Stream
+    internal sealed class XmlReaderTextContentStream : XmlReaderContentStream
     {
-        private XmlReader _reader;
-        private readonly bool _readEndElement;
         private readonly Encoder _encoder;
         private readonly char[] _chars = new char[1024];
         private byte[] _bytes = new byte[0];
@@ -22,27 +20,15 @@ namespace DalneTor.Metadata.Serialization
         private int _bytesCount;
         private string _value;
         private int _valueIndex;
-        private long _position;
 
         public XmlReaderTextContentStream(XmlReader reader, Encoding encoding, bool readEndElement)
+            : base(reader, readEndElement)
         {
-            _reader = reader ?? throw new ArgumentNullException("reader");
             if (encoding == null)
             {
                 throw new ArgumentNullException("encoding");
             }
             _encoder = encoding.GetEncoder();
-            _readEndElement = readEndElement;
-        }
-
-        public override bool CanRead => _reader != null;
-        public override bool CanSeek => false;
-        public override bool CanWrite => false;
-        public override long Length => throw new NotSupportedException();
-        public override long Position
-        {
-            get => _position;
-            set => throw new NotSupportedException();
         }
 
         public override int Read(byte[] buffer, int offset, int count)
@@ -133,30 +119,6 @@ namespace DalneTor.Metadata.Serialization
                 _bytes = new byte[maxByteCount];
             }
             return _encoder.GetBytes(_chars, 0, charCount, _bytes, 0, flush);
-        }
-
-        public override void Flush()
-        {
-        }
-
-        public override void Write(byte[] buffer, int offset, int count) => throw new NotSupportedException();
-        public override long Seek(long offset, SeekOrigin origin) => throw new NotSupportedException();
-        public override void SetLength(long value) => throw new NotSupportedException();
-
-        protected override void Dispose(bool disposing)
-        {
-            if (disposing && _reader != null && _reader.ReadState == ReadState.Interactive)
-            {
-                var temp = new byte[4096];
-                while (Read(temp, 0, temp.Length) > 0)
-                { }
-                if (_readEndElement && _reader.NodeType == XmlNodeType.EndElement)
-                {
-                    _reader.ReadEndElement();
-                }
-            }
-            _reader = null;
-            base.Dispose(disposing);
         }
     }
 }

@@ -8,24 +8,12 @@ namespace DalneTor.Metadata.Serialization
     /// Write-only stream that writes its bytes as base64 text content of the current element of an
     /// XmlWriter. The writer is borrowed: closing this stream leaves it open.
     /// </summary>
-    internal sealed class XmlWriterBase64ContentStream : Stream
+    internal sealed class XmlWriterBase64ContentStream : XmlWriterContentStream
     {
-        private XmlWriter _writer;
-        private long _position;
 
         public XmlWriterBase64ContentStream(XmlWriter writer)
+            : base(writer)
         {
-            _writer = writer ?? throw new ArgumentNullException("writer");
-        }
-
-        public override bool CanRead => false;
-        public override bool CanSeek => false;
-        public override bool CanWrite => _writer != null;
-        public override long Length => throw new NotSupportedException();
-        public override long Position
-        {
-            get => _position;
-            set => throw new NotSupportedException();
         }
 
         public override void Write(byte[] buffer, int offset, int count)
@@ -39,20 +27,6 @@ namespace DalneTor.Metadata.Serialization
                 _writer.WriteBase64(buffer, offset, count);
                 _position += count;
             }
-        }
-
-        public override void Flush()
-        {
-        }
-
-        public override int Read(byte[] buffer, int offset, int count) => throw new NotSupportedException();
-        public override long Seek(long offset, SeekOrigin origin) => throw new NotSupportedException();
-        public override void SetLength(long value) => throw new NotSupportedException();
-
-        protected override void Dispose(bool disposing)
-        {
-            _writer = null;
-            base.Dispose(disposing);
         }
     }
 }

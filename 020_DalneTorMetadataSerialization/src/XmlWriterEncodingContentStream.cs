@@ -10,31 +10,19 @@ namespace DalneTor.Metadata.Serialization
     /// as text content of the current element of an XmlWriter. The writer is borrowed: closing
     /// this stream leaves it open.
     /// </summary>
-    internal sealed class XmlWriterEncodingContentStream : Stream
+    internal sealed class XmlWriterEncodingContentStream : XmlWriterContentStream
     {
-        private XmlWriter _writer;
         private readonly Decoder _decoder;
         private char[] _chars = new char[256];
-        private long _position;
 
         public XmlWriterEncodingContentStream(XmlWriter writer, Encoding encoding)
+            : base(writer)
         {
-            _writer = writer ?? throw new ArgumentNullException("writer");
             if (encoding == null)
             {
                 throw new ArgumentNullException("encoding");
             }
             _decoder = encoding.GetDecoder();
-        }
-
-        public override bool CanRead => false;
-        public override bool CanSeek => false;
-        public override bool CanWrite => _writer != null;
-        public override long Length => throw new NotSupportedException();
-        public override long Position
-        {
-            get => _position;
-            set => throw new NotSupportedException();
         }
 
         public override void Write(byte[] buffer, int offset, int count)
@@ -56,14 +44,6 @@ namespace DalneTor.Metadata.Serialization
             _position += count;
         }
 
-        public override void Flush()
-        {
-        }
-
-        public override int Read(byte[] buffer, int offset, int count) => throw new NotSupportedException();
-        public override long Seek(long offset, SeekOrigin origin) => throw new NotSupportedException();
-        public override void SetLength(long value) => throw new NotSupportedException();
-
         protected override void Dispose(bool disposing)
         {
             if (disposing && _writer != null)
@@ -75,7 +55,6 @@ namespace DalneTor.Metadata.Serialization
                     _writer.WriteChars(_chars, 0, charCount);
                 }
             }
-            _writer = null;
             base.Dispose(disposing);
         }
     }
