@@ -259,12 +259,12 @@ namespace FenlaNor.AMS.ReportEngine
 		private static ReportBindingItem[] GetDataBindingItemsInjuryCode(SiteParametersContext siteParams)
 		{
 			return new ReportBindingItem[]{
-				new ReportBindingItem("NameWithoutAbbreviation", "Description", FPValueType.String, (int)FPCodeTypeId.MedicalCode, (int)FPCodeTypeId.Unknown, ReportBindingReference.None),
-				new ReportBindingItem("Abbreviation", "Code", FPValueType.String, (int)FPCodeTypeId.MedicalCode, (int)FPCodeTypeId.Unknown, ReportBindingReference.None),
-				new ReportBindingItem("Name", "Code and description", FPValueType.String, (int)FPCodeTypeId.MedicalCode, (int)FPCodeTypeId.Unknown, ReportBindingReference.None),
-				new ReportBindingItem("Category1", siteParams.InjuryCodeCategory1Name, FPValueType.String, (int)FPCodeTypeId.MedicalCode, (int)FPCodeTypeId.InjuryBodyRegion, ReportBindingReference.None),
-				new ReportBindingItem("Category2", siteParams.InjuryCodeCategory2Name, FPValueType.String, (int)FPCodeTypeId.MedicalCode, (int)FPCodeTypeId.InjuryBodySite, ReportBindingReference.None),
-				new ReportBindingItem("Category3", siteParams.InjuryCodeCategory3Name, FPValueType.String, (int)FPCodeTypeId.MedicalCode, (int)FPCodeTypeId.InjuryBodyRegionSpecific, ReportBindingReference.None)
+				new ReportBindingItem("NameWithoutAbbreviation", "Description", FPValueType.String, 0, (int)FPCodeTypeId.Unknown, ReportBindingReference.None),
+				new ReportBindingItem("Abbreviation", "Code", FPValueType.String, 0, (int)FPCodeTypeId.Unknown, ReportBindingReference.None),
+				new ReportBindingItem("Name", "Code and description", FPValueType.String, 0, (int)FPCodeTypeId.Unknown, ReportBindingReference.None),
+				new ReportBindingItem("Category1", siteParams.InjuryCodeCategory1Name, FPValueType.String, 0, (int)FPCodeTypeId.InjuryBodyRegion, ReportBindingReference.None),
+				new ReportBindingItem("Category2", siteParams.InjuryCodeCategory2Name, FPValueType.String, 0, (int)FPCodeTypeId.InjuryBodySite, ReportBindingReference.None),
+				new ReportBindingItem("Category3", siteParams.InjuryCodeCategory3Name, FPValueType.String, 0, (int)FPCodeTypeId.InjuryBodyRegionSpecific, ReportBindingReference.None)
 			};
 		}
 		public static ReportBindingItem[] GetDataBindingItems_InjuryCode(SiteParametersContext siteParams)
