@@ -4,6 +4,7 @@ using Xamarin.Forms;
 using DalneTor.Drawing.Generic;
 using DalneTor.Drawing;
 using FenlaNor.AMS.Xamarin.Core;
+using AMSApp.Helpers;
 using FenlaNor.AMS.AMSData;
 using FenlaNor.AMS.App.Utilities;
 

@@ -59,7 +59,7 @@ namespace AMSApp.Helpers
         /// </summary>
         public string macOS
         {
-            get { return FenlaNor.AMS.Xamarin.Forms.DeviceHelper.Mac; }
+            get { return FenlaNor.AMS.Xamarin.Core.DeviceHelper.Mac; }
         }
 
         /// <summary>

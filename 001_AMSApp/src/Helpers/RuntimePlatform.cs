@@ -27,7 +27,7 @@ namespace AMSApp.Helpers
 
         public string UWP => _device.UWP;
 
-        public string macOS => DeviceHelper.Mac;
+        public string macOS => FenlaNor.AMS.Xamarin.Core.DeviceHelper.Mac;
 
         public string GTK => "GTK";
 

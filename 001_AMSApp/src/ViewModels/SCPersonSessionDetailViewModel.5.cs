@@ -43,7 +43,6 @@ using DalneTor.Core.Serializers;
 using Newtonsoft.Json.Linq;
 using SessionCapabilityContext = FenlaNor.AMS.Metadata.SessionCapabilityContext;
 using DalneTor.Metadata.Serialization;
-using FenlaNor.AMS.Xamarin.Core.Helpers;
 using AMSApp.Views;
 using FenlaNor.AMS.Xamarin.Forms;
 

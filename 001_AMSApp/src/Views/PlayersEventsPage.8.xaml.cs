@@ -4,8 +4,6 @@ using DalneTor.GameAnalysis.Messaging;
 using FenlaNor.AMS.AMSData;
 using FenlaNor.AMS.Drawing;
 using FenlaNor.AMS.Layouts;
-using FenlaNor.AMS.Xamarin.Core.Globalization;
-using FenlaNor.AMS.Xamarin.Core.Helpers;
 using FenlaNor.AMS.Xamarin.Forms;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;

@@ -4,7 +4,6 @@ using AMSApp.Helpers;
 using AMSApp.Helpers.GameAnalysis;
 using AMSApp.Helpers.GameAnalysis.FPMatch;
 using FenlaNor.AMS.Xamarin.Forms;
-using FenlaNor.AMS.Xamarin.Core.Helpers;
 using AMSApp.Helpers.GameAnalysis.TrueView;
 using AMSApp.Helpers.GameAnalysis.TeamSelection;
 using AMSApp.Renderers;

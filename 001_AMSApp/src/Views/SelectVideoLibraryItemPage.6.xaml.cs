@@ -15,7 +15,6 @@ using FenlaNor.AMS.App;
 using FenlaNor.AMS.App.ViewModels;
 using FenlaNor.AMS.DataAccess;
 using Xamarin.CommunityToolkit.UI.Views;
-using FenlaNor.AMS.Xamarin.Core.Extensions;
 using FenlaNor.AMS.App.DataSources;
 using System.IO;
 
