@@ -254,7 +254,7 @@ namespace FenlaNor.AMS.AMSData
             var rawKeys = new List<string> { "Match", "RoundId", "SeriesId", "SeasonId", "VenueId", "Official1Id", "Official2Id", "Official3Id", "Official4Id", "Official5Id", "Official6Id", "VideoOfficial1Id", "VideoOfficial2Id" };
             var texts = new List<string> { "Match", "Round", "Series", "Season", "Venue", "Official 1", "Official 2", "Official 3", "Official 4", "Official 5", "Official 6", "Video Official 1", "Video Official 2" };
 
-            if (productNumber == ProductNumber.Match)
+            if (productNumber == ProductNumber.Cricket)
             {
                 rawKeys.Add("MatchLengthId");
                 texts.Add("Match Length");
@@ -282,7 +282,7 @@ namespace FenlaNor.AMS.AMSData
             if (fieldIndexes != null)
             {
                 var fields = new List<LayoutFieldFieldIndex>(fieldIndexes);
-                foreach (var fi1 in new LayoutFieldFieldIndex[] { LayoutFieldFieldIndex.LayoutId, LayoutFieldFieldIndex.FieldId })
+                foreach (var fi1 in new LayoutFieldFieldIndex[] { LayoutFieldFieldIndex.fldLayoutId, LayoutFieldFieldIndex.fldId })
                 {
                     if (!fields.Contains(fi1))
                     {
@@ -294,7 +294,7 @@ namespace FenlaNor.AMS.AMSData
 
             var result = db.GetLayoutFieldsByLayoutIdsControlTypes(sourceLayoutIds, LayoutField.GetDataFieldControlTypes());
 
-            var reportSourceFields = db.FindAllByReportLayout(new ReportLayoutFieldFieldIndex[] { ReportLayoutFieldFieldIndex.SourceId, ReportLayoutFieldFieldIndex.FieldId }, reportLayoutId, ReportLayoutFieldSourceType.Field);
+            var reportSourceFields = db.FindAllByReportLayout(new ReportLayoutFieldFieldIndex[] { ReportLayoutFieldFieldIndex.fldSource, ReportLayoutFieldFieldIndex.fldField }, reportLayoutId, ReportLayoutFieldSourceType.Layout);
             var reportSourceFieldDic = new System.Collections.Generic.Dictionary<int, System.Collections.Generic.HashSet<int>>();
             foreach (var reportSourceLayoutField in reportSourceFields)
             {
@@ -341,13 +341,13 @@ namespace FenlaNor.AMS.AMSData
             var sportRow = SportOrm.FindAll(db.Orm, (IEnumerable<SportFieldIndex>)null, (string)null, (IEnumerable<SportFieldIndex>)null, -1)[0];
 
             var typeFieldIndex = new LayoutFieldFieldIndex[] {
-                LayoutFieldFieldIndex.LayoutId,
-                LayoutFieldFieldIndex.FieldId,
-                LayoutFieldFieldIndex.EntityType,
-                LayoutFieldFieldIndex.Name,
-                LayoutFieldFieldIndex.NiceName,
-                LayoutFieldFieldIndex.SortOrder,
-                LayoutFieldFieldIndex.ValueType };
+                LayoutFieldFieldIndex.fldLayoutId,
+                LayoutFieldFieldIndex.fldId,
+                LayoutFieldFieldIndex.fldEntityType,
+                LayoutFieldFieldIndex.fldName,
+                LayoutFieldFieldIndex.fldNiceName,
+                LayoutFieldFieldIndex.fldTabOrder,
+                LayoutFieldFieldIndex.fldValueType };
             // note - this now restricts to typeFieldIndex output columns - so use simplified LayoutField object
             var fields = GetSourceLayoutFieldsByReportLayout_AllIfEmpty(db, reportLayoutId, rawSourceLayoutIds, typeFieldIndex);
             // Allocated at the field count, the worst case for distinct layouts, then trimmed to
@@ -373,9 +373,9 @@ namespace FenlaNor.AMS.AMSData
             var textOrderIndexes = new int[matchCount];
 
             var layouts = db.FindMultiByLayoutId(sourceLayoutIds, false, new LayoutFieldIndex[] {
-                LayoutFieldIndex.LayoutId,
-                LayoutFieldIndex.LayoutType,
-                LayoutFieldIndex.Name },
+                LayoutFieldIndex.fldLayout,
+                LayoutFieldIndex.fldLayoutType,
+                LayoutFieldIndex.fldName },
                 null);
 
             // A layout id that the lookup does not return keeps an empty Layout and a null text.
@@ -485,11 +485,11 @@ namespace FenlaNor.AMS.AMSData
                     if (fieldIndex < sortedFields[layoutIndex].Length)
                     {
                         var et = sortedFields[layoutIndex][fieldIndex].EntityType;
-                        // A MatchSelectionAdvanced field is always treated as a Match entity,
+                        // A MatchPicker field is always treated as a Match entity,
                         // whatever entity type it was stored with.
-                        if (sortedFields[layoutIndex][fieldIndex].ControlType == FPControlType.MatchSelectionAdvanced)
+                        if (sortedFields[layoutIndex][fieldIndex].ControlType == FPControlType.MatchPicker)
                         {
-                            et = EntityType.Match;
+                            et = EntityType.GameAnalysisMatch;
                         }
 
                         var scratch = sortedFields[layoutIndex][fieldIndex];
@@ -512,10 +512,10 @@ namespace FenlaNor.AMS.AMSData
                         ReportBindingItem[] bindingItems;
                         switch (sortedFields[layoutIndex][fieldIndex].ControlType)
                         {
-                            case FPControlType.MatchSelectionAdvanced:
+                            case FPControlType.MatchPicker:
                                 bindingItems = ReportResolver.GetDataBindingItems_Match(siteParams, sportRow);
                                 break;
-                            case FPControlType.InjuryCode:
+                            case FPControlType.InjuryCodePicker:
                                 var bindingItems1 = ReportResolver.GetDataBindingItems_InjuryCode(siteParams);
                                 // The injury code bindings are prefixed "InjuryCode." and get one
                                 // extra Laterality item at the end, so the array is one longer
@@ -525,33 +525,33 @@ namespace FenlaNor.AMS.AMSData
                                 {
                                     bindingItems[eventItemIndex] = new ReportBindingItem("InjuryCode." + bindingItems1[eventItemIndex].Key, "Injury code " + bindingItems1[eventItemIndex].Text, bindingItems1[eventItemIndex].FieldType, bindingItems1[eventItemIndex].ParentLayoutId, bindingItems1[eventItemIndex].CodeTypeId, bindingItems1[eventItemIndex].References);
                                 }
-                                bindingItems[bindingItems.Length - 1] = new ReportBindingItem("Laterality", "Laterality", FPValueType.Byte, 0, (int)EntityType.CodeType_InjuryCodeLaterality, new ReportBindingReference[0]);
+                                bindingItems[bindingItems.Length - 1] = new ReportBindingItem("Laterality", "Laterality", FPValueType.Integer, 0, (int)FenlaNor.AMS.Core.FPCodeTypeId.InjuryLaterality, new ReportBindingReference[0]);
                                 break;
-                            case FPControlType.Code:
-                            case FPControlType.CodeMultiple:
-                            case FPControlType.CodeAdvanced:
-                            case FPControlType.CodeMultipleAdvanced:
+                            case FPControlType.DropDownList:
+                            case FPControlType.RadioButtonList:
+                            case FPControlType.RemoteLookupControl:
+                            case FPControlType.PersonPicker:
                                 switch (et)
                                 {
                                     case EntityType.CodeType:
                                         bindingItems = ReportResolver.GetDataBindingItems_CodeType();
                                         break;
-                                    case EntityType.Competition:
+                                    case EntityType.Tournament:
                                         bindingItems = ReportResolver.GetDataBindingItems_Tournament();
                                         break;
-                                    case EntityType.CompetitionType:
+                                    case EntityType.TournamentType:
                                         bindingItems = ReportResolver.GetDataBindingItems_TournamentType();
                                         break;
                                     case EntityType.Region:
                                         bindingItems = ReportResolver.GetDataBindingItems_Region();
                                         break;
-                                    case EntityType.TreatmentSignificantState:
+                                    case EntityType.SCType:
                                         bindingItems = ReportResolver.GetDataBindingItems_SCType();
                                         break;
-                                    case EntityType.Match:
+                                    case EntityType.GameAnalysisMatch:
                                         bindingItems = ReportResolver.GetDataBindingItems_Match(siteParams, sportRow);
                                         break;
-                                    case EntityType.OrganisationUnit:
+                                    case EntityType.GameAnalysisClub:
                                         bindingItems = ReportResolver.GetDataBindingItems_Club(siteParams, sportRow);
                                         break;
                                     case EntityType.GameAnalysisSeason:
@@ -563,14 +563,14 @@ namespace FenlaNor.AMS.AMSData
                                     case EntityType.Person:
                                         bindingItems = ReportResolver.GetDataBindingItems_Person(siteParams, sportRow);
                                         break;
-                                    case EntityType.OrganisationSubUnit:
-                                    case EntityType.TeamType:
+                                    case EntityType.Camp:
+                                    case EntityType.ConsultationGroup:
                                         bindingItems = ReportResolver.GetDataBindingItems_GroupEntity();
                                         break;
-                                    case EntityType.Team:
+                                    case EntityType.Group:
                                         bindingItems = ReportResolver.GetDataBindingItems_Group(siteParams, sportRow);
                                         break;
-                                    case EntityType.TreatmentEvent:
+                                    case EntityType.MedicalEvent:
                                         bindingItems = ReportResolver.GetDataBindingItems_MedicalEvent(siteParams, sportRow, false);
                                         break;
                                     default:
@@ -601,7 +601,7 @@ namespace FenlaNor.AMS.AMSData
                                 sourceLayoutFieldTypes[layoutIndex][index + bindingIndex] = bindingItems[bindingIndex].FieldType;
                                 // A binding with a code type becomes a Code entity carrying that
                                 // code type id. A binding without one stays Empty.
-                                sourceLayoutFieldEntityTypes[layoutIndex][index + bindingIndex] = bindingItems[bindingIndex].CodeTypeId == (int)EntityType.Empty ? EntityType.Empty : EntityType.CodeType;
+                                sourceLayoutFieldEntityTypes[layoutIndex][index + bindingIndex] = bindingItems[bindingIndex].CodeTypeId == (int)EntityType.Unknown ? EntityType.Unknown : EntityType.CodeType;
                                 sourceLayoutFieldEntityIds[layoutIndex][index + bindingIndex] = bindingItems[bindingIndex].CodeTypeId;
 
                                 sourceLayoutFieldSuffixes[layoutIndex][index + bindingIndex] = "." + bindingItems[bindingIndex].Key;
@@ -697,16 +697,16 @@ namespace FenlaNor.AMS.AMSData
                     {
                         var selectionValue = ReportBreakdown.GetKeyFieldsFromBreakdownType(breakdownType)[0];
                         var selectionText = "Layout";
-                        var selectionEntityType = EntityType.Empty;
+                        var selectionEntityType = EntityType.Unknown;
                         
                         values.Add(GetValue(selectionValue, selectionText, selectionEntityType, new int[0]));
                     }
                     break;
-                case ReportBreakdownType.MedicalType:
+                case ReportBreakdownType.Consultation:
                     {
                         var selectionValue = "Consultation.MedicalType";
                         var selectionText = "Medical Type";
-                        var selectionEntityType = EntityType.Empty;
+                        var selectionEntityType = EntityType.Unknown;
 
                         values.Add(GetValue(selectionValue, selectionText, selectionEntityType, new int[0]));
                     }
@@ -715,7 +715,7 @@ namespace FenlaNor.AMS.AMSData
                     {
                         var selectionValue = "SCType.SCType";
                         var selectionText = "SC Type";
-                        var selectionEntityType = EntityType.TreatmentSignificantState;
+                        var selectionEntityType = EntityType.SCType;
 
                         values.Add(GetValue(selectionValue, selectionText, selectionEntityType, new int[0]));
                     }
@@ -728,7 +728,7 @@ namespace FenlaNor.AMS.AMSData
                         count = selectionKeys.Length;
                         for (var index = 0; index < selectionKeys.Length; index++)
                         {
-                            values.Add(GetValue("Match." + selectionKeys[index], selectionTexts[index], EntityType.Match, new int[0]));
+                            values.Add(GetValue("Match." + selectionKeys[index], selectionTexts[index], EntityType.GameAnalysisMatch, new int[0]));
                         }
                     }
                     break;
@@ -753,13 +753,13 @@ namespace FenlaNor.AMS.AMSData
                     for (int index2 = 0; index2 < sourceLayoutFieldIds[index1].Length; index2++)
                     {
                         // if event sub-type field, need to merge with consultation key first
-                        if (sourceLayoutFieldControlTypes[index1][index2] == FPControlType.EventType)
+                        if (sourceLayoutFieldControlTypes[index1][index2] == FPControlType.MedicalEvent)
                         {
                             // An EventType field gets an extra entry keyed "suffix.layout~field^"
                             // plus the Empty value, in addition to any suffix rows below.
-                            var selectionValue = selectionSuffix + "." + sourceLayoutIds[index1].ToString(CultureInfo.InvariantCulture) + "~" + sourceLayoutFieldIds[index1][index2].ToString(CultureInfo.InvariantCulture) + "^" + ((int)EntityType.Empty).ToString(CultureInfo.InvariantCulture);
+                            var selectionValue = selectionSuffix + "." + sourceLayoutIds[index1].ToString(CultureInfo.InvariantCulture) + "~" + sourceLayoutFieldIds[index1][index2].ToString(CultureInfo.InvariantCulture) + "^" + ((int)EntityType.Unknown).ToString(CultureInfo.InvariantCulture);
                             var selectionText = sourceLayoutTexts[index1] + " - " + sourceLayoutFieldTexts[index1][index2];
-                            var selectionEntityType = EntityType.Empty;
+                            var selectionEntityType = EntityType.Unknown;
 
                             values.Add(GetValue(selectionValue, selectionText, selectionEntityType, new int[0]));
                         }
@@ -780,15 +780,15 @@ namespace FenlaNor.AMS.AMSData
                                     suffixes = new string[] { ".Person" };
                                     texts = new string[] { "" };
                                     break;
-                                case EntityType.Competition:
+                                case EntityType.Tournament:
                                     suffixes = new string[] { ".TournamentTypeId" };
                                     texts = new string[] { " Tournament Type" };
                                     break;
-                                case EntityType.GlobalReferee:
+                                case EntityType.SCType:
                                     suffixes = new string[] { ".ProgramType" };
                                     texts = new string[] { " Type" };
                                     break;
-                                case EntityType.OrganisationUnit:
+                                case EntityType.GameAnalysisClub:
                                     var ss1 = new string[0];
                                     var sss1 = new string[0];
 
@@ -807,7 +807,7 @@ namespace FenlaNor.AMS.AMSData
                                     sss1[0] = "";
                                     texts = sss1;
                                     break;
-                                case EntityType.Match:
+                                case EntityType.GameAnalysisMatch:
                                     var ss2 = new string[0];
                                     var sss2 = new string[0];
 
@@ -840,7 +840,7 @@ namespace FenlaNor.AMS.AMSData
                                     var selectionEntityId = sourceLayoutFieldEntityIds[index1][index2];
                                     // An Empty entity id becomes an empty id list, so the value is
                                     // not tied to any code type.
-                                    values.Add(GetValue(selectionValue, selectionText, selectionEntityType, selectionEntityId == (int)EntityType.Empty ? new int[0] : new int[] { selectionEntityId }));
+                                    values.Add(GetValue(selectionValue, selectionText, selectionEntityType, selectionEntityId == (int)EntityType.Unknown ? new int[0] : new int[] { selectionEntityId }));
                                 }
                             }
                         }
@@ -861,21 +861,21 @@ namespace FenlaNor.AMS.AMSData
             var dateParts = new string[] { "DOBYear", "DOBMonth", "DOBDay" };
             foreach (var bindingItem in bindingItems)
             {
-                if (bindingItem.CodeTypeId == (int)EntityType.Empty)
+                if (bindingItem.CodeTypeId == (int)EntityType.Unknown)
                 {
                     if (dateParts.Any(x => bindingItem.Key.EndsWith(x, StringComparison.OrdinalIgnoreCase)))
                     {
                         var selectionValue       = selectionSuffix + "." + bindingItem.Key; 
                         var selectionText        = bindingItem.Text;
-                        var selectionEntityType  = EntityType.Empty; 
+                        var selectionEntityType  = EntityType.Unknown; 
                        
                         values.Add(GetValue(selectionValue, selectionText, selectionEntityType, new int[0]));
                     }
-                    else if (bindingItem.Key == "SubEntity" && bindingItem.References.Any(x => x.BreakdownType == ReportBreakdownType.Event && x.MetadataFieldIndexes.FirstOrDefault() == (int)ReportBreakdownTypeMetadataFieldIndexesFromEvent.EventConsultationId))
+                    else if (bindingItem.Key == "SubEntity" && bindingItem.References.Any(x => x.BreakdownType == ReportBreakdownType.Conversation && x.MetadataFieldIndexes.FirstOrDefault() == (int)ConversationBreakdownType.SubEntity))
                     {
                         var selectionValue = selectionSuffix + "." + bindingItem.Key;
                         var selectionText = bindingItem.Text;
-                        var selectionEntityType = EntityType.EventConsultation;
+                        var selectionEntityType = EntityType.Conversation;
 
                         values.Add(GetValue(selectionValue, selectionText, selectionEntityType, new int[0]));
                         continue;
@@ -885,7 +885,7 @@ namespace FenlaNor.AMS.AMSData
                     {
                         // weird this is not covered by the .Code branch below...
                         // has field prefix, to avoid conflict with event node
-                        if (bindingItem.References.Any(x => x.BreakdownType == ReportBreakdownType.Person && x.MetadataFieldIndexes.FirstOrDefault() == (int)ReportBreakdownTypeMetadataFieldIndexesFromPerson.PersonId))
+                        if (bindingItem.References.Any(x => x.BreakdownType == ReportBreakdownType.Person && x.MetadataFieldIndexes.FirstOrDefault() == (int)PersonBreakdownType.Id))
                         {
                             var selectionValue = selectionSuffix + "." + bindingItem.Key;
                             var selectionText = bindingItem.Text;
@@ -903,38 +903,38 @@ namespace FenlaNor.AMS.AMSData
 
                         // Collects the distinct non-empty trigger code types across all
                         // conversation layouts. For example, layouts with 4, 4 and Empty give [4].
-                        values.Add(GetValue(selectionValue, selectionText, EntityType.CodeType, itemTypes.Select(x => x.TriggerCodeTypeId).Distinct().Where(x => x != (int)EntityType.Empty).ToList()));
+                        values.Add(GetValue(selectionValue, selectionText, EntityType.CodeType, itemTypes.Select(x => x.TriggerCodeTypeId).Distinct().Where(x => x != (int)EntityType.Unknown).ToList()));
                     }
                     else if (IsTriggerArea2BindingItem(bindingItem))
                     {
                         var selectionValue = selectionSuffix + "." + bindingItem.Key;
                         var selectionText = bindingItem.Text;
 
-                        values.Add(GetValue(selectionValue, selectionText, EntityType.CodeType, itemTypes.Select(x => x.TriggerCodeTypeId2).Distinct().Where(x => x != (int)EntityType.Empty).ToList()));
+                        values.Add(GetValue(selectionValue, selectionText, EntityType.CodeType, itemTypes.Select(x => x.TriggerCodeTypeId2).Distinct().Where(x => x != (int)EntityType.Unknown).ToList()));
                     }
                     else if (IsRatingBindingItem(bindingItem))
                     {
                         var selectionValue = selectionSuffix + "." + bindingItem.Key;
                         var selectionText = bindingItem.Text;
 
-                        values.Add(GetValue(selectionValue, selectionText, EntityType.CodeType, itemTypes.Select(x => x.RatingCodeTypeId).Distinct().Where(x => x != (int)EntityType.Empty).ToList()));
+                        values.Add(GetValue(selectionValue, selectionText, EntityType.CodeType, itemTypes.Select(x => x.RatingCodeTypeId).Distinct().Where(x => x != (int)EntityType.Unknown).ToList()));
                     }
                     else if (IsRating2BindingItem(bindingItem))
                     {
                         var selectionValue = selectionSuffix + "." + bindingItem.Key;
                         var selectionText = bindingItem.Text;
 
-                        values.Add(GetValue(selectionValue, selectionText, EntityType.CodeType, itemTypes.Select(x => x.RatingCodeTypeId2).Distinct().Where(x => x != (int)EntityType.Empty).ToList()));
+                        values.Add(GetValue(selectionValue, selectionText, EntityType.CodeType, itemTypes.Select(x => x.RatingCodeTypeId2).Distinct().Where(x => x != (int)EntityType.Unknown).ToList()));
                     }
                     else if (bindingItem.Key == "ProgramType")
                     {
                         // weird this is not covered by the .Code branch below...
                         // has field prefix, to avoid conflict with event node
-                        if (bindingItem.References.Any(x => x.BreakdownType == ReportBreakdownType.Competition && x.MetadataFieldIndexes.FirstOrDefault() == (int)ReportBreakdownTypeMetadataFieldIndexesFromCompetition.ProgramTypeId))
+                        if (bindingItem.References.Any(x => x.BreakdownType == ReportBreakdownType.SCProgram && x.MetadataFieldIndexes.FirstOrDefault() == (int)SCProgramBreakdownType.TypeId))
                         {
                             var selectionValue = selectionSuffix + "." + bindingItem.Key;
                             var selectionText = bindingItem.Text;
-                            var selectionEntityType = EntityType.GlobalReferee;
+                            var selectionEntityType = EntityType.SCType;
 
                             values.Add(GetValue(selectionValue, selectionText, selectionEntityType, new int[0]));
                         }
@@ -954,7 +954,7 @@ namespace FenlaNor.AMS.AMSData
                     // may have additional entityIds - unknown just now!!! But once report is showing use actual results to filter by metadata.codesinuse
                     var ci = bindingItem.CodeTypeId;
                     int[] cii;
-                    if (ci == (int)EntityType.Empty)
+                    if (ci == (int)EntityType.Unknown)
                     {
                         cii = new int[0];
                     }
@@ -977,7 +977,7 @@ namespace FenlaNor.AMS.AMSData
         {
             if (bindingItem.Key == ReportFilterStrings.RatingId2)
             {
-                return bindingItem.References.Any(x => x.BreakdownType == ReportBreakdownType.Conversation && x.MetadataFieldIndexes.FirstOrDefault() == (int)ReportBreakdownTypeMetadataFieldIndexesFromConversation.RatingId2);
+                return bindingItem.References.Any(x => x.BreakdownType == ReportBreakdownType.ConversationThread && x.MetadataFieldIndexes.FirstOrDefault() == (int)ConversationThreadBreakdownType.RatingId2);
             }
             return false;
         }
@@ -986,7 +986,7 @@ namespace FenlaNor.AMS.AMSData
         {
             if (bindingItem.Key == ReportFilterStrings.RatingId)
             {
-                return bindingItem.References.Any(x => x.BreakdownType == ReportBreakdownType.Conversation && x.MetadataFieldIndexes.FirstOrDefault() == (int)ReportBreakdownTypeMetadataFieldIndexesFromConversation.RatingId);
+                return bindingItem.References.Any(x => x.BreakdownType == ReportBreakdownType.ConversationThread && x.MetadataFieldIndexes.FirstOrDefault() == (int)ConversationThreadBreakdownType.RatingId);
             }
             return false;
         }
@@ -995,7 +995,7 @@ namespace FenlaNor.AMS.AMSData
         {
             if (bindingItem.Key == ReportFilterStrings.TriggerAreaId)
             {
-                return bindingItem.References.Any(x => x.BreakdownType == ReportBreakdownType.Conversation && x.MetadataFieldIndexes.FirstOrDefault() == (int)ReportBreakdownTypeMetadataFieldIndexesFromConversation.TriggerAreaId);
+                return bindingItem.References.Any(x => x.BreakdownType == ReportBreakdownType.ConversationThread && x.MetadataFieldIndexes.FirstOrDefault() == (int)ConversationThreadBreakdownType.TriggerAreaId);
             }
             return false;
         }
@@ -1004,7 +1004,7 @@ namespace FenlaNor.AMS.AMSData
         {
             if (bindingItem.Key == ReportFilterStrings.TriggerAreaId2)
             {
-                return bindingItem.References.Any(x => x.BreakdownType == ReportBreakdownType.Conversation && x.MetadataFieldIndexes.FirstOrDefault() == (int)ReportBreakdownTypeMetadataFieldIndexesFromConversation.TriggerAreaId2);
+                return bindingItem.References.Any(x => x.BreakdownType == ReportBreakdownType.ConversationThread && x.MetadataFieldIndexes.FirstOrDefault() == (int)ConversationThreadBreakdownType.TriggerAreaId2);
             }
             return false;
         }
@@ -1024,7 +1024,7 @@ namespace FenlaNor.AMS.AMSData
         {
             public string Value { get; set; } = string.Empty;
             public string Text { get; set; } = string.Empty;
-            public EntityType EntityType { get; set; } = EntityType.Empty;
+            public EntityType EntityType { get; set; } = EntityType.Unknown;
             public IList<int> EntityIds { get; set; } = new List<int>();
         }
 
@@ -1036,38 +1036,6 @@ namespace FenlaNor.AMS.AMSData
             public const string TriggerAreaId2 = "TriggerAreaId2";
             public const string RatingId = "RatingId";
             public const string RatingId2 = "RatingId2";
-        }
-
-        /// <summary>
-        /// Loads the matches with code, coach counts and description. Cricket also loads the
-        /// scores/umpires and verification JSON, while other sports load counter scores.
-        /// </summary>
-        public static List<Match> LoadValues(IGADataAccess dataAccess, bool isCricket, ICollection<int> restrictToMatchIds)
-        {
-            var fi = new List<MatchFieldIndex> {
-                MatchFieldIndex.Code,
-                MatchFieldIndex.CoachCounts,
-                MatchFieldIndex.FullDescription
-                };
-
-            MatchFieldIndex countIndex;
-            if (isCricket)
-            {
-                countIndex = MatchFieldIndex.ScoresAndUmpiresJSON;
-                fi.Add(countIndex);
-                fi.Add(MatchFieldIndex.VerificationsJSON);
-            }
-            else
-            {
-                countIndex = MatchFieldIndex.CounterScores;
-                fi.Add(countIndex);
-            }
-
-            // Every bit except those of the count column is set here, so the data call is asked to
-            // leave out all columns other than the count column; how that mask is read is up to
-            // GetMatchesByMatchIds, but it relies on MatchFieldIndex values being bit flags.
-            var exclude = new MatchFieldIndex[] { (MatchFieldIndex)(~(int)countIndex) };
-            return dataAccess.GetMatchesByMatchIds(fi.ToArray(), restrictToMatchIds, exclude).ToList();
         }
 
         /// <summary>
@@ -1107,6 +1075,161 @@ namespace FenlaNor.AMS.AMSData
                 reportLayoutId,
                 existingOnly, existingKeys, existingItemIds,
                 onlyVisibleConversations, definition, applyWhiteList);
+        }
+
+        /// <summary>
+        /// One filter per breakdown selection, in breakdown order. With existingOnly, a selection is
+        /// kept only when its field is one of existingKeys. Its items are the values of the entity
+        /// type that LoadBreakdownSelectionValues gives the field (restricted to the selection's
+        /// white list when applyWhiteList is set and the list is not empty); its selected values are
+        /// the ids saved for its key, else the selection's default selection.
+        /// </summary>
+        public static IList<ReportCustomFilter> GetCustomFilters(IDataAccess dataAccess, IGADataAccess gaDataAccess,
+            UserContextRoleMember roleMember, SiteParametersContext store, ProductNumber productNumber, SiteParametersContext siteParams, Sport sport,
+            ReportBreakdown[] breakdowns, int reportLayoutId,
+            bool existingOnly,
+            string[] existingKeys, int[][] existingItemIds,
+            bool onlyVisibleConversations, ReportDefinition definition, bool applyWhiteList)
+        {
+            var details = new List<BreakdownSelectionDetails>();
+            int[] sourceLayoutIds = null;
+            foreach (var breakdown in breakdowns)
+            {
+                // The selection values of a breakdown are loaded once, and only when one of its
+                // selections is kept.
+                List<ReportFilterSelectionValue> values = null;
+                foreach (var selection in breakdown.Selections)
+                {
+                    if (existingOnly && (existingKeys == null || Array.IndexOf(existingKeys, selection.Field) < 0))
+                    {
+                        continue;
+                    }
+                    if (values == null)
+                    {
+                        if (sourceLayoutIds == null)
+                        {
+                            sourceLayoutIds = dataAccess.FindSourceLayoutIdsByReportLayout(reportLayoutId);
+                        }
+                        values = LoadBreakdownSelectionValues(dataAccess, siteParams, sport, productNumber, reportLayoutId, sourceLayoutIds, breakdown.Type, definition);
+                    }
+                    var value = values.FirstOrDefault(x => x.Value == selection.Field);
+                    details.Add(value == null
+                        ? new BreakdownSelectionDetails(breakdown, selection, EntityType.Unknown, new int[0])
+                        : new BreakdownSelectionDetails(breakdown, selection, value.EntityType, value.EntityIds));
+                }
+            }
+
+            var filters = new List<ReportCustomFilter>(details.Count);
+            foreach (var detail in details)
+            {
+                var items = GetCustomFilterItems(dataAccess, gaDataAccess, roleMember, store, productNumber == ProductNumber.Cricket, sourceLayoutIds, onlyVisibleConversations, detail);
+                var whiteList = detail.Selection.WhiteList;
+                if (applyWhiteList && whiteList.Length > 0)
+                {
+                    items = items.Where(x => whiteList.Contains(x.Value)).ToList();
+                }
+                var keyIndex = existingKeys == null ? -1 : Array.IndexOf(existingKeys, detail.Selection.Field);
+                IList<int> selectedValues = keyIndex >= 0 ? existingItemIds[keyIndex].ToList() : detail.Selection.DefaultSelection.ToList();
+                filters.Add(new ReportCustomFilter(detail.Selection, items, selectedValues));
+            }
+            return filters;
+        }
+
+        /// <summary>
+        /// The pickable values of one selection, by its entity type. A selection with no entity type
+        /// offers layouts (Layout breakdown), birth date parts (DOBYear/DOBMonth/DOBDay keys) or
+        /// True/False (a check box layout field); any other gets no items.
+        /// </summary>
+        private static IList<ReportCustomFilterItem> GetCustomFilterItems(IDataAccess dataAccess, IGADataAccess gaDataAccess, UserContextRoleMember roleMember, SiteParametersContext store, bool isCricket, int[] sourceLayoutIds, bool onlyVisibleConversations, BreakdownSelectionDetails detail)
+        {
+            var entityDictionary = new EntityDictionary();
+            switch (detail.EntityType)
+            {
+                case EntityType.CodeType:
+                    EntityDictionaryDataAccess.AddValuesFromCodeTypes(entityDictionary.CodeTypeDictionary, dataAccess, detail.EntityIds, store);
+                    return entityDictionary.CodeTypeDictionary.Values.SelectMany(x => x.Codes).Select(x => new ReportCustomFilterItem(x.Text, x.CodeId)).ToList();
+                case EntityType.Person:
+                    var persons = dataAccess.GetCommonPersons(roleMember, store,
+                        new GetCommonPersonsParams() { RegionIds = new HashSet<int>(), Genders = new int[] { -1 }, SearchText = string.Empty },
+                        new PersonFieldIndex[] { PersonFieldIndex.fldPerson, PersonFieldIndex.fldLastName, PersonFieldIndex.fldFirstName },
+                        new PersonFieldIndex[] { PersonFieldIndex.fldLastName, PersonFieldIndex.fldFirstName });
+                    return persons.Select(x => new ReportCustomFilterItem(x.LastName + ", " + x.FirstName, x.PersonId)).ToList();
+                case EntityType.Group:
+                case EntityType.Camp:
+                    var groupType = detail.EntityType == EntityType.Camp ? FenlaNor.AMS.Core.CodeId_GroupType.Camp : FenlaNor.AMS.Core.CodeId_GroupType.Standard;
+                    EntityDictionaryDataAccess.AddValuesForGroups(roleMember, entityDictionary.GroupDictionary, dataAccess, store, new FenlaNor.AMS.Core.CodeId_GroupType[] { groupType }, null);
+                    return entityDictionary.GroupDictionary.Values.OrderBy(x => x.Name).Select(x => new ReportCustomFilterItem(x.Name, x.GroupId)).ToList();
+                case EntityType.ConsultationGroup:
+                    EntityDictionaryDataAccess.AddValuesForConsultationGroups(roleMember, entityDictionary.ConsultationGroupDictionary, dataAccess, store, new FenlaNor.AMS.Core.CodeId_GroupType[] { FenlaNor.AMS.Core.CodeId_GroupType.AllCombined }, null);
+                    return GetCustomFilterItems(entityDictionary.ConsultationGroupDictionary);
+                case EntityType.SCType:
+                    EntityDictionaryDataAccess.AddValuesForSCTypes(entityDictionary, dataAccess, null);
+                    return entityDictionary.SCTypeDictionary.Values.OrderBy(x => x.SortOrder).Select(x => new ReportCustomFilterItem(x.Name, x.TypeId)).ToList();
+                case EntityType.Region:
+                    EntityDictionaryDataAccess.AddValuesForRegion(entityDictionary, dataAccess.Orm, roleMember.RegionId);
+                    return GetCustomFilterItems(entityDictionary.RegionDictionary);
+                case EntityType.Tournament:
+                    return dataAccess.GetTournamentsByTournamentIds(new TournamentFieldIndex[] { TournamentFieldIndex.fldTournament, TournamentFieldIndex.fldName }, null)
+                        .Select(x => new ReportCustomFilterItem(x.Name, x.TournamentId)).ToList();
+                case EntityType.TournamentType:
+                    EntityDictionaryDataAccess.AddValuesForTournamentType(entityDictionary, dataAccess.Orm);
+                    return GetCustomFilterItems(entityDictionary.TournamentTypeDictionary);
+                case EntityType.GameAnalysisSeason:
+                    EntityDictionaryDataAccess.AddValuesForSeasons(entityDictionary, gaDataAccess, null);
+                    return GetCustomFilterItems(entityDictionary.SeasonDictionary);
+                case EntityType.GameAnalysisSeries:
+                    EntityDictionaryDataAccess.AddValuesForSeries(entityDictionary, gaDataAccess, null);
+                    return GetCustomFilterItems(entityDictionary.SeriesDictionary);
+                case EntityType.GameAnalysisClub:
+                    return gaDataAccess.GetClubsByClubIds(new ClubFieldIndex[] { ClubFieldIndex.fldClub, ClubFieldIndex.fldName }, null)
+                        .Select(x => new ReportCustomFilterItem(x.Name, x.ClubId)).ToList();
+                case EntityType.GameAnalysisMatch:
+                    var matches = gaDataAccess.GetMatchesByMatchIds(new MatchFieldIndex[] { MatchFieldIndex.fldMatch, MatchFieldIndex.fldTeamA, MatchFieldIndex.fldTeamB, MatchFieldIndex.fldMatchDate, MatchFieldIndex.fldDateStart, MatchFieldIndex.fldDateEnd }, null);
+                    var clubNames = CommonAMSData.LoadClubIdToName(gaDataAccess, matches);
+                    return matches.Select(x => new ReportCustomFilterItem(GetDescription(x, clubNames, isCricket), x.MatchId)).ToList();
+                case EntityType.Conversation:
+                    // Inactive conversation layouts are left out when only visible ones are asked for.
+                    return dataAccess.GetConversationLayouts(store).Where(x => !onlyVisibleConversations || x.IsActive)
+                        .Select(x => new ReportCustomFilterItem(x.Title, x.Id)).ToList();
+                case EntityType.Unknown:
+                    var field = detail.Selection.Field;
+                    if (detail.Breakdown.Type == ReportBreakdownType.Layout)
+                    {
+                        return dataAccess.FindMultiByLayoutId(sourceLayoutIds, false, new LayoutFieldIndex[] { LayoutFieldIndex.fldLayout, LayoutFieldIndex.fldName }, null)
+                            .Select(x => new ReportCustomFilterItem(x.Name, x.LayoutId)).ToList();
+                    }
+                    if (field.EndsWith("DOBYear", StringComparison.OrdinalIgnoreCase))
+                    {
+                        return GetYearItems();
+                    }
+                    if (field.EndsWith("DOBMonth", StringComparison.OrdinalIgnoreCase))
+                    {
+                        return GetMonthItems();
+                    }
+                    if (field.EndsWith("DOBDay", StringComparison.OrdinalIgnoreCase))
+                    {
+                        return GetDayItems();
+                    }
+                    // "Item.layout~field" names a layout field itself.
+                    int layoutId, fieldId;
+                    var tilde = field.IndexOf('~');
+                    var dot = field.IndexOf('.');
+                    if (dot > 0 && tilde > dot
+                        && int.TryParse(field.Substring(dot + 1, tilde - dot - 1), NumberStyles.Integer, CultureInfo.InvariantCulture, out layoutId)
+                        && int.TryParse(field.Substring(tilde + 1), NumberStyles.Integer, CultureInfo.InvariantCulture, out fieldId)
+                        && dataAccess.GetLayoutFieldsByLayoutId(layoutId).Any(x => x.FieldId == fieldId && x.ControlType == FPControlType.CheckBox))
+                    {
+                        return GetBooleanItems();
+                    }
+                    return new List<ReportCustomFilterItem>();
+                default:
+                    return new List<ReportCustomFilterItem>();
+            }
+        }
+
+        private static IList<ReportCustomFilterItem> GetCustomFilterItems(Dictionary<int, DescriptionIdDictionaryItem> dictionary)
+        {
+            return dictionary.Values.Select(x => new ReportCustomFilterItem(x.Description, x.Id)).ToList();
         }
 
         private sealed class BreakdownSelectionDetails

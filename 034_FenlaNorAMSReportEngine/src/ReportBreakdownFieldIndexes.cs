@@ -163,6 +163,8 @@ namespace FenlaNor.AMS.ReportEngine
 		DateModified = (int)FenlaNor.AMS.Metadata.ConversationThreadFieldIndex.fldDateModifiedUtc,
 		RatingId = (int)FenlaNor.AMS.Metadata.ConversationThreadFieldIndex.fldRating,
 		RatingId2 = (int)FenlaNor.AMS.Metadata.ConversationThreadFieldIndex.fldRating2,
+		TriggerAreaId = (int)FenlaNor.AMS.Metadata.ConversationThreadFieldIndex.fldTriggerAreaId,
+		TriggerAreaId2 = (int)FenlaNor.AMS.Metadata.ConversationThreadFieldIndex.fldTriggerAreaId2,
 		MatchId = (int)FenlaNor.AMS.Metadata.ConversationThreadFieldIndex.fldMatchId,
 		CallNumber = (int)FenlaNor.AMS.Metadata.ConversationThreadFieldIndex.fldCallNumber,
 		TeamBattingId = (int)FenlaNor.AMS.Metadata.ConversationThreadFieldIndex.fldTeamBatting,
