@@ -4,7 +4,6 @@ using System.Data;
 using System.Data.Common;
 using System.Linq;
 using System.Linq.Expressions;
-using System.Text.RegularExpressions;
 
 using DalneTor.Core;
 using DalneTor.Data;
@@ -73,7 +72,7 @@ namespace FenlaNor.AMS.DBStructures
 			// of every region the cache reports as reachable, not only userRegionId.
 			int[] regionIds = RegionManager.GetCache(Orm).AccessibleRegionIds(userRegionId, true, true);
 			// Results are ordered by program name.
-			return SCProgramDB.GetPrograms(Orm, null, userId, regionIds, restrictToCloneable, filterTypeId, filterLevelId, searchText, createdById, null, new SCProgramFieldIndex[] { SCProgramFieldIndex.Name });
+			return SCProgramDB.GetPrograms(Orm, null, userId, regionIds, restrictToCloneable, filterTypeId, filterLevelId, searchText, createdById, null, new SCProgramFieldIndex[] { SCProgramFieldIndex.fldName });
 		}
 		
 		public SCProgram[] FindSCPrograms(int[] programIds)
@@ -106,7 +105,7 @@ namespace FenlaNor.AMS.DBStructures
 		public SCSessionElement[] GetSCSessionElements(int sessionId)
 		{
 			// Elements come back in LineOrder, so callers can rely on display order.
-			return SCSessionElementDB.GetSessionElements(Orm, null, sessionId, new SCSessionElementFieldIndex[] { SCSessionElementFieldIndex.LineOrder });
+			return SCSessionElementDB.GetSessionElements(Orm, null, sessionId, new SCSessionElementFieldIndex[] { SCSessionElementFieldIndex.fldSortOrder });
 		}
 
 		public SCPersonProgram[] FindSCPersonPrograms(int[] personProgramIds)
@@ -114,9 +113,9 @@ namespace FenlaNor.AMS.DBStructures
 			// A null field list lets FindAll load its default set of columns.
 			SCPersonProgramFieldIndex[] fieldIndexes = null;
 			var sb = this.Orm.CreateSqlBuilder();
-			sb.AppendNameIn(SCPersonProgramFieldIndex.SCPersonProgramId, personProgramIds);
+			sb.AppendNameIn(SCPersonProgramFieldIndex.fldPersonProgramId, personProgramIds);
 			
-			SCPersonProgramFieldIndex[] orderBy = new SCPersonProgramFieldIndex[] { SCPersonProgramFieldIndex.SCProgramId };
+			SCPersonProgramFieldIndex[] orderBy = new SCPersonProgramFieldIndex[] { SCPersonProgramFieldIndex.fldProgramId };
 			// Across this class -1 is passed wherever no row limit is wanted, and 1 where only the
 			// first row of an ordered result is kept.
 			int topCountLimit = -1;
@@ -135,14 +134,14 @@ namespace FenlaNor.AMS.DBStructures
 		
 		public int GetSCPersonBatchNextNumber()
 		{
-			return GetNextNumber(AutoNumberType.SCPersonBatch, 1);
+			return GetNextNumber(AutoNumberType.SCPersonSessionBatch, 1);
 		}
 
 		public SCPersonSession[] FindSCPersonSessions(IList<int> personSessionIds)
 		{
 			// Ascending by DateCommenced. GetSCPersonSessions further down uses the complemented
 			// index for the opposite order.
-			return SCPersonSessionDB.GetPersonSessionsByPersonSessionIds(Orm, null, personSessionIds, new[] { SCPersonSessionFieldIndex.DateCommenced });
+			return SCPersonSessionDB.GetPersonSessionsByPersonSessionIds(Orm, null, personSessionIds, new[] { SCPersonSessionFieldIndex.fldDateSession });
 		}
 
 		public SCPersonSession[] GetPersonSessionsForPersonWeek(int personWeekId)
@@ -204,14 +203,14 @@ namespace FenlaNor.AMS.DBStructures
 
 		public IList<SCEntitySessionExercise> GetSCEntitySessionExercises(int personSessionId)
 		{
-			return SCEntitySessionExerciseDB.GetExercises(Orm, null, new[] { personSessionId }, new SCEntitySessionExerciseFieldIndex[] { SCEntitySessionExerciseFieldIndex.OrderInSession });
+			return SCEntitySessionExerciseDB.GetExercises(Orm, null, new[] { personSessionId }, new SCEntitySessionExerciseFieldIndex[] { SCEntitySessionExerciseFieldIndex.SortOrder });
 		}
 
 		public IList<SCEntitySessionExercise> GetSCEntitySessionExercises(IList<int> personSessionIds)
 		{
 			// Ordered by person session first, so each session's exercises are contiguous and in
 			// OrderInSession order.
-			return SCEntitySessionExerciseDB.GetExercises(Orm, null, personSessionIds, new SCEntitySessionExerciseFieldIndex[] { SCEntitySessionExerciseFieldIndex.SCPersonSessionId, SCEntitySessionExerciseFieldIndex.OrderInSession });
+			return SCEntitySessionExerciseDB.GetExercises(Orm, null, personSessionIds, new SCEntitySessionExerciseFieldIndex[] { SCEntitySessionExerciseFieldIndex.PersonSessionId, SCEntitySessionExerciseFieldIndex.SortOrder });
 		}
 
 		public IList<SCEntitySessionExerciseField> GetSCEntitySessionExerciseFields(int personSessionId)
@@ -223,7 +222,7 @@ namespace FenlaNor.AMS.DBStructures
 		{
 			// Ordered by parent exercise id so fields group under their exercise. The
 			// single-session overload passes no ordering.
-			return SCEntitySessionExerciseFieldDB.FindAllByPersonSessionIds(Orm, null, personSessionIds, new[] { SCEntitySessionExerciseFieldFieldIndex.SCEntitySessionExerciseId });
+			return SCEntitySessionExerciseFieldDB.FindAllByPersonSessionIds(Orm, null, personSessionIds, new[] { SCEntitySessionExerciseFieldFieldIndex.fldEntitySessionExerciseId });
 		}
 
 		/// <summary>
@@ -243,9 +242,9 @@ namespace FenlaNor.AMS.DBStructures
 				{
 					sb.Append(connector);
 					sb.Append('(');
-					sb.AppendNameEqualsValue(ConversationThreadRoleFieldIndex.ConversationThreadId, key.Item1);
+					sb.AppendNameEqualsValue(ConversationThreadRoleFieldIndex.fldThreadId, key.Item1);
 					sb.Append(" AND ");
-					sb.AppendNameEqualsValue(ConversationThreadRoleFieldIndex.RoleId, key.Item2);
+					sb.AppendNameEqualsValue(ConversationThreadRoleFieldIndex.fldRoleTypeId, key.Item2);
 					sb.Append(')');
 
 					connector = " OR ";
@@ -274,7 +273,7 @@ namespace FenlaNor.AMS.DBStructures
 		{
 			var sb = _db.CreateSqlBuilder();
 			// Filters on thread id only, so every role row of each listed thread is returned.
-			sb.AppendNameIn(ConversationThreadRoleFieldIndex.ConversationThreadId, threadIds);
+			sb.AppendNameIn(ConversationThreadRoleFieldIndex.fldThreadId, threadIds);
 
 			SqlBuilder whereCondition = sb;
 			IEnumerable<ConversationThreadRoleFieldIndex> orderByFieldIndexes = null;
@@ -289,7 +288,7 @@ namespace FenlaNor.AMS.DBStructures
 		public SCGroupCalendar[] GetGroupCalendarsByGroupCalendarIds(SCGroupCalendarFieldIndex[] fieldIndexes, ICollection<int> groupCalendarIds)
 		{
 			var sb = _db.CreateSqlBuilder();
-			sb.AppendNameIn(SCGroupCalendarFieldIndex.SCGroupCalendarId, groupCalendarIds);
+			sb.AppendNameIn(SCGroupCalendarFieldIndex.fldGroupCalendar, groupCalendarIds);
 			
 			SqlBuilder whereCondition = sb;
 			IEnumerable<SCGroupCalendarFieldIndex> orderByFieldIndexes = null;
@@ -344,11 +343,11 @@ namespace FenlaNor.AMS.DBStructures
 		public IList<Conversation> GetConversations(int entityId, int entityType)
 		{
 			var sb = Orm.CreateSqlBuilder();
-			sb.AppendNameEqualsValue(ConversationFieldIndex.EntityId, entityId);
+			sb.AppendNameEqualsValue(ConversationFieldIndex.fldEntityId, entityId);
 			// Both the entity id and the entity type must match. The same entity id can exist
 			// under different entity types.
 			sb.Append(" AND ");
-			sb.AppendNameEqualsValue(ConversationFieldIndex.EntityType, entityType);
+			sb.AppendNameEqualsValue(ConversationFieldIndex.fldEntityType, entityType);
 
 			SqlBuilder whereCondition = sb;
 			IEnumerable<ConversationFieldIndex> orderByFieldIndexes = null;
@@ -363,9 +362,9 @@ namespace FenlaNor.AMS.DBStructures
 		public IList<Conversation> GetConversations(int entityId, IList<int> entityTypes)
 		{
 			var sb = Orm.CreateSqlBuilder();
-			sb.AppendNameEqualsValue(ConversationFieldIndex.EntityId, entityId);
+			sb.AppendNameEqualsValue(ConversationFieldIndex.fldEntityId, entityId);
 			sb.Append(" AND ");
-			sb.AppendNameIn(ConversationFieldIndex.EntityType, entityTypes);
+			sb.AppendNameIn(ConversationFieldIndex.fldEntityType, entityTypes);
 
 			SqlBuilder whereCondition = sb;
 			IEnumerable<ConversationFieldIndex> orderByFieldIndexes = null;
@@ -380,7 +379,7 @@ namespace FenlaNor.AMS.DBStructures
 		public IList<Conversation> GetConversations(ConversationEntityType entityType)
 		{
 			var sb = Orm.CreateSqlBuilder();
-			sb.AppendNameEqualsValue(ConversationFieldIndex.EntityType, entityType);
+			sb.AppendNameEqualsValue(ConversationFieldIndex.fldEntityType, entityType);
 
 			SqlBuilder whereCondition = sb;
 			IEnumerable<ConversationFieldIndex> orderByFieldIndexes = null;
@@ -415,7 +414,7 @@ namespace FenlaNor.AMS.DBStructures
 		public Notification[] GetNotificationsByRecipientId(int personId)
 		{
 			var sb = Orm.CreateSqlBuilder();
-			sb.AppendNameEqualsValue(NotificationFieldIndex.RecipientId, personId);
+			sb.AppendNameEqualsValue(NotificationFieldIndex.fldRecipient, personId);
 
 			SqlBuilder whereCondition = sb;
 			IEnumerable<NotificationFieldIndex> orderByFieldIndexes = null;
@@ -430,11 +429,11 @@ namespace FenlaNor.AMS.DBStructures
 		public StoredFile[] GetStoredFilesForUpload(int userId)
 		{
 			var sb = Orm.CreateSqlBuilder();
-			// Files whose UploadDate still equals FP.UnknownDate, the sentinel for an unset date,
-			// for the given uploader.
-			sb.AppendNameEqualsValue(StoredFileFieldIndex.UploadDate, FP.UnknownDate);
+			// Files whose DateUploadedUtc still equals FP.UnknownDate, the sentinel for an unset
+			// date, for the given uploader (their creator).
+			sb.AppendNameEqualsValue(StoredFileFieldIndex.DateUploadedUtc, FP.UnknownDate);
 			sb.Append(" AND ");
-			sb.AppendNameEqualsValue(StoredFileFieldIndex.UploadId, userId);
+			sb.AppendNameEqualsValue(StoredFileFieldIndex.CreatedById, userId);
 
 			SqlBuilder whereCondition = sb;
 			IEnumerable<StoredFileFieldIndex> orderByFieldIndexes = null;
@@ -449,11 +448,11 @@ namespace FenlaNor.AMS.DBStructures
 		public PendingUpload[] GetPendingUploads(string tableName, string pkFieldList)
 		{
 			var sb = Orm.CreateSqlBuilder();
-			sb.AppendNameEqualsValue(PendingUploadFieldIndex.TableMetaName, tableName);
+			sb.AppendNameEqualsValue(PendingUploadFieldIndex.fldTable, tableName);
 			sb.Append(" AND ");
 			// PkValues is compared as a whole string, so pkFieldList must be formatted exactly as
 			// it was stored.
-			sb.AppendNameEqualsValue(PendingUploadFieldIndex.PkValues, pkFieldList);
+			sb.AppendNameEqualsValue(PendingUploadFieldIndex.fldPKFieldList, pkFieldList);
 
 			SqlBuilder whereCondition = sb;
 			IEnumerable<PendingUploadFieldIndex> orderByFieldIndexes = null;
@@ -500,7 +499,7 @@ namespace FenlaNor.AMS.DBStructures
 		public Code[] FindCodesByCodeTypeId(CodeFieldIndex[] fieldIndexes, int codeTypeId)
 		{
 			// Codes come back in DisplayOrder.
-			return CodeDB.FindMulti(Orm, fieldIndexes, codeTypeId, new[] { CodeFieldIndex.DisplayOrder });
+			return CodeDB.FindMulti(Orm, fieldIndexes, codeTypeId, new[] { CodeFieldIndex.fldSortOrder });
 		}
 
 		/// <summary>
@@ -521,7 +520,7 @@ namespace FenlaNor.AMS.DBStructures
 		public LayoutPermission[] GetLayoutPermissionsByLayoutIds(ICollection<int> layoutIds)
 		{
 			var sb = Orm.CreateSqlBuilder();
-			sb.AppendNameIn(LayoutPermissionFieldIndex.LayoutId, layoutIds);
+			sb.AppendNameIn(LayoutPermissionFieldIndex.fldLayout, layoutIds);
 
 			SqlBuilder whereCondition = sb;
 			IEnumerable<LayoutPermissionFieldIndex> orderByFieldIndexes = null;
@@ -570,7 +569,7 @@ namespace FenlaNor.AMS.DBStructures
 			var regionCache = RegionManager.GetCache(_db.Orm);
 			// Both alphabet bounds are fpAlphabet.Unknown, so no first-letter range is applied.
 			// All other filters come from parameters.
-			var condition = PersonDB.GetCommonPersonsSqlPredicate(_db, roleMember, store, parameters.PersonIds, fpAlphabet.Unknown, fpAlphabet.Unknown, parameters.RoleIds, parameters.RegionIds, parameters.SearchText, parameters.Genders, parameters.CurrentRoleRequired, parameters.CurrentGroupRequired, parameters.HideAthletesInNoGroups, parameters.IncludeSoundEx, parameters.IncludeSelf, parameters.GroupIds, roleCache, regionCache, assetAccessCache);
+			var condition = PersonDB.GetCommonPersonsSqlPredicate(_db, roleMember, store, parameters.PersonIds, fpAlphabet.ALL, fpAlphabet.ALL, parameters.RoleIds, parameters.RegionIds, parameters.SearchText, parameters.Genders, parameters.CurrentRoleRequired, parameters.CurrentGroupRequired, parameters.HideAthletesInNoGroups, parameters.IncludeSoundEx, parameters.IncludeSelf, parameters.GroupIds, roleCache, regionCache, assetAccessCache);
 
 			return PersonOrm.FindAll(Orm, fieldIndexes, condition.ToString(), orderByFieldIndexes);
 		}
@@ -617,11 +616,11 @@ namespace FenlaNor.AMS.DBStructures
 			var sb = Orm.CreateSqlBuilder();
 			if(scTypeIds != null)
 			 {
-				sb.AppendNameIn(SCTypeFieldIndex.SCTypeId, scTypeIds);
+				sb.AppendNameIn(SCTypeFieldIndex.fldTypeId, scTypeIds);
 			}
 
 			SqlBuilder whereCondition = sb;
-			IEnumerable<SCTypeFieldIndex> orderByFieldIndexes = new[] { SCTypeFieldIndex.Name };
+			IEnumerable<SCTypeFieldIndex> orderByFieldIndexes = new[] { SCTypeFieldIndex.fldName };
 			int topCountLimit = -1;
 			try
             {
@@ -644,7 +643,7 @@ namespace FenlaNor.AMS.DBStructures
 			var folderIds = Array.ConvertAll<PersonFolder, int>(personFolders, (personFolder) => personFolder.PersonFolderId);
 			
 			var sb = Orm.CreateSqlBuilder();
-			sb.AppendNameIn(StoredFileFieldIndex.PersonFolderId, folderIds);
+			sb.AppendNameIn(StoredFileFieldIndex.FolderId, folderIds);
 
 			SqlBuilder whereCondition = sb;
 			IEnumerable<StoredFileFieldIndex> orderByFieldIndexes = null;
@@ -676,7 +675,7 @@ namespace FenlaNor.AMS.DBStructures
 			var sb = Orm.CreateSqlBuilder();
 			// Written with explicit "=" and AppendValue rather than AppendNameEqualsValue. The
 			// resulting condition has the same shape.
-			sb.AppendName(LayoutFieldFieldIndex.MedicalFieldType).Append("=").AppendValue(medicalField);
+			sb.AppendName(LayoutFieldFieldIndex.fldMedicalFieldType).Append("=").AppendValue(medicalField);
 
 			SqlBuilder whereCondition = sb;
 			IEnumerable<LayoutFieldFieldIndex> orderByFieldIndexes = null;
@@ -704,11 +703,11 @@ namespace FenlaNor.AMS.DBStructures
 			// Assessments link to people through tblAssessmentFieldPerson. An assessment is
 			// returned if any of its field-person rows names one of the given people, and at most
 			// once because of the IN.
-			sb.AppendName(AssessmentFieldIndex.AssessmentId).Append(" IN ");
+			sb.AppendName(AssessmentFieldIndex.fldTest).Append(" IN ");
 			sb.Append("(");
-			sb.Append(" SELECT ").AppendName(AssessmentFieldPersonFieldIndex.AssessmentId);
+			sb.Append(" SELECT ").AppendName(AssessmentFieldPersonFieldIndex.fldAssessment);
 			sb.Append("   FROM ").AppendName("tblAssessmentFieldPerson");
-			sb.Append("  WHERE ").AppendNameIn(AssessmentFieldPersonFieldIndex.PersonId, personIds);
+			sb.Append("  WHERE ").AppendNameIn(AssessmentFieldPersonFieldIndex.fldPerson, personIds);
 			sb.Append(")");
 
 			SqlBuilder whereCondition = sb;
@@ -729,7 +728,7 @@ namespace FenlaNor.AMS.DBStructures
 		public AssessmentField[] FindAssessmentFieldsByAssessmentIds(ICollection<int> assessmentIds)
 		{
 			var sb = Orm.CreateSqlBuilder();
-			sb.AppendNameIn(AssessmentFieldFieldIndex.AssessmentId, assessmentIds);
+			sb.AppendNameIn(AssessmentFieldFieldIndex.fldTest, assessmentIds);
 
 			SqlBuilder whereCondition = sb;
 			IEnumerable<AssessmentFieldFieldIndex> orderByFieldIndexes = null;
@@ -774,7 +773,7 @@ namespace FenlaNor.AMS.DBStructures
 		public Assessment[] GetAssessmentsByLayoutIds(ICollection<int> layoutIds)
 		{
 			var sb = Orm.CreateSqlBuilder();
-			sb.AppendNameIn(AssessmentFieldIndex.LayoutId, layoutIds);
+			sb.AppendNameIn(AssessmentFieldIndex.fldTestTemplate, layoutIds);
 
 			SqlBuilder whereCondition = sb;
 			IEnumerable<AssessmentFieldIndex> orderByFieldIndexes = null;
@@ -789,7 +788,7 @@ namespace FenlaNor.AMS.DBStructures
 		public RoleMember[] GetRoleMembersByRoleIdsDates(ICollection<int> roleIds, DateTime startDate, DateTime endDate)
 		{
 			var sb = Orm.CreateSqlBuilder();
-			sb.AppendNameIn(RoleMemberFieldIndex.RoleId, roleIds);
+			sb.AppendNameIn(RoleMemberFieldIndex.fldRole, roleIds);
 
 			// FP.UnknownDate means no lower bound. Both bounds are optional and independent.
 			if (startDate != FP.UnknownDate)
@@ -798,13 +797,13 @@ namespace FenlaNor.AMS.DBStructures
 			    // The range is applied to the membership's own dates: started on or after
 			    // startDate and stopped on or before endDate. Memberships overlapping the range
 			    // without lying inside it are excluded.
-			    sb.AppendName(RoleMemberFieldIndex.StartDate).Append(">=").AppendValue(startDate);
+			    sb.AppendName(RoleMemberFieldIndex.fldDateStart).Append(">=").AppendValue(startDate);
 			}
 
 			if (endDate != FP.UnknownDate)
                 {
 			    sb.Append(" AND ");
-			    sb.AppendName(RoleMemberFieldIndex.StopDate).Append("<=").AppendValue(endDate);
+			    sb.AppendName(RoleMemberFieldIndex.fldDateEnd).Append("<=").AppendValue(endDate);
 			}
 
 			SqlBuilder whereCondition = sb;
@@ -820,7 +819,7 @@ namespace FenlaNor.AMS.DBStructures
 		public RoleMember[] GetRoleMembersByRoleIds(ICollection<int> roleIds)
 		{
 			var sb = Orm.CreateSqlBuilder();
-			sb.AppendNameIn(RoleMemberFieldIndex.RoleId, roleIds);
+			sb.AppendNameIn(RoleMemberFieldIndex.fldRole, roleIds);
 
 			SqlBuilder whereCondition = sb;
 			IEnumerable<RoleMemberFieldIndex> orderByFieldIndexes = null;
@@ -835,7 +834,7 @@ namespace FenlaNor.AMS.DBStructures
 		public Benchmark[] GetBenchmarksByBenchmarkSetIds(ICollection<int> benchmarkSetIds)
 		{
 			var sb = Orm.CreateSqlBuilder();
-			sb.AppendNameIn(BenchmarkFieldIndex.BenchmarkSetId, benchmarkSetIds);
+			sb.AppendNameIn(BenchmarkFieldIndex.fldBenchmarkSet, benchmarkSetIds);
 
 			SqlBuilder whereCondition = sb;
 			IEnumerable<BenchmarkFieldIndex> orderByFieldIndexes = null;
@@ -850,20 +849,20 @@ namespace FenlaNor.AMS.DBStructures
 		public GroupMember[] GetGroupMembers(ICollection<int> groupIds, DateTime fromDate, DateTime toDate)
 		{
 			var sb = Orm.CreateSqlBuilder();
-			sb.AppendNameIn(GroupMemberFieldIndex.GroupId, groupIds);
+			sb.AppendNameIn(GroupMemberFieldIndex.fldGroup, groupIds);
 
 			// Same bounding rule as GetRoleMembersByRoleIdsDates: FP.UnknownDate disables a bound,
 			// and membership must start and stop inside the range.
 			if (fromDate != FP.UnknownDate)
                 {
 			    sb.Append(" AND ");
-			    sb.AppendName(GroupMemberFieldIndex.StartDate).Append(">=").AppendValue(fromDate);
+			    sb.AppendName(GroupMemberFieldIndex.fldDateStart).Append(">=").AppendValue(fromDate);
 			}
 
 			if (toDate != FP.UnknownDate)
                 {
 			    sb.Append(" AND ");
-			    sb.AppendName(GroupMemberFieldIndex.StopDate).Append("<=").AppendValue(toDate);
+			    sb.AppendName(GroupMemberFieldIndex.fldDateEnd).Append("<=").AppendValue(toDate);
 			}
 
 			SqlBuilder whereCondition = sb;
@@ -879,11 +878,11 @@ namespace FenlaNor.AMS.DBStructures
 		public Layout[] GetLayoutsByLayoutIds(ICollection<int> layoutIds)
 		{
 			var sb = Orm.CreateSqlBuilder();
-			sb.AppendNameIn(LayoutFieldIndex.LayoutId, layoutIds);
+			sb.AppendNameIn(LayoutFieldIndex.fldLayout, layoutIds);
 
 			var whereCondition = sb;
 			// Layouts come back in DisplayOrder, and no row limit is passed here.
-			IEnumerable<LayoutFieldIndex> orderByFieldIndexes = new[] { LayoutFieldIndex.DisplayOrder };
+			IEnumerable<LayoutFieldIndex> orderByFieldIndexes = new[] { LayoutFieldIndex.fldSortOrder };
 			try
             {
 				return LayoutDB.FindMulti(Orm, null, whereCondition.ToString(), orderByFieldIndexes);
@@ -894,9 +893,9 @@ namespace FenlaNor.AMS.DBStructures
 		public LayoutFieldRolePermission[] GetLayoutFieldRolePermissions(ICollection<int> layoutIds, int roleId)
 		{
 			var sb = Orm.CreateSqlBuilder();
-			sb.AppendNameIn(LayoutFieldRolePermissionFieldIndex.LayoutId, layoutIds);
+			sb.AppendNameIn(LayoutFieldRolePermissionFieldIndex.fldLayout, layoutIds);
 			sb.Append(" AND ");
-			sb.AppendNameEqualsValue(LayoutFieldRolePermissionFieldIndex.RoleId, roleId);
+			sb.AppendNameEqualsValue(LayoutFieldRolePermissionFieldIndex.fldRole, roleId);
 
 			SqlBuilder whereCondition = sb;
 			IEnumerable<LayoutFieldRolePermissionFieldIndex> orderByFieldIndexes = null;
@@ -911,7 +910,7 @@ namespace FenlaNor.AMS.DBStructures
 		public RoleMember[] GetRoleMembersByPersonIds(RoleMemberFieldIndex[] fieldIndexes, ICollection<int> personIds)
 		{
 			var sb = Orm.CreateSqlBuilder();
-			sb.AppendNameIn(RoleMemberFieldIndex.PersonId, personIds);
+			sb.AppendNameIn(RoleMemberFieldIndex.fldPerson, personIds);
 
 			SqlBuilder whereCondition = sb;
 			IEnumerable<RoleMemberFieldIndex> orderByFieldIndexes = null;
@@ -934,9 +933,9 @@ namespace FenlaNor.AMS.DBStructures
 			var sb = Orm.CreateSqlBuilder();
 			// Both lists are required to match, so a row must belong to one of the people and have
 			// one of the membership ids.
-			sb.AppendNameIn(RoleMemberFieldIndex.PersonId, personIds);
+			sb.AppendNameIn(RoleMemberFieldIndex.fldPerson, personIds);
 			sb.Append(" AND ");
-			sb.AppendNameIn(RoleMemberFieldIndex.RoleMembershipId, roleMembershipIds);
+			sb.AppendNameIn(RoleMemberFieldIndex.fldId, roleMembershipIds);
 
 			SqlBuilder whereCondition = sb;
 			IEnumerable<RoleMemberFieldIndex> orderByFieldIndexes = null;
@@ -959,7 +958,7 @@ namespace FenlaNor.AMS.DBStructures
 		public PersonFolder[] GetPersonFolders(FPFolderType folderType)
 		{
 			var sb = Orm.CreateSqlBuilder();
-			sb.AppendNameEqualsValue(PersonFolderFieldIndex.FolderType, folderType);
+			sb.AppendNameEqualsValue(PersonFolderFieldIndex.fldFolderType, folderType);
 
 			SqlBuilder whereCondition = sb;
 			IEnumerable<PersonFolderFieldIndex> orderByFieldIndexes = null;
@@ -980,7 +979,7 @@ namespace FenlaNor.AMS.DBStructures
 		{
 			var sb = Orm.CreateSqlBuilder();
 			// The generic overload takes the enum values directly.
-			sb.AppendNameIn<FPFolderType>(PersonFolderFieldIndex.FolderType, folderTypes);
+			sb.AppendNameIn<FPFolderType>(PersonFolderFieldIndex.fldFolderType, folderTypes);
 
 			SqlBuilder whereCondition = sb;
 			IEnumerable<PersonFolderFieldIndex> orderByFieldIndexes = null;
@@ -995,7 +994,7 @@ namespace FenlaNor.AMS.DBStructures
 		public PersonFolder[] GetPersonFolders(ICollection<int> personFolderIds)
 		{
 			var sb = Orm.CreateSqlBuilder();
-			sb.AppendNameIn(PersonFolderFieldIndex.PersonFolderId, personFolderIds);
+			sb.AppendNameIn(PersonFolderFieldIndex.fldPersonFolder, personFolderIds);
 
 			SqlBuilder whereCondition = sb;
 			IEnumerable<PersonFolderFieldIndex> orderByFieldIndexes = null;
@@ -1010,7 +1009,7 @@ namespace FenlaNor.AMS.DBStructures
 		public SCExerciseComment[] GetExerciseComments(ICollection<int> exerciseCommentIds)
 		{
 			var sb = Orm.CreateSqlBuilder();
-			sb.AppendNameIn(SCExerciseCommentFieldIndex.SCExerciseCommentId, exerciseCommentIds);
+			sb.AppendNameIn(SCExerciseCommentFieldIndex.fldExerciseCommentId, exerciseCommentIds);
 
 			SqlBuilder whereCondition = sb;
 			IEnumerable<SCExerciseCommentFieldIndex> orderByFieldIndexes = null;
@@ -1025,9 +1024,9 @@ namespace FenlaNor.AMS.DBStructures
 		private PersonFolder[] GetPersonFoldersByFolderTypes(PersonFolderFieldIndex[] fieldIndexes, ICollection<FPFolderType> folderTypes, ICollection<int> personOrGroupIds)
 		{
 			var sb = Orm.CreateSqlBuilder();
-			sb.AppendNameIn<FPFolderType>(PersonFolderFieldIndex.FolderType, folderTypes);
+			sb.AppendNameIn<FPFolderType>(PersonFolderFieldIndex.fldFolderType, folderTypes);
 			sb.Append(" AND ");
-			sb.AppendNameIn(PersonFolderFieldIndex.PersonOrGroupId, personOrGroupIds);
+			sb.AppendNameIn(PersonFolderFieldIndex.fldPersonOrGroupId, personOrGroupIds);
 
 			SqlBuilder whereCondition = sb;
 			IEnumerable<PersonFolderFieldIndex> orderByFieldIndexes = null;
@@ -1048,13 +1047,13 @@ namespace FenlaNor.AMS.DBStructures
 		public StoredFile[] GetStoredFilesByFolderTypes(ICollection<FPFolderType> folderTypes)
 		{
 			var sb = Orm.CreateSqlBuilder();
-			sb.AppendName(StoredFileFieldIndex.PersonFolderId).Append(" IN ");
+			sb.AppendName(StoredFileFieldIndex.FolderId).Append(" IN ");
 			sb.Append("(");
-			sb.Append(" SELECT ").AppendName(PersonFolderFieldIndex.PersonFolderId);
+			sb.Append(" SELECT ").AppendName(PersonFolderFieldIndex.fldPersonFolder);
 			sb.Append("   FROM ").AppendName("tblPersonFolder");
 			// Folder types are cast to int for the IN list, and the subquery selects matching
 			// folder ids from tblPersonFolder.
-			sb.Append("  WHERE ").AppendNameIn(PersonFolderFieldIndex.FolderType, folderTypes.Select(x => (int)x));
+			sb.Append("  WHERE ").AppendNameIn(PersonFolderFieldIndex.fldFolderType, folderTypes.Select(x => (int)x));
 			sb.Append(")");
 
 			SqlBuilder whereCondition = sb;
@@ -1070,11 +1069,11 @@ namespace FenlaNor.AMS.DBStructures
 		public StoredFile[] GetStoredFilesByFolderTypesStoredFileIds(ICollection<FPFolderType> folderTypes, ICollection<int> storedFileIds)
 		{
 			var sb = Orm.CreateSqlBuilder();
-			sb.AppendName(StoredFileFieldIndex.PersonFolderId).Append(" IN ");
+			sb.AppendName(StoredFileFieldIndex.FolderId).Append(" IN ");
 			sb.Append("(");
-			sb.Append(" SELECT ").AppendName(PersonFolderFieldIndex.PersonFolderId);
+			sb.Append(" SELECT ").AppendName(PersonFolderFieldIndex.fldPersonFolder);
 			sb.Append("   FROM ").AppendName("tblPersonFolder");
-			sb.Append("  WHERE ").AppendNameIn(PersonFolderFieldIndex.FolderType, folderTypes.Select(x => (int)x));
+			sb.Append("  WHERE ").AppendNameIn(PersonFolderFieldIndex.fldFolderType, folderTypes.Select(x => (int)x));
 			sb.Append(")");
 			// Both conditions apply: the file must be in a folder of one of the types and have one
 			// of the listed ids.
@@ -1095,19 +1094,19 @@ namespace FenlaNor.AMS.DBStructures
 			// Returns the most recently updated assessment of the layout that is linked to the
 			// person through tblAssessmentFieldPerson.
 			var sb = Orm.CreateSqlBuilder();
-			sb.AppendNameEqualsValue(AssessmentFieldIndex.LayoutId, layoutId);
+			sb.AppendNameEqualsValue(AssessmentFieldIndex.fldTestTemplate, layoutId);
 			sb.Append(" AND ");
-			sb.AppendName(AssessmentFieldIndex.AssessmentId).Append(" IN ");
+			sb.AppendName(AssessmentFieldIndex.fldTest).Append(" IN ");
 			sb.Append('(');
-			sb.Append(" SELECT ").AppendName(AssessmentFieldPersonFieldIndex.AssessmentId);
+			sb.Append(" SELECT ").AppendName(AssessmentFieldPersonFieldIndex.fldAssessment);
 			sb.Append("   FROM ").AppendName("tblAssessmentFieldPerson");
-			sb.Append("  WHERE ").AppendNameEqualsValue(AssessmentFieldPersonFieldIndex.PersonId, personId);
+			sb.Append("  WHERE ").AppendNameEqualsValue(AssessmentFieldPersonFieldIndex.fldPerson, personId);
 			sb.Append(')');
 
 			var whereCondition = sb;
 			// The complemented field index asks the ORM for descending order. With the limit of 1
 			// this keeps the newest row, and FirstOrDefault returns null when nothing matches.
-			IEnumerable<AssessmentFieldIndex> orderByFieldIndexes = new[] { ~AssessmentFieldIndex.DateUpdated };
+			IEnumerable<AssessmentFieldIndex> orderByFieldIndexes = new[] { ~AssessmentFieldIndex.fldDateModifiedUTC };
 			int topCountLimit = 1;
 			try
 			 {
@@ -1119,19 +1118,19 @@ namespace FenlaNor.AMS.DBStructures
 		public Assessment GetLatestAssessmentByLayoutIdPersonIdCreatorId(int layoutId, int personId, int creatorId)
 		{
 			var sb = Orm.CreateSqlBuilder();
-			sb.AppendNameEqualsValue(AssessmentFieldIndex.LayoutId, layoutId);
+			sb.AppendNameEqualsValue(AssessmentFieldIndex.fldTestTemplate, layoutId);
 			sb.Append(" AND ");
-			sb.AppendNameEqualsValue(AssessmentFieldIndex.CreatorId, creatorId);
+			sb.AppendNameEqualsValue(AssessmentFieldIndex.fldCreator, creatorId);
 			sb.Append(" AND ");
-			sb.AppendName(AssessmentFieldIndex.AssessmentId).Append(" IN ");
+			sb.AppendName(AssessmentFieldIndex.fldTest).Append(" IN ");
 			sb.Append('(');
-			sb.Append(" SELECT ").AppendName(AssessmentFieldPersonFieldIndex.AssessmentId);
+			sb.Append(" SELECT ").AppendName(AssessmentFieldPersonFieldIndex.fldAssessment);
 			sb.Append("   FROM ").AppendName("tblAssessmentFieldPerson");
-			sb.Append("  WHERE ").AppendNameEqualsValue(AssessmentFieldPersonFieldIndex.PersonId, personId);
+			sb.Append("  WHERE ").AppendNameEqualsValue(AssessmentFieldPersonFieldIndex.fldPerson, personId);
 			sb.Append(')');
 
 			SqlBuilder whereCondition = sb;
-			IEnumerable<AssessmentFieldIndex> orderByFieldIndexes = new[] { ~AssessmentFieldIndex.DateUpdated };
+			IEnumerable<AssessmentFieldIndex> orderByFieldIndexes = new[] { ~AssessmentFieldIndex.fldDateModifiedUTC };
 			int topCountLimit = 1;
 			try
             {
@@ -1143,7 +1142,7 @@ namespace FenlaNor.AMS.DBStructures
 		public PersonScheduleItem[] GetPersonScheduleItemsByPersonIds(ICollection<int> personIds)
 		{
 			var sb = Orm.CreateSqlBuilder();
-			sb.AppendNameIn(PersonScheduleItemFieldIndex.PersonId, personIds);
+			sb.AppendNameIn(PersonScheduleItemFieldIndex.fldPerson, personIds);
 
 			SqlBuilder whereCondition = sb;
 			IEnumerable<PersonScheduleItemFieldIndex> orderByFieldIndexes = null;
@@ -1158,7 +1157,7 @@ namespace FenlaNor.AMS.DBStructures
 		public StoredFile[] GetStoredFiles(int folderId)
 		{
 			var sb = Orm.CreateSqlBuilder();
-			sb.AppendNameEqualsValue(StoredFileFieldIndex.PersonFolderId, folderId);
+			sb.AppendNameEqualsValue(StoredFileFieldIndex.FolderId, folderId);
 
 			SqlBuilder whereCondition = sb;
 			IEnumerable<StoredFileFieldIndex> orderByFieldIndexes = null;
@@ -1173,7 +1172,7 @@ namespace FenlaNor.AMS.DBStructures
 		public StoredFile[] FindAllByFolderIdFileName(StoredFileFieldIndex[] fieldIndexes, int folderId, string fileName, int topLimitCount)
 		{
 			var sb = Orm.CreateSqlBuilder();
-			sb.AppendNameEqualsValue(StoredFileFieldIndex.PersonFolderId, folderId);
+			sb.AppendNameEqualsValue(StoredFileFieldIndex.FolderId, folderId);
 			// AppendAnd is used here instead of appending " AND " directly.
 			sb.AppendAnd();
 			sb.AppendNameEqualsValue(StoredFileFieldIndex.Name, fileName);
@@ -1194,11 +1193,11 @@ namespace FenlaNor.AMS.DBStructures
 			var sb = Orm.CreateSqlBuilder();
 			// The enum is cast to int before comparison. The three root-folder lookups differ only
 			// in folder type and in whether an owner id is required.
-			sb.AppendNameEqualsValue(PersonFolderFieldIndex.FolderType, (int) FPFolderType.PersonPublic);
+			sb.AppendNameEqualsValue(PersonFolderFieldIndex.fldFolderType, (int) FPFolderType.PersonPublic);
 			sb.Append(" AND ");
-			sb.AppendNameEqualsValue(PersonFolderFieldIndex.ParentFolderId, 28);
+			sb.AppendNameEqualsValue(PersonFolderFieldIndex.fldParentFolder, 28);
 			sb.Append(" AND ");
-			sb.AppendNameEqualsValue(PersonFolderFieldIndex.PersonOrGroupId, userId);
+			sb.AppendNameEqualsValue(PersonFolderFieldIndex.fldPersonOrGroupId, userId);
 
 			SqlBuilder whereCondition = sb;
 			IEnumerable<PersonFolderFieldIndex> orderByFieldIndexes = null;
@@ -1215,9 +1214,9 @@ namespace FenlaNor.AMS.DBStructures
 		public PersonFolder GetGlobalRootFolder()
 		{
 			var sb = Orm.CreateSqlBuilder();
-			sb.AppendNameEqualsValue(PersonFolderFieldIndex.FolderType, (int) FPFolderType.Global);
+			sb.AppendNameEqualsValue(PersonFolderFieldIndex.fldFolderType, (int) FPFolderType.Global);
 			sb.Append(" AND ");
-			sb.AppendNameEqualsValue(PersonFolderFieldIndex.ParentFolderId, 28);
+			sb.AppendNameEqualsValue(PersonFolderFieldIndex.fldParentFolder, 28);
 
 			SqlBuilder whereCondition = sb;
 			IEnumerable<PersonFolderFieldIndex> orderByFieldIndexes = null;
@@ -1232,11 +1231,11 @@ namespace FenlaNor.AMS.DBStructures
 		public PersonFolder GetPersonPrivateRootFolder(int userId)
 		{
 			var sb = Orm.CreateSqlBuilder();
-			sb.AppendNameEqualsValue(PersonFolderFieldIndex.FolderType, (int) FPFolderType.PersonPrivate);
+			sb.AppendNameEqualsValue(PersonFolderFieldIndex.fldFolderType, (int) FPFolderType.PersonPrivate);
 			sb.Append(" AND ");
-			sb.AppendNameEqualsValue(PersonFolderFieldIndex.ParentFolderId, 28);
+			sb.AppendNameEqualsValue(PersonFolderFieldIndex.fldParentFolder, 28);
 			sb.Append(" AND ");
-			sb.AppendNameEqualsValue(PersonFolderFieldIndex.PersonOrGroupId, userId);
+			sb.AppendNameEqualsValue(PersonFolderFieldIndex.fldPersonOrGroupId, userId);
 
 			SqlBuilder whereCondition = sb;
 			IEnumerable<PersonFolderFieldIndex> orderByFieldIndexes = null;
@@ -1251,7 +1250,7 @@ namespace FenlaNor.AMS.DBStructures
 		public IList<SCPersonSession> GetSCPersonSessionsByPersonIds(IList<int> personIds)
 		{
 			var sb = Orm.CreateSqlBuilder();
-			sb.AppendNameIn(SCPersonSessionFieldIndex.PersonId, personIds);
+			sb.AppendNameIn(SCPersonSessionFieldIndex.fldPersonId, personIds);
 
 			SqlBuilder whereCondition = sb;
 			IEnumerable<SCPersonSessionFieldIndex> orderByFieldIndexes = null;
@@ -1267,21 +1266,21 @@ namespace FenlaNor.AMS.DBStructures
 		{
 			// The complemented index returns sessions newest DateCommenced first, the reverse of
 			// FindSCPersonSessions.
-			return SCPersonSessionDB.GetPersonSessionsByPersonSessionIds(Orm, null, personSessionIds, new[] { ~SCPersonSessionFieldIndex.DateCommenced });
+			return SCPersonSessionDB.GetPersonSessionsByPersonSessionIds(Orm, null, personSessionIds, new[] { ~SCPersonSessionFieldIndex.fldDateSession });
 		}
 
 		public PersonFolder[] GetChildPersonFolders(FPFolderType folderType, int folderId, int personOrGroupId)
 		{
 			var sb = Orm.CreateSqlBuilder();
-			sb.AppendNameEqualsValue(PersonFolderFieldIndex.FolderType, (int)folderType);
+			sb.AppendNameEqualsValue(PersonFolderFieldIndex.fldFolderType, (int)folderType);
 			sb.Append(" AND ");
-			sb.AppendNameEqualsValue(PersonFolderFieldIndex.ParentFolderId, (int)folderId);
+			sb.AppendNameEqualsValue(PersonFolderFieldIndex.fldParentFolder, (int)folderId);
 			sb.Append(" AND ");
-			sb.AppendNameEqualsValue(PersonFolderFieldIndex.PersonOrGroupId, (int)personOrGroupId);
+			sb.AppendNameEqualsValue(PersonFolderFieldIndex.fldPersonOrGroupId, (int)personOrGroupId);
 
 			SqlBuilder whereCondition = sb;
 			// Child folders are returned sorted by name.
-			IEnumerable<PersonFolderFieldIndex> orderByFieldIndexes = new[] { PersonFolderFieldIndex.Name };
+			IEnumerable<PersonFolderFieldIndex> orderByFieldIndexes = new[] { PersonFolderFieldIndex.fldName };
 			int topCountLimit = -1;
 			try
             {
@@ -1293,7 +1292,7 @@ namespace FenlaNor.AMS.DBStructures
 		public StoredFile[] GetStoredFiles(ICollection<int> folderIds, string searchText)
 		{
 			var sb = Orm.CreateSqlBuilder();
-			sb.AppendNameIn(StoredFileFieldIndex.PersonFolderId, folderIds);
+			sb.AppendNameIn(StoredFileFieldIndex.FolderId, folderIds);
 			sb.Append(" AND ");
 			// The search text is wrapped as %text%, so it matches anywhere in the name, and an
 			// empty string matches every file. The value goes through AppendValue rather than
@@ -1301,8 +1300,8 @@ namespace FenlaNor.AMS.DBStructures
 			sb.AppendName(StoredFileFieldIndex.Name).Append(" LIKE ").AppendValue("%" + searchText + "%");
 
 			SqlBuilder whereCondition = sb;
-			// Files are grouped by extension in the result.
-			IEnumerable<StoredFileFieldIndex> orderByFieldIndexes = new[] { StoredFileFieldIndex.Extension };
+			// Files are ordered by name in the result.
+			IEnumerable<StoredFileFieldIndex> orderByFieldIndexes = new[] { StoredFileFieldIndex.Name };
 			int topCountLimit = -1;
 			try
             {
@@ -1315,10 +1314,10 @@ namespace FenlaNor.AMS.DBStructures
         {
             var sb = Orm.CreateSqlBuilder();
             // Layout types are converted to ints before building the IN list.
-            sb.AppendNameIn(LayoutFieldIndex.LayoutType, layoutTypes.Select(x => (int) x).ToList());
+            sb.AppendNameIn(LayoutFieldIndex.fldLayoutType, layoutTypes.Select(x => (int) x).ToList());
 
             var whereCondition = sb;
-            var orderByFieldIndexes = new[] { LayoutFieldIndex.Name };
+            var orderByFieldIndexes = new[] { LayoutFieldIndex.fldName };
             try
             {
                 return LayoutOrm.FindAll(Orm, null, whereCondition.ToString(), orderByFieldIndexes, -1);
@@ -1332,10 +1331,10 @@ namespace FenlaNor.AMS.DBStructures
 		public Layout[] GetLayoutsByLayoutType(LayoutType layoutType)
         {
             var sb = Orm.CreateSqlBuilder();
-            sb.AppendNameEqualsValue(LayoutFieldIndex.LayoutType, (int) layoutType);
+            sb.AppendNameEqualsValue(LayoutFieldIndex.fldLayoutType, (int) layoutType);
 
             var whereCondition = sb;
-            var orderByFieldIndexes = new[] { LayoutFieldIndex.Name };
+            var orderByFieldIndexes = new[] { LayoutFieldIndex.fldName };
             try
             {
                 return LayoutOrm.FindAll(Orm, null, whereCondition.ToString(), orderByFieldIndexes, -1);
@@ -1348,15 +1347,15 @@ namespace FenlaNor.AMS.DBStructures
 								
         public Layout[] FindMultiLayouts(ICollection<LayoutType> layoutTypes, bool mustBeActive, bool mustBeVisibleOnProfile, bool mustBeVisibleOnMedical, LayoutFieldIndex[] fieldIndexes)
         {
-            return LayoutDB.FindMulti(Orm, layoutTypes, mustBeActive, mustBeVisibleOnProfile, mustBeVisibleOnMedical, fieldIndexes);
+            return LayoutDB.FindMulti(Orm, layoutTypes, mustBeActive, mustBeVisibleOnProfile, mustBeVisibleOnMedical, fieldIndexes, null);
         }
 
 		public PersonScheduleItem[] GetPersonScheduleItemsByEntityIds(ICollection<int> entityIds, SCPersonSessionEntityType entityType)
 		{
 			var sb = Orm.CreateSqlBuilder();
-			sb.AppendNameEqualsValue(PersonScheduleItemFieldIndex.EntityTypeId, (int)entityType);
+			sb.AppendNameEqualsValue(PersonScheduleItemFieldIndex.fldEntityType, (int)entityType);
 			sb.Append(" AND ");
-			sb.AppendNameIn(PersonScheduleItemFieldIndex.PersonId, entityIds);
+			sb.AppendNameIn(PersonScheduleItemFieldIndex.fldPerson, entityIds);
 
 			SqlBuilder whereCondition = sb;
 			IEnumerable<PersonScheduleItemFieldIndex> orderByFieldIndexes = null;
@@ -1371,9 +1370,9 @@ namespace FenlaNor.AMS.DBStructures
 		public IList<SCPersonSession> GetSCPersonSessionsByEntityIds(IList<int> entityIds, SCPersonSessionEntityType type)
 		{
 			var sb = Orm.CreateSqlBuilder();
-			sb.AppendNameEqualsValue(SCPersonSessionFieldIndex.SCPersonSessionTypeId, (int) type);
+			sb.AppendNameEqualsValue(SCPersonSessionFieldIndex.fldEntityType, (int) type);
 			sb.Append(" AND ");
-			sb.AppendNameIn(SCPersonSessionFieldIndex.PersonId, entityIds);
+			sb.AppendNameIn(SCPersonSessionFieldIndex.fldPersonId, entityIds);
 
 			SqlBuilder whereCondition = sb;
 			IEnumerable<SCPersonSessionFieldIndex> orderByFieldIndexes = null;
@@ -1388,7 +1387,7 @@ namespace FenlaNor.AMS.DBStructures
 		public IList<AssessmentFieldPerson> GetAssessmentFieldPersonsByPersonIds(IList<int> personIds)
 		{
 			var sb = Orm.CreateSqlBuilder();
-			sb.AppendNameIn(AssessmentFieldPersonFieldIndex.PersonId, personIds);
+			sb.AppendNameIn(AssessmentFieldPersonFieldIndex.fldPerson, personIds);
 
 			SqlBuilder whereCondition = sb;
 			IEnumerable<AssessmentFieldPersonFieldIndex> orderByFieldIndexes = null;
@@ -1403,7 +1402,7 @@ namespace FenlaNor.AMS.DBStructures
 		public IList<AssessmentFieldPerson> GetAssessmentFieldPersonsByAssessmentIds(IList<int> assessmentIds)
 		{
 			var sb = Orm.CreateSqlBuilder();
-			sb.AppendNameIn(AssessmentFieldPersonFieldIndex.AssessmentId, assessmentIds);
+			sb.AppendNameIn(AssessmentFieldPersonFieldIndex.fldAssessment, assessmentIds);
 
 			SqlBuilder whereCondition = sb;
 			IEnumerable<AssessmentFieldPersonFieldIndex> orderByFieldIndexes = null;
@@ -1421,7 +1420,7 @@ namespace FenlaNor.AMS.DBStructures
 		public IList<AssessmentFieldPerson> GetAssessmentFieldPersonsByPersonIds(int personId)
 		{
 			var sb = Orm.CreateSqlBuilder();
-			sb.AppendNameEqualsValue(AssessmentFieldPersonFieldIndex.PersonId, personId);
+			sb.AppendNameEqualsValue(AssessmentFieldPersonFieldIndex.fldPerson, personId);
 
 			SqlBuilder whereCondition = sb;
 			IEnumerable<AssessmentFieldPersonFieldIndex> orderByFieldIndexes = null;
@@ -1439,7 +1438,7 @@ namespace FenlaNor.AMS.DBStructures
 		public IList<AssessmentFieldPerson> GetAssessmentFieldPersonsByAssessmentIds(int assessmentId)
 		{
 			var sb = Orm.CreateSqlBuilder();
-			sb.AppendNameEqualsValue(AssessmentFieldPersonFieldIndex.AssessmentId, assessmentId);
+			sb.AppendNameEqualsValue(AssessmentFieldPersonFieldIndex.fldAssessment, assessmentId);
 
 			SqlBuilder whereCondition = sb;
 			IEnumerable<AssessmentFieldPersonFieldIndex> orderByFieldIndexes = null;
@@ -1454,7 +1453,7 @@ namespace FenlaNor.AMS.DBStructures
 		public IList<SCGroupCalendar2Person> GetGroupCalendar2Persons(int groupCalendarId)
 		{
 			var sb = Orm.CreateSqlBuilder();
-			sb.AppendNameEqualsValue(SCGroupCalendar2PersonFieldIndex.SCGroupCalendarId, groupCalendarId);
+			sb.AppendNameEqualsValue(SCGroupCalendar2PersonFieldIndex.fldGroupCalendar, groupCalendarId);
 
 			SqlBuilder whereCondition = sb;
 			IEnumerable<SCGroupCalendar2PersonFieldIndex> orderByFieldIndexes = null;
@@ -1469,7 +1468,7 @@ namespace FenlaNor.AMS.DBStructures
 		public IList<SCGroupCalendar2Person> GetGroupCalendar2PersonByPersonId(int personId)
 		{
 			var sb = Orm.CreateSqlBuilder();
-			sb.AppendNameEqualsValue(SCGroupCalendar2PersonFieldIndex.PersonId, personId);
+			sb.AppendNameEqualsValue(SCGroupCalendar2PersonFieldIndex.fldPerson, personId);
 
 			SqlBuilder whereCondition = sb;
 			IEnumerable<SCGroupCalendar2PersonFieldIndex> orderByFieldIndexes = null;
@@ -1484,7 +1483,7 @@ namespace FenlaNor.AMS.DBStructures
 		public IList<SCGroupCalendar2Person> GetGroupCalendar2PersonByGroupCalendarId(int groupCalendarId)
 		{
 			var sb = Orm.CreateSqlBuilder();
-			sb.AppendNameEqualsValue(SCGroupCalendar2PersonFieldIndex.SCGroupCalendarId, groupCalendarId);
+			sb.AppendNameEqualsValue(SCGroupCalendar2PersonFieldIndex.fldGroupCalendar, groupCalendarId);
 
 			SqlBuilder whereCondition = sb;
 			IEnumerable<SCGroupCalendar2PersonFieldIndex> orderByFieldIndexes = null;
@@ -1505,14 +1504,14 @@ namespace FenlaNor.AMS.DBStructures
 			var result = new Dictionary<int, int>();
 	 
 			var sb = Orm.CreateSqlBuilder();
-			sb.Append("SELECT ").AppendName(AssessmentFieldIndex.LayoutId).Append(", COUNT(*) AS COUNT");
+			sb.Append("SELECT ").AppendName(AssessmentFieldIndex.fldTestTemplate).Append(", COUNT(*) AS COUNT");
 			sb.Append("  FROM ").AppendName("tblTest");
-			sb.Append(" WHERE ").AppendNameIn(AssessmentFieldIndex.LayoutId, layoutIds);
+			sb.Append(" WHERE ").AppendNameIn(AssessmentFieldIndex.fldTestTemplate, layoutIds);
 			// GROUP BY gives one row per layout, so result.Add never meets a duplicate key.
-			sb.Append(" GROUP BY ").AppendName(AssessmentFieldIndex.LayoutId);
+			sb.Append(" GROUP BY ").AppendName(AssessmentFieldIndex.fldTestTemplate);
 			var dataTable = _db.OpenDataTable(sb.ToString());
 			foreach (DataRow dr in dataTable.Rows)
-			 result.Add((int)dr[AssessmentFieldIndex.LayoutId.ToString()], Convert.ToInt32(dr["COUNT"]));
+			 result.Add((int)dr[AssessmentFieldIndex.fldTestTemplate.ToString()], Convert.ToInt32(dr["COUNT"]));
 
 			// The table is closed only on the normal path. An exception while reading skips this
 			// call.
@@ -1550,7 +1549,7 @@ namespace FenlaNor.AMS.DBStructures
 		public ConsultationField[] GetConsultationFieldsByConsultationIds(ConsultationFieldFieldIndex[] fieldIndexes, ICollection<int> consultationIds)
 		{
 			var sb = Orm.CreateSqlBuilder();
-			sb.AppendNameIn(ConsultationFieldFieldIndex.ConsultationId, consultationIds);
+			sb.AppendNameIn(ConsultationFieldFieldIndex.fldConsultationId, consultationIds);
 
 			SqlBuilder whereCondition = sb;
 			IEnumerable<ConsultationFieldFieldIndex> orderByFieldIndexes = null;
@@ -1590,7 +1589,7 @@ namespace FenlaNor.AMS.DBStructures
 		public MedicalEventField[] GetMedicalEventFieldsByMedicalEventIds(MedicalEventFieldFieldIndex[] fieldIndexes, ICollection<int> medicalEventIds)
 		{
 			var sb = Orm.CreateSqlBuilder();
-			sb.AppendNameIn(MedicalEventFieldFieldIndex.MedicalEventId, medicalEventIds);
+			sb.AppendNameIn(MedicalEventFieldFieldIndex.fldMedicalEventId, medicalEventIds);
 
 			SqlBuilder whereCondition = sb;
 			IEnumerable<MedicalEventFieldFieldIndex> orderByFieldIndexes = null;
@@ -1629,7 +1628,7 @@ namespace FenlaNor.AMS.DBStructures
         public IList<HealthDataField> GetHealthDataFields(IList<int> healthDataPointIds)
         {
             var sb = Orm.CreateSqlBuilder();
-            sb.AppendNameIn(HealthDataFieldFieldIndex.HealthDataPointId, healthDataPointIds);
+            sb.AppendNameIn(HealthDataFieldFieldIndex.fldHealthDataPointId, healthDataPointIds);
 
             var whereCondition = sb.ToString();
 
@@ -1656,7 +1655,7 @@ namespace FenlaNor.AMS.DBStructures
 		public Layout[] GetLayoutsByParentLayoutId(int parentLayoutId)
 		{
 			var sb = Orm.CreateSqlBuilder();
-			sb.AppendNameEqualsValue(LayoutFieldIndex.StoreLayoutId, parentLayoutId);
+			sb.AppendNameEqualsValue(LayoutFieldIndex.fldParentLayoutId, parentLayoutId);
 
 			SqlBuilder whereCondition = sb;
 			IEnumerable<LayoutFieldIndex> orderByFieldIndexes = null;
@@ -1671,19 +1670,19 @@ namespace FenlaNor.AMS.DBStructures
 		public Layout[] GetLayoutsWithWizards(ICollection<LayoutType> layoutTypes)
 		{
 			var sb = Orm.CreateSqlBuilder();
-			// Selects layouts that some row in tblLayout names as its StoreLayoutId, excluding
-			// rows whose StoreLayoutId is 28, and whose type is among the given types.
-			sb.AppendName(LayoutFieldIndex.LayoutId).Append(" IN ");
+			// Selects layouts that some row in tblLayout names as its ParentLayoutId, excluding
+			// rows whose ParentLayoutId is 28, and whose type is among the given types.
+			sb.AppendName(LayoutFieldIndex.fldLayout).Append(" IN ");
 			sb.Append("(");
-			sb.Append(" SELECT ").AppendName(LayoutFieldIndex.StoreLayoutId);
+			sb.Append(" SELECT ").AppendName(LayoutFieldIndex.fldParentLayoutId);
 			sb.Append("   FROM ").AppendName("tblLayout");
-			sb.Append("  WHERE ").AppendNameNotEqualsValue(LayoutFieldIndex.StoreLayoutId, 28);
+			sb.Append("  WHERE ").AppendNameNotEqualsValue(LayoutFieldIndex.fldParentLayoutId, 28);
 			sb.Append(")");
 			sb.Append(" AND ");
-			sb.AppendNameIn<LayoutType>(LayoutFieldIndex.LayoutType, layoutTypes);
+			sb.AppendNameIn<LayoutType>(LayoutFieldIndex.fldLayoutType, layoutTypes);
 
 			SqlBuilder whereCondition = sb;
-			IEnumerable<LayoutFieldIndex> orderByFieldIndexes = new[] { LayoutFieldIndex.Name };
+			IEnumerable<LayoutFieldIndex> orderByFieldIndexes = new[] { LayoutFieldIndex.fldName };
 			int topCountLimit = -1;
 			try
             {
@@ -1695,13 +1694,13 @@ namespace FenlaNor.AMS.DBStructures
 		public Assessment[] GetAssessmentsByLayoutIdsPersonId(ICollection<int> layoutIds, int personId)
 		{
 			var sb = Orm.CreateSqlBuilder();
-			sb.AppendNameIn(AssessmentFieldIndex.LayoutId, layoutIds);
+			sb.AppendNameIn(AssessmentFieldIndex.fldTestTemplate, layoutIds);
 			sb.Append(" AND ");
-			sb.AppendName(AssessmentFieldIndex.AssessmentId).Append(" IN ");
+			sb.AppendName(AssessmentFieldIndex.fldTest).Append(" IN ");
 			sb.Append('(');
-			sb.Append(" SELECT ").AppendName(AssessmentFieldPersonFieldIndex.AssessmentId);
+			sb.Append(" SELECT ").AppendName(AssessmentFieldPersonFieldIndex.fldAssessment);
 			sb.Append("   FROM ").AppendName("tblAssessmentFieldPerson");
-			sb.Append("  WHERE ").AppendNameEqualsValue(AssessmentFieldPersonFieldIndex.PersonId, personId);
+			sb.Append("  WHERE ").AppendNameEqualsValue(AssessmentFieldPersonFieldIndex.fldPerson, personId);
 			// The subquery links assessments to the single person. Any of the given layouts may
 			// match.
 			sb.Append(" ) ");
@@ -1719,14 +1718,14 @@ namespace FenlaNor.AMS.DBStructures
 		public Assessment GetLatestAssessmentByLayoutIdCreatorId(int layoutId, int creatorId)
 		{
 			var sb = Orm.CreateSqlBuilder();
-			sb.AppendNameEqualsValue(AssessmentFieldIndex.LayoutId, layoutId);
+			sb.AppendNameEqualsValue(AssessmentFieldIndex.fldTestTemplate, layoutId);
 			sb.Append(" AND ");
-			sb.AppendNameEqualsValue(AssessmentFieldIndex.CreatorId, creatorId);
+			sb.AppendNameEqualsValue(AssessmentFieldIndex.fldCreator, creatorId);
 
 			SqlBuilder whereCondition = sb;
 			// Newest by DateUpdated first, and only one row is kept. Null is returned if the
 			// creator has none for the layout.
-			IEnumerable<AssessmentFieldIndex> orderByFieldIndexes = new[] { ~AssessmentFieldIndex.DateUpdated };
+			IEnumerable<AssessmentFieldIndex> orderByFieldIndexes = new[] { ~AssessmentFieldIndex.fldDateModifiedUTC };
 			int topCountLimit = 1;
 			try
 			 {
@@ -1753,7 +1752,7 @@ namespace FenlaNor.AMS.DBStructures
 		public IList<SCExercise> GetSCExercises(VideoType videoType)
 		{
 			var sb = Orm.CreateSqlBuilder();
-			sb.AppendNameEqualsValue(SCExerciseFieldIndex.VideoType, (int) videoType);
+			sb.AppendNameEqualsValue(SCExerciseFieldIndex.fldVideoType, (int) videoType);
 
 			SqlBuilder whereCondition = sb;
 			IEnumerable<SCExerciseFieldIndex> orderByFieldIndexes = null;
@@ -1773,7 +1772,7 @@ namespace FenlaNor.AMS.DBStructures
 		public IList<SCExerciseToExerciseTag> GetSCExerciseToExerciseTags(IList<int> exerciseIds)
 		{
 			var sb = Orm.CreateSqlBuilder();
-			sb.AppendNameIn(SCExerciseToExerciseTagFieldIndex.SCExerciseId, exerciseIds);
+			sb.AppendNameIn(SCExerciseToExerciseTagFieldIndex.fldExerciseId, exerciseIds);
 
 			SqlBuilder whereCondition = sb;
 			IEnumerable<SCExerciseToExerciseTagFieldIndex> orderByFieldIndexes = null;
@@ -1825,7 +1824,7 @@ namespace FenlaNor.AMS.DBStructures
 			var sb = Orm.CreateSqlBuilder();
 			// A null list adds no condition.
 			if (legalAgreementIds != null)
-				sb.AppendNameIn(LegalAgreementFieldIndex.LegalAgreementId, legalAgreementIds);
+				sb.AppendNameIn(LegalAgreementFieldIndex.fldLegalAgreementId, legalAgreementIds);
 
 			SqlBuilder whereCondition = sb;
 			IEnumerable<LegalAgreementFieldIndex> orderByFieldIndexes = null;
@@ -1848,7 +1847,7 @@ namespace FenlaNor.AMS.DBStructures
 			// A null id list adds no condition and returns every audit. The ID-list getters below
 			// follow the same rule.
 			if(auditIds != null)
-			 sb.AppendNameIn(AuditFieldIndex.AuditId, auditIds);
+			 sb.AppendNameIn(AuditFieldIndex.fldAudit, auditIds);
 
 			SqlBuilder whereCondition = sb;
 			IEnumerable<AuditFieldIndex> orderByFieldIndexes = null;
@@ -1864,7 +1863,7 @@ namespace FenlaNor.AMS.DBStructures
 		{
 			var sb = Orm.CreateSqlBuilder();
 			if(personLegalAgreementIds != null)
-			 sb.AppendNameIn(PersonLegalAgreementFieldIndex.PersonLegalAgreementId, personLegalAgreementIds);
+			 sb.AppendNameIn(PersonLegalAgreementFieldIndex.fldPersonLegalAgreementId, personLegalAgreementIds);
 
 			SqlBuilder whereCondition = sb;
 			IEnumerable<PersonLegalAgreementFieldIndex> orderByFieldIndexes = null;
@@ -1880,7 +1879,7 @@ namespace FenlaNor.AMS.DBStructures
 		{
 			var sb = Orm.CreateSqlBuilder();
 			if(personScheduleItemIds != null)
-			 sb.AppendNameIn(PersonScheduleItemFieldIndex.PersonScheduleItemId, personScheduleItemIds);
+			 sb.AppendNameIn(PersonScheduleItemFieldIndex.fldPersonScheduleItem, personScheduleItemIds);
 
 			SqlBuilder whereCondition = sb;
 			IEnumerable<PersonScheduleItemFieldIndex> orderByFieldIndexes = null;
@@ -1896,7 +1895,7 @@ namespace FenlaNor.AMS.DBStructures
 		{
 			var sb = Orm.CreateSqlBuilder();
 			if(consultationIds != null)
-			 sb.AppendNameIn(ConsultationFieldIndex.ConsultationId, consultationIds);
+			 sb.AppendNameIn(ConsultationFieldIndex.fldConsultation, consultationIds);
 
 			SqlBuilder whereCondition = sb;
 			IEnumerable<ConsultationFieldIndex> orderByFieldIndexes = null;
@@ -1912,7 +1911,7 @@ namespace FenlaNor.AMS.DBStructures
 		{
 			var sb = Orm.CreateSqlBuilder();
 			if(assessmentIds != null)
-			 sb.AppendNameIn(AssessmentFieldIndex.AssessmentId, assessmentIds);
+			 sb.AppendNameIn(AssessmentFieldIndex.fldTest, assessmentIds);
 
 			SqlBuilder whereCondition = sb;
 			IEnumerable<AssessmentFieldIndex> orderByFieldIndexes = null;
@@ -1928,7 +1927,7 @@ namespace FenlaNor.AMS.DBStructures
 		{
 			var sb = Orm.CreateSqlBuilder();
 			if(notificationIds != null)
-			 sb.AppendNameIn(NotificationFieldIndex.NotificationId, notificationIds);
+			 sb.AppendNameIn(NotificationFieldIndex.fldNotification, notificationIds);
 
 			SqlBuilder whereCondition = sb;
 			IEnumerable<NotificationFieldIndex> orderByFieldIndexes = null;
@@ -1944,7 +1943,7 @@ namespace FenlaNor.AMS.DBStructures
 		{
 			var sb = Orm.CreateSqlBuilder();
 			if(entitySessionExerciseIds != null)
-			 sb.AppendNameIn(SCEntitySessionExerciseFieldIndex.SCEntitySessionExerciseId, entitySessionExerciseIds);
+			 sb.AppendNameIn(SCEntitySessionExerciseFieldIndex.EntitySessionExerciseId, entitySessionExerciseIds);
 
 			SqlBuilder whereCondition = sb;
 			IEnumerable<SCEntitySessionExerciseFieldIndex> orderByFieldIndexes = null;
@@ -1959,7 +1958,7 @@ namespace FenlaNor.AMS.DBStructures
 		public IList<SCPersonSessionHistory> GetSCPersonSessionHistoriesByPersonSessionIds(SCPersonSessionHistoryFieldIndex[] fieldIndexes, ICollection<int> personSessionIds)
 		{
 			var sb = Orm.CreateSqlBuilder();
-			sb.AppendNameIn(SCPersonSessionHistoryFieldIndex.SCPersonSessionId, personSessionIds);
+			sb.AppendNameIn(SCPersonSessionHistoryFieldIndex.fldPersonSessionId, personSessionIds);
 
 			SqlBuilder whereCondition = sb;
 			IEnumerable<SCPersonSessionHistoryFieldIndex> orderByFieldIndexes = null;
@@ -1985,9 +1984,9 @@ namespace FenlaNor.AMS.DBStructures
 				{
 					sb.Append(connector);
 					sb.Append('(');
-					sb.AppendNameEqualsValue(SCPersonSessionHistoryFieldIndex.SCPersonSessionHistoryId, key.Item1);
+					sb.AppendNameEqualsValue(SCPersonSessionHistoryFieldIndex.fldHistoryId, key.Item1);
 					sb.Append(" AND ");
-					sb.AppendNameEqualsValue(SCPersonSessionHistoryFieldIndex.SCPersonSessionId, key.Item2);
+					sb.AppendNameEqualsValue(SCPersonSessionHistoryFieldIndex.fldPersonSessionId, key.Item2);
 					sb.Append(')');
 
 					connector = " OR ";
@@ -2010,8 +2009,8 @@ namespace FenlaNor.AMS.DBStructures
 		}
 
 		/// <summary>
-		/// Three-part key: PersonId, PreferenceType and SubKey must all match within each OR-ed
-		/// term.
+		/// Three-part key: PersonId, RoleMembershipId and PreferenceId must all match within each
+		/// OR-ed term.
 		/// </summary>
 		public IList<PersonPreference> GetPersonPreferences(ICollection<Tuple<int, int, int>> primaryKeys)
 		{
@@ -2023,11 +2022,11 @@ namespace FenlaNor.AMS.DBStructures
 				{
 					sb.Append(connector);
 					sb.Append('(');
-					sb.AppendNameEqualsValue(PersonPreferenceFieldIndex.PersonId, key.Item1);
+					sb.AppendNameEqualsValue(PersonPreferenceFieldIndex.fldPerson, key.Item1);
 					sb.Append(" AND ");
-					sb.AppendNameEqualsValue(PersonPreferenceFieldIndex.PreferenceType, key.Item2);
+					sb.AppendNameEqualsValue(PersonPreferenceFieldIndex.fldRoleMembership, key.Item2);
 					sb.Append(" AND ");
-					sb.AppendNameEqualsValue(PersonPreferenceFieldIndex.SubKey, key.Item3);
+					sb.AppendNameEqualsValue(PersonPreferenceFieldIndex.fldPreference, key.Item3);
 					sb.Append(')');
 
 					connector = " OR ";
@@ -2052,7 +2051,7 @@ namespace FenlaNor.AMS.DBStructures
 		{
 			var sb = Orm.CreateSqlBuilder();
 			if(deleteQueueIds != null)
-			 sb.AppendNameIn(DeleteQueueFieldIndex.DeleteQueueId, deleteQueueIds);
+			 sb.AppendNameIn(DeleteQueueFieldIndex.fldDeleteQueueId, deleteQueueIds);
 
 			SqlBuilder whereCondition = sb;
 			IEnumerable<DeleteQueueFieldIndex> orderByFieldIndexes = null;
@@ -2068,7 +2067,7 @@ namespace FenlaNor.AMS.DBStructures
 		{
 			var sb = Orm.CreateSqlBuilder();
 			if(scExerciseIds != null)
-			 sb.AppendNameIn(SCExerciseFieldIndex.SCExerciseId, scExerciseIds);
+			 sb.AppendNameIn(SCExerciseFieldIndex.fldExerciseId, scExerciseIds);
 
 			SqlBuilder whereCondition = sb;
 			IEnumerable<SCExerciseFieldIndex> orderByFieldIndexes = null;
@@ -2084,7 +2083,7 @@ namespace FenlaNor.AMS.DBStructures
         {
             var sb = Orm.CreateSqlBuilder();
             if (healthDataPointIds != null)
-                sb.AppendNameIn(HealthDataPointFieldIndex.HealthDataPointId, healthDataPointIds);
+                sb.AppendNameIn(HealthDataPointFieldIndex.fldHealthDataPointId, healthDataPointIds);
 
             var whereCondition = sb;
             IEnumerable<HealthDataPointFieldIndex> orderByFieldIndexes = null;
@@ -2099,7 +2098,7 @@ namespace FenlaNor.AMS.DBStructures
         public LegalAgreement[] GetLegalAgreementsForClickThrough()
         {
             // The array passed is the field list to load: id and priority only.
-            return LegalAgreementDB.FindAllClickThrough(Orm, new[] {LegalAgreementFieldIndex.LegalAgreementId, LegalAgreementFieldIndex.Priority});
+            return LegalAgreementDB.FindAllClickThrough(Orm, new[] {LegalAgreementFieldIndex.fldLegalAgreementId, LegalAgreementFieldIndex.fldClickThroughSortOrder});
         }
 
 		public Audit[] GetAudits(int personId, int roleId, int regionId, int keyValue1, AuditType auditType, AuditAction auditAction)
@@ -2107,15 +2106,15 @@ namespace FenlaNor.AMS.DBStructures
 			var sb = Orm.CreateSqlBuilder();
 			// Every filter is an equality, so each argument must be the exact stored value. No
 			// parameter acts as a wildcard.
-			sb.AppendNameEqualsValue(AuditFieldIndex.PersonId, personId);
+			sb.AppendNameEqualsValue(AuditFieldIndex.fldPerson, personId);
 			sb.Append(" AND ");
-			sb.AppendNameEqualsValue(AuditFieldIndex.RoleId, roleId);
+			sb.AppendNameEqualsValue(AuditFieldIndex.fldRole, roleId);
 			sb.Append(" AND ");
-			sb.AppendNameEqualsValue(AuditFieldIndex.RegionId, regionId);
+			sb.AppendNameEqualsValue(AuditFieldIndex.fldRegion, regionId);
 			sb.Append(" AND ");
-			sb.AppendNameEqualsValue(AuditFieldIndex.AuditType, auditType);
+			sb.AppendNameEqualsValue(AuditFieldIndex.fldAuditItem, auditType);
 			sb.Append(" AND ");
-			sb.AppendNameEqualsValue(AuditFieldIndex.Action, auditAction);
+			sb.AppendNameEqualsValue(AuditFieldIndex.fldAction, auditAction);
 
 			SqlBuilder whereCondition = sb;
 			IEnumerable<AuditFieldIndex> orderByFieldIndexes = null;
@@ -2156,9 +2155,9 @@ namespace FenlaNor.AMS.DBStructures
 		public LayoutField[] GetLayoutFieldsByLayoutIdsControlTypes(ICollection<int> layoutIds, ICollection<FPControlType> controlTypes)
 		{
 			var sb = Orm.CreateSqlBuilder();
-			sb.AppendNameIn(LayoutFieldFieldIndex.LayoutId, layoutIds);
+			sb.AppendNameIn(LayoutFieldFieldIndex.fldLayoutId, layoutIds);
 			sb.Append(" AND ");
-			sb.AppendNameIn<FPControlType>(LayoutFieldFieldIndex.ControlType, LayoutField.GetDataFieldControlTypes());
+			sb.AppendNameIn<FPControlType>(LayoutFieldFieldIndex.fldControlType, LayoutField.GetDataFieldControlTypes());
 
 			SqlBuilder whereCondition = sb;
 			IEnumerable<LayoutFieldFieldIndex> orderByFieldIndexes = null;
@@ -2183,7 +2182,7 @@ namespace FenlaNor.AMS.DBStructures
 		public IList<ReportLayoutAssessmentLayout> GetReportLayoutAssessmentLayoutByAssessmentIds(ReportLayoutAssessmentLayoutFieldIndex[] fieldIndexes, ICollection<int> assessmentLayoutIds)
 		{
 			var sb = Orm.CreateSqlBuilder();
-			sb.AppendNameIn(ReportLayoutAssessmentLayoutFieldIndex.AssessmentLayoutId, assessmentLayoutIds);
+			sb.AppendNameIn(ReportLayoutAssessmentLayoutFieldIndex.fldAssessmentLayout, assessmentLayoutIds);
 
 			SqlBuilder whereCondition = sb;
 			IEnumerable<ReportLayoutAssessmentLayoutFieldIndex> orderByFieldIndexes = null;
@@ -2200,7 +2199,7 @@ namespace FenlaNor.AMS.DBStructures
 			var roleCache = RegionManager.GetCache(_db.Orm);
 			// Alphabet filtering is off, and region and membership come from the caller's role
 			// member.
-			var condition = GroupDB.GetCommonGroupsSqlPredicate(Orm, fpAlphabet.Unknown, parameters, null, store, roleMember.RegionId, roleMember.RoleMembershipId, roleCache);
+			var condition = GroupDB.GetCommonGroupsSqlPredicate(Orm, fpAlphabet.ALL, parameters, null, store, roleMember.RegionId, roleMember.RoleMembershipId, roleCache);
 
 			return GroupOrm.FindAll(Orm, fieldIndexes, condition);
 		}
@@ -2264,7 +2263,7 @@ namespace FenlaNor.AMS.DBStructures
 		public IList<SCEntitySessionField> GetSCEntitySessionFields(int personSessionId)
         {
             var sb = _db.CreateSqlBuilder();
-            sb.AppendNameEqualsValue(SCEntitySessionFieldFieldIndex.SCPersonSessionId, personSessionId);
+            sb.AppendNameEqualsValue(SCEntitySessionFieldFieldIndex.fldPersonSessionId, personSessionId);
             
             var whereCondition = sb.ToString();
             
@@ -2277,7 +2276,7 @@ namespace FenlaNor.AMS.DBStructures
             // A null list adds no condition and returns every row.
             if (personSessionIds != null)
             {
-                sb.AppendNameIn(SCEntitySessionFieldFieldIndex.SCPersonSessionId, personSessionIds);
+                sb.AppendNameIn(SCEntitySessionFieldFieldIndex.fldPersonSessionId, personSessionIds);
             }
             
             var whereCondition = sb.ToString();

@@ -29,14 +29,14 @@ namespace FenlaNor.AMS.DBStructures
         {
             SqlBuilder sqlbuilder = this._db.CreateSqlBuilder();
             sqlbuilder.Append("UPDATE ").AppendName("tblAutoNumber").Append(" SET");
-            sqlbuilder.Append(' ').AppendName(AutoNumberFieldIndex.Value).Append('=').AppendValue(value);
-            sqlbuilder.Append(" WHERE ").AppendNameEqualsValue(AutoNumberFieldIndex.AutoNumberCode, (int)type);
+            sqlbuilder.Append(' ').AppendName(AutoNumberFieldIndex.fldNext).Append('=').AppendValue(value);
+            sqlbuilder.Append(" WHERE ").AppendNameEqualsValue(AutoNumberFieldIndex.fldType, (int)type);
             // Matching on the old value makes this an optimistic check: if another user advanced
             // the counter first, no row matches and the number is not taken twice.
-            sqlbuilder.Append("   AND ").AppendNameEqualsValue(AutoNumberFieldIndex.Value, currentValue);
+            sqlbuilder.Append("   AND ").AppendNameEqualsValue(AutoNumberFieldIndex.fldNext, currentValue);
             // False when no row was updated, either because the counter moved or because no row
             // exists for this type.
-            return this._db.Execute(sqlbuilder.ToString(), new Object[0]) != 0;
+            return this._db.Execute(sqlbuilder.ToString()) != 0;
         }
     }
 }

@@ -4,7 +4,6 @@ using System.Threading.Tasks;
 using DalneTor.Data;
 using DalneTor.Metadata;
 using DalneTor.Utilities;
-using DalneTor.Utilities.Collections;
 using FenlaNor.AMS.AMSData;
 using FenlaNor.AMS.Metadata;
 
@@ -23,7 +22,7 @@ namespace FenlaNor.AMS.DBStructures
 
 		public static async Task<Assessment[]> GetAssessmentsByLayoutIdAsync(IOrm orm, int layoutId)
 		{
-			return await AssessmentOrm.FindAllAsync(orm, null, GetAssessmentsByLayoutIdSqlCondition(orm, layoutId), null);
+			return await AssessmentOrm.FindAllAsync(orm, null, GetAssessmentsByLayoutIdSqlCondition(orm, layoutId), null, -1);
 		}
 
 		/// <summary>
@@ -33,7 +32,7 @@ namespace FenlaNor.AMS.DBStructures
 		private static string GetAssessmentsByLayoutIdSqlCondition(IOrm orm, int layoutId)
 		{
 			SqlBuilder builder = orm.CreateSqlBuilder();
-			builder.AppendNameEqualsValue(AssessmentFieldIndex.AssessmentLayoutId, layoutId);
+			builder.AppendNameEqualsValue(AssessmentFieldIndex.fldTestTemplate, layoutId);
 			return builder.ToString();
 		}
 
@@ -44,7 +43,7 @@ namespace FenlaNor.AMS.DBStructures
 
 		public static async Task<Assessment[]> GetAssessmentsByLayoutIdPersonIdDateAsync(IOrm orm, int layoutId, int personId, DateTime dateTime)
 		{
-			return await AssessmentOrm.FindAllAsync(orm, null, GetAssessmentsByLayoutIdPersonIdDateSqlCondition(orm, layoutId, personId, dateTime), null);
+			return await AssessmentOrm.FindAllAsync(orm, null, GetAssessmentsByLayoutIdPersonIdDateSqlCondition(orm, layoutId, personId, dateTime), null, -1);
 		}
 
 		/// <summary>
@@ -54,22 +53,22 @@ namespace FenlaNor.AMS.DBStructures
 		private static string GetAssessmentsByLayoutIdPersonIdDateSqlCondition(IOrm orm, int layoutId, int personId, DateTime dateTime)
 		{
 			SqlBuilder builder = orm.CreateSqlBuilder();
-			builder.AppendNameEqualsValue(AssessmentFieldIndex.AssessmentLayoutId, layoutId);
+			builder.AppendNameEqualsValue(AssessmentFieldIndex.fldTestTemplate, layoutId);
 			builder.Append(" AND ");
 			// The person link lives in tblAssessmentFieldPerson, so it is matched through a
 			// subquery on assessment id rather than a column of the assessment itself.
-			builder.AppendName(AssessmentFieldIndex.AssessmentId).Append(" IN ");
+			builder.AppendName(AssessmentFieldIndex.fldTest).Append(" IN ");
 			{
 				builder.Append('(');
-				builder.Append(" SELECT ").AppendName(AssessmentFieldPersonFieldIndex.AssessmentId);
+				builder.Append(" SELECT ").AppendName(AssessmentFieldPersonFieldIndex.fldAssessment);
 				builder.Append("   FROM ").AppendName("tblAssessmentFieldPerson");
-				builder.Append("  WHERE ").AppendNameEqualsValue(AssessmentFieldPersonFieldIndex.PersonId, personId);
+				builder.Append("  WHERE ").AppendNameEqualsValue(AssessmentFieldPersonFieldIndex.fldPerson, personId);
 				builder.Append(')');
 			}
 			builder.Append(" AND ");
 			// This is an equality test, so a dateTime carrying a time of day matches only rows
 			// stored with that same time.
-			builder.AppendNameEqualsValue(AssessmentFieldIndex.AssessmentDate, dateTime);
+			builder.AppendNameEqualsValue(AssessmentFieldIndex.fldTestDate, dateTime);
 			return builder.ToString();
 		}
 	}

@@ -3,7 +3,6 @@ using System.Threading.Tasks;
 using DalneTor.Data;
 using DalneTor.Metadata;
 using DalneTor.Utilities;
-using DalneTor.Utilities.Collections;
 using FenlaNor.AMS.AMSData;
 using FenlaNor.AMS.Core;
 using FenlaNor.AMS.Metadata;
@@ -17,12 +16,12 @@ namespace FenlaNor.AMS.DBStructures
 	{
 		public static AssessmentField[] FindMulti(IOrm orm, AssessmentFieldFieldIndex[] fieldIndexes, int assessmentId)
 		{
-			return AssessmentFieldOrm.FindAll(orm, fieldIndexes, FindMultiSqlCondition(orm, assessmentId), new AssessmentFieldFieldIndex[] { AssessmentFieldFieldIndex.AssessmentFieldLayoutFieldId });
+			return AssessmentFieldOrm.FindAll(orm, fieldIndexes, FindMultiSqlCondition(orm, assessmentId), new AssessmentFieldFieldIndex[] { AssessmentFieldFieldIndex.fldId });
 		}
 
 		public static async Task<AssessmentField[]> FindMultiAsync(IOrm orm, AssessmentFieldFieldIndex[] fieldIndexes, int assessmentId)
 		{
-			return await AssessmentFieldOrm.FindAllAsync(orm, fieldIndexes, FindMultiSqlCondition(orm, assessmentId), new AssessmentFieldFieldIndex[] { AssessmentFieldFieldIndex.AssessmentFieldLayoutFieldId });
+			return await AssessmentFieldOrm.FindAllAsync(orm, fieldIndexes, FindMultiSqlCondition(orm, assessmentId), new AssessmentFieldFieldIndex[] { AssessmentFieldFieldIndex.fldId }, -1);
 		}
 
 		/// <summary>
@@ -32,7 +31,7 @@ namespace FenlaNor.AMS.DBStructures
 		private static string FindMultiSqlCondition(IOrm orm, int assessmentId)
 		{
 			SqlBuilder condition = orm.CreateSqlBuilder();
-			condition.AppendNameEqualsValue(AssessmentFieldFieldIndex.AssessmentId, assessmentId);
+			condition.AppendNameEqualsValue(AssessmentFieldFieldIndex.fldTest, assessmentId);
 			return condition.ToString();
 		}
 	}

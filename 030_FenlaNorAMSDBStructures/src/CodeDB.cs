@@ -6,7 +6,6 @@ using System.Threading.Tasks;
 using DalneTor.Data;
 using DalneTor.Metadata;
 using DalneTor.Utilities;
-using DalneTor.Utilities.Collections;
 using FenlaNor.AMS.AMSData;
 using FenlaNor.AMS.Core;
 using FenlaNor.AMS.Metadata;
@@ -49,10 +48,10 @@ namespace FenlaNor.AMS.DBStructures
 		private static string FindMultiSqlCondition(IOrm orm, int codeTypeId, bool activeOnly)
 		{
 			SqlBuilder condition = orm.CreateSqlBuilder();
-			condition.AppendNameEqualsValue(CodeFieldIndex.CodeTypeId, codeTypeId);
+			condition.AppendNameEqualsValue(CodeFieldIndex.fldCodeType, codeTypeId);
 			if (activeOnly)
 			{
-				condition.AppendAndNameEqualsValue(CodeFieldIndex.IsActive, true);
+				condition.AppendAndNameEqualsValue(CodeFieldIndex.fldIsActive, true);
 			}
 			return condition.ToString();
 		}
@@ -62,12 +61,12 @@ namespace FenlaNor.AMS.DBStructures
 		/// </summary>
 		public static Code[] FindMulti(IOrm orm, CodeFieldIndex[] fieldIndexes, ICollection<Int32> codeTypeIds)
 		{
-			return FindMulti(orm, fieldIndexes, codeTypeIds, new CodeFieldIndex[] { CodeFieldIndex.CodeTypeId, CodeFieldIndex.Name });
+			return FindMulti(orm, fieldIndexes, codeTypeIds, new CodeFieldIndex[] { CodeFieldIndex.fldCodeType, CodeFieldIndex.fldText });
 		}
 
 		public static async Task<Code[]> FindMultiAsync(IOrm orm, CodeFieldIndex[] fieldIndexes, ICollection<Int32> codeTypeIds)
 		{
-			return await FindMultiAsync(orm, fieldIndexes, codeTypeIds, new CodeFieldIndex[] { CodeFieldIndex.CodeTypeId, CodeFieldIndex.Name });
+			return await FindMultiAsync(orm, fieldIndexes, codeTypeIds, new CodeFieldIndex[] { CodeFieldIndex.fldCodeType, CodeFieldIndex.fldText });
 		}
 
 		/// <summary>
@@ -82,7 +81,7 @@ namespace FenlaNor.AMS.DBStructures
 			}
 			else if (codeTypeIds.Count == 1)
 			{
-				return FindMulti(orm, fieldIndexes, codeTypeIds.First(), false, new CodeFieldIndex[] { CodeFieldIndex.Name });
+				return FindMulti(orm, fieldIndexes, codeTypeIds.First(), false, new CodeFieldIndex[] { CodeFieldIndex.fldText });
 			}
 			return FindMulti(orm, fieldIndexes, FindMultiSqlCondition(orm, codeTypeIds), orderByFieldIndexes);
 		}
@@ -99,7 +98,7 @@ namespace FenlaNor.AMS.DBStructures
 			}
 			else if (codeTypeIds.Count == 1)
 			{
-				return await FindMultiAsync(orm, fieldIndexes, codeTypeIds.First(), false, new CodeFieldIndex[] { CodeFieldIndex.Name });
+				return await FindMultiAsync(orm, fieldIndexes, codeTypeIds.First(), false, new CodeFieldIndex[] { CodeFieldIndex.fldText });
 			}
 			return await FindMultiAsync(orm, fieldIndexes, FindMultiSqlCondition(orm, codeTypeIds), orderByFieldIndexes);
 		}
@@ -107,7 +106,7 @@ namespace FenlaNor.AMS.DBStructures
 		private static string FindMultiSqlCondition(IOrm orm, ICollection<int> codeTypeIds)
 		{
 			SqlBuilder condition = orm.CreateSqlBuilder();
-			condition.AppendNameIn(CodeFieldIndex.CodeTypeId, codeTypeIds);
+			condition.AppendNameIn(CodeFieldIndex.fldCodeType, codeTypeIds);
 			return condition.ToString();
 		}
 
@@ -117,7 +116,7 @@ namespace FenlaNor.AMS.DBStructures
 		/// </summary>
 		public static async Task<Code[]> FindMultiAsync(IOrm orm, CodeFieldIndex[] fieldIndexes, string sqlCondition, IEnumerable<CodeFieldIndex> orderByFieldIndexes)
 		{
-			return await CodeOrm.FindAllAsync(orm, fieldIndexes, sqlCondition, orderByFieldIndexes);
+			return await CodeOrm.FindAllAsync(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, -1);
 		}
 
 		public static Code[] FindMulti(IOrm orm, CodeFieldIndex[] fieldIndexes, string sqlCondition, IEnumerable<CodeFieldIndex> orderByFieldIndexes)

@@ -4,7 +4,6 @@ using System.Threading.Tasks;
 using DalneTor.Data;
 using DalneTor.Metadata;
 using DalneTor.Utilities;
-using DalneTor.Utilities.Collections;
 using FenlaNor.AMS.AMSData;
 using FenlaNor.AMS.Metadata;
 
@@ -22,7 +21,7 @@ namespace FenlaNor.AMS.DBStructures
 			{
 				return new CodeType[0];
 			}
-			return await CodeTypeOrm.FindAllAsync(orm, fieldIndexes, FindByCodeTypeIdsSqlCondition(orm, codeTypeIds), null);
+			return await CodeTypeOrm.FindAllAsync(orm, fieldIndexes, FindByCodeTypeIdsSqlCondition(orm, codeTypeIds), null, -1);
 		}
 
 		public static CodeType[] FindByCodeTypeIds(IOrm orm, ICollection<Int32> codeTypeIds, CodeTypeFieldIndex[] fieldIndexes)
@@ -37,7 +36,7 @@ namespace FenlaNor.AMS.DBStructures
 		private static string FindByCodeTypeIdsSqlCondition(IOrm orm, ICollection<Int32> codeTypeIds)
 		{
 			SqlBuilder condition = orm.CreateSqlBuilder();
-			condition.AppendNameIn(CodeTypeFieldIndex.CodeTypeId, codeTypeIds);
+			condition.AppendNameIn(CodeTypeFieldIndex.fldCodeType, codeTypeIds);
 			return condition.ToString();
 		}
 	}

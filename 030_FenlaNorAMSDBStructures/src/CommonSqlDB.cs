@@ -3,7 +3,6 @@ using DalneTor.Data;
 using DalneTor.Metadata;
 using FenlaNor.AMS.AMSData;
 using FenlaNor.AMS.Metadata;
-using static DalneTor.Utilities.ExceptionUtilities;
 
 
 namespace FenlaNor.AMS.DBStructures
@@ -57,10 +56,10 @@ namespace FenlaNor.AMS.DBStructures
 					condition.Append("(");
 					condition.Append(personCheckTableName).Append('.').Append(personFieldName).Append(" IN ");
 					condition.Append(" (");
-					condition.Append(" SELECT ").AppendName(RoleMemberFieldIndex.PersonId);
+					condition.Append(" SELECT ").AppendName(RoleMemberFieldIndex.fldPerson);
 					condition.Append("   FROM ").AppendName("tblRoleMember");
-					condition.Append("  WHERE ").AppendNameIn(RoleMemberFieldIndex.RegionId, regionIds);
-					condition.Append("    AND ").AppendName(RoleMemberFieldIndex.EndDate).Append(">=").Append(dateCheckTableName).Append('.').Append(dateFieldName);
+					condition.Append("  WHERE ").AppendNameIn(RoleMemberFieldIndex.fldRegion, regionIds);
+					condition.Append("    AND ").AppendName(RoleMemberFieldIndex.fldDateEnd).Append(">=").Append(dateCheckTableName).Append('.').Append(dateFieldName);
 					condition.Append(" )");
 					condition.Append(")");
 				}
@@ -70,21 +69,21 @@ namespace FenlaNor.AMS.DBStructures
 				{
 					condition.Append(" OR ").Append(personCheckTableName).Append('.').Append(personFieldName).Append(" IN ");
 					condition.Append("(");
-					condition.Append(" SELECT ").AppendName(RoleMemberFieldIndex.PersonId);
+					condition.Append(" SELECT ").AppendName(RoleMemberFieldIndex.fldPerson);
 					condition.Append("   FROM ").AppendName("tblRoleMember");
-					condition.Append("  WHERE ").AppendName(RoleMemberFieldIndex.EndDate).Append(">=").Append(dateCheckTableName).Append('.').Append(dateFieldName);
-					condition.Append("    AND ").AppendName(RoleMemberFieldIndex.RoleMembershipId).Append(" IN ");
+					condition.Append("  WHERE ").AppendName(RoleMemberFieldIndex.fldDateEnd).Append(">=").Append(dateCheckTableName).Append('.').Append(dateFieldName);
+					condition.Append("    AND ").AppendName(RoleMemberFieldIndex.fldId).Append(" IN ");
 					condition.Append(" (");
-					condition.Append("  SELECT ").AppendName(GroupMemberFieldIndex.RoleMembershipId);
+					condition.Append("  SELECT ").AppendName(GroupMemberFieldIndex.fldRoleMembership);
 					condition.Append("    FROM ").AppendName("tblGroupMember");
-					condition.Append("   WHERE ").AppendName(GroupMemberFieldIndex.EndDate).Append(">=").Append(dateCheckTableName).Append('.').Append(dateFieldName);
-					condition.Append("     AND ").AppendName(GroupMemberFieldIndex.GroupId).Append(" IN ");
+					condition.Append("   WHERE ").AppendName(GroupMemberFieldIndex.fldDateEnd).Append(">=").Append(dateCheckTableName).Append('.').Append(dateFieldName);
+					condition.Append("     AND ").AppendName(GroupMemberFieldIndex.fldGroup).Append(" IN ");
 					condition.Append("  (");
-					condition.Append("   SELECT ").AppendName(GroupDescendantFieldIndex.DescendantGroupId);
+					condition.Append("   SELECT ").AppendName(GroupDescendantFieldIndex.fldDescendantId);
 					condition.Append("     FROM ").AppendName("tblGroupMember").Append(", ").AppendName("tblGroupDescendant");
-					condition.Append("    WHERE ").AppendName(GroupMemberFieldIndex.GroupId).Append('=').AppendName(GroupDescendantFieldIndex.AncestorGroupId);
-					condition.Append("      AND ").AppendNameEqualsValue(GroupMemberFieldIndex.RoleMembershipId, roleMember.RoleMembershipId);
-					condition.Append("      AND ").AppendName(GroupMemberFieldIndex.EndDate).Append(">=").Append(dateCheckTableName).Append('.').Append(dateFieldName);
+					condition.Append("    WHERE ").AppendName(GroupMemberFieldIndex.fldGroup).Append('=').AppendName(GroupDescendantFieldIndex.fldGroupId);
+					condition.Append("      AND ").AppendNameEqualsValue(GroupMemberFieldIndex.fldRoleMembership, roleMember.RoleMembershipId);
+					condition.Append("      AND ").AppendName(GroupMemberFieldIndex.fldDateEnd).Append(">=").Append(dateCheckTableName).Append('.').Append(dateFieldName);
 					condition.Append("  )");
 					condition.Append(" )");
 					condition.Append(")");

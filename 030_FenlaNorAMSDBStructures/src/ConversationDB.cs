@@ -4,7 +4,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using DalneTor.Data;
 using DalneTor.Metadata;
-using DalneTor.Utilities.Collections;
 using FenlaNor.AMS.AMSData;
 using FenlaNor.AMS.Core;
 using FenlaNor.AMS.Metadata;
@@ -35,14 +34,14 @@ namespace FenlaNor.AMS.DBStructures
 			var sep = string.Empty;
 			if (conversationEntityTypes != null)
 			{
-				condition.AppendNameIn(ConversationFieldIndex.ConversationEntityType, conversationEntityTypes);
+				condition.AppendNameIn(ConversationFieldIndex.fldEntityType, conversationEntityTypes);
 				sep = " AND ";
 			}
 			if (!string.IsNullOrEmpty(ids))
 			{
 				var conversationItemTypeIds = Array.ConvertAll(ids.Split(new char[] { ',' }), token => int.Parse(token, System.Globalization.CultureInfo.InvariantCulture));
 				condition.Append(sep);
-				condition.AppendNameIn(ConversationFieldIndex.LayoutId, conversationItemTypeIds);
+				condition.AppendNameIn(ConversationFieldIndex.fldSubEntityId, conversationItemTypeIds);
 			}
 			condition.Append(")");
 			return condition.ToString();
@@ -50,12 +49,12 @@ namespace FenlaNor.AMS.DBStructures
 
 		public static Conversation[] GetConversations(IOrm orm, ConversationFieldIndex[] fieldIndexes, IList<int> conversationLayoutIds, IList<int> matchIds)
 		{
-			return ConversationOrm.FindAll(orm, fieldIndexes, GetConversationsSqlCondition(orm, conversationLayoutIds, matchIds), null);
+			return ConversationOrm.FindAll(orm, fieldIndexes, GetConversationsSqlCondition(orm, conversationLayoutIds, matchIds), null, -1);
 		}
 
 		public static async Task<Conversation[]> GetConversationsAsync(IOrm orm, ConversationFieldIndex[] fieldIndexes, IList<int> conversationLayoutIds, IList<int> matchIds)
 		{
-			return await ConversationOrm.FindAllAsync(orm, fieldIndexes, GetConversationsSqlCondition(orm, conversationLayoutIds, matchIds), null);
+			return await ConversationOrm.FindAllAsync(orm, fieldIndexes, GetConversationsSqlCondition(orm, conversationLayoutIds, matchIds), null, -1);
 		}
 
 		/// <summary>
@@ -68,12 +67,12 @@ namespace FenlaNor.AMS.DBStructures
 			var sep = string.Empty;
 			if (conversationLayoutIds != null)
 			{
-				builder.Append(sep).AppendNameIn(ConversationFieldIndex.LayoutId, conversationLayoutIds);
+				builder.Append(sep).AppendNameIn(ConversationFieldIndex.fldSubEntityId, conversationLayoutIds);
 				sep = " AND ";
 			}
 			if (matchIds != null)
 			{
-				builder.Append(sep).AppendNameIn(ConversationFieldIndex.ConversationEntityId, matchIds);
+				builder.Append(sep).AppendNameIn(ConversationFieldIndex.fldEntityId, matchIds);
 				sep = " AND ";
 			}
 			return builder.ToString();
@@ -81,12 +80,12 @@ namespace FenlaNor.AMS.DBStructures
 
 		public static async Task<Conversation[]> FindAllByConversationIdsAsync(IOrm orm, SiteParametersContext store, ConversationFieldIndex[] fieldIndexes, ICollection<Int32> conversationIds, ICollection<ConversationEntityType> conversationEntityTypes, ICollection<Int32> conversationEntityIds)
 		{
-			return await ConversationOrm.FindAllAsync(orm, fieldIndexes, FindAllByConversationIdsSqlCondition(orm, store, conversationIds, conversationEntityTypes, conversationEntityIds), null);
+			return await ConversationOrm.FindAllAsync(orm, fieldIndexes, FindAllByConversationIdsSqlCondition(orm, store, conversationIds, conversationEntityTypes, conversationEntityIds), null, -1);
 		}
 
 		public static Conversation[] FindAllByConversationIds(IOrm orm, SiteParametersContext store, ConversationFieldIndex[] fieldIndexes, ICollection<Int32> conversationIds, ICollection<ConversationEntityType> conversationEntityTypes, ICollection<Int32> conversationEntityIds)
 		{
-			return ConversationOrm.FindAll(orm, fieldIndexes, FindAllByConversationIdsSqlCondition(orm, store, conversationIds, conversationEntityTypes, conversationEntityIds), null);
+			return ConversationOrm.FindAll(orm, fieldIndexes, FindAllByConversationIdsSqlCondition(orm, store, conversationIds, conversationEntityTypes, conversationEntityIds), null, -1);
 		}
 
 		/// <summary>
@@ -99,12 +98,12 @@ namespace FenlaNor.AMS.DBStructures
 			string condPrefix = string.Empty;
 			if (conversationIds != null)
 			{
-				condition.Append(condPrefix).AppendNameIn(ConversationFieldIndex.ConversationId, conversationIds);
+				condition.Append(condPrefix).AppendNameIn(ConversationFieldIndex.fldId, conversationIds);
 				condPrefix = " AND ";
 			}
 			if (conversationEntityIds != null)
 			{
-				condition.Append(condPrefix).AppendNameIn(ConversationFieldIndex.ConversationEntityId, conversationEntityIds);
+				condition.Append(condPrefix).AppendNameIn(ConversationFieldIndex.fldEntityId, conversationEntityIds);
 				condPrefix = " AND ";
 			}
 			var visibleSql = GetVisibleConversationsSqlCondition(orm, store, conversationEntityTypes);
@@ -117,12 +116,12 @@ namespace FenlaNor.AMS.DBStructures
 
 		public static Conversation[] FindAllByConversationIds(IOrm orm, ICollection<Int32> conversationIds)
 		{
-			return ConversationOrm.FindAll(orm, null, FindAllByConversationIdsSqlCondition(orm, conversationIds), null);
+			return ConversationOrm.FindAll(orm, null, FindAllByConversationIdsSqlCondition(orm, conversationIds), null, -1);
 		}
 
 		public static async Task<Conversation[]> FindAllByConversationIdsAsync(IOrm orm, ICollection<Int32> conversationIds)
 		{
-			return await ConversationOrm.FindAllAsync(orm, null, FindAllByConversationIdsSqlCondition(orm, conversationIds), null);
+			return await ConversationOrm.FindAllAsync(orm, null, FindAllByConversationIdsSqlCondition(orm, conversationIds), null, -1);
 		}
 
 		/// <summary>
@@ -133,7 +132,7 @@ namespace FenlaNor.AMS.DBStructures
 			SqlBuilder condition = orm.CreateSqlBuilder();
 			if (conversationIds != null)
 			{
-				condition.AppendNameIn(ConversationFieldIndex.ConversationId, conversationIds);
+				condition.AppendNameIn(ConversationFieldIndex.fldId, conversationIds);
 			}
 			return condition.ToString();
 		}

@@ -5,20 +5,20 @@ namespace FenlaNor.AMS.DBStructures { using System; using System.Collections.Gen
     public static class ConversationLayoutDB
     {
         /// <summary>
-        /// Results are ordered by LayoutLabel. The async variant below builds the same condition.
+        /// Results are ordered by Title. The async variant below builds the same condition.
         /// </summary>
         public static ConversationLayout[] GetConversationLayouts(DBDatabase db, SiteParametersContext store)
         {
             var securityCondition = GetSecurityCondition(db, store);
 
-            return ConversationLayoutOrm.FindAll(db.Orm, null, securityCondition, new[] { ConversationLayoutFieldIndex.LayoutLabel }, -1);
+            return ConversationLayoutOrm.FindAll(db.Orm, null, securityCondition, new[] { ConversationLayoutFieldIndex.fldTitle }, -1);
         }
 
         public static async Task<ConversationLayout[]> GetConversationLayoutsAsync(DBDatabase db, SiteParametersContext store)
         {
             var securityCondition = GetSecurityCondition(db, store);
 
-            return await ConversationLayoutOrm.FindAllAsync(db.Orm, null, securityCondition, new[] { ConversationLayoutFieldIndex.LayoutLabel }, -1);
+            return await ConversationLayoutOrm.FindAllAsync(db.Orm, null, securityCondition, new[] { ConversationLayoutFieldIndex.fldTitle }, -1);
         }
 
         /// <summary>
@@ -42,7 +42,7 @@ namespace FenlaNor.AMS.DBStructures { using System; using System.Collections.Gen
 
                 if (ids.Length > 0)
                 {
-                    sqlBuilder.AppendNameIn(ConversationLayoutFieldIndex.ReferencedPersonRegionId, ids);
+                    sqlBuilder.AppendNameIn(ConversationLayoutFieldIndex.fldId, ids);
                 }
             }
 
@@ -102,7 +102,7 @@ namespace FenlaNor.AMS.DBStructures { using System; using System.Collections.Gen
 
             if (conversationIds != null)
             {
-                sqlBuilder.AppendNameIn(ConversationThreadFieldIndex.ConversationId, conversationIds);
+                sqlBuilder.AppendNameIn(ConversationThreadFieldIndex.fldConversationId, conversationIds);
 
                 AND = " AND ";
             }
@@ -125,7 +125,7 @@ namespace FenlaNor.AMS.DBStructures { using System; using System.Collections.Gen
             int[] accessibleRoleIds = roleCache.AllAccessibleRoleIdsSelect(assetAccessCache, roleMember.RoleId, true);
 
             string condition = PersonDB.GetCommonPersonsSqlPredicate(
-                db, roleMember, store, null, fpAlphabet.Blank, fpAlphabet.Blank,
+                db, roleMember, store, null, fpAlphabet.ALL, fpAlphabet.ALL,
                 accessibleRoleIds, new int[0], string.Empty, new[] { -1 }, false, true, false, false, true,
                 null,
                 roleCache, regionCache, assetAccessCache);
@@ -134,13 +134,13 @@ namespace FenlaNor.AMS.DBStructures { using System; using System.Collections.Gen
             // prepends "ids AND" would let the PersonId = 28 branch escape the id filter.
             sqlBuilder.Append("(");
 
-            sqlBuilder.AppendNameEqualsValue(ConversationThreadFieldIndex.PersonId, 28);
+            sqlBuilder.AppendNameEqualsValue(ConversationThreadFieldIndex.fldCreator, 28);
             sqlBuilder.Append(" OR ");
 
-            sqlBuilder.AppendName(ConversationThreadFieldIndex.PersonId);
+            sqlBuilder.AppendName(ConversationThreadFieldIndex.fldCreator);
             sqlBuilder.Append(" IN ");
             sqlBuilder.Append(" (");
-            sqlBuilder.Append(" SELECT ").AppendName(PersonFieldIndex.PersonId);
+            sqlBuilder.Append(" SELECT ").AppendName(PersonFieldIndex.fldPerson);
             sqlBuilder.Append("   FROM ").AppendName("tblPerson");
             
             // With an empty predicate, the subquery takes every row of tblPerson, and visibility
@@ -173,7 +173,7 @@ namespace FenlaNor.AMS.DBStructures { using System; using System.Collections.Gen
         {
             SqlBuilder sqlBuilder = orm.CreateSqlBuilder();
 
-            sqlBuilder.AppendNameIn(ConversationThreadFieldIndex.ConversationThreadId, threadIds);
+            sqlBuilder.AppendNameIn(ConversationThreadFieldIndex.fldId, threadIds);
 
             return sqlBuilder.ToString();
         }
@@ -199,7 +199,7 @@ namespace FenlaNor.AMS.DBStructures { using System; using System.Collections.Gen
 
             if (conversationIds != null)
             {
-                sqlBuilder.AppendNameIn(ConversationThreadFieldIndex.ConversationId, conversationIds);
+                sqlBuilder.AppendNameIn(ConversationThreadFieldIndex.fldConversationId, conversationIds);
             }
 
             return sqlBuilder.ToString();
@@ -213,12 +213,12 @@ namespace FenlaNor.AMS.DBStructures { using System; using System.Collections.Gen
     {
         public static async Task<ConversationThreadComment[]> FindAllByThreadIdsAsync(IOrm orm, ConversationThreadCommentFieldIndex[] fieldIndexes, ICollection<int> threadIds)
         {
-            return await ConversationThreadCommentOrm.FindAllAsync(orm, fieldIndexes, FindAllByThreadIdsSqlCondition(orm, threadIds), new[] { ConversationThreadCommentFieldIndex.CreatedDateTime }, -1);
+            return await ConversationThreadCommentOrm.FindAllAsync(orm, fieldIndexes, FindAllByThreadIdsSqlCondition(orm, threadIds), new[] { ConversationThreadCommentFieldIndex.fldDateCreatedUtc }, -1);
         }
 
         public static ConversationThreadComment[] FindAllByThreadIds(IOrm orm, ConversationThreadCommentFieldIndex[] fieldIndexes, ICollection<int> threadIds)
         {
-            return ConversationThreadCommentOrm.FindAll(orm, fieldIndexes, FindAllByThreadIdsSqlCondition(orm, threadIds), new[] { ConversationThreadCommentFieldIndex.CreatedDateTime }, -1);
+            return ConversationThreadCommentOrm.FindAll(orm, fieldIndexes, FindAllByThreadIdsSqlCondition(orm, threadIds), new[] { ConversationThreadCommentFieldIndex.fldDateCreatedUtc }, -1);
         }
 
         private static string FindAllByThreadIdsSqlCondition(IOrm orm, ICollection<int> threadIds)
@@ -228,7 +228,7 @@ namespace FenlaNor.AMS.DBStructures { using System; using System.Collections.Gen
             // A null threadIds adds no thread filter, so the condition string is empty.
             if (threadIds != null)
             {
-                sqlBuilder.AppendNameIn(ConversationThreadCommentFieldIndex.ConversationThreadId, threadIds);
+                sqlBuilder.AppendNameIn(ConversationThreadCommentFieldIndex.fldParentThreadId, threadIds);
             }
 
             return sqlBuilder.ToString();

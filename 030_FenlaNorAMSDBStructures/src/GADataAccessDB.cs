@@ -104,7 +104,7 @@ namespace FenlaNor.AMS.DBStructures
             SqlBuilder sb = db.CreateSqlBuilder();
             if (venueIds != null)
             {
-                sb.AppendNameIn(VenueFieldIndex.VenueId, venueIds);
+                sb.AppendNameIn(VenueFieldIndex.fldVenue, venueIds);
             }
 
             return VenueOrm.FindAll(db, fieldIndexes, sb.ToString());
@@ -123,16 +123,16 @@ namespace FenlaNor.AMS.DBStructures
             SqlBuilder sb = db.CreateSqlBuilder();
             if (activeOnly)
             {
-                sb.AppendNameEqualsValue(OfficialFieldIndex.OfficialActive, true);
+                sb.AppendNameEqualsValue(OfficialFieldIndex.fldActiveFlag, true);
                 lastOp = " AND ";
             }
 
             if (officialIds != null)
             {
-                sb.Append(lastOp).AppendNameIn(OfficialFieldIndex.OfficialId.ToString(), officialIds);
+                sb.Append(lastOp).AppendNameIn(OfficialFieldIndex.fldOfficial.ToString(), officialIds);
             }
 
-            return OfficialOrm.FindAll(db, fieldIndexes, sb.ToString(), orderByFieldIndexes);
+            return OfficialOrm.FindAll(db, fieldIndexes, sb.ToString(), orderByFieldIndexes, -1);
         }
 
         public MatchPlayer[] GetMatchPlayers(MatchPlayerFieldIndex[] fieldIndexes, ICollection<int> matchIds)
@@ -146,11 +146,11 @@ namespace FenlaNor.AMS.DBStructures
             if (matchIds != null)
             {
                 SqlBuilder sb = db.CreateSqlBuilder();
-                sb.AppendNameIn(MatchPlayerFieldIndex.MatchId, matchIds);
+                sb.AppendNameIn(MatchPlayerFieldIndex.fldMatch, matchIds);
                 whereClause = sb.ToString();
             }
 
-            return MatchPlayerOrm.FindAll(db, fieldIndexes, whereClause, null);
+            return MatchPlayerOrm.FindAll(db, fieldIndexes, whereClause, null, -1);
         }
 
         public MatchVideo[] GetMatchVideos(MatchVideoFieldIndex[] fieldIndexes, ICollection<int> matchIds)
@@ -164,11 +164,11 @@ namespace FenlaNor.AMS.DBStructures
             if (matchIds != null)
             {
                 SqlBuilder sb = db.CreateSqlBuilder();
-                sb.AppendNameIn(MatchVideoFieldIndex.MatchId, matchIds);
+                sb.AppendNameIn(MatchVideoFieldIndex.fldMatch, matchIds);
                 whereClause = sb.ToString();
             }
 
-            return MatchVideoOrm.FindAll(db, fieldIndexes, whereClause, null);
+            return MatchVideoOrm.FindAll(db, fieldIndexes, whereClause, null, -1);
         }
 
         public Player[] GetPlayers(PlayerFieldIndex[] fieldIndexes, ICollection<int> playerIds)
@@ -181,7 +181,7 @@ namespace FenlaNor.AMS.DBStructures
             SqlBuilder sb = db.CreateSqlBuilder();
             if (playerIds != null)
             {
-                sb.AppendNameIn(PlayerFieldIndex.PlayerId, playerIds);
+                sb.AppendNameIn(PlayerFieldIndex.fldPlayer, playerIds);
             }
 
             return PlayerOrm.FindAll(db, fieldIndexes, sb.ToString());
@@ -216,7 +216,7 @@ namespace FenlaNor.AMS.DBStructures
             SqlBuilder sb = db.CreateSqlBuilder();
             if (clubIds != null)
             {
-                sb.AppendNameIn(ClubFieldIndex.ClubId, clubIds);
+                sb.AppendNameIn(ClubFieldIndex.fldClub, clubIds);
             }
 
             return ClubOrm.FindAll(db, fieldIndexes, sb.ToString());
@@ -232,7 +232,7 @@ namespace FenlaNor.AMS.DBStructures
             SqlBuilder sb = db.CreateSqlBuilder();
             if (seasonIds != null)
             {
-                sb.AppendNameIn(SeasonFieldIndex.SeasonId, seasonIds);
+                sb.AppendNameIn(SeasonFieldIndex.fldSeason, seasonIds);
             }
 
             return SeasonOrm.FindAll(db, fieldIndexes, sb.ToString());
@@ -248,7 +248,7 @@ namespace FenlaNor.AMS.DBStructures
             SqlBuilder sb = db.CreateSqlBuilder();
             if (seriesIds != null)
             {
-                sb.AppendNameIn(SeriesFieldIndex.SeriesId, seriesIds);
+                sb.AppendNameIn(SeriesFieldIndex.fldSeries, seriesIds);
             }
 
             return SeriesOrm.FindAll(db, fieldIndexes, sb.ToString());
@@ -264,7 +264,7 @@ namespace FenlaNor.AMS.DBStructures
             SqlBuilder sb = db.CreateSqlBuilder();
             if (roundIds != null)
             {
-                sb.AppendNameIn(RoundFieldIndex.RoundId, roundIds);
+                sb.AppendNameIn(RoundFieldIndex.fldRound, roundIds);
             }
 
             return RoundOrm.FindAll(db, fieldIndexes, sb.ToString());
@@ -281,7 +281,7 @@ namespace FenlaNor.AMS.DBStructures
             SqlBuilder sb = db.CreateSqlBuilder();
             if (statTypes != null)
             {
-                sb.AppendNameIn(StatTypeFieldIndex.StatType, statTypes);
+                sb.AppendNameIn(StatTypeFieldIndex.fldStatType, statTypes);
             }
 
             return StatTypeOrm.FindAll(db, fieldIndexes, sb.ToString());
@@ -304,12 +304,12 @@ namespace FenlaNor.AMS.DBStructures
             string lastOp = string.Empty;
             if (matchIds != null)
             {
-                sb.Append(lastOp).AppendNameIn(SummarySecsFieldIndex.MatchId, matchIds);
+                sb.Append(lastOp).AppendNameIn(SummarySecsFieldIndex.fldMatch, matchIds);
                 lastOp = " AND ";
             }
             if (summarySecsTypes != null)
             {
-                sb.Append(lastOp).AppendNameIn(SummarySecsFieldIndex.SummarySecsType, summarySecsTypes);
+                sb.Append(lastOp).AppendNameIn(SummarySecsFieldIndex.fldSummaryType, summarySecsTypes);
                 lastOp = " AND ";
             }
 
@@ -317,34 +317,35 @@ namespace FenlaNor.AMS.DBStructures
         }
 
         /// <summary>
-        /// Always limited to stat types with IsTrxStat = true. Chance adds the STCY/ENCY types;
-        /// ShotOnTarget accepts ResultId of 100 or more, or ENCY; Shot accepts ResultId of 100 or
-        /// more but excludes ENCY. Any other level gets only the IsTrxStat filter.
+        /// Always limited to active stat types. BallInPlayBrief adds the STCY/ENCY types;
+        /// PossessionCycles accepts SummaryLevel of 100 or more, or ENCY; BallInPlayExpanded
+        /// accepts SummaryLevel of 100 or more but excludes ENCY. Any other level gets only the
+        /// active filter.
         /// </summary>
         public IList<StatType> GetStatTypes(StatTypeFieldIndex[] fieldIndexes, EventRefKnownStatLevelId statLevelId)
         {
             IOrm db = GetGameAnalysisOrm();
 
             SqlBuilder sb = db.CreateSqlBuilder();
-            sb.AppendNameEqualsValue(StatTypeFieldIndex.IsTrxStat, true);
+            sb.AppendNameEqualsValue(StatTypeFieldIndex.fldActiveFlag, true);
 
             switch (statLevelId)
             {
-                case EventRefKnownStatLevelId.Chance:
-                    sb.Append(" AND ").AppendNameIn(StatTypeFieldIndex.StatType, new string[] { "STCY", "ENCY" });
+                case EventRefKnownStatLevelId.BallInPlayBrief:
+                    sb.Append(" AND ").AppendNameIn(StatTypeFieldIndex.fldStatType, new string[] { "STCY", "ENCY" });
                     break;
-                case EventRefKnownStatLevelId.ShotOnTarget:
-                    // The parentheses keep the OR inside this group, so the IsTrxStat condition
+                case EventRefKnownStatLevelId.PossessionCycles:
+                    // The parentheses keep the OR inside this group, so the active condition
                     // still applies to both sides.
                     sb.Append(" AND (");
-                    sb.AppendNameOpValue(StatTypeFieldIndex.ResultId, ">=", 100);
+                    sb.AppendNameOpValue(StatTypeFieldIndex.fldSummaryLevel, ">=", 100);
                     sb.Append(" OR ");
-                    sb.AppendNameEqualsValue(StatTypeFieldIndex.StatType, "ENCY");
+                    sb.AppendNameEqualsValue(StatTypeFieldIndex.fldStatType, "ENCY");
                     sb.Append(")");
                     break;
-                case EventRefKnownStatLevelId.Shot:
-                    sb.Append(" AND ").AppendNameOpValue(StatTypeFieldIndex.ResultId, ">=", 100);
-                    sb.Append(" AND ").AppendNameNotEqualsValue(StatTypeFieldIndex.StatType, "ENCY");
+                case EventRefKnownStatLevelId.BallInPlayExpanded:
+                    sb.Append(" AND ").AppendNameOpValue(StatTypeFieldIndex.fldSummaryLevel, ">=", 100);
+                    sb.Append(" AND ").AppendNameNotEqualsValue(StatTypeFieldIndex.fldStatType, "ENCY");
                     break;
             }
 
@@ -364,13 +365,13 @@ namespace FenlaNor.AMS.DBStructures
             string lastOp = string.Empty;
             if (activeOnly)
             {
-                sb.AppendNameEqualsValue(VenueFieldIndex.VenueActive, true);
+                sb.AppendNameEqualsValue(VenueFieldIndex.fldActiveFlag, true);
                 lastOp = " AND ";
             }
 
             if (venueIds != null)
             {
-                sb.Append(lastOp).AppendNameIn(VenueFieldIndex.VenueId, venueIds);
+                sb.Append(lastOp).AppendNameIn(VenueFieldIndex.fldVenue, venueIds);
             }
 
             return VenueOrm.FindAll(db.Orm, fieldIndexes, sb.ToString(), orderByFieldIndexes);
@@ -384,13 +385,13 @@ namespace FenlaNor.AMS.DBStructures
             string lastOp = string.Empty;
             if (activeOnly)
             {
-                sb.AppendNameEqualsValue(SeasonFieldIndex.SeasonActive, true);
+                sb.AppendNameEqualsValue(SeasonFieldIndex.fldActiveFlag, true);
                 lastOp = " AND ";
             }
 
             if (seasonIds != null)
             {
-                sb.Append(lastOp).AppendNameIn(SeasonFieldIndex.SeasonId, seasonIds);
+                sb.Append(lastOp).AppendNameIn(SeasonFieldIndex.fldSeason, seasonIds);
             }
 
             return SeasonOrm.FindAll(db.Orm, fieldIndexes, sb.ToString(), orderByFieldIndexes);
@@ -407,15 +408,15 @@ namespace FenlaNor.AMS.DBStructures
             DBDatabase db = GetGameAnalysisDB();
 
             SqlBuilder sb = db.CreateSqlBuilder();
-            sb.AppendNameEqualsValue(GACodeFieldIndex.CodeType, codeTypeId);
+            sb.AppendNameEqualsValue(GACodeFieldIndex.fldCodeType, codeTypeId);
             sb.AppendAnd();
             if (codeIds != null)
             {
-                sb.AppendNameIn(GACodeFieldIndex.CodeId, codeIds);
+                sb.AppendNameIn(GACodeFieldIndex.fldCode, codeIds);
                 sb.AppendAnd();
             }
 
-            sb.AppendNameEqualsValue(GACodeFieldIndex.IsActive, true);
+            sb.AppendNameEqualsValue(GACodeFieldIndex.fldActive, true);
 
             return GACodeOrm.FindAll(GetGameAnalysisOrm(), fieldIndexes, sb.ToString(), orderByFieldIndexes);
         }
@@ -434,13 +435,13 @@ namespace FenlaNor.AMS.DBStructures
             string lastOp = string.Empty;
             if (activeOnly)
             {
-                sb.AppendNameEqualsValue(SeriesFieldIndex.SeriesActive, true);
+                sb.AppendNameEqualsValue(SeriesFieldIndex.fldActiveFlag, true);
                 lastOp = " AND ";
             }
 
             if (seriesIds != null)
             {
-                sb.Append(lastOp).AppendNameIn(SeriesFieldIndex.SeriesId, seriesIds);
+                sb.Append(lastOp).AppendNameIn(SeriesFieldIndex.fldSeries, seriesIds);
             }
 
             return SeriesOrm.FindAll(db.Orm, fieldIndexes, sb.ToString(), orderByFieldIndexes);
@@ -472,33 +473,33 @@ namespace FenlaNor.AMS.DBStructures
             string lastOp = string.Empty;
             if (matchIds != null)
             {
-                sb.Append(lastOp).AppendNameIn(MatchFieldIndex.MatchId, matchIds);
+                sb.Append(lastOp).AppendNameIn(MatchFieldIndex.fldMatch, matchIds);
             }
             return MatchOrm.FindAll(db.Orm, fieldIndexes, sb.ToString(), orderByFieldIndexes);
         }
 
         /// <summary>
-        /// EventCricketType.Invalid acts as "any type" and adds no condition.
+        /// EventCricketType.None acts as "any type" and adds no condition.
         /// </summary>
         public EventCricket[] GetEventCrickets(EventCricketType eventType, IEnumerable<EventCricketFieldIndex> orderByFieldIndexes)
         {
             DBDatabase db = GetGameAnalysisDB();
             SqlBuilder sb = db.CreateSqlBuilder();
-            if (eventType != EventCricketType.Invalid)
+            if (eventType != EventCricketType.None)
             {
-                sb.AppendNameEqualsValue(EventCricketFieldIndex.EventType, EventCricket.EventTypeToString(eventType));
+                sb.AppendNameEqualsValue(EventCricketFieldIndex.fldEventType, EventCricket.EventTypeToString(eventType));
             }
             return EventCricketOrm.FindAll(db.Orm, null, sb.ToString(), orderByFieldIndexes);
         }
 
         /// <summary>
-        /// For the Chance source level the first camera is left out of the playlist rows.
+        /// For the BallInPlayBrief source level the first camera is left out of the playlist rows.
         /// </summary>
         public PlaylistRow[] GetPlaylistRowsFromSelection(EventRefXml eventRef, int maxRowCount, TacticalVideoParams tacticalVideoParams, IPlaylistFromTrx playlistFromTrx)
         {
             string whereClause = TrxDB.BuildTrxSqlConditionFromSelection(GetGameAnalysisDB(),
                 eventRef, tacticalVideoParams);
-            bool excludeFirstCamera = (tacticalVideoParams.SourceLevel == (int)EventRefKnownStatLevelId.Chance);
+            bool excludeFirstCamera = (tacticalVideoParams.SourceLevel == (int)EventRefKnownStatLevelId.BallInPlayBrief);
             return TrxDB.GetPlaylistRowsFromSqlCondition(GetGameAnalysisDB(),
                 maxRowCount, whereClause, excludeFirstCamera, playlistFromTrx);
         }
@@ -515,7 +516,7 @@ namespace FenlaNor.AMS.DBStructures
             SqlBuilder sb = db.CreateSqlBuilder();
             if (matchIds != null)
             {
-                sb.AppendNameIn(TrxFieldIndex.MatchId, matchIds);
+                sb.AppendNameIn(TrxFieldIndex.fldMatch, matchIds);
             }
 
             return TrxOrm.FindAll(db, fieldIndexes, sb.ToString());
@@ -531,7 +532,7 @@ namespace FenlaNor.AMS.DBStructures
             SqlBuilder sb = db.CreateSqlBuilder();
             if (matchIds != null)
             {
-                sb.AppendNameIn(MatchFieldIndex.MatchId, matchIds);
+                sb.AppendNameIn(MatchFieldIndex.fldMatch, matchIds);
             }
 
             return MatchOrm.FindAll(db, fieldIndexes, sb.ToString());
@@ -547,7 +548,7 @@ namespace FenlaNor.AMS.DBStructures
             SqlBuilder sb = db.CreateSqlBuilder();
             if (pitchIds != null)
             {
-                sb.AppendNameIn(PitchItemFieldIndex.PitchId, pitchIds);
+                sb.AppendNameIn(PitchItemFieldIndex.fldPitch, pitchIds);
             }
 
             return PitchItemOrm.FindAll(db, fieldIndexes, sb.ToString());

@@ -20,7 +20,7 @@ namespace FenlaNor.AMS.DBStructures
                 return new GroupMember[0];
             }
 
-            return await GroupMemberOrm.FindAllAsync(orm, fieldIndexes, FindAllByGroupIdsSqlCondition(orm, groupIds));
+            return await GroupMemberOrm.FindAllAsync(orm, fieldIndexes, FindAllByGroupIdsSqlCondition(orm, groupIds), null, -1);
         }
         public static GroupMember[] FindAllByGroupIds(IOrm orm, GroupMemberFieldIndex[] fieldIndexes, ICollection<int> groupIds)
         {
@@ -38,7 +38,7 @@ namespace FenlaNor.AMS.DBStructures
         private static string FindAllByGroupIdsSqlCondition(IOrm orm, ICollection<int> groupIds)
         {
             var condition = orm.CreateSqlBuilder();
-            condition.AppendNameIn(GroupMemberFieldIndex.fldGmrp_GroupID, groupIds);
+            condition.AppendNameIn(GroupMemberFieldIndex.fldGroup, groupIds);
             return condition.ToString();
         }
 
@@ -49,7 +49,7 @@ namespace FenlaNor.AMS.DBStructures
                 return new GroupMember[0];
             }
 
-            return await GroupMemberOrm.FindAllAsync(orm, fieldIndexes, FindAllByRoleMembershipSqlCondition(orm, roleMembershipIds));
+            return await GroupMemberOrm.FindAllAsync(orm, fieldIndexes, FindAllByRoleMembershipSqlCondition(orm, roleMembershipIds), null, -1);
         }
         public static GroupMember[] FindAllByRoleMembership(IOrm orm, GroupMemberFieldIndex[] fieldIndexes, ICollection<int> roleMembershipIds)
         {
@@ -67,7 +67,7 @@ namespace FenlaNor.AMS.DBStructures
         private static string FindAllByRoleMembershipSqlCondition(IOrm orm, ICollection<int> roleMembershipIds)
         {
             var condition = orm.CreateSqlBuilder();
-            condition.AppendNameIn(GroupMemberFieldIndex.fldGmrp_RoleMembershipID, roleMembershipIds);
+            condition.AppendNameIn(GroupMemberFieldIndex.fldRoleMembership, roleMembershipIds);
             return condition.ToString();
         }
     }

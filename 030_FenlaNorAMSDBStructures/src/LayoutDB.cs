@@ -70,47 +70,47 @@ namespace FenlaNor.AMS.DBStructures
                 {
                 sql
                     .Append(op)
-                    .AppendNameIn(LayoutFieldIndex.LayoutId, permittedLayoutIds);
+                    .AppendNameIn(LayoutFieldIndex.fldLayout, permittedLayoutIds);
                 op = " AND ";
                 }
             if (layoutTypes != null)
                 {
                 sql
                     .Append(op)
-                    .AppendNameIn(LayoutFieldIndex.LayoutType, layoutTypes);
+                    .AppendNameIn(LayoutFieldIndex.fldLayoutType, layoutTypes);
                 op = " AND ";
                 }
             if (includeActiveOnly)
                 {
                 sql
                     .Append(op)
-                    .AppendNameEqualsValue(LayoutFieldIndex.IsActive, true);
+                    .AppendNameEqualsValue(LayoutFieldIndex.fldIsActive, true);
                 op = " AND ";
                 }
             if (mustBeVisibleOnMedical)
                 {
                 sql
                         .Append(op)
-                        .AppendNameEqualsValue(LayoutFieldIndex.MedLabelsDataVisible, true);
+                        .AppendNameEqualsValue(LayoutFieldIndex.fldIsVisibleOnMedical, true);
                 op = " AND ";
                 }
             if (mustBeVisibleOnOppositionAnalysis)
             {
                 sql.Append(op)
-                    .AppendNameEqualsValue(LayoutFieldIndex.OppositionAnalysisVisible, true);
+                    .AppendNameEqualsValue(LayoutFieldIndex.fldIsVisibleInOppositionAnaylsis, true);
                 op = " AND ";
             }
             if (mustBeVisibleOnAssessmentsMenu)
                 {
                 sql.Append(op)
-                    .AppendNameEqualsValue(LayoutFieldIndex.IsMenuVisible, true);
+                    .AppendNameEqualsValue(LayoutFieldIndex.fldIsVisibleOnAssessmentsMenu, true);
                 op = " AND ";
                 }
             if (regionIds != null)
                 {
                 sql
                     .Append(op)
-                    .AppendNameIn(LayoutFieldIndex.RegionId, regionIds);
+                    .AppendNameIn(LayoutFieldIndex.fldRegion, regionIds);
                 op = " AND ";
                 }
             return sql.ToString();
@@ -118,11 +118,11 @@ namespace FenlaNor.AMS.DBStructures
 
         /// <summary>
         /// Runs two queries. The first gathers the distinct ParentLayoutIds of Assessment layouts,
-        /// fetching only that column. The second loads the Attribute layouts carrying those IDs.
+        /// fetching only that column. The second loads the AssessmentWizard layouts carrying those IDs.
         /// </summary>
         public static Layout[] GetAssessmentLayoutsWithWizards(IOrm orm, LayoutFieldIndex[] fieldIndexes, IEnumerable<LayoutFieldIndex> orderByFieldIndexes)
             {
-            Layout[] assessmentLayouts = FindMulti(orm, new LayoutType[] { LayoutType.Assessment }, false, false, false, new LayoutFieldIndex[] { LayoutFieldIndex.ParentLayoutId }, null);
+            Layout[] assessmentLayouts = FindMulti(orm, new LayoutType[] { LayoutType.Assessment }, false, false, false, new LayoutFieldIndex[] { LayoutFieldIndex.fldParentLayoutId }, null);
             List<int> parentLayoutIds = new List<int>();
             foreach (Layout assessmentLayout in assessmentLayouts)
                 {
@@ -134,7 +134,7 @@ namespace FenlaNor.AMS.DBStructures
             // returns early without running a query.
             return FindMultiByLayoutId(orm,
                                             parentLayoutIds.ToArray(),
-                                            new LayoutType[] { LayoutType.Attribute },
+                                            new LayoutType[] { LayoutType.AssessmentWizard },
                                             false,
                                             fieldIndexes,
                                             orderByFieldIndexes);
@@ -142,7 +142,7 @@ namespace FenlaNor.AMS.DBStructures
 
         public static async Task<Layout[]> GetAssessmentLayoutsWithWizardsAsync(IOrm orm, LayoutFieldIndex[] fieldIndexes, IEnumerable<LayoutFieldIndex> orderByFieldIndexes)
             {
-            Layout[] assessmentLayouts = await FindMultiAsync(orm, new LayoutType[] { LayoutType.Assessment }, false, false, false, new LayoutFieldIndex[] { LayoutFieldIndex.ParentLayoutId }, null);
+            Layout[] assessmentLayouts = await FindMultiAsync(orm, new LayoutType[] { LayoutType.Assessment }, false, false, false, new LayoutFieldIndex[] { LayoutFieldIndex.fldParentLayoutId }, null);
             List<int> parentLayoutIds = new List<int>();
             foreach (Layout assessmentLayout in assessmentLayouts)
                 {
@@ -152,7 +152,7 @@ namespace FenlaNor.AMS.DBStructures
 
             return await FindMultiByLayoutIdAsync(orm,
                                             parentLayoutIds.ToArray(),
-                                            new LayoutType[] { LayoutType.Attribute },
+                                            new LayoutType[] { LayoutType.AssessmentWizard },
                                             false,
                                             fieldIndexes,
                                             orderByFieldIndexes);
@@ -208,7 +208,7 @@ namespace FenlaNor.AMS.DBStructures
                 {
                 sql
                         .Append(op)
-                        .AppendNameIn(LayoutFieldIndex.LayoutId, layoutIds);
+                        .AppendNameIn(LayoutFieldIndex.fldLayout, layoutIds);
                 op = " AND ";
                 }
 
@@ -216,7 +216,7 @@ namespace FenlaNor.AMS.DBStructures
                 {
                 sql
                     .Append(op)
-                    .AppendNameEqualsValue(LayoutFieldIndex.IsActive, true);
+                    .AppendNameEqualsValue(LayoutFieldIndex.fldIsActive, true);
                 op = " AND ";   
                 }
 
@@ -224,7 +224,7 @@ namespace FenlaNor.AMS.DBStructures
                 {
                 sql
                     .Append(op)
-                    .AppendNameIn(LayoutFieldIndex.LayoutType, layoutTypes);
+                    .AppendNameIn(LayoutFieldIndex.fldLayoutType, layoutTypes);
                 op = " AND ";
                 }
             return sql.ToString();
@@ -254,13 +254,13 @@ namespace FenlaNor.AMS.DBStructures
         private static string FindMultiSqlCondition(IOrm orm, ICollection<LayoutType> layoutTypes, bool mustBeActive, bool mustBeVisibleOnProfile, bool mustBeVisibleOnMedical)
             {
             var sql = orm.CreateSqlBuilder();
-            sql.AppendNameIn(LayoutFieldIndex.LayoutType, layoutTypes); 
+            sql.AppendNameIn(LayoutFieldIndex.fldLayoutType, layoutTypes); 
             if (mustBeActive)
-                sql.AppendAndNameEqualsValue(LayoutFieldIndex.IsActive, true);
+                sql.AppendAndNameEqualsValue(LayoutFieldIndex.fldIsActive, true);
             if (mustBeVisibleOnProfile)
-                sql.AppendAndNameEqualsValue(LayoutFieldIndex.IsShownOnProfile, true);
+                sql.AppendAndNameEqualsValue(LayoutFieldIndex.fldIsVisibleOnProfile, true);
             if (mustBeVisibleOnMedical)
-                sql.AppendAndNameEqualsValue(LayoutFieldIndex.MedLabelsDataVisible, true);
+                sql.AppendAndNameEqualsValue(LayoutFieldIndex.fldIsVisibleOnMedical, true);
             return sql.ToString();
             }
 

@@ -80,7 +80,7 @@ namespace FenlaNor.AMS.DBStructures
         private static string FindAllByLayoutIdsSqlCondition(IOrm orm, ICollection<int> layoutIds)
         {
             SqlBuilder builder = orm.CreateSqlBuilder();
-            builder.AppendNameIn(LayoutFieldFieldIndex.LayoutId, layoutIds);
+            builder.AppendNameIn(LayoutFieldFieldIndex.fldLayoutId, layoutIds);
             return builder.ToString();
         }
 

@@ -45,7 +45,7 @@ namespace FenlaNor.AMS.DBStructures
         private static string FindAllByLayoutIdsSqlCondition(IOrm orm, ICollection<int> layoutIds)
         {
             SqlBuilder builder = orm.CreateSqlBuilder();
-            builder.AppendNameIn(LayoutPermissionFieldIndex.LayoutId, layoutIds);
+            builder.AppendNameIn(LayoutPermissionFieldIndex.fldLayout, layoutIds);
             return builder.ToString();
         }
 

@@ -63,32 +63,32 @@ namespace FenlaNor.AMS.DBStructures
             SqlBuilder builder = orm.CreateSqlBuilder();
             // The three conditions are joined with plain AND and no parentheses, so any added OR
             // term must be wrapped to keep its meaning.
-            builder.AppendNameIn(LayoutRole2RoleAccessFieldIndex.LayoutId, layoutIds);
+            builder.AppendNameIn(LayoutRole2RoleAccessFieldIndex.fldLayout, layoutIds);
             builder.Append(" AND ");
-            builder.AppendNameEqualsValue(LayoutRole2RoleAccessFieldIndex.FromRoleId, fromRoleId);
+            builder.AppendNameEqualsValue(LayoutRole2RoleAccessFieldIndex.fldRoleFrom, fromRoleId);
             builder.Append(" AND ");
             // The enum is cast to int because the column is compared against its numeric value.
-            builder.AppendNameEqualsValue(LayoutRole2RoleAccessFieldIndex.AccessType, (int)accessType);
+            builder.AppendNameEqualsValue(LayoutRole2RoleAccessFieldIndex.fldAccessType, (int)accessType);
             return builder.ToString();
         }
 
         private static string FindAllToRoleIdsByLayoutIdFromRoleIdSqlCondition(IOrm orm, int layoutId, int fromRoleId)
         {
             SqlBuilder builder = orm.CreateSqlBuilder();
-            builder.AppendNameEqualsValue(LayoutRole2RoleAccessFieldIndex.LayoutId, layoutId);
+            builder.AppendNameEqualsValue(LayoutRole2RoleAccessFieldIndex.fldLayout, layoutId);
             builder.Append(" AND ");
-            builder.AppendNameEqualsValue(LayoutRole2RoleAccessFieldIndex.FromRoleId, fromRoleId);
+            builder.AppendNameEqualsValue(LayoutRole2RoleAccessFieldIndex.fldRoleFrom, fromRoleId);
             return builder.ToString();
         }
 
         private static string FindAllToRoleIdsByLayoutIdFromRoleIdSqlCondition(IOrm orm, int layoutId, int fromRoleId, LayoutRole2RoleAccessType accessType)
         {
             SqlBuilder builder = orm.CreateSqlBuilder();
-            builder.AppendNameEqualsValue(LayoutRole2RoleAccessFieldIndex.LayoutId, layoutId);
+            builder.AppendNameEqualsValue(LayoutRole2RoleAccessFieldIndex.fldLayout, layoutId);
             builder.Append(" AND ");
-            builder.AppendNameEqualsValue(LayoutRole2RoleAccessFieldIndex.FromRoleId, fromRoleId);
+            builder.AppendNameEqualsValue(LayoutRole2RoleAccessFieldIndex.fldRoleFrom, fromRoleId);
             builder.Append(" AND ");
-            builder.AppendNameEqualsValue(LayoutRole2RoleAccessFieldIndex.AccessType, (int)accessType);
+            builder.AppendNameEqualsValue(LayoutRole2RoleAccessFieldIndex.fldAccessType, (int)accessType);
             return builder.ToString();
         }
 

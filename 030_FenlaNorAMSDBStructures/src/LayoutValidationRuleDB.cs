@@ -31,7 +31,7 @@ namespace FenlaNor.AMS.DBStructures
         private static string FindAllByLayoutSqlCondition(IOrm orm, int layoutId)
         {
             SqlBuilder builder = orm.CreateSqlBuilder();
-            builder.AppendNameEqualsValue(LayoutValidationRuleFieldIndex.LayoutId, layoutId);
+            builder.AppendNameEqualsValue(LayoutValidationRuleFieldIndex.fldLayout, layoutId);
             return builder.ToString();
         }
 

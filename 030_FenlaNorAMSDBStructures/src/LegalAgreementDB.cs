@@ -15,7 +15,7 @@ namespace FenlaNor.AMS.DBStructures
 
         public static LegalAgreement[] FindAllClickThrough(IOrm orm, LegalAgreementFieldIndex[] fieldIndexes)
         {
-            return LegalAgreementOrm.FindAll(orm, fieldIndexes, GetLegalAgreemntSqlCondition(orm), new LegalAgreementFieldIndex[] { LegalAgreementFieldIndex.Ordinal }, -1);
+            return LegalAgreementOrm.FindAll(orm, fieldIndexes, GetLegalAgreemntSqlCondition(orm), new LegalAgreementFieldIndex[] { LegalAgreementFieldIndex.fldClickThroughSortOrder }, -1);
         }
 
         private static string GetLegalAgreemntSqlCondition(IOrm orm)
@@ -23,7 +23,7 @@ namespace FenlaNor.AMS.DBStructures
             SqlBuilder builder = orm.CreateSqlBuilder();
             // Only agreements with the checkbox flag set to true are returned; the rest are never
             // fetched here.
-            builder.AppendNameEqualsValue(LegalAgreementFieldIndex.ClickThroughCheckbox, true);
+            builder.AppendNameEqualsValue(LegalAgreementFieldIndex.fldUseForClickThrough, true);
             return builder.ToString();
         }
 
@@ -32,7 +32,7 @@ namespace FenlaNor.AMS.DBStructures
 
         public async static Task<LegalAgreement[]> FindAllClickThroughAsync(IOrm orm, LegalAgreementFieldIndex[] fieldIndexes)
         {
-            return await LegalAgreementOrm.FindAllAsync(orm, fieldIndexes, GetLegalAgreemntSqlCondition(orm), new LegalAgreementFieldIndex[] { LegalAgreementFieldIndex.Ordinal }, -1);
+            return await LegalAgreementOrm.FindAllAsync(orm, fieldIndexes, GetLegalAgreemntSqlCondition(orm), new LegalAgreementFieldIndex[] { LegalAgreementFieldIndex.fldClickThroughSortOrder }, -1);
         }
 
         #endregion

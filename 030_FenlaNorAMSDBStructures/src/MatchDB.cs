@@ -77,17 +77,17 @@ namespace FenlaNor.AMS.DBStructures
 
             if (!String.IsNullOrEmpty(callType))
             {
-                builder.Append(conjunction).AppendNameEqualsValue(MatchFieldIndex.CallType, callType);
+                builder.Append(conjunction).AppendNameEqualsValue(MatchFieldIndex.fldCallType, callType);
                 conjunction = " AND ";
             }
             if (seriesIds != null)// null means no restriction
             {
-                builder.Append(conjunction).AppendNameIn(MatchFieldIndex.SeriesId, seriesIds);
+                builder.Append(conjunction).AppendNameIn(MatchFieldIndex.fldSeries, seriesIds);
                 conjunction = " AND ";
             }
             if (restrictMatchIds != null)// null means no restriction
             {
-                builder.Append(conjunction).AppendNameIn(MatchFieldIndex.MatchId, restrictMatchIds);
+                builder.Append(conjunction).AppendNameIn(MatchFieldIndex.fldMatch, restrictMatchIds);
                 conjunction = " AND ";
             }
             // Ids of zero or less and the id 28 are treated as no filter for club, player,
@@ -97,35 +97,35 @@ namespace FenlaNor.AMS.DBStructures
                 // The home/visiting OR is parenthesised so it does not break the surrounding AND
                 // chain.
                 builder.Append(conjunction).Append('(');
-                builder.AppendNameEqualsValue(MatchFieldIndex.HomeClubId, clubId);
+                builder.AppendNameEqualsValue(MatchFieldIndex.fldTeamA, clubId);
                 builder.Append(" OR ");
-                builder.AppendNameEqualsValue(MatchFieldIndex.VisitingClubId, clubId);
+                builder.AppendNameEqualsValue(MatchFieldIndex.fldTeamB, clubId);
                 builder.Append(')');
                 conjunction = " AND ";
             }
             if (playerId > 0 && playerId != 28)
             {
-                builder.Append(conjunction).AppendName(MatchFieldIndex.MatchId)
+                builder.Append(conjunction).AppendName(MatchFieldIndex.fldMatch)
                        .Append(" IN ");
                 builder.Append('(');
-                builder.Append(" SELECT ").AppendName(MatchPlayerFieldIndex.MatchId);
+                builder.Append(" SELECT ").AppendName(MatchPlayerFieldIndex.fldMatch);
                 builder.Append("   FROM ").AppendName("tblMatchPlayer");
-                builder.Append("  WHERE ").AppendNameEqualsValue(MatchPlayerFieldIndex.PersonId, playerId);
+                builder.Append("  WHERE ").AppendNameEqualsValue(MatchPlayerFieldIndex.fldPlayer, playerId);
                 builder.Append(')');
                 conjunction = " AND ";
             }
             if (fromDate != FP.UnknownDate)
             {
                 MatchFieldIndex dateFieldIndex;
-                // Cricket matches are filtered on the approximate date column, other sports on the
-                // exact match date.
+                // Cricket matches are filtered on the start date column, other sports on the exact
+                // match date.
                 if (isCricket)
                 {
-                    dateFieldIndex = MatchFieldIndex.ApproxMatchDate;
+                    dateFieldIndex = MatchFieldIndex.fldDateStart;
                 }
                 else
                 {
-                    dateFieldIndex = MatchFieldIndex.MatchDate;
+                    dateFieldIndex = MatchFieldIndex.fldMatchDate;
                 }
                 builder.Append(conjunction).AppendName(dateFieldIndex)
                     .Append(">=").AppendValue(fromDate);
@@ -176,7 +176,7 @@ namespace FenlaNor.AMS.DBStructures
             {
                 if (seriesIds.Count <= 200)
                 {
-                    builder.Append(conjunction).AppendNameIn(MatchFieldIndex.SeriesId, seriesIds);
+                    builder.Append(conjunction).AppendNameIn(MatchFieldIndex.fldSeries, seriesIds);
                     conjunction = " AND ";
                 }
                 else
@@ -187,7 +187,7 @@ namespace FenlaNor.AMS.DBStructures
             }
             if (fromMatchDate != FP.UnknownDate)
             {
-                builder.Append(conjunction).AppendNameOpValue(MatchFieldIndex.MatchDate, ">=", fromMatchDate);
+                builder.Append(conjunction).AppendNameOpValue(MatchFieldIndex.fldMatchDate, ">=", fromMatchDate);
                 conjunction = " AND ";
             }
             ISet<int> matchIdsSet = null;
@@ -195,7 +195,7 @@ namespace FenlaNor.AMS.DBStructures
             {
                 if (matchIds.Count <= 200)
                 {
-                    builder.Append(conjunction).AppendNameIn(MatchFieldIndex.MatchId, matchIds);
+                    builder.Append(conjunction).AppendNameIn(MatchFieldIndex.fldMatch, matchIds);
                     conjunction = " AND ";
                 }
                 else
@@ -208,11 +208,11 @@ namespace FenlaNor.AMS.DBStructures
             // it read.
             if (seriesIdsSet == null)
             {
-                fieldIndexes = new MatchFieldIndex[] { MatchFieldIndex.MatchId };
+                fieldIndexes = new MatchFieldIndex[] { MatchFieldIndex.fldMatch };
             }
             else
             {
-                fieldIndexes = new MatchFieldIndex[] { MatchFieldIndex.MatchId, MatchFieldIndex.SeriesId };
+                fieldIndexes = new MatchFieldIndex[] { MatchFieldIndex.fldMatch, MatchFieldIndex.fldSeries };
             }
             // If every filter is absent or deferred, the condition is empty and all matches are
             // loaded.

@@ -50,7 +50,7 @@ namespace FenlaNor.AMS.DBStructures
                 if(!(personIds.Count == 1 && personIds[0] == -1))
                 {
                     builder.Append(andClause);
-                    builder.AppendNameIn(PersonFieldIndex.fldUser_ID, personIds);
+                    builder.AppendNameIn(PersonFieldIndex.fldPerson, personIds);
                     andClause = " AND ";
                 }
             }
@@ -62,23 +62,23 @@ namespace FenlaNor.AMS.DBStructures
             if (!String.IsNullOrEmpty(personIdSubqueryString))
             {
                 builder.Append(andClause);
-                builder.AppendName(PersonFieldIndex.fldUser_ID).Append(" IN (").Append(personIdSubqueryString).Append(')');
+                builder.AppendName(PersonFieldIndex.fldPerson).Append(" IN (").Append(personIdSubqueryString).Append(')');
                 andClause = " AND ";
             }
 
-			if (alphabetFirstNameSelected != fpAlphabet.Empty)
+			if (alphabetFirstNameSelected != fpAlphabet.ALL)
 			{
                 // The selected letter becomes a prefix match, so a value whose ToString is "B"
                 // produces LIKE 'B%' on the first name.
                 string firstNameMatch = alphabetFirstNameSelected.ToString() + "%";
-                builder.Append(andClause).AppendName(PersonFieldIndex.fldUser_FirstName).Append(" LIKE ").AppendValue(firstNameMatch);
+                builder.Append(andClause).AppendName(PersonFieldIndex.fldFirstName).Append(" LIKE ").AppendValue(firstNameMatch);
                 andClause = " AND ";
             }
 
-            if (alphabetLastNameSelected != fpAlphabet.Empty)
+            if (alphabetLastNameSelected != fpAlphabet.ALL)
             {
                 string lastNameMatch = alphabetLastNameSelected.ToString() + "%";
-                builder.Append(andClause).AppendName(PersonFieldIndex.fldUser_Surname).Append(" LIKE ").AppendValue(lastNameMatch);
+                builder.Append(andClause).AppendName(PersonFieldIndex.fldLastName).Append(" LIKE ").AppendValue(lastNameMatch);
                 andClause = " AND ";
             }
 
@@ -96,27 +96,22 @@ namespace FenlaNor.AMS.DBStructures
                 if (includeSoundEx)
                 {
                     string searchSoundExExactMatch = AlvoTix.SoundEx(searchText);
-                    builder.AppendNameEqualsValue(PersonFieldIndex.fldUser_PhKeySurname, searchSoundExExactMatch);
+                    builder.AppendNameEqualsValue(PersonFieldIndex.fldSoundExLastName, searchSoundExExactMatch);
                     builder.Append(" OR ");
-                    builder.AppendNameEqualsValue(PersonFieldIndex.fldUser_PhKeyFirstName, searchSoundExExactMatch);
+                    builder.AppendNameEqualsValue(PersonFieldIndex.fldSoundExFirstName, searchSoundExExactMatch);
                     builder.Append(" OR ");
                 }
-                builder.AppendName(PersonFieldIndex.fldUser_FirstName).Append(" LIKE ").AppendValue(searchExactMatch);
-                builder.Append(" OR ").AppendName(PersonFieldIndex.fldUser_Surname).Append(" LIKE ").AppendValue(searchExactMatch);
-                builder.Append(" OR ").AppendName(PersonFieldIndex.fldUser_ID).Append(" LIKE ").AppendValue(searchExactMatch);
-                builder.Append(" OR ").AppendName(PersonFieldIndex.fldUser_MidName).Append(" LIKE ").AppendValue(searchExactMatch);
-                builder.Append(" OR ").AppendName(PersonFieldIndex.fldUser_Organisation).Append(" LIKE ").AppendValue(searchExactMatch);
-                builder.Append(" OR ").AppendName(PersonFieldIndex.fldUser_Position).Append(" LIKE ").AppendValue(searchExactMatch);
-                builder.Append(" OR ").AppendName(PersonFieldIndex.fldUser_Address1).Append(" LIKE ").AppendValue(searchExactMatch);
-                builder.Append(" OR ").AppendName(PersonFieldIndex.fldUser_Address2).Append(" LIKE ").AppendValue(searchExactMatch);
-                builder.Append(" OR ").AppendName(PersonFieldIndex.fldUser_Address3).Append(" LIKE ").AppendValue(searchExactMatch);
-                builder.Append(" OR ").AppendName(PersonFieldIndex.fldUser_Address4).Append(" LIKE ").AppendValue(searchExactMatch);
-                builder.Append(" OR ").AppendName(PersonFieldIndex.fldUser_Address5).Append(" LIKE ").AppendValue(searchExactMatch);
-                builder.Append(" OR ").AppendName(PersonFieldIndex.fldUser_Country).Append(" LIKE ").AppendValue(searchExactMatch);
-                builder.Append(" OR ").AppendName(PersonFieldIndex.fldUser_Language1).Append(" LIKE ").AppendValue(searchExactMatch);
-                builder.Append(" OR ").AppendName(PersonFieldIndex.fldUser_Language2).Append(" LIKE ").AppendValue(searchExactMatch);
-                builder.Append(" OR ").AppendName(PersonFieldIndex.fldUser_Ethnicity).Append(" LIKE ").AppendValue(searchExactMatch);
-                builder.Append(" OR ").AppendName(PersonFieldIndex.fldUser_HTown).Append(" LIKE ").AppendValue(searchExactMatch);
+                builder.AppendName(PersonFieldIndex.fldFirstName).Append(" LIKE ").AppendValue(searchExactMatch);
+                builder.Append(" OR ").AppendName(PersonFieldIndex.fldLastName).Append(" LIKE ").AppendValue(searchExactMatch);
+                builder.Append(" OR ").AppendName(PersonFieldIndex.fldPerson).Append(" LIKE ").AppendValue(searchExactMatch);
+                builder.Append(" OR ").AppendName(PersonFieldIndex.fldOtherNames).Append(" LIKE ").AppendValue(searchExactMatch);
+                builder.Append(" OR ").AppendName(PersonFieldIndex.fldResidentialLine1).Append(" LIKE ").AppendValue(searchExactMatch);
+                builder.Append(" OR ").AppendName(PersonFieldIndex.fldResidentialLine2).Append(" LIKE ").AppendValue(searchExactMatch);
+                builder.Append(" OR ").AppendName(PersonFieldIndex.fldResidentialSuburb).Append(" LIKE ").AppendValue(searchExactMatch);
+                builder.Append(" OR ").AppendName(PersonFieldIndex.fldResidentialState).Append(" LIKE ").AppendValue(searchExactMatch);
+                builder.Append(" OR ").AppendName(PersonFieldIndex.fldResidentialPostcode).Append(" LIKE ").AppendValue(searchExactMatch);
+                builder.Append(" OR ").AppendName(PersonFieldIndex.fldResidentialCountry).Append(" LIKE ").AppendValue(searchExactMatch);
+                builder.Append(" OR ").AppendName(PersonFieldIndex.fldEthnicOrigin).Append(" LIKE ").AppendValue(searchExactMatch);
 
                 // Splitting on single spaces can leave empty entries where spaces repeat, which is
                 // why empty words are skipped below. For "Ann Lee" the chain also matches '%Ann%'
@@ -132,25 +127,20 @@ namespace FenlaNor.AMS.DBStructures
                             if (includeSoundEx)
                             {
                                 string soundExMatch = AlvoTix.SoundEx(word);
-                                builder.Append(" OR ").AppendName(PersonFieldIndex.fldUser_PhKeySurname).Append('=').AppendValue(soundExMatch);
-                                builder.Append(" OR ").AppendName(PersonFieldIndex.fldUser_PhKeyFirstName).Append('=').AppendValue(soundExMatch);
+                                builder.Append(" OR ").AppendName(PersonFieldIndex.fldSoundExLastName).Append('=').AppendValue(soundExMatch);
+                                builder.Append(" OR ").AppendName(PersonFieldIndex.fldSoundExFirstName).Append('=').AppendValue(soundExMatch);
                             }
-                            builder.Append(" OR ").AppendName(PersonFieldIndex.fldUser_FirstName).Append(" LIKE ").AppendValue(searchWordMatch);
-                            builder.Append(" OR ").AppendName(PersonFieldIndex.fldUser_Surname).Append(" LIKE ").AppendValue(searchWordMatch);
-                            builder.Append(" OR ").AppendName(PersonFieldIndex.fldUser_ID).Append(" LIKE ").AppendValue(searchWordMatch);
-                            builder.Append(" OR ").AppendName(PersonFieldIndex.fldUser_MidName).Append(" LIKE ").AppendValue(searchWordMatch);
-                            builder.Append(" OR ").AppendName(PersonFieldIndex.fldUser_Organisation).Append(" LIKE ").AppendValue(searchWordMatch);
-                            builder.Append(" OR ").AppendName(PersonFieldIndex.fldUser_Position).Append(" LIKE ").AppendValue(searchWordMatch);
-                            builder.Append(" OR ").AppendName(PersonFieldIndex.fldUser_Address1).Append(" LIKE ").AppendValue(searchWordMatch);
-                            builder.Append(" OR ").AppendName(PersonFieldIndex.fldUser_Address2).Append(" LIKE ").AppendValue(searchWordMatch);
-                            builder.Append(" OR ").AppendName(PersonFieldIndex.fldUser_Address3).Append(" LIKE ").AppendValue(searchWordMatch);
-                            builder.Append(" OR ").AppendName(PersonFieldIndex.fldUser_Address4).Append(" LIKE ").AppendValue(searchWordMatch);
-                            builder.Append(" OR ").AppendName(PersonFieldIndex.fldUser_Address5).Append(" LIKE ").AppendValue(searchWordMatch);
-                            builder.Append(" OR ").AppendName(PersonFieldIndex.fldUser_Country).Append(" LIKE ").AppendValue(searchWordMatch);
-                            builder.Append(" OR ").AppendName(PersonFieldIndex.fldUser_Language1).Append(" LIKE ").AppendValue(searchWordMatch);
-                            builder.Append(" OR ").AppendName(PersonFieldIndex.fldUser_Language2).Append(" LIKE ").AppendValue(searchWordMatch);
-                            builder.Append(" OR ").AppendName(PersonFieldIndex.fldUser_Ethnicity).Append(" LIKE ").AppendValue(searchWordMatch);
-                            builder.Append(" OR ").AppendName(PersonFieldIndex.fldUser_HTown).Append(" LIKE ").AppendValue(searchWordMatch);
+                            builder.Append(" OR ").AppendName(PersonFieldIndex.fldFirstName).Append(" LIKE ").AppendValue(searchWordMatch);
+                            builder.Append(" OR ").AppendName(PersonFieldIndex.fldLastName).Append(" LIKE ").AppendValue(searchWordMatch);
+                            builder.Append(" OR ").AppendName(PersonFieldIndex.fldPerson).Append(" LIKE ").AppendValue(searchWordMatch);
+                            builder.Append(" OR ").AppendName(PersonFieldIndex.fldOtherNames).Append(" LIKE ").AppendValue(searchWordMatch);
+                            builder.Append(" OR ").AppendName(PersonFieldIndex.fldResidentialLine1).Append(" LIKE ").AppendValue(searchWordMatch);
+                            builder.Append(" OR ").AppendName(PersonFieldIndex.fldResidentialLine2).Append(" LIKE ").AppendValue(searchWordMatch);
+                            builder.Append(" OR ").AppendName(PersonFieldIndex.fldResidentialSuburb).Append(" LIKE ").AppendValue(searchWordMatch);
+                            builder.Append(" OR ").AppendName(PersonFieldIndex.fldResidentialState).Append(" LIKE ").AppendValue(searchWordMatch);
+                            builder.Append(" OR ").AppendName(PersonFieldIndex.fldResidentialPostcode).Append(" LIKE ").AppendValue(searchWordMatch);
+                            builder.Append(" OR ").AppendName(PersonFieldIndex.fldResidentialCountry).Append(" LIKE ").AppendValue(searchWordMatch);
+                            builder.Append(" OR ").AppendName(PersonFieldIndex.fldEthnicOrigin).Append(" LIKE ").AppendValue(searchWordMatch);
                         }
                     }
                 }
@@ -165,7 +155,7 @@ namespace FenlaNor.AMS.DBStructures
                 if(!(genders.Count == 1 && (genders[0] == 28 || genders[0] == -1)))
                 {
                     builder.Append(andClause);
-                    builder.AppendNameIn(PersonFieldIndex.fldUser_Sex, genders);
+                    builder.AppendNameIn(PersonFieldIndex.fldGender, genders);
                     andClause = " AND ";
                 }
             }
@@ -235,7 +225,7 @@ namespace FenlaNor.AMS.DBStructures
 
             if(!restrictedAccess)
             {
-                builder.Append("SELECT ").AppendName(RoleMemberFieldIndex.fldRlmb_PersonID);
+                builder.Append("SELECT ").AppendName(RoleMemberFieldIndex.fldPerson);
                 builder.Append("  FROM ").AppendName("tblRoleMember");
 
                 // Personids are passed through here. The five site flags already read above are
@@ -320,7 +310,7 @@ namespace FenlaNor.AMS.DBStructures
             // A null list gives an empty condition string.
             if (personIds != null)
             {
-                condition.AppendNameIn(PersonFieldIndex.fldUser_ID, personIds);
+                condition.AppendNameIn(PersonFieldIndex.fldPerson, personIds);
             }
             return condition.ToString();
         }

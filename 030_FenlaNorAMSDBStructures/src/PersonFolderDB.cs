@@ -54,7 +54,7 @@ namespace FenlaNor.AMS.DBStructures {
         /// </summary>
         static string GetChildrenSqlCondition(IOrm orm, int parentFolderId) {
             SqlBuilder sb = orm.CreateSqlBuilder();
-            sb.AppendNameEqualsValue(PersonFolderFieldIndex.ParentFolderId, parentFolderId); 
+            sb.AppendNameEqualsValue(PersonFolderFieldIndex.fldParentFolder, parentFolderId); 
             return sb.ToString();
         }
 
@@ -75,7 +75,7 @@ namespace FenlaNor.AMS.DBStructures {
             // These three fields are always loaded, whatever the caller needs, and no ordering is
             // requested. The asynchronous form loads the same fields.
             return PersonFolderOrm.FindAll(orm,
-                new PersonFolderFieldIndex[] { PersonFolderFieldIndex.Id, PersonFolderFieldIndex.FolderType, PersonFolderFieldIndex.OwnerPersonOrGroupId },
+                new PersonFolderFieldIndex[] { PersonFolderFieldIndex.fldPersonFolder, PersonFolderFieldIndex.fldFolderType, PersonFolderFieldIndex.fldPersonOrGroupId },
                 sqlCondition, null, -1);
         }
 
@@ -96,7 +96,7 @@ namespace FenlaNor.AMS.DBStructures {
             string sqlCondition = GetFoldersSqlCondition(orm, tableCondition, folderTypes);
 
             return await PersonFolderOrm.FindAllAsync(orm,
-                new PersonFolderFieldIndex[] { PersonFolderFieldIndex.Id, PersonFolderFieldIndex.FolderType, PersonFolderFieldIndex.OwnerPersonOrGroupId },
+                new PersonFolderFieldIndex[] { PersonFolderFieldIndex.fldPersonFolder, PersonFolderFieldIndex.fldFolderType, PersonFolderFieldIndex.fldPersonOrGroupId },
                 sqlCondition, null, -1);
         }
 
@@ -115,7 +115,7 @@ namespace FenlaNor.AMS.DBStructures {
             sb.Append("(");
             // Every folderTypes entry is passed to AppendNameIn, so a folder matches if its type
             // is any one of them.
-            sb.AppendNameIn(PersonFolderFieldIndex.FolderType, folderTypes);
+            sb.AppendNameIn(PersonFolderFieldIndex.fldFolderType, folderTypes);
             if (!string.IsNullOrEmpty(tableCondition)) {
                 sb.Append(" AND ").Append(tableCondition);
             }
@@ -167,24 +167,24 @@ namespace FenlaNor.AMS.DBStructures {
         private static string FindRootByFolderTypeSqlCondition(IOrm orm, int personOrGroupId, FPFolderType folderType)
         {
             SqlBuilder sb = orm.CreateSqlBuilder();
-            sb.AppendNameEqualsValue(PersonFolderFieldIndex.FolderType, (int)folderType);
+            sb.AppendNameEqualsValue(PersonFolderFieldIndex.fldFolderType, (int)folderType);
 
             // For these two folder types personOrGroupId is ignored, so roots of that type match
-            // whoever owns them. Every other type adds an owner equality. Example: PlayerResearch
+            // whoever owns them. Every other type adds an owner equality. Example: Global
             // with owner 5 gives only the FolderType and ParentFolderId conditions, while any
-            // other type adds OwnerPersonOrGroupId = 5.
+            // other type adds PersonOrGroupId = 5.
             switch (folderType) {
-                case FPFolderType.SearchForSavedAdvisorLayouts:
-                case FPFolderType.PlayerResearch:
+                case FPFolderType.Search:
+                case FPFolderType.Global:
                     break;
                 default:
-                    sb.Append(" AND ").AppendNameEqualsValue(PersonFolderFieldIndex.OwnerPersonOrGroupId, personOrGroupId);
+                    sb.Append(" AND ").AppendNameEqualsValue(PersonFolderFieldIndex.fldPersonOrGroupId, personOrGroupId);
                     break;
             }
 
             // Every root lookup also requires ParentFolderId to equal the fixed value 28, whatever
             // the folder type and whether or not the owner filter was added.
-            sb.Append(" AND ").AppendNameEqualsValue(PersonFolderFieldIndex.ParentFolderId, 28);
+            sb.Append(" AND ").AppendNameEqualsValue(PersonFolderFieldIndex.fldParentFolder, 28);
 
             return sb.ToString();
         }
@@ -270,13 +270,13 @@ namespace FenlaNor.AMS.DBStructures {
             ICollection<int> personOrGroupIds)
         {
             SqlBuilder sb = orm.CreateSqlBuilder();
-            sb.AppendNameEqualsValue(PersonFolderFieldIndex.FolderType, (int)folderType);
+            sb.AppendNameEqualsValue(PersonFolderFieldIndex.fldFolderType, (int)folderType);
             // A null collection means any owner. A non-null collection, even an empty one, is
             // passed to AppendNameIn and adds an IN filter on OwnerPersonOrGroupId after the type
             // equality.
             if (personOrGroupIds != null)
             {
-                sb.Append(" AND ").AppendNameIn(PersonFolderFieldIndex.OwnerPersonOrGroupId, personOrGroupIds);
+                sb.Append(" AND ").AppendNameIn(PersonFolderFieldIndex.fldPersonOrGroupId, personOrGroupIds);
             }
             return sb.ToString();
         }

@@ -45,7 +45,7 @@ namespace FenlaNor.AMS.DBStructures
             var regionCache = await RegionManager.GetCacheAsync(db.Orm);
 
             string condition = GetPersonIdentitiesCondition(db, userContext, personIdentityIds, store, personIds, roleCache, regionCache, assetAccessCache, pageAction, restrictByRoleCanLogon);
-            return await PersonIdentityOrm.FindAllAsync(db.Orm, null, condition, null);
+            return await PersonIdentityOrm.FindAllAsync(db.Orm, null, condition, null, -1);
         }
 
         /// <summary>
@@ -96,27 +96,27 @@ namespace FenlaNor.AMS.DBStructures
             if(personIdentityIds != null)
             {
                 sqlBuilder.Append(personIdentitiesCondition);
-                sqlBuilder.AppendNameIn(PersonIdentityFieldIndex.fldPsid_PersonIdentityID, personIdentityIds);
+                sqlBuilder.AppendNameIn(PersonIdentityFieldIndex.fldPersonIdentityId, personIdentityIds);
                 personIdentitiesCondition = " AND ";
             }
 
             if(personIds != null)
             {
                 sqlBuilder.Append(personIdentitiesCondition);
-                sqlBuilder.AppendNameIn(PersonIdentityFieldIndex.fldPsid_PersonID, personIds);
+                sqlBuilder.AppendNameIn(PersonIdentityFieldIndex.fldPersonId, personIds);
                 personIdentitiesCondition = " AND ";
             }
 
             // Make sure that the user can see who is claming this identity.
             sqlBuilder.Append(personIdentitiesCondition);
             sqlBuilder.Append("   ( ");
-            sqlBuilder.AppendName(PersonIdentityFieldIndex.fldPsid_PersonID).Append(" IN ");
+            sqlBuilder.AppendName(PersonIdentityFieldIndex.fldPersonId).Append(" IN ");
             sqlBuilder.Append("(");
-            sqlBuilder.Append(" SELECT ").AppendName(PersonFieldIndex.fldUser_ID);
+            sqlBuilder.Append(" SELECT ").AppendName(PersonFieldIndex.fldPerson);
             sqlBuilder.Append("   FROM ").AppendName("tblPerson");
             // The person predicate is called with no name or text filters, a gender list of { -1 }
             // so no gender filter is applied, and includeSelf set to true.
-            var personCondition = PersonDB.GetCommonPersonsSqlPredicate(db, userContext, store, null, fpAlphabet.Empty, fpAlphabet.Empty, roleIdsICanSetupWhoCanLogOn, regionIds, string.Empty, new int[] { -1 }, false, false, false, false, true, null, roleCache, regionCache, assetAccessCache);
+            var personCondition = PersonDB.GetCommonPersonsSqlPredicate(db, userContext, store, null, fpAlphabet.ALL, fpAlphabet.ALL, roleIdsICanSetupWhoCanLogOn, regionIds, string.Empty, new int[] { -1 }, false, false, false, false, true, null, roleCache, regionCache, assetAccessCache);
 
             // The first clause gets WHERE and later ones get AND. The name orClause does not mean
             // OR here.
@@ -129,20 +129,20 @@ namespace FenlaNor.AMS.DBStructures
 
             // Avoid conflicting with an existing Role.
             // Also don't conflict with an existing Person's name.
-            if(pageAction == PageAction.AddPerson || pageAction == PageAction.ClubsAddAthleteOrParent || pageAction == PageAction.PersonsRestoreUndelete)
+            if(pageAction == PageAction.Add)
             {
-                sqlBuilder.Append(orClause).AppendName(PersonFieldIndex.fldUser_ID).Append(" NOT IN (");
-                sqlBuilder.Append(" SELECT ").AppendName(RoleMemberFieldIndex.fldRlmb_PersonID);
+                sqlBuilder.Append(orClause).AppendName(PersonFieldIndex.fldPerson).Append(" NOT IN (");
+                sqlBuilder.Append(" SELECT ").AppendName(RoleMemberFieldIndex.fldPerson);
                 sqlBuilder.Append("   FROM ").Append("tblRoleMember");
-                sqlBuilder.Append("  WHERE ").AppendNameIn(RoleMemberFieldIndex.fldRlmb_RoleID, roleIdsICantSetup);
-                sqlBuilder.Append("    AND ").AppendNameNotEqualsValue(RoleMemberFieldIndex.fldRlmb_PersonID, userContext.PersonId);
+                sqlBuilder.Append("  WHERE ").AppendNameIn(RoleMemberFieldIndex.fldRole, roleIdsICantSetup);
+                sqlBuilder.Append("    AND ").AppendNameNotEqualsValue(RoleMemberFieldIndex.fldPerson, userContext.PersonId);
                 sqlBuilder.Append(")");
             }
             sqlBuilder.Append(")");
 
             // This OR sits inside the outer parentheses, so the identity and person id filters
             // before them still apply to it.
-            sqlBuilder.Append(" OR ").AppendNameEqualsValue(PersonIdentityFieldIndex.fldPsid_PersonID, 28);
+            sqlBuilder.Append(" OR ").AppendNameEqualsValue(PersonIdentityFieldIndex.fldPersonId, 28);
 
             sqlBuilder.Append(")");
             return sqlBuilder.ToString();

@@ -19,9 +19,9 @@ namespace FenlaNor.AMS.DBStructures
         private static string FindByPersonIdLegalAgreementIdsSqlCondition(IOrm orm, int personId, ICollection<int> legalAgreementIds)
         {
             var builder = orm.CreateSqlBuilder();
-            builder.AppendNameEqualsValue(PersonLegalAgreementFieldIndex.PersonId, personId);
+            builder.AppendNameEqualsValue(PersonLegalAgreementFieldIndex.fldPersonId, personId);
             builder.Append(" AND ");
-            builder.AppendNameIn(PersonLegalAgreementFieldIndex.LegalAgreementId, legalAgreementIds);
+            builder.AppendNameIn(PersonLegalAgreementFieldIndex.fldLegalAgreementId, legalAgreementIds);
             return builder.ToString();
         }
 
@@ -41,12 +41,12 @@ namespace FenlaNor.AMS.DBStructures
         #region Async methods
 
         public static async Task<PersonLegalAgreement[]> FindByPersonIdLegalAgreementIdsAsync(IOrm orm, PersonLegalAgreementFieldIndex[] fieldIndexes, int personId, ICollection<int> legalAgreementIds)
-            => await PersonLegalAgreementOrm.FindAllAsync(orm, fieldIndexes, FindByPersonIdLegalAgreementIdsSqlCondition(orm, personId, legalAgreementIds)).ConfigureAwait(continueOnCapturedContext: false);
+            => await PersonLegalAgreementOrm.FindAllAsync(orm, fieldIndexes, FindByPersonIdLegalAgreementIdsSqlCondition(orm, personId, legalAgreementIds), null, -1).ConfigureAwait(continueOnCapturedContext: false);
 
         public static async Task<PersonLegalAgreement> FindByPersonIdAndLegalAgreementIdAsync(IOrm orm, PersonLegalAgreementFieldIndex[] fieldIndexes, int personId, int legalAgreementId)
         {
             // Unlike the other async calls here, this await keeps the captured context.
-            var found = await PersonLegalAgreementOrm.FindAllAsync(orm, fieldIndexes, FindByPersonIdLegalAgreementIdsSqlCondition(orm, personId, new[] { legalAgreementId }));
+            var found = await PersonLegalAgreementOrm.FindAllAsync(orm, fieldIndexes, FindByPersonIdLegalAgreementIdsSqlCondition(orm, personId, new[] { legalAgreementId }), null, -1);
             return found.Length > 0 ? found[0] : null;
         }
 

@@ -28,12 +28,12 @@ namespace FenlaNor.AMS.DBStructures
         /// </summary>
         public static async Task<PersonPreference[]> FindAllByPersonAsync(IOrm orm, PersonPreferenceFieldIndex[] fieldIndexes, int personId)
         {
-            return await PersonPreferenceOrm.FindAllAsync(orm, fieldIndexes, FindAllByPersonSqlCondition(orm, personId)).ConfigureAwait(continueOnCapturedContext: false);
+            return await PersonPreferenceOrm.FindAllAsync(orm, fieldIndexes, FindAllByPersonSqlCondition(orm, personId), null, -1).ConfigureAwait(continueOnCapturedContext: false);
         }
 
         public static async Task<PersonPreference[]> FindAllByRoleMembershipAsync(IOrm orm, PersonPreferenceFieldIndex[] fieldIndexes, int roleMembership)
         {
-            return await PersonPreferenceOrm.FindAllAsync(orm, fieldIndexes, FindAllByRoleMembershipSqlCondition(orm, roleMembership)).ConfigureAwait(continueOnCapturedContext: false);
+            return await PersonPreferenceOrm.FindAllAsync(orm, fieldIndexes, FindAllByRoleMembershipSqlCondition(orm, roleMembership), null, -1).ConfigureAwait(continueOnCapturedContext: false);
         }
         #endregion
 
@@ -44,7 +44,7 @@ namespace FenlaNor.AMS.DBStructures
         private static string FindAllByPersonSqlCondition(IOrm orm, int personId)
         {
             var builder = orm.CreateSqlBuilder();
-            builder.AppendNameEqualsValue(PersonPreferenceFieldIndex.PersonId, personId);
+            builder.AppendNameEqualsValue(PersonPreferenceFieldIndex.fldPerson, personId);
             return builder.ToString();
         }
 
@@ -55,7 +55,7 @@ namespace FenlaNor.AMS.DBStructures
         private static string FindAllByRoleMembershipSqlCondition(IOrm orm, int roleMembership)
         {
             var builder = orm.CreateSqlBuilder();
-            builder.AppendNameEqualsValue(PersonPreferenceFieldIndex.RoleMembership, roleMembership);
+            builder.AppendNameEqualsValue(PersonPreferenceFieldIndex.fldRoleMembership, roleMembership);
             return builder.ToString();
         }
         #endregion

@@ -12,13 +12,13 @@ namespace FenlaNor.AMS.DBStructures
         {
             string sql = GetFindMultiByPersonTournamentSqlCondition(orm, personId, tournamentId);
             // Results are ordered by StartTime.
-            return PersonScheduleItemOrm.FindAll(orm, fieldIndexes, sql, new[] { PersonScheduleItemFieldIndex.StartTime }, -1);
+            return PersonScheduleItemOrm.FindAll(orm, fieldIndexes, sql, new[] { PersonScheduleItemFieldIndex.fldDateStart }, -1);
         }
         
         public static async Task<PersonScheduleItem[]> FindMultiByPersonTournamentAsync(IOrm orm, PersonScheduleItemFieldIndex[] fieldIndexes, int personId, int tournamentId)
         {
             string sql = GetFindMultiByPersonTournamentSqlCondition(orm, personId, tournamentId);
-            return await PersonScheduleItemOrm.FindAllAsync(orm, fieldIndexes, sql, new[] { PersonScheduleItemFieldIndex.StartTime }, -1);
+            return await PersonScheduleItemOrm.FindAllAsync(orm, fieldIndexes, sql, new[] { PersonScheduleItemFieldIndex.fldDateStart }, -1);
         }
 
         static string GetFindMultiByPersonTournamentSqlCondition(IOrm orm, int personId, int tournamentId)
@@ -26,11 +26,11 @@ namespace FenlaNor.AMS.DBStructures
             // Schedule items are matched by person, tournament and a fixed schedule type code of
             // 2. All three conditions must hold.
             SqlBuilder sql = orm.CreateSqlBuilder();
-            sql.AppendNameEqualsValue(PersonScheduleItemFieldIndex.PersonId, personId);
+            sql.AppendNameEqualsValue(PersonScheduleItemFieldIndex.fldPerson, personId);
             sql.Append(" AND ");
-            sql.AppendNameEqualsValue(PersonScheduleItemFieldIndex.CodeScheduleType, 2);
+            sql.AppendNameEqualsValue(PersonScheduleItemFieldIndex.fldType, 2);
             sql.Append(" AND ");
-            sql.AppendNameEqualsValue(PersonScheduleItemFieldIndex.TournamentId, tournamentId);
+            sql.AppendNameEqualsValue(PersonScheduleItemFieldIndex.fldValue1, tournamentId);
             
             return sql.ToString();
         }

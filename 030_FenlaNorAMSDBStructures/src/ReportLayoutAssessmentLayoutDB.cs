@@ -18,7 +18,7 @@ namespace FenlaNor.AMS.DBStructures {
             // Only AssessmentLayoutId is loaded, because it is the single value read back from
             // each row. The ids keep the order and count of the rows FindAll returns.
             return System.Array.ConvertAll(FindByReportLayout(orm,
-                    new ReportLayoutAssessmentLayoutFieldIndex[] { ReportLayoutAssessmentLayoutFieldIndex.AssessmentLayoutId },
+                    new ReportLayoutAssessmentLayoutFieldIndex[] { ReportLayoutAssessmentLayoutFieldIndex.fldAssessmentLayout },
                     reportLayoutId),
                 item => item.AssessmentLayoutId);
         }
@@ -48,7 +48,7 @@ namespace FenlaNor.AMS.DBStructures {
             // The load is awaited before ConvertAll runs, so the conversion works on the loaded
             // array, just as in the blocking form.
             return System.Array.ConvertAll(await FindByReportLayoutAsync(orm,
-                    new ReportLayoutAssessmentLayoutFieldIndex[] { ReportLayoutAssessmentLayoutFieldIndex.AssessmentLayoutId },
+                    new ReportLayoutAssessmentLayoutFieldIndex[] { ReportLayoutAssessmentLayoutFieldIndex.fldAssessmentLayout },
                     reportLayoutId),
                 item => item.AssessmentLayoutId);
         }
@@ -72,7 +72,7 @@ namespace FenlaNor.AMS.DBStructures {
         /// </summary>
         static string FindByReportLayoutSqlCondition(IOrm orm, int reportLayoutId) {
             SqlBuilder sb = orm.CreateSqlBuilder();
-            sb.AppendNameEqualsValue(ReportLayoutAssessmentLayoutFieldIndex.ReportLayoutId, reportLayoutId);
+            sb.AppendNameEqualsValue(ReportLayoutAssessmentLayoutFieldIndex.fldReportLayout, reportLayoutId);
 
             return sb.ToString();
         }

@@ -24,12 +24,12 @@ namespace FenlaNor.AMS.DBStructures
                 return new ReportLayout[] { };
             }
             string sqlCondition = GetReportLayoutSqlCondition(orm, reportLayoutIds);
-            return await ReportLayoutOrm.FindAllAsync(orm, fieldIndexes, sqlCondition, orderByFieldIndexes);
+            return await ReportLayoutOrm.FindAllAsync(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, -1);
         }
         private static string GetReportLayoutSqlCondition(IOrm orm, ICollection<int> reportLayoutIds)
         {
             SqlBuilder sqlCondition = orm.CreateSqlBuilder();
-            sqlCondition.AppendNameIn(ReportLayoutFieldIndex.ReportLayoutId, reportLayoutIds);
+            sqlCondition.AppendNameIn(ReportLayoutFieldIndex.fldReportLayout, reportLayoutIds);
             return sqlCondition.ToString();
         }
         public static ReportLayout[] FindMultiByReportLayoutId(

@@ -40,13 +40,13 @@ namespace FenlaNor.AMS.DBStructures {
         /// </summary>
         static string FindAllByReportLayoutSqlCondition(IOrm orm, int reportLayoutId, ReportLayoutFieldSourceType sourceType) {
             SqlBuilder sb = orm.CreateSqlBuilder();
-            sb.AppendNameEqualsValue(ReportLayoutFieldFieldIndex.ReportLayoutId, reportLayoutId);
+            sb.AppendNameEqualsValue(ReportLayoutFieldFieldIndex.fldReportLayout, reportLayoutId);
 
             // Unknown means any source. No SourceType filter is added, so every field of the
             // layout matches. Any other value adds a second equality on its integer enum value,
             // e.g. ReportLayoutId = 7 AND SourceType = (int)sourceType.
             if ((sourceType != ReportLayoutFieldSourceType.Unknown)) {
-                sb.Append(" AND ").AppendNameEqualsValue(ReportLayoutFieldFieldIndex.SourceType, (int)sourceType);
+                sb.Append(" AND ").AppendNameEqualsValue(ReportLayoutFieldFieldIndex.fldSourceType, (int)sourceType);
             }
 
             return sb.ToString();

@@ -27,7 +27,7 @@ namespace FenlaNor.AMS.DBStructures
         {
             var sql = orm.CreateSqlBuilder();
             
-            sql.AppendNameIn(RoleMemberFieldIndex.PersonId, personIds);
+            sql.AppendNameIn(RoleMemberFieldIndex.fldPerson, personIds);
             if (currentOnly)
             {
                 // DateTime.Today is the server's local date at midnight, not the site's central
@@ -35,8 +35,8 @@ namespace FenlaNor.AMS.DBStructures
                 // current when its start is on or before today and its end is on or after today,
                 // so one ending today still matches.
                 var today = DateTime.Today;
-                sql.AppendAndNameOpValue(RoleMemberFieldIndex.MembershipEnd, ">=", today);
-                sql.AppendAndNameOpValue(RoleMemberFieldIndex.MembershipStart, "<=", today);
+                sql.AppendAndNameOpValue(RoleMemberFieldIndex.fldDateEnd, ">=", today);
+                sql.AppendAndNameOpValue(RoleMemberFieldIndex.fldDateStart, "<=", today);
             }
             
             return sql;
@@ -77,7 +77,7 @@ namespace FenlaNor.AMS.DBStructures
             // paren opens here and is closed only under the same null check near the end.
             if (roleMembershipIds != null)
             {
-                sql.AppendNameIn(RoleMemberFieldIndex.RoleMembershipId, roleMembershipIds);
+                sql.AppendNameIn(RoleMemberFieldIndex.fldId, roleMembershipIds);
                 sql.Append(" AND ");
                 sql.Append('(');
             }
@@ -85,37 +85,37 @@ namespace FenlaNor.AMS.DBStructures
             {
                 // With includeSelf set, the requesting person's own memberships match regardless
                 // of role, region or group.
-                sql.AppendNameEqualsValue(RoleMemberFieldIndex.PersonId, roleMember.PersonId);
+                sql.AppendNameEqualsValue(RoleMemberFieldIndex.fldPerson, roleMember.PersonId);
                 sql.Append(" OR ");
             }
             sql.Append('(');//RoleMember
             // roleIds must be non-null here. It is also used unguarded by the opponent search
             // below.
-            sql.AppendNameIn(RoleMemberFieldIndex.RoleId, roleIds);
+            sql.AppendNameIn(RoleMemberFieldIndex.fldRole, roleIds);
             if (regionIds != null && regionIds.Count > 0)
             {
                 sql.Append(" AND ");
-                sql.AppendNameIn(RoleMemberFieldIndex.RegionId, regionIds);
+                sql.AppendNameIn(RoleMemberFieldIndex.fldRegion, regionIds);
             }
             //RoleMember ends here
             sql.Append(" AND ");
-            // This compares the membership id against the group member PersonId column. The same
+            // This compares the membership id against the group member RoleMembership column. The same
             // pairing is used in FindAllByPersonRoleRegionSqlCondition.
-            sql.Append('(').AppendName(RoleMemberFieldIndex.RoleMembershipId).Append(" IN ");//PICS
+            sql.Append('(').AppendName(RoleMemberFieldIndex.fldId).Append(" IN ");//PICS
             sql.Append('(');
             
-            sql.Append("SELECT ").AppendName(GroupMemberFieldIndex.PersonId);
+            sql.Append("SELECT ").AppendName(GroupMemberFieldIndex.fldRoleMembership);
             sql.Append("  FROM ").AppendName("tblGroupMember");
-            sql.Append(" WHERE ").AppendName(GroupMemberFieldIndex.GroupId).Append(" IN (");
+            sql.Append(" WHERE ").AppendName(GroupMemberFieldIndex.fldGroup).Append(" IN (");
             // The nested groups query is asked for only the group Id column, so its result can
             // feed this IN list. Passing currentGroupRequired == false lets past groups through
             // when current groups are not required.
             sql.Append(GroupDB.GetCommonGroupsSql(db, roleMember, store, null, canCreateVisibleOnlyToMembers, currentGroupRequired == false, true, true, 
-                groupCanSelectSensitive, groupCanSelectSensitiveIfGroupMember, groupCanSeeAllWithinRegionWithoutMembership, fpAlphabet.Null, "", new[] { GroupFieldIndex.Id.ToString() }, "", regionCache));
+                groupCanSelectSensitive, groupCanSelectSensitiveIfGroupMember, groupCanSeeAllWithinRegionWithoutMembership, fpAlphabet.ALL, "", new[] { GroupFieldIndex.fldGroup.ToString() }, "", regionCache));
             var includeGroupFilter = false;
             if (groupIds != null && groupIds.Count > 0)
             {
-                sql.Append(" AND ").AppendNameIn(GroupMemberFieldIndex.GroupId, groupIds);
+                sql.Append(" AND ").AppendNameIn(GroupMemberFieldIndex.fldGroup, groupIds);
                 includeGroupFilter = true;
             }
             // This closes the nested group IN list. When groupIds are given they must also match,
@@ -124,8 +124,8 @@ namespace FenlaNor.AMS.DBStructures
             
             if (currentGroupRequired)
             {
-                sql.Append(" AND ").AppendName(GroupMemberFieldIndex.MembershipEnd).Append(">=").AppendValue(dateTimeCentral);
-                sql.Append(" AND ").AppendName(GroupMemberFieldIndex.MembershipStart).Append("<=").AppendValue(dateTimeCentral);
+                sql.Append(" AND ").AppendName(GroupMemberFieldIndex.fldDateEnd).Append(">=").AppendValue(dateTimeCentral);
+                sql.Append(" AND ").AppendName(GroupMemberFieldIndex.fldDateStart).Append("<=").AppendValue(dateTimeCentral);
             }
             sql.Append(')');//query ends
             sql.Append(')');//PICS
@@ -138,12 +138,12 @@ namespace FenlaNor.AMS.DBStructures
                 //OR union to select values in regions not accessible / in no groups
                 int[] requestorRegionIds = regionCache.AccessibleRegionIds(roleMember.RegionId, false, true);
                 sql.Append(" OR (");//RoleMember
-                sql.AppendNameIn(RoleMemberFieldIndex.RoleId, roleIds);
+                sql.AppendNameIn(RoleMemberFieldIndex.fldRole, roleIds);
                 if (regionIds != null && regionIds.Count > 0)
                 {
-                    sql.Append(" AND ").AppendNameIn(RoleMemberFieldIndex.RegionId, regionIds);
+                    sql.Append(" AND ").AppendNameIn(RoleMemberFieldIndex.fldRegion, regionIds);
                 }
-                sql.Append("   AND ").AppendNameIn(RoleMemberFieldIndex.RegionId, requestorRegionIds);
+                sql.Append("   AND ").AppendNameIn(RoleMemberFieldIndex.fldRegion, requestorRegionIds);
                 sql.Append(')');//RoleMember
             }
             //START: Adding opponents into picking list for reports (hideOpponents flag should control this from reports side.
@@ -178,7 +178,7 @@ namespace FenlaNor.AMS.DBStructures
                 {
                     // The buffer is trimmed to the matches so the IN list holds no trailing zeros.
                     Array.Resize(ref addOpponentsList, len);
-                    sql.Append(" OR ").AppendNameIn(RoleMemberFieldIndex.RoleId, addOpponentsList);
+                    sql.Append(" OR ").AppendNameIn(RoleMemberFieldIndex.fldRole, addOpponentsList);
                 }
             }
             //END: Adding opponents into picking list for reports (hideOpponents flag should control this from reports side.
@@ -191,8 +191,8 @@ namespace FenlaNor.AMS.DBStructures
             // branches, because it sits after the closing paren.
             if (currentRoleRequired)
             {
-                sql.Append(" AND ").AppendName(RoleMemberFieldIndex.MembershipEnd).Append(">=").AppendValue(dateTimeCentral);
-                sql.Append(" AND ").AppendName(RoleMemberFieldIndex.MembershipStart).Append("<=").AppendValue(dateTimeCentral);
+                sql.Append(" AND ").AppendName(RoleMemberFieldIndex.fldDateEnd).Append(">=").AppendValue(dateTimeCentral);
+                sql.Append(" AND ").AppendName(RoleMemberFieldIndex.fldDateStart).Append("<=").AppendValue(dateTimeCentral);
             }
             //RoleMember ends here
             if (personIds != null)
@@ -200,7 +200,7 @@ namespace FenlaNor.AMS.DBStructures
                 // A null personIds adds no person filter. An empty collection is passed to
                 // AppendNameIn as it is.
                 sql.Append(" AND ");
-                sql.AppendNameIn(RoleMemberFieldIndex.PersonId, personIds);
+                sql.AppendNameIn(RoleMemberFieldIndex.fldPerson, personIds);
             }
             return sql.ToString();
         }
@@ -245,7 +245,7 @@ namespace FenlaNor.AMS.DBStructures
         static string FindAllByRoleMembershipIdsSqlCondition(IOrm orm, ICollection<int> roleMembershipIds)
         {
             var sql = orm.CreateSqlBuilder();
-            sql.AppendNameIn(RoleMemberFieldIndex.RoleMembershipId, roleMembershipIds);
+            sql.AppendNameIn(RoleMemberFieldIndex.fldId, roleMembershipIds);
             return sql.ToString();
         }
 
@@ -255,9 +255,9 @@ namespace FenlaNor.AMS.DBStructures
             // Both bounds are inclusive.
             DateTime dateTimeCentral = CommonAMSHelpers.ConvertUtcToCentral(DateTime.UtcNow, store.SiteCentralTimeZoneOffsetMinutes);
             var sql = orm.CreateSqlBuilder();
-            sql.AppendName(RoleMemberFieldIndex.MembershipStart).Append("<=").AppendValue(dateTimeCentral);
+            sql.AppendName(RoleMemberFieldIndex.fldDateStart).Append("<=").AppendValue(dateTimeCentral);
             sql.Append(" AND ");
-            sql.AppendName(RoleMemberFieldIndex.MembershipEnd).Append(">=").AppendValue(dateTimeCentral);
+            sql.AppendName(RoleMemberFieldIndex.fldDateEnd).Append(">=").AppendValue(dateTimeCentral);
             return sql.ToString();
         }
 
@@ -331,17 +331,17 @@ namespace FenlaNor.AMS.DBStructures
             //This is because of primary key and FK relationship
             if (personIds != null && personIds.Count > 0 && personIds[0] != -1)
             {
-                sql.Append(and).AppendNameIn(RoleMemberFieldIndex.PersonId, personIds);
+                sql.Append(and).AppendNameIn(RoleMemberFieldIndex.fldPerson, personIds);
                 and = " AND ";
             }
             if (roleIds != null && roleIds.Count > 0 && roleIds[0] != -1)
             {
-                sql.Append(and).AppendNameIn(RoleMemberFieldIndex.RoleId, roleIds);
+                sql.Append(and).AppendNameIn(RoleMemberFieldIndex.fldRole, roleIds);
                 and = " AND ";
             }
             if (regionIds != null && regionIds.Count > 0 && regionIds[0] != -1)
             {
-                sql.Append(and).AppendNameIn(RoleMemberFieldIndex.RegionId, regionIds);
+                sql.Append(and).AppendNameIn(RoleMemberFieldIndex.fldRegion, regionIds);
                 and = " AND ";
             }
             if (membershipMustBeCurrent)
@@ -355,28 +355,28 @@ namespace FenlaNor.AMS.DBStructures
             }
             if (groupIds != null && groupIds.Count > 0 && groupIds[0] != -1)
             {
-                sql.Append(and).AppendName(RoleMemberFieldIndex.RoleMembershipId).Append(" IN ");
+                sql.Append(and).AppendName(RoleMemberFieldIndex.fldId).Append(" IN ");
                 sql.Append('(');
-                sql.Append(" SELECT ").AppendName(GroupMemberFieldIndex.PersonId);
+                sql.Append(" SELECT ").AppendName(GroupMemberFieldIndex.fldRoleMembership);
                 sql.Append("   FROM ").AppendName("tblGroupMember");
-                sql.Append("  WHERE ").AppendNameIn(GroupMemberFieldIndex.GroupId, groupIds);
+                sql.Append("  WHERE ").AppendNameIn(GroupMemberFieldIndex.fldGroup, groupIds);
                 sql.Append(')');
                 and = " AND ";
             }
             if (!includeOpponents)
             {
                 // Role id 32 is excluded whenever opponents are not wanted.
-                sql.Append(and).AppendNameNotIn(RoleMemberFieldIndex.RoleId, new[] { 32 });
+                sql.Append(and).AppendNameNotIn(RoleMemberFieldIndex.fldRole, new[] { 32 });
                 and = " AND ";
             }
             if (checkRoleCanLogon)
             {
-                sql.Append(and).AppendName(RoleMemberFieldIndex.RoleId).Append(" IN ");
+                sql.Append(and).AppendName(RoleMemberFieldIndex.fldRole).Append(" IN ");
                 sql.Append('(');
-                sql.Append(" SELECT ").AppendName(RoleFieldIndex.Id);
+                sql.Append(" SELECT ").AppendName(RoleFieldIndex.fldRole);
                 sql.Append("   FROM ").AppendName("tblRole");
                 // Only memberships whose role has CanLogon set are kept.
-                sql.Append("  WHERE ").AppendNameEqualsValue(RoleFieldIndex.CanLogon, true);
+                sql.Append("  WHERE ").AppendNameEqualsValue(RoleFieldIndex.fldCanLogOn, true);
                 sql.Append(')');
                 and = " AND ";
             }

@@ -20,13 +20,13 @@ namespace FenlaNor.AMS.DBStructures
        private static string GetRolePreferenceSqlCondition(IOrm orm, int roleId)
        {
           SqlBuilder sqlBuilder = orm.CreateSqlBuilder();
-          sqlBuilder.AppendNameEqualsValue(RolePreferenceFieldIndex.RoleId, roleId);
+          sqlBuilder.AppendNameEqualsValue(RolePreferenceFieldIndex.fldRole, roleId);
           return sqlBuilder.ToString();
        }
 
        public static async Task<RolePreference[]> FindAllByRoleIdAsync(IOrm orm, int roleId)
        {
-          return await RolePreferenceOrm.FindAllAsync(orm, null, GetRolePreferenceSqlCondition(orm, roleId));
+          return await RolePreferenceOrm.FindAllAsync(orm, null, GetRolePreferenceSqlCondition(orm, roleId), null, -1);
        }
    }
 }

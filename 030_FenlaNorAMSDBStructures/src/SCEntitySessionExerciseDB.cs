@@ -31,9 +31,9 @@ namespace FenlaNor.AMS.DBStructures
         static string GetExercisesSqlCondition(IOrm orm, ICollection<int> personSessionIds)
         {
             var sql = orm.CreateSqlBuilder();
-            // Exercises are matched by the SCSessionPersonId column, so the ids passed in must be
+            // Exercises are matched by the PersonSessionId column, so the ids passed in must be
             // per-person session ids. Ordering is left to the caller through orderByFieldIndexes.
-            sql.AppendNameIn(SCEntitySessionExerciseFieldIndex.SCSessionPersonId, personSessionIds);
+            sql.AppendNameIn(SCEntitySessionExerciseFieldIndex.PersonSessionId, personSessionIds);
             return sql.ToString();
         }
     }

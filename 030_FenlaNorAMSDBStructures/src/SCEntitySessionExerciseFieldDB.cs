@@ -35,7 +35,7 @@ namespace FenlaNor.AMS.DBStructures
             }
 
             string sqlCondition = FindAllByPersonSessionIdsSqlCondition(orm, personSessionIds);
-            return await SCEntitySessionExerciseFieldOrm.FindAllAsync(orm, fieldIndexes, sqlCondition, orderByFieldIndexes);
+            return await SCEntitySessionExerciseFieldOrm.FindAllAsync(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, -1);
         }
 
         /// <summary>
@@ -45,7 +45,7 @@ namespace FenlaNor.AMS.DBStructures
         private static string FindAllByPersonSessionIdsSqlCondition(IOrm orm, ICollection<int> personSessionIds)
         {
             SqlBuilder builder = orm.CreateSqlBuilder();
-            builder.AppendNameIn(SCEntitySessionExerciseFieldFieldIndex.PersonSessionId, personSessionIds);
+            builder.AppendNameIn(SCEntitySessionExerciseFieldFieldIndex.fldEntitySessionId, personSessionIds);
             return builder.ToString();
         }
     }

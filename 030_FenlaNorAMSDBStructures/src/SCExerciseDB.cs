@@ -22,7 +22,7 @@ namespace FenlaNor.AMS.DBStructures
         public static async Task<SCExercise[]> GetExercisesAsync(DBDatabase db, SCExerciseFieldIndex[] fieldIndexes, UserContextRoleMember roleMember, SiteParametersContext store,
                                                                  string searchText, int createdBy, VideoType videoType, IList<int> personIds, IEnumerable<SCExerciseFieldIndex> orderByFieldIndexes, bool onlyMeCreatorOrMyPersons, bool includeItemsForCreatorsICanSee, IList<int> regionIds)
         {
-            return await SCExerciseOrm.FindAllAsync(db.Orm, fieldIndexes, GetExercisesSql(db, roleMember, store, searchText, createdBy, videoType, personIds, onlyMeCreatorOrMyPersons, includeItemsForCreatorsICanSee, regionIds), orderByFieldIndexes);
+            return await SCExerciseOrm.FindAllAsync(db.Orm, fieldIndexes, GetExercisesSql(db, roleMember, store, searchText, createdBy, videoType, personIds, onlyMeCreatorOrMyPersons, includeItemsForCreatorsICanSee, regionIds), orderByFieldIndexes, -1);
         }
 
         /// <summary>
@@ -39,36 +39,36 @@ namespace FenlaNor.AMS.DBStructures
             // with no values.
             if (regionIds != null)
             {
-                sb.Append(ccmd).AppendNameIn(SCExerciseFieldIndex.RegionId, regionIds);
+                sb.Append(ccmd).AppendNameIn(SCExerciseFieldIndex.fldRegionId, regionIds);
                 ccmd = " AND ";
             }
 
             // -1 means any creator.
             if (createdBy != -1)
             {
-                sb.Append(ccmd).AppendNameEqualsValue(SCExerciseFieldIndex.CreatedBy, createdBy);
+                sb.Append(ccmd).AppendNameEqualsValue(SCExerciseFieldIndex.fldCreator, createdBy);
                 ccmd = " AND ";
             }
             if (!string.IsNullOrEmpty(searchText))
             {
-                sb.Append(ccmd).AppendName(SCExerciseFieldIndex.Title).Append(" LIKE ").AppendValue("%" + searchText + "%");
+                sb.Append(ccmd).AppendName(SCExerciseFieldIndex.fldTitle).Append(" LIKE ").AppendValue("%" + searchText + "%");
                 ccmd = " AND ";
             }
             // A video type cast to -1 means any video type.
             if ((int)videoType != -1)
             {
-                sb.Append(ccmd).AppendNameEqualsValue(SCExerciseFieldIndex.VideoType, videoType);
+                sb.Append(ccmd).AppendNameEqualsValue(SCExerciseFieldIndex.fldVideoType, videoType);
                 ccmd = " AND ";
             }
             // personIds must not be null. The filter is skipped when the list is empty or when its
             // first id is 28.
             if (personIds.Count > 0 && personIds[0] != 28)
             {
-                sb.Append(ccmd).AppendName(SCExerciseFieldIndex.SCExerciseId).Append(" IN ");
+                sb.Append(ccmd).AppendName(SCExerciseFieldIndex.fldExerciseId).Append(" IN ");
                 sb.Append("("); //  a
-                sb.Append(" SELECT ").AppendName(SCExerciseToPersonFieldIndex.SCExerciseId);
+                sb.Append(" SELECT ").AppendName(SCExerciseToPersonFieldIndex.fldExerciseId);
                 sb.Append("   FROM ").AppendName("tblSCExerciseToPerson");
-                sb.Append("  WHERE ").AppendNameIn(SCExerciseToPersonFieldIndex.PersonId, personIds);
+                sb.Append("  WHERE ").AppendNameIn(SCExerciseToPersonFieldIndex.fldPersonId, personIds);
                 sb.Append(")"); //  /a
                 ccmd = " AND ";
             }
@@ -76,7 +76,7 @@ namespace FenlaNor.AMS.DBStructures
             // exercises assigned to persons they can see, as one bracketed OR group.
             if (onlyMeCreatorOrMyPersons && roleMember != null)
             {
-                sb.Append(ccmd).Append(" (").AppendNameEqualsValue(SCExerciseFieldIndex.CreatedBy, roleMember.PersonId);
+                sb.Append(ccmd).Append(" (").AppendNameEqualsValue(SCExerciseFieldIndex.fldCreator, roleMember.PersonId);
 
                 var aSetCache = AssetAccessManager.GetCache(db.Orm);
                 var uscRoleCache = RoleManager.GetCache(db.Orm);
@@ -98,26 +98,26 @@ namespace FenlaNor.AMS.DBStructures
                 // Optional branch: exercises whose creator is a person the user can see.
                 if (includeItemsForCreatorsICanSee)
                 {
-                    sb.Append(" OR ").AppendName(SCExerciseFieldIndex.CreatedBy).Append(" IN ");
+                    sb.Append(" OR ").AppendName(SCExerciseFieldIndex.fldCreator).Append(" IN ");
                     sb.Append("("); //  a
-                    sb.Append(" SELECT ").AppendName(PersonFieldIndex.PersonId);
+                    sb.Append(" SELECT ").AppendName(PersonFieldIndex.fldPerson);
                     sb.Append("   FROM ").AppendName("tblPerson");
                     sb.Append("  WHERE ").Append(commonCondition);
-                    CommonSqlDB.AppendSecurityJoin(db, sb, roleMember, store, SCExerciseFieldIndex.CreatedBy.ToString(), SCExerciseFieldIndex.CreatorRegionId.ToString(), "tblSCExercise", "tblSCExercise", " AND ");
+                    CommonSqlDB.AppendSecurityJoin(db, sb, roleMember, store, SCExerciseFieldIndex.fldCreator.ToString(), SCExerciseFieldIndex.fldRegionId.ToString(), "tblSCExercise", "tblSCExercise", " AND ");
                     sb.Append(")"); //  /a
                 }
                 // Exercises assigned to at least one person the user can see.
-                sb.Append(" OR ").AppendName(SCExerciseToPersonFieldIndex.SCExerciseId).Append(" IN ");
+                sb.Append(" OR ").AppendName(SCExerciseToPersonFieldIndex.fldExerciseId).Append(" IN ");
                 sb.Append("("); //  a
-                sb.Append(" SELECT ").AppendName(SCExerciseToPersonFieldIndex.SCExerciseId);
+                sb.Append(" SELECT ").AppendName(SCExerciseToPersonFieldIndex.fldExerciseId);
                 sb.Append("   FROM ").AppendName("tblSCExerciseToPerson");
-                sb.Append("  WHERE ").AppendName(SCExerciseToPersonFieldIndex.PersonId).Append(" IN ");
+                sb.Append("  WHERE ").AppendName(SCExerciseToPersonFieldIndex.fldPersonId).Append(" IN ");
                 sb.Append(" ("); // b
-                sb.Append("  SELECT ").AppendName(PersonFieldIndex.PersonId);
+                sb.Append("  SELECT ").AppendName(PersonFieldIndex.fldPerson);
                 sb.Append("    FROM ").AppendName("tblPerson");
                 sb.Append("   WHERE ").Append(commonCondition);
                 sb.Append(" )"); // /b
-                CommonSqlDB.AppendSecurityJoin(db, sb, roleMember, store, SCExerciseToPersonFieldIndex.PersonId.ToString(), SCExerciseFieldIndex.CreatorRegionId.ToString(), "tblSCExerciseToPerson", "tblSCExercise", " AND ");
+                CommonSqlDB.AppendSecurityJoin(db, sb, roleMember, store, SCExerciseToPersonFieldIndex.fldPersonId.ToString(), SCExerciseFieldIndex.fldRegionId.ToString(), "tblSCExerciseToPerson", "tblSCExercise", " AND ");
                 sb.Append(")"); //  /a
                 // Closes the bracket opened before the CreatedBy test, so the ORs cannot bind with
                 // the preceding AND filters.

@@ -17,7 +17,7 @@ namespace FenlaNor.AMS.DBStructures
             {
                 return new SCExerciseTag[0];
             }
-            return await SCExerciseTagOrm.FindAllAsync(orm, fieldIndexes, GetTagsByTagIdsCondition(orm, tagIds), null);
+            return await SCExerciseTagOrm.FindAllAsync(orm, fieldIndexes, GetTagsByTagIdsCondition(orm, tagIds), null, -1);
         }
 
         public static SCExerciseTag[] GetTagsByTagIds(IOrm orm, SCExerciseTagFieldIndex[] fieldIndexes, ICollection<int> tagIds)
@@ -26,7 +26,7 @@ namespace FenlaNor.AMS.DBStructures
             {
                 return new SCExerciseTag[0];
             }
-            return SCExerciseTagOrm.FindAll(orm, fieldIndexes, GetTagsByTagIdsCondition(orm, tagIds), null);
+            return SCExerciseTagOrm.FindAll(orm, fieldIndexes, GetTagsByTagIdsCondition(orm, tagIds), null, -1);
         }
 
         /// <summary>
@@ -35,7 +35,7 @@ namespace FenlaNor.AMS.DBStructures
         private static string GetTagsByTagIdsCondition(IOrm orm, ICollection<int> tagIds)
         {
             SqlBuilder builder = orm.CreateSqlBuilder();
-            builder.AppendNameIn(SCExerciseTagFieldIndex.SCExerciseTagId, tagIds);
+            builder.AppendNameIn(SCExerciseTagFieldIndex.fldExerciseTagId, tagIds);
             return builder.ToString();
         }
     }

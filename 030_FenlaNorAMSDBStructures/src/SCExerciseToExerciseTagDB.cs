@@ -25,7 +25,7 @@ namespace FenlaNor.AMS.DBStructures
             {
                 return new SCExerciseToExerciseTag[0];
             }
-            return await SCExerciseToExerciseTagOrm.FindAllAsync(orm, fieldIndexes, FindAllByExerciseIdSqlCondition(orm, exerciseIds), null);
+            return await SCExerciseToExerciseTagOrm.FindAllAsync(orm, fieldIndexes, FindAllByExerciseIdSqlCondition(orm, exerciseIds), null, -1);
         }
 
         public static SCExerciseToExerciseTag[] FindAllByExerciseId(IOrm orm, SCExerciseToExerciseTagFieldIndex[] fieldIndexes, int exerciseId)
@@ -48,7 +48,7 @@ namespace FenlaNor.AMS.DBStructures
         private static string FindAllByExerciseIdSqlCondition(IOrm orm, ICollection<int> exerciseIds)
         {
             SqlBuilder builder = orm.CreateSqlBuilder();
-            builder.AppendNameIn(SCExerciseToExerciseTagFieldIndex.SCExerciseId, exerciseIds);
+            builder.AppendNameIn(SCExerciseToExerciseTagFieldIndex.fldExerciseId, exerciseIds);
             return builder.ToString();
         }
     }

@@ -25,7 +25,7 @@ namespace FenlaNor.AMS.DBStructures
             {
                 return new SCExerciseToPerson[0];
             }
-            return await SCExerciseToPersonOrm.FindAllAsync(orm, fieldIndexes, FindAllByExerciseIdSqlCondition(orm, exerciseIds), null);
+            return await SCExerciseToPersonOrm.FindAllAsync(orm, fieldIndexes, FindAllByExerciseIdSqlCondition(orm, exerciseIds), null, -1);
         }
 
         public static SCExerciseToPerson[] FindAllByExerciseId(IOrm orm, SCExerciseToPersonFieldIndex[] fieldIndexes, int exerciseId)
@@ -48,7 +48,7 @@ namespace FenlaNor.AMS.DBStructures
         private static string FindAllByExerciseIdSqlCondition(IOrm orm, ICollection<int> exerciseIds)
         {
             SqlBuilder builder = orm.CreateSqlBuilder();
-            builder.AppendNameIn(SCExerciseToPersonFieldIndex.SCExerciseId, exerciseIds);
+            builder.AppendNameIn(SCExerciseToPersonFieldIndex.fldExerciseId, exerciseIds);
             return builder.ToString();
         }
     }

@@ -17,7 +17,7 @@ namespace FenlaNor.AMS.DBStructures
             {
                 return new SCExerciseType[0];
             }
-            return await SCExerciseTypeOrm.FindAllAsync(orm, fieldIndexes, GetTypesSqlCondition(orm, typeIds), null);
+            return await SCExerciseTypeOrm.FindAllAsync(orm, fieldIndexes, GetTypesSqlCondition(orm, typeIds), null, -1);
         }
 
         public static SCExerciseType[] GetTypes(IOrm orm, SCExerciseTypeFieldIndex[] fieldIndexes, ICollection<int> typeIds)
@@ -26,7 +26,7 @@ namespace FenlaNor.AMS.DBStructures
             {
                 return new SCExerciseType[0];
             }
-            return SCExerciseTypeOrm.FindAll(orm, fieldIndexes, GetTypesSqlCondition(orm, typeIds), null);
+            return SCExerciseTypeOrm.FindAll(orm, fieldIndexes, GetTypesSqlCondition(orm, typeIds), null, -1);
         }
 
         /// <summary>
@@ -35,7 +35,7 @@ namespace FenlaNor.AMS.DBStructures
         private static string GetTypesSqlCondition(IOrm orm, ICollection<int> typeIds)
         {
             SqlBuilder builder = orm.CreateSqlBuilder();
-            builder.AppendNameIn(SCExerciseTypeFieldIndex.SCExerciseTypeId, typeIds);
+            builder.AppendNameIn(SCExerciseTypeFieldIndex.fldExerciseTypeId, typeIds);
             return builder.ToString();
         }
     }

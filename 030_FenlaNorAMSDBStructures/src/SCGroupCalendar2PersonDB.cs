@@ -12,7 +12,7 @@ namespace FenlaNor.AMS.DBStructures
     {
         public static async Task<SCGroupCalendar2Person[]> FindAllByPersonIdAsync(IOrm orm, SCGroupCalendar2PersonFieldIndex[] fieldIndexes, int personId, bool viewAccess, bool editOwnAccess, bool editAllAccess)
         {
-            return await SCGroupCalendar2PersonOrm.FindAllAsync(orm, fieldIndexes, FindAllByPersonIdSqlCondition(orm, personId, viewAccess, editOwnAccess, editAllAccess), null);
+            return await SCGroupCalendar2PersonOrm.FindAllAsync(orm, fieldIndexes, FindAllByPersonIdSqlCondition(orm, personId, viewAccess, editOwnAccess, editAllAccess), null, -1);
         }
 
         public static SCGroupCalendar2Person[] FindAllByPersonId(IOrm orm, SCGroupCalendar2PersonFieldIndex[] fieldIndexes, int personId, bool viewAccess, bool editOwnAccess, bool editAllAccess)
@@ -28,24 +28,24 @@ namespace FenlaNor.AMS.DBStructures
         private static string FindAllByPersonIdSqlCondition(IOrm orm, int personId, bool viewAccess, bool editOwnAccess, bool editAllAccess)
         {
             SqlBuilder builder = orm.CreateSqlBuilder();
-            builder.AppendNameEqualsValue(SCGroupCalendar2PersonFieldIndex.PersonId, personId);
+            builder.AppendNameEqualsValue(SCGroupCalendar2PersonFieldIndex.fldPerson, personId);
             if (viewAccess || editOwnAccess || editAllAccess)
             {
                 // The first flag set opens the bracket, and later flags join with OR.
                 string ccmd = " AND (";
                 if (viewAccess)
                 {
-                    builder.Append(ccmd).AppendNameEqualsValue(SCGroupCalendar2PersonFieldIndex.ViewAccess, true);
+                    builder.Append(ccmd).AppendNameEqualsValue(SCGroupCalendar2PersonFieldIndex.fldCanViewAll, true);
                     ccmd = " OR ";
                 }
                 if (editOwnAccess)
                 {
-                    builder.Append(ccmd).AppendNameEqualsValue(SCGroupCalendar2PersonFieldIndex.EditOwnAccess, true);
+                    builder.Append(ccmd).AppendNameEqualsValue(SCGroupCalendar2PersonFieldIndex.fldCanEditOwn, true);
                     ccmd = " OR ";
                 }
                 if (editAllAccess)
                 {
-                    builder.Append(ccmd).AppendNameEqualsValue(SCGroupCalendar2PersonFieldIndex.EditAllAccess, true);
+                    builder.Append(ccmd).AppendNameEqualsValue(SCGroupCalendar2PersonFieldIndex.fldCanEditAll, true);
                     ccmd = " OR ";
                 }
                 // Closes the bracket; this runs only when at least one flag opened it.

@@ -12,12 +12,12 @@ namespace FenlaNor.AMS.DBStructures
     {
         public static async Task<SCGroupCalendar2RoleMember[]> FindAllByRoleMembershipIdAsync(IOrm orm, SCGroupCalendar2RoleMemberFieldIndex[] fieldIndexes, int roleMemberId, bool viewAccess, bool editOwnAccess, bool editAllAccess)
         {
-            return await SCGroupCalendar2RoleMemberOrm.FindAllAsync(orm, fieldIndexes, FindAllByRoleMembershipIdSqlCondition(orm, roleMemberId, viewAccess, editOwnAccess, editAllAccess), null);
+            return await SCGroupCalendar2RoleMemberOrm.FindAllAsync(orm, fieldIndexes, FindAllByRoleMembershipIdSqlCondition(orm, roleMemberId, viewAccess, editOwnAccess, editAllAccess), null, -1);
         }
 
         public static SCGroupCalendar2RoleMember[] FindAllByRoleMembershipId(IOrm orm, SCGroupCalendar2RoleMemberFieldIndex[] fieldIndexes, int roleMemberId, bool viewAccess, bool editOwnAccess, bool editAllAccess)
         {
-            return SCGroupCalendar2RoleMemberOrm.FindAll(orm, fieldIndexes, FindAllByRoleMembershipIdSqlCondition(orm, roleMemberId, viewAccess, editOwnAccess, editAllAccess), null);
+            return SCGroupCalendar2RoleMemberOrm.FindAll(orm, fieldIndexes, FindAllByRoleMembershipIdSqlCondition(orm, roleMemberId, viewAccess, editOwnAccess, editAllAccess), null, -1);
         }
 
         /// <summary>
@@ -28,7 +28,7 @@ namespace FenlaNor.AMS.DBStructures
         private static string FindAllByRoleMembershipIdSqlCondition(IOrm orm, int roleMemberId, bool viewAccess, bool editOwnAccess, bool editAllAccess)
         {
             SqlBuilder builder = orm.CreateSqlBuilder();
-            builder.AppendNameEqualsValue(SCGroupCalendar2RoleMemberFieldIndex.RoleMembershipId, roleMemberId);
+            builder.AppendNameEqualsValue(SCGroupCalendar2RoleMemberFieldIndex.fldRoleMembership, roleMemberId);
             if (viewAccess || editOwnAccess || editAllAccess)
             {
                 // The opening bracket goes out with the first flag that is set, so the closing
@@ -36,17 +36,17 @@ namespace FenlaNor.AMS.DBStructures
                 string ccmd = " AND (";
                 if (viewAccess)
                 {
-                    builder.Append(ccmd).AppendNameEqualsValue(SCGroupCalendar2RoleMemberFieldIndex.ViewAccess, true);
+                    builder.Append(ccmd).AppendNameEqualsValue(SCGroupCalendar2RoleMemberFieldIndex.fldCanViewAll, true);
                     ccmd = " OR ";
                 }
                 if (editOwnAccess)
                 {
-                    builder.Append(ccmd).AppendNameEqualsValue(SCGroupCalendar2RoleMemberFieldIndex.EditOwnAccess, true);
+                    builder.Append(ccmd).AppendNameEqualsValue(SCGroupCalendar2RoleMemberFieldIndex.fldCanEditOwn, true);
                     ccmd = " OR ";
                 }
                 if (editAllAccess)
                 {
-                    builder.Append(ccmd).AppendNameEqualsValue(SCGroupCalendar2RoleMemberFieldIndex.EditAllAccess, true);
+                    builder.Append(ccmd).AppendNameEqualsValue(SCGroupCalendar2RoleMemberFieldIndex.fldCanEditAll, true);
                     ccmd = " OR ";
                 }
                 builder.Append(')');

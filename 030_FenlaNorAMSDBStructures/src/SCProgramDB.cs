@@ -43,7 +43,7 @@ namespace FenlaNor.AMS.DBStructures
                             restrictToProgramIds
                     ),
                     orderByFieldIndexes
-            );
+            , -1);
         }
         public static SCProgram[] GetPrograms(
                 IOrm orm,
@@ -73,7 +73,7 @@ namespace FenlaNor.AMS.DBStructures
                             restrictToProgramIds
                     ),
                     orderByFieldIndexes
-            );
+            , -1);
         }
         /// <summary>
         /// Builds the WHERE text for the filtered programme list. Every filter after the bracketed
@@ -95,44 +95,44 @@ namespace FenlaNor.AMS.DBStructures
             // CreatedBy test, and programmes from the listed regions would escape every other
             // filter.
             sqlCondition.Append('(');
-            sqlCondition.AppendNameIn(SCProgramFieldIndex.RegionId, regionIds);
+            sqlCondition.AppendNameIn(SCProgramFieldIndex.fldRegionId, regionIds);
             sqlCondition.Append(" OR ");
             // The accessing user always sees programmes they created, even outside the listed
             // regions.
-            sqlCondition.AppendNameEqualsValue(SCProgramFieldIndex.CreatedBy, accessorUserId);
+            sqlCondition.AppendNameEqualsValue(SCProgramFieldIndex.fldCreatedById, accessorUserId);
             sqlCondition.Append(')');
             if (restrictToCloneable)
             {
-                sqlCondition.AppendAndNameEqualsValue(SCProgramFieldIndex.IsCloneable, true);
+                sqlCondition.AppendAndNameEqualsValue(SCProgramFieldIndex.fldCloneable, true);
             }
             // 28 is the value that switches the type filter off; any other value must match TypeId
             // exactly.
             if (filterTypeId != 28)
             {
-                sqlCondition.AppendAndNameEqualsValue(SCProgramFieldIndex.TypeId, filterTypeId);
+                sqlCondition.AppendAndNameEqualsValue(SCProgramFieldIndex.fldProgramType, filterTypeId);
             }
             // Like the type filter, 28 switches off the level filter.
             if (filterLevelId != 28)
             {
-                sqlCondition.AppendAndNameEqualsValue(SCProgramFieldIndex.LevelId, filterLevelId);
+                sqlCondition.AppendAndNameEqualsValue(SCProgramFieldIndex.fldLevelId, filterLevelId);
             }
             if (!string.IsNullOrEmpty(searchText))
             {
                 // The search text is wrapped in wildcards, so "run" matches any name containing
                 // "run". A null or empty string applies no name filter.
-                sqlCondition.AppendAndNameOpValue(SCProgramFieldIndex.Name, " LIKE ", "%" + searchText + "%");
+                sqlCondition.AppendAndNameOpValue(SCProgramFieldIndex.fldName, " LIKE ", "%" + searchText + "%");
             }
             // -1 means any author. Another value narrows the OR clause above, so with both set
             // only that author's programmes remain.
             if (createdBy != -1)
             {
-                sqlCondition.AppendAndNameEqualsValue(SCProgramFieldIndex.CreatedBy, createdBy);
+                sqlCondition.AppendAndNameEqualsValue(SCProgramFieldIndex.fldCreatedById, createdBy);
             }
             // Null means no restriction by id. An empty collection is passed on to AppendAndNameIn
             // as it is.
             if (restrictToProgramIds != null)
             {
-                sqlCondition.AppendAndNameIn(SCProgramFieldIndex.ProgramId, restrictToProgramIds);
+                sqlCondition.AppendAndNameIn(SCProgramFieldIndex.fldProgramId, restrictToProgramIds);
             }
 
             return sqlCondition.ToString();
@@ -143,16 +143,16 @@ namespace FenlaNor.AMS.DBStructures
         /// </summary>
         public static SCProgram[] GetPrograms(IOrm orm, ICollection<SCProgramFieldIndex> fieldIndexes, ICollection<int> programIds)
         {
-            return SCProgramOrm.FindAll(orm, fieldIndexes, GetProgramsSqlCondition(orm, programIds), new[] { SCProgramFieldIndex.Name });
+            return SCProgramOrm.FindAll(orm, fieldIndexes, GetProgramsSqlCondition(orm, programIds), new[] { SCProgramFieldIndex.fldName }, -1);
         }
         public static async Task<SCProgram[]> GetProgramsAsync(IOrm orm, ICollection<SCProgramFieldIndex> fieldIndexes, ICollection<int> programIds)
         {
-            return await SCProgramOrm.FindAllAsync(orm, fieldIndexes, GetProgramsSqlCondition(orm, programIds), new[] { SCProgramFieldIndex.Name });
+            return await SCProgramOrm.FindAllAsync(orm, fieldIndexes, GetProgramsSqlCondition(orm, programIds), new[] { SCProgramFieldIndex.fldName }, -1);
         }
         private static string GetProgramsSqlCondition(IOrm orm, ICollection<int> programIds)
         {
             SqlBuilder sqlCondition = orm.CreateSqlBuilder();
-            sqlCondition.AppendNameIn(SCProgramFieldIndex.ProgramId, programIds);
+            sqlCondition.AppendNameIn(SCProgramFieldIndex.fldProgramId, programIds);
             return sqlCondition.ToString();
         }
 
@@ -166,15 +166,15 @@ namespace FenlaNor.AMS.DBStructures
         public static Person[] GetAuthors(IOrm orm, int userContextCurrentRegionId)
         {
             // PIDs is the sort order (first name, then surname), not the list of fields to load.
-            PersonFieldIndex[] PIDs = { PersonFieldIndex.FirstName, PersonFieldIndex.Surname };
-            PersonFieldIndex[] fieldIndexes = new PersonFieldIndex[] { PersonFieldIndex.PersonId, PersonFieldIndex.FirstName, PersonFieldIndex.Surname };
+            PersonFieldIndex[] PIDs = { PersonFieldIndex.fldFirstName, PersonFieldIndex.fldLastName };
+            PersonFieldIndex[] fieldIndexes = new PersonFieldIndex[] { PersonFieldIndex.fldPerson, PersonFieldIndex.fldFirstName, PersonFieldIndex.fldLastName };
             return PersonOrm.FindAll(orm, fieldIndexes, GetAuthorsSqlCondition(orm, userContextCurrentRegionId), PIDs);
         }
         public static async Task<Person[]> GetAuthorsAsync(IOrm orm, int userContextCurrentRegionId)
         {
-            PersonFieldIndex[] PIDs = { PersonFieldIndex.FirstName, PersonFieldIndex.Surname };
-            PersonFieldIndex[] fieldIndexes = new PersonFieldIndex[] { PersonFieldIndex.PersonId, PersonFieldIndex.FirstName, PersonFieldIndex.Surname };
-            return await PersonOrm.FindAllAsync(orm, fieldIndexes, GetAuthorsSqlCondition(orm, userContextCurrentRegionId), PIDs);
+            PersonFieldIndex[] PIDs = { PersonFieldIndex.fldFirstName, PersonFieldIndex.fldLastName };
+            PersonFieldIndex[] fieldIndexes = new PersonFieldIndex[] { PersonFieldIndex.fldPerson, PersonFieldIndex.fldFirstName, PersonFieldIndex.fldLastName };
+            return await PersonOrm.FindAllAsync(orm, fieldIndexes, GetAuthorsSqlCondition(orm, userContextCurrentRegionId), PIDs, -1);
         }
         /// <summary>
         /// Finds people who created at least one programme in a region reachable from the given
@@ -188,13 +188,13 @@ namespace FenlaNor.AMS.DBStructures
             int[] AccesibleRegionIDs = RegionManager.GetCache(orm).AccessibleRegionIds(userContextCurrentRegionId, true, true);
 
             SqlBuilder sqlCondition = orm.CreateSqlBuilder();
-            sqlCondition.AppendName(PersonFieldIndex.PersonId).Append(" IN ");
+            sqlCondition.AppendName(PersonFieldIndex.fldPerson).Append(" IN ");
             sqlCondition.Append('(');
-            sqlCondition.Append(" SELECT ").AppendName(SCProgramFieldIndex.CreatedBy);
+            sqlCondition.Append(" SELECT ").AppendName(SCProgramFieldIndex.fldCreatedById);
             // The table name is written out here while the columns come from field indexes, so
             // renaming the table also means changing this string.
             sqlCondition.Append("   FROM ").AppendName("tblSCProgram");
-            sqlCondition.Append("  WHERE ").AppendNameIn(SCProgramFieldIndex.RegionId, AccesibleRegionIDs);
+            sqlCondition.Append("  WHERE ").AppendNameIn(SCProgramFieldIndex.fldRegionId, AccesibleRegionIDs);
             sqlCondition.Append(')');
             return sqlCondition.ToString();
         }

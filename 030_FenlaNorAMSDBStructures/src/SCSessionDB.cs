@@ -16,10 +16,10 @@ namespace FenlaNor.AMS.DBStructures
         /// overloads use it when the caller passes null.
         /// </summary>
         public static readonly IList<SCSessionFieldIndex> DefaultOrderByFieldIndexes = new SCSessionFieldIndex[] {
-			SCSessionFieldIndex.SessionStart    ,
-			SCSessionFieldIndex.SessionDatetime ,
-			SCSessionFieldIndex.WeekId          ,
-			SCSessionFieldIndex.SessionName     
+			SCSessionFieldIndex.fldDayIntoWeek    ,
+			SCSessionFieldIndex.fldTimeOfDay ,
+			SCSessionFieldIndex.fldWeekId          ,
+			SCSessionFieldIndex.fldName     
 		};
         /// <summary>
         /// Gets the sessions with the given IDs.
@@ -40,7 +40,7 @@ namespace FenlaNor.AMS.DBStructures
         private static string GetSessionsSqlCondition(IOrm orm, IList<int> sessionIds)
         {
             SqlBuilder sqlCondition = orm.CreateSqlBuilder();
-            sqlCondition.AppendNameIn(SCSessionFieldIndex.SessionId, sessionIds);
+            sqlCondition.AppendNameIn(SCSessionFieldIndex.fldSessionId, sessionIds);
             return sqlCondition.ToString();
         }
         public static SCSession[] GetSessions(IOrm orm, SCSessionFieldIndex[] fieldIndexes, int weekId, IEnumerable<SCSessionFieldIndex> orderByFieldIndexes)
@@ -83,7 +83,7 @@ namespace FenlaNor.AMS.DBStructures
         private static string GetSessionsSqlConditionByWeekIds(IOrm orm, IList<int> weekIds)
         {
             SqlBuilder sqlCondition = orm.CreateSqlBuilder();
-            sqlCondition.AppendNameIn(SCSessionFieldIndex.WeekId, weekIds);
+            sqlCondition.AppendNameIn(SCSessionFieldIndex.fldWeekId, weekIds);
             return sqlCondition.ToString();
         }
     }

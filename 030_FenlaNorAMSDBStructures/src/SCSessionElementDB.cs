@@ -18,12 +18,12 @@ namespace FenlaNor.AMS.DBStructures
         }
        public static async Task<SCSessionElement[]> GetSessionElementsAsync(IOrm orm, SCSessionElementFieldIndex[] fieldIndexes, int sessionId, IEnumerable<SCSessionElementFieldIndex> orderByFieldIndexes)
        {
-           return await SCSessionElementOrm.FindAllAsync(orm, fieldIndexes, GetSessionElementsSqlCondition(orm, sessionId), orderByFieldIndexes);
+           return await SCSessionElementOrm.FindAllAsync(orm, fieldIndexes, GetSessionElementsSqlCondition(orm, sessionId), orderByFieldIndexes, -1);
        }
        private static string GetSessionElementsSqlCondition(IOrm orm, int sessionId)
         {
             SqlBuilder sqlCondition = orm.CreateSqlBuilder();
-            sqlCondition.AppendNameEqualsValue(SCSessionElementFieldIndex.SessionId, sessionId);
+            sqlCondition.AppendNameEqualsValue(SCSessionElementFieldIndex.fldSessionId, sessionId);
             return sqlCondition.ToString();
         }
 

@@ -14,16 +14,16 @@ namespace FenlaNor.AMS.DBStructures
         /// </summary>
         public static SCType[] FindAll(IOrm orm, SCTypeFieldIndex[] fieldIndexes, ICollection<int> regionIds, IEnumerable<SCTypeFieldIndex> orderByFieldIndexes)
         {
-            return SCTypeOrm.FindAll(orm, fieldIndexes, FindAllSqlCondition(orm, regionIds), orderByFieldIndexes);
+            return SCTypeOrm.FindAll(orm, fieldIndexes, FindAllSqlCondition(orm, regionIds), orderByFieldIndexes, -1);
         }
         public static async Task<SCType[]> FindAllAsync(IOrm orm, SCTypeFieldIndex[] fieldIndexes, ICollection<int> regionIds, IEnumerable<SCTypeFieldIndex> orderByFieldIndexes)
         {
-            return await SCTypeOrm.FindAllAsync(orm, fieldIndexes, FindAllSqlCondition(orm, regionIds), orderByFieldIndexes);
+            return await SCTypeOrm.FindAllAsync(orm, fieldIndexes, FindAllSqlCondition(orm, regionIds), orderByFieldIndexes, -1);
         }
         private static string FindAllSqlCondition(IOrm orm, ICollection<int> regionIds)
         {
             SqlBuilder sqlCondition = orm.CreateSqlBuilder();
-            sqlCondition.AppendNameIn(SCTypeFieldIndex.RegionId, regionIds);
+            sqlCondition.AppendNameIn(SCTypeFieldIndex.fldRegion, regionIds);
             return sqlCondition.ToString();
         }
     }

@@ -17,7 +17,7 @@ namespace FenlaNor.AMS.DBStructures
                 int programId,
                 IEnumerable<SCWeekFieldIndex> orderByFieldIndexes)
         {
-            return await SCWeekOrm.FindAllAsync(orm, fieldIndexes, GetWeeksSqlCondition(orm, programId), orderByFieldIndexes);
+            return await SCWeekOrm.FindAllAsync(orm, fieldIndexes, GetWeeksSqlCondition(orm, programId), orderByFieldIndexes, -1);
         }
 
         public static SCWeek[] GetWeeks(
@@ -34,7 +34,7 @@ namespace FenlaNor.AMS.DBStructures
             // -1 leaves the condition empty, so no programme filter is applied.
             if (programId != -1)
             {
-                sqlCondition.AppendNameEqualsValue(SCWeekFieldIndex.ProgramId, programId);
+                sqlCondition.AppendNameEqualsValue(SCWeekFieldIndex.fldProgramId, programId);
             }
             return sqlCondition.ToString();
         }

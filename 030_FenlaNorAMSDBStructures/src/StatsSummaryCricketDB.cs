@@ -21,14 +21,14 @@ namespace FenlaNor.AMS.DBStructures
          string separator = "";
          if (matchIds != null)
          {
-            statsSummaryCricket.Append(separator).AppendNameIn(StatsSummaryCricketFieldIndex.MatchId,
+            statsSummaryCricket.Append(separator).AppendNameIn(StatsSummaryCricketFieldIndex.fldMatch,
                matchIds);
             separator = " AND ";
          }
 
          if (teamIds != null)
          {
-            statsSummaryCricket.Append(separator).AppendNameIn(StatsSummaryCricketFieldIndex.TeamId, teamIds);
+            statsSummaryCricket.Append(separator).AppendNameIn(StatsSummaryCricketFieldIndex.fldClub, teamIds);
             separator = " AND ";
          }
 
@@ -36,14 +36,14 @@ namespace FenlaNor.AMS.DBStructures
          {
             // A player matches as either striker or non-striker. The brackets keep the OR inside
             // the surrounding AND chain.
-            statsSummaryCricket.Append(separator).Append('(').AppendNameIn(StatsSummaryCricketFieldIndex.StrikerId,
-               playerIds).Append(" OR ").AppendNameIn(StatsSummaryCricketFieldIndex.NonStrikerId, playerIds).Append(')');
+            statsSummaryCricket.Append(separator).Append('(').AppendNameIn(StatsSummaryCricketFieldIndex.fldPlayer,
+               playerIds).Append(" OR ").AppendNameIn(StatsSummaryCricketFieldIndex.fldPartner, playerIds).Append(')');
             separator = " AND ";
          }
 
          if (summaryTypes != null)
          {
-            statsSummaryCricket.Append(separator).AppendNameIn(StatsSummaryCricketFieldIndex.SummaryType,
+            statsSummaryCricket.Append(separator).AppendNameIn(StatsSummaryCricketFieldIndex.fldType,
                summaryTypes);
             separator = " AND ";
          }

@@ -30,7 +30,7 @@ namespace FenlaNor.AMS.DBStructures
          {
             // Each prefix becomes a LIKE with a trailing wildcard, so "TV" matches "TV01.mp4". The
             // prefixes are ORed together, and the caller wraps them in brackets.
-            sqlBuilder.Append(separator).AppendName(StoredFileFieldIndex.FileName).Append(" LIKE ").AppendValue(prefix + '%');
+            sqlBuilder.Append(separator).AppendName(StoredFileFieldIndex.Name).Append(" LIKE ").AppendValue(prefix + '%');
             separator = " OR ";
          }
 
@@ -53,14 +53,14 @@ namespace FenlaNor.AMS.DBStructures
          StoredFileFieldIndex[] usedFieldIndexes = fieldIndexes;
          // Ordering by region needs each file's Folder. If a caller gives a field list without it,
          // Folder is appended. A null or empty list is left as is.
-         if (includeRegionIdsInOrder != null && includeRegionIdsInOrder.Count > 0 && usedFieldIndexes != null && usedFieldIndexes.Length > 0 && Array.IndexOf(usedFieldIndexes, StoredFileFieldIndex.Folder) < 0)
+         if (includeRegionIdsInOrder != null && includeRegionIdsInOrder.Count > 0 && usedFieldIndexes != null && usedFieldIndexes.Length > 0 && Array.IndexOf(usedFieldIndexes, StoredFileFieldIndex.FolderId) < 0)
          {
             Array.Resize(ref usedFieldIndexes, usedFieldIndexes.Length + 1);
-            usedFieldIndexes[usedFieldIndexes.Length - 1] = StoredFileFieldIndex.Folder;
+            usedFieldIndexes[usedFieldIndexes.Length - 1] = StoredFileFieldIndex.FolderId;
          }
 
          string sqlCondition = GetKnownTacticalStoredFilesSqlCondition(orm, mustBeEncoded, restrictToFileNamePrefixes, includeRegionIdsInOrder);
-         StoredFile[] storedFiles = await StoredFileOrm.FindAllAsync(orm, usedFieldIndexes, sqlCondition);
+         StoredFile[] storedFiles = await StoredFileOrm.FindAllAsync(orm, usedFieldIndexes, sqlCondition, null, -1);
          // Sorting by region only happens when an order was given and something was found.
          // Otherwise the rows come back in query order.
          if (includeRegionIdsInOrder != null && includeRegionIdsInOrder.Count > 0 && storedFiles.Length > 0)
@@ -74,10 +74,10 @@ namespace FenlaNor.AMS.DBStructures
             PersonFolder[] personFolders = await PersonFolderOrm.FindAllAsync(orm,
                new[]
                {
-                  PersonFolderFieldIndex.PersonFolderId,
-                  PersonFolderFieldIndex.PersonOrGroupId
+                  PersonFolderFieldIndex.fldPersonFolder,
+                  PersonFolderFieldIndex.fldPersonOrGroupId
                },
-               personFolderSqlCondition);
+               personFolderSqlCondition, null, -1);
 
             // Dictionary.Add throws on a duplicate PersonFolderId. This relies on PersonFolderId
             // being unique in the result.
@@ -135,10 +135,10 @@ namespace FenlaNor.AMS.DBStructures
          StoredFileFieldIndex[] fieldIndexes, bool mustBeEncoded, IList<string> restrictToFileNamePrefixes, IList<int> includeRegionIdsInOrder)
       {
          StoredFileFieldIndex[] usedFieldIndexes = fieldIndexes;
-         if (includeRegionIdsInOrder != null && includeRegionIdsInOrder.Count > 0 && usedFieldIndexes != null && usedFieldIndexes.Length > 0 && Array.IndexOf(usedFieldIndexes, StoredFileFieldIndex.Folder) < 0)
+         if (includeRegionIdsInOrder != null && includeRegionIdsInOrder.Count > 0 && usedFieldIndexes != null && usedFieldIndexes.Length > 0 && Array.IndexOf(usedFieldIndexes, StoredFileFieldIndex.FolderId) < 0)
          {
             Array.Resize(ref usedFieldIndexes, usedFieldIndexes.Length + 1);
-            usedFieldIndexes[usedFieldIndexes.Length - 1] = StoredFileFieldIndex.Folder;
+            usedFieldIndexes[usedFieldIndexes.Length - 1] = StoredFileFieldIndex.FolderId;
          }
 
          string sqlCondition = GetKnownTacticalStoredFilesSqlCondition(orm, mustBeEncoded, restrictToFileNamePrefixes, includeRegionIdsInOrder);
@@ -152,8 +152,8 @@ namespace FenlaNor.AMS.DBStructures
             PersonFolder[] personFolders = PersonFolderOrm.FindAll(orm,
                new[]
                {
-                  PersonFolderFieldIndex.PersonFolderId,
-                  PersonFolderFieldIndex.PersonOrGroupId
+                  PersonFolderFieldIndex.fldPersonFolder,
+                  PersonFolderFieldIndex.fldPersonOrGroupId
                },
                personFolderSqlCondition);
 
@@ -203,9 +203,9 @@ namespace FenlaNor.AMS.DBStructures
       private static string GetPersonFolderSqlCondition(IOrm orm, HashSet<int> personFolderIds, int maxIdsToList)
       {
          SqlBuilder personFolderSqlCondition = orm.CreateSqlBuilder();
-         personFolderSqlCondition.AppendNameEqualsValue(PersonFolderFieldIndex.FolderType, FPFolderType.Regional);
+         personFolderSqlCondition.AppendNameEqualsValue(PersonFolderFieldIndex.fldFolderType, FPFolderType.Region);
          if (personFolderIds.Count <= maxIdsToList)
-            personFolderSqlCondition.AppendAndNameIn(PersonFolderFieldIndex.PersonFolderId, personFolderIds);
+            personFolderSqlCondition.AppendAndNameIn(PersonFolderFieldIndex.fldPersonFolder, personFolderIds);
          return personFolderSqlCondition.ToString();
       }
 
@@ -220,11 +220,11 @@ namespace FenlaNor.AMS.DBStructures
          SqlBuilder knownTacticalStoredFilesSqlCondition = orm.CreateSqlBuilder();
          knownTacticalStoredFilesSqlCondition.Append('(');
          knownTacticalStoredFilesSqlCondition.Append('(');
-         knownTacticalStoredFilesSqlCondition.AppendName(StoredFileFieldIndex.Folder).Append(" IN ");
+         knownTacticalStoredFilesSqlCondition.AppendName(StoredFileFieldIndex.FolderId).Append(" IN ");
          knownTacticalStoredFilesSqlCondition.
-               Append("(SELECT ").AppendName(PersonFolderFieldIndex.PersonFolderId).
-               Append("   FROM ").AppendName(PersonFolderOrm.TableName).
-               Append("  WHERE ").AppendNameEqualsValue(PersonFolderFieldIndex.FolderType, FPFolderType.Secure);
+               Append("(SELECT ").AppendName(PersonFolderFieldIndex.fldPersonFolder).
+               Append("   FROM ").AppendName(PersonFolderMetadata.TableName).
+               Append("  WHERE ").AppendNameEqualsValue(PersonFolderFieldIndex.fldFolderType, FPFolderType.TacticalVideo);
          knownTacticalStoredFilesSqlCondition.Append(')');
          string tacticalVideoPrefixCondition = GetTacticalVideoFileNamePrefixSqlCondition(restrictToFileNamePrefixes, orm.CreateSqlBuilder);
          if (!string.IsNullOrEmpty(tacticalVideoPrefixCondition))
@@ -235,20 +235,20 @@ namespace FenlaNor.AMS.DBStructures
          if (includeRegionIdsInOrder != null && includeRegionIdsInOrder.Count > 0)
          {
             knownTacticalStoredFilesSqlCondition.Append(" OR ");
-            knownTacticalStoredFilesSqlCondition.AppendName(StoredFileFieldIndex.Folder).Append(" IN ");
+            knownTacticalStoredFilesSqlCondition.AppendName(StoredFileFieldIndex.FolderId).Append(" IN ");
             knownTacticalStoredFilesSqlCondition.
-               Append("(SELECT ").AppendName(PersonFolderFieldIndex.PersonFolderId).
-               Append("   FROM ").AppendName(PersonFolderOrm.TableName).
-               Append("  WHERE ").AppendNameEqualsValue(PersonFolderFieldIndex.FolderType, FPFolderType.Regional);
+               Append("(SELECT ").AppendName(PersonFolderFieldIndex.fldPersonFolder).
+               Append("   FROM ").AppendName(PersonFolderMetadata.TableName).
+               Append("  WHERE ").AppendNameEqualsValue(PersonFolderFieldIndex.fldFolderType, FPFolderType.Region);
             knownTacticalStoredFilesSqlCondition.
-               Append("    AND ").AppendNameIn(PersonFolderFieldIndex.PersonOrGroupId, includeRegionIdsInOrder);
+               Append("    AND ").AppendNameIn(PersonFolderFieldIndex.fldPersonOrGroupId, includeRegionIdsInOrder);
             knownTacticalStoredFilesSqlCondition.Append(')');
          }
          knownTacticalStoredFilesSqlCondition.Append(')');
          // With mustBeEncoded, files still carrying the unknown encode date are excluded.
          if (mustBeEncoded)
             knownTacticalStoredFilesSqlCondition.Append(" AND ").
-               AppendNameNotEqualsValue(StoredFileFieldIndex.EncodeDate, FP.UnknownDate);
+               AppendNameNotEqualsValue(StoredFileFieldIndex.DateEncodedUtc, FP.UnknownDate);
          return knownTacticalStoredFilesSqlCondition.ToString();
       }
    }

@@ -22,7 +22,7 @@ namespace FenlaNor.AMS.DBStructures
                     orm,
                     null,
                     GetTournamentListSqlCondition(orm, matchString, tournamentTypeId, startDate, endDate),
-                    new[] { TournamentFieldIndex.StartDate }
+                    new[] { TournamentFieldIndex.fldDateStart }
             );
         }
         public static async Task<Tournament[]> GetTournamentListAsync(IOrm orm, string matchString, int tournamentTypeId, DateTime startDate, DateTime endDate)
@@ -31,8 +31,8 @@ namespace FenlaNor.AMS.DBStructures
                     orm,
                     null,
                     GetTournamentListSqlCondition(orm, matchString, tournamentTypeId, startDate, endDate),
-                    new[] { TournamentFieldIndex.StartDate }
-            );
+                    new[] { TournamentFieldIndex.fldDateStart }
+            , -1);
         }
         private static string GetTournamentListSqlCondition(IOrm orm, string matchString, int tournamentTypeId, DateTime startDate, DateTime endDate)
         {
@@ -44,7 +44,7 @@ namespace FenlaNor.AMS.DBStructures
             if (!string.IsNullOrEmpty(matchString))
             {
                 //name LIKE '%xxx%'
-                sqlCondition.AppendName(TournamentFieldIndex.Name).Append(" LIKE ").AppendValue("%" + matchString + "%");
+                sqlCondition.AppendName(TournamentFieldIndex.fldName).Append(" LIKE ").AppendValue("%" + matchString + "%");
                 combinator = " AND ";
             }
             // FP.UnknownDate marks a missing bound. With both bounds set, only tournaments that
@@ -52,19 +52,19 @@ namespace FenlaNor.AMS.DBStructures
             if (startDate != FP.UnknownDate)
             {
                 // startDate >= '2011-11-22 12:11:00.000'
-                sqlCondition.Append(combinator).AppendName(TournamentFieldIndex.StartDate).Append(">=").AppendValue(startDate);
+                sqlCondition.Append(combinator).AppendName(TournamentFieldIndex.fldDateStart).Append(">=").AppendValue(startDate);
                 combinator = " AND ";
             }
             if (endDate != FP.UnknownDate)
             {
                 // endDate <= '2011-11-22 12:11:00.000'
-                sqlCondition.Append(combinator).AppendName(TournamentFieldIndex.EndDate).Append("<=").AppendValue(endDate);
+                sqlCondition.Append(combinator).AppendName(TournamentFieldIndex.fldDateEnd).Append("<=").AppendValue(endDate);
                 combinator = " AND ";
             }
             // -1 means any tournament type. When every filter is off, the condition is empty.
             if (tournamentTypeId != -1)
             {
-                sqlCondition.Append(combinator).AppendNameEqualsValue(TournamentFieldIndex.TypeId, tournamentTypeId);
+                sqlCondition.Append(combinator).AppendNameEqualsValue(TournamentFieldIndex.fldTournamentType, tournamentTypeId);
                 combinator = " AND ";
             }
 
@@ -103,7 +103,7 @@ namespace FenlaNor.AMS.DBStructures
                 }
             }
 
-            return await TournamentOrm.FindAllAsync(orm, fieldIndexes, FindMultiByTournamentIdsSqlCondition(orm, tournamentIds), orderByFieldIndexes);
+            return await TournamentOrm.FindAllAsync(orm, fieldIndexes, FindMultiByTournamentIdsSqlCondition(orm, tournamentIds), orderByFieldIndexes, -1);
         }
 
         /// <summary>
@@ -146,7 +146,7 @@ namespace FenlaNor.AMS.DBStructures
             // callers.
             if (tournamentIds != null)
             {
-                sqlCondition.AppendNameIn(TournamentFieldIndex.TournamentId, tournamentIds);
+                sqlCondition.AppendNameIn(TournamentFieldIndex.fldTournament, tournamentIds);
             }
 
             return sqlCondition.ToString();

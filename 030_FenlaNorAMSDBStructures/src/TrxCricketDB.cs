@@ -6,18 +6,10 @@ using DalneTor.Drawing.Cricket;
 using DalneTor.GameAnalysis.Cricket.Core.DB;
 using DalneTor.GameAnalysis.DataHelper;
 using DalneTor.GameAnalysis.Metadata;
-using DalneTor.GameAnalysis.RRsAndEvents;
 using DalneTor.Playlist;
 using DalneTor.Utilities;
-using DalneTor.Video;
 using FenlaNor.AMS.AMSData;
-using FenlaNor.AMS.Core.Database;
-using FenlaNor.AMS.Core.Video.MediaBrowserHelper;
 using FenlaNor.AMS.Metadata;
-using static DalneTor.GameAnalysis.Cricket.Core.DB.GameAnalysisIDbConnectionExtensions;
-using static DalneTor.GameAnalysis.Cricket.Core.DB.GameAnalysisIDbConnectionExtensions.CricketPlaylistSqlGenerationParamsBuilder;
-using static FenlaNor.AMS.DBStructures.DBUtilities;
-using DB = DalneTor.Data.DB;
 
 namespace FenlaNor.AMS.DBStructures
 {
@@ -85,10 +77,10 @@ namespace FenlaNor.AMS.DBStructures
             {
                 Player player = new();
                 if (PlayerOrm.Find
-                        (player, dbGA.Orm, strikerIds[0], false, [PlayerFieldIndex.BatterHand_Cricket]))
+                        (player, dbGA.Orm, strikerIds[0], false, [PlayerFieldIndex.fldBatterHand]))
                 {
-                    // Any hand other than rh, including an unset one, is read as left-handed.
-                    interpretAsRightHanded = player.BatterHand_Cricket == Laterality.rh;
+                    // Any hand other than Right, including an unset one, is read as left-handed.
+                    interpretAsRightHanded = player.BatterHand_Cricket == Laterality.Right;
                 }
             }
 
@@ -100,7 +92,7 @@ namespace FenlaNor.AMS.DBStructures
             {
                 // Zones are measured on a 100 by 100 surface, so the limits come out on a 0 to 100
                 // scale.
-                var pi = new PitchImpact(0, 0, 100, 100, false, true, false, 0);
+                var pi = new PitchImpact(0, 0, 100, 100, false, true, false, 0, null, null);
                 for (int i = 0; i < pi.GetZoneCount(); i++)
                 {
                     int xLo, xHi, yLo, yHi;
@@ -117,7 +109,7 @@ namespace FenlaNor.AMS.DBStructures
                 // strikerAtTop sets which way up the beehive zones are laid out, so it must match
                 // the orientation the stored impact positions were recorded in. The dimension and
                 // image arguments only shape the geometry used for the limits.
-                var bh = new Beehive(0, 0, 100, 100, false, strikerAtTop, (BeehiveLocationId)100, 0, "../../images/stk.png", 0);
+                var bh = new Beehive(0, 0, 100, 100, false, strikerAtTop, (BeehiveLocationId)100, 0, "../../images/stk.png", 0, null, null);
                 for (int i = 0; i < bh.GetZoneCount(); i++)
                 {
                     int xLo, xHi, yLo, yHi;

@@ -123,14 +123,14 @@ namespace FenlaNor.AMS.DBStructures
          // Without a valid first match id, "1=2" makes the query return nothing rather than every
          // match.
          if (matchIds != null && matchIds.Count > 0 && matchIds[0] > 0)
-            sqlBuilder.AppendNameIn(TrxFieldIndex.MatchId, matchIds);
+            sqlBuilder.AppendNameIn(TrxFieldIndex.fldMatch, matchIds);
          else
             sqlBuilder.Append("1=2");
-         sqlBuilder.Append(" AND ").AppendNameEqualsValue(TrxFieldIndex.StatState, (int) SatState.Create);
+         sqlBuilder.Append(" AND ").AppendNameEqualsValue(TrxFieldIndex.fldCallNumber, (int) MatchCallNumber.MainCall);
          // Level 96 selects only the STCY/ENCY markers that FilterPlaylistRowsForBallInPlay pairs
          // up.
          if (statLevelId == 96)
-            sqlBuilder.Append(" AND ").AppendNameIn(TrxFieldIndex.EventType, new string[2]{"STCY", "ENCY"});
+            sqlBuilder.Append(" AND ").AppendNameIn(TrxFieldIndex.fldTrxType, new string[2]{"STCY", "ENCY"});
          else if (statLevelKeys != null && statLevelKeys.Count > 0 && !string.IsNullOrEmpty(statLevelKeys[0]))
          {
             string eventRefLevelSqlCondition =
@@ -143,26 +143,26 @@ namespace FenlaNor.AMS.DBStructures
 
          // For each filter, a first id of 0 or less means "all" and adds no clause.
          if (clubIds != null && clubIds.Count > 0 && clubIds[0] > 0)
-            sqlBuilder.Append(" AND ").AppendNameIn(TrxFieldIndex.ParentClubId, clubIds);
+            sqlBuilder.Append(" AND ").AppendNameIn(TrxFieldIndex.fldClub, clubIds);
          if (playerClubIds != null && playerClubIds.Count > 0 && playerClubIds[0] > 0)
          {
             // Club and player ids are parallel lists, so index i is a club/player pair.
             // playerPlayerIds must hold at least as many entries as playerClubIds.
             string keySelectionSqlMulti = SelectionToSqlMulti(2, new string[2]
             {
-               TrxFieldIndex.ParentClubId.ToString(),
-               TrxFieldIndex.ParentPlayerId.ToString()
+               TrxFieldIndex.fldClub.ToString(),
+               TrxFieldIndex.fldPlayer.ToString()
             }, playerClubIds.Count, playerClubIds, playerPlayerIds);
             if (!string.IsNullOrEmpty(keySelectionSqlMulti))
                sqlBuilder.Append(" AND (").Append(keySelectionSqlMulti).Append(')');
          }
 
          if (periodIds != null && periodIds.Count > 0 && periodIds[0] > 0)
-            sqlBuilder.Append(" AND ").AppendNameIn(TrxFieldIndex.PeriodId, periodIds);
+            sqlBuilder.Append(" AND ").AppendNameIn(TrxFieldIndex.fldPeriod, periodIds);
          if (possessionIds != null && possessionIds.Count > 0 && possessionIds[0] > 0)
-            sqlBuilder.Append(" AND ").AppendNameIn(TrxFieldIndex.PossessionNumber, possessionIds);
+            sqlBuilder.Append(" AND ").AppendNameIn(TrxFieldIndex.fldPossession, possessionIds);
          if (tackleIds != null && tackleIds.Count > 0 && tackleIds[0] > 0)
-            sqlBuilder.Append(" AND ").AppendNameIn(TrxFieldIndex.FreekickId, tackleIds);
+            sqlBuilder.Append(" AND ").AppendNameIn(TrxFieldIndex.fldTackle, tackleIds);
          if (fiveMinPeriodIds != null && fiveMinPeriodIds.Length > 0 && fiveMinPeriodIds[0] > 0)
          {
             // Five-minute periods are 300-second windows, and period ids go up to 9.
@@ -172,11 +172,11 @@ namespace FenlaNor.AMS.DBStructures
          }
 
          if (zoneIds != null && zoneIds.Count > 0 && zoneIds[0] > 0)
-            sqlBuilder.Append(" AND ").AppendNameIn(TrxFieldIndex.ZoneId, zoneIds);
+            sqlBuilder.Append(" AND ").AppendNameIn(TrxFieldIndex.fldZone, zoneIds);
          if (positionIds != null && positionIds.Count > 0 && positionIds[0] > 0)
-            sqlBuilder.Append(" AND ").AppendNameIn(TrxFieldIndex.ParentPositionId, positionIds);
+            sqlBuilder.Append(" AND ").AppendNameIn(TrxFieldIndex.fldPositionKey, positionIds);
          if (officialIds != null && officialIds.Count > 0 && officialIds[0] > 0)
-            sqlBuilder.Append(" AND ").AppendNameIn(TrxFieldIndex.MatchOfficialId, officialIds);
+            sqlBuilder.Append(" AND ").AppendNameIn(TrxFieldIndex.fldOfficial, officialIds);
          return sqlBuilder.ToString();
       }
 

@@ -255,10 +255,10 @@ namespace FenlaNor.AMS.Metadata
 
         public static Consultation[] FindAll(
             DalneTor.Metadata.IOrm orm, 
-            IEnumerable<ConsultationFieldIndex> fieldIndexes, 
-            string sqlCondition, 
-            IEnumerable<ConsultationFieldIndex> orderByFieldIndexes, 
-            int topLimitCount)
+            IEnumerable<ConsultationFieldIndex> fieldIndexes = null, 
+            string sqlCondition = null, 
+            IEnumerable<ConsultationFieldIndex> orderByFieldIndexes = null, 
+            int topLimitCount = -1)
         {
             return FindAll(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, false);
         }

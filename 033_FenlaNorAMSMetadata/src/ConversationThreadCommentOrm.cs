@@ -20,7 +20,7 @@ namespace FenlaNor.AMS.Metadata
 		/// Shorthand for the field-list overload below with null fields.
 		/// </summary>
 		public static bool Find(
-			this ConversationThreadComment item, IOrm orm, int id, bool mustBeFound)
+			this ConversationThreadComment item, IOrm orm, int id, bool mustBeFound = false)
 		{
 			return item.Find(orm, id, mustBeFound, null);
 		}

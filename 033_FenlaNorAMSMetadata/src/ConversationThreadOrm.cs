@@ -12,7 +12,7 @@ namespace FenlaNor.AMS.Metadata
         /// <summary>
         /// Overload with no field list. It forwards null in place of one.
         /// </summary>
-        public static bool Find(this ConversationThread item, IOrm orm, int id, bool mustBeFound)
+        public static bool Find(this ConversationThread item, IOrm orm, int id, bool mustBeFound = false)
         {
             return Find(item, orm, id, mustBeFound, null);
         }

@@ -21,7 +21,7 @@ namespace FenlaNor.AMS.Metadata
         /// <summary>
         /// Finds the specified item with the primary key provided by the parameters and if it is found, reads the row into the item object. Can raise RecordNotFoundException. The item object keeps its old primary key, if it's not found.
         /// </summary>
-        public static bool Find(this ConversationThreadRole item, DalneTor.Metadata.IOrm orm, Int32 threadId, Int32 roleTypeId, bool mustBeFound)
+        public static bool Find(this ConversationThreadRole item, DalneTor.Metadata.IOrm orm, Int32 threadId, Int32 roleTypeId, bool mustBeFound = false)
         {
             // Passing null for fieldIndexes lets the IOrm decide which columns are read, since the
             // null list is forwarded unchanged.

@@ -195,8 +195,8 @@ namespace FenlaNor.AMS.Metadata
         }
 
         public static Layout[] FindAll(IOrm orm,
-            IEnumerable<LayoutFieldIndex>? fieldIndexes, string? sqlCondition,
-            IEnumerable<LayoutFieldIndex>? orderByFieldIndexes, int topLimitCount)
+            IEnumerable<LayoutFieldIndex>? fieldIndexes = null, string? sqlCondition = null,
+            IEnumerable<LayoutFieldIndex>? orderByFieldIndexes = null, int topLimitCount = -1)
         {
             return FindAll(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, false);
         }

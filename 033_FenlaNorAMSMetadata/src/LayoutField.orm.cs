@@ -213,7 +213,7 @@ namespace FenlaNor.AMS.Metadata
         /// <summary>
         /// Forwards with distinct set to false; topLimitCount is passed through unchanged.
         /// </summary>
-        public static LayoutField[] FindAll(IOrm orm, System.Collections.Generic.IEnumerable<LayoutFieldFieldIndex> fieldIndexes, string sqlCondition, System.Collections.Generic.IEnumerable<LayoutFieldFieldIndex> orderByFieldIndexes, int topLimitCount)
+        public static LayoutField[] FindAll(IOrm orm, System.Collections.Generic.IEnumerable<LayoutFieldFieldIndex> fieldIndexes = null, string sqlCondition = null, System.Collections.Generic.IEnumerable<LayoutFieldFieldIndex> orderByFieldIndexes = null, int topLimitCount = -1)
         {
             return LayoutFieldOrm.FindAll(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, false);
         }

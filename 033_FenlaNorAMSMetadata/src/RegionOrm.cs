@@ -192,10 +192,10 @@ namespace FenlaNor.AMS.Metadata
         /// Overload that always asks for non-distinct rows.
         /// </summary>
         public static Region[] FindAll(DalneTor.Metadata.IOrm orm,
-			System.Collections.Generic.IEnumerable<RegionFieldIndex> fieldIndexes,
-			string sqlCondition,
-			System.Collections.Generic.IEnumerable<RegionFieldIndex> orderByFieldIndexes,
-			int topLimitCount)
+			System.Collections.Generic.IEnumerable<RegionFieldIndex> fieldIndexes = null,
+			string sqlCondition = null,
+			System.Collections.Generic.IEnumerable<RegionFieldIndex> orderByFieldIndexes = null,
+			int topLimitCount = -1)
         {
             return FindAll(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, false);
         }

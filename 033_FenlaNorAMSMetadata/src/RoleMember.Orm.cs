@@ -192,7 +192,7 @@ namespace FenlaNor.AMS.Metadata
 		/// <summary>
 		/// The overloads without a distinct argument pass distinct as false.
 		/// </summary>
-		public static RoleMember[] FindAll(IOrm orm, IEnumerable<RoleMemberFieldIndex>? fieldIndexes, String? sqlCondition, IEnumerable<RoleMemberFieldIndex>? orderByFieldIndexes, Int32 topLimitCount)
+		public static RoleMember[] FindAll(IOrm orm, IEnumerable<RoleMemberFieldIndex>? fieldIndexes = null, String? sqlCondition = null, IEnumerable<RoleMemberFieldIndex>? orderByFieldIndexes = null, Int32 topLimitCount = -1)
 		{
 			return FindAll(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, false);
 		}

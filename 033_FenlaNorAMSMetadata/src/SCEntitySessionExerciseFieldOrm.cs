@@ -13,7 +13,7 @@ namespace FenlaNor.AMS.Metadata
     public static class SCEntitySessionExerciseFieldOrm
     {
         public static Boolean Find(this SCEntitySessionExerciseField item, IOrm orm,
-            Int32 entitySessionExerciseId, SCExerciseFieldType exerciseFieldId, Boolean mustBeFound)
+            Int32 entitySessionExerciseId, SCExerciseFieldType exerciseFieldId, Boolean mustBeFound = false)
         {
             return Find(item, orm,
                 entitySessionExerciseId, exerciseFieldId, mustBeFound, null);

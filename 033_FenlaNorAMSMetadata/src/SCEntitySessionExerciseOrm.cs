@@ -16,7 +16,7 @@ namespace FenlaNor.AMS.Metadata
         /// <summary>
         /// Passes null for fieldIndexes, so no field list is given to the orm.
         /// </summary>
-        public static bool Find(this SCEntitySessionExercise item, IOrm orm, int entitySessionExerciseId, bool mustBeFound)
+        public static bool Find(this SCEntitySessionExercise item, IOrm orm, int entitySessionExerciseId, bool mustBeFound = false)
         {
             return Find(item, orm, entitySessionExerciseId, mustBeFound, null);
         }

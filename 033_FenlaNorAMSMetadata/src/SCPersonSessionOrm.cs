@@ -10,7 +10,7 @@ namespace FenlaNor.AMS.Metadata
     /// </summary>
     public static class SCPersonSessionOrm
     {
-        public static bool Find(this SCPersonSession item, IOrm orm, int personSessionId, bool mustBeFound)
+        public static bool Find(this SCPersonSession item, IOrm orm, int personSessionId, bool mustBeFound = false)
         {
             return Find(
                 item,

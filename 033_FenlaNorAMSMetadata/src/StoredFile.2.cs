@@ -317,7 +317,7 @@ namespace FenlaNor.AMS.Metadata
     /// <summary>
     /// The item's key is left set to storedFileId when the lookup succeeds.
     /// </summary>
-    public static bool Find(this StoredFile item, IOrm orm, int storedFileId, bool mustBeFound)
+    public static bool Find(this StoredFile item, IOrm orm, int storedFileId, bool mustBeFound = false)
     {
       return item.Find(orm, storedFileId, mustBeFound, null);
     }

@@ -58,17 +58,17 @@ namespace FenlaNor.AMS.SC
 		public static AssignEntitiesToSCSessionResult? AssignEntitiesToSCSession(IDataAccess dataAccess, SiteParametersContext store, int userId, int personSessionId, int batchId, int[] entityIds, int[] entityTypes)
 		{
 			SCPersonSession firstTargetSession = new SCPersonSession();
-			if (SCPersonSessionOrm.Find(firstTargetSession, dataAccess.Orm, personSessionId, fetchForUpdate: false))
+			if (SCPersonSessionOrm.Find(firstTargetSession, dataAccess.Orm, personSessionId, mustBeFound: false))
 			{
 				SCPersonSessionBatch targetBatch = new SCPersonSessionBatch();
-				if (SCPersonSessionBatchOrm.Find(targetBatch, dataAccess.Orm, batchId, fetchForUpdate: false))
+				if (SCPersonSessionBatchOrm.Find(targetBatch, dataAccess.Orm, batchId, mustBeFound: false))
 				{
 					IList<SCEntitySessionField> sessionFields = dataAccess.GetSCEntitySessionFields(personSessionId);
 					// TagList holds '~'-separated integer ids. Empty segments are dropped, so
 					// "3~~7" gives [3, 7], but any non-numeric segment makes Convert.ToInt32
 					// throw.
-					return AssignEntitiesToSCSession(dataAccess, store, userId, firstTargetSession.DateSession, firstTargetSession.DateSessionEnd, entityIds, entityTypes, 28, firstTargetSession.PersonSessionId, firstTargetSession.Name, firstTargetSession.Description, firstTargetSession.Distance, firstTargetSession.TimeMinutes, 0, firstTargetSession.ProgramType, selectRelated: true, firstTargetSession.PredictedRPE, 28, (from x in firstTargetSession.TagList.Split(new char[1] { '~' }, StringSplitOptions.RemoveEmptyEntries)
-						select Convert.ToInt32(x)).ToArray(), firstTargetSession.Location, selectNonExactMatchesOnly: true, targetBatch.RecurrencePattern, targetBatch.RecurrenceRecurEvery, targetBatch.RecurrenceCount, firstTargetSession.PlannedBalls, firstTargetSession.ConsultationId, firstTargetSession.LocationId, GetDaysOfWeek(targetBatch.RecurrenceDays), targetBatch.RecurrenceEndType, targetBatch.RecurrenceEndDate, firstTargetSession.SurfaceId, targetBatch.BatchId, firstTargetSession.ActualRPE2, firstTargetSession.IsComplete, firstTargetSession.IsNotComplete, sessionFields, selectOnlyExtended: false);
+					return AssignEntitiesToSCSession(dataAccess, store, userId, firstTargetSession.DateSession, firstTargetSession.DateSessionEnd, entityIds, entityTypes, 28, firstTargetSession.PersonSessionId, firstTargetSession.Name, firstTargetSession.Description, firstTargetSession.Distance, firstTargetSession.TimeMinutes, 0, firstTargetSession.ProgramType, includeExercises: true, firstTargetSession.PredictedRPE, 28, (from x in firstTargetSession.TagList.Split(new char[1] { '~' }, StringSplitOptions.RemoveEmptyEntries)
+						select Convert.ToInt32(x)).ToArray(), firstTargetSession.Location, recurrenceEnabled: true, targetBatch.RecurrencePattern, targetBatch.RecurrenceRecurEvery, targetBatch.RecurrenceCount, firstTargetSession.PlannedBalls, firstTargetSession.ConsultationId, firstTargetSession.LocationId, GetDaysOfWeek(targetBatch.RecurrenceDays), targetBatch.RecurrenceEndType, targetBatch.RecurrenceEndDate, firstTargetSession.SurfaceId, targetBatch.BatchId, firstTargetSession.ActualRPE2, firstTargetSession.IsComplete, firstTargetSession.IsNotComplete, sessionFields, isWeekly: false);
 				}
 			}
 			return null;
@@ -85,7 +85,7 @@ namespace FenlaNor.AMS.SC
 			if (entityIds.Length != 0)
 			{
 				SCPersonSession firstTargetSession = new SCPersonSession();
-				if (SCPersonSessionOrm.Find(firstTargetSession, dataAccess.Orm, personSessionId, fetchForUpdate: false))
+				if (SCPersonSessionOrm.Find(firstTargetSession, dataAccess.Orm, personSessionId, mustBeFound: false))
 				{
 					Dictionary<int, OneRMPersonalDictionary> personToExerciseToValueDictionary = LoadPersonToExerciseToValueDictionary(dataAccess, entityIds);
 					IList<SCEntitySessionField> list2 = dataAccess.GetSCEntitySessionFields(personSessionId);
@@ -98,7 +98,7 @@ namespace FenlaNor.AMS.SC
 					DateTime now = DateTime.UtcNow;
 					// One block of ids is reserved per kind. The session for entity i gets nN + i,
 					// so 3 entities from nN = 100 get 100, 101 and 102.
-					int nN = dataAccess.GetNextNumber(AutoNumberType.SCEntitySession, entityIds.Length);
+					int nN = dataAccess.GetNextNumber(AutoNumberType.SCPersonSession, entityIds.Length);
 					// The exercise block covers every entity times every source exercise, for
 					// example 3 × 4 = 12. checked makes an oversized product throw instead of
 					// wrapping.

@@ -35,7 +35,7 @@ namespace FenlaNor.AMS.SC
             DateTime dtUTCNow = DateTime.UtcNow;
 
             SCSessionGroup sessionGroup = new SCSessionGroup();
-            if (SCSessionGroupOrm.Find(sessionGroup, dataAccess.Orm, sessionGroupId))
+            if (SCSessionGroupOrm.Find(sessionGroup, dataAccess.Orm, sessionGroupId, false))
             {
                 sessionGroup.Name = name.Trim();
                 sessionGroup.TimeMinutes = timeMinutes;
@@ -407,10 +407,10 @@ namespace FenlaNor.AMS.SC
         {
             // Set numbers run from 1 to 5 and are added as an offset to the first member of the
             // enum. This relies on the five members being consecutive; for example, no = 3 maps to
-            // AGLoad1 + 2. Any other number returns an empty string.
+            // ActualLoad1Text + 2. Any other number returns an empty string.
             if (no > 0 && no <= 5)
             {
-                return GetStringValue(fields, SCExerciseFieldType.AGLoad1 + (no - 1));
+                return GetStringValue(fields, SCExerciseFieldType.ActualLoad1Text + (no - 1));
             }
 
             return string.Empty;
@@ -422,7 +422,7 @@ namespace FenlaNor.AMS.SC
         {
             if (no > 0 && no <= 5)
             {
-                return GetStringValue(fields, SCExerciseFieldType.Load1T + (no - 1));
+                return GetStringValue(fields, SCExerciseFieldType.Load1Text + (no - 1));
             }
 
             return string.Empty;
@@ -436,7 +436,7 @@ namespace FenlaNor.AMS.SC
             // apart from a stored 0.
             if (no > 0 && no <= 5)
             {
-                return GetDoubleValue(fields, SCExerciseFieldType.ALoad1 + (no - 1));
+                return GetDoubleValue(fields, SCExerciseFieldType.ActualLoad1 + (no - 1));
             }
 
             return 0;
@@ -461,7 +461,7 @@ namespace FenlaNor.AMS.SC
             // A number outside 1-5 returns 0 reps.
             if (no > 0 && no <= 5)
             {
-                return GetIntegerValue(fields, SCExerciseFieldType.Rep1 + (no - 1));
+                return GetIntegerValue(fields, SCExerciseFieldType.Reps1 + (no - 1));
             }
 
             return 0;
@@ -485,7 +485,7 @@ namespace FenlaNor.AMS.SC
         {
             if (no > 0 && no <= 5)
             {
-                return GetStringValue(fields, SCExerciseFieldType.Time1T + (no - 1));
+                return GetStringValue(fields, SCExerciseFieldType.Time1Text + (no - 1));
             }
 
             return string.Empty;
@@ -509,7 +509,7 @@ namespace FenlaNor.AMS.SC
         {
             if (no > 0 && no <= 5)
             {
-                return GetStringValue(fields, SCExerciseFieldType.Distance1T + (no - 1));
+                return GetStringValue(fields, SCExerciseFieldType.Distance1Text + (no - 1));
             }
 
             return string.Empty;
@@ -521,7 +521,7 @@ namespace FenlaNor.AMS.SC
         {
             if (no > 0 && no <= 5)
             {
-                return GetStringValue(fields, SCExerciseFieldType.Rep1T + (no - 1));
+                return GetStringValue(fields, SCExerciseFieldType.Reps1Text + (no - 1));
             }
 
             return string.Empty;
@@ -533,7 +533,7 @@ namespace FenlaNor.AMS.SC
         {
             if (no > 0 && no <= 5)
             {
-                return GetIntegerValue(fields, SCExerciseFieldType.ARep1 + (no - 1));
+                return GetIntegerValue(fields, SCExerciseFieldType.ActualReps1 + (no - 1));
             }
 
             return 0;
@@ -545,7 +545,7 @@ namespace FenlaNor.AMS.SC
         {
             if (no > 0 && no <= 5)
             {
-                return GetStringValue(fields, SCExerciseFieldType.ARep1T + (no - 1));
+                return GetStringValue(fields, SCExerciseFieldType.ActualReps1Text + (no - 1));
             }
 
             return string.Empty;
@@ -632,72 +632,72 @@ namespace FenlaNor.AMS.SC
 
         public static string GetDistance5Text(Dictionary<SCExerciseFieldType, SCEntitySessionExerciseField> fields)
         {
-            return GetStringValue(fields, SCExerciseFieldType.Distance5T);
+            return GetStringValue(fields, SCExerciseFieldType.Distance5Text);
         }
 
         public static string GetDistance4Text(Dictionary<SCExerciseFieldType, SCEntitySessionExerciseField> fields)
         {
-            return GetStringValue(fields, SCExerciseFieldType.Distance4T);
+            return GetStringValue(fields, SCExerciseFieldType.Distance4Text);
         }
 
         public static string GetDistance3Text(Dictionary<SCExerciseFieldType, SCEntitySessionExerciseField> fields)
         {
-            return GetStringValue(fields, SCExerciseFieldType.Distance3T);
+            return GetStringValue(fields, SCExerciseFieldType.Distance3Text);
         }
 
         public static string GetDistance2Text(Dictionary<SCExerciseFieldType, SCEntitySessionExerciseField> fields)
         {
-            return GetStringValue(fields, SCExerciseFieldType.Distance2T);
+            return GetStringValue(fields, SCExerciseFieldType.Distance2Text);
         }
 
         public static string GetDistance1Text(Dictionary<SCExerciseFieldType, SCEntitySessionExerciseField> fields)
         {
-            return GetStringValue(fields, SCExerciseFieldType.Distance1T);
+            return GetStringValue(fields, SCExerciseFieldType.Distance1Text);
         }
 
         public static string GetLoad5Text(Dictionary<SCExerciseFieldType, SCEntitySessionExerciseField> fields)
         {
-            return GetStringValue(fields, SCExerciseFieldType.Load5T);
+            return GetStringValue(fields, SCExerciseFieldType.Load5Text);
         }
 
         public static string GetLoad4Text(Dictionary<SCExerciseFieldType, SCEntitySessionExerciseField> fields)
         {
-            return GetStringValue(fields, SCExerciseFieldType.Load4T);
+            return GetStringValue(fields, SCExerciseFieldType.Load4Text);
         }
 
         public static string GetLoad3Text(Dictionary<SCExerciseFieldType, SCEntitySessionExerciseField> fields)
         {
-            return GetStringValue(fields, SCExerciseFieldType.Load3T);
+            return GetStringValue(fields, SCExerciseFieldType.Load3Text);
         }
 
         public static string GetLoad2Text(Dictionary<SCExerciseFieldType, SCEntitySessionExerciseField> fields)
         {
-            return GetStringValue(fields, SCExerciseFieldType.Load2T);
+            return GetStringValue(fields, SCExerciseFieldType.Load2Text);
         }
 
         public static string GetLoad1Text(Dictionary<SCExerciseFieldType, SCEntitySessionExerciseField> fields)
         {
-            return GetStringValue(fields, SCExerciseFieldType.Load1T);
+            return GetStringValue(fields, SCExerciseFieldType.Load1Text);
         }
 
         public static string GetTime5Text(Dictionary<SCExerciseFieldType, SCEntitySessionExerciseField> fields)
         {
-            return GetStringValue(fields, SCExerciseFieldType.Time5T);
+            return GetStringValue(fields, SCExerciseFieldType.Time5Text);
         }
 
         public static string GetTime4Text(Dictionary<SCExerciseFieldType, SCEntitySessionExerciseField> fields)
         {
-            return GetStringValue(fields, SCExerciseFieldType.Time4T);
+            return GetStringValue(fields, SCExerciseFieldType.Time4Text);
         }
 
         public static string GetTime3Text(Dictionary<SCExerciseFieldType, SCEntitySessionExerciseField> fields)
         {
-            return GetStringValue(fields, SCExerciseFieldType.Time3T);
+            return GetStringValue(fields, SCExerciseFieldType.Time3Text);
         }
 
         public static string GetTime2Text(Dictionary<SCExerciseFieldType, SCEntitySessionExerciseField> fields)
         {
-            return GetStringValue(fields, SCExerciseFieldType.Time2T);
+            return GetStringValue(fields, SCExerciseFieldType.Time2Text);
         }
     }
 }

@@ -376,7 +376,43 @@ namespace FenlaNor.AMS.SC
                 case SCExerciseFieldType.ActualReps3Text:
                 case SCExerciseFieldType.ActualReps4Text:
                 case SCExerciseFieldType.ActualReps5Text:
-                    return FieldType.STRING;
+                case SCExerciseFieldType.MaxRecurrenceCount:
+                case SCExerciseFieldType.ClimbingRoutCategory:
+                case SCExerciseFieldType.ClimbingRoutDifficulty:
+                case SCExerciseFieldType.SportType:
+                case SCExerciseFieldType.FactRBHSum:
+                case SCExerciseFieldType.PlanRBHSum:
+                case SCExerciseFieldType.FactLBHSum:
+                case SCExerciseFieldType.PlanLBHSum:
+                case SCExerciseFieldType.CompleteExercise:
+                case SCExerciseFieldType.CommonInfo:
+                case SCExerciseFieldType.FactWorkTimePerRecurrence:
+                case SCExerciseFieldType.FactWorkTimeOnWay:
+                case SCExerciseFieldType.FactWaitingTimeOnWay:
+                case SCExerciseFieldType.PlanWorkTimePerRecurrence:
+                case SCExerciseFieldType.PlanWorkTimeOnWay:
+                case SCExerciseFieldType.PlanWaitingTimeOnWay:
+                case SCExerciseFieldType.InstalmentFactLoadTotalWork:
+                case SCExerciseFieldType.InstalmentFactLoadX1:
+                case SCExerciseFieldType.InstalmentFactLoadX2:
+                case SCExerciseFieldType.InstalmentFactLoadX3:
+                case SCExerciseFieldType.InstalmentFactLoadReps:
+                case SCExerciseFieldType.InstalmentPlanLoadTotalWork:
+                case SCExerciseFieldType.InstalmentPlanLoadX1:
+                case SCExerciseFieldType.InstalmentPlanLoadX2:
+                case SCExerciseFieldType.InstalmentPlanLoadX3:
+                case SCExerciseFieldType.InstalmentPlanLoadReps:
+                case SCExerciseFieldType.InstalmentManualLoadTotalWork:
+                case SCExerciseFieldType.InstalmentManualLoadX1:
+                case SCExerciseFieldType.InstalmentManualLoadX2:
+                case SCExerciseFieldType.InstalmentManualLoadX3:
+                case SCExerciseFieldType.InstalmentManualLoadReps:
+                case SCExerciseFieldType.InstalmentTrainingLoadTotalWork:
+                case SCExerciseFieldType.InstalmentTrainingLoadX1:
+                case SCExerciseFieldType.InstalmentTrainingLoadX2:
+                case SCExerciseFieldType.InstalmentTrainingLoadX3:
+                case SCExerciseFieldType.InstalmentTrainingLoadReps:
+                    return FieldType.String;
                 #endregion
 
                 #region Integers
@@ -394,12 +430,15 @@ namespace FenlaNor.AMS.SC
                 case SCExerciseFieldType.ActualReps3:
                 case SCExerciseFieldType.ActualReps4:
                 case SCExerciseFieldType.ActualReps5:
-                    return FieldType.INT;
+                case SCExerciseFieldType.ClimbingWay:
+                case SCExerciseFieldType.ExerciseFieldIndex:
+                    return FieldType.Int32;
                 #endregion
 
                 #region Booleans
                 case SCExerciseFieldType.IsComplete:
-                    return FieldType.BOOLEAN;
+                case SCExerciseFieldType.SkiTourSession:
+                    return FieldType.Boolean;
                 #endregion
 
                 #region Doubles
@@ -428,7 +467,79 @@ namespace FenlaNor.AMS.SC
                 case SCExerciseFieldType.ActualLoad3:
                 case SCExerciseFieldType.ActualLoad4:
                 case SCExerciseFieldType.ActualLoad5:
-                    return FieldType.DOUBLE;
+                case SCExerciseFieldType.InstalmentPlanSpeedTotal:
+                case SCExerciseFieldType.InstalmentPlanSpeedX1:
+                case SCExerciseFieldType.InstalmentPlanSpeedX2:
+                case SCExerciseFieldType.InstalmentPlanSpeedX3:
+                case SCExerciseFieldType.InstalmentPlanSpeedReps:
+                case SCExerciseFieldType.InstalmentFactSpeedTotal:
+                case SCExerciseFieldType.InstalmentFactSpeedX1:
+                case SCExerciseFieldType.InstalmentFactSpeedX2:
+                case SCExerciseFieldType.InstalmentFactSpeedX3:
+                case SCExerciseFieldType.InstalmentFactSpeedReps:
+                case SCExerciseFieldType.InstalmentPlanDistanceTotal:
+                case SCExerciseFieldType.InstalmentPlanDistanceX1:
+                case SCExerciseFieldType.InstalmentPlanDistanceX2:
+                case SCExerciseFieldType.InstalmentPlanDistanceX3:
+                case SCExerciseFieldType.InstalmentPlanDistanceReps:
+                case SCExerciseFieldType.InstalmentFactDistanceTotal:
+                case SCExerciseFieldType.InstalmentFactDistanceX1:
+                case SCExerciseFieldType.InstalmentFactDistanceX2:
+                case SCExerciseFieldType.InstalmentFactDistanceX3:
+                case SCExerciseFieldType.InstalmentFactDistanceReps:
+                case SCExerciseFieldType.InstalmentPlanTimeTotal:
+                case SCExerciseFieldType.InstalmentPlanTimeX1:
+                case SCExerciseFieldType.InstalmentPlanTimeX2:
+                case SCExerciseFieldType.InstalmentPlanTimeX3:
+                case SCExerciseFieldType.InstalmentPlanTimeReps:
+                case SCExerciseFieldType.Angle:
+                case SCExerciseFieldType.Height:
+                case SCExerciseFieldType.InstalmentManualSpeedTotal:
+                case SCExerciseFieldType.InstalmentManualSpeedX1:
+                case SCExerciseFieldType.InstalmentManualSpeedX2:
+                case SCExerciseFieldType.InstalmentManualSpeedX3:
+                case SCExerciseFieldType.InstalmentManualSpeedReps:
+                case SCExerciseFieldType.InstalmentTrainingSpeedTotal:
+                case SCExerciseFieldType.InstalmentTrainingSpeedX1:
+                case SCExerciseFieldType.InstalmentTrainingSpeedX2:
+                case SCExerciseFieldType.InstalmentTrainingSpeedX3:
+                case SCExerciseFieldType.InstalmentTrainingSpeedReps:
+                case SCExerciseFieldType.Set1555555:
+                case SCExerciseFieldType.Set2555555:
+                case SCExerciseFieldType.Set3555555:
+                case SCExerciseFieldType.Set4555555:
+                case SCExerciseFieldType.Set5555555:
+                case SCExerciseFieldType.Set1LoadingWeight:
+                case SCExerciseFieldType.Set2LoadingWeight:
+                case SCExerciseFieldType.Set3LoadingWeight:
+                case SCExerciseFieldType.Set4LoadingWeight:
+                case SCExerciseFieldType.Set5LoadingWeight:
+                case SCExerciseFieldType.Set1LoadingWeight1RM:
+                case SCExerciseFieldType.Set2LoadingWeight1RM:
+                case SCExerciseFieldType.Set3LoadingWeight1RM:
+                case SCExerciseFieldType.Set4LoadingWeight1RM:
+                case SCExerciseFieldType.Set5LoadingWeight1RM:
+                case SCExerciseFieldType.Set1LoadingWeightLIAmount:
+                case SCExerciseFieldType.Set2LoadingWeightLIAmount:
+                case SCExerciseFieldType.Set3LoadingWeightLIAmount:
+                case SCExerciseFieldType.Set4LoadingWeightLIAmount:
+                case SCExerciseFieldType.Set5LoadingWeightLIAmount:
+                case SCExerciseFieldType.Set1LoadingWeightLIPercent:
+                case SCExerciseFieldType.Set2LoadingWeightLIPercent:
+                case SCExerciseFieldType.Set3LoadingWeightLIPercent:
+                case SCExerciseFieldType.Set4LoadingWeightLIPercent:
+                case SCExerciseFieldType.Set5LoadingWeightLIPercent:
+                case SCExerciseFieldType.Set1LoadingWeightLITeligibility:
+                case SCExerciseFieldType.Set2LoadingWeightLITeligibility:
+                case SCExerciseFieldType.Set3LoadingWeightLITeligibility:
+                case SCExerciseFieldType.Set4LoadingWeightLITeligibility:
+                case SCExerciseFieldType.Set5LoadingWeightLITeligibility:
+                case SCExerciseFieldType.Set1LoadingWeightLIValue:
+                case SCExerciseFieldType.Set2LoadingWeightLIValue:
+                case SCExerciseFieldType.Set3LoadingWeightLIValue:
+                case SCExerciseFieldType.Set4LoadingWeightLIValue:
+                case SCExerciseFieldType.Set5LoadingWeightLIValue:
+                    return FieldType.Double;
                 #endregion
 
                 // Unknown is rejected separately so the message tells a sentinel kind apart from
@@ -468,6 +579,8 @@ namespace FenlaNor.AMS.SC
                 case SCExerciseFieldType.ActualReps3:
                 case SCExerciseFieldType.ActualReps4:
                 case SCExerciseFieldType.ActualReps5:
+                case SCExerciseFieldType.ClimbingWay:
+                case SCExerciseFieldType.ExerciseFieldIndex:
                     return 0;
                 #endregion
 
@@ -489,8 +602,8 @@ namespace FenlaNor.AMS.SC
         }
 
         /// <summary>
-        /// Gives the default for each double kind: 0 for every load, loading, time, distance and
-        /// actual load slot. Non-double kinds throw, so this must be kept in step with the Doubles
+        /// Gives the default for each double kind: 0 for every load, loading, time, distance,
+        /// actual load, instalment, angle, height and set loading slot. Non-double kinds throw, so this must be kept in step with the Doubles
         /// group in GetDataType.
         /// </summary>
         public static double GetDefaultDoubleValue(SCExerciseFieldType fieldType)
@@ -523,6 +636,78 @@ namespace FenlaNor.AMS.SC
                 case SCExerciseFieldType.ActualLoad3:
                 case SCExerciseFieldType.ActualLoad4:
                 case SCExerciseFieldType.ActualLoad5:
+                case SCExerciseFieldType.InstalmentPlanSpeedTotal:
+                case SCExerciseFieldType.InstalmentPlanSpeedX1:
+                case SCExerciseFieldType.InstalmentPlanSpeedX2:
+                case SCExerciseFieldType.InstalmentPlanSpeedX3:
+                case SCExerciseFieldType.InstalmentPlanSpeedReps:
+                case SCExerciseFieldType.InstalmentFactSpeedTotal:
+                case SCExerciseFieldType.InstalmentFactSpeedX1:
+                case SCExerciseFieldType.InstalmentFactSpeedX2:
+                case SCExerciseFieldType.InstalmentFactSpeedX3:
+                case SCExerciseFieldType.InstalmentFactSpeedReps:
+                case SCExerciseFieldType.InstalmentPlanDistanceTotal:
+                case SCExerciseFieldType.InstalmentPlanDistanceX1:
+                case SCExerciseFieldType.InstalmentPlanDistanceX2:
+                case SCExerciseFieldType.InstalmentPlanDistanceX3:
+                case SCExerciseFieldType.InstalmentPlanDistanceReps:
+                case SCExerciseFieldType.InstalmentFactDistanceTotal:
+                case SCExerciseFieldType.InstalmentFactDistanceX1:
+                case SCExerciseFieldType.InstalmentFactDistanceX2:
+                case SCExerciseFieldType.InstalmentFactDistanceX3:
+                case SCExerciseFieldType.InstalmentFactDistanceReps:
+                case SCExerciseFieldType.InstalmentPlanTimeTotal:
+                case SCExerciseFieldType.InstalmentPlanTimeX1:
+                case SCExerciseFieldType.InstalmentPlanTimeX2:
+                case SCExerciseFieldType.InstalmentPlanTimeX3:
+                case SCExerciseFieldType.InstalmentPlanTimeReps:
+                case SCExerciseFieldType.Angle:
+                case SCExerciseFieldType.Height:
+                case SCExerciseFieldType.InstalmentManualSpeedTotal:
+                case SCExerciseFieldType.InstalmentManualSpeedX1:
+                case SCExerciseFieldType.InstalmentManualSpeedX2:
+                case SCExerciseFieldType.InstalmentManualSpeedX3:
+                case SCExerciseFieldType.InstalmentManualSpeedReps:
+                case SCExerciseFieldType.InstalmentTrainingSpeedTotal:
+                case SCExerciseFieldType.InstalmentTrainingSpeedX1:
+                case SCExerciseFieldType.InstalmentTrainingSpeedX2:
+                case SCExerciseFieldType.InstalmentTrainingSpeedX3:
+                case SCExerciseFieldType.InstalmentTrainingSpeedReps:
+                case SCExerciseFieldType.Set1555555:
+                case SCExerciseFieldType.Set2555555:
+                case SCExerciseFieldType.Set3555555:
+                case SCExerciseFieldType.Set4555555:
+                case SCExerciseFieldType.Set5555555:
+                case SCExerciseFieldType.Set1LoadingWeight:
+                case SCExerciseFieldType.Set2LoadingWeight:
+                case SCExerciseFieldType.Set3LoadingWeight:
+                case SCExerciseFieldType.Set4LoadingWeight:
+                case SCExerciseFieldType.Set5LoadingWeight:
+                case SCExerciseFieldType.Set1LoadingWeight1RM:
+                case SCExerciseFieldType.Set2LoadingWeight1RM:
+                case SCExerciseFieldType.Set3LoadingWeight1RM:
+                case SCExerciseFieldType.Set4LoadingWeight1RM:
+                case SCExerciseFieldType.Set5LoadingWeight1RM:
+                case SCExerciseFieldType.Set1LoadingWeightLIAmount:
+                case SCExerciseFieldType.Set2LoadingWeightLIAmount:
+                case SCExerciseFieldType.Set3LoadingWeightLIAmount:
+                case SCExerciseFieldType.Set4LoadingWeightLIAmount:
+                case SCExerciseFieldType.Set5LoadingWeightLIAmount:
+                case SCExerciseFieldType.Set1LoadingWeightLIPercent:
+                case SCExerciseFieldType.Set2LoadingWeightLIPercent:
+                case SCExerciseFieldType.Set3LoadingWeightLIPercent:
+                case SCExerciseFieldType.Set4LoadingWeightLIPercent:
+                case SCExerciseFieldType.Set5LoadingWeightLIPercent:
+                case SCExerciseFieldType.Set1LoadingWeightLITeligibility:
+                case SCExerciseFieldType.Set2LoadingWeightLITeligibility:
+                case SCExerciseFieldType.Set3LoadingWeightLITeligibility:
+                case SCExerciseFieldType.Set4LoadingWeightLITeligibility:
+                case SCExerciseFieldType.Set5LoadingWeightLITeligibility:
+                case SCExerciseFieldType.Set1LoadingWeightLIValue:
+                case SCExerciseFieldType.Set2LoadingWeightLIValue:
+                case SCExerciseFieldType.Set3LoadingWeightLIValue:
+                case SCExerciseFieldType.Set4LoadingWeightLIValue:
+                case SCExerciseFieldType.Set5LoadingWeightLIValue:
                     return 0d;
                 #endregion
 
@@ -532,7 +717,8 @@ namespace FenlaNor.AMS.SC
         }
 
         /// <summary>
-        /// Only IsComplete has a boolean default, which is false. Every other kind throws.
+        /// Only IsComplete and SkiTourSession have a boolean default, which is false. Every other kind
+        /// throws.
         /// </summary>
         public static bool GetDefaultBooleanValue(SCExerciseFieldType fieldType)
         {
@@ -540,6 +726,7 @@ namespace FenlaNor.AMS.SC
             {
                 #region Texts and Booleans
                 case SCExerciseFieldType.IsComplete:
+                case SCExerciseFieldType.SkiTourSession:
                     return false;
                 #endregion
 

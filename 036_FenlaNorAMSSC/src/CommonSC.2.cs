@@ -27,7 +27,7 @@ namespace FenlaNor.AMS.SC
                 // columns.
                 Dictionary<SCExerciseFieldType, SCEntitySessionExerciseField> fieldDictionary = GetValue(exerciseIdToFieldDictionary, ses.EntitySessionExerciseId, new Dictionary<SCExerciseFieldType, SCEntitySessionExerciseField>());
 
-                if (fieldDictionary.ContainsKey(SCExerciseFieldType.SuperSet) && !applicableColumns.Contains(SessionColumnSortKey.SuperSets))
+                if (fieldDictionary.ContainsKey(SCExerciseFieldType.SuperSetText) && !applicableColumns.Contains(SessionColumnSortKey.SuperSets))
                 {
                     applicableColumns.Add(SessionColumnSortKey.SuperSets);
                 }
@@ -37,28 +37,28 @@ namespace FenlaNor.AMS.SC
                 }
                 // A numeric field and its text counterpart both show in the same column. Either
                 // one is enough to include it.
-                if (fieldDictionary.ContainsKey(SCExerciseFieldType.Reps) || fieldDictionary.ContainsKey(SCExerciseFieldType.RepsText))
+                if (fieldDictionary.ContainsKey(SCExerciseFieldType.Reps1) || fieldDictionary.ContainsKey(SCExerciseFieldType.Reps1Text))
                 {
                     if (!applicableColumns.Contains(SessionColumnSortKey.Reps))
                     {
                         applicableColumns.Add(SessionColumnSortKey.Reps);
                     }
                 }
-                if (fieldDictionary.ContainsKey(SCExerciseFieldType.Weight) || fieldDictionary.ContainsKey(SCExerciseFieldType.WeightText))
+                if (fieldDictionary.ContainsKey(SCExerciseFieldType.Load1) || fieldDictionary.ContainsKey(SCExerciseFieldType.Load1Text))
                 {
                     if (!applicableColumns.Contains(SessionColumnSortKey.Weight))
                     {
                         applicableColumns.Add(SessionColumnSortKey.Weight);
                     }
                 }
-                if (fieldDictionary.ContainsKey(SCExerciseFieldType.Distance) || fieldDictionary.ContainsKey(SCExerciseFieldType.DistanceText))
+                if (fieldDictionary.ContainsKey(SCExerciseFieldType.Distance1) || fieldDictionary.ContainsKey(SCExerciseFieldType.Distance1Text))
                 {
                     if (!applicableColumns.Contains(SessionColumnSortKey.Distance))
                     {
                         applicableColumns.Add(SessionColumnSortKey.Distance);
                     }
                 }
-                if (fieldDictionary.ContainsKey(SCExerciseFieldType.Time) || fieldDictionary.ContainsKey(SCExerciseFieldType.TimeText))
+                if (fieldDictionary.ContainsKey(SCExerciseFieldType.Time1) || fieldDictionary.ContainsKey(SCExerciseFieldType.Time1Text))
                 {
                     if (!applicableColumns.Contains(SessionColumnSortKey.Time))
                     {

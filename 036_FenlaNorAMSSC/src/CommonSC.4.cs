@@ -208,7 +208,7 @@ namespace FenlaNor.AMS.SC
 
                                             SCPersonSession person_session = new SCPersonSession
                                             {
-                                                CalendarItemType = PersonScheduleItemType.ProgramSession,
+                                                CalendarItemType = PersonScheduleItemType.Session,
                                                 PersonSessionId = psId++,
                                                 PersonId = entId,
                                                 EntityType = entType,

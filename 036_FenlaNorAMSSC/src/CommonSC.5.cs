@@ -97,7 +97,7 @@ namespace FenlaNor.AMS.SC
 							// A selected day without a session gets a new person session copied
 							// from the programme session.
 							SCPersonSession newEntity1 = new SCPersonSession ();
-							newEntity1.CalendarItemType = PersonScheduleItemType.Program;
+							newEntity1.CalendarItemType = PersonScheduleItemType.Session;
 							// Ids come from the auto-number source one at a time, so every new
 							// person session has its id before its exercises reference it.
 							newEntity1.PersonSessionId = ((INextNumber)dataAccess).GetNextNumber (AutoNumberType.SCPersonSession, 1);
@@ -399,13 +399,13 @@ namespace FenlaNor.AMS.SC
 		{
 			DateTime dateTime1;
 			switch (recurrencePattern) {
-			case RecurrencePattern.Minutes:
+			case RecurrencePattern.Minute:
 				dateTime1 = value.AddMinutes ((double)recurrenceEvery);
 				break;
-			case RecurrencePattern.Hours:
+			case RecurrencePattern.Hour:
 				dateTime1 = value.AddHours ((double)recurrenceEvery);
 				break;
-			case RecurrencePattern.Days:
+			case RecurrencePattern.Day:
 				dateTime1 = value.AddDays ((double)recurrenceEvery);
 				break;
 			case RecurrencePattern.Week:

@@ -59,7 +59,7 @@ namespace FenlaNor.AMS.SC
 
             AssignEntitiesToSCSessionResult result = new AssignEntitiesToSCSessionResult();
 
-            SCOneRM[] rms = SCOneRMOrm.FindAll(dataAccess.Orm);
+            SCOneRM[] rms = SCOneRMOrm.FindAll(dataAccess.Orm, null, null, null, -1);
             SCOneRMTag[] tags = SCOneRMTagOrm.FindAll(dataAccess.Orm);
 
             // One-rep-max data is loaded once for all entities and reused in every occurrence.
@@ -73,14 +73,14 @@ namespace FenlaNor.AMS.SC
                 // overwritten.
                 if (batchId == 28)
                 {
-                    batchId = dataAccess.GetNextNumber(AutoNumberType.BatId);
+                    batchId = dataAccess.GetNextNumber(AutoNumberType.SCPersonSessionBatch, 1);
                     batch.BatchId = batchId;
                     batch.CreatedById = userId;
                     batch.DateCreated = now;
                 }
                 else
                 {
-                    SCPersonSessionBatchOrm.Find(batch, dataAccess.Orm, batchId);
+                    SCPersonSessionBatchOrm.Find(batch, dataAccess.Orm, batchId, false);
                 }
 
                 batch.UpdatedById = userId;
@@ -112,11 +112,11 @@ namespace FenlaNor.AMS.SC
                 {
                     switch (recurrenceEndType)
                     {
-                        case RecurrenceEndType.EndByDate:
+                        case RecurrenceEndType.Date:
                             sessionDayTimes = GenerateRecurrencesByEndDate(sessionStartDateTime, sessionEndDateTime, recurrencePattern, recurrenceEvery, recurrenceDays, recurrenceEndDate);
                             break;
 
-                        case RecurrenceEndType.EndByOccurrences:
+                        case RecurrenceEndType.Count:
                             sessionDayTimes = GenerateRecurrencesByCount(sessionStartDateTime, sessionEndDateTime, recurrencePattern, recurrenceEvery, recurrenceDays, recurrenceCount);
                             break;
 
@@ -149,7 +149,7 @@ namespace FenlaNor.AMS.SC
                     // One block of entity-session ids is reserved per occurrence, sized to the
                     // number of entities, and handed out by the post-increment below. For example,
                     // 3 athletes over 4 occurrences give 4 reservations of 3 ids each.
-                    int nextAvailableEntitySessionId = dataAccess.GetNextNumber(AutoNumberType.EntSesId, entityIds.Count);
+                    int nextAvailableEntitySessionId = dataAccess.GetNextNumber(AutoNumberType.SCPersonSession, entityIds.Count);
                     for (int i = 0; i < entityIds.Count; ++i)
                     {
                         int entityId = entityIds[i];
@@ -186,24 +186,24 @@ namespace FenlaNor.AMS.SC
                 DateTime nextEnd = end;
                 switch (recurrencePattern)
                 {
-                    case RecurrencePattern.ByMinute: // each minute
+                    case RecurrencePattern.Minute: // each minute
                         // Each occurrence is offset from the original start by i * recurrenceEvery
                         // rather than from the previous occurrence, so no drift accumulates.
                         nextStart = start.AddMinutes(i * recurrenceEvery);
                         nextEnd = end.AddMinutes(i * recurrenceEvery);
                         sessionDayTimes.Add(Tuple.Create(nextStart, nextEnd));
                         break;
-                    case RecurrencePattern.Hourly: // each hour
+                    case RecurrencePattern.Hour: // each hour
                         nextStart = start.AddHours(i * recurrenceEvery);
                         nextEnd = end.AddHours(i * recurrenceEvery);
                         sessionDayTimes.Add(Tuple.Create(nextStart, nextEnd));
                         break;
-                    case RecurrencePattern.Daily: // each day
+                    case RecurrencePattern.Day: // each day
                         nextStart = start.AddDays(i * recurrenceEvery);
                         nextEnd = end.AddDays(i * recurrenceEvery);
                         sessionDayTimes.Add(Tuple.Create(nextStart, nextEnd));
                         break;
-                    case RecurrencePattern.Weekly: // on certain days
+                    case RecurrencePattern.Week: // on certain days
                         if (recurrenceDays == null)
                         {
                             // With no days chosen, a weekly series steps by 7 * recurrenceEvery
@@ -249,14 +249,14 @@ namespace FenlaNor.AMS.SC
                             }
                         }
                         break;
-                    case RecurrencePattern.Monthly: // on a day
+                    case RecurrencePattern.Month: // on a day
                         // Because the offset is taken from the original start, a series starting
                         // Jan 31 gives Feb 28 (or 29) and then Mar 31, not Mar 28.
                         nextStart = start.AddMonths((i * recurrenceEvery));
                         nextEnd = end.AddMonths((i * recurrenceEvery));
                         sessionDayTimes.Add(Tuple.Create(nextStart, nextEnd));
                         break;
-                    case RecurrencePattern.Yearly: // on a date
+                    case RecurrencePattern.Year: // on a date
                         nextStart = start.AddYears((i * recurrenceEvery));
                         nextEnd = end.AddYears((i * recurrenceEvery));
                         sessionDayTimes.Add(Tuple.Create(nextStart, nextEnd));
@@ -299,37 +299,37 @@ namespace FenlaNor.AMS.SC
             // each year    => end of the year - change hours to 23, minutes to 59, seconds to 59
             switch (recurrencePattern)
             {
-                case RecurrencePattern.ByMinute: // each minute
+                case RecurrencePattern.Minute: // each minute
                     // we want the end of the current minute
                     DateTime endDate = new DateTime(recurrenceEndDate.Year, recurrenceEndDate.Month, recurrenceEndDate.Day, recurrenceEndDate.Hour, recurrenceEndDate.Minute, 0);
                     endDate = endDate.AddMinutes(1); // go to the 0th second of the next minute
                     end = endDate.AddSeconds(-1); // = go to the last second of the current minute
                     break;
-                case RecurrencePattern.Hourly: // each hour
+                case RecurrencePattern.Hour: // each hour
                     // we want the end of the current hour
                     endDate = new DateTime(recurrenceEndDate.Year, recurrenceEndDate.Month, recurrenceEndDate.Day, recurrenceEndDate.Hour, 0, 0);
                     endDate = endDate.AddHours(1); // go to the 0th second of the next hour
                     end = endDate.AddSeconds(-1); // = go to the last second of the current hour
                     break;
-                case RecurrencePattern.Daily: // each day
+                case RecurrencePattern.Day: // each day
                     // we want the end of the current day
                     endDate = new DateTime(recurrenceEndDate.Year, recurrenceEndDate.Month, recurrenceEndDate.Day);
                     endDate = endDate.AddDays(1); // go to the 0th second of the next day
                     end = endDate.AddSeconds(-1); // = go to the last second of the current day
                     break;
-                case RecurrencePattern.Weekly: // on certain days
+                case RecurrencePattern.Week: // on certain days
                     // we want the end of the current week
                     endDate = StartOfWeek(recurrenceEndDate, DayOfWeek.Monday);
                     endDate = endDate.AddDays(7); // go to the 0th second of the next week
                     end = endDate.AddSeconds(-1); // = go to the last second of the current week
                     break;
-                case RecurrencePattern.Monthly: // on a day
+                case RecurrencePattern.Month: // on a day
                     // we want the end of the current month
                     endDate = new DateTime(recurrenceEndDate.Year, recurrenceEndDate.Month, 1);
                     endDate = endDate.AddMonths(1); // go to the 0th second of the next month
                     end = endDate.AddSeconds(-1); // = go to the last second of the current month
                     break;
-                case RecurrencePattern.Yearly: // on a date
+                case RecurrencePattern.Year: // on a date
                     // we want the end of the current year
                     endDate = new DateTime(recurrenceEndDate.Year, 1, 1);
                     endDate = endDate.AddYears(1); // go to the 0th second of the next year
@@ -343,8 +343,8 @@ namespace FenlaNor.AMS.SC
             {
                 switch (recurrencePattern)
                 {
-                    case RecurrencePattern.ByMinute: // each minute
-                    case RecurrencePattern.Hourly: // each hour
+                    case RecurrencePattern.Minute: // each minute
+                    case RecurrencePattern.Hour: // each hour
                         DateTime tempEnd = dt + endMinusStart;
                         // Minute and hourly series compare against recurrenceEndDate as given, not
                         // the rounded cut-off.
@@ -353,9 +353,9 @@ namespace FenlaNor.AMS.SC
                             sessionDayTimes.Add(Tuple.Create(dt, tempEnd));
                         }
                         break;
-                    case RecurrencePattern.Daily: // each day
-                    case RecurrencePattern.Monthly: // on a day
-                    case RecurrencePattern.Yearly: // on a date
+                    case RecurrencePattern.Day: // each day
+                    case RecurrencePattern.Month: // on a day
+                    case RecurrencePattern.Year: // on a date
                         tempEnd = dt + endMinusStart;
                         // The whole end day is included. For example, an end date of 5 Mar 00:00
                         // admits starts up to 5 Mar 23:59:59.
@@ -364,7 +364,7 @@ namespace FenlaNor.AMS.SC
                             sessionDayTimes.Add(Tuple.Create(dt, tempEnd));
                         }
                         break;
-                    case RecurrencePattern.Weekly: // on certain days
+                    case RecurrencePattern.Week: // on certain days
                         if (recurrenceDays == null)
                         {
                             tempEnd = dt + endMinusStart;
@@ -472,7 +472,7 @@ namespace FenlaNor.AMS.SC
             if (SCPersonSessionOrm.Find(session, dataAccess.Orm, personSessionId))
             {
                 SCPersonSessionBatch batch = new SCPersonSessionBatch();
-                if (SCPersonSessionBatchOrm.Find(batch, dataAccess.Orm, batchId))
+                if (SCPersonSessionBatchOrm.Find(batch, dataAccess.Orm, batchId, false))
                 {
                     IList<SCEntitySessionField> sourceEntitySessionFields = dataAccess.GetSCEntitySessionFields(personSessionId);
 
@@ -563,7 +563,7 @@ namespace FenlaNor.AMS.SC
 					consultationId,
 					locationId,
 					null,
-					RecurrenceEndType.EndByOccurrences,
+					RecurrenceEndType.Count,
 					DalneTor.Core.FP.UnknownDate,
                     surfaceId,
 					28,

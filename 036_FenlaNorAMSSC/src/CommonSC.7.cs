@@ -1,4 +1,3 @@
-using DalneTor.Core.ORM;
 using DalneTor.Metadata;
 using FenlaNor.AMS.AMSData;
 using FenlaNor.AMS.Metadata;
@@ -71,7 +70,7 @@ namespace FenlaNor.AMS.SC
             SCPersonSession entitySession = new SCPersonSession();
             // Every session built here is marked as this calendar item type, whatever the source
             // session was.
-            entitySession.CalendarItemType = PersonScheduleItemType.  SportsConnect;
+            entitySession.CalendarItemType = PersonScheduleItemType.Session;
             // The caller must have reserved this id already. It is also written as PersonSessionId
             // on every cloned field and new exercise below.
             entitySession.PersonSessionId = personSesssionNextNumber;

@@ -164,12 +164,12 @@ namespace FenlaNor.AMS.SC
 
         public static void SetActualLoadText(SCEntitySessionExercise element, Dictionary<SCExerciseFieldType, SCEntitySessionExerciseField> fields, string value, int itemNumber)
         {
-            SetStringValue(element, fields, value, SCExerciseFieldType.ActualLoadText1, itemNumber);
+            SetStringValue(element, fields, value, SCExerciseFieldType.ActualLoad1Text, itemNumber);
         }
 
         public static void SetActualRepsText(SCEntitySessionExercise element, Dictionary<SCExerciseFieldType, SCEntitySessionExerciseField> fields, string value, int itemNumber)
         {
-            SetStringValue(element, fields, value, SCExerciseFieldType.ActualRepsText1, itemNumber);
+            SetStringValue(element, fields, value, SCExerciseFieldType.ActualReps1Text, itemNumber);
         }
 
         public static void SetActualLoad(SCEntitySessionExercise element, Dictionary<SCExerciseFieldType, SCEntitySessionExerciseField> fields, double value, int itemNumber)
@@ -194,12 +194,12 @@ namespace FenlaNor.AMS.SC
 
         public static void SetSuperSets(SCEntitySessionExercise element, Dictionary<SCExerciseFieldType, SCEntitySessionExerciseField> fields, string value)
         {
-            SetStringValue(element, fields, value, SCExerciseFieldType.SuperSet);
+            SetStringValue(element, fields, value, SCExerciseFieldType.SuperSetText);
         }
 
         public static void SetUrl(SCEntitySessionExercise element, Dictionary<SCExerciseFieldType, SCEntitySessionExerciseField> fields, string value)
         {
-            SetStringValue(element, fields, value, SCExerciseFieldType.URL);
+            SetStringValue(element, fields, value, SCExerciseFieldType.Url);
         }
 
         /// <summary>

@@ -228,7 +228,7 @@ public static partial class CommonSC
 		{
 			// History ids are consecutive from startHistoryId, so session i gets startHistoryId +
 			// i.
-			int startHistoryId = dataAccess.GetNextNumber(AutoNumberType.SCPersonSessionHistory, personSessions.Count);
+			int startHistoryId = dataAccess.GetNextNumber(AutoNumberType.PersonSessionHistory, personSessions.Count);
 			DateTime dateNow = DateTime.UtcNow;
 
 			SCPersonSessionHistory[] personSessionHistories = new SCPersonSessionHistory[personSessions.Count];
@@ -329,7 +329,7 @@ public static partial class CommonSC
 
 			// The history must be written before the rows are deleted, because the snapshot is
 			// built from these loaded rows.
-			WriteHistorySnapshot(dataAccess, store, userId, HistoryActionType.Deleted, personSessions, fields.GroupBy(x => x.PersonSessionId).ToDictionary(x => x.Key, x => x.ToList()), exercises.GroupBy(x => x.PersonSessionId).ToDictionary(x => x.Key, x => x.ToList()), exerciseFieldDict);
+			WriteHistorySnapshot(dataAccess, store, userId, HistoryActionType.Delete, personSessions, fields.GroupBy(x => x.PersonSessionId).ToDictionary(x => x.Key, x => x.ToList()), exercises.GroupBy(x => x.PersonSessionId).ToDictionary(x => x.Key, x => x.ToList()), exerciseFieldDict);
 		}
 
 		// Child rows are deleted before their parents: exercise fields, then exercises, then

@@ -112,7 +112,7 @@ namespace FenlaNor.AMS.SC
           SCEntitySessionExercise sessionElement = new SCEntitySessionExercise();
           // Each copied exercise gets its own new number, so source and copy never share an
           // EntitySessionExerciseId.
-          sessionElement.EntitySessionExerciseId = nextNumberCache.GetNextNumber(AutoNumberType.SCPersonSessionElement);
+          sessionElement.EntitySessionExerciseId = nextNumberCache.GetNextNumber(AutoNumberType.SCEntitySessionExercise);
           sessionElement.PersonSessionId = newSession.PersonSessionId;
           sessionElement.Name = sessionElements[i].Name;
           sessionElement.ExerciseId = sessionElements[i].ExerciseId;
@@ -431,37 +431,35 @@ namespace FenlaNor.AMS.SC
           fieldDictionary = new Dictionary<SCExerciseFieldType, SCEntitySessionExerciseField>();
         }
 
-        // As the code maps them, the Sets field type enables the SuperSets column and the Rounds
-        // field type enables the Sets column.
-        if (fieldDictionary.ContainsKey(SCExerciseFieldType.Sets) && !available.Contains(SessionColumnSortKey.SuperSets))
+        if (fieldDictionary.ContainsKey(SCExerciseFieldType.SuperSetText) && !available.Contains(SessionColumnSortKey.SuperSets))
           available.Add(SessionColumnSortKey.SuperSets);
 
-        if (fieldDictionary.ContainsKey(SCExerciseFieldType.Rounds) && !available.Contains(SessionColumnSortKey.Sets))
+        if (fieldDictionary.ContainsKey(SCExerciseFieldType.Sets) && !available.Contains(SessionColumnSortKey.Sets))
           available.Add(SessionColumnSortKey.Sets);
 
-        if (fieldDictionary.ContainsKey(SCExerciseFieldType.Reps) || fieldDictionary.ContainsKey(SCExerciseFieldType.EachSide))
+        if (fieldDictionary.ContainsKey(SCExerciseFieldType.Reps1) || fieldDictionary.ContainsKey(SCExerciseFieldType.Reps1Text))
           if (!available.Contains(SessionColumnSortKey.Reps))
             available.Add(SessionColumnSortKey.Reps);
 
-        if (fieldDictionary.ContainsKey(SCExerciseFieldType.Weight) || fieldDictionary.ContainsKey(SCExerciseFieldType.WeightEachSide))
+        if (fieldDictionary.ContainsKey(SCExerciseFieldType.Load1) || fieldDictionary.ContainsKey(SCExerciseFieldType.Load1Text))
           if (!available.Contains(SessionColumnSortKey.Weight))
             available.Add(SessionColumnSortKey.Weight);
 
-        if (fieldDictionary.ContainsKey(SCExerciseFieldType.Meters) || fieldDictionary.ContainsKey(SCExerciseFieldType.Yards))
+        if (fieldDictionary.ContainsKey(SCExerciseFieldType.Distance1) || fieldDictionary.ContainsKey(SCExerciseFieldType.Distance1Text))
           if (!available.Contains(SessionColumnSortKey.Distance))
             available.Add(SessionColumnSortKey.Distance);
 
-        if (fieldDictionary.ContainsKey(SCExerciseFieldType.Seconds) || fieldDictionary.ContainsKey(SCExerciseFieldType.Minutes))
+        if (fieldDictionary.ContainsKey(SCExerciseFieldType.Time1) || fieldDictionary.ContainsKey(SCExerciseFieldType.Time1Text))
           if (!available.Contains(SessionColumnSortKey.Time))
             available.Add(SessionColumnSortKey.Time);
 
-        if (fieldDictionary.ContainsKey(SCExerciseFieldType.Duration) && !available.Contains(SessionColumnSortKey.CustomColumn))
+        if (fieldDictionary.ContainsKey(SCExerciseFieldType.Intensity) && !available.Contains(SessionColumnSortKey.CustomColumn))
           available.Add(SessionColumnSortKey.CustomColumn);
 
         if (fieldDictionary.ContainsKey(SCExerciseFieldType.Tempo) && !available.Contains(SessionColumnSortKey.Tempo))
           available.Add(SessionColumnSortKey.Tempo);
 
-        if (fieldDictionary.ContainsKey(SCExerciseFieldType.Rest) || fieldDictionary.ContainsKey(SCExerciseFieldType.Rest_Min_))
+        if (fieldDictionary.ContainsKey(SCExerciseFieldType.RecoveryTime) || fieldDictionary.ContainsKey(SCExerciseFieldType.RecoveryTimeText))
           if (!available.Contains(SessionColumnSortKey.RecoveryTime))
             available.Add(SessionColumnSortKey.RecoveryTime);
 
@@ -471,16 +469,16 @@ namespace FenlaNor.AMS.SC
         if (fieldDictionary.ContainsKey(SCExerciseFieldType.ActualSets) && !available.Contains(SessionColumnSortKey.ActualSets))
           available.Add(SessionColumnSortKey.ActualSets);
 
-        if (fieldDictionary.ContainsKey(SCExerciseFieldType.ActualReps) && !available.Contains(SessionColumnSortKey.ActualReps))
+        if (fieldDictionary.ContainsKey(SCExerciseFieldType.ActualReps1) && !available.Contains(SessionColumnSortKey.ActualReps))
           available.Add(SessionColumnSortKey.ActualReps);
 
-        if (fieldDictionary.ContainsKey(SCExerciseFieldType.ActualWeight) && !available.Contains(SessionColumnSortKey.ActualWeight))
+        if (fieldDictionary.ContainsKey(SCExerciseFieldType.ActualLoad1) && !available.Contains(SessionColumnSortKey.ActualWeight))
           available.Add(SessionColumnSortKey.ActualWeight);
 
-        if (fieldDictionary.ContainsKey(SCExerciseFieldType.ExerciseLibraryLink) && !available.Contains(SessionColumnSortKey.ExerciseLibraryLink))
+        if (fieldDictionary.ContainsKey(SCExerciseFieldType.ExerciseLinkId) && !available.Contains(SessionColumnSortKey.ExerciseLibraryLink))
           available.Add(SessionColumnSortKey.ExerciseLibraryLink);
 
-        if (fieldDictionary.ContainsKey(SCExerciseFieldType.ExerciseDescription) && !available.Contains(SessionColumnSortKey.Description))
+        if (fieldDictionary.ContainsKey(SCExerciseFieldType.Description) && !available.Contains(SessionColumnSortKey.Description))
           available.Add(SessionColumnSortKey.Description);
 
       }

@@ -1,0 +1,79 @@
+using System;
+using System.IO;
+using System.Linq;
+using DalneTor.Data;
+using DalneTor.Data.Microsoft.SqliteProvider;
+using DalneTor.Metadata;
+using FenlaNor.AMS.AMSData;
+using FenlaNor.AMS.DBStructures;
+using FenlaNor.AMS.Metadata;
+using Xunit;
+
+namespace AMS.Tests
+{
+    public sealed class DBStructuresTests : IDisposable
+    {
+        readonly string _file = Path.Combine(Path.GetTempPath(), "ams-dbs-" + Guid.NewGuid().ToString("N") + ".db");
+        readonly DBDatabase _db = new DBDatabase();
+        readonly AMSDataAccessDB _dal;
+
+        public DBStructuresTests()
+        {
+            var provider = new DBProviderMicrosoftSqlite();
+            provider.CreateDatabase(_file, null);
+            _db.OpenDB(provider, _file, null, false, false);
+            foreach (var t in new[] { AutoNumberMetadata.Invariant, PersonPreferenceMetadata.Invariant, SCPersonSessionMetadata.Invariant })
+            {
+                _db.CreateTable(t.Name, t.Fields.Select(f => new DBFieldDefinition(f.Name,
+                    new DBDataType(RecordData.FieldTypeToType(f.DataType), f.Length), f.DefaultValue)).ToList());
+                _db.CreatePrimaryKeyOnTable(t.Name, t.Fields.Take(t.PrimaryKey.FieldCount).Select(f => f.Name).ToArray());
+            }
+            _dal = new AMSDataAccessDB(_db, null);
+        }
+
+        public void Dispose()
+        {
+            _db.CloseDB();
+            File.Delete(_file);
+        }
+
+        [Fact]
+        public void NextNumberMovesTheStoredCounterOnAndRefusesAStaleValue()
+        {
+            var helper = new AMSDataAccessDBHelper(_db);
+            int first = AppAutoNumberDB.GetNextNumber(helper, AutoNumberType.Layout, 1);
+            int second = AppAutoNumberDB.GetNextNumber(helper, AutoNumberType.Layout, 5);
+            Assert.Equal(first + 1, second);
+            Assert.Equal(2000007, AppAutoNumberDB.GetNextNumber(helper, AutoNumberType.Layout, 1));
+
+            Assert.False(helper.UpdateAutoNumber(50, AutoNumberType.Layout, 3));
+            Assert.True(helper.UpdateAutoNumber(50, AutoNumberType.Layout, 8));
+        }
+
+        [Fact]
+        public void PersonPreferencesAreFoundByPersonRoleMembershipAndPreference()
+        {
+            foreach (var (rm, pref) in new[] { (10, 5), (11, 5), (10, 6) })
+                PersonPreferenceOrm.AddNew(new PersonPreference { PersonId = 1, RoleMembershipId = rm, PreferenceId = pref }, _dal.Orm);
+
+            var found = _dal.GetPersonPreferences(new[] { Tuple.Create(1, 10, 5), Tuple.Create(1, 11, 6) }).Single();
+            Assert.Equal((10, 5), (found.RoleMembershipId, found.PreferenceId));
+            Assert.Empty(_dal.GetPersonPreferences(new Tuple<int, int, int>[0]));
+        }
+
+        [Fact]
+        public void PersonSessionsAreGroupedByDayAndSessionOverTheWholeLastDay()
+        {
+            var day = new DateTime(2024, 3, 4);
+            var rows = new[] { (1, day.AddHours(9), 7, 3), (2, day.AddHours(18), 7, 3), (3, day.AddDays(1).AddHours(23), 8, 3),
+                (4, day.AddDays(2), 7, 3), (5, day.AddHours(10), 7, 4), (6, day.AddHours(11), 9, 3) };
+            foreach (var (id, date, session, week) in rows)
+                SCPersonSessionOrm.AddNew(new SCPersonSession { PersonSessionId = id, PersonId = 1, DateSession = date, SessionId = session, PersonWeekId = week }, _dal.Orm);
+
+            var byDate = _dal.GetSCPersonSessionsByPersonDateSCSessionId(1, day, day.AddDays(1), new[] { 7, 8 }, 3)[1];
+            Assert.Equal(new[] { day, day.AddDays(1) }, byDate.Keys.OrderBy(x => x));
+            Assert.Equal(new[] { 1, 2 }, byDate[day][7].Select(x => x.PersonSessionId).OrderBy(x => x));
+            Assert.Equal(3, byDate[day.AddDays(1)][8].Single().PersonSessionId);
+        }
+    }
+}
