@@ -22,7 +22,8 @@ namespace AMS.Tests
             var provider = new DBProviderMicrosoftSqlite();
             provider.CreateDatabase(_file, null);
             _db.OpenDB(provider, _file, null, false, false);
-            foreach (var t in new[] { AutoNumberMetadata.Invariant, PersonPreferenceMetadata.Invariant, SCPersonSessionMetadata.Invariant })
+            foreach (var t in new[] { AutoNumberMetadata.Invariant, PersonPreferenceMetadata.Invariant, SCPersonSessionMetadata.Invariant,
+                AssessmentMetadata.Invariant, AssessmentFieldPersonMetadata.Invariant })
             {
                 _db.CreateTable(t.Name, t.Fields.Select(f => new DBFieldDefinition(f.Name,
                     new DBDataType(RecordData.FieldTypeToType(f.DataType), f.Length), f.DefaultValue)).ToList());
@@ -74,6 +75,19 @@ namespace AMS.Tests
             Assert.Equal(new[] { day, day.AddDays(1) }, byDate.Keys.OrderBy(x => x));
             Assert.Equal(new[] { 1, 2 }, byDate[day][7].Select(x => x.PersonSessionId).OrderBy(x => x));
             Assert.Equal(3, byDate[day.AddDays(1)][8].Single().PersonSessionId);
+        }
+
+        [Fact]
+        public void AssessmentsOfALayoutAreNarrowedToThePersonAndTheExactDate()
+        {
+            var day = new DateTime(2024, 5, 6);
+            foreach (var (id, layout, date) in new[] { (1, 20, day), (2, 20, day), (3, 21, day), (4, 20, day.AddHours(1)) })
+                new Assessment { TestId = id, AssessmentLayoutId = layout, TestDate = date }.AddNew(_dal.Orm);
+            foreach (var (id, assessment, person) in new[] { (1, 1, 7), (2, 2, 8), (3, 3, 7), (4, 4, 7) })
+                AssessmentFieldPersonOrm.AddNew(new AssessmentFieldPerson { Id = id, AssessmentId = assessment, PersonId = person }, _dal.Orm);
+
+            Assert.Equal(new[] { 1, 2, 4 }, AssessmentDB.GetAssessmentsByLayoutId(_dal.Orm, 20).Select(x => x.TestId).OrderBy(x => x));
+            Assert.Equal(1, AssessmentDB.GetAssessmentsByLayoutIdPersonIdDate(_dal.Orm, 20, 7, day).Single().TestId);
         }
     }
 }
