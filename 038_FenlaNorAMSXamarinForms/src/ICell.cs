@@ -5,7 +5,7 @@ namespace FenlaNor.AMS.Xamarin.Forms
     /// </summary>
     public interface ICell
     {
-        bool IsVisible { get; }
+        bool IsVisible { get; set; }
         double Height { get; }
         double RenderHeight { get; }
     }

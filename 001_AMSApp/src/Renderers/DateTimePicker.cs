@@ -49,8 +49,8 @@ namespace AMSApp.Renderers
             Spacing = 0;
             // Pickers report a change only when the user finishes, so DateSet and TimeSet fire
             // once per choice.
-            _timePicker.SetUpdateMode(UpdateMode.WhenFinished);
-            _datePicker.SetUpdateMode(UpdateMode.WhenFinished);
+            TimePickerExtensions.SetUpdateMode(_timePicker, UpdateMode.WhenFinished);
+            DatePickerExtensions.SetUpdateMode(_datePicker, UpdateMode.WhenFinished);
             _datePicker.Date = System.DateTime.Now.Date;
             _datePicker.NullableDate = System.DateTime.Now.Date;
             Orientation = StackOrientation.Vertical;

@@ -7,11 +7,11 @@ namespace AMSApp.Renderers
     {
         public event System.EventHandler<WebNavigatingEventArgs> DroidNavigating;
 
-        public static readonly BindableProperty EnableEditingProperty = BindableProperty.Create("EnableEditing", typeof(bool), typeof(ExtendedWebView), false, mode: BindingMode.OneWay);
-        public static readonly BindableProperty HtmlProperty = BindableProperty.Create("Html", typeof(string), typeof(ExtendedWebView), string.Empty, mode: BindingMode.TwoWay);
-        public static readonly BindableProperty UseHtmlProperty = BindableProperty.Create("UseHtml", typeof(bool), typeof(ExtendedWebView), false, mode: BindingMode.TwoWay);
-        public static readonly BindableProperty AutoGrowProperty = BindableProperty.Create("AutoGrow", typeof(bool), typeof(ExtendedWebView), false, mode: BindingMode.TwoWay);
-        public static readonly BindableProperty UpdateCommandProperty = BindableProperty.Create("UpdateCommand", typeof(System.Windows.Input.ICommand), typeof(ExtendedWebView), default(System.Windows.Input.ICommand), mode: BindingMode.TwoWay, propertyChanged: default, propertyChanging: default, coerceValue: default, defaultValueCreator: default);
+        public static readonly BindableProperty EnableEditingProperty = BindableProperty.Create("EnableEditing", typeof(bool), typeof(ExtendedWebView), false, defaultBindingMode: BindingMode.OneWay);
+        public static readonly BindableProperty HtmlProperty = BindableProperty.Create("Html", typeof(string), typeof(ExtendedWebView), string.Empty, defaultBindingMode: BindingMode.TwoWay);
+        public static readonly BindableProperty UseHtmlProperty = BindableProperty.Create("UseHtml", typeof(bool), typeof(ExtendedWebView), false, defaultBindingMode: BindingMode.TwoWay);
+        public static readonly BindableProperty AutoGrowProperty = BindableProperty.Create("AutoGrow", typeof(bool), typeof(ExtendedWebView), false, defaultBindingMode: BindingMode.TwoWay);
+        public static readonly BindableProperty UpdateCommandProperty = BindableProperty.Create("UpdateCommand", typeof(System.Windows.Input.ICommand), typeof(ExtendedWebView), default(System.Windows.Input.ICommand), defaultBindingMode: BindingMode.TwoWay, propertyChanged: default, propertyChanging: default, coerceValue: default, defaultValueCreator: default);
 
         public System.Windows.Input.ICommand UpdateCommand
         {

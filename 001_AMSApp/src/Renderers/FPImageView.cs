@@ -60,7 +60,7 @@ namespace AMSApp.Renderers
         /// <summary>
         /// Explicit implementation, so callers holding IFPImage set the inherited Source directly.
         /// </summary>
-        void IFPImage.set_Source( ImageSource value ) => base.Source = value;
+        ImageSource IFPImage.Source { get => base.Source; set => base.Source = value; }
 
         #endregion
     }

@@ -228,6 +228,7 @@ namespace AMSApp.Renderers
 
         Thickness ITextView.Padding
         {
+            get { return this.Padding; }
             set { this.Padding = value; }
         }
 
@@ -243,6 +244,7 @@ namespace AMSApp.Renderers
 
         FontAttributes ITextView.FontAttributes
         {
+            get { return this.FontAttributes; }
             set { this.FontAttributes = value; }
         }
 

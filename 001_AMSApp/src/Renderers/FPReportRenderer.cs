@@ -14,6 +14,9 @@ using FenlaNor.AMS.ReportEngine;
 using FenlaNor.AMS.ReportEngine.Rendering;
 using AMSApp.ViewModels;
 using AMSApp.Helpers;
+using Layout = Xamarin.Forms.Layout;
+using Rectangle = Xamarin.Forms.Rectangle;
+using AbsoluteLayoutFlags = Xamarin.Forms.AbsoluteLayoutFlags;
 
 namespace AMSApp.Renderers
 {
@@ -464,7 +467,7 @@ namespace AMSApp.Renderers
                 {
                     //CornerRadius
                     var rad = heightScale > widthScale ? widthScale : heightScale;
-                    var radius = new FenlaNor.AMS.Xamarin.Forms.CornerRadius(fpControl.CornerRadius.TopLeft * rad, fpControl.CornerRadius.TopRight * rad, fpControl.CornerRadius.BottomLeft * rad, fpControl.CornerRadius.BottomRight * rad);
+                    var radius = new Xamarin.Forms.CornerRadius(fpControl.CornerRadius.TopLeft * rad, fpControl.CornerRadius.TopRight * rad, fpControl.CornerRadius.BottomLeft * rad, fpControl.CornerRadius.BottomRight * rad);
 
                     if (!newControl.MultiCornerRadius.Equals(radius))
                         newControl.MultiCornerRadius = radius;
@@ -765,7 +768,7 @@ namespace AMSApp.Renderers
                         {
                             var ancestor = VisualTreeHelper.GetAncestor<AbsoluteLayout>(this);
                             if (ancestor != null)
-                                ReportCanvasAdapter_XamarinForms.ApplyBackgroundImage(Params.BackgroundImageId, Params, _fileStorage, Params.StoredFileCache, _images, ancestor, _canvasBackgroundImages, GetAspect(Params.Aspect), backgroundImageUrl: Params.BackgroundImageUrl, backgroundImageFilename: Params.BackgroundImageFilename);
+                                ReportCanvasAdapter_XamarinForms.ApplyBackgroundImage(Params.BackgroundImageId, Params, _fileStorage, Params.StoredFileCache, _images, ancestor, _canvasBackgroundImages, GetAspect(Params.Aspect), imageUrl: Params.BackgroundImageUrl, filename: Params.BackgroundImageFilename);
                         }
 
                         // The layout is forced before UpdateSize so the ancestor sizes read in
@@ -929,7 +932,7 @@ namespace AMSApp.Renderers
                 _fpDevice.BeginInvokeOnMainThread(() =>
                 {
 
-                    var imageUrl = ReportControlAdapter_XamarinForms.GetImageUrl(Params, Params.StoredFileCache.ResolveStoredFile(fileId));
+                    var imageUrl = ReportControlAdapter_XamarinForms.GetImageUrl(Params, Params.StoredFileCache.ResolveStoredFile(fileId), null);
 
                     var bytes = EncryptedFileManager.GetBytes(_fileStorage, Params.Prefs, imageUrl);
                     if (bytes != null && bytes.Length > 0)

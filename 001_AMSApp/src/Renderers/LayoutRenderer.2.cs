@@ -1,6 +1,5 @@
 using AMSApp.Behaviours;
 using AMSApp.Helpers;
-using AMSApp.Pages.GameAnalysis.Video;
 using AMSApp.ViewModels;
 using DalneTor;
 using DalneTor.Core;
@@ -27,6 +26,7 @@ using Xamarin.Forms;
 using Xamarin.Forms.Internals;
 using static AMSApp.Helpers.ConsultationValueStore;
 using Application = Xamarin.Forms.Application;
+using Aspect = FenlaNor.AMS.Metadata.Aspect;
 
 
 namespace AMSApp.Renderers
@@ -186,9 +186,9 @@ namespace AMSApp.Renderers
                         {
                             // The scale is rebuilt for each result from the current Width and
                             // Height, so results that arrive after a resize use the new size.
-                            // Default mode scales with Aspect.Full and table mode with
+                            // Default mode scales with Aspect.Fill and table mode with
                             // Aspect.AspectFill, matching the aspect used in UpdateUI.
-                            var scale = LayoutBuilder.LayoutScale.Create(Width, Height, Model.LayoutControlDataSource.Layout, Model.Mode == LayoutRenderMode.Default ? Aspect.Full : Aspect.AspectFill);
+                            var scale = LayoutBuilder.LayoutScale.Create(Width, Height, Model.LayoutControlDataSource.Layout, Model.Mode == LayoutRenderMode.Default ? Aspect.Fill : Aspect.AspectFill);
                             LayoutState.SetFormulaResult(item, lfv.LayoutField, lfv.View, scale, _darkModeOptions, Width, Height);
 
                             var tableView = Content as FPTableView;
@@ -319,7 +319,7 @@ namespace AMSApp.Renderers
                 case LayoutRenderMode.Default:
                     {
                         _darkModeOptions.IsDarkModeSupported = true;
-                        _layoutFieldViews = LayoutBuilder.GetLayoutFieldViews(Model, Width, Height, Aspect.Full, _darkModeOptions);
+                        _layoutFieldViews = LayoutBuilder.GetLayoutFieldViews(Model, Width, Height, Aspect.Fill, _darkModeOptions);
                         var background = LayoutBuilder.GetLayoutBackgroundColor(Model.LayoutControlDataSource.Layout, _darkModeOptions);
                         var scrollView = new FPScrollView();
                         var absoluteLayout = new AbsoluteLayout();
@@ -345,7 +345,7 @@ namespace AMSApp.Renderers
                         // for later renders of the same model.
                         foreach (var field in Model.ValueStore.LayoutFields)
                         {
-                            if (field.ControlType == FPControlType.Video)
+                            if (field.ControlType == FPControlType.VideoPlayer)
                             {
                                 field.ControlType = FPControlType.Button;
                             }
@@ -389,7 +389,7 @@ namespace AMSApp.Renderers
                                 // In table rows the switch sits at the right edge of the row. Its
                                 // own label is cleared because the cell's label already shows the
                                 // field name, which would otherwise appear twice.
-                                if (controlType == FPControlType.Switch && child.View != null)
+                                if (controlType == FPControlType.CheckBox && child.View != null)
                                 {
                                     child.View.Content.HorizontalOptions = LayoutOptions.End;
                                     if (child.View.Content is CheckBoxWithLabel checkBoxWithLabel)
@@ -464,6 +464,8 @@ namespace AMSApp.Renderers
             LayoutEventHandler layoutEventHandler = new LayoutEventHandler();
             layoutEventHandler.ValueChangedEvent += ValueChangedEvent;
             layoutEventHandler.OpenFileEvent += Handler_OpenFileEvent;
+            layoutEventHandler.SaveEvent += Handler_SaveEvent;
+            layoutEventHandler.SaveAndContinueEvent += Handler_SaveAndContinueEvent;
             LayoutState.SetHandlers(_layoutFieldViews, Model.ValueStore.PageAction, layoutEventHandler);
             // ValueChanged is subscribed on every call, and UpdateUI runs again on each PageAction
             // change. Each call also creates a new LayoutEventHandler for the new views.
@@ -472,7 +474,7 @@ namespace AMSApp.Renderers
             // A new record writes every control's starting value into the store, so defaults shown
             // on screen are saved even if the user never touches them. This happens before
             // formulas are evaluated so that formulas can see those values.
-            if (Model.ValueStore.PageAction == PageAction.New)
+            if (Model.ValueStore.PageAction == PageAction.Add)
                 UpdateAll();
 
             // Formulas are evaluated last, once the store and the controls both hold their current
@@ -489,13 +491,13 @@ namespace AMSApp.Renderers
         {
             var stackOrientation = StackOrientation.Horizontal;
 
-            if (controlType == FPControlType.Switch)
+            if (controlType == FPControlType.CheckBox)
             {
                 stackOrientation = StackOrientation.Horizontal;
                 return stackOrientation;
             }
 
-            if (controlType == FPControlType.TextArea && renderAsTextView)
+            if (controlType == FPControlType.TextBox && renderAsTextView)
             {
                 stackOrientation = StackOrientation.Vertical;
                 return stackOrientation;
@@ -527,7 +529,7 @@ namespace AMSApp.Renderers
             // padding. For example, a horizontal switch gets padding 15, 10, 12, 10.
             if (device.RuntimePlatform == device.iOS)
             {
-                if (controlType == FPControlType.Switch)
+                if (controlType == FPControlType.CheckBox)
                 {
                     tableStackLayoutPadding = new Thickness(defaultLeftAndRight, 0, 0, 0);
                 }
@@ -542,7 +544,7 @@ namespace AMSApp.Renderers
             }
             else
             {
-                if (controlType == FPControlType.Switch)
+                if (controlType == FPControlType.CheckBox)
                 {
                     tableStackLayoutPadding = new Thickness(defaultLeftAndRight, top - 2, gap, defaultBottom - 2);
                 }
@@ -557,7 +559,7 @@ namespace AMSApp.Renderers
 
         private static LayoutOptions GetTextAreaCellHorizontalOptions(StackOrientation orientation, FPControlType controlType)
         {
-            if (controlType == FPControlType.Switch)
+            if (controlType == FPControlType.CheckBox)
                 return LayoutOptions.End;
             else
                 return LayoutOptions.Fill;
@@ -639,7 +641,7 @@ namespace AMSApp.Renderers
             AutomationProperties.SetIsInAccessibleTree(tableStackLayout, false);
             tableStackLayout.SetAppThemeColor(VisualElement.BackgroundColorProperty, Color.White, CellDarkBackgroundColor);
 
-            var label = new ExtendedLabel { Text = GetLabelText(child), LineBreakMode = controlType == FPControlType.Switch ? LineBreakMode.TailTruncation : LineBreakMode.NoWrap, MaxLines = 1 };
+            var label = new ExtendedLabel { Text = GetLabelText(child), LineBreakMode = controlType == FPControlType.CheckBox ? LineBreakMode.TailTruncation : LineBreakMode.NoWrap, MaxLines = 1 };
             label.SetAppThemeColor(Label.TextColorProperty, Color.Black, Color.White);
             label.Padding = new Thickness(0, 0, 0, 0);
             label.VerticalOptions = LayoutOptions.Center;
@@ -678,7 +680,7 @@ namespace AMSApp.Renderers
 
             var ac = Resolver.Resolve<IFPAccessibilityProperties>();
 
-            if (controlType == FPControlType.Switch)
+            if (controlType == FPControlType.CheckBox)
             {
                 if (child.View?.Content is CheckBox switchBox)
                 {
@@ -729,7 +731,7 @@ namespace AMSApp.Renderers
             if (orientation == StackOrientation.Vertical)
                 return LayoutOptions.FillAndExpand;
             else
-                return controlType == FPControlType.Switch ? LayoutOptions.StartAndExpand : LayoutOptions.Start;
+                return controlType == FPControlType.CheckBox ? LayoutOptions.StartAndExpand : LayoutOptions.Start;
         }
 
         private static string GetLabelText(LayoutFieldView child)
@@ -766,7 +768,7 @@ namespace AMSApp.Renderers
 
             switch (layoutField.ValueType)
             {
-                case FPValueType.DateOrTime:
+                case FPValueType.Date:
                     DateTime dt = valueResolver.GetDateTimeValue(layoutField.FieldId);
                     value = dt.ToString(layoutField.FormatString, CultureInfo.CurrentUICulture);
 
@@ -839,7 +841,7 @@ namespace AMSApp.Renderers
                             // In View mode, File, FilePicker and Switch keep their own controls
                             // with the stored value. Every other type is turned into formatted
                             // text.
-                            if (lfv.LayoutField.ControlType == FPControlType.File)
+                            if (lfv.LayoutField.ControlType == FPControlType.Attachment)
                             {
                                 LayoutBuilder.SetViewModeAttachmentValue(lfv.LayoutField, lfv.View.Content as FPButtonView, valueStore.GetIntValue(lfv.LayoutField.FieldId));
                             }
@@ -847,7 +849,7 @@ namespace AMSApp.Renderers
                             {
                                 LayoutBuilder.SetViewModeFilePickerValue(lfv.LayoutField, lfv.View.Content as FPButtonView, valueStore.GetIntValue(lfv.LayoutField.FieldId));
                             }
-                            else if (lfv.LayoutField.ControlType == FPControlType.Switch)
+                            else if (lfv.LayoutField.ControlType == FPControlType.CheckBox)
                             {
                                 LayoutBuilder.SetValue(lfv.LayoutField, lfv.View.Content, valueStore.GetBoolValue(lfv.LayoutField.FieldId));
                             }
@@ -855,7 +857,7 @@ namespace AMSApp.Renderers
                             {
 
                                 var value = GetValueText(lfv.LayoutField, valueStore, entityDictionary, layoutControlDatasource, store, pageAction, options);
-                                LayoutBuilder.SetViewModeText(FPControlType.TextView, value, lfv.View.Content);
+                                LayoutBuilder.SetViewModeText(FPControlType.Label, value, lfv.View.Content);
                             }
                         }
                         else
@@ -868,10 +870,10 @@ namespace AMSApp.Renderers
                     else
                     {
                         if (pageAction == PageAction.View &&
-                            lfv.LayoutField.ControlType != FPControlType.File &&
-                            lfv.LayoutField.ControlType != FPControlType.Switch)
+                            lfv.LayoutField.ControlType != FPControlType.Attachment &&
+                            lfv.LayoutField.ControlType != FPControlType.CheckBox)
                         {
-                            LayoutBuilder.SetViewModeText(FPControlType.TextView, " ", lfv.View.Content);
+                            LayoutBuilder.SetViewModeText(FPControlType.Label, " ", lfv.View.Content);
                         }
                     }
                 }
@@ -1005,7 +1007,7 @@ namespace AMSApp.Renderers
                                         valueStore.SetValue(layoutField.FieldId, val);
                                     break;
 
-                                case FPValueType.DateOrTime:
+                                case FPValueType.Date:
                                     if (DateTime.TryParse(value.StringValue, out DateTime val1))
                                         valueStore.SetValue(layoutField.FieldId, val1);
                                     break;

@@ -21,12 +21,12 @@ namespace AMSApp.Renderers
         public static readonly BindableProperty LayoutFieldProperty =
                 BindableProperty.Create("LayoutField", typeof(LayoutField), typeof(LayoutRenderer), (LayoutField)null);
 
-        public static void SetLayoutField(Cell cell, LayoutField layoutField)
+        public static void SetLayoutField(this Cell cell, LayoutField layoutField)
         {
             cell.SetValue(LayoutFieldProperty, layoutField);
         }
 
-        public static LayoutField GetLayoutField(Cell cell)
+        public static LayoutField GetLayoutField(this Cell cell)
         {
             // Returns null when no field was set or the stored value is not a LayoutField.
             return cell.GetValue(LayoutFieldProperty) as LayoutField;

@@ -199,7 +199,7 @@ public partial class LayoutState
                     customSlider.ValueChangedCommand = cmd;
                 }
                 break;
-            case FPControlType.Combobox:
+            case FPControlType.DropDownList:
                 var typedPicker = control as FPPickerView;
                 if (typedPicker != null)
                 {
@@ -251,7 +251,7 @@ public partial class LayoutState
                     };
                 }
                 break;
-            case FPControlType.Action:
+            case FPControlType.ResourceButton:
             case FPControlType.Button:
                 var typedButton = control as Xamarin.Forms.Button;
                 if (typedButton != null)
@@ -263,7 +263,7 @@ public partial class LayoutState
                 }
                 break;
 
-            case FPControlType.Save:
+            case FPControlType.SaveLinkButton:
                 var saveButton = control as Xamarin.Forms.Button;
                 if (saveButton != null)
                 {
@@ -274,7 +274,7 @@ public partial class LayoutState
                 }
                 break;
 
-            case FPControlType.Link:
+            case FPControlType.WebLink:
                 var linkButton = control as Xamarin.Forms.Button;
                 if (linkButton != null)
                 {
@@ -290,7 +290,7 @@ public partial class LayoutState
                     });
                 }
                 break;
-            case FPControlType.SaveAndContinue:
+            case FPControlType.SaveAndContinueLinkButton:
                 var saveAndContinueButton = control as Xamarin.Forms.Button;
                 if (saveAndContinueButton != null)
                 {
@@ -300,14 +300,14 @@ public partial class LayoutState
                     };
                 }
                 break;
-            case FPControlType.RadioButtonOptions:
+            case FPControlType.RadioButtonList:
                 var rb = control as FPStackLayoutView;
                 if (rb != null)
                 {
                     rb.SelectedItemChanged += (sender, e) => handler.RaiseValueChanged(new EvaluateFormulaEventArgs { LayoutField = layoutField });
                 }
                 break;
-            case FPControlType.Checkbox:
+            case FPControlType.CheckBox:
                 CheckBox typedCheckBox = LayoutBuilder.GetCheckBoxControlAsCheckBox(control);
                 if (typedCheckBox != null)
                 {
@@ -329,7 +329,7 @@ public partial class LayoutState
                     normalImage.GestureRecognizers.Add(tap);
                 }
                 break;
-            case FPControlType.Alignment:
+            case FPControlType.BodyAreaPicker:
                 var typedAlignmentButton = LayoutBuilder.GetTypedBodyPicker(control);
                 if (typedAlignmentButton != null)
                 {
@@ -339,7 +339,7 @@ public partial class LayoutState
                     };
                 }
                 break;
-            case FPControlType.SVGImage:
+            case FPControlType.SVG:
                 var imageSVG = control as SVGRenderer;
                 if (imageSVG != null)
                 {
@@ -352,7 +352,7 @@ public partial class LayoutState
                 }
                 break;
             case FPControlType.TimePicker:
-            case FPControlType.Datetime:
+            case FPControlType.DateTime:
                 if (control is FPDatePickerView)
                 {
                     var typedPicker2 = (FPDatePickerView)control;
@@ -391,7 +391,7 @@ public partial class LayoutState
                 }
                 break;
             case FPControlType.Attachment:
-            case FPControlType.UploadAttachment:
+            case FPControlType.FilePicker:
                 AttachmentHandler(control, layoutField, pageAction, handler);
             break;                
         }
@@ -402,7 +402,7 @@ public partial class LayoutState
     {
         // Detail and Insert pages show an FPAttachmentView with a picker. List pages show only an
         // FPButtonView that opens the file. Any other PageAction wires no attachment events.
-        if (pageAction == PageAction.Detail || pageAction == PageAction.Insert)
+        if (pageAction == PageAction.Edit || pageAction == PageAction.Add)
         {
             var typedControl = control as FPAttachmentView;
             if (typedControl != null)
@@ -433,7 +433,7 @@ public partial class LayoutState
                 };
             }
         }
-        else if (pageAction == PageAction.List)
+        else if (pageAction == PageAction.View)
         {
             var typedControl = control as FPButtonView;
             if (typedControl != null)
@@ -727,8 +727,8 @@ public partial class LayoutState
         // replace the field dictionary, so the remaining results are then looked up against the
         // new page; those whose layout id no longer matches the current layout are dropped by
         // SetFormulaResultAsync.
-        var singleResults = results.Where(x => x.FormulaType == FormulaType.GoTo).ToList();
-        var otherResults = results.Where(x => x.FormulaType != FormulaType.GoTo).ToList();
+        var singleResults = results.Where(x => x.FormulaType == FormulaType.GoToExpression).ToList();
+        var otherResults = results.Where(x => x.FormulaType != FormulaType.GoToExpression).ToList();
         foreach (var r in singleResults)
         {
             await SetFormulaResultAsync(r, sourceLayoutField, state, model, root, width, height, fieldOptionName);
@@ -749,7 +749,7 @@ public partial class LayoutState
         }
         switch (result.FormulaType)
         {
-            case FormulaType.Height:
+            case FormulaType.HeightExpression:
                 {
                     // Position and size formulas update the stored LayoutField as well as the
                     // frame. Later Left, Top, Width or Height results then build on the new
@@ -762,7 +762,7 @@ public partial class LayoutState
                     }
                 }
                 break;
-            case FormulaType.Width:
+            case FormulaType.WidthExpression:
                 {
                     if (Int32.TryParse(result.Value, out int intValue))
                     {
@@ -771,7 +771,7 @@ public partial class LayoutState
                     }
                 }
                 break;
-            case FormulaType.Left:
+            case FormulaType.LeftExpression:
                 {
                     if (Int32.TryParse(result.Value, out int intValue))
                     {
@@ -780,7 +780,7 @@ public partial class LayoutState
                     }
                 }
                 break;
-            case FormulaType.Top:
+            case FormulaType.TopExpression:
                 {
                     if (Int32.TryParse(result.Value, out int intValue))
                     {
@@ -789,15 +789,15 @@ public partial class LayoutState
                     }
                 }
                 break;
-            case FormulaType.Value:
+            case FormulaType.ValueExpression:
                 LayoutBuilder.SetValue(formulaLayoutField, view.Content, result.Value);
                 break;
-            case FormulaType.BackColor:
+            case FormulaType.BackgroundColorExpression:
                 // A BackColor result that carries an option name colours one element of an SVG
                 // image. It does nothing for other control types.
                 if (!String.IsNullOrEmpty(result.FieldOptionName))
                 {
-                    if (formulaLayoutField.ControlType == FPControlType.SVGImage)
+                    if (formulaLayoutField.ControlType == FPControlType.SVG)
                     {
                         LayoutBuilder.SetSVGColor(view.Content as SVGRenderer, result);
                     }
@@ -805,7 +805,7 @@ public partial class LayoutState
                 else
                 {
                     // Comboboxes never take a whole-field background colour from formulas.
-                    if (formulaLayoutField.ControlType != FPControlType.Combobox)
+                    if (formulaLayoutField.ControlType != FPControlType.DropDownList)
                     {
                         LayoutBuilder.SetBackgroundColor(view, Color.FromUint((uint)result.Color), options);
                     }
@@ -813,15 +813,15 @@ public partial class LayoutState
                 }
                 
                 break;
-            case FormulaType.ForeColor:
+            case FormulaType.ForegroundColorExpression:
                 LayoutBuilder.SetForeColor(formulaLayoutField.ControlType, view.Content, Color.FromUint((uint)result.Color), options);
                 break;
-            case FormulaType.Visible:
+            case FormulaType.VisibleExpression:
                 // Only the exact string "0" hides the field. Any other value, including an empty
                 // one, shows it.
                 LayoutBuilder.SetVisible(view, result.Value != "0");
                 break;
-            case FormulaType.PlaceholderText:
+            case FormulaType.PlaceholderExpression:
                 LayoutBuilder.SetPlaceholderText(formulaLayoutField, view.Content, result.Value);
                 break;
         }
@@ -832,7 +832,7 @@ public partial class LayoutState
     
         // The GoTo runs only when the result belongs to the field that raised the event. Results
         // whose layout id or field id differ from the source field are ignored.
-        if (result.FormulaType == FormulaType.GoTo && sourceLayoutField != null &&
+        if (result.FormulaType == FormulaType.GoToExpression && sourceLayoutField != null &&
                 result.LayoutId == sourceLayoutField.LayoutId &&
                 result.LayoutFieldId == sourceLayoutField.FieldId)
         {
@@ -868,6 +868,24 @@ public partial class LayoutState
     }
 
     /// <summary>
+    /// Controls where the user picks one of several options (a list, radio buttons, an SVG
+    /// image's parts), so a screen reader still has the chosen option to announce.
+    /// </summary>
+    private static bool ControlHasMultipleOptions(FPControlType controlType)
+    {
+        switch (controlType)
+        {
+            case FPControlType.DropDownList:
+            case FPControlType.RadioButtonList:
+            case FPControlType.CheckBoxList:
+            case FPControlType.SVG:
+                return true;
+            default:
+                return false;
+        }
+    }
+
+    /// <summary>
     /// Sends one result to the GoTo handler or to SetFormulaResult, but only when its target field
     /// is on the page currently shown.
     /// </summary>
@@ -878,7 +896,7 @@ public partial class LayoutState
         if (model.CurrentLayoutId == result.LayoutId && state.CurrentLayoutView != null && state.LayoutFieldViewsDictionary != null &&
             state.LayoutFieldViewsDictionary.TryGetValue(result.LayoutFieldId, out var layoutFieldUIView) && layoutFieldUIView != null)
         {
-            if (result.FormulaType == FormulaType.GoTo)
+            if (result.FormulaType == FormulaType.GoToExpression)
             {
                 await SetGoToFormulaResultAsync(result, sourceLayoutField, state, model, root, width, height ,fieldOptionName);
             }

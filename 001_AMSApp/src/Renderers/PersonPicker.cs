@@ -5,7 +5,6 @@ using AMSApp.ViewModels;
 using FenlaNor.AMS.App;
 using FenlaNor.AMS.Metadata;
 using FenlaNor.AMS.Xamarin.Forms;
-using FenlaNor.AMS.Xamarin.Forms.List;
 using Xamarin.Forms;
 
 namespace AMSApp.Renderers
@@ -72,9 +71,9 @@ namespace AMSApp.Renderers
 			Model = new SelectPersonViewModel(AppHelper.FPCurrent.DALContainer , new SelectPersonParams()
 			{
 				Title = strings.Select + " " + strings.User,
-				AllowedShowModes = new[] { AssessmentDefaultShowMode.__ALL__ },
+				AllowedShowModes = new[] { AssessmentDefaultShowMode.All },
 				AllowSingleSelect = true,
-				FilterOptions = new PersonFilterOptions() { ShowMode = AssessmentDefaultShowMode.__ALL__ },
+				FilterOptions = new PersonFilterOptions() { ShowMode = AssessmentDefaultShowMode.All },
 				AllowMultiSelect = false,
 				IsMultiSelectEnabled = false,
 				SelectedPersonIds = _personId == 28 ? new System.Collections.Generic.List<int>() : new System.Collections.Generic.List<int>() { _personId }

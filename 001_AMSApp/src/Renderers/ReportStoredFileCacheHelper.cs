@@ -17,13 +17,13 @@ namespace AMSApp.Renderers
             // Loads every form template first, then only the stored files for this one layout, all
             // into the same cache.
             var files = db.GetStoredFilesByFolderTypes(
-                new List<FPFolderType> {FPFolderType.FormTemplate}
+                new List<FPFolderType> {FPFolderType.ReportFiles_Global}
             );
             cache.Load(files);
 
             var backgroundResult = db.GetStoredFilesByLayoutIdsFolderTypes(
                 new int[] {reportLayoutId},
-                new List<FPFolderType> {FPFolderType.ReportLayout}
+                new List<FPFolderType> {FPFolderType.ReportLayout_Images}
             );
             cache.Load(backgroundResult);
         }

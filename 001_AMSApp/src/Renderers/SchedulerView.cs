@@ -329,10 +329,10 @@ namespace AMSApp.Renderers
                             Command = RowSelected,
                             CommandParameter = item,
                             FontSize = 12,
-                            TextColor = Color.FromUint(item.TitleColor),
+                            TextColor = Color.FromUint((uint)item.TitleColor),
                             BorderWidth = item.TitleBorderThickness,
-                            BorderColor = Color.FromUint(item.TitleBorderColor),
-                            BackgroundColor = Color.FromUint(item.TitleBackgroundColor),
+                            BorderColor = Color.FromUint((uint)item.TitleBorderColor),
+                            BackgroundColor = Color.FromUint((uint)item.TitleBackgroundColor),
                             WidthRequest = titleWidth,
                             VerticalTextAlignment = TextAlignment.Center,
                             HorizontalTextAlignment = TextAlignment.Start,
@@ -346,10 +346,10 @@ namespace AMSApp.Renderers
                         title.BindingContext = item;
                         Border content = new Border 
                         { 
-                            BorderColor = Color.FromUint(item.RowBorderColor),
+                            BorderColor = Color.FromUint((uint)item.RowBorderColor),
                             BorderThickness = item.RowBorderThickness,
                         };
-                        content.BackgroundColor = Color.FromUint(item.RowBackColor);
+                        content.BackgroundColor = Color.FromUint((uint)item.RowBackColor);
 
                         SchedulerElementView ev = new SchedulerElementView();
                         // The "." path passes the whole item as the data source once

@@ -221,7 +221,7 @@ namespace AMSApp.Renderers
 
                         LayoutBuilder.SetPadding(layoutField.ControlType, layoutField.PaddingLeft, layoutField.PaddingTop,
                             layoutField.PaddingRight, layoutField.PaddingBottom, layoutFieldView.View, horizontalScale,
-                            verticalScale, PageAction.Play, layoutField);
+                            verticalScale, PageAction.Edit, layoutField);
 
                         LayoutBuilder.SetCornerRadius(layoutField, layoutFieldView.View, horizontalScale, verticalScale);
 					}

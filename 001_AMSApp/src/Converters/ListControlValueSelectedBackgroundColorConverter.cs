@@ -1,0 +1,23 @@
+using System;
+using System.Globalization;
+using FenlaNor.AMS.App;
+using Xamarin.Forms;
+
+namespace AMSApp.Converters
+{
+    /// <summary>
+    /// The background colour of the selected list option.
+    /// </summary>
+    public class ListControlValueSelectedBackgroundColorConverter : IValueConverter
+    {
+        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            return value is ListControlValue item ? Color.FromUint(unchecked((uint)item.SelectedBackgroundColorArgb)) : Color.Default;
+        }
+
+        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            return Binding.DoNothing;
+        }
+    }
+}
