@@ -1,17 +1,14 @@
 using System;
 using System.Threading.Tasks;
 using DalneTor;
-using DalneTor.Configuration;
 using FenlaNor.AMS.App;
 using Xamarin.Forms;
 using FenlaNor.AMS.AMSData;
 using FenlaNor.AMS.Metadata;
 using FenlaNor.AMS.Reporting;
-using AMSApp.Repositories;
 using AMSApp.Views;
 using AMSApp.Helpers;
 using DevExpress.XamarinForms.Scheduler;
-using FenlaNor.AMS.Central.Sync.Data.WebApi;
 using AMSApp.ViewModels;
 using AMSApp.Renderers;
 

@@ -6,7 +6,6 @@ using DalneTor.Drawing;
 using FenlaNor.AMS.Xamarin.Core;
 using AMSApp.Helpers;
 using FenlaNor.AMS.AMSData;
-using FenlaNor.AMS.App.Utilities;
 
 namespace AMSApp
 {

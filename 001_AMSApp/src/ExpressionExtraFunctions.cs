@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using FenlaNor.AMS.Expressions;
+using AMSApp.Helpers;
 
 /// <summary>
 /// Custom expression functions for the AMS app

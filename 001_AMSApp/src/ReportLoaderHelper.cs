@@ -13,12 +13,10 @@ using DalneTor.Video;
 using FenlaNor.AMS.App;
 using FenlaNor.AMS.AMSData;
 using FenlaNor.AMS.Core;
-using FenlaNor.AMS.Core.Collection;
 using FenlaNor.AMS.Expressions;
 using FenlaNor.AMS.Metadata;
 using FenlaNor.AMS.Reporting;
 using FenlaNor.AMS.ReportEngine;
-using DalneTorColor = DalneTor.Drawing.Color;
 using XfColor = Xamarin.Forms.Color;
 using XfThickness = Xamarin.Forms.Thickness;
 
@@ -236,7 +234,7 @@ internal static class ReportLoaderHelper
 	public static void UpdateBounds(Xamarin.Forms.View element)
 	{
 		// Only direct AbsoluteLayout children are updated; other children keep their bounds.
-		foreach (var child in element.GetChildren())
+		foreach (var child in ViewChildrenHelper.GetChildren(element))
 		{
 			var childLayout = child as Xamarin.Forms.AbsoluteLayout;
 			if (childLayout != null)

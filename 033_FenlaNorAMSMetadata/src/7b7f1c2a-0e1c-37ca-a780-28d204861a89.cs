@@ -185,7 +185,7 @@ namespace FenlaNor.AMS.Metadata
 			tournamentTypeId = item.TournamentTypeId;
 		}
 
-		public static TournamentType[] FindAll(IOrm orm, System.Collections.Generic.IEnumerable<TournamentTypeFieldIndex> fieldIndexes, string sqlCondition, System.Collections.Generic.IEnumerable<TournamentTypeFieldIndex> orderByFieldIndexes, int topLimitCount)
+		public static TournamentType[] FindAll(IOrm orm, System.Collections.Generic.IEnumerable<TournamentTypeFieldIndex> fieldIndexes = null, string sqlCondition = null, System.Collections.Generic.IEnumerable<TournamentTypeFieldIndex> orderByFieldIndexes = null, int topLimitCount = -1)
 		{
 			return FindAll(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, false);
 		}

@@ -1059,7 +1059,7 @@ namespace FenlaNor.AMS.Metadata
 	/// <summary>
 	/// Only some members have explicit values; each of the rest is one more than the member before
 	/// it. So Tournament is 101, Consultant is 104, 105 is skipped by Region = 106, Person restarts
-	/// the run at 110 and SCType ends it at 121, with 122 unused before StoredFile. Inserting a
+	/// the run at 110, SCType is 121 and VibeAccidentType 122, just before StoredFile. Inserting a
 	/// member in a run renumbers everything after it up to the next explicit value.
 	/// </summary>
 	public enum EntityType
@@ -1086,9 +1086,18 @@ namespace FenlaNor.AMS.Metadata
 		PersonSession,
 		VideoLibrary,
         SCType,
+        VibeAccidentType,
         StoredFile = 123,
         SCExercise,
         Benchmark,
+        Injury,
+        InjuryDate,
+        MedicalEventByType,
+        Match,
+        MatchStatus,
+        SupportingDocument,
+        VibeImpactLocation,
+        Roles,
 	}
 
 

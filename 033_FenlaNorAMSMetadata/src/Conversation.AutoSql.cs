@@ -195,7 +195,7 @@ namespace FenlaNor.AMS.Metadata
 		/// A null condition and null orderings pass straight through to the ORM. The default
 		/// overload always reads rows without DISTINCT.
 		/// </summary>
-		public static Conversation[] FindAll(IOrm orm, IEnumerable<ConversationFieldIndex>? fieldIndexes, string? sqlCondition, IEnumerable<ConversationFieldIndex>? orderByFieldIndexes, Int32 topLimitCount)
+		public static Conversation[] FindAll(IOrm orm, IEnumerable<ConversationFieldIndex>? fieldIndexes = null, string? sqlCondition = null, IEnumerable<ConversationFieldIndex>? orderByFieldIndexes = null, Int32 topLimitCount = -1)
 		{
 			return FindAll(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, false);
 		}

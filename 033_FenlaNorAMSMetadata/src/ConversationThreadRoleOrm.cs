@@ -256,7 +256,7 @@ namespace FenlaNor.AMS.Metadata
 
         // ConversationThreadRole FindAll
 
-        public static ConversationThreadRole[] FindAll(DalneTor.Metadata.IOrm orm, IEnumerable<ConversationThreadRoleFieldIndex> fieldIndexes, string sqlCondition, IEnumerable<ConversationThreadRoleFieldIndex> orderByFieldIndexes, int topLimitCount)
+        public static ConversationThreadRole[] FindAll(DalneTor.Metadata.IOrm orm, IEnumerable<ConversationThreadRoleFieldIndex> fieldIndexes = null, string sqlCondition = null, IEnumerable<ConversationThreadRoleFieldIndex> orderByFieldIndexes = null, int topLimitCount = -1)
         {
             return FindAll(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, false);
         }

@@ -293,7 +293,7 @@ namespace FenlaNor.AMS.Metadata
 		/// <summary>
 		/// Shorthand that always asks for non-distinct rows.
 		/// </summary>
-		public static SCType[] FindAll(IOrm orm, IEnumerable<SCTypeFieldIndex>? fieldIndexes, string? sqlCondition, IEnumerable<SCTypeFieldIndex>? orderByFieldIndexes, int topLimitCount)
+		public static SCType[] FindAll(IOrm orm, IEnumerable<SCTypeFieldIndex>? fieldIndexes = null, string? sqlCondition = null, IEnumerable<SCTypeFieldIndex>? orderByFieldIndexes = null, int topLimitCount = -1)
 		{
 			return FindAll(orm, fieldIndexes, sqlCondition, orderByFieldIndexes, topLimitCount, false);
 		}

@@ -10,6 +10,16 @@ namespace FenlaNor.AMS.Metadata
 	/// </summary>
 	public sealed class PersonFolder
 	{
+		/// <summary>
+		/// A root folder's parent id: the shared unknown id 28.
+		/// </summary>
+		public const int RootParentFolderId = 28;
+
+		/// <summary>
+		/// The id of a folder that is not a stored row (a grouping node); -1 lists the top level.
+		/// </summary>
+		public const int UnsetPersonFolderId = -1;
+
 		private readonly RecordData _data;
 		
 		public PersonFolder()

@@ -179,5 +179,8 @@ namespace FenlaNor.AMS.Metadata
         Planning_ScheduleViewMode = 100193,
         PersonSessionDefaultDurationMinutes = 100194,
         AppMenuSortOrderUsers = 100195,
+        CalendarGroup = 100196,
+        CalendarRole = 100197,
+        CalendarShowMode = 100198,
     }
 }

@@ -176,7 +176,7 @@ namespace AMSApp.DataAccess
 
         public void LoadFromServiceAsync(string condition, int[] tableIndexes, string[] tableConditions, object state, DynamicPolicy policy)
         {
-            _dbAccess.LoadFromServiceAsync(condition, tableIndexes, tableConditions, state, policy);
+            _dbAccess.LoadFromServiceAsync(condition, tableIndexes, tableConditions, null, null, state, policy);
         }
     }
 }

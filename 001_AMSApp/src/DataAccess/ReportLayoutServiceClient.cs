@@ -171,7 +171,7 @@ namespace AMSApp.DataAccess
 											var type = root.GetProperty("Type");
 											switch ((FPControlType)type.GetInt32())
 											{
-												case FPControlType.GroupBox: return typeof(Panel);
+												case FPControlType.Panel: return typeof(Panel);
 												case FPControlType.Label: return typeof(Label);
 												case FPControlType.Image: return typeof(FenlaNor.AMS.ReportEngine.Rendering.Image);
 												case FPControlType.DataGrid: return typeof(DataGrid);

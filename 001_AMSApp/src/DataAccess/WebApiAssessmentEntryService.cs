@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Net.Http;
 using System.Threading.Tasks;
 using AMSApp.Helpers.HttpClient;
-using AMSApp.Managers;
 using AMSApp.Settings;
 using AMSApp.Shared;
 using FenlaNor.AMS.Metadata;

@@ -1,6 +1,7 @@
 using Xamarin.Forms;
 using Xamarin.Forms.PlatformConfiguration;
 using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
+using DatePicker = Xamarin.Forms.DatePicker;
 
 namespace AMSApp.Extensions
 {

@@ -1,6 +1,7 @@
 using Xamarin.Forms;
 using Xamarin.Forms.PlatformConfiguration;
 using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
+using TimePicker = Xamarin.Forms.TimePicker;
 
 namespace AMSApp.Extensions
 {

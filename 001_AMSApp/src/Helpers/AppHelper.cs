@@ -62,10 +62,10 @@ namespace AMSApp.Helpers
             int progressBarColor = FPColor.Black;
 
 
-            backColor = (int)BusyPage2.TryGetResourceByName("SignInPageBackgroundColor", Color.White).ToUint();
-            progressBarColor = (int)BusyPage2.TryGetResourceByName("SignInActivityIndicatorColor", Color.Gray).ToUint();
+            backColor = (int)LayoutBuilder.ToUint(BusyPage2.TryGetResourceByName("SignInPageBackgroundColor", Color.White));
+            progressBarColor = (int)LayoutBuilder.ToUint(BusyPage2.TryGetResourceByName("SignInActivityIndicatorColor", Color.Gray));
 
-            var busyViewModel = new BusyViewModel("", backColor, progressBarColor);
+            var busyViewModel = new BusyViewModel("", backColor, progressBarColor, null);
             var busyPage = new BusyPage2 { BindingContext = busyViewModel };
             NavigationPage.SetHasNavigationBar(busyPage, false);
             MainPage = new FPNavigationPage(busyPage) { BarTextColor = Color.White };
@@ -134,7 +134,7 @@ namespace AMSApp.Helpers
 
                 Page page = GetCurrentPage();
                 IFPNavigation nav = FPNavigationFactory.Get(page.Navigation);
-                BusyViewModel busyViewModel = new BusyViewModel(amsStrings.Downloading + " " + fileName, store.IOSAssessmentEntryAppContentBackgroundColor, store.IOSAssessmentEntryAppContentTextColor)
+                BusyViewModel busyViewModel = new BusyViewModel(amsStrings.Downloading + " " + fileName, store.IOSAssessmentEntryAppContentBackgroundColor, store.IOSAssessmentEntryAppContentTextColor, null)
                 {
                     OKText = amsStrings.Cancel
                 };
@@ -152,7 +152,7 @@ namespace AMSApp.Helpers
                         await nav.PopModalAsync(false);
                 };
                 SyncResult syncResult = await SyncQueue.EnqueueMessage(syncParams, true, DALContainer);
-                if (syncResult.Status == SyncResultStatus.Success)
+                if (syncResult.Status == SyncResultStatus.Succeeded)
                 {
                     FileHelper.OpenFileResponse response = await FileHelper.Download(DALContainer, fileStorage, fileId, fileName, null, store, cancellationTokenSource.Token, _platformApp);
                     // A cancelled download already closed its busy page through OnDone, so no
@@ -589,10 +589,10 @@ namespace AMSApp.Helpers
             int progressBarColor = FPColor.Black;
 
 
-            backColor = (int)BusyPage2.TryGetResourceByName("SignInPageBackgroundColor", Color.White).ToUint();
-            progressBarColor = (int)BusyPage2.TryGetResourceByName("SignInActivityIndicatorColor", Color.Gray).ToUint();
+            backColor = (int)LayoutBuilder.ToUint(BusyPage2.TryGetResourceByName("SignInPageBackgroundColor", Color.White));
+            progressBarColor = (int)LayoutBuilder.ToUint(BusyPage2.TryGetResourceByName("SignInActivityIndicatorColor", Color.Gray));
 
-            var busyViewModel = new BusyViewModel("", backColor, progressBarColor);
+            var busyViewModel = new BusyViewModel("", backColor, progressBarColor, null);
             Page busyPage = await NavigationHelperMappings.Instance.GetPage(busyViewModel);
             NavigationPage.SetHasNavigationBar(busyPage, false);
             MainPage = new FPNavigationPage(busyPage) { BarTextColor = Color.White };
@@ -618,7 +618,7 @@ namespace AMSApp.Helpers
                 IAMSStrings amsStrings = Resolver.Resolve<IAMSStrings>();
                 busyViewModel.Message = "Tap to unlock";
                 busyViewModel.IsBusy = false;
-                busyViewModel.Image = BusyPage2.TryGetResourceByName<string>("SignInLogoImage");
+                busyViewModel.Image = BusyPage2.TryGetResourceByName<string>("SignInLogoImage", null);
                 // A failed or dismissed prompt leaves the page in place. Tapping it prompts again,
                 // so the user is not stuck.
                 busyViewModel.TapCommand = new Command(async () =>
@@ -1019,7 +1019,8 @@ namespace AMSApp.Helpers
                         if(!NotificationOrm.Find(
                                 new Notification(),
                                 dal.Orm,
-                                msg.NotificationId)
+                                msg.NotificationId,
+                                false)
                             ) {
                             NotificationOrm.AddNew(
                                 new Notification
@@ -1140,7 +1141,7 @@ namespace AMSApp.Helpers
                         if (e.AuthenticationFailed)
                         {
                             IFPNavigation nav = FPNavigationFactory.Get(mainPage.Detail.Navigation);
-                            await SyncHelper.HandleAuthenticationFailed(e.Reason, dialog, new NavigationHelper(nav, NavigationHelperMappings.Instance), DALContainer, _platformApp);
+                            await SyncHelper.HandleAuthenticationFailed(e.Reason, amsStrings, dialog, new NavigationHelper(nav, NavigationHelperMappings.Instance), DALContainer, _platformApp);
                         }
                         else
                         {

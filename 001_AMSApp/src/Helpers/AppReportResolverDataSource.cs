@@ -71,12 +71,12 @@ namespace AMSApp.Helpers
 
         public InjuryStatus GetInjuryStatusByMedicalEvent(int medicalEventId, DateTime asAtDate, SiteParametersContext siteParams)
         {
-            return InjuryStatus.NoStatus;
+            return InjuryStatus.NotSet;
         }
 
         public InjuryStatus GetInjuryStatusByPerson(int personId, DateTime asAtDate, SiteParametersContext siteParams)
         {
-            return InjuryStatus.NoStatus;
+            return InjuryStatus.NotSet;
         }
 
         public int GetInjuryStatusDaysInZoneByMedicalEvent(int medicalEventId, InjuryStatus status, DateTime startDate, DateTime endDate, bool showSummary, bool showDetail, SiteParametersContext siteParams)
@@ -424,12 +424,12 @@ namespace AMSApp.Helpers
                     alwaysLayoutIds[alwaysLayoutIdCount] = layoutId;
                     alwaysLayoutIdCount++;
                 }
-                if ((accessFlags & ReportLayoutAccessFlags.HasViewAccessIfCreatedByMe) != 0)
+                if ((accessFlags & ReportLayoutAccessFlags.CanViewIfCreatedByMe) != 0)
                 {
                     layoutOnlyIfCreatedByMeIds[layoutOnlyIfCreatedByMeIdCount] = layoutId;
                     layoutOnlyIfCreatedByMeIdCount++;
                 }
-                if ((accessFlags & ReportLayoutAccessFlags.HasViewAccessIfAboutMe) != 0)
+                if ((accessFlags & ReportLayoutAccessFlags.CanViewIfAboutMe) != 0)
                 {
                     layoutOnlyIfAboutMeIds[layoutOnlyIfAboutMeIdCount] = layoutId;
                     layoutOnlyIfAboutMeIdCount++;
@@ -1431,13 +1431,13 @@ namespace AMSApp.Helpers
                     if ((layoutAccessFlags[assessmentLayoutIndex] & ReportLayoutAccessFlags.AccessFlagsSet) == ReportLayoutAccessFlags.AccessFlagsSet)
                     {
                         canSeeAssessment = false;
-                        if ((layoutAccessFlags[assessmentLayoutIndex] & ReportLayoutAccessFlags.HasViewAccessIfAboutMe) == ReportLayoutAccessFlags.HasViewAccessIfAboutMe)
+                        if ((layoutAccessFlags[assessmentLayoutIndex] & ReportLayoutAccessFlags.CanViewIfAboutMe) == ReportLayoutAccessFlags.CanViewIfAboutMe)
                         {
                             // check if any person being assessed (most of the time its a single person id) is the current user
                             canSeeAssessment |= assessmentFieldPersons[i].Any(afp => afp.PersonId == _userContext.User);
                         }
 
-                        if ((layoutAccessFlags[assessmentLayoutIndex] & ReportLayoutAccessFlags.HasViewAccessIfCreatedByMe) == ReportLayoutAccessFlags.HasViewAccessIfCreatedByMe)
+                        if ((layoutAccessFlags[assessmentLayoutIndex] & ReportLayoutAccessFlags.CanViewIfCreatedByMe) == ReportLayoutAccessFlags.CanViewIfCreatedByMe)
                         {
                             // check if the current user created the assessment
                             canSeeAssessment |= assessments[i].CreatorId == _userContext.User;
@@ -1501,13 +1501,13 @@ namespace AMSApp.Helpers
         {
             switch (valueType)
             {
-                case FPValueType.Int32:
+                case FPValueType.Integer:
                     return assessmentField.IntegerValue;
-                case FPValueType.Float32:
+                case FPValueType.Double:
                     return assessmentField.FloatValue;
                 case FPValueType.String:
                     return assessmentField.StringValue;
-                case FPValueType.DateTime:
+                case FPValueType.Date:
                     return assessmentField.DateTimeValue;
             }
 
@@ -1592,13 +1592,13 @@ namespace AMSApp.Helpers
                     if ((layoutAccessFlags[assessmentLayoutIndex] & ReportLayoutAccessFlags.AccessFlagsSet) == ReportLayoutAccessFlags.AccessFlagsSet)
                     {
                         canSeeAssessment = false;
-                        if ((layoutAccessFlags[assessmentLayoutIndex] & ReportLayoutAccessFlags.HasViewAccessIfAboutMe) == ReportLayoutAccessFlags.HasViewAccessIfAboutMe)
+                        if ((layoutAccessFlags[assessmentLayoutIndex] & ReportLayoutAccessFlags.CanViewIfAboutMe) == ReportLayoutAccessFlags.CanViewIfAboutMe)
                         {
                             // check if any person being assessed (most of the time its a single person id) is the current user
                             canSeeAssessment |= assessmentFieldPersons[i].Any(afp => afp.PersonId == _userContext.User);
                         }
 
-                        if ((layoutAccessFlags[assessmentLayoutIndex] & ReportLayoutAccessFlags.HasViewAccessIfCreatedByMe) == ReportLayoutAccessFlags.HasViewAccessIfCreatedByMe)
+                        if ((layoutAccessFlags[assessmentLayoutIndex] & ReportLayoutAccessFlags.CanViewIfCreatedByMe) == ReportLayoutAccessFlags.CanViewIfCreatedByMe)
                         {
                             // check if the current user created the assessment
                             canSeeAssessment |= assessments[i].CreatorId == _userContext.User;
@@ -1856,7 +1856,7 @@ namespace AMSApp.Helpers
         /// </summary>
         public StoredFile[] LoadGameAnalysisEntityStoredFiles(StoredFileFieldIndex[] fieldIndexes, FPFolderType folderType, int[] entityIds)
         {
-            var storedFiles = _dataAccess.GetStoredFilesByFolderTypes(new FPFolderType[] { FPFolderType.MatchAttachment, FPFolderType.MatchVideo });
+            var storedFiles = _dataAccess.GetStoredFilesByFolderTypes(new FPFolderType[] { FPFolderType.MatchCenterAttachment, FPFolderType.MatchVideo });
 
             if (entityIds != null)
             {

@@ -21,6 +21,19 @@ namespace AMSApp.Helpers
             _store = store;
         }
 
+        /// <summary>
+        /// The icons of the layouts on the assessments menu.
+        /// </summary>
+        public IList<StoredFile> GetStoredFiles(IDataAccess dal)
+        {
+            var iconIds = dal.GetAssessmentLayoutsWithWizards()
+                .Where(x => x.IsVisibleOnAssessmentsMenu && x.IconImage != 28)
+                .Select(x => x.IconImage)
+                .Distinct()
+                .ToList();
+            return dal.GetStoredFiles(iconIds);
+        }
+
         public Task<List<ITileListItem>> GetLayoutItems(IDataAccess dal)
         {
             return Task.FromResult(GetLayoutItems(dal, _store, _userContext));

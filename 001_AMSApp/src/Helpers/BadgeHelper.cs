@@ -1,5 +1,4 @@
 using AMSApp.Renderers;
-using AMSApp.ViewModals;
 using AMSApp.ViewModels;
 
 namespace AMSApp.Helpers

@@ -3,8 +3,6 @@ using System.Windows.Input;
 using AMSApp.ViewModels;
 using FenlaNor.AMS.Xamarin.Core;
 using System.Collections.Generic;
-using FenlaNor.AMS.Xamarin.Forms.Observables;
-using FenlaNor.AMS.Layouts.Groups;
 using FenlaNor.AMS.App;
 using FenlaNor.AMS.Layouts;
 

@@ -49,7 +49,7 @@ namespace AMSApp.Helpers
                 _booleanValue = value;
             }
         }
-        public DebugSettingsItem(string name, bool boolValue)
+        public DebugSettingsItem(string name, bool boolValue = false)
         {
             ControlType = FPControlType.CheckBox;
             Name = name;            

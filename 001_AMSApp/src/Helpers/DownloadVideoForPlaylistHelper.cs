@@ -9,7 +9,6 @@ using AMSApp.Helpers.Checkable;
 using DalneTor.Playlist;
 using FenlaNor.AMS.Metadata;
 using DalneTor.GameAnalysis.Metadata;
-using DalneTor.GameAnalysis.EventRef.PlaylistEdit;
 using FenlaNor.AMS.AMSData;
 using DalneTor.GameAnalysis;
 

@@ -4,8 +4,6 @@ using Xamarin.Forms;
 using FenlaNor.AMS.Xamarin.Core;
 using FFImageLoading.Forms;
 using Xamarin.CommunityToolkit.UI.Views;
-using Xamarin.CommunityToolkit.Extensions;
-using FenlaNor.AMS.App.Utilities;
 using FenlaNor.AMS.Xamarin.Forms;
 
 namespace AMSApp.Helpers

@@ -39,7 +39,7 @@ namespace AMSApp.Helpers
                         // The builder is shared across tables. Clearing it first stops the
                         // previous table's condition from being carried into this one.
                         sqlBuilder.Length = 0;
-                        sqlBuilder.AppendNameIn(TrxFieldIndex.MatchId.ToString(), matchIdsToSync);
+                        sqlBuilder.AppendNameIn(TrxFieldIndex.fldMatch.ToString(), matchIdsToSync);
                         tableConditions.Add(sqlBuilder.ToString());
                     }
                 }
@@ -51,7 +51,7 @@ namespace AMSApp.Helpers
                     {
                         tables.Add(DbTable.SummarySecs);
                         sqlBuilder.Length = 0;
-                        sqlBuilder.AppendNameIn(SummarySecsFieldIndex.MatchId.ToString(), matchIdsToSync);
+                        sqlBuilder.AppendNameIn(SummarySecsFieldIndex.fldMatch.ToString(), matchIdsToSync);
                         tableConditions.Add(sqlBuilder.ToString());
                     }
                 }
@@ -63,7 +63,7 @@ namespace AMSApp.Helpers
                     {
                         tables.Add(DbTable.MatchPlayer);
                         sqlBuilder.Length = 0;
-                        sqlBuilder.AppendNameIn(MatchPlayerFieldIndex.MatchId.ToString(), matchIdsToSync);
+                        sqlBuilder.AppendNameIn(MatchPlayerFieldIndex.fldMatch.ToString(), matchIdsToSync);
                         tableConditions.Add(sqlBuilder.ToString());
                     }
                 }
@@ -78,7 +78,7 @@ namespace AMSApp.Helpers
                         // conversation.
                         tables.Add(DbTable.Conversation);
                         sqlBuilder.Length = 0;
-                        sqlBuilder.AppendNameIn(ConversationFieldIndex.EntityId.ToString(), entityIdsToSync);
+                        sqlBuilder.AppendNameIn(ConversationFieldIndex.fldEntityId.ToString(), entityIdsToSync);
                         tableConditions.Add(sqlBuilder.ToString());
 
                         tables.Add(DbTable.ConversationThread);
@@ -273,9 +273,9 @@ namespace AMSApp.Helpers
                             break;
 
                     }
-                    // Every fetched table gets the Delete strategy. One strategy is added per
+                    // Every fetched table gets the Replace strategy. One strategy is added per
                     // table, matching the table order.
-                    tableUpdateStrategies.Add(DbTableUpdateStrategy.Delete);
+                    tableUpdateStrategies.Add(DbTableUpdateStrategy.Replace);
                 }
 
                 syncPolicy.TableKeysBlackList = tableKeysBlackList.ToArray();
@@ -296,7 +296,7 @@ namespace AMSApp.Helpers
         /// returns true only if the sync returns a result with Success status. A null result or any
         /// other status gives false.
         /// </summary>
-        public static async Task<bool> GetDataOnDemand(IDataAccess dal, IGADataAccess gaDataAccess, DbAccessLayerContainer dalContainer, IList<int> entityIds, IReachability reachability, ISet<int> foundTrxMatchIds, ISet<int> foundSummarySecsMatchIds, ISet<int> foundConversationMatchIds, ISet<int> foundMatchPlayerMatchIds)
+        public static async Task<bool> GetDataOnDemand(IDataAccess dal, IGADataAccess gaDataAccess, DbAccessLayerContainer dalContainer, IList<int> entityIds, IReachability reachability, ISet<int> foundTrxMatchIds, ISet<int> foundSummarySecsMatchIds = null, ISet<int> foundConversationMatchIds = null, ISet<int> foundMatchPlayerMatchIds = null)
         {
             var result = true;
 
@@ -307,7 +307,7 @@ namespace AMSApp.Helpers
             {
                 result = false;
                 var syncResult = await AMSApp.ViewModels.AssessmentOptionsViewModel.Sync(dalContainer, reachability, syncParams, true);
-                if (syncResult != null && syncResult.Status == SyncResultStatus.Success)
+                if (syncResult != null && syncResult.Status == SyncResultStatus.Succeeded)
                 {
                     result = true;
                 }

@@ -2,6 +2,7 @@ using FenlaNor.AMS.AMSData;
 using FenlaNor.AMS.AMSData.DataAccess;
 using FenlaNor.AMS.App;
 using FenlaNor.AMS.Metadata;
+using StoredFileHelper = FenlaNor.AMS.App.StoredFileHelper;
 
 namespace AMSApp.Helpers
 {

@@ -41,7 +41,7 @@ namespace AMSApp.Helpers
             {
                 // One block of IDs is reserved for all points, then handed out in order: with a
                 // first ID of 500 and 3 points, the IDs are 500, 501 and 502.
-                var id = dal.GetNextNumber(AutoNumberType.HealthDataPointID, result.Points.Count);
+                var id = dal.GetNextNumber(AutoNumberType.HealthDataPoint, result.Points.Count);
                 for (var i = 0; i < result.Points.Count; i++)
                 {
                     var point = result.Points[i];

@@ -65,7 +65,7 @@ namespace AMSApp.Helpers
         public static int GetTotal(IDataAccess dal)
         {
             // Reading the next numbers with a count of 1 advances each counter by one.
-            int pointId = dal.GetNextNumber(AutoNumberType.HealthDataPointID, 1);
+            int pointId = dal.GetNextNumber(AutoNumberType.HealthDataPoint, 1);
             int apiPointId = dal.GetNextNumber(AutoNumberType.APIHealthDataPointID, 1);
             // Room left below the ID ceiling, keeping a margin of 10000 past the higher of the two
             // counters, capped at 20000. With a ceiling of 100000 and counters at 50000, this

@@ -68,7 +68,7 @@ namespace AMSApp.Helpers
                     var layout = new ReportLayout();
                     // When the report layout is not found, null is returned and the caller pushes
                     // nothing.
-                    if (layout.Find(dal.Orm, settings.BlockSettings.ReportLayoutId))
+                    if (layout.Find(dal.Orm, settings.BlockSettings.ReportLayoutId, false))
                     {
                         var showModes = HomePageViewModel.GetShowModesForReportLayout(layout);
                         var filters = HomePageViewModel.GetFilterOptions(settings);

@@ -26,6 +26,15 @@ namespace AMSApp.Helpers
             _preference = preference;
         }
 
+        /// <summary>
+        /// Home page tiles are reports, which bring their images with them, so no stored files are
+        /// needed.
+        /// </summary>
+        public IList<StoredFile> GetStoredFiles(IDataAccess dal)
+        {
+            return new List<StoredFile>();
+        }
+
         public async Task<List<ITileListItem>> GetLayoutItems(IDataAccess dal)
         {
             var result = new List<ITileListItem>();

@@ -1,5 +1,6 @@
 using AMSApp.Helpers.Reporting;
 using FenlaNor.AMS.Reporting;
+using Xamarin.Forms;
 
 namespace AMSApp.Helpers
 {

@@ -1,5 +1,4 @@
 using System.Threading.Tasks;
-using AMSApp.DataTypes;
 using AMSApp.Views;
 using Xamarin.Forms;
 

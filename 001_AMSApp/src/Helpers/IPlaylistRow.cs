@@ -1,6 +1,6 @@
 using DalneTor.GameAnalysis.Metadata;
 using FenlaNor.AMS.App;
-using FileHelper;
+using static AMSApp.Helpers.FileHelper;
 using System.Collections.Generic;
 
 namespace AMSApp.Helpers

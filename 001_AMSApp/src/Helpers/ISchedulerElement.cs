@@ -1,7 +1,6 @@
 using AMSApp.ViewModels;
 using System;
 using System.ComponentModel;
-using static AMSApp.ViewModels.TeamMaintenanceViewModel;
 
 namespace AMSApp.Helpers
 {

@@ -1,8 +1,6 @@
-using AMSApp.DataTypes;
 using AMSApp.ViewModels;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
-using static AMSApp.ViewModels.TeamMaintenanceViewModel;
 
 namespace AMSApp.Helpers
 {

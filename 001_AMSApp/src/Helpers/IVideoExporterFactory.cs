@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using AMSApp.Data.Services;
 using FenlaNor.AMS.App;
 
 namespace AMSApp.Helpers

@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using FenlaNor.AMS.AMSData;
 using AMSApp.ViewModels;
-using FenlaNor.AMS.AMSData.Central;
 using DalneTor.Drawing;
 
 namespace AMSApp.Helpers

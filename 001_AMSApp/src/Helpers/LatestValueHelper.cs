@@ -59,13 +59,13 @@ namespace AMSApp.Helpers
 			{
 				switch ((LatestDefaultType)layoutField.LatestDefaultType)
 				{
-					case LatestDefaultType.CreatorUseLatest:
+					case LatestDefaultType.Creator:
 						creatorIds = new[] { creatorId };
 						break;
-					case LatestDefaultType.AthleteUseLatest:
+					case LatestDefaultType.Athlete:
 						athletePersonIds = new[] { athleteId };
 						break;
-					case LatestDefaultType.BothUseLatest:
+					case LatestDefaultType.CreatorPerAthlete:
 						bothCreatorIds = new[] { creatorId };
 						bothPersonIds = new[] { athleteId };
 						break;
@@ -78,14 +78,14 @@ namespace AMSApp.Helpers
 				// descending, so only the newest assessment of this layout is requested.
 				await SelectAssessmentViewModel.FetchAssessmentsFromAMS(dalContainer, FP.UnknownDate, FP.UnknownDate, 1, false, new[] { layout.LayoutId },
 					athletePersonIds, null, null,
-					new[] { new OrderByField {FieldName = AssessmentFieldIndex.CreateDate.ToString(), Ascending = false}});
+					new[] { new OrderByField {FieldName = AssessmentFieldIndex.fldDateCreated.ToString(), Ascending = false}});
 			}
 
 			if (creatorIds != null)
 			{
 				await SelectAssessmentViewModel.FetchAssessmentsFromAMS(dalContainer, FP.UnknownDate, FP.UnknownDate, 1, false, new[] { layout.LayoutId },
 					null, null, creatorIds,
-					new[] { new OrderByField {FieldName = AssessmentFieldIndex.CreateDate.ToString(), Ascending = false}});
+					new[] { new OrderByField {FieldName = AssessmentFieldIndex.fldDateCreated.ToString(), Ascending = false}});
 			}
 
 			// The "both" fetch filters by athlete and recorder together, separate from the
@@ -94,12 +94,12 @@ namespace AMSApp.Helpers
 			{
 				await SelectAssessmentViewModel.FetchAssessmentsFromAMS(dalContainer, FP.UnknownDate, FP.UnknownDate, 1, false, new[] { layout.LayoutId },
 					bothPersonIds, null, bothCreatorIds,
-					new[] { new OrderByField {FieldName = AssessmentFieldIndex.CreateDate.ToString(), Ascending = false}});
+					new[] { new OrderByField {FieldName = AssessmentFieldIndex.fldDateCreated.ToString(), Ascending = false}});
 			}
 		}
 		
 		/// <summary>
-		/// Returns null when the layout type is neither Assessment nor MedicalWizard or no value
+		/// Returns null when the layout type is neither Assessment nor AssessmentWizard or no value
 		/// was recorded by this recorder.
 		/// </summary>
 		public TypedValue GetLatestFieldValueByCreatorId(IDataAccess dal, int creatorId, LayoutField layoutField, Layout layout)
@@ -119,7 +119,7 @@ namespace AMSApp.Helpers
 			{
 				case LayoutType.Assessment:
 					return GetLatestAssessmentFieldValueByCreatorId(dal, creatorId, layoutField);
-				case LayoutType.MedicalWizard:
+				case LayoutType.AssessmentWizard:
 					return GetLatestWizardAssessmentFieldValueByCreatorId(dal, creatorId, layoutField);
 				default:
 					return null;
@@ -134,7 +134,7 @@ namespace AMSApp.Helpers
 				case LayoutType.Assessment:
 					assessmentField = GetLatestAssessmentFieldValueByAssessmentPersonIdCreatorId(dal, personId, creatorId, layoutField);
 					break;
-				case LayoutType.MedicalWizard:
+				case LayoutType.AssessmentWizard:
 					assessmentField = GetLatestWizardAssessmentFieldValueByAssessmentPersonIdCreatorId(dal, personId, creatorId, layoutField);
 					break;
 				default:
@@ -157,11 +157,11 @@ namespace AMSApp.Helpers
 				case LayoutType.Assessment:
 					assessmentField = GetLatestAssessmentFieldValueByAssessmentPersonId(dal, personId, layoutField);
 					break;
-				case LayoutType.MedicalWizard:
+				case LayoutType.AssessmentWizard:
 					assessmentField = GetLatestWizardAssessmentFieldValueByAssessmentPersonId(dal, personId, layoutField);
 					break;
 				default:
-					// Layout types outside Assessment and MedicalWizard are answered from the
+					// Layout types outside Assessment and AssessmentWizard are answered from the
 					// athlete's latest consultation only when they are medical layout types;
 					// others give null.
 					if (Layout.GetMedicalLayoutTypes().Contains((LayoutType) layout.LayoutType))
@@ -242,7 +242,7 @@ namespace AMSApp.Helpers
 			if (!_medicalEventDictionary.TryGetValue(consultation.MedicalEventId, out var medicalEvent))
 			{
 				medicalEvent = new MedicalEvent();
-				if (medicalEvent.Find(dal.Orm, consultation.MedicalEventId))
+				if (medicalEvent.Find(dal.Orm, consultation.MedicalEventId, false))
 				{
 					var mefs = MedicalEventFieldOrm.FindAll(dal.Orm).Where(x => x.MedicalEventId == medicalEvent.MedicalEventId).ToArray();
 					_medicalEventDictionary.Add(consultation.MedicalEventId, medicalEvent);
@@ -274,7 +274,7 @@ namespace AMSApp.Helpers
 			if (!_medicalEventDictionary.TryGetValue(medicalEventId, out var medicalEvent))
 			{
 				medicalEvent = new MedicalEvent();
-				if (medicalEvent.Find(dal.Orm, medicalEventId))
+				if (medicalEvent.Find(dal.Orm, medicalEventId, false))
 				{
 					var mefs = MedicalEventFieldOrm.FindAll(dal.Orm).Where(x => x.MedicalEventId == medicalEvent.MedicalEventId).ToArray();
 					_medicalEventDictionary.Add(medicalEventId, medicalEvent);
@@ -341,7 +341,7 @@ namespace AMSApp.Helpers
 					break;
 				case FieldValueType.Unknown:
 					break;
-				case FieldValueType.Stream:
+				case FieldValueType.File:
 					break;
 				case FieldValueType.PropertyBag:
 					break;
@@ -426,7 +426,7 @@ namespace AMSApp.Helpers
 				layout = new Layout();
 				// A layout that cannot be found is not cached, so it is looked up again on each
 				// call.
-				if (layout.Find(dal.Orm, layoutField.LayoutId))
+				if (layout.Find(dal.Orm, layoutField.LayoutId, false))
 				{
 					_layoutDictionary.Add(layoutField.LayoutId, layout);
 				}
@@ -462,7 +462,7 @@ namespace AMSApp.Helpers
 			if (!_layoutDictionary.TryGetValue(layoutField.LayoutId, out var layout))
 			{
 				layout = new Layout();
-				if (layout.Find(dal.Orm, layoutField.LayoutId))
+				if (layout.Find(dal.Orm, layoutField.LayoutId, false))
 				{
 					_layoutDictionary.Add(layoutField.LayoutId, layout);
 				}
@@ -491,7 +491,7 @@ namespace AMSApp.Helpers
 			if (!_layoutDictionary.TryGetValue(layoutField.LayoutId, out var layout))
 			{
 				layout = new Layout();
-				if (layout.Find(dal.Orm, layoutField.LayoutId))
+				if (layout.Find(dal.Orm, layoutField.LayoutId, false))
 				{
 					_layoutDictionary.Add(layoutField.LayoutId, layout);
 				}
@@ -523,7 +523,7 @@ namespace AMSApp.Helpers
 			if (!_layoutDictionary.TryGetValue(layoutField.LayoutId, out var layout))
 			{
 				layout = new Layout();
-				if (layout.Find(dal.Orm, layoutField.LayoutId))
+				if (layout.Find(dal.Orm, layoutField.LayoutId, false))
 				{
 					_layoutDictionary.Add(layoutField.LayoutId, layout);
 				}
@@ -562,7 +562,7 @@ namespace AMSApp.Helpers
 				var type = (LatestDefaultType)layoutField.LatestDefaultType;
 				switch (type)
 				{
-					case LatestDefaultType.CreatorUseLatest:
+					case LatestDefaultType.Creator:
 						{
 							var prevValue = getLatestHelper.GetLatestFieldValueByCreatorId(dal, creatorId, layoutField, layout);
 							if (prevValue != null)
@@ -571,7 +571,7 @@ namespace AMSApp.Helpers
 							}
 							break;
 						}
-					case LatestDefaultType.AthleteUseLatest:
+					case LatestDefaultType.Athlete:
 						{
 							var prevValue = getLatestHelper.GetLatestFieldValueByPersonId(dal, userContextRoleMember, athleteId, layoutField, layout);
 							if (prevValue != null)
@@ -580,7 +580,7 @@ namespace AMSApp.Helpers
 							}
 							break;
 						}
-					case LatestDefaultType.BothUseLatest:
+					case LatestDefaultType.CreatorPerAthlete:
 						{
 							var prevValue = getLatestHelper.GetLatestFieldValueByPersonIdCreatorId(dal, userContextRoleMember, athleteId, creatorId, layoutField, layout);
 							if (prevValue != null)
@@ -605,7 +605,7 @@ namespace AMSApp.Helpers
 				var type = (LatestDefaultType)layoutField.LatestDefaultType;
 				switch (type)
 				{
-					case LatestDefaultType.CreatorUseLatest:
+					case LatestDefaultType.Creator:
 						{
 							var prevValue = getLatestHelper.GetLatestFieldValueByCreatorId(dal, creatorId, layoutField, layout);
 							if (prevValue != null)
@@ -614,7 +614,7 @@ namespace AMSApp.Helpers
 							}
 							break;
 						}
-					case LatestDefaultType.AthleteUseLatest:
+					case LatestDefaultType.Athlete:
 						{
 							var prevValue = getLatestHelper.GetLatestFieldValueByPersonId(dal, userContextRoleMember, athleteId, layoutField, layout);
 							if (prevValue != null)
@@ -624,7 +624,7 @@ namespace AMSApp.Helpers
 
 							break;
 						}
-					case LatestDefaultType.BothUseLatest:
+					case LatestDefaultType.CreatorPerAthlete:
 						{
 							var prevValue = getLatestHelper.GetLatestFieldValueByPersonIdCreatorId(dal, userContextRoleMember, athleteId, creatorId, layoutField, layout);
 							if (prevValue != null)
@@ -634,7 +634,7 @@ namespace AMSApp.Helpers
 							break;
 						}
 					// Now is truncated to the minute: 14:37:52 becomes 14:37:00.
-					case LatestDefaultType.CreateDateTimeNow:
+					case LatestDefaultType.Now:
 						var now = DateTime.Now;
 						result = new DateTime(now.Year, now.Month, now.Day, now.Hour, now.Minute, 0);
 						break;
@@ -684,7 +684,7 @@ namespace AMSApp.Helpers
 				var type = (LatestDefaultType)layoutField.LatestDefaultType;
 				switch (type)
 				{
-					case LatestDefaultType.CreatorUseLatest:
+					case LatestDefaultType.Creator:
 						{
 							var prevValue = getLatestHelper.GetLatestFieldValueByCreatorId(dal, creatorId, layoutField, layout);
 							if (prevValue != null)
@@ -693,7 +693,7 @@ namespace AMSApp.Helpers
 							}
 							break;
 						}
-					case LatestDefaultType.AthleteUseLatest:
+					case LatestDefaultType.Athlete:
 						{
 							var prevValue = getLatestHelper.GetLatestFieldValueByPersonId(dal, userContextRoleMember, athleteId, layoutField, layout);
 							if (prevValue != null)
@@ -702,7 +702,7 @@ namespace AMSApp.Helpers
 							}
 							break;
 						}
-					case LatestDefaultType.BothUseLatest:
+					case LatestDefaultType.CreatorPerAthlete:
 						{
 							var prevValue = getLatestHelper.GetLatestFieldValueByPersonIdCreatorId(dal, userContextRoleMember, athleteId, creatorId, layoutField, layout);
 							if (prevValue != null)
@@ -726,7 +726,7 @@ namespace AMSApp.Helpers
 				var type = (LatestDefaultType)layoutField.LatestDefaultType;
 				switch (type)
 				{
-					case LatestDefaultType.CreatorUseLatest:
+					case LatestDefaultType.Creator:
 						{
 							var prevValue = getLatestHelper.GetLatestFieldValueByCreatorId(dal, creatorId, layoutField, layout);
 							if (prevValue != null)
@@ -735,7 +735,7 @@ namespace AMSApp.Helpers
 							}
 							break;
 						}
-					case LatestDefaultType.AthleteUseLatest:
+					case LatestDefaultType.Athlete:
 						{
 							var prevValue = getLatestHelper.GetLatestFieldValueByPersonId(dal, userContextRoleMember, athleteId, layoutField, layout);
 							if (prevValue != null)
@@ -744,7 +744,7 @@ namespace AMSApp.Helpers
 							}
 							break;
 						}
-					case LatestDefaultType.BothUseLatest:
+					case LatestDefaultType.CreatorPerAthlete:
 						{
 							var prevValue = getLatestHelper.GetLatestFieldValueByPersonIdCreatorId(dal, userContextRoleMember, athleteId, creatorId, layoutField, layout);
 							if (prevValue != null)
@@ -753,9 +753,9 @@ namespace AMSApp.Helpers
 							}
 							break;
 						}
-					// ReportedBy defaults the entity to the recorder id itself, without any
+					// Self defaults the entity to the recorder id itself, without any
 					// lookup.
-					case LatestDefaultType.ReportedBy:
+					case LatestDefaultType.Self:
 						result = creatorId;
 						break;
 				}

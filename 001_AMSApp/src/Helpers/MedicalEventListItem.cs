@@ -54,7 +54,7 @@ namespace AMSApp.Helpers
         public bool CanView => false;
         public bool CanDelete => false;
 
-        public ListItemType ItemType => ListItemType.Summary;
+        public ListItemType ItemType => ListItemType.MedicalEvent;
         public bool HasProgress => false;
 
         public void Dispose()

@@ -90,7 +90,7 @@ namespace AMSApp.Helpers
             var device = Resolver.Resolve<IFPDevice>();
             var masterBehaviour = FlyoutLayoutBehavior.Popover;
 
-            if (device.RuntimePlatform == DeviceHelper.Mac)
+            if (device.RuntimePlatform == FenlaNor.AMS.Xamarin.Core.DeviceHelper.Mac)
             {
                 masterBehaviour = FlyoutLayoutBehavior.Popover;
             }

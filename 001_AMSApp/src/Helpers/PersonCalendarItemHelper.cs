@@ -2,6 +2,7 @@ using FenlaNor.AMS.AMSData;
 using FenlaNor.AMS.AMSData.DataAccess;
 using FenlaNor.AMS.App;
 using FenlaNor.AMS.Metadata;
+using StoredFileHelper = FenlaNor.AMS.App.StoredFileHelper;
 
 namespace AMSApp.Helpers
 {
@@ -72,7 +73,7 @@ namespace AMSApp.Helpers
             string imageUrl = string.Empty;
 
             var person = new Person();
-            if (PersonOrm.Find(person, dal.Orm, entityId))
+            if (PersonOrm.Find(person, dal.Orm, entityId, false))
             {
                 var storedFile = new StoredFile();
                 if (StoredFileOrm.Find(storedFile, dal.Orm, person.PortraitSquareFileId))
@@ -92,7 +93,7 @@ namespace AMSApp.Helpers
             string name = string.Empty;
 
             var person = new Person();
-            if (PersonOrm.Find(person, dal.Orm, entityId))
+            if (PersonOrm.Find(person, dal.Orm, entityId, false))
             {
                 name = PersonHelper.GetName(person);
             }

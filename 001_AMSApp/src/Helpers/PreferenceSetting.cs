@@ -50,7 +50,7 @@ namespace AMSApp.Helpers
             }
             // Writes happen only for date controls, and the format is year/month/day. Other
             // control types ignore the set.
-            set { if (ControlType == FPControlType.Date) { Item.Preference.Value = value.ToString("yyyy/MM/dd"); } }
+            set { if (ControlType == FPControlType.DatePicker) { Item.Preference.Value = value.ToString("yyyy/MM/dd"); } }
         }
 
         public int Int32Value

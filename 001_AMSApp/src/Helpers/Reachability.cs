@@ -1,7 +1,7 @@
 using System.Linq;
 using Xamarin.Essentials;
 
-using NetStatus = DalneTorControls.NetworkStatus;
+using NetStatus = AMSApp.Helpers.NetworkStatus;
 
 namespace AMSApp.Helpers
 {

@@ -9,9 +9,9 @@ namespace AMSApp.Helpers
     {
         public static List<GenericListItem> GetSCSessionRecurrenceTypes()
         {
-            // YearlyEvery8th is left out of the choices; the label adds "(s)" to the enum name,
-            // e.g. "Daily(s)".
-            var patternList = Enum.GetValues(typeof(RecurrencePattern)).Cast<RecurrencePattern>().Where(pattern => pattern != RecurrencePattern.YearlyEvery8th).Select(pattern => new GenericListItem { Value = (int)pattern, Text = pattern.ToString() + "(s)" }).ToList();
+            // Unknown is left out of the choices; the label adds "(s)" to the enum name,
+            // e.g. "Day(s)".
+            var patternList = Enum.GetValues(typeof(RecurrencePattern)).Cast<RecurrencePattern>().Where(pattern => pattern != RecurrencePattern.Unknown).Select(pattern => new GenericListItem { Value = (int)pattern, Text = pattern.ToString() + "(s)" }).ToList();
             return patternList;
         }
 
@@ -22,8 +22,8 @@ namespace AMSApp.Helpers
         {
             var endTypes = new List<GenericListItem>
             {
-                new GenericListItem { Value = (int)SessionPatternInstanceEndType.ByDate, Text = "End By" },
-                new GenericListItem { Value = (int)SessionPatternInstanceEndType.AfterOccurrences, Text = "End After" }
+                new GenericListItem { Value = (int)RecurrenceEndType.Date, Text = "End By" },
+                new GenericListItem { Value = (int)RecurrenceEndType.Count, Text = "End After" }
             };
             return endTypes;
         }

@@ -10,6 +10,7 @@ using AMSApp.Converters;
 using AMSApp.Renderers;
 using Xamarin.Forms;
 using FenlaNor.AMS.ReportEngine;
+using Aspect = Xamarin.Forms.Aspect;
 
 namespace AMSApp.Helpers
 {

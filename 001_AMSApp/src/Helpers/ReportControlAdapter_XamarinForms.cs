@@ -21,10 +21,12 @@ using FenlaNor.AMS.ReportEngine;
 using FenlaNor.AMS.Xamarin.Forms;
 using Xamarin.Forms;
 using Control = FenlaNor.AMS.ReportEngine.Rendering.Control;
-using CornerRadius = FenlaNor.AMS.Xamarin.Forms.CornerRadius;
+using CornerRadius = Xamarin.Forms.CornerRadius;
 using Image = FenlaNor.AMS.ReportEngine.Rendering.Image;
 using Label = FenlaNor.AMS.ReportEngine.Rendering.Label;
 using Gauge = AMSApp.Views.Gauge;
+using Rectangle = Xamarin.Forms.Rectangle;
+using AbsoluteLayoutFlags = Xamarin.Forms.AbsoluteLayoutFlags;
 using System.IO;
 
 namespace AMSApp.Helpers
@@ -567,9 +569,9 @@ namespace AMSApp.Helpers
                 var border = new Border();
 
                 // Despite its name, this path binds the border's VerticalOptions.
-                const string HorizontalOptionsPath = BindableObject.BindingContextProperty.PropertyName + "." + nameof(ColumnData.VerticalOptions);
-                const string HeaderCellBackgroundColorPath = BindableObject.BindingContextProperty.PropertyName + "." + nameof(ColumnData.HeaderCellBackgroundColor);
-                const string HeaderCellTextColorPath = BindableObject.BindingContextProperty.PropertyName + "." + nameof(ColumnData.HeaderCellTextColor);
+                string HorizontalOptionsPath = BindableObject.BindingContextProperty.PropertyName + "." + nameof(ColumnData.VerticalOptions);
+                string HeaderCellBackgroundColorPath = BindableObject.BindingContextProperty.PropertyName + "." + nameof(ColumnData.HeaderCellBackgroundColor);
+                string HeaderCellTextColorPath = BindableObject.BindingContextProperty.PropertyName + "." + nameof(ColumnData.HeaderCellTextColor);
 
                 var label = new Xamarin.Forms.Label();
                 label.SetBinding(Xamarin.Forms.Label.TextProperty, GridColumn.CaptionProperty.PropertyName);
@@ -618,9 +620,9 @@ namespace AMSApp.Helpers
                     var columnName = e.Column;
 
                     bool isImageColumn = false;
-                    ReportGridColumn? column = GetRootColumns(definition.Columns).FirstOrDefault(x => ReportChartHelper.GetExpressionAsObjectAtCreateTime(x.Name).ToString() == columnName.FieldName);
+                    ReportGridColumn? column = GetRootColumns(definition.Columns).FirstOrDefault(x => ReportChartHelper.GetExpressionAsObjectAtCreateTime(x.Name, null).ToString() == columnName.FieldName);
 
-                    if (column != null && column.Type != null && Convert.ToInt32(ReportChartHelper.GetExpressionAsObjectAtCreateTime(column.Type)) == (int)ReportColumnDataType.SingleFileUpload)
+                    if (column != null && column.Type != null && Convert.ToInt32(ReportChartHelper.GetExpressionAsObjectAtCreateTime(column.Type, null)) == (int)ReportColumnDataType.Image)
                     {
                         isImageColumn = true;
                     }
@@ -629,7 +631,7 @@ namespace AMSApp.Helpers
                     {
                         // If the record has no entry for the field, FirstOrDefault gives null and
                         // reading .Value on it throws.
-                        object? imageStoredFileId = ReportChartHelper.GetExpressionAsObjectAtCreateTime((e.Item as ReportGridDataSourceRecord).Data.FirstOrDefault(x => ReportChartHelper.GetExpressionAsObjectAtCreateTime(x.Name).Equals(columnName.FieldName)).Value);
+                        object? imageStoredFileId = ReportChartHelper.GetExpressionAsObjectAtCreateTime((e.Item as ReportGridDataSourceRecord).Data.FirstOrDefault(x => ReportChartHelper.GetExpressionAsObjectAtCreateTime(x.Name, null).Equals(columnName.FieldName)).Value, null);
 
                         if (imageStoredFileId != null)
                         {
@@ -651,9 +653,9 @@ namespace AMSApp.Helpers
                     }
                     else
                     {
-                        var columnValue = (e.Item as ReportGridDataSourceRecord).Data.FirstOrDefault(x => ReportChartHelper.GetExpressionAsObjectAtCreateTime(x.Name).Equals(columnName.FieldName));
+                        var columnValue = (e.Item as ReportGridDataSourceRecord).Data.FirstOrDefault(x => ReportChartHelper.GetExpressionAsObjectAtCreateTime(x.Name, null).Equals(columnName.FieldName));
                         // A null value is shown as an empty string instead of null.
-                        e.Value = columnValue.Value != null ? ReportChartHelper.GetExpressionAsObjectAtCreateTime(columnValue.Value) : string.Empty;                       
+                        e.Value = columnValue.Value != null ? ReportChartHelper.GetExpressionAsObjectAtCreateTime(columnValue.Value, null) : string.Empty;                       
                     }
 
                 }
@@ -670,12 +672,12 @@ namespace AMSApp.Helpers
                 {
                     if (cell.BackgroundColor != null)
                     {
-                        e.BackgroundColor = Color.FromUint((uint)Convert.ToInt32(ReportChartHelper.GetExpressionAsObjectAtCreateTime(cell.BackgroundColor)));
+                        e.BackgroundColor = Color.FromUint((uint)Convert.ToInt32(ReportChartHelper.GetExpressionAsObjectAtCreateTime(cell.BackgroundColor, null)));
                     }
 
                     if (cell.TextColor != null)
                     {
-                        e.FontColor = Color.FromUint((uint)Convert.ToInt32(ReportChartHelper.GetExpressionAsObjectAtCreateTime(cell.TextColor)));
+                        e.FontColor = Color.FromUint((uint)Convert.ToInt32(ReportChartHelper.GetExpressionAsObjectAtCreateTime(cell.TextColor, null)));
                     }
                 }
             };
@@ -691,7 +693,7 @@ namespace AMSApp.Helpers
                 {
                     int row = definition.DataSource.IndexOf(e.Item as ReportGridDataSourceRecord);
                     List<ReportGridColumn> rootColumns = GetRootColumns(definition.Columns);
-                    ReportGridColumn? column = rootColumns.FirstOrDefault(x => ReportChartHelper.GetExpressionAsObjectAtCreateTime(x.Name).ToString() == e.FieldName);
+                    ReportGridColumn? column = rootColumns.FirstOrDefault(x => ReportChartHelper.GetExpressionAsObjectAtCreateTime(x.Name, null).ToString() == e.FieldName);
                     int col = rootColumns.IndexOf(column);
 
 
@@ -724,7 +726,7 @@ namespace AMSApp.Helpers
         /// </summary>
         public static ReportGridCell GetCell(ReportGrid definition, string? fieldName, ReportGridDataSourceRecord? record)
         {
-            ReportGridColumn? column = GetRootColumns(definition.Columns).FirstOrDefault(x => ReportChartHelper.GetExpressionAsObjectAtCreateTime(x.Name).ToString() == fieldName);
+            ReportGridColumn? column = GetRootColumns(definition.Columns).FirstOrDefault(x => ReportChartHelper.GetExpressionAsObjectAtCreateTime(x.Name, null).ToString() == fieldName);
 
             if (column != null)
             {
@@ -761,19 +763,19 @@ namespace AMSApp.Helpers
                     result.UnboundType = DevExpress.Data.UnboundColumnType.String;
                     break;
 
-                case ReportColumnDataType.SingleFileUpload:
+                case ReportColumnDataType.Image:
                     result = new ImageColumn();
                     result.UnboundType = DevExpress.Data.UnboundColumnType.Object;
                     break;
 
-                case ReportColumnDataType.Double:
+                case ReportColumnDataType.Number:
                     result = new NumberColumn();
-                    // Double columns use an Integer unbound type.
+                    // Number columns use an Integer unbound type.
                     result.UnboundType = DevExpress.Data.UnboundColumnType.Integer;
                     break;
 
-                case ReportColumnDataType.Decimal:
-                    // Decimal columns are text columns but use a Boolean unbound type.
+                case ReportColumnDataType.Boolean:
+                    // Boolean columns are text columns with a Boolean unbound type.
                     result = new TextColumn();
                     result.UnboundType = DevExpress.Data.UnboundColumnType.Boolean;
                     break;
@@ -818,7 +820,7 @@ namespace AMSApp.Helpers
 
             if (value.Alignment != null)
             {
-                result.HorizontalContentAlignment = GetTextAlignment((ReportControlAlignmentX)Convert.ToInt32(ReportControl_SharedHelper.GetExpressionAsObjectAtCreateTime(value.Alignment)));
+                result.HorizontalContentAlignment = GetTextAlignment((ReportControlAlignmentX)Convert.ToInt32(ReportControl_SharedHelper.GetExpressionAsObjectAtCreateTime(value.Alignment, null)));
             }
 
             if (value.Format != null)
@@ -853,8 +855,8 @@ namespace AMSApp.Helpers
 
                 foreach (var data in record.Data)
                 {
-                    var columnName = ReportChartHelper.GetExpressionAsObjectAtCreateTime(data.Name);
-                    var value = ReportChartHelper.GetExpressionAsObjectAtCreateTime(data.Value);
+                    var columnName = ReportChartHelper.GetExpressionAsObjectAtCreateTime(data.Name, null);
+                    var value = ReportChartHelper.GetExpressionAsObjectAtCreateTime(data.Value, null);
 
                     row[columnName.ToString()] = value;
                 }
@@ -871,7 +873,7 @@ namespace AMSApp.Helpers
 
             if (value.Width != null)
             {
-                var width = ReportControl_SharedHelper.GetExpressionAsObjectAtCreateTime(value.Width);
+                var width = ReportControl_SharedHelper.GetExpressionAsObjectAtCreateTime(value.Width, null);
 
                 if (width != null)
                 {
@@ -902,19 +904,19 @@ namespace AMSApp.Helpers
                 {
                     switch (columnValue.Value.Type)
                     {
-                        case ReportExpressionType.DateTime:
+                        case ReportExpressionType.LiteralDateTime:
                             result = ReportColumnDataType.Date;
                             break;
 
-                        case ReportExpressionType.Integer:
-                            result = ReportColumnDataType.Double;
+                        case ReportExpressionType.LiteralInt32:
+                            result = ReportColumnDataType.Number;
                             break;
 
-                        case ReportExpressionType.Double:
-                            result = ReportColumnDataType.Double;
+                        case ReportExpressionType.LiteralDouble:
+                            result = ReportColumnDataType.Number;
                             break;
 
-                        case ReportExpressionType.String:
+                        case ReportExpressionType.LiteralString:
                             result = ReportColumnDataType.String;
                             break;
                     }
@@ -987,7 +989,7 @@ namespace AMSApp.Helpers
                         resultControl = RenderGauge(control);
                         break;
 
-                    case FPControlType.Svg:
+                    case FPControlType.SVG:
                         resultControl = RenderSVG(control, rendererParams);
                         break;
                 }
@@ -1117,7 +1119,7 @@ namespace AMSApp.Helpers
         {
             if (value != null)
             {
-                if (value.Type == FenlaNor.AMS.Reporting.ReportExpressionType.Double)
+                if (value.Type == FenlaNor.AMS.Reporting.ReportExpressionType.LiteralDouble)
                 {
                     return FenlaNor.AMS.Expressions.ExpressionValue.Create(value.LiteralDoubleValue);
                 }
@@ -1128,7 +1130,7 @@ namespace AMSApp.Helpers
        
         public static View RenderGauge(FenlaNor.AMS.ReportEngine.Rendering.Control control)
         {
-            // Only the Speedometer type creates a view. Arc and Ring still go through the value
+            // Only the Radial type creates a view. Arc and Ring still go through the value
             // parsing but return null, and RenderReport then skips them.
             View? view = null;
             ReportGaugeExternal gaugeExternalObj = (control as FenlaNor.AMS.ReportEngine.Rendering.Gauge).Definition as ReportGaugeExternal;
@@ -1136,7 +1138,7 @@ namespace AMSApp.Helpers
 
             switch (gaugeDefinition.Type)
             {
-                case ReportGaugeType.Speedometer:
+                case ReportGaugeType.Radial:
                     view = new Gauge();
                     break;
             }
@@ -1147,7 +1149,7 @@ namespace AMSApp.Helpers
             }
 
             double? val = null;
-            if (gaugeDefinition.Type == ReportGaugeType.Arc || gaugeDefinition.Type == ReportGaugeType.Ring || gaugeDefinition.Type == ReportGaugeType.Speedometer)
+            if (gaugeDefinition.Type == ReportGaugeType.Arc || gaugeDefinition.Type == ReportGaugeType.Ring || gaugeDefinition.Type == ReportGaugeType.Radial)
             {
                 FenlaNor.AMS.Expressions.ExpressionValue currentValue = ExpressionValue.Null;
                 FenlaNor.AMS.Expressions.ExpressionValue value2 = ExpressionValue.Null;
@@ -1209,7 +1211,7 @@ namespace AMSApp.Helpers
 
                 switch (gaugeDefinition.Type)
                 {
-                    case ReportGaugeType.Speedometer:
+                    case ReportGaugeType.Radial:
                         Gauge gauge = (Gauge)view;
 
                         if (currentValue.AsNullableDouble() != null)
@@ -1393,11 +1395,11 @@ namespace AMSApp.Helpers
             {
                 // Only bands with literal Double bounds are kept. A band without a colour gets -1,
                 // which becomes 0xFFFFFFFF, opaque white.
-                if (bandDefinition.ValueMin.Type == ReportExpressionType.Double && bandDefinition.ValueMax.Type == ReportExpressionType.Double)
+                if (bandDefinition.ValueMin.Type == ReportExpressionType.LiteralDouble && bandDefinition.ValueMax.Type == ReportExpressionType.LiteralDouble)
                 {
-                    double? bandLowerValue = ReportControl_SharedHelper.GetExpressionAsDoubleAtCreateTime(bandDefinition.ValueMax);
+                    double? bandLowerValue = ReportControl_SharedHelper.GetExpressionAsDoubleAtCreateTime(bandDefinition.ValueMax, null);
                     int bandColor = -1;
-                    int? bandColorFromReport = ReportChartHelper.GetExpressionAsIntegerAtCreateTime(bandDefinition.Color);
+                    int? bandColorFromReport = ReportChartHelper.GetExpressionAsIntegerAtCreateTime(bandDefinition.Color, null);
 
                     if (bandColorFromReport.HasValue)
                     {

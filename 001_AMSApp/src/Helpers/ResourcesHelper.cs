@@ -30,7 +30,7 @@ namespace AMSApp.Helpers
                 // ToUint packs alpha, red, green and blue into one uint; the int cast wraps, so
                 // any colour with alpha of 128 or more comes out negative. For example, opaque
                 // white, 0xFFFFFFFF, becomes -1.
-                value = (int)color.ToUint();
+                value = (int)LayoutBuilder.ToUint(color);
                 return true;
             }
             // On a miss, the out value is null rather than a default colour.

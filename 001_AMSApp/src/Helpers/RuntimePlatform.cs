@@ -1,6 +1,5 @@
 using FenlaNor.AMS.AMSData;
 using FenlaNor.AMS.App;
-using FenlaNor.AMS.Console;
 using FenlaNor.AMS.Metadata;
 using FenlaNor.AMS.Xamarin.Forms;
 

@@ -57,9 +57,9 @@ namespace AMSApp.Helpers
                 string title = string.Empty;
                 if (PersonSession != null)
                 {
-                    // The custom column occupies the Intensity slot, so its title is looked up
-                    // with that sort key.
-                    title = SCHelper.GetExerciseTitle(PersonSession, CommonSC.SessionColumnSortKey.Intensity,
+                    // The custom column shows the intensity field; its title is looked up
+                    // with its own sort key.
+                    title = SCHelper.GetExerciseTitle(PersonSession, CommonSC.SessionColumnSortKey.CustomColumn,
                         false, _amsStrings, _store);
                 }
 

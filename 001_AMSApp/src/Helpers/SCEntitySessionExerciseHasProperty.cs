@@ -262,11 +262,11 @@ namespace AMSApp.Helpers
         /// Shows %1RM when any of the five sets has loading above zero. Column settings are not
         /// consulted.
         /// </summary>
-        public bool HasLoading => (SCEntitySessionExerciseViewModel.GetLoading(SetNumber._1, Fields) > 0) ||
-                                  (SCEntitySessionExerciseViewModel.GetLoading(SetNumber._2, Fields) > 0) ||
-                                  (SCEntitySessionExerciseViewModel.GetLoading(SetNumber._3, Fields) > 0) ||
-                                  (SCEntitySessionExerciseViewModel.GetLoading(SetNumber._4, Fields) > 0) ||
-                                  (SCEntitySessionExerciseViewModel.GetLoading(SetNumber._5, Fields) > 0);
+        public bool HasLoading => (SCEntitySessionExerciseViewModel.GetLoading(SetNumber.One, Fields) > 0) ||
+                                  (SCEntitySessionExerciseViewModel.GetLoading(SetNumber.Two, Fields) > 0) ||
+                                  (SCEntitySessionExerciseViewModel.GetLoading(SetNumber.Three, Fields) > 0) ||
+                                  (SCEntitySessionExerciseViewModel.GetLoading(SetNumber.Four, Fields) > 0) ||
+                                  (SCEntitySessionExerciseViewModel.GetLoading(SetNumber.Five, Fields) > 0);
 
         public bool ExerciseHasLoad => !(_exercise?.HasColumnSettings ?? false) || _exercise.ShowLoad;
 

@@ -1,7 +1,5 @@
 using FenlaNor.AMS.App;
 using FenlaNor.AMS.Metadata;
-using FenlaNor.AMS.Metadata.Helpers;
-using FenlaNor.AMS.Metadata.Models;
 using FenlaNor.AMS.SC;
 using System;
 using System.Collections.Generic;
@@ -39,13 +37,13 @@ namespace AMSApp.Helpers
         {
           // A null exercise falls back to the fixed id 28 in both places, keeping Fields and
           // Element in step.
-          CommonSC.SetIntegerValue(Element, Fields, 28, SCExerciseFieldType.ExerciseID);
+          CommonSC.SetIntegerValue(Element, Fields, 28, SCExerciseFieldType.ExerciseLinkId);
           Element.ExerciseId = 28;
 
         }
         else
         {
-          CommonSC.SetIntegerValue(Element, Fields, _exercise.Exercise.ExerciseId, SCExerciseFieldType.ExerciseID);
+          CommonSC.SetIntegerValue(Element, Fields, _exercise.Exercise.ExerciseId, SCExerciseFieldType.ExerciseLinkId);
           Element.ExerciseId = _exercise.Exercise.ExerciseId;
         }
         // ExerciseLink is the only notification raised here, because its text comes from
@@ -89,7 +87,7 @@ namespace AMSApp.Helpers
     public string SuperSet
     {
       get { return CommonSC.GetSuperSetText(Fields); }
-      set { CommonSC.SetStringValue(Element, Fields, value, SCExerciseFieldType.SuperSet); }
+      set { CommonSC.SetStringValue(Element, Fields, value, SCExerciseFieldType.SuperSetText); }
     }
 
     public int Sets
@@ -99,13 +97,13 @@ namespace AMSApp.Helpers
 
     public string CustomColumn
     {
-      get { return SCHelper.GetExerciseText(Element, Fields, CommonSC.SessionColumnSortKey.CustomColumn); }
-      set { CommonSC.SetStringValue(Element, Fields, value, SCExerciseFieldType.CustomColumn); }
+      get { return SCHelper.GetExerciseText(Element, Fields, CommonSC.SessionColumnSortKey.CustomColumn, null); }
+      set { CommonSC.SetStringValue(Element, Fields, value, SCExerciseFieldType.Intensity); }
     }
 
     public string RecoveryTime
     {
-      get { return SCHelper.GetExerciseText(Element, Fields, CommonSC.SessionColumnSortKey.RecoveryTime); }
+      get { return SCHelper.GetExerciseText(Element, Fields, CommonSC.SessionColumnSortKey.RecoveryTime, null); }
       set { SetRecoveryTimeByText(Element, Fields, value); }
     }
 
@@ -135,23 +133,23 @@ namespace AMSApp.Helpers
     }
     public string Reps
     {
-      get { return SCHelper.GetExerciseText(Element, Fields, CommonSC.SessionColumnSortKey.Reps); }
+      get { return SCHelper.GetExerciseText(Element, Fields, CommonSC.SessionColumnSortKey.Reps, null); }
     }
 
     public string Load
     {
-      get { return SCHelper.GetExerciseText(Element, Fields, CommonSC.SessionColumnSortKey.Load); }
+      get { return SCHelper.GetExerciseText(Element, Fields, CommonSC.SessionColumnSortKey.Weight, null); }
     }
 
     public string Tempo
     {
-      get { return SCHelper.GetExerciseText(Element, Fields, CommonSC.SessionColumnSortKey.Tempo); }
+      get { return SCHelper.GetExerciseText(Element, Fields, CommonSC.SessionColumnSortKey.Tempo, null); }
       set { CommonSC.SetStringValue(Element, Fields, value, SCExerciseFieldType.Tempo); }
     }
 
     public string Distance
     {
-      get { return SCHelper.GetExerciseText(Element, Fields, CommonSC.SessionColumnSortKey.Distance); }
+      get { return SCHelper.GetExerciseText(Element, Fields, CommonSC.SessionColumnSortKey.Distance, null); }
     }
 
     public string ExerciseLink
@@ -161,7 +159,7 @@ namespace AMSApp.Helpers
 
     public string Time
     {
-      get { return SCHelper.GetExerciseText(Element, Fields, CommonSC.SessionColumnSortKey.Time); }
+      get { return SCHelper.GetExerciseText(Element, Fields, CommonSC.SessionColumnSortKey.Time, null); }
     }
 
     public string Url
@@ -178,23 +176,23 @@ namespace AMSApp.Helpers
     }
     public string Description
     {
-      get { return SCHelper.GetExerciseText(Element, Fields, CommonSC.SessionColumnSortKey.Description); }
+      get { return SCHelper.GetExerciseText(Element, Fields, CommonSC.SessionColumnSortKey.Description, null); }
       set { CommonSC.SetStringValue(Element, Fields, value, SCExerciseFieldType.Description); }
     }
 
     public string ActualReps
     {
-      get { return SCHelper.GetExerciseText(Element, Fields, CommonSC.SessionColumnSortKey.ActualReps); }
+      get { return SCHelper.GetExerciseText(Element, Fields, CommonSC.SessionColumnSortKey.ActualReps, null); }
     }
 
     public string ActualWeight
     {
-      get { return SCHelper.GetExerciseText(Element, Fields, CommonSC.SessionColumnSortKey.ActualWeight); }
+      get { return SCHelper.GetExerciseText(Element, Fields, CommonSC.SessionColumnSortKey.ActualWeight, null); }
     }
 
     public string ActualSets
     {
-      get { return ExerciseHelper.GetActualText(CommonSC.SessionColumnSortKey.CompletedSets, Fields); }
+      get { return ExerciseHelper.GetActualText(CommonSC.SessionColumnSortKey.ActualSets, Fields); }
     }
 
 

@@ -54,7 +54,7 @@ namespace AMSApp.Helpers
             // Gives at most one thumbnail entry, or an empty list.
             if (exercise.ThumbnailId != 28)
             {
-                list.Add(new SCExerciseMediaItem(exercise.ThumbnailId, string.Empty, SCExerciseMediaItemType.Thumb));
+                list.Add(new SCExerciseMediaItem(exercise.ThumbnailId, string.Empty, SCExerciseMediaItemType.Thumbnail));
             }
 
             return list;

@@ -4,7 +4,6 @@ using AMSApp.ViewModels;
 using FenlaNor.AMS.App;
 using FenlaNor.AMS.DataAccess;
 using FenlaNor.AMS.Metadata;
-using FenlaNor.AMS.Metadata.Serialization;
 
 namespace AMSApp.Helpers
 {

@@ -1,5 +1,4 @@
 using System.Linq;
-using FenlaNor.AMS.Core.Xamarin;
 
 namespace AMSApp.Helpers
 {

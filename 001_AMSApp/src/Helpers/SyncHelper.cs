@@ -36,13 +36,13 @@ namespace AMSApp.Helpers
                 case DbTable.Assessment:
                     tableName = amsStrings.Assessment;
                     break;
-                case DbTable.Preferences:
+                case DbTable.PersonPreference:
                     tableName = amsStrings.Preferences;
                     break;
-                case DbTable.Session:
+                case DbTable.SCPersonSession:
                     tableName = amsStrings.Session;
                     break;
-                case DbTable.ScheduleItem:
+                case DbTable.PersonScheduleItem:
                     tableName = "Schedule Item";
                     break;
             }

@@ -4,13 +4,10 @@ using FenlaNor.AMS.Metadata;
 using FenlaNor.AMS.Reporting;
 using FenlaNor.AMS.Xamarin.Forms;
 using FenlaNor.AMS.ReportEngine;
-using DalneTor.GameAnalysis.EventReferences;
 using DalneTor.Utilities;
-using DalneTor.Core.GFX.Fonts;
 using FenlaNor.AMS.AMSData;
 using AMSApp.Helpers;
 using DalneTor.Core;
-using FenlaNor.AMS.App.Utilities;
 
 namespace AMSApp.Helpers
 {

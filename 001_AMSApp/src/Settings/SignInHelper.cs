@@ -92,7 +92,7 @@ namespace AMSApp.Settings
                         {
                             act = new AppActivity();
                             // New ids come from the audit event counter.
-                            act.AppActivityId = dalx.GetNextNumber(AutoNumberType.FPAuditEvent, 1);
+                            act.AppActivityId = dalx.GetNextNumber(AutoNumberType.Audit, 1);
                             act.AppVersion = appVersion;
                             act.DateTimeCreatedUtc = now;
                             act.DateTimeUpdatedUtc = now;

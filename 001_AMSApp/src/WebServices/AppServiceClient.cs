@@ -139,7 +139,7 @@ namespace AMSApp.WebServices
             public int EntityId { get; set; } = 28;
             public DateTime DateSession { get; set; } = FP.UnknownDate;
             public int CreatedById { get; set; } = 28;
-            public SCPersonSessionEntityType EntityType { get; set; } = SCPersonSessionEntityType.None;
+            public SCPersonSessionEntityType EntityType { get; set; } = SCPersonSessionEntityType.Unknown;
             public int ExerciseId { get; set; } = 28;
         }
 

@@ -355,9 +355,9 @@ namespace AMSApp.Helpers.Calendar
 		public static CalendarItemsBySelection GroupCalendarItemsBySelection(IDataAccess dal, IList<int> ids)
 		{
 			IList<SCPersonSession> scPersonSessions =
-				dal.GetSCPersonSessionsByEntityIds(ids, SCPersonSessionEntityType.Site);
+				dal.GetSCPersonSessionsByEntityIds(ids, SCPersonSessionEntityType.GroupCalendar);
 
-			PersonScheduleItem[] personScheduleItems = dal.GetPersonScheduleItemsByEntityIds(ids, SCPersonSessionEntityType.Site);
+			PersonScheduleItem[] personScheduleItems = dal.GetPersonScheduleItemsByEntityIds(ids, SCPersonSessionEntityType.GroupCalendar);
 
 			return new CalendarItemsBySelection(scPersonSessions, personScheduleItems, new List<Assessment>(), new List<AssessmentFieldPerson>());
 		}
@@ -664,8 +664,8 @@ namespace AMSApp.Helpers.Calendar
 						x => x.Key,
 						x => x.ToArray());
 
-			// Edit rights are checked against Person layouts.
-			var layoutType = LayoutType.Person;
+			// Edit rights are checked against assessment layouts.
+			var layoutType = LayoutType.Assessment;
 			var accessType = LayoutDataAccess.GetAccessType(PageAction.Edit, layoutType);
 
 			Dictionary<int, List<LayoutRole2RoleAccess>> layoutRole2RoleAccess = dataAccess
@@ -724,7 +724,7 @@ namespace AMSApp.Helpers.Calendar
 					{
 						if (personRoleMembers.TryGetValue(assessmentPerson.PersonId, out var roleMembers))
 						{
-							var items = ProfileLayoutItemLoader.GetAccessibleLayouts(userContext, assessmentPerson.PersonId, LayoutType.Person, PageAction.Edit, roleMembers, regionCache, new[] { layout }, layoutRole2RoleAccess, layoutIdToLayoutPermission);
+							var items = ProfileLayoutItemLoader.GetAccessibleLayouts(userContext, assessmentPerson.PersonId, LayoutType.Assessment, PageAction.Edit, roleMembers, regionCache, new[] { layout }, layoutRole2RoleAccess, layoutIdToLayoutPermission);
 							if (items.Select(x => x.LayoutId).ToList().Contains(assessment.AssessmentLayoutId))
 							{
 								result.Add(assessment.TestId);

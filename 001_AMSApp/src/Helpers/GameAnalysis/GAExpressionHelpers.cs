@@ -1,12 +1,10 @@
 using System;
 using AMSApp.ViewModels;
 using FenlaNor.AMS.AMSData;
-using FenlaNor.AMS.Expressions;
 using DalneTor.GameAnalysis;
 using DalneTor.GameAnalysis.Expressions;
 using DalneTor.GameAnalysis.MatchView;
 using FenlaNor.AMS.DataAccess;
-using FenlaNor.AMS.Expressions.Extensions;
 using FenlaNor.AMS.Xamarin.Core;
 using DalneTor.GameAnalysis.Metadata;
 
@@ -79,7 +77,7 @@ namespace AMSApp.Helpers.GameAnalysis
                         // Weighted term, e.g. a 3-point type becomes 3.0 * match(code).
                         posExpressions[count] = Expression.CreateFunction
                             (expressionSpecificFactory.CreateSpecific()
-                            , ExpressionNodeType.Mul
+                            , ExpressionNodeType.FunctionMultiplication
                             , new Expression[] { Expression.CreateLiteral
                                 (expressionSpecificFactory.CreateSpecific(), (Double)scoreTypes[i].Points)
                             , scoreTypeExpression });
@@ -95,7 +93,7 @@ namespace AMSApp.Helpers.GameAnalysis
                 Array.Resize(ref posExpressions, count);
                 return Expression.CreateFunction
                     (expressionSpecificFactory.CreateSpecific()
-                    , ExpressionNodeType.Add, posExpressions);
+                    , ExpressionNodeType.FunctionAddition, posExpressions);
             }
             else if (count == 1)
             {

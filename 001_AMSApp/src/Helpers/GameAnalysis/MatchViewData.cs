@@ -125,7 +125,7 @@ namespace AMSApp.Helpers.GameAnalysis {
 
 			var allColumns = TacticalVideoCommon.AllPlaylistColumns(productParams);
 			var zones = ZoneOrm.FindAll(gaDataAccess.Orm, null, null, null, -1);
-			PlaylistFromTrxGenericEntityCacheDataAccess playlistEntityCache = new PlaylistFromTrxGenericEntityCacheDataAccess(gaDataAccess, allColumns, zones);
+			PlaylistFromTrxNonCricketEntityCache playlistEntityCache = new PlaylistFromTrxNonCricketEntityCache(gaDataAccess.Orm, allColumns, zones);
 			PlaylistFromSelectionGeneric.StatTypeCache statTypeCache = new PlaylistFromSelectionGeneric.StatTypeCache(gaDataAccess.Orm);
 			PlaylistFromTrxNonCricket playlistFromTrx = new PlaylistFromTrxNonCricket(
 				playlistEntityCache, allColumns, false, _matchExtraLiterals, _usesTackles, _usesPossessions, _usesZones, _supportsDistanceOut,
@@ -437,7 +437,7 @@ namespace AMSApp.Helpers.GameAnalysis {
 		/// </summary>
 		public static bool ExpressionIsBallInPlay(Expression expression)
 		{
-			if (expression.NodeType == ExpressionNodeType.GAStat) {
+			if (expression.NodeType == ExpressionNodeType.Specific) {
 				var specific = expression.Specific as GAExpressionNonCricket;
 				if (specific != null && specific.NodeType == GAExpressionNonCricketNodeType.ContactType) {
 					return true;

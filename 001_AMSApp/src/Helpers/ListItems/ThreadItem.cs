@@ -1,5 +1,4 @@
 using FenlaNor.AMS.App;
-using FenlaNor.AMS.Core.Services;
 using FenlaNor.AMS.DataAccess;
 using FenlaNor.AMS.Metadata;
 
@@ -43,7 +42,7 @@ namespace AMSApp.Helpers.ListItems
 
         public ListItemType ItemType
         {
-            get { return ListItemType.DtaFileWithImage; }
+            get { return ListItemType.ConversationThread; }
         }
 
         public string Text

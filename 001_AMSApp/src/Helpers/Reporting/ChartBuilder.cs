@@ -226,7 +226,7 @@ namespace AMSApp.Helpers.Reporting
 
 		public static DateTime? GetExpressionAsDateTimeAtCreateTime( ReportExpression expression, DateTime? defaultValue )
 		{
-			if( expression.Type == ReportExpressionType.DateTime )
+			if( expression.Type == ReportExpressionType.LiteralDateTime )
 				return expression.LiteralDateTimeValue;
 
 			return defaultValue;
@@ -234,7 +234,7 @@ namespace AMSApp.Helpers.Reporting
 
 		public static double? GetExpressionAsDoubleAtCreateTime( ReportExpression expression, double? defaultValue )
 		{
-			if( expression.Type == ReportExpressionType.Double )
+			if( expression.Type == ReportExpressionType.LiteralDouble )
 				return expression.LiteralDoubleValue;
 
 			return defaultValue;
@@ -242,7 +242,7 @@ namespace AMSApp.Helpers.Reporting
 
 		public static int? GetExpressionAsIntegerAtCreateTime( ReportExpression expression, int? defaultValue )
 		{
-			if( expression != null && expression.Type == ReportExpressionType.Int32 )
+			if( expression != null && expression.Type == ReportExpressionType.LiteralInt32 )
 				return expression.LiteralInt32Value;
 
 			return defaultValue;
@@ -260,14 +260,14 @@ namespace AMSApp.Helpers.Reporting
 			{
 				switch( expression.Type )
 				{
-					case ReportExpressionType.Double:
+					case ReportExpressionType.LiteralDouble:
 						if( expression.LiteralDoubleValue == 1 )
 							result = true;
 						else if( expression.LiteralDoubleValue == 0 )
 							result = false;
 						break;
 
-					case ReportExpressionType.Int32:
+					case ReportExpressionType.LiteralInt32:
 						if( expression.LiteralInt32Value == 1 )
 							result = true;
 						else if( expression.LiteralInt32Value == 0 )
@@ -289,13 +289,13 @@ namespace AMSApp.Helpers.Reporting
 
 			switch( expression.Type )
 			{
-				case ReportExpressionType.Double:
+				case ReportExpressionType.LiteralDouble:
 					// Convert.ToInt32 uses banker's rounding and throws OverflowException for
 					// values outside the Int32 range.
 					result = Convert.ToInt32( GetExpressionAsDoubleAtCreateTime( expression, (double)-1 ).Value );
 					break;
 
-				case ReportExpressionType.Int32:
+				case ReportExpressionType.LiteralInt32:
 					result = GetExpressionAsIntegerAtCreateTime( expression, -1 ).Value;
 					break;
 			}
@@ -310,10 +310,10 @@ namespace AMSApp.Helpers.Reporting
 		{
 			switch( expression.Type )
 			{
-				case ReportExpressionType.String:
+				case ReportExpressionType.LiteralString:
 					return expression.LiteralStringValue;
 
-				case ReportExpressionType.Double:
+				case ReportExpressionType.LiteralDouble:
 					return expression.LiteralDoubleValue.ToString();
 			}
 
@@ -327,7 +327,7 @@ namespace AMSApp.Helpers.Reporting
 			var title = GetExpressionAsStringAtCreateTime( titleDefinition.Expression, "" );
 			// A non-string title expression keeps the title visible even when it resolves to an
 			// empty string. Only an empty literal string hides it.
-			chart.TitleIsVisible = ( titleDefinition.Expression.Type != ReportExpressionType.String || !String.IsNullOrEmpty( title ) );
+			chart.TitleIsVisible = ( titleDefinition.Expression.Type != ReportExpressionType.LiteralString || !String.IsNullOrEmpty( title ) );
 
 			if( chart.TitleIsVisible )
 			{
@@ -357,9 +357,9 @@ namespace AMSApp.Helpers.Reporting
 
 				switch( chartAxisDefinition.Target )
 				{
-					case ReportChartAxisTarget.ArgumentAxis:
-					case ReportChartAxisTarget.ValueAxis:
-					case ReportChartAxisTarget.SecondaryValueAxis3D:
+					case ReportChartAxisTarget.X:
+					case ReportChartAxisTarget.Y:
+					case ReportChartAxisTarget.Y2:
 					case ReportChartAxisTarget.RadarValueAxis:
 						break;
 
@@ -375,33 +375,33 @@ namespace AMSApp.Helpers.Reporting
 					// an axis for every processed target.
 					switch( chartAxisDefinition.Label.Arrangement )
 					{
-						case ReportChartLabelArrangement.Staggered:
+						case ReportChartLabelArrangement.NormalStaggered:
 							chartAxis.LabelStaggered = true;
 							break;
 
-						case ReportChartLabelArrangement.RotatedLeft30Degrees:
+						case ReportChartLabelArrangement.Angle30:
 							chartAxis.LabelAngle = -30;
 							break;
 
-						case ReportChartLabelArrangement.RotatedLeft30DegreesAndStaggered:
+						case ReportChartLabelArrangement.Angle30Staggered:
 							chartAxis.LabelAngle = -30;
 							chartAxis.LabelStaggered = true;
 							break;
 
-						case ReportChartLabelArrangement.RotatedLeft60Degrees:
+						case ReportChartLabelArrangement.Angle60:
 							chartAxis.LabelAngle = -60;
 							break;
 
-						case ReportChartLabelArrangement.RotatedLeft60DegreesAndStaggered:
+						case ReportChartLabelArrangement.Angle60Staggered:
 							chartAxis.LabelAngle = -60;
 							chartAxis.LabelStaggered = true;
 							break;
 
-						case ReportChartLabelArrangement.RotatedLeft90Degrees:
+						case ReportChartLabelArrangement.Angle90:
 							chartAxis.LabelAngle = -90;
 							break;
 
-						case ReportChartLabelArrangement.RotatedLeft90DegreesAndStaggered:
+						case ReportChartLabelArrangement.Angle90Staggered:
 							chartAxis.LabelAngle = -90;
 							chartAxis.LabelStaggered = true;
 							break;
@@ -409,12 +409,12 @@ namespace AMSApp.Helpers.Reporting
 
 					if( chartAxis != null )
 					{
-						if( chartAxisDefinition.Target == ReportChartAxisTarget.ArgumentAxis )
+						if( chartAxisDefinition.Target == ReportChartAxisTarget.X )
 						{
 							chartAxis.LabelFormat = chartDefinition.ArgumentFormatString;
 						}
 
-						if( chartAxisDefinition.Target == ReportChartAxisTarget.ValueAxis )
+						if( chartAxisDefinition.Target == ReportChartAxisTarget.Y )
 						{
 							chartAxis.LabelFormat = chartDefinition.ValueFormatString;
 						}
@@ -436,7 +436,7 @@ namespace AMSApp.Helpers.Reporting
 
 						switch( chartAxisDefinition.MajorTickTimeInterval )
 						{
-							case ReportChartAxisTickTimeInterval.None:
+							case ReportChartAxisTickTimeInterval.Unset:
 								chartAxis.MajorStepUnit = TimeInterval.Unset;
 								break;
 							case ReportChartAxisTickTimeInterval.Year:
@@ -552,14 +552,14 @@ namespace AMSApp.Helpers.Reporting
 
 				switch( chartTitleDefinition.Expression.Type )
 				{
-					case ReportExpressionType.String:
-					case ReportExpressionType.Double:
+					case ReportExpressionType.LiteralString:
+					case ReportExpressionType.LiteralDouble:
 						break;
 
 					default:
 						result = String.Empty;
 
-						switch( ReportExpressionDB.ResolveValue( chartTitleDefinition.Expression, chartResolver, ExpressionExtraFunctions.Instance, nameTable, null, ReportExpressionNameTableMode.Resolver, out titleValue, 0x1c, out benchmarkInfo ) )
+						switch( ReportExpressionDB.ResolveValue( chartTitleDefinition.Expression, chartResolver, ExpressionExtraFunctions.Instance, nameTable, null, ReportExpressionNameTableMode.ResolvedValue, out titleValue, 0x1c, out benchmarkInfo ) )
 						{
 							case ReportResolverValueType.Int32:
 								result = ( (int)titleValue ).ToString();
@@ -612,9 +612,9 @@ namespace AMSApp.Helpers.Reporting
 				var shouldProcess = true;
 				switch( chartAxisDefinition.Target )
 				{
-					case ReportChartAxisTarget.ArgumentAxis:
-					case ReportChartAxisTarget.ValueAxis:
-					case ReportChartAxisTarget.SecondaryValueAxis3D:
+					case ReportChartAxisTarget.X:
+					case ReportChartAxisTarget.Y:
+					case ReportChartAxisTarget.Y2:
 					case ReportChartAxisTarget.RadarValueAxis:
 						break;
 
@@ -641,13 +641,13 @@ namespace AMSApp.Helpers.Reporting
 							{
 								switch( chartAxisDefinition.Minimum.Type )
 								{
-									case ReportExpressionType.Double:
+									case ReportExpressionType.LiteralDouble:
 										var minimumDouble = ChartBuilder.GetExpressionAsDoubleAtCreateTime( chartAxisDefinition.Minimum, null );
 										if( minimumDouble.HasValue )
 											chartAxisDefinitionMinimum = ExpressionValue.Create( minimumDouble.Value - chartDefinition.HorizontalAxisCrosses );
 										break;
 
-									case ReportExpressionType.DateTime:
+									case ReportExpressionType.LiteralDateTime:
 										var minimumDateTime = ChartBuilder.GetExpressionAsDateTimeAtCreateTime( chartAxisDefinition.Minimum, null );
 										if( minimumDateTime.HasValue )
 											chartAxisDefinitionMinimum = ExpressionValue.Create( minimumDateTime.Value );
@@ -660,13 +660,13 @@ namespace AMSApp.Helpers.Reporting
 							{
 								switch( chartAxisDefinition.Maximum.Type )
 								{
-									case ReportExpressionType.Double:
+									case ReportExpressionType.LiteralDouble:
 										var maximumDouble = ChartBuilder.GetExpressionAsDoubleAtCreateTime( chartAxisDefinition.Maximum, null );
 										if( maximumDouble.HasValue )
 											chartAxisDefinitionMaximum = ExpressionValue.Create( maximumDouble.Value - chartDefinition.HorizontalAxisCrosses );
 										break;
 
-									case ReportExpressionType.DateTime:
+									case ReportExpressionType.LiteralDateTime:
 										var maximumDateTime = ChartBuilder.GetExpressionAsDateTimeAtCreateTime( chartAxisDefinition.Maximum, null );
 										if( maximumDateTime.HasValue )
 											chartAxisDefinitionMaximum = ExpressionValue.Create( maximumDateTime.Value );
@@ -728,7 +728,7 @@ namespace AMSApp.Helpers.Reporting
 							if( x.Annotation != null )
 								annotation = ReportChartHelper.GetExpressionAsObjectAtCreateTime( x.Annotation, null ).ToString();
 
-							if( chartSeriesDefinition.ArgumentScaleType == ReportChartSeriesArgumentScaleType.Ordinal )
+							if( chartSeriesDefinition.ArgumentScaleType == ReportChartSeriesArgumentScaleType.Qualitative )
 							{
 								// For ordinal scales the argument becomes text here, before
 								// grouping. With ArgumentFormatString "yyyy" the arguments
@@ -773,7 +773,7 @@ namespace AMSApp.Helpers.Reporting
 				{
 					axis.IsVisible = chartAxisDefinition.Visible;
 
-					if( axis.ScaleType == ReportChartSeriesArgumentScaleType.Date )
+					if( axis.ScaleType == ReportChartSeriesArgumentScaleType.DateTime )
 					{
 						// Automatic date ticks are chosen only when both date limits are still
 						// DateTime.MinValue. Any limit set earlier from the definition keeps this
@@ -808,8 +808,8 @@ namespace AMSApp.Helpers.Reporting
 			{
 				// Both primary axes are cleared first, so rebinding the chart does not stack
 				// duplicate lines. The lists are filled only by the loaders below.
-				chart.GetAxis( ReportChartAxisTarget.ArgumentAxis ).ClearConstantLines();
-				chart.GetAxis( ReportChartAxisTarget.ValueAxis ).ClearConstantLines();
+				chart.GetAxis( ReportChartAxisTarget.X ).ClearConstantLines();
+				chart.GetAxis( ReportChartAxisTarget.Y ).ClearConstantLines();
 
 				var anySeriesHaveSecondary = false;
 
@@ -835,26 +835,26 @@ namespace AMSApp.Helpers.Reporting
 				// are added, using the same values set earlier in this method.
 				foreach( var axis in chartDefinition.Axes )
 				{
-					if( axis.Target == ReportChartAxisTarget.ValueAxis )
+					if( axis.Target == ReportChartAxisTarget.Y )
 					{
 						if( axis.Visible == true )
 						{
-							chart.GetAxis( ReportChartAxisTarget.ValueAxis ).IsVisible = true;
+							chart.GetAxis( ReportChartAxisTarget.Y ).IsVisible = true;
 						}
 						else
 						{
-							chart.GetAxis( ReportChartAxisTarget.ValueAxis ).IsVisible = false;
+							chart.GetAxis( ReportChartAxisTarget.Y ).IsVisible = false;
 						}
 					}
-					else if( axis.Target == ReportChartAxisTarget.ArgumentAxis )
+					else if( axis.Target == ReportChartAxisTarget.X )
 					{
 						if( axis.Visible == true )
 						{
-							chart.GetAxis( ReportChartAxisTarget.ArgumentAxis ).IsVisible = true;
+							chart.GetAxis( ReportChartAxisTarget.X ).IsVisible = true;
 						}
 						else
 						{
-							chart.GetAxis( ReportChartAxisTarget.ArgumentAxis ).IsVisible = false;
+							chart.GetAxis( ReportChartAxisTarget.X ).IsVisible = false;
 						}
 					}
 				}
@@ -882,11 +882,11 @@ namespace AMSApp.Helpers.Reporting
 				var overlayDouble = false;
 				var overlayDateTime = false;
 
-				if( overlayStrip.Target == ReportChartAxisTarget.ValueAxis )
+				if( overlayStrip.Target == ReportChartAxisTarget.Y )
 				{
 					overlayDouble = true;
 				}
-				else if( chartDefinition.Series[0].ArgumentScaleType == ReportChartSeriesArgumentScaleType.Numeric )
+				else if( chartDefinition.Series[0].ArgumentScaleType == ReportChartSeriesArgumentScaleType.Numerical )
 				{
 					overlayDouble = true;
 				}
@@ -916,13 +916,13 @@ namespace AMSApp.Helpers.Reporting
 					var overlayColor = 0;
 					switch( overlayStrip.Color.Type )
 					{
-						case ReportExpressionType.Double:
+						case ReportExpressionType.LiteralDouble:
 							var overlayColorDouble = GetExpressionAsDoubleAtCreateTime( overlayStrip.Color, null );
 							if( overlayColorDouble.HasValue )
 								overlayColor = Convert.ToInt32( overlayColorDouble.Value );
 							break;
 
-						case ReportExpressionType.Int32:
+						case ReportExpressionType.LiteralInt32:
 							var overlayColorInt = GetExpressionAsIntegerAtCreateTime( overlayStrip.Color, null );
 							if( overlayColorInt.HasValue )
 								overlayColor = overlayColorInt.Value;
@@ -1020,11 +1020,11 @@ namespace AMSApp.Helpers.Reporting
 
 						axisS.FillMode = overlayStrip.FillMode;
 
-						if( overlayStrip.Target == ReportChartAxisTarget.ArgumentAxis )
+						if( overlayStrip.Target == ReportChartAxisTarget.X )
 						{
 							primaryAxisXStrips.Add( axisS );
 						}
-						else if( overlayStrip.Target == ReportChartAxisTarget.ValueAxis )
+						else if( overlayStrip.Target == ReportChartAxisTarget.Y )
 						{
 							// Value-axis overlays go to the secondary list only when the overlay
 							// asks for it and at least one series is on the secondary axis.
@@ -1067,11 +1067,11 @@ namespace AMSApp.Helpers.Reporting
 						axisL.Color = overlayColor;
 						axisL.ShowInLegend = overlayStrip.ShowInLegend;
 
-						if( overlayStrip.Target == ReportChartAxisTarget.ArgumentAxis )
+						if( overlayStrip.Target == ReportChartAxisTarget.X )
 						{
 							primaryAxisXConstantLines.Add( axisL );
 						}
-						else if( overlayStrip.Target == ReportChartAxisTarget.ValueAxis )
+						else if( overlayStrip.Target == ReportChartAxisTarget.Y )
 						{
 							if( overlayStrip.ShowOnSecondaryAxis && anySeriesHaveSecondary )
 							{
@@ -1096,7 +1096,7 @@ namespace AMSApp.Helpers.Reporting
 
 				// Value-axis lines are always read as doubles. A non-double literal leaves the
 				// value null and skips the line.
-				if( overlayLine.Target == ReportChartAxisTarget.ValueAxis )
+				if( overlayLine.Target == ReportChartAxisTarget.Y )
 				{
 					var value = ChartBuilder.GetExpressionAsDoubleAtCreateTime( overlayLine.Value, null );
 					if( value.HasValue )
@@ -1109,7 +1109,7 @@ namespace AMSApp.Helpers.Reporting
 				{
 					// With no series, an argument-axis line is read as a date. Scale types other
 					// than Date and Numeric leave overlayValue null, so no line is added.
-					var valueArgumentScaleType = ReportChartSeriesArgumentScaleType.Date;
+					var valueArgumentScaleType = ReportChartSeriesArgumentScaleType.DateTime;
 
 					if( chartDefinition.Series.Length > 0 )
 					{
@@ -1118,7 +1118,7 @@ namespace AMSApp.Helpers.Reporting
 
 					switch( valueArgumentScaleType )
 					{
-						case ReportChartSeriesArgumentScaleType.Date:
+						case ReportChartSeriesArgumentScaleType.DateTime:
 							var valueDateTime = ChartBuilder.GetExpressionAsDateTimeAtCreateTime( overlayLine.Value, null );
 							if( valueDateTime.HasValue )
 							{
@@ -1126,7 +1126,7 @@ namespace AMSApp.Helpers.Reporting
 							}
 							break;
 
-						case ReportChartSeriesArgumentScaleType.Numeric:
+						case ReportChartSeriesArgumentScaleType.Numerical:
 							var valueDouble = ChartBuilder.GetExpressionAsDoubleAtCreateTime( overlayLine.Value, null );
 							if( valueDouble.HasValue )
 							{
@@ -1167,11 +1167,11 @@ namespace AMSApp.Helpers.Reporting
 						axisL.LineStyleDashStyle = overlayLine.LineStyle.DashStyle;
 						axisL.LineStyleThickness = overlayLine.LineStyle.Thickness;
 
-						if( overlayLine.Target == ReportChartAxisTarget.ArgumentAxis )
+						if( overlayLine.Target == ReportChartAxisTarget.X )
 						{
 							primaryAxisXConstantLines.Add( axisL );
 						}
-						else if( overlayLine.Target == ReportChartAxisTarget.ValueAxis )
+						else if( overlayLine.Target == ReportChartAxisTarget.Y )
 						{
 							if( overlayLine.ShowOnSecondaryAxis && anySeriesHaveSecondary )
 							{
@@ -1354,7 +1354,7 @@ namespace AMSApp.Helpers.Reporting
 			}
 			else
 			{
-				if( range.ScaleType == ReportChartSeriesArgumentScaleType.Numeric )
+				if( range.ScaleType == ReportChartSeriesArgumentScaleType.Numerical )
 				{
 					range.Auto = true;
 				}

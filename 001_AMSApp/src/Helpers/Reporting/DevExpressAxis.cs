@@ -209,7 +209,7 @@ namespace AMSApp.Helpers.Reporting
 		/// </summary>
 		public int LabelForeColor {
 			get {
-				return (int)_axis.Label.Style.TextStyle.Color.ToUint();
+				return (int)LayoutBuilder.ToUint(_axis.Label.Style.TextStyle.Color);
 			}
 
 			set {
@@ -219,7 +219,7 @@ namespace AMSApp.Helpers.Reporting
 
 		public int LineColor {
 			get {
-				return (int)_axis.Style.LineColor.ToUint();
+				return (int)LayoutBuilder.ToUint(_axis.Style.LineColor);
 			}
 
 			set {
@@ -424,7 +424,7 @@ namespace AMSApp.Helpers.Reporting
 
 		public int Color {
 			get {
-				return (int)_strip.Style.Fill.ToUint();
+				return (int)LayoutBuilder.ToUint(_strip.Style.Fill);
 			}
 			set {
 				_strip.Style.Fill = Xamarin.Forms.Color.FromUint((uint)value);
@@ -628,7 +628,7 @@ namespace AMSApp.Helpers.Reporting
 
 		public int Color {
 			get {
-				return (int)_constantLine.Style.Stroke.ToUint();
+				return (int)LayoutBuilder.ToUint(_constantLine.Style.Stroke);
 			}
 
 			set {

@@ -57,7 +57,7 @@ namespace AMSApp.Helpers.Reporting
         }
 
         DevExpress.XamarinForms.Charts.ChartBaseView _chartView;
-        ReportChartSeriesArgumentScaleType _scaleType = ReportChartSeriesArgumentScaleType.NotSet;
+        ReportChartSeriesArgumentScaleType _scaleType = ReportChartSeriesArgumentScaleType.Unspecified;
 
         public DevExpressChart(DevExpress.XamarinForms.Charts.ChartBaseView chartView)
         {
@@ -131,11 +131,11 @@ namespace AMSApp.Helpers.Reporting
             {
                 if (_chartView is ChartView chart && chart.ChartStyle.Palette != null)
                 {
-                    return chart.ChartStyle.Palette.Select(x => (int)x.ToUint()).ToArray();
+                    return chart.ChartStyle.Palette.Select(x => (int)LayoutBuilder.ToUint(x)).ToArray();
                 }
                 else if (_chartView is PieChartView pie && pie.ChartStyle.Palette != null)
                 {
-                    return pie.ChartStyle.Palette.Select(x => (int)x.ToUint()).ToArray();
+                    return pie.ChartStyle.Palette.Select(x => (int)LayoutBuilder.ToUint(x)).ToArray();
                 }
 
                 return null;

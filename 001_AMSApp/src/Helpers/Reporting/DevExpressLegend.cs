@@ -6,7 +6,7 @@ using FenlaNor.AMS.Reporting;
 using SkiaSharp;
 using System;
 using Xamarin.Forms;
-using Size = DalneTor.Drawing.Generic.Size;
+using Size = Xamarin.Forms.Size;
 
 namespace AMSApp.Helpers.Reporting
 {
