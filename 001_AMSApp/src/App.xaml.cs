@@ -120,7 +120,7 @@ namespace AMSApp
             navPageCacheManager.Register(typeof(LocalAssetBrowser), (x, y) => new LocalAssetBrowserPage() { BindingContext = x });
             navPageCacheManager.Register(typeof(ConversationListViewModel), (x, y) => new ConversationListPage() { BindingContext = x });
             navPageCacheManager.Register(typeof(PlayersEventsViewModel), (x, y) => AppHelper.GetPlayersEventsViewModel(x as PlayersEventsViewModel, device));
-            navPageCacheManager.Register(typeof(PersonNotificationsViewModel), (x, y) => new PersonNotificationsPage(x as PersonNotificationsViewModel));
+            navPageCacheManager.Register(typeof(PersonNotificationsViewModel), (x, y) => new PersonNotificationsPage() { BindingContext = x });
             navPageCacheManager.Register(typeof(LayoutViewModel), (x, y) => new LayoutPage { BindingContext = x });
             navPageCacheManager.Register(typeof(MatchViewViewModel), (x, y) => new MatchViewPage { BindingContext = x });
             navPageCacheManager.Register(typeof(MatchScoreCardViewModel), (x, y) => new MatchScoreCardPage(x as MatchScoreCardViewModel));

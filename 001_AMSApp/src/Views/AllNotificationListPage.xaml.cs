@@ -3,7 +3,6 @@ using AMSApp.Renderers;
 using AMSApp.ViewModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using static AMSApp.Helpers.LanguageExtension;
 
 namespace AMSApp.Views
 {

@@ -1,6 +1,5 @@
 using AMSApp.Renderers;
 using AMSApp.ViewModels;
-using AMSApp.Views.MatchDetail.GeneralMatchDetail;
 using FenlaNor.AMS.App;
 using FenlaNor.AMS.DataAccess;
 using FenlaNor.AMS.SC;

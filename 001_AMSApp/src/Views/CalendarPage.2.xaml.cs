@@ -1,5 +1,4 @@
 using AMSApp.Renderers;
-using AMSApp.ViewModels.Base;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

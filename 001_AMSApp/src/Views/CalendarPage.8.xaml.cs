@@ -28,7 +28,7 @@ namespace AMSApp.Views
                 // The radius string is parsed through the converter, as XAML would do. Only the
                 // two bottom corners are rounded, so the strip closes the card above it.
                 border.SetValue(FenlaNor.AMS.Xamarin.Forms.Border.MultiCornerRadiusProperty,
-                    new FenlaNor.AMS.Xamarin.Forms.CornerRadiusTypeConverter().ConvertFromInvariantString("0,0,15,15"));
+                    new CornerRadiusTypeConverter().ConvertFromInvariantString("0,0,15,15"));
                 // These values only draw once a ShadowEffect is attached to the border.
                 border.SetValue(ShadowEffect.ColorProperty, Color.FromRgb(195, 195, 195));
                 border.SetValue(ShadowEffect.OffsetXProperty, 5.0);

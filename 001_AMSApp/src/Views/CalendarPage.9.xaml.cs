@@ -62,7 +62,7 @@ namespace AMSApp.Views
 				weekView.SetBinding(BackgroundColorProperty, new Binding { Path = "Key.BackgroundColor" });
 				weekView.Padding = new Thickness(0, 10, 0, 10);
 				// Only the top two corners are rounded (15), so the band joins the rows below it.
-				weekView.SetValue(Border.MultiCornerRadiusProperty, new FenlaNor.AMS.Xamarin.Forms.CornerRadiusTypeConverter().ConvertFromInvariantString("15,15,0,0"));
+				weekView.SetValue(Border.MultiCornerRadiusProperty, new CornerRadiusTypeConverter().ConvertFromInvariantString("15,15,0,0"));
 
 				StackLayout weekspan = new StackLayout
 				{

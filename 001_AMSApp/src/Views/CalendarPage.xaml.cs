@@ -7,7 +7,6 @@ using Xamarin.Forms.Xaml;
 
 namespace AMSApp.Views
 {
-    [XamlFilePath("Views\\CalendarPage.xaml")]
     public partial class CalendarPage : FPContentPage
     {
         public CalendarPage()

@@ -33,9 +33,9 @@ namespace AMSApp.Views
                     return "Neck";
                 case BodyArea.Shoulder:
                     return "Shoulder - " + GetLateralityText(injuryLaterality);
-                case BodyArea.Upperarm:
+                case BodyArea.Upper_Arm:
                     return "Upperarm - " + GetLateralityText(injuryLaterality);
-                case BodyArea.Hip_Groin:
+                case BodyArea.Hip_and_Groin:
                     return "Hip & Groin - " + GetLateralityText(injuryLaterality);
                 case BodyArea.Thigh:
                     return "Thigh - " + GetLateralityText(injuryLaterality);
@@ -47,23 +47,23 @@ namespace AMSApp.Views
                     return "Ankle - " + GetLateralityText(injuryLaterality);
                 case BodyArea.Chest:
                     return "Chest - " + GetLateralityText(injuryLaterality);
-                case BodyArea.Trunk_Abdominal:
+                case BodyArea.Trunk_and_Abdominal:
                     return "Trunk & Abdominal";
                 case BodyArea.Pelvis_Buttock:
                     return "Pelvis / Buttock";
                 // The enum member is spelled Lumber_Spine, but the label is spelled "Lumbar". Keep
                 // the member name as it is unless every use of the enum changes with it.
-                case BodyArea.Lumber_Spine:
+                case BodyArea.Lumbar_Spine:
                     return "Lumbar Spine - " + GetLateralityText(injuryLaterality);
                 case BodyArea.Thoracic_Spine:
                     return "Thoracic Spine - " + GetLateralityText(injuryLaterality);
                 case BodyArea.Medical:
                     return "Medical";
-                case BodyArea.Post_Surgical:
+                case BodyArea.PostSurgical:
                     return "Post Surgical";
-                case BodyArea.No_Pesenting_Illness:
+                case BodyArea.NoPresentingIllnessInjury:
                     return "No Presenting Illness Injury";
-                case BodyArea.Paedeatric:
+                case BodyArea.Paediatric:
                     return "Paediatric";
                 // An unlisted value shows its numeric code, so BodyArea value 99 becomes "Other
                 // (99)". This lets new or out-of-range codes still show on screen.
@@ -86,10 +86,10 @@ namespace AMSApp.Views
                 case CodeId_InjuryLaterality.Left:
                     return "Left";
 
-                case CodeId_InjuryLaterality.N_A:
+                case CodeId_InjuryLaterality.NotApplicable:
                     return "Not Applicable";
 
-                case CodeId_InjuryLaterality.Bilateral:
+                case CodeId_InjuryLaterality.BiLateral:
                     return "Bilateral";
 
                 default:
@@ -119,9 +119,9 @@ namespace AMSApp.Views
                     return false;
                 case BodyArea.Shoulder:
                     return true;
-                case BodyArea.Upperarm:
+                case BodyArea.Upper_Arm:
                     return true;
-                case BodyArea.Hip_Groin:
+                case BodyArea.Hip_and_Groin:
                     return true;
                 case BodyArea.Thigh:
                     return true;
@@ -133,21 +133,21 @@ namespace AMSApp.Views
                     return true;
                 case BodyArea.Chest:
                     return true;
-                case BodyArea.Trunk_Abdominal:
+                case BodyArea.Trunk_and_Abdominal:
                     return false;
                 case BodyArea.Pelvis_Buttock:
                     return false;
-                case BodyArea.Lumber_Spine:
+                case BodyArea.Lumbar_Spine:
                     return true;
                 case BodyArea.Thoracic_Spine:
                     return true;
                 case BodyArea.Medical:
                     return false;
-                case BodyArea.Post_Surgical:
+                case BodyArea.PostSurgical:
                     return false;
-                case BodyArea.No_Pesenting_Illness:
+                case BodyArea.NoPresentingIllnessInjury:
                     return false;
-                case BodyArea.Paedeatric:
+                case BodyArea.Paediatric:
                     return false;
                 default:
                     return false;

@@ -1,4 +1,3 @@
-using AMSApp.Models;
 using AMSApp.Renderers;
 using AMSApp.ViewModels;
 using FenlaNor.AMS.Xamarin.Forms;
@@ -8,5 +7,9 @@ namespace AMSApp.Views
 {
     public partial class ConsultationListPage : FPContentPage
     {
+        public ConsultationListPage()
+        {
+            InitializeComponent();
+        }
     }
 }

@@ -3,7 +3,6 @@ using AMSApp.Renderers;
 using AMSApp.ViewModels;
 using FenlaNor.AMS.App;
 using FenlaNor.AMS.Xamarin.Core;
-using Xamarin.CommunityToolkit.Extensions;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

@@ -10,7 +10,6 @@ using FenlaNor.AMS.Xamarin.Forms;
 using AMSApp.ViewModels;
 using FenlaNor.AMS.App;
 using AMSApp.Renderers;
-using AMSApp.Controllers;
 using FenlaNor.AMS.Expressions;
 
 namespace AMSApp.Views

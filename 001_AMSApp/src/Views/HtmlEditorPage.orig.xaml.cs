@@ -1,9 +1,7 @@
-using AMSApp.Dialogs;
 using AMSApp.Renderers;
 using AMSApp.ViewModels;
 using FFImageLoading.Forms;
 using SkiaSharp;
-using Xamarin.CommunityToolkit.Extensions;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
@@ -11,6 +9,5 @@ using Device = Xamarin.Forms.Device;
 
 namespace AMSApp.Views
 {
-    [XamlFilePath("Views\\HtmlEditorPage.xaml")]
     public partial class HtmlEditorPage : FPContentPage { public HtmlEditorPage()=>InitializeComponent();}
 }

@@ -2,21 +2,16 @@ using System.Diagnostics;
 using AMSApp.Helpers.ListItems;
 using AMSApp.Renderers;
 using AMSApp.ViewModels;
-using AMSApp.Views.Partials;
 using DalneTor.Utilities;
 using FenlaNor.AMS.AMSData;
 using FenlaNor.AMS.Layouts;
-using FenlaNor.AMS.Menus;
-using FenlaNor.AMS.Menus.Actions;
 using FenlaNor.AMS.Xamarin.Forms;
 using Xamarin.Forms;
 using Xamarin.Forms.PlatformConfiguration;
 using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
 using Xamarin.Forms.Xaml;
 using Debug = System.Diagnostics.Debug;
-using static AMSApp.Helpers.AppGlobals;
 using AMSApp.Helpers;
-using AMSApp.Models;
 
 namespace AMSApp.Views
 {

@@ -8,7 +8,6 @@ using AMSApp.ViewModels;
 
 using DevExpress.XamarinForms.Scheduler;
 
-using FenlaNor.AMS.AMSData;
 using FenlaNor.AMS.Xamarin.Forms;
 
 using Xamarin.Essentials;
@@ -44,8 +43,8 @@ namespace AMSApp.Views
 			var useIsBusyConverter = new UseIsBusyConverter();
 			var columnCountConverter = new DeviceWidthToColumnCountConverter();
 			var cnvInvert = new InvertBoolenConverter();
-			var incoming = new DataTemplate(LoadIncomingTemplate);
-			var outgoing = new DataTemplate(LoadOutgoingTemplate);
+			var incoming = new DataTemplate(CreateIncomingNotificationCell);
+			var outgoing = new DataTemplate(CreateOutgoingNotificationCell);
 			var bubbleCellDataTemplateSelector = new BubbleCellDataTemplateSelector
 			{
 				Incoming = incoming,

@@ -2,8 +2,6 @@ using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
-using AMSApp.Resources;
-using AMSApp.Resources.Controls;
 using AMSApp.Helpers.GameAnalysis;
 
 namespace AMSApp.Views

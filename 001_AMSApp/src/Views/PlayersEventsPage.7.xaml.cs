@@ -6,11 +6,8 @@ using FenlaNor.AMS.DataAccess;
 using FenlaNor.AMS.Xamarin.Core;
 using FenlaNor.AMS.Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using DataAccess = FenlaNor.AMS.Xamarin.Core.DataAccess;
-using DataContract = FenlaNor.AMS.AMSData.DataContract;
 using AMSApp.Renderers;
 using Xamarin.Forms;
-using FenlaNor.AMS.Xamarin.Forms.ViewModels;
 
 
 [assembly: XamlCompilation(XamlCompilationOptions.Compile)]

@@ -1,8 +1,6 @@
 using AMSApp.Helpers;
 using AMSApp.ViewModels;
-using DalneTor.GameAnalysis.Messaging;
 using FenlaNor.AMS.AMSData;
-using FenlaNor.AMS.Drawing;
 using FenlaNor.AMS.Layouts;
 using FenlaNor.AMS.Xamarin.Forms;
 using Xamarin.Forms;

@@ -1,4 +1,3 @@
-using AMSApp.Models;
 using AMSApp.Renderers;
 using AMSApp.ViewModels;
 using FenlaNor.AMS.Xamarin.Forms;

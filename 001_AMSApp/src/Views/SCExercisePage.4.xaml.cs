@@ -5,7 +5,6 @@ using Xamarin.Forms.Xaml;
 
 namespace AMSApp.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class SCExercisePage : FPContentPage
     {
         /// <summary>

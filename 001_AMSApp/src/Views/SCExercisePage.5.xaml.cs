@@ -1,4 +1,3 @@
-using AMSApp.Services;
 using AMSApp.ViewModels;
 using FenlaNor.AMS.App;
 using FenlaNor.AMS.Xamarin.Forms;

@@ -2,7 +2,6 @@ using AMSApp.Renderers;
 using System;
 using System.ComponentModel;
 using System.Linq;
-using AMSApp.AMSAppData;
 using FenlaNor.AMS.AMSData;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

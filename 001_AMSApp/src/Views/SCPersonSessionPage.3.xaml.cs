@@ -6,7 +6,6 @@ using FPForms = FenlaNor.AMS.Xamarin.Forms;
 
 namespace AMSApp.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class SCPersonSessionPage : Renderers.FPContentPage
     {
         private DataTemplate CreateAttachmentTemplate()
@@ -30,7 +29,7 @@ namespace AMSApp.Views
                 // Each channel is about 0.765, a light grey at full opacity.
                 border.SetValue(FPForms.Border.BorderColorProperty, new XFColor(0.7647058963775635, 0.7647058963775635, 0.7647058963775635, 1));
                 border.SetValue(FPForms.Border.BorderThicknessProperty, new Thickness(1));
-                border.SetValue(FPForms.Border.MultiCornerRadiusProperty, new FPForms.CornerRadiusTypeConverter().ConvertFromInvariantString("15"));
+                border.SetValue(FPForms.Border.MultiCornerRadiusProperty, new CornerRadiusTypeConverter().ConvertFromInvariantString("15"));
                 Grid.SetRow(border, 0);
                 Grid.SetColumn(border, 1);
 

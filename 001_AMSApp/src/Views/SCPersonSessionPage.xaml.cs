@@ -1,7 +1,6 @@
 using AMSApp.Helpers;
 using AMSApp.ViewModels;
 using FenlaNor.AMS.App;
-using FenlaNor.AMS.App.DataViewModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 // ReSharper disable UnusedMember.Global

@@ -1,5 +1,4 @@
 using AMSApp.Renderers;
-using AMSApp.Resources;
 using AMSApp.ViewModels;
 using FenlaNor.AMS.App;
 using FenlaNor.AMS.Xamarin.Forms;

@@ -1,5 +1,4 @@
 using AMSApp.Renderers;
-using FenlaNor.AMS.App.ViewModels;
 using FenlaNor.AMS.Xamarin.Forms;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
@@ -7,7 +6,6 @@ using Xamarin.Forms.Xaml;
 
 namespace AMSApp.Views
 {
-	[XamlCompilation (XamlCompilationOptions.Compile)]
 	public partial class SelectDeliveriesPage : FPContentPage
 	{
 		#region XAML-referenced Properties

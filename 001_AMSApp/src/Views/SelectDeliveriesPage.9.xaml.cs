@@ -6,7 +6,6 @@ using FenlaNor.AMS.AMSData;
 using FenlaNor.AMS.Core;
 using FenlaNor.AMS.Layouts;
 using FenlaNor.AMS.Xamarin.Forms;
-using FenlaNor.AMS.Xamarin.Forms.Extensions.ViewBinding;
 using FenlaNor.Central.Sync;
 using FFImageLoading.Forms;
 using Xamarin.Forms;

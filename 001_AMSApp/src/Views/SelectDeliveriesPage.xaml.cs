@@ -17,5 +17,12 @@ namespace AMSApp.Views
             // Builds the XAML-declared layout; named controls stay null until this call returns.
             InitializeComponent();
         }
+
+        private void LoadsList_ItemSelected(object sender, SelectedItemChangedEventArgs e)
+        {
+            // Rows are ticked through their box or caption, so a selected row is cleared again at
+            // once rather than left highlighted.
+            LoadsList.SelectedItem = null;
+        }
     }
 }

@@ -4,7 +4,6 @@ using Xamarin.Forms.Xaml;
 
 namespace AMSApp.Views
 {
-    [XamlFilePath("Views\\SelectPersonPage.xaml")]
     public partial class SelectPersonPage : Renderers.FPContentPage 
     {
         public SelectPersonPage()

@@ -2,7 +2,6 @@ using AMSApp.Renderers;
 using FenlaNor.AMS.AMSData;
 using FenlaNor.AMS.App;
 using FenlaNor.Central.Sync;
-using FenlaNor.Entities.AMSData.Entities;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

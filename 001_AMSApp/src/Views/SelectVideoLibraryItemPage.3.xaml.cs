@@ -92,7 +92,7 @@ namespace AMSApp.Views
             AbsoluteLayout.SetLayoutFlags(placeholder, AbsoluteLayoutFlags.All);
             // The corner radius goes through the type converter because MultiCornerRadiusProperty
             // takes the converted value, not a plain number.
-            placeholder.SetValue(Border.MultiCornerRadiusProperty, new FenlaNor.AMS.Xamarin.Forms.CornerRadiusTypeConverter().ConvertFromInvariantString("15"));
+            placeholder.SetValue(Border.MultiCornerRadiusProperty, new CornerRadiusTypeConverter().ConvertFromInvariantString("15"));
             mediaLayout.Children.Add(placeholder);
 
             var carousel = new CarouselView
@@ -110,9 +110,9 @@ namespace AMSApp.Views
             carousel.SetBinding(CarouselView.PositionChangedCommandProperty, new Binding("PositionChangedCommand"));
             carousel.SetBinding(CarouselView.PositionProperty, new Binding("Position"));
             carousel.SetBinding(CarouselView.PositionChangedCommandParameterProperty, new Binding("Position"));
-            // Media slides are built in code by CreateMediaItemView, once for each entry in
+            // Media slides are built in code by CreateMediaItemTemplate, once for each entry in
             // MediaItems.
-            carousel.ItemTemplate = new DataTemplate(CreateMediaItemView);
+            carousel.ItemTemplate = CreateMediaItemTemplate();
             mediaLayout.Children.Add(carousel);
 
             mediaContainer.Content = mediaLayout;

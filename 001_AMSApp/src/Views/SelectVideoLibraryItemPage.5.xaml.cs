@@ -13,7 +13,6 @@ using FenlaNor.AMS.Xamarin.Forms;
 
 namespace AMSApp.Views
 {
-	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class SelectVideoLibraryItemPage : FPContentPage
 	{
 		public SelectVideoLibraryItemPage()

@@ -156,7 +156,7 @@ namespace AMSApp.Views
             refreshView.SetBinding(RefreshView.CommandProperty, new Binding("RefreshCommand"));
             refreshView.SetBinding(VisualElement.IsVisibleProperty, new Binding("IsBusy", converter: invertConverter));
 
-            var itemsView = new CollectionView
+            var itemsView = new global::Xamarin.Forms.CollectionView
             {
                 SelectionMode = SelectionMode.None,
                 ItemsUpdatingScrollMode = ItemsUpdatingScrollMode.KeepItemsInView,
@@ -174,7 +174,7 @@ namespace AMSApp.Views
             scrollToBehavior.SetBinding(CollectionViewScrollToBehaviour.ScrollToCommandProperty, new Binding("ScrollToCommand"));
             itemsView.Behaviors.Add(scrollToBehavior);
 
-            itemsView.ItemTemplate = new DataTemplate(LoadItemTemplate);
+            itemsView.ItemTemplate = new DataTemplate(CreateExerciseItemView);
 
             refreshView.Content = itemsView;
             listContainer.Content = refreshView;

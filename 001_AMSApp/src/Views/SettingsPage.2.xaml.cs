@@ -10,6 +10,8 @@ namespace AMSApp.Views {
     /// </summary>
     public partial class SettingsPage : FPContentPage {
 
+        private SettingsPage @this;
+
         /// <summary>
         /// Builds the page in code; every binding resolves against the page's BindingContext.
         /// </summary>
@@ -28,7 +30,7 @@ namespace AMSApp.Views {
             Resources.Add("useIsBusyConverter", useIsBusyConverter);
             @this = this;
 
-            SetBinding(Page.TitleProperty, "Title");
+            this.SetBinding(Page.TitleProperty, "Title");
             this.SetAppThemeColor(VisualElement.BackgroundColorProperty, Color.FromHex("#F2F2F2"), Color.FromHex("#010101"));
             SetBinding(Page.IsBusyProperty, new Binding("DALContainer.IsSyncInProgress", converter: useIsBusyConverter));
             SetValue(FPContentPage.StatusBarStyleProperty, StatusBarStyleConstants.StatusBarStyle);

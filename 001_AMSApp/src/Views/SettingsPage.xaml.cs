@@ -3,7 +3,6 @@ using System;
 using Xamarin.Forms;
 using FenlaNor.AMS.App;
 using AMSApp.Helpers;
-using AMSApp.Analysis;
 using AMSApp.Renderers;
 using AMSApp.DataAccess;
 using AMSApp.ViewModels;

@@ -69,7 +69,7 @@ namespace AMSApp.Views
             // White in light theme, near-black in dark theme, following the app theme.
             border.SetAppThemeColor(VisualElement.BackgroundColorProperty, Color.White, Color.FromHex("#010101"));
             border.SetValue(FenlaNor.AMS.Xamarin.Forms.Border.MultiCornerRadiusProperty,
-                new FenlaNor.AMS.Xamarin.Forms.CornerRadiusTypeConverter().ConvertFromInvariantString("15"));
+                new CornerRadiusTypeConverter().ConvertFromInvariantString("15"));
 
             var root = new ContentView
             {

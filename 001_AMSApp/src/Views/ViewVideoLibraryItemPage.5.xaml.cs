@@ -7,7 +7,6 @@ using Border = FenlaNor.AMS.Xamarin.Forms.Border;
 
 namespace AMSApp.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ViewVideoLibraryItemPage : FPContentPage
     {
         private object FindResource(string key)
@@ -112,7 +111,7 @@ namespace AMSApp.Views
                 bubble.SetValue(Border.BorderColorProperty, Color.FromHex("#F2F2F2"));
                 // The multi-corner radius goes through the library's own type converter with "15",
                 // the same string a XAML attribute would give, so all corners get a radius of 15.
-                bubble.SetValue(Border.MultiCornerRadiusProperty, new global::FenlaNor.AMS.Xamarin.Forms.CornerRadiusTypeConverter().ConvertFromInvariantString("15"));
+                bubble.SetValue(Border.MultiCornerRadiusProperty, new CornerRadiusTypeConverter().ConvertFromInvariantString("15"));
                 bubble.Content = detailsStack;
 
                 var menuButton = new Button

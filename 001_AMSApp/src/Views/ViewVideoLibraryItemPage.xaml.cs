@@ -1,6 +1,4 @@
-using AMSApp.Enums;
 using AMSApp.Helpers;
-using static AMSApp.Functions;
 using FFImageLoading.Transformations;
 using AMSApp.ViewModels;
 using AMSApp.Converters;
@@ -17,6 +15,9 @@ namespace AMSApp.Views
   [XamlCompilation(XamlCompilationOptions.Compile)]
   public partial class ViewVideoLibraryItemPage : FPContentPage
   {
+    private ViewVideoLibraryItemPage @this;
+    private CarouselView carousel;
+
     public ViewVideoLibraryItemPage()
     {
       // Must run in the constructor so bindings exist before a BindingContext is assigned.
@@ -55,7 +56,7 @@ namespace AMSApp.Views
       {
         Loop = false,
         PeekAreaInsets = new Thickness(16),
-        ItemTemplate = new DataTemplate(LoadMediaItemTemplate)
+        ItemTemplate = LoadDataTemplate()
       };
       carousel.SetBinding(ItemsView.ItemsSourceProperty, "Item.MediaItems");
       AbsoluteLayout.SetLayoutBounds(carousel, new Rectangle(0, 0, 1, 1));
@@ -248,7 +249,7 @@ namespace AMSApp.Views
       var commentsView = new CollectionView
       {
         Header = header,
-        ItemTemplate = new DataTemplate(LoadCommentItemTemplate)
+        ItemTemplate = CreateCommentItemTemplate()
       };
       commentsView.SetBinding(ItemsView.ItemsSourceProperty, "Item.CommentItems");
       commentsView.SetBinding(VisualElement.IsVisibleProperty, new Binding("IsBusy", converter: invertConverter));
