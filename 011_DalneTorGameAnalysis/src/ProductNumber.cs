@@ -31,6 +31,10 @@ namespace DalneTor.GameAnalysis
         /// </summary>
         AllCombined         = -1,     
         PB                  = 43,
-        Productivity        = 44
+        Productivity        = 44,
+        FPAHightlight       = 45,
+        FPAHighlightTactical = 46,
+        FPAHighlightController = 47,
+        FootballBmxController = 48
    }
 }

@@ -6,6 +6,8 @@ namespace DalneTor.GameAnalysis.Metadata {
 		None = 0,
 		Batting = 1,
 		Bowling = 2,
-		Fielding = 3
+		Fielding = 3,
+		PartnershipBatsman1 = 4,
+		PartnershipBatsman2 = 5
 	}
 }

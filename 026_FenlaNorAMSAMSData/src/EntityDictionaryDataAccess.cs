@@ -453,6 +453,70 @@ namespace FenlaNor.AMS.AMSData
             }
 		}
 
+		/// <summary>
+		/// Tournament.TournamentId dictionary: id and name of every tournament, or only of the
+		/// given ids; tournaments already present are kept.
+		/// </summary>
+		public static void AddValuesForTournaments(EntityDictionary entityDictionary, IDataAccess dataAccess, ICollection<int> restrictToTournamentIds)
+		{
+			Tournament[] tournaments = dataAccess.GetTournamentsByTournamentIds(
+				new TournamentFieldIndex[] { TournamentFieldIndex.fldTournament, TournamentFieldIndex.fldName },
+				restrictToTournamentIds,
+				new TournamentFieldIndex[] { TournamentFieldIndex.fldName });
+
+			foreach (Tournament tournament in tournaments)
+			{
+				if (!entityDictionary.TournamentDictionary.ContainsKey(tournament.TournamentId))
+					entityDictionary.TournamentDictionary.Add(
+						tournament.TournamentId,
+						new DescriptionIdDictionaryItem(tournament.TournamentId, tournament.Name));
+			}
+		}
+
+		/// <summary>
+		/// Person dictionary for role fields: the persons the role member may see who hold one of
+		/// roleIds. For the roles in groupMemberRoleIds only current group members count; those
+		/// persons are marked as current group members. A non-null restrictToPersonIds keeps only
+		/// the persons listed there. Persons already present are kept.
+		/// </summary>
+		public static void AddValuesPersonRoleMember(IDataAccess dataAccess, UserContextRoleMember roleMember, SiteParametersContext store,
+			ICollection<int> roleIds, ICollection<int> groupMemberRoleIds, ICollection<int> restrictToPersonIds, EntityDictionary entityDictionary)
+		{
+			HashSet<int> groupRoleIds = groupMemberRoleIds == null ? new HashSet<int>() : new HashSet<int>(groupMemberRoleIds);
+			HashSet<int> otherRoleIds = new HashSet<int>(roleIds.Where(x => !groupRoleIds.Contains(x)));
+
+			Person[] groupMembers = groupRoleIds.Count == 0 ? new Person[0] : GetPersonsWithRoles(dataAccess, roleMember, store, groupRoleIds, true);
+			Person[] others = otherRoleIds.Count == 0 ? new Person[0] : GetPersonsWithRoles(dataAccess, roleMember, store, otherRoleIds, false);
+			HashSet<int> groupMemberIds = new HashSet<int>(groupMembers.Select(x => x.PersonId));
+
+			foreach (Person person in groupMembers.Concat(others))
+			{
+				if (restrictToPersonIds != null && !restrictToPersonIds.Contains(person.PersonId))
+					continue;
+				if (!entityDictionary.PersonDictionary.ContainsKey(person.PersonId))
+					entityDictionary.PersonDictionary.Add(person.PersonId, new PersonDictionaryItem(person, groupMemberIds.Contains(person.PersonId)));
+			}
+		}
+
+		private static Person[] GetPersonsWithRoles(IDataAccess dataAccess, UserContextRoleMember roleMember, SiteParametersContext store, ICollection<int> roleIds, bool currentGroupRequired)
+		{
+			return dataAccess.GetCommonPersons(roleMember, store,
+				new GetCommonPersonsParams()
+				{
+					PersonIds = null,
+					RoleIds = roleIds,
+					RegionIds = new HashSet<int>(),
+					SearchText = string.Empty,
+					Genders = new int[] { -1 },
+					CurrentRoleRequired = true,
+					CurrentGroupRequired = currentGroupRequired,
+					HideAthletesInNoGroups = false,
+					IncludeSoundEx = false,
+					IncludeSelf = true,
+					GroupIds = null
+				}, null, null);
+		}
+
 		/// <summary> 20100321 - Season.SeasonId dictionary </summary> 
 		public static void AddValuesForSeasons(EntityDictionary entityDictionary, IGADataAccess gADataAccess, ICollection<int> restrictToSeasonIds)
 		{

@@ -706,7 +706,7 @@ namespace FenlaNor.AMS.App
 
         private static async Task<AllDeviceCalendarData> GetCalendarDataAsync(PersonPreferenceHelper preferences, IObjectSerializer jsonSerializer)
         {
-            string json = preferences.GetString(PreferenceStringIds.CalendarSyncJson);
+            string json = preferences.GetString(PreferenceStringIds.CalendarData);
             // A null or empty preference means no data. Callers substitute a new
             // AllDeviceCalendarData.
             if (string.IsNullOrEmpty(json))
@@ -742,7 +742,7 @@ namespace FenlaNor.AMS.App
                 }
             }
 
-            preferences.SetString(PreferenceStringIds.CalendarSyncJson, json);
+            preferences.SetString(PreferenceStringIds.CalendarData, json);
         }
     }
 

@@ -62,7 +62,7 @@ namespace FenlaNor.AMS.App
             if (parentLayout != null)
             {
                 // Any action other than New is titled as Edit.
-                textValue = (pageAction == PageAction.New ? amsStrings.New : amsStrings.Edit) + " " + LayoutHelper.GetName(parentLayout);
+                textValue = (pageAction == PageAction.Add ? amsStrings.New : amsStrings.Edit) + " " + LayoutHelper.GetName(parentLayout);
             }
             return textValue;
         }
@@ -116,13 +116,13 @@ namespace FenlaNor.AMS.App
 
             // Only form layouts marked visible on the assessments menu are kept, so assessments on
             // hidden layouts never reach the permission check below.
-            List<Layout> layouts = dal.GetLayoutsWithWizards(new[] { LayoutType.FormLayout }).Where(x => x.IsVisibleOnAssessmentsMenu).ToList();
+            List<Layout> layouts = dal.GetLayoutsWithWizards(new[] { LayoutType.Assessment }).Where(x => x.IsVisibleOnAssessmentsMenu).ToList();
             List<int> layoutIds = layouts.Select(x => x.LayoutId).ToList();
 
             Person[] persons = PersonOrm.FindAll(dal.Orm);
             AssessmentFieldPerson[] afps = AssessmentFieldPersonOrm.FindAll(dal.Orm);
             RoleMember[] members = RoleMemberOrm.FindAll(dal.Orm);
-            int[] regionIds = RegionManager.GetCache(dal.Orm).AccessibleRegionIds(userContext.Region);
+            int[] regionIds = RegionManager.GetCache(dal.Orm).AccessibleRegionIds(userContext.Region, false, true);
 
             IList<LayoutPermission> layoutPermissions = LayoutPermissionDB.GetLayoutPermissionsByLayoutIdsRoleId(dal, layoutIds, userContext.Role, userContext.Region);
 
@@ -169,16 +169,16 @@ namespace FenlaNor.AMS.App
         public static IList<AssessmentDefaultShowMode> GetShowModes(SiteParametersContext store)
         {
             var showModes = new List<AssessmentDefaultShowMode>();
-            showModes.Add(AssessmentDefaultShowMode.Normal);
-            showModes.Add(AssessmentDefaultShowMode.DME);
-            showModes.Add(AssessmentDefaultShowMode.FistDown);
-            showModes.Add(AssessmentDefaultShowMode.TextOnly);
+            showModes.Add(AssessmentDefaultShowMode.All);
+            showModes.Add(AssessmentDefaultShowMode.BothAthletesAndStaff);
+            showModes.Add(AssessmentDefaultShowMode.Athletes);
+            showModes.Add(AssessmentDefaultShowMode.Staff);
             // The two opposition analysis modes are offered only when the site parameters enable
             // them.
             if (store.SiteSupportsOppositionAnalysis)
             {
-                showModes.Add(AssessmentDefaultShowMode.OppositionAnalysis);
-                showModes.Add(AssessmentDefaultShowMode.OppositionAnalysisDistance);
+                showModes.Add(AssessmentDefaultShowMode.Opponents);
+                showModes.Add(AssessmentDefaultShowMode.BothAthletesAndOpponents);
             }
 
             return showModes;
@@ -221,7 +221,7 @@ namespace FenlaNor.AMS.App
 
             // Unlike the date-range overload, this one keeps every form layout, including those
             // hidden from the assessments menu.
-            Layout[] layouts = dal.GetLayoutsByLayoutTypes(new[] { LayoutType.FormLayout });
+            Layout[] layouts = dal.GetLayoutsByLayoutTypes(new[] { LayoutType.Assessment });
 
             var layoutIds = layouts.Select(x => x.LayoutId).ToList();
             Person[] persons = PersonOrm.FindAll(dal.Orm);
@@ -230,7 +230,7 @@ namespace FenlaNor.AMS.App
             AssessmentFieldPerson[] afps = AssessmentFieldPersonOrm.FindAll(dal.Orm);
             IList<PersonListItem> personItems = PersonListItem.GetPersonItems(persons, siteId, filters, dict, personHelper);
 
-            int[] regionIds = RegionManager.GetCache(dal.Orm).AccessibleRegionIds(userContext.Region);
+            int[] regionIds = RegionManager.GetCache(dal.Orm).AccessibleRegionIds(userContext.Region, false, true);
 
             IList<LayoutPermission> layoutPermissions = LayoutPermissionDB.GetLayoutPermissionsByLayoutIdsRoleId(dal, layoutIds, userContext.Role, userContext.Region);
             

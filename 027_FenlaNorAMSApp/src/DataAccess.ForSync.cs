@@ -92,12 +92,12 @@ namespace FenlaNor.AMS.App
                 retval &= item.Cloneable;
             }
 
-            if (filterTypeId != (int)SCProgram.TypeEnum.Any)
+            if (filterTypeId != FP.UnknownId)
             {
                 retval &= item.ProgramType == filterTypeId;
             }
 
-            if (filterLevelId != (int)SCProgram.LevelEnum.Any)
+            if (filterLevelId != FP.UnknownId)
             {
                 retval &= item.LevelId == filterLevelId;
             }
@@ -494,7 +494,7 @@ namespace FenlaNor.AMS.App
                    (personIds.Length > 0 && personIdsHashSet.Contains(item.PersonId)) &&
                        (sessionStartDate == FP.UnknownDate || item.DateSession >= sessionStartDate) &&
                        (sessionEndDate == FP.UnknownDate || item.DateSession <= sessionEndDate.AddDays(1)) &&
-                       ((includeGroupedSessions && includeUnGroupedSessions) ? true : (includeGroupedSessions && !includeUnGroupedSessions) ? (item.SessionGroupId != (int)SCSessionGroup.Unknown) : (item.SessionGroupId == (int)SCSessionGroup.Unknown));
+                       ((includeGroupedSessions && includeUnGroupedSessions) ? true : (includeGroupedSessions && !includeUnGroupedSessions) ? (item.SessionGroupId != FP.UnknownId) : (item.SessionGroupId == FP.UnknownId));
             
             return _db.GetItems<SCPersonSession>(
                 (int)DbTable.SCPersonSession, SCPersonSession.Create, predicate);

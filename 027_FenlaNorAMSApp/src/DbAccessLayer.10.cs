@@ -85,9 +85,9 @@ namespace FenlaNor.AMS.App
 
             switch (playerType)
             {
-                case StatsSummaryCricketType.Batsman:
+                case StatsSummaryCricketType.Batting:
                     {
-                        styleFieldName = PlayerFieldIndex.BowlingStyleId;
+                        styleFieldName = PlayerFieldIndex.fldBowlerStyle;
                         break;
                     }
                 // A partnership has no single opposing bowler whose style could be matched, so
@@ -121,15 +121,15 @@ namespace FenlaNor.AMS.App
 
             switch (playerType)
             {
-                case StatsSummaryCricketType.Batsman:
+                case StatsSummaryCricketType.Batting:
                     {
-                        handFieldName = PlayerFieldIndex.BowlingHandId;
+                        handFieldName = PlayerFieldIndex.fldBowlerHand;
                         break;
                     }
                 case StatsSummaryCricketType.PartnershipBatsman1:
                 case StatsSummaryCricketType.PartnershipBatsman2:
                     {
-                        handFieldName = PlayerFieldIndex.BattingHandId;
+                        handFieldName = PlayerFieldIndex.fldBatterHand;
                         break;
                     }
                 default:

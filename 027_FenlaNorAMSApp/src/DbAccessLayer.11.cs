@@ -269,14 +269,14 @@ namespace FenlaNor.AMS.App
 					{
 						// At team level only the codes STCY and ENCY are kept, regardless of
 						// summary level.
-						case EventRefKnownStatLevelId.Team:
+						case EventRefKnownStatLevelId.BallInPlayBrief:
 							ret = x.Code == "STCY" || x.Code == "ENCY";
 							break;
-						case EventRefKnownStatLevelId.Match:
+						case EventRefKnownStatLevelId.PossessionCycles:
 							// At match level ENCY is kept even below summary level 100.
 							ret = x.SummaryLevel >= 100 || x.Code == "ENCY";
 							break;
-						case EventRefKnownStatLevelId.Player:
+						case EventRefKnownStatLevelId.BallInPlayExpanded:
 							// At player level ENCY is always excluded, even at summary level 100
 							// or above.
 							ret = x.SummaryLevel >= 100 && x.Code != "ENCY";

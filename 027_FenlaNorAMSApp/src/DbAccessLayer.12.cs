@@ -554,7 +554,7 @@ namespace FenlaNor.AMS.App
             }
 
             //TournamentTypeId check
-            if (tournamentTypeId != FP.UnknownID)
+            if (tournamentTypeId != FP.UnknownId)
             {
                 // A tournament passes when its type id is greater than or equal to
                 // tournamentTypeId, not only when it is equal. For example, with tournamentTypeId

@@ -259,7 +259,7 @@ namespace FenlaNor.AMS.App
 				// For tournament items, Value1 holds the tournament id. All three conditions must
 				// hold.
 				if (item.PersonId == personId
-					&& item.Type == (int)SCPersonSessionProgramType.Tournament
+					&& item.Type == (int)PersonScheduleItemType.Tournament
 					&& item.Value1 == tournamentId
 
 					)

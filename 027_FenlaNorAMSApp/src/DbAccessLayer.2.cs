@@ -166,7 +166,7 @@ namespace FenlaNor.AMS.App
                                         // holding stored-file ids in IntegerValue. Other
                                         // assessment and consultation fields are left alone, even
                                         // when their integer happens to match an old id.
-                                        IEnumerable<LayoutField> layoutFields = LayoutFieldOrm.FindAll(dal.Orm, null).Where(x => x.ControlType == FPControlType.OfflineNextNumberBase);
+                                        IEnumerable<LayoutField> layoutFields = LayoutFieldOrm.FindAll(dal.Orm, null).Where(x => x.ControlType == FPControlType.FilePicker);
                                         List<int> layoutIds = layoutFields.Select(x => x.LayoutId).Distinct().ToList();
 
                                         // ToDictionary throws if two assessments share a TestId.

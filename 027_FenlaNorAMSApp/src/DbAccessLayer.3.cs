@@ -262,8 +262,8 @@ namespace FenlaNor.AMS.App
                 });
 
             //global and shared folders are not owned by a single person or group, so only the other folder types are filtered by personOrGroupId
-            if (folderType != FPFolderType.PersonGlobal &&
-                folderType != FPFolderType.Shared)
+            if (folderType != FPFolderType.Global &&
+                folderType != FPFolderType.System)
             {
                 // The owner filter runs after the root query, so for global and shared types every
                 // root of that type is returned whatever personOrGroupId is.
@@ -298,7 +298,7 @@ namespace FenlaNor.AMS.App
                 delegate (PersonFolder item)
                 {
                     return item.ParentFolderId == PersonFolder.RootParentFolderId &&
-                        item.FolderType == FPFolderType.PersonGlobal;
+                        item.FolderType == FPFolderType.Global;
                 }).FirstOrDefault();
 
             // The global root always shows the fixed name "Global" instead of its stored name, and
@@ -393,7 +393,7 @@ namespace FenlaNor.AMS.App
             {
                 var regionalRootFolder = new PersonFolder()
                 {
-                    FolderType = FPFolderType.Regional,
+                    FolderType = FPFolderType.Region,
                     ParentFolderId = PersonFolder.RootParentFolderId,
                     PersonFolderId = PersonFolder.UnsetPersonFolderId,
                     PersonOrGroupId = PersonFolder.RootParentFolderId,

@@ -53,7 +53,7 @@ namespace FenlaNor.AMS.App
                     }
                 }
             }
-            else if (folderType == FPFolderType.DataSource && folderId == -1)
+            else if (folderType == FPFolderType.Region && folderId == -1)
             {
                 // Get the DataSources
                 Dictionary<int, Region> dictDataSources = RegionOrm.FindAll(dal.Orm, null, null, null).ToDictionary(x => x.RegionId);
@@ -62,14 +62,14 @@ namespace FenlaNor.AMS.App
                 foreach (PersonFolder folder in folders)
                 {
                     Region region;
-                    if (folder.FolderType == FPFolderType.DataSource && folder.ParentFolderId == 28 && dictDataSources.TryGetValue(folder.PersonOrGroupId, out region))
+                    if (folder.FolderType == FPFolderType.Region && folder.ParentFolderId == 28 && dictDataSources.TryGetValue(folder.PersonOrGroupId, out region))
                     {
                         folder.Name = region.Text;
                         personFolders.Add(folder);
                     }
                 }
             }
-            else if (folderType == FPFolderType.Person && folderId == -1)
+            else if (folderType == FPFolderType.GroupMember && folderId == -1)
             {
                 foreach (Group group in GetVisibleGroups(dal, userContext, store, groupIdRestriction, folderType))
                 {
@@ -80,7 +80,7 @@ namespace FenlaNor.AMS.App
                         // folderId 28, with the group id as personOrGroupId.
                         personFolders.Add(new PersonFolder
                         {
-                            FolderType = FPFolderType.Person,
+                            FolderType = FPFolderType.GroupMember,
                             ParentFolderId = -1,
                             PersonFolderId = 28,
                             PersonOrGroupId = group.GroupId,
@@ -89,7 +89,7 @@ namespace FenlaNor.AMS.App
                     }
                 }
             }
-            else if (folderType == FPFolderType.Person && folderId == 28)
+            else if (folderType == FPFolderType.GroupMember && folderId == 28)
             {
                 GroupMember[] groupMembers = dal.GetGroupMembers(new[] { personOrGroupId });
                 if (includeCurrentMembersOnly)
@@ -115,7 +115,7 @@ namespace FenlaNor.AMS.App
                         // Only stored Athlete folders under parent 28 whose person is among the
                         // group's members are returned. A person without such a folder does not
                         // appear.
-                        if (person.PersonId == folder.PersonOrGroupId && folder.ParentFolderId == 28 && folder.FolderType == FPFolderType.Athlete)
+                        if (person.PersonId == folder.PersonOrGroupId && folder.ParentFolderId == 28 && folder.FolderType == FPFolderType.PersonPublic)
                         {
                             folder.Name = person.FirstName + " " + person.LastName;
                             personFolders.Add(folder);
@@ -170,7 +170,7 @@ namespace FenlaNor.AMS.App
                 GroupCanSelectSensitive = store.AssetId_Item_Group_SelectGroupsAllowSensitive,
                 CanCreateVisibleOnlyToMembers = store.AssetId_CanCreateVisibleOnlyToMembers,
                 GroupCanSelectSensitiveIfGroupMember = store.AssetId_Item_Group_SelectGroupsAllowSensitiveIfGroupMember,
-                GroupTypes = new[] { CodeId_GroupType.MainGroup },
+                GroupTypes = new[] { CodeId_GroupType.Standard },
                 RequireMembershipToday = false,
                 IncludeAncestors = store.SiteIncludesAncestorGroupsForFiles && folderType == FPFolderType.Group,
                 IncludeDescendants = true,
@@ -198,7 +198,7 @@ namespace FenlaNor.AMS.App
             // The unrestricted case leaves personIdsFromSql null, and callers take null to mean
             // "do not filter by person id". All listed conditions must hold. Any role, region,
             // group or rights restriction sends the call down the full role member query instead.
-            if (roleMember.RoleId == (int)CodeId_Role.LeagueAdminSports &&
+            if (roleMember.RoleId == (int)KnownRoleId.MasterAdministrator &&
                 roleMember.RegionId == -1 &&
                 (parameters.RoleIds == null ||
                 parameters.RoleIds.Count == RoleManager.GetCache(new AMSDataAccessDal(this).Orm).AllAccessibleRoleIdsSelect(assetAccessCache, roleMember.RoleId, false).Length) &&
@@ -226,7 +226,7 @@ namespace FenlaNor.AMS.App
             return personIdsFromSql;
         }
 
-        public Person[] GetCommonPersons(UserContextRoleMember roleMember, SiteParametersContext store, GetCommonPersonsParams parameters, IEnumerable<PersonFieldIndex> orderByFieldIndexes)
+        public Person[] GetCommonPersons(UserContextRoleMember roleMember, SiteParametersContext store, GetCommonPersonsParams parameters, IEnumerable<PersonFieldIndex> orderByFieldIndexes = null)
         {
             Person[] persons = GetPersons();
 
@@ -402,7 +402,7 @@ namespace FenlaNor.AMS.App
                                     // support camps. On other sites they always count.
                                     if (!parameters.IncludeRestricedMembership && store.SiteSupportsCamps)
                                     {
-                                        selectIncludeAncestors &= groupMember.MembershipType != (int)CodeId_MembershipType.Restricted; // Leave out groups where athlete has restricted membership
+                                        selectIncludeAncestors &= groupMember.MembershipType != (int)GroupMembershipType.Private; // Leave out groups where athlete has restricted membership
                                     }
                                 }
                                 else
@@ -437,7 +437,7 @@ namespace FenlaNor.AMS.App
                                     }
                                     if (!parameters.IncludeRestricedMembership && store.SiteSupportsCamps)
                                     {
-                                        selectIncludeDescendants &= groupMember.MembershipType != (int)CodeId_MembershipType.Restricted; // Leave out groups where athlete has restricted membership
+                                        selectIncludeDescendants &= groupMember.MembershipType != (int)GroupMembershipType.Private; // Leave out groups where athlete has restricted membership
                                     }
                                 }
                                 else
@@ -469,7 +469,7 @@ namespace FenlaNor.AMS.App
                                 }
                                 if (!parameters.IncludeRestricedMembership && store.SiteSupportsCamps)
                                 {
-                                    selectIncludeMyGroups &= groupMember.MembershipType != (int)CodeId_MembershipType.Restricted; // Leave out groups where athlete has restricted membership
+                                    selectIncludeMyGroups &= groupMember.MembershipType != (int)GroupMembershipType.Private; // Leave out groups where athlete has restricted membership
                                 }
                             }
                             else

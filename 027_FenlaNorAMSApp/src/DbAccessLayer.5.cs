@@ -105,7 +105,7 @@ namespace FenlaNor.AMS.App
         {
             IList<FenlaNor.AMS.Metadata.Notification> records = _db.GetItems<FenlaNor.AMS.Metadata.Notification>((int)DbTable.Notification,
                                                     FenlaNor.AMS.Metadata.Notification.Create,
-                                                     x => x.RecipientId == personId && false == x.IsRead && false == x.IsDeletedByRecipient && NotificationMechanism.Phone == x.Mechanism);
+                                                     x => x.RecipientId == personId && false == x.IsRead && false == x.IsDeletedByRecipient && NotificationMechanism.PushNotification == x.Mechanism);
 
             return records.Count();
         }
@@ -256,7 +256,7 @@ namespace FenlaNor.AMS.App
 
         public StoredFile[] GetKnownTacticalStoredFiles(StoredFileFieldIndex[] fieldIndexes, bool mustBeEncoded, IList<int> includeRegionIdsInOrder)
         {
-            PersonFolder[] personFolders = GetPersonFolders(FPFolderType.Rejected);
+            PersonFolder[] personFolders = GetPersonFolders(FPFolderType.TacticalVideo);
             HashSet<int> folderIds = new HashSet<int>(personFolders.Select(x => x.PersonFolderId));
             Dictionary<int, int> personFolderIdToRegionId = null;
 
@@ -265,12 +265,12 @@ namespace FenlaNor.AMS.App
             // order the store gives them.
             if (null != includeRegionIdsInOrder && includeRegionIdsInOrder.Count > 0)
             {
-                PersonFolder[] regionFolders = GetPersonFolders(new FPFolderType[] { FPFolderType.Accepted }, includeRegionIdsInOrder); // personOrGroupIds are in fact region ids
-                // ToDictionary throws if two Accepted folders share a PersonFolderId. The key is
+                PersonFolder[] regionFolders = GetPersonFolders(new FPFolderType[] { FPFolderType.Region }, includeRegionIdsInOrder); // personOrGroupIds are in fact region ids
+                // ToDictionary throws if two region folders share a PersonFolderId. The key is
                 // the folder id and the value is the owning region id.
                 personFolderIdToRegionId = regionFolders.ToDictionary(regionFolder => regionFolder.PersonFolderId, // key is FolderId
                                                                       regionFolder => regionFolder.PersonOrGroupId);    // value is RegionId
-                // Accepted region folders are added to the Rejected folders, so the filter below
+                // Region folders are added to the tactical video folders, so the filter below
                 // accepts a file in either kind of folder.
                 folderIds.UnionWith(personFolderIdToRegionId.Keys);
             }

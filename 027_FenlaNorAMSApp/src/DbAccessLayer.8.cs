@@ -202,7 +202,7 @@ namespace FenlaNor.AMS.App
         {
             // Wizard layouts point to their assessment layout through ParentLayoutId. Distinct
             // collapses several wizards on one parent into a single id.
-            int[] wizardIds = this.GetLayouts(new LayoutType[] { LayoutType.Wizard }).Select(x => x.ParentLayoutId).Distinct().ToArray();
+            int[] wizardIds = this.GetLayouts(new LayoutType[] { LayoutType.AssessmentWizard }).Select(x => x.ParentLayoutId).Distinct().ToArray();
             // With activeOnly false and a null ordering, parents are returned whether active or
             // not, in the store's order.
             return this.GetLayoutsByLayoutIds(wizardIds, false, null);

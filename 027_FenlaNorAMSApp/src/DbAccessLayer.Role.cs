@@ -46,7 +46,7 @@ namespace FenlaNor.AMS.App
         {
             var roleTypesHashSet = new HashSet<KnownRoleType>(roleTypes);
             // Undefined in the requested types matches every role, whatever else is in the list.
-            var roles = _db.GetItems<Role>((int)DbTable.Role, Role.Create, item => roleTypesHashSet.Contains(KnownRoleType.Undefined) || roleTypesHashSet.Contains(item.RoleType));
+            var roles = _db.GetItems<Role>((int)DbTable.Role, Role.Create, item => roleTypesHashSet.Contains(KnownRoleType.AllCombined) || roleTypesHashSet.Contains(item.RoleType));
             // Results are sorted by name, so GetRoleIdsByRoleType returns ids in name order.
             return roles.OrderBy(x => x.Name).ToArray();
         }

@@ -25,37 +25,37 @@ namespace FenlaNor.AMS.App
         {
             switch (controlType)
             {
-                case FPControlType.Textbox:
+                case FPControlType.TextBox:
                 case FPControlType.Selector:
                 case FPControlType.CheckBox:
-                case FPControlType.Textarea:
-                case FPControlType.Hyperlink:
+                case FPControlType.Memo:
+                case FPControlType.WebLink:
                 case FPControlType.MultiLineTextBox:
                 case FPControlType.MultiHistoryLineTextBox:
-                case FPControlType.DropdownList:
+                case FPControlType.DropDownList:
                 case FPControlType.Label:
-                case FPControlType.MultiSelectCheckboxList:
+                case FPControlType.CheckBoxList:
                 case FPControlType.RadioButtonList:
-                case FPControlType.TabPage:
-                case FPControlType.Calculation:
-                case FPControlType.SelectPerson:
+                case FPControlType.LayoutMultiTab:
+                case FPControlType.Formula:
+                case FPControlType.PersonPicker:
                 case FPControlType.Accordion:
-                case FPControlType.MultiText:
+                case FPControlType.TextList:
                 case FPControlType.TableLayout:
-                case FPControlType.ComboBox:
+                case FPControlType.ComboWithAdd:
                 case FPControlType.Version:
-                case FPControlType.Video:
+                case FPControlType.VideoPlayer:
                 case FPControlType.ListView:
                 case FPControlType.GradientBar:
                 case FPControlType.ImageLink:
-                case FPControlType.Popup:
-                case FPControlType.NumericUpDown:
-                case FPControlType.CheckedListBox:
+                case FPControlType.PopupMessage:
+                case FPControlType.DataEntrySpinEdit:
+                case FPControlType.DataEntryCheckedListBox:
                 case FPControlType.TupleUpDown:
                 case FPControlType.SlideShow:
                 case FPControlType.DatePicker:
                 case FPControlType.TimePicker:
-                case FPControlType.DateTimePicker:
+                case FPControlType.DateTime:
                 case FPControlType.Image:
                 case FPControlType.Signature:
                 case FPControlType.Slider:
@@ -88,7 +88,7 @@ namespace FenlaNor.AMS.App
 
         public static void AddValuesForSCExercise(EntityDictionary entityDictionary, IDataAccess db)
         {
-            IList<SCExercise> scExercises = db.GetSCExercises(VideoType.Game);
+            IList<SCExercise> scExercises = db.GetSCExercises(VideoType.ExerciseLibrary);
             for (int index = 0; index < scExercises.Count; index++)
             {
                 SCExercise scExercise = scExercises[index];
@@ -136,7 +136,7 @@ namespace FenlaNor.AMS.App
                     {
                         switch (layoutField.EntityType)
                         {
-                            case EntityType.Null: // used in layourFieldLabels
+                            case EntityType.Unknown: // used in layourFieldLabels
                             case EntityType.Injury:
                             case EntityType.InjuryDate:
                             case EntityType.MedicalEventByType:
@@ -144,11 +144,11 @@ namespace FenlaNor.AMS.App
                             case EntityType.MatchStatus:
                             case EntityType.SupportingDocument:
                             case EntityType.VibeAccidentType: // 122
-                            case EntityType.VibeImpactLocation: // 123
+                            case EntityType.VibeImpactLocation:
                                 // These entity types need no lookup data, so the field is skipped.
                                 continue;
 
-                            case EntityType.Code:
+                            case EntityType.CodeType:
                                 // Code fields with EntityId 28 are skipped. Every other code type
                                 // id is gathered so that all code types load in one query after
                                 // the loop.
@@ -162,7 +162,7 @@ namespace FenlaNor.AMS.App
                                 EntityDictionaryDataAccess.AddValuesForRegion(entityDictionary, dal.Orm, userContext.Region);
                                 continue;
 
-                            case EntityType.GameAnalysisSCExercise:
+                            case EntityType.SCExercise:
                                 AddValuesForSCExercise(entityDictionary, dal);
                                 continue;
 
@@ -204,11 +204,11 @@ namespace FenlaNor.AMS.App
                                 AddValuesConsultationGroup(entityDictionary, dal, userContext, siteParametersContext);
                                 continue;
 
-                            case EntityType.Consultants:
+                            case EntityType.Consultant:
                                 LoadDefaultEntityDictionary(entityDictionary.ConsultantDictionary, layoutField);
                                 continue;
 
-                            case EntityType.AMSSurgeons:
+                            case EntityType.Surgery:
                                 LoadDefaultEntityDictionary(entityDictionary.SurgeonDictionary, layoutField);
                                 continue;
 
@@ -223,7 +223,7 @@ namespace FenlaNor.AMS.App
                                 // it.
                                 break;
 
-                            case EntityType.GameAnalysisTournamentType:
+                            case EntityType.TournamentType:
                                 EntityDictionaryDataAccess.AddValuesForTournamentType(entityDictionary, dal.Orm);
                                 continue;
 
@@ -266,10 +266,10 @@ namespace FenlaNor.AMS.App
                                     // the loop, from the role ids gathered across all fields.
                                     break;
                                 }
-                            case EntityType.BinarySCType: // GA Type
+                            case EntityType.SCType: // GA Type
                                 hasFieldsSCTypes = true;
                                 break;
-                            case EntityType.Club:
+                            case EntityType.GameAnalysisClub:
                                 hasFields_ClubEntityType = true;
                                 break;
                             case EntityType.Group:
@@ -299,7 +299,7 @@ namespace FenlaNor.AMS.App
                 // Group fields are offered competition groups only.
                 EntityDictionaryDataAccess.AddValuesForGroups(userContext.ToRoleMember(), entityDictionary.GroupDictionary, dal, siteParametersContext, new CodeId_GroupType[]
                 {
-                    CodeId_GroupType.Competition
+                    CodeId_GroupType.Standard
                 }, null);
             }
 
@@ -341,7 +341,7 @@ namespace FenlaNor.AMS.App
             commonGroupsParams.RequireMembershipToday = false;
             commonGroupsParams.GroupTypes = new CodeId_GroupType[]
             {
-                CodeId_GroupType.AllGroups
+                CodeId_GroupType.AllCombined
             };
             commonGroupsParams.IncludeRestricedMembership = false;
             commonGroupsParams.IncludeAncestors = false;
@@ -352,7 +352,7 @@ namespace FenlaNor.AMS.App
             commonGroupsParams.GroupCanSelectSensitiveIfGroupMember = siteParametersContext.AssetId_Item_Group_SelectGroupsAllowSensitiveIfGroupMember;
             // Only groups the user belongs to through a role membership are kept, including past
             // and future groups, sorted by name.
-            FenlaNor.AMS.Metadata.Group[] groups = dal.GetCommonGroups(userContext: roleMember.ToRoleMember(), siteParametersContext, groupFieldIndexList: new GroupFieldIndex[] { GroupFieldIndex.RegionId, GroupFieldIndex.Region },
+            FenlaNor.AMS.Metadata.Group[] groups = dal.GetCommonGroups(roleMember: roleMember.ToRoleMember(), store: siteParametersContext, fieldIndexes: new GroupFieldIndex[] { GroupFieldIndex.fldRegion, GroupFieldIndex.fldRegion },
                                                                           parameters: commonGroupsParams).Where(x => groupIds.Contains(x.GroupId)).ToList().OrderBy(x => x.Name).ToList().ToArray();
             foreach (FenlaNor.AMS.Metadata.Group group in groups)
             {
@@ -542,7 +542,7 @@ namespace FenlaNor.AMS.App
             {
                 switch (layoutField.EntityType)
                 {
-                    case EntityType.Code:
+                    case EntityType.CodeType:
                     {
                         int codeTypeId = layoutField.EntityId;
                         if (codeTypeId != 28)
@@ -587,7 +587,7 @@ namespace FenlaNor.AMS.App
                                                     value = code.IntegerValue;
                                                     performColorUpdate = true;
                                                     break;
-                                                case FPValueType.Float:
+                                                case FPValueType.Double:
                                                     value = code.FloatValue;
                                                     performColorUpdate = true;
                                                     break;
@@ -621,7 +621,7 @@ namespace FenlaNor.AMS.App
                         list = LoadListControlValuesFromDictionary(entityDictionary.TournamentDictionary, supportsDarkMode);
                         break;
 
-                    case EntityType.GameAnalysisTournamentType:
+                    case EntityType.TournamentType:
                         list = LoadListControlValuesFromDictionary(entityDictionary.TournamentTypeDictionary, supportsDarkMode);
                         break;
 
@@ -629,7 +629,7 @@ namespace FenlaNor.AMS.App
                         list = LoadListControlValuesFromDictionary(entityDictionary.RegionDictionary, supportsDarkMode);
                         break;
 
-                    case EntityType.GameAnalysisSCExercise:
+                    case EntityType.SCExercise:
                     {
                         var sortedCodeItems = new List<ListControlValue>();
 
@@ -659,7 +659,7 @@ namespace FenlaNor.AMS.App
 
                         break;
 
-                    case EntityType.Club:
+                    case EntityType.GameAnalysisClub:
                         foreach (KeyValuePair<int, GameAnalysisClubDictionaryItem> keyValuePair in entityDictionary.GameAnalysisClubDictionary)
                         {
                             int key = keyValuePair.Key;
@@ -702,11 +702,11 @@ namespace FenlaNor.AMS.App
 
                         break;
 
-                    case EntityType.Consultants:
+                    case EntityType.Consultant:
                         list = LoadListControlValuesFromDictionary(entityDictionary.ConsultantDictionary, supportsDarkMode);
                         break;
 
-                    case EntityType.AMSSurgeons:
+                    case EntityType.Surgery:
                         list = LoadListControlValuesFromDictionary(entityDictionary.SurgeonDictionary, supportsDarkMode);
                         break;
 
@@ -714,7 +714,7 @@ namespace FenlaNor.AMS.App
                         list = LoadListControlValuesFromDictionary(entityDictionary.MedicalEventDictionary, layoutControlDatasource.MainAssessmentPersonId, layoutField, activeOnly, supportsDarkMode);
                         break;
 
-                    case EntityType.BinarySCType:
+                    case EntityType.SCType:
                         // SC types are ordered by SortOrder and use vivid colours normally and
                         // pastel colours when selected.
                         foreach (SCType scType in entityDictionary.SCTypeDictionary.Values.OrderBy(x => x.SortOrder).ToList())

@@ -58,7 +58,7 @@ namespace FenlaNor.AMS.App
                     folderType: folderType,
                     folderId: folderId,
                     personOrGroupId: personOrGroupId,
-                    athletesOnly: includeAthletesOnly,
+                    includeAthletesOnly: includeAthletesOnly,
                     includePastGroups: includePastGroups,
                     includeCurrentMembersOnly: includeCurrentMembersOnly,
                     groupIdRestrictions: groupIdRestriction,
@@ -76,10 +76,10 @@ namespace FenlaNor.AMS.App
                     folderType: folderType,
                     folderId: folderId,
                     personOrGroupId: personOrGroupId,
-                    athletesOnly: includeAthletesOnly,
+                    includeAthletesOnly: includeAthletesOnly,
                     includePastGroups: includePastGroups,
                     includeCurrentMembersOnly: includeCurrentMembersOnly,
-                    groupIdRestrictions: groupIdRestriction,
+                    groupIdRestriction: groupIdRestriction,
                     store: store).Select(y => y.PersonFolderId).ToList();
                 storedFiles = dal.GetStoredFiles(x, key);
             }
@@ -172,7 +172,7 @@ namespace FenlaNor.AMS.App
                 case FPFolderType.FTPFolder:
                     enableFTPFolderEditing = true;
                     break;
-                case FPFolderType.Files:
+                case FPFolderType.PersonPrivate:
                     enableFTPFolderEditing = store.AssetId_Files_CanSeePersonal && store.AssetId_CanSeePersonPrivateFolder;
                     break;
                 case FPFolderType.Folder:
@@ -181,11 +181,11 @@ namespace FenlaNor.AMS.App
                 case FPFolderType.ItemsLibrary:
                     enableFTPFolderEditing = true;
                     break;
-                case FPFolderType.SonicHealth:
+                case FPFolderType.SonicHealthImport:
                     // Only role 9 qualifies, and only when a SonicHealth API URL is configured.
                     enableFTPFolderEditing = !string.IsNullOrEmpty(store.SonicHealthApiUrl) && userContext.RoleId == 9;
                     break;
-                case FPFolderType.DomoBussiness:
+                case FPFolderType.DomoExport:
                     // This needs both the client id and the client secret to be set, plus role 9.
                     enableFTPFolderEditing = !string.IsNullOrEmpty(store.DomoClientId) && !string.IsNullOrEmpty(store.DomoClientSecret) && userContext.RoleId == 9;
                     break;
@@ -195,7 +195,7 @@ namespace FenlaNor.AMS.App
                 case FPFolderType.CoachLibrary:
                     enableFTPFolderEditing = store.SiteSupportsAssessments;
                     break;
-                case FPFolderType.None:
+                case FPFolderType.Unknown:
                 case FPFolderType.Root:
                 default:
                     break;

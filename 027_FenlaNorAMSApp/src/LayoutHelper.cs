@@ -181,12 +181,12 @@ namespace FenlaNor.AMS.App
 		{
 			// Each File field's DefaultStringValue must parse as an int; a null or non-numeric
 			// value throws here.
-			return layoutFields.Where(x => x.ControlType == FPControlType.File).ToList().Select(x => int.Parse(x.DefaultStringValue)).ToList();
+			return layoutFields.Where(x => x.ControlType == FPControlType.Attachment).ToList().Select(x => int.Parse(x.DefaultStringValue)).ToList();
 		}
 
 		public static IList<StoredFile> GetStoredFiles(IDataAccess dal, IList<LayoutField> layoutFields)
 		{
-			List<int> storedFileIds = layoutFields.Where(x => x.ControlType == FPControlType.File).ToList().Select(x => int.Parse(x.DefaultStringValue)).ToList();
+			List<int> storedFileIds = layoutFields.Where(x => x.ControlType == FPControlType.Attachment).ToList().Select(x => int.Parse(x.DefaultStringValue)).ToList();
 			return dal.GetStoredFiles(storedFileIds);
 		}
 
@@ -362,21 +362,21 @@ namespace FenlaNor.AMS.App
 				{
 					// Attachments are only stored when an Assessment-type root folder exists;
 					// otherwise the files are dropped silently.
-					var pf = dal.FindRootByFolderType(null, -1, FPFolderType.Assessment).FirstOrDefault();
+					var pf = dal.FindRootByFolderType(null, -1, FPFolderType.AssessmentFiles).FirstOrDefault();
 					if (pf != null)
 					{
 						int nFiles = layoutFieldIdToFile.Where(x => x.Value != null).Count();
 						if (nFiles > 0)
 						{
-							PersonFolder personFolder = new PersonFolder { CreatorId = userContext.User, ModifiedById = userContext.User, DateCreatedUTC = DateTime.UtcNow, DateModifiedUTC = DateTime.UtcNow, FolderType = FPFolderType.Assessment };
+							PersonFolder personFolder = new PersonFolder { CreatorId = userContext.User, ModifiedById = userContext.User, DateCreatedUTC = DateTime.UtcNow, DateModifiedUTC = DateTime.UtcNow, FolderType = FPFolderType.AssessmentFiles };
 							personFolder.Name = newAssessment.TestId.ToString(System.Globalization.CultureInfo.InvariantCulture);
 							personFolder.ParentFolderId = pf.PersonFolderId;
 							// The folder id and the file ids are both taken from the PersonFolder
 							// counter, so files and folders share one number sequence.
-							personFolder.PersonFolderId = dal.GetNextNumber(AutoNumberType.PersonFolder, 1);
+							personFolder.PersonFolderId = dal.GetNextNumber(AutoNumberType.Folder, 1);
 							personFolder.PersonOrGroupId = newAssessment.TestId;
 							personIdToPersonFolder[newAssessment.TestId] = personFolder;
-							int nextFileNumber = dal.GetNextNumber(AutoNumberType.PersonFolder, nFiles);
+							int nextFileNumber = dal.GetNextNumber(AutoNumberType.Folder, nFiles);
 							foreach (var kvp in layoutFieldIdToFile)
 							{
 								var file = kvp.Value;
@@ -461,7 +461,7 @@ namespace FenlaNor.AMS.App
 				AssessmentOrm.AddNew(newAssessment, dal.Orm);
 				// Reserves one pending-upload number for the assessment, one per file, and one for
 				// the folder if there is one, matching the writes below.
-				int nPendingUploads = dal.GetNextNumber(AutoNumberType.PendingUploads, 1 + storedFiles.Count + ((personFolder == null) ? 0 : 1));
+				int nPendingUploads = dal.GetNextNumber(AutoNumberType.PendingUpload, 1 + storedFiles.Count + ((personFolder == null) ? 0 : 1));
 				SyncParams.WritePendingUpload(dal, newAssessment.RecordData, nPendingUploads++);
 				foreach (var assessmentField in assessmentFields)
 				{
@@ -528,7 +528,7 @@ namespace FenlaNor.AMS.App
 			}
 			if (layoutFieldIdToFile != null)
 			{
-				var pf = dal.FindRootByFolderType(null, -1, FPFolderType.Assessment).FirstOrDefault();
+				var pf = dal.FindRootByFolderType(null, -1, FPFolderType.AssessmentFiles).FirstOrDefault();
 				if (pf != null)
 				{
 					int nFiles = layoutFieldIdToFile.Where(x => x.Value != null).Count();
@@ -536,17 +536,17 @@ namespace FenlaNor.AMS.App
 					{
 						// Reuses this assessment's existing attachment folder, and creates one
 						// only if none exists.
-						var personFolder = dal.GetPersonFolders(FPFolderType.Assessment).Where(x => x.PersonOrGroupId == newAssessment.TestId).FirstOrDefault();
+						var personFolder = dal.GetPersonFolders(FPFolderType.AssessmentFiles).Where(x => x.PersonOrGroupId == newAssessment.TestId).FirstOrDefault();
 						if (personFolder == null)
 						{
-							personFolder = new PersonFolder { CreatorId = userContext.User, ModifiedById = userContext.User, DateCreatedUTC = DateTime.UtcNow, DateModifiedUTC = DateTime.UtcNow, FolderType = FPFolderType.Assessment };
+							personFolder = new PersonFolder { CreatorId = userContext.User, ModifiedById = userContext.User, DateCreatedUTC = DateTime.UtcNow, DateModifiedUTC = DateTime.UtcNow, FolderType = FPFolderType.AssessmentFiles };
 							personFolder.Name = newAssessment.TestId.ToString(System.Globalization.CultureInfo.InvariantCulture);
 							personFolder.ParentFolderId = pf.PersonFolderId;
-							personFolder.PersonFolderId = dal.GetNextNumber(AutoNumberType.PersonFolder, 1);
+							personFolder.PersonFolderId = dal.GetNextNumber(AutoNumberType.Folder, 1);
 							personFolder.PersonOrGroupId = newAssessment.TestId;
 							newPersonFolders.Add(personFolder);
 						}
-						int nextFileNumber = dal.GetNextNumber(AutoNumberType.PersonFolder, nFiles);
+						int nextFileNumber = dal.GetNextNumber(AutoNumberType.Folder, nFiles);
 						foreach (var kvp in layoutFieldIdToFile)
 						{
 							var file = kvp.Value;
@@ -577,7 +577,7 @@ namespace FenlaNor.AMS.App
 			AssessmentOrm.Update(newAssessment, dal.Orm);
 			// Pending uploads are reserved only for the assessment, the new files and the new
 			// folders. Field rows and person links are not queued here.
-			int nPendingUploads = dal.GetNextNumber(AutoNumberType.PendingUploads, 1 + newStoredFiles.Count + newPersonFolders.Count);
+			int nPendingUploads = dal.GetNextNumber(AutoNumberType.PendingUpload, 1 + newStoredFiles.Count + newPersonFolders.Count);
 			SyncParams.WritePendingUpload(dal, newAssessment.RecordData, nPendingUploads++);
 
 
@@ -1554,7 +1554,7 @@ namespace FenlaNor.AMS.App
 			LayoutFieldValue rv = null;
 			if (value != null)
 			{
-				if (wizardLayoutField.ControlType == FPControlType.BodyDiagram)
+				if (wizardLayoutField.ControlType == FPControlType.BodyAreaPicker)
 				{
 					rv = new LayoutFieldValue { LayoutField = wizardLayoutField, Value = value };
 				}
@@ -1580,7 +1580,7 @@ namespace FenlaNor.AMS.App
 			if (wizardLayoutField.MedicalFieldType2 != 28)
 			{
 				var sourceLayoutField2 = sourceLayoutFields.Where(y => y.FieldId == wizardLayoutField.MedicalFieldType2).FirstOrDefault();
-				if (wizardLayoutField.ControlType == FPControlType.BodyDiagram)
+				if (wizardLayoutField.ControlType == FPControlType.BodyAreaPicker)
 				{
 					if ((value != null) && (value.Soreness != null))
 					{
@@ -1594,7 +1594,7 @@ namespace FenlaNor.AMS.App
 				result.Add(lfv1);
 			}
 			LayoutFieldValue lfv2 = null;
-			if (wizardLayoutField.ControlType == FPControlType.BodyDiagram)
+			if (wizardLayoutField.ControlType == FPControlType.BodyAreaPicker)
 			{
 				if ((value != null) && (value.Soreness != null))
 				{
@@ -1652,7 +1652,7 @@ namespace FenlaNor.AMS.App
 				case FPValueType.Double:
 					result = FieldValueType.Double;
 					break;
-				case FPValueType.DateTime:
+				case FPValueType.Date:
 					result = FieldValueType.DateTime;
 					break;
 				case FPValueType.Integer:
@@ -1671,11 +1671,11 @@ namespace FenlaNor.AMS.App
 				case FPControlType.CheckBox:
 					result = FieldValueType.Bool;
 					break;
-				case FPControlType.Date:
+				case FPControlType.DatePicker:
 				case FPControlType.DateTime:
 					result = FieldValueType.DateTime;
 					break;
-				case FPControlType.IntegerValue:
+				case FPControlType.Integer:
 					result = FieldValueType.Int32;
 					break;
 				case FPControlType.Height:
@@ -1687,13 +1687,13 @@ namespace FenlaNor.AMS.App
 				case FPControlType.Weight:
 					result = FieldValueType.Int32;
 					break;
-				case FPControlType.Time:
+				case FPControlType.TimePicker:
 					result = FieldValueType.String;
 					break;
 				case FPControlType.Color:
 					result = FieldValueType.String;
 					break;
-				case FPControlType.TextBoxNumeric:
+				case FPControlType.Numeric:
 					result = FieldValueType.Double;
 					break;
 				default:
@@ -1705,9 +1705,9 @@ namespace FenlaNor.AMS.App
 			}
 			switch (field.ControlType)
 			{
-				case FPControlType.Dropdown:
+				case FPControlType.DropDownList:
 				case FPControlType.YesNo:
-				case FPControlType.MultiselectCheckboxes:
+				case FPControlType.CheckBoxList:
 				case FPControlType.MultiselectDropdown:
 					result = FieldValueType.Int32;
 					break;
@@ -1781,7 +1781,7 @@ namespace FenlaNor.AMS.App
 		public static IList<LayoutFieldValue> GetLayoutFieldValueFromAssessmentFields(LayoutField wizardLayoutField, IList<AssessmentField> assessmentFields, IList<LayoutField> sourceLayoutFields)
 		{
 			var result = new List<LayoutFieldValue>();
-			if (wizardLayoutField.ControlType == FPControlType.BodyDiagram)
+			if (wizardLayoutField.ControlType == FPControlType.BodyAreaPicker)
 			{
 				var assessmentField1 = assessmentFields.Where(x => x.Id == wizardLayoutField.MedicalFieldType).FirstOrDefault();
 				var assessmentField2 = assessmentFields.Where(x => x.Id == wizardLayoutField.MedicalFieldType2).FirstOrDefault();

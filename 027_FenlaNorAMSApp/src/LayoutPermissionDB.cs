@@ -737,14 +737,14 @@ namespace FenlaNor.AMS.App
             bool createdByIsGood = false;
             switch (accessType)
             {
-                case PageAction.New:
-                case PageAction.NewLink:
+                case PageAction.Add:
+                case PageAction.Copy:
                     createdByIsGood = layoutPermission.CanAdd;
                     break;
                 case PageAction.Edit:
                     createdByIsGood = layoutPermission.CanEditIfCreatedByMe;
                     break;
-                case PageAction.Index:
+                case PageAction.View:
                     createdByIsGood = layoutPermission.CanViewIfCreatedByMe;
                     break;
                 default:
@@ -758,14 +758,14 @@ namespace FenlaNor.AMS.App
             bool aboutMeIsGood = false;
             switch (accessType)
             {
-                case PageAction.New:
+                case PageAction.Add:
                 case PageAction.Edit:
-                case PageAction.NewLink:
+                case PageAction.Copy:
                     // Creating or editing about oneself both use the edit-about-me flag; there is
                     // no separate add flag for this case.
                     aboutMeIsGood = layoutPermission.CanEditIfAboutMe;
                     break;
-                case PageAction.Index:
+                case PageAction.View:
                     aboutMeIsGood = layoutPermission.CanViewIfAboutMe;
                     break;
                 default:
@@ -779,14 +779,14 @@ namespace FenlaNor.AMS.App
             bool groupMyRegionIsGood = false;
             switch (accessType)
             {
-                case PageAction.New:
-                case PageAction.NewLink:
+                case PageAction.Add:
+                case PageAction.Copy:
                     groupMyRegionIsGood = layoutPermission.CanAddGroupsMyRegion;
                     break;
                 case PageAction.Edit:
                     groupMyRegionIsGood = layoutPermission.CanEditGroupsMyRegion;
                     break;
-                case PageAction.Index:
+                case PageAction.View:
                     groupMyRegionIsGood = layoutPermission.CanViewGroupsMyRegion;
                     break;
                 default:
@@ -800,14 +800,14 @@ namespace FenlaNor.AMS.App
             bool groupOtherRegionIsGood = false;
             switch (accessType)
             {
-                case PageAction.New:
-                case PageAction.NewLink:
+                case PageAction.Add:
+                case PageAction.Copy:
                     groupOtherRegionIsGood = layoutPermission.CanAddGroupsOtherRegions;
                     break;
                 case PageAction.Edit:
                     groupOtherRegionIsGood = layoutPermission.CanEditGroupsOtherRegions;
                     break;
-                case PageAction.Index:
+                case PageAction.View:
                     groupOtherRegionIsGood = layoutPermission.CanViewGroupsOtherRegions;
                     break;
                 default:
@@ -821,13 +821,13 @@ namespace FenlaNor.AMS.App
             bool existenceIsGood = false;
             switch (accessType)
             {
-                case PageAction.New:
+                case PageAction.Add:
                 case PageAction.Edit:
-                case PageAction.NewLink:
+                case PageAction.Copy:
                     // Existence only grants index viewing, never adding or editing.
                     existenceIsGood = false;
                     break;
-                case PageAction.Index:
+                case PageAction.View:
                     existenceIsGood = layoutPermission.Existence;
                     break;
                 default:

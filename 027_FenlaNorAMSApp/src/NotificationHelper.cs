@@ -33,8 +33,8 @@ namespace FenlaNor.AMS.App
                         string recipientPicture = StoredFileHelper.GetPortraitPath(recipient, siteId);
                         items.Add(new NotificationItem(notification, PersonHelper.GetName(recipient), recipientPicture, notificationDescription));
                         break;
-                    // Portal entries show the sender instead of the recipient.
-                    case NotificationMechanism.Portal:
+                    // Push notification entries show the sender instead of the recipient.
+                    case NotificationMechanism.PushNotification:
                         Person sender;
                         personDict.TryGetValue(notification.SenderId, out sender);
                         string senderPicture = StoredFileHelper.GetPortraitPath(sender, siteId);
@@ -67,7 +67,7 @@ namespace FenlaNor.AMS.App
                         }
                     }
                     break;
-                case NotificationMechanism.Portal:
+                case NotificationMechanism.PushNotification:
                     // The stored time is UTC, so it is converted to local time before formatting;
                     // "d" gives the short date pattern of the current culture.
                     notificationDescription = "Marked as read on " + notification.DateModifiedUTC.ToLocalTime().ToString("d");

@@ -122,11 +122,11 @@ namespace FenlaNor.AMS.App
         public string Description { get { return _description; } }
 
         /// <summary>
-        /// Only notifications whose Mechanism is Login can be deleted. Notification must be
+        /// Only notifications whose Mechanism is PushNotification can be deleted. Notification must be
         /// non-null here or this getter throws.
         /// </summary>
         public bool CanDelete
-        { get { return Notification.Mechanism == NotificationMechanism.Login; } }
+        { get { return Notification.Mechanism == NotificationMechanism.PushNotification; } }
 
         public bool CanView => false;
     }

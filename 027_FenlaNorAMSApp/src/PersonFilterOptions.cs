@@ -25,7 +25,7 @@ namespace FenlaNor.AMS.App
             GroupId = -1;
             RoleId = -1;
             CreatorId = -1;
-            ShowMode = AssessmentDefaultShowMode.Athlete;
+            ShowMode = AssessmentDefaultShowMode.Athletes;
         }
 
         public bool CurrentGroupMembersOnly { get; set; }
@@ -80,23 +80,22 @@ namespace FenlaNor.AMS.App
                 case AssessmentDefaultShowMode.All:
                     result = amsStrings.All;
                     break;
-                case AssessmentDefaultShowMode.AthleteOrStaffMembers:
+                case AssessmentDefaultShowMode.BothAthletesAndStaff:
                     result = store.AthletesLiteral + " and " + amsStrings.Staff;
                     break;
-                case AssessmentDefaultShowMode.AthleteMembers:
+                case AssessmentDefaultShowMode.Athletes:
                     result = store.AthletesLiteral;
                     break;
-                case AssessmentDefaultShowMode.StaffMembers:
+                case AssessmentDefaultShowMode.Staff:
                     result = amsStrings.Staff;
                     break;
-                case AssessmentDefaultShowMode.OpponentMembers:
+                case AssessmentDefaultShowMode.Opponents:
                     result = amsStrings.Opponents;
                     break;
-                case AssessmentDefaultShowMode.AthlaetOrOpponentMembers:
+                case AssessmentDefaultShowMode.BothAthletesAndOpponents:
                     result = store.AthletesLiteral + " and " + amsStrings.Opponents;
                     break;
-                // Unlisted modes, including the constructor default Athlete, show the singular
-                // athlete label.
+                // Unlisted modes show the singular athlete label.
                 default:
                     result = store.AthleteLiteral;
                     break;
@@ -418,8 +417,8 @@ namespace FenlaNor.AMS.App
             {
                 GroupId = preferences.GetInt32(PreferenceInt32Ids.CalendarGroup),
                 RoleId = preferences.GetInt32(PreferenceInt32Ids.CalendarRole),
-                CurrentGroupMembersOnly = preferences.GetBoolean(PreferenceBooleanIds.AssessmentFilters_CurrentGroupMembersOnly),
-                IncludeUsersInNoGroups = preferences.GetBoolean(PreferenceBooleanIds.AssessmentFilters_IncludeUsersInNoGroups),
+                CurrentGroupMembersOnly = preferences.GetBoolean(PreferenceBooleanIds.AppCurrentGroupMembersOnly),
+                IncludeUsersInNoGroups = preferences.GetBoolean(PreferenceBooleanIds.AppIncludeUsersInNoGroups),
                 ShowMode = (AssessmentDefaultShowMode)preferences.GetInt32(PreferenceInt32Ids.CalendarShowMode),
             };
         }

@@ -116,7 +116,7 @@ namespace FenlaNor.AMS.App
 				GroupCanSelectSensitive = store.AssetId_Item_Group_SelectGroupsAllowSensitive,
 				CanCreateVisibleOnlyToMembers = store.AssetId_CanCreateVisibleOnlyToMembers,
 				GroupCanSelectSensitiveIfGroupMember = store.AssetId_Item_Group_SelectGroupsAllowSensitiveIfGroupMember,
-				GroupTypes = new CodeId_GroupType[] { CodeId_GroupType.All },
+				GroupTypes = new CodeId_GroupType[] { CodeId_GroupType.AllCombined },
 				RequireMembershipToday = true,
 				IncludeAncestors = false,
 				IncludeDescendants = true,

@@ -49,7 +49,7 @@ namespace FenlaNor.AMS.App
           userContext.Role,
           userContext.RoleMembership,
           userContext.Region,
-          PreferenceStringIds.EnrollInAssessmentEmailReminder);
+          PreferenceStringIds.IOSAssessmentEntryReminder);
 
       var reminders = store.Deserialize(value);
       if (reminders == null)
@@ -96,7 +96,7 @@ namespace FenlaNor.AMS.App
           userContext.Role,
           userContext.RoleMembership,
           userContext.Region,
-          PreferenceStringIds.EnrollInAssessmentEmailReminder);
+          PreferenceStringIds.IOSAssessmentEntryReminder);
 
       var reminders = GetReminders(dal, userContext, store).ToList();
       var foundReminder = reminders.Where(x => x.LayoutId == reminder.LayoutId).FirstOrDefault();
@@ -113,7 +113,7 @@ namespace FenlaNor.AMS.App
           userContext.User,
           userContext.Role,
           userContext.RoleMembership,
-          PreferenceStringIds.EnrollInAssessmentEmailReminder,
+          PreferenceStringIds.IOSAssessmentEntryReminder,
           value,
           userContext.User);
 
@@ -166,7 +166,7 @@ namespace FenlaNor.AMS.App
           userContext.Role,
           userContext.RoleMembership,
           userContext.Region,
-          PreferenceStringIds.EnrollInAssessmentEmailReminder);
+          PreferenceStringIds.IOSAssessmentEntryReminder);
 
       var reminders = GetReminders(dal, userContext, store).ToList();
       var foundReminder = reminders.Where(x => x.LayoutId == layoutId).FirstOrDefault();
@@ -182,7 +182,7 @@ namespace FenlaNor.AMS.App
           userContext.User,
           userContext.Role,
           userContext.RoleMembership,
-          PreferenceStringIds.EnrollInAssessmentEmailReminder,
+          PreferenceStringIds.IOSAssessmentEntryReminder,
           value,
           userContext.User);
 
@@ -279,7 +279,7 @@ namespace FenlaNor.AMS.App
           userContext.Role,
           userContext.RoleMembership,
           userContext.Region,
-          PreferenceStringIds.EnrollInAssessmentEmailReminder);
+          PreferenceStringIds.IOSAssessmentEntryReminder);
 
       value = string.Empty;
       PersonPreferenceDataAccess.SetStringValue(
@@ -287,7 +287,7 @@ namespace FenlaNor.AMS.App
           userContext.User,
           userContext.Role,
           userContext.RoleMembership,
-          PreferenceStringIds.EnrollInAssessmentEmailReminder,
+          PreferenceStringIds.IOSAssessmentEntryReminder,
           value,
           userContext.User);
 

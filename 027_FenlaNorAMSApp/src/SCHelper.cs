@@ -232,7 +232,7 @@ namespace FenlaNor.AMS.App
 			bool result = false;
 
 			if (key == SessionColumnSortKey.Exercise
-				|| key == SessionColumnSortKey.Rounds
+				|| key == SessionColumnSortKey.ExerciseLibraryLink
 				|| key == SessionColumnSortKey.Description)
 			{
 				result = true;
@@ -245,7 +245,7 @@ namespace FenlaNor.AMS.App
 			bool result = false;
 			if (key == SessionColumnSortKey.ActualSets
 				|| key == SessionColumnSortKey.ActualReps
-				|| key == SessionColumnSortKey.ActualLoad)
+				|| key == SessionColumnSortKey.ActualWeight)
 			{
 				result = true;
 			}
@@ -258,10 +258,10 @@ namespace FenlaNor.AMS.App
 
 			if (key == SessionColumnSortKey.Sets
 				|| key == SessionColumnSortKey.Reps
-				|| key == SessionColumnSortKey.Load
+				|| key == SessionColumnSortKey.Weight
 				|| key == SessionColumnSortKey.Distance
 				|| key == SessionColumnSortKey.Time
-				|| key == SessionColumnSortKey.CustomHeading
+				|| key == SessionColumnSortKey.CustomColumn
 				|| key == SessionColumnSortKey.Tempo
 				|| key == SessionColumnSortKey.RecoveryTime)
 			{
@@ -580,7 +580,7 @@ namespace FenlaNor.AMS.App
 			string title = string.Empty;
 			switch (column)
 			{
-				case SessionColumnSortKey.CustomHeading:
+				case SessionColumnSortKey.CustomColumn:
 					title = personSession.CustomHeading;
 					break;
 				case SessionColumnSortKey.Distance:
@@ -600,7 +600,7 @@ namespace FenlaNor.AMS.App
 				case SessionColumnSortKey.Sets:
 					title = amsStrings.Sets;
 					break;
-				case SessionColumnSortKey.Number:
+				case SessionColumnSortKey.SuperSets:
 					title = "#";
 					break;
 				case SessionColumnSortKey.Tempo:
@@ -609,11 +609,11 @@ namespace FenlaNor.AMS.App
 				case SessionColumnSortKey.Time:
 					title = amsStrings.Time;
 					break;
-				case SessionColumnSortKey.ActualLoad:
-				case SessionColumnSortKey.Load:
+				case SessionColumnSortKey.ActualWeight:
+				case SessionColumnSortKey.Weight:
 					title = store.WeightUnitText;
 					break;
-				case SessionColumnSortKey.Link:
+				case SessionColumnSortKey.Url:
 					title = amsStrings.Link;
 					break;
                 case SessionColumnSortKey.Description:
@@ -628,7 +628,7 @@ namespace FenlaNor.AMS.App
 			string title = string.Empty;
 			switch (column)
 			{
-				case SessionColumnSortKey.CustomHeading:
+				case SessionColumnSortKey.CustomColumn:
 					string fl = "I";
 					// An empty custom heading falls back to "I". Otherwise the title is its first
 					// letter in upper case, using the current culture. A null heading would throw
@@ -656,7 +656,7 @@ namespace FenlaNor.AMS.App
 				case SessionColumnSortKey.Sets:
 					title = "S";
 					break;
-				case SessionColumnSortKey.Number:
+				case SessionColumnSortKey.SuperSets:
 					title = "#";
 					break;
 				case SessionColumnSortKey.Tempo:
@@ -665,11 +665,11 @@ namespace FenlaNor.AMS.App
 				case SessionColumnSortKey.Time:
 					title = "T";
 					break;
-				case SessionColumnSortKey.ActualLoad:
-				case SessionColumnSortKey.Load:
+				case SessionColumnSortKey.ActualWeight:
+				case SessionColumnSortKey.Weight:
 					title = store.WeightUnitText;
 					break;
-				case SessionColumnSortKey.Link:
+				case SessionColumnSortKey.Url:
 					title = "Li";
 					break;
                 case SessionColumnSortKey.Description:
@@ -857,7 +857,7 @@ namespace FenlaNor.AMS.App
 			string result = "";
 			switch (sortKey)
 			{
-				case SessionColumnSortKey.CustomHeading:
+				case SessionColumnSortKey.CustomColumn:
 					result = GetIntensity(fields);
 					break;
 				case SessionColumnSortKey.Exercise:
@@ -866,17 +866,17 @@ namespace FenlaNor.AMS.App
 				case SessionColumnSortKey.Distance:
 					result = GetDistanceText(fields);
 					break;
-				case SessionColumnSortKey.Rounds:
+				case SessionColumnSortKey.ExerciseLibraryLink:
 					int id = element.ExerciseId;
 					SCExercise obj;
-					// Rounds shows the linked exercise's title. An id that is not in the
+					// ExerciseLibraryLink shows the linked exercise's title. An id that is not in the
 					// dictionary gives an empty string, so the key is skipped in summaries.
 					if (exercises.TryGetValue(id, out obj))
 					{
 						result = obj.Title;
 					}
 					break;
-				case SessionColumnSortKey.Link:
+				case SessionColumnSortKey.Url:
 					result = GetUrlText(fields);
 					break;
 				case SessionColumnSortKey.RecoveryTime:
@@ -888,7 +888,7 @@ namespace FenlaNor.AMS.App
 				case SessionColumnSortKey.Sets:
 					result = ExerciseHelper.GetSetsText(GetSets(fields));
 					break;
-				case SessionColumnSortKey.Number:
+				case SessionColumnSortKey.SuperSets:
 					result = GetSuperSetText(fields).Trim();
 					break;
 				case SessionColumnSortKey.Tempo:
@@ -897,7 +897,7 @@ namespace FenlaNor.AMS.App
 				case SessionColumnSortKey.Time:
 					result = GetTimeText(GetTime1(fields), GetTime1Text(fields));
 					break;
-				case SessionColumnSortKey.Load:
+				case SessionColumnSortKey.Weight:
 					result = ExerciseHelper.GetLoadText(fields);
 					break;
 				case SessionColumnSortKey.ActualSets:
@@ -906,7 +906,7 @@ namespace FenlaNor.AMS.App
 				case SessionColumnSortKey.ActualReps:
 					result = ExerciseHelper.GetActualRepsText(fields);
 					break;
-				case SessionColumnSortKey.ActualLoad:
+				case SessionColumnSortKey.ActualWeight:
 					result = ExerciseHelper.GetActualLoadText(fields);
 					break;
 				case SessionColumnSortKey.Description:
@@ -1107,16 +1107,16 @@ namespace FenlaNor.AMS.App
 
 				Dictionary<SessionColumnSortKey, int> dict = new Dictionary<SessionColumnSortKey, int>()
 				{
-					{SessionColumnSortKey.CustomHeading, xtraLarge},
+					{SessionColumnSortKey.CustomColumn, xtraLarge},
 					{SessionColumnSortKey.Distance, large},
 					{SessionColumnSortKey.RecoveryTime, medium},
 					{SessionColumnSortKey.Reps, small},
 					{SessionColumnSortKey.Sets, narrow},
-					{SessionColumnSortKey.Number, small},
+					{SessionColumnSortKey.SuperSets, small},
 					{SessionColumnSortKey.Tempo, medium},
 					{SessionColumnSortKey.Time, small},
-					{SessionColumnSortKey.Load, small},
-					{SessionColumnSortKey.Link, small},
+					{SessionColumnSortKey.Weight, small},
+					{SessionColumnSortKey.Url, small},
 					{SessionColumnSortKey.Description, xxLarge},
 					{SessionColumnSortKey.Exercise, xxLarge}
 				};

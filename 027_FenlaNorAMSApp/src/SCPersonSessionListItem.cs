@@ -66,7 +66,7 @@ namespace FenlaNor.AMS.App
             string name = string.Empty;
             string imageUrl = string.Empty;
 
-            if (personSession.EntityType == FPSessionEntityType.Person)
+            if (personSession.EntityType == (int)SCPersonSessionEntityType.Person)
             {
                 Person person;
                 if (personDictionary.TryGetValue(personSession.PersonId, out person))
@@ -80,7 +80,7 @@ namespace FenlaNor.AMS.App
                 SCGroupCalendar groupCalendar;
                 // For group entries, PersonId holds the group calendar key, so it is looked up in
                 // the group dictionary.
-                if (personSession.EntityType == FPSessionEntityType.SCGroupCalendar && groupCalendarDictionary.TryGetValue(personSession.PersonId, out groupCalendar))
+                if (personSession.EntityType == (int)SCPersonSessionEntityType.GroupCalendar && groupCalendarDictionary.TryGetValue(personSession.PersonId, out groupCalendar))
                 {
                     name = groupCalendar.Name;
                     imageUrl = imageUrlResolver.GetImagePathFromStoredFileId(groupCalendar.Image);

@@ -31,12 +31,12 @@ namespace FenlaNor.AMS.App
             // staff calendars may be viewed.
             List<AssessmentDefaultShowMode> modes = new List<AssessmentDefaultShowMode>()
             { 
-               AssessmentDefaultShowMode.Mine //default to this
+               AssessmentDefaultShowMode.CurrentUser //default to this
             };
             if (ScheduleHelper.CanViewStaffCalendars(dal, userContext, store))
             {
-                modes.Add(AssessmentDefaultShowMode.Group); 
-                modes.Add(AssessmentDefaultShowMode.Everyone); 
+                modes.Add(AssessmentDefaultShowMode.CurrentUserTeam); 
+                modes.Add(AssessmentDefaultShowMode.AllEditablePeople); 
             }
             return modes;
         }
@@ -47,7 +47,7 @@ namespace FenlaNor.AMS.App
             // Any type other than these two yields an empty title.
             switch ((PersonScheduleItemType)item.Type)
             {
-                case PersonScheduleItemType.NormalScheduleItem:
+                case PersonScheduleItemType.Normal:
                     title = amsStrings.Schedule + " " + amsStrings.Item;
                     break;
                 case PersonScheduleItemType.Tournament:
@@ -71,7 +71,7 @@ namespace FenlaNor.AMS.App
 
         public static bool IsNormalScheduleItem(PersonScheduleItem item)
         {
-            return item.Type == (int)PersonScheduleItemType.NormalScheduleItem;
+            return item.Type == (int)PersonScheduleItemType.Normal;
         }
 
         /// <summary>
@@ -84,7 +84,7 @@ namespace FenlaNor.AMS.App
             {
                 // Value1 is read as a schedule type id for normal items and as a tournament id for
                 // every other type.
-                if (item.Type == (int)PersonScheduleItemType.NormalScheduleItem)
+                if (item.Type == (int)PersonScheduleItemType.Normal)
                 {
                     var scType = new SCType();
                     // If the lookup finds nothing, the type text stays empty.
@@ -116,7 +116,7 @@ namespace FenlaNor.AMS.App
             string location = string.Empty;
             if (item != null)
             {
-                if (item.Type == (int)PersonScheduleItemType.NormalScheduleItem)
+                if (item.Type == (int)PersonScheduleItemType.Normal)
                 {
                     location = item.Location;
                 }

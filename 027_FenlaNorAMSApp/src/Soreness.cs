@@ -16,8 +16,8 @@ namespace FenlaNor.AMS.App
         /// </summary>
         public Soreness()
         {
-            BodyArea = BodyArea.X;
-            Laterality = CodeId_InjuryLaterality.NotDefined;
+            BodyArea = BodyArea.Unspecified;
+            Laterality = CodeId_InjuryLaterality.Unknown;
         }
 
         /// <summary>
@@ -28,45 +28,45 @@ namespace FenlaNor.AMS.App
         {
             switch (value)
             {
-                case BodyArea.A:
+                case BodyArea.Ankle:
                     return "A: Ankle";
-                case BodyArea.B:
+                case BodyArea.Pelvis_Buttock:
                     return "B: Pelvis/Buttock";
-                case BodyArea.C:
+                case BodyArea.Chest:
                     return "C: Chest";
-                case BodyArea.D:
+                case BodyArea.Thoracic_Spine:
                     return "D: Thoracic Spine";
-                case BodyArea.E:
+                case BodyArea.Elbow:
                     return "E: Elbow";
-                case BodyArea.F:
+                case BodyArea.Foot:
                     return "F: Foot";
-                case BodyArea.G:
+                case BodyArea.Hip_and_Groin:
                     return "G: Hip and Groin";
-                case BodyArea.H:
+                case BodyArea.Head:
                     return "H: Head";
-                case BodyArea.K:
+                case BodyArea.Knee:
                     return "K: Knee";
-                case BodyArea.L:
+                case BodyArea.Lumbar_Spine:
                     return "L: Lumbar Spine";
-                case BodyArea.M:
+                case BodyArea.Medical:
                     return "M: Medical";
-                case BodyArea.N:
+                case BodyArea.Neck:
                     return "N: Neck";
-                case BodyArea.O:
+                case BodyArea.Trunk_and_Abdominal:
                     return "O: Trunk and Abdominal";
-                case BodyArea.Q:
+                case BodyArea.Lower_Leg:
                     return "Q: Lower Leg";
-                case BodyArea.R:
+                case BodyArea.Forearm:
                     return "R: Forearm";
-                case BodyArea.S:
+                case BodyArea.Shoulder:
                     return "S: Shoulder";
-                case BodyArea.T:
+                case BodyArea.Thigh:
                     return "T: Thigh";
-                case BodyArea.U:
+                case BodyArea.Upper_Arm:
                     return "U: Upper Arm";
-                case BodyArea.W:
+                case BodyArea.Wrist:
                     return "W: Wrist";
-                case BodyArea.X:
+                case BodyArea.Unspecified:
                     return "X: Unspecified";
                 default:
                     throw new InvalidOperationException("Missing Laterality Value: " + value.ToString());
@@ -85,11 +85,11 @@ namespace FenlaNor.AMS.App
                     return "Left";
                 case CodeId_InjuryLaterality.Right:
                     return "Right";
-                case CodeId_InjuryLaterality.Bilateral:
+                case CodeId_InjuryLaterality.BiLateral:
                     return "Bilateral";
                 case CodeId_InjuryLaterality.NotApplicable:
                     return "Not Applicable";
-                case CodeId_InjuryLaterality.NotDefined:
+                case CodeId_InjuryLaterality.Unknown:
                     return "Not Applicable";
                 default:
                     throw new InvalidOperationException("Missing Laterality Value: " + value.ToString());

@@ -305,37 +305,37 @@ namespace FenlaNor.AMS.App
         }
 
         /// <summary>
-        /// Returns (ConversationThreadId, PersonId) in that order. First throws if the stored key
+        /// Returns (ThreadId, RoleTypeId) in that order, the table's key. First throws if the stored key
         /// lacks either field name.
         /// </summary>
         public static Tuple<int, int> GetConversationThreadRolePK(PendingUpload pendingUpload)
         {
             var pkFieldList = pendingUpload.GetPKFieldList();
-            return Tuple.Create(pkFieldList.First(z => z.Key == ConversationThreadRoleFieldIndex.ConversationThreadId.ToString()).Value,
-                pkFieldList.First(z => z.Key == ConversationThreadRoleFieldIndex.PersonId.ToString()).Value);
+            return Tuple.Create(pkFieldList.First(z => z.Key == ConversationThreadRoleFieldIndex.fldThreadId.ToString()).Value,
+                pkFieldList.First(z => z.Key == ConversationThreadRoleFieldIndex.fldRoleTypeId.ToString()).Value);
         }
 
         /// <summary>
-        /// Returns (PersonId, ArchiveVersion) in that order, matching the pairs passed to
+        /// Returns (HistoryId, PersonSessionId) in that order, matching the pairs passed to
         /// GetSCPersonSessionHistories.
         /// </summary>
         private static Tuple<int, int> GetPersonSessionHistoryPK(PendingUpload pendingUpload)
         {
             var pkFieldList = pendingUpload.GetPKFieldList();
-            return Tuple.Create(pkFieldList.First(z => z.Key == SCPersonSessionHistoryFieldIndex.PersonId.ToString()).Value,
-                pkFieldList.First(z => z.Key == SCPersonSessionHistoryFieldIndex.ArchiveVersion.ToString()).Value);
+            return Tuple.Create(pkFieldList.First(z => z.Key == SCPersonSessionHistoryFieldIndex.fldHistoryId.ToString()).Value,
+                pkFieldList.First(z => z.Key == SCPersonSessionHistoryFieldIndex.fldPersonSessionId.ToString()).Value);
         }
 
         /// <summary>
-        /// Returns (PersonId, ItemType, ItemKey) in that order. All three parts are read as
+        /// Returns (PersonId, RoleMembershipId, PreferenceId) in that order. All three parts are read as
         /// integers from the stored key.
         /// </summary>
         private static Tuple<int, int, int> GetPersonPreferencePK(PendingUpload pendingUpload)
         {
             var pkFieldList = pendingUpload.GetPKFieldList();
-            return Tuple.Create(pkFieldList.First(z => z.Key == PersonPreferenceFieldIndex.PersonId.ToString()).Value,
-                pkFieldList.First(z => z.Key == PersonPreferenceFieldIndex.ItemType.ToString()).Value,
-                pkFieldList.First(z => z.Key == PersonPreferenceFieldIndex.ItemKey.ToString()).Value);
+            return Tuple.Create(pkFieldList.First(z => z.Key == PersonPreferenceFieldIndex.fldPerson.ToString()).Value,
+                pkFieldList.First(z => z.Key == PersonPreferenceFieldIndex.fldRoleMembership.ToString()).Value,
+                pkFieldList.First(z => z.Key == PersonPreferenceFieldIndex.fldPreference.ToString()).Value);
         }
 
         public static List<Tuple<int, int>> GetConversationThreadRoleKeysFromPendingUploads(IList<PendingUpload> pendingUploads)
@@ -350,15 +350,15 @@ namespace FenlaNor.AMS.App
 
         public static List<int> GetSCEntitySessionExerciseIdsFromPendingUploads(IList<PendingUpload> pendingUploads)
         {
-            // Only the SCExerciseSessionId part of the key is used as the id for these rows.
-            return pendingUploads.Where(x => x.Table == "tblSCEntitySessionExercise").Select(x => x.GetPKFieldList().First(z => z.Key == SCEntitySessionExerciseFieldIndex.SCExerciseSessionId.ToString()).Value).ToList();
+            // Only the EntitySessionExerciseId part of the key is used as the id for these rows.
+            return pendingUploads.Where(x => x.Table == "tblSCEntitySessionExercise").Select(x => x.GetPKFieldList().First(z => z.Key == SCEntitySessionExerciseMetadata.Invariant.Fields[(int)SCEntitySessionExerciseFieldIndex.EntitySessionExerciseId].Name).Value).ToList();
         }
 
         public static List<int> GetHealthDataPointIdsFromPendingUploads(IList<PendingUpload> pendingUploads)
         {
             return
                 pendingUploads.Where(x => x.Table == "tblHealthDataPoint")
-                    .Select(x => x.GetPKFieldList().First(z => z.Key == HealthDataPointFieldIndex.HealthDataPointId.ToString()).Value)
+                    .Select(x => x.GetPKFieldList().First(z => z.Key == HealthDataPointFieldIndex.fldHealthDataPointId.ToString()).Value)
                     .ToList();
         }
 
@@ -366,7 +366,7 @@ namespace FenlaNor.AMS.App
         {
             return
                 pendingUploads.Where(x => x.Table == "tblPersonFolder")
-                    .Select(x => x.GetPKFieldList().First(z => z.Key == PersonFolderFieldIndex.FolderId.ToString()).Value)
+                    .Select(x => x.GetPKFieldList().First(z => z.Key == PersonFolderFieldIndex.fldPersonFolder.ToString()).Value)
                     .ToList();
         }
 
@@ -374,45 +374,44 @@ namespace FenlaNor.AMS.App
         {
             return
                 pendingUploads.Where(x => x.Table == "tblSCExerciseComment")
-                    .Select(x => x.GetPKFieldList().First(z => z.Key == SCExerciseCommentFieldIndex.CommentId.ToString()).Value)
+                    .Select(x => x.GetPKFieldList().First(z => z.Key == SCExerciseCommentFieldIndex.fldExerciseCommentId.ToString()).Value)
                     .ToList();
         }
 
         public static List<int> GetDeleteQueueIdsFromPendingUploads(IList<PendingUpload> pendingUploads)
         {
-            return pendingUploads.Where(x => x.Table == "tblDeleteQueue").Select(x => x.GetPKFieldList().First(z => z.Key == DeleteQueueFieldIndex.DeleteQueueId.ToString()).Value).ToList();
+            return pendingUploads.Where(x => x.Table == "tblDeleteQueue").Select(x => x.GetPKFieldList().First(z => z.Key == DeleteQueueFieldIndex.fldDeleteQueueId.ToString()).Value).ToList();
         }
 
         public static List<int> GetSCExerciseIdsFromPendingUploads(IList<PendingUpload> pendingUploads)
         {
-            return pendingUploads.Where(x => x.Table == "tblSCExercise").Select(x => x.GetPKFieldList().First(z => z.Key == SCExerciseFieldIndex.ExerciseId.ToString()).Value).ToList();
+            return pendingUploads.Where(x => x.Table == "tblSCExercise").Select(x => x.GetPKFieldList().First(z => z.Key == SCExerciseFieldIndex.fldExerciseId.ToString()).Value).ToList();
         }
 
         public static List<int> GetAuditIdsFromPendingUploads(IList<PendingUpload> pendingUploads)
         {
-            return pendingUploads.Where(x => x.Table == "tblAudit").Select(x => x.GetPKFieldList().First(z => z.Key == AuditFieldIndex.AuditId.ToString()).Value).ToList();
+            return pendingUploads.Where(x => x.Table == "tblAudit").Select(x => x.GetPKFieldList().First(z => z.Key == AuditFieldIndex.fldAudit.ToString()).Value).ToList();
         }
 
         public static List<int> GetPersonLegalAgreementIdsFromPendingUploads(IList<PendingUpload> pendingUploads)
         {
-            // Person legal agreements are identified by their PkACO key field, not by a field
-            // named after the table.
-            return pendingUploads.Where(x => x.Table == "tblPersonLegalAgreement").Select(x => x.GetPKFieldList().First(z => z.Key == PersonLegalAgreementFieldIndex.PkACO.ToString()).Value).ToList();
+            // Person legal agreements are identified by their fldPersonLegalAgreementId key field.
+            return pendingUploads.Where(x => x.Table == "tblPersonLegalAgreement").Select(x => x.GetPKFieldList().First(z => z.Key == PersonLegalAgreementFieldIndex.fldPersonLegalAgreementId.ToString()).Value).ToList();
         }
 
         public static List<int> GetConsultationIdsFromPendingUploads(IList<PendingUpload> pendingUploads)
         {
-            return pendingUploads.Where(x => x.Table == "tblConsultation").Select(x => x.GetPKFieldList().First(z => z.Key == ConsultationFieldIndex.ConsultationId.ToString()).Value).ToList();
+            return pendingUploads.Where(x => x.Table == "tblConsultation").Select(x => x.GetPKFieldList().First(z => z.Key == ConsultationFieldIndex.fldConsultation.ToString()).Value).ToList();
         }
 
         public static List<int> GetPersonScheduleItemIdsFromPendingUploads(IList<PendingUpload> pendingUploads)
         {
-            return pendingUploads.Where(x => x.Table == "tblPersonScheduleItem").Select(x => x.GetPKFieldList().First(z => z.Key == PersonScheduleItemFieldIndex.ScheduleItemId.ToString()).Value).ToList();
+            return pendingUploads.Where(x => x.Table == "tblPersonScheduleItem").Select(x => x.GetPKFieldList().First(z => z.Key == PersonScheduleItemFieldIndex.fldPersonScheduleItem.ToString()).Value).ToList();
         }
 
         public static List<int> GetNotificationIdsFromPendingUploads(IList<PendingUpload> pendingUploads)
         {
-            return pendingUploads.Where(x => x.Table == "tblNotification").Select(x => x.GetPKFieldList().First(z => z.Key == NotificationFieldIndex.NotificationId.ToString()).Value).ToList();
+            return pendingUploads.Where(x => x.Table == "tblNotification").Select(x => x.GetPKFieldList().First(z => z.Key == NotificationFieldIndex.fldNotification.ToString()).Value).ToList();
         }
 
         public static List<Tuple<int, int, int>> GetPersonPreferenceIdsFromPendingUploads(IList<PendingUpload> pendingUploads)
@@ -427,7 +426,7 @@ namespace FenlaNor.AMS.App
         {
             // Assessment records are queued under the table name "tblTest", so this literal must
             // match that table's metadata name.
-            return pendingUploads.Where(x => x.Table == "tblTest").Select(x => x.GetPKFieldList().First(z => z.Key == AssessmentFieldIndex.AssessmentId.ToString()).Value).ToList();
+            return pendingUploads.Where(x => x.Table == "tblTest").Select(x => x.GetPKFieldList().First(z => z.Key == AssessmentFieldIndex.fldTest.ToString()).Value).ToList();
         }
 
         public static List<int> GetConversationThreadCommentIdsFromPendingUploads(IList<PendingUpload> pendingUploads)
@@ -437,7 +436,7 @@ namespace FenlaNor.AMS.App
                     .Select(
                         x =>
                             x.GetPKFieldList()
-                                .First(z => z.Key == ConversationThreadCommentFieldIndex.ConversationThreadCommentId.ToString())
+                                .First(z => z.Key == ConversationThreadCommentFieldIndex.fldId.ToString())
                                 .Value)
                     .ToList();
         }
@@ -449,7 +448,7 @@ namespace FenlaNor.AMS.App
                     .Select(
                         x =>
                             x.GetPKFieldList()
-                                .First(z => z.Key == ConversationThreadFieldIndex.ConversationThreadId.ToString())
+                                .First(z => z.Key == ConversationThreadFieldIndex.fldId.ToString())
                                 .Value)
                     .ToList();
         }
@@ -458,7 +457,7 @@ namespace FenlaNor.AMS.App
         {
             return
                 pendingUploads.Where(x => x.Table == "tblConversation")
-                    .Select(x => x.GetPKFieldList().First(z => z.Key == ConversationFieldIndex.ConversationId.ToString()).Value)
+                    .Select(x => x.GetPKFieldList().First(z => z.Key == ConversationFieldIndex.fldId.ToString()).Value)
                     .ToList();
         }
 
@@ -466,30 +465,30 @@ namespace FenlaNor.AMS.App
         {
             return
                 pendingUploads.Where(x => x.Table == "tblMedicalEvent")
-                    .Select(x => x.GetPKFieldList().First(z => z.Key == MedicalEventFieldIndex.MedicalEventId.ToString()).Value)
+                    .Select(x => x.GetPKFieldList().First(z => z.Key == MedicalEventFieldIndex.fldMedicalEvent.ToString()).Value)
                     .ToList();
         }
 
         public static List<int> GetPersonSessionIdsFromPendingUploads(IList<PendingUpload> pendingUploads)
         {
-            return pendingUploads.Where(x => x.Table == "tblSCPersonSession").Select(x => x.GetPKFieldList().First(z => z.Key == SCPersonSessionFieldIndex.SessionId.ToString()).Value).ToList();
+            return pendingUploads.Where(x => x.Table == "tblSCPersonSession").Select(x => x.GetPKFieldList().First(z => z.Key == SCPersonSessionFieldIndex.fldPersonSessionId.ToString()).Value).ToList();
         }
 
         public static List<int> GetStoredFileIdsFromPendingUploads(IList<PendingUpload> pendingUploads)
         {
-            return pendingUploads.Where(x => x.Table == "tblStoredFile").Select(x => x.GetPKFieldList().First(z => z.Key == StoredFileFieldIndex.FileId.ToString()).Value).ToList();
+            return pendingUploads.Where(x => x.Table == "tblStoredFile").Select(x => x.GetPKFieldList().First(z => z.Key == StoredFileMetadata.Invariant.Fields[(int)StoredFileFieldIndex.StoredFileId].Name).Value).ToList();
         }
 
         public static List<int> GetPersonIdsFromPendingUploads(IList<PendingUpload> pendingUploads)
         {
-            return pendingUploads.Where(x => x.Table == "tblPerson").Select(x => x.GetPKFieldList().First(z => z.Key == PersonFieldIndex.PersonId.ToString()).Value).ToList();
+            return pendingUploads.Where(x => x.Table == "tblPerson").Select(x => x.GetPKFieldList().First(z => z.Key == PersonFieldIndex.fldPerson.ToString()).Value).ToList();
         }
 
         public static List<int> GetSCPersonSessionBatchIdsFromPendingUploads(IList<PendingUpload> pendingUploads)
         {
             return
                 pendingUploads.Where(x => x.Table == "tblSCPersonSessionBatch")
-                    .Select(x => x.GetPKFieldList().First(z => z.Key == SCPersonSessionBatchFieldIndex.SCPersonSessionBatchId.ToString()).Value)
+                    .Select(x => x.GetPKFieldList().First(z => z.Key == SCPersonSessionBatchFieldIndex.fldBatchId.ToString()).Value)
                     .ToList();
         }
     }

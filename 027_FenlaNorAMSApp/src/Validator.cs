@@ -74,8 +74,8 @@ namespace FenlaNor.AMS.App
         {
             string error = string.Empty;
             FPControlType controlType = field.ControlType;
-            if (controlType == FPControlType.DropDown || controlType == FPControlType.RadioButton ||
-                controlType == FPControlType.AutoComplete || controlType == FPControlType.CheckboxTickBox)
+            if (controlType == FPControlType.DropDownList || controlType == FPControlType.RadioButtonList ||
+                controlType == FPControlType.AutoComplete || controlType == FPControlType.CheckBox)
             {
                 // -1 means no entity was found for the key. Every real Id is taken to be zero or
                 // more, because the check after the switch treats any negative value as not found.
@@ -109,7 +109,7 @@ namespace FenlaNor.AMS.App
                             fieldValueId = camp.GroupId;
                         }
                         break;
-                    case EntityType.Team:
+                    case EntityType.Group:
                         Group team;
                         if (entityDictionary.GroupDictionary.TryGetValue(codeIndex, out team))
                         {
@@ -158,11 +158,11 @@ namespace FenlaNor.AMS.App
                     // must list exactly the same cases as this group, or its default throws.
                     case EntityType.Tournament:
                     case EntityType.TournamentType:
-                    case EntityType.Confederation:
-                    case EntityType.Season:
-                    case EntityType.Series:
+                    case EntityType.Region:
+                    case EntityType.GameAnalysisSeason:
+                    case EntityType.GameAnalysisSeries:
                     case EntityType.ConsultationGroup:
-                    case EntityType.Surgeon:
+                    case EntityType.Surgery:
                         Dictionary<int, DescriptionIdDictionaryItem> descriptions;
                         switch (field.EntityType)
                         {
@@ -172,19 +172,19 @@ namespace FenlaNor.AMS.App
                             case EntityType.TournamentType:
                                 descriptions = entityDictionary.TournamentTypeDictionary;
                                 break;
-                            case EntityType.Confederation:
+                            case EntityType.Region:
                                 descriptions = entityDictionary.RegionDictionary;
                                 break;
                             case EntityType.ConsultationGroup:
                                 descriptions = entityDictionary.ConsultationGroupDictionary;
                                 break;
-                            case EntityType.Surgeon:
+                            case EntityType.Surgery:
                                 descriptions = entityDictionary.SurgeonDictionary;
                                 break;
-                            case EntityType.Season:
+                            case EntityType.GameAnalysisSeason:
                                 descriptions = entityDictionary.SeasonDictionary;
                                 break;
-                            case EntityType.Series:
+                            case EntityType.GameAnalysisSeries:
                                 descriptions = entityDictionary.SeriesDictionary;
                                 break;
                             default:
@@ -237,16 +237,16 @@ namespace FenlaNor.AMS.App
                 switch (field.ControlType)
                 {
                     case FPControlType.TextBox:
-                    case FPControlType.ReadOnlyTextBox:
-                    case FPControlType.TextBoxWithKeyboardType:
+                    case FPControlType.DataLabel:
+                    case FPControlType.MaskedTextBox:
                         if (valueType == FPValueType.Unknown)
                             valueType = FPValueType.String; break;
-                    case FPControlType.CheckboxList:
+                    case FPControlType.CheckBoxList:
                         valueType = FPValueType.String; break;
                     case FPControlType.DateBox:
                     case FPControlType.DatePicker:
-                        valueType = FPValueType.DateTime; break;
-                    case FPControlType.NumberBox:
+                        valueType = FPValueType.Date; break;
+                    case FPControlType.Integer:
                         valueType = FPValueType.Integer; break;
                     case FPControlType.Slider:
                         valueType = FPValueType.Integer; break;
@@ -396,7 +396,7 @@ namespace FenlaNor.AMS.App
                             return true;
                         }
                     }
-                case FPValueType.DateTime:
+                case FPValueType.Date:
                     {
                         DateTime parsed;
                         // The date is parsed with the caller's culture and no range check is
@@ -526,7 +526,7 @@ namespace FenlaNor.AMS.App
 
             // This table holds field values by name, so the custom rules below can refer to
             // fields.
-            LayoutValueNameTable valueNameTable = new LayoutValueNameTable(layoutFields.ToArray(), entityDictionary, ignoreKeyboardTypesWhenValidating: true);
+            LayoutValueNameTable valueNameTable = new LayoutValueNameTable(layoutFields.ToArray(), entityDictionary, true);
 
             Dictionary<string, ExpressionValue> extraValuesDictionary = FenlaNor.AMS.AMSData.CommonAMSHelpers.GetValuesDictionary(formulaValuesDictionary, entityId);
             int lookupDataCount;
@@ -574,10 +574,10 @@ out lookupDataCount, out fieldIndices, out valueTypes, out formulae);
                     catch (Exception)
                     {
                     }
-                    if (value.Type == ExpressionValueType.Boolean)
+                    if (value.Type == ExpressionValueType.Double)
                     {
-                        // Only a Boolean that evaluates to false (0) fails the rule. Non-Boolean
-                        // results are ignored.
+                        // Booleans are numbers (1 and 0): only a result of false (0) fails the rule.
+                        // Non-numeric results are ignored.
                         if (value.AsNullableDouble() == 0)
                         {
                             string errorText = layoutValidationRule.ErrorText;
@@ -609,7 +609,7 @@ out lookupDataCount, out fieldIndices, out valueTypes, out formulae);
             {
                 // Only the file name part of the path is checked and shown in the message.
                 string fileName = Path.GetFileName(mediaFile.Path);
-                string validationResult = StoredFileHelper.ValidateStoredFileExtension(fileName, store);
+                string validationResult = FenlaNor.AMS.AMSData.DataAccess.StoredFileHelper.ValidateStoredFileExtension(fileName, store);
                 if (!string.IsNullOrEmpty(validationResult))
                 {
                     errors.Add("File " + fileName + " - " + validationResult);
@@ -656,7 +656,7 @@ out lookupDataCount, out fieldIndices, out valueTypes, out formulae);
         public static string ValidateMaxAssessmentsPerDay(PageAction pageAction, Layout assessmentLayout, int existingAssessmentsForLayoutPersonDate)
         {
             string errorMessage = string.Empty;
-            if (assessmentLayout.MaximumAssessmentsPerDay > 0 && pageAction == PageAction.Create
+            if (assessmentLayout.MaximumAssessmentsPerDay > 0 && pageAction == PageAction.Add
                 && existingAssessmentsForLayoutPersonDate >= assessmentLayout.MaximumAssessmentsPerDay)
             {
                 string limitText = null;
@@ -786,7 +786,7 @@ out lookupDataCount, out fieldIndices, out valueTypes, out formulae);
                             return true;
                         }
                     }
-                case FPValueType.DateTime:
+                case FPValueType.Date:
                     {
                         DateTime parsed;
                         if (!DateTime.TryParse(

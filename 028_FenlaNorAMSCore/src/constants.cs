@@ -50,7 +50,8 @@ namespace FenlaNor.AMS.Core
     {
         // For fp_code_id code type id 15 Gender
         Male = 1,
-        Female = 2
+        Female = 2,
+        DoesNotConsider = 3
     }
 
     /// <summary>
@@ -279,7 +280,15 @@ namespace FenlaNor.AMS.Core
         MatchCenterAttachment = 44,
         SonicHealthImport = 47,
         VideoThumbnail = 49,
-        SCPersonSession = 50
+        SCPersonSession = 50,
+        FTPFolder = 51,
+        Folder = 52,
+        Area = 53,
+        FilesLibrary = 54,
+        ItemsLibrary = 55,
+        LabResults = 56,
+        CoachLibrary = 57,
+        Root = 58
     }
 
     /// <summary>

@@ -1090,6 +1090,10 @@ namespace FenlaNor.AMS.Metadata
         StoredFile = 123,
         SCExercise,
         Benchmark,
+        /// <summary>
+        /// Injury to VibeImpactLocation are field kinds that load no lookup data (see
+        /// EntityDictionaryDB). Injury is not InjuryCode, and Match is not GameAnalysisMatch.
+        /// </summary>
         Injury,
         InjuryDate,
         MedicalEventByType,

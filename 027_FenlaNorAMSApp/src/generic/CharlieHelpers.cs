@@ -44,7 +44,7 @@ namespace FenlaNor.AMS.App.generic
             }
 
             var tournamentIds = scheduleItems
-                    .Where(x => x.Type == (int)PersonScheduleItemType.Game)
+                    .Where(x => x.Type == (int)PersonScheduleItemType.Tournament)
                     .Select(x => x.Value1)
                     .ToList();
             foreach (var tournament in _dal.GetTournamentsByTournamentIds(null, tournamentIds))
@@ -86,7 +86,7 @@ namespace FenlaNor.AMS.App.generic
             var result = new CalendarItemProperties();
             switch ((PersonScheduleItemType)item.Type)
             {
-                case PersonScheduleItemType.SessionTemplate:
+                case PersonScheduleItemType.Session:
                     SCType scType;
                     if (_scTypeDictionary.TryGetValue(item.Value1, out scType))
                     {
@@ -104,7 +104,7 @@ namespace FenlaNor.AMS.App.generic
                     }
                     break;
 
-                case PersonScheduleItemType.Game:
+                case PersonScheduleItemType.Tournament:
                     Tournament tournament;
                     TournamentType tournamentType;
                     // A game needs both its tournament and that tournament's type loaded; if
