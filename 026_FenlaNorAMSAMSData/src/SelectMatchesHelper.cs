@@ -37,7 +37,7 @@ namespace FenlaNor.AMS.AMSData
             }
 
             var storedFiles = new StoredFileDictionary(dal.GetKnownTacticalStoredFiles(store,
-                new[] {StoredFileFieldIndex.Name, StoredFileFieldIndex.ServerEncodedId}, true,
+                new[] {StoredFileFieldIndex.fldFilename, StoredFileFieldIndex.fldServerEncoded}, true,
                 knownFolderIds));
 
             var ans = new HashSet<int>();

@@ -351,7 +351,7 @@ namespace FenlaNor.AMS.App
         public static List<int> GetSCEntitySessionExerciseIdsFromPendingUploads(IList<PendingUpload> pendingUploads)
         {
             // Only the EntitySessionExerciseId part of the key is used as the id for these rows.
-            return pendingUploads.Where(x => x.Table == "tblSCEntitySessionExercise").Select(x => x.GetPKFieldList().First(z => z.Key == SCEntitySessionExerciseMetadata.Invariant.Fields[(int)SCEntitySessionExerciseFieldIndex.EntitySessionExerciseId].Name).Value).ToList();
+            return pendingUploads.Where(x => x.Table == "tblSCEntitySessionExercise").Select(x => x.GetPKFieldList().First(z => z.Key == SCEntitySessionExerciseMetadata.Invariant.Fields[(int)SCEntitySessionExerciseFieldIndex.fldEntitySessionExerciseId].Name).Value).ToList();
         }
 
         public static List<int> GetHealthDataPointIdsFromPendingUploads(IList<PendingUpload> pendingUploads)
@@ -476,7 +476,7 @@ namespace FenlaNor.AMS.App
 
         public static List<int> GetStoredFileIdsFromPendingUploads(IList<PendingUpload> pendingUploads)
         {
-            return pendingUploads.Where(x => x.Table == "tblStoredFile").Select(x => x.GetPKFieldList().First(z => z.Key == StoredFileMetadata.Invariant.Fields[(int)StoredFileFieldIndex.StoredFileId].Name).Value).ToList();
+            return pendingUploads.Where(x => x.Table == "tblStoredFile").Select(x => x.GetPKFieldList().First(z => z.Key == StoredFileMetadata.Invariant.Fields[(int)StoredFileFieldIndex.fldFile].Name).Value).ToList();
         }
 
         public static List<int> GetPersonIdsFromPendingUploads(IList<PendingUpload> pendingUploads)

@@ -203,14 +203,14 @@ namespace FenlaNor.AMS.DBStructures
 
 		public IList<SCEntitySessionExercise> GetSCEntitySessionExercises(int personSessionId)
 		{
-			return SCEntitySessionExerciseDB.GetExercises(Orm, null, new[] { personSessionId }, new SCEntitySessionExerciseFieldIndex[] { SCEntitySessionExerciseFieldIndex.SortOrder });
+			return SCEntitySessionExerciseDB.GetExercises(Orm, null, new[] { personSessionId }, new SCEntitySessionExerciseFieldIndex[] { SCEntitySessionExerciseFieldIndex.fldSortOrder });
 		}
 
 		public IList<SCEntitySessionExercise> GetSCEntitySessionExercises(IList<int> personSessionIds)
 		{
 			// Ordered by person session first, so each session's exercises are contiguous and in
 			// OrderInSession order.
-			return SCEntitySessionExerciseDB.GetExercises(Orm, null, personSessionIds, new SCEntitySessionExerciseFieldIndex[] { SCEntitySessionExerciseFieldIndex.PersonSessionId, SCEntitySessionExerciseFieldIndex.SortOrder });
+			return SCEntitySessionExerciseDB.GetExercises(Orm, null, personSessionIds, new SCEntitySessionExerciseFieldIndex[] { SCEntitySessionExerciseFieldIndex.fldPersonSessionId, SCEntitySessionExerciseFieldIndex.fldSortOrder });
 		}
 
 		public IList<SCEntitySessionExerciseField> GetSCEntitySessionExerciseFields(int personSessionId)
@@ -431,9 +431,9 @@ namespace FenlaNor.AMS.DBStructures
 			var sb = Orm.CreateSqlBuilder();
 			// Files whose DateUploadedUtc still equals FP.UnknownDate, the sentinel for an unset
 			// date, for the given uploader (their creator).
-			sb.AppendNameEqualsValue(StoredFileFieldIndex.DateUploadedUtc, FP.UnknownDate);
+			sb.AppendNameEqualsValue(StoredFileFieldIndex.fldDateUploadedUTC, FP.UnknownDate);
 			sb.Append(" AND ");
-			sb.AppendNameEqualsValue(StoredFileFieldIndex.CreatedById, userId);
+			sb.AppendNameEqualsValue(StoredFileFieldIndex.fldCreator, userId);
 
 			SqlBuilder whereCondition = sb;
 			IEnumerable<StoredFileFieldIndex> orderByFieldIndexes = null;
@@ -643,7 +643,7 @@ namespace FenlaNor.AMS.DBStructures
 			var folderIds = Array.ConvertAll<PersonFolder, int>(personFolders, (personFolder) => personFolder.PersonFolderId);
 			
 			var sb = Orm.CreateSqlBuilder();
-			sb.AppendNameIn(StoredFileFieldIndex.FolderId, folderIds);
+			sb.AppendNameIn(StoredFileFieldIndex.fldFolder, folderIds);
 
 			SqlBuilder whereCondition = sb;
 			IEnumerable<StoredFileFieldIndex> orderByFieldIndexes = null;
@@ -658,7 +658,7 @@ namespace FenlaNor.AMS.DBStructures
 		public StoredFile[] GetStoredFiles(ICollection<int> storedFileIds)
 		{
 			var sb = Orm.CreateSqlBuilder();
-			sb.AppendNameIn(StoredFileFieldIndex.StoredFileId, storedFileIds);
+			sb.AppendNameIn(StoredFileFieldIndex.fldFile, storedFileIds);
 
 			SqlBuilder whereCondition = sb;
 			IEnumerable<StoredFileFieldIndex> orderByFieldIndexes = null;
@@ -1047,7 +1047,7 @@ namespace FenlaNor.AMS.DBStructures
 		public StoredFile[] GetStoredFilesByFolderTypes(ICollection<FPFolderType> folderTypes)
 		{
 			var sb = Orm.CreateSqlBuilder();
-			sb.AppendName(StoredFileFieldIndex.FolderId).Append(" IN ");
+			sb.AppendName(StoredFileFieldIndex.fldFolder).Append(" IN ");
 			sb.Append("(");
 			sb.Append(" SELECT ").AppendName(PersonFolderFieldIndex.fldPersonFolder);
 			sb.Append("   FROM ").AppendName("tblPersonFolder");
@@ -1069,7 +1069,7 @@ namespace FenlaNor.AMS.DBStructures
 		public StoredFile[] GetStoredFilesByFolderTypesStoredFileIds(ICollection<FPFolderType> folderTypes, ICollection<int> storedFileIds)
 		{
 			var sb = Orm.CreateSqlBuilder();
-			sb.AppendName(StoredFileFieldIndex.FolderId).Append(" IN ");
+			sb.AppendName(StoredFileFieldIndex.fldFolder).Append(" IN ");
 			sb.Append("(");
 			sb.Append(" SELECT ").AppendName(PersonFolderFieldIndex.fldPersonFolder);
 			sb.Append("   FROM ").AppendName("tblPersonFolder");
@@ -1077,7 +1077,7 @@ namespace FenlaNor.AMS.DBStructures
 			sb.Append(")");
 			// Both conditions apply: the file must be in a folder of one of the types and have one
 			// of the listed ids.
-			sb.Append(" AND ").AppendNameIn(StoredFileFieldIndex.StoredFileId, storedFileIds);
+			sb.Append(" AND ").AppendNameIn(StoredFileFieldIndex.fldFile, storedFileIds);
 
 			SqlBuilder whereCondition = sb;
 			IEnumerable<StoredFileFieldIndex> orderByFieldIndexes = null;
@@ -1157,7 +1157,7 @@ namespace FenlaNor.AMS.DBStructures
 		public StoredFile[] GetStoredFiles(int folderId)
 		{
 			var sb = Orm.CreateSqlBuilder();
-			sb.AppendNameEqualsValue(StoredFileFieldIndex.FolderId, folderId);
+			sb.AppendNameEqualsValue(StoredFileFieldIndex.fldFolder, folderId);
 
 			SqlBuilder whereCondition = sb;
 			IEnumerable<StoredFileFieldIndex> orderByFieldIndexes = null;
@@ -1172,10 +1172,10 @@ namespace FenlaNor.AMS.DBStructures
 		public StoredFile[] FindAllByFolderIdFileName(StoredFileFieldIndex[] fieldIndexes, int folderId, string fileName, int topLimitCount)
 		{
 			var sb = Orm.CreateSqlBuilder();
-			sb.AppendNameEqualsValue(StoredFileFieldIndex.FolderId, folderId);
+			sb.AppendNameEqualsValue(StoredFileFieldIndex.fldFolder, folderId);
 			// AppendAnd is used here instead of appending " AND " directly.
 			sb.AppendAnd();
-			sb.AppendNameEqualsValue(StoredFileFieldIndex.Name, fileName);
+			sb.AppendNameEqualsValue(StoredFileFieldIndex.fldFilename, fileName);
 
 			SqlBuilder whereCondition = sb;
 			IEnumerable<StoredFileFieldIndex> orderByFieldIndexes = null;
@@ -1292,16 +1292,16 @@ namespace FenlaNor.AMS.DBStructures
 		public StoredFile[] GetStoredFiles(ICollection<int> folderIds, string searchText)
 		{
 			var sb = Orm.CreateSqlBuilder();
-			sb.AppendNameIn(StoredFileFieldIndex.FolderId, folderIds);
+			sb.AppendNameIn(StoredFileFieldIndex.fldFolder, folderIds);
 			sb.Append(" AND ");
 			// The search text is wrapped as %text%, so it matches anywhere in the name, and an
 			// empty string matches every file. The value goes through AppendValue rather than
 			// being spliced into the SQL.
-			sb.AppendName(StoredFileFieldIndex.Name).Append(" LIKE ").AppendValue("%" + searchText + "%");
+			sb.AppendName(StoredFileFieldIndex.fldFilename).Append(" LIKE ").AppendValue("%" + searchText + "%");
 
 			SqlBuilder whereCondition = sb;
 			// Files are ordered by name in the result.
-			IEnumerable<StoredFileFieldIndex> orderByFieldIndexes = new[] { StoredFileFieldIndex.Name };
+			IEnumerable<StoredFileFieldIndex> orderByFieldIndexes = new[] { StoredFileFieldIndex.fldFilename };
 			int topCountLimit = -1;
 			try
             {
@@ -1943,7 +1943,7 @@ namespace FenlaNor.AMS.DBStructures
 		{
 			var sb = Orm.CreateSqlBuilder();
 			if(entitySessionExerciseIds != null)
-			 sb.AppendNameIn(SCEntitySessionExerciseFieldIndex.EntitySessionExerciseId, entitySessionExerciseIds);
+			 sb.AppendNameIn(SCEntitySessionExerciseFieldIndex.fldEntitySessionExerciseId, entitySessionExerciseIds);
 
 			SqlBuilder whereCondition = sb;
 			IEnumerable<SCEntitySessionExerciseFieldIndex> orderByFieldIndexes = null;

@@ -33,7 +33,7 @@ namespace FenlaNor.AMS.DBStructures
             var sql = orm.CreateSqlBuilder();
             // Exercises are matched by the PersonSessionId column, so the ids passed in must be
             // per-person session ids. Ordering is left to the caller through orderByFieldIndexes.
-            sql.AppendNameIn(SCEntitySessionExerciseFieldIndex.PersonSessionId, personSessionIds);
+            sql.AppendNameIn(SCEntitySessionExerciseFieldIndex.fldPersonSessionId, personSessionIds);
             return sql.ToString();
         }
     }

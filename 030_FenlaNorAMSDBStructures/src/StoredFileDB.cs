@@ -30,7 +30,7 @@ namespace FenlaNor.AMS.DBStructures
          {
             // Each prefix becomes a LIKE with a trailing wildcard, so "TV" matches "TV01.mp4". The
             // prefixes are ORed together, and the caller wraps them in brackets.
-            sqlBuilder.Append(separator).AppendName(StoredFileFieldIndex.Name).Append(" LIKE ").AppendValue(prefix + '%');
+            sqlBuilder.Append(separator).AppendName(StoredFileFieldIndex.fldFilename).Append(" LIKE ").AppendValue(prefix + '%');
             separator = " OR ";
          }
 
@@ -53,10 +53,10 @@ namespace FenlaNor.AMS.DBStructures
          StoredFileFieldIndex[] usedFieldIndexes = fieldIndexes;
          // Ordering by region needs each file's Folder. If a caller gives a field list without it,
          // Folder is appended. A null or empty list is left as is.
-         if (includeRegionIdsInOrder != null && includeRegionIdsInOrder.Count > 0 && usedFieldIndexes != null && usedFieldIndexes.Length > 0 && Array.IndexOf(usedFieldIndexes, StoredFileFieldIndex.FolderId) < 0)
+         if (includeRegionIdsInOrder != null && includeRegionIdsInOrder.Count > 0 && usedFieldIndexes != null && usedFieldIndexes.Length > 0 && Array.IndexOf(usedFieldIndexes, StoredFileFieldIndex.fldFolder) < 0)
          {
             Array.Resize(ref usedFieldIndexes, usedFieldIndexes.Length + 1);
-            usedFieldIndexes[usedFieldIndexes.Length - 1] = StoredFileFieldIndex.FolderId;
+            usedFieldIndexes[usedFieldIndexes.Length - 1] = StoredFileFieldIndex.fldFolder;
          }
 
          string sqlCondition = GetKnownTacticalStoredFilesSqlCondition(orm, mustBeEncoded, restrictToFileNamePrefixes, includeRegionIdsInOrder);
@@ -135,10 +135,10 @@ namespace FenlaNor.AMS.DBStructures
          StoredFileFieldIndex[] fieldIndexes, bool mustBeEncoded, IList<string> restrictToFileNamePrefixes, IList<int> includeRegionIdsInOrder)
       {
          StoredFileFieldIndex[] usedFieldIndexes = fieldIndexes;
-         if (includeRegionIdsInOrder != null && includeRegionIdsInOrder.Count > 0 && usedFieldIndexes != null && usedFieldIndexes.Length > 0 && Array.IndexOf(usedFieldIndexes, StoredFileFieldIndex.FolderId) < 0)
+         if (includeRegionIdsInOrder != null && includeRegionIdsInOrder.Count > 0 && usedFieldIndexes != null && usedFieldIndexes.Length > 0 && Array.IndexOf(usedFieldIndexes, StoredFileFieldIndex.fldFolder) < 0)
          {
             Array.Resize(ref usedFieldIndexes, usedFieldIndexes.Length + 1);
-            usedFieldIndexes[usedFieldIndexes.Length - 1] = StoredFileFieldIndex.FolderId;
+            usedFieldIndexes[usedFieldIndexes.Length - 1] = StoredFileFieldIndex.fldFolder;
          }
 
          string sqlCondition = GetKnownTacticalStoredFilesSqlCondition(orm, mustBeEncoded, restrictToFileNamePrefixes, includeRegionIdsInOrder);
@@ -220,7 +220,7 @@ namespace FenlaNor.AMS.DBStructures
          SqlBuilder knownTacticalStoredFilesSqlCondition = orm.CreateSqlBuilder();
          knownTacticalStoredFilesSqlCondition.Append('(');
          knownTacticalStoredFilesSqlCondition.Append('(');
-         knownTacticalStoredFilesSqlCondition.AppendName(StoredFileFieldIndex.FolderId).Append(" IN ");
+         knownTacticalStoredFilesSqlCondition.AppendName(StoredFileFieldIndex.fldFolder).Append(" IN ");
          knownTacticalStoredFilesSqlCondition.
                Append("(SELECT ").AppendName(PersonFolderFieldIndex.fldPersonFolder).
                Append("   FROM ").AppendName(PersonFolderMetadata.TableName).
@@ -235,7 +235,7 @@ namespace FenlaNor.AMS.DBStructures
          if (includeRegionIdsInOrder != null && includeRegionIdsInOrder.Count > 0)
          {
             knownTacticalStoredFilesSqlCondition.Append(" OR ");
-            knownTacticalStoredFilesSqlCondition.AppendName(StoredFileFieldIndex.FolderId).Append(" IN ");
+            knownTacticalStoredFilesSqlCondition.AppendName(StoredFileFieldIndex.fldFolder).Append(" IN ");
             knownTacticalStoredFilesSqlCondition.
                Append("(SELECT ").AppendName(PersonFolderFieldIndex.fldPersonFolder).
                Append("   FROM ").AppendName(PersonFolderMetadata.TableName).
@@ -248,7 +248,7 @@ namespace FenlaNor.AMS.DBStructures
          // With mustBeEncoded, files still carrying the unknown encode date are excluded.
          if (mustBeEncoded)
             knownTacticalStoredFilesSqlCondition.Append(" AND ").
-               AppendNameNotEqualsValue(StoredFileFieldIndex.DateEncodedUtc, FP.UnknownDate);
+               AppendNameNotEqualsValue(StoredFileFieldIndex.fldDateEncodedUTC, FP.UnknownDate);
          return knownTacticalStoredFilesSqlCondition.ToString();
       }
    }

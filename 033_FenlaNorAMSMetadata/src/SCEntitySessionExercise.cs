@@ -16,47 +16,47 @@ namespace FenlaNor.AMS.Metadata
     /// <summary>
     /// fldEntitySessionExercise - int.
     /// </summary>
-    EntitySessionExerciseId,
+    fldEntitySessionExerciseId,
 
     /// <summary>
     /// fldPersonSession - int.
     /// </summary>
-    PersonSessionId,
+    fldPersonSessionId,
 
     /// <summary>
     /// fldName - string.
     /// </summary>
-    Name,
+    fldName,
 
     /// <summary>
     /// fldCreatedBy - int.
     /// </summary>
-    CreatedById,
+    fldCreatedById,
 
     /// <summary>
     /// fldUpdatedBy - int.
     /// </summary>
-    UpdatedById,
+    fldUpdatedById,
 
     /// <summary>
     /// fldDateCreated - DateTime.
     /// </summary>
-    DateCreated,
+    fldDateCreated,
 
     /// <summary>
     /// fldDateUpdated - DateTime.
     /// </summary>
-    DateUpdated,
+    fldDateUpdated,
 
     /// <summary>
     /// fldSortOrder - int.
     /// </summary>
-    SortOrder,
+    fldSortOrder,
 
     /// <summary>
     /// fldExercise - int.
     /// </summary>
-    ExerciseId
+    fldExerciseId
   }
 
   #endregion

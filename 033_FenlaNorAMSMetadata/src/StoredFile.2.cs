@@ -18,157 +18,157 @@ namespace FenlaNor.AMS.Metadata
     /// <summary>
     /// fldFile - int.
     /// </summary>
-    StoredFileId,
+    fldFile,
 
     /// <summary>
     /// fldFilename - string.
     /// </summary>
-    Name,
+    fldFilename,
 
     /// <summary>
     /// fldDescription - string.
     /// </summary>
-    Description,
+    fldDescription,
 
     /// <summary>
     /// fldFileSize - double.
     /// </summary>
-    SizeInBytes,
+    fldFileSize,
 
     /// <summary>
     /// fldIsSensitive - bool.
     /// </summary>
-    IsSensitive,
+    fldIsSensitive,
 
     /// <summary>
     /// fldObfuscatedFilename - string.
     /// </summary>
-    ObfuscatedFilename,
+    fldObfuscatedFilename,
 
     /// <summary>
     /// fldCreator - int.
     /// </summary>
-    CreatedById,
+    fldCreator,
 
     /// <summary>
     /// fldModifiedBy - int.
     /// </summary>
-    UpdatedById,
+    fldModifiedBy,
 
     /// <summary>
     /// fldDateModifiedUTC - DateTime.
     /// </summary>
-    DateUpdatedUtc,
+    fldDateModifiedUTC,
 
     /// <summary>
     /// fldResourceDate - DateTime.
     /// </summary>
-    ResourceDate,
+    fldResourceDate,
 
     /// <summary>
     /// fldIsTactical - bool.
     /// </summary>
-    IsTactical,
+    fldIsTactical,
 
     /// <summary>
     /// fldDateUploadStartedUTC - DateTime.
     /// </summary>
-    DateUploadStartedUtc,
+    fldDateUploadStartedUTC,
 
     /// <summary>
     /// fldDateUploadFailedUTC - DateTime.
     /// </summary>
-    DateUploadFailedUtc,
+    fldDateUploadFailedUTC,
 
     /// <summary>
     /// fldDateUploadedUTC - DateTime.
     /// </summary>
-    DateUploadedUtc,
+    fldDateUploadedUTC,
 
     /// <summary>
     /// fldDateEncodingStartedUTC - DateTime.
     /// </summary>
-    DateEncodingStartedUtc,
+    fldDateEncodingStartedUTC,
 
     /// <summary>
     /// fldDateEncodingFailedUTC - DateTime.
     /// </summary>
-    DateEncodingFailedUtc,
+    fldDateEncodingFailedUTC,
 
     /// <summary>
     /// fldDateEncodedUTC - DateTime.
     /// </summary>
-    DateEncodedUtc,
+    fldDateEncodedUTC,
 
     /// <summary>
     /// fldFolder - int.
     /// </summary>
-    FolderId,
+    fldFolder,
 
     /// <summary>
     /// fldDurationMilliseconds - int.
     /// </summary>
-    DurationMilliseconds,
+    fldDurationMilliseconds,
 
     /// <summary>
     /// fldAllowDownload - bool.
     /// </summary>
-    AllowDownload,
+    fldAllowDownload,
 
     /// <summary>
     /// fldEncodedFormats - int.
     /// </summary>
-    EncodedFormats,
+    fldEncodedFormats,
 
     /// <summary>
     /// fldServer - int.
     /// </summary>
-    ServerId,
+    fldServer,
 
     /// <summary>
     /// fldServerPreEncoding - int.
     /// </summary>
-    ServerPreEncodingId,
+    fldServerPreEncoding,
 
     /// <summary>
     /// fldServerEncoded - int.
     /// </summary>
-    ServerEncodedId,
+    fldServerEncoded,
 
     /// <summary>
     /// fldEncodeErrorMessage - string.
     /// </summary>
-    LastEncodingErrorDetail,
+    fldEncodeErrorMessage,
 
     /// <summary>
     /// fldEncryptionVersion - int.
     /// </summary>
-    EncryptionVersion,
+    fldEncryptionVersion,
 
     /// <summary>
     /// fldEncryptionKey - string.
     /// </summary>
-    EncryptionKeyB64,
+    fldEncryptionKey,
 
     /// <summary>
     /// fldEncryptionIV - string.
     /// </summary>
-    EncryptionIvB64,
+    fldEncryptionIV,
 
     /// <summary>
     /// fldEncodeFlags - int.
     /// </summary>
-    EncodingFlags,
+    fldEncodeFlags,
 
     /// <summary>
     /// fldEncodeThumbnailPayload - string.
     /// </summary>
-    EncodeThumbnailPayload,
+    fldEncodeThumbnailPayload,
 
     /// <summary>
     /// fldThumbnailId - int.
     /// </summary>
-    ThumbnailId
+    fldThumbnailId
   }
 
   #endregion
@@ -211,7 +211,7 @@ namespace FenlaNor.AMS.Metadata
 
     /// <summary>
     /// Each entry sits at the position of the StoredFileFieldIndex member with the same name. For
-    /// example, fldFolder is entry 17 and FolderId is the 18th enum member. Inserting or reordering
+    /// example, fldFolder is entry 17, the 18th enum member. Inserting or reordering
     /// an entry shifts every later index used by properties, indexes and foreign keys.
     /// </summary>
     private static FieldInvariantMetadata[] GetFields()

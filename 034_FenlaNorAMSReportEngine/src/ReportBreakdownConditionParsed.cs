@@ -771,14 +771,14 @@ namespace FenlaNor.AMS.ReportEngine
 					case "ScheduleItem.ScheduleItem": return FormatFieldName("tblPersonScheduleItem", PersonScheduleItemFieldIndex.fldPersonScheduleItem, _includeTableName);
 					case "ScheduleItem.DateStart": return FormatFieldName("tblPersonScheduleItem", PersonScheduleItemFieldIndex.fldDateStart, _includeTableName);
 					case "SCPersonSession.SCPersonSession": return FormatFieldName("tblSCPersonSession", SCPersonSessionFieldIndex.fldPersonSessionId, _includeTableName);
-					case "SCPersonSessionElement.SCPersonSessionElement": return FormatFieldName("tblSCEntitySessionExercise", SCEntitySessionExerciseFieldIndex.EntitySessionExerciseId, _includeTableName);
+					case "SCPersonSessionElement.SCPersonSessionElement": return FormatFieldName("tblSCEntitySessionExercise", SCEntitySessionExerciseFieldIndex.fldEntitySessionExerciseId, _includeTableName);
 					case "SCSession.SCSession": return FormatFieldName("tblSCSession", SCSessionFieldIndex.fldSessionId, _includeTableName);
 					case "SCSessionElement.SCSessionElement": return FormatFieldName("tblSCSessionElement", SCSessionElementFieldIndex.fldSessionElementId, _includeTableName);
 					case "SCPersonSession.Date": return FormatFieldName("tblSCPersonSession", SCPersonSessionFieldIndex.fldDateSession, _includeTableName);
-					case "StoredFile.StoredFile": return FormatFieldName("tblStoredFile", StoredFileFieldIndex.StoredFileId, _includeTableName);
-					case "StoredFile.Date": return FormatFieldName("tblStoredFile", StoredFileFieldIndex.ResourceDate, _includeTableName);
-					case "StoredFile.DateUploaded": return FormatFieldName("tblStoredFile", StoredFileFieldIndex.DateUploadedUtc, _includeTableName);
-					case "StoredFile.DateModified": return FormatFieldName("tblStoredFile", StoredFileFieldIndex.DateUpdatedUtc, _includeTableName);
+					case "StoredFile.StoredFile": return FormatFieldName("tblStoredFile", StoredFileFieldIndex.fldFile, _includeTableName);
+					case "StoredFile.Date": return FormatFieldName("tblStoredFile", StoredFileFieldIndex.fldResourceDate, _includeTableName);
+					case "StoredFile.DateUploaded": return FormatFieldName("tblStoredFile", StoredFileFieldIndex.fldDateUploadedUTC, _includeTableName);
+					case "StoredFile.DateModified": return FormatFieldName("tblStoredFile", StoredFileFieldIndex.fldDateModifiedUTC, _includeTableName);
 					case "Match.Match":
 					case "Match.MatchId": return FormatFieldName("tblMatch", GameAnalysis.Metadata.MatchFieldIndex.fldMatch, _includeTableName);
 					// The column chosen for the Match date fields depends on whether the formatter

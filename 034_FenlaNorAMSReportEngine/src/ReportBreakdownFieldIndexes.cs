@@ -493,8 +493,8 @@ namespace FenlaNor.AMS.ReportEngine
 	/// </summary>
 	public enum SCEntitySessionExerciseBreakdownType
 	{
-		PersonSessionId = (int)FenlaNor.AMS.Metadata.SCEntitySessionExerciseFieldIndex.PersonSessionId,
-		ExerciseLinkId = (int)FenlaNor.AMS.Metadata.SCEntitySessionExerciseFieldIndex.ExerciseId,
+		PersonSessionId = (int)FenlaNor.AMS.Metadata.SCEntitySessionExerciseFieldIndex.fldPersonSessionId,
+		ExerciseLinkId = (int)FenlaNor.AMS.Metadata.SCEntitySessionExerciseFieldIndex.fldExerciseId,
 	}
 
 	/// <summary>
@@ -907,21 +907,21 @@ namespace FenlaNor.AMS.ReportEngine
 	/// </summary>
 	public enum StoredFileBreakdownType
 	{
-		StoredFileId = (int)FenlaNor.AMS.Metadata.StoredFileFieldIndex.StoredFileId,
-		CreatorId = (int)FenlaNor.AMS.Metadata.StoredFileFieldIndex.CreatedById,
-		ModifierId = (int)FenlaNor.AMS.Metadata.StoredFileFieldIndex.UpdatedById,
-		Date = (int)FenlaNor.AMS.Metadata.StoredFileFieldIndex.ResourceDate,
-		ThumbnailId = (int)FenlaNor.AMS.Metadata.StoredFileFieldIndex.ThumbnailId,
-		Name = (int)FenlaNor.AMS.Metadata.StoredFileFieldIndex.Name,
-		Size = (int)FenlaNor.AMS.Metadata.StoredFileFieldIndex.SizeInBytes,
-		IsSensitive = (int)FenlaNor.AMS.Metadata.StoredFileFieldIndex.IsSensitive,
-		DateModified = (int)FenlaNor.AMS.Metadata.StoredFileFieldIndex.DateUpdatedUtc,
-		DateUploadStarted = (int)FenlaNor.AMS.Metadata.StoredFileFieldIndex.DateUploadStartedUtc,
-		DateUploaded = (int)FenlaNor.AMS.Metadata.StoredFileFieldIndex.DateUploadedUtc,
-		DateUploadFailed = (int)FenlaNor.AMS.Metadata.StoredFileFieldIndex.DateUploadFailedUtc,
-		DateEncodingStarted = (int)FenlaNor.AMS.Metadata.StoredFileFieldIndex.DateEncodingStartedUtc,
-		DateEncoded = (int)FenlaNor.AMS.Metadata.StoredFileFieldIndex.DateEncodedUtc,
-		DateEncodingFailed = (int)FenlaNor.AMS.Metadata.StoredFileFieldIndex.DateEncodingFailedUtc,
+		StoredFileId = (int)FenlaNor.AMS.Metadata.StoredFileFieldIndex.fldFile,
+		CreatorId = (int)FenlaNor.AMS.Metadata.StoredFileFieldIndex.fldCreator,
+		ModifierId = (int)FenlaNor.AMS.Metadata.StoredFileFieldIndex.fldModifiedBy,
+		Date = (int)FenlaNor.AMS.Metadata.StoredFileFieldIndex.fldResourceDate,
+		ThumbnailId = (int)FenlaNor.AMS.Metadata.StoredFileFieldIndex.fldThumbnailId,
+		Name = (int)FenlaNor.AMS.Metadata.StoredFileFieldIndex.fldFilename,
+		Size = (int)FenlaNor.AMS.Metadata.StoredFileFieldIndex.fldFileSize,
+		IsSensitive = (int)FenlaNor.AMS.Metadata.StoredFileFieldIndex.fldIsSensitive,
+		DateModified = (int)FenlaNor.AMS.Metadata.StoredFileFieldIndex.fldDateModifiedUTC,
+		DateUploadStarted = (int)FenlaNor.AMS.Metadata.StoredFileFieldIndex.fldDateUploadStartedUTC,
+		DateUploaded = (int)FenlaNor.AMS.Metadata.StoredFileFieldIndex.fldDateUploadedUTC,
+		DateUploadFailed = (int)FenlaNor.AMS.Metadata.StoredFileFieldIndex.fldDateUploadFailedUTC,
+		DateEncodingStarted = (int)FenlaNor.AMS.Metadata.StoredFileFieldIndex.fldDateEncodingStartedUTC,
+		DateEncoded = (int)FenlaNor.AMS.Metadata.StoredFileFieldIndex.fldDateEncodedUTC,
+		DateEncodingFailed = (int)FenlaNor.AMS.Metadata.StoredFileFieldIndex.fldDateEncodingFailedUTC,
 		ParentFolderPath = 31 + 0,
 	}
 

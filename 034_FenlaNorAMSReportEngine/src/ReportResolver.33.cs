@@ -233,7 +233,7 @@ namespace FenlaNor.AMS.ReportEngine
                     // Each returned stored file carries the owning series id in its Description.
                     // Entries whose Description does not parse as an invariant-culture integer are
                     // ignored.
-                    var storedFiles = _dataSource.LoadGameAnalysisEntityStoredFiles(new StoredFileFieldIndex[] { StoredFileFieldIndex.StoredFileId, StoredFileFieldIndex.Description }, FPFolderType.SeriesLogo, emptyIds);
+                    var storedFiles = _dataSource.LoadGameAnalysisEntityStoredFiles(new StoredFileFieldIndex[] { StoredFileFieldIndex.fldFile, StoredFileFieldIndex.fldDescription }, FPFolderType.SeriesLogo, emptyIds);
                     foreach (var storedFile in storedFiles)
                     {
                         int intDescription;
@@ -768,7 +768,7 @@ namespace FenlaNor.AMS.ReportEngine
 
                     // The owning club id is carried in each stored file's Description.
                     // Descriptions that do not parse as an integer are skipped.
-                    var storedFiles = _dataSource.LoadGameAnalysisEntityStoredFiles(new StoredFileFieldIndex[] { StoredFileFieldIndex.StoredFileId, StoredFileFieldIndex.Description }, FPFolderType.Club, emptyIds);
+                    var storedFiles = _dataSource.LoadGameAnalysisEntityStoredFiles(new StoredFileFieldIndex[] { StoredFileFieldIndex.fldFile, StoredFileFieldIndex.fldDescription }, FPFolderType.Club, emptyIds);
                     foreach (var storedFile in storedFiles)
                     {
                         int intDescription;

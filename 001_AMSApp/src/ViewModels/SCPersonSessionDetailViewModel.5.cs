@@ -101,7 +101,7 @@ namespace AMSApp.ViewModels
             {
                 keyValues = new List<KeyValuePair<string, int>>();
                 // An exercise is keyed by its exercise id alone.
-                keyValues.Add(new KeyValuePair<string, int>(SCEntitySessionExerciseFieldIndex.EntitySessionExerciseId.ToString(), item.EntitySessionExerciseId));
+                keyValues.Add(new KeyValuePair<string, int>(SCEntitySessionExerciseFieldIndex.fldEntitySessionExerciseId.ToString(), item.EntitySessionExerciseId));
                 DeleteQueue queueItem = new DeleteQueue() { DateCreatedUTC = dateTimeNow, DeleteQueueId = nextNumber++, RoleMembershipId = userContext.RoleMembership, Table = "tblSCEntitySessionExercise" };
                 queueItem.SetPKFieldList(keyValues);
                 items.Add(queueItem);

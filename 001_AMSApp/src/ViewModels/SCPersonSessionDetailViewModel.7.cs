@@ -78,7 +78,7 @@ namespace AMSApp.ViewModels
                 { DateCreatedUTC = now, RoleMembershipId = userContext.RoleMembership, Table = "tblSCEntitySessionExercise" };
                 List<KeyValuePair<string, int>> deleteQueueSCEntitySessionExercisePkValues =
                         new List<KeyValuePair<string, int>>();
-                deleteQueueSCEntitySessionExercisePkValues.Add(new KeyValuePair<string, int>(SCEntitySessionExerciseFieldIndex.EntitySessionExerciseId.ToString(), sCEntitySessionExercise.EntitySessionExerciseId));
+                deleteQueueSCEntitySessionExercisePkValues.Add(new KeyValuePair<string, int>(SCEntitySessionExerciseFieldIndex.fldEntitySessionExerciseId.ToString(), sCEntitySessionExercise.EntitySessionExerciseId));
                 deleteQueueSCEntitySessionExercise.SetPKFieldList(deleteQueueSCEntitySessionExercisePkValues);
                 deleteQueueForAdd.Add(deleteQueueSCEntitySessionExercise);
                 recordDataForPendingUpload.Add(deleteQueueSCEntitySessionExercise.RecordData);
