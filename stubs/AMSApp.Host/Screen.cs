@@ -1,0 +1,751 @@
+// Stands in for the phone's screen and Xamarin.Forms' Android renderers: it shows the page on top as text
+// (title, back arrow, toolbar, tabs, menu, the views of the page with their values, list rows with their
+// bound text, the open dialog) and numbers what can be used, so that commands can tap, type, pick and toggle.
+// Like the platform, it sends the pages it shows their Appearing and Disappearing.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using System.Text;
+using Xamarin.Forms;
+
+namespace AMSApp.Host
+{
+    /// <summary>A numbered thing on the screen, with what each command does to it (null: the command does not apply).</summary>
+    public sealed class Target
+    {
+        public string Name;
+        public Action Tap;
+        public Action<string> Type;
+        public Action Enter;
+        public Action<string> Pick;
+        public Action Toggle;
+        public Action Scroll;
+        public Func<IList<string>> Choices;
+    }
+
+    public sealed class Screen
+    {
+        private static readonly MethodInfo CellOnTapped = typeof(Cell).GetMethod("OnTapped", BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+
+        private readonly HostSettings _settings;
+        private readonly Dialogs _dialogs;
+        private readonly ConditionalWeakTable<Element, ListState> _lists = new ConditionalWeakTable<Element, ListState>();
+        private List<Page> _shown = new List<Page>();
+        private StringBuilder _text;
+        private int _indent;
+
+        public Screen(HostSettings settings, Dialogs dialogs)
+        {
+            _settings = settings;
+            _dialogs = dialogs;
+        }
+
+        public List<Target> Targets { get; private set; } = new List<Target>();
+
+        /// <summary>What the last print showed: the pages and the dialog (a change shows the screen again).</summary>
+        public string Signature(Application app)
+        {
+            var chain = Chain(app);
+            return string.Join("/", chain.Select(p => RuntimeHelpers.GetHashCode(p))) + "|" + (_dialogs.Current == null ? 0 : RuntimeHelpers.GetHashCode(_dialogs.Current));
+        }
+
+        /// <summary>The page on top: the last modal page, else the application's main page.</summary>
+        public static Page Root(Application app)
+        {
+            if (app?.MainPage == null)
+                return null;
+            IReadOnlyList<Page> modal = app.MainPage.Navigation.ModalStack;
+            return modal.Count > 0 ? modal[modal.Count - 1] : app.MainPage;
+        }
+
+        /// <summary>The pages shown, from the root to the page in front (with an open menu: menu page, then detail).</summary>
+        public static List<Page> Chain(Application app)
+        {
+            var chain = new List<Page>();
+            AddChain(Root(app), chain);
+            return chain;
+        }
+
+        private static void AddChain(Page page, List<Page> chain)
+        {
+            if (page == null)
+                return;
+            chain.Add(page);
+            switch (page)
+            {
+                case FlyoutPage flyout:
+                    if (flyout.IsPresented)
+                        AddChain(flyout.Flyout, chain);
+                    AddChain(flyout.Detail, chain);
+                    break;
+                case Shell shell:
+                    AddChain(shell.CurrentPage, chain);
+                    break;
+                case NavigationPage navigation:
+                    AddChain(navigation.CurrentPage, chain);
+                    break;
+                case TabbedPage tabbed:
+                    AddChain(tabbed.CurrentPage, chain);
+                    break;
+                case CarouselPage carousel:
+                    AddChain(carousel.CurrentPage, chain);
+                    break;
+            }
+        }
+
+        /// <summary>
+        /// Brings the pages' state in line with what is shown, as the platform does when it attaches and detaches
+        /// their views: pages no longer shown disappear, newly shown pages are platform-enabled and appear.
+        /// </summary>
+        public void UpdateShownPages(Application app)
+        {
+            List<Page> now = Chain(app);
+            foreach (Page gone in Enumerable.Reverse(_shown).Where(p => !now.Contains(p)).ToList())
+                gone.SendDisappearing();
+            foreach (Page page in now)
+            {
+                if (!page.IsPlatformEnabled)
+                    page.IsPlatformEnabled = true;
+                if (!_shown.Contains(page))
+                    page.SendAppearing();
+            }
+            _shown = now;
+        }
+
+        public string Render(Application app)
+        {
+            _text = new StringBuilder();
+            Targets = new List<Target>();
+            _indent = 0;
+            List<Page> chain = Chain(app);
+            if (chain.Count == 0)
+            {
+                Line("(no page)");
+                return _text.ToString();
+            }
+            Page front = chain[chain.Count - 1];
+            OpenDialog dialog = _dialogs.Current;
+            Line("=== " + TitleOf(chain) + " ===" + (chain.Any(_dialogs.IsBusy) ? "  (busy)" : string.Empty));
+            if (dialog != null)
+            {
+                RenderDialog(dialog);
+                return _text.ToString();
+            }
+            RenderBars(app, chain);
+            Page menu = OpenMenu(chain);
+            if (menu != null)
+            {
+                Line("--- menu (back or 'menu' closes it) ---");
+                RenderPage(menu);
+            }
+            else
+            {
+                RenderPage(front);
+            }
+            return _text.ToString();
+        }
+
+        private static string TitleOf(List<Page> chain)
+        {
+            for (int i = chain.Count - 1; i >= 0; i--)
+            {
+                if (!string.IsNullOrEmpty(chain[i].Title) && !(chain[i] is FlyoutPage))
+                    return chain[i].Title;
+            }
+            return chain[chain.Count - 1].GetType().Name;
+        }
+
+        private static Page OpenMenu(List<Page> chain)
+        {
+            foreach (Page page in chain)
+            {
+                if (page is FlyoutPage flyout && flyout.IsPresented)
+                    return flyout.Flyout;
+            }
+            return null;
+        }
+
+        private void RenderDialog(OpenDialog dialog)
+        {
+            Line("+-- " + dialog.Kind + (string.IsNullOrEmpty(dialog.Title) ? string.Empty : ": " + dialog.Title));
+            if (!string.IsNullOrEmpty(dialog.Message))
+                Line("| " + dialog.Message.Replace("\n", "\n| "));
+            if (dialog.Prompt != null)
+                Line("| (answer with: type <text>)" + (string.IsNullOrEmpty(dialog.Prompt.Placeholder) ? string.Empty : "  placeholder: " + dialog.Prompt.Placeholder));
+            var parts = new List<string>();
+            for (int i = 0; i < dialog.Buttons.Count; i++)
+            {
+                int index = i;
+                parts.Add(Number(new Target { Name = dialog.Buttons[i], Tap = () => { _dialogs.Close(dialog); dialog.Choose(index); } }) + " " + dialog.Buttons[i]);
+            }
+            Line("| " + string.Join("   ", parts));
+            Line("+--");
+        }
+
+        private void RenderBars(Application app, List<Page> chain)
+        {
+            var left = new List<string>();
+            bool modal = app.MainPage.Navigation.ModalStack.Count > 0;
+            NavigationPage navigation = chain.OfType<NavigationPage>().LastOrDefault();
+            if (modal || (navigation != null && navigation.Navigation.NavigationStack.Count > 1))
+                left.Add("<- back");
+            if (chain.Any(p => p is FlyoutPage || p is Shell))
+                left.Add("= menu");
+            if (left.Count > 0)
+                Line("(" + string.Join(", ", left) + ")");
+
+            var items = chain.SelectMany(p => p.ToolbarItems).Distinct().ToList();
+            if (items.Count > 0)
+            {
+                var parts = new List<string>();
+                foreach (ToolbarItem item in items.OrderBy(i => i.Order == ToolbarItemOrder.Secondary ? 1 : 0).ThenBy(i => i.Priority))
+                {
+                    ToolbarItem it = item;
+                    string text = !string.IsNullOrEmpty(it.Text) ? it.Text : it.IconImageSource?.ToString() ?? "(icon)";
+                    if (it.Order == ToolbarItemOrder.Secondary)
+                        text = "... " + text;
+                    parts.Add(Number(new Target { Name = text, Tap = () => ((IMenuItemController)it).Activate() }) + " " + text + Off(it.IsEnabled));
+                }
+                Line("toolbar: " + string.Join("  ", parts));
+            }
+
+            foreach (Page page in chain)
+            {
+                if (page is TabbedPage tabbed)
+                    RenderTabs(tabbed.Children, tabbed.CurrentPage, p => tabbed.CurrentPage = p);
+                else if (page is CarouselPage carousel)
+                    RenderTabs(carousel.Children.Cast<Page>().ToList(), carousel.CurrentPage, p => carousel.CurrentPage = (ContentPage)p);
+            }
+        }
+
+        private void RenderTabs(IList<Page> tabs, Page current, Action<Page> select)
+        {
+            var parts = new List<string>();
+            foreach (Page tab in tabs)
+            {
+                Page t = tab;
+                string title = string.IsNullOrEmpty(t.Title) ? t.GetType().Name : t.Title;
+                parts.Add(Number(new Target { Name = title, Tap = () => select(t) }) + " " + title + (t == current ? "*" : string.Empty));
+            }
+            Line("tabs: " + string.Join("  ", parts));
+        }
+
+        private void RenderPage(Page page)
+        {
+            if (page is Shell shell && shell.FlyoutIsPresented)
+            {
+                foreach (ShellItem item in shell.Items)
+                {
+                    ShellItem it = item;
+                    Line(Number(new Target { Name = it.Title, Tap = () => { shell.CurrentItem = it; shell.FlyoutIsPresented = false; } }) + " " + it.Title);
+                }
+                return;
+            }
+            Walk(page, false);
+        }
+
+        // ---- views ----
+
+        private void Walk(Element element, bool textShown)
+        {
+            if (element is VisualElement visual && !visual.IsVisible)
+                return;
+            switch (element)
+            {
+                case Label label:
+                    if (!textShown || Tappable(label))
+                        Show(label, LabelText(label));
+                    return;
+                case Button button:
+                    Line(Number(new Target { Name = button.Text, Tap = () => { if (button.IsEnabled) button.SendClicked(); } }) + " (" + button.Text + ")" + Off(button.IsEnabled));
+                    return;
+                case ImageButton imageButton:
+                    Line(Number(new Target { Name = "image button", Tap = () => { if (imageButton.IsEnabled) imageButton.SendClicked(); } }) + " (image button: " + imageButton.Source + ")" + Off(imageButton.IsEnabled));
+                    return;
+                case SearchBar search:
+                    Line(Number(new Target
+                    {
+                        Name = "search",
+                        Type = text => TypeInto(search, () => search.Text = text),
+                        Enter = () => search.OnSearchButtonPressed()
+                    }) + " search " + search.Placeholder + " = \"" + search.Text + "\"" + Off(search.IsEnabled));
+                    return;
+                case Entry entry:
+                    Line(Number(new Target
+                    {
+                        Name = entry.Placeholder,
+                        Type = text => TypeInto(entry, () => entry.Text = text),
+                        Enter = () => entry.SendCompleted()
+                    }) + " entry " + entry.Placeholder + " = \"" + (entry.IsPassword ? new string('*', (entry.Text ?? string.Empty).Length) : entry.Text) + "\"" + Off(entry.IsEnabled && !entry.IsReadOnly));
+                    return;
+                case Editor editor:
+                    Line(Number(new Target
+                    {
+                        Name = editor.Placeholder,
+                        Type = text => TypeInto(editor, () => editor.Text = text),
+                        Enter = () => editor.SendCompleted()
+                    }) + " editor " + editor.Placeholder + " = \"" + editor.Text + "\"" + Off(editor.IsEnabled && !editor.IsReadOnly));
+                    return;
+                case Switch toggle:
+                    Line(Number(new Target { Name = "switch", Toggle = () => toggle.IsToggled = !toggle.IsToggled, Tap = () => toggle.IsToggled = !toggle.IsToggled }) + " switch " + (toggle.IsToggled ? "on" : "off") + Off(toggle.IsEnabled));
+                    return;
+                case CheckBox check:
+                    Line(Number(new Target { Name = "check box", Toggle = () => check.IsChecked = !check.IsChecked, Tap = () => check.IsChecked = !check.IsChecked }) + " check box [" + (check.IsChecked ? "x" : " ") + "]" + Off(check.IsEnabled));
+                    return;
+                case Picker picker:
+                    RenderPicker(picker);
+                    return;
+                case DatePicker date:
+                    Line(Number(new Target { Name = "date", Pick = text => date.Date = DateTime.Parse(text, CultureInfo.CurrentCulture).Date }) + " date " + date.Date.ToString(string.IsNullOrEmpty(date.Format) ? "d" : date.Format) + Off(date.IsEnabled));
+                    return;
+                case TimePicker time:
+                    Line(Number(new Target { Name = "time", Pick = text => time.Time = TimeSpan.Parse(text, CultureInfo.InvariantCulture) }) + " time " + DateTime.Today.Add(time.Time).ToString(string.IsNullOrEmpty(time.Format) ? "t" : time.Format) + Off(time.IsEnabled));
+                    return;
+                case Slider slider:
+                    Line(Number(new Target { Name = "slider", Pick = text => slider.Value = double.Parse(text, CultureInfo.InvariantCulture) }) + " slider " + slider.Value + " (" + slider.Minimum + " to " + slider.Maximum + ")");
+                    return;
+                case Stepper stepper:
+                    Line(Number(new Target { Name = "stepper", Pick = text => stepper.Value = double.Parse(text, CultureInfo.InvariantCulture) }) + " stepper " + stepper.Value + " (" + stepper.Minimum + " to " + stepper.Maximum + ")");
+                    return;
+                case ActivityIndicator activity:
+                    if (activity.IsRunning)
+                        Line("(working...)");
+                    return;
+                case ProgressBar progress:
+                    Line("progress " + Math.Round(progress.Progress * 100) + "%");
+                    return;
+                case Image image:
+                    if (Tappable(image))
+                        Show(image, "(image: " + image.Source + ")");
+                    return;
+                case WebView web:
+                    Line("web page: " + (web.Source is UrlWebViewSource url ? url.Url : web.Source is HtmlWebViewSource html ? Shorten(html.Html) : string.Empty));
+                    return;
+                case ListView list:
+                    RenderListView(list);
+                    return;
+                case TableView table:
+                    RenderTable(table);
+                    return;
+                case ItemsView items:
+                    RenderItemsView(items);
+                    return;
+                case SwipeView swipe:
+                    Walk(swipe.Content, textShown);
+                    foreach (ISwipeItem swipeItem in swipe.LeftItems.Concat(swipe.RightItems).Concat(swipe.TopItems).Concat(swipe.BottomItems))
+                    {
+                        if (swipeItem is SwipeItem item && item.IsVisible)
+                            Line(Number(new Target { Name = item.Text, Tap = () => item.OnInvoked() }) + " swipe: " + item.Text);
+                    }
+                    return;
+                case RefreshView refresh:
+                    if (refresh.Command != null)
+                        Line(Number(new Target { Name = "refresh", Tap = () => refresh.IsRefreshing = true }) + " (pull to refresh)" + (refresh.IsRefreshing ? " refreshing..." : string.Empty));
+                    Walk(refresh.Content, textShown);
+                    return;
+            }
+            if (element is View view && IsGrid(view))
+            {
+                RenderGrid(view);
+                return;
+            }
+            if (element is View tappable && Tappable(tappable))
+            {
+                Show(tappable, Summary(tappable));
+                _indent++;
+                WalkChildren(element, true);
+                _indent--;
+                return;
+            }
+            WalkChildren(element, textShown);
+        }
+
+        private void WalkChildren(Element element, bool textShown)
+        {
+            foreach (Element child in ((IElementController)element).LogicalChildren.ToList())
+                Walk(child, textShown);
+        }
+
+        private void Show(View view, string text)
+        {
+            if (Tappable(view))
+                Line(Number(new Target { Name = text, Tap = () => TapGestures(view) }) + " " + text);
+            else
+                Line(text);
+        }
+
+        private static bool Tappable(View view) => view.GestureRecognizers.OfType<TapGestureRecognizer>().Any();
+
+        private static void TapGestures(View view)
+        {
+            foreach (TapGestureRecognizer tap in view.GestureRecognizers.OfType<TapGestureRecognizer>().ToList())
+                tap.SendTapped(view);
+        }
+
+        /// <summary>Focus, text, and focus leaving again: what typing into a field does on a phone.</summary>
+        private static void TypeInto(VisualElement field, Action setText)
+        {
+            field.SetValueFromRenderer(VisualElement.IsFocusedPropertyKey, true);
+            setText();
+            field.SetValueFromRenderer(VisualElement.IsFocusedPropertyKey, false);
+        }
+
+        private void RenderPicker(Picker picker)
+        {
+            IList<string> Choices()
+            {
+                var names = new List<string>();
+                if (picker.ItemsSource != null)
+                {
+                    foreach (object item in picker.ItemsSource)
+                        names.Add(DisplayOf(picker, item));
+                }
+                else
+                {
+                    names.AddRange(picker.Items);
+                }
+                return names;
+            }
+            var choices = Choices();
+            string chosen = picker.SelectedIndex >= 0 && picker.SelectedIndex < choices.Count ? choices[picker.SelectedIndex] : "(none)";
+            Line(Number(new Target
+            {
+                Name = picker.Title,
+                Choices = Choices,
+                Pick = text =>
+                {
+                    var names = Choices();
+                    int index = names.IndexOf(text);
+                    if (index < 0 && int.TryParse(text, out int number) && number >= 1 && number <= names.Count)
+                        index = number - 1;
+                    if (index < 0)
+                        throw new ArgumentException("no such choice: " + text);
+                    picker.SelectedIndex = index;
+                }
+            }) + " picker " + picker.Title + " = " + chosen + Off(picker.IsEnabled) + "  {" + Shorten(string.Join(" | ", choices)) + "}");
+        }
+
+        private static string DisplayOf(Picker picker, object item)
+        {
+            if (picker.ItemDisplayBinding is Binding binding && !string.IsNullOrEmpty(binding.Path) && item != null)
+            {
+                object value = item;
+                foreach (string member in binding.Path.Split('.'))
+                    value = value?.GetType().GetProperty(member)?.GetValue(value);
+                return value?.ToString() ?? string.Empty;
+            }
+            return item?.ToString() ?? string.Empty;
+        }
+
+        // ---- lists ----
+
+        private sealed class ListState
+        {
+            public int Offset;
+            public readonly HashSet<object> Appeared = new HashSet<object>(ReferenceEqualityComparer.Instance);
+            public readonly Dictionary<object, View> Rows = new Dictionary<object, View>(ReferenceEqualityComparer.Instance);
+        }
+
+        /// <summary>Which rows are shown now (RowsPerList from the list's scroll position), and a scroll target when there are more.</summary>
+        private (int from, int to) Window(Element list, int count)
+        {
+            ListState state = _lists.GetOrCreateValue(list);
+            if (state.Offset >= count)
+                state.Offset = 0;
+            int to = Math.Min(count, state.Offset + _settings.RowsPerList);
+            if (count > _settings.RowsPerList)
+            {
+                int from = state.Offset;
+                Line(Number(new Target
+                {
+                    Name = "list",
+                    Scroll = () =>
+                    {
+                        state.Offset = to >= count ? 0 : to;
+                        if (list is ItemsView items && items.RemainingItemsThreshold >= 0 && count - Math.Min(count, state.Offset + _settings.RowsPerList) <= items.RemainingItemsThreshold)
+                            items.SendRemainingItemsThresholdReached();
+                    }
+                }) + " list: rows " + (from + 1) + "-" + to + " of " + count + " (scroll for more)");
+            }
+            return (state.Offset, to);
+        }
+
+        private void RenderHeader(object header)
+        {
+            if (header is View view)
+                Walk(view, false);
+            else if (header != null)
+                Line(header.ToString());
+        }
+
+        private void RenderListView(ListView list)
+        {
+            RenderHeader(list.Header);
+            var items = ((ITemplatedItemsView<Cell>)list).TemplatedItems;
+            ListState state = _lists.GetOrCreateValue(list);
+            if (list.IsGroupingEnabled)
+            {
+                var rows = new List<(int group, int index, ITemplatedItemsList<Cell> groupList)>();
+                for (int g = 0; g < items.Count; g++)
+                {
+                    var group = items.GetGroup(g);
+                    for (int i = 0; i < group.Count; i++)
+                        rows.Add((g, i, group));
+                }
+                var (from, to) = Window(list, rows.Count);
+                int lastGroup = -1;
+                for (int r = from; r < to; r++)
+                {
+                    var (g, i, group) = rows[r];
+                    if (g != lastGroup)
+                    {
+                        Line("-- " + CellText(group.HeaderContent) + " --");
+                        lastGroup = g;
+                    }
+                    RenderCell(list, group[i], () => list.NotifyRowTapped(g, i, group[i]), state);
+                }
+            }
+            else
+            {
+                var (from, to) = Window(list, items.Count);
+                for (int i = from; i < to; i++)
+                {
+                    int index = i;
+                    Cell cell = items[i];
+                    RenderCell(list, cell, () => list.NotifyRowTapped(index, cell), state);
+                }
+            }
+            RenderHeader(list.Footer);
+        }
+
+        private void RenderTable(TableView table)
+        {
+            if (table.Root == null)
+                return;
+            if (!string.IsNullOrEmpty(table.Root.Title))
+                Line(table.Root.Title);
+            foreach (TableSection section in table.Root)
+            {
+                if (!string.IsNullOrEmpty(section.Title))
+                    Line("-- " + section.Title + " --");
+                foreach (Cell cell in section)
+                {
+                    Cell c = cell;
+                    RenderCell(null, c, () => CellOnTapped.Invoke(c, null), null);
+                }
+            }
+        }
+
+        private void RenderCell(ListView list, Cell cell, Action tapRow, ListState state)
+        {
+            if (list != null && state.Appeared.Add(cell.BindingContext ?? cell))
+                list.SendCellAppearing(cell);
+            switch (cell)
+            {
+                case SwitchCell switchCell:
+                    Line(Number(new Target { Name = switchCell.Text, Toggle = () => switchCell.On = !switchCell.On, Tap = () => switchCell.On = !switchCell.On }) + " " + switchCell.Text + ": " + (switchCell.On ? "on" : "off"));
+                    break;
+                case EntryCell entryCell:
+                    Line(Number(new Target { Name = entryCell.Label, Type = text => entryCell.Text = text, Enter = () => entryCell.SendCompleted() }) + " " + entryCell.Label + " = \"" + entryCell.Text + "\"");
+                    break;
+                case ViewCell viewCell when viewCell.View != null:
+                    Line(Number(new Target { Name = "row", Tap = tapRow }) + " " + Summary(viewCell.View));
+                    _indent++;
+                    Walk(viewCell.View, true);
+                    _indent--;
+                    break;
+                default:
+                    Line(Number(new Target { Name = "row", Tap = tapRow }) + " " + CellText(cell));
+                    break;
+            }
+            foreach (MenuItem action in cell.ContextActions)
+            {
+                MenuItem a = action;
+                Line("  " + Number(new Target { Name = a.Text, Tap = () => ((IMenuItemController)a).Activate() }) + " ... " + a.Text);
+            }
+        }
+
+        private string CellText(Cell cell)
+        {
+            switch (cell)
+            {
+                case null: return string.Empty;
+                case TextCell text: return text.Text + (string.IsNullOrEmpty(text.Detail) ? string.Empty : " - " + text.Detail);
+                case ViewCell view: return view.View == null ? string.Empty : Summary(view.View);
+                default: return cell.BindingContext?.ToString() ?? string.Empty;
+            }
+        }
+
+        private void RenderItemsView(ItemsView items)
+        {
+            RenderHeader((items as StructuredItemsView)?.Header);
+            var source = items.ItemsSource?.Cast<object>().ToList() ?? new List<object>();
+            ListState state = _lists.GetOrCreateValue(items);
+            var rows = new List<(object item, object group)>();
+            bool grouped = items is GroupableItemsView groupable && groupable.IsGrouped;
+            if (grouped)
+            {
+                foreach (object group in source)
+                {
+                    rows.Add((null, group));
+                    if (group is IEnumerable groupItems)
+                        rows.AddRange(groupItems.Cast<object>().Select(i => (i, (object)null)));
+                }
+            }
+            else
+            {
+                rows.AddRange(source.Select(i => (i, (object)null)));
+            }
+            if (rows.Count == 0)
+            {
+                RenderHeader(items.EmptyView);
+            }
+            else
+            {
+                var (from, to) = Window(items, rows.Count);
+                var live = new HashSet<object>(ReferenceEqualityComparer.Instance);
+                for (int r = from; r < to; r++)
+                {
+                    var (item, group) = rows[r];
+                    if (group != null)
+                    {
+                        DataTemplate header = ((GroupableItemsView)items).GroupHeaderTemplate;
+                        live.Add(group);
+                        Line("-- " + (header == null ? group.ToString() : Summary(RowView(items, state, group, header))) + " --");
+                        continue;
+                    }
+                    live.Add(item);
+                    RenderItem(items, state, item);
+                }
+                foreach (object gone in state.Rows.Keys.Where(k => !live.Contains(k)).ToList())
+                {
+                    items.RemoveLogicalChild(state.Rows[gone]);
+                    state.Rows.Remove(gone);
+                }
+            }
+            RenderHeader((items as StructuredItemsView)?.Footer);
+        }
+
+        private void RenderItem(ItemsView items, ListState state, object item)
+        {
+            View row = items.ItemTemplate == null ? null : RowView(items, state, item, items.ItemTemplate);
+            string text = row == null ? item?.ToString() : Summary(row);
+            var selectable = items as SelectableItemsView;
+            bool selected = selectable != null && (selectable.SelectionMode == SelectionMode.Single ? Equals(selectable.SelectedItem, item) : selectable.SelectedItems?.Contains(item) == true);
+            Action tap = null;
+            if (selectable != null && selectable.SelectionMode == SelectionMode.Single)
+                tap = () => selectable.SelectedItem = item;
+            else if (selectable != null && selectable.SelectionMode == SelectionMode.Multiple)
+                tap = () =>
+                {
+                    if (!selectable.SelectedItems.Remove(item))
+                        selectable.SelectedItems.Add(item);
+                };
+            else if (row != null && Tappable(row))
+                tap = () => TapGestures(row);
+            Line((tap == null ? "-" : Number(new Target { Name = "row", Tap = tap })) + (selected ? " * " : " ") + text);
+            if (row != null)
+            {
+                _indent++;
+                if (tap != null && Tappable(row))
+                    WalkChildren(row, true);
+                else
+                    Walk(row, true);
+                _indent--;
+            }
+        }
+
+        /// <summary>The row's view, made once from the template with the item as its binding context, as the platform's list does.</summary>
+        private static View RowView(ItemsView items, ListState state, object item, DataTemplate template)
+        {
+            if (state.Rows.TryGetValue(item, out View row))
+                return row;
+            if (template is DataTemplateSelector selector)
+                template = selector.SelectTemplate(item, items);
+            object content = template.CreateContent();
+            row = content as View ?? (content as ViewCell)?.View ?? new Label { Text = item?.ToString() };
+            row.BindingContext = item;
+            items.AddLogicalChild(row);
+            state.Rows[item] = row;
+            return row;
+        }
+
+        // ---- the grid (DevExpress.XamarinForms.DataGrid's stand-in, read by its members) ----
+
+        private static bool IsGrid(View view) => view.GetType().GetMethod("GetCellDisplayText") != null && view.GetType().GetMethod("RaiseTap") != null;
+
+        private void RenderGrid(View grid)
+        {
+            Type type = grid.GetType();
+            int count = (int)type.GetProperty("VisibleRowCount").GetValue(grid);
+            var columns = ((IEnumerable)type.GetProperty("Columns").GetValue(grid)).Cast<BindableObject>()
+                .Where(c => (bool?)c.GetType().GetProperty("IsVisible")?.GetValue(c) != false)
+                .Select(c => (field: (string)c.GetType().GetProperty("FieldName").GetValue(c), caption: (string)c.GetType().GetProperty("Caption")?.GetValue(c)))
+                .ToList();
+            Line("| " + string.Join(" | ", columns.Select(c => string.IsNullOrEmpty(c.caption) ? c.field : c.caption)));
+            var (from, to) = Window(grid, count);
+            for (int r = from; r < to; r++)
+            {
+                int row = r;
+                var cells = columns.Select(c => (string)type.GetMethod("GetCellDisplayText").Invoke(grid, new object[] { row, c.field }));
+                string firstField = columns.Count > 0 ? columns[0].field : null;
+                Line(Number(new Target { Name = "row", Tap = () => type.GetMethod("RaiseTap").Invoke(grid, new object[] { row, firstField }) }) + " | " + string.Join(" | ", cells));
+            }
+        }
+
+        // ---- text ----
+
+        private static string LabelText(Label label)
+        {
+            if (label.FormattedText != null)
+                return string.Concat(label.FormattedText.Spans.Select(s => s.Text));
+            return label.Text ?? string.Empty;
+        }
+
+        /// <summary>The texts inside a view (labels, buttons, fields, cells), joined: a row's or a tappable area's text.</summary>
+        private static string Summary(Element element)
+        {
+            var texts = new List<string>();
+            Collect(element, texts);
+            return Shorten(string.Join(" | ", texts.Where(t => !string.IsNullOrWhiteSpace(t)).Select(t => t.Replace("\n", " "))));
+        }
+
+        private static void Collect(Element element, List<string> texts)
+        {
+            if (element is VisualElement visual && !visual.IsVisible)
+                return;
+            switch (element)
+            {
+                case Label label: texts.Add(LabelText(label)); return;
+                case Button button: texts.Add(button.Text); return;
+                case Entry entry: texts.Add(entry.Text ?? entry.Placeholder); return;
+                case Switch toggle: texts.Add(toggle.IsToggled ? "on" : "off"); return;
+                case CheckBox check: texts.Add(check.IsChecked ? "[x]" : "[ ]"); return;
+                case ItemsView _: return;
+                case ListView _: return;
+            }
+            foreach (Element child in ((IElementController)element).LogicalChildren)
+                Collect(child, texts);
+        }
+
+        private static string Shorten(string text) => text == null ? string.Empty : text.Length > 160 ? text.Substring(0, 157) + "..." : text;
+
+        private static string Off(bool enabled) => enabled ? string.Empty : " (disabled)";
+
+        private string Number(Target target)
+        {
+            Targets.Add(target);
+            return "[" + Targets.Count + "]";
+        }
+
+        private void Line(string text)
+        {
+            foreach (string line in text.Split('\n'))
+                _text.Append(' ', _indent * 2).AppendLine(line);
+        }
+    }
+}
