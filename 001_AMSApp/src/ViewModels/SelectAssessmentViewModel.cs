@@ -417,7 +417,7 @@ namespace AMSApp.ViewModels
         /// </summary>
         public int RemainingItemsThreshold { get { return _store.SelectAssessmentRemainingItemsThreshold; } }
         #endregion
-        async void Page_PersonFilterOptionsChanged(object sender, PersonFilterOptionsChangedEventArgs e)
+        async void Page_PersonFilterOptionsChanged(object sender, PersonFiltersEventArgs e)
         {
             await NavigationManager.GetNavigation().PopModalAsync();
             var viewModel = sender as PersonFilterOptionsViewModel;
