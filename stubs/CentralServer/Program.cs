@@ -33,6 +33,9 @@ namespace CentralServer
                 AuthApi.Map(app, store);
                 SyncApi.Map(app, store);
                 FileApi.Map(app, store);
+                ReportApi.Map(app, store);
+                GameAnalysisApi.Map(app, store);
+                MiscApi.Map(app, store);
                 app.Run();
             }
         }

@@ -3,8 +3,11 @@
 // here, so the shapes are declared again with the same member names.
 using System;
 using System.Collections.Generic;
+using FenlaNor.AMS.AMSData;
 using FenlaNor.AMS.DataAccess;
 using FenlaNor.AMS.Metadata;
+using FenlaNor.AMS.ReportEngine;
+using FenlaNor.AMS.Reporting;
 
 namespace CentralServer
 {
@@ -139,5 +142,130 @@ namespace CentralServer
         public string RegionName { get; set; }
         public string RoleName { get; set; }
         public bool IsColor { get; set; }
+    }
+
+    /// <summary>ReportLayoutServiceClient.GetReportParams: which report, for which dates and selection.</summary>
+    public class GetReportParams
+    {
+        public int ReportLayoutId { get; set; }
+        public DateTime FromDate { get; set; }
+        public DateTime ToDate { get; set; }
+        public int[] PersonIds { get; set; }
+        public int[] GroupIds { get; set; }
+        public bool CurrentGroupMembersOnly { get; set; }
+        public AssessmentDefaultShowMode ShowMode { get; set; }
+        public int[] AssessmentIds { get; set; }
+        public int[] RoleIds { get; set; }
+        public IList<string> ExportFields1 { get; set; }
+        public IList<string> ExportFields2 { get; set; }
+        public int[] AssessmentIdsForRowCondition { get; set; }
+        public int[] PersonIdsForRowCondition { get; set; }
+        public int[] MatchIds { get; set; }
+        public string[] SelectionKeys { get; set; }
+        public int[][] SelectionItemIds { get; set; }
+        public bool IncludeSubGroups { get; set; }
+        public bool IncludeSubGroupMembers { get; set; }
+        public string SortByControlName { get; set; }
+        public bool SortByControlNameAscending { get; set; }
+        public int[] ClubIds { get; set; }
+        public Dictionary<ReportBreakdownType, BreakdownParameters> BreakdownConditions { get; set; }
+        public Dictionary<string, ReportExpressionExternal> EnvironmentData { get; set; }
+        public OfflineApplicationType OfflineApplicationType { get; set; }
+    }
+
+    /// <summary>ReportLayoutServiceClient.GetReportData: a report to export, and in which format.</summary>
+    public class GetReportData
+    {
+        public GetReportParams Data { get; set; }
+        public ExportSourceIds ExportSource { get; set; }
+        public ReportExportFormat Format { get; set; }
+    }
+
+    /// <summary>ReportLayoutServiceClient.ResponseContainer: the rendered report and its background.</summary>
+    public class ResponseContainer
+    {
+        public string BackgroundImageFilename { get; set; } = string.Empty;
+        public string BackgroundImageUrl { get; set; } = string.Empty;
+        public int BackgroundImageId { get; set; } = DalneTor.Core.FP.UnknownId;
+        public int BackgroundColor { get; set; }
+        public FenlaNor.AMS.ReportEngine.Rendering.Panel Panel { get; set; }
+    }
+
+    /// <summary>GameAnalysisServiceClient.GetPlaylistFromReportLayoutControlSourceValuesParams: the report control and its source rows.</summary>
+    public class GetPlaylistFromReportLayoutControlSourceValuesParams
+    {
+        public int ReportLayoutId { get; set; }
+        public ReportCanvasType CanvasType { get; set; }
+        public string ControlName { get; set; }
+        public string CanvasName { get; set; }
+        public int[] MatchIds { get; set; }
+        public int[] CallNumbers { get; set; }
+        public int[] TeamBattingIds { get; set; }
+        public int[] InningIds { get; set; }
+        public int[] TrxIds { get; set; }
+    }
+
+    /// <summary>A playlist row whose video the app asks for (001 FileHelper.GetVideoRequestItems).</summary>
+    public class VideoUrlRequestItem
+    {
+        public int MatchId { get; set; }
+        public int PeriodId { get; set; }
+        public string CameraAngle { get; set; }
+        public string FileName { get; set; }
+        public int TeamBattingId { get; set; }
+        public int InningId { get; set; }
+        public int TrxId { get; set; }
+    }
+
+    /// <summary>One streaming source of a video: its quality level and address.</summary>
+    public class StreamingPath
+    {
+        public int VideoQualityLevelId { get; set; }
+        public string Name { get; set; }
+        public string Url { get; set; }
+    }
+
+    /// <summary>One camera angle of a row's video: its file, where the row starts in it, and its sources.</summary>
+    public class VideoAngle
+    {
+        public string Angle { get; set; }
+        public string FileName { get; set; }
+        public double VideoOffsetSecs { get; set; }
+        public StreamingPath[] StreamingPaths { get; set; }
+    }
+
+    /// <summary>The angles of each requested row, in request order.</summary>
+    public class VideoUrlResponseItem
+    {
+        public List<List<VideoAngle>> Angles { get; set; } = new List<List<VideoAngle>>();
+    }
+
+    /// <summary>StoredFileServiceClient.StreamingInfoForStoredFile.</summary>
+    public class StreamingInfoForStoredFile
+    {
+        public string FileName { get; set; } = string.Empty;
+        public List<VideoAngle> Data { get; set; } = new List<VideoAngle>();
+    }
+
+    /// <summary>SCExerciseServiceClient.GetVideoUrlResponse: one address per video slot of the exercise.</summary>
+    public class GetVideoUrlResponse
+    {
+        public string[] Urls { get; set; } = new string[0];
+    }
+
+    /// <summary>AppServiceClient.GetPersonExerciseValuesResponse.</summary>
+    public class GetPersonExerciseValuesResponse
+    {
+        public string LastValue { get; set; } = string.Empty;
+        public DateTime LastDate { get; set; } = DalneTor.Core.FP.UnknownDate;
+        public string BestValue { get; set; } = string.Empty;
+        public DateTime BestDate { get; set; } = DalneTor.Core.FP.UnknownDate;
+        public string OneRMValue { get; set; } = string.Empty;
+    }
+
+    /// <summary>LegalAgreementServiceClient.ExecutePrivacyActionRequest.</summary>
+    public class ExecutePrivacyActionRequest
+    {
+        public int LegalAgreementId { get; set; }
     }
 }
