@@ -93,7 +93,7 @@ namespace AMSApp.ViewModels
                     var item = (SCPersonSessionCalendarItem)s;
                     using (var dal = DALContainer.OpenDAL())
                     {
-                        var calendarItemHelper = PersonScheduleItemViewModel.GetCalendarItemHelper(item.EntityType, DALContainer.UserContext, DALContainer.UserContext.GetStore());
+                        var calendarItemHelper = PersonScheduleItemViewModel.GetCalendarItemHelper((SCPersonSessionEntityType)item.PersonSession.EntityType, DALContainer.UserContext, DALContainer.UserContext.GetStore());
                         // Copy is set only when the item can be edited; otherwise the command
                         // quietly does nothing and the previous copy, if any, remains.
                         if (calendarItemHelper.CanEdit(dal, item.PersonSession.PersonId, 28))
@@ -149,7 +149,7 @@ namespace AMSApp.ViewModels
                             // every pasted copy share one batch id.
                             if (Copy.PersonSession.BatchId == 28)
                             {
-                                Copy.PersonSession.BatchId = dal.GetNextNumber(AutoNumberType.SCSessionBatchId);
+                                Copy.PersonSession.BatchId = dal.GetNextNumber(AutoNumberType.SCPersonSessionBatch, 1);
                                 SCPersonSessionOrm.Update(Copy.PersonSession, dal.Orm);
                                 personSessions.Add(Copy.PersonSession);
                                 FenlaNor.AMS.App.SyncParams.WritePendingUpload(dal, Copy.PersonSession.RecordData);

@@ -11,6 +11,7 @@ using System.ComponentModel;
 using System.Linq;
 using System.Windows.Input;
 using Xamarin.Forms;
+using Layout = FenlaNor.AMS.Metadata.Layout;
 
 namespace AMSApp.ViewModels
 {
