@@ -42,5 +42,10 @@ namespace FenlaNor.AMS.DataAccess
         /// Adds an event handler to the SaveCompleted event.
         /// </summary>
         event SaveCompletedEventHandler SaveCompleted;
+
+        /// <summary>
+        /// Share of the current load received so far, from 0 to 1.
+        /// </summary>
+        double Progress { get; }
     }
 }

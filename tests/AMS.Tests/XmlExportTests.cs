@@ -104,6 +104,7 @@ namespace AMS.Tests
             public void SaveAsync(string data, object state) { }
             public event LoadCompletedEventHandler LoadCompleted { add { } remove { } }
             public event SaveCompletedEventHandler SaveCompleted { add { } remove { } }
+            public double Progress => 0;
         }
 
         sealed class Transforms : IXmlExportTransformFactory

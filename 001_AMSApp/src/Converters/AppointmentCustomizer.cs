@@ -1,3 +1,4 @@
+using AMSApp.Helpers.Calendar;
 using DevExpress.XamarinForms.Scheduler;
 using Xamarin.Forms;
 

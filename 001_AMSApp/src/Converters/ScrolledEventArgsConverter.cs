@@ -5,23 +5,22 @@ using Xamarin.Forms;
 namespace AMSApp.Converters
 {
     /// <summary>
-    /// After a list scrolls, the item now shown first: the list comes as the parameter, its position
-    /// in the event. When the item cannot be found the event itself is passed on.
+    /// A list's Scrolled event as the app's ScrolledEventArgs: the first, centre and last visible
+    /// item indexes, which the calendar uses to find the week on show. Any other value passes on
+    /// unchanged.
     /// </summary>
     public class ScrolledEventArgsConverter : IValueConverter
     {
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            if (value is ItemsViewScrolledEventArgs e && parameter is ItemsView itemsView && itemsView.ItemsSource != null && e.FirstVisibleItemIndex >= 0)
+            if (value is ItemsViewScrolledEventArgs e)
             {
-                var index = 0;
-                foreach (var item in itemsView.ItemsSource)
+                return new AMSApp.Helpers.ScrolledEventArgs
                 {
-                    if (index++ == e.FirstVisibleItemIndex)
-                    {
-                        return item;
-                    }
-                }
+                    FirstVisibleItemIndex = e.FirstVisibleItemIndex,
+                    CenterItemIndex = e.CenterItemIndex,
+                    LastVisibleItemIndex = e.LastVisibleItemIndex
+                };
             }
             return value;
         }

@@ -4,9 +4,9 @@ namespace AMSApp.Helpers
 {
     /// <summary>
     /// An item shown as a tile on a dashboard: a list item whose Value identifies it among the
-    /// dashboard's tiles.
+    /// dashboard's tiles, drawn with its CornerRadius.
     /// </summary>
-    public interface ITileListItem : IListItem
+    public interface ITileListItem : IListItem, ISupportCorners
     {
     }
 }

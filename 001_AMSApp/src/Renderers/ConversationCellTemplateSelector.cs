@@ -1,5 +1,4 @@
 using AMSApp.Helpers.ListItems;
-using AMSApp.Models;
 using DalneTor.Data;
 using FenlaNor.AMS.AMSData;
 using FenlaNor.AMS.Xamarin.Forms;

@@ -37,6 +37,14 @@ namespace AMSApp.Renderers
 		/// </summary>
 		public static readonly BindableProperty UseSafeAreaProperty = BindableProperty.Create("UseSafeArea", typeof(bool), typeof(FPContentPage), true, BindingMode.TwoWay, null, UseSafeArea_PropertyChanged, null, null, null);
 
+		/// <summary>
+		/// While a sync runs the page shows itself busy, as the pages that bind IsBusy to the sync do.
+		/// IsBusy is set without removing a binding that the page has on it, so the page's own busy
+		/// state still comes through when it next changes.
+		/// </summary>
+		public static readonly BindableProperty IsSyncInProgressProperty = BindableProperty.Create("IsSyncInProgress", typeof(bool), typeof(FPContentPage), false, BindingMode.OneWay, null,
+			(b, o, n) => ((IElementController)b).SetValueFromRenderer(Page.IsBusyProperty, n));
+
 		protected IFPDevice _device = Resolver.Resolve<IFPDevice>();
 
 		public EventHandler<OnBackEventArgs> OnPageBackButtonPressed;
@@ -56,6 +64,18 @@ namespace AMSApp.Renderers
 			set
 			{
 				SetValue(KeyPressCommandProperty, value);
+			}
+		}
+
+		public bool IsSyncInProgress
+		{
+			get
+			{
+				return (bool)GetValue(IsSyncInProgressProperty);
+			}
+			set
+			{
+				SetValue(IsSyncInProgressProperty, value);
 			}
 		}
 

@@ -105,6 +105,22 @@ namespace AMSApp.Renderers
         }
 
 
+        /// <summary>
+        /// The layout's own background colour (a packed ARGB int, as the layout stores it), shown
+        /// behind the rendered fields.
+        /// </summary>
+        public static readonly BindableProperty LayoutBackColorProperty =
+           BindableProperty.Create(nameof(LayoutBackColor), typeof(int), typeof(LayoutRenderer), 0, BindingMode.OneWay,
+               propertyChanged: (b, o, n) => ((LayoutRenderer)b).BackgroundColor = Color.FromUint(unchecked((uint)(int)n)));
+
+
+        public int LayoutBackColor
+        {
+            get { return (int)GetValue(LayoutBackColorProperty); }
+            set { SetValue(LayoutBackColorProperty, value); }
+        }
+
+
         #endregion Public Bindable Properties
 
         public static Color CellDarkBackgroundColor = AppColorHelper.FromArgb("#1a1c1e");
@@ -785,7 +801,7 @@ namespace AMSApp.Renderers
                     {
                         // Injury codes are stored with laterality, so only the code id is used to
                         // find the list text.
-                        var injuryCodeWithLaterality = ConsultationValueStore.GetInjuryCodeWithLaterality(valueResolver.GetStringValue(layoutField.FieldId));
+                        var injuryCodeWithLaterality = ConsultationLayoutValues.GetInjurySelection(valueResolver.GetStringValue(layoutField.FieldId));
 
                         value = EntityDictionaryDB.GetListControlValues(layoutField, entityDictionary, true, null, layoutControlDatasource, store, pageAction, options.IsDarkModeSupported).Where(x => x.Value == injuryCodeWithLaterality.InjuryCodeId).FirstOrDefault()?.Text ?? string.Empty;
                     }

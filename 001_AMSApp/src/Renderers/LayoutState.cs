@@ -904,7 +904,7 @@ public partial class LayoutState
             {
                 // The scale is recomputed from the current layout on every result, so frame
                 // changes use the same ratio as the initial build.
-                var scale = LayoutBuilder.LayoutScale.Create(width, height, model.CurrentLayout);
+                var scale = LayoutBuilder.LayoutScale.Create(width, height, model.CurrentLayout, model.CurrentLayout.Aspect);
                 SetFormulaResult(result, layoutFieldUIView.LayoutField, layoutFieldUIView.View, scale, LayoutBuilder.DefaultDarkModeOptions, width, height);
 
             }

@@ -209,7 +209,7 @@ namespace AMSApp.Views
             Array.Resize(ref _bodyPartToolTips, 35);
 
             var headParts = new SvgElement[]{
-                FindByName(SVGRenderer.Definition, GetTag(BodyArea.Head,FenlaNor.AMS.Core.CodeId_InjuryLaterality.Both))
+                FindByName(SVGRenderer.Definition, GetTag(BodyArea.Head,FenlaNor.AMS.Core.CodeId_InjuryLaterality.BiLateral))
                  };
             var shoulderRightParts = new SvgElement[]{
                 FindByName(SVGRenderer.Definition, GetTag(BodyArea.Shoulder,FenlaNor.AMS.Core.CodeId_InjuryLaterality.Right))
@@ -218,10 +218,10 @@ namespace AMSApp.Views
                 FindByName(SVGRenderer.Definition, GetTag(BodyArea.Shoulder,FenlaNor.AMS.Core.CodeId_InjuryLaterality.Left))
                  };
             var upperArmRightParts = new SvgElement[]{
-                FindByName(SVGRenderer.Definition, GetTag(BodyArea.UpperArm,FenlaNor.AMS.Core.CodeId_InjuryLaterality.Right))
+                FindByName(SVGRenderer.Definition, GetTag(BodyArea.Upper_Arm,FenlaNor.AMS.Core.CodeId_InjuryLaterality.Right))
                  };
             var upperArmLeftParts = new SvgElement[]{
-                FindByName(SVGRenderer.Definition, GetTag(BodyArea.UpperArm,FenlaNor.AMS.Core.CodeId_InjuryLaterality.Left))
+                FindByName(SVGRenderer.Definition, GetTag(BodyArea.Upper_Arm,FenlaNor.AMS.Core.CodeId_InjuryLaterality.Left))
                  };
             var elbowRightParts = new SvgElement[]{
                 FindByName(SVGRenderer.Definition, GetTag(BodyArea.Elbow,FenlaNor.AMS.Core.CodeId_InjuryLaterality.Right))
@@ -236,19 +236,19 @@ namespace AMSApp.Views
                 FindByName(SVGRenderer.Definition, GetTag(BodyArea.Forearm,FenlaNor.AMS.Core.CodeId_InjuryLaterality.Left))
                  };
             var neckParts = new SvgElement[]{
-                FindByName(SVGRenderer.Definition, GetTag(BodyArea.Neck,FenlaNor.AMS.Core.CodeId_InjuryLaterality.Both))
+                FindByName(SVGRenderer.Definition, GetTag(BodyArea.Neck,FenlaNor.AMS.Core.CodeId_InjuryLaterality.BiLateral))
                  };
             var handRightParts = new SvgElement[]{
-                FindByName(SVGRenderer.Definition, GetTag(BodyArea.Hand,FenlaNor.AMS.Core.CodeId_InjuryLaterality.Right))
+                FindByName(SVGRenderer.Definition, GetTag(BodyArea.Wrist,FenlaNor.AMS.Core.CodeId_InjuryLaterality.Right))
                  };
             var handLeftParts = new SvgElement[]{
-                FindByName(SVGRenderer.Definition, GetTag(BodyArea.Hand,FenlaNor.AMS.Core.CodeId_InjuryLaterality.Left))
+                FindByName(SVGRenderer.Definition, GetTag(BodyArea.Wrist,FenlaNor.AMS.Core.CodeId_InjuryLaterality.Left))
                  };
             var hipRightParts = new SvgElement[]{
-                FindByName(SVGRenderer.Definition, GetTag(BodyArea.Hip,FenlaNor.AMS.Core.CodeId_InjuryLaterality.Right))
+                FindByName(SVGRenderer.Definition, GetTag(BodyArea.Hip_and_Groin,FenlaNor.AMS.Core.CodeId_InjuryLaterality.Right))
                  };
             var hipLeftParts = new SvgElement[]{
-                FindByName(SVGRenderer.Definition, GetTag(BodyArea.Hip,FenlaNor.AMS.Core.CodeId_InjuryLaterality.Left))
+                FindByName(SVGRenderer.Definition, GetTag(BodyArea.Hip_and_Groin,FenlaNor.AMS.Core.CodeId_InjuryLaterality.Left))
                  };
             // Groin and chest get empty element arrays, so their slots exist for index alignment
             // but have no clickable or colourable shapes; loops over their elements run zero
@@ -269,10 +269,10 @@ namespace AMSApp.Views
                 FindByName(SVGRenderer.Definition, GetTag(BodyArea.Knee,FenlaNor.AMS.Core.CodeId_InjuryLaterality.Left))
                  };
             var lowerLegRightParts = new SvgElement[]{
-                FindByName(SVGRenderer.Definition, GetTag(BodyArea.LowerLeg,FenlaNor.AMS.Core.CodeId_InjuryLaterality.Right))
+                FindByName(SVGRenderer.Definition, GetTag(BodyArea.Lower_Leg,FenlaNor.AMS.Core.CodeId_InjuryLaterality.Right))
                  };
             var lowerLegLeftParts = new SvgElement[]{
-                FindByName(SVGRenderer.Definition, GetTag(BodyArea.LowerLeg,FenlaNor.AMS.Core.CodeId_InjuryLaterality.Left))
+                FindByName(SVGRenderer.Definition, GetTag(BodyArea.Lower_Leg,FenlaNor.AMS.Core.CodeId_InjuryLaterality.Left))
                  };
             var footRightParts = new SvgElement[]{
                 FindByName(SVGRenderer.Definition, GetTag(BodyArea.Foot,FenlaNor.AMS.Core.CodeId_InjuryLaterality.Right))
@@ -281,74 +281,77 @@ namespace AMSApp.Views
                 FindByName(SVGRenderer.Definition, GetTag(BodyArea.Foot,FenlaNor.AMS.Core.CodeId_InjuryLaterality.Left))
                  };
             var chestParts = new SvgElement[] { };
-            // The spine element is looked up with Unknown while its mapping below says Both; the
-            // tag only matches if GetTag drops the side for areas without laterality, which it
-            // does whenever Common.BodyAreaHasLaterality is false.
+            // The spine element is looked up with Unknown while its mapping below says BiLateral;
+            // the spine is a thoracic spine area, which has sides, so the tag matches the spine
+            // segment because SVGBodySegments gives that segment the Unknown side.
             var spineParts = new SvgElement[]{
-                FindByName(SVGRenderer.Definition, GetTag(BodyArea.Spine,FenlaNor.AMS.Core.CodeId_InjuryLaterality.Unknown))
+                FindByName(SVGRenderer.Definition, GetTag(BodyArea.Thoracic_Spine,FenlaNor.AMS.Core.CodeId_InjuryLaterality.Unknown))
                  };
             var tailBoneParts = new SvgElement[]{
-                FindByName(SVGRenderer.Definition, GetTag(BodyArea.TailBone,FenlaNor.AMS.Core.CodeId_InjuryLaterality.Both))
+                FindByName(SVGRenderer.Definition, GetTag(BodyArea.Pelvis_Buttock,FenlaNor.AMS.Core.CodeId_InjuryLaterality.BiLateral))
                  };
             var upperBackLeftParts = new SvgElement[]{
-                FindByName(SVGRenderer.Definition, GetTag(BodyArea.UpperBack,FenlaNor.AMS.Core.CodeId_InjuryLaterality.Left))
+                FindByName(SVGRenderer.Definition, GetTag(BodyArea.Thoracic_Spine,FenlaNor.AMS.Core.CodeId_InjuryLaterality.Left))
                  };
             var upperBackCentralParts = new SvgElement[]{
-                FindByName(SVGRenderer.Definition, GetTag(BodyArea.UpperBack,FenlaNor.AMS.Core.CodeId_InjuryLaterality.Central))
+                FindByName(SVGRenderer.Definition, GetTag(BodyArea.Thoracic_Spine,FenlaNor.AMS.Core.CodeId_InjuryLaterality.NotApplicable))
                  };
             var upperBackRightParts = new SvgElement[]{
-                FindByName(SVGRenderer.Definition, GetTag(BodyArea.UpperBack,FenlaNor.AMS.Core.CodeId_InjuryLaterality.Right))
+                FindByName(SVGRenderer.Definition, GetTag(BodyArea.Thoracic_Spine,FenlaNor.AMS.Core.CodeId_InjuryLaterality.Right))
                  };
             var lowerBackLeftParts = new SvgElement[]{
-                FindByName(SVGRenderer.Definition, GetTag(BodyArea.LowerBack,FenlaNor.AMS.Core.CodeId_InjuryLaterality.Left))
+                FindByName(SVGRenderer.Definition, GetTag(BodyArea.Lumbar_Spine,FenlaNor.AMS.Core.CodeId_InjuryLaterality.Left))
                  };
             var lowerBackCentralParts = new SvgElement[]{
-                FindByName(SVGRenderer.Definition, GetTag(BodyArea.LowerBack,FenlaNor.AMS.Core.CodeId_InjuryLaterality.Central))
+                FindByName(SVGRenderer.Definition, GetTag(BodyArea.Lumbar_Spine,FenlaNor.AMS.Core.CodeId_InjuryLaterality.NotApplicable))
                  };
             var lowerBackRightParts = new SvgElement[]{
-                FindByName(SVGRenderer.Definition, GetTag(BodyArea.LowerBack,FenlaNor.AMS.Core.CodeId_InjuryLaterality.Right))
+                FindByName(SVGRenderer.Definition, GetTag(BodyArea.Lumbar_Spine,FenlaNor.AMS.Core.CodeId_InjuryLaterality.Right))
                  };
             var buttocksParts = new SvgElement[]{
-                FindByName(SVGRenderer.Definition, GetTag(BodyArea.Buttocks,FenlaNor.AMS.Core.CodeId_InjuryLaterality.Both))
+                FindByName(SVGRenderer.Definition, GetTag(BodyArea.Pelvis_Buttock,FenlaNor.AMS.Core.CodeId_InjuryLaterality.BiLateral))
                  };
 
+            // The areas are the injury code areas (BodyArea): the hand is charted as the wrist code,
+            // the spine and upper back as thoracic spine, the lower back as lumbar spine, the tail
+            // bone and buttocks as pelvis/buttock; a middle (Central) side is NotApplicable.
             // Index order here fixes the meaning of every stored foundIndex and _selectedIndex;
             // inserting or reordering entries shifts all of them.
-            SetMapping(0, headParts, BodyArea.Head, FenlaNor.AMS.Core.CodeId_InjuryLaterality.Both);
+            SetMapping(0, headParts, BodyArea.Head, FenlaNor.AMS.Core.CodeId_InjuryLaterality.BiLateral);
             SetMapping(1, shoulderRightParts, BodyArea.Shoulder, FenlaNor.AMS.Core.CodeId_InjuryLaterality.Right);
             SetMapping(2, shoulderLeftParts, BodyArea.Shoulder, FenlaNor.AMS.Core.CodeId_InjuryLaterality.Left);
-            SetMapping(3, upperArmRightParts, BodyArea.UpperArm, FenlaNor.AMS.Core.CodeId_InjuryLaterality.Right);
-            SetMapping(4, upperArmLeftParts, BodyArea.UpperArm, FenlaNor.AMS.Core.CodeId_InjuryLaterality.Left);
+            SetMapping(3, upperArmRightParts, BodyArea.Upper_Arm, FenlaNor.AMS.Core.CodeId_InjuryLaterality.Right);
+            SetMapping(4, upperArmLeftParts, BodyArea.Upper_Arm, FenlaNor.AMS.Core.CodeId_InjuryLaterality.Left);
             SetMapping(5, elbowRightParts, BodyArea.Elbow, FenlaNor.AMS.Core.CodeId_InjuryLaterality.Right);
             SetMapping(6, elbowLeftParts, BodyArea.Elbow, FenlaNor.AMS.Core.CodeId_InjuryLaterality.Left);
             SetMapping(7, forearmRightParts, BodyArea.Forearm, FenlaNor.AMS.Core.CodeId_InjuryLaterality.Right);
             SetMapping(8, forearmLeftParts, BodyArea.Forearm, FenlaNor.AMS.Core.CodeId_InjuryLaterality.Left);
-            SetMapping(9, neckParts, BodyArea.Neck, FenlaNor.AMS.Core.CodeId_InjuryLaterality.Both);
-            SetMapping(10, handRightParts, BodyArea.Hand, FenlaNor.AMS.Core.CodeId_InjuryLaterality.Right);
-            SetMapping(11, handLeftParts, BodyArea.Hand, FenlaNor.AMS.Core.CodeId_InjuryLaterality.Left);
-            SetMapping(12, hipRightParts, BodyArea.Hip, FenlaNor.AMS.Core.CodeId_InjuryLaterality.Right);
-            SetMapping(13, hipLeftParts, BodyArea.Hip, FenlaNor.AMS.Core.CodeId_InjuryLaterality.Left);
-            SetMapping(14, groinLeftParts, BodyArea.Groin, FenlaNor.AMS.Core.CodeId_InjuryLaterality.Left);
-            SetMapping(15, groinBothParts, BodyArea.Groin, FenlaNor.AMS.Core.CodeId_InjuryLaterality.Both);
-            SetMapping(16, groinRightParts, BodyArea.Groin, FenlaNor.AMS.Core.CodeId_InjuryLaterality.Right);
+            SetMapping(9, neckParts, BodyArea.Neck, FenlaNor.AMS.Core.CodeId_InjuryLaterality.BiLateral);
+            SetMapping(10, handRightParts, BodyArea.Wrist, FenlaNor.AMS.Core.CodeId_InjuryLaterality.Right);
+            SetMapping(11, handLeftParts, BodyArea.Wrist, FenlaNor.AMS.Core.CodeId_InjuryLaterality.Left);
+            SetMapping(12, hipRightParts, BodyArea.Hip_and_Groin, FenlaNor.AMS.Core.CodeId_InjuryLaterality.Right);
+            SetMapping(13, hipLeftParts, BodyArea.Hip_and_Groin, FenlaNor.AMS.Core.CodeId_InjuryLaterality.Left);
+            SetMapping(14, groinLeftParts, BodyArea.Hip_and_Groin, FenlaNor.AMS.Core.CodeId_InjuryLaterality.Left);
+            SetMapping(15, groinBothParts, BodyArea.Hip_and_Groin, FenlaNor.AMS.Core.CodeId_InjuryLaterality.BiLateral);
+            SetMapping(16, groinRightParts, BodyArea.Hip_and_Groin, FenlaNor.AMS.Core.CodeId_InjuryLaterality.Right);
             SetMapping(17, thighRightParts, BodyArea.Thigh, FenlaNor.AMS.Core.CodeId_InjuryLaterality.Right);
             SetMapping(18, thighLeftParts, BodyArea.Thigh, FenlaNor.AMS.Core.CodeId_InjuryLaterality.Left);
             SetMapping(19, kneeRightParts, BodyArea.Knee, FenlaNor.AMS.Core.CodeId_InjuryLaterality.Right);
             SetMapping(20, kneeLeftParts, BodyArea.Knee, FenlaNor.AMS.Core.CodeId_InjuryLaterality.Left);
-            SetMapping(21, lowerLegRightParts, BodyArea.LowerLeg, FenlaNor.AMS.Core.CodeId_InjuryLaterality.Right);
-            SetMapping(22, lowerLegLeftParts, BodyArea.LowerLeg, FenlaNor.AMS.Core.CodeId_InjuryLaterality.Left);
+            SetMapping(21, lowerLegRightParts, BodyArea.Lower_Leg, FenlaNor.AMS.Core.CodeId_InjuryLaterality.Right);
+            SetMapping(22, lowerLegLeftParts, BodyArea.Lower_Leg, FenlaNor.AMS.Core.CodeId_InjuryLaterality.Left);
             SetMapping(23, footRightParts, BodyArea.Foot, FenlaNor.AMS.Core.CodeId_InjuryLaterality.Right);
             SetMapping(24, footLeftParts, BodyArea.Foot, FenlaNor.AMS.Core.CodeId_InjuryLaterality.Left);
-            SetMapping(25, chestParts, BodyArea.Chest, FenlaNor.AMS.Core.CodeId_InjuryLaterality.Both);
-            SetMapping(26, spineParts, BodyArea.Spine, FenlaNor.AMS.Core.CodeId_InjuryLaterality.Both);
-            SetMapping(27, tailBoneParts, BodyArea.TailBone, FenlaNor.AMS.Core.CodeId_InjuryLaterality.Both);
-            SetMapping(28, upperBackLeftParts, BodyArea.UpperBack, FenlaNor.AMS.Core.CodeId_InjuryLaterality.Left);
-            SetMapping(29, upperBackCentralParts, BodyArea.UpperBack, FenlaNor.AMS.Core.CodeId_InjuryLaterality.Central);
-            SetMapping(30, upperBackRightParts, BodyArea.UpperBack, FenlaNor.AMS.Core.CodeId_InjuryLaterality.Right);
-            SetMapping(31, lowerBackLeftParts, BodyArea.LowerBack, FenlaNor.AMS.Core.CodeId_InjuryLaterality.Left);
-            SetMapping(32, lowerBackCentralParts, BodyArea.LowerBack, FenlaNor.AMS.Core.CodeId_InjuryLaterality.Central);
-            SetMapping(33, lowerBackRightParts, BodyArea.LowerBack, FenlaNor.AMS.Core.CodeId_InjuryLaterality.Right);
-            SetMapping(34, buttocksParts, BodyArea.Buttocks, FenlaNor.AMS.Core.CodeId_InjuryLaterality.Unknown);
+            SetMapping(25, chestParts, BodyArea.Chest, FenlaNor.AMS.Core.CodeId_InjuryLaterality.BiLateral);
+            SetMapping(26, spineParts, BodyArea.Thoracic_Spine, FenlaNor.AMS.Core.CodeId_InjuryLaterality.BiLateral);
+            SetMapping(27, tailBoneParts, BodyArea.Pelvis_Buttock, FenlaNor.AMS.Core.CodeId_InjuryLaterality.BiLateral);
+            SetMapping(28, upperBackLeftParts, BodyArea.Thoracic_Spine, FenlaNor.AMS.Core.CodeId_InjuryLaterality.Left);
+            SetMapping(29, upperBackCentralParts, BodyArea.Thoracic_Spine, FenlaNor.AMS.Core.CodeId_InjuryLaterality.NotApplicable);
+            SetMapping(30, upperBackRightParts, BodyArea.Thoracic_Spine, FenlaNor.AMS.Core.CodeId_InjuryLaterality.Right);
+            SetMapping(31, lowerBackLeftParts, BodyArea.Lumbar_Spine, FenlaNor.AMS.Core.CodeId_InjuryLaterality.Left);
+            SetMapping(32, lowerBackCentralParts, BodyArea.Lumbar_Spine, FenlaNor.AMS.Core.CodeId_InjuryLaterality.NotApplicable);
+            SetMapping(33, lowerBackRightParts, BodyArea.Lumbar_Spine, FenlaNor.AMS.Core.CodeId_InjuryLaterality.Right);
+            SetMapping(34, buttocksParts, BodyArea.Pelvis_Buttock, FenlaNor.AMS.Core.CodeId_InjuryLaterality.Unknown);
         }
 
         void SetMapping(int index, SvgElement[] bodyPart, BodyArea bodyArea, FenlaNor.AMS.Core.CodeId_InjuryLaterality laterality)
@@ -586,8 +589,8 @@ namespace AMSApp.Views
                         // A side-specific slot counts an injury as matching when the injury is on
                         // that side or is Central, Both or Unknown; opposite-side injuries are
                         // ignored.
-                        lateralityMatches = (_injurys[x].InjurySide == (int)_bodyPartLateralities[foundIndex] || _injurys[x].InjurySide == (int)FenlaNor.AMS.Core.CodeId_InjuryLaterality.Central
-                            || _injurys[x].InjurySide == (int)FenlaNor.AMS.Core.CodeId_InjuryLaterality.Both
+                        lateralityMatches = (_injurys[x].InjurySide == (int)_bodyPartLateralities[foundIndex] || _injurys[x].InjurySide == (int)FenlaNor.AMS.Core.CodeId_InjuryLaterality.NotApplicable
+                            || _injurys[x].InjurySide == (int)FenlaNor.AMS.Core.CodeId_InjuryLaterality.BiLateral
                             || _injurys[x].InjurySide == (int)FenlaNor.AMS.Core.CodeId_InjuryLaterality.Unknown);
                     }
                     else
@@ -651,7 +654,7 @@ namespace AMSApp.Views
 
                     if (!hasLaterality)
                     {
-                        strLat = string.Format("{0}~{1}", (int)_bodyPartEnumMappings[x], (int)FenlaNor.AMS.Core.CodeId_InjuryLaterality.Both);
+                        strLat = string.Format("{0}~{1}", (int)_bodyPartEnumMappings[x], (int)FenlaNor.AMS.Core.CodeId_InjuryLaterality.BiLateral);
                         indx = System.Array.IndexOf(_selectedBodyPartLateralities, strLat);
 
                         hasLaterality = indx >= 0;
@@ -659,7 +662,7 @@ namespace AMSApp.Views
 
                     if (!hasLaterality)
                     {
-                        strLat = string.Format("{0}~{1}", (int)_bodyPartEnumMappings[x], (int)FenlaNor.AMS.Core.CodeId_InjuryLaterality.Central);
+                        strLat = string.Format("{0}~{1}", (int)_bodyPartEnumMappings[x], (int)FenlaNor.AMS.Core.CodeId_InjuryLaterality.NotApplicable);
                         indx = System.Array.IndexOf(_selectedBodyPartLateralities, strLat);
 
                         hasLaterality = indx >= 0;

@@ -14,6 +14,11 @@ namespace AMSApp.DataAccess.MyApp
     {
         readonly IAssessmentEntryService _service;
         public event LoadCompletedEventHandler LoadCompleted;
+
+        /// <summary>
+        /// The user details come in one answer: 0 while it is awaited, 1 once it has come.
+        /// </summary>
+        public double Progress { get; private set; }
         event SaveCompletedEventHandler IDbLayerAsync.SaveCompleted
         {
             add { }
@@ -50,7 +55,7 @@ namespace AMSApp.DataAccess.MyApp
         /// </summary>
         public async void LoadAsync(string condition, string[] tableNames, string[] tableConditions, int[] tableTopN, OrderByField[][] tableOrderBy, object state)
         {
-
+            Progress = 0;
             try
             {
                 await _service.GetUserDetailsAsync(state);
@@ -64,6 +69,7 @@ namespace AMSApp.DataAccess.MyApp
 
         private void OnGetUserDetailsCompleted(Exception ex, string data, object state)
         {
+            Progress = 1;
             if (LoadCompleted != null)
             {
                 MemoryStream ms;
