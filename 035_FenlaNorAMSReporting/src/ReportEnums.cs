@@ -125,7 +125,9 @@ namespace FenlaNor.AMS.Reporting
         Y = 1,
         Y2 = 2,
         X2 = 3,
-        Count_ = 4
+        Count_ = 4,
+        RadarValueAxis = 5,
+        Z = 6
     }
 
     /// <summary>
@@ -203,6 +205,13 @@ namespace FenlaNor.AMS.Reporting
         RightCenterInside = 21,
         RightBottomOutside = 22,
         RightBottomInside = 23,
+        Top = 24,
+        Bottom = 25,
+        Hidden = 26,
+        LeftOutsideBottom = 27,
+        LeftOutsideBottomOutside = 28,
+        MiddleRight = 29,
+        TopOutsideRightOutside = 30,
     }
 
     public enum ReportChartOverlayLineTitleAlignment
@@ -216,6 +225,7 @@ namespace FenlaNor.AMS.Reporting
         Solid,
         Gradient,
         Hatch,
+        FillAxisLabelAreaBackground,
     }
 
     public enum ReportChartSeriesArgumentScaleType
@@ -232,6 +242,7 @@ namespace FenlaNor.AMS.Reporting
         Solid = 1,
         Gradient = 2,
         Hatch = 3,
+        Lighter = 4,
     }
 
     public enum ReportChartSeriesGradientMode
@@ -304,6 +315,7 @@ namespace FenlaNor.AMS.Reporting
         Plus,
         Cross,
         Diamond,
+        None,
     }
 
     /// <summary>
@@ -318,7 +330,7 @@ namespace FenlaNor.AMS.Reporting
     }
 
     /// <summary>
-    /// The numbers are explicit and continuous from 0 to 53. New chart types should be added at the
+    /// The numbers are explicit and continuous from 0 to 77. New chart types should be added at the
     /// end so stored numbers keep their meaning.
     /// </summary>
     public enum ReportChartType
@@ -431,6 +443,56 @@ namespace FenlaNor.AMS.Reporting
         PointFromTo = 52,
 
         GantBarMilestone = 53,
+
+        // Chart kinds the app's chart builder names that have no stored counterpart above.
+
+        FastLine = 54,
+
+        SideBySideFullStackedBar = 55,
+
+        SideBySideFullStackedBar3D = 56,
+
+        SideBySideBar3D = 57,
+
+        StackedBarGantt = 58,
+
+        FullStackedBarGantt = 59,
+
+        SplineRangeArea = 60,
+
+        SplineRangeArea2D = 61,
+
+        StackedBar100 = 62,
+
+        Spine = 63,
+
+        Spine2D = 64,
+
+        FunnelSeriesQualitative = 65,
+
+        ScatterLine2DSeriesPoint = 66,
+
+        Spline2DSeriesPoint = 67,
+
+        PointSeriesPoint2D = 68,
+
+        ScatterLineSeriesPoint = 69,
+
+        SeriesPoint = 70,
+
+        Point2DSeries = 71,
+
+        RangeArea2DSeriesPoint = 72,
+
+        PointSeriesTime = 73,
+
+        StackedBar2Series2DQualitative = 74,
+
+        StackedBar2Series3DQualitative = 75,
+
+        FullStackedBar2SeriesQualitative = 76,
+
+        StackedBar2Series100 = 77,
     }
 
     /// <summary>
@@ -480,6 +542,7 @@ namespace FenlaNor.AMS.Reporting
         Linear = 0,
         Radial = 1,
         Arc = 2,
+        Ring = 3,
     }
 
     /// <summary>
@@ -747,6 +810,8 @@ namespace FenlaNor.AMS.Reporting
         None = 0,
         Solid = 1,
         Dash = 2,
-        Dot = 3
+        Dot = 3,
+        DashDot = 4,
+        FineDot = 5
     }
 }

@@ -82,7 +82,7 @@ namespace AMSApp.DataAccess
           // values.
           List<MatchVideo> rowVideos = matchVideos.Where<MatchVideo>((Func<MatchVideo, bool>)(z => z.MatchId == x.GetInt32(PlaylistColumnId.MatchId) && z.VideoSeqNo == x.GetInt32(PlaylistColumnId.VideoSeqNo))).ToList<MatchVideo>();
           string filename = AppPlaylistRow.GetFilename(x.GetString(PlaylistColumnId.CanvasConfigs), x, rowVideos);
-          bool flag = PlaylistRowHelper.HasAnyVideo(availableLocalVideoFileNames, filename, (IDictionary<string, IList<FileHelper.VideoStreamingPath>>)streamingPaths, (IList<MatchVideo>)rowVideos);
+          bool flag = PlaylistRowHelper.HasAnyVideo(availableLocalVideoFileNames, filename, streamingPaths, (IList<MatchVideo>)rowVideos);
           return AppPlaylistRow.Create(x, flag);
         })).ToList<IPlaylistRow>();
         // StreamingInfo is computed from the raw response and the same request items that were

@@ -756,7 +756,7 @@ namespace AMSApp.Helpers
                         arg.Bytes,
                         arg.FileName,
                         reachability.IsNetworkAvailable,
-                        28,
+                        AuditType.Unknown,
                         DALContainer.Preferences.GetExternalAuthParams(),
                         DALContainer.UserContext.GetStore(),
                         _platformApp);
@@ -1058,7 +1058,7 @@ namespace AMSApp.Helpers
                         if (msg.Type == PushNotificationMessageType.EmailMessage ||
                             msg.Type == PushNotificationMessageType.FileTransaction)
                         {
-                            fetches.Add(DbTable.File);
+                            fetches.Add(DbTable.StoredFile);
                             fetches.Add(DbTable.FileTransactions);
                         }
 

@@ -165,7 +165,7 @@ namespace AMSApp.Helpers
                 }
                 AssessmentFieldPersons.Add(AssessmentFieldPerson);
             }
-            var assessmentRows = new List<AssessmentRow>();
+            IList<AssessmentRow> assessmentRows = new List<AssessmentRow>();
             foreach (Assessment Assessment in AssessmentOrm.FindAll(db.Orm))
             {
                 List<AssessmentFieldPerson> AssessmentFieldPersons;
@@ -184,7 +184,7 @@ namespace AMSApp.Helpers
                 else
                 {
                     include = false;
-                    // A layout with CanCreate, CanView or AccessFlagsSet lands in AlwaysLayoutIds,
+                    // A layout with either group view flag or Existence lands in AlwaysLayoutIds,
                     // so any assessment on it passes here regardless of creator or subject.
                     if (!include && layoutFilter.AlwaysLayoutIds.Contains(Assessment.AssessmentLayoutId))
                     {
@@ -294,14 +294,14 @@ namespace AMSApp.Helpers
         }
 
         /// <summary>
-        /// Sentinel for PersonAny. It is negative so it can never collide with a real field index.
+        /// Sentinel for the Person join (any attached person). It is negative so it can never collide with a real field index.
         /// </summary>
         private const int PersonAnyFieldIndex = -2;
 
         /// <summary>
         /// Assessment version of the person filter. Each join field maps to a record field index:
-        /// PersonAny uses the attached AssessmentFieldPerson rows, PersonId reads field 5 and
-        /// PersonId2 reads field 6. Any unknown join field disables the whole filter, and every row
+        /// Person uses the attached AssessmentFieldPerson rows, Creator reads field 5 and
+        /// Modifier reads field 6. Any unknown join field disables the whole filter, and every row
         /// is returned.
         /// </summary>
         private static IList<AssessmentRow> ApplyPersonCondition(IList<AssessmentRow> items, ReportResolverAssessmentPersonJoinField[] personJoinFields, int[] personIds, RecordInvariantMetadata invariantMetadata)
@@ -314,13 +314,13 @@ namespace AMSApp.Helpers
                 {
                     switch (personJoinFields[j])
                     {
-                        case ReportResolverAssessmentPersonJoinField.PersonAny:
+                        case ReportResolverAssessmentPersonJoinField.Person:
                             personFields[j] = PersonAnyFieldIndex;
                             break;
-                        case ReportResolverAssessmentPersonJoinField.PersonId:
+                        case ReportResolverAssessmentPersonJoinField.Creator:
                             personFields[j] = 5;
                             break;
-                        case ReportResolverAssessmentPersonJoinField.PersonId2:
+                        case ReportResolverAssessmentPersonJoinField.Modifier:
                             personFields[j] = 6;
                             break;
                         default:
@@ -337,7 +337,7 @@ namespace AMSApp.Helpers
                         bool include = false;
                         foreach (int personField in personFields)
                         {
-                            // For PersonAny, a match on any attached person keeps the row. If none
+                            // For the Person join, a match on any attached person keeps the row. If none
                             // match, the loop goes on to the next join field, so control never
                             // falls through to the RecordData lookup with the sentinel index.
                             if (personField == PersonAnyFieldIndex)
@@ -402,7 +402,7 @@ namespace AMSApp.Helpers
         /// Splits layoutIds into the three access lists by their matching flags. A layout can
         /// appear in more than one list. layoutAccessFlags must be at least as long as layoutIds,
         /// because it is indexed in parallel. Each buffer is sized to the worst case and then
-        /// trimmed to its count. For example, 3 layouts with only one CanView yield an
+        /// trimmed to its count. For example, 3 layouts with only one group view flag yield an
         /// AlwaysLayoutIds of length 1.
         /// </summary>
         public static LayoutFilter BuildLayoutSqlCondition(int[] layoutIds, ReportLayoutAccessFlags[] layoutAccessFlags)
@@ -419,7 +419,7 @@ namespace AMSApp.Helpers
                 int layoutId = layoutIds[i];
                 ReportLayoutAccessFlags accessFlags = layoutAccessFlags[i];
 
-                if ((accessFlags & ReportLayoutAccessFlags.CanCreate) != 0 || (accessFlags & ReportLayoutAccessFlags.CanView) != 0 || (accessFlags & ReportLayoutAccessFlags.AccessFlagsSet) != 0)
+                if ((accessFlags & ReportLayoutAccessFlags.CanViewGroupsOtherRegions) != 0 || (accessFlags & ReportLayoutAccessFlags.CanViewGroupsMyRegion) != 0 || (accessFlags & ReportLayoutAccessFlags.Existence) != 0)
                 {
                     alwaysLayoutIds[alwaysLayoutIdCount] = layoutId;
                     alwaysLayoutIdCount++;
@@ -589,7 +589,7 @@ namespace AMSApp.Helpers
                     IncludePastGroups = true,
                     IncludeFutureGroups = true,
                     ActiveOnly = true,
-                    GroupTypes = new CodeId_GroupType[] { CodeId_GroupType.Undefined },
+                    GroupTypes = new CodeId_GroupType[] { CodeId_GroupType.AllCombined },
                     GroupCanSeeAllWithinRegionWithoutMembership = store.AssetId_Item_Group_CanSeeAllWithinRegionWithoutMembership,
                     GroupCanSelectSensitive = store.AssetId_Item_Group_SelectGroupsAllowSensitive,
                     CanCreateVisibleOnlyToMembers = store.AssetId_CanCreateVisibleOnlyToMembers,
@@ -830,7 +830,7 @@ namespace AMSApp.Helpers
 
         public Official[] LoadOfficials(OfficialFieldIndex[] fieldIndexes, int[] officialIds)
         {
-            return _gaDataAccess.GetOfficials(fieldIndexes, officialIds, true, new OfficialFieldIndex[] { OfficialFieldIndex.OrderName, OfficialFieldIndex.Name });
+            return _gaDataAccess.GetOfficials(fieldIndexes, officialIds, true, new OfficialFieldIndex[] { OfficialFieldIndex.fldSurname, OfficialFieldIndex.fldOtherNames });
         }
 
         public StatsSummaryCricket[] LoadStatsSummaryCrickets(StatsSummaryCricketFieldIndex[] fieldIndexes, int[] matchIds)
@@ -840,7 +840,7 @@ namespace AMSApp.Helpers
 
         public StatsSummaryCricket[] LoadStatsSummaryCrickets(StatsSummaryCricketFieldIndex[] fieldIndexes, int[] matchIds, StatsSummaryCricketType[] cricketTypes)
         {
-            return _gaDataAccess.GetStatsSummaryCrickets(matchIds, cricketTypes: cricketTypes);
+            return _gaDataAccess.GetStatsSummaryCrickets(matchIds, null, null, cricketTypes);
         }
 
         /// <summary>
@@ -1097,6 +1097,32 @@ namespace AMSApp.Helpers
             StoredFile[] results = _dataAccess.GetStoredFiles(storedFileIds).ToArray();
             DateTime f = DateTime.UtcNow;
             return results;
+        }
+
+        /// <summary>
+        /// A condition on stored file ids is applied in the query; any other condition is left to
+        /// the resolver. The person folders come only when asked for.
+        /// </summary>
+        public StoredFile[] LoadStoredFiles(ReportBreakdownConditionParsed condition, IExpressionNameTable environmentNameTable, int[] personFieldIndexes, int[] personIds, bool loadPersonFolders, out bool anyConditionApplied, out bool conditionFullyApplied, out Dictionary<int, PersonFolder> personFolderDictionary)
+        {
+            IList<StoredFile> results;
+            if (condition != null && condition.IdType == ReportBreakdownType.StoredFile)
+            {
+                conditionFullyApplied = true;
+                anyConditionApplied = true;
+                results = _dataAccess.GetStoredFiles(condition.Ids);
+            }
+            else
+            {
+                conditionFullyApplied = false;
+                anyConditionApplied = false;
+                results = StoredFileOrm.FindAll(_dataAccess.Orm);
+            }
+
+            results = ApplyPersonCondition(results, personFieldIndexes, personIds, StoredFileMetadata.Invariant, x => x.RecordData);
+
+            personFolderDictionary = loadPersonFolders ? PersonFolderOrm.FindAll(_dataAccess.Orm).ToDictionary(x => x.PersonFolderId) : new Dictionary<int, PersonFolder>();
+            return results.ToArray();
         }
 
         public Tournament[] LoadTournaments()
@@ -1425,10 +1451,10 @@ namespace AMSApp.Helpers
 
                     // check the person has permission to see the Assessment if restricted, as stitching together fields into the SQL query would be too slow or complex
                     bool canSeeAssessment;
-                    // When AccessFlagsSet is present, visibility must be earned through about-me,
-                    // created-by-me, CanView or CanCreate. When it is absent, every assessment is
+                    // When Existence is present, visibility must be earned through about-me,
+                    // created-by-me or either group view flag. When it is absent, every assessment is
                     // visible.
-                    if ((layoutAccessFlags[assessmentLayoutIndex] & ReportLayoutAccessFlags.AccessFlagsSet) == ReportLayoutAccessFlags.AccessFlagsSet)
+                    if ((layoutAccessFlags[assessmentLayoutIndex] & ReportLayoutAccessFlags.Existence) == ReportLayoutAccessFlags.Existence)
                     {
                         canSeeAssessment = false;
                         if ((layoutAccessFlags[assessmentLayoutIndex] & ReportLayoutAccessFlags.CanViewIfAboutMe) == ReportLayoutAccessFlags.CanViewIfAboutMe)
@@ -1443,12 +1469,12 @@ namespace AMSApp.Helpers
                             canSeeAssessment |= assessments[i].CreatorId == _userContext.User;
                         }
 
-                        if ((layoutAccessFlags[assessmentLayoutIndex] & ReportLayoutAccessFlags.CanView) == ReportLayoutAccessFlags.CanView)
+                        if ((layoutAccessFlags[assessmentLayoutIndex] & ReportLayoutAccessFlags.CanViewGroupsMyRegion) == ReportLayoutAccessFlags.CanViewGroupsMyRegion)
                         {
                             canSeeAssessment = true;
                         }
 
-                        if ((layoutAccessFlags[assessmentLayoutIndex] & ReportLayoutAccessFlags.CanCreate) == ReportLayoutAccessFlags.CanCreate)
+                        if ((layoutAccessFlags[assessmentLayoutIndex] & ReportLayoutAccessFlags.CanViewGroupsOtherRegions) == ReportLayoutAccessFlags.CanViewGroupsOtherRegions)
                         {
                             canSeeAssessment = true;
                         }
@@ -1589,7 +1615,7 @@ namespace AMSApp.Helpers
 
                     // check the person has permission to see the Assessment if restricted, as stitching together fields into the SQL query would be too slow or complex
                     bool canSeeAssessment;
-                    if ((layoutAccessFlags[assessmentLayoutIndex] & ReportLayoutAccessFlags.AccessFlagsSet) == ReportLayoutAccessFlags.AccessFlagsSet)
+                    if ((layoutAccessFlags[assessmentLayoutIndex] & ReportLayoutAccessFlags.Existence) == ReportLayoutAccessFlags.Existence)
                     {
                         canSeeAssessment = false;
                         if ((layoutAccessFlags[assessmentLayoutIndex] & ReportLayoutAccessFlags.CanViewIfAboutMe) == ReportLayoutAccessFlags.CanViewIfAboutMe)
@@ -1604,12 +1630,12 @@ namespace AMSApp.Helpers
                             canSeeAssessment |= assessments[i].CreatorId == _userContext.User;
                         }
 
-                        if ((layoutAccessFlags[assessmentLayoutIndex] & ReportLayoutAccessFlags.CanView) == ReportLayoutAccessFlags.CanView)
+                        if ((layoutAccessFlags[assessmentLayoutIndex] & ReportLayoutAccessFlags.CanViewGroupsMyRegion) == ReportLayoutAccessFlags.CanViewGroupsMyRegion)
                         {
                             canSeeAssessment = true;
                         }
 
-                        if ((layoutAccessFlags[assessmentLayoutIndex] & ReportLayoutAccessFlags.CanCreate) == ReportLayoutAccessFlags.CanCreate)
+                        if ((layoutAccessFlags[assessmentLayoutIndex] & ReportLayoutAccessFlags.CanViewGroupsOtherRegions) == ReportLayoutAccessFlags.CanViewGroupsOtherRegions)
                         {
                             canSeeAssessment = true;
                         }
@@ -1856,7 +1882,7 @@ namespace AMSApp.Helpers
         /// </summary>
         public StoredFile[] LoadGameAnalysisEntityStoredFiles(StoredFileFieldIndex[] fieldIndexes, FPFolderType folderType, int[] entityIds)
         {
-            var storedFiles = _dataAccess.GetStoredFilesByFolderTypes(new FPFolderType[] { FPFolderType.MatchCenterAttachment, FPFolderType.MatchVideo });
+            var storedFiles = _dataAccess.GetStoredFilesByFolderTypes(new FPFolderType[] { FPFolderType.MatchCenterAttachment, FPFolderType.TacticalVideo });
 
             if (entityIds != null)
             {
@@ -1970,7 +1996,7 @@ namespace AMSApp.Helpers
                 anyConditionApplied = true;
                 scTypes = SCTypeOrm.FindAll(_dataAccess.Orm);
             }
-            else if (condition.IdType == ReportBreakdownType.SCTypeMax)
+            else if (condition.IdType == ReportBreakdownType.SCType)
             {
                 conditionFullyApplied = true;
                 anyConditionApplied = true;

@@ -198,7 +198,7 @@ namespace AMSApp.Helpers
         {
             List<DeviceAnchorData> data = new List<DeviceAnchorData>();
             var helper = new PersonPreferenceHelper(dal, userContext);
-            List<DeviceAnchorData> value = CalendarViewModel.GetValue<List<DeviceAnchorData>>(helper, PreferenceStringIds.HealthKitData);
+            List<DeviceAnchorData> value = CalendarViewModel.GetValue<List<DeviceAnchorData>>(helper, PreferenceStringIds.AppiOSHealthKitAnchor);
             // A missing preference yields an empty list, never null, so callers can add to it.
             if (value == null)
                 data = new List<DeviceAnchorData>();

@@ -201,7 +201,7 @@ namespace AMSApp.Helpers
                     var parent = fpButtonViewElement.Parent as StackLayout;
                     if (parent != null)
                     {
-                        AMSApp.Effects.ViewAccessibilityFocusEffect.CallDoAccessibilityFocus(parent);
+                        AMSApp.Effects.ViewAccessibilityFocusEffect.CallDoAccessibilityFocus(parent, 0);
                     }
                 }
 
@@ -214,7 +214,7 @@ namespace AMSApp.Helpers
 
                     if (checkBox != null)
                     {
-                        AMSApp.Effects.ViewAccessibilityFocusEffect.CallDoAccessibilityFocus(checkBox);
+                        AMSApp.Effects.ViewAccessibilityFocusEffect.CallDoAccessibilityFocus(checkBox, 0);
                         return;
                     }
                 }
@@ -226,7 +226,7 @@ namespace AMSApp.Helpers
                 // also requested while one is running.
                 if (accessibilityHelper != null && accessibilityHelper.IsScreenReaderActive())
                 {
-                    AMSApp.Effects.ViewAccessibilityFocusEffect.CallDoAccessibilityFocus(control2Focus as BindableObject);
+                    AMSApp.Effects.ViewAccessibilityFocusEffect.CallDoAccessibilityFocus(control2Focus as BindableObject, 0);
                 }
             }
         }

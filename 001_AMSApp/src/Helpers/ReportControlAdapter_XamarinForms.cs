@@ -223,7 +223,7 @@ namespace AMSApp.Helpers
 
             // The series type of the first series alone picks a pie or an XY chart view. A chart
             // with no series gets the XY view.
-            if (chartSeries != null && chartSeries.Type == ReportChartType.Pie)
+            if (chartSeries != null && chartSeries.Type == ReportChartType.Pie2D)
             {
                 chartView = new PieChartView
                 {
@@ -1441,12 +1441,12 @@ namespace AMSApp.Helpers
 
             if (!String.IsNullOrEmpty(element.FillExpressionString))
             {
-                formulaResults[FormulaType.Highlight] = new FormulaResult { Color = element.Fill };
+                formulaResults[FormulaType.BackgroundColorExpression] = new FormulaResult { Color = element.Fill };
             }
 
             if (element.TextIsFormula)
             {
-                formulaResults[FormulaType.Text] = new FormulaResult { Value = element.Text };
+                formulaResults[FormulaType.ValueExpression] = new FormulaResult { Value = element.Text };
             }
 
             foreach (var childElement in element.Children)

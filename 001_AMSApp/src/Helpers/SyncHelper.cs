@@ -190,7 +190,7 @@ namespace AMSApp.Helpers
                     }
                     else if (reachability.InternetConnectionStatus == NetworkStatus.ReachableViaCarrierDataNetwork)
                     {
-                        result = prefs.GetBoolean(PreferenceBooleanIds.PermitSyncOverMobileData) ? AllowSyncResult.Allow : AllowSyncResult.NotAllowedOverMobileData;
+                        result = prefs.GetBoolean(PreferenceBooleanIds.AppEnableSyncOverMobileData) ? AllowSyncResult.Allow : AllowSyncResult.NotAllowedOverMobileData;
                     }
                 }
             }

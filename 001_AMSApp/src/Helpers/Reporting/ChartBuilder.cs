@@ -33,18 +33,18 @@ namespace AMSApp.Helpers.Reporting
 			{
 				case ReportChartType.Stock:
 				case ReportChartType.SideBySideFullStackedBar:
-				case ReportChartType.FullStackedBar:
-				case ReportChartType.Line:
-				case ReportChartType.Spline:
-				case ReportChartType.StackedBar:
-				case ReportChartType.SideBySideBar:
+				case ReportChartType.FullStackedBar2D:
+				case ReportChartType.Line2D:
+				case ReportChartType.Spline2D:
+				case ReportChartType.StackedBar2D:
+				case ReportChartType.SideBySideStackedBar2D:
 				case ReportChartType.Bubble:
 				case ReportChartType.FastLine:
 				case ReportChartType.StackedBar3D:
 				case ReportChartType.FullStackedBar3D:
 				case ReportChartType.SideBySideBar3D:
 				case ReportChartType.SideBySideFullStackedBar3D:
-				case ReportChartType.Pie:
+				case ReportChartType.Pie2D:
 				case ReportChartType.StackedBarGantt:
 					result = true;
 					break;
@@ -59,8 +59,8 @@ namespace AMSApp.Helpers.Reporting
 
 			switch( chartType )
 			{
-				case ReportChartType.Line:
-				case ReportChartType.Spline:
+				case ReportChartType.Line2D:
+				case ReportChartType.Spline2D:
 				case ReportChartType.FastLine:
 					result = true;
 					break;
@@ -73,7 +73,7 @@ namespace AMSApp.Helpers.Reporting
 		{
 			var result = false;
 
-			if( chartType == ReportChartType.Line || chartType == ReportChartType.FastLine )
+			if( chartType == ReportChartType.Line2D || chartType == ReportChartType.FastLine )
 				result = true;
 
 			return result;
@@ -85,16 +85,16 @@ namespace AMSApp.Helpers.Reporting
 
 			switch( chartType )
 			{
-				case ReportChartType.Area:
-				case ReportChartType.Line:
-				case ReportChartType.Spline:
-				case ReportChartType.StepArea:
-				case ReportChartType.StepLine:
-				case ReportChartType.Bar:
+				case ReportChartType.Area2D:
+				case ReportChartType.Line2D:
+				case ReportChartType.Spline2D:
+				case ReportChartType.StepArea2D:
+				case ReportChartType.StepLine2D:
+				case ReportChartType.Bar2D:
 				case ReportChartType.Bubble:
 				case ReportChartType.FastLine:
-				case ReportChartType.GanttView:
-				case ReportChartType.Pie:
+				case ReportChartType.Gantt2D:
+				case ReportChartType.Pie2D:
 					result = true;
 					break;
 			}
@@ -106,9 +106,9 @@ namespace AMSApp.Helpers.Reporting
 		{
 			switch( seriesViewType )
 			{
-				case ReportChartType.Line:
-				case ReportChartType.Spline:
-				case ReportChartType.StepLine:
+				case ReportChartType.Line2D:
+				case ReportChartType.Spline2D:
+				case ReportChartType.StepLine2D:
 				case ReportChartType.Bubble:
 					series.MarkersVisible = ( !hideMarkers );
 					series.MarkerSize = markerSize;
@@ -157,16 +157,16 @@ namespace AMSApp.Helpers.Reporting
 
 					switch( seriesDefinition.Type )
 					{
-						case ReportChartType.Area:
+						case ReportChartType.Area2D:
 						case ReportChartType.Stock:
-						case ReportChartType.Line:
-						case ReportChartType.Spline:
-						case ReportChartType.StepArea:
-						case ReportChartType.StepLine:
-						case ReportChartType.Bar:
+						case ReportChartType.Line2D:
+						case ReportChartType.Spline2D:
+						case ReportChartType.StepArea2D:
+						case ReportChartType.StepLine2D:
+						case ReportChartType.Bar2D:
 						case ReportChartType.Bubble:
 						case ReportChartType.FastLine:
-						case ReportChartType.GanttView:
+						case ReportChartType.Gantt2D:
 							break;
 
 						default:
@@ -192,7 +192,7 @@ namespace AMSApp.Helpers.Reporting
 			{
 				// Whole and Lighter currently apply the same colours. Any other fill mode leaves
 				// the series colours untouched.
-				case ReportChartSeriesFillMode.Whole:
+				case ReportChartSeriesFillMode.Solid:
 					if( SupportsSolidFillColor( seriesDefinition.Type ) && seriesDefinition.FillColor1 != null )
 					{
 						telerikSeries.FillColor = GetColor( seriesDefinition.FillColor1 );
@@ -491,16 +491,16 @@ namespace AMSApp.Helpers.Reporting
 
 			switch( position )
 			{
-				case ReportChartLegendPosition.LeftBottom:
+				case ReportChartLegendPosition.LeftBottomInside:
 				case ReportChartLegendPosition.Top:
-				case ReportChartLegendPosition.LeftTop:
+				case ReportChartLegendPosition.LeftTopInside:
 				case ReportChartLegendPosition.Bottom:
 					result = LegendDirection.LeftToRight;
 					break;
-				case ReportChartLegendPosition.RightTop:
-				case ReportChartLegendPosition.RightMiddle:
-				case ReportChartLegendPosition.RightBottom:
-				case ReportChartLegendPosition.LeftMiddle:
+				case ReportChartLegendPosition.RightTopInside:
+				case ReportChartLegendPosition.RightCenterInside:
+				case ReportChartLegendPosition.RightBottomInside:
+				case ReportChartLegendPosition.LeftCenterInside:
 					result = LegendDirection.TopToBottom;
 					break;
 			}
@@ -1214,8 +1214,8 @@ namespace AMSApp.Helpers.Reporting
 			switch( type )
 			{
 				case ReportChartType.SideBySideFullStackedBar:
-				case ReportChartType.FullStackedBar:
-				case ReportChartType.FullStackedSplineArea:
+				case ReportChartType.FullStackedBar2D:
+				case ReportChartType.FullStackedSplineArea2D:
 				case ReportChartType.FullStackedBarGantt:
 				case ReportChartType.FullStackedBar3D:
 				case ReportChartType.SideBySideFullStackedBar3D:
@@ -1232,15 +1232,15 @@ namespace AMSApp.Helpers.Reporting
 
 			switch( type )
 			{
-				case ReportChartType.StackedBar:
+				case ReportChartType.StackedBar2D:
 				case ReportChartType.StackedBar3D:
-				case ReportChartType.StackedArea:
-				case ReportChartType.StackedSpline:
+				case ReportChartType.StackedArea2D:
+				case ReportChartType.StackedSplineArea2D:
 					result = true;
 					break;
 				// Side-by-side bars and stacked Gantt bars report stacking support in the same way
 				// as the stacked types.
-				case ReportChartType.SideBySideBar:
+				case ReportChartType.SideBySideStackedBar2D:
 				case ReportChartType.SideBySideBar3D:
 				case ReportChartType.StackedBarGantt:
 					result = true;

@@ -450,35 +450,35 @@ namespace AMSApp.Helpers.Reporting
             SeriesBase baseSeries = null;
             switch (type)
             {
-                case ReportChartType.Area:
+                case ReportChartType.Area2D:
                     baseSeries = new AreaSeries()
                     {
                         Style = new AreaSeriesStyle(),
                     };
                     break;
 
-                case ReportChartType.Bar:
+                case ReportChartType.Bar2D:
                     baseSeries = new BarSeries()
                     {
                         Style = new BarSeriesStyle(),
                     };
                     break;
 
-                case ReportChartType.FullStackedArea:
+                case ReportChartType.FullStackedArea2D:
                     baseSeries = new FullStackedAreaSeries()
                     {
                         Style = new AreaSeriesStyle(),
                     };
                     break;
 
-                case ReportChartType.FullStackedBar:
+                case ReportChartType.FullStackedBar2D:
                     baseSeries = new FullStackedBarSeries()
                     {
                         Style = new BarSeriesStyle(),
                     };
                     break;
 
-                case ReportChartType.Line:
+                case ReportChartType.Line2D:
                     baseSeries = new LineSeries()
                     {
                         Style = new LineSeriesStyle
@@ -495,7 +495,7 @@ namespace AMSApp.Helpers.Reporting
                     };
                     break;
 
-                case ReportChartType.Pie:
+                case ReportChartType.Pie2D:
                     baseSeries = new PieSeries()
                     {
                         Style = new PieSeriesStyle(),
@@ -509,55 +509,52 @@ namespace AMSApp.Helpers.Reporting
                     };
                     break;
 
-                case ReportChartType.Spline:
+                case ReportChartType.Spline2D:
                     baseSeries = new SplineSeries()
                     {
                         Style = new LineSeriesStyle(),
                     };
                     break;
 
-                case ReportChartType.SplineArea:
+                case ReportChartType.SplineArea2D:
                     break;
 
-                case ReportChartType.StackedArea:
+                case ReportChartType.StackedArea2D:
                     baseSeries = new StackedAreaSeries()
                     {
                         Style = new AreaSeriesStyle(),
                     };
                     break;
 
-                case ReportChartType.StackedBar:
+                case ReportChartType.StackedBar2D:
                     baseSeries = new StackedBarSeries()
                     {
                         Style = new BarSeriesStyle(),
                     };
                     break;
 
-                case ReportChartType.StepLine:
+                case ReportChartType.StepLine2D:
                     baseSeries = new StepLineSeries()
                     {
                         Style = new LineSeriesStyle(),
                     };
                     break;
 
-                case ReportChartType.StepArea:
+                case ReportChartType.StepArea2D:
                     baseSeries = new StepAreaSeries()
                     {
                         Style = new AreaSeriesStyle(),
                     };
                     break;
 
-                case ReportChartType.RangeArea:
+                case ReportChartType.RangeArea2D:
                     baseSeries = new RangeAreaSeries
                     {
                         Style = new RangeAreaSeriesStyle(),
                     };
                     break;
 
-                case ReportChartType.RangeArea2D:
-                    break;
-
-                case ReportChartType.RangeBar:
+                case ReportChartType.RangeBar2D:
                     break;
 
                 case ReportChartType.SplineRangeArea:
@@ -578,7 +575,7 @@ namespace AMSApp.Helpers.Reporting
                 case ReportChartType.Bar3D:
                     break;
 
-                case ReportChartType.PointSeriesNumeric:
+                case ReportChartType.Point:
                     baseSeries = new PointSeries
                     {
                         Style = new PointSeriesStyle
@@ -613,14 +610,14 @@ namespace AMSApp.Helpers.Reporting
                 case ReportChartType.SeriesPoint:
                     break;
 
-                case ReportChartType.StockSeriesPoint:
+                case ReportChartType.Stock:
                     baseSeries = new StockSeries
                     {
                         Style = new StockSeriesStyle()
                     };
                     break;
 
-                case ReportChartType.CandleStickSeriesPoint:
+                case ReportChartType.CandleStick:
                     baseSeries = new CandleStickSeries
                     {
                         Style = new CandleStickSeriesStyle()
@@ -633,7 +630,7 @@ namespace AMSApp.Helpers.Reporting
                 case ReportChartType.RangeArea2DSeriesPoint:
                     break;
 
-                case ReportChartType.BubbleSeriesPoint:
+                case ReportChartType.Bubble:
                     baseSeries = new BubbleSeries
                     {
                         Style = new BubbleSeriesStyle()
@@ -643,7 +640,7 @@ namespace AMSApp.Helpers.Reporting
                 case ReportChartType.PointSeriesTime:
                     break;
 
-                case ReportChartType.StackedBar2SeriesQualitative:
+                case ReportChartType.SideBySideStackedBar2D:
                     // Series whose keys have the same hash code share a stacked group, so bars
                     // with equal keys stack together.
                     baseSeries = new SideBySideStackedBarSeries
@@ -663,12 +660,6 @@ namespace AMSApp.Helpers.Reporting
                     break;
 
                 case ReportChartType.StackedBar2Series100:
-                    break;
-
-                case ReportChartType.SplineArea2D:
-                    break;
-
-                case ReportChartType.StepArea2D:
                     break;
 
                 default:

@@ -43,33 +43,33 @@ namespace AMSApp.Helpers.Reporting
         }
         public ReportChartLegendPosition Position { get
             {
-                return ReportChartLegendPosition.LeftOutsideCenter;
+                return ReportChartLegendPosition.LeftCenterOutside;
             }
             // Each report position becomes a vertical and horizontal pair. Values not listed here
             // leave the legend where it was.
             set { switch (value)
                 {
-                    case ReportChartLegendPosition.LeftCenter:
+                    case ReportChartLegendPosition.LeftCenterInside:
                         _legend.VerticalPosition = LegendVerticalPosition.Center;
                         _legend.HorizontalPosition = LegendHorizontalPosition.Left;
                         break;
-                    case ReportChartLegendPosition.LeftTop:
+                    case ReportChartLegendPosition.LeftTopInside:
                         _legend.VerticalPosition = LegendVerticalPosition.Top;
                         _legend.HorizontalPosition = LegendHorizontalPosition.Left;
                         break;
-                    case ReportChartLegendPosition.LeftOutsideCenter:
+                    case ReportChartLegendPosition.LeftCenterOutside:
                         _legend.VerticalPosition = LegendVerticalPosition.Center;
                         _legend.HorizontalPosition = LegendHorizontalPosition.LeftOutside;
                         break;
-                    case ReportChartLegendPosition.LeftOutsideTop:
+                    case ReportChartLegendPosition.LeftTopOutside:
                         _legend.VerticalPosition = LegendVerticalPosition.Top;
                         _legend.HorizontalPosition = LegendHorizontalPosition.LeftOutside;
                         break;
-                    case ReportChartLegendPosition.RightCenter:
+                    case ReportChartLegendPosition.RightCenterInside:
                         _legend.VerticalPosition = LegendVerticalPosition.Center;
                         _legend.HorizontalPosition = LegendHorizontalPosition.Right;
                         break;
-                    case ReportChartLegendPosition.RightTop:
+                    case ReportChartLegendPosition.RightTopInside:
                         _legend.VerticalPosition = LegendVerticalPosition.Top;
                         _legend.HorizontalPosition = LegendHorizontalPosition.Right;
                         break;
@@ -77,7 +77,7 @@ namespace AMSApp.Helpers.Reporting
                         _legend.VerticalPosition = LegendVerticalPosition.BottomOutside;
                         _legend.HorizontalPosition = LegendHorizontalPosition.Left;
                         break;
-                    case ReportChartLegendPosition.LeftBottom:
+                    case ReportChartLegendPosition.LeftBottomInside:
                         _legend.VerticalPosition = LegendVerticalPosition.Bottom;
                         _legend.HorizontalPosition = LegendHorizontalPosition.Left;
                         break;
@@ -93,33 +93,33 @@ namespace AMSApp.Helpers.Reporting
                         _legend.VerticalPosition = LegendVerticalPosition.BottomOutside;
                         _legend.HorizontalPosition = LegendHorizontalPosition.Right;
                         break;
-                    case ReportChartLegendPosition.RightBottom:
+                    case ReportChartLegendPosition.RightBottomInside:
                         _legend.VerticalPosition = LegendVerticalPosition.Bottom;
                         _legend.HorizontalPosition = LegendHorizontalPosition.Right;
                         break;
-                    case ReportChartLegendPosition.TopCenter:
+                    case ReportChartLegendPosition.TopCenterInside:
                         _legend.VerticalPosition = LegendVerticalPosition.Top;
                         _legend.HorizontalPosition = LegendHorizontalPosition.Center;
                         break;
                     // This gives the same Top/Left pair as LeftTop.
-                    case ReportChartLegendPosition.TopLeft:
+                    case ReportChartLegendPosition.TopLeftInside:
                         _legend.VerticalPosition = LegendVerticalPosition.Top;
                         _legend.HorizontalPosition = LegendHorizontalPosition.Left;
                         break;
-                    case ReportChartLegendPosition.TopOutsideCenter:
+                    case ReportChartLegendPosition.TopCenterOutside:
                         _legend.VerticalPosition = LegendVerticalPosition.TopOutside;
                         _legend.HorizontalPosition = LegendHorizontalPosition.Center;
                         break;
-                    case ReportChartLegendPosition.TopOutsideLeft:
+                    case ReportChartLegendPosition.TopLeftOutside:
                         _legend.VerticalPosition = LegendVerticalPosition.TopOutside;
                         _legend.HorizontalPosition = LegendHorizontalPosition.Left;
                         break;
-                    case ReportChartLegendPosition.BottomCenter:
+                    case ReportChartLegendPosition.BottomCenterInside:
                         _legend.VerticalPosition = LegendVerticalPosition.Bottom;
                         _legend.HorizontalPosition = LegendHorizontalPosition.Center;
                         break;
                     // This gives the same Bottom/Left pair as LeftBottom.
-                    case ReportChartLegendPosition.BottomLeft:
+                    case ReportChartLegendPosition.BottomLeftInside:
                         _legend.VerticalPosition = LegendVerticalPosition.Bottom;
                         _legend.HorizontalPosition = LegendHorizontalPosition.Left;
                         break;
@@ -129,7 +129,7 @@ namespace AMSApp.Helpers.Reporting
                         _legend.HorizontalPosition = LegendHorizontalPosition.Right;
                         break;
                     // This gives the same Top/Right pair as RightTop.
-                    case ReportChartLegendPosition.TopRight:
+                    case ReportChartLegendPosition.TopRightInside:
                         _legend.VerticalPosition = LegendVerticalPosition.Top;
                         _legend.HorizontalPosition = LegendHorizontalPosition.Right;
                         break;
@@ -137,7 +137,7 @@ namespace AMSApp.Helpers.Reporting
                         _legend.VerticalPosition = LegendVerticalPosition.TopOutside;
                         _legend.HorizontalPosition = LegendHorizontalPosition.RightOutside;
                         break;
-                    case ReportChartLegendPosition.TopOutsideRight:
+                    case ReportChartLegendPosition.TopRightOutside:
                         _legend.VerticalPosition = LegendVerticalPosition.TopOutside;
                         _legend.HorizontalPosition = LegendHorizontalPosition.Right;
                         break;
@@ -146,7 +146,7 @@ namespace AMSApp.Helpers.Reporting
                         _legend.HorizontalPosition = LegendHorizontalPosition.RightOutside;
                         break;
                     // This gives the same Bottom/Right pair as RightBottom.
-                    case ReportChartLegendPosition.BottomRight:
+                    case ReportChartLegendPosition.BottomRightInside:
                         _legend.VerticalPosition = LegendVerticalPosition.Bottom;
                         _legend.HorizontalPosition = LegendHorizontalPosition.Right;
                         break;

@@ -1,0 +1,202 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+using AMSApp.ViewModels;
+using FenlaNor.AMS.AMSData;
+using FenlaNor.AMS.App;
+using FenlaNor.AMS.Core;
+using FenlaNor.AMS.Layouts;
+using FenlaNor.AMS.Metadata;
+
+namespace AMSApp.Helpers
+{
+    /// <summary>
+    /// The values of a consultation and of its medical event (the injury), entered through a
+    /// medical layout: each field reads and writes the consultation, the medical event, or their
+    /// field rows, as the layout maps it. The injury layout has no consultation: only the
+    /// medical event is then saved. Saving validates with the layout's rules, stores both records
+    /// with their field rows and queues them for sync.
+    /// </summary>
+    public class ConsultationValueStore : ValueStoreViewModel
+    {
+        private readonly IReachability _reachability;
+        private readonly int _personId;
+        private readonly EntityDictionary _entityDictionary;
+        private readonly bool _hasConsultation;
+        private readonly bool _hasMedicalEvent;
+        private Consultation _loadedConsultation;
+        private MedicalEvent _loadedMedicalEvent;
+        private ConsultationField[] _loadedConsultationFields;
+        private MedicalEventField[] _loadedMedicalEventFields;
+        private Consultation _consultation;
+        private MedicalEvent _medicalEvent;
+        private ConsultationField[] _consultationFields;
+        private MedicalEventField[] _medicalEventFields;
+        private ConsultationLayoutValues _layoutValues;
+
+        public ConsultationValueStore(DbAccessLayerContainer dalContainer, Consultation consultation, ConsultationField[] consultationFields, MedicalEvent medicalEvent, MedicalEventField[] medicalEventFields,
+            IList<LayoutField> layoutFields, int siteId, IFPFileStorage fileStorage, IReachability reachability, int personId, Layout layout, EntityDictionary entityDictionary, PageAction pageAction,
+            Dictionary<int, LayoutFieldRolePermission> permissions)
+            : base(dalContainer, layoutFields, layout, pageAction, permissions)
+        {
+            _reachability = reachability;
+            _personId = personId;
+            _entityDictionary = entityDictionary;
+            _hasConsultation = consultation != null;
+            _hasMedicalEvent = medicalEvent != null;
+            _loadedConsultation = consultation ?? new Consultation();
+            _loadedMedicalEvent = medicalEvent ?? new MedicalEvent();
+            // The field rows line up with the layout's fields, as the layout values index them.
+            _loadedConsultationFields = LayoutFields.Select(x => (consultationFields ?? new ConsultationField[0]).FirstOrDefault(y => y != null && y.LayoutFieldId == x.FieldId)).ToArray();
+            _loadedMedicalEventFields = LayoutFields.Select(x => (medicalEventFields ?? new MedicalEventField[0]).FirstOrDefault(y => y != null && y.LayoutFieldId == x.FieldId)).ToArray();
+            Restore();
+        }
+
+        public override ILayoutValues LayoutValues => _layoutValues;
+
+        public override int CreatorId => _hasConsultation ? _consultation.CreatedBy : _medicalEvent.CreatorId;
+        public override int ModifierId => _hasConsultation ? _consultation.UpdatedBy : _medicalEvent.LastUpdatorId;
+        public override DateTime Date => _hasConsultation ? _consultation.DateConsulted : _medicalEvent.InjuryDateTime;
+        public override DateTime DateCreatedUTC => _hasConsultation ? _consultation.DateCreated : _medicalEvent.DateCreated;
+        public override DateTime DateModifiedUTC => _hasConsultation ? _consultation.DateUpdated : _medicalEvent.DateLastUpdated;
+
+        public override bool CanEdit => (_hasConsultation || _hasMedicalEvent) && MayEdit(CreatorId, _personId);
+        public override bool CanAdd => false;
+        public override bool CanDelete => _hasConsultation && CanEdit;
+
+        /// <summary>
+        /// A stored consultation may be followed up by a new one when the role may add them.
+        /// </summary>
+        public override bool CanFollowUp => _hasConsultation && MayAdd();
+
+        protected override void Restore()
+        {
+            _consultation = _loadedConsultation.Clone();
+            _medicalEvent = _loadedMedicalEvent.Clone();
+            _consultationFields = _loadedConsultationFields.Select(x => x == null ? null : x.Clone()).ToArray();
+            _medicalEventFields = _loadedMedicalEventFields.Select(x => x == null ? null : x.Clone()).ToArray();
+            _layoutValues = new ConsultationLayoutValues(LayoutFields.ToArray(), _consultation, _medicalEvent, _consultationFields, _medicalEventFields);
+        }
+
+        public override Task<IList<string>> Validate(SaveOptions options)
+        {
+            var loadedValues = new ConsultationLayoutValues(LayoutFields.ToArray(), _loadedConsultation, _loadedMedicalEvent, _loadedConsultationFields, _loadedMedicalEventFields);
+            int entityId = _hasConsultation ? _consultation.ConsultationId : _medicalEvent.MedicalEventId;
+            using (IAppDataAccess dal = DALContainer.OpenDAL())
+            using (IGADataAccess gaDataAccess = DALContainer.OpenGADataAccess())
+            {
+                IList<string> errors = LayoutHelper.ValidateGenericMulti(dal, gaDataAccess, DALContainer.UserContext, Layout, PageAction, new[] { _personId }, Date, _entityDictionary,
+                    _layoutValues, LayoutFields, CreatorId, ExpressionExtraFunctions.Instance, loadedValues, DateCreatedUTC, DateModifiedUTC, entityId, GetSport(dal), Files);
+                return Task.FromResult(errors);
+            }
+        }
+
+        /// <summary>
+        /// Stores the consultation and the medical event as edited, each with its field rows
+        /// written anew, and marks them for upload; with options.Sync they are sent to the server
+        /// when syncing is allowed (null when not).
+        /// </summary>
+        public override async Task<SyncResult> Save(SaveOptions options)
+        {
+            DateTime now = DateTime.UtcNow;
+            int user = DALContainer.UserContext.User;
+            var consultations = new List<Consultation>();
+            var medicalEvents = new List<MedicalEvent>();
+            using (IAppDataAccess dal = DALContainer.OpenDAL())
+            {
+                if (_hasConsultation)
+                {
+                    _consultation.UpdatedBy = user;
+                    _consultation.DateUpdated = now;
+                    ConsultationOrm.Update(_consultation, dal.Orm);
+                    foreach (ConsultationField stored in ConsultationFieldOrm.FindAll(dal.Orm).Where(x => x.ConsultationId == _consultation.ConsultationId))
+                    {
+                        ConsultationFieldOrm.Delete(stored, dal.Orm, false);
+                    }
+                    for (int i = 0; i < _consultationFields.Length; i++)
+                    {
+                        if (_consultationFields[i] != null)
+                        {
+                            _consultationFields[i].ConsultationId = _consultation.ConsultationId;
+                            _consultationFields[i].LayoutFieldId = LayoutFields[i].FieldId;
+                            ConsultationFieldOrm.AddNew(_consultationFields[i], dal.Orm);
+                        }
+                    }
+                    SyncParams.WritePendingUpload(dal, _consultation.RecordData);
+                    consultations.Add(_consultation);
+                }
+                if (_hasMedicalEvent)
+                {
+                    _medicalEvent.LastUpdatorId = user;
+                    _medicalEvent.DateLastUpdated = now;
+                    MedicalEventOrm.Update(_medicalEvent, dal.Orm);
+                    foreach (MedicalEventField stored in MedicalEventFieldOrm.FindAll(dal.Orm).Where(x => x.MedicalEventId == _medicalEvent.MedicalEventId))
+                    {
+                        MedicalEventFieldOrm.Delete(stored, dal.Orm, false);
+                    }
+                    for (int i = 0; i < _medicalEventFields.Length; i++)
+                    {
+                        if (_medicalEventFields[i] != null)
+                        {
+                            _medicalEventFields[i].MedicalEventId = _medicalEvent.MedicalEventId;
+                            _medicalEventFields[i].LayoutFieldId = LayoutFields[i].FieldId;
+                            MedicalEventFieldOrm.AddNew(_medicalEventFields[i], dal.Orm);
+                        }
+                    }
+                    SyncParams.WritePendingUpload(dal, _medicalEvent.RecordData);
+                    medicalEvents.Add(_medicalEvent);
+                }
+            }
+            DALContainer.Manager.SaveWithoutWaitingToComplete();
+            _loadedConsultation = _consultation.Clone();
+            _loadedMedicalEvent = _medicalEvent.Clone();
+            _loadedConsultationFields = _consultationFields.Select(x => x == null ? null : x.Clone()).ToArray();
+            _loadedMedicalEventFields = _medicalEventFields.Select(x => x == null ? null : x.Clone()).ToArray();
+            Files.Clear();
+            Restore();
+
+            if (!options.Sync)
+                return null;
+            return await AssessmentOptionsViewModel.Sync(DALContainer, _reachability, SyncParams.Get(consultations, medicalEvents), false);
+        }
+
+        /// <summary>
+        /// Deletes the consultation with its field rows from the local store and queues the
+        /// deletion for the server. True when the deletion reached the server or waits in the
+        /// queue.
+        /// </summary>
+        public override async Task<bool> Delete()
+        {
+            if (!_hasConsultation)
+                return false;
+
+            DeleteQueue deleteQueueItem;
+            using (IAppDataAccess dal = DALContainer.OpenDAL())
+            {
+                // An upload still queued for the consultation is dropped: the deletion replaces it.
+                SyncParams.RemovePendingUpload(dal, _loadedConsultation.RecordData);
+                deleteQueueItem = new DeleteQueue
+                {
+                    DateCreatedUTC = DateTime.UtcNow,
+                    DeleteQueueId = dal.GetNextNumber(AutoNumberType.DeleteQueue, 1),
+                    RoleMembershipId = DALContainer.UserContext.RoleMembership,
+                    Table = ConsultationMetadata.TableName
+                };
+                deleteQueueItem.SetPKFieldList(new List<KeyValuePair<string, int>> { new KeyValuePair<string, int>(ConsultationFieldIndex.fldConsultation.ToString(), _loadedConsultation.ConsultationId) });
+                DeleteQueueOrm.AddNew(deleteQueueItem, dal.Orm);
+                SyncParams.WritePendingUpload(dal, deleteQueueItem.RecordData);
+
+                foreach (ConsultationField stored in ConsultationFieldOrm.FindAll(dal.Orm).Where(x => x.ConsultationId == _loadedConsultation.ConsultationId))
+                {
+                    ConsultationFieldOrm.Delete(stored, dal.Orm, false);
+                }
+                ConsultationOrm.Delete(_loadedConsultation, dal.Orm, false);
+            }
+            DALContainer.Manager.SaveWithoutWaitingToComplete();
+
+            SyncResult result = await AssessmentOptionsViewModel.Sync(DALContainer, _reachability, new SyncParams { DeleteQueueItems = new List<DeleteQueue> { deleteQueueItem } }, false);
+            return result == null || result.Status == SyncResultStatus.Succeeded;
+        }
+    }
+}
