@@ -96,7 +96,7 @@ namespace DalneTor.GameAnalysis.Metadata
         private static RecordPrimaryKey GetPrimaryKey()
         {
             return new RecordPrimaryKey((
-                (Int32)StatTypeFieldIndex.fldStatType));
+                (Int32)StatTypeFieldIndex.fldStatType + 1));
         }
 
         private static RecordIndex[] GetIndexes()

@@ -82,7 +82,8 @@ namespace FenlaNor.AMS.AMSData
 
         /// <summary>
         /// Builds an unsaved record holding the resolved value, so the result may carry a role or
-        /// default value even though the person has no stored row.
+        /// default value even though the person has no stored row. Its key is the stored row's: a
+        /// per-user preference under membership 28, as GetInternal and SetInternal keep it.
         /// </summary>
         public static PersonPreference FindPersonPreferenceOrDefault(IDataAccess db, Int32 personId, Int32 roleId, Int32 roleMembershipId, Int32 regionId, PreferenceBooleanIds preferenceId)
         {
@@ -95,7 +96,7 @@ namespace FenlaNor.AMS.AMSData
             return new PersonPreference()
             {
                 PersonId = personId,
-                RoleMembershipId = roleMembershipId,
+                RoleMembershipId = param != null && param.IsPerUser ? 28 : roleMembershipId,
                 Value = value,
                 PreferenceId = (Int32)preferenceId
             };
@@ -112,7 +113,7 @@ namespace FenlaNor.AMS.AMSData
             return new PersonPreference()
             {
                 PersonId = personId,
-                RoleMembershipId = roleMembershipId,
+                RoleMembershipId = param != null && param.IsPerUser ? 28 : roleMembershipId,
                 Value = value,
                 PreferenceId = (Int32)preferenceId
             };
@@ -129,7 +130,7 @@ namespace FenlaNor.AMS.AMSData
             return new PersonPreference()
             {
                 PersonId = personId,
-                RoleMembershipId = roleMembershipId,
+                RoleMembershipId = param != null && param.IsPerUser ? 28 : roleMembershipId,
                 Value = value,
                 PreferenceId = (Int32)preferenceId
             };

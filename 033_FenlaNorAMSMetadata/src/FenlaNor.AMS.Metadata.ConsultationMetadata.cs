@@ -162,7 +162,7 @@ namespace FenlaNor.AMS.Metadata
         private static RecordPrimaryKey GetPrimaryKey()
         {
             return new RecordPrimaryKey(
-                (int)ConsultationFieldIndex.fldConsultation);
+                (int)ConsultationFieldIndex.fldConsultation + 1);
         }
 
         /// <summary>
