@@ -17,6 +17,15 @@ namespace CentralServer
 
         public static void Main(string[] args)
         {
+            Create(args).Run();
+        }
+
+        /// <summary>
+        /// The server as Main runs it, on the given arguments (--urls, --Store:File=..., ...): its store
+        /// opened and its routes mapped, not yet started. The store closes when the server stops.
+        /// </summary>
+        public static WebApplication Create(string[] args)
+        {
             WebApplicationBuilder builder = WebApplication.CreateBuilder(args);
             builder.Services.Configure<JsonOptions>(o => o.SerializerOptions.PropertyNamingPolicy = null);
 
@@ -27,17 +36,16 @@ namespace CentralServer
             if (string.IsNullOrEmpty(seedFile))
                 seedFile = Path.Combine(AppContext.BaseDirectory, "seed.json");
 
-            using (var store = new Store(storeFile, seedFile))
-            {
-                WebApplication app = builder.Build();
-                AuthApi.Map(app, store);
-                SyncApi.Map(app, store);
-                FileApi.Map(app, store);
-                ReportApi.Map(app, store);
-                GameAnalysisApi.Map(app, store);
-                MiscApi.Map(app, store);
-                app.Run();
-            }
+            var store = new Store(storeFile, seedFile);
+            WebApplication app = builder.Build();
+            app.Lifetime.ApplicationStopped.Register(store.Dispose);
+            AuthApi.Map(app, store);
+            SyncApi.Map(app, store);
+            FileApi.Map(app, store);
+            ReportApi.Map(app, store);
+            GameAnalysisApi.Map(app, store);
+            MiscApi.Map(app, store);
+            return app;
         }
     }
 }
