@@ -12,6 +12,13 @@ namespace AMSApp.DataAccess
         public int Role { get; set; }
         public int RoleMembership { get; set; }
 
+        /// <summary>
+        /// The names of the role and region, which the role picker shows before anything of the
+        /// site is in the local store.
+        /// </summary>
+        public string RoleName { get; set; }
+        public string RegionName { get; set; }
+
         public int RoleMembershipStartDateYear { get; set; }
         public int RoleMembershipStartDateMonth { get; set; }
         public int RoleMembershipStartDateDay { get; set; }

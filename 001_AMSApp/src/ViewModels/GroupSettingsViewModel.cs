@@ -114,7 +114,7 @@ namespace AMSApp.ViewModels
 				// are still saved. An empty list is what select-all stands for: show every group.
 				var ids = _allItems.Where(x=> x.Checked).Select(x => x.Value ).ToList();
 				var pref = new PersonPreferenceHelper(dal, DALContainer.UserContext);
-				pref.SetInt32CSVArray( FenlaNor.AMS.Metadata.PreferenceStringIds.Items_Settings_VisibleGroupIds, ids);
+				pref.SetInt32CSVArray( FenlaNor.AMS.Metadata.PreferenceStringIds.IOSAssessmentEntrySyncSpecificGroupIds, ids);
 				DALContainer.Manager.SaveWithoutWaitingToComplete();
 				await NavigationManager.GetNavigation().PopAsync();
 			}
@@ -181,7 +181,7 @@ namespace AMSApp.ViewModels
 			using ( IAppDataAccess dal = dalContainer.OpenDAL())
 			{
 				var pref = new PersonPreferenceHelper(dal, dalContainer.UserContext);
-				var selectedGroups = pref.GetInt32JsonArray(FenlaNor.AMS.Metadata.PreferenceStringIds.Items_Settings_VisibleGroupIds);
+				var selectedGroups = pref.GetInt32CSVArray(FenlaNor.AMS.Metadata.PreferenceStringIds.IOSAssessmentEntrySyncSpecificGroupIds);
 
 				var favouriteGroupIds = GetFavouriteGroupIds(pref);
 
@@ -264,7 +264,7 @@ namespace AMSApp.ViewModels
 		public static IList<int> GetFavouriteGroupIds(IPersonPreferenceHelper prefs)
 		{
 			var favouriteGroupIds = new List<int>();
-			var favouriteGroupsStr = prefs.GetString(FenlaNor.AMS.Metadata.PreferenceStringIds.Items_Settings_Favourites_GroupIds);
+			var favouriteGroupsStr = prefs.GetString(FenlaNor.AMS.Metadata.PreferenceStringIds.Favourite_Groups);
 			if (!string.IsNullOrEmpty(favouriteGroupsStr))
 			{
 				// The ids are '~'-separated, so "12~7~" gives 12 and 7. Empty entries are dropped,

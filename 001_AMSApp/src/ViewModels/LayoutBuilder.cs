@@ -1315,7 +1315,7 @@ namespace AMSApp.ViewModels
 
                             // Injury codes go out as invariant-culture strings, matching the
                             // string path that SetValue parses back through
-                            // GetInjuryCodeWithLaterality.
+                            // ConsultationLayoutValues.GetInjurySelection.
                             if (selected != null && selected.Value != 28)
                             {
                                 result = new TypedValue()
@@ -1480,7 +1480,7 @@ namespace AMSApp.ViewModels
 
                         if (injuryCodePicker != null)
                         {
-                            ConsultationValueStore.InjuryCodeWithLaterality injuryCodeWithLaterality = ConsultationValueStore.GetInjuryCodeWithLaterality(value);
+                            ConsultationLayoutValues.InjurySelection injuryCodeWithLaterality = ConsultationLayoutValues.GetInjurySelection(value);
 
                             // If several items share the id, the last match stays selected. If
                             // none match, the current selection is kept. A null ItemsSource throws

@@ -400,7 +400,7 @@ namespace AMSApp.ViewModels
                 IncludeAncestors = false,
                 IncludeDescendants = true,
             });
-            IList<int> visibleGroupIds = new PersonPreferenceHelper(dal, userContext).GetInt32CSVArray(PreferenceStringIds.Items_Settings_VisibleGroupIds);
+            IList<int> visibleGroupIds = new PersonPreferenceHelper(dal, userContext).GetInt32CSVArray(PreferenceStringIds.IOSAssessmentEntrySyncSpecificGroupIds);
             return groups.Where(x => visibleGroupIds.Count == 0 || visibleGroupIds.Contains(x.GroupId)).OrderBy(x => x.Name).ToList();
         }
 
@@ -414,7 +414,7 @@ namespace AMSApp.ViewModels
             {
                 return new List<int> { options.GroupId };
             }
-            IList<int> visibleGroupIds = preferences.GetInt32CSVArray(PreferenceStringIds.Items_Settings_VisibleGroupIds);
+            IList<int> visibleGroupIds = preferences.GetInt32CSVArray(PreferenceStringIds.IOSAssessmentEntrySyncSpecificGroupIds);
             if (visibleGroupIds.Count == 0)
             {
                 return new List<int>();

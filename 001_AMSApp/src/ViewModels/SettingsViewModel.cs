@@ -454,7 +454,7 @@ namespace AMSApp.ViewModels
             {
                 _store = current.GetStore();
                 _localCacheItemCount = SyncParams.GetSyncAllSyncParams(dal).GetNeedSaveToServiceCount();
-                _groupsCount = new PersonPreferenceHelper(dal, current).GetInt32CSVArray(PreferenceStringIds.Items_Settings_VisibleGroupIds).Count;
+                _groupsCount = new PersonPreferenceHelper(dal, current).GetInt32CSVArray(PreferenceStringIds.IOSAssessmentEntrySyncSpecificGroupIds).Count;
                 _hasAssessmentLayouts = dal.GetAssessmentLayoutsWithWizards().Any();
                 var roles = RoleOrm.FindAll(dal.Orm).ToDictionary(x => x.RoleId);
                 RoleMembers = RoleMemberOrm.FindAll(dal.Orm)

@@ -4,6 +4,7 @@ using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using System.IO;
 using System.IO.IsolatedStorage;
+using System.Reflection;
 using FenlaNor.AMS.App;
 
 namespace AMSApp.Shared
@@ -62,13 +63,26 @@ namespace AMSApp.Shared
 
         public string GetPath()
         {
-            return (GetIsolatedStorageRoot(IsolatedStorageScope.User | IsolatedStorageScope.Application));
+            return (GetStoreRoot());
+        }
+
+        /// <summary>
+        /// The folder of the store that GetStore() opens, where Save and GetStream write. .NET keeps
+        /// it in IsolatedStorageFile.RootDirectory (not public); Mono's store, which has no such
+        /// property, lies where GetIsolatedStorageRoot says.
+        /// </summary>
+        private string GetStoreRoot()
+        {
+            var rootDirectory = typeof(IsolatedStorageFile).GetProperty("RootDirectory", BindingFlags.Instance | BindingFlags.NonPublic);
+            return rootDirectory != null
+                ? ((string)rootDirectory.GetValue(this.GetStore())).TrimEnd('/', '\\')
+                : GetIsolatedStorageRoot(IsolatedStorageScope.User | IsolatedStorageScope.Application);
         }
 
         [SuppressMessage("Microsoft.Design", "CA1062:Validate arguments of public methods", MessageId = "0")]
         public string[] GetFileNames(string searchPattern)
         {
-            string root = GetIsolatedStorageRoot(IsolatedStorageScope.User | IsolatedStorageScope.Application);
+            string root = GetStoreRoot();
 
             var root_dir = new System.IO.DirectoryInfo(root);
 

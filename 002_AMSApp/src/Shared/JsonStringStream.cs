@@ -32,7 +32,7 @@ namespace AMSApp.Shared
                 catch
                 {
                     // If the position is not quickly available, then wrap the base stream with a quickly calculable position.
-                    baseStream = new PositionStream(baseStream);
+                    baseStream = new ProgressStream(baseStream, baseStreamLengthIfKnown);
                 }
             }
 
