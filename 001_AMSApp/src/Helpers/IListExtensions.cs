@@ -12,7 +12,7 @@ namespace AMSApp.Helpers
         /// </summary>
         /// <param name="newItems">Items.</param>
         /// <param name="existingItems">Other items.</param>
-        public static void UpdateItems<T, K>(IList<T> newItems, IList<T> existingItems, Func<T, K> getKey)
+        public static void UpdateItems<T, K>(this IList<T> newItems, IList<T> existingItems, Func<T, K> getKey)
         {
             UpdateItems(newItems, existingItems, getKey, null);
         }
@@ -22,7 +22,7 @@ namespace AMSApp.Helpers
         /// </summary>
         /// <param name="newItems">Items.</param>
         /// <param name="existingItems">Other items.</param>
-        public static void UpdateItems<T, K>(IList<T> newItems, IList<T> existingItems, Func<T, K> getKey, Action<T, T> updateItem)
+        public static void UpdateItems<T, K>(this IList<T> newItems, IList<T> existingItems, Func<T, K> getKey, Action<T, T> updateItem)
         {
             // A transaction batches the change notifications so bound views refresh once, at the
             // commit.
@@ -44,7 +44,7 @@ namespace AMSApp.Helpers
         /// <param name="getKey">Get key.</param>
         /// <param name="updateItem">Update item.</param>
         /// <param name="onRemove">On remove.</param>
-        public static void UpdateItemsTriggerReset<T, K>(IList<T> newItems, IList<T> existingItems, Func<T, K> getKey, Action<T, T> updateItem, Action<T> onRemove)
+        public static void UpdateItemsTriggerReset<T, K>(this IList<T> newItems, IList<T> existingItems, Func<T, K> getKey, Action<T, T> updateItem, Action<T> onRemove)
         {
             if (existingItems is RangeObservableCollection<T> a)
                 a.BeginTransaction();
@@ -60,7 +60,7 @@ namespace AMSApp.Helpers
         /// </summary>
         /// <param name="newItems">Items.</param>
         /// <param name="existingItems">Other items.</param>
-        public static void UpdateItems<T, K>(IList<T> newItems, IList<T> existingItems, Func<T, K> getKey, Action<T, T> updateItem, Action<T> onRemove)
+        public static void UpdateItems<T, K>(this IList<T> newItems, IList<T> existingItems, Func<T, K> getKey, Action<T, T> updateItem, Action<T> onRemove)
         {
             if (existingItems is RangeObservableCollection<T> a)
                 a.BeginTransaction();
@@ -79,7 +79,7 @@ namespace AMSApp.Helpers
         /// <param name="onRemove">On remove.</param>
         /// <typeparam name="T">The item type.</typeparam>
         /// <typeparam name="K">The key type.</typeparam>
-        public static void UpdateItemsInternal<T, K>(IList<T> newItems, IList<T> existingItems, Func<T, K> getKey, Action<T, T> updateItem, Action<T> onRemove)
+        public static void UpdateItemsInternal<T, K>(this IList<T> newItems, IList<T> existingItems, Func<T, K> getKey, Action<T, T> updateItem, Action<T> onRemove)
         {
             // Keys must be unique in both lists; a duplicate key makes ToDictionary throw
             // ArgumentException.

@@ -567,13 +567,13 @@ namespace AMSApp.ViewModels
         {
             switch (type)
             {
-                case SCPersonSessionEntityType.Player:
+                case SCPersonSessionEntityType.Person:
                     return new PersonCalendarItemHelper(userContext, store);
 
-                case SCPersonSessionEntityType.OfficialPerson:
+                case SCPersonSessionEntityType.GroupCalendar:
                     return new GroupCalendarItemHelper(userContext);
 
-                // Only Player and OfficialPerson items get a helper, and any other entity type
+                // Only Person and GroupCalendar items get a helper, and any other entity type
                 // gets null.
                 default:
                     return null;

@@ -44,21 +44,21 @@ namespace AMSApp.ViewModels
 
             // The session row goes first and its children after it; all four lists were read up
             // front, so this order does not change what gets deleted.
-            SCPersonSessionOrm.Delete(item, dal.Orm);
+            SCPersonSessionOrm.Delete(item, dal.Orm, false);
 
             foreach (SCEntitySessionField sessionField in sessionFields)
             {
-                SCEntitySessionFieldOrm.Delete(sessionField, dal.Orm);
+                SCEntitySessionFieldOrm.Delete(sessionField, dal.Orm, false);
             }
 
             foreach (SCEntitySessionExercise sessionExercise in sessionExercises)
             {
-                SCEntitySessionExerciseOrm.Delete(sessionExercise, dal.Orm);
+                SCEntitySessionExerciseOrm.Delete(sessionExercise, dal.Orm, false);
             }
 
             foreach (SCEntitySessionExerciseField sessionExerciseField in sessionExerciseFields)
             {
-                SCEntitySessionExerciseFieldOrm.Delete(sessionExerciseField, dal.Orm);
+                SCEntitySessionExerciseFieldOrm.Delete(sessionExerciseField, dal.Orm, false);
             }
 
             return deleteQueueItems;
@@ -95,11 +95,11 @@ namespace AMSApp.ViewModels
                         DeleteQueueItems = deleteQueueItems
                     };
 
-                    // Returns true only when the sync result is Processed. When syncing is not
+                    // Returns true only when the sync result is Succeeded. When syncing is not
                     // allowed, it returns true because the deletions stay queued locally and
                     // pending upload.
                     FenlaNor.AMS.App.SyncResult result = await SyncQueue.EnqueueMessage(syncIn, false, dalContainer);
-                    if (result.Status == SyncResultStatus.Processed)
+                    if (result.Status == SyncResultStatus.Succeeded)
                         success = true;
                 }
                 else
@@ -133,7 +133,7 @@ namespace AMSApp.ViewModels
                     };
 
                     FenlaNor.AMS.App.SyncResult result = await SyncQueue.EnqueueMessage(syncIn, false, dalContainer);
-                    if (result.Status == SyncResultStatus.Processed)
+                    if (result.Status == SyncResultStatus.Succeeded)
                         success = true;
                 }
                 else
@@ -226,7 +226,7 @@ namespace AMSApp.ViewModels
             {
                 // A new page can be saved only when it has exactly one session per person. An edit
                 // page needs no such count.
-                return CanEditAny && ((this.PageAction == PageAction.New && this.SessionPerPerson.Count == 1) || this.PageAction == PageAction.Edit);
+                return CanEditAny && ((this.PageAction == PageAction.Add && this.SessionPerPerson.Count == 1) || this.PageAction == PageAction.Edit);
             }
         }
 

@@ -1,15 +1,11 @@
 using Xamarin.Forms;
 using FenlaNor.AMS.AMSData;
-using FenlaNor.AMS.Forms;
 using FenlaNor.AMS.Metadata;
-using FenlaNor.Metadata;
 using AMSApp.Helpers;
 using AMSApp.Views;
 using FenlaNor.AMS.App;
 using FenlaNor.AMS.Core;
-using FenlaNor.AMS.Forms.Controls;
 using FenlaNor.AMS.SC;
-using FenlaNor.Utilities;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -58,7 +54,7 @@ namespace AMSApp.ViewModels
                         SCPersonSessionValueStore.UpdatePersonSession(old, store, siteWideScTypes);
                     }
 
-                    if (pageAction == PageAction.New)
+                    if (pageAction == PageAction.Add)
                     {
                         IsSaving = true;
 
@@ -261,7 +257,7 @@ namespace AMSApp.ViewModels
             // above are already done.
             if (allowed)
             {
-                if (pageAction == PageAction.New)
+                if (pageAction == PageAction.Add)
                 {
                     // Replaces the page's session list with the newly created ones; the first
                     // becomes the current session returned to the caller.
@@ -274,7 +270,7 @@ namespace AMSApp.ViewModels
                         // queued for upload and no completion event is raised.
                         var syncResult = await SyncQueue.EnqueueMessage(syncParams, false, DALContainer);
 
-                        if (syncResult.Status == SyncResultStatus.Success)
+                        if (syncResult.Status == SyncResultStatus.Succeeded)
                         {
                             foreach (var updatedPersonSession in SessionPerPerson)
                             {
@@ -334,7 +330,7 @@ namespace AMSApp.ViewModels
                         {
                             var syncResult = await SyncQueue.EnqueueMessage(syncParams, false, DALContainer);
 
-                            if (syncResult.Status == SyncResultStatus.Success)
+                            if (syncResult.Status == SyncResultStatus.Succeeded)
                             {
                                 // Only exercises get server ids copied back here; sessions being
                                 // edited already have their ids.
@@ -413,7 +409,7 @@ namespace AMSApp.ViewModels
             get
             {
                 _saveAllCommand = _saveAllCommand ?? _commandFactory.Create(
-                                      delegate
+                                      delegate (object s)
                                       {
                                           _device.BeginInvokeOnMainThread(
                                               async () =>

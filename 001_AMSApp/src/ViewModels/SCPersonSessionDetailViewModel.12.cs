@@ -26,7 +26,7 @@ namespace AMSApp.ViewModels
         readonly IReachability _reachability = Resolver.Resolve<IReachability>();
 
         readonly Dictionary<ICheckableItem, bool> _cache = new Dictionary<ICheckableItem, bool>();
-        readonly RangeObservableCollection<SCPersonSessionListItem> _calendars = new RangeObservableCollection<SCPersonSessionListItem>();
+        RangeObservableCollection<SCPersonSessionListItem> _calendars = new RangeObservableCollection<SCPersonSessionListItem>();
         ObservableCollection<StoredFileListItem> _attachments = new ObservableCollection<StoredFileListItem>();
         Dictionary<int, SCExercise> _exercises = new Dictionary<int, SCExercise>();
 
@@ -161,24 +161,6 @@ namespace AMSApp.ViewModels
         #region Private utility methods
 
 
-        /// <summary>
-        /// As a struct with only readonly values, this key compares by value. Two keys with the
-        /// same Id, EntityType and EntityId are equal when used in a dictionary.
-        /// </summary>
-        public struct EntitySessionKey
-        {
-            public EntitySessionKey(int id, SCPersonSessionEntityType entityType, int entityId)
-            {
-                this.Id = id;
-                this.EntityType = entityType;
-                this.EntityId = entityId;
-            }
-
-            public int Id { get; }
-            public SCPersonSessionEntityType EntityType { get; }
-            public int EntityId { get; }
-        }
-
         public class SavedCurrentAndAllSessions
         {
             public SCPersonSession Current { get; set; }
@@ -218,7 +200,7 @@ namespace AMSApp.ViewModels
                 // every session in SessionPerPerson gets a column key list.
                 this._keysDictionary = GetKeysDictionary(exerciseIdToFieldDictionary, personSessionIdToEntitySessionExercises);
                 // ToDictionary throws if two exercises share an ExerciseId.
-                this._exercises = dal.GetSCExercises().ToDictionary(x => x.ExerciseId);
+                this._exercises = SCExerciseOrm.FindAll(dal.Orm).ToDictionary(x => x.ExerciseId);
 
                 ICalendarItemHelper calendarItemHelper = PersonScheduleItemViewModel.GetCalendarItemHelper((SCPersonSessionEntityType)current.EntityType, DALContainer.UserContext, Store);
                 // Edit permission is worked out once, from the current session's entity type,
@@ -274,7 +256,7 @@ namespace AMSApp.ViewModels
                 {
                     List<StoredFileListItem> attachments = new List<StoredFileListItem>();
                     //go and get the folder
-                    var f = dal.GetPersonFolders(FPFolderType.PersonSession).FirstOrDefault(z => (z.PersonOrGroupId == x.PersonSessionId));   //the calendar item folders are assigned to the child, not the calendar
+                    var f = dal.GetPersonFolders(FPFolderType.SCPersonSession).FirstOrDefault(z => (z.PersonOrGroupId == x.PersonSessionId));   //the calendar item folders are assigned to the child, not the calendar
 
                     if (f != null)
                     {
@@ -290,7 +272,7 @@ namespace AMSApp.ViewModels
                         var convertedImages = FileExplorerViewModel.GetStoredFileIdToImageSourceDictionary(s, s2, fileExistenceCache, DALContainer.Preferences.GetStoredSiteId(), DALContainer.FileStorage, DALContainer.Preferences);
                         // A file with no entry in convertedImages still gets a list item, with a
                         // null image.
-                        attachments.AddRange(s.Select(y => new StoredFileListItem(y, convertedImages.TryGetValue(y.StoredFileId, out var temp) ? temp : null, null, this.Store, this.DALContainer.UserContext, FPFolderType.PersonSession, x.PersonSessionId)));
+                        attachments.AddRange(s.Select(y => new StoredFileListItem(y, convertedImages.TryGetValue(y.StoredFileId, out var temp) ? temp : null, null, this.Store, this.DALContainer.UserContext, FPFolderType.SCPersonSession, x.PersonSessionId)));
                     }
                     return attachments;
                 })
@@ -335,7 +317,7 @@ namespace AMSApp.ViewModels
                 // The field map is keyed by EntitySessionExerciseId. When an element has none, a
                 // new empty dictionary is used, so each list item always gets a non-null field
                 // map.
-                Dictionary<SCExerciseFieldType, SCEntitySessionExerciseField> fields = fieldsDictionary.GetValue(element.EntitySessionExerciseId, new Dictionary<SCExerciseFieldType, SCEntitySessionExerciseField>());
+                Dictionary<SCExerciseFieldType, SCEntitySessionExerciseField> fields = CommonSC.GetValue(fieldsDictionary, element.EntitySessionExerciseId, new Dictionary<SCExerciseFieldType, SCEntitySessionExerciseField>());
                 list.Add(new SCEntitySessionExerciseListItem(personSession, element, fields, keys, store, amsStrings, exercises, canEdit));
             }
 

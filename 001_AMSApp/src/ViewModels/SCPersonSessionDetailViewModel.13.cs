@@ -17,8 +17,6 @@ namespace AMSApp.ViewModels
         /// </summary>
         public delegate void DeleteEventHandler(object sender, FenlaNor.AMS.App.TypedEventArgs<SCPersonSession> e);
 
-        public delegate void OnExerciseAddedEventHandler(object sender, EventArgs e);
-
         public delegate void SaveCompleteEventHandler(object sender, EventArgs e);
 
         /// <summary>

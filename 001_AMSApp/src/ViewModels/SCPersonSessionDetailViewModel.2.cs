@@ -28,15 +28,15 @@ namespace AMSApp.ViewModels
             RPECodeItems.AddRange(dal.FindCodesByCodeTypeId(null, 199).OrderBy(x => x.SortOrder).Select(x => new CodeListItem(x)).ToList());
             DateTimeModel.Store = Store;
             Item = current;
-            DateTimeModel.PersonSessionDefaultDurationMinutes = new PersonPreferenceHelper(dal, userContext).GetInt32(PreferenceInt32Ids.RatingPersonSessionDefaultDurationMinutes);
+            DateTimeModel.PersonSessionDefaultDurationMinutes = new PersonPreferenceHelper(dal, userContext).GetInt32(PreferenceInt32Ids.PersonSessionDefaultDurationMinutes);
             _creator = new Person();
             // A failed lookup leaves null, not an empty Person, so users of _creator, _updator and
             // _person must check for null.
-            if (!PersonOrm.Find(_creator, dal.Orm, Item.CreatedById)) _creator = null;
+            if (!PersonOrm.Find(_creator, dal.Orm, Item.CreatedById, false)) _creator = null;
             _updator = new Person();
-            if (!PersonOrm.Find(_updator, dal.Orm, Item.UpdatedById)) _updator = null;
+            if (!PersonOrm.Find(_updator, dal.Orm, Item.UpdatedById, false)) _updator = null;
             _person = new Person();
-            if (!PersonOrm.Find(_person, dal.Orm, Item.PersonId)) _person = null;
+            if (!PersonOrm.Find(_person, dal.Orm, Item.PersonId, false)) _person = null;
             DateTimeModel.AllDay = IsAllDay(Item);
             var calendarItemPropertiesManager = new CalendarItemPropertiesManager(dal, Store);
             calendarItemPropertiesManager.LoadSessions(new[] { Item });
@@ -163,7 +163,7 @@ namespace AMSApp.ViewModels
                     {
                         // The id is reserved before the editor opens, so a cancelled add can leave
                         // a gap in the numbering.
-                        _entitySessionExerciseNextNumber = dal.GetNextNumber(AutoNumberType.EntitySessionExercise);
+                        _entitySessionExerciseNextNumber = dal.GetNextNumber(AutoNumberType.SCEntitySessionExercise, 1);
 
                         var nextSortOrder = 0;
                         // Max throws on an empty sequence, so an empty list starts at zero;

@@ -1,4 +1,3 @@
-using AMSApp.CustomControls;
 using AMSApp.Helpers;
 using FenlaNor.AMS.App;
 using FenlaNor.AMS.Core;

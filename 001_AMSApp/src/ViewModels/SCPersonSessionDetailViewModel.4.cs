@@ -15,7 +15,6 @@ using System.Diagnostics;
 using System.Linq;
 using Xamarin.Essentials;
 using Xamarin.Forms;
-using Calendar = FenlaNor.AMS.Metadata.Calendar;
 
 namespace AMSApp.ViewModels
 {
@@ -76,13 +75,13 @@ namespace AMSApp.ViewModels
                         var entityId = i.Value;
                         var entitySession =
                             SessionPerPerson.FirstOrDefault(x =>
-                                x.EntityType == (int) SCPersonSessionEntityType.Calendar && x.PersonId == entityId);
+                                x.EntityType == (int) SCPersonSessionEntityType.GroupCalendar && x.PersonId == entityId);
                         if (i.Checked)
                         {
                             if (entitySession == null)
                             {
                                 addPersonEntityIdAndTypes.Add(
-                                    Tuple.Create(entityId, SCPersonSessionEntityType.Calendar));
+                                    Tuple.Create(entityId, SCPersonSessionEntityType.GroupCalendar));
                             }
                         }
                         else
@@ -112,7 +111,7 @@ namespace AMSApp.ViewModels
                     var newPersonSessionIds = CommonSC.AssignEntitiesToSCPersonSession(dal, Store, DALContainer.UserContext.User,
                         addPersonEntityIdAndTypes.Select(x => x.Item1).ToArray(),
                         addPersonEntityIdAndTypes.Select(x => (int) x.Item2).ToArray(),
-                        Item.PersonSessionId, (int)FormType.SCPersonSession);
+                        Item.PersonSessionId, Item.SessionGroupId);
                     
                     // Only the ids are known here, so these bare records serve to queue the new
                     // rows for upload.
@@ -155,7 +154,7 @@ namespace AMSApp.ViewModels
                         var deletePersonSessionIds = deletePersonSessions.Select(x => x.PersonSessionId).ToArray();
                         
                         CommonSC.DeleteSCPersonSessions(dal, Store,DALContainer.UserContext.User,
-                            deletePersonSessionIds, (int)FormType.SCPersonSession);
+                            deletePersonSessionIds, Item.SessionGroupId);
 
                         // Histories are read after the delete so the rows it produced are queued
                         // for upload.
@@ -305,7 +304,7 @@ namespace AMSApp.ViewModels
                     if (SessionPerPerson.Count == 0)
                     {
                         IListExtensions.UpdateItems(new List<SCPersonSessionListItem>(), this.Calendars,
-                            x => this.GetKey(x), (x, y) => this.UpdateItem(x, y));
+                            x => GetKey(x), (x, y) => this.UpdateItem(x, y));
                     }
                     else
                     {
@@ -316,7 +315,7 @@ namespace AMSApp.ViewModels
                                         this.AMSStrings,
                                         this.DALContainer.Preferences.GetStoredSiteId()).SelectMany(x => x).ToList()),
                             this.Calendars,
-                            x => this.GetKey(x), (x, y) => this.UpdateItem(x, y));
+                            x => GetKey(x), (x, y) => this.UpdateItem(x, y));
                     }
                 }
             }
@@ -340,7 +339,7 @@ namespace AMSApp.ViewModels
         {
             if (syncResult != null)
             {
-                if (syncResult.Status == SyncResultStatus.Synchronized)
+                if (syncResult.Status == SyncResultStatus.Succeeded)
                 {
                     foreach (var table in syncResult.Results.Tables)
                     {

@@ -1,11 +1,9 @@
 using DevExpress.XamarinForms.Charts;
-using DevExpress.XamarinForms.Charts.Native;
 using DalneTor;
 using DalneTor.Core;
 using DalneTor.Data;
 using DalneTor.GameAnalysis.EventRef;
 using DalneTor.Metadata;
-using DalneTor.Metadata.GameAnalysis;
 using DalneTor.Playlist;
 using DalneTor.Utilities;
 using FenlaNor.AMS.AMSData;
@@ -13,7 +11,6 @@ using FenlaNor.AMS.App;
 using FenlaNor.AMS.Core;
 using FenlaNor.AMS.Expressions;
 using FenlaNor.AMS.Metadata;
-using FenlaNor.Xamarin.Forms.Layouts;
 using Newtonsoft.Json;
 using System;
 using System.Collections;
@@ -24,24 +21,19 @@ using System.Linq;
 using System.Text;
 using System.Windows.Input;
 using Xamarin.CommunityToolkit.Helpers;
-using Xamarin.CommunityToolkit.ObjectModel;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.PlatformConfiguration.TizenSpecific;
 
 using UserContext = FenlaNor.AMS.App.UserContext;
-using UserContextRecord = FenlaNor.AMS.Metadata.UserContext;
 using Person = FenlaNor.AMS.Metadata.Person;
 using SCPersonSession = FenlaNor.AMS.Metadata.SCPersonSession;
 using AMSApp.Helpers;
-using PersonClaim = FenlaNor.AMS.Metadata.PersonClaim;
 using Xamarin.Forms.Internals;
 using Xamarin.Forms.Xaml;
 using AMSApp.Helpers.Calendar;
 using AMSApp.ViewModels;
-using DalneTor.Core.Serializers;
 using Newtonsoft.Json.Linq;
-using SessionCapabilityContext = FenlaNor.AMS.Metadata.SessionCapabilityContext;
 using DalneTor.Metadata.Serialization;
 using AMSApp.Views;
 using FenlaNor.AMS.Xamarin.Forms;
@@ -70,13 +62,13 @@ namespace AMSApp.ViewModels
             // Reserves queueItemCount numbers at once. Ids then rise without gaps in list order;
             // with 2 session fields, 3 exercises and 5 fields, eleven numbers are used, nextNumber
             // through nextNumber + 10.
-            int nextNumber = dal.GetNextNumber(FenlaNor.AMS.Metadata.AutoNumberType.SCDeleteQueueIdx, queueItemCount);
+            int nextNumber = dal.GetNextNumber(FenlaNor.AMS.Metadata.AutoNumberType.DeleteQueue, queueItemCount);
             // Read once so every record in this batch carries the same creation timestamp.
             DateTime dateTimeNow = DateTime.UtcNow;
 
             // Person session entry
             List<KeyValuePair<string, int>> keyValues = new List<KeyValuePair<string, int>>();
-            keyValues.Add(new KeyValuePair<string, int>(SCPersonSessionFieldIndex.PersonSessionId.ToString(), personSession.PersonSessionId));
+            keyValues.Add(new KeyValuePair<string, int>(SCPersonSessionFieldIndex.fldPersonSessionId.ToString(), personSession.PersonSessionId));
             // The post-increment gives the session record the first reserved number, so its id is
             // lower than the ids of its child rows.
             DeleteQueue personSessionItem = new DeleteQueue() { DateCreatedUTC = dateTimeNow, DeleteQueueId = nextNumber++, RoleMembershipId = userContext.RoleMembership, Table = "tblSCPersonSession" };
@@ -90,8 +82,8 @@ namespace AMSApp.ViewModels
                 keyValues = new List<KeyValuePair<string, int>>();
                 // The session field key has two parts, person session id and field id; both are
                 // needed to find the row.
-                keyValues.Add(new KeyValuePair<string, int>(SCEntitySessionFieldFieldIndex.PersonSessionId.ToString(), item.PersonSessionId));
-                keyValues.Add(new KeyValuePair<string, int>(SCEntitySessionFieldFieldIndex.Id.ToString(), item.Id));
+                keyValues.Add(new KeyValuePair<string, int>(SCEntitySessionFieldFieldIndex.fldPersonSessionId.ToString(), item.PersonSessionId));
+                keyValues.Add(new KeyValuePair<string, int>(SCEntitySessionFieldFieldIndex.fldId.ToString(), item.Id));
                 DeleteQueue queueItem = new DeleteQueue() { DateCreatedUTC = dateTimeNow, DeleteQueueId = nextNumber++, RoleMembershipId = userContext.RoleMembership, Table = "tblSCEntitySessionField" };
                 queueItem.SetPKFieldList(keyValues);
                 items.Add(queueItem);
@@ -110,9 +102,9 @@ namespace AMSApp.ViewModels
             foreach (SCEntitySessionExerciseField item in fields)
             {
                 keyValues = new List<KeyValuePair<string, int>>();
-                keyValues.Add(new KeyValuePair<string, int>(SCEntitySessionExerciseFieldFieldIndex.EntitySessionExerciseId.ToString(), item.EntitySessionExerciseId));
+                keyValues.Add(new KeyValuePair<string, int>(SCEntitySessionExerciseFieldFieldIndex.fldEntitySessionExerciseId.ToString(), item.EntitySessionExerciseId));
                 // The field type is stored as its integer value in the key list.
-                keyValues.Add(new KeyValuePair<string, int>(SCEntitySessionExerciseFieldFieldIndex.ExerciseFieldId.ToString(), (int)item.ExerciseFieldId));
+                keyValues.Add(new KeyValuePair<string, int>(SCEntitySessionExerciseFieldFieldIndex.fldExerciseFieldId.ToString(), (int)item.ExerciseFieldId));
                 DeleteQueue queueItem = new DeleteQueue() { DateCreatedUTC = dateTimeNow, DeleteQueueId = nextNumber++, RoleMembershipId = userContext.RoleMembership, Table = "tblSCEntitySessionExerciseField" };
                 queueItem.SetPKFieldList(keyValues);
                 items.Add(queueItem);
@@ -384,7 +376,7 @@ namespace AMSApp.ViewModels
         internal static RangeObservableCollection<Grouping<string, ICheckableItem>> GetCalendarCheckableItemsForAddEditDelete(IDataAccess dal, UserContext userContext, int siteId, IAMSStrings amsStrings, IList<int> selectedPersonIds, IList<int> groupCalendarIds)
         {
             var personPrefs = new PersonPreferenceHelper(dal, userContext);
-            var hiddenCalendars = CalendarViewModel.ParseCalendarPreference(personPrefs.GetString(PreferenceStringIds.ScheduleHideCalendars));
+            var hiddenCalendars = CalendarViewModel.ParseCalendarPreference(personPrefs.GetString(PreferenceStringIds.HiddenCalendars));
 
             RangeObservableCollection<Grouping<string, ICheckableItem>> temp = new RangeObservableCollection<Grouping<string, ICheckableItem>>();
 

@@ -95,8 +95,8 @@ namespace AMSApp.ViewModels
                         { DateCreatedUTC = now, RoleMembershipId = userContext.RoleMembership, Table = "tblSCEntitySessionExerciseField" };
                         List<KeyValuePair<string, int>> deleteQueueSCEntitySessionExerciseFieldPkValues =
                                 new List<KeyValuePair<string, int>>();
-                        deleteQueueSCEntitySessionExerciseFieldPkValues.Add(new KeyValuePair<string, int>(SCEntitySessionExerciseFieldFieldIndex.EntitySessionExerciseId.ToString(), oldEntityField.EntitySessionExerciseId));
-                        deleteQueueSCEntitySessionExerciseFieldPkValues.Add(new KeyValuePair<string, int>(SCEntitySessionExerciseFieldFieldIndex.ExerciseFieldId.ToString(), (int)oldEntityField.ExerciseFieldId));
+                        deleteQueueSCEntitySessionExerciseFieldPkValues.Add(new KeyValuePair<string, int>(SCEntitySessionExerciseFieldFieldIndex.fldEntitySessionExerciseId.ToString(), oldEntityField.EntitySessionExerciseId));
+                        deleteQueueSCEntitySessionExerciseFieldPkValues.Add(new KeyValuePair<string, int>(SCEntitySessionExerciseFieldFieldIndex.fldExerciseFieldId.ToString(), (int)oldEntityField.ExerciseFieldId));
                         deleteQueueSCEntitySessionExerciseField.SetPKFieldList(deleteQueueSCEntitySessionExerciseFieldPkValues);
                         deleteQueueForAdd.Add(deleteQueueSCEntitySessionExerciseField);
                         recordDataForPendingUpload.Add(deleteQueueSCEntitySessionExerciseField.RecordData);
@@ -164,8 +164,8 @@ namespace AMSApp.ViewModels
                         if (!DbAccessLayer.IsIdAPendingUploadId(oldField.EntitySessionExerciseId))
                         {
                             List<KeyValuePair<string, int>> primKeys = new List<KeyValuePair<string, int>>();
-                            primKeys.Add(new KeyValuePair<string, int>(SCEntitySessionExerciseFieldFieldIndex.EntitySessionExerciseId.ToString(), oldField.EntitySessionExerciseId));
-                            primKeys.Add(new KeyValuePair<string, int>(SCEntitySessionExerciseFieldFieldIndex.ExerciseFieldId.ToString(), (int)oldField.ExerciseFieldId));
+                            primKeys.Add(new KeyValuePair<string, int>(SCEntitySessionExerciseFieldFieldIndex.fldEntitySessionExerciseId.ToString(), oldField.EntitySessionExerciseId));
+                            primKeys.Add(new KeyValuePair<string, int>(SCEntitySessionExerciseFieldFieldIndex.fldExerciseFieldId.ToString(), (int)oldField.ExerciseFieldId));
                             DeleteQueue entityFieldDeleteQueue = new DeleteQueue()
                             {
                                 DateCreatedUTC = now,
@@ -204,7 +204,7 @@ namespace AMSApp.ViewModels
             IPersonPreferenceHelper personPreferenceHelper = PersonPreferenceHelper.Create(dal, userContext);
             AllowSyncResult allowSyncResult = SyncHelper.GetAllowSync(reachability, personPreferenceHelper);
             var isSyncActiveForPerson = personPreferenceHelper.GetBoolean(
-                    PreferenceBooleanIds.SyncJobPersonIsSyncActiveForPerson);
+                    PreferenceBooleanIds.AppEnableSyncOnSave);
             // Sync needs both the reachability and preference check to allow it and the
             // person-level sync flag to be on; either one alone blocks syncing.
             return (allowSyncResult == AllowSyncResult.Allow) && isSyncActiveForPerson;

@@ -300,79 +300,79 @@ namespace AMSApp.ViewModels
                 {
                     // An exercise with no stored fields on either side compares as an empty
                     // dictionary. Two empty dictionaries count as unchanged.
-                    var oldFieldsValue = oldFieldsDictionary.GetValue(oldElement.EntitySessionExerciseId, new Dictionary<SCExerciseFieldType, SCEntitySessionExerciseField>());
-                    var currentFieldsValue = fieldsDictionary.GetValue(exercise.EntitySessionExerciseId, new Dictionary<SCExerciseFieldType, SCEntitySessionExerciseField>());
+                    var oldFieldsValue = CommonSC.GetValue(oldFieldsDictionary, oldElement.EntitySessionExerciseId, new Dictionary<SCExerciseFieldType, SCEntitySessionExerciseField>());
+                    var currentFieldsValue = CommonSC.GetValue(fieldsDictionary, exercise.EntitySessionExerciseId, new Dictionary<SCExerciseFieldType, SCEntitySessionExerciseField>());
 
                     // Each getter result is compared with != and the first difference
                     // short-circuits the rest. A field read by none of these getters does not
                     // cause a sync, so a new field type needs its own line here.
                     if (!SCHelper.AreActualsTheSame(currentFieldsValue, oldFieldsValue) ||
-                        currentFieldsValue.GetIsComplete() != oldFieldsValue.GetIsComplete()
-                        || currentFieldsValue.GetSuperSetText() != oldFieldsValue.GetSuperSetText()
-                        || currentFieldsValue.GetTempo() != oldFieldsValue.GetTempo()
-                        || currentFieldsValue.GetIntensity() != oldFieldsValue.GetIntensity()
-                        || currentFieldsValue.GetRecoveryTime() != oldFieldsValue.GetRecoveryTime()
-                        || currentFieldsValue.GetRecoveryTimeText() != oldFieldsValue.GetRecoveryTimeText()
-                        || currentFieldsValue.GetUrl() != oldFieldsValue.GetUrl()
+                        CommonSC.GetIsComplete(currentFieldsValue) != CommonSC.GetIsComplete(oldFieldsValue)
+                        || CommonSC.GetSuperSetText(currentFieldsValue) != CommonSC.GetSuperSetText(oldFieldsValue)
+                        || CommonSC.GetTempo(currentFieldsValue) != CommonSC.GetTempo(oldFieldsValue)
+                        || CommonSC.GetIntensity(currentFieldsValue) != CommonSC.GetIntensity(oldFieldsValue)
+                        || CommonSC.GetRecoveryTime(currentFieldsValue) != CommonSC.GetRecoveryTime(oldFieldsValue)
+                        || CommonSC.GetRecoveryTimeText(currentFieldsValue) != CommonSC.GetRecoveryTimeText(oldFieldsValue)
+                        || CommonSC.GetUrl(currentFieldsValue) != CommonSC.GetUrl(oldFieldsValue)
 
                         ||
-                        currentFieldsValue.GetSets() != oldFieldsValue.GetSets() ||
+                        CommonSC.GetSets(currentFieldsValue) != CommonSC.GetSets(oldFieldsValue) ||
 
-                        currentFieldsValue.GetLoading1() != oldFieldsValue.GetLoading1() ||
-                        currentFieldsValue.GetLoading2() != oldFieldsValue.GetLoading2() ||
-                        currentFieldsValue.GetLoading3() != oldFieldsValue.GetLoading3() ||
-                        currentFieldsValue.GetLoading4() != oldFieldsValue.GetLoading4() ||
-                        currentFieldsValue.GetLoading5() != oldFieldsValue.GetLoading5() ||
+                        CommonSC.GetLoading1(currentFieldsValue) != CommonSC.GetLoading1(oldFieldsValue) ||
+                        CommonSC.GetLoading2(currentFieldsValue) != CommonSC.GetLoading2(oldFieldsValue) ||
+                        CommonSC.GetLoading3(currentFieldsValue) != CommonSC.GetLoading3(oldFieldsValue) ||
+                        CommonSC.GetLoading4(currentFieldsValue) != CommonSC.GetLoading4(oldFieldsValue) ||
+                        CommonSC.GetLoading5(currentFieldsValue) != CommonSC.GetLoading5(oldFieldsValue) ||
 
-                        currentFieldsValue.GetDistance1() != oldFieldsValue.GetDistance1() ||
-                        currentFieldsValue.GetDistance2() != oldFieldsValue.GetDistance2() ||
-                        currentFieldsValue.GetDistance3() != oldFieldsValue.GetDistance3() ||
-                        currentFieldsValue.GetDistance4() != oldFieldsValue.GetDistance4() ||
-                        currentFieldsValue.GetDistance5() != oldFieldsValue.GetDistance5() ||
+                        CommonSC.GetDistance1(currentFieldsValue) != CommonSC.GetDistance1(oldFieldsValue) ||
+                        CommonSC.GetDistance2(currentFieldsValue) != CommonSC.GetDistance2(oldFieldsValue) ||
+                        CommonSC.GetDistance3(currentFieldsValue) != CommonSC.GetDistance3(oldFieldsValue) ||
+                        CommonSC.GetDistance4(currentFieldsValue) != CommonSC.GetDistance4(oldFieldsValue) ||
+                        CommonSC.GetDistance5(currentFieldsValue) != CommonSC.GetDistance5(oldFieldsValue) ||
 
-                        currentFieldsValue.GetDistance1Text() != oldFieldsValue.GetDistance1Text() ||
-                        currentFieldsValue.GetDistance2Text() != oldFieldsValue.GetDistance2Text() ||
-                        currentFieldsValue.GetDistance3Text() != oldFieldsValue.GetDistance3Text() ||
-                        currentFieldsValue.GetDistance4Text() != oldFieldsValue.GetDistance4Text() ||
-                        currentFieldsValue.GetDistance5Text() != oldFieldsValue.GetDistance5Text() ||
+                        CommonSC.GetDistance1Text(currentFieldsValue) != CommonSC.GetDistance1Text(oldFieldsValue) ||
+                        CommonSC.GetDistance2Text(currentFieldsValue) != CommonSC.GetDistance2Text(oldFieldsValue) ||
+                        CommonSC.GetDistance3Text(currentFieldsValue) != CommonSC.GetDistance3Text(oldFieldsValue) ||
+                        CommonSC.GetDistance4Text(currentFieldsValue) != CommonSC.GetDistance4Text(oldFieldsValue) ||
+                        CommonSC.GetDistance5Text(currentFieldsValue) != CommonSC.GetDistance5Text(oldFieldsValue) ||
 
-                        currentFieldsValue.GetTime1() != oldFieldsValue.GetTime1() ||
-                        currentFieldsValue.GetTime2() != oldFieldsValue.GetTime2() ||
-                        currentFieldsValue.GetTime3() != oldFieldsValue.GetTime3() ||
-                        currentFieldsValue.GetTime4() != oldFieldsValue.GetTime4() ||
-                        currentFieldsValue.GetTime5() != oldFieldsValue.GetTime5() ||
+                        CommonSC.GetTime1(currentFieldsValue) != CommonSC.GetTime1(oldFieldsValue) ||
+                        CommonSC.GetTime2(currentFieldsValue) != CommonSC.GetTime2(oldFieldsValue) ||
+                        CommonSC.GetTime3(currentFieldsValue) != CommonSC.GetTime3(oldFieldsValue) ||
+                        CommonSC.GetTime4(currentFieldsValue) != CommonSC.GetTime4(oldFieldsValue) ||
+                        CommonSC.GetTime5(currentFieldsValue) != CommonSC.GetTime5(oldFieldsValue) ||
 
-                        currentFieldsValue.GetTime1Text() != oldFieldsValue.GetTime1Text() ||
-                        currentFieldsValue.GetTime2Text() != oldFieldsValue.GetTime2Text() ||
-                        currentFieldsValue.GetTime3Text() != oldFieldsValue.GetTime3Text() ||
-                        currentFieldsValue.GetTime4Text() != oldFieldsValue.GetTime4Text() ||
-                        currentFieldsValue.GetTime5Text() != oldFieldsValue.GetTime5Text() ||
+                        CommonSC.GetTime1Text(currentFieldsValue) != CommonSC.GetTime1Text(oldFieldsValue) ||
+                        CommonSC.GetTime2Text(currentFieldsValue) != CommonSC.GetTime2Text(oldFieldsValue) ||
+                        CommonSC.GetTime3Text(currentFieldsValue) != CommonSC.GetTime3Text(oldFieldsValue) ||
+                        CommonSC.GetTime4Text(currentFieldsValue) != CommonSC.GetTime4Text(oldFieldsValue) ||
+                        CommonSC.GetTime5Text(currentFieldsValue) != CommonSC.GetTime5Text(oldFieldsValue) ||
 
-                        currentFieldsValue.GetReps1() != oldFieldsValue.GetReps1() ||
-                        currentFieldsValue.GetReps2() != oldFieldsValue.GetReps2() ||
-                        currentFieldsValue.GetReps3() != oldFieldsValue.GetReps3() ||
-                        currentFieldsValue.GetReps4() != oldFieldsValue.GetReps4() ||
-                        currentFieldsValue.GetReps5() != oldFieldsValue.GetReps5() ||
+                        CommonSC.GetReps1(currentFieldsValue) != CommonSC.GetReps1(oldFieldsValue) ||
+                        CommonSC.GetReps2(currentFieldsValue) != CommonSC.GetReps2(oldFieldsValue) ||
+                        CommonSC.GetReps3(currentFieldsValue) != CommonSC.GetReps3(oldFieldsValue) ||
+                        CommonSC.GetReps4(currentFieldsValue) != CommonSC.GetReps4(oldFieldsValue) ||
+                        CommonSC.GetReps5(currentFieldsValue) != CommonSC.GetReps5(oldFieldsValue) ||
 
-                        currentFieldsValue.GetReps1Text() != oldFieldsValue.GetReps1Text() ||
-                        currentFieldsValue.GetReps2Text() != oldFieldsValue.GetReps2Text() ||
-                        currentFieldsValue.GetReps3Text() != oldFieldsValue.GetReps3Text() ||
-                        currentFieldsValue.GetReps4Text() != oldFieldsValue.GetReps4Text() ||
-                        currentFieldsValue.GetReps5Text() != oldFieldsValue.GetReps5Text() ||
+                        CommonSC.GetReps1Text(currentFieldsValue) != CommonSC.GetReps1Text(oldFieldsValue) ||
+                        CommonSC.GetReps2Text(currentFieldsValue) != CommonSC.GetReps2Text(oldFieldsValue) ||
+                        CommonSC.GetReps3Text(currentFieldsValue) != CommonSC.GetReps3Text(oldFieldsValue) ||
+                        CommonSC.GetReps4Text(currentFieldsValue) != CommonSC.GetReps4Text(oldFieldsValue) ||
+                        CommonSC.GetReps5Text(currentFieldsValue) != CommonSC.GetReps5Text(oldFieldsValue) ||
 
-                        currentFieldsValue.GetLoad1() != oldFieldsValue.GetLoad1() ||
-                        currentFieldsValue.GetLoad2() != oldFieldsValue.GetLoad2() ||
-                        currentFieldsValue.GetLoad3() != oldFieldsValue.GetLoad3() ||
-                        currentFieldsValue.GetLoad4() != oldFieldsValue.GetLoad4() ||
-                        currentFieldsValue.GetLoad5() != oldFieldsValue.GetLoad5() ||
+                        CommonSC.GetLoad1(currentFieldsValue) != CommonSC.GetLoad1(oldFieldsValue) ||
+                        CommonSC.GetLoad2(currentFieldsValue) != CommonSC.GetLoad2(oldFieldsValue) ||
+                        CommonSC.GetLoad3(currentFieldsValue) != CommonSC.GetLoad3(oldFieldsValue) ||
+                        CommonSC.GetLoad4(currentFieldsValue) != CommonSC.GetLoad4(oldFieldsValue) ||
+                        CommonSC.GetLoad5(currentFieldsValue) != CommonSC.GetLoad5(oldFieldsValue) ||
 
-                        currentFieldsValue.GetLoad1Text() != oldFieldsValue.GetLoad1Text() ||
-                        currentFieldsValue.GetLoad2Text() != oldFieldsValue.GetLoad2Text() ||
-                        currentFieldsValue.GetLoad3Text() != oldFieldsValue.GetLoad3Text() ||
-                        currentFieldsValue.GetLoad4Text() != oldFieldsValue.GetLoad4Text() ||
-                        currentFieldsValue.GetLoad5Text() != oldFieldsValue.GetLoad5Text() ||
+                        CommonSC.GetLoad1Text(currentFieldsValue) != CommonSC.GetLoad1Text(oldFieldsValue) ||
+                        CommonSC.GetLoad2Text(currentFieldsValue) != CommonSC.GetLoad2Text(oldFieldsValue) ||
+                        CommonSC.GetLoad3Text(currentFieldsValue) != CommonSC.GetLoad3Text(oldFieldsValue) ||
+                        CommonSC.GetLoad4Text(currentFieldsValue) != CommonSC.GetLoad4Text(oldFieldsValue) ||
+                        CommonSC.GetLoad5Text(currentFieldsValue) != CommonSC.GetLoad5Text(oldFieldsValue) ||
 
-                        currentFieldsValue.GetDescription() != oldFieldsValue.GetDescription() ||
+                        CommonSC.GetDescription(currentFieldsValue) != CommonSC.GetDescription(oldFieldsValue) ||
                         exercise.ExerciseId != oldElement.ExerciseId ||
                         exercise.Name != oldElement.Name)
                     {

@@ -1,5 +1,4 @@
 using DalneTor.Core;
-using FenlaNor.AMS.Cache;
 using FenlaNor.AMS.Core;
 using FenlaNor.AMS.AMSData;
 using FenlaNor.AMS.App;
@@ -13,7 +12,6 @@ using System.ComponentModel;
 using System.Linq;
 using System.Windows.Input;
 using System.Security;
-using static FenlaNor.AMS.Metadata.RecurrenceBase;
 using Xamarin.Forms.Internals;
 using AMSApp.Helpers;
 
@@ -57,7 +55,7 @@ namespace AMSApp.ViewModels
         /// The recurrence heading appears only when adding a session; in edit mode the label is
         /// empty.
         /// </summary>
-        public string RecurrenceText { get { return PageAction != Core.PageAction.Add ? string.Empty : AMSStrings.Recurrence; } }
+        public string RecurrenceText { get { return PageAction != PageAction.Add ? string.Empty : AMSStrings.Recurrence; } }
         public string RecurrenceEnabledText { get { return AMSStrings.Enabled; } }
         public string RecurrenceRepeatEveryText { get { return AMSStrings.RepeatEvery; } }
         public string RecurrencePeriodText { get { return AMSStrings.Period; } }
@@ -417,7 +415,7 @@ namespace AMSApp.ViewModels
         {
             get
             {
-                return PageAction == Core.PageAction.Add && CanEdit;
+                return PageAction == PageAction.Add && CanEdit;
             }
         }
 
@@ -461,7 +459,7 @@ namespace AMSApp.ViewModels
             {
                 // Saving in add mode needs at least one edit permission and exactly one entry in
                 // SessionPerPerson. With zero or several entries, CanSaveInAddMode is false.
-                return CanEditAny && PageAction == Core.PageAction.Add && SessionPerPerson.Count == 1;
+                return CanEditAny && PageAction == PageAction.Add && SessionPerPerson.Count == 1;
             }
         }
 
@@ -479,7 +477,7 @@ namespace AMSApp.ViewModels
         {
             get
             {
-                return CanEditAny && PageAction == Core.PageAction.Edit;
+                return CanEditAny && PageAction == PageAction.Edit;
             }
         }
 
@@ -678,9 +676,9 @@ namespace AMSApp.ViewModels
                 // date the user typed earlier is replaced.
                 RecurrenceEndByDate = GetRecurrenceEndDate((RecurrencePattern)_selectedSCSessionRecurrenceType.Value);
 
-                // Picking individual days only applies to Weekly. Any other pattern hides the day
+                // Picking individual days only applies to Week. Any other pattern hides the day
                 // picker through ShowRecurrenceDays.
-                if (_selectedSCSessionRecurrenceType.Value == (int)RecurrencePattern.Weekly)
+                if (_selectedSCSessionRecurrenceType.Value == (int)RecurrencePattern.Week)
                     CanEditRecurrenceDays = true;
                 else
                     CanEditRecurrenceDays = false;
@@ -691,7 +689,7 @@ namespace AMSApp.ViewModels
 
         /// <summary>
         /// Gives the default end date for a recurrence, counted from the current local time. For
-        /// example, Monthly chosen on the 31st gives the last day of the next month if that month
+        /// example, Month chosen on the 31st gives the last day of the next month if that month
         /// is shorter.
         /// </summary>
         public static DateTime GetRecurrenceEndDate(RecurrencePattern pattern)
@@ -700,20 +698,18 @@ namespace AMSApp.ViewModels
             var endDate = FP.UnknownDate;
             switch (pattern)
             {
-                case RecurrencePattern.Daily:
-                case RecurrencePattern.Weekday:
-                    // Daily and Weekday end today by default, so the user must move the date
+                case RecurrencePattern.Day:
+                    // Daily recurrences end today by default, so the user must move the date
                     // forward to get more than one occurrence.
                     endDate = DateTime.Now;
                     break;
-                case RecurrencePattern.Weekly:
-                case RecurrencePattern.Specific_days:
+                case RecurrencePattern.Week:
                     endDate = DateTime.Now.AddDays(7);
                     break;
-                case RecurrencePattern.Monthly:
+                case RecurrencePattern.Month:
                     endDate = DateTime.Now.AddMonths(1);
                     break;
-                case RecurrencePattern.Yearly:
+                case RecurrencePattern.Year:
                     endDate = DateTime.Now.AddYears(1);
                     break;
             }
@@ -736,15 +732,15 @@ namespace AMSApp.ViewModels
             {
                 _selectedEndType = value;
 
-                // The value must not be null. End types other than BY and AFTER leave both edit
+                // The value must not be null. End types other than Date and Count leave both edit
                 // flags as they were.
                 switch ((RecurrenceEndType)_selectedEndType.Value)
                 {
-                    case RecurrenceEndType.BY:
+                    case RecurrenceEndType.Date:
                         CanEditRecurrenceEndByDate = true;
                         CanEditRecurrenceEndAfter = false;
                         break;
-                    case RecurrenceEndType.AFTER:
+                    case RecurrenceEndType.Count:
                         CanEditRecurrenceEndByDate = false;
                         CanEditRecurrenceEndAfter = true;
                         break;
@@ -907,7 +903,7 @@ namespace AMSApp.ViewModels
                 // session's ids. If the lists are null or have no match, the setters store 28.
                 this.SurfaceItem = SurfaceItems?.FirstOrDefault(x => x.Value == _item.SurfaceId);
                 this.LocationItem = LocationItems?.FirstOrDefault(x => x.Value == _item.LocationId);
-                this.DateTimeModel.AllDay = this.IsAllDay(session);
+                this.DateTimeModel.AllDay = IsAllDay(session);
                 this.TypeImageUrl = calendarItemPropertiesManager.GetPropertiesForSCPersonSession(session).ImageUrl;
             }
         }

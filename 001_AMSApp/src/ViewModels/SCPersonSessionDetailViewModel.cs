@@ -3,12 +3,11 @@ using AMSApp.Helpers.Calendar;
 using AMSApp.Renderers;
 using FenlaNor.AMS.AMSData;
 using FenlaNor.AMS.AMSData.DataAccess;
-using FenlaNor.AMS.Apis.Storage;
 using FenlaNor.AMS.App;
 using FenlaNor.AMS.App.generic;
 using FenlaNor.AMS.Metadata;
-using FenlaNor.AMS.SC.CommonSC;
-using FenlaNor.AMS.Xamarin.Expressions;
+using FenlaNor.AMS.SC;
+using static FenlaNor.AMS.SC.CommonSC;
 using FenlaNor.AMS.Xamarin.Forms;
 using FenlaNor.Central.Sync;
 using System;
@@ -19,7 +18,6 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Windows.Input;
 using Xamarin.Forms;
-using AMS = FenlaNor.AMS.App.AMS;
 
 namespace AMSApp.ViewModels
 {
@@ -386,7 +384,7 @@ namespace AMSApp.ViewModels
             // Builds a lookup from group calendar id to role membership id to that membership's
             // rights. ToDictionary throws if one calendar lists the same role membership twice, so
             // the table must hold at most one row per pair.
-            Dictionary<int, Dictionary<int, SCGroupCalendar2RoleMember>> dictionary = SCGroupCalendar2RoleMemberOrm.FindAll(dal.Orm).GroupBy((SCGroupCalendar2RoleMember x) => x.SCGroupCalendarId).ToDictionary((IGrouping<int, SCGroupCalendar2RoleMember> x) => x.Key, (IGrouping<int, SCGroupCalendar2RoleMember> x) => x.ToDictionary((SCGroupCalendar2RoleMember y) => y.RoleMembershipId));
+            Dictionary<int, Dictionary<int, SCGroupCalendar2RoleMember>> dictionary = SCGroupCalendar2RoleMemberOrm.FindAll(dal.Orm, null, null, null, -1).GroupBy((SCGroupCalendar2RoleMember x) => x.SCGroupCalendarId).ToDictionary((IGrouping<int, SCGroupCalendar2RoleMember> x) => x.Key, (IGrouping<int, SCGroupCalendar2RoleMember> x) => x.ToDictionary((SCGroupCalendar2RoleMember y) => y.RoleMembershipId));
             // For entity type 3 sessions, PersonId is used as the group calendar id in the lookup
             // above, not as a person id.
             foreach (SCPersonSession item in personSessions.Where((SCPersonSession x) => x.EntityType == 3).ToList())
