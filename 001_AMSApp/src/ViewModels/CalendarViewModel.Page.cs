@@ -707,7 +707,7 @@ namespace AMSApp.ViewModels
             var fields = dal.GetSCEntitySessionExerciseFieldsByPersonSessionIds(ids)
                 .GroupBy(x => x.EntitySessionExerciseId)
                 .ToDictionary(x => x.Key, x => x.ToDictionary(y => y.ExerciseFieldId));
-            var model = new SCPersonSessionDetailViewModel(DALContainer, current, PageAction.View, _currentSelection, sessions, exercises, fields);
+            var model = new SCPersonSessionDetailViewModel(DALContainer, current, PageAction.Edit, _currentSelection, sessions, exercises, fields);
             await NavigationManager.GetNavigation().PushAsync(model);
         }
 
