@@ -11,14 +11,12 @@ using System.Threading.Tasks;
 using System.Windows.Input;
 using DalneTor.Drawing;
 using DalneTor.Drawing.Generic;
-using DalneTor.Drawing.Generic.Client;
 using DalneTor.GameAnalysis.Core;
 using DalneTor.GameAnalysis.Metadata;
 using DalneTor.Metadata;
 using DalneTor.Metadata.Serialization;
 using DalneTor.Playlist;
 using DalneTor.Utilities;
-using DalneTor.Utilities.Platform;
 using DalneTor.Video;
 using FenlaNor.AMS.AMSData;
 using FenlaNor.AMS.App;
@@ -26,10 +24,9 @@ using FenlaNor.AMS.Core;
 using FenlaNor.AMS.DataAccess;
 using FenlaNor.AMS.Metadata;
 using FenlaNor.Central.Sync;
-using FenlaNor.Drawing;
 using Xamarin.Forms;
 using AMSApp.Helpers;
-using AMSApp.Helpers.FileHelper;
+using static AMSApp.Helpers.FileHelper;
 using AMSApp.Helpers.ListItems;
 using AMSApp.ViewModels;
 
@@ -59,7 +56,7 @@ namespace AMSApp.ViewModels
                                                                           if (ConversationThreadOrm.Find(thread, ((ISupportIOrm)dal).Orm, sender.Comment.ParentThreadId))
                                                                           {
                                                                               var conversation = new Conversation();
-                                                                              if (ConversationOrm.Find(conversation, ((ISupportIOrm)dal).Orm, thread.ConversationId))
+                                                                              if (ConversationOrm.Find(conversation, ((ISupportIOrm)dal).Orm, thread.ConversationId, false))
                                                                               {
                                                                                   // Access starts as false. If the conversation's
                                                                                   // layout allows comments without match access, that
@@ -68,7 +65,7 @@ namespace AMSApp.ViewModels
                                                                                   // layout falls through to the match check.
                                                                                   var hasMatchAccess = false;
                                                                                   var conversationLayout = new ConversationLayout();
-                                                                                  if (ConversationLayoutOrm.Find(conversationLayout, ((ISupportIOrm)dal).Orm, conversation.SubEntityId))
+                                                                                  if (ConversationLayoutOrm.Find(conversationLayout, ((ISupportIOrm)dal).Orm, conversation.SubEntityId, false))
                                                                                   {
                                                                                       hasMatchAccess = conversationLayout.AllowCommentsWithoutMatchAccess;
                                                                                   }
@@ -95,7 +92,7 @@ namespace AMSApp.ViewModels
                                                                                           // is written through the same dal. It is linked to
                                                                                           // its thread by the ParentThreadId of the input row
                                                                                           // that sent the command.
-                                                                                          var comment = ConversationsViewModel.GetComment(_userContext, ((INextNumber)dal).GetNextNumber(AutoNumberType.ConversationThreadComment), sender.Comment.ParentThreadId, text);
+                                                                                          var comment = ConversationsViewModel.GetComment(_userContext, ((INextNumber)dal).GetNextNumber(AutoNumberType.ConversationThreadComment, 1), sender.Comment.ParentThreadId, text);
                                                                                           ConversationThreadCommentOrm.AddNew(comment, ((ISupportIOrm)dal).Orm);
                                                                                           // The new record is queued for upload in the same
                                                                                           // dal scope that created it, so the sync started
@@ -601,7 +598,7 @@ namespace AMSApp.ViewModels
                     // In update mode the edited values are copied onto _copy, which then becomes
                     // the editing row. In add mode the editing row itself is appended to the
                     // playlist.
-                    if (_pageAction == PageAction.Update)
+                    if (_pageAction == PageAction.Edit)
                     {
                         _copy.SetRowMarkPoints(EditingRow.MarkRawMillisecs, EditingRow.LeadInMillisecs, EditingRow.LeadOutMillisecs, EditingRow.MarkInMillisecs, EditingRow.MarkMillisecs, EditingRow.MarkOutMillisecs);
                         _copy.Text = EditingRow.Text;

@@ -1,7 +1,7 @@
 namespace AMSApp.ViewModels
 {
 	using AMSApp.Helpers;
-	using AMSApp.Helpers.FileHelper;
+	using static AMSApp.Helpers.FileHelper;
 	using AMSApp.Helpers.ListItems;
 	using AMSApp.Renderers;
 	using DevExpress.XamarinForms.Editors;
@@ -271,7 +271,7 @@ namespace AMSApp.ViewModels
 			IList<string> result = new List<string>();
 			if (row != null)
 			{
-				var streamingVideoPathByAngle = _streamingInfo.GetPaths(this.GetKey(row));
+				var streamingVideoPathByAngle = _streamingInfo.GetPaths(GetKey(row));
 				var matchVideos = this.GetMatchVideos(row);
 				var fileName = row.GetFileName(row.Angle, matchVideos);
 				// Supported angles depend on quality level, streaming paths, local files and the
@@ -327,11 +327,11 @@ namespace AMSApp.ViewModels
 			using (var dal = this.DALContainer.OpenDAL())
 			{
 				var prefHelper = new PersonPreferenceHelper(dal, this._userContext);
-				var currentQualityLevelFromPref = prefHelper.GetInt32(PreferenceInt32Ids._10063_Player_QualityLevelId);
+				var currentQualityLevelFromPref = prefHelper.GetInt32(PreferenceInt32Ids.TacticalVideoQualityLevel);
 				if (this.VideoPlayerViewModel.SelectedQualityLevelId != currentQualityLevelFromPref)
 				{
 					valueChanged = true;
-					prefHelper.SetInt32(PreferenceInt32Ids._10063_Player_QualityLevelId, this.VideoPlayerViewModel.SelectedQualityLevelId);
+					prefHelper.SetInt32(PreferenceInt32Ids.TacticalVideoQualityLevel, this.VideoPlayerViewModel.SelectedQualityLevelId);
 				}
 			}
 			if (valueChanged)
@@ -351,11 +351,11 @@ namespace AMSApp.ViewModels
 			using (var dal = this.DALContainer.OpenDAL())
 			{
 				var prefHelper = new PersonPreferenceHelper(dal, this._userContext);
-				var currentQualityLevelFromPref = prefHelper.GetBoolean(PreferenceBooleanIds._500065_Player_StopAfterMarkOut);
+				var currentQualityLevelFromPref = prefHelper.GetBoolean(PreferenceBooleanIds.StopAfterMarkOut);
 				if (this.VideoPlayerViewModel.StopAfterMarkOut != currentQualityLevelFromPref)
 				{
 					valueChanged = true;
-					prefHelper.SetBoolean(PreferenceBooleanIds._500065_Player_StopAfterMarkOut, this.VideoPlayerViewModel.StopAfterMarkOut);
+					prefHelper.SetBoolean(PreferenceBooleanIds.StopAfterMarkOut, this.VideoPlayerViewModel.StopAfterMarkOut);
 				}
 			}
 			if (valueChanged)
@@ -373,11 +373,11 @@ namespace AMSApp.ViewModels
 			using (var dal = this.DALContainer.OpenDAL())
 			{
 				var prefHelper = new PersonPreferenceHelper(dal, this._userContext);
-				var isContinuousFromPref = prefHelper.GetBoolean(PreferenceBooleanIds._500115_Player_IsContinuous);
+				var isContinuousFromPref = prefHelper.GetBoolean(PreferenceBooleanIds.TacticalVideoPlayContinuous);
 				if (this.VideoPlayerViewModel.IsContinuous != isContinuousFromPref)
 				{
 					valueChanged = true;
-					prefHelper.SetBoolean(PreferenceBooleanIds._500115_Player_IsContinuous, this.VideoPlayerViewModel.IsContinuous);
+					prefHelper.SetBoolean(PreferenceBooleanIds.TacticalVideoPlayContinuous, this.VideoPlayerViewModel.IsContinuous);
 				}
 			}
 			if (valueChanged)
@@ -420,7 +420,7 @@ namespace AMSApp.ViewModels
 		public bool CanSendTo(IDataAccess dal)
 		{
 			var prefHelper = new PersonPreferenceHelper(dal, this._userContext);
-			var sendToEmail = prefHelper.GetBoolean(PreferenceBooleanIds._500234_Lists_SendToEmail);
+			var sendToEmail = prefHelper.GetBoolean(PreferenceBooleanIds.MatchCenterAllowSendTo);
 
 			// Sending also needs the send-to-email preference to be on for this user.
 			return this.Playlist.PlaylistRows.Count > 0 && _showPlaylist && sendToEmail;

@@ -8,8 +8,8 @@ using DevExpress.XamarinForms.Charts;
 using FFImageLoading;
 using FFImageLoading.Forms;
 using FFImageLoading.Transformations;
-using FPPlugins.Platform.Core;
 using DalneTor;
+using DalneTor.Core;
 using DalneTor.GameAnalysis;
 using DalneTor.GameAnalysis.Expressions;
 using DalneTor.GameAnalysis.Metadata;
@@ -22,14 +22,10 @@ using Newtonsoft.Json;
 using AMSApp.Converters;
 using AMSApp.Extensions;
 using AMSApp.Helpers;
-using AMSApp.Helpers.FileHelper;
+using static AMSApp.Helpers.FileHelper;
 using AMSApp.Helpers.GameAnalysis;
-using AMSApp.Models;
-using AMSApp.Platform.Core;
 using AMSApp.Platform.Interfaces;
 using AMSApp.Renderers;
-using AMSApp.Services;
-using AMSApp.Services.ThumbnailService;
 using AMSApp.Views;
 using FenlaNor.AMS.Core;
 using Xamarin.CommunityToolkit.UI.Views;
@@ -82,9 +78,9 @@ namespace AMSApp.ViewModels
                     _reachability.NetworkStatusChanged += Reachability_NetworkStatusChanged;
                     _userContext = parameters.DALContainer.UserContext;
                     var personPreferenceHelper = new PersonPreferenceHelper(dataAccess, _userContext);
-                    VideoPlayerViewModel.SelectedQualityLevelId = personPreferenceHelper.GetInt32(PreferenceInt32Ids.VideoPlayerMaxBandWidth);
-                    VideoPlayerViewModel.IsContinuous = personPreferenceHelper.GetBoolean(PreferenceBooleanIds.VideoPlayerContinuous);
-                    VideoPlayerViewModel.StopAfterMarkOut = personPreferenceHelper.GetBoolean(PreferenceBooleanIds.VideoPlayerStopAfterMarkOuts);
+                    VideoPlayerViewModel.SelectedQualityLevelId = personPreferenceHelper.GetInt32(PreferenceInt32Ids.TacticalVideoQualityLevel);
+                    VideoPlayerViewModel.IsContinuous = personPreferenceHelper.GetBoolean(PreferenceBooleanIds.TacticalVideoPlayContinuous);
+                    VideoPlayerViewModel.StopAfterMarkOut = personPreferenceHelper.GetBoolean(PreferenceBooleanIds.StopAfterMarkOut);
                     // Previous and next navigation are ignored while the video is zoomed, so a
                     // swipe made while panning a zoomed frame does not change the clip.
                     VideoPlayerViewModel.PreviousItem = _commandFactory.Create(async () =>
@@ -191,7 +187,7 @@ namespace AMSApp.ViewModels
 
                     VideoPlayerViewModel.IsMultiEnabled = _store.VideoPlayerSupportsMultiAngle;
 
-                    var automatic = personPreferenceHelper.GetBoolean(PreferenceBooleanIds.VideoPlayerAlwaysPlayAngleLevels);
+                    var automatic = personPreferenceHelper.GetBoolean(PreferenceBooleanIds.TacticalVideoAutoPlay);
 
                     // Each mode gets its own full-screen toggle behaviour. Any other mode leaves
                     // the command unset.
@@ -214,9 +210,9 @@ namespace AMSApp.ViewModels
 
                     var playlistId = parameters.PlaylistId;
                     var pl = new StoredFile();
-                    // An Audits browse id is not a stored playlist, so no view audit is recorded
-                    // for it.
-                    if (playlistId != (int)FPBrowseType.Audits)
+                    // A viewer opened without a stored playlist keeps the unknown id, so no view
+                    // audit is recorded for it.
+                    if (playlistId != FP.UnknownId)
                     {
                         // The audit is written only for an existing stored playlist that has no
                         // View audit yet for this user, role and region, so only the first viewing
@@ -253,11 +249,11 @@ namespace AMSApp.ViewModels
                         // triggers, skipping layouts that leave a slot at None. Duplicate ids
                         // across layouts only repeat entries in the query list.
                         var layouts = ConversationLayoutOrm.FindAll(dataAccess.Orm, (IEnumerable<ConversationLayoutFieldIndex>)null, null, null, -1);
-                        var ratingCodeTypeIds = layouts.Select(x => x.RatingCodeTypeId).Where(x => x != (int)PreferenceCodeIds.None).ToList();
-                        var rating2CodeTypeIds = layouts.Select(x => x.RatingCodeTypeId2).Where(x => x != (int)PreferenceCodeIds.None).ToList();
-                        var roleCodeTypeIds = layouts.Select(x => x.ThreadRoleCodeTypeId).Where(x => x != (int)PreferenceCodeIds.None).ToList();
-                        var triggerAreaCodeTypeIds = layouts.Select(x => x.TriggerCodeTypeId).Where(x => x != (int)PreferenceCodeIds.None).ToList();
-                        var triggerArea2CodeTypeIds = layouts.Select(x => x.TriggerCodeTypeId2).Where(x => x != (int)PreferenceCodeIds.None).ToList();
+                        var ratingCodeTypeIds = layouts.Select(x => x.RatingCodeTypeId).Where(x => x != (int)FPCodeTypeId.Unknown).ToList();
+                        var rating2CodeTypeIds = layouts.Select(x => x.RatingCodeTypeId2).Where(x => x != (int)FPCodeTypeId.Unknown).ToList();
+                        var roleCodeTypeIds = layouts.Select(x => x.ThreadRoleCodeTypeId).Where(x => x != (int)FPCodeTypeId.Unknown).ToList();
+                        var triggerAreaCodeTypeIds = layouts.Select(x => x.TriggerCodeTypeId).Where(x => x != (int)FPCodeTypeId.Unknown).ToList();
+                        var triggerArea2CodeTypeIds = layouts.Select(x => x.TriggerCodeTypeId2).Where(x => x != (int)FPCodeTypeId.Unknown).ToList();
 
                         var storedFileResolver = new StoredFileImageUrlResolver(DALContainer.Preferences.GetStoredSiteId());
 

@@ -57,7 +57,7 @@ namespace AMSApp.ViewModels
         {
             var dataSources = new ObservableCollection<SchedulerViewDataSource>();
 
-            RegionManager.GetCache(dal.Orm).FindGameAnalysisCallType(userContext.Region, out string callType, out int calllevel);
+            RegionManager.GetCache(dal.Orm).FindGameAnalysisCallType(userContext.Region, out string callType, out int calllevel, true);
 
             var cellCache = new EventRefLevelCache(productParams.ProductNumber, callType, (CallLevel)calllevel, gaDataAccess, store.EventRefXML);
             var matchView = MatchViewData.LoadMatchViewXml(gaDataAccess, productParams, store.MatchViewTemplate, callType, cellCache);
@@ -240,7 +240,7 @@ namespace AMSApp.ViewModels
             int rowTagInMillisecs = markMillisecs - periodOffsetMillisecsNewAngle;
             int rowTagOutMillisecs = markInMillisecs - markMillisecs;
             int rowTagOutOutMillisecs = markOutMillisecs - markInMillisecs;
-            var thread = ConversationsViewModel.GetThread(userContext, dataAccess.GetNextNumber(AutoNumberType.ConversationThread), matchId, periodId, threadDescription,
+            var thread = ConversationsViewModel.GetThread(userContext, dataAccess.GetNextNumber(AutoNumberType.ConversationThread, 1), matchId, periodId, threadDescription,
                 markMillisecs, markInMillisecs, markOutMillisecs, 1, conversation.Id, rating, rating2, triggerAreaId, triggerAreaId2,
                 '-'.ToString(), conversationLayout.RatingCodeTypeId, conversationLayout.RatingCodeTypeId2, conversationLayout.TriggerCodeTypeId, conversationLayout.TriggerCodeTypeId2, conversationLayout.ThreadRoleCodeTypeId,
                 filename, rowTagInMillisecs, rowTagOutMillisecs, rowTagOutOutMillisecs);

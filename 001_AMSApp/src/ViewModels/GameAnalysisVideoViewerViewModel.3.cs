@@ -22,16 +22,10 @@ using Xamarin.Forms;
 using AMSApp.Helpers;
 using AMSApp.Helpers.GameAnalysis;
 using AMSApp.Helpers.ListItems;
-using AMSApp.ViewModels.GameAnalysis;
-using AMSApp.ViewModels.Reporting;
-using AMSApp.ViewModels.Team;
 using FenlaNor.AMS.DataAccess;
 using System.Runtime.CompilerServices;
 using DevExpress.XamarinForms.Scheduler;
 using DalneTor.Core;
-using FenlaNor.AMS.Xamarin.Forms.RenderingAndStyling;
-using AMSApp.Pages.Team;
-using AMSApp.ViewModels.Common;
 using SkiaSharp;
 
 namespace AMSApp.ViewModels
@@ -62,7 +56,7 @@ namespace AMSApp.ViewModels
 													 var match = new Match();
 													 // A failed lookup leaves match null, and GetText is
 													 // then called with a null match.
-													 if (!MatchOrm.Find(match, dal.Orm, threadRow.MatchId))
+													 if (!MatchOrm.Find(match, dal.Orm, threadRow.MatchId, false))
 													 {
 														 match = null;
 													 }
@@ -86,8 +80,8 @@ namespace AMSApp.ViewModels
 														 var codes = ConversationsViewModel.RoleItems.TryGetValue(this.ConversationsViewModel.SelectedConversationLayout.ThreadRoleCodeTypeId, out var foundCodes)
 															 ? foundCodes
 															 : new List<CodeListItem>();
-														 var data = codes.Select(x => new GenericCheckableItem(GetText(x.Code, match, gaIdToPerson), x.Value, CheckableItemType.SelectionCheckBox, selected.Contains(x.Value), string.Empty)
-														 { IsEnabled = x.Code.IsActive }).ToList<ICheckableItem>();
+														 var data = codes.Select(x => new IntCheckableItem(GetText(x.Code, match, gaIdToPerson), x.Value)
+														 { Checked = selected.Contains(x.Value), IsEnabled = x.Code.IsActive }).ToList<ICheckableItem>();
 														 var group = new Grouping<string, ICheckableItem>(string.Empty);
 														 group.AddRange(data);
 														 var model = new RangeObservableCollection<Grouping<string, ICheckableItem>> { group };
@@ -100,7 +94,7 @@ namespace AMSApp.ViewModels
 														 {
 															 await NavigationManager.GetNavigation().PopAsync();
 															 multiPicker.OnDone -= handler;
-															 var selected2 = eventArgs.Item.SelectMany(x => x).Select(x => (GenericCheckableItem)x).Where(x => x.Checked).Select(x => x.Value).ToList();
+															 var selected2 = eventArgs.Item.SelectMany(x => x).Select(x => (IntCheckableItem)x).Where(x => x.Checked).Select(x => x.Value).ToList();
 															 // Roles are rebuilt from the code list, which keeps
 															 // its order; a checked value with no matching code
 															 // is dropped.
@@ -179,7 +173,7 @@ namespace AMSApp.ViewModels
 		{
 			// The explorer is limited to .mp4 files, and uploading and syncing are turned off
 			// because it only picks a source.
-			var fileExplorer = new FileExplorerViewModel(DALContainer, FPFolderType.tblMatchReports, 28, 28, $"{AMSStrings.Select} {AMSStrings.Video}")
+			var fileExplorer = new FileExplorerViewModel(DALContainer, FPFolderType.TacticalVideo, 28, 28, $"{AMSStrings.Select} {AMSStrings.Video}")
 			{
 				Mode = FileExplorerMode.OpenFile,
 				ShowCanUpload = false,
@@ -356,7 +350,7 @@ namespace AMSApp.ViewModels
 						ModifiedBy = DALContainer.UserContext.User,
 						Region = DALContainer.UserContext.Region,
 						Text = personFolder.Name,
-						Id = dal.GetNextNumber(AutoNumberType.Conversation),
+						Id = dal.GetNextNumber(AutoNumberType.Conversation, 1),
 						EntityId = personFolder.PersonFolderId
 					};
 					ConversationOrm.AddNew(conversation, dal.Orm);
@@ -376,7 +370,7 @@ namespace AMSApp.ViewModels
 						Creator = DALContainer.UserContext.User,
 						DateCreatedUtc = now,
 						DateModifiedUtc = now,
-						Id = dal.GetNextNumber(AutoNumberType.ConversationThread),
+						Id = dal.GetNextNumber(AutoNumberType.ConversationThread, 1),
 						Inning = 0,
 						MatchId = 28,
 						ModifiedBy = DALContainer.UserContext.User,
@@ -399,7 +393,7 @@ namespace AMSApp.ViewModels
 					var result = await AssessmentOptionsViewModel.Sync(_dalContainer, _reachability, syncParams, false);
 					// Only a completed sync sends the results to Process, which may replace the
 					// local ids with the server ids before Init runs.
-					if (result.Status == SyncResultStatus.Completed)
+					if (result.Status == SyncResultStatus.Succeeded)
 					{
 						SCPersonSessionDetailViewModel.Process(result, "tblConversation", x => new Conversation(x), x => x.Id, (x, y) => x.Id = y, conversation);
 						foreach (var ct in threads)

@@ -5,16 +5,11 @@ using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Input;
-using AMSApp.ArtifactCache;
-using AMSApp.Attributes;
 using AMSApp.Helpers;
 using AMSApp.Helpers.ListItems;
-using AMSApp.Layouts;
-using AMSApp.Services;
 using DalneTor;
 using DalneTor.Core;
 using DalneTor.Drawing.Generic;
-using DalneTor.DalneTorRules.Expressions;
 using DalneTor.GameAnalysis.Expressions;
 using DalneTor.GameAnalysis.Metadata;
 using DalneTor.Metadata;
@@ -24,15 +19,12 @@ using FenlaNor.AMS.AMSData;
 using FenlaNor.AMS.App;
 using FenlaNor.AMS.Core;
 using FenlaNor.AMS.DataAccess;
-using FenlaNor.AMS.DataAccess.XamarinApp;
 using FenlaNor.AMS.Layouts;
 using FenlaNor.AMS.Metadata;
 using FenlaNor.AMS.Reporting;
 using FenlaNor.AMS.SC;
 using FenlaNor.AMS.Xamarin;
 using Xamarin.Forms;
-using AppDataGridTheme = DevExpress.XamarinForms.DataGrid.Theming;
-using DalneTor.Drawing.GameAnalysisLayouts;
 
 namespace AMSApp.ViewModels
 {
@@ -56,7 +48,7 @@ namespace AMSApp.ViewModels
                 args.Cancel = true;
                 CancelEditPlaylistRowCommand?.Execute(null);
             }
-            else if (_parameters.Mode == VideoPlayerMode.ConversationsDrawings)
+            else if (_parameters.Mode == VideoPlayerMode.Conversation)
             {
                 // An open thread editor is closed before the page is left. Only edit mode clears
                 // the selection, because in add mode the selected thread is the unsaved new one.
@@ -182,65 +174,65 @@ namespace AMSApp.ViewModels
             {
                 _keyPressCommand = _keyPressCommand ?? _commandFactory.Create(async s =>
                   {
-                      KeyEventKeys k = (KeyEventKeys)s;
+                      var k = (string)s;
                       switch (k)
                       {
-                          case KeyEventKeys.RightArrow:
+                          case KeyCommand.RightArrow:
                               if (IsInEditCommentMode)
                               {
-                                  EditingPlaylistRowComment.MarkOutMillisecs = GetCappedValue(EditingPlaylistRowComment.MarkOutMillisecs + 40);
+                                  SetMarkOut(EditingPlaylistRowComment, GetCappedValue(EditingPlaylistRowComment.MarkOutMillisecs + 40));
                                   break;
                               }
                               if (IsInEditThreadMode)
                               {
-                                  EditingPlaylistRowThread.MarkOutMillisecs = GetCappedValue(EditingPlaylistRowThread.MarkOutMillisecs + 40);
+                                  SetMarkOut(EditingPlaylistRowThread, GetCappedValue(EditingPlaylistRowThread.MarkOutMillisecs + 40));
                                   break;
                               }
                               if (IsInAddCommentMode)
                               {
-                                  NewComment.MarkOutMillisecs = GetCappedValue(NewComment.MarkOutMillisecs + 40);
+                                  SetMarkOut(NewComment, GetCappedValue(NewComment.MarkOutMillisecs + 40));
                                   break;
                               }
                               if (IsInAddThreadMode)
                               {
-                                  NewThread.MarkOutMillisecs = GetCappedValue(NewThread.MarkOutMillisecs + 40);
+                                  SetMarkOut(NewThread, GetCappedValue(NewThread.MarkOutMillisecs + 40));
                                   break;
                               }
                               if (IsEditing)
                               {
-                                  EditingRow.MarkOut = GetCappedValue(EditingRow.MarkOut + 40);
+                                  MarkOut(EditingRow, GetCappedValue(EditingRow.MarkOutMillisecs + 40) / 1000.0);
                               }
                               break;
-                          case KeyEventKeys.LeftArrow:
+                          case KeyCommand.LeftArrow:
                               if (IsInEditCommentMode)
                               {
-                                  EditingPlaylistRowComment.MarkOutMillisecs = GetCappedValue(EditingPlaylistRowComment.MarkOutMillisecs - 40, true);
+                                  SetMarkOut(EditingPlaylistRowComment, GetCappedValue(EditingPlaylistRowComment.MarkOutMillisecs - 40, true));
                                   break;
                               }
                               if (IsInEditThreadMode)
                               {
-                                  EditingPlaylistRowThread.MarkOutMillisecs = GetCappedValue(EditingPlaylistRowThread.MarkOutMillisecs - 40, true);
+                                  SetMarkOut(EditingPlaylistRowThread, GetCappedValue(EditingPlaylistRowThread.MarkOutMillisecs - 40, true));
                                   break;
                               }
                               if (IsInAddCommentMode)
                               {
-                                  NewComment.MarkOutMillisecs = GetCappedValue(NewComment.MarkOutMillisecs - 40, true);
+                                  SetMarkOut(NewComment, GetCappedValue(NewComment.MarkOutMillisecs - 40, true));
                                   break;
                               }
                               if (IsInAddThreadMode)
                               {
-                                  NewThread.MarkOutMillisecs = GetCappedValue(NewThread.MarkOutMillisecs - 40, true);
+                                  SetMarkOut(NewThread, GetCappedValue(NewThread.MarkOutMillisecs - 40, true));
                                   break;
                               }
                               if (IsEditing)
                               {
-                                  EditingRow.MarkOut = GetCappedValue(EditingRow.MarkOut - 40, true);
+                                  MarkOut(EditingRow, GetCappedValue(EditingRow.MarkOutMillisecs - 40, true) / 1000.0);
                               }
                               break;
                       }
                       // The player re-seeks to its current time after every arrow key, even when
                       // no mode consumed the key.
-                      VideoPlayerViewModel?.SeekCommand.Execute(VideoPlayerViewModel.CurrentTime);
+                      VideoPlayerViewModel?.ValueChangedCommand.Execute(VideoPlayerViewModel.CurrentTime);
                   });
                 return _keyPressCommand;
             }

@@ -81,8 +81,8 @@ namespace AMSApp.ViewModels
                     // are skipped, but any non-numeric entry makes int.Parse throw.
                     var conversationIds = _store.VisibleConversationSubEntityIds.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries).Select(int.Parse).ToList();
 
-                    // Only conversations with ConversationTypeId 1 go on the timeline.
-                    var conversations = dal.GetConversations(null, conversationIds, _parameters.EntityIds).Where(c => c.ConversationTypeId == 1).ToList();
+                    // Only match conversations go on the timeline, which is laid out by match period.
+                    var conversations = dal.GetConversations(null, conversationIds, _parameters.EntityIds).Where(c => c.EntityType == (int)ConversationEntityType.Match).ToList();
                     var conversationId = conversations.Select(c => c.Id).ToList();
 
                     // Threads are ordered by period, then by mark time, so the timeline shows them

@@ -16,10 +16,10 @@ namespace AMSApp.ViewModels
 {
 	public partial class GameAnalysisVideoViewerViewModel : INotifyPropertyChanged, ISupportNavigationManager, ISupportBackNavigation, ISupportAppearing, ISupportOnParentSet
 	{
-        private async Task Init(IAppDataAccess dal, IGADataAccess gaDataAccess, IList<int> conversationIdsToIncludeInDropDownList, IList<int> entityIds, int selectedDropDownValue, IList<int> conversationLayoutIdsToIncludeInDropDownList)
+        private async Task Init(IAppDataAccess dal, IGADataAccess gaDataAccess, IList<int> conversationIdsToIncludeInDropDownList, IList<int> entityIds, int selectedDropDownValue, IList<int> conversationLayoutIdsToIncludeInDropDownList = null)
         {
             // This is computed first and stored on the instance.
-            this._accessibleMatchIds = this.GetAccessibleMatchIds(dal, gaDataAccess);
+            this._accessibleMatchIds = GetAccessibleMatchIds(dal, gaDataAccess);
             HashSet<int> foundTrxMatchIds = new HashSet<int>();
             HashSet<int> foundSummarySecsMatchIds = new HashSet<int>();
             HashSet<int> foundMatchPlayerMatchIds = new HashSet<int>();
@@ -45,17 +45,17 @@ namespace AMSApp.ViewModels
             {
                 case ConversationEntityType.Match:
                     theMatches = gaDataAccess.GetMatchesByMatchIds(null, entityIds);
-                    IEnumerable<int> matchIdsInMatchPlayer = (from x in gaDataAccess.GetMatchPlayers(new[] { MatchPlayerFieldIndex.MatchId }, entityIds) select x.MatchId).Distinct().ToList();
+                    IEnumerable<int> matchIdsInMatchPlayer = (from x in gaDataAccess.GetMatchPlayers(new[] { MatchPlayerFieldIndex.fldMatch }, entityIds) select x.MatchId).Distinct().ToList();
 
                     // Only the MatchId column is requested. The sets hold the match ids that
                     // already have rows in each table.
-                    foundTrxMatchIds = new HashSet<int>(from x in gaDataAccess.GetTrxs(new[] { TrxFieldIndex.MatchId }, entityIds) select x.MatchId);
-                    foundSummarySecsMatchIds = new HashSet<int>(from x in gaDataAccess.GetSummarySecs(new[] { SummarySecsFieldIndex.MatchId }, entityIds) select x.MatchId);
+                    foundTrxMatchIds = new HashSet<int>(from x in gaDataAccess.GetTrxs(new[] { TrxFieldIndex.fldMatch }, entityIds) select x.MatchId);
+                    foundSummarySecsMatchIds = new HashSet<int>(from x in gaDataAccess.GetSummarySecs(new[] { SummarySecsFieldIndex.fldMatch }, entityIds) select x.MatchId);
                     foundMatchPlayerMatchIds = new HashSet<int>(matchIdsInMatchPlayer);
                     break;
-                case ConversationEntityType.Person:
+                case ConversationEntityType.PersonFolder:
                     break;
-                case ConversationEntityType.Observation:
+                case ConversationEntityType.Group:
                     break;
                 default:
                     break;
@@ -63,7 +63,7 @@ namespace AMSApp.ViewModels
 
             // Conversations are filtered here by entity type, not by sub type. The fetch in the
             // next block checks its ids against this set.
-            HashSet<int> foundConversationEntityIds = new HashSet<int>((from x in ((IDataAccess)dal).GetConversations(new[] { ConversationFieldIndex.EntityId }, null, entityIds).Where(x => x.EntityType == (int)_parameters.ConversationEntityType) select x.EntityId).ToList());
+            HashSet<int> foundConversationEntityIds = new HashSet<int>((from x in ((IDataAccess)dal).GetConversations(new[] { ConversationFieldIndex.fldEntityId }, null, entityIds).Where(x => x.EntityType == (int)_parameters.ConversationEntityType) select x.EntityId).ToList());
             await Task.Run(async () =>
             {
                 // The handler is detached before the on-demand fetch, so a sync that finishes
@@ -115,13 +115,13 @@ namespace AMSApp.ViewModels
 
             switch (this._parameters.ConversationEntityType)
             {
-                case ConversationEntityType.Person:
+                case ConversationEntityType.PersonFolder:
                     // Person drop-downs list conversations, while match and observation drop-downs
                     // list layouts. Other entity types leave DropdownListItems as it was.
                     this.ConversationsViewModel.DropdownListItems = this._conversations.Select(x => new ConversationItem(x, this.DALContainer.UserContext.User, x.Text)).ToList<IListItem>();
                     break;
                 case ConversationEntityType.Match:
-                case ConversationEntityType.Observation:
+                case ConversationEntityType.Group:
                     this.ConversationsViewModel.DropdownListItems = conversationLayoutsWithConversations.OrderBy(x => x.SortOrder).Select(x => new ConversationLayoutItem(x)).ToList<IListItem>();
                     break;
             }
@@ -148,14 +148,14 @@ namespace AMSApp.ViewModels
             OnPropertyChanged(nameof(EditSupportsUpdateRating2));
 
             List<int> conversationIds = this._conversations.Select(x => x.Id).ToList();
-            if (this._parameters.ConversationEntityType == ConversationEntityType.Person)
+            if (this._parameters.ConversationEntityType == ConversationEntityType.PersonFolder)
             {
                 // Entity id 28 is excluded. A sync is queued only when some person folders are
                 // missing locally.
                 List<int> entityIds2 = this._conversations.Select(x => x.EntityId).Distinct().Where(x => x != 28).ToList();
                 if (((IDataAccess)dal).GetPersonFolders(entityIds2).Length != entityIds2.Count)
                 {
-                    await SyncQueue.EnqueueMessage(this.GetPersonFolderSyncParams(dal, entityIds2, PersonFolderOrm.FindAll(((ISupportIOrm)dal).Orm, null, null, null, -1)), true, DALContainer);
+                    await SyncQueue.EnqueueMessage(GetPersonFolderSyncParams(dal, entityIds2, PersonFolderOrm.FindAll(((ISupportIOrm)dal).Orm, null, null, null, -1)), true, DALContainer);
                 }
             }
             threads = MatchViewCentreHelper.FindAllByConversationIds(dal, gaDataAccess, DALContainer.UserContext.ToRoleMember(), this._store, null, conversationIds).ToList();

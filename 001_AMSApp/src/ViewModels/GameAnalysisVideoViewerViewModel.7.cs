@@ -1,5 +1,4 @@
 #nullable disable
-using Xamarin.CommunityToolkit.ObjectModel;
 using Xamarin.Forms;
 using DalneTor.GameAnalysis.Metadata;
 using FenlaNor.AMS.App;
@@ -27,6 +26,7 @@ using FFImageLoading.Forms;
 using FenlaNor.AMS.SC;
 using Plugin.Fingerprint.Abstractions;
 using FileHelper = AMSApp.Helpers.FileHelper;
+using SchedulerElement = AMSApp.Helpers.SchedulerElement;
 
 namespace AMSApp.ViewModels
 {
@@ -34,19 +34,19 @@ namespace AMSApp.ViewModels
     {
         /// <summary>
         /// Builds sync parameters that fetch only the PersonFolder rows whose folder matches one of
-        /// folderIds, using ForceDeleteAll as the update strategy for that table.
+        /// folderIds, using Replace as the update strategy for that table.
         /// </summary>
         public static SyncParams GetPersonFolderSyncParams(IDataAccess dal, IList<int> folderIds, IList<PersonFolder> existing)
         {
             var personFolderSql = SelectExerciseViewModel.GetSqlBuilder();
-            personFolderSql.AppendNameIn(PersonFolderFieldIndex.FolderName, folderIds);
+            personFolderSql.AppendNameIn(PersonFolderFieldIndex.fldPersonFolder, folderIds);
             var personFolderSyncParams = SyncParams.GetSyncAllSyncParams(dal);
             personFolderSyncParams.TableConditions = new[] { personFolderSql.ToString() };
             personFolderSyncParams.FetchTables = new[] { DbTable.PersonFolder };
             personFolderSyncParams.SyncPolicy = new DynamicPolicy()
             {
                 TableKeysBlackList = new[] { existing.Select(x => new[] { new DbValueRange(x.PersonFolderId) }).ToArray() },
-                TableUpdateStrategies = new[] { DbTableUpdateStrategy.ForceDeleteAll },
+                TableUpdateStrategies = new[] { DbTableUpdateStrategy.Replace },
                 TableIndexesBlackList = new int[] { },
                 TableKeysBlackListNextNumberBase = 20
             };
@@ -383,7 +383,7 @@ namespace AMSApp.ViewModels
                     ReportLayoutId = reportLayout.ReportLayoutId,
                     FromDate = new DateTime(_saveTimerMillis, 1, 1), //< note weird min-date value init
                     ToDate = DateTime.Now.Date,
-                    GroupIds = dal.GetCommonGroups(DALContainer.UserContext.ToRoleMember(), _store, new[] { GroupFieldIndex.Name }, new GetCommonGroupsParams
+                    GroupIds = dal.GetCommonGroups(DALContainer.UserContext.ToRoleMember(), _store, new[] { GroupFieldIndex.fldName }, new GetCommonGroupsParams
                     {
                         ActiveOnly = false,
                         IncludePastGroups = true,
@@ -399,7 +399,7 @@ namespace AMSApp.ViewModels
                         , GroupCanSelectSensitiveIfGroupMember = _store.AssetId_Item_Group_SelectGroupsAllowSensitiveIfGroupMember
                     }).Select(x => x.GroupId).ToArray(),
                     CurrentGroupMembersOnly = reportLayout.DefaultCurrentGroupMemberSetting,
-                    ShowMode = AssessmentDefaultShowMode.ShowAll,
+                    ShowMode = AssessmentDefaultShowMode.All,
                     AssessmentIds = new int[] { },
                     PersonIds = PersonOrm.FindAll(dal.Orm).Select(x => x.PersonId).ToArray(),
                     AssessmentIdsForRowCondition = new int[] { },

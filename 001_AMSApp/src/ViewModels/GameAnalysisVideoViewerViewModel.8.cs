@@ -2,7 +2,6 @@ using DevExpress.XamarinForms.Scheduler;
 
 using DalneTor;
 using DalneTor.GameAnalysis.Metadata;
-using DalneTor.GameAnalysis.Metadata.Serialization;
 using DalneTor.Metadata;
 using DalneTor.Video;
 
@@ -28,29 +27,22 @@ using FenlaNor.AMS.AMSData;
 using FenlaNor.AMS.Metadata;
 using FenlaNor.Central.Sync;
 using Microsoft.Identity.Client;
-using AMSApp.AMSData;
 using AMSApp.DataAccess;
-using AMSApp.Layouts;
 using System.Net.Http;
 using FFImageLoading;
 using AMSApp.Renderers;
-using AMSApp.DependencyServices;
 using AMSApp.Helpers.ListItems;
 using FenlaNor.AMS.ReportEngine;
 using System.Text.Json;
 using DalneTor.GameAnalysis.Expressions;
-using AMSApp.ReportBuilder;
-using AMSApp.Helpers.ShapeToolItems;
 
-using Xamarin.CommunityToolkit.Extensions;
-using Xamarin.CommunityToolkit.ObjectModel;
 using Azure.Storage.Blobs;
 using FenlaNor.AMS.Reporting;
-using AMSApp.Helpers.Filters;
 using Xamarin.CommunityToolkit.UI.Views;
 using System.Threading;
 
 using Plugin.Fingerprint;
+using SchedulerElement = AMSApp.Helpers.SchedulerElement;
 using Plugin.Fingerprint.Abstractions;
 
 using Newtonsoft.Json;
@@ -307,7 +299,7 @@ namespace AMSApp.ViewModels
 								  // authentication failure handler.
 								  if (tokens.AccessToken != null)
 								  {
-									  await SyncHelper.HandleAuthenticationFailed(WebApiAssessmentEntryService.GetStatus(tokens.AccessToken).Translate(),
+									  await SyncHelper.HandleAuthenticationFailed(UpdatePasswordHelper.Translate(WebApiAssessmentEntryService.GetStatus(tokens.AccessToken)),
 										  AMSStrings, NavigationManager.GetDialog(), NavigationManager.GetNavigation(), _dalContainer, _app);
 								  }
 							  }
@@ -322,7 +314,7 @@ namespace AMSApp.ViewModels
 								  // Attachments go into the first folder of the intermediate clips
 								  // type for the person; with none, nothing is written and no sync
 								  // runs.
-								  var folder = dal.GetPersonFolders(FPFolderType.GameAnalysisIntermediateClips).FirstOrDefault();
+								  var folder = dal.GetPersonFolders(FPFolderType.MatchCenterAttachment).FirstOrDefault();
 								  if (folder == null)
 								  {
 									  await NavigationManager.GetDialog().DisplayAlert(AMSStrings.Error, "Failed to find the required folder", AMSStrings.OK);
@@ -330,7 +322,7 @@ namespace AMSApp.ViewModels
 								  }
 								  else
 								  {
-									  sf = LayoutHelper.CreateStoredFile(dal.GetNextNumber(AutoNumberType.StoredFile), DALContainer.UserContext, Path.GetFileName(mediaFile.Path), stream.Length);
+									  sf = LayoutHelper.CreateStoredFile(dal.GetNextNumber(AutoNumberType.File, 1), DALContainer.UserContext, Path.GetFileName(mediaFile.Path), stream.Length);
 									  sf.Folder = folder.PersonFolderId;
 									  StoredFileOrm.AddNew(sf, dal.Orm);
 									  // The new stored file is marked for upload before its bytes
@@ -420,7 +412,7 @@ namespace AMSApp.ViewModels
 			{
 				Match match = new Match();
 				// With no stored match, the person lookup runs against a null match.
-				if (!MatchOrm.Find(match, dal.Orm, thread.MatchId))
+				if (!MatchOrm.Find(match, dal.Orm, thread.MatchId, false))
 				{
 					match = null;
 				}
@@ -457,13 +449,13 @@ namespace AMSApp.ViewModels
 							// The server identifies a thread role by its thread id and role type
 							// id together, so both go into the delete queue key.
 							List<KeyValuePair<string, int>> pkFieldList = new List<KeyValuePair<string, int>> {
-							new KeyValuePair<string, int>(ConversationThreadRoleFieldIndex.ThreadId.ToString(), currentRole.ThreadId),
-							new KeyValuePair<string, int>(ConversationThreadRoleFieldIndex.RoleTypeId.ToString(), currentRole.RoleTypeId)
+							new KeyValuePair<string, int>(ConversationThreadRoleFieldIndex.fldThreadId.ToString(), currentRole.ThreadId),
+							new KeyValuePair<string, int>(ConversationThreadRoleFieldIndex.fldRoleTypeId.ToString(), currentRole.RoleTypeId)
 						};
 							var deleteQueue = new DeleteQueue
 							{
 								DateCreatedUTC = updatedDate,
-								DeleteQueueId = dal.GetNextNumber(AutoNumberType.NextNo),
+								DeleteQueueId = dal.GetNextNumber(AutoNumberType.DeleteQueue, 1),
 								RoleMembershipId = DALContainer.UserContext.RoleMembership,
 								Table = "tblConversationThreadRole"
 							};
@@ -521,10 +513,10 @@ namespace AMSApp.ViewModels
 				match = new Match();
 				// The match is looked up by the thread's match id, and the timeline is rebuilt in
 				// edit mode from it and its videos.
-				MatchOrm.Find(match, dal.Orm, thread.MatchId);
+				MatchOrm.Find(match, dal.Orm, thread.MatchId, false);
 				matchVideos = dal.GetMatchVideos(null, new[] { thread.MatchId });
 			}
-			UpdateTimelineByThread(match, matchVideos, thread, PageAction.Edit);
+			UpdateTimelineByThread(match, matchVideos, thread, PageAction.Edit, threadRow.Conversation);
 		}
 		public ICommand ShowHideTimelineCommand => _showHideTimelineCommand = _showHideTimelineCommand ?? _commandFactory.Create(s =>
 		{

@@ -10,10 +10,7 @@ using FenlaNor.AMS.Core;
 using FenlaNor.AMS.Metadata;
 using FenlaNor.AMS.Xamarin.Forms;
 using DalneTor.GameAnalysis.Metadata;
-using DalneTor.GameAnalysis.Metadata.ORM;
-using DalneTor.GameAnalysis.MatchView.Utilities;
 using DalneTor.Metadata;
-using DalneTor.GameAnalysis.Data.GameAnalysisTransfer;
 using System.ComponentModel;
 using Xamarin.Forms;
 using System.Windows.Input;
@@ -29,9 +26,9 @@ using FenlaNor.AMS.Reporting;
 using Xamarin.Essentials;
 using DevExpress.XamarinForms.Charts;
 using DevExpress.XamarinForms.Scheduler;
-using Xamarin.CommunityToolkit.Extensions;
 using Xamarin.CommunityToolkit.UI.Views;
 using DalneTor.GameAnalysis.Core;
+using SchedulerElement = AMSApp.Helpers.SchedulerElement;
 
 namespace AMSApp.ViewModels
 {
@@ -423,7 +420,7 @@ namespace AMSApp.ViewModels
             {
                 if (dataSource != null)
                 {
-                    if (pageAction == PageAction.Update)
+                    if (pageAction == PageAction.Edit)
                     {
                         dataSource.Name = ConversationsViewModel.GetSchedulerViewDataSourceTitleText(conversation.Text, dataSource.ItemsSource.Count);
                     }
@@ -490,7 +487,7 @@ namespace AMSApp.ViewModels
                         }
                         else
                         {
-                            if (!(schedulerElement is null) && pageAction == PageAction.Update)
+                            if (!(schedulerElement is null) && pageAction == PageAction.Edit)
                             {
                                 // On update the existing element is changed in place rather than
                                 // replaced, so the timeline keeps the same object.
