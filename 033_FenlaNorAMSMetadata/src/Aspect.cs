@@ -8,6 +8,13 @@ namespace FenlaNor.AMS.Metadata
 		AspectFill = 1,
 		AspectFit = 2,
 		Fill = 3,
+		/// <summary>
+		/// Layout shapes: a Vertical design keeps its proportions with the height following the
+		/// width, a Square design fills the page height, ThirtyTwoNine is the 32:9 wide page.
+		/// </summary>
+		Vertical = 4,
+		Square = 5,
+		ThirtyTwoNine = 6,
 
 	}
 }

@@ -56,7 +56,7 @@ namespace AMSApp.ViewModels
             }
 
             /// <summary>
-            /// SquareFromWidth scales each axis on its own, so the layout stretches to fill both
+            /// Fill (square from width) scales each axis on its own, so the layout stretches to fill both
             /// dimensions. The other two aspects use the width ratio on both axes, which keeps
             /// proportions but may run past or fall short of the height. Any other aspect leaves
             /// both factors at 1.0.
@@ -65,18 +65,18 @@ namespace AMSApp.ViewModels
             {
                 LayoutScale result = new LayoutScale();
 
-                if (aspect == Aspect.SquareFromWidth)
+                if (aspect == Aspect.Fill)
                 {
                     // For example, a view 800 wide for a layout 400 wide gives 2.0.
                     result.Horizontal = LayoutBuilder.GetScale(width, layout.LayoutWidth);
                     result.Vertical = LayoutBuilder.GetScale(height, layout.LayoutHeight);
                 }
-                else if (aspect == Aspect.SquareFromHeight)
+                else if (aspect == Aspect.AspectFill)
                 {
                     result.Horizontal = LayoutBuilder.GetScale(width, layout.LayoutWidth);
                     result.Vertical = LayoutBuilder.GetScale(width, layout.LayoutWidth);
                 }
-                else if (aspect == Aspect.FitBestPreserveAspect)
+                else if (aspect == Aspect.AspectFit)
                 {
                     result.Horizontal = LayoutBuilder.GetScale(width, layout.LayoutWidth);
                     result.Vertical = LayoutBuilder.GetScale(width, layout.LayoutWidth);
@@ -235,12 +235,12 @@ namespace AMSApp.ViewModels
         }
 
         /// <summary>
-        /// SquareFromWidth recomputes per-axis scales from the layout; every other aspect uses the
+        /// Fill (square from width) recomputes per-axis scales from the layout; every other aspect uses the
         /// scale passed in. Both paths end in the same frame logic.
         /// </summary>
         public static void SetFrameInternal(FenlaNor.AMS.Metadata.Layout layout, LayoutField layoutField, double width, double height, Aspect aspect, Border result, LayoutScale scale)
         {
-            if (aspect == Aspect.SquareFromWidth)
+            if (aspect == Aspect.Fill)
             {
                 SetFrame(layout, layoutField, width, height, result);
             }
@@ -267,7 +267,7 @@ namespace AMSApp.ViewModels
         }
 
         /// <summary>
-        /// Only TextBox, ListControl and EnhancedInjuryCodeSelector have an inner border to clear.
+        /// Only TextBox, DropDownList and InjuryCodePicker have an inner border to clear.
         /// Every other type is left unchanged. Each branch type-checks the control and does nothing
         /// on a mismatch.
         /// </summary>
@@ -277,9 +277,9 @@ namespace AMSApp.ViewModels
 
             if (controlType != FPControlType.TextBox)
             {
-                if (controlType != FPControlType.ListControl)
+                if (controlType != FPControlType.DropDownList)
                 {
-                    if (controlType != FPControlType.EnhancedInjuryCodeSelector)
+                    if (controlType != FPControlType.InjuryCodePicker)
                     {
                     }
                     else
@@ -352,7 +352,7 @@ namespace AMSApp.ViewModels
         {
             bool result = false;
 
-            if (controlType == FPControlType.FilePicker || controlType == FPControlType.FilePickerButton)
+            if (controlType == FPControlType.FilePicker || controlType == FPControlType.Attachment)
             {
                 result = true;
             }
@@ -428,7 +428,7 @@ namespace AMSApp.ViewModels
         {
             switch (layoutField.ControlType)
             {
-                case FPControlType.FPSlider:
+                case FPControlType.Slider:
 
                     if (control is FPSlider)
                     {
@@ -459,7 +459,7 @@ namespace AMSApp.ViewModels
 
         private static void SetStepValue(View control, LayoutField layoutField)
         {
-            if (layoutField.ControlType == FPControlType.FPSlider)
+            if (layoutField.ControlType == FPControlType.Slider)
             {
                 if (control is FPSlider)
                 {
@@ -495,18 +495,18 @@ namespace AMSApp.ViewModels
                             FFImageLoading.Forms.CachedImage image = (FFImageLoading.Forms.CachedImage)control as FFImageLoading.Forms.CachedImage;
 
                             // This maps metadata aspect to image scaling: fit-preserve
-                            // letterboxes, square-from-width stretches to fill, and
-                            // square-from-height crops to fill. Other values leave the image's
+                            // letterboxes, fill stretches to fill, and
+                            // aspect-fill crops to fill. Other values leave the image's
                             // default aspect.
                             switch (layoutField.Aspect)
                             {
-                                case Aspect.FitBestPreserveAspect:
+                                case Aspect.AspectFit:
                                     image.Aspect = Xamarin.Forms.Aspect.AspectFit;
                                     break;
-                                case Aspect.SquareFromWidth:
+                                case Aspect.Fill:
                                     image.Aspect = Xamarin.Forms.Aspect.Fill;
                                     break;
-                                case Aspect.SquareFromHeight:
+                                case Aspect.AspectFill:
                                     image.Aspect = Xamarin.Forms.Aspect.AspectFill;
                                     break;
                             }
@@ -564,12 +564,12 @@ namespace AMSApp.ViewModels
         }
 
         /// <summary>
-        /// Only ListControl uses the display mode. A value of 4 makes the picker searchable, and
+        /// Only DropDownList uses the display mode. A value of 4 makes the picker searchable, and
         /// any other value turns search off.
         /// </summary>
         public static void SetDisplayMode(FPControlType controlType, int displayMode, View control)
         {
-            if (controlType == FPControlType.ListControl)
+            if (controlType == FPControlType.DropDownList)
             {
                 FPPickerView picker = control as FPPickerView;
 
@@ -596,7 +596,7 @@ namespace AMSApp.ViewModels
         {
             FPControlType controlType = layoutField.ControlType;
 
-            if (controlType == FPControlType.TextBox || controlType == FPControlType.MultiSelectEntry)
+            if (controlType == FPControlType.TextBox || controlType == FPControlType.MultiselectDropdown)
             {
                 if (!string.IsNullOrEmpty(placeholderText))
                 {
@@ -642,11 +642,11 @@ namespace AMSApp.ViewModels
             switch (layoutField.ControlType)
             {
                 case FPControlType.Label:
-                case FPControlType.OutlineLabel:
-                case FPControlType.VerticalLabel:
+                case FPControlType.DataLabel:
+                case FPControlType.Header:
                 case FPControlType.Button:
-                case FPControlType.MultiSelectEntry:
-                case FPControlType.Structure:
+                case FPControlType.MultiselectDropdown:
+                case FPControlType.Panel:
 
                     if (RenderAsButton(layoutField))
                     {
@@ -675,7 +675,7 @@ namespace AMSApp.ViewModels
 
         /// <summary>
         /// The flags are combined in order, and the control-type switch has the last word. A
-        /// Checkbox outside table view and a RadioControl are always left out, even with an
+        /// CheckBox outside table view and a RadioButtonList are always left out, even with an
         /// accessibility name or tooltip. Images, file pickers, match pickers and sliders keep
         /// whatever the name, tooltip and button checks decided.
         /// </summary>
@@ -706,7 +706,7 @@ namespace AMSApp.ViewModels
 
             switch (layoutField.ControlType)
             {
-                case FPControlType.Checkbox:
+                case FPControlType.CheckBox:
 
                     // In table view the checkbox is a bare CheckBox that must be reachable itself.
                     // Otherwise CheckBoxWithLabel is used and is left out of the tree here.
@@ -721,11 +721,11 @@ namespace AMSApp.ViewModels
 
                     break;
                 case FPControlType.Label:
-                case FPControlType.OutlineLabel:
-                case FPControlType.VerticalLabel:
+                case FPControlType.DataLabel:
+                case FPControlType.Header:
                 case FPControlType.Button:
-                case FPControlType.MultiSelectEntry:
-                case FPControlType.Structure:
+                case FPControlType.MultiselectDropdown:
+                case FPControlType.Panel:
 
                     if (RenderAsButton(layoutField))
                     {
@@ -744,26 +744,26 @@ namespace AMSApp.ViewModels
 
                     break;
                 case FPControlType.TextBox:
-                case FPControlType.ListControl:
+                case FPControlType.DropDownList:
                 case FPControlType.DatePicker:
                 case FPControlType.TimePicker:
-                case FPControlType.Body:
-                case FPControlType.EnhancedInjuryCodeSelector:
+                case FPControlType.BodyAreaPicker:
+                case FPControlType.InjuryCodePicker:
                 case FPControlType.PersonPicker:
-                case FPControlType.VideoLibraryPicker:
+                case FPControlType.VideoPicker:
 
                     includeInAccessibility = true;
                     break;
-                case FPControlType.RadioControl:
+                case FPControlType.RadioButtonList:
 
                     includeInAccessibility = false;
                     break;
                 case FPControlType.Image:
-                case FPControlType.AutoScaleImage:
+                case FPControlType.SVG:
                 case FPControlType.FilePicker:
-                case FPControlType.FilePickerButton:
+                case FPControlType.Attachment:
                 case FPControlType.MatchPicker:
-                case FPControlType.FPSlider:
+                case FPControlType.Slider:
                     break;
 
                 default:
@@ -827,22 +827,22 @@ namespace AMSApp.ViewModels
 
             switch (layoutField.ControlType)
             {
-                case FPControlType.Checkbox:
+                case FPControlType.CheckBox:
                 case FPControlType.Label:
                 case FPControlType.Button:
                 case FPControlType.PersonPicker:
-                case FPControlType.Structure:
-                case FPControlType.FPSlider:
-                case FPControlType.VideoLibraryPicker:
+                case FPControlType.Panel:
+                case FPControlType.Slider:
+                case FPControlType.VideoPicker:
                     result = 0;
                     break;
 
                 case FPControlType.TextBox:
-                case FPControlType.FilePickerButton:
-                case FPControlType.LookupField:
-                case FPControlType.MultiSelectEntry:
-                case FPControlType.LabResultControl:
-                case FPControlType.Hyperlink:
+                case FPControlType.Attachment:
+                case FPControlType.RemoteLookupControl:
+                case FPControlType.MultiselectDropdown:
+                case FPControlType.PathologyDiagnosedFavouriteEditor:
+                case FPControlType.WebLink:
 
                     if (layoutField.FontSize < 7)
                     {
@@ -867,8 +867,8 @@ namespace AMSApp.ViewModels
 
                     break;
 
-                case FPControlType.ListControl:
-                case FPControlType.RadioControl:
+                case FPControlType.DropDownList:
+                case FPControlType.RadioButtonList:
                 case FPControlType.DatePicker:
                 case FPControlType.TimePicker:
 
@@ -928,29 +928,29 @@ namespace AMSApp.ViewModels
         }
 
         /// <summary>
-        /// Returns the most restrictive level present, ordered Hidden &gt; ViewOnly &gt;
-        /// VisibleButDisabled &gt; Editable. Duplicates make no difference. An empty list, or one
-        /// holding only None, gives None, which GetEditModeControl turns into no view.
+        /// Returns the most restrictive level present, ordered Invisible &gt; None &gt;
+        /// ViewOnly &gt; Full. Duplicates make no difference. An empty list, or one
+        /// holding only Unknown, gives Unknown, which GetEditModeControl turns into no view.
         /// </summary>
         public static LayoutFieldRolePermissionLevel GetLowestLevel(IList<LayoutFieldRolePermissionLevel> levels)
         {
-            LayoutFieldRolePermissionLevel result = LayoutFieldRolePermissionLevel.None;
+            LayoutFieldRolePermissionLevel result = LayoutFieldRolePermissionLevel.Unknown;
 
-            if (levels.Contains(LayoutFieldRolePermissionLevel.Hidden))
+            if (levels.Contains(LayoutFieldRolePermissionLevel.Invisible))
             {
-                result = LayoutFieldRolePermissionLevel.Hidden;
+                result = LayoutFieldRolePermissionLevel.Invisible;
+            }
+            else if (levels.Contains(LayoutFieldRolePermissionLevel.None))
+            {
+                result = LayoutFieldRolePermissionLevel.None;
             }
             else if (levels.Contains(LayoutFieldRolePermissionLevel.ViewOnly))
             {
                 result = LayoutFieldRolePermissionLevel.ViewOnly;
             }
-            else if (levels.Contains(LayoutFieldRolePermissionLevel.VisibleButDisabled))
+            else if (levels.Contains(LayoutFieldRolePermissionLevel.Full))
             {
-                result = LayoutFieldRolePermissionLevel.VisibleButDisabled;
-            }
-            else if (levels.Contains(LayoutFieldRolePermissionLevel.Editable))
-            {
-                result = LayoutFieldRolePermissionLevel.Editable;
+                result = LayoutFieldRolePermissionLevel.Full;
             }
             return result;
         }
@@ -991,7 +991,7 @@ namespace AMSApp.ViewModels
         }
 
         /// <summary>
-        /// Returns null for Hidden, None and any level not listed here, and callers must allow for
+        /// Returns null for Invisible, Unknown and any level not listed here, and callers must allow for
         /// that.
         /// </summary>
         private static Border GetEditModeControl(double width, double height, DarkModeOptions options, LayoutField layoutField, FenlaNor.AMS.Metadata.LayoutFieldRolePermissionLevel level, Layout layout, LayoutControlDatasource layoutControlDataSource, PageAction pageAction,
@@ -1002,11 +1002,11 @@ namespace AMSApp.ViewModels
 
             switch (level)
             {
-                case LayoutFieldRolePermissionLevel.Editable:
+                case LayoutFieldRolePermissionLevel.Full:
                     view = LayoutBuilder.GetLayoutFieldViewEditMode(layout, layoutField, width, height, entityDictionary, imageResolver, benchmark, aspect, pageAction, layoutControlDataSource, store, options, prefs, layoutRenderMode);
                     break;
 
-                case LayoutFieldRolePermissionLevel.VisibleButDisabled:
+                case LayoutFieldRolePermissionLevel.ViewOnly:
                     view = LayoutBuilder.GetLayoutFieldViewEditMode(layout, layoutField, width, height, entityDictionary, imageResolver, benchmark, aspect, pageAction, layoutControlDataSource, store, options, prefs, layoutRenderMode);
 
                     // Disabling the Border disables everything inside it, while the field keeps
@@ -1016,9 +1016,9 @@ namespace AMSApp.ViewModels
 
                 // The field is only a framed, empty box with its border and background. No value
                 // is shown and nothing can take focus.
-                case LayoutFieldRolePermissionLevel.ViewOnly:
+                case LayoutFieldRolePermissionLevel.None:
                     {
-                        // ViewOnly - Control cannot be edited and object will not allow Focus.
+                        // None - Control cannot be edited and object will not allow Focus.
 
                         Label v = new Label();
 
@@ -1036,7 +1036,7 @@ namespace AMSApp.ViewModels
                         break;
                     }
 
-                case FenlaNor.AMS.Metadata.LayoutFieldRolePermissionLevel.Hidden:
+                case FenlaNor.AMS.Metadata.LayoutFieldRolePermissionLevel.Invisible:
                     break;
             }
 
@@ -1108,7 +1108,7 @@ namespace AMSApp.ViewModels
             // 10 becomes 12.
             double scale = Math.Abs(horizontalScale) > Math.Abs(verticalScale) ? verticalScale : horizontalScale;
 
-            FenlaNor.AMS.Xamarin.Forms.CornerRadius cornerRadius = new FenlaNor.AMS.Xamarin.Forms.CornerRadius(layoutField.CornerRadiusTopLeft * scale, layoutField.CornerRadiusTopRight * scale, layoutField.CornerRadiusBottomLeft * scale, layoutField.CornerRadiusBottomRight * scale);
+            global::Xamarin.Forms.CornerRadius cornerRadius = new global::Xamarin.Forms.CornerRadius(layoutField.CornerRadiusTopLeft * scale, layoutField.CornerRadiusTopRight * scale, layoutField.CornerRadiusBottomLeft * scale, layoutField.CornerRadiusBottomRight * scale);
             control.MultiCornerRadius = cornerRadius;
         }
 
@@ -1136,7 +1136,7 @@ namespace AMSApp.ViewModels
             switch (layoutField.ControlType)
             {
                 case FPControlType.TextBox:
-                case FPControlType.MultiSelectEntry:
+                case FPControlType.MultiselectDropdown:
                     {
                         if (RenderTextBoxAsTextView(layoutField))
                         {
@@ -1206,7 +1206,7 @@ namespace AMSApp.ViewModels
 
                     break;
 
-                case FPControlType.Body:
+                case FPControlType.BodyAreaPicker:
                     {
                         FPNewBodyAreaPickerView bodyAreaPicker = GetTypedBodyPicker(control);
 
@@ -1254,7 +1254,7 @@ namespace AMSApp.ViewModels
 
                     break;
 
-                case FPControlType.VideoLibraryPicker:
+                case FPControlType.VideoPicker:
                     {
                         VideoPicker videoPicker = control as VideoPicker;
 
@@ -1270,8 +1270,8 @@ namespace AMSApp.ViewModels
 
                     break;
 
-                case FPControlType.ListControl:
-                case FPControlType.RadioControl:
+                case FPControlType.DropDownList:
+                case FPControlType.RadioButtonList:
                     {
                         IListView genericList = control as IListView;
 
@@ -1289,7 +1289,7 @@ namespace AMSApp.ViewModels
 
                     break;
 
-                case FPControlType.FPSlider:
+                case FPControlType.Slider:
                     {
                         FPSlider slider = control as FPSlider;
 
@@ -1305,7 +1305,7 @@ namespace AMSApp.ViewModels
 
                     break;
 
-                case FPControlType.EnhancedInjuryCodeSelector:
+                case FPControlType.InjuryCodePicker:
                     {
                         InjuryCodePicker injuryCodePicker = control as InjuryCodePicker;
 
@@ -1329,7 +1329,7 @@ namespace AMSApp.ViewModels
 
                     break;
 
-                case FPControlType.AutoScaleImage:
+                case FPControlType.SVG:
                     {
                         SVGRenderer svgRenderer = control as SVGRenderer;
 
@@ -1348,7 +1348,7 @@ namespace AMSApp.ViewModels
 
                     break;
 
-                case FPControlType.Checkbox:
+                case FPControlType.CheckBox:
                     {
                         Xamarin.Forms.CheckBox checkBox = GetCheckBoxControlAsCheckBox(control);
 
@@ -1356,14 +1356,14 @@ namespace AMSApp.ViewModels
                         {
                             result = new TypedValue()
                             {
-                                Type = FieldValueType.Boolean,
+                                Type = FieldValueType.Bool,
                                 BoolValue = checkBox.IsChecked
                             };
                         }
                     }
 
                     break;
-                case FPControlType.FilePickerButton:
+                case FPControlType.Attachment:
                     {
                         FPAttachmentView attachmentView = control as FPAttachmentView;
 
@@ -1375,7 +1375,7 @@ namespace AMSApp.ViewModels
                             {
                                 result = new TypedValue()
                                 {
-                                    Type = FieldValueType.MediaFile,
+                                    Type = FieldValueType.File,
                                     File = attachmentView.MediaFile
                                 };
                             }
@@ -1396,11 +1396,11 @@ namespace AMSApp.ViewModels
                     }
 
                     break;
-                case FPControlType.OutlineLabel:
-                case FPControlType.VerticalLabel:
+                case FPControlType.DataLabel:
+                case FPControlType.Header:
                 case FPControlType.Label:
                 case FPControlType.Button:
-                case FPControlType.Structure:
+                case FPControlType.Panel:
                     break;
             }
 
@@ -1418,14 +1418,14 @@ namespace AMSApp.ViewModels
         }
 
         /// <summary>
-        /// Only OutlineLabel, TextBox, MultiSelectEntry and the injury-code picker accept strings.
+        /// Only DataLabel, TextBox, MultiselectDropdown and the injury-code picker accept strings.
         /// Other types ignore the value without error.
         /// </summary>
         public static void SetValue(LayoutField layoutField, View control, string value)
         {
             switch (layoutField.ControlType)
             {
-                case FPControlType.OutlineLabel:
+                case FPControlType.DataLabel:
                     {
                         if (RenderAsButton(layoutField))
                         {
@@ -1450,7 +1450,7 @@ namespace AMSApp.ViewModels
                     break;
 
                 case FPControlType.TextBox:
-                case FPControlType.MultiSelectEntry:
+                case FPControlType.MultiselectDropdown:
                     {
                         if (RenderTextBoxAsTextView(layoutField))
                         {
@@ -1474,7 +1474,7 @@ namespace AMSApp.ViewModels
 
                     break;
 
-                case FPControlType.EnhancedInjuryCodeSelector:
+                case FPControlType.InjuryCodePicker:
                     {
                         InjuryCodePicker injuryCodePicker = control as InjuryCodePicker;
 
@@ -1536,7 +1536,7 @@ namespace AMSApp.ViewModels
         {
             switch (layoutField.ControlType)
             {
-                case FPControlType.OutlineLabel:
+                case FPControlType.DataLabel:
                     {
                         if (RenderAsButton(layoutField))
                         {
@@ -1590,7 +1590,7 @@ namespace AMSApp.ViewModels
 
                     break;
 
-                case FPControlType.EnhancedInjuryCodeSelector:
+                case FPControlType.InjuryCodePicker:
                     {
                         InjuryCodePicker injuryCodePicker = control as InjuryCodePicker;
 
@@ -1634,7 +1634,7 @@ namespace AMSApp.ViewModels
 
                     break;
 
-                case FPControlType.VideoLibraryPicker:
+                case FPControlType.VideoPicker:
                     {
                         VideoPicker videoLibraryPicker = control as VideoPicker;
 
@@ -1646,7 +1646,7 @@ namespace AMSApp.ViewModels
 
                     break;
 
-                case FPControlType.AutoScaleImage:
+                case FPControlType.SVG:
                     {
                         SVGRenderer svgRenderer = control as SVGRenderer;
 
@@ -1658,8 +1658,8 @@ namespace AMSApp.ViewModels
 
                     break;
 
-                case FPControlType.ListControl:
-                case FPControlType.RadioControl:
+                case FPControlType.DropDownList:
+                case FPControlType.RadioButtonList:
                     {
                         IListView genericList = control as IListView;
 
@@ -1675,7 +1675,7 @@ namespace AMSApp.ViewModels
 
                             // The filtered list is assigned before any placeholder is added. The
                             // placeholder then goes into this same list object.
-                            genericList.ItemsSource = filteredItemsSourceList;
+                            genericList.ItemsSource = (System.Collections.IList)filteredItemsSourceList;
 
                             // If the Value isn't there then we want to display a new value.
 
@@ -1721,7 +1721,7 @@ namespace AMSApp.ViewModels
 
                     break;
 
-                case FPControlType.FilePickerButton:
+                case FPControlType.Attachment:
 
                     FPAttachmentView syncButton = control as FPAttachmentView;
 
@@ -1757,7 +1757,7 @@ namespace AMSApp.ViewModels
                 case EntityType.Unknown:
                     text = "Unknown";
                     break;
-                case EntityType.FpCode:
+                case EntityType.CodeType:
                     text = "Code";
                     break;
                 case EntityType.Tournament:
@@ -1778,7 +1778,7 @@ namespace AMSApp.ViewModels
                 case EntityType.Surgery:
                     text = "Surgery";
                     break;
-                case EntityType.Match:
+                case EntityType.GameAnalysisMatch:
                     text = "Match";
                     break;
                 case EntityType.TournamentType:
@@ -1793,19 +1793,19 @@ namespace AMSApp.ViewModels
                 case EntityType.Group:
                     text = "Group";
                     break;
-                case EntityType.Club:
+                case EntityType.GameAnalysisClub:
                     text = "Club";
                     break;
                 case EntityType.MedicalEvent:
                     text = "Medical Event";
                     break;
-                case EntityType.Season:
+                case EntityType.GameAnalysisSeason:
                     text = "Season";
                     break;
-                case EntityType.Series:
+                case EntityType.GameAnalysisSeries:
                     text = "Series";
                     break;
-                case EntityType.Player:
+                case EntityType.GameAnalysisPlayer:
                     text = "Player";
                     break;
                 case EntityType.Conversation:
@@ -1817,7 +1817,7 @@ namespace AMSApp.ViewModels
                 case EntityType.VideoLibrary:
                     text = "Video Library";
                     break;
-                case EntityType.ReportSchema:
+                case EntityType.SCType:
                     text = "SC Type";
                     break;
             }
@@ -1876,7 +1876,7 @@ namespace AMSApp.ViewModels
         {
             switch (layoutField.ControlType)
             {
-                case FPControlType.OutlineLabel:
+                case FPControlType.DataLabel:
                     {
                         if (RenderAsButton(layoutField))
                         {
@@ -1902,7 +1902,7 @@ namespace AMSApp.ViewModels
 
                     break;
 
-                case FPControlType.FPSlider:
+                case FPControlType.Slider:
                     {
                         FPSlider slider = control as FPSlider;
 
@@ -1942,7 +1942,7 @@ namespace AMSApp.ViewModels
 
         /// <summary>
         /// Dispatches on the stored value type, not on the control type. A type mismatch, such as a
-        /// Double for a Checkbox, is ignored by the chosen overload.
+        /// Double for a CheckBox, is ignored by the chosen overload.
         /// </summary>
         public static void SetValue(LayoutField layoutField, View control, TypedValue value)
         {
@@ -1960,13 +1960,13 @@ namespace AMSApp.ViewModels
                 case FieldValueType.Double:
                     SetValue(layoutField, control, value.DoubleValue);
                     break;
-                case FieldValueType.Boolean:
+                case FieldValueType.Bool:
                     SetValue(layoutField, control, value.BoolValue);
                     break;
                 case FieldValueType.Soreness:
                     SetValue(layoutField, control, value.Soreness);
                     break;
-                case FieldValueType.MediaFile:
+                case FieldValueType.File:
                     SetValue(layoutField, control, value.File);
                     break;
             }
@@ -1976,7 +1976,7 @@ namespace AMSApp.ViewModels
         {
             switch (layoutField.ControlType)
             {
-                case FPControlType.Body:
+                case FPControlType.BodyAreaPicker:
                     {
                         FPNewBodyAreaPickerView bodyAreaPicker = GetTypedBodyPicker(control);
 
@@ -1993,7 +1993,7 @@ namespace AMSApp.ViewModels
         {
             switch (layoutField.ControlType)
             {
-                case FPControlType.FilePickerButton:
+                case FPControlType.Attachment:
                     {
                         FPAttachmentView attachmentView = control as FPAttachmentView;
 
@@ -2011,7 +2011,7 @@ namespace AMSApp.ViewModels
         {
             switch (layoutField.ControlType)
             {
-                case FPControlType.Checkbox:
+                case FPControlType.CheckBox:
                     {
                         Xamarin.Forms.CheckBox checkBox = GetCheckBoxControlAsCheckBox(control);
 
@@ -2077,29 +2077,29 @@ namespace AMSApp.ViewModels
 
             switch (layoutField.EntityType)
             {
-                case EntityType.FpCode:
+                case EntityType.CodeType:
                 case EntityType.Tournament:
                 case EntityType.InjuryCode:
                 case EntityType.ConsultationGroup:
                 case EntityType.Consultant:
                 case EntityType.Region:
                 case EntityType.Surgery:
-                case EntityType.Match:
+                case EntityType.GameAnalysisMatch:
                 case EntityType.TournamentType:
                 case EntityType.Person:
                 case EntityType.Camp:
                 case EntityType.Group:
-                case EntityType.Club:
+                case EntityType.GameAnalysisClub:
                 case EntityType.MedicalEvent:
-                case EntityType.Season:
-                case EntityType.Series:
-                case EntityType.Player:
+                case EntityType.GameAnalysisSeason:
+                case EntityType.GameAnalysisSeries:
+                case EntityType.GameAnalysisPlayer:
                 case EntityType.VideoLibrary:
-                case EntityType.ReportSchema:
+                case EntityType.SCType:
                     {
                         // New pages are flagged so the entity lookup can filter differently from
                         // edit or view.
-                        bool isNew = pageAction == PageAction.New;
+                        bool isNew = pageAction == PageAction.Add;
 
                         result = EntityDictionaryDB.GetListControlValues(layoutField, entityDictionary, isNew, benchmark, layoutControlDatasource, store, pageAction, options.IsDarkModeSupported);
                     }
@@ -2147,18 +2147,18 @@ namespace AMSApp.ViewModels
 
             switch (layoutField.ControlType)
             {
-                case FPControlType.Checkbox:
+                case FPControlType.CheckBox:
                 case FPControlType.Label:
-                case FPControlType.VerticalLabel:
+                case FPControlType.Header:
                 case FPControlType.Button:
-                case FPControlType.Structure:
+                case FPControlType.Panel:
 
                     text = layoutField.DefaultStringValue;
                     break;
 
-                case FPControlType.ListControl:
-                case FPControlType.RadioControl:
-                case FPControlType.EnhancedInjuryCodeSelector:
+                case FPControlType.DropDownList:
+                case FPControlType.RadioButtonList:
+                case FPControlType.InjuryCodePicker:
                 case FPControlType.PersonPicker:
                     {
                         // The full list is loaded for each view-mode field just to find one item's
@@ -2187,7 +2187,7 @@ namespace AMSApp.ViewModels
 
             switch (layoutField.ControlType)
             {
-                case FPControlType.ListControl:
+                case FPControlType.DropDownList:
                     {
                         FPPickerView picker = control as FPPickerView;
 
@@ -2213,7 +2213,7 @@ namespace AMSApp.ViewModels
 
                     break;
 
-                case FPControlType.EnhancedInjuryCodeSelector:
+                case FPControlType.InjuryCodePicker:
                     {
                         InjuryCodePicker injuryCodePicker = control as InjuryCodePicker;
 
@@ -2232,7 +2232,7 @@ namespace AMSApp.ViewModels
 
                     break;
 
-                case FPControlType.RadioControl:
+                case FPControlType.RadioButtonList:
                     {
                         FPStackLayoutView fpStackLayout = control as FPStackLayoutView;
 
@@ -2260,7 +2260,7 @@ namespace AMSApp.ViewModels
 
                     break;
 
-                case FPControlType.VideoLibraryPicker:
+                case FPControlType.VideoPicker:
                     {
                         VideoPicker videoPicker = control as VideoPicker;
 
@@ -2324,7 +2324,7 @@ namespace AMSApp.ViewModels
         }
 
         /// <summary>
-        /// Distributed maps to centre and Stretch to start, since text alignment has no justify
+        /// Justify maps to centre and None to start, since text alignment has no justify
         /// option. An unknown value falls back to Start.
         /// </summary>
         public static Xamarin.Forms.TextAlignment FieldLayoutHorizontalAlignToUITextAlignment(FenlaNor.AMS.Metadata.FieldLayoutHorizontalAlign alignment)
@@ -2333,11 +2333,11 @@ namespace AMSApp.ViewModels
 
             switch (alignment)
             {
-                case FenlaNor.AMS.Metadata.FieldLayoutHorizontalAlign.Centered:
+                case FenlaNor.AMS.Metadata.FieldLayoutHorizontalAlign.Center:
                     value = Xamarin.Forms.TextAlignment.Center;
                     break;
 
-                case FenlaNor.AMS.Metadata.FieldLayoutHorizontalAlign.Distributed:
+                case FenlaNor.AMS.Metadata.FieldLayoutHorizontalAlign.Justify:
                     value = Xamarin.Forms.TextAlignment.Center;
                     break;
 
@@ -2345,7 +2345,7 @@ namespace AMSApp.ViewModels
                     value = Xamarin.Forms.TextAlignment.Start;
                     break;
 
-                case FenlaNor.AMS.Metadata.FieldLayoutHorizontalAlign.Stretch:
+                case FenlaNor.AMS.Metadata.FieldLayoutHorizontalAlign.None:
                     value = Xamarin.Forms.TextAlignment.Start;
                     break;
 
@@ -2367,7 +2367,7 @@ namespace AMSApp.ViewModels
 
             Font font = Font.SystemFontOfSize(fontSizeX);
 
-            if (!string.IsNullOrEmpty(font.GetFamily()))
+            if (!string.IsNullOrEmpty(fontFamily))
             {
                 font = Font.OfSize(fontFamily, fontSizeX);
             }
@@ -2398,12 +2398,12 @@ namespace AMSApp.ViewModels
             switch (controlType)
             {
                 case FPControlType.Label:
-                case FPControlType.OutlineLabel:
-                case FPControlType.VerticalLabel:
+                case FPControlType.DataLabel:
+                case FPControlType.Header:
                 case FPControlType.TextBox:
                 case FPControlType.Button:
-                case FPControlType.MultiSelectEntry:
-                case FPControlType.Structure:
+                case FPControlType.MultiselectDropdown:
+                case FPControlType.Panel:
                     {
                         View view = control;
 
@@ -2450,7 +2450,7 @@ namespace AMSApp.ViewModels
                         break;
                     }
 
-                case FPControlType.RadioControl:
+                case FPControlType.RadioButtonList:
                     {
                         FPStackLayoutView fpStackLayout = control as FPStackLayoutView;
 
@@ -2462,7 +2462,7 @@ namespace AMSApp.ViewModels
                         break;
                     }
 
-                case FPControlType.ListControl:
+                case FPControlType.DropDownList:
 
                     {
                         FPPickerView fpPicker = control as FPPickerView;
@@ -2487,7 +2487,7 @@ namespace AMSApp.ViewModels
                         break;
                     }
 
-                case FPControlType.VideoLibraryPicker:
+                case FPControlType.VideoPicker:
                     {
                         VideoPicker videoPicker = control as VideoPicker;
 
@@ -2533,7 +2533,7 @@ namespace AMSApp.ViewModels
                     }
                     break;
 
-                case FPControlType.EnhancedInjuryCodeSelector:
+                case FPControlType.InjuryCodePicker:
                     {
                         InjuryCodePicker injuryCodePicker = control as InjuryCodePicker;
 
@@ -2545,7 +2545,7 @@ namespace AMSApp.ViewModels
 
                     break;
 
-                case FPControlType.FilePickerButton:
+                case FPControlType.Attachment:
                     {
                         FPAttachmentView fpAttachment = control as FPAttachmentView;
 
@@ -2557,7 +2557,7 @@ namespace AMSApp.ViewModels
                         break;
                     }
 
-                case FPControlType.Checkbox:
+                case FPControlType.CheckBox:
                     {
                         ExtendedLabel label = GetCheckBoxControlAsLabel(control);
 
@@ -2580,12 +2580,12 @@ namespace AMSApp.ViewModels
             switch (controlType)
             {
                 case FPControlType.Label:
-                case FPControlType.OutlineLabel:
-                case FPControlType.VerticalLabel:
+                case FPControlType.DataLabel:
+                case FPControlType.Header:
                 case FPControlType.TextBox:
                 case FPControlType.Button:
-                case FPControlType.MultiSelectEntry:
-                case FPControlType.Structure:
+                case FPControlType.MultiselectDropdown:
+                case FPControlType.Panel:
                     {
                         if (control is FPButtonView)
                         {
@@ -2617,7 +2617,7 @@ namespace AMSApp.ViewModels
                         break;
                     }
 
-                case FPControlType.RadioControl:
+                case FPControlType.RadioButtonList:
                     {
                         FPStackLayoutView fpStackLayout = control as FPStackLayoutView;
 
@@ -2629,7 +2629,7 @@ namespace AMSApp.ViewModels
                         break;
                     }
 
-                case FPControlType.ListControl:
+                case FPControlType.DropDownList:
                     {
                         FPPickerView fpPickerView = control as FPPickerView;
 
@@ -2653,7 +2653,7 @@ namespace AMSApp.ViewModels
                         break;
                     }
 
-                case FPControlType.VideoLibraryPicker:
+                case FPControlType.VideoPicker:
                     {
                         VideoPicker videoPicker = control as VideoPicker;
 
@@ -2665,7 +2665,7 @@ namespace AMSApp.ViewModels
                         break;
                     }
 
-                case FPControlType.EnhancedInjuryCodeSelector:
+                case FPControlType.InjuryCodePicker:
                     {
                         InjuryCodePicker injuryCodePicker = control as InjuryCodePicker;
 
@@ -2679,14 +2679,14 @@ namespace AMSApp.ViewModels
 
                 case FPControlType.DatePicker:
                 case FPControlType.TimePicker:
-                case FPControlType.FilePickerButton:
+                case FPControlType.Attachment:
                 case FPControlType.MatchPicker:
-                case FPControlType.Body:
+                case FPControlType.BodyAreaPicker:
                     {
                         break;
                     }
 
-                case FPControlType.Checkbox:
+                case FPControlType.CheckBox:
                     {
                         ExtendedLabel label = GetCheckBoxControlAsLabel(control);
 
@@ -2709,12 +2709,12 @@ namespace AMSApp.ViewModels
             switch (controlType)
             {
                 case FPControlType.Label:
-                case FPControlType.OutlineLabel:
-                case FPControlType.VerticalLabel:
+                case FPControlType.DataLabel:
+                case FPControlType.Header:
                 case FPControlType.TextBox:
                 case FPControlType.Button:
-                case FPControlType.MultiSelectEntry:
-                case FPControlType.Structure:
+                case FPControlType.MultiselectDropdown:
+                case FPControlType.Panel:
                     {
                         ITextView textView = GetFPView(control);
 
@@ -2725,7 +2725,7 @@ namespace AMSApp.ViewModels
                     }
                     break;
 
-                case FPControlType.RadioControl:
+                case FPControlType.RadioButtonList:
                     {
                         FPStackLayoutView fpStackLayout = control as FPStackLayoutView;
 
@@ -2738,7 +2738,7 @@ namespace AMSApp.ViewModels
                         break;
                     }
 
-                case FPControlType.ListControl:
+                case FPControlType.DropDownList:
                     {
                         FPPickerView fpPickerView = control as FPPickerView;
 
@@ -2797,7 +2797,7 @@ namespace AMSApp.ViewModels
 
                     break;
 
-                case FPControlType.EnhancedInjuryCodeSelector:
+                case FPControlType.InjuryCodePicker:
                     {
                         InjuryCodePicker injuryCodePicker = control as InjuryCodePicker;
 
@@ -2807,7 +2807,7 @@ namespace AMSApp.ViewModels
                         }
                     }
                     break;
-                case FPControlType.VideoLibraryPicker:
+                case FPControlType.VideoPicker:
                 case FPControlType.PersonPicker:
                     {
                         VideoPicker videoPicker = control as VideoPicker;
@@ -2827,7 +2827,7 @@ namespace AMSApp.ViewModels
                         }
                     }
                     break;
-                case FPControlType.Checkbox:
+                case FPControlType.CheckBox:
                     {
                         ExtendedLabel label = GetCheckBoxControlAsLabel(control);
 
@@ -2839,7 +2839,7 @@ namespace AMSApp.ViewModels
                     }
 
                     break;
-                case FPControlType.FilePickerButton:
+                case FPControlType.Attachment:
                     {
                         // File-picker buttons are aligned only in view mode, where the field is a
                         // bare FPButtonView. In edit mode it is an FPAttachmentView, which this
@@ -2857,10 +2857,10 @@ namespace AMSApp.ViewModels
                     break;
 
                 case FPControlType.Image:
-                case FPControlType.Body:
+                case FPControlType.BodyAreaPicker:
                 case FPControlType.MatchPicker:
-                case FPControlType.AutoScaleImage:
-                case FPControlType.FPSlider:
+                case FPControlType.SVG:
+                case FPControlType.Slider:
                     break;
             }
         }
@@ -2873,7 +2873,7 @@ namespace AMSApp.ViewModels
         {
             switch (controlType)
             {
-                case FPControlType.Checkbox:
+                case FPControlType.CheckBox:
                     {
                         Xamarin.Forms.CheckBox checkBox = GetCheckBoxControlAsCheckBox(control);
 
@@ -2914,7 +2914,7 @@ namespace AMSApp.ViewModels
             switch (layoutField.ControlType)
             {
                 case FPControlType.TextBox:
-                case FPControlType.MultiSelectEntry:
+                case FPControlType.MultiselectDropdown:
                     {
                         string defaultValue = LatestValueHelper.GetLatestDefaultValue(dal, userContextRoleMember, layoutField, creatorId, athleteId, getLatestHelper, layout);
 
@@ -2927,7 +2927,7 @@ namespace AMSApp.ViewModels
                                     value = new FenlaNor.AMS.Metadata.AssessmentField() { StringValue = defaultValue, Id = layoutField.FieldId, TestId = 28 };
                                     break;
 
-                                case FPValueType.DateTime:
+                                case FPValueType.Date:
                                     {
                                         DateTime dateTimeValue;
 
@@ -2952,7 +2952,7 @@ namespace AMSApp.ViewModels
                                     }
 
                                     break;
-                                case FPValueType.Int32:
+                                case FPValueType.Integer:
                                     {
                                         int integerValue;
 
@@ -2964,7 +2964,7 @@ namespace AMSApp.ViewModels
 
                                     break;
 
-                                case FPValueType.BinaryData:
+                                case FPValueType.Memo:
 
                                     value = new FenlaNor.AMS.Metadata.AssessmentField() { StringValue = defaultValue, Id = layoutField.FieldId, TestId = 28 };
                                     break;
@@ -2973,7 +2973,7 @@ namespace AMSApp.ViewModels
                     }
                     break;
 
-                case FPControlType.FPSlider:
+                case FPControlType.Slider:
                     {
                         double doubleValue;
 
@@ -2986,7 +2986,7 @@ namespace AMSApp.ViewModels
                     }
 
                     break;
-                case FPControlType.Checkbox:
+                case FPControlType.CheckBox:
                     // Checkboxes always get a default value, even when nothing was stored.
                     value = new FenlaNor.AMS.Metadata.AssessmentField() { BooleanValue = LatestValueHelper.GetLatestDefaultBooleanValue(dal, userContextRoleMember, layoutField, creatorId, athleteId, getLatestHelper, layout), Id = layoutField.FieldId, TestId = 28 };
                     break;
@@ -3015,7 +3015,7 @@ namespace AMSApp.ViewModels
                         break;
                     }
 
-                case FPControlType.ListControl:
+                case FPControlType.DropDownList:
                     {
                         // NOTE: Currently only entity types can be local lists, so the default values that lookup in the database entities are the only lists that need populating.
 
@@ -3053,7 +3053,7 @@ namespace AMSApp.ViewModels
                         break;
                     }
 
-                case FPControlType.VideoLibraryPicker:
+                case FPControlType.VideoPicker:
                     {
                         int integerValue = LatestValueHelper.GetLatestDefaultEntityValue(dal, userContextRoleMember, layoutField, creatorId, athleteId, getLatestHelper, layout);
 
@@ -3065,7 +3065,7 @@ namespace AMSApp.ViewModels
                         break;
                     }
 
-                case FPControlType.EnhancedInjuryCodeSelector:
+                case FPControlType.InjuryCodePicker:
                     {
                         int integerValue = LatestValueHelper.GetLatestDefaultEntityValue(dal, userContextRoleMember, layoutField, creatorId, athleteId, getLatestHelper, layout);
 
@@ -3077,7 +3077,7 @@ namespace AMSApp.ViewModels
                         break;
                     }
 
-                case FPControlType.RadioControl:
+                case FPControlType.RadioButtonList:
                     {
                         int integerValue = LatestValueHelper.GetLatestDefaultEntityValue(dal, userContextRoleMember, layoutField, creatorId, athleteId, getLatestHelper, layout);
 
@@ -3094,14 +3094,14 @@ namespace AMSApp.ViewModels
         }
 
         /// <summary>
-        /// Sets the fixed text of display-only fields from DefaultStringValue. OutlineLabel is not
+        /// Sets the fixed text of display-only fields from DefaultStringValue. DataLabel is not
         /// covered here; its text comes only from SetValue.
         /// </summary>
         public static void SetNonDataFieldDefaultValue(LayoutField layoutField, View control)
         {
             switch (layoutField.ControlType)
             {
-                case FPControlType.Checkbox:
+                case FPControlType.CheckBox:
                     {
                         ExtendedLabel label = GetCheckBoxControlAsLabel(control);
 
@@ -3113,9 +3113,9 @@ namespace AMSApp.ViewModels
 
                     break;
                 case FPControlType.Label:
-                case FPControlType.VerticalLabel:
+                case FPControlType.Header:
                 case FPControlType.Button:
-                case FPControlType.Structure:
+                case FPControlType.Panel:
                     {
                         if (RenderAsButton(layoutField))
                         {
@@ -3150,13 +3150,13 @@ namespace AMSApp.ViewModels
             {
                 switch (controlType)
                 {
-                    case FPControlType.OutlineLabel:
-                    case FPControlType.VerticalLabel:
+                    case FPControlType.DataLabel:
+                    case FPControlType.Header:
                     case FPControlType.Label:
                     case FPControlType.TextBox:
                     case FPControlType.Button:
-                    case FPControlType.MultiSelectEntry:
-                    case FPControlType.Structure:
+                    case FPControlType.MultiselectDropdown:
+                    case FPControlType.Panel:
                         {
                             ITextView textView = GetFPView(view);
 
@@ -3168,7 +3168,7 @@ namespace AMSApp.ViewModels
 
                         break;
 
-                    case FPControlType.ListControl:
+                    case FPControlType.DropDownList:
                         break;
                     case FPControlType.PersonPicker:
                         {
@@ -3181,7 +3181,7 @@ namespace AMSApp.ViewModels
                         }
 
                         break;
-                    case FPControlType.VideoLibraryPicker:
+                    case FPControlType.VideoPicker:
                         {
                             VideoPicker videoPicker = view as VideoPicker;
 
@@ -3204,7 +3204,7 @@ namespace AMSApp.ViewModels
                         }
 
                         break;
-                    case FPControlType.FilePickerButton:
+                    case FPControlType.Attachment:
                         {
                             FPAttachmentView attachmentView = view as FPAttachmentView;
 
@@ -3235,12 +3235,12 @@ namespace AMSApp.ViewModels
                         }
                         break;
 
-                    case FPControlType.FPSlider:
+                    case FPControlType.Slider:
                         break;
-                    case FPControlType.EnhancedInjuryCodeSelector:
+                    case FPControlType.InjuryCodePicker:
                         break;
 
-                    case FPControlType.Checkbox:
+                    case FPControlType.CheckBox:
                         {
                             ExtendedLabel label = GetCheckBoxControlAsLabel(view);
 
@@ -3263,20 +3263,20 @@ namespace AMSApp.ViewModels
         {
             switch (controlType)
             {
-                case FPControlType.OutlineLabel:
-                case FPControlType.VerticalLabel:
+                case FPControlType.DataLabel:
+                case FPControlType.Header:
                 case FPControlType.Label:
                 case FPControlType.TextBox:
                 case FPControlType.Button:
-                case FPControlType.ListControl:
-                case FPControlType.RadioControl:
+                case FPControlType.DropDownList:
+                case FPControlType.RadioButtonList:
                 case FPControlType.FilePicker:
                 case FPControlType.DatePicker:
                 case FPControlType.TimePicker:
-                case FPControlType.FilePickerButton:
-                case FPControlType.Checkbox:
-                case FPControlType.Structure:
-                case FPControlType.MultiSelectEntry:
+                case FPControlType.Attachment:
+                case FPControlType.CheckBox:
+                case FPControlType.Panel:
+                case FPControlType.MultiselectDropdown:
                     {
                         Resolver.Resolve<IFPAccessibilityProperties>().SetFontAutoScalingEnabled(view, fontAutoScalingEnabled);
                         break;
@@ -3409,12 +3409,12 @@ namespace AMSApp.ViewModels
         }
 
         /// <summary>
-        /// Any field with a navigation formula, and every Button, Structure or VerticalLabel, is
+        /// Any field with a navigation formula, and every Button, Panel or Header, is
         /// drawn as a button, whatever its label style.
         /// </summary>
         private static bool RenderAsButton(LayoutField layoutField)
         {
-            return !string.IsNullOrEmpty(layoutField.GoToFormula) || layoutField.ControlType == FPControlType.Button || layoutField.ControlType == FPControlType.Structure || layoutField.ControlType == FPControlType.VerticalLabel;
+            return !string.IsNullOrEmpty(layoutField.GoToFormula) || layoutField.ControlType == FPControlType.Button || layoutField.ControlType == FPControlType.Panel || layoutField.ControlType == FPControlType.Header;
         }
 
         /// <summary>
@@ -3482,10 +3482,10 @@ namespace AMSApp.ViewModels
 
             switch (controlType)
             {
-                case FPControlType.Checkbox:
+                case FPControlType.CheckBox:
                 case FPControlType.Image:
                 case FPControlType.FilePicker:
-                case FPControlType.FilePickerButton:
+                case FPControlType.Attachment:
                     result = controlType;
                     break;
             }
@@ -3498,9 +3498,9 @@ namespace AMSApp.ViewModels
             switch (layoutField.ControlType)
             {
                 case FPControlType.Label:
-                case FPControlType.OutlineLabel:
-                case FPControlType.VerticalLabel:
-                case FPControlType.FilePickerButton:
+                case FPControlType.DataLabel:
+                case FPControlType.Header:
+                case FPControlType.Attachment:
                 case FPControlType.Button:
 
                     break;
@@ -3559,7 +3559,7 @@ namespace AMSApp.ViewModels
 
             switch (layoutField.ControlType)
             {
-                case FPControlType.Checkbox:
+                case FPControlType.CheckBox:
                     {
                         if (layoutRenderMode == LayoutRenderMode.TableView)
                         {
@@ -3575,7 +3575,7 @@ namespace AMSApp.ViewModels
                     control = new FFImageLoading.Forms.CachedImage();
                     break;
                 case FPControlType.FilePicker:
-                case FPControlType.FilePickerButton:
+                case FPControlType.Attachment:
                     control = new FPButtonView();
                     break;
 
@@ -3592,7 +3592,7 @@ namespace AMSApp.ViewModels
         }
 
         /// <summary>
-        /// Returns null for control types with no editor here, such as Hyperlink or LookupField,
+        /// Returns null for control types with no editor here, such as WebLink or RemoteLookupControl,
         /// and callers must allow for that.
         /// </summary>
         private static Border GetControl(LayoutField layoutField, DarkModeOptions options, LayoutRenderMode layoutRenderMode)
@@ -3602,11 +3602,11 @@ namespace AMSApp.ViewModels
             switch (layoutField.ControlType)
             {
                 case FPControlType.Label:
-                case FPControlType.OutlineLabel:
-                case FPControlType.VerticalLabel:
+                case FPControlType.DataLabel:
+                case FPControlType.Header:
                 case FPControlType.Button:
-                case FPControlType.MultiSelectEntry:
-                case FPControlType.Structure:
+                case FPControlType.MultiselectDropdown:
+                case FPControlType.Panel:
                     {
                         if (RenderAsButton(layoutField))
                         {
@@ -3636,11 +3636,11 @@ namespace AMSApp.ViewModels
 
                     break;
 
-                case FPControlType.FPSlider:
+                case FPControlType.Slider:
                     control = new FPSlider();
                     break;
 
-                case FPControlType.Checkbox:
+                case FPControlType.CheckBox:
                     {
                         if (layoutRenderMode == LayoutRenderMode.TableView)
                         {
@@ -3675,7 +3675,7 @@ namespace AMSApp.ViewModels
 
                             // Numeric fields get a numeric keyboard only. The typed text is not
                             // checked here.
-                            if (layoutField.ValueType == FPValueType.Int32 || layoutField.ValueType == FPValueType.Double)
+                            if (layoutField.ValueType == FPValueType.Integer || layoutField.ValueType == FPValueType.Double)
                             {
                                 fpEditor.Keyboard = Keyboard.Numeric;
                             }
@@ -3695,7 +3695,7 @@ namespace AMSApp.ViewModels
                                 fpEntry.SetAppThemeColor(VisualElement.BackgroundColorProperty, Color.White, LayoutRenderer.CellDarkBackgroundColor);
                             }
 
-                            if (layoutField.ValueType == FPValueType.Int32 || layoutField.ValueType == FPValueType.Double)
+                            if (layoutField.ValueType == FPValueType.Integer || layoutField.ValueType == FPValueType.Double)
                             {
                                 fpEntry.Keyboard = Keyboard.Numeric;
                             }
@@ -3706,7 +3706,7 @@ namespace AMSApp.ViewModels
 
                     break;
 
-                case FPControlType.ListControl:
+                case FPControlType.DropDownList:
                     {
                         FPPickerView picker = new FPPickerView()
                         {
@@ -3723,11 +3723,11 @@ namespace AMSApp.ViewModels
                     control = new PersonPicker();
                     break;
 
-                case FPControlType.VideoLibraryPicker:
+                case FPControlType.VideoPicker:
                     control = new VideoPicker();
                     break;
 
-                case FPControlType.EnhancedInjuryCodeSelector:
+                case FPControlType.InjuryCodePicker:
                     {
                         InjuryCodePicker injuryCodePicker = new InjuryCodePicker();
                         injuryCodePicker.Picker.BorderWidth = 1;
@@ -3738,7 +3738,7 @@ namespace AMSApp.ViewModels
 
                     break;
 
-                case FPControlType.Body:
+                case FPControlType.BodyAreaPicker:
 
                     control = new FPNewBodyAreaPickerView(new FPBodyAreaPickerView(BodySide.Front), new FPBodyAreaPickerView(BodySide.Back));
                     break;
@@ -3751,11 +3751,11 @@ namespace AMSApp.ViewModels
                         // reads back as UnknownDate.
                         switch (layoutField.DateTimeEntryStyle)
                         {
-                            case DateTimeEntryStyle.DateOnly:
+                            case DateTimeEntryStyle.Date:
                                 control = new FPDatePickerView() { AllowNull = true };
                                 break;
 
-                            case DateTimeEntryStyle.TimeOnly:
+                            case DateTimeEntryStyle.Time:
                                 control = new FPTimePickerView() { AllowNull = true };
                                 break;
 
@@ -3781,7 +3781,7 @@ namespace AMSApp.ViewModels
                     }
 
                     break;
-                case FPControlType.RadioControl:
+                case FPControlType.RadioButtonList:
                     {
                         control = new FPStackLayoutView()
                         {
@@ -3802,7 +3802,7 @@ namespace AMSApp.ViewModels
                         break;
                     }
 
-                case FPControlType.FilePickerButton:
+                case FPControlType.Attachment:
                     // The sentinel 28 marks no file yet. GetTypedValue and SetValue both compare
                     // against it.
                     control = new FPAttachmentView() { CommandParameter = 28 };
@@ -3816,7 +3816,7 @@ namespace AMSApp.ViewModels
                     control = new MatchPicker();
                     break;
 
-                case FPControlType.AutoScaleImage:
+                case FPControlType.SVG:
                     {
                         // The SVG size, elements and aspect all come from settings parsed from
                         // DefaultStringValue.
@@ -3907,7 +3907,7 @@ namespace AMSApp.ViewModels
         {
             bool result = false;
 
-            if (layoutField.ValueType != FPValueType.DateTime && layoutField.Height - layoutField.PaddingTop - layoutField.PaddingBottom - layoutField.BorderWidthTop - layoutField.BorderWidthBottom >= 35)
+            if (layoutField.ValueType != FPValueType.Date && layoutField.Height - layoutField.PaddingTop - layoutField.PaddingBottom - layoutField.BorderWidthTop - layoutField.BorderWidthBottom >= 35)
             {
                 result = true;
             }
@@ -3916,7 +3916,7 @@ namespace AMSApp.ViewModels
         }
 
         /// <summary>
-        /// Only Label and OutlineLabel are affected. A label wrapped in a ScrollView is not looked
+        /// Only Label and DataLabel are affected. A label wrapped in a ScrollView is not looked
         /// into.
         /// </summary>
         public static void SetLineBreakMode(FPControlType controlType, Xamarin.Forms.LineBreakMode mode, View view)
@@ -3924,7 +3924,7 @@ namespace AMSApp.ViewModels
             switch (controlType)
             {
                 case FPControlType.Label:
-                case FPControlType.OutlineLabel:
+                case FPControlType.DataLabel:
                     {
                         ExtendedLabel extendedLabel = view as ExtendedLabel;
 
@@ -4009,7 +4009,7 @@ namespace AMSApp.ViewModels
 
         /// <summary>
         /// Returns null when the control is not an FPButtonView, for example the FPAttachmentView
-        /// used for FilePickerButton.
+        /// used for Attachment.
         /// </summary>
         public static FPButtonView GetButton(Xamarin.Forms.View control)
         {
