@@ -25,6 +25,7 @@ namespace FenlaNor.AMS.App
         private const string LastSyncDateKey = "LastSyncDate_";
         private const string PastAllowedSyncDateKey = "PastAllowedSyncDate_";
         private const string FileKeyKey = "FileKey";
+        private const string CacheIdKey = "CacheId";
 
         private readonly IUserPreferences _userPreferences;
         private readonly IPasswordHasherHelper _passwordHasherHelper;
@@ -171,6 +172,21 @@ namespace FenlaNor.AMS.App
                 return key;
             }
             return Convert.FromBase64String(stored);
+        }
+
+        /// <summary>
+        /// The id of this device's local cache, sent with each sync: a positive number made on
+        /// first use and kept in the device preferences registered at start-up.
+        /// </summary>
+        public static int GetCacheId()
+        {
+            IUserPreferences userPreferences = AMSApp.Helpers.Resolver.Resolve<IUserPreferences>();
+            int value;
+            if (int.TryParse(userPreferences.GetString(CacheIdKey), NumberStyles.Integer, CultureInfo.InvariantCulture, out value))
+                return value;
+            value = System.Security.Cryptography.RandomNumberGenerator.GetInt32(1, int.MaxValue);
+            userPreferences.SetString(CacheIdKey, value.ToString(CultureInfo.InvariantCulture));
+            return value;
         }
 
         private string GetString(string key)

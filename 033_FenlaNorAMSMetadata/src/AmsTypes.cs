@@ -287,6 +287,7 @@ namespace FenlaNor.AMS.Metadata
 		RoleMemberHistory = 183,
 		SCExerciseComment = 184,
 		PublishedReport = 185,
+		APIHealthDataPointID = 186,
 	}
 
 	[Obfuscation(Exclude = true)]

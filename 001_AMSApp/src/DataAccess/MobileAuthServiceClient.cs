@@ -15,11 +15,14 @@ namespace AMSApp.DataAccess
 {
     /// <summary>
     /// Calls the MobileAuthenticationService. Site lookup, app info and audit always go to the
-    /// fixed central host, while role members and reset go to the given site URL.
+    /// central host, while role members and reset go to the given site URL.
     /// </summary>
     public sealed class MobileAuthServiceClient
   {
-        private const string _fenlaNorWebsiteUrl = "https://fenlanor.example";
+        /// <summary>
+        /// The central host; the app's start may point it elsewhere before the first call.
+        /// </summary>
+        public static string _fenlaNorWebsiteUrl = "https://fenlanor.example";
 
     public async Task<MobileAuthServiceClient.GetRoleMembersResponse> GetRoleMembers(
       string siteUrl,
@@ -75,7 +78,7 @@ namespace AMSApp.DataAccess
       string appVersion,
       OfflineApplicationType platform)
     {
-      UriBuilder uriBuilder = new UriBuilder("https://fenlanor.example/api/MobileAuthenticationService/GetSitesByUsername");
+      UriBuilder uriBuilder = new UriBuilder(_fenlaNorWebsiteUrl + "/api/MobileAuthenticationService/GetSitesByUsername");
       FormUrlEncodedContent formUrlEncodedContent = new FormUrlEncodedContent((IEnumerable<KeyValuePair<string, string>>) new KeyValuePair<string, string>[3]
       {
         new KeyValuePair<string, string>("username", username),
@@ -105,7 +108,7 @@ namespace AMSApp.DataAccess
         {
           Text = text
         }), Encoding.UTF8, "application/json");
-        Task<HttpResponseMessage> task = client.PostAsync("https://fenlanor.example/api/MobileAuthenticationService/Audit", (HttpContent) content);
+        Task<HttpResponseMessage> task = client.PostAsync(_fenlaNorWebsiteUrl + "/api/MobileAuthenticationService/Audit", (HttpContent) content);
         HttpResponseMessage responseMessage;
         if (block)
         {
@@ -141,7 +144,7 @@ namespace AMSApp.DataAccess
 
     private static Uri GetAppInfoUri(int platform, string appVersionString)
     {
-      UriBuilder uriBuilder = new UriBuilder("https://fenlanor.example/api/MobileAuthenticationService/GetAppInfo");
+      UriBuilder uriBuilder = new UriBuilder(_fenlaNorWebsiteUrl + "/api/MobileAuthenticationService/GetAppInfo");
       FormUrlEncodedContent formUrlEncodedContent = new FormUrlEncodedContent((IEnumerable<KeyValuePair<string, string>>) new KeyValuePair<string, string>[2]
       {
         new KeyValuePair<string, string>("platform", platform.ToString((IFormatProvider) CultureInfo.InvariantCulture)),

@@ -112,7 +112,7 @@ namespace AMSApp.Helpers
 
         /// <summary>
         /// Opens a stored file only when a network is available; offline it does nothing. A sync of
-        /// file transactions and the storage access URI must finish before the download can start.
+        /// the person folders and the site parameters must finish before the download can start.
         /// </summary>
         private async void OpenFile(int fileId, string fileName)
         {
@@ -129,7 +129,7 @@ namespace AMSApp.Helpers
                 {
                     store = DALContainer.UserContext.GetStore();
                     syncParams = SyncParams.GetSyncAllSyncParams(dal);
-                    syncParams.FetchTables = new DbTable[] { DbTable.FileTransactions, DbTable.MobileAppStorageAccountSasUri };
+                    syncParams.FetchTables = new DbTable[] { DbTable.PersonFolder, DbTable.SiteParams };
                 }
 
                 Page page = GetCurrentPage();
@@ -873,7 +873,7 @@ namespace AMSApp.Helpers
                     using (IAppDataAccess dal = dalContainer.OpenDAL())
                     {
                         menuViewModel.Store = dalContainer.UserContext.GetStore();
-                        var selectedMenu = (FenlaNor.AMS.AMSData.MenuItem)(menuViewModel.SelectedMenuItem == null ? (int)FenlaNor.AMS.AMSData.MenuItem.Events : menuViewModel.SelectedMenuItem.Value);
+                        var selectedMenu = (FenlaNor.AMS.AMSData.MenuItem)(menuViewModel.SelectedMenuItem == null ? (int)FenlaNor.AMS.AMSData.MenuItem.SelectEvents : menuViewModel.SelectedMenuItem.Value);
                         menuViewModel.RefreshMenuItems(dal, selectedMenu);
                     }
 
@@ -1001,7 +1001,7 @@ namespace AMSApp.Helpers
 
         /// <summary>
         /// Inserts a pushed notification only if its id is not already stored, so repeated
-        /// deliveries add no duplicates. For email messages the stored file id is kept as the item
+        /// deliveries add no duplicates. For stored-file messages the stored file id is kept as the item
         /// id. The badge count is updated every time; a sync runs only when sync is currently
         /// allowed.
         /// </summary>
@@ -1030,7 +1030,7 @@ namespace AMSApp.Helpers
                                     Subject = msg.Subject,
                                     DateSentUtc = msg.SendDateUTC,
                                     SenderId = msg.SenderId,
-                                    ItemId = msg.Type == PushNotificationMessageType.EmailMessage ? msg.StoredFileParams.StoredFileId : msg.ItemId
+                                    ItemId = msg.Type == PushNotificationMessageType.StoreFile ? msg.StoredFileParams.StoredFileId : msg.ItemId
                                 },
                                 dal.Orm);
                         }
@@ -1053,13 +1053,12 @@ namespace AMSApp.Helpers
                     {
                         List<DbTable> fetches = new List<DbTable>();
                         fetches.Add(DbTable.Notification);
-                        // These two message types point at files, so file tables are fetched
+                        // A stored-file message points at a file, so file tables are fetched
                         // together with notifications.
-                        if (msg.Type == PushNotificationMessageType.EmailMessage ||
-                            msg.Type == PushNotificationMessageType.FileTransaction)
+                        if (msg.Type == PushNotificationMessageType.StoreFile)
                         {
                             fetches.Add(DbTable.StoredFile);
-                            fetches.Add(DbTable.FileTransactions);
+                            fetches.Add(DbTable.PersonFolder);
                         }
 
                         sp.FetchTables = fetches.ToArray();

@@ -100,12 +100,12 @@ namespace AMSApp.Helpers
         }
 
         /// <summary>
-        /// An empty ReportAccessibleGroupIds preference gives every group. Otherwise only the
-        /// listed groups are returned.
+        /// An empty IOSAssessmentEntrySyncSpecificGroupIds preference (the groups picked in the group
+        /// settings) gives every group. Otherwise only the listed groups are returned.
         /// </summary>
         public Group[] LoadAllGroups()
         {
-            IList<int> groupAccessIds = new PersonPreferenceHelper(_dataAccess, _userContext).GetInt32JsonArray(PreferenceStringIds.ReportAccessibleGroupIds);
+            IList<int> groupAccessIds = new PersonPreferenceHelper(_dataAccess, _userContext).GetInt32CSVArray(PreferenceStringIds.IOSAssessmentEntrySyncSpecificGroupIds);
             if (groupAccessIds.Count == 0)
             {
                 return GroupOrm.FindAll(_dataAccess.Orm).ToArray();
@@ -578,7 +578,7 @@ namespace AMSApp.Helpers
                 anyConditionApplied = true;
                 conditionFullyApplied = true;
 
-                IList<int> groupAccessIds = new PersonPreferenceHelper(_dataAccess, _userContext).GetInt32JsonArray(PreferenceStringIds.ReportAccessibleGroupIds);
+                IList<int> groupAccessIds = new PersonPreferenceHelper(_dataAccess, _userContext).GetInt32CSVArray(PreferenceStringIds.IOSAssessmentEntrySyncSpecificGroupIds);
 
                 var commonGroups = _dataAccess.GetCommonGroups(_userContext.ToRoleMember(), store, null, new GetCommonGroupsParams()
                 {
@@ -1701,19 +1701,8 @@ namespace AMSApp.Helpers
             var invariant = MatchMetadata.Invariant;
             var fields = invariant.Fields;
             
-            // some fields are missing from the match metadata and not injectable, find the field and remove it
-            MatchFieldIndex playerMatchFieldIndex;
-            if (_isCricket)
-            {
-                playerMatchFieldIndex = MatchFieldIndex.PlayerMatchIdHtc;
-            }
-            else
-            {
-                playerMatchFieldIndex = MatchFieldIndex.PlayerMatchIdHc;
-            }
-
             // get the data
-            var matches = _gaDataAccess.GetMatchesByMatchIds(fieldIndexes, matchIds, new MatchFieldIndex[] { ~playerMatchFieldIndex });
+            var matches = _gaDataAccess.GetMatchesByMatchIds(fieldIndexes, matchIds);
             
             // filter series if required
             if (seriesIds != null)

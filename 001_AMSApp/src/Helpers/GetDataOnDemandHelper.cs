@@ -265,12 +265,6 @@ namespace AMSApp.Helpers
                                 tableKeysBlackList.Add(trxs.Select(x => new[] { new DbValueRange(x.MatchId), new DbValueRange(x.CallNumber), new DbValueRange(x.Id) }).ToArray());
                                 break;
                             }
-                        case DbTable.Batter:
-                            break;
-                        case DbTable.BatterInfo:
-                            break;
-                        case DbTable.BatterRecords:
-                            break;
 
                     }
                     // Every fetched table gets the Replace strategy. One strategy is added per

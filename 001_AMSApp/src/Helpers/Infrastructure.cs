@@ -13,8 +13,8 @@ namespace AMSApp.Helpers
 
         public Infrastructure()
         {
-            // Default used when the configuration does not set AppType.
-            AppType = OfflineApplicationType.TennisWebViewHost;
+            // Default used when the configuration does not set AppType: the Android app.
+            AppType = OfflineApplicationType.AMSAppAndroid;
         }
     }
 }

@@ -343,7 +343,7 @@ namespace AMSApp.Helpers
 					break;
 				case FieldValueType.File:
 					break;
-				case FieldValueType.PropertyBag:
+				case FieldValueType.Soreness:
 					break;
 			}
 			return result;
@@ -664,7 +664,7 @@ namespace AMSApp.Helpers
 					break;
 				case FieldValueType.DateTime:
 					break;
-				case FieldValueType.PropertyBag:
+				case FieldValueType.Soreness:
 					break;
 			}
 

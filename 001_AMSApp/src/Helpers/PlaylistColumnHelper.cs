@@ -10,8 +10,7 @@ namespace AMSApp.Helpers
         private static ReadOnlyCollection<PlaylistColumn> _allPlaylistColumns;
 
         /// <summary>
-        /// Products that are not listed, and Athletics, keep a zero denominator and no extra
-        /// outcome fields.
+        /// Products that are not listed keep a zero denominator and no extra outcome fields.
         /// </summary>
         private static PlaylistColumn[] InitializePlaylistColumns(ProductParams productParams)
         {
@@ -29,9 +28,7 @@ namespace AMSApp.Helpers
 
             switch (productParams.ProductNumber)
             {
-                // Cricket and American football share the same column setup.
-                case ProductNumber.CricketTv2:
-                case ProductNumber.AmericanFootball:
+                case ProductNumber.Cricket:
                     colWidthDenominator = 4;
 
                     includeOutcomeFieldMarginWinner = true;
@@ -42,9 +39,6 @@ namespace AMSApp.Helpers
                     colWidthDenominator = 5;
 
                     includeOutcomeFieldSetWinner = true;
-                    break;
-
-                case ProductNumber.Athletics:
                     break;
             }
 

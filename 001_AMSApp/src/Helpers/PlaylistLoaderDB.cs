@@ -34,12 +34,6 @@ namespace AMSApp.Helpers
         public ICollection<PlaylistMatchVideo> FindMatchVideos(ICollection<int> matchIds)
         {
             var matchVideos = _gaDataAccess.GetMatchVideos(null, matchIds);
-            // For Athletics only, videos whose file does not exist are left out. Other products
-            // keep every video.
-            if (_productNumber == ProductNumber.Athletics)
-            {
-                matchVideos = matchVideos.Where(x => x.Exists).ToArray();
-            }
 
             // The source Offset is carried over as OffsetMilliseconds.
             return Array.ConvertAll(matchVideos, matchVideo => new PlaylistMatchVideo

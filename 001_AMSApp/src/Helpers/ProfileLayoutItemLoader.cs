@@ -14,7 +14,7 @@ using System.Threading.Tasks;
 namespace AMSApp.Helpers
 {
     /// <summary>
-    /// Lists the video-level layouts that the current user may launch for a given person.
+    /// Lists the profile tab layouts that the current user may view for a given person.
     /// </summary>
     public class ProfileLayoutItemLoader : IListItemLoader
     {
@@ -60,8 +60,8 @@ namespace AMSApp.Helpers
         {
             List<ITileListItem> returnValue = new List<ITileListItem>();
 
-            PageAction pageAction = PageAction.Launch;
-            LayoutType layoutType = LayoutType.VideoLevels;
+            PageAction pageAction = PageAction.View;
+            LayoutType layoutType = LayoutType.ProfileTab;
             Layout[] layouts = dal.GetLayoutsByLayoutType(layoutType);
 
             List<int> layoutIds = layouts.Select(x => x.LayoutId).ToList();

@@ -8,11 +8,11 @@ using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using AMSApp.Helpers;
-using AMSApp.Messages;
 using FenlaNor.AMS.AMSData;
 using FenlaNor.AMS.App;
 using FenlaNor.AMS.DataAccess;
 using FenlaNor.AMS.Metadata;
+using NotificationItem = AMSApp.Helpers.NotificationItem;
 
 namespace AMSApp.ViewModels
 {
@@ -682,9 +682,9 @@ namespace AMSApp.ViewModels
 			// other than the user and are not deleted by the sender. Received messages count for
 			// any type, unless deleted by the recipient.
 			var notifs = NotificationOrm.FindAll(dal.Orm).Where(x => x.SenderId == userId && !x.IsDeletedBySender && x.RecipientId != userId 
-				&& x.Mechanism == NotificationMechanism.Client && x.Type == (int)UnlistedThreads.NewThread).ToList();
+				&& x.Mechanism == NotificationMechanism.PushNotification && x.Type == (int)UnlistedThreads.NewThread).ToList();
 
-			var notifs2 = dal.GetNotificationsByRecipientId(userId).Where(x => !x.IsDeletedByRecipient && x.Mechanism == NotificationMechanism.Client).ToList();
+			var notifs2 = dal.GetNotificationsByRecipientId(userId).Where(x => !x.IsDeletedByRecipient && x.Mechanism == NotificationMechanism.PushNotification).ToList();
 			
 			var combined = new List<Notification>();
 			combined.AddRange(notifs);

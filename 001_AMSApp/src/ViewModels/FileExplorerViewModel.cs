@@ -168,7 +168,7 @@ namespace AMSApp.ViewModels
             SelectedItem = null;
             if (item is PersonFolderListItem folderItem)
             {
-                var child = new FileExplorerViewModel(DALContainer, _folderType, folderItem.PersonFolder.PersonFolderId, folderItem.PersonFolder.PersonOrGroupId, folderItem.Text)
+                var child = new FileExplorerViewModel(DALContainer, folderItem.PersonFolder.FolderType, folderItem.PersonFolder.PersonFolderId, folderItem.PersonFolder.PersonOrGroupId, folderItem.Text)
                 {
                     Mode = Mode,
                     ShowCanUpload = ShowCanUpload,

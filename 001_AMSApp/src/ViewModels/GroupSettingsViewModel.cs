@@ -193,7 +193,7 @@ namespace AMSApp.ViewModels
 					IncludePastGroups = true,
 					IncludeFutureGroups = true,
 					RequireMembershipToday = false,
-					GroupTypes = new FenlaNor.AMS.Core.CodeId_GroupType[] { FenlaNor.AMS.Core.CodeId_GroupType.Team },
+					GroupTypes = new FenlaNor.AMS.Core.CodeId_GroupType[] { FenlaNor.AMS.Core.CodeId_GroupType.Standard },
 					IncludeRestricedMembership = false,
 					IncludeAncestors = false,
 					IncludeDescendants = true,

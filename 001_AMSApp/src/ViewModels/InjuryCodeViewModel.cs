@@ -4,7 +4,6 @@ using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Windows.Input;
 using AMSApp.Helpers;
-using AMSApp.Pages;
 using DalneTor.Utilities;
 using FenlaNor.AMS.App;
 using FenlaNor.AMS.Core;

@@ -163,8 +163,8 @@ namespace AMSApp.ViewModels
             var userContext = dalContainer.UserContext;
             using (var dal = dalContainer.OpenDAL())
             {
-                CalendarViewModel.SetValue(new PersonPreferenceHelper(dal, userContext), PreferenceStringIds.HealthKitData, anchors);
-                var preference = PersonPreferenceDataAccess.FindPersonPreferenceOrDefault(dal, userContext.User, userContext.Role, userContext.RoleMembership, userContext.Region, PreferenceStringIds.HealthKitData);
+                CalendarViewModel.SetValue(new PersonPreferenceHelper(dal, userContext), PreferenceStringIds.AppiOSHealthKitAnchor, anchors);
+                var preference = PersonPreferenceDataAccess.FindPersonPreferenceOrDefault(dal, userContext.User, userContext.Role, userContext.RoleMembership, userContext.Region, PreferenceStringIds.AppiOSHealthKitAnchor);
                 if (preference != null)
                     SyncParams.WritePendingUpload(dal, preference.RecordData);
             }

@@ -62,7 +62,7 @@ namespace AMSApp.ViewModels
                         var vm = await SelectAssessmentViewModel.GetWizardModel(new WizardLayoutViewModel(DALContainer, Layout.LayoutId, 28, new[] { Person.PersonId }, false));
                         await NavigationManager.GetNavigation().PushAsync(vm);
                     }
-                    else if (_platformApp.AppTargetIdiom == AppTargetIdiom.Mobile)
+                    else if (_platformApp.AppTargetIdiom == AppTargetIdiom.Phone)
                     {
                         IList<LayoutField> layoutFields;
                         Dictionary<int, LayoutFieldRolePermission> permissions;
@@ -85,7 +85,7 @@ namespace AMSApp.ViewModels
                         await lastValueHelper.LoadForAssessmentLayoutFields(DALContainer, Layout, layoutFields, DALContainer.UserContext.User, Person.PersonId);
                         // A new record starts with no stored fields, dated today in local time
                         // with the time part dropped.
-                        var valueStore = new AssessmentValueStore(DALContainer, new AssessmentField[0], layoutFields, null, DateTime.Now.Date, DALContainer.Preferences.GetStoredSiteId(), IFPFileStorageFactory.Get(), Resolver.Resolve<IReachability>(), Person.PersonId, Layout, entityDictionary, PageAction.AddNew, permissions, lastValueHelper);
+                        var valueStore = new AssessmentValueStore(DALContainer, new AssessmentField[0], layoutFields, null, DateTime.Now.Date, DALContainer.Preferences.GetStoredSiteId(), IFPFileStorageFactory.Get(), Resolver.Resolve<IReachability>(), Person.PersonId, Layout, entityDictionary, PageAction.Add, permissions, lastValueHelper);
                         using (var dal = DALContainer.OpenDAL())
                         using (var gaDataAccess = DALContainer.OpenGADataAccess())
                         {
@@ -110,7 +110,7 @@ namespace AMSApp.ViewModels
                     // The parameter must be a ListControlValue, as GetItems builds, or the cast
                     // throws. Its Value is the record's TestId.
                     var controlValue = (ListControlValue)s;
-                    var vm = await SelectAssessmentViewModel.GetEditAssessmentViewModel(DALContainer, controlValue.Value, Person.PersonId, _platformApp, _amsStrings, IFPFileStorageFactory.Get(), Resolver.Resolve<IReachability>());
+                    var vm = await SelectAssessmentViewModel.GetEditAssessmentViewModel(DALContainer, controlValue.Value, Person.PersonId, _platformApp, _amsStrings, IFPFileStorageFactory.Get(), Resolver.Resolve<IReachability>(), false, true);
                     // A null model means the record cannot be edited on this device, so the user
                     // gets an alert instead of a page.
                     if (vm == null)
@@ -129,7 +129,7 @@ namespace AMSApp.ViewModels
                 _repeatCommand = _repeatCommand ?? _commandFactory.Create(async s =>
                 {
                     var controlValue = (ListControlValue)s;
-                    var vm = await SelectAssessmentViewModel.GetEditAssessmentViewModel(DALContainer, controlValue.Value, Person.PersonId, _platformApp, _amsStrings, IFPFileStorageFactory.Get(), Resolver.Resolve<IReachability>(), true);
+                    var vm = await SelectAssessmentViewModel.GetEditAssessmentViewModel(DALContainer, controlValue.Value, Person.PersonId, _platformApp, _amsStrings, IFPFileStorageFactory.Get(), Resolver.Resolve<IReachability>(), true, true);
                     // Unlike SelectItemCommand, this pushes the page mapped from the model rather
                     // than the model itself.
                     if (vm != null)
@@ -290,13 +290,13 @@ namespace AMSApp.ViewModels
         }
 
         /// <summary>
-        /// Adding needs layout access and also a way to add: a wizard, or the Mobile idiom for the
+        /// Adding needs layout access and also a way to add: a wizard, or the phone idiom for the
         /// layout page.
         /// </summary>
         public static bool GetCanAdd(IDataAccess dal, UserContext userContext, Layout layout, int personId, bool hasWizard, IPlatformApp app)
         {
-            return GetCanAccess(dal, userContext, layout, personId, PageAction.AddNew, 28) &&
-                (hasWizard || app.AppTargetIdiom == AppTargetIdiom.Mobile);
+            return GetCanAccess(dal, userContext, layout, personId, PageAction.Add, 28) &&
+                (hasWizard || app.AppTargetIdiom == AppTargetIdiom.Phone);
         }
 
         public static bool GetCanAccess(IDataAccess dal, UserContext userContext, Layout layout, int personId, PageAction pageAction, int creatorId)

@@ -189,9 +189,9 @@ namespace AMSApp.ViewModels
 
                 IPersonPreferenceHelper prefs = PersonPreferenceHelper.Create(dal, DALContainer.UserContext);
                 allowSyncResult = SyncHelper.GetAllowSync(r, prefs);
-                syncIfCellular = prefs.GetBoolean(PreferenceBooleanIds.MobileHealthCareSyncDataViaCellular);
+                syncIfCellular = prefs.GetBoolean(PreferenceBooleanIds.AppEnableSyncOverMobileData);
                 
-                checkForUpdates = prefs.GetBoolean(PreferenceBooleanIds.CheckForAppUpdatesAtStartUp);
+                checkForUpdates = prefs.GetBoolean(PreferenceBooleanIds.AppEnableCheckForUpdates);
             }
 
             if (EnterPasswordViewModel.DoSync(allowSyncResult, isAppStart, syncIfCellular))
@@ -377,7 +377,7 @@ namespace AMSApp.ViewModels
                     var permission = LayoutPermissionDB.GetPermissionByLayout(dal, e.Item.Value, dalContainer.UserContext.Role);
 
                     var regionIds = RegionManager.GetCache(dal.Orm).AccessibleRegionIds(dalContainer.UserContext.Region, false, true);
-                    LayoutRole2RoleAccess[] role2RoleAccess = dal.FindAllToRoleIdsByLayoutIdFromRoleId(e.Item.Value, dalContainer.UserContext.Role, LayoutRole2RoleAccessType.CanViewLayout);
+                    LayoutRole2RoleAccess[] role2RoleAccess = dal.FindAllToRoleIdsByLayoutIdFromRoleId(e.Item.Value, dalContainer.UserContext.Role, LayoutRole2RoleAccessType.View);
                     Person[] allPeople = PersonOrm.FindAll(dal.Orm);
                     // Memberships are grouped per person once, so the filter below does a
                     // dictionary lookup per person. A person without memberships gets an empty
@@ -389,7 +389,7 @@ namespace AMSApp.ViewModels
                         if (!allRoleMembers.TryGetValue(x.PersonId, out personRoleMemberships))
                             personRoleMemberships = new List<RoleMember>();
 
-                        var peopleCanAccess = LayoutDataAccess.GetCanAccessLayout(dalContainer.UserContext.User, dalContainer.UserContext.Role, regionIds, x.PersonId, personRoleMemberships.Select(z => z.RoleId).Distinct().ToList(), personRoleMemberships.Select(z => z.RegionId).Distinct().ToList(), PageAction.Read,
+                        var peopleCanAccess = LayoutDataAccess.GetCanAccessLayout(dalContainer.UserContext.User, dalContainer.UserContext.Role, regionIds, x.PersonId, personRoleMemberships.Select(z => z.RoleId).Distinct().ToList(), personRoleMemberships.Select(z => z.RegionId).Distinct().ToList(), PageAction.View,
                             e.Item.Value, role2RoleAccess, permission, (int)BuiltInLayout.PersonSearch, (LayoutType)layout.LayoutType);
                         return peopleCanAccess;
                     });
@@ -434,7 +434,7 @@ namespace AMSApp.ViewModels
                     else if (UserCanAddAsSelf)
                     {
                         var navigation = layoutPage.NavigationManager.GetNavigation();
-                        var page = await SelectAssessmentViewModel.GetWizardModel(new WizardLayoutViewModel(dalContainer, layout.LayoutId, (int)AssessmentDefaultShowMode.None, new List<int> {dalContainer.UserContext.User}, false));
+                        var page = await SelectAssessmentViewModel.GetWizardModel(new WizardLayoutViewModel(dalContainer, layout.LayoutId, (int)AssessmentDefaultShowMode.Unknown, new List<int> {dalContainer.UserContext.User}, false));
                         await navigation.PushAsync(page);
                     }
                     else
@@ -456,7 +456,7 @@ namespace AMSApp.ViewModels
                 IList<int> personItemIds = e.Item;
 
                 // Every selected person id is passed to one wizard.
-                WizardLayoutViewModel wizardLayoutViewModel = new WizardLayoutViewModel(senderPage.DALContainer, layoutId, (int)AssessmentDefaultShowMode.None, personItemIds.ToList(), false);
+                WizardLayoutViewModel wizardLayoutViewModel = new WizardLayoutViewModel(senderPage.DALContainer, layoutId, (int)AssessmentDefaultShowMode.Unknown, personItemIds.ToList(), false);
 
                 var navigation = senderPage.NavigationManager.GetNavigation();
                 var page = await SelectAssessmentViewModel.GetWizardModel(wizardLayoutViewModel);
@@ -475,7 +475,7 @@ namespace AMSApp.ViewModels
 
             switch (menuItem)
             {
-                case MenuItem.AssessmentLayouts:
+                case MenuItem.Assessments:
                     TabbedViewModel assessmentTabbedViewModel = new TabbedViewModel();
 
                     // The first tab lists layouts to add from; picking one goes through
@@ -487,8 +487,8 @@ namespace AMSApp.ViewModels
 
                     page = assessmentTabbedViewModel;
                     break;
-                case MenuItem.LocalFiles:
-                    page = new FileExplorerViewModel(dalContainer, FPFolderType.LocalDevice, (int)BuiltInFolder.Public, 28, store.ResourcesLiteral);                    
+                case MenuItem.Resources:
+                    page = new FileExplorerViewModel(dalContainer, FPFolderType.Root, PersonFolder.UnsetPersonFolderId, 28, store.ResourcesLiteral);                    
                     break;
                 case MenuItem.Settings:                     
                     SettingsViewModel settingsPage = new SettingsViewModel(dalContainer);
@@ -504,7 +504,7 @@ namespace AMSApp.ViewModels
                         // The stored calendar view setting wins. When none is stored, a selection
                         // for the current user is created, and the initial empty instance is
                         // always replaced.
-                        value = CalendarViewModel.GetValue<CalendarSelection> (new PersonPreferenceHelper(dal, dalContainer.UserContext), PreferenceStringIds.CalendarViewSettings);
+                        value = CalendarViewModel.GetValue<CalendarSelection> (new PersonPreferenceHelper(dal, dalContainer.UserContext), PreferenceStringIds.CalendarData);
                         if(value == null)
                         {
                             value = new CalendarSelection(dalContainer.UserContext.User);
@@ -513,7 +513,7 @@ namespace AMSApp.ViewModels
                     
                     page = new CalendarViewModel(dalContainer, value);
                     break;              
-                case MenuItem.MedicalPersons:
+                case MenuItem.Medical:
                     SelectPersonParams searchParams = new SelectPersonParams()
                     {
 
@@ -529,7 +529,7 @@ namespace AMSApp.ViewModels
 
                     page = medicalSeacrchPersonPage;
                     break;
-                case MenuItem.PlayerEvents:
+                case MenuItem.SelectEvents:
                     using (var dal = dalContainer.OpenDAL())
                     {
                         using (var gaDataAccess = dalContainer.OpenGADataAccess())
@@ -538,25 +538,25 @@ namespace AMSApp.ViewModels
                         }
                     }
                     break;
-                case MenuItem.VideoStreaming:
+                case MenuItem.Videos:
                     page = TabbedViewModel.GetVideosModel(dalContainer, amsStrings, platformApp);
                     break;
-                case MenuItem.Documents:
-                    page = await HomePageHelper.GetModel(dalContainer, PreferenceStringIds.DefaultDocumentSearch, PreferenceStringIds.DocumentSearches, amsStrings);
+                case MenuItem.Home1:
+                    page = await HomePageHelper.GetModel(dalContainer, PreferenceStringIds.AppHomePage1Preferences, PreferenceStringIds.AppHomePageScreen1Name, amsStrings);
                     break;
-                case MenuItem.Messages:
-                    page = await HomePageHelper.GetModel(dalContainer, PreferenceStringIds.DefaultMessageSearch, PreferenceStringIds.MessageSearches, amsStrings);
+                case MenuItem.Home2:
+                    page = await HomePageHelper.GetModel(dalContainer, PreferenceStringIds.AppHomePage2Preferences, PreferenceStringIds.AppHomePageScreen2Name, amsStrings);
                     break;
-                case MenuItem.News:
-                    page = await HomePageHelper.GetModel(dalContainer, PreferenceStringIds.DefaultNewsSearch, PreferenceStringIds.NewsSearches, amsStrings);
+                case MenuItem.Home3:
+                    page = await HomePageHelper.GetModel(dalContainer, PreferenceStringIds.AppHomePage3Preferences, PreferenceStringIds.AppHomePageScreen3Name, amsStrings);
                     break;
-                case MenuItem.ConsultationLists:
-                    page = await HomePageHelper.GetModel(dalContainer, PreferenceStringIds.DefaultConsultationListSearch, PreferenceStringIds.ConsultationListSearches, amsStrings);
+                case MenuItem.Home4:
+                    page = await HomePageHelper.GetModel(dalContainer, PreferenceStringIds.AppHomePage4Preferences, PreferenceStringIds.AppHomePageScreen4Name, amsStrings);
                     break;
                 case MenuItem.Notifications:
                     page = new AllNotificationsListViewModel(dalContainer);
                     break;
-                case MenuItem.ViewProfile:
+                case MenuItem.Users:
                     SelectPersonParams viewProfileSearchParams = new SelectPersonParams()
                     {
                         Title = "Select User",
@@ -681,9 +681,8 @@ namespace AMSApp.ViewModels
 
                 Dictionary<int, LayoutFieldRolePermission> permission = dal.GetLayoutFieldRolePermissions(new int[] { layout.LayoutId }, dalContainer.UserContext.Role).ToDictionary(x => x.LayoutFieldId);
 
-                // The model is created with PageAction.New while the value resolver uses
-                // PageAction.Write.
-                LayoutModel layoutModel = LayoutViewModel.CreateLayoutModel(dal, gaDataAccess, dalContainer.UserContext, layoutId, personId, (int)PageAction.New, dalContainer.Preferences.GetStoredSiteId(), new PersonValueResolver(dalContainer, Resolver.Resolve<IReachability>(), person, sport, layoutFields, PageAction.Write, dictionary, layout, permission), dalContainer.Preferences);
+                // A new record of the layout about the person, entered by the current user.
+                LayoutModel layoutModel = LayoutViewModel.CreateLayoutModel(dal, gaDataAccess, dalContainer.UserContext, layoutId, personId, dalContainer.UserContext.User, dalContainer.Preferences.GetStoredSiteId(), new AssessmentValueStore(dalContainer, new AssessmentField[0], layoutFields, null, DateTime.Now.Date, dalContainer.Preferences.GetStoredSiteId(), IFPFileStorageFactory.Get(), Resolver.Resolve<IReachability>(), person.PersonId, layout, dictionary, PageAction.Add, permission, new LatestValueHelper()), dalContainer.Preferences);
                 layoutViewModel = new LayoutViewModel(dalContainer, layoutModel);
                 layoutViewModel.Model.Mode = ConsultationListPageViewModel.GetLayoutRenderMode(true);
             }
@@ -708,7 +707,7 @@ namespace AMSApp.ViewModels
             using (var dal = senderPage.DALContainer.OpenDAL())
             {                
                 // Only medical-profile layouts flagged as featured become tabs.
-                medicalGenericLayouts = dal.GetLayoutsByLayoutType(LayoutType.MedicalProfile).Where(x => x.IsFeaturedOnMedicalProfile).ToList();
+                medicalGenericLayouts = dal.GetLayoutsByLayoutType(LayoutType.MedicalInformation).Where(x => x.IsFeaturedOnMedicalProfile).ToList();
             }
 
             await senderPage.NavigationManager.GetNavigation().PushAsync(GetMedicalDashboardViewModel(senderPage.DALContainer, personId, medicalGenericLayouts));

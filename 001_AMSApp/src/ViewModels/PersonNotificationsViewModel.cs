@@ -302,7 +302,7 @@ namespace AMSApp.ViewModels
                         Subject = Message.Length > 50 ? Message.Substring(0, 50) : Message,
                         Content = Message,
                         DateSentUtc = now,
-                        Mechanism = NotificationMechanism.Client,
+                        Mechanism = NotificationMechanism.PushNotification,
                         IsRead = false,
                         ModifiedById = userContext.User,
                         DateModifiedUTC = now

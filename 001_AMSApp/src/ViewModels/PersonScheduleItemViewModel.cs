@@ -317,7 +317,7 @@ namespace AMSApp.ViewModels
                     // the preference helper is created from it. They are copied to locals before
                     // it is disposed.
                     allowSyncResult = SyncHelper.GetAllowSync(_reachability, preferenceHelper);
-                    syncAllowed = preferenceHelper.GetBoolean(PreferenceBooleanIds.ServiceImmediateUploadOnEditFromCalandarAllowed);
+                    syncAllowed = preferenceHelper.GetBoolean(PreferenceBooleanIds.AppEnableSyncOnSave);
                 }
 
                 // An immediate upload needs both the general sync check and the per-user
@@ -329,7 +329,7 @@ namespace AMSApp.ViewModels
                     SyncResult result = await SyncQueue.EnqueueMessage(SyncParams.Get(new PersonScheduleItem[] { scheduleItem }), false, DALContainer);
                     switch (result.Status)
                     {
-                        case SyncResultStatus.Success:
+                        case SyncResultStatus.Succeeded:
                             // The flags, the dialog and the completion event run on the main
                             // thread once the queued upload has finished.
                             _device.BeginInvokeOnMainThread(async () =>
@@ -345,7 +345,7 @@ namespace AMSApp.ViewModels
                             });
                             break;
 
-                        case SyncResultStatus.Cancelled:
+                        case SyncResultStatus.Failed:
 
                             IsSaving = false;
                             IsBusy = false;
@@ -612,7 +612,7 @@ namespace AMSApp.ViewModels
                 Tournament = new Tournament();
                 TournamentOrm.Find(Tournament, iDAL.Orm, Item.Value1, false);
 
-                RPE = code.GetText(FPCodeTypeId.LoadValue, Item.PredictedRPE);
+                RPE = code.GetText(FPCodeTypeId.SandCPlannedRPECodes, Item.PredictedRPE);
                 Surface = code.GetText(FPCodeTypeId.PlayingSurface, Tournament.SurfaceId);
                 Gender = GetGender(code, Tournament, AMSStrings);
                 Type = ScheduleHelper.TypeText(iDAL, Item);
@@ -624,7 +624,7 @@ namespace AMSApp.ViewModels
 
         private static string GetGender(ICodeHelper codeHelper, Tournament tournament, IAMSStrings amsStrings)
         {
-            var result = codeHelper.GetText(FPCodeTypeId.Gender, tournament.GenderId());
+            var result = codeHelper.GetText(FPCodeTypeId.Gender, FenlaNor.AMS.App.generic.TournamentExtensions.GenderId(tournament));
             // A gender code with no text, or no gender at all, is shown as "Both".
             if (string.IsNullOrEmpty(result))
                 result = amsStrings.Both;

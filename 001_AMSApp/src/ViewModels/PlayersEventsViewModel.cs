@@ -12,7 +12,6 @@ using AMSApp.Helpers;
 using AMSApp.Helpers.Checkable;
 using AMSApp.Helpers.GameAnalysis;
 using static AMSApp.Helpers.FileHelper;
-using DevExpress.XamarinForms.Core.Data.Filtering;
 using DalneTor.GameAnalysis;
 using DalneTor.GameAnalysis.EventRef;
 using FenlaNor.AMS.AMSData;
@@ -419,7 +418,7 @@ namespace AMSApp.ViewModels
                     Series = _selectMatchViewModel.SelectedSeriesIds,
                     Rounds = _selectMatchViewModel.SelectedRoundIds,
                     ClubsMatchFilter = _selectMatchViewModel.SelectedClubIds,
-                    AuditType = AuditType.PlayersEvents
+                    AuditType = AuditType.SelectEvents
                 };
 
                 try
@@ -441,7 +440,7 @@ namespace AMSApp.ViewModels
                             using (IGADataAccess gaDataAccess = DALContainer.OpenGADataAccess())
                             {
                                 fileResult = await FileHelper.OpenPlaylist(dal, gaDataAccess, _userContext, siteUrl, _productParams, response, "Playlist", _reachability.IsNetworkAvailable,
-                                    FenlaNor.AMS.Metadata.AuditType.PlayersEvents, DALContainer.Preferences.GetExternalAuthParams(), DALContainer.UserContext.GetStore(), _platformApp);
+                                    FenlaNor.AMS.Metadata.AuditType.SelectEvents, DALContainer.Preferences.GetExternalAuthParams(), DALContainer.UserContext.GetStore(), _platformApp);
                             }
                         }
                     }
@@ -548,7 +547,7 @@ namespace AMSApp.ViewModels
                 if (matches.Count == 0)
                     matches = _selectMatchViewModel.Items.Select(x => x.Match).ToList();
                 // Only teams that play in these matches become clubs, each id once.
-                clubs = gaDataAccess.GetClubsByClubIds(new[] {ClubFieldIndex.ClubId, ClubFieldIndex.Name},
+                clubs = gaDataAccess.GetClubsByClubIds(new[] {ClubFieldIndex.fldClub, ClubFieldIndex.fldName},
                     matches.SelectMany(x => x.GetTeamIds()).Distinct().ToList());
                 // The club list is rebuilt only when the page appears. Club toggles call
                 // Load(false), so the user's club choice is not replaced.
@@ -577,7 +576,7 @@ namespace AMSApp.ViewModels
             HashSet<int> clubIds = new HashSet<int>(Clubs.Where(x => x.Checked).Select(x => ((ClubCheckableItem) x).Value).ToList());
             Players.ForEach(x => { x.PropertyChanged -= PlayersPropertyChanged; });
             Officials.ForEach(x => { x.PropertyChanged -= OfficialsPropertyChanged; });
-            MatchPlayer[] mplayers = dal.GetMatchPlayers(new[]{MatchPlayerFieldIndex.ClubId, MatchPlayerFieldIndex.PlayerId},
+            MatchPlayer[] mplayers = dal.GetMatchPlayers(new[]{MatchPlayerFieldIndex.fldClub, MatchPlayerFieldIndex.fldPlayer},
                 matches.Select(x => x.MatchId).ToList());
             if (clubIds.Count > 0)
                 mplayers = mplayers.Where(x => clubIds.Contains(x.ClubId)).ToArray();
@@ -589,7 +588,7 @@ namespace AMSApp.ViewModels
             Dictionary<int, string> clubIdToName = clubs.ToDictionary(x => x.ClubId, x => x.Name);
             // Takes the officials of all matches, leaves out id 28, and sorts them by "Surname,
             // OtherNames".
-            List<ICheckableItem> ev = dal.GetOfficials(null, matches.SelectMany(x => x.GetAllOfficialIds()).Where(x => x != 28).ToList())
+            List<ICheckableItem> ev = dal.GetOfficials(null, matches.SelectMany(x => x.GetAllOfficialIds()).Where(x => x != 28).ToList(), false, null)
                 .OrderBy(x => $"{x.Surname}, {x.OtherNames}").Select(x => (ICheckableItem)new OfficialCheckableItem(x, string.Empty, false)).ToList();
 
             // Grouping by the match-player key lists a player once per key, even when they appear
@@ -655,7 +654,7 @@ namespace AMSApp.ViewModels
             // Only the id and abbreviation of each stat type are loaded. These become the source
             // events when level 99 is selected.
             _statTypes = StatTypeOrm.FindAll(gaDataAccess.Orm, 
-                new[] {StatTypeFieldIndex.StatTypeId, StatTypeFieldIndex.Abbreviation}, null);
+                new[] {StatTypeFieldIndex.fldStatType, StatTypeFieldIndex.fldDescription}, null);
             _productParams = AppProductParams.GetProductParams(dal, DALContainer.UserContext.Region);
             Players = new SelectEventsGrouping(_amsStrings.Players, new List<IntCheckableItem>());
             Officials = new SelectEventsGrouping(_productParams.OfficialLiteralPluralUL, new List<IntCheckableItem>());
@@ -875,7 +874,7 @@ namespace AMSApp.ViewModels
                         : FPColor.Transparent;
                     var l = eventRefStatLevel.GetItems().Where(x =>
                         x.CheckRequirements(EventRefRequirements.None,
-                            EventRefFilters.NotAEsNotSEsNorDeprecatedNorBecomesNorHidden));
+                            EventRefFilters.All));
                     ret = l.Select(x =>
                         new EventRefCheckableItem(x, defaultBackgroundColor)).ToList<ICheckableItem>();
                 }
@@ -885,7 +884,7 @@ namespace AMSApp.ViewModels
 
         /// <summary>
         /// Parses the event reference XML string for the given call type, limited to the coding
-        /// level mask and the ametAll platform.
+        /// level mask and the AMS select-events platform.
         /// </summary>
         internal static EventRefXml LoadEventRef(string callType, CallLevel codingLevelMask, string eventRefXML)
         {
@@ -894,7 +893,7 @@ namespace AMSApp.ViewModels
             {
                 using (XmlReader xr = XmlReader.Create(sr))
                 {
-                    ret.LoadFromXml(xr, codingLevelMask, new[] { EventRefPlatform.ametAll });
+                    ret.LoadFromXml(xr, codingLevelMask, new[] { EventRefPlatform.AmsSelectEvents }, false);
                 }
             }
             return ret;

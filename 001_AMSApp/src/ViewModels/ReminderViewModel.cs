@@ -52,7 +52,7 @@ namespace AMSApp.ViewModels
         private IAMSStrings _amsStrings = Resolver.Resolve<IAMSStrings>();
         public static string GetTitle(IAMSStrings amsStrings, PageAction pageAction)
         {
-            return (pageAction == PageAction.New ? amsStrings.New : amsStrings.Edit) + " " + amsStrings.Reminder;
+            return (pageAction == PageAction.Add ? amsStrings.New : amsStrings.Edit) + " " + amsStrings.Reminder;
         }
         public string Title
         {
@@ -154,7 +154,7 @@ namespace AMSApp.ViewModels
                 {
                     return PageAction.Edit;
                 }
-                return PageAction.New;
+                return PageAction.Add;
             }
         }
 
@@ -171,7 +171,7 @@ namespace AMSApp.ViewModels
             {
                 _store = DALContainer.UserContext.GetStore();
                 // Layouts are listed in order of display name.
-                this.Layouts = dal.GetAssessmentLayoutsWithWizards().OrderBy(x => LayoutHelper.GetName(x)).ToList().ToListItems();
+                this.Layouts = LayoutHelper.ToListItems(dal.GetAssessmentLayoutsWithWizards().OrderBy(x => LayoutHelper.GetName(x)).ToList());
                 // A reminderLayoutId of 28 starts a blank reminder; any other value loads the
                 // stored one.
                 if (reminderLayoutId == 28)
@@ -230,7 +230,7 @@ namespace AMSApp.ViewModels
                     {
                         Reminder.Delete(dal, DALContainer.UserContext, _notificationStore, _reminder.LayoutId); // delete just this one
                                                                                                                 // set pending upload
-                        var preference = PersonPreferenceDataAccess.FindPersonPreferenceOrDefault(dal, DALContainer.UserContext.User, DALContainer.UserContext.Role, DALContainer.UserContext.RoleMembership, DALContainer.UserContext.Region, FenlaNor.AMS.Metadata.PreferenceStringIds.Reminder);
+                        var preference = PersonPreferenceDataAccess.FindPersonPreferenceOrDefault(dal, DALContainer.UserContext.User, DALContainer.UserContext.Role, DALContainer.UserContext.RoleMembership, DALContainer.UserContext.Region, FenlaNor.AMS.Metadata.PreferenceStringIds.IOSAssessmentEntryReminder);
                         // A pending upload is only written when a reminder preference row exists.
                         if (preference != null)
                         {
@@ -262,7 +262,7 @@ namespace AMSApp.ViewModels
                     var dialog = this.NavigationManager.GetDialog();
                     await dialog.DisplayAlert(_amsStrings.Error, _amsStrings.PleaseSelectALayout, _amsStrings.OK);
                 }
-                else if (this.PageAction == PageAction.New)
+                else if (this.PageAction == PageAction.Add)
                 {
                     // don't support more than one reminder for the same layout
                     var existing = Reminder.Get(dal, DALContainer.UserContext, _notificationStore, _reminder.LayoutId);
@@ -297,7 +297,7 @@ namespace AMSApp.ViewModels
                 if(doSave)
                 {
                     // set pending upload
-                    var preference = PersonPreferenceDataAccess.FindPersonPreferenceOrDefault(dal, DALContainer.UserContext.User, DALContainer.UserContext.Role, DALContainer.UserContext.RoleMembership, DALContainer.UserContext.Region, FenlaNor.AMS.Metadata.PreferenceStringIds.Reminder);
+                    var preference = PersonPreferenceDataAccess.FindPersonPreferenceOrDefault(dal, DALContainer.UserContext.User, DALContainer.UserContext.Role, DALContainer.UserContext.RoleMembership, DALContainer.UserContext.Region, FenlaNor.AMS.Metadata.PreferenceStringIds.IOSAssessmentEntryReminder);
                     if (preference != null)
                     {
                         SyncParams.WritePendingUpload(dal, preference.RecordData);

@@ -5,9 +5,9 @@ using DalneTor.GameAnalysis.Core;
 using DalneTor.GameAnalysis.EventRef;
 using DalneTor.GameAnalysis.Expressions;
 using DalneTor.GameAnalysis.Metadata;
-using DalneTor.IO;
 using DalneTor.Metadata;
 using DalneTor.Playlist.NonCricket;
+using FenlaNor.AMS.AMSData;
 using FenlaNor.AMS.App;
 using FenlaNor.AMS.Expressions;
 using FenlaNor.AMS.Metadata;
@@ -188,33 +188,28 @@ namespace AMSApp.ViewModels
                 }
         }
 
-        public async void Load()
+        public void Load()
         {
             IsBusy = true;
-            var result = await _store.DownloadAndSave<VideoDownloadState>(FenlaNor.AMS.Metadata.Constants.Defaults.VideoDownloadViewGuid, null);
-            if (result != null)
+            using (IAppDataAccess dal = DALContainer.OpenDAL())
+            using (IGADataAccess gaDataAccess = DALContainer.OpenGADataAccess())
             {
-                this._clubDictionary = result.Clubs.ToDictionary(x => x.ClubId);
-                this._productParams = result.ProductParams;
+                this._productParams = AppProductParams.GetProductParams(dal, DALContainer.UserContext.Region);
 
-                this._matches = result.Matches.ToList();
+                // 28 leaves the club, player, official and person filters off, so every match on
+                // the device is a candidate.
+                this._matches = gaDataAccess.GetMatches(null, null, 28, 28, 28, 28, null, null).ToList();
+                var matchVideos = gaDataAccess.GetMatchVideos(null, _matches.Select(x => x.MatchId).ToList());
+                this._clubDictionary = gaDataAccess.GetClubsByClubIds(null, _matches.SelectMany(x => x.GetTeamIds()).Distinct().ToList()).ToDictionary(x => x.ClubId);
                 // Filenames can repeat, so only the first video per filename is kept; a plain
                 // ToDictionary would throw on the duplicate key.
-                this._matchVideos = result.MatchVideos.GroupBy(x => x.Filename).ToDictionary(x => x.Key, x => x.First());
+                this._matchVideos = matchVideos.GroupBy(x => x.Filename).ToDictionary(x => x.Key, x => x.First());
 
-                var filenames = _matchVideos.Keys.ToList();
-                var filteredFilenames = await _videoStore.GetFiles(filenames);
+                bool isCricket = MenuHelper.IsCricket(_productParams, Resolver.Resolve<IPlatformApp>());
 
-                // All returns true when MatchVideos is empty, so an empty result counts as
-                // cricket.
-                bool isCricket = result.MatchVideos.All(x => x.IsCricket);
-
-                // Only matches whose "#A.mp4" file is among the names returned by GetFiles are
-                // listed. Indexing _matchVideos and _clubDictionary throws KeyNotFoundException if
-                // that name or a home or away club id is absent.
-                RawItems = _matches
-                    .Where(x => filteredFilenames.Contains(x.MatchId + "#A.mp4"))
-                    .Select(x => new MatchDownloadItem(DALContainer, x, _matchVideos[x.MatchId + "#A.mp4"], _clubDictionary[x.HomeClubId], _clubDictionary[x.AwayClubId], NavigationManager, _productParams, _videoStore)).ToList();
+                // Only matches with at least one video are listed, each with its own videos.
+                RawItems = MatchDownloadItem.GetMatchItems(_matches, matchVideos, _clubDictionary, _videoStore, _amsStrings, _productParams);
+                ProgressModel = new DownloadProgressModel(_videoStore, _amsStrings, _matches, _productParams, _matchVideos, _clubDictionary, Resolver.Resolve<IPlatformApp>());
 
                 Items = RawItems
                     .GroupBy(x =>

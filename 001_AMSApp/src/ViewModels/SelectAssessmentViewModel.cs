@@ -26,8 +26,8 @@ using Xamarin.Forms;
 using System.Collections.ObjectModel;
 using System.Runtime.CompilerServices;
 using System.ComponentModel;
+using Layout = FenlaNor.AMS.Metadata.Layout;
 using FenlaNor.AMS.SC;
-using Xamarin.CommunityToolkit.Extensions;
 
 namespace AMSApp.ViewModels
 {
@@ -298,8 +298,8 @@ namespace AMSApp.ViewModels
                     // group, items are matched by TestId, and the empty merge leaves matched items
                     // as they are.
                     a.BeginTransaction();
-                    b.UpdateItemsInternal(a, k => k.Assessment.TestId, (x, y) => { });
-                }
+                    b.UpdateItemsInternal(a, k => k.Assessment.TestId, (x, y) => { }, null);
+                }, null
                 );
         }
         #region Filter code goes here
@@ -339,27 +339,27 @@ namespace AMSApp.ViewModels
             var result = new List<KnownRoleType>();
             switch (showMode)
             {
-                case AssessmentDefaultShowMode.AllAssessments:
+                case AssessmentDefaultShowMode.All:
                     // Unknown marks "any role type" and is tested for explicitly in
                     // GetFilteredItems.
                     result.Add(KnownRoleType.Unknown);
                     break;
-                case AssessmentDefaultShowMode.PlayersAndCoaches:
-                    result.Add(KnownRoleType.Player);
-                    result.Add(KnownRoleType.Coach);
+                case AssessmentDefaultShowMode.BothAthletesAndOpponents:
+                    result.Add(KnownRoleType.Athlete);
+                    result.Add(KnownRoleType.Opponent);
                     break;
-                case AssessmentDefaultShowMode.Players:
-                    result.Add(KnownRoleType.Player);
+                case AssessmentDefaultShowMode.Athletes:
+                    result.Add(KnownRoleType.Athlete);
                     break;
-                case AssessmentDefaultShowMode.Coaches:
-                    result.Add(KnownRoleType.Coach);
+                case AssessmentDefaultShowMode.Opponents:
+                    result.Add(KnownRoleType.Opponent);
                     break;
-                case AssessmentDefaultShowMode.StaffMembers:
-                    result.Add(KnownRoleType.StaffMember);
+                case AssessmentDefaultShowMode.Staff:
+                    result.Add(KnownRoleType.StaffOrAdmin);
                     break;
-                case AssessmentDefaultShowMode.PlayersAndStaff:
-                    result.Add(KnownRoleType.Player);
-                    result.Add(KnownRoleType.StaffMember);
+                case AssessmentDefaultShowMode.BothAthletesAndStaff:
+                    result.Add(KnownRoleType.Athlete);
+                    result.Add(KnownRoleType.StaffOrAdmin);
                     break;
             }
             // Show modes not listed above return an empty list.
@@ -443,7 +443,7 @@ namespace AMSApp.ViewModels
 
             _options = new PersonFilterOptions
             {
-                ShowMode = AssessmentDefaultShowMode.AllAssessments,
+                ShowMode = AssessmentDefaultShowMode.All,
                 CurrentGroupMembersOnly = false,
                 IncludeUsersInNoGroups = true,
             };
@@ -653,6 +653,57 @@ namespace AMSApp.ViewModels
         /// Builds a condition fragment in which " AND " is inserted only once a condition exists.
         /// If every filter is null or unknown, the result is an empty string.
         /// </summary>
+        /// <summary>
+        /// Asks the server for the assessments that the filters pick, in the given order and cut to
+        /// topN (0 or less for all), and for the field values of those same assessments. With
+        /// clear, the fetched rows replace the local ones of both tables; otherwise they are merged
+        /// in and the local rows the server does not send are kept.
+        /// </summary>
+        static SyncParams GetAssessmentsSyncParams(DbAccessLayerContainer dalContainer, DateTime fromDate, DateTime toDate, int topN, bool clear, int[] layoutIds, int[] personIds, int[] assessmentIds, int[] creatorIds, OrderByField[] orderBy)
+        {
+            SyncParams syncParams;
+            DbValueRange[][] localAssessmentKeys;
+            DbValueRange[][] localValueKeys;
+            using (var dal = dalContainer.OpenDAL())
+            {
+                syncParams = SyncParams.GetSyncAllSyncParams(dal);
+                localAssessmentKeys = AssessmentOrm.FindAll(dal.Orm, new[] { AssessmentFieldIndex.fldTest })
+                    .Select(x => new[] { new DbValueRange(x.TestId) }).ToArray();
+                localValueKeys = AssessmentFieldOrm.FindAll(dal.Orm, new[] { AssessmentFieldFieldIndex.fldTest, AssessmentFieldFieldIndex.fldId })
+                    .Select(x => new[] { new DbValueRange(x.TestId), new DbValueRange(x.Id) }).ToArray();
+            }
+            var assessmentSql = GetAssessmentSql(fromDate, toDate, layoutIds, personIds, assessmentIds, creatorIds, AssessmentFieldIndex.fldTest);
+
+            var valueSql = SelectExerciseViewModel.GetSqlBuilder();
+            valueSql.AppendName(AssessmentFieldFieldIndex.fldTest).Append(" IN (SELECT ").AppendName(AssessmentFieldIndex.fldTest)
+                .Append(" FROM ").Append(AssessmentMetadata.TableName);
+            if (!string.IsNullOrEmpty(assessmentSql))
+                valueSql.Append(" WHERE ").Append(assessmentSql);
+            if (orderBy != null && orderBy.Length > 0)
+                valueSql.Append(" ORDER BY ").Append(string.Join(", ", orderBy.Select(x => x.FieldName + (x.Ascending ? " ASC" : " DESC"))));
+            if (topN > 0)
+                valueSql.Append(" LIMIT ").AppendValue(topN);
+            valueSql.Append(")");
+
+            syncParams.FetchTables = new[] { DbTable.Assessment, DbTable.AssessmentField };
+            syncParams.TableConditions = new[] { assessmentSql, valueSql.ToString() };
+            syncParams.TableTopN = new[] { topN, 0 };
+            syncParams.TableOrderBy = new[] { orderBy, null };
+            syncParams.SyncPolicy = clear
+                ? new DynamicPolicy
+                {
+                    TableUpdateStrategies = new[] { DbTableUpdateStrategy.Replace, DbTableUpdateStrategy.Replace }
+                }
+                : new DynamicPolicy
+                {
+                    TableKeysBlackList = new[] { localAssessmentKeys, localValueKeys },
+                    TableUpdateStrategies = new[] { DbTableUpdateStrategy.InsertOrUpdate, DbTableUpdateStrategy.InsertOrUpdate },
+                    TableIndexesBlackList = new int[] { },
+                    TableKeysBlackListNextNumberBase = 20
+                };
+            return syncParams;
+        }
+
         static string GetAssessmentSql(DateTime fromDate, DateTime toDate, int[] layoutIds, int[] personIds, int[] assessmentIds, int[] creatorIds, Enum assessmentIdFieldName)
         {
             var sb = SelectExerciseViewModel.GetSqlBuilder();
@@ -663,28 +714,28 @@ namespace AMSApp.ViewModels
                 sb.Append(and);
                 // Uses the same inclusive-from, exclusive-to bounds as IsInDateRange, so the local
                 // and server-side filters agree.
-                sb.AppendName(AssessmentFieldIndex.TestDate).Append(">=").AppendValue(fromDate);
+                sb.AppendName(AssessmentFieldIndex.fldTestDate).Append(">=").AppendValue(fromDate);
                 and = " AND ";
             }
 
             if (toDate != FP.UnknownDate)
             {
                 sb.Append(and);
-                sb.AppendName(AssessmentFieldIndex.TestDate).Append("<").AppendValue(toDate);
+                sb.AppendName(AssessmentFieldIndex.fldTestDate).Append("<").AppendValue(toDate);
                 and = " AND ";
             }
 
             if (layoutIds != null)
             {
                 sb.Append(and);
-                sb.AppendNameIn(AssessmentFieldIndex.AssessmentLayoutId, layoutIds);
+                sb.AppendNameIn(AssessmentFieldIndex.fldTestTemplate, layoutIds);
                 and = " AND ";
             }
 
             if (personIds != null)
             {
                 sb.Append(and);
-                sb.AppendNameIn("fldPersonId", personIds);
+                sb.AppendNameIn(AssessmentFieldIndex.fldAthlete, personIds);
                 and = " AND ";
             }
 
@@ -698,7 +749,7 @@ namespace AMSApp.ViewModels
             if (creatorIds != null)
             {
                 sb.Append(and);
-                sb.AppendNameIn(AssessmentFieldIndex.CreatorId, creatorIds);
+                sb.AppendNameIn(AssessmentFieldIndex.fldCreator, creatorIds);
                 and = " AND ";
             }
 

@@ -31,6 +31,9 @@ namespace AMSApp.ViewModels
         private ICommand _refreshCommand;
         private ICommand _newExerciseCommand;
         private ICommand _commentCommand;
+        private ICommand _viewProgressCommand;
+        private ICommand _openMenuCommand;
+        private UploadStatusModel _uploadStatusModel;
         private List<SCExerciseItem> _allItems = new List<SCExerciseItem>();
         private Dictionary<int, List<int>> _exercisePersonIds = new Dictionary<int, List<int>>();
         private List<SCExerciseToExerciseTag> _exerciseTags = new List<SCExerciseToExerciseTag>();
@@ -85,7 +88,21 @@ namespace AMSApp.ViewModels
             set { _backButtonText = value; OnPropertyChanged(); }
         }
 
+        public int NavBarColor => DALContainer.UserContext.GetStore().IOSAssessmentEntryAppNavBarBackgroundColor;
+
         #endregion
+
+        /// <summary>
+        /// The one-line summary of the device's uploads shown under the list; it follows the
+        /// file handler's upload events.
+        /// </summary>
+        public UploadStatusModel UploadStatusModel => _uploadStatusModel ?? (_uploadStatusModel = new UploadStatusModel(DALContainer, DALContainer.GetFileHandler()) { NavigationManager = NavigationManager });
+
+        /// <summary>
+        /// Opens the pending uploads.
+        /// </summary>
+        public ICommand ViewProgressCommand => _viewProgressCommand ?? (_viewProgressCommand = _commandFactory.Create(async s =>
+            await NavigationManager.GetNavigation().PushAsync(new FileUploadProgressViewModel(DALContainer))));
 
         #region Lists
 
@@ -375,6 +392,62 @@ namespace AMSApp.ViewModels
             }
         }
 
+        /// <summary>
+        /// The menu of an exercise the user may change (the parameter): edit it, or delete it on
+        /// the device and queue the delete for the server.
+        /// </summary>
+        public ICommand OpenMenuCommand => _openMenuCommand ?? (_openMenuCommand = _commandFactory.Create(async s =>
+        {
+            var item = s as SCExerciseItem;
+            if (item == null || !item.CanDelete)
+                return;
+            string action = await NavigationManager.GetDialog().DisplayActionSheet(AMSStrings.Options, AMSStrings.Cancel, AMSStrings.Delete, AMSStrings.Edit);
+            if (action == AMSStrings.Delete)
+            {
+                if (!await NavigationManager.GetDialog().DisplayAlert(AMSStrings.Confirm, AMSStrings.AreYouSureYouWantToDeleteThisItem, AMSStrings.Yes, AMSStrings.No))
+                    return;
+                var syncParams = new SyncParams();
+                using (var dal = DALContainer.OpenDAL())
+                {
+                    item.Exercise.Delete(dal.Orm, false);
+                    // An exercise the server has never had needs no delete there.
+                    if (!DbAccessLayer.IsIdAPendingUploadId(item.Exercise.ExerciseId))
+                    {
+                        WriteExerciseDeleteRecord(dal, DALContainer.UserContext, DateTime.UtcNow, item.Exercise);
+                    }
+                    syncParams.DeleteQueueItems = dal.GetDeleteQueuesWithinNewDeleteQueueIdRange();
+                }
+                Load();
+                await AssessmentOptionsViewModel.Sync(DALContainer, _reachability, syncParams, false);
+            }
+            else if (action == AMSStrings.Edit)
+            {
+                var model = new ExerciseViewModel(DALContainer, item.Exercise);
+                model.OnSaved += (sender, e) => Load();
+                await NavigationManager.GetNavigation().PushAsync(model, "EditExercisePage");
+            }
+        }));
+
+        /// <summary>
+        /// Queues a server-side delete for one exercise, identified by table name and its
+        /// ExerciseId as the primary key field.
+        /// </summary>
+        private static void WriteExerciseDeleteRecord(IAppDataAccess dal, UserContext userContext, DateTime now, SCExercise item)
+        {
+            var pk = new List<KeyValuePair<string, int>>();
+            pk.Add(new KeyValuePair<string, int>(SCExerciseFieldIndex.fldExerciseId.ToString(), item.ExerciseId));
+
+            DeleteQueue record = new DeleteQueue();
+            record.DateCreatedUTC = now;
+            record.DeleteQueueId = dal.GetNextNumber(AutoNumberType.DeleteQueue, 1);
+            record.RoleMembershipId = userContext.RoleMembership;
+            record.Table = "tblSCExercise";
+            record.SetPKFieldList(pk);
+
+            DeleteQueueOrm.AddNew(record, dal.Orm);
+            SyncParams.WritePendingUpload(dal, record.RecordData);
+        }
+
         #endregion
 
         #region Static
@@ -444,7 +517,7 @@ namespace AMSApp.ViewModels
                 IsBusy = false;
             }
             _appeared = true;
-            await Task.CompletedTask;
+            await UploadStatusModel.UpdateStatusText();
         }
 
         public event PropertyChangedEventHandler PropertyChanged;

@@ -308,7 +308,7 @@ namespace AMSApp.ViewModels
         }));
 
         public ICommand ResourcesSelectedCommand => Command(nameof(ResourcesSelectedCommand), () =>
-            NavigationManager.GetNavigation().PushAsync(new FileExplorerViewModel(DALContainer, FPFolderType.LocalDevice, (int)BuiltInFolder.Public, 28, ResourcesText)));
+            NavigationManager.GetNavigation().PushAsync(new FileExplorerViewModel(DALContainer, FPFolderType.Root, PersonFolder.UnsetPersonFolderId, 28, ResourcesText)));
 
         public ICommand VideoLibrarySelectedCommand => Command(nameof(VideoLibrarySelectedCommand), () =>
             NavigationManager.GetNavigation().PushAsync(TabbedViewModel.GetVideosModel(DALContainer, AMSStrings, PlatformApp)));

@@ -85,9 +85,9 @@ namespace AMSApp.ViewModels
 
                 if (MenuHelper.CanAccessMatchCentre(dal, dalContainer.UserContext.User, dalContainer.UserContext.Role, dalContainer.UserContext.RoleMembership, dalContainer.UserContext.Region, store, productParams, platformApp))
                 {
-                    // Only PersonConversation and Conversation add a tab here; any other entity
+                    // Only Match and Group add a tab here; any other entity
                     // type leaves the match centre without a tab even when access is granted.
-                    if (store.MatchCenterConversationSelectionEntityType == (int)ConversationEntityType.PersonConversation)
+                    if (store.MatchCenterConversationSelectionEntityType == (int)ConversationEntityType.Match)
                     {
                         var showSpecialAlternating = MenuHelper.IsCricket(productParams, Resolver.Resolve<IPlatformApp>());
                         var cricketItemsModel = new SelectMatchViewModel(dalContainer, amsStrings.Matches, false, SelectMatchViewModel.GetDateRestrictionForVideoPlayback(showSpecialAlternating), false, true);
@@ -100,9 +100,9 @@ namespace AMSApp.ViewModels
 
                         model.Tabs.Add(System.Tuple.Create<object, string>(cricketItemsModel, string.Empty));
                     }
-                    else if (store.MatchCenterConversationSelectionEntityType == (int)ConversationEntityType.Conversation)
+                    else if (store.MatchCenterConversationSelectionEntityType == (int)ConversationEntityType.Group)
                     {
-                        var conversationsItemsModel = new ConversationListViewModel(dalContainer, ConversationEntityType.Conversation);
+                        var conversationsItemsModel = new ConversationListViewModel(dalContainer, ConversationEntityType.Group);
                         model.Tabs.Add(System.Tuple.Create<object, string>(conversationsItemsModel, string.Empty));
                     }
                 }

@@ -108,23 +108,23 @@ namespace AMSApp.ViewModels
 			// uploading out of 5 items in all states gives Uploading, 2, Of, 5.
 			if (x.Count > 0)
 			{
-				int count = x.FirstOrDefault(z => z.Key == UploadDownloadTaskState.Uploading)?.Count() ?? 0;
+				int count = x.FirstOrDefault(z => z.Key == UploadDownloadTaskState.Running)?.Count() ?? 0;
 
 				if (count > 0)
 					text = amsStrings.Uploading + " " + count.ToString() + " " + amsStrings.Of + " " + x.SelectMany(z => z).Count().ToString();
 				else
 				{
-					count = x.Where(z => z.Key == UploadDownloadTaskState.Paused || z.Key == UploadDownloadTaskState.Pending).SelectMany(z => z).Count();
+					count = x.Where(z => z.Key == UploadDownloadTaskState.Suspended || z.Key == UploadDownloadTaskState.Unknown).SelectMany(z => z).Count();
 					if (count > 0)
 						text = count.ToString() + " " + amsStrings.PendingUploads;
 					else
 					{
-						count = x.Where(z => z.Key == UploadDownloadTaskState.Cancelled).SelectMany(z => z).Count();
+						count = x.Where(z => z.Key == UploadDownloadTaskState.Canceling).SelectMany(z => z).Count();
 						if (count > 0)
 							text = count.ToString() + " " + amsStrings.Cancelled.ToLower() + " uploads";
 						else
 						{
-							count = x.Where(z => z.Key == UploadDownloadTaskState.Complete).SelectMany(z => z).Count();
+							count = x.Where(z => z.Key == UploadDownloadTaskState.Completed).SelectMany(z => z).Count();
 							if (count > 0)
 								text = count.ToString() + " " + amsStrings.Completed + " uploads";
 						}
@@ -161,7 +161,7 @@ namespace AMSApp.ViewModels
 			List<IGrouping<UploadDownloadTaskState, StoredFile>> sorted;
 			using (var dal = DALContainer.OpenDAL())
 			{
-				var temp = StoredFileOrm.FindAll(dal.As<ISupportIOrm>().Orm, null);
+				var temp = StoredFileOrm.FindAll(dal.Orm, null);
 				// If no record matches the finished file's name, nothing is updated, but the
 				// status is still refreshed.
 				var edit = temp.FirstOrDefault(x => StoredFileHelper.GetStoredFileName(x.StoredFileId) == e.Item);
@@ -170,7 +170,7 @@ namespace AMSApp.ViewModels
 					// The upload date is set before GetPaused below, so the finished file is no
 					// longer counted as paused.
 					edit.DateUploadedUTC = DateTime.UtcNow;
-					StoredFileOrm.Update(edit, dal.As<ISupportIOrm>().Orm);
+					StoredFileOrm.Update(edit, dal.Orm);
 					SyncParams.WritePendingUpload(dal, edit.RecordData);
 				}
 

@@ -200,7 +200,7 @@ namespace AMSApp.ViewModels
         public static void WriteCommentDeleteRecord(IAppDataAccess dal, UserContext userContext, DateTime now, SCExerciseComment item)
         {
             var pk = new List<KeyValuePair<string, int>>();
-            pk.Add(new KeyValuePair<string, int>(SCExerciseCommentFieldIndex.ExerciseCommentId.ToString(), item.ExerciseCommentId));
+            pk.Add(new KeyValuePair<string, int>(SCExerciseCommentFieldIndex.fldExerciseCommentId.ToString(), item.ExerciseCommentId));
 
             DeleteQueue record = new DeleteQueue();
 
@@ -246,7 +246,7 @@ namespace AMSApp.ViewModels
                 if (!_initialized)
                 {
                     var personPreferenceHelper = new PersonPreferenceHelper(dal, DALContainer.UserContext);
-                    var autoPlay = personPreferenceHelper.GetBoolean(PreferenceBooleanIds.AllowAutoPlayForVideo);
+                    var autoPlay = personPreferenceHelper.GetBoolean(PreferenceBooleanIds.AppVideoLibraryAutoPlay);
 
                     // Set before the awaited load so that a second OnAppearing arriving while Load
                     // is still running does not start another load.
@@ -287,7 +287,7 @@ namespace AMSApp.ViewModels
             List<int> tags = dal.GetSCExerciseToExerciseTags(_itemId).Select(x => x.ExerciseTagId).ToList();
             Dictionary<int, SCExerciseTag> tagsDictionary = dal.GetSCExerciseTagsByTagIds(tags).ToDictionary(x => x.ExerciseTagId);
 
-            var comments = SCExerciseCommentOrm.FindAll(dal.Orm).Where(x => x.ExerciseId == _itemId).ToList();
+            var comments = SCExerciseCommentOrm.FindAll(dal.Orm, null, null, null, -1).Where(x => x.ExerciseId == _itemId).ToList();
             // Newest comment first. The flag is true only for comments created by the current
             // user.
             var commentItems = comments.Select(x => new SCExerciseCommentItem(x, imageUrlResolver, personDictionary, DALContainer.UserContext.User == x.CreatorId)).OrderByDescending(x => x.Comment.DateCreatedUTC).ToList();

@@ -93,9 +93,9 @@ namespace AMSApp.Helpers.GameAnalysis
                 matchIdsResult = matchIds;
             }
 
-            // Summary rows are loaded only for the kept matches. Only ball-in-play rows with a
+            // Summary rows are loaded only for the kept matches. Only ball-in-play (activity cycle) rows with a
             // positive PeriodId and ClubId are used.
-            _summarySecsDataTable = gaDataAccess.GetSummarySecs(null, matchIdsResult).Where(x => x.PeriodId > 0 && x.ClubId > 0 && x.SummaryType == SummarySecsType.BallInPlay).ToList<SummarySecs>();
+            _summarySecsDataTable = gaDataAccess.GetSummarySecs(null, matchIdsResult).Where(x => x.PeriodId > 0 && x.ClubId > 0 && x.SummaryType == SummarySecsType.ActivityCycle).ToList<SummarySecs>();
             return matchIdsResult;
         }
 
