@@ -34,6 +34,9 @@ namespace AMSApp.Host
         /// <summary>MainActivity.OnCreate, in its order. Forms.Init (the platform services) the host has done already.</summary>
         public static void OnCreate(Host host)
         {
+            // The app's central address (site lookup, app info, audit): the host's CentralAddress setting, else the server stand-in.
+            MobileAuthServiceClient._fenlaNorWebsiteUrl = string.IsNullOrEmpty(host.Settings.CentralAddress) ? host.Settings.ServerAddress : host.Settings.CentralAddress;
+
             // Xamarin.Essentials.Platform.Init, CrossFingerprint.SetCurrentActivityResolver: Android's activity hooks; none here.
             if (!Resolver.IsSet)
             {

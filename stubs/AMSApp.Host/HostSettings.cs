@@ -12,11 +12,11 @@ namespace AMSApp.Host
         /// <summary>The app's data folder; empty = AMSApp.Host under the user's local application data.</summary>
         public string DataFolder { get; set; } = string.Empty;
 
-        /// <summary>The server stand-in (stubs/CentralServer) that the app's central and site addresses point at.</summary>
+        /// <summary>The server stand-in (stubs/CentralServer): the app's site addresses are the ones it gives.</summary>
         public string ServerAddress { get; set; } = "http://127.0.0.1:5199";
 
-        /// <summary>The app's own central address: its requests there go to ServerAddress.</summary>
-        public string CentralAddress { get; set; } = "https://fenlanor.example";
+        /// <summary>The app's central address (site lookup, app info, audit); empty = ServerAddress.</summary>
+        public string CentralAddress { get; set; } = string.Empty;
 
         /// <summary>A playlist file that the app is opened with, as a phone opens the app from a file; empty = none.</summary>
         public string OpenFile { get; set; } = string.Empty;

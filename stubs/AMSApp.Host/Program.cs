@@ -20,7 +20,7 @@ namespace AMSApp.Host
 #endif
         }
 
-        /// <summary>The app's files go under the data folder (the app's private storage on a phone); its central address goes to the server stand-in.</summary>
+        /// <summary>The app's files go under the data folder (the app's private storage on a phone).</summary>
         public static void Prepare(HostSettings settings)
         {
             Directory.CreateDirectory(settings.DataFolder);
@@ -28,7 +28,6 @@ namespace AMSApp.Host
             // LocalApplicationData, which the app's file store and isolated storage use).
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", settings.DataFolder);
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", settings.DataFolder);
-            ServerRedirect.Start(settings.CentralAddress, settings.ServerAddress);
         }
     }
 }

@@ -11,7 +11,8 @@ namespace AMSApp.Helpers
     /// <summary>
     /// One of the user's preferences on a settings page: the preference row holding the value as
     /// stored text (booleans as Y/N), with the preference's name and type. The typed values read
-    /// and write that text.
+    /// that text; only the value of the preference's own type writes it, as the page binds every
+    /// kind of control to each row and the hidden ones would otherwise write theirs.
     /// </summary>
     public class PreferenceItem
     {
@@ -48,7 +49,7 @@ namespace AMSApp.Helpers
         public bool BooleanValue
         {
             get { return AlvoTix.CToTF(Preference.Value); }
-            set { Preference.Value = AlvoTix.CToYN(value).ToString(); }
+            set { if (Type == PreferenceType.Boolean) { Preference.Value = AlvoTix.CToYN(value).ToString(); } }
         }
 
         /// <summary>
@@ -62,13 +63,13 @@ namespace AMSApp.Helpers
                 int.TryParse(Preference.Value, NumberStyles.Integer, CultureInfo.InvariantCulture, out value);
                 return value;
             }
-            set { Preference.Value = value.ToString(CultureInfo.InvariantCulture); }
+            set { if (Type == PreferenceType.Int32) { Preference.Value = value.ToString(CultureInfo.InvariantCulture); } }
         }
 
         public string StringValue
         {
             get { return Preference.Value; }
-            set { Preference.Value = value; }
+            set { if (Type == PreferenceType.String) { Preference.Value = value; } }
         }
 
         public List<IListItem> ListValues { get; set; }
