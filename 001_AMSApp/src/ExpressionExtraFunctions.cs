@@ -103,7 +103,7 @@ public sealed class ExpressionExtraFunctions : IExpressionFunctions
 		var emSize = size * 1.3333333333333333;
 		var font = CreateFont(fontFamilly, (float)emSize, style);
 		// Underline is not a font attribute here; it reaches the measurer as a separate flag.
-		var underline = style == FontStyle.Underline;
+		var underline = (style & FontStyle.Underline) != 0;
 		// int.MaxValue is the width limit, the same as GuessTextHeight uses when no maximum is
 		// given.
 		var size2 = _measureFonts.GetSize(font, text, underline, int.MaxValue);
@@ -113,13 +113,13 @@ public sealed class ExpressionExtraFunctions : IExpressionFunctions
 	private static Xamarin.Forms.Font CreateFont(string fontName, float fontSize, FontStyle fontStyle)
 	{
 		var font = Xamarin.Forms.Font.OfSize(fontName, fontSize);
-		if (fontStyle == FontStyle.Bold)
+		if ((fontStyle & FontStyle.Bold) != 0)
 		{
 			font = font.WithAttributes(Xamarin.Forms.FontAttributes.Bold);
 		}
-		if (fontStyle == FontStyle.Italic)
+		if ((fontStyle & FontStyle.Italic) != 0)
 		{
-			font = font.WithAttributes(Xamarin.Forms.FontAttributes.Italic);
+			font = font.WithAttributes(font.FontAttributes | Xamarin.Forms.FontAttributes.Italic);
 		}
 		return font;
 	}
@@ -174,7 +174,7 @@ public sealed class ExpressionExtraFunctions : IExpressionFunctions
 		}
 		var emSize = size * 1.3333333333333333;
 		var font = CreateFont(fontFamilly, (float)emSize, style);
-		var underline = style == FontStyle.Underline;
+		var underline = (style & FontStyle.Underline) != 0;
 		var size2 = _measureFonts.GetSize(font, text, underline, maxWidth);
 		return ExpressionValue.Create(size2.Height);
 	}

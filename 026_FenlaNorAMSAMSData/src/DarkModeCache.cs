@@ -43,7 +43,7 @@ namespace FenlaNor.AMS.AMSData
                 if (_roleRegionHasDarkMode.TryGetValue(key, out value))
                     return value;
 
-                region = regionCache.Find(region.ParentRegionId, false);
+                region = region.ParentRegionId == region.RegionId ? null : regionCache.Find(region.ParentRegionId, false);
                 if (region != null)
                     key.RegionId = region.RegionId;
             }

@@ -103,8 +103,8 @@ namespace FenlaNor.AMS.AMSData
 
         private static String GetInternalRecursive(IDataAccess db, Int32 roleId, Int32 regionId, Int32 preferenceId)
         {
-            // Walks up the region chain until a value is found or the region id matches no Region
-            // row; a cycle in the parent links would never end.
+            // Walks up the region chain until a value is found, the region id matches no Region
+            // row, or the root (its own parent, as RegionCache reads it) has been read.
             String value;
 
             while (true)
@@ -116,7 +116,7 @@ namespace FenlaNor.AMS.AMSData
                 Region reg = new Region();
                 if (!RegionOrm.Find(reg, db.Orm, regionId, false))
                     reg = null;
-                if (reg == null)
+                if (reg == null || reg.ParentRegionId == regionId)
                     break;
 
                 regionId = reg.ParentRegionId;

@@ -510,7 +510,7 @@ namespace FenlaNor.AMS.SC
       // sessionSortOrder holds integer column keys joined by '~', for example "3~1~4". int.Parse
       // throws on any non-numeric piece, including one left by a trailing '~'. Keys that are not
       // available are ignored.
-      if (sessionSortOrder.Length > 0)
+      if (!string.IsNullOrEmpty(sessionSortOrder))
       {
         string[] sortValues = sessionSortOrder.Split('~');
         for (int i = 0; i < sortValues.Length; i++)

@@ -109,7 +109,16 @@ namespace AMSApp.Host
             foreach (Page page in now)
             {
                 if (!page.IsPlatformEnabled)
+                {
+                    // As the platform's renderers do: each view gets a native side, and the page the screen's size, so
+                    // views that arrange their items by size fill.
                     page.IsPlatformEnabled = true;
+                    foreach (VisualElement view in page.Descendants().OfType<VisualElement>())
+                        view.IsPlatformEnabled = true;
+                    page.DescendantAdded += (s, e) => { if (e.Element is VisualElement view) view.IsPlatformEnabled = true; };
+                }
+                if (page.Width <= 0)
+                    page.Layout(new Rectangle(Point.Zero, Device.Info.ScaledScreenSize));
                 if (!_shown.Contains(page))
                     page.SendAppearing();
             }

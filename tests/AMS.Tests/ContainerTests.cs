@@ -7,6 +7,8 @@ using Xunit;
 
 namespace AMS.Tests
 {
+    // One test sets the app-wide Resolver: it runs with the other classes that use the started app, and puts the app's back.
+    [Collection("App")]
     public class ContainerTests
     {
         [Fact]
@@ -57,10 +59,14 @@ namespace AMS.Tests
         [Fact]
         public void ResolverServesTheContainerSetOnIt()
         {
+            IDependencyContainer app = Resolver.Resolve<IDependencyContainer>();
             Resolver.SetResolver(new SimpleContainer().Register<string>("set").GetResolver());
-
-            Assert.True(Resolver.IsSet);
-            Assert.Equal("set", Resolver.Resolve<string>());
+            try
+            {
+                Assert.True(Resolver.IsSet);
+                Assert.Equal("set", Resolver.Resolve<string>());
+            }
+            finally { Resolver.SetResolver(app.GetResolver()); }
         }
 
         [Fact]

@@ -11,9 +11,8 @@ namespace AMSApp.Converters
         public static AlphaConverter Instance { get { return InstanceField; } }
 
         /// <summary>
-        /// value must be a Color or the cast throws. The parameter is parsed with the current
-        /// culture, so "0.5" may fail where the decimal separator is a comma, leaving the color
-        /// unchanged.
+        /// value must be a Color or the cast throws. The parameter is invariant text (as XAML gives
+        /// it, e.g. ".5"), whatever the device's culture.
         /// </summary>
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
@@ -22,7 +21,7 @@ namespace AMSApp.Converters
             {
                 String s = parameter.ToString();
                 double a = 0.0;
-                if(double.TryParse(s, out a))
+                if(double.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out a))
                 {
                     // The parsed value replaces the alpha. Color.FromRgba expects 0 to 1.
                     color = Color.FromRgba(color.GetRed(), color.GetGreen(), color.GetBlue(), a);

@@ -47,6 +47,7 @@ namespace AMSApp.ViewModels
         private ICommand _actualLoad1UnfocusedCommand;
         private readonly bool _showDoneButton;
         private readonly bool _readOnly;
+        private INavigationManager _viewNavigationManager;
         private readonly SCType _scType;
         private readonly SiteParametersContext _store;
         private readonly StoredFileImageUrlResolver _imageUrlResolver;
@@ -716,6 +717,9 @@ namespace AMSApp.ViewModels
                         OnSaveComplete?.Invoke(this, new TypedEventArgs<Tuple<SCEntitySessionExercise, Dictionary<SCExerciseFieldType, SCEntitySessionExerciseField>>>(Tuple.Create(Element, Fields)));
                     }
                     await NavigationManager.GetNavigation().PopAsync();
+                    // Closing the edit page shows the view page again, which navigates on from there.
+                    NavigationManager = _viewNavigationManager ?? NavigationManager;
+                    _viewNavigationManager = null;
                 });
                 return _doneCommand;
             }
@@ -750,6 +754,7 @@ namespace AMSApp.ViewModels
                     if (_canEditAll)
                     {
                         PageAction = PageAction.Edit;
+                        _viewNavigationManager = NavigationManager;
                         await NavigationManager.GetNavigation().PushAsync(this);
                     }
                 });

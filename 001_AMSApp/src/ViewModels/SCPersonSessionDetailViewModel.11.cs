@@ -155,6 +155,27 @@ namespace AMSApp.ViewModels
                                     SyncParams.WritePendingUpload(dataAccess, updatedItem.RecordData);
                                 }
 
+                                // The exercises added on the page go into each new session, with
+                                // their sets.
+                                foreach (var updatedItem in sessionPerPerson)
+                                {
+                                    foreach (var row in Items)
+                                    {
+                                        var exercise = row.Element.Clone();
+                                        exercise.EntitySessionExerciseId = dataAccess.GetNextNumber(AutoNumberType.SCEntitySessionExercise, 1);
+                                        exercise.PersonSessionId = updatedItem.PersonSessionId;
+                                        SCEntitySessionExerciseOrm.AddNew(exercise, dataAccess.Orm);
+                                        foreach (var field in row.Fields.Values.Select(x => x.Clone()))
+                                        {
+                                            field.EntitySessionExerciseId = exercise.EntitySessionExerciseId;
+                                            field.EntitySessionId = updatedItem.PersonSessionId;
+                                            SCEntitySessionExerciseFieldOrm.AddNew(field, dataAccess.Orm);
+                                        }
+                                        SyncParams.WritePendingUpload(dataAccess, exercise.RecordData);
+                                        syncParams.EntitySessionExercises.Add(exercise);
+                                    }
+                                }
+
                                 // The batch exists only when sessions were grouped, for example by
                                 // recurrence; it is stored and queued the same way as the
                                 // sessions.

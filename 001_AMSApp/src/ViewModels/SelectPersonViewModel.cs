@@ -208,6 +208,7 @@ namespace AMSApp.ViewModels
                 {
                     PersonIds = _params.AllowedPersonIds ?? new List<int> { -1 },
                     RoleIds = roleIds,
+                    RegionIds = new HashSet<int>(),
                     SearchText = string.Empty,
                     // -1: no gender filter.
                     Genders = new[] { -1 },

@@ -534,11 +534,12 @@ namespace AMSApp.ViewModels
             }
 
             IList<LayoutFieldValue> allValues = GetAllLayoutFieldValuesFunc != null ? GetAllLayoutFieldValuesFunc() : _values.Values.ToList();
-            // Values read from the page's controls come first and win over values held.
+            // Values read from the page's controls win over values held: a layout that is its own
+            // page gives them with the page's values, after the held source values.
             List<LayoutFieldValue> sourceValues = allValues
                 .Where(x => x != null && x.LayoutField != null && x.Value != null && x.LayoutField.LayoutId == SourceLayout.LayoutId)
                 .GroupBy(x => x.LayoutField.FieldId)
-                .Select(x => x.First())
+                .Select(x => x.Last())
                 .ToList();
             List<AssessmentField> assessmentFields = LayoutHelper.ToLayoutFieldTestFields(sourceValues, EntityDictionary).Select(x => x.AssessmentField).ToList();
 

@@ -38,8 +38,8 @@ namespace AMSApp.Helpers.Calendar
 
 		private DateTime _last = DateTime.Now;
 
-		private IList<SCPersonSession> _currentWeekItems = new List<SCPersonSession>();
-		public IList<SCPersonSession> CurrentWeekItems
+		private List<SCPersonSession> _currentWeekItems = new List<SCPersonSession>();
+		public List<SCPersonSession> CurrentWeekItems
 		{
 			get => _currentWeekItems;
 			set
