@@ -97,6 +97,21 @@ namespace AMS.Tests
                 { Username = "ava", NewClearPassword = "athlete123", NewPasswordHash = oldHash, PasswordHash = c.UserContext.PasswordHash }));
         }
 
+        // Two role memberships: the password leads to the role list, and the one picked is signed in.
+        [Fact]
+        public void UserWithTwoRolesPicksOneFromRoleList()
+        {
+            var model = Password("cal");
+            model.Password = "cal123";
+            _app.Tap(model.SignInCommand);
+            var roles = _app.Current<SelectRoleMemberViewModel>();
+            Assert.IsType<AMSApp.Views.SelectRoleMemberPage>(_app.Front);
+            Assert.Equal(new[] { "Athlete", "Coach" }, roles.SiteToMembers.UserContexts.Select(m => m.RoleName));
+            _app.Tap(roles.SelectCommand, roles.SiteToMembers.UserContexts[1]);
+            _app.WaitFor(() => AppHelper.FPCurrent.IsLoaded && roles.DALContainer != null && AppHelper.FPCurrent.DALContainer == roles.DALContainer);
+            Assert.Equal((4, 1, 5), (roles.DALContainer.UserContext.User, roles.DALContainer.UserContext.Role, roles.DALContainer.UserContext.RoleMembership));
+        }
+
         const string WeightRequired = "No value supplied for required field txtWeight";
 
         // A local store signed in as user 7, holding an assessment layout with one required number, which the user may add,
