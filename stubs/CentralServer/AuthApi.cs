@@ -105,8 +105,9 @@ namespace CentralServer
         {
             if (Store.FindPersonByUsername(db, username) == null)
                 return new SiteReferenceExternal[0];
-            // A site's Name is its address; a seeded site with no address is this server.
-            return RecordDataDB.ReadAll(db, Store.Site, null, null, new[] { 0 }).Where(s => s.GetBoolean(3)).Select(s => new SiteReferenceExternal
+            // A site's Name is its address; a seeded site with no address is this server. A site naming no users serves every user.
+            return RecordDataDB.ReadAll(db, Store.Site, null, null, new[] { 0 }).Where(s => s.GetBoolean(3)
+                && (s.GetString(8).Length == 0 || s.GetString(8).Split(',').Any(u => string.Equals(u.Trim(), username, StringComparison.OrdinalIgnoreCase)))).Select(s => new SiteReferenceExternal
             {
                 SiteReferenceId = s.GetInt32(0),
                 Name = string.IsNullOrEmpty(s.GetString(1)) ? request.Scheme + "://" + request.Host : s.GetString(1),

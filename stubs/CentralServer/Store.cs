@@ -22,6 +22,8 @@ namespace CentralServer
             new FieldInvariantMetadata("SiteId", 0), new FieldInvariantMetadata("Name", "", 256), new FieldInvariantMetadata("Description", "", 256),
             new FieldInvariantMetadata("IsActive", false), new FieldInvariantMetadata("SignInText", "", 0),
             new FieldInvariantMetadata("LatestAppVersion", "", 64), new FieldInvariantMetadata("UpdateMessage", "", 0), new FieldInvariantMetadata("UpdateUrl", "", 256),
+            // The user names the site serves, comma-separated; empty: every user.
+            new FieldInvariantMetadata("Usernames", "", 0),
         }, new RecordPrimaryKey(1));
 
         public static readonly RecordInvariantMetadata ExternalProvider = new RecordInvariantMetadata("srvExternalProvider", new[] {
@@ -200,7 +202,7 @@ namespace CentralServer
         #region Seed
 
         /// <summary>
-        /// Fills a new store from the seed file: "site", "externalProviders", "fileContents" (a stored
+        /// Fills a new store from the seed file: "site" (or a list "sites"), "externalProviders", "fileContents" (a stored
         /// file's bytes, base64), "users" (person id and clear password) and "tables" (rows by table
         /// name, each a set of field name and value).
         /// </summary>
@@ -222,6 +224,11 @@ namespace CentralServer
                 }
                 if (root.TryGetProperty("site", out JsonElement site))
                     tr.Insert(ToRecord(Site, site));
+                if (root.TryGetProperty("sites", out JsonElement sites))
+                {
+                    foreach (JsonElement item in sites.EnumerateArray())
+                        tr.Insert(ToRecord(Site, item));
+                }
                 if (root.TryGetProperty("externalProviders", out JsonElement providers))
                 {
                     foreach (JsonElement item in providers.EnumerateArray())

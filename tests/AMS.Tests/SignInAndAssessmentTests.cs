@@ -20,14 +20,24 @@ namespace AMS.Tests
 
         public SignInAndAssessmentTests(AppTestContext app) => _app = app;
 
-        // The sign-in page as the app shows it with nobody signed in, against the server stand-in; a user name typed and Next tapped.
-        EnterPasswordViewModel Password(string username)
+        // The sign-in page as the app shows it with nobody signed in, against the server stand-in; a user name typed and Next tapped
+        // (for a user of several sites, the site of that description picked from the site list).
+        EnterPasswordViewModel Password(string username, string site = null)
         {
             _ = _app.ServerUrl;
             _app.Run(() => MenuViewModel.ShowSignIn(AppHelper.FPCurrent.Preferences, AppHelper.UIParent));
             var signIn = _app.Current<SignInViewModel>();
             signIn.Username = username;
             _app.Tap(signIn.SignInCommand);
+            if (site != null)
+            {
+                var sites = _app.Current<SelectSiteViewModel>();
+                Assert.IsType<AMSApp.Views.SelectSitePage>(_app.Front);
+                Assert.Equal(new[] { "Stand-in Athletics Club", "Stand-in Athletics Academy" }, sites.SiteToMembersCollection.Select(x => x.Description));
+                // As the page's list does: the item selected, then its SelectionChangedCommand.
+                _app.Run(() => sites.SelectedSite = sites.SiteToMembersCollection.Single(x => x.Description == site));
+                _app.Tap(sites.SelectCommand);
+            }
             return string.IsNullOrWhiteSpace(username) ? null : _app.Current<EnterPasswordViewModel>();
         }
 
@@ -97,11 +107,12 @@ namespace AMS.Tests
                 { Username = "ava", NewClearPassword = "athlete123", NewPasswordHash = oldHash, PasswordHash = c.UserContext.PasswordHash }));
         }
 
-        // Two role memberships: the password leads to the role list, and the one picked is signed in.
+        // Two sites and two role memberships: the user name leads to the site list, the password to the role list; the site and role
+        // picked are signed in, on the main menu.
         [Fact]
-        public void UserWithTwoRolesPicksOneFromRoleList()
+        public void UserWithTwoSitesAndRolesPicksFromSiteAndRoleLists()
         {
-            var model = Password("cal");
+            var model = Password("cal", "Stand-in Athletics Academy");
             model.Password = "cal123";
             _app.Tap(model.SignInCommand);
             var roles = _app.Current<SelectRoleMemberViewModel>();
@@ -109,7 +120,9 @@ namespace AMS.Tests
             Assert.Equal(new[] { "Athlete", "Coach" }, roles.SiteToMembers.UserContexts.Select(m => m.RoleName));
             _app.Tap(roles.SelectCommand, roles.SiteToMembers.UserContexts[1]);
             _app.WaitFor(() => AppHelper.FPCurrent.IsLoaded && roles.DALContainer != null && AppHelper.FPCurrent.DALContainer == roles.DALContainer);
-            Assert.Equal((4, 1, 5), (roles.DALContainer.UserContext.User, roles.DALContainer.UserContext.Role, roles.DALContainer.UserContext.RoleMembership));
+            Assert.Equal((4, 1, 5, 2), (roles.DALContainer.UserContext.User, roles.DALContainer.UserContext.Role, roles.DALContainer.UserContext.RoleMembership,
+                roles.DALContainer.Preferences.GetStoredSiteId()));
+            _app.WaitFor(() => _app.Host.App.MainPage is Xamarin.Forms.FlyoutPage { BindingContext: MenuViewModel m } && m.DALContainer == roles.DALContainer);
         }
 
         const string WeightRequired = "No value supplied for required field txtWeight";
