@@ -275,6 +275,28 @@ namespace AMS.Tests
             Assert.Equal(7, saved.UpdatedBy);
         }
 
+        // Issue 20: a consultation added from the person's list through its layout's wizard, with the injury its fields fill.
+        [Fact]
+        public void ConsultationAddedFromTheListIsStoredAndQueued()
+        {
+            AddPatient();
+            Add(new Layout { LayoutId = 23, Name = "Doctor wizard", LayoutType = (int)LayoutType.AssessmentWizard, ParentLayoutId = 20, IsActive = true },
+                new LayoutField { LayoutId = 20, FieldId = 201, Name = "Monitor", ControlType = FPControlType.CheckBox, ValueType = FPValueType.Integer, MedicalFieldType = (int)FenlaNor.AMS.Core.MedicalField.MonitorInjuryStatusCheckbox });
+            var consultations = OpenMedical(8);
+            _app.Tap(consultations.AddCommand);
+            var wizard = _app.Current<WizardModel>();
+            _app.Run(() => wizard.SetValues(wizard.ParentLayoutFields.Select(f => new LayoutFieldValue { LayoutField = f, Value = f.FieldId == 200
+                ? new TypedValue { Type = FieldValueType.String, StringValue = "Knee pain" } : new TypedValue { Type = FieldValueType.Bool, BoolValue = true } }).ToList()));
+            _app.Tap(wizard.SaveCommand);
+            _app.Answer();
+            Consultation made = null;
+            _app.WaitFor(() => (made = All(d => ConsultationOrm.FindAll(d.Orm)).SingleOrDefault(x => x.ConsultationId != 30)) != null
+                && Queued(ConsultationMetadata.TableName, made.ConsultationId) && consultations.FlatItems.Any(x => x.Consultation.ConsultationId == made.ConsultationId));
+            var injury = All(d => MedicalEventOrm.FindAll(d.Orm)).Single();
+            Assert.Equal(("Knee pain", 8, 20, injury.MedicalEventId), (made.History, made.PersonId, made.LayoutId, made.MedicalEventId));
+            Assert.True(injury.MonitorInjuryStatus && Queued(MedicalEventMetadata.TableName, injury.MedicalEventId));
+        }
+
         // The Medical menu with the person picked: their consultations, the dashboard's first tab.
         ConsultationListPageViewModel OpenMedical(int personId)
         {
@@ -298,7 +320,7 @@ namespace AMS.Tests
                 new AssetAccess { AssetAccessId = 1, Asset = (int)FenlaNor.AMS.Core.AssetId.UserRoles_CanSee, AssetRole = 4, AccessorRole = 3 },
                 new Layout { LayoutId = 20, Name = "Doctor", LayoutType = (int)LayoutType.DoctorConsultationInitial, IsActive = true },
                 new LayoutField { LayoutId = 20, FieldId = 200, Name = "History", ControlType = FPControlType.TextBox, ValueType = FPValueType.String, MedicalFieldType = (int)FenlaNor.AMS.Core.MedicalField.HistoryTextbox },
-                new LayoutPermission { LayoutId = 20, RoleId = 3, Existence = true, CanAdd = true, CanViewGroupsMyRegion = true, CanEditGroupsMyRegion = true, CanAccessViaApp = true, RegionId = 1 },
+                new LayoutPermission { LayoutId = 20, RoleId = 3, Existence = true, CanAdd = true, CanAddGroupsMyRegion = true, CanViewGroupsMyRegion = true, CanEditGroupsMyRegion = true, CanAccessViaApp = true, RegionId = 1 },
                 new Consultation { ConsultationId = 30, PersonId = 8, LayoutId = 20, Consultant = 7, CreatedBy = 7, DateConsulted = DateTime.Today, SecurityLevel = Level1, MedicalEventId = 28 });
             using (var dal = _c.OpenDAL())
             {

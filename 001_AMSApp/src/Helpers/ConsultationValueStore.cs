@@ -15,7 +15,9 @@ namespace AMSApp.Helpers
     /// The values of a consultation and of its medical event (the injury), entered through a
     /// medical layout: each field reads and writes the consultation, the medical event, or their
     /// field rows, as the layout maps it. The injury layout has no consultation: only the
-    /// medical event is then saved. Saving validates with the layout's rules, stores both records
+    /// medical event is then saved. Opened to add (PageAction.Add), the consultation given (or the
+    /// injury's medical event) is a new one for the person, inserted on save with a new medical
+    /// event when the layout's fields fill one. Saving validates with the layout's rules, stores both records
     /// with their field rows and queues them for sync.
     /// </summary>
     public class ConsultationValueStore : ValueStoreViewModel
@@ -25,6 +27,7 @@ namespace AMSApp.Helpers
         private readonly EntityDictionary _entityDictionary;
         private readonly bool _hasConsultation;
         private readonly bool _hasMedicalEvent;
+        private bool _isNew;
         private Consultation _loadedConsultation;
         private MedicalEvent _loadedMedicalEvent;
         private ConsultationField[] _loadedConsultationFields;
@@ -44,9 +47,14 @@ namespace AMSApp.Helpers
             _personId = personId;
             _entityDictionary = entityDictionary;
             _hasConsultation = consultation != null;
-            _hasMedicalEvent = medicalEvent != null;
+            _isNew = pageAction == PageAction.Add;
+            _hasMedicalEvent = medicalEvent != null || (_isNew && _hasConsultation && LayoutFields.Any(x => NeedsMedicalEvent((MedicalField)x.MedicalFieldType)));
             _loadedConsultation = consultation ?? new Consultation();
             _loadedMedicalEvent = medicalEvent ?? new MedicalEvent();
+            if (_isNew)
+            {
+                SetNewRecords(dalContainer.UserContext, personId, layout);
+            }
             // The field rows line up with the layout's fields, as the layout values index them.
             _loadedConsultationFields = LayoutFields.Select(x => (consultationFields ?? new ConsultationField[0]).FirstOrDefault(y => y != null && y.LayoutFieldId == x.FieldId)).ToArray();
             _loadedMedicalEventFields = LayoutFields.Select(x => (medicalEventFields ?? new MedicalEventField[0]).FirstOrDefault(y => y != null && y.LayoutFieldId == x.FieldId)).ToArray();
@@ -69,6 +77,51 @@ namespace AMSApp.Helpers
         /// A stored consultation may be followed up by a new one when the role may add them.
         /// </summary>
         public override bool CanFollowUp => _hasConsultation && MayAdd();
+
+        private static bool NeedsMedicalEvent(MedicalField medicalField)
+        {
+            return (int)Common_MedicalLayout.GetMedicalEventFieldIndex(medicalField) >= 0 || Common_MedicalLayout.IsMedicalEventField(medicalField);
+        }
+
+        /// <summary>
+        /// A new consultation is the person's, of the layout's kind, by the user, at the lowest
+        /// security level of its kind that the role may see (the layout's fields may set others);
+        /// a new medical event is the person's, injured on the consultation's date.
+        /// </summary>
+        private void SetNewRecords(UserContext userContext, int personId, Layout layout)
+        {
+            var layoutType = (LayoutType)layout.LayoutType;
+            ConsultationMedicalType medicalType = Layout.GetConsultationMedicalTypeFromLayoutType(layoutType);
+            _loadedConsultation.PersonId = personId;
+            _loadedConsultation.LayoutId = layout.LayoutId;
+            _loadedConsultation.MedicalType = (int)medicalType;
+            _loadedConsultation.ConsultationType = (int)(Consultation.GetDefaultConsultationLayoutType(medicalType, true) == layoutType ? ConsultationType.Followup : ConsultationType.Initial);
+            _loadedConsultation.Consultant = userContext.User;
+            _loadedConsultation.CreatedBy = userContext.User;
+            _loadedConsultation.SecurityLevel = GetDefaultSecurityLevel(medicalType, userContext.GetStore());
+            _loadedMedicalEvent.PersonId = personId;
+            _loadedMedicalEvent.CreatorId = userContext.User;
+            if (_hasConsultation)
+            {
+                _loadedMedicalEvent.InjuryDateTime = _loadedConsultation.DateConsulted;
+            }
+        }
+
+        private static int GetDefaultSecurityLevel(ConsultationMedicalType medicalType, SiteParametersContext store)
+        {
+            SiteParameters.Params first;
+            switch (medicalType)
+            {
+                case ConsultationMedicalType.Psychologist: first = SiteParameters.Params.AssetId_PsychologistConsult1; break;
+                case ConsultationMedicalType.MassageTherapy: first = SiteParameters.Params.AssetId_MassageConsultLevel1; break;
+                case ConsultationMedicalType.Nutritionist: first = SiteParameters.Params.AssetId_NutritionConsultLevel1; break;
+                case ConsultationMedicalType.PhysioIntervention: first = SiteParameters.Params.AssetId_PhysioInterventionConsultLevel1; break;
+                case ConsultationMedicalType.SAndC: first = SiteParameters.Params.AssetId_SAndCConsultLevel1; break;
+                default: first = SiteParameters.Params.AssetId_ConsultationLevel1; break;
+            }
+            // Each kind has six levels, numbered on from its first.
+            return InjuryCode.PermittedSecurityLevels(store).Where(x => x >= (int)first && x < (int)first + 6).DefaultIfEmpty((int)first).First();
+        }
 
         protected override void Restore()
         {
@@ -105,11 +158,25 @@ namespace AMSApp.Helpers
             var medicalEvents = new List<MedicalEvent>();
             using (IAppDataAccess dal = DALContainer.OpenDAL())
             {
+                if (_isNew && _hasMedicalEvent)
+                {
+                    _medicalEvent.MedicalEventId = dal.GetNextNumber(AutoNumberType.MedicalEvent, 1);
+                    _medicalEvent.DateCreated = now;
+                }
+                if (_isNew && _hasConsultation)
+                {
+                    _consultation.ConsultationId = dal.GetNextNumber(AutoNumberType.Consultation, 1);
+                    _consultation.MedicalEventId = _hasMedicalEvent ? _medicalEvent.MedicalEventId : 28;
+                    _consultation.DateCreated = now;
+                }
                 if (_hasConsultation)
                 {
                     _consultation.UpdatedBy = user;
                     _consultation.DateUpdated = now;
-                    ConsultationOrm.Update(_consultation, dal.Orm);
+                    if (_isNew)
+                        ConsultationOrm.AddNew(_consultation, dal.Orm);
+                    else
+                        ConsultationOrm.Update(_consultation, dal.Orm);
                     foreach (ConsultationField stored in ConsultationFieldOrm.FindAll(dal.Orm).Where(x => x.ConsultationId == _consultation.ConsultationId))
                     {
                         ConsultationFieldOrm.Delete(stored, dal.Orm, false);
@@ -130,7 +197,10 @@ namespace AMSApp.Helpers
                 {
                     _medicalEvent.LastUpdatorId = user;
                     _medicalEvent.DateLastUpdated = now;
-                    MedicalEventOrm.Update(_medicalEvent, dal.Orm);
+                    if (_isNew)
+                        MedicalEventOrm.AddNew(_medicalEvent, dal.Orm);
+                    else
+                        MedicalEventOrm.Update(_medicalEvent, dal.Orm);
                     foreach (MedicalEventField stored in MedicalEventFieldOrm.FindAll(dal.Orm).Where(x => x.MedicalEventId == _medicalEvent.MedicalEventId))
                     {
                         MedicalEventFieldOrm.Delete(stored, dal.Orm, false);
@@ -149,6 +219,7 @@ namespace AMSApp.Helpers
                 }
             }
             DALContainer.Manager.SaveWithoutWaitingToComplete();
+            _isNew = false;
             _loadedConsultation = _consultation.Clone();
             _loadedMedicalEvent = _medicalEvent.Clone();
             _loadedConsultationFields = _consultationFields.Select(x => x == null ? null : x.Clone()).ToArray();

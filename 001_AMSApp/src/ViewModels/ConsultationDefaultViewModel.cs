@@ -143,7 +143,18 @@ namespace AMSApp.ViewModels
                 IFPFileStorageFactory.Get(), reachability, personId, layout, entityDictionary, PageAction.View, permissions);
             var layoutModel = LayoutViewModel.CreateLayoutModel(dal, gaDataAccess, userContext, layoutId, personId, userContext.User, siteId, valueStore, dalContainer.Preferences);
             layoutModel.Mode = ConsultationListPageViewModel.GetLayoutRenderMode(true);
-            return new LayoutViewModel(dalContainer, layoutModel);
+            var model = new LayoutViewModel(dalContainer, layoutModel);
+            // A follow-up repeats the consultation: the layout's wizard opens on a new one with its
+            // values.
+            model.FollowUpSelected += async (sender, e) =>
+            {
+                var wizard = await SelectAssessmentViewModel.GetWizardModel(new WizardLayoutViewModel(dalContainer, layoutId, 28, new List<int> { personId }, false));
+                wizard.SetValues(layoutFields.Where(x => valueStore.HasValue(x.FieldId))
+                    .Select(x => new LayoutFieldValue { LayoutField = x, Value = LayoutViewModel.GetTypedValue(valueStore, x) })
+                    .Where(x => x.Value != null).ToList());
+                await model.NavigationManager.GetNavigation().PushAsync(wizard);
+            };
+            return model;
         }
 
         public event PropertyChangedEventHandler PropertyChanged;

@@ -322,7 +322,7 @@ namespace AMSApp.ViewModels
         /// The value held for the field, as the type the field stores; null for kinds a formula
         /// does not read (files, soreness).
         /// </summary>
-        private static TypedValue GetTypedValue(IValueStore valueStore, LayoutField field)
+        internal static TypedValue GetTypedValue(IValueStore valueStore, LayoutField field)
         {
             FieldValueType valueType = GetValueType(field);
             switch (valueType)

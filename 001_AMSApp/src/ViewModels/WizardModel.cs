@@ -541,6 +541,10 @@ namespace AMSApp.ViewModels
                 .GroupBy(x => x.LayoutField.FieldId)
                 .Select(x => x.Last())
                 .ToList();
+            if (PageAction == PageAction.Add && Layout.GetMedicalLayoutTypes().Contains((LayoutType)SourceLayout.LayoutType))
+            {
+                return await SaveMedicalAsync(sourceValues);
+            }
             List<AssessmentField> assessmentFields = LayoutHelper.ToLayoutFieldTestFields(sourceValues, EntityDictionary).Select(x => x.AssessmentField).ToList();
 
             bool isNew = PageAction == PageAction.Add;
@@ -590,6 +594,72 @@ namespace AMSApp.ViewModels
             await NavigationManager.GetDialog().DisplayAlert(Title, message, AMSStrings.OK);
             Saved?.Invoke(this, EventArgs.Empty);
             return true;
+        }
+
+        /// <summary>
+        /// A medical layout's wizard makes a consultation (for the injury layout, an injury) for
+        /// the person: the source values go into the layout's value store, which validates, stores
+        /// and queues them as for a consultation opened from the list. True when saved.
+        /// </summary>
+        private async Task<bool> SaveMedicalAsync(IList<LayoutFieldValue> sourceValues)
+        {
+            bool isInjury = (LayoutType)SourceLayout.LayoutType == LayoutType.MedicalEvent_Injury;
+            Dictionary<int, LayoutFieldRolePermission> permissions;
+            using (IAppDataAccess dal = DALContainer.OpenDAL())
+            {
+                permissions = dal.GetLayoutFieldRolePermissions(new[] { SourceLayout.LayoutId }, DALContainer.UserContext.Role).ToDictionary(x => x.LayoutFieldId);
+            }
+            var valueStore = new ConsultationValueStore(DALContainer, isInjury ? null : new Consultation { DateConsulted = TestDate }, null, isInjury ? new MedicalEvent { InjuryDateTime = TestDate } : null, null,
+                ParentLayoutFields, DALContainer.Preferences.GetStoredSiteId(), FileStorage, _reachability, PersonIds[0], SourceLayout, EntityDictionary, PageAction.Add, permissions);
+            foreach (LayoutFieldValue value in sourceValues)
+            {
+                SetValue(valueStore, value.LayoutField.FieldId, value.Value);
+            }
+
+            var options = new SaveOptions { Sync = true };
+            IsBusy = true;
+            IList<string> errors = await valueStore.Validate(options);
+            if (errors != null && errors.Count > 0)
+            {
+                IsBusy = false;
+                await NavigationManager.GetDialog().DisplayAlert(AMSStrings.Error, string.Join("\n", errors), AMSStrings.OK);
+                return false;
+            }
+            SyncResult syncResult = await valueStore.Save(options);
+            IsBusy = false;
+
+            string message = syncResult != null && syncResult.Status == SyncResultStatus.Succeeded ? AMSStrings.Saved : AMSStrings.SavedToLocalCache;
+            await NavigationManager.GetDialog().DisplayAlert(Title, message, AMSStrings.OK);
+            Saved?.Invoke(this, EventArgs.Empty);
+            return true;
+        }
+
+        /// <summary>
+        /// Puts a value into a value store as the type it carries.
+        /// </summary>
+        internal static void SetValue(ValueStoreViewModel valueStore, int fieldId, TypedValue value)
+        {
+            switch (value.Type)
+            {
+                case FieldValueType.Int32:
+                    valueStore.SetValue(fieldId, value.Int32Value);
+                    break;
+                case FieldValueType.String:
+                    valueStore.SetValue(fieldId, value.StringValue);
+                    break;
+                case FieldValueType.DateTime:
+                    valueStore.SetValue(fieldId, value.DateTimeValue);
+                    break;
+                case FieldValueType.Double:
+                    valueStore.SetValue(fieldId, value.DoubleValue);
+                    break;
+                case FieldValueType.Bool:
+                    valueStore.SetValue(fieldId, value.BoolValue);
+                    break;
+                case FieldValueType.File:
+                    valueStore.SetValue(fieldId, value.File);
+                    break;
+            }
         }
 
         /// <summary>
