@@ -77,12 +77,7 @@ namespace AMS.Tests
         // The main menu as the app shows it after sign-in, with the item tapped; the page it opens.
         T Open<T>(MenuItem item) where T : class
         {
-            _app.Run(async () =>
-            {
-                var menu = EnterPasswordViewModel.GetMainModel(_c, Resolver.Resolve<IPlatformApp>(), false, null);
-                Application.Current.MainPage = await NavigationHelperMappings.Instance.GetPage(menu);
-                menu.MenuItemClickCommand.Execute(new ListControlValue(item.ToString(), (int)item));
-            });
+            _app.OpenMenu(_c, item);
             T model = null;
             _app.WaitFor(() => (model = Top<T>()) != null);
             return model;

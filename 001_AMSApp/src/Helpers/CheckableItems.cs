@@ -1,5 +1,6 @@
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
+using AMSApp.Helpers.Checkable;
 using AMSApp.ViewModels;
 using FenlaNor.AMS.App;
 
@@ -8,12 +9,8 @@ namespace AMSApp.Helpers
     /// <summary>
     /// A check box row of a selection list whose value is an int id.
     /// </summary>
-    public class IntCheckableItem : IGenericCheckableItem<int>
+    public class IntCheckableItem : CheckableItem<int>
     {
-        private bool _checked;
-
-        public event PropertyChangedEventHandler PropertyChanged;
-
         public IntCheckableItem()
         {
         }
@@ -22,31 +19,6 @@ namespace AMSApp.Helpers
         {
             Text = text;
             Value = value;
-        }
-
-        public string Text { get; set; }
-        public int Value { get; set; }
-        public string Description { get; set; } = string.Empty;
-        public string Image { get; set; } = string.Empty;
-        public bool HasImage => !string.IsNullOrEmpty(Image);
-        public bool IsEnabled { get; set; } = true;
-        public int BackgroundColorArgb { get; set; } = FPColor.White;
-        public int TextColorArgb { get; set; } = FPColor.Black;
-        public CheckableItemType Type => CheckableItemType.SelectionCheckBox;
-
-        public bool Checked
-        {
-            get => _checked;
-            set
-            {
-                _checked = value;
-                OnPropertyChanged();
-            }
-        }
-
-        protected void OnPropertyChanged([CallerMemberName] string propertyName = null)
-        {
-            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
         }
     }
 

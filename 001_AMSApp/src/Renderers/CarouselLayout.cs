@@ -70,16 +70,24 @@ namespace AMSApp.Renderers
 
         private int SelectedIndex => SelectedItem == null ? -1 : _items.IndexOf(SelectedItem);
 
-        private void OnItemsSourceChanged(IEnumerable oldValue, IEnumerable newValue)
+        /// <summary>
+        /// Moves the handler from the old items' CollectionChanged to the new items'.
+        /// </summary>
+        internal static void MoveCollectionChangedHandler(IEnumerable oldValue, IEnumerable newValue, NotifyCollectionChangedEventHandler handler)
         {
             if (oldValue is INotifyCollectionChanged oldCollection)
             {
-                oldCollection.CollectionChanged -= ItemsSource_CollectionChanged;
+                oldCollection.CollectionChanged -= handler;
             }
             if (newValue is INotifyCollectionChanged newCollection)
             {
-                newCollection.CollectionChanged += ItemsSource_CollectionChanged;
+                newCollection.CollectionChanged += handler;
             }
+        }
+
+        private void OnItemsSourceChanged(IEnumerable oldValue, IEnumerable newValue)
+        {
+            MoveCollectionChangedHandler(oldValue, newValue, ItemsSource_CollectionChanged);
             Rebuild();
         }
 

@@ -62,14 +62,7 @@ namespace AMSApp.Renderers
 
         private void OnItemsSourceChanged(IEnumerable oldValue, IEnumerable newValue)
         {
-            if (oldValue is INotifyCollectionChanged oldCollection)
-            {
-                oldCollection.CollectionChanged -= ItemsSource_CollectionChanged;
-            }
-            if (newValue is INotifyCollectionChanged newCollection)
-            {
-                newCollection.CollectionChanged += ItemsSource_CollectionChanged;
-            }
+            CarouselLayout.MoveCollectionChangedHandler(oldValue, newValue, ItemsSource_CollectionChanged);
             CreateDots();
         }
 

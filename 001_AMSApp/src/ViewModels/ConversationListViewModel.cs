@@ -30,7 +30,7 @@ namespace AMSApp.ViewModels
         readonly ConversationEntityType _entityType;
         ObservableCollection<ConversationItem> _items;
         bool _isRefreshing;
-        bool _isInitial = true;
+        SyncReloadHandlers _syncReload;
         ICommand _refreshCommand;
         ICommand _syncAllCommand;
         ICommand _openCommand;
@@ -40,7 +40,7 @@ namespace AMSApp.ViewModels
             _dalContainer = dalContainer;
             _entityType = entityType;
             Items = new ObservableCollection<ConversationItem>(GetItems(dalContainer, entityType));
-            ApplyOnSyncHandlers();
+            _syncReload = new SyncReloadHandlers(dalContainer, Load);
         }
 
         public INavigationManager NavigationManager { get; set; }
@@ -163,30 +163,12 @@ namespace AMSApp.ViewModels
 
         public Task OnAppearing()
         {
-            // The constructor has already read the list.
-            if (!_isInitial)
-                Load();
-            _isInitial = false;
-            return Task.CompletedTask;
+            return _syncReload.OnAppearing();
         }
 
         public void OnParentSet(bool parentIsNull)
         {
-            if (parentIsNull)
-                _dalContainer.SyncSucceeded -= DALContainer_SyncSucceeded;
-            else
-                ApplyOnSyncHandlers();
-        }
-
-        void ApplyOnSyncHandlers()
-        {
-            _dalContainer.SyncSucceeded -= DALContainer_SyncSucceeded;
-            _dalContainer.SyncSucceeded += DALContainer_SyncSucceeded;
-        }
-
-        void DALContainer_SyncSucceeded(object sender, TypedEventArgs<DbSyncResults> e)
-        {
-            Load();
+            _syncReload.OnParentSet(parentIsNull);
         }
 
         public event PropertyChangedEventHandler PropertyChanged;

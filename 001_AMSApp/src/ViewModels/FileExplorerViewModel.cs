@@ -54,7 +54,7 @@ namespace AMSApp.ViewModels
         ObservableCollection<ExtendedIListItem> _items = new ObservableCollection<ExtendedIListItem>();
         ExtendedIListItem _selectedItem;
         bool _isBusy;
-        bool _isInitial = true;
+        SyncReloadHandlers _syncReload;
         ICommand _clickItemCommand;
         ICommand _selectFolderCommand;
         ICommand _cancelCommand;
@@ -72,7 +72,7 @@ namespace AMSApp.ViewModels
             _personOrGroupId = personOrGroupId;
             Title = title;
             Items = new ObservableCollection<ExtendedIListItem>(GetItems());
-            ApplyOnSyncHandlers();
+            _syncReload = new SyncReloadHandlers(dalContainer, Load);
         }
 
         #region Properties
@@ -303,29 +303,12 @@ namespace AMSApp.ViewModels
 
         public Task OnAppearing()
         {
-            if (!_isInitial)
-                Load();
-            _isInitial = false;
-            return Task.CompletedTask;
+            return _syncReload.OnAppearing();
         }
 
         public void OnParentSet(bool parentIsNull)
         {
-            if (parentIsNull)
-                DALContainer.SyncSucceeded -= DALContainer_SyncSucceeded;
-            else
-                ApplyOnSyncHandlers();
-        }
-
-        void ApplyOnSyncHandlers()
-        {
-            DALContainer.SyncSucceeded -= DALContainer_SyncSucceeded;
-            DALContainer.SyncSucceeded += DALContainer_SyncSucceeded;
-        }
-
-        void DALContainer_SyncSucceeded(object sender, TypedEventArgs<DbSyncResults> e)
-        {
-            Load();
+            _syncReload.OnParentSet(parentIsNull);
         }
 
         /// <summary>

@@ -28,7 +28,7 @@ namespace AMSApp.ViewModels
         DbAccessLayerContainer _dalContainer;
         ObservableCollection<Grouping<string, ExtendedIListItem>> _items = new ObservableCollection<Grouping<string, ExtendedIListItem>>();
         ExtendedIListItem _selectedItem;
-        bool _isInitial = true;
+        SyncReloadHandlers _syncReload;
         ICommand _itemClickCommand;
         ICommand _viewCommand;
         ICommand _deleteCommand;
@@ -38,7 +38,7 @@ namespace AMSApp.ViewModels
         {
             _dalContainer = dalContainer;
             Items = GetItems();
-            ApplyOnSyncHandlers();
+            _syncReload = new SyncReloadHandlers(dalContainer, Load, true);
         }
 
         public IAMSStrings AMSStrings { get; } = Resolver.Resolve<IAMSStrings>();
@@ -206,34 +206,12 @@ namespace AMSApp.ViewModels
 
         public Task OnAppearing()
         {
-            if (!_isInitial)
-                Load();
-            _isInitial = false;
-            return Task.CompletedTask;
+            return _syncReload.OnAppearing();
         }
 
         public void OnParentSet(bool parentIsNull)
         {
-            if (parentIsNull)
-            {
-                DALContainer.SyncSucceeded -= DALContainer_SyncSucceeded;
-                DALContainer.RowsFailedToSync -= DALContainer_SyncSucceeded;
-            }
-            else
-                ApplyOnSyncHandlers();
-        }
-
-        void ApplyOnSyncHandlers()
-        {
-            DALContainer.SyncSucceeded -= DALContainer_SyncSucceeded;
-            DALContainer.SyncSucceeded += DALContainer_SyncSucceeded;
-            DALContainer.RowsFailedToSync -= DALContainer_SyncSucceeded;
-            DALContainer.RowsFailedToSync += DALContainer_SyncSucceeded;
-        }
-
-        void DALContainer_SyncSucceeded(object sender, TypedEventArgs<DbSyncResults> e)
-        {
-            Load();
+            _syncReload.OnParentSet(parentIsNull);
         }
 
         public event PropertyChangedEventHandler PropertyChanged;
