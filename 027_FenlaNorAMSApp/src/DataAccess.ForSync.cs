@@ -272,41 +272,7 @@ namespace FenlaNor.AMS.App
               item => (item.PersonId == personId) && (item.DateSession >= sessionMinDate) && (item.DateSession.Date < sessionMaxDate.Date.AddDays(1)) && sessionIds.Contains(item.SessionId) && (item.PersonWeekId == personWeekId)
             );
 
-            Dictionary<int, Dictionary<DateTime, Dictionary<int, List<SCPersonSession>>>> personSessions =
-                new Dictionary<int, Dictionary<DateTime, Dictionary<int, List<SCPersonSession>>>>();
-
-            foreach (var item in items)
-            {
-                Dictionary<DateTime, Dictionary<int, List<SCPersonSession>>> dateSessions;
-
-                if (!personSessions.TryGetValue(item.PersonId, out dateSessions))
-                {
-                    dateSessions = new Dictionary<DateTime, Dictionary<int, List<SCPersonSession>>>();
-                    personSessions.Add(item.PersonId, dateSessions);
-                }
-
-                Dictionary<int, List<SCPersonSession>> sessionSessions;
-
-                // Grouping uses DateSession.Date so sessions at different times on one day share a
-                // bucket.
-                if (!dateSessions.TryGetValue(item.DateSession.Date, out sessionSessions))
-                {
-                    sessionSessions = new Dictionary<int, List<SCPersonSession>>();
-                    dateSessions.Add(item.DateSession.Date, sessionSessions);
-                }
-
-                List<SCPersonSession> sessions;
-
-                if (!sessionSessions.TryGetValue(item.SessionId, out sessions))
-                {
-                    sessions = new List<SCPersonSession>();
-                    sessionSessions.Add(item.SessionId, sessions);
-                }
-
-                sessions.Add(item);
-            }
-
-            return personSessions;
+            return SCPersonSession.GroupByPersonDateAndSession(items);
         }
 
         public SCPersonSession[] GetSCPersonSessionsByEntityId(int entityId, SCPersonSessionEntityType personSessionEntityType)

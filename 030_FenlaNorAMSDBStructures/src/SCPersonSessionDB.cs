@@ -55,30 +55,7 @@ namespace FenlaNor.AMS.DBStructures
             sqlCondition.Append(" AND ").AppendNameIn(SCPersonSessionFieldIndex.fldSessionId, sessionIds);
             sqlCondition.Append(" AND ").AppendNameEqualsValue(SCPersonSessionFieldIndex.fldPersonWeekId, personWeekId);
 
-            var personSessions = new Dictionary<int, Dictionary<DateTime, Dictionary<int, List<SCPersonSession>>>>();
-            foreach (SCPersonSession item in SCPersonSessionOrm.FindAll(orm, null, sqlCondition.ToString(), null, -1))
-            {
-                Dictionary<DateTime, Dictionary<int, List<SCPersonSession>>> dateSessions;
-                if (!personSessions.TryGetValue(item.PersonId, out dateSessions))
-                {
-                    dateSessions = new Dictionary<DateTime, Dictionary<int, List<SCPersonSession>>>();
-                    personSessions.Add(item.PersonId, dateSessions);
-                }
-                Dictionary<int, List<SCPersonSession>> sessionSessions;
-                if (!dateSessions.TryGetValue(item.DateSession.Date, out sessionSessions))
-                {
-                    sessionSessions = new Dictionary<int, List<SCPersonSession>>();
-                    dateSessions.Add(item.DateSession.Date, sessionSessions);
-                }
-                List<SCPersonSession> sessions;
-                if (!sessionSessions.TryGetValue(item.SessionId, out sessions))
-                {
-                    sessions = new List<SCPersonSession>();
-                    sessionSessions.Add(item.SessionId, sessions);
-                }
-                sessions.Add(item);
-            }
-            return personSessions;
+            return SCPersonSession.GroupByPersonDateAndSession(SCPersonSessionOrm.FindAll(orm, null, sqlCondition.ToString(), null, -1));
         }
     }
 }

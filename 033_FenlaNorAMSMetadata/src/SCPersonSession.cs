@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 
 using DalneTor.Metadata;
 
@@ -322,6 +323,39 @@ namespace FenlaNor.AMS.Metadata
         public bool AllDay
         {
             get { return IsAllDay(DateSession, DateSessionEnd); }
+        }
+
+        /// <summary>
+        /// Nested lookup of person id, then session calendar date with the time dropped, then
+        /// session id, ending in the sessions in the order given; a key is created only when a
+        /// session exists for it.
+        /// </summary>
+        public static Dictionary<int, Dictionary<DateTime, Dictionary<int, List<SCPersonSession>>>> GroupByPersonDateAndSession(IEnumerable<SCPersonSession> items)
+        {
+            var personSessions = new Dictionary<int, Dictionary<DateTime, Dictionary<int, List<SCPersonSession>>>>();
+            foreach (SCPersonSession item in items)
+            {
+                Dictionary<DateTime, Dictionary<int, List<SCPersonSession>>> dateSessions;
+                if (!personSessions.TryGetValue(item.PersonId, out dateSessions))
+                {
+                    dateSessions = new Dictionary<DateTime, Dictionary<int, List<SCPersonSession>>>();
+                    personSessions.Add(item.PersonId, dateSessions);
+                }
+                Dictionary<int, List<SCPersonSession>> sessionSessions;
+                if (!dateSessions.TryGetValue(item.DateSession.Date, out sessionSessions))
+                {
+                    sessionSessions = new Dictionary<int, List<SCPersonSession>>();
+                    dateSessions.Add(item.DateSession.Date, sessionSessions);
+                }
+                List<SCPersonSession> sessions;
+                if (!sessionSessions.TryGetValue(item.SessionId, out sessions))
+                {
+                    sessions = new List<SCPersonSession>();
+                    sessionSessions.Add(item.SessionId, sessions);
+                }
+                sessions.Add(item);
+            }
+            return personSessions;
         }
     }
 }
