@@ -177,7 +177,7 @@ namespace AMSApp.Helpers
                         ConsultationOrm.AddNew(_consultation, dal.Orm);
                     else
                         ConsultationOrm.Update(_consultation, dal.Orm);
-                    foreach (ConsultationField stored in ConsultationFieldOrm.FindAll(dal.Orm).Where(x => x.ConsultationId == _consultation.ConsultationId))
+                    foreach (ConsultationField stored in dal.GetConsultationFieldsByConsultationIds(null, new[] { _consultation.ConsultationId }))
                     {
                         ConsultationFieldOrm.Delete(stored, dal.Orm, false);
                     }
@@ -201,7 +201,7 @@ namespace AMSApp.Helpers
                         MedicalEventOrm.AddNew(_medicalEvent, dal.Orm);
                     else
                         MedicalEventOrm.Update(_medicalEvent, dal.Orm);
-                    foreach (MedicalEventField stored in MedicalEventFieldOrm.FindAll(dal.Orm).Where(x => x.MedicalEventId == _medicalEvent.MedicalEventId))
+                    foreach (MedicalEventField stored in dal.GetMedicalEventFieldsByMedicalEventIds(null, new[] { _medicalEvent.MedicalEventId }))
                     {
                         MedicalEventFieldOrm.Delete(stored, dal.Orm, false);
                     }
@@ -258,7 +258,7 @@ namespace AMSApp.Helpers
                 DeleteQueueOrm.AddNew(deleteQueueItem, dal.Orm);
                 SyncParams.WritePendingUpload(dal, deleteQueueItem.RecordData);
 
-                foreach (ConsultationField stored in ConsultationFieldOrm.FindAll(dal.Orm).Where(x => x.ConsultationId == _loadedConsultation.ConsultationId))
+                foreach (ConsultationField stored in dal.GetConsultationFieldsByConsultationIds(null, new[] { _loadedConsultation.ConsultationId }))
                 {
                     ConsultationFieldOrm.Delete(stored, dal.Orm, false);
                 }
