@@ -89,7 +89,7 @@ namespace AMSApp.Helpers
         /// any playlist or stored file the platform handed to the app at launch. Both may run if
         /// both are present.
         /// </summary>
-        private void Detail_Appearing(object sender, EventArgs e)
+        internal void Detail_Appearing(object sender, EventArgs e)
         {
             var masterDetail = MainPage as FlyoutPage;
             if (masterDetail != null)

@@ -5,7 +5,7 @@ using Xamarin.Forms;
 namespace AMSApp.Renderers
 {
     /// <summary>
-    /// ListView that runs ItemClickCommand with the tapped item. While Editing is on, a tap also
+    /// ListView that runs ItemClickCommand with the tapped item; while Editing is on, that command
     /// adds the item to SelectedItems or takes it out again. ScrollToItemEndCommand is handed to
     /// the view model: run with an item, it scrolls the list to that item's end.
     /// </summary>
@@ -96,18 +96,6 @@ namespace AMSApp.Renderers
             if (item == null)
             {
                 return;
-            }
-
-            if (Editing && SelectedItems != null)
-            {
-                if (SelectedItems.Contains(item))
-                {
-                    SelectedItems.Remove(item);
-                }
-                else
-                {
-                    SelectedItems.Add(item);
-                }
             }
 
             if (ItemClickCommand != null && ItemClickCommand.CanExecute(item))

@@ -247,9 +247,11 @@ namespace AMSApp.ViewModels
 				{
 					if (!IsInEditMode)
 					{
-						if (item != null)
+						// The list's tap behaviour runs this with no parameter: the tapped row is the
+						// list's selected item.
+						var p = (item ?? SelectedItem) as NotificationItem;
+						if (p != null)
 						{
-							var p = item as NotificationItem;
 
 							// The key comes from the group's newest notification, matching the key
 							// used for grouping.

@@ -86,7 +86,7 @@ namespace AMSApp.ViewModels
             // The comma-separated setting is parsed with the invariant culture, and empty entries
             // are skipped. A non-numeric entry makes int.Parse throw and stops the whole load.
             subTypes = this._store.VisibleConversationSubEntityIds.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries).Select(x => int.Parse(x, CultureInfo.InvariantCulture)).ToList();
-            this._conversations = ((IDataAccess)dal).GetConversations(null, subTypes, entityIds);
+            this._conversations = ((IDataAccess)dal).GetConversations(null, subTypes, entityIds).Where(x => x.EntityType == (int)_parameters.ConversationEntityType).ToList();
 
             if (conversationIdsToIncludeInDropDownList != null)
             {

@@ -427,6 +427,8 @@ namespace AMSApp.ViewModels
 
         void DALContainer_SyncSucceeded(object sender, TypedEventArgs<DbSyncResults> e)
         {
+            // The page's busy state reads DALContainer.IsSyncInProgress, which raises no change itself.
+            OnPropertyChanged(nameof(DALContainer));
             if (e.Item == null)
                 Load();
         }

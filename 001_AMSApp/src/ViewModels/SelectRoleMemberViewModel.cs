@@ -275,6 +275,9 @@ namespace AMSApp.ViewModels
             AppHelper.FPCurrent.InitMainPage(dalContainer);
             MenuViewModel menuViewModel = EnterPasswordViewModel.GetMainModel(dalContainer, platformApp, false, uiParent);
             await navigationManager.GetNavigation().SetMainPage(menuViewModel);
+            // A playlist file that the app was opened with opens once the menu's page appears.
+            if (Application.Current.MainPage is FlyoutPage mainPage)
+                mainPage.Detail.Appearing += AppHelper.FPCurrent.Detail_Appearing;
             AppHelper.FPCurrent.IsLoaded = true;
         }
 

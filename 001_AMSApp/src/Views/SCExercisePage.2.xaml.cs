@@ -32,7 +32,7 @@ namespace AMSApp.Views
             var imagesView = new StackLayout();
             imagesView.SetBinding(VisualElement.IsVisibleProperty, nameof(ExerciseViewModel.ShowImages), BindingMode.TwoWay);
 
-            var imagesCarousel = new CarouselView();
+            var imagesCarousel = new CarouselView { ItemTemplate = new DataTemplate(LoadDataTemplate) };
             imagesCarousel.SetBinding(VisualElement.IsVisibleProperty, nameof(ExerciseViewModel.ShowImages), BindingMode.TwoWay);
 
             // Single selection matches the one SelectedItem that the carousel follows.

@@ -16,6 +16,7 @@ namespace AMSApp.Views
 		public SCExercisePage(ExerciseViewModel model)
 		{
             InitializeComponent();
+			BuildLayout();
 			PeopleCollectionView.PropertyChanged += PeopleCollectionView_PropertyChanged;
 			BindingContext = model;
 		}
