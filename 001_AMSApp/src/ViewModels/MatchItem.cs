@@ -76,6 +76,10 @@ namespace AMSApp.ViewModels
         public string DateText { get; private set; }
         public string TimezoneOffsetDescription { get; private set; }
         public int BackgroundColor { get; private set; }
+        /// <summary>Image addresses of the series' and the clubs' logos (stored files); null where none is stored.</summary>
+        public string SeriesLogo { get; set; }
+        public string ClubALogo { get; set; }
+        public string ClubBLogo { get; set; }
         public IGrouping<string, MatchVideo> Zuluview { get; private set; }
         public bool HasVideo { get; private set; }
 

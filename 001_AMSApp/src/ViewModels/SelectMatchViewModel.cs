@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Globalization;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
@@ -10,6 +11,7 @@ using DalneTor.Core;
 using DalneTor.GameAnalysis.Metadata;
 using FenlaNor.AMS.AMSData;
 using FenlaNor.AMS.App;
+using FenlaNor.AMS.Core;
 using FenlaNor.AMS.DataAccess;
 using FenlaNor.AMS.Metadata;
 
@@ -354,9 +356,31 @@ namespace AMSApp.ViewModels
                 var venues = gaDataAccess.GetVenuesByVenueIds(null, matchList.Select(x => x.VenueId).Distinct().ToList()).ToDictionary(x => x.VenueId);
                 var officials = gaDataAccess.GetOfficials(null, matchList.SelectMany(x => x.GetAllOfficialIds()).Where(x => x != 28).Distinct().ToList(), false, null).ToDictionary(x => x.OfficialId);
 
+                var seriesLogos = GetLogos(dal, FPFolderType.SeriesLogo);
+                var clubLogos = GetLogos(dal, FPFolderType.Club);
                 return matchList.Select(x => new MatchItem(x, IsCricket, clubs, series, venues, officials,
-                    videos.TryGetValue(x.MatchId, out IList<MatchVideo> v) ? v : null, FPColor.White)).ToList();
+                    videos.TryGetValue(x.MatchId, out IList<MatchVideo> v) ? v : null, FPColor.White)
+                {
+                    SeriesLogo = seriesLogos.TryGetValue(x.SeriesId, out string s) ? s : null,
+                    ClubALogo = clubLogos.TryGetValue(x.GetTeamId(0), out string a) ? a : null,
+                    ClubBLogo = clubLogos.TryGetValue(x.GetTeamId(1), out string b) ? b : null
+                }).ToList();
             }
+        }
+
+        /// <summary>
+        /// The logos of one folder type by the id of what they show: each logo's description holds its series' or club's id.
+        /// </summary>
+        Dictionary<int, string> GetLogos(IAppDataAccess dal, FPFolderType folderType)
+        {
+            var resolver = new StoredFileImageUrlResolver(_dalContainer.Preferences.GetStoredSiteId());
+            var logos = new Dictionary<int, string>();
+            foreach (var file in dal.GetStoredFilesByFolderTypes(new[] { folderType }))
+            {
+                if (int.TryParse(file.Description, NumberStyles.Integer, CultureInfo.InvariantCulture, out int id))
+                    logos[id] = resolver.GetImagePathFromStoredFileId(file.StoredFileId);
+            }
+            return logos;
         }
 
         /// <summary>

@@ -1,17 +1,14 @@
 using System;
 using System.Globalization;
 using AMSApp.Helpers.GameAnalysis;
-using AMSApp.Models;
 using AMSApp.Renderers;
 using AMSApp.ViewModels;
-using AMSApp.Views.Common;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 namespace AMSApp.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class SelectMatchPage : FPContentPage
     {
         /// <summary>
@@ -109,6 +106,11 @@ namespace AMSApp.Views
                 // The row's background comes from the item, so the same converter turns the packed
                 // int into a colour.
                 grid.SetBinding(VisualElement.BackgroundColorProperty, nameof(MatchItem.BackgroundColor), converter: ColorValueConverter);
+                // A tap hands the row's match to the page's model: single select opens it, multi select ticks it.
+                var tap = new TapGestureRecognizer();
+                tap.SetBinding(TapGestureRecognizer.CommandProperty, new Binding("BindingContext.SelectItemCommand", source: this));
+                tap.SetBinding(TapGestureRecognizer.CommandParameterProperty, ".");
+                grid.GestureRecognizers.Add(tap);
 
                 grid.Children.Add(selectedCheckBox, 0, 0);
                 // The tick box spans all five rows so it stays at the side of the whole entry.

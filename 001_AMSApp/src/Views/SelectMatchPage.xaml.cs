@@ -12,6 +12,7 @@ namespace AMSApp.Views
 		{
 			// Builds the compiled XAML; named elements stay null until this runs.
 			InitializeComponent ();
+			CricketMatchList.ItemTemplate = MatchList.ItemTemplate = CreateMatchItemTemplate();
 		}
 	}
 }
