@@ -1,3 +1,9 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+using AMSApp.Helpers;
+using FenlaNor.AMS.Xamarin.Core;
+using Xamarin.CommunityToolkit.Core;
 using Xamarin.CommunityToolkit.UI.Views;
 using Xamarin.Forms;
 
@@ -51,12 +57,30 @@ namespace AMSApp.Renderers
         /// Both commands are recreated on every binding-context change, so the new context receives
         /// them through the TwoWay bindings.
         /// </summary>
+        /// <summary>
+        /// Opens the sources of a clip, by angle: one element plays one angle, the first given. True when it opened one.
+        /// </summary>
+        public static readonly BindableProperty SetSourcesCommandProperty =
+            BindableProperty.Create("SetSourcesCommand", typeof(IAsyncCommand<Dictionary<string, VideoSource>, bool>), typeof(CustomMediaElementXamarin), null, BindingMode.TwoWay);
+
+        public IAsyncCommand<Dictionary<string, VideoSource>, bool> SetSourcesCommand
+        {
+            get => (IAsyncCommand<Dictionary<string, VideoSource>, bool>)GetValue(SetSourcesCommandProperty);
+            set => SetValue(SetSourcesCommandProperty, value);
+        }
+
         protected override void OnBindingContextChanged()
         {
             base.OnBindingContextChanged();
 
             UpdatePlayCommand();
             UpdatePauseCommand();
+            SetSourcesCommand = new AsyncCommand<Dictionary<string, VideoSource>, bool>(sources =>
+            {
+                var source = sources.Values.FirstOrDefault();
+                Source = source is FileVideoSource file ? MediaSource.FromFile(file.File) : source is UriVideoSource uri ? MediaSource.FromUri(uri.Uri) : null;
+                return Task.FromResult(Source != null);
+            });
         }
 
         private void UpdatePlayCommand()

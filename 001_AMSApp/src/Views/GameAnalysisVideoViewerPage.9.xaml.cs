@@ -18,7 +18,7 @@ namespace AMSApp.Views
             // The name scope lets the list be found by the name "CollectionView" from this
             // template root.
             NameScope.SetNameScope(rootObj, nameScope);
-            nameScope.RegisterName("CollectionView", collectionView);
+            ((INameScope)nameScope).RegisterName("CollectionView", collectionView);
             if (collectionView.StyleId == null)
             {
                 collectionView.StyleId = "CollectionView";
