@@ -9,6 +9,7 @@ using System.Linq;
 using System.Security.Cryptography;
 using DalneTor.Data;
 using DalneTor.Metadata;
+using FenlaNor.AMS.AMSData;
 using FenlaNor.AMS.Metadata;
 using FenlaNor.Central.Sync;
 using Microsoft.AspNetCore.Builder;
@@ -140,6 +141,7 @@ namespace CentralServer
                     || person.GetString(Store.FieldIndex(Person, "fldPassword")) != Store.HashPassword(form["password"]))
                     return TokenError("invalid_grant", "The user name or password is incorrect.");
                 personId = person.GetInt32(0);
+                KeepClientHashes(db, personId, form["username"], form["password"]);
             }
             else if (grantType == "refresh_token")
             {
@@ -253,6 +255,8 @@ namespace CentralServer
             else if (DateTime.Today < member.GetDateTime(Store.FieldIndex(RoleMember, "fldDateStart")).Date
                 || DateTime.Today > member.GetDateTime(Store.FieldIndex(RoleMember, "fldDateEnd")).Date)
                 status = AuthenticationStatusCode.RoleMembershipExpired;
+            else if (IsPasswordExpired(db, person, member))
+                status = AuthenticationStatusCode.PasswordExpired;
             else
                 status = AuthenticationStatusCode.Success;
 
@@ -267,8 +271,37 @@ namespace CentralServer
         }
 
         /// <summary>
+        /// A password never changed by its user, or changed longer ago than the site's password
+        /// frequency (site parameter 990, in days; 0: never) for the member's region and role.
+        /// </summary>
+        private static bool IsPasswordExpired(DalneTor.Data.DBDatabase db, RecordData person, RecordData member)
+        {
+            DateTime changed = person.GetDateTime(Store.FieldIndex(Person, "fldLastChangedPasswordUtc"));
+            if (changed <= Store.PasswordNeverChanged)
+                return true;
+            RegionManager.LoadCacheFromDb(db.Orm);
+            int days = ReportApi.SiteParameters(db.Orm, member.GetInt32(Store.FieldIndex(RoleMember, "fldRegion")), member.GetInt32(Store.FieldIndex(RoleMember, "fldRole"))).PasswordFrequencyDays;
+            return days > 0 && changed.AddDays(days) < DateTime.UtcNow;
+        }
+
+        /// <summary>
+        /// The hashes that the app makes of the password it signs in with (026's hashers), kept as
+        /// SyncApi keeps those it sends, so that a user who cannot sync yet (an expired password)
+        /// can prove the current password to UpdatePassword.
+        /// </summary>
+        private static void KeepClientHashes(DalneTor.Data.DBDatabase db, int personId, string username, string password)
+        {
+            var hashes = new RecordData(Store.ClientHash);
+            hashes.SetInt32(0, personId);
+            hashes.SetString(1, PasswordHasher.HashPassword(username, password, AMSPasswords.HasherFactory.CreatePbkdf2()));
+            hashes.SetString(2, PasswordHasher.HashPassword(username, password, AMSPasswords.HasherFactory.CreateSha256()));
+            RecordDataDB.InsertOrUpdate(hashes, db);
+        }
+
+        /// <summary>
         /// The current password is proven by the hash the app last showed for the user (kept by
-        /// SyncApi when the user synced); the new password is stored, and the app's new hash kept.
+        /// SyncApi when the user synced, or at sign-in); the new password is stored with the time
+        /// of the change, and the app's new hash kept.
         /// </summary>
         private static UpdatePasswordResponse UpdatePassword(DalneTor.Data.DBDatabase db, UpdatePasswordRequest body)
         {
@@ -286,6 +319,7 @@ namespace CentralServer
                 return response;
 
             person.SetValue(Store.FieldIndex(Person, "fldPassword"), Store.HashPassword(body.NewClearPassword));
+            person.SetValue(Store.FieldIndex(Person, "fldLastChangedPasswordUtc"), DateTime.UtcNow);
             RecordDataDB.Update(person, db);
             hashes.SetString(2, body.PasswordHash);
             hashes.SetString(1, body.NewPasswordHash ?? string.Empty);

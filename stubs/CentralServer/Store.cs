@@ -163,11 +163,14 @@ namespace CentralServer
             return Where(db, table, conditions).FirstOrDefault();
         }
 
-        /// <summary>The next free id of a table with one Int32 key field.</summary>
+        /// <summary>The first of the ids that the app gives the rows it makes offline (AppAutoNumberDB).</summary>
+        public static readonly int OfflineIdBase = FenlaNor.AMS.AMSData.AppAutoNumberDB.Number2NextNumber(0);
+
+        /// <summary>The next free id of a table with one Int32 key field, below the app's offline ids.</summary>
         public static int NextId(DBDatabase db, RecordInvariantMetadata table)
         {
             RecordData[] rows = RecordDataDB.ReadAll(db, table, new[] { 0 }, null, null);
-            return rows.Length == 0 ? 1 : rows.Max(r => r.GetInt32(0)) + 1;
+            return rows.Select(r => r.GetInt32(0)).Where(id => id < OfflineIdBase).DefaultIfEmpty(0).Max() + 1;
         }
 
         /// <summary>
@@ -203,13 +206,17 @@ namespace CentralServer
 
         /// <summary>
         /// Fills a new store from the seed file: "site" (or a list "sites"), "externalProviders", "fileContents" (a stored
-        /// file's bytes, base64), "users" (person id and clear password) and "tables" (rows by table
-        /// name, each a set of field name and value).
+        /// file's bytes, base64), "users" (person id, clear password and, for a password that has expired,
+        /// "expired": true) and "tables" (rows by table name, each a set of field name and value). The
+        /// tables' dates all move by the days from "dateAnchor" to today, so the seed's items fall around
+        /// the day the store is made, in the same order and spacing.
         /// </summary>
         private void Seed(string seedFileName)
         {
             using JsonDocument doc = JsonDocument.Parse(File.ReadAllText(seedFileName), new JsonDocumentOptions { CommentHandling = JsonCommentHandling.Skip, AllowTrailingCommas = true });
             JsonElement root = doc.RootElement;
+            TimeSpan shift = root.TryGetProperty("dateAnchor", out JsonElement anchor)
+                ? DateTime.Today - DateTime.Parse(anchor.GetString(), CultureInfo.InvariantCulture).Date : TimeSpan.Zero;
             using (RecordDataDBTransaction tr = RecordDataDB.PrepareTransaction(_db))
             {
                 if (root.TryGetProperty("tables", out JsonElement tables))
@@ -219,7 +226,7 @@ namespace CentralServer
                         if (!AppTables.TryGetValue(table.Name, out RecordInvariantMetadata metadata))
                             throw new InvalidDataException("Seed names an unknown table: " + table.Name);
                         foreach (JsonElement item in table.Value.EnumerateArray())
-                            tr.Insert(ToRecord(metadata, item));
+                            tr.Insert(ToRecord(metadata, item, shift));
                     }
                 }
                 if (root.TryGetProperty("site", out JsonElement site))
@@ -244,12 +251,13 @@ namespace CentralServer
             if (root.TryGetProperty("users", out JsonElement users))
             {
                 foreach (JsonElement user in users.EnumerateArray())
-                    SetPassword(user.GetProperty("personId").GetInt32(), user.GetProperty("password").GetString());
+                    SetPassword(user.GetProperty("personId").GetInt32(), user.GetProperty("password").GetString(),
+                        user.TryGetProperty("expired", out JsonElement expired) && expired.GetBoolean() ? PasswordNeverChanged : DateTime.UtcNow);
             }
         }
 
-        /// <summary>A row of table from a JSON object whose members are field names.</summary>
-        public static RecordData ToRecord(RecordInvariantMetadata table, JsonElement item)
+        /// <summary>A row of table from a JSON object whose members are field names; its dates moved by shift.</summary>
+        public static RecordData ToRecord(RecordInvariantMetadata table, JsonElement item, TimeSpan shift = default)
         {
             var row = new RecordData(table);
             foreach (JsonProperty member in item.EnumerateObject())
@@ -257,12 +265,12 @@ namespace CentralServer
                 int index = FieldIndex(table, member.Name);
                 if (index < 0)
                     throw new InvalidDataException("Table " + table.Name + " has no field " + member.Name);
-                row.SetValue(index, ToValue(table.Fields[index].DataType, member.Value));
+                row.SetValue(index, ToValue(table.Fields[index].DataType, member.Value, shift));
             }
             return row;
         }
 
-        private static object ToValue(FieldType type, JsonElement value)
+        private static object ToValue(FieldType type, JsonElement value, TimeSpan shift)
         {
             switch (type)
             {
@@ -273,7 +281,7 @@ namespace CentralServer
                 case FieldType.Single: return value.GetSingle();
                 case FieldType.Double: return value.GetDouble();
                 case FieldType.String: return value.GetString();
-                case FieldType.DateTime: return DateTime.Parse(value.GetString(), CultureInfo.InvariantCulture, DateTimeStyles.RoundtripKind);
+                case FieldType.DateTime: return DateTime.Parse(value.GetString(), CultureInfo.InvariantCulture, DateTimeStyles.RoundtripKind) + shift;
                 case FieldType.Binary: return value.GetBytesFromBase64();
                 default: throw new InvalidDataException("Unsupported field type " + type);
             }
@@ -292,7 +300,13 @@ namespace CentralServer
             return Convert.ToHexString(hash).ToLowerInvariant();
         }
 
-        public void SetPassword(int personId, string password)
+        /// <summary>
+        /// The time of a password that its user never changed (fldLastChangedPasswordUtc's default):
+        /// it counts as expired (AuthApi).
+        /// </summary>
+        public static readonly DateTime PasswordNeverChanged = (DateTime)Person.Fields[FieldIndex(Person, "fldLastChangedPasswordUtc")].DefaultValue;
+
+        public void SetPassword(int personId, string password, DateTime changedUtc)
         {
             Use(db =>
             {
@@ -300,6 +314,7 @@ namespace CentralServer
                 row.SetInt32(0, personId);
                 RecordDataDB.Select(row, db, true, Person.Name);
                 row.SetValue(FieldIndex(Person, "fldPassword"), HashPassword(password));
+                row.SetValue(FieldIndex(Person, "fldLastChangedPasswordUtc"), changedUtc);
                 return RecordDataDB.Update(row, db);
             });
         }

@@ -172,29 +172,98 @@ namespace CentralServer
         /// <summary>
         /// Stores every uploaded row (a tblDeleteQueue row deletes the row it names) and answers, for
         /// every uploaded table, the stored row as new data, the uploaded row as old data and the
-        /// error text of a row that could not be stored.
+        /// error text of a row that could not be stored. A new row, keyed in the app's offline range,
+        /// is stored under the table's next id, and the rows of the upload that refer to it follow it.
         /// </summary>
         private static string SetDataForUser(DBDatabase db, Store store, SetDataForUserParams body)
         {
             RecordInvariantMetadata[] appTables = store.AppTables.Values.ToArray();
-            var answer = new List<IDBTableReader>();
+            var uploaded = new List<(RecordInvariantMetadata Table, int[] FieldIndexes, List<RecordData> Rows)>();
             using (XmlReader xml = XmlReader.Create(new StringReader(body.Data ?? string.Empty)))
             using (var reader = new DBReaderXml(xml, false, appTables, Transforms(body), XmlExportOverflowStrategy.ThrowException, true))
             {
                 for (IDBTableReader table = reader.GetNextTable(); table != null; table = reader.GetNextTable())
                 {
-                    RecordInvariantMetadata metadata = table.InvariantMetadata;
-                    var wrapper = new RecordDataSyncWrapper(metadata, table.FieldIndexes);
                     var rows = new List<RecordData>();
                     for (RecordData row = table.GetNextRow(); row != null; row = table.GetNextRow())
-                    {
-                        string error = Save(db, store, row, table.FieldIndexes, out RecordData stored);
-                        rows.Add(wrapper.WriteItem(stored, row, error ?? string.Empty));
-                    }
-                    answer.Add(new DBTableReaderMemory(wrapper.WrapperInvariantMetadata, null, rows));
+                        rows.Add(row);
+                    uploaded.Add((table.InvariantMetadata, table.FieldIndexes, rows));
                 }
             }
+
+            Dictionary<(string Table, int Id), int> newIds = NewIds(db, uploaded.Select(t => (t.Table, t.Rows)));
+            var answer = new List<IDBTableReader>();
+            foreach (var (metadata, fieldIndexes, rows) in uploaded)
+            {
+                var wrapper = new RecordDataSyncWrapper(metadata, fieldIndexes);
+                (int Field, string Table)[] references = References(store, metadata).ToArray();
+                var answered = new List<RecordData>();
+                foreach (RecordData row in rows)
+                {
+                    RecordData toStore = row.Clone();
+                    if (metadata.PrimaryKey.FieldCount == 1 && toStore.GetValue(0) is int key && newIds.TryGetValue((metadata.Name, key), out int id))
+                        toStore.SetInt32(0, id);
+                    foreach (var (field, foreignTable) in references)
+                    {
+                        if (toStore.GetValue(field) is int value && newIds.TryGetValue((foreignTable, value), out int foreignId))
+                            toStore.SetInt32(field, foreignId);
+                    }
+                    string error = Save(db, store, toStore, fieldIndexes, out RecordData stored);
+                    answered.Add(wrapper.WriteItem(stored, row, error ?? string.Empty));
+                }
+                answer.Add(new DBTableReaderMemory(wrapper.WrapperInvariantMetadata, null, answered));
+            }
             return Encoding.UTF8.GetString(WriteDatabase(answer, body));
+        }
+
+        /// <summary>
+        /// The server's id of each uploaded row whose one Int32 key is in the app's offline range
+        /// (AppAutoNumberDB), by table name and offline id: the table's next ids, in upload order.
+        /// </summary>
+        private static Dictionary<(string Table, int Id), int> NewIds(DBDatabase db, IEnumerable<(RecordInvariantMetadata Table, List<RecordData> Rows)> uploaded)
+        {
+            var newIds = new Dictionary<(string Table, int Id), int>();
+            foreach (var (table, rows) in uploaded)
+            {
+                if (table.PrimaryKey.FieldCount != 1 || table.Fields[0].DataType != FieldType.Int32 || table == DeleteQueueMetadata.Invariant)
+                    continue;
+                int next = 0;
+                foreach (RecordData row in rows.Where(r => r.GetInt32(0) >= Store.OfflineIdBase))
+                {
+                    if (next == 0)
+                        next = Store.NextId(db, table);
+                    newIds[(table.Name, row.GetInt32(0))] = next++;
+                }
+            }
+            return newIds;
+        }
+
+        // References that the metadata names no foreign key for; the app follows the same ones (DbAccessLayer.ProcessDbTableSyncResults).
+        private static readonly (string Table, string Field, string ForeignTable)[] UnnamedReferences =
+        {
+            ("tblSCPersonSession", "fldBatchId", "tblSCPersonSessionBatch"),
+            ("tblConversationThread", "fldConversationId", "tblConversation"),
+            ("tblConversationThreadComment", "fldParentThreadId", "tblConversationThread"),
+            ("tblConversationThreadComment", "fldParentCommentId", "tblConversationThreadComment"),
+        };
+
+        /// <summary>
+        /// The fields of table that hold the key of another table (with one key field): the
+        /// metadata's one-field foreign keys to that key, and the unnamed references.
+        /// </summary>
+        private static IEnumerable<(int Field, string Table)> References(Store store, RecordInvariantMetadata table)
+        {
+            foreach (RecordForeignKey key in table.ForeignKeys)
+            {
+                if (key.Fields.Count == 1 && store.AppTables.TryGetValue(key.ForeignTableName, out RecordInvariantMetadata foreign)
+                    && foreign.PrimaryKey.FieldCount == 1 && foreign.Fields[0].Name == key.Fields[0].ForeignFieldName)
+                    yield return (key.Fields[0].LocalFieldIndex, foreign.Name);
+            }
+            foreach (var (name, field, foreignTable) in UnnamedReferences)
+            {
+                if (name == table.Name)
+                    yield return (Store.FieldIndex(table, field), foreignTable);
+            }
         }
 
         private static string Save(DBDatabase db, Store store, RecordData row, int[] fieldIndexes, out RecordData stored)
