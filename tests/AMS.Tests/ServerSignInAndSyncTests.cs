@@ -1,0 +1,112 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using AMSApp.Helpers;
+using AMSApp.Helpers.Interfaces;
+using AMSApp.ViewModels;
+using FenlaNor.AMS.AMSData;
+using FenlaNor.AMS.App;
+using FenlaNor.AMS.Metadata;
+using Microsoft.Data.Sqlite;
+using Xunit;
+
+namespace AMS.Tests
+{
+    /// <summary>The app against the server stand-in: what the server gives back at sign-in and sync.</summary>
+    [Collection("App")]
+    public sealed class ServerSignInAndSyncTests
+    {
+        readonly AppTestContext _app;
+        readonly IAMSStrings _s = Resolver.Resolve<IAMSStrings>();
+
+        public ServerSignInAndSyncTests(AppTestContext app) => _app = app;
+
+        // The server's rows of a table, as field values by the key's value.
+        Dictionary<long, object> OnServer(string sql)
+        {
+            using var db = new SqliteConnection("Data Source=" + Path.Combine(_app.DataFolder, "central.db") + ";Pooling=False");
+            db.Open();
+            using var command = db.CreateCommand();
+            command.CommandText = sql;
+            using var reader = command.ExecuteReader();
+            var rows = new Dictionary<long, object>();
+            while (reader.Read())
+                rows[reader.GetInt64(0)] = reader.GetValue(1);
+            return rows;
+        }
+
+        // A new Wellness assessment (the seed's layout 1) about Ava, through its wizard: the sleep hours typed, saved (the app uploads it).
+        void NewAssessment(DbAccessLayerContainer c, string sleep)
+        {
+            var wizard = _app.Run(() => SelectAssessmentViewModel.GetWizardModel(new WizardLayoutViewModel(c, 1, (int)AssessmentDefaultShowMode.Unknown, new[] { 2 }, false)));
+            _app.Run(() => Resolver.Resolve<INavigationHelper>().PushAsync(wizard));
+            _app.Current<WizardModel>();
+            Xamarin.Forms.Entry entry = null;
+            _app.WaitFor(() => (entry = Descendants(_app.Front).OfType<Xamarin.Forms.Entry>().FirstOrDefault()) != null);
+            _app.Run(() => entry.Text = sleep);
+            _app.Tap(wizard.SaveCommand);
+            Assert.Equal(_s.AssessmentAdded, _app.Answer().Message);
+            _app.WaitFor(() => _app.Front?.BindingContext != wizard);
+        }
+
+        static IEnumerable<Xamarin.Forms.Element> Descendants(Xamarin.Forms.Element e) =>
+            new[] { e }.Concat(((Xamarin.Forms.IElementController)e).LogicalChildren.SelectMany(Descendants));
+
+        // Each new assessment gets an id of the server's, on the server and on the device, though the device's offline counter
+        // starts again after each sync; its fields follow it, and an edit of the first reaches only the first.
+        [Fact]
+        public void NewRowsTakeServersIdsAndKeepThemApart()
+        {
+            DbAccessLayerContainer c = _app.SignInAs("ava", "athlete123");
+            const string sleep = "SELECT fldTest, fldFloatValue FROM tblTestField WHERE fldId = 2";
+            int before = OnServer(sleep).Count;
+            NewAssessment(c, "6.5");
+            _app.WaitFor(() => OnServer(sleep).Count == before + 1);
+            NewAssessment(c, "9");
+            _app.WaitFor(() => OnServer(sleep).Count == before + 2);
+
+            Dictionary<long, object> stored = OnServer(sleep);
+            long first = stored.Single(x => (double)x.Value == 6.5).Key, second = stored.Single(x => (double)x.Value == 9).Key;
+            Assert.True(second > first && second < 2000000);
+            _app.WaitFor(() => !c.IsSyncInProgress);
+            SyncParams edit;
+            using (var dal = c.OpenDAL())
+            {
+                Assert.Empty(PendingUploadOrm.FindAll(dal.Orm));
+                Assert.Equal(9.0, dal.FindAssessmentFieldsByAssessmentId((int)second).Single(f => f.Id == 2).FloatValue);
+                AssessmentField edited = dal.FindAssessmentFieldsByAssessmentId((int)first).Single(f => f.Id == 2);
+                edited.FloatValue = 7;
+                AssessmentFieldOrm.Update(edited, dal.Orm);
+                // As LayoutHelper.UpdateAssessment queues it: the assessment, which uploads with its fields.
+                SyncParams.WritePendingUpload(dal, dal.GetAssessments(new[] { (int)first }).Single().RecordData);
+                edit = SyncParams.GetSyncAllSyncParams(dal);
+            }
+            Assert.Equal(SyncResultStatus.Succeeded, _app.Run(() => SyncQueue.EnqueueMessage(edit, false, c)).Status);
+            stored = OnServer(sleep);
+            Assert.Equal((7.0, 9.0), ((double)stored[first], (double)stored[second]));
+        }
+
+        // Ben's seeded password has expired: sign-in opens the new-password sheet; the new password is taken, the sign-in goes on,
+        // and the new password signs in from then on.
+        [Fact]
+        public void ExpiredPasswordAtSignInIsRenewedAndSignsIn()
+        {
+            _ = _app.ServerUrl;
+            _app.Run(() => MenuViewModel.ShowSignIn(AppHelper.FPCurrent.Preferences, AppHelper.UIParent));
+            var signIn = _app.Current<SignInViewModel>();
+            signIn.Username = "ben";
+            _app.Tap(signIn.SignInCommand);
+            var model = _app.Current<EnterPasswordViewModel>();
+            model.Password = "ben123";
+            _app.Tap(model.SignInCommand);
+            var renew = _app.Current<NewPasswordViewModel>();
+            renew.OldPassword = "ben123";
+            renew.NewPassword = renew.ConfirmPassword = "Renewed-789";
+            _app.Tap(renew.OKCommand);
+            Assert.Equal(_s.PasswordUpdated, _app.Answer().Message);
+            _app.WaitFor(() => AppHelper.FPCurrent.IsLoaded && model.DALContainer != null && AppHelper.FPCurrent.DALContainer == model.DALContainer);
+
+            Assert.Equal(3, _app.SignInAs("ben", "Renewed-789").UserContext.User);
+        }
+    }
+}
