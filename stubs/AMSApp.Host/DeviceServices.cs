@@ -76,7 +76,6 @@ namespace AMSApp.Host
         public bool SupportsOutputToFile => false;
         public bool SupportsFileUpload => false;
         public bool SupportsOverlayTextInOutputToFile => false;
-        // The app's messages (menu Notifications) come with the user's data; only push registration is not available.
         public bool SupportsNotifications => true;
         public bool SupportsCalendar => true;
         public bool SupportsSyncCalendarToDevice => false;

@@ -1,0 +1,208 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using AMSApp.Helpers;
+using AMSApp.Helpers.ListItems;
+using AMSApp.Renderers;
+using AMSApp.ViewModels;
+using FenlaNor.AMS.App;
+using Microsoft.Data.Sqlite;
+using Xamarin.Forms;
+using Xunit;
+using MenuItem = FenlaNor.AMS.AMSData.MenuItem;
+
+namespace AMS.Tests
+{
+    /// <summary>
+    /// The coach's messages, matches, exercises and the video viewer, used through the app's pages against the server
+    /// stand-in (its seed): what a tap on a list's row does, what the viewer plays and what reaches the server.
+    /// </summary>
+    [Collection("App")]
+    public sealed class MessagesAndVideoTests
+    {
+        readonly AppTestContext _app;
+
+        public MessagesAndVideoTests(AppTestContext app) => _app = app;
+
+        // The first column of the first row the server's store answers.
+        object OnServer(string sql)
+        {
+            using var db = new SqliteConnection("Data Source=" + Path.Combine(_app.DataFolder, "central.db") + ";Pooling=False");
+            db.Open();
+            using var command = db.CreateCommand();
+            command.CommandText = sql;
+            return command.ExecuteScalar();
+        }
+
+        static IEnumerable<Element> Descendants(Element e) =>
+            new[] { e }.Concat(((IElementController)e).LogicalChildren.SelectMany(Descendants));
+
+        T InFront<T>(System.Func<T, bool> which = null) where T : Element
+        {
+            T found = null;
+            _app.WaitFor(() => (found = Descendants(_app.Front).OfType<T>().FirstOrDefault(x => which == null || which(x))) != null);
+            return found;
+        }
+
+        // A row of a templated list as the platform makes it, tapped where its template takes a tap.
+        void TapRow(ItemsView list, object item) => _app.Run(() =>
+        {
+            var row = (View)list.ItemTemplate.CreateContent();
+            row.BindingContext = item;
+            var tap = Descendants(row).OfType<View>().SelectMany(x => x.GestureRecognizers.OfType<TapGestureRecognizer>()).First();
+            tap.Command.Execute(tap.CommandParameter);
+        });
+
+        // The main menu's item tapped; the model of the page it opens, or of the tabbed page around it.
+        T Open<T>(DbAccessLayerContainer c, MenuItem item) where T : class
+        {
+            _app.OpenMenu(c, item);
+            T model = null;
+            _app.WaitFor(() => (model = AppHelper.FPCurrent.GetCurrentPage() is Element page ? page.BindingContext as T ?? page.Parent?.BindingContext as T : null) != null);
+            return model;
+        }
+
+        // Notifications: the thread tapped in the list (its tap hands the command no row) opens, is marked read on the
+        // server and stops showing busy once synced; a reply is sent; in edit mode one tap selects the coach's earlier
+        // message, which Delete deletes on the server.
+        [Fact]
+        public void NotificationThreadOpensTakesReplyAndDeletesIt()
+        {
+            var c = _app.SignInAs("coach", "coach123");
+            var all = Open<AllNotificationsListViewModel>(c, MenuItem.Notifications);
+            _app.WaitFor(() => all.Items.Count > 0);
+            var threads = InFront<ListView>();
+            _app.Run(() => threads.NotifyRowTapped(0, null));
+            var thread = _app.Current<PersonNotificationsViewModel>();
+            _app.WaitFor(() => "Y".Equals(OnServer("select fldIsRead from tblNotification where fldNotification = 1")));
+            _app.WaitFor(() => !_app.Front.IsBusy);
+
+            _app.Run(() => thread.Message = "Wednesday works");
+            _app.Tap(thread.SendCommand);
+            // A change made while a sync runs waits for the next one, so the reply's sync ends first.
+            _app.WaitFor(() => OnServer("select fldNotification from tblNotification where fldContent = 'Wednesday works'") != null && !c.IsSyncInProgress);
+            _app.Tap(thread.EditCommand);
+            var messages = InFront<FPListView>();
+            _app.Run(() => messages.NotifyRowTapped(thread.Items.IndexOf(thread.Items.Single(x => x.Text == "Yes, Wednesday 4pm.")), null));
+            Assert.Single(thread.SelectedItems);
+            _app.Tap(thread.DeleteCommand);
+            _app.Answer(Resolver.Resolve<IAMSStrings>().Yes);
+            _app.WaitFor(() => "Y".Equals(OnServer("select fldIsDeletedBySender from tblNotification where fldNotification = 2")));
+        }
+
+        // Video, Matches: the match's row shows it and a tap opens its match centre, the viewer of its conversation; a
+        // group's conversation with the same entity id stays out. The thread's new-comment row opens the comment editor;
+        // Done adds the comment on the server, and Edit on it changes it there.
+        [Fact]
+        public void MatchOpensItsConversationWhichTakesAndEditsComment()
+        {
+            _ = _app.ServerUrl;
+            OnServer("insert into tblConversation (fldId, fldEntityType, fldEntityId, fldCreator, fldModifiedBy, fldText, fldRegion, fldSubEntityId) " +
+                "select 90, 500, 1, 1, 1, 'Senior squad chat', 1, 1 where not exists (select 1 from tblConversation where fldId = 90)");
+            var c = _app.SignInAs("coach", "coach123");
+            var matches = (SelectMatchViewModel)Open<TabbedViewModel>(c, MenuItem.Videos).Tabs[0].Item1;
+            var list = InFront<CollectionView>(x => x.IsVisible && x.ItemTemplate != null);
+            TapRow(list, matches.Items.Single());
+            var viewer = _app.Current<GameAnalysisVideoViewerViewModel>();
+            _app.WaitFor(() => viewer.Playlist.PlaylistRows.OfType<CommentItem>().Any());
+            Assert.DoesNotContain(viewer.Playlist.PlaylistRows, x => x.Text == "Senior squad chat");
+
+            var playlist = InFront<FPListView>();
+            _app.Run(() => playlist.NotifyRowTapped(viewer.Playlist.PlaylistRows.IndexOf(viewer.Playlist.PlaylistRows.OfType<CommentItem>().First(x => x.Comment.Id == 28)), null));
+            _app.WaitFor(() => viewer.IsInAddCommentMode && viewer.SelectedComment != null);
+            _app.Run(() => viewer.SelectedComment.Text = "Nice press");
+            _app.Tap(InFront<Button>(x => x.IsVisible && x.Command == viewer.DoneCommand).Command, viewer.SelectedComment);
+            _app.WaitFor(() => OnServer("select fldId from tblConversationThreadComment where fldText = 'Nice press'") != null);
+
+            var comment = viewer.Comments.Single(x => x.Text == "Nice press");
+            _app.Tap(viewer.EditCommentCommand, comment);
+            _app.WaitFor(() => viewer.IsInEditCommentMode && viewer.SelectedComment?.Comment.Id == comment.Comment.Id && viewer.SelectedComment != comment);
+            _app.Run(() => viewer.SelectedComment.Text = "Nice press, well timed");
+            _app.Tap(viewer.UpdateCommentTextCommand, viewer.SelectedComment);
+            _app.WaitFor(() => OnServer("select fldId from tblConversationThreadComment where fldText = 'Nice press, well timed'") != null);
+        }
+
+        // Select events: the match's row tapped ticks it, Apply opens the viewer on the playlist of its events; a row
+        // tapped opens its clip in the player's element and plays it, and Next moves to the following row.
+        [Fact]
+        public void SelectedEventsPlayInViewerAndMoveToNextClip()
+        {
+            var c = _app.SignInAs("coach", "coach123");
+            var tabs = Open<TabbedViewModel>(c, MenuItem.SelectEvents);
+            var matches = (SelectMatchViewModel)tabs.Tabs[0].Item1;
+            TapRow(InFront<CollectionView>(x => x.IsVisible && x.ItemTemplate != null), matches.Items.Single());
+            Assert.True(matches.Items.Single().IsSelected);
+            var events = (PlayersEventsViewModel)tabs.Tabs[1].Item1;
+            _app.Run(events.OnAppearing);
+            _app.Tap(events.ApplyCommand);
+            var viewer = _app.Current<GameAnalysisVideoViewerViewModel>();
+            _app.WaitFor(() => viewer.Playlist.PlaylistRows.Count > 1);
+
+            var rows = InFront<FPListView>();
+            _app.Run(() => rows.NotifyRowTapped(0, null));
+            var player = InFront<CustomMediaElementXamarin>();
+            _app.WaitFor(() => player.Source != null && viewer.VideoPlayerViewModel.IsPlaying && viewer.CurrentPlaylistRow == viewer.Playlist.PlaylistRows[0]);
+            var next = InFront<Button>(x => x.Command == viewer.VideoPlayerViewModel.OnGoToNextItemCommand);
+            _app.Run(() => next.SendClicked());
+            _app.WaitFor(() => viewer.CurrentPlaylistRow == viewer.Playlist.PlaylistRows[1]);
+        }
+
+        // A playlist file that the app is opened with (the host's OpenFile) while signed out opens in the viewer once the
+        // user has signed in: here the playlist of the match's events, saved as a playlist file.
+        [Fact]
+        public void PlaylistFileGivenAtStartOpensAfterSignIn()
+        {
+            var c = _app.SignInAs("coach", "coach123");
+            var tabs = Open<TabbedViewModel>(c, MenuItem.SelectEvents);
+            var matches = (SelectMatchViewModel)tabs.Tabs[0].Item1;
+            _app.Run(() => matches.SelectItemCommand.Execute(matches.Items.Single()));
+            _app.Tap(((PlayersEventsViewModel)tabs.Tabs[1].Item1).ApplyCommand);
+            var rows = _app.Current<GameAnalysisVideoViewerViewModel>().Playlist.PlaylistRows.OfType<AppPlaylistRow>().Select(x => x.ToPlaylistRow()).ToArray();
+            var file = new StringWriter();
+            DalneTor.Playlist.PlaylistIO.SavePlaylist(file, DalneTor.GameAnalysis.ProductNumber.Football, "Football", "AMS", new System.Version(1, 0), "FB", rows);
+            AMSApp.Host.AppStart.PlatformApp.PlaylistParams = new AMSApp.PlaylistParams("events.fpl", System.Text.Encoding.UTF8.GetBytes(file.ToString()));
+            try
+            {
+                _app.SignInAs("coach", "coach123");
+                _app.WaitFor(() => _app.Front?.BindingContext is GameAnalysisVideoViewerViewModel viewer && viewer.Playlist.PlaylistRows.Count == rows.Length);
+            }
+            finally
+            {
+                AMSApp.Host.AppStart.PlatformApp.PlaylistParams = null;
+            }
+        }
+
+        // Video: the video library's New refuses an empty title, and the new items all reach the server; an exercise
+        // shows its image, whose tap opens the image viewer, and its edit page is titled with its name.
+        [Fact]
+        public void NewExercisesReachServerAndExerciseShowsItsImages()
+        {
+            var c = _app.SignInAs("coach", "coach123");
+            var exercises = Open<TabbedViewModel>(c, MenuItem.Videos).Tabs.Select(x => x.Item1).OfType<SelectExerciseViewModel>().ToList();
+            var strings = Resolver.Resolve<IAMSStrings>();
+            foreach (var title in new[] { "", "Lunge drill", "Plank hold" })
+            {
+                _app.Tap(exercises[0].NewExerciseCommand);
+                var added = _app.Current<ExerciseViewModel>();
+                Assert.Equal(strings.New + " " + strings.Exercise, _app.Front.Title);
+                _app.Run(() => added.ExerciseTitleText = title);
+                _app.Tap(added.AddCommand);
+                if (title.Length == 0)
+                {
+                    Assert.Equal(strings.Title + " " + strings.IsARequiredField, _app.Answer().Message);
+                    _app.Run(() => added.ExerciseTitleText = "Step up");
+                    _app.Tap(added.AddCommand);
+                }
+                _app.WaitFor(() => _app.Front.BindingContext != added);
+            }
+            _app.WaitFor(() => (long)OnServer("select count(*) from tblSCExercise where fldTitle in ('Step up', 'Lunge drill', 'Plank hold')") == 3);
+
+            _app.Tap(exercises[1].SelectItemCommand, exercises[1].Items.Single(x => x.Exercise.Title == "Back squat"));
+            var exercise = _app.Current<ExerciseViewModel>();
+            TapRow(InFront<CarouselView>(), exercise.ImageViewModels.Single());
+            _app.Current<ImageViewModelContainer>();
+            _app.Run(() => exercise.NavigationManager.GetNavigation().PushAsync(new ExerciseViewModel(c, exercise.Exercise), "EditExercisePage"));
+            _app.WaitFor(() => _app.Front is AMSApp.Views.EditExercisePage && _app.Front.Title == "Back squat");
+        }
+    }
+}
