@@ -75,11 +75,11 @@ namespace AMS.Tests
             _app.Run(() => threads.NotifyRowTapped(0, null));
             var thread = _app.Current<PersonNotificationsViewModel>();
             _app.WaitFor(() => "Y".Equals(OnServer("select fldIsRead from tblNotification where fldNotification = 1")));
-            _app.WaitFor(() => !_app.Front.IsBusy);
+            _app.WaitFor(() => !_app.Front.IsBusy && !c.IsSyncInProgress);
 
             _app.Run(() => thread.Message = "Wednesday works");
             _app.Tap(thread.SendCommand);
-            // A change made while a sync runs waits for the next one, so the reply's sync ends first.
+            // A change made while a sync runs waits for the next one: each step here starts once the last sync ended.
             _app.WaitFor(() => OnServer("select fldNotification from tblNotification where fldContent = 'Wednesday works'") != null && !c.IsSyncInProgress);
             _app.Tap(thread.EditCommand);
             var messages = InFront<FPListView>();
