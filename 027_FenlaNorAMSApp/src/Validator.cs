@@ -145,6 +145,13 @@ namespace FenlaNor.AMS.App
                             fieldValueId = scExerciseDictionaryItem.SCExercise.ExerciseId;
                         }
                         break;
+                    case EntityType.InjuryCode:
+                        InjuryCodeDictionaryItem injuryCodeDictionaryItem;
+                        if (entityDictionary.InjuryCodeDictionary.TryGetValue(codeIndex, out injuryCodeDictionaryItem))
+                        {
+                            fieldValueId = injuryCodeDictionaryItem.Id;
+                        }
+                        break;
                     case EntityType.MedicalEvent:
                         MedicalEventDictionaryItem medicalEventDictionaryItem;
                         if (entityDictionary.MedicalEventDictionary.TryGetValue(codeIndex, out medicalEventDictionaryItem))
@@ -323,6 +330,7 @@ namespace FenlaNor.AMS.App
             switch (valueType)
             {
                 case FPValueType.String:
+                case FPValueType.Memo:
                     {
                         string value = rawValue;
                         if (value == null) value = "";

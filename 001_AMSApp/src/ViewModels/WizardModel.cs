@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Globalization;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
@@ -348,6 +349,11 @@ namespace AMSApp.ViewModels
                     {
                         result.Add(value);
                     }
+                    else if (field.LayoutId != SourceLayout.LayoutId && _values.TryGetValue(Tuple.Create(SourceLayout.LayoutId, field.MedicalFieldType), out LayoutFieldValue held))
+                    {
+                        // A value held for the source field that this page's field fills, as a repeated record gives them.
+                        result.Add(new LayoutFieldValue { LayoutField = field, Value = held.Value });
+                    }
                     else if (PageAction == PageAction.Add)
                     {
                         TypedValue latest = GetLatestValue(dal, field);
@@ -546,6 +552,9 @@ namespace AMSApp.ViewModels
                 return await SaveMedicalAsync(sourceValues);
             }
             List<AssessmentField> assessmentFields = LayoutHelper.ToLayoutFieldTestFields(sourceValues, EntityDictionary).Select(x => x.AssessmentField).ToList();
+            // A value the field can't take is left out of the fields above; its conversion error is shown with the layout's.
+            List<string> conversionErrors = sourceValues.Select(x => Validator.UpdateAssessmentField(EntityDictionary, out _, x.LayoutField, x.Value, CultureInfo.InvariantCulture))
+                .Where(x => !string.IsNullOrEmpty(x)).ToList();
 
             bool isNew = PageAction == PageAction.Add;
             PageAction saveAction = isNew ? PageAction.Add : PageAction.Edit;
@@ -561,7 +570,8 @@ namespace AMSApp.ViewModels
                 DateTime now = DateTime.UtcNow;
                 IList<string> errors = LayoutHelper.AssessmentValidateMulti(dal, gaDataAccess, userContext, SourceLayout, saveAction, PersonIds, TestDate, EntityDictionary, assessmentFields, ParentLayoutFields,
                     CreatorId, ExpressionExtraFunctions.Instance, isNew ? 28 : AssessmentId, now, now, PersonIds[0], _sport, noFiles);
-                if (errors != null && errors.Count > 0)
+                errors = conversionErrors.Concat(errors ?? new string[0]).Distinct().ToList();
+                if (errors.Count > 0)
                 {
                     IsBusy = false;
                     await NavigationManager.GetDialog().DisplayAlert(AMSStrings.Error, string.Join("\n", errors), AMSStrings.OK);
@@ -645,7 +655,11 @@ namespace AMSApp.ViewModels
                     valueStore.SetValue(fieldId, value.Int32Value);
                     break;
                 case FieldValueType.String:
-                    valueStore.SetValue(fieldId, value.StringValue);
+                    // Blank text is no value, as for an assessment, so a required field's check sees it missing.
+                    if (string.IsNullOrEmpty(value.StringValue))
+                        valueStore.ClearValue(fieldId);
+                    else
+                        valueStore.SetValue(fieldId, value.StringValue);
                     break;
                 case FieldValueType.DateTime:
                     valueStore.SetValue(fieldId, value.DateTimeValue);
