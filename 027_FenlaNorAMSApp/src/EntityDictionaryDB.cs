@@ -39,6 +39,7 @@ namespace FenlaNor.AMS.App
                 case FPControlType.LayoutMultiTab:
                 case FPControlType.Formula:
                 case FPControlType.PersonPicker:
+                case FPControlType.InjuryCodePicker:
                 case FPControlType.Accordion:
                 case FPControlType.TextList:
                 case FPControlType.TableLayout:

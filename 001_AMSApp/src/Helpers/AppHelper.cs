@@ -329,15 +329,14 @@ namespace AMSApp.Helpers
                 };
                 foreach (var item in GetConsultationDefaultToolbarItems(carouselPage, "SelectedConsultationDetailsModel.", device))
                     carouselPage.ToolbarItems.Add(item);
-                carouselPage.Carousel.SetBinding(CarouselLayout.ItemsSourceProperty, "ConsultationsByMedicalEventModel");
-
                 foreach (LayoutViewModel cm in typedModel.ConsultationsByMedicalEventModel)
                 {
                     cm.NavigationManager = new NavigationManager(carouselPage);
                     // Each consultation model is registered by instance, because the template
-                    // selector looks templates up by the item object itself.
+                    // selector looks templates up by the item object itself; the items are bound after.
                     carouselPage.DataTemplateSelector.Register(cm, new DataTemplate(typeof(LayoutView)));
                 }
+                carouselPage.Carousel.SetBinding(CarouselLayout.ItemsSourceProperty, "ConsultationsByMedicalEventModel");
                 carouselPage.Carousel.SetBinding(CarouselLayout.SelectedItemProperty, "SelectedConsultationDetailsModel");
                 consultationDefaultPage.Children.Add(carouselPage);
                 // Swiping changes the selected item, so the carousel title and the tab title are

@@ -9,7 +9,7 @@ namespace AMSApp.Renderers
     /// filtered by typing (layout fields in display mode 4). SelectedItemChangedCommand runs with
     /// the new item each time the selection changes.
     /// </summary>
-    public class FPPickerView : Picker
+    public class FPPickerView : Picker, IListView
     {
         public static readonly BindableProperty BorderColorProperty = BindableProperty.Create("BorderColor", typeof(Color), typeof(FPPickerView), Color.Default, BindingMode.OneWay);
         public static readonly BindableProperty BorderWidthProperty = BindableProperty.Create("BorderWidth", typeof(double), typeof(FPPickerView), 0d, BindingMode.OneWay);

@@ -1,6 +1,7 @@
 using FenlaNor.AMS.App;
 using FenlaNor.AMS.Core;
 using FenlaNor.AMS.Metadata;
+using FenlaNor.AMS.Xamarin.Core;
 using FenlaNor.AMS.Xamarin.Forms;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -30,7 +31,13 @@ namespace AMSApp.Renderers
             {
                 Searchable = true
             };
-            Content = Picker;
+            // The button beside the picker opens the injury code page, whose choice selects the picker's item.
+            Button = new FenlaNor.AMS.Xamarin.Forms.FPButtonView { Text = Resolver.Resolve<IAMSStrings>().Injury };
+            Button.Clicked += Button_Clicked;
+            var grid = new Grid { ColumnDefinitions = { new ColumnDefinition(), new ColumnDefinition { Width = GridLength.Auto } } };
+            grid.Children.Add(Picker, 0, 0);
+            grid.Children.Add(Button, 1, 0);
+            Content = grid;
         }
 
         private Command _pickerButtonClickedCommand;

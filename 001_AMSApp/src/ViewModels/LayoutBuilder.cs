@@ -1313,15 +1313,13 @@ namespace AMSApp.ViewModels
                         {
                             ListControlValue selected = injuryCodePicker.Picker.SelectedItem as ListControlValue;
 
-                            // Injury codes go out as invariant-culture strings, matching the
-                            // string path that SetValue parses back through
-                            // ConsultationLayoutValues.GetInjurySelection.
+                            // The injury code goes out as an Int32, as a dropdown's entity value does.
                             if (selected != null && selected.Value != 28)
                             {
                                 result = new TypedValue()
                                 {
-                                    Type = FieldValueType.String,
-                                    StringValue = selected.Value.ToString(CultureInfo.InvariantCulture)
+                                    Type = FieldValueType.Int32,
+                                    Int32Value = selected.Value
                                 };
                             }
                         }

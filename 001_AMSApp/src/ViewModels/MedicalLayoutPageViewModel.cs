@@ -130,10 +130,8 @@ namespace AMSApp.ViewModels
                 {
                     var controlValue = (ListControlValue)s;
                     var vm = await SelectAssessmentViewModel.GetEditAssessmentViewModel(DALContainer, controlValue.Value, Person.PersonId, _platformApp, _amsStrings, IFPFileStorageFactory.Get(), Resolver.Resolve<IReachability>(), true, true);
-                    // Unlike SelectItemCommand, this pushes the page mapped from the model rather
-                    // than the model itself.
                     if (vm != null)
-                        await NavigationManager.GetNavigation().PushAsync(NavigationHelperMappings.Instance.GetPage(vm));
+                        await NavigationManager.GetNavigation().PushAsync(vm);
                     else
                         await NavigationManager.GetDialog().DisplayAlert("Not supported", "This layout has not been configured for your device", "OK");
                 });

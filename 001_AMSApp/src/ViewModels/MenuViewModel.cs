@@ -681,8 +681,8 @@ namespace AMSApp.ViewModels
 
                 Dictionary<int, LayoutFieldRolePermission> permission = dal.GetLayoutFieldRolePermissions(new int[] { layout.LayoutId }, dalContainer.UserContext.Role).ToDictionary(x => x.LayoutFieldId);
 
-                // A new record of the layout about the person, entered by the current user.
-                LayoutModel layoutModel = LayoutViewModel.CreateLayoutModel(dal, gaDataAccess, dalContainer.UserContext, layoutId, personId, dalContainer.UserContext.User, dalContainer.Preferences.GetStoredSiteId(), new AssessmentValueStore(dalContainer, new AssessmentField[0], layoutFields, null, DateTime.Now.Date, dalContainer.Preferences.GetStoredSiteId(), IFPFileStorageFactory.Get(), Resolver.Resolve<IReachability>(), person.PersonId, layout, dictionary, PageAction.Add, permission, new LatestValueHelper()), dalContainer.Preferences);
+                // The person's own values, shown for viewing and edited from there.
+                LayoutModel layoutModel = LayoutViewModel.CreateLayoutModel(dal, gaDataAccess, dalContainer.UserContext, layoutId, personId, dalContainer.UserContext.User, dalContainer.Preferences.GetStoredSiteId(), new PersonValueResolver(dalContainer, Resolver.Resolve<IReachability>(), person, sport, layoutFields, PageAction.View, dictionary, layout, permission), dalContainer.Preferences);
                 layoutViewModel = new LayoutViewModel(dalContainer, layoutModel);
                 layoutViewModel.Model.Mode = ConsultationListPageViewModel.GetLayoutRenderMode(true);
             }
