@@ -1,0 +1,117 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using AMSApp;
+using AMSApp.Helpers;
+using AMSApp.Renderers;
+using AMSApp.ViewModels;
+using FenlaNor.AMS.App;
+using FenlaNor.AMS.Core;
+using FenlaNor.AMS.Layouts;
+using FenlaNor.AMS.Metadata;
+using Xunit;
+
+namespace AMS.Tests
+{
+    /// <summary>
+    /// How a layout's entered values become stored values (wizard pages, memos, dropdowns, injury
+    /// codes) and the profile layout's person values, through the app's own code.
+    /// </summary>
+    [Collection("App")]
+    public sealed class LayoutValueRulesTests : IDisposable
+    {
+        readonly AppTestContext _app;
+        readonly LocalStore _store = new LocalStore();
+        readonly DbAccessLayerContainer _c;
+
+        public LayoutValueRulesTests(AppTestContext app)
+        {
+            _app = app;
+            _c = app.SignIn(_store);
+        }
+
+        public void Dispose() => _store.Dispose();
+
+        // A wizard field that fills one source field: a field without a second medical field type splits into that one value.
+        [Fact]
+        public void WizardFieldWithoutASecondMedicalFieldFillsOnlyItsSourceField()
+        {
+            var source = new LayoutField { LayoutId = 1, FieldId = 4, ControlType = FPControlType.TextBox };
+            var wizard = new LayoutField { LayoutId = 3, FieldId = 4, ControlType = FPControlType.TextBox };
+            wizard.MedicalFieldType = 4;
+            var values = LayoutHelper.GetSourceValuesForOneLayoutField(new[] { source }, wizard, new TypedValue { Type = FieldValueType.Int32, Int32Value = 3 });
+            Assert.Same(source, values.Single().LayoutField);
+        }
+
+        // A memo keeps its text; a number over the field's maximum is refused with a message.
+        [Fact]
+        public void MemoTextIsKeptAndATooLargeNumberIsRefused()
+        {
+            var memo = new LayoutField { FieldId = 5, Name = "txtNotes", ControlType = FPControlType.TextBox, ValueType = FPValueType.Memo };
+            string error = Validator.UpdateAssessmentField(new EntityDictionary(), out AssessmentField field, memo, new TypedValue { Type = FieldValueType.String, StringValue = "Slept well" }, CultureInfo.InvariantCulture);
+            Assert.Equal("", error);
+            Assert.Equal("Slept well", field.StringValue);
+
+            var mood = new LayoutField { FieldId = 4, Name = "txtMood", ControlType = FPControlType.TextBox, ValueType = FPValueType.Integer, MinValue = 1, MaxValue = 5 };
+            error = Validator.UpdateAssessmentField(new EntityDictionary(), out field, mood, new TypedValue { Type = FieldValueType.String, StringValue = "9" }, CultureInfo.InvariantCulture);
+            Assert.Equal("Invalid value for field txtMood (more than maximum)", error);
+        }
+
+        // An injury code dropdown stores the code's id; a code the dictionary lacks is an error.
+        [Fact]
+        public void InjuryCodeDropdownStoresTheCodesId()
+        {
+            var dictionary = new EntityDictionary();
+            dictionary.InjuryCodeDictionary.Add(1, new InjuryCodeDictionaryItem(1, "Hamstring strain", new InjuryCode { InjuryCodeId = 1, Name = "Hamstring strain" }));
+            var ddl = new LayoutField { FieldId = 2, Name = "ddlInjury", ControlType = FPControlType.DropDownList, EntityType = EntityType.InjuryCode };
+            Assert.Equal("", Validator.UpdateAssessmentField(dictionary, out AssessmentField field, ddl, new TypedValue { Type = FieldValueType.Int32, Int32Value = 1 }, CultureInfo.InvariantCulture));
+            Assert.Equal(1, field.IntegerValue);
+            Assert.NotEqual("", Validator.UpdateAssessmentField(dictionary, out field, ddl, new TypedValue { Type = FieldValueType.Int32, Int32Value = 5 }, CultureInfo.InvariantCulture));
+        }
+
+        // A layout dropdown and the injury code picker give their selected item's value as an Int32.
+        [Fact]
+        public void DropdownAndInjuryCodePickerGiveTheSelectedValue()
+        {
+            var items = new List<ListControlValue> { new ListControlValue { Value = 28, Text = "" }, new ListControlValue { Value = 2, Text = "Ankle sprain" } };
+            TypedValue dropdown = null, injury = null;
+            _app.Run(() =>
+            {
+                var picker = new FPPickerView { ItemsSource = items, SelectedItem = items[1] };
+                dropdown = LayoutBuilder.GetTypedValue(new LayoutField { ControlType = FPControlType.DropDownList }, picker);
+                var injuryPicker = new InjuryCodePicker();
+                injuryPicker.Picker.ItemsSource = items;
+                injuryPicker.Picker.SelectedItem = items[1];
+                injury = LayoutBuilder.GetTypedValue(new LayoutField { ControlType = FPControlType.InjuryCodePicker }, injuryPicker);
+            });
+            Assert.Equal((FieldValueType.Int32, 2), (dropdown.Type, dropdown.Int32Value));
+            Assert.Equal((FieldValueType.Int32, 2), (injury.Type, injury.Int32Value));
+        }
+
+        // Users → person → Profile: the profile layout shows the person's own values.
+        [Fact]
+        public void ProfileLayoutShowsThePersonsValues()
+        {
+            using (var dal = _c.OpenDAL())
+            {
+                foreach (dynamic row in new object[]
+                {
+                    new Person { PersonId = 8, FirstName = "Ava", LastName = "Lindqvist", Email = "ava@example.com" },
+                    new Sport { SportId = 1, Name = "Athletics" },
+                    new Layout { LayoutId = 15, Name = "Athlete profile", LayoutType = (int)LayoutType.ProfileTab, IsActive = true },
+                    new LayoutField { LayoutId = 15, FieldId = 2, Name = "txtFirst", ControlType = FPControlType.TextBox, ValueType = FPValueType.String, MedicalFieldType = (int)MedicalField.ProfileFirstName },
+                    new LayoutField { LayoutId = 15, FieldId = 6, Name = "txtEmail", ControlType = FPControlType.TextBox, ValueType = FPValueType.String, MedicalFieldType = (int)MedicalField.ProfilePrimaryEmail },
+                })
+                    dal.Orm.Insert(row.RecordData, null);
+            }
+            IValueStore values = _app.Run(() =>
+            {
+                using (var dal = _c.OpenDAL())
+                using (var ga = _c.OpenGADataAccess())
+                    return System.Threading.Tasks.Task.FromResult((IValueStore)MenuViewModel.GetPersonLayoutViewModel(_c, 8, dal, ga, 15).Model.ValueStore);
+            });
+            Assert.Equal(("Ava", "ava@example.com"), (values.GetStringValue(2), values.GetStringValue(6)));
+        }
+    }
+}
