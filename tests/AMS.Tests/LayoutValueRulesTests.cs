@@ -89,6 +89,32 @@ namespace AMS.Tests
             Assert.Equal((FieldValueType.Int32, 2), (injury.Type, injury.Int32Value));
         }
 
+        // A wizard's number over the field's maximum is refused with the field's message, as a missing required value is; nothing is stored.
+        [Fact]
+        public void WizardShowsAValueTheFieldCantTakeAndStoresNothing()
+        {
+            using (var dal = _c.OpenDAL())
+            {
+                PersonOrm.AddNew(new Person { PersonId = 7, FirstName = "Ann", LastName = "Lee", IsActive = true }, dal.Orm);
+                LayoutOrm.AddNew(new Layout { LayoutId = 1, Name = "Wellness", LayoutType = (int)LayoutType.Assessment, IsActive = true, RegionId = 1, LayoutWidth = 300, LayoutHeight = 100 }, dal.Orm);
+                LayoutFieldOrm.AddNew(new LayoutField { LayoutId = 1, FieldId = 4, Name = "txtMood", ControlType = FPControlType.TextBox, ValueType = FPValueType.Integer, MinValue = 1, MaxValue = 5, Width = 100, Height = 30 }, dal.Orm);
+                LayoutPermissionOrm.AddNew(new LayoutPermission { LayoutId = 1, RoleId = 3, RegionId = 1, Existence = true, CanAdd = true, CanViewIfAboutMe = true, CanAccessViaApp = true }, dal.Orm);
+            }
+            var wizard = _app.Run(() => SelectAssessmentViewModel.GetWizardModel(new WizardLayoutViewModel(_c, 1, (int)AssessmentDefaultShowMode.Unknown, new[] { 7 }, false)));
+            _app.Run(() => Resolver.Resolve<AMSApp.Helpers.Interfaces.INavigationHelper>().PushAsync(wizard));
+            _app.Current<WizardModel>();
+            Xamarin.Forms.Entry entry = null;
+            _app.WaitFor(() => (entry = Descendants(_app.Front).OfType<Xamarin.Forms.Entry>().SingleOrDefault()) != null);
+            _app.Run(() => entry.Text = "9");
+            _app.Tap(wizard.SaveCommand);
+            Assert.Equal("Invalid value for field txtMood (more than maximum)", _app.Answer().Message);
+            using (var dal = _c.OpenDAL())
+                Assert.Empty(AssessmentOrm.FindAll(dal.Orm));
+        }
+
+        static IEnumerable<Xamarin.Forms.Element> Descendants(Xamarin.Forms.Element e) =>
+            new[] { e }.Concat(((Xamarin.Forms.IElementController)e).LogicalChildren.SelectMany(Descendants));
+
         // Users → person → Profile: the profile layout shows the person's own values.
         [Fact]
         public void ProfileLayoutShowsThePersonsValues()
