@@ -112,6 +112,46 @@ namespace AMS.Tests
                 Assert.Empty(AssessmentOrm.FindAll(dal.Orm));
         }
 
+        // A repeated record's values, held for the source layout's fields, fill the wizard page's fields that point at them.
+        [Fact]
+        public void HeldSourceValuesFillTheWizardPagesFields()
+        {
+            using (var dal = _c.OpenDAL())
+            {
+                PersonOrm.AddNew(new Person { PersonId = 7, FirstName = "Ann", LastName = "Lee", IsActive = true }, dal.Orm);
+                LayoutOrm.AddNew(new Layout { LayoutId = 1, Name = "Physio", LayoutType = (int)LayoutType.Assessment, IsActive = true, RegionId = 1 }, dal.Orm);
+                LayoutOrm.AddNew(new Layout { LayoutId = 3, Name = "Physio", LayoutType = (int)LayoutType.AssessmentWizard, ParentLayoutId = 1, IsActive = true, RegionId = 1 }, dal.Orm);
+                LayoutFieldOrm.AddNew(new LayoutField { LayoutId = 1, FieldId = 6, Name = "txtNotes", ControlType = FPControlType.TextBox, ValueType = FPValueType.Memo }, dal.Orm);
+                LayoutFieldOrm.AddNew(new LayoutField { LayoutId = 3, FieldId = 1, Name = "txtNotes", ControlType = FPControlType.TextBox, ValueType = FPValueType.Memo, MedicalFieldType = 6 }, dal.Orm);
+            }
+            var wizard = _app.Run(() => SelectAssessmentViewModel.GetWizardModel(new WizardLayoutViewModel(_c, 1, (int)AssessmentDefaultShowMode.Unknown, new[] { 7 }, false)));
+            var notes = new TypedValue { Type = FieldValueType.String, StringValue = "Ice and rest" };
+            wizard.SetValues(new[] { new LayoutFieldValue { LayoutField = wizard.ParentLayoutFields.Single(), Value = notes } });
+            LayoutFieldValue shown = _app.Run(() => System.Threading.Tasks.Task.FromResult(wizard.GetCurrentValues().Single()));
+            Assert.Equal((3, 1, "Ice and rest"), (shown.LayoutField.LayoutId, shown.LayoutField.FieldId, shown.Value.StringValue));
+        }
+
+        // An injury code picker's field loads the injury codes and the body region and category code types that the picker lists.
+        [Fact]
+        public void InjuryCodePickerFieldLoadsInjuryCodesAndTheirCodeTypes()
+        {
+            EntityDictionary dictionary;
+            using (var dal = _c.OpenDAL())
+            using (var ga = _c.OpenGADataAccess())
+            {
+                InjuryCodeOrm.AddNew(new InjuryCode { InjuryCodeId = 1, Name = "Hamstring strain", IsActive = true }, dal.Orm);
+                foreach (int codeType in new[] { 76, 77, 185 })
+                {
+                    CodeTypeOrm.AddNew(new CodeType { CodeTypeId = codeType, Description = "Type " + codeType, IsActive = true }, dal.Orm);
+                    CodeOrm.AddNew(new Code { CodeTypeId = codeType, CodeId = 1, Text = "First", IsActive = true }, dal.Orm);
+                }
+                var picker = new LayoutField { LayoutId = 10, FieldId = 4, ControlType = FPControlType.InjuryCodePicker, EntityType = EntityType.InjuryCode };
+                dictionary = EntityDictionaryDB.LoadEntityDictionaryFromLayoutFields(dal, ga, new[] { picker }, _c.UserContext, 1, 7, false);
+            }
+            Assert.Equal("Hamstring strain", dictionary.InjuryCodeDictionary[1].InjuryCode.Name);
+            Assert.True(dictionary.CodeTypeDictionary.ContainsKey(76) && dictionary.CodeTypeDictionary.ContainsKey(77));
+        }
+
         static IEnumerable<Xamarin.Forms.Element> Descendants(Xamarin.Forms.Element e) =>
             new[] { e }.Concat(((Xamarin.Forms.IElementController)e).LogicalChildren.SelectMany(Descendants));
 
