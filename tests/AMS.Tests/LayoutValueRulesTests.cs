@@ -152,6 +152,27 @@ namespace AMS.Tests
             Assert.True(dictionary.CodeTypeDictionary.ContainsKey(76) && dictionary.CodeTypeDictionary.ContainsKey(77));
         }
 
+        // A medical layout's wizard left with its required text empty is refused with the field's message.
+        [Fact]
+        public void MedicalWizardRefusesAnEmptyRequiredText()
+        {
+            using (var dal = _c.OpenDAL())
+            {
+                PersonOrm.AddNew(new Person { PersonId = 7, FirstName = "Ann", LastName = "Lee", IsActive = true }, dal.Orm);
+                LayoutOrm.AddNew(new Layout { LayoutId = 20, Name = "Doctor", LayoutType = (int)LayoutType.DoctorConsultationInitial, IsActive = true, RegionId = 1 }, dal.Orm);
+                LayoutOrm.AddNew(new Layout { LayoutId = 21, Name = "Doctor", LayoutType = (int)LayoutType.AssessmentWizard, ParentLayoutId = 20, IsActive = true, RegionId = 1, LayoutWidth = 300, LayoutHeight = 100 }, dal.Orm);
+                LayoutFieldOrm.AddNew(new LayoutField { LayoutId = 20, FieldId = 200, Name = "History", ControlType = FPControlType.TextBox, ValueType = FPValueType.String, Required = true,
+                    MedicalFieldType = (int)MedicalField.ConsultationField }, dal.Orm);
+                LayoutFieldOrm.AddNew(new LayoutField { LayoutId = 21, FieldId = 1, Name = "History", ControlType = FPControlType.TextBox, ValueType = FPValueType.String, MedicalFieldType = 200, Width = 100, Height = 30 }, dal.Orm);
+            }
+            var wizard = _app.Run(() => SelectAssessmentViewModel.GetWizardModel(new WizardLayoutViewModel(_c, 20, (int)AssessmentDefaultShowMode.Unknown, new[] { 7 }, false)));
+            _app.Run(() => Resolver.Resolve<AMSApp.Helpers.Interfaces.INavigationHelper>().PushAsync(wizard));
+            _app.Current<WizardModel>();
+            _app.WaitFor(() => Descendants(_app.Front).OfType<Xamarin.Forms.Entry>().Any());
+            _app.Tap(wizard.SaveCommand);
+            Assert.Contains("No value supplied for required field History", _app.Answer().Message);
+        }
+
         static IEnumerable<Xamarin.Forms.Element> Descendants(Xamarin.Forms.Element e) =>
             new[] { e }.Concat(((Xamarin.Forms.IElementController)e).LogicalChildren.SelectMany(Descendants));
 
