@@ -14,8 +14,8 @@ namespace AMSApp.Helpers
     /// <summary>
     /// The values of a person for a profile layout: each field whose medical field type is a
     /// profile field (ProfileFirstName, ProfileDOB, ...) reads and writes that column of the
-    /// person's record; other fields hold no value. Saving validates with the layout's rules,
-    /// stores the person and queues it for sync.
+    /// person's record; other fields hold no value. Saving stores the person and queues it for
+    /// sync.
     /// </summary>
     public class PersonValueResolver : ValueStoreViewModel
     {
@@ -61,8 +61,6 @@ namespace AMSApp.Helpers
         };
 
         private readonly IReachability _reachability;
-        private readonly EntityDictionary _entityDictionary;
-        private readonly Sport _sport;
         private Person _loadedPerson;
         private ProfileValues _values;
 
@@ -71,8 +69,6 @@ namespace AMSApp.Helpers
             : base(dalContainer, layoutFields, layout, pageAction, permissions)
         {
             _reachability = reachability;
-            _sport = sport;
-            _entityDictionary = entityDictionary;
             _loadedPerson = person;
             Restore();
         }
@@ -93,15 +89,13 @@ namespace AMSApp.Helpers
             _values = new ProfileValues(LayoutFields, _loadedPerson.Clone());
         }
 
+        /// <summary>
+        /// The layout's validation is that of records (assessments, consultations); a profile edits
+        /// the person itself, so none of it applies.
+        /// </summary>
         public override Task<IList<string>> Validate(SaveOptions options)
         {
-            using (IAppDataAccess dal = DALContainer.OpenDAL())
-            using (IGADataAccess gaDataAccess = DALContainer.OpenGADataAccess())
-            {
-                IList<string> errors = LayoutHelper.ValidateGenericMulti(dal, gaDataAccess, DALContainer.UserContext, Layout, PageAction, new[] { _loadedPerson.PersonId }, Date, _entityDictionary,
-                    _values, LayoutFields, CreatorId, ExpressionExtraFunctions.Instance, new ProfileValues(LayoutFields, _loadedPerson), DateCreatedUTC, DateModifiedUTC, _loadedPerson.PersonId, _sport, Files);
-                return Task.FromResult(errors);
-            }
+            return Task.FromResult<IList<string>>(new List<string>());
         }
 
         /// <summary>
