@@ -86,7 +86,8 @@ namespace AMS.Tests
             Assert.Equal((7.0, 9.0), ((double)stored[first], (double)stored[second]));
         }
 
-        // Ben's seeded password has expired: sign-in opens the new-password sheet; the new password is taken, the sign-in goes on,
+        // Ben's seeded password has expired: sign-in opens the new-password sheet; the new password is taken, the sign-in goes on
+        // through the click-through agreement,
         // and the new password signs in from then on.
         [Fact]
         public void ExpiredPasswordAtSignInIsRenewedAndSignsIn()
@@ -104,6 +105,10 @@ namespace AMS.Tests
             renew.NewPassword = renew.ConfirmPassword = "Renewed-789";
             _app.Tap(renew.OKCommand);
             Assert.Equal(_s.PasswordUpdated, _app.Answer().Message);
+            // Ben has not yet accepted the click-through agreement: it follows, and accepting it ends the sign-in.
+            var agreement = _app.Current<ProcessLegalAgreementViewModel>();
+            agreement.IHaveReadTheStatementAboveChecked = true;
+            _app.Tap(agreement.AcceptCommand);
             _app.WaitFor(() => AppHelper.FPCurrent.IsLoaded && model.DALContainer != null && AppHelper.FPCurrent.DALContainer == model.DALContainer);
 
             Assert.Equal(3, _app.SignInAs("ben", "Renewed-789").UserContext.User);
