@@ -5,9 +5,9 @@ using Xamarin.Forms;
 namespace AMSApp.Renderers
 {
     /// <summary>
-    /// Picker with a border, inner padding and a Font. Searchable asks for a list that can be
-    /// filtered by typing (layout fields in display mode 4). SelectedItemChangedCommand runs with
-    /// the new item each time the selection changes.
+    /// Picker with a border, inner padding and a Font. Its items are list items, shown by their
+    /// Text. Searchable asks for a list that can be filtered by typing (layout fields in display
+    /// mode 4). SelectedItemChangedCommand runs with the new item each time the selection changes.
     /// </summary>
     public class FPPickerView : Picker
     {
@@ -17,14 +17,29 @@ namespace AMSApp.Renderers
         public static readonly BindableProperty SearchableProperty = BindableProperty.Create("Searchable", typeof(bool), typeof(FPPickerView), false, BindingMode.OneWay);
         public static readonly BindableProperty SelectedItemChangedCommandProperty = BindableProperty.Create("SelectedItemChangedCommand", typeof(ICommand), typeof(FPPickerView), null, BindingMode.OneWay);
 
+        private bool _selectionChangedPending;
+
         public FPPickerView()
         {
+            ItemDisplayBinding = new Binding(nameof(FenlaNor.AMS.App.IListItem.Text));
             SelectedIndexChanged += (sender, e) =>
             {
-                if (SelectedItemChangedCommand != null && SelectedItemChangedCommand.CanExecute(SelectedItem))
+                // Runs once the selection has settled: a selection that the command itself sets
+                // (reloading the items) while the picker is still setting this one is queued by the
+                // picker, and would run the command again with a passing item.
+                if (_selectionChangedPending)
                 {
-                    SelectedItemChangedCommand.Execute(SelectedItem);
+                    return;
                 }
+                _selectionChangedPending = true;
+                Device.BeginInvokeOnMainThread(() =>
+                {
+                    _selectionChangedPending = false;
+                    if (SelectedItemChangedCommand != null && SelectedItemChangedCommand.CanExecute(SelectedItem))
+                    {
+                        SelectedItemChangedCommand.Execute(SelectedItem);
+                    }
+                });
             };
         }
 

@@ -162,7 +162,8 @@ namespace AMSApp.ViewModels
         public string EnableLocalStorageAsMediaSourceText => AMSStrings.UseLocalVideoWhenAvailable;
 
         /// <summary>
-        /// The user's AppUseLocalStorageAsMediaSource preference, stored and queued for upload.
+        /// The user's AppUseLocalStorageAsMediaSource preference, stored and queued for upload when
+        /// it changes (the switch's binding sets it again each time the page is shown).
         /// </summary>
         public bool AppUseLocalStorageAsMediaSource
         {
@@ -175,6 +176,8 @@ namespace AMSApp.ViewModels
             }
             set
             {
+                if (value == AppUseLocalStorageAsMediaSource)
+                    return;
                 var userContext = DALContainer.UserContext;
                 using (var dal = DALContainer.OpenDAL())
                 {
@@ -226,7 +229,8 @@ namespace AMSApp.ViewModels
 
         /// <summary>
         /// Opens the picked role membership's own store and hands it with its user context to
-        /// RoleSelected; the page switches the app over to it.
+        /// RoleSelected; the page switches the app over to it. A membership with no store here
+        /// yet is signed in to.
         /// </summary>
         public ICommand RoleMemberChangedCommand => Command(nameof(RoleMemberChangedCommand), async () =>
         {
@@ -255,8 +259,18 @@ namespace AMSApp.ViewModels
                 fileStorage, partialUserContext, new XmlExportTransformFactory(), true, true, preferences, preferences.GetExternalAuthParams());
             if (manager == null)
             {
-                await NavigationManager.GetDialog().DisplayAlert(AMSStrings.Error, AMSStrings.AnErrorOccurredWhileSigningIn, AMSStrings.OK);
-                SelectCurrentRoleMember();
+                // The membership's store was never opened on this device: sign in to it, which
+                // downloads its data and shows its menu.
+                var switchRole = await SelectRoleMemberViewModel.GetForSwitchRole(DALContainer, null);
+                var member = switchRole?.SiteToMembers.UserContexts.FirstOrDefault(x => x.RoleMembership == item.Value);
+                if (member == null)
+                {
+                    await NavigationManager.GetDialog().DisplayAlert(AMSStrings.Error, AMSStrings.AnErrorOccurredWhileSigningIn, AMSStrings.OK);
+                    SelectCurrentRoleMember();
+                    return;
+                }
+                switchRole.NavigationManager = NavigationManager;
+                switchRole.SelectCommand.Execute(member);
                 return;
             }
             var dalContainer = AppHelper.GetDALContainer(preferences, DependencyService.Get<IFPNotificationStore>(), fileStorage, partialUserContext, manager);
