@@ -71,7 +71,8 @@ namespace FenlaNor.AMS.Xamarin.Forms
                 propertyChanged: (b, o, n) => ((CollectionView)b).UpdateSelection());
 
         public static readonly BindableProperty EmptyTextProperty =
-            BindableProperty.Create(nameof(EmptyText), typeof(string), typeof(CollectionView), string.Empty);
+            BindableProperty.Create(nameof(EmptyText), typeof(string), typeof(CollectionView), string.Empty,
+                propertyChanged: (b, o, n) => ((CollectionView)b).UpdateEmpty());
 
         private readonly Grid _grid;
         private readonly Label _empty;
@@ -201,9 +202,14 @@ namespace FenlaNor.AMS.Xamarin.Forms
                 tile.GestureRecognizers.Add(new TapGestureRecognizer { Command = new Command(() => OnItemTapped(item)) });
                 _tiles.Add(new KeyValuePair<object, Border>(item, tile));
             }
-            _empty.IsVisible = _tiles.Count == 0 && !string.IsNullOrEmpty(EmptyText);
+            UpdateEmpty();
             UpdateSelection();
             Arrange();
+        }
+
+        private void UpdateEmpty()
+        {
+            _empty.IsVisible = _tiles.Count == 0 && !string.IsNullOrEmpty(EmptyText);
         }
 
         private View CreateItemView(object item)

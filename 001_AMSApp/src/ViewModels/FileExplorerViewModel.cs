@@ -239,8 +239,10 @@ namespace AMSApp.ViewModels
                 var storedFiles = dal.GetStoredFiles(_folderId);
                 var fileImages = GetStoredFileIdToImageSourceDictionary(storedFiles, new GenericImageUrlResolver(GetFilenameToImageUrlDictionary(storedFiles, siteId)),
                     GetExistingStoredFileNames(storedFiles, siteId), siteId, DALContainer.FileStorage, DALContainer.Preferences);
+                // Group folders are those of the groups the user chose to see (none chosen: all).
+                var visibleGroupIds = new PersonPreferenceHelper(dal, userContext).GetInt32CSVArray(PreferenceStringIds.IOSAssessmentEntrySyncSpecificGroupIds);
                 var items = FileExplorerHelper.GetFileExplorerItems(dal, userContext, _folderType, _folderId, _personOrGroupId, fileImages,
-                    new Dictionary<FileExplorerHelper.FolderKey, IFPImageSource>(), _amsStrings, DALContainer.GetFileHandler(), store, false, false, false, null);
+                    new Dictionary<FileExplorerHelper.FolderKey, IFPImageSource>(), _amsStrings, DALContainer.GetFileHandler(), store, false, false, false, visibleGroupIds);
                 return items.Where(x =>
                 {
                     var file = x as StoredFileListItem;

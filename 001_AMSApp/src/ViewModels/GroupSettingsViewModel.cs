@@ -113,10 +113,25 @@ namespace AMSApp.ViewModels
 				// Reads from _allItems, not Items, so checked groups hidden by the current search
 				// are still saved. An empty list is what select-all stands for: show every group.
 				var ids = _allItems.Where(x=> x.Checked).Select(x => x.Value ).ToList();
-				var pref = new PersonPreferenceHelper(dal, DALContainer.UserContext);
+				var userContext = DALContainer.UserContext;
+				var pref = new PersonPreferenceHelper(dal, userContext);
 				pref.SetInt32CSVArray( FenlaNor.AMS.Metadata.PreferenceStringIds.IOSAssessmentEntrySyncSpecificGroupIds, ids);
+				// Queued for upload, so the next sync does not bring back the server's copy.
+				var preference = PersonPreferenceDataAccess.FindPersonPreferenceOrDefault(dal, userContext.User, userContext.Role, userContext.RoleMembership, userContext.Region, FenlaNor.AMS.Metadata.PreferenceStringIds.IOSAssessmentEntrySyncSpecificGroupIds);
+				if (preference != null)
+					SyncParams.WritePendingUpload(dal, preference.RecordData);
 				DALContainer.Manager.SaveWithoutWaitingToComplete();
 				await NavigationManager.GetNavigation().PopAsync();
+			}
+		}
+
+		ICommand _cancelCommand;
+		public ICommand CancelCommand
+		{
+			get
+			{
+				_cancelCommand = _cancelCommand ?? _commandFactory.Create(async s => await NavigationManager.GetNavigation().PopAsync());
+				return _cancelCommand;
 			}
 		}
 
