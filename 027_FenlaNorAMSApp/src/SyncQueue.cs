@@ -15,15 +15,16 @@ namespace FenlaNor.AMS.App
         private static readonly SemaphoreSlim _queue = new SemaphoreSlim(1, 1);
 
         /// <summary>
-        /// Sends what syncParams lists and, with getData, fetches the server's data.
+        /// Sends what syncParams lists and, with getData, fetches the server's data. A sync that
+        /// the user asked for runs in SyncContext.AppForeground, which reports its failure.
         /// </summary>
-        public static async Task<SyncResult> EnqueueMessage(SyncParams syncParams, bool getData, DbAccessLayerContainer dalContainer)
+        public static async Task<SyncResult> EnqueueMessage(SyncParams syncParams, bool getData, DbAccessLayerContainer dalContainer, SyncContext context = SyncContext.None)
         {
             await _queue.WaitAsync();
             try
             {
                 await WaitForRunningSync(dalContainer);
-                return await new DALSyncHelper(dalContainer).Refresh(syncParams, getData, SyncContext.None);
+                return await new DALSyncHelper(dalContainer).Refresh(syncParams, getData, context);
             }
             finally
             {

@@ -1162,7 +1162,7 @@ namespace AMSApp.Helpers
                                     using (IAppDataAccess dal = DALContainer.OpenDAL())
                                     {
                                         SyncParams syncParams = SyncParams.GetSyncAllSyncParams(dal);
-                                        await SyncQueue.EnqueueMessage(syncParams, true, DALContainer);
+                                        await SyncQueue.EnqueueMessage(syncParams, true, DALContainer, SyncContext.AppForeground);
                                     }
                                 }
                             }

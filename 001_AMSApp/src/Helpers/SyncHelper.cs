@@ -45,6 +45,9 @@ namespace AMSApp.Helpers
                 case DbTable.PersonScheduleItem:
                     tableName = "Schedule Item";
                     break;
+                case DbTable.DeleteQueue:
+                    tableName = amsStrings.Delete;
+                    break;
             }
 
             return tableName;
@@ -154,7 +157,7 @@ namespace AMSApp.Helpers
                             }
                             // The fetch tables replace whatever the sync-all parameters chose.
                             syncParams.FetchTables = fetchTables;
-                            await SyncQueue.EnqueueMessage(syncParams, true, dalContainer);
+                            await SyncQueue.EnqueueMessage(syncParams, true, dalContainer, SyncContext.AppForeground);
                             return true;
                         }
                         break;

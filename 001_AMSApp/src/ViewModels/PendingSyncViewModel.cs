@@ -1,11 +1,13 @@
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
+using System.Globalization;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using AMSApp.Helpers;
+using AMSApp.Helpers.ListItems;
 using DalneTor.Metadata;
 using FenlaNor.AMS.AMSData;
 using FenlaNor.AMS.App;
@@ -187,15 +189,46 @@ namespace AMSApp.ViewModels
                     (ExtendedIListItem)new PersonFolderListItem(x, null, userContext.ToRoleMember(), store)));
                 Add(groups, DbTable.DeleteQueue, pending.DeleteQueueItems.Select(x =>
                     (ExtendedIListItem)new DeleteQueueListItem(x, AMSStrings)));
+                Add(groups, DbTable.PersonPreference, pending.PersonPreferences.Select(x => Row(ListItemType.Preference,
+                    KnownPreference.Preferences.FirstOrDefault(p => p.Key == x.PreferenceId)?.Name ?? x.PreferenceId.ToString(CultureInfo.InvariantCulture))));
+                Add(groups, DbTable.PersonScheduleItem, pending.PersonScheduleItems.Select(x => Row(ListItemType.ScheduleItem,
+                    x.Name + " " + PersonScheduleItem.FormatDateRange(x.DateStart, x.DateEnd))));
+                // The other kinds that the count on Settings includes, one row each under the kind's name.
+                var others = new Dictionary<DbTable, int>
+                {
+                    [DbTable.HealthDataPoint] = pending.HealthDataPoints.Count, [DbTable.Consultation] = pending.Consultations.Count,
+                    [DbTable.MedicalEvent] = pending.MedicalEvents.Count, [DbTable.Conversation] = pending.Conversations.Count,
+                    [DbTable.ConversationThread] = pending.ConversationThreads.Count, [DbTable.ConversationThreadComment] = pending.ConversationThreadComments.Count,
+                    [DbTable.ConversationThreadRole] = pending.ConversationThreadRoles.Count, [DbTable.PersonLegalAgreement] = pending.PersonLegalAgreements.Count,
+                    [DbTable.Audit] = pending.Audits.Count, [DbTable.SCExercise] = pending.Exercises.Count, [DbTable.SCExerciseTag] = pending.ExerciseTags.Count,
+                    [DbTable.SCEntitySessionExercise] = pending.EntitySessionExercises.Count, [DbTable.SCPersonSessionHistory] = pending.PersonSessionHistories.Count,
+                    [DbTable.Person] = pending.Persons.Count, [DbTable.SCPersonSessionBatch] = pending.PersonSessionBatches.Count, [DbTable.SCExerciseComment] = pending.ExerciseComments.Count
+                };
+                foreach (var other in others)
+                    Add(groups, other.Key, Enumerable.Range(1, other.Value).Select(x => Row(default, TableName(other.Key) + " " + x.ToString(CultureInfo.CurrentUICulture))));
             }
             return groups;
+        }
+
+        static ExtendedIListItem Row(ListItemType type, string text)
+        {
+            return new PendingRowListItem { ItemType = type, Text = text };
+        }
+
+        /// <summary>
+        /// The kind's name for the user; a kind without one is named as its table.
+        /// </summary>
+        string TableName(DbTable table)
+        {
+            var name = SyncHelper.GetTableName(table, AMSStrings);
+            return name == AMSStrings.Unspecified ? table.ToString() : name;
         }
 
         void Add(ObservableCollection<Grouping<string, ExtendedIListItem>> groups, DbTable table, IEnumerable<ExtendedIListItem> items)
         {
             var list = items.ToList();
             if (list.Count > 0)
-                groups.Add(new Grouping<string, ExtendedIListItem>(SyncHelper.GetTableName(table, AMSStrings), list));
+                groups.Add(new Grouping<string, ExtendedIListItem>(TableName(table), list));
         }
 
         public void Load()
