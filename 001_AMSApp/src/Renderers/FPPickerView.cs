@@ -7,7 +7,8 @@ namespace AMSApp.Renderers
     /// <summary>
     /// Picker with a border, inner padding and a Font. Its items are list items, shown by their
     /// Text. Searchable asks for a list that can be filtered by typing (layout fields in display
-    /// mode 4). SelectedItemChangedCommand runs with the new item each time the selection changes.
+    /// mode 4). SelectedItemChangedCommand runs with the new item each time the selection changes,
+    /// once the change has settled.
     /// </summary>
     public class FPPickerView : Picker
     {
