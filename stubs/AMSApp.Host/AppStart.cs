@@ -91,7 +91,7 @@ namespace AMSApp.Host
         private static void RegisterDependencies(Host host)
         {
             string data = host.Settings.DataFolder;
-            DependencyService.RegisterSingleton<IMediaPicker>(new HostMediaPicker());
+            DependencyService.RegisterSingleton<IMediaPicker>(new HostMediaPicker(data));
             DependencyService.RegisterSingleton<IUserDialogs>(new HostUserDialogs());
             DependencyService.RegisterSingleton<IFPNotificationStore>(new HostNotificationStore(host.Main));
             DependencyService.Register<IFPFileStorage, IsolatedFPFileStorage>();
@@ -110,17 +110,19 @@ namespace AMSApp.Host
             DependencyService.RegisterSingleton<IPhoneService>(new HostPhoneService());
             DependencyService.RegisterSingleton<IEmailService>(new HostEmailService());
             DependencyService.RegisterSingleton<IFileViewer>(new HostFileViewer(data));
-            DependencyService.RegisterSingleton<IFileUpload>(new HostFileUpload());
+            DependencyService.RegisterSingleton<IFileUpload>(new HostFileUpload(host.Main));
             DependencyService.RegisterSingleton<IVideoExporterFactory>(new HostVideoExporterFactory());
             DependencyService.Register<IDBHelperFactoryLoader, DBHelperFactoryLoader>();
             DependencyService.RegisterSingleton<IFileStorage>(new HostFileStorage());
             DependencyService.RegisterSingleton<IMeasureFonts>(new HostMeasureFonts());
             DependencyService.Register<ISyncErrorHandler, SyncErrorHandler>();
+            var videoStore = new HostVideoStore(data, host.Main);
+            DependencyService.RegisterSingleton<IVideoStore>(videoStore);
+            DependencyService.RegisterSingleton<ILocalVideoStore>(videoStore);
         }
 
         /// <summary>
         /// MainActivity.SetIoc, in its order. The factories read PlatformApp and AppHelper.FPCurrent when they run.
-        /// ILocalVideoStore and IVideoStore stay null: this device supports no offline video (as on a phone without it).
         /// </summary>
         private static void SetIoc(Host host)
         {

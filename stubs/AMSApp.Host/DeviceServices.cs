@@ -2,15 +2,19 @@
 // MainActivity.SetIoc registers: AndroidDevice, AndroidPlatformApp, the media picker, push notifications,
 // Google Fit, the keyboard and storage services, the e-mail, phone and file viewers, ...). Each answers as a
 // phone without that feature would; what a console can do (dialogs, the network state, the app's stored
-// preferences, its packaged files, reminders) it does for real. Built only with -p:HostWithApp=true.
+// preferences, its packaged files, reminders, picking media from a folder, uploads) it does for real. Built only
+// with -p:HostWithApp=true.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Http;
 using System.Net.NetworkInformation;
 using System.Threading;
 using System.Threading.Tasks;
+using AMSApp.DataAccess;
 using AMSApp.Helpers;
 using AMSApp.Platform.Interfaces;
 using AMSApp.ViewModels;
@@ -69,14 +73,15 @@ namespace AMSApp.Host
 #else
         public bool Debug => false;
 #endif
-        // Features that need the phone's hardware or services are not offered here.
-        public bool SupportsOfflineVideo => false;
+        // Features that need the phone's hardware or services are not offered here. Offline video is the host's video
+        // store; notifications are local ones (reminders, the Notifications menu): only push registration is missing.
+        public bool SupportsOfflineVideo => true;
         public bool SupportsReminders => true;
         public bool SupportsHealthData => false;
         public bool SupportsOutputToFile => false;
-        public bool SupportsFileUpload => false;
+        public bool SupportsFileUpload => true;
         public bool SupportsOverlayTextInOutputToFile => false;
-        public bool SupportsNotifications => false;
+        public bool SupportsNotifications => true;
         public bool SupportsCalendar => true;
         public bool SupportsSyncCalendarToDevice => false;
         public bool SupportsExerciseVideoLibrary => true;
@@ -128,22 +133,45 @@ namespace AMSApp.Host
     {
     }
 
-    /// <summary>The camera and gallery picker: this device has neither, so nothing is ever picked.</summary>
+    /// <summary>
+    /// The gallery picker: the photos and videos (by their extension) in the data folder's "media" folder, offered in
+    /// an action sheet; one is picked. This device has no camera.
+    /// </summary>
     public sealed class HostMediaPicker : IMediaPicker
     {
+        private static readonly string[] Photos = { ".jpg", ".jpeg", ".png", ".gif" };
+        private static readonly string[] Videos = { ".mp4", ".mov", ".m4v", ".3gp", ".webm", ".mkv" };
+        private readonly string _folder;
+
+        public HostMediaPicker(string dataFolder)
+        {
+            _folder = Path.Combine(dataFolder, "media");
+            Directory.CreateDirectory(_folder);
+        }
+
         public bool IsCameraAvailable => false;
-        public bool IsPhotosSupported => false;
-        public bool IsVideosSupported => false;
+        public bool IsPhotosSupported => true;
+        public bool IsVideosSupported => true;
         public EventHandler<MediaPickerArgs> OnMediaSelected { get; set; }
         public EventHandler<MediaPickerErrorArgs> OnError { get; set; }
 
         public Task<bool> Initialize() => Task.FromResult(IsCameraAvailable);
-        public Task<MediaFile> SelectPhotoAsync(CameraMediaStorageOptions options) => Task.FromResult<MediaFile>(null);
-        public Task<IList<MediaFile>> SelectPhotosAsync(CameraMediaStorageOptions options) => Task.FromResult<IList<MediaFile>>(new List<MediaFile>());
+        public Task<MediaFile> SelectPhotoAsync(CameraMediaStorageOptions options) => Pick(Photos);
+        public async Task<IList<MediaFile>> SelectPhotosAsync(CameraMediaStorageOptions options) => Many(await Pick(Photos));
         public Task<MediaFile> TakePhotoAsync(CameraMediaStorageOptions options) => Task.FromResult<MediaFile>(null);
-        public Task<MediaFile> SelectVideoAsync(VideoMediaStorageOptions options) => Task.FromResult<MediaFile>(null);
-        public Task<IList<MediaFile>> SelectVideosAsync(VideoMediaStorageOptions options) => Task.FromResult<IList<MediaFile>>(new List<MediaFile>());
+        public Task<MediaFile> SelectVideoAsync(VideoMediaStorageOptions options) => Pick(Videos);
+        public async Task<IList<MediaFile>> SelectVideosAsync(VideoMediaStorageOptions options) => Many(await Pick(Videos));
         public Task<MediaFile> TakeVideoAsync(VideoMediaStorageOptions options) => Task.FromResult<MediaFile>(null);
+
+        private static IList<MediaFile> Many(MediaFile file) => file == null ? new List<MediaFile>() : new List<MediaFile> { file };
+
+        private async Task<MediaFile> Pick(string[] extensions)
+        {
+            List<string> files = Directory.EnumerateFiles(_folder).Where(f => extensions.Contains(Path.GetExtension(f).ToLowerInvariant())).OrderBy(f => f).ToList();
+            string chosen = await HostUserDialogs.Front.DisplayActionSheet(_folder, "Cancel", null, files.Select(Path.GetFileName).ToArray());
+            string path = files.FirstOrDefault(f => Path.GetFileName(f) == chosen);
+            return path == null ? null : new MediaFile(path, () => File.OpenRead(path));
+        }
     }
 
     /// <summary>The file chooser: no documents provider here, so nothing is chosen.</summary>
@@ -158,7 +186,7 @@ namespace AMSApp.Host
     /// <summary>The user-dialog library: its action sheets and prompts, shown as the page's own dialogs.</summary>
     public sealed class HostUserDialogs : IUserDialogs
     {
-        private static Page Front => Screen.Chain(Application.Current).LastOrDefault();
+        public static Page Front => Screen.Chain(Application.Current).LastOrDefault();
 
         public IDisposable ActionSheet(ActionSheetConfig config)
         {
@@ -354,23 +382,103 @@ namespace AMSApp.Host
         }
     }
 
-    /// <summary>The background uploader: this device has none (SupportsFileUpload is off), so an upload fails at once.</summary>
+    /// <summary>
+    /// The background uploader: posts the file as the request body to the address given, with the tokens as the app's
+    /// own service calls send them, and tells of its start, progress, completion or error. Its tasks are this run's uploads.
+    /// </summary>
     public sealed class HostFileUpload : IFileUpload
     {
-        public event EventHandler<TypedEventArgs<string>> UploadFileCompleted { add { } remove { } }
-        public event EventHandler<TypedEventArgs<string>> UploadFileStarted { add { } remove { } }
-        public event EventHandler<TypedEventArgs<UploadError>> UploadFileError;
-        public event EventHandler<ProgressEventArgs> UploadFileProgress { add { } remove { } }
+        private readonly MainThread _main;
+        private readonly List<UploadDownloadTask> _tasks = new List<UploadDownloadTask>();
 
-        public Task<IList<UploadDownloadTask>> GetTasks() => Task.FromResult<IList<UploadDownloadTask>>(new List<UploadDownloadTask>());
+        public HostFileUpload(MainThread main)
+        {
+            _main = main;
+        }
+
+        public event EventHandler<TypedEventArgs<string>> UploadFileCompleted;
+        public event EventHandler<TypedEventArgs<string>> UploadFileStarted;
+        public event EventHandler<TypedEventArgs<UploadError>> UploadFileError;
+        public event EventHandler<ProgressEventArgs> UploadFileProgress;
+
+        public Task<IList<UploadDownloadTask>> GetTasks()
+        {
+            lock (_tasks)
+                return Task.FromResult<IList<UploadDownloadTask>>(_tasks.ToList());
+        }
 
         public Task<bool> Post(string url, string filename, Func<Stream> data, string roleMembershipToken, string accessToken)
         {
-            UploadFileError?.Invoke(this, new TypedEventArgs<UploadError>(new UploadError(filename, new NotSupportedException("background upload is not available on this host"))));
-            return Task.FromResult(false);
+            var task = new UploadDownloadTask { Name = filename, Type = UploadDownloadTaskType.AMS, State = UploadDownloadTaskState.Running };
+            lock (_tasks)
+            {
+                _tasks.RemoveAll(x => x.Name == filename);
+                _tasks.Add(task);
+            }
+            _ = Task.Run(() => Send(url, task, data, roleMembershipToken, accessToken));
+            return Task.FromResult(true);
         }
 
+        /// <summary>An upload once started runs to its end.</summary>
         public Task<bool> Cancel(UploadDownloadTask value) => Task.FromResult(false);
+
+        private async Task Send(string url, UploadDownloadTask task, Func<Stream> data, string roleMembershipToken, string accessToken)
+        {
+            string name = task.Name;
+            _main.Post(() => UploadFileStarted?.Invoke(this, new TypedEventArgs<string>(name)));
+            try
+            {
+                using (HttpClient client = ServiceHelper.GetClient())
+                using (Stream stream = data())
+                {
+                    ServiceHelper.SetBearerAuthToken(client, accessToken);
+                    ServiceHelper.SetRoleMembershipToken(url, client, roleMembershipToken);
+                    var body = new ProgressContent(stream, sent => _main.Post(() => UploadFileProgress?.Invoke(this, new ProgressEventArgs(sent, stream.Length, name, ProgressState.Sending))));
+                    using (HttpResponseMessage response = await client.PostAsync(url, body))
+                        response.EnsureSuccessStatusCode();
+                }
+                task.State = UploadDownloadTaskState.Completed;
+                _main.Post(() => UploadFileCompleted?.Invoke(this, new TypedEventArgs<string>(name)));
+            }
+            catch (Exception ex)
+            {
+                lock (_tasks)
+                    _tasks.Remove(task);
+                _main.Post(() => UploadFileError?.Invoke(this, new TypedEventArgs<UploadError>(new UploadError(name, ex))));
+            }
+        }
+
+        /// <summary>A request body sent in parts, telling after each how much has gone.</summary>
+        private sealed class ProgressContent : HttpContent
+        {
+            private readonly Stream _source;
+            private readonly Action<long> _sent;
+
+            public ProgressContent(Stream source, Action<long> sent)
+            {
+                _source = source;
+                _sent = sent;
+            }
+
+            protected override async Task SerializeToStreamAsync(Stream stream, TransportContext context)
+            {
+                var buffer = new byte[65536];
+                long done = 0;
+                int read;
+                while ((read = await _source.ReadAsync(buffer, 0, buffer.Length)) > 0)
+                {
+                    await stream.WriteAsync(buffer, 0, read);
+                    done += read;
+                    _sent(done);
+                }
+            }
+
+            protected override bool TryComputeLength(out long length)
+            {
+                length = _source.Length;
+                return true;
+            }
+        }
     }
 
     /// <summary>The video exporter: no video encoder here (SupportsOutputToFile is off), so no exporter is made.</summary>

@@ -353,7 +353,8 @@ namespace AMSApp.Host
                     return;
                 case RefreshView refresh:
                     if (refresh.Command != null)
-                        Line(Number(new Target { Name = "refresh", Tap = () => refresh.IsRefreshing = true }) + " (pull to refresh)" + (refresh.IsRefreshing ? " refreshing..." : string.Empty));
+                        // As the platform does: set from the renderer, so the page's one-way binding of IsRefreshing stays.
+                        Line(Number(new Target { Name = "refresh", Tap = () => refresh.SetValueFromRenderer(RefreshView.IsRefreshingProperty, true) }) + " (pull to refresh)" + (refresh.IsRefreshing ? " refreshing..." : string.Empty));
                     Walk(refresh.Content, textShown);
                     return;
             }
@@ -483,17 +484,34 @@ namespace AMSApp.Host
             return (state.Offset, to);
         }
 
-        private void RenderHeader(object header)
+        private void RenderHeader(Element list, object header)
         {
             if (header is View view)
+            {
+                // As the platform's list does when it shows its header: the view becomes the list's child and so gets its binding context.
+                if (view.Parent == null && list is ItemsView items)
+                    items.AddLogicalChild(view);
                 Walk(view, false);
+            }
             else if (header != null)
+            {
                 Line(header.ToString());
+            }
         }
+
+        /// <summary>A group header's line; tappable where the header's view (or a view in it) has a tap gesture, as on a phone.</summary>
+        private void RenderGroupHeader(string text, View view)
+        {
+            View tappable = view == null ? null : new[] { view }.Concat(view.Descendants().OfType<View>()).FirstOrDefault(v => v.IsVisible && Tappable(v));
+            Line((tappable == null ? string.Empty : Number(new Target { Name = text, Tap = () => TapGestures(tappable) }) + " ") + "-- " + text + " --");
+        }
+
+        /// <summary>The app's own cells and menu items carry an IsVisible that their platform renderers honour (ICell, FPMenuItem): false hides them.</summary>
+        private static bool Hidden(BindableObject item) => item.GetType().GetProperty("IsVisible")?.GetValue(item) is bool visible && !visible;
 
         private void RenderListView(ListView list)
         {
-            RenderHeader(list.Header);
+            RenderHeader(list, ((IListViewController)list).HeaderElement);
             var items = ((ITemplatedItemsView<Cell>)list).TemplatedItems;
             ListState state = _lists.GetOrCreateValue(list);
             if (list.IsGroupingEnabled)
@@ -512,7 +530,7 @@ namespace AMSApp.Host
                     var (g, i, group) = rows[r];
                     if (g != lastGroup)
                     {
-                        Line("-- " + CellText(group.HeaderContent) + " --");
+                        RenderGroupHeader(CellText(group.HeaderContent), (group.HeaderContent as ViewCell)?.View);
                         lastGroup = g;
                     }
                     RenderCell(list, group[i], () => list.NotifyRowTapped(g, i, group[i]), state);
@@ -528,7 +546,7 @@ namespace AMSApp.Host
                     RenderCell(list, cell, () => list.NotifyRowTapped(index, cell), state);
                 }
             }
-            RenderHeader(list.Footer);
+            RenderHeader(list, ((IListViewController)list).FooterElement);
         }
 
         private void RenderTable(TableView table)
@@ -551,6 +569,8 @@ namespace AMSApp.Host
 
         private void RenderCell(ListView list, Cell cell, Action tapRow, ListState state)
         {
+            if (Hidden(cell))
+                return;
             if (list != null && state.Appeared.Add(cell.BindingContext ?? cell))
                 list.SendCellAppearing(cell);
             switch (cell)
@@ -571,7 +591,7 @@ namespace AMSApp.Host
                     Line(Number(new Target { Name = "row", Tap = tapRow }) + " " + CellText(cell));
                     break;
             }
-            foreach (MenuItem action in cell.ContextActions)
+            foreach (MenuItem action in cell.ContextActions.Where(a => !Hidden(a)))
             {
                 MenuItem a = action;
                 Line("  " + Number(new Target { Name = a.Text, Tap = () => ((IMenuItemController)a).Activate() }) + " ... " + a.Text);
@@ -591,7 +611,7 @@ namespace AMSApp.Host
 
         private void RenderItemsView(ItemsView items)
         {
-            RenderHeader((items as StructuredItemsView)?.Header);
+            RenderHeader(items, (items as StructuredItemsView)?.Header);
             var source = items.ItemsSource?.Cast<object>().ToList() ?? new List<object>();
             ListState state = _lists.GetOrCreateValue(items);
             var rows = new List<(object item, object group)>();
@@ -611,7 +631,7 @@ namespace AMSApp.Host
             }
             if (rows.Count == 0)
             {
-                RenderHeader(items.EmptyView);
+                RenderHeader(items, items.EmptyView);
             }
             else
             {
@@ -624,7 +644,8 @@ namespace AMSApp.Host
                     {
                         DataTemplate header = ((GroupableItemsView)items).GroupHeaderTemplate;
                         live.Add(group);
-                        Line("-- " + (header == null ? group.ToString() : Summary(RowView(items, state, group, header))) + " --");
+                        View headerView = header == null ? null : RowView(items, state, group, header);
+                        RenderGroupHeader(headerView == null ? group.ToString() : Summary(headerView), headerView);
                         continue;
                     }
                     live.Add(item);
@@ -636,7 +657,7 @@ namespace AMSApp.Host
                     state.Rows.Remove(gone);
                 }
             }
-            RenderHeader((items as StructuredItemsView)?.Footer);
+            RenderHeader(items, (items as StructuredItemsView)?.Footer);
         }
 
         private void RenderItem(ItemsView items, ListState state, object item)
