@@ -31,6 +31,35 @@ namespace CentralServer
                     return content == null ? Results.NotFound() : Results.Json(new DownloadFileResponse { Bytes = content.GetBinary(1) }, Program.Json);
                 }));
 
+            // The site's streaming server: a stored video's bytes as the phone's player and download service fetch them
+            // (VideoPaths' addresses where the site names no streaming server), with no tokens.
+            app.MapGet("/api/StoredFile/Stream", (int fileId) =>
+                store.Use(db =>
+                {
+                    RecordData content = Store.One(db, Store.FileContent, ("FileId", fileId));
+                    return content == null ? Results.NotFound() : Results.File(content.GetBinary(1), "application/octet-stream");
+                }));
+
+            // The device's background uploader posts a stored file's bytes here (the body), after its record has synced.
+            app.MapPost("/api/StoredFile/UploadFile", async (HttpRequest request, int fileId) =>
+            {
+                var bytes = new System.IO.MemoryStream();
+                await request.Body.CopyToAsync(bytes);
+                return store.Use(db =>
+                {
+                    IResult denied = SyncApi.Authorize(db, request, null, out _);
+                    if (denied != null)
+                        return denied;
+                    if (Store.One(db, StoredFileMetadata.Invariant, ("fldFile", fileId)) == null)
+                        return Results.NotFound();
+                    var content = new RecordData(Store.FileContent);
+                    content.SetInt32(0, fileId);
+                    content.SetBinary(1, bytes.ToArray());
+                    RecordDataDB.InsertOrUpdate(content, db);
+                    return Results.Ok(fileId);
+                });
+            });
+
             app.MapPost("/api/StoredFile/SetFileUploadCompleted", (HttpRequest request, SetFileUploadCompletedParams body) =>
                 store.Use(db =>
                 {

@@ -375,7 +375,7 @@ namespace CentralServer
                 {
                     StoredFile file = _files[encoded].FirstOrDefault(f => Store.One(_db, Store.FileContent, ("FileId", f.StoredFileId)) != null);
                     if (file != null)
-                        url = new StoreUrlResolver(_db, _siteUrl).GetDownloadUrl(file.StoredFileId);
+                        url = _siteUrl + "/api/StoredFile/Stream?fileId=" + file.StoredFileId.ToString(CultureInfo.InvariantCulture);
                 }
                 if (url != null)
                     paths.Add(new StreamingPath { VideoQualityLevelId = level.VideoQualityLevelId, Name = level.Name, Url = url });
@@ -392,19 +392,23 @@ namespace CentralServer
             IEnumerable<MatchVideo> videos = MatchVideoOrm.FindAll(_db.Orm, null, null, null, -1).Where(v => v.MatchId == item.MatchId && v.VideoSeqNo == item.PeriodId && v.Exists);
             if (!string.IsNullOrEmpty(item.CameraAngle) && item.CameraAngle != "=")
             {
-                int angle = PlaylistFromSelectionGeneric.GetAngleIndexByText(item.CameraAngle);
+                int angle = PlaylistUtilities.GetAngleIndexFromCameraAngle(item.CameraAngle, 10) + 1;
                 videos = videos.Where(v => v.Angle == angle);
             }
             List<VideoAngle> angles = videos.OrderBy(v => v.Angle).Select(v => new VideoAngle
             {
-                Angle = PlaylistFromSelectionGeneric.GetAngleTextByIndex(v.Angle),
+                Angle = AngleText(v.Angle),
                 FileName = v.Filename,
                 VideoOffsetSecs = v.Offset / 1000.0,
                 StreamingPaths = For(v.Filename)
             }).ToList();
             if (angles.Count == 0 && !string.IsNullOrEmpty(item.FileName))
-                angles.Add(new VideoAngle { Angle = item.CameraAngle == "=" ? PlaylistFromSelectionGeneric.GetAngleTextByIndex(1) : item.CameraAngle, FileName = item.FileName, StreamingPaths = For(item.FileName) });
+                angles.Add(new VideoAngle { Angle = item.CameraAngle, FileName = item.FileName, StreamingPaths = For(item.FileName) });
             return angles;
         }
+
+        /// <summary>A match video's angle (1 the main one) as a playlist names it: "=" the main angle, "A", "B", ... the others.</summary>
+        private static string AngleText(int angle) =>
+            angle <= 1 ? PlaylistConstants.CameraAngleCharMain.ToString() : ((char)(PlaylistConstants.CameraAngleCharAdditionalBase + angle - 2)).ToString();
     }
 }
