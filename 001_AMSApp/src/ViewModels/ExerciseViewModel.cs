@@ -47,7 +47,7 @@ namespace AMSApp.ViewModels
         private Dictionary<int, string> _videoUrls = new Dictionary<int, string>();
         private List<int> _personIds = new List<int>();
         private List<int> _tagIds = new List<int>();
-        private List<string> _videoFiles = new List<string>();
+        private List<MediaFile> _videoFiles = new List<MediaFile>();
         private List<string> _imageFiles = new List<string>();
         private Dictionary<string, int> _regions = new Dictionary<string, int>();
         private string _creator = string.Empty;
@@ -510,7 +510,7 @@ namespace AMSApp.ViewModels
                     var files = await picker.SelectVideosAsync(new VideoMediaStorageOptions());
                     if (files != null)
                     {
-                        _videoFiles = files.Select(x => x.Path).Take(SCExercise.VideoCount).ToList();
+                        _videoFiles = files.Take(SCExercise.VideoCount).ToList();
                         OnPropertyChanged(nameof(VideosSelectedText));
                     }
                 });
@@ -568,7 +568,8 @@ namespace AMSApp.ViewModels
                     using (var dal = DALContainer.OpenDAL())
                     {
                         saved = Save(dal, DALContainer.UserContext.User, Exercise, _personIds, _tagIds,
-                            _videoFiles.Select(Path.GetFileNameWithoutExtension).ToArray(), _imageFiles.Select(Path.GetFileNameWithoutExtension).ToArray());
+                            _videoFiles.Select(x => Path.GetFileNameWithoutExtension(x.Path)).ToArray(), _imageFiles.Select(Path.GetFileNameWithoutExtension).ToArray());
+                        syncParams.StoredFiles = _videoFiles.Select((x, i) => StoreVideo(dal, saved, i, x)).ToArray();
                         syncParams.Exercises = new List<SCExercise> { saved };
                     }
                     Exercise = saved;
@@ -581,6 +582,24 @@ namespace AMSApp.ViewModels
                 });
                 return _addCommand;
             }
+        }
+
+        /// <summary>
+        /// A picked video becomes the exercise's stored file in that video slot: its record is queued for upload and its
+        /// bytes are kept in the device's file cache, from where the file handler uploads them once the record has synced.
+        /// </summary>
+        private StoredFile StoreVideo(IAppDataAccess dal, SCExercise exercise, int index, MediaFile video)
+        {
+            var file = LayoutHelper.CreateStoredFile(dal.GetNextNumber(AutoNumberType.File, 1), DALContainer.UserContext, Path.GetFileName(video.Path), video.Source.Length);
+            StoredFileOrm.AddNew(file, dal.Orm);
+            SyncParams.WritePendingUpload(dal, file.RecordData);
+            using (var stream = video.Source)
+                StoredFileHelper.SaveAttachments(DALContainer.FileStorage, new Dictionary<string, Stream> { [StoredFileHelper.GetStoredFileName(file.StoredFileId)] = stream },
+                    DALContainer.Preferences.GetStoredSiteId(), DALContainer.Preferences);
+            exercise.SetVideoIdByIndex(index, file.StoredFileId);
+            SCExerciseOrm.Update(exercise, dal.Orm);
+            SyncParams.WritePendingUpload(dal, exercise.RecordData);
+            return file;
         }
 
         /// <summary>
