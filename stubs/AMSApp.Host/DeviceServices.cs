@@ -432,8 +432,10 @@ namespace AMSApp.Host
                 using (Stream stream = data())
                 {
                     ServiceHelper.SetBearerAuthToken(client, accessToken);
-                    ServiceHelper.SetRoleMembershipToken(url, client, roleMembershipToken);
-                    var body = new ProgressContent(stream, sent => _main.Post(() => UploadFileProgress?.Invoke(this, new ProgressEventArgs(sent, stream.Length, name, ProgressState.Sending))));
+                    // The role-membership token goes as the app's own clients send it, with the site's address.
+                    ServiceHelper.SetRoleMembershipToken(url.Substring(0, Math.Max(0, url.IndexOf("/api/", StringComparison.Ordinal))), client, roleMembershipToken);
+                    long total = stream.Length;
+                    var body = new ProgressContent(stream, sent => _main.Post(() => UploadFileProgress?.Invoke(this, new ProgressEventArgs(sent, total, name, ProgressState.Sending))));
                     using (HttpResponseMessage response = await client.PostAsync(url, body))
                         response.EnsureSuccessStatusCode();
                 }
