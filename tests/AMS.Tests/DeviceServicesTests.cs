@@ -1,0 +1,127 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net.Http;
+using System.Threading.Tasks;
+using AMSApp;
+using AMSApp.Helpers;
+using AMSApp.ViewModels;
+using FenlaNor.AMS.App;
+using FenlaNor.AMS.DataAccess;
+using FenlaNor.AMS.Metadata;
+using Xamarin.Forms;
+using Xunit;
+using MenuItem = FenlaNor.AMS.AMSData.MenuItem;
+
+namespace AMS.Tests
+{
+    /// <summary>
+    /// What the device does for the app (the host's stand-ins for the phone's services), used as the seed's coach does
+    /// against the server stand-in: offline video, a video picked and uploaded, notifications.
+    /// </summary>
+    [Collection("App")]
+    public sealed class DeviceServicesTests
+    {
+        readonly AppTestContext _app;
+        static IAMSStrings Strings => Resolver.Resolve<IAMSStrings>();
+
+        public DeviceServicesTests(AppTestContext app) => _app = app;
+
+        // The site parameters (boolean, region-wide) set on, as a sync loads them.
+        static void Grant(DbAccessLayerContainer c, params int[] paramIds)
+        {
+            using (var dal = c.OpenDAL())
+            {
+                foreach (int id in paramIds)
+                    SiteParamsOrm.AddNew(new SiteParams { ParamId = id, RegionId = 1, RoleId = -1, BooleanValue = true }, dal.Orm);
+                SiteParamManagerDal.LoadSiteParamsFromDal(dal.Orm, SiteParamsOrm.FindAll(dal.Orm), SiteHelper.SiteParamManager);
+            }
+        }
+
+        static void Back(int pages) => Enumerable.Range(0, pages).ToList().ForEach(_ => AppHelper.FPCurrent.GetCurrentPage().Navigation.PopAsync());
+
+        // Settings, Remote video: the seed's match, its video downloaded by the device's store, then listed under Local video;
+        // the match then reads as downloaded.
+        [Fact]
+        public void RemoteVideoDownloadedIsListedUnderLocalVideo()
+        {
+            DbAccessLayerContainer c = _app.SignInAs("coach", "coach123");
+            var settings = _app.Current<SettingsViewModel>();
+            _app.Tap(settings.ManageRemoteVideoCommand);
+            var remote = _app.Current<RemoteVideoViewModel>();
+            _app.Tap(remote.SelectItemCommand, remote.RawItems.Single());
+            var match = _app.Current<DownloadTacticalVideoViewModel>();
+            _app.WaitFor(() => !match.IsBusy && match.Status == Strings.AvailableForDownload);
+            _app.Tap(match.DownloadCommand);
+            _app.WaitFor(() => match.Status == Strings.Downloaded);
+
+            _app.Run(() => Back(2));
+            _app.Current<SettingsViewModel>();
+            _app.Tap(settings.ManageLocalVideoCommand);
+            var local = _app.Current<LocalAssetBrowser>();
+            _app.WaitFor(() => !local.IsBusy && local.Items.Any(x => x.FileName == "match1_h1.mp4"));
+            Assert.True(File.Exists(Path.Combine(_app.DataFolder, "videos", "match1_h1.mp4")));
+            _app.Run(() => Back(1));
+        }
+
+        // Video library, New: the video picked from the device's media folder is stored with the exercise and synced; its
+        // upload (which the file handler starts once the server has the record) reports its progress, is listed as completed
+        // under the pending uploads and leaves the file's bytes on the server.
+        [Fact]
+        public void VideoPickedForTheLibraryIsUploadedAndListed()
+        {
+            string name = "lunge-" + Guid.NewGuid().ToString("N").Substring(0, 8) + ".mp4";
+            var bytes = new byte[200000];
+            new Random(1).NextBytes(bytes);
+            File.WriteAllBytes(Path.Combine(_app.DataFolder, "media", name), bytes);
+            DbAccessLayerContainer c = _app.SignInAs("coach", "coach123");
+            Grant(c, 589, 1183);
+            _app.OpenMenu(c, MenuItem.Videos);
+            TabbedViewModel tabs = null;
+            _app.WaitFor(() => (tabs = _app.Front?.Parent?.BindingContext as TabbedViewModel) != null);
+            var library = tabs.Tabs.Select(x => x.Item1).OfType<SelectExerciseViewModel>().Single(x => x.Title == Strings.VideoLibrary);
+            _app.Tap(library.NewExerciseCommand);
+            var exercise = _app.Current<ExerciseViewModel>();
+            _app.Run(() => exercise.ExerciseTitleText = "Lunge");
+            _app.Tap(exercise.PickVideosCommand);
+            _app.Answer(name);
+            _app.WaitFor(() => exercise.VideosSelectedText == "1");
+            _app.Tap(exercise.AddCommand);
+            StoredFile file = null;
+            _app.WaitFor(() => (file = Find(c, name)) != null && !c.IsSyncInProgress && !Pending(c), 60);
+
+            var progress = new List<long>();
+            IFileHandler handler = c.GetFileHandler();
+            handler.UploadFileProgress += (s, e) => progress.Add(e.ProcessedSize);
+            _app.Run(() => handler.UploadFile(file, c.UserContext.GetStore()));
+            var uploads = new FileUploadProgressViewModel(c);
+            _app.WaitFor(() => { uploads.Load().Wait(); return uploads.Items.Any(g => g.Key == Strings.Completed && g.Any(x => x.StoredFile.StoredFileId == file.StoredFileId)); });
+            Assert.Equal(bytes.Length, progress.Last());
+            using (var client = new HttpClient())
+                Assert.Equal(bytes, client.GetByteArrayAsync(_app.ServerUrl + "/api/StoredFile/Stream?fileId=" + file.StoredFileId).Result);
+        }
+
+        static StoredFile Find(DbAccessLayerContainer c, string name)
+        {
+            using (var dal = c.OpenDAL())
+                return StoredFileOrm.FindAll(dal.Orm).SingleOrDefault(x => x.FileName == name);
+        }
+
+        static bool Pending(DbAccessLayerContainer c)
+        {
+            using (var dal = c.OpenDAL())
+                return PendingUploadOrm.FindAll(dal.Orm).Any();
+        }
+
+        // The Notifications entry of the main menu: where the site allows it, this device (which shows local notifications) has it.
+        [Fact]
+        public void NotificationsMenuEntryWhereTheSiteAllowsIt()
+        {
+            DbAccessLayerContainer c = _app.SignInAs("coach", "coach123");
+            Grant(c, 914);
+            var menu = _app.Run(() => Task.FromResult(EnterPasswordViewModel.GetMainModel(c, Resolver.Resolve<IPlatformApp>(), false, null)));
+            Assert.Contains(MenuItem.Notifications, menu.MenuItems.Select(x => (MenuItem)(int)x.Value));
+        }
+    }
+}
