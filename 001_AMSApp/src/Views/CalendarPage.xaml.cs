@@ -12,6 +12,8 @@ namespace AMSApp.Views
         public CalendarPage()
         {
             InitializeComponent();
+            // Each day's header: its weekday and date, tapped to pick that day (SelectDayCommand).
+            Calendar.GroupHeaderTemplate = (DataTemplate)LoadDataTemplate();
         }
         protected override void OnParentSet()
         {
