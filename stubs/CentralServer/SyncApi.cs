@@ -239,13 +239,15 @@ namespace CentralServer
         }
 
         // References that the metadata names no foreign key for; the app follows the same ones (DbAccessLayer.ProcessDbTableSyncResults).
-        private static readonly (string Table, string Field, string ForeignTable)[] UnnamedReferences =
+        private static readonly (string Table, string Field, string ForeignTable)[] UnnamedReferences = new (string, string, string)[]
         {
             ("tblSCPersonSession", "fldBatchId", "tblSCPersonSessionBatch"),
             ("tblConversationThread", "fldConversationId", "tblConversation"),
             ("tblConversationThreadComment", "fldParentThreadId", "tblConversationThread"),
             ("tblConversationThreadComment", "fldParentCommentId", "tblConversationThreadComment"),
-        };
+            ("tblConversationThread", "fldAttachedFileId", "tblStoredFile"),
+        }.Concat(new[] { "fldVideoId", "fldVideoId2", "fldVideoId3", "fldVideoId4" }.Concat(Enumerable.Range(0, 10).Select(i => "fldImageId" + i))
+            .Select(field => ("tblSCExercise", field, "tblStoredFile"))).ToArray();
 
         /// <summary>
         /// The fields of table that hold the key of another table (with one key field): the
