@@ -66,8 +66,8 @@ namespace AMS.Tests
         }
 
         // Video library, New: the video picked from the device's media folder is stored with the exercise and synced; its
-        // upload (which the file handler starts once the server has the record) reports its progress, is listed as completed
-        // under the pending uploads and leaves the file's bytes on the server.
+        // upload (which the file handler starts once the server has given the record its id) reports its progress, is listed
+        // as completed under the pending uploads and leaves the file's bytes on the server, where the exercise points at it.
         [Fact]
         public void VideoPickedForTheLibraryIsUploadedAndListed()
         {
@@ -87,19 +87,19 @@ namespace AMS.Tests
             _app.Tap(exercise.PickVideosCommand);
             _app.Answer(name);
             _app.WaitFor(() => exercise.VideosSelectedText == "1");
+            var progress = new List<long>();
+            c.GetFileHandler().UploadFileProgress += (s, e) => progress.Add(e.ProcessedSize);
             _app.Tap(exercise.AddCommand);
             StoredFile file = null;
             _app.WaitFor(() => (file = Find(c, name)) != null && !c.IsSyncInProgress && !Pending(c), 60);
 
-            var progress = new List<long>();
-            IFileHandler handler = c.GetFileHandler();
-            handler.UploadFileProgress += (s, e) => progress.Add(e.ProcessedSize);
-            _app.Run(() => handler.UploadFile(file, c.UserContext.GetStore()));
             var uploads = new FileUploadProgressViewModel(c);
             _app.WaitFor(() => { uploads.Load().Wait(); return uploads.Items.Any(g => g.Key == Strings.Completed && g.Any(x => x.StoredFile.StoredFileId == file.StoredFileId)); });
             Assert.Equal(bytes.Length, progress.Last());
             using (var client = new HttpClient())
                 Assert.Equal(bytes, client.GetByteArrayAsync(_app.ServerUrl + "/api/StoredFile/Stream?fileId=" + file.StoredFileId).Result);
+            using (var dal = c.OpenDAL())
+                Assert.Equal(file.StoredFileId, SCExerciseOrm.FindAll(dal.Orm).Single(x => x.Title == "Lunge").GetVideoIdByIndex(0));
         }
 
         static StoredFile Find(DbAccessLayerContainer c, string name)
