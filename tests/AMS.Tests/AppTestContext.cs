@@ -131,9 +131,10 @@ namespace AMS.Tests
                 {
                     _server = CentralServer.Program.Create(new[] { "--urls", "http://127.0.0.1:0", "--Store:File=" + Path.Combine(DataFolder, "central.db") });
                     _server.StartAsync().Wait();
+                    // The client keeps plain http for localhost only. The host's setting too, for a new start (AppStart.OnCreate).
+                    MobileAuthServiceClient._fenlaNorWebsiteUrl = Host.Settings.CentralAddress = _server.Urls.First().Replace("127.0.0.1", "localhost");
                 }
-                // The client keeps plain http for localhost only; set each time, as the host's start (AppStart.OnCreate) points it elsewhere.
-                return MobileAuthServiceClient._fenlaNorWebsiteUrl = _server.Urls.First().Replace("127.0.0.1", "localhost");
+                return MobileAuthServiceClient._fenlaNorWebsiteUrl;
             }
         }
 

@@ -41,7 +41,7 @@ namespace AMS.Tests
             using (var dal = c.OpenDAL())
                 Assert.Equal(new[] { "Junior squad", "Senior squad" }, GroupOrm.FindAll(dal.Orm).Select(g => g.Name).OrderBy(n => n));
             var menu = _app.Run(() => System.Threading.Tasks.Task.FromResult((MenuViewModel)Application.Current.MainPage.BindingContext));
-            Assert.Equal(new[] { MenuItem.Assessments, MenuItem.Medical, MenuItem.Calendar, MenuItem.Resources, MenuItem.Videos, MenuItem.SelectEvents, MenuItem.Home1, MenuItem.Users, MenuItem.Settings },
+            Assert.Equal(new[] { MenuItem.Assessments, MenuItem.Medical, MenuItem.Calendar, MenuItem.Resources, MenuItem.Videos, MenuItem.SelectEvents, MenuItem.Notifications, MenuItem.Home1, MenuItem.Users, MenuItem.Settings },
                 menu.MenuItems.Select(x => (MenuItem)(int)x.Value));
 
             var settings = _app.Current<SettingsViewModel>();
