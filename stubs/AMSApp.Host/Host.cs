@@ -20,6 +20,7 @@ namespace AMSApp.Host
             "  pick N value     choose in a picker (text or number), date (yyyy-mm-dd), time (hh:mm), slider; pick N lists the choices\n" +
             "  toggle N         switch, check box, switch cell\n" +
             "  scroll N         next rows of a long list\n" +
+            "  hold N           long-press a row of a list that takes it (the calendar's items and days)\n" +
             "  back             the back key\n" +
             "  menu             open or close the side menu\n" +
             "  show             show the screen again\n" +
@@ -182,6 +183,9 @@ namespace AMSApp.Host
                         break;
                     case "scroll":
                         Get(words, "scroll", t => t.Scroll)();
+                        break;
+                    case "hold":
+                        Get(words, "hold", t => t.Hold)();
                         break;
                     case "pick":
                         if (words.Length > 2)

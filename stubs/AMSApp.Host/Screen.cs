@@ -24,6 +24,7 @@ namespace AMSApp.Host
         public Action<string> Pick;
         public Action Toggle;
         public Action Scroll;
+        public Action Hold;
         public Func<IList<string>> Choices;
     }
 
@@ -624,7 +625,11 @@ namespace AMSApp.Host
                     {
                         DataTemplate header = ((GroupableItemsView)items).GroupHeaderTemplate;
                         live.Add(group);
-                        Line("-- " + (header == null ? group.ToString() : Summary(RowView(items, state, group, header))) + " --");
+                        View headerRow = header == null ? null : RowView(items, state, group, header);
+                        View tappable = headerRow?.Descendants().OfType<View>().Prepend(headerRow).FirstOrDefault(Tappable);
+                        Action hold = Hold(items, group);
+                        string number = tappable == null && hold == null ? string.Empty : Number(new Target { Name = "day", Tap = tappable == null ? null : () => TapGestures(tappable), Hold = hold }) + " ";
+                        Line(number + "-- " + (header == null ? group.ToString() : Summary(headerRow)) + " --");
                         continue;
                     }
                     live.Add(item);
@@ -656,7 +661,8 @@ namespace AMSApp.Host
                 };
             else if (row != null && Tappable(row))
                 tap = () => TapGestures(row);
-            Line((tap == null ? "-" : Number(new Target { Name = "row", Tap = tap })) + (selected ? " * " : " ") + text);
+            Action hold = Hold(items, item);
+            Line((tap == null && hold == null ? "-" : Number(new Target { Name = "row", Tap = tap, Hold = hold })) + (selected ? " * " : " ") + text);
             if (row != null)
             {
                 _indent++;
@@ -666,6 +672,13 @@ namespace AMSApp.Host
                     Walk(row, true);
                 _indent--;
             }
+        }
+
+        /// <summary>A long press on a row, where the list takes one (RaiseLongPress stands in for the platform's gesture).</summary>
+        private static Action Hold(ItemsView items, object row)
+        {
+            MethodInfo raise = items.GetType().GetMethod("RaiseLongPress");
+            return raise == null ? null : () => raise.Invoke(items, new[] { row });
         }
 
         /// <summary>The row's view, made once from the template with the item as its binding context, as the platform's list does.</summary>

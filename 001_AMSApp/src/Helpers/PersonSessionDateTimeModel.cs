@@ -113,17 +113,19 @@ namespace AMSApp.Helpers
                 // Equal values return early, so a binding echoing the value back does nothing.
                 if (TimeSessionStart != value && Item != null)
                 {
-                    // For a same-day session, the end time moves by the same delta. The end is set
-                    // before the start because the delta uses the old start. Whole days are
-                    // dropped, so an end of 23:30 plus one hour becomes 00:30.
+                    // For a same-day session, the end time moves by the same delta, so the length
+                    // and TimeMinutes stay as they were. Whole days are dropped, so an end of 23:30
+                    // plus one hour becomes 00:30.
                     if (DateSessionStart == DateSessionEnd)
                     {
                         var delta = value - TimeSessionStart;
                         var time = TimeSessionEnd + delta;
-                        TimeSessionEnd = new TimeSpan(time.Hours, time.Minutes, 0);
+                        Item.DateSessionEnd = Item.DateSessionEnd.Date.Add(new TimeSpan(time.Hours, time.Minutes, 0));
+                        OnPropertyChanged(nameof(TimeSessionEnd));
                     }
                     Item.DateSession = Item.DateSession.Date.Add(value);
                     OnPropertyChanged(nameof(TimeSessionStart));
+                    OnPropertyChanged(nameof(Duration));
                     OnPropertyChanged(nameof(DurationPlaceholder));
                 }
             }
@@ -200,6 +202,7 @@ namespace AMSApp.Helpers
                         Item.TimeMinutes = PersonScheduleItemViewModel.GetDuration(Item.DateSession, Item.DateSessionEnd, AllDay);
                     }
                     OnPropertyChanged(nameof(TimeSessionEnd));
+                    OnPropertyChanged(nameof(Duration));
                     OnPropertyChanged(nameof(DurationPlaceholder));
                 }
             }

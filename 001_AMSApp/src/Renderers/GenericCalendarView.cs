@@ -16,7 +16,8 @@ namespace AMSApp.Renderers
     /// DateHeader colours and an empty day the Empty colours. The groups are the list's ItemsSource
     /// (one collection, refilled whenever the dates, the appointments or the colours change), and
     /// ReloadCommand, GoToTodayCommand and GoToDateCommand (the parameter is the date) are handed to
-    /// the binding context.
+    /// the binding context. LongPress is raised with the row held: an appointment, or a day's group
+    /// for its header (RaiseLongPress stands in for the platform's long press on a row).
     /// </summary>
     public class GenericCalendarView : CollectionView
     {
@@ -64,6 +65,13 @@ namespace AMSApp.Renderers
         public GenericCalendarView()
         {
             ItemsSource = _days;
+        }
+
+        public event EventHandler<object> LongPress;
+
+        public void RaiseLongPress(object item)
+        {
+            LongPress?.Invoke(this, item);
         }
 
         public DateTime StartDate

@@ -163,11 +163,19 @@ namespace AMSApp.ViewModels
                             {
                                 var result = DoCopy(item, SCPersonSessionEntityType.Person, toDate, dal, cache, types, this.Copy, DALContainer.UserContext.ToRoleMember());
                                 personSessions.Add(result.PersonSession);
+                                foreach (var exercise in result.Exercises)
+                                {
+                                    syncParams.EntitySessionExercises.Add(exercise);
+                                }
                             }
                             foreach (var item in selection.GroupCalendarIds)
                             {
                                 var result = DoCopy(item, SCPersonSessionEntityType.GroupCalendar, toDate, dal, cache, types, this.Copy, DALContainer.UserContext.ToRoleMember());
                                 personSessions.Add(result.PersonSession);
+                                foreach (var exercise in result.Exercises)
+                                {
+                                    syncParams.EntitySessionExercises.Add(exercise);
+                                }
                             }
                             // A single new session is shown as a plain item; two or more, for
                             // example the original plus three copies, are shown as one grouped
@@ -188,7 +196,7 @@ namespace AMSApp.ViewModels
                             }
                         }
                         // The sync message carries every session touched here: the newly batched
-                        // original, if any, and all copies.
+                        // original, if any, and all copies, with the copies' exercises.
                         syncParams.PersonSessions = personSessions.ToArray();
                         ItemsUpdatingScrollMode = FPItemsUpdatingScrollMode.KeepScrollOffset;
                         // The view reloads and saves before the sync message is queued, and the
@@ -232,6 +240,7 @@ namespace AMSApp.ViewModels
             foreach (var item in result.Exercises)
             {
                 SCEntitySessionExerciseOrm.AddNew(item, dal.Orm);
+                FenlaNor.AMS.App.SyncParams.WritePendingUpload(dal, item.RecordData);
             }
 
             FenlaNor.AMS.App.SyncParams.WritePendingUpload(dal, result.PersonSession.RecordData);
@@ -302,6 +311,57 @@ namespace AMSApp.ViewModels
                 taskCompletionSource.TrySetResult(model);
             }
             return await taskCompletionSource.Task;
+        }
+
+        /// <summary>
+        /// A held item offers Copy (a session) and Delete (a session or an assessment).
+        /// </summary>
+        public ICommand AppointmentLongPressCommand
+        {
+            get
+            {
+                _appointmentLongPressCommand = _appointmentLongPressCommand ?? _commandFactory.Create(async (s) =>
+                {
+                    var item = s as ICalendarItem;
+                    var session = ((item as GroupedCalendarItem)?.Items[0] ?? item) as SCPersonSessionCalendarItem;
+                    var actions = new List<string>();
+                    if (session != null)
+                        actions.Add(AMSStrings.Copy);
+                    if (session != null || item is AssessmentCalendarItem)
+                        actions.Add(AMSStrings.Delete);
+                    if (actions.Count == 0)
+                        return;
+                    var action = await NavigationManager.GetDialog().DisplayActionSheet(item.Title, AMSStrings.Cancel, null, actions.ToArray());
+                    if (action == AMSStrings.Copy)
+                        CopyCommand.Execute(session);
+                    else if (action == AMSStrings.Delete)
+                        DeleteCommand.Execute(item);
+                });
+                return _appointmentLongPressCommand;
+            }
+        }
+
+        /// <summary>
+        /// A held day (its header) or time slot offers New and, with a copy held, Paste at the copy's time of day.
+        /// </summary>
+        public ICommand TimeSlotLongPressCommand
+        {
+            get
+            {
+                _timeSlotLongPressCommand = _timeSlotLongPressCommand ?? _commandFactory.Create(async (s) =>
+                {
+                    var day = s is IGrouping<DateHeader, ICalendarItem> group ? group.Key.Date : s is Timeslot timeslot ? timeslot.Start : s as DateTime?;
+                    if (day == null || !CanAddCalendarItems)
+                        return;
+                    var actions = CanPaste ? new[] { NewText, AMSStrings.Paste } : new[] { NewText };
+                    var action = await NavigationManager.GetDialog().DisplayActionSheet(day.Value.ToString("D"), AMSStrings.Cancel, null, actions);
+                    if (action == NewText)
+                        NewCommand.Execute(day.Value);
+                    else if (action == AMSStrings.Paste)
+                        PasteCommand.Execute(day.Value.Date.Add(Copy.PersonSession.DateSession.TimeOfDay));
+                });
+                return _timeSlotLongPressCommand;
+            }
         }
 
         /// <summary>

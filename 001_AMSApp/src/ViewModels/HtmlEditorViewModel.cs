@@ -10,12 +10,13 @@ namespace AMSApp.ViewModels
     /// <summary>
     /// Edits one piece of text, as HTML (the rich-text editor) or as plain text, for a session
     /// description, a comment or the debug log. Nothing is stored here: OK hands the text to
-    /// whoever opened the editor, and that caller stores it and closes the page.
+    /// whoever opened the editor, and that caller stores it and closes the page; Cancel closes it.
     /// </summary>
     public class HtmlEditorViewModel : INotifyPropertyChanged, ISupportNavigationManager
     {
         private ICommandFactory _commandFactory = Resolver.Resolve<ICommandFactory>();
         private ICommand _okCommand;
+        private ICommand _cancelCommand;
         private string _title;
         private string _content;
         private bool _isHtml = true;
@@ -78,6 +79,21 @@ namespace AMSApp.ViewModels
                     OnOKSelected?.Invoke(this, new TypedEventArgs<string>(Content));
                 });
                 return _okCommand;
+            }
+        }
+
+        /// <summary>
+        /// Leaves the editor; the text is handed to no one.
+        /// </summary>
+        public ICommand CancelCommand
+        {
+            get
+            {
+                _cancelCommand = _cancelCommand ?? _commandFactory.Create(async s =>
+                {
+                    await NavigationManager.GetNavigation().PopAsync();
+                });
+                return _cancelCommand;
             }
         }
 

@@ -55,6 +55,38 @@ namespace AMSApp.ViewModels
             }
         }
 
+        private ICommand _selectExerciseCommand;
+        private ICommand _deleteExerciseCommand;
+        private ICommand _openExerciseLinkCommand;
+
+        public string AboutExerciseText => AMSStrings.OpenExercise;
+
+        /// <summary>
+        /// A tapped exercise row of the page (SCPersonSessionPage's row) shows its sets.
+        /// </summary>
+        public ICommand SelectExerciseCommand => _selectExerciseCommand ?? (_selectExerciseCommand = _commandFactory.Create(async s =>
+            await GoToSCEntitySessionExerciseViewPageAsync((SCEntitySessionExerciseListItem)s)));
+
+        /// <summary>
+        /// Once confirmed, the row's exercise leaves the session; saving the session removes it from the store.
+        /// </summary>
+        public ICommand DeleteExerciseCommand => _deleteExerciseCommand ?? (_deleteExerciseCommand = _commandFactory.Create(async s =>
+        {
+            var listItem = (SCEntitySessionExerciseListItem)s;
+            if (listItem.CanDeleteSession && await NavigationManager.GetDialog().DisplayAlert(AMSStrings.Confirm, AMSStrings.AreYouSureYouWantToDeleteThisItem, AMSStrings.Yes, AMSStrings.No))
+            {
+                RemoveExercise(listItem);
+                OnPropertyChanged("HasElements");
+                OnPropertyChanged("HasSuperSets");
+            }
+        }));
+
+        /// <summary>
+        /// Opens the library exercise that the row's exercise comes from.
+        /// </summary>
+        public ICommand OpenExerciseLinkCommand => _openExerciseLinkCommand ?? (_openExerciseLinkCommand = _commandFactory.Create(async s =>
+            await ExerciseViewModel.OpenExercise(((SCEntitySessionExerciseListItem)s).Element.ExerciseId, DALContainer, NavigationManager, _reachability, AMSStrings, true)));
+
         public ICommand AddRemoveCommand
         {
             get

@@ -12,6 +12,10 @@ namespace AMSApp.Views
         public CalendarPage()
         {
             InitializeComponent();
+            // The day header, the item row and the day's closing strip are built in code.
+            Calendar.GroupHeaderTemplate = (DataTemplate)LoadDataTemplate();
+            Calendar.ItemTemplate = CreateItemTemplate();
+            Calendar.GroupFooterTemplate = CreateGroupFooterTemplate();
         }
         protected override void OnParentSet()
         {

@@ -9,6 +9,15 @@ namespace AMSApp.Views {
 		public SCPersonSessionDetailPage()
 		{
 			InitializeComponent();
+			// Each exercise row is SCPersonSessionPage's row; its commands are those of this page's model.
+			BindableLayout.SetItemTemplate(exercises, new DataTemplate(() =>
+			{
+				var rowPage = new SCPersonSessionPage();
+				rowPage.SetBinding(BindingContextProperty, new Binding(nameof(BindingContext), source: this));
+				var row = rowPage.Content;
+				rowPage.Content = null;
+				return row;
+			}));
 		}
 	}
 }

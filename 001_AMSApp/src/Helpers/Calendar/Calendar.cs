@@ -91,13 +91,14 @@ namespace AMSApp.Helpers.Calendar
 			var start = CalendarViewModel.StartOfWeek(date, DayOfWeek.Monday);
 			var end = start.AddDays(7);
 
-			// A session counts if its start or its end falls in [start, end). The type filter
-			// comes before the cast, so only SCPersonSessionCalendarItem is ever cast. Only
-			// sessions with IsWeekly are kept.
+			// A session counts if its start or its end falls in [start, end). A grouped item (one
+			// session on several calendars) counts with each of its sessions. Only sessions with
+			// IsWeekly are kept.
 			CurrentWeekItems = WeeklyItems
 				.Where(x => x.CalendarItemType == CalendarItemType.SCPersonSession &&
 				       (x.EndDate >= start && x.EndDate < end || x.StartDate >= start && x.StartDate < end))
-				.Select(x => ((SCPersonSessionCalendarItem)x).PersonSession)
+				.SelectMany(x => (x as GroupedCalendarItem)?.Items ?? new List<ICalendarItem> { x })
+				.OfType<SCPersonSessionCalendarItem>().Select(x => x.PersonSession)
 				.Where(x => x.IsWeekly).ToList();
 
 			var countAvailable = CurrentWeekItems.Count();
