@@ -1,0 +1,213 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using AMSApp;
+using AMSApp.Helpers;
+using AMSApp.Helpers.Calendar;
+using AMSApp.Renderers;
+using AMSApp.ViewModels;
+using FenlaNor.AMS.AMSData;
+using FenlaNor.AMS.App;
+using FenlaNor.AMS.Metadata;
+using Xamarin.Forms;
+using Xunit;
+using MenuItem = FenlaNor.AMS.AMSData.MenuItem;
+
+namespace AMS.Tests
+{
+    /// <summary>
+    /// The calendar, schedule items and S&amp;C sessions used through their pages (issue 33): the calendar page's days and
+    /// rows, its long presses, the session page's exercise rows and the editor, on a local store the test makes.
+    /// </summary>
+    [Collection("App")]
+    public sealed class CalendarPagesTests : IDisposable
+    {
+        readonly AppTestContext _app;
+        readonly LocalStore _store = new LocalStore();
+        readonly DbAccessLayerContainer _c;
+        static IAMSStrings Strings => Resolver.Resolve<IAMSStrings>();
+        static readonly DateTime Nine = DateTime.Today.AddHours(9);
+
+        public CalendarPagesTests(AppTestContext app)
+        {
+            _app = app;
+            _c = app.SignIn(_store);
+            // The user (7) and the site's rights: edit and delete the calendar items about oneself.
+            Add(new Person { PersonId = 7, FirstName = "Ann", LastName = "Lee" }, new SCType { TypeId = 1, Name = "Gym" });
+            Grant(582, 1026);
+        }
+
+        public void Dispose()
+        {
+            Grant();
+            RoleManager.InvalidateCache();
+            AssetAccessManager.InvalidateCache();
+            _store.Dispose();
+        }
+
+        void Add(params object[] rows)
+        {
+            using (var dal = _c.OpenDAL())
+                foreach (dynamic row in rows)
+                    dal.Orm.Insert(row.RecordData, null);
+        }
+
+        void Grant(params int[] paramIds)
+        {
+            using (var dal = _c.OpenDAL())
+            {
+                foreach (int id in paramIds)
+                    SiteParamsOrm.AddNew(new SiteParams { ParamId = id, RegionId = 1, RoleId = -1, BooleanValue = true }, dal.Orm);
+                SiteParamManagerDal.LoadSiteParamsFromDal(dal.Orm, paramIds.Length == 0 ? new SiteParams[0] : SiteParamsOrm.FindAll(dal.Orm), SiteHelper.SiteParamManager);
+            }
+        }
+
+        T[] All<T>(Func<IAppDataAccess, IEnumerable<T>> find)
+        {
+            using (var dal = _c.OpenDAL())
+                return find(dal).ToArray();
+        }
+
+        // A session of the user (its id) today at nine for an hour, weekly, with an exercise (id + 100) of 5 reps.
+        void AddSession(int id)
+        {
+            Add(new SCPersonSession { PersonSessionId = id, PersonId = 7, EntityType = 1, DateSession = Nine, DateSessionEnd = Nine.AddHours(1), TimeMinutes = 60,
+                    ProgramType = 1, Name = "Gym", BatchId = 28, IsWeekly = true, CreatedById = 7, UpdatedById = 7 },
+                new SCEntitySessionExercise { EntitySessionExerciseId = id + 100, PersonSessionId = id, Name = "Squat" },
+                new SCEntitySessionExerciseField { EntitySessionExerciseId = id + 100, EntitySessionId = id, ExerciseFieldId = SCExerciseFieldType.Reps1, IntegerValue = 5 });
+        }
+
+        CalendarViewModel OpenCalendar()
+        {
+            _app.OpenMenu(_c, MenuItem.Calendar);
+            var calendar = _app.Current<CalendarViewModel>();
+            _app.WaitFor(() => calendar.SelectedCalendar != null);
+            return calendar;
+        }
+
+        // The calendar page's list (read on the main thread).
+        GenericCalendarView CalendarView => ((Page)_app.Front).FindByName<GenericCalendarView>("Calendar");
+
+        // The day's group of the calendar list (read on the main thread).
+        IGrouping<DateHeader, ICalendarItem> Day(DateTime date) =>
+            ((IEnumerable<IGrouping<DateHeader, ICalendarItem>>)CalendarView.ItemsSource).Single(x => x.Key.Date == date.Date);
+
+        T Read<T>(Func<T> read) => _app.Run(() => System.Threading.Tasks.Task.FromResult(read()));
+
+        // A row made from a template of the page, as the list makes it: its texts, and a tap on its tappable view.
+        (string Text, Action Tap) Row(DataTemplate template, object item) => _app.Run(() =>
+        {
+            var content = template.CreateContent();
+            var view = content as View ?? ((ViewCell)content).View;
+            view.BindingContext = item;
+            var all = new List<Element> { view };
+            for (int i = 0; i < all.Count; i++)
+                all.AddRange(((IElementController)all[i]).LogicalChildren);
+            var text = string.Join(" | ", all.OfType<Label>().Select(x => x.Text));
+            var tappable = all.OfType<View>().FirstOrDefault(x => x.GestureRecognizers.OfType<TapGestureRecognizer>().Any());
+            Action tap = () => _app.Main.Post(() => tappable.GestureRecognizers.OfType<TapGestureRecognizer>().First().SendTapped(tappable));
+            return System.Threading.Tasks.Task.FromResult((text, tap));
+        });
+
+        // Issue 33: the calendar page shows the day with its date and the item with its time and title; two like sessions
+        // of one slot are one grouped item, counted among the week's sessions; a tap on the row opens both together.
+        [Fact]
+        public void CalendarPageShowsTheDaysItemsAndOpensOne()
+        {
+            AddSession(500);
+            AddSession(501);
+            var calendar = OpenCalendar();
+            Assert.Equal(new[] { 500, 501 }, calendar.SelectedCalendar.CurrentWeekItems.Select(x => x.PersonSessionId).OrderBy(x => x));
+
+            var day = Read(() => Day(Nine));
+            Assert.Contains(Nine.ToString("dd MMM yyyy"), Row(Read(() => CalendarView.GroupHeaderTemplate), day).Text);
+            var item = Assert.IsType<GroupedCalendarItem>(day.Single());
+            var row = Row(Read(() => CalendarView.ItemTemplate), item);
+            Assert.Equal(Nine.ToString("t") + " | Gym", row.Text);
+            row.Tap();
+            _app.WaitFor(() => _app.Front is AMSApp.Views.SCPersonSessionDetailPage);
+            Assert.Equal(2, _app.Current<SCPersonSessionDetailViewModel>().SessionPerPerson.Count);
+        }
+
+        // Issue 33: a held session offers Copy; a held day then offers Paste, and the copy is stored on that day with its
+        // exercise, both queued for upload; the held copy offers Delete.
+        [Fact]
+        public void HeldItemIsCopiedPastedOnAHeldDayAndDeleted()
+        {
+            AddSession(500);
+            var calendar = OpenCalendar();
+            _app.Run(() => CalendarView.RaiseLongPress(Day(Nine).Single()));
+            _app.Answer(Strings.Copy);
+            _app.WaitFor(() => calendar.CanPaste);
+            var target = DateTime.Today.AddDays(2);
+            _app.Run(() => CalendarView.RaiseLongPress(Day(target)));
+            _app.Answer(Strings.Paste);
+            SCPersonSession copy = null;
+            _app.WaitFor(() => (copy = All(d => SCPersonSessionOrm.FindAll(d.Orm)).SingleOrDefault(x => x.PersonSessionId != 500)) != null);
+            Assert.Equal(target.AddHours(9), copy.DateSession);
+            var exercise = All(d => d.GetSCEntitySessionExercisesByPersonSessionId(copy.PersonSessionId)).Single();
+            // Queued for upload: waiting in the upload queue, or sent to the server.
+            _app.WaitFor(() => All(d => PendingUploadOrm.FindAll(d.Orm)).Any(p => p.Table == SCEntitySessionExerciseMetadata.TableName
+                && p.GetPKFieldList().Any(k => k.Value == exercise.EntitySessionExerciseId)) || _store.Uploaded.ToArray().Any(u => u.Table == SCEntitySessionExerciseMetadata.TableName));
+
+            _app.WaitFor(() => Day(target).Any());
+            _app.Run(() => CalendarView.RaiseLongPress(Day(target).Single()));
+            _app.Answer(Strings.Delete);
+            _app.Answer(Strings.Yes);
+            _app.WaitFor(() => All(d => SCPersonSessionOrm.FindAll(d.Orm)).Length == 1);
+        }
+
+        // Issue 33: a schedule item opened from the calendar and saved unchanged keeps its times; a duration longer than its
+        // range is refused with the rules' message.
+        [Fact]
+        public void ScheduleItemSavedFromItsPageKeepsItsTimes()
+        {
+            var start = DateTime.Today.AddDays(1).AddHours(16);
+            Add(new PersonScheduleItem { PersonScheduleItemId = 300, PersonId = 7, EntityType = 1, Type = 1, Name = "Track", DateStart = start, DateEnd = start.AddMinutes(90),
+                TimeMinutes = 90, CreatedById = 7 });
+            var calendar = OpenCalendar();
+            Row(Read(() => CalendarView.ItemTemplate), Read(() => Day(start).Single())).Tap();
+            var item = _app.Current<PersonScheduleItemViewModel>();
+            _app.Tap(item.SaveCommand);
+            Assert.Equal(Strings.Success, _app.Answer().Title);
+            var saved = All(d => PersonScheduleItemOrm.FindAll(d.Orm)).Single();
+            Assert.Equal((start, start.AddMinutes(90), 90), (saved.DateStart, saved.DateEnd, saved.TimeMinutes));
+
+            _app.Run(() => item.Duration = "200");
+            _app.Tap(item.SaveCommand);
+            Assert.Contains("Duration cannot be greater than date range", _app.Answer().Message);
+        }
+
+        // Issue 33: on a new session's page, a moved start moves the end and keeps the duration; an exercise added is listed
+        // and opens from its row; the description edited and cancelled in the editor stays as it was.
+        [Fact]
+        public void SessionPageKeepsTheDurationListsItsExercisesAndCancelsTheEditor()
+        {
+            var calendar = OpenCalendar();
+            _app.Tap(calendar.NewCommand, DateTime.Today.AddDays(1));
+            var session = _app.Current<SCPersonSessionDetailViewModel>();
+            var minutes = session.Item.TimeMinutes;
+            _app.Run(() => session.DateTimeModel.TimeSessionStart = new TimeSpan(15, 0, 0));
+            Assert.Equal((new TimeSpan(15, minutes, 0), minutes), (session.DateTimeModel.TimeSessionEnd, session.Item.TimeMinutes));
+
+            _app.Tap(session.AddExercisesCommand);
+            var exercise = _app.Current<SCEntitySessionExerciseViewModel>();
+            _app.Run(() => exercise.Reps1Text = "8");
+            _app.Tap(exercise.DoneCommand);
+            _app.Current<SCPersonSessionDetailViewModel>();
+            var rows = _app.Run(() => System.Threading.Tasks.Task.FromResult(((Page)_app.Front).FindByName<StackLayout>("exercises").Children.ToList()));
+            var row = Row(new DataTemplate(() => rows.Single()), session.Single());
+            Assert.Contains("8 Reps", row.Text);
+            row.Tap();
+            _app.WaitFor(() => _app.Front is AMSApp.Views.SCEntitySessionExerciseViewPage);
+            _app.Run(() => ((Page)_app.Front).Navigation.PopAsync());
+
+            _app.Tap(session.EditDescriptionCommand);
+            var editor = _app.Current<HtmlEditorViewModel>();
+            _app.Run(() => editor.Content = "Heavy day");
+            _app.Tap(editor.CancelCommand);
+            _app.WaitFor(() => _app.Front is AMSApp.Views.SCPersonSessionDetailPage);
+            Assert.True(string.IsNullOrEmpty(session.Description));
+        }
+    }
+}
