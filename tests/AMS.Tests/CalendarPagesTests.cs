@@ -17,59 +17,15 @@ namespace AMS.Tests
 {
     /// <summary>
     /// The calendar, schedule items and S&amp;C sessions used through their pages (issue 33): the calendar page's days and
-    /// rows, its long presses, the session page's exercise rows and the editor, on a local store the test makes.
+    /// rows, its long presses, the session page's exercise rows and the editor (the user, rights and store of
+    /// ScheduleAndMedicalTests).
     /// </summary>
-    [Collection("App")]
-    public sealed class CalendarPagesTests : IDisposable
+    public sealed partial class ScheduleAndMedicalTests
     {
-        readonly AppTestContext _app;
-        readonly LocalStore _store = new LocalStore();
-        readonly DbAccessLayerContainer _c;
-        static IAMSStrings Strings => Resolver.Resolve<IAMSStrings>();
         static readonly DateTime Nine = DateTime.Today.AddHours(9);
 
-        public CalendarPagesTests(AppTestContext app)
-        {
-            _app = app;
-            _c = app.SignIn(_store);
-            // The user (7) and the site's rights: edit and delete the calendar items about oneself.
-            Add(new Person { PersonId = 7, FirstName = "Ann", LastName = "Lee" }, new SCType { TypeId = 1, Name = "Gym" });
-            Grant(582, 1026);
-        }
-
-        public void Dispose()
-        {
-            Grant();
-            RoleManager.InvalidateCache();
-            AssetAccessManager.InvalidateCache();
-            _store.Dispose();
-        }
-
-        void Add(params object[] rows)
-        {
-            using (var dal = _c.OpenDAL())
-                foreach (dynamic row in rows)
-                    dal.Orm.Insert(row.RecordData, null);
-        }
-
-        void Grant(params int[] paramIds)
-        {
-            using (var dal = _c.OpenDAL())
-            {
-                foreach (int id in paramIds)
-                    SiteParamsOrm.AddNew(new SiteParams { ParamId = id, RegionId = 1, RoleId = -1, BooleanValue = true }, dal.Orm);
-                SiteParamManagerDal.LoadSiteParamsFromDal(dal.Orm, paramIds.Length == 0 ? new SiteParams[0] : SiteParamsOrm.FindAll(dal.Orm), SiteHelper.SiteParamManager);
-            }
-        }
-
-        T[] All<T>(Func<IAppDataAccess, IEnumerable<T>> find)
-        {
-            using (var dal = _c.OpenDAL())
-                return find(dal).ToArray();
-        }
-
         // A session of the user (its id) today at nine for an hour, weekly, with an exercise (id + 100) of 5 reps.
-        void AddSession(int id)
+        void AddWeeklySession(int id)
         {
             Add(new SCPersonSession { PersonSessionId = id, PersonId = 7, EntityType = 1, DateSession = Nine, DateSessionEnd = Nine.AddHours(1), TimeMinutes = 60,
                     ProgramType = 1, Name = "Gym", BatchId = 28, IsWeekly = true, CreatedById = 7, UpdatedById = 7 },
@@ -79,8 +35,7 @@ namespace AMS.Tests
 
         CalendarViewModel OpenCalendar()
         {
-            _app.OpenMenu(_c, MenuItem.Calendar);
-            var calendar = _app.Current<CalendarViewModel>();
+            var calendar = Open<CalendarViewModel>(MenuItem.Calendar);
             _app.WaitFor(() => calendar.SelectedCalendar != null);
             return calendar;
         }
@@ -114,8 +69,8 @@ namespace AMS.Tests
         [Fact]
         public void CalendarPageShowsTheDaysItemsAndOpensOne()
         {
-            AddSession(500);
-            AddSession(501);
+            AddWeeklySession(500);
+            AddWeeklySession(501);
             var calendar = OpenCalendar();
             Assert.Equal(new[] { 500, 501 }, calendar.SelectedCalendar.CurrentWeekItems.Select(x => x.PersonSessionId).OrderBy(x => x));
 
@@ -134,7 +89,7 @@ namespace AMS.Tests
         [Fact]
         public void HeldItemIsCopiedPastedOnAHeldDayAndDeleted()
         {
-            AddSession(500);
+            AddWeeklySession(500);
             var calendar = OpenCalendar();
             _app.Run(() => CalendarView.RaiseLongPress(Day(Nine).Single()));
             _app.Answer(Strings.Copy);
@@ -146,9 +101,7 @@ namespace AMS.Tests
             _app.WaitFor(() => (copy = All(d => SCPersonSessionOrm.FindAll(d.Orm)).SingleOrDefault(x => x.PersonSessionId != 500)) != null);
             Assert.Equal(target.AddHours(9), copy.DateSession);
             var exercise = All(d => d.GetSCEntitySessionExercisesByPersonSessionId(copy.PersonSessionId)).Single();
-            // Queued for upload: waiting in the upload queue, or sent to the server.
-            _app.WaitFor(() => All(d => PendingUploadOrm.FindAll(d.Orm)).Any(p => p.Table == SCEntitySessionExerciseMetadata.TableName
-                && p.GetPKFieldList().Any(k => k.Value == exercise.EntitySessionExerciseId)) || _store.Uploaded.ToArray().Any(u => u.Table == SCEntitySessionExerciseMetadata.TableName));
+            _app.WaitFor(() => Queued(SCEntitySessionExerciseMetadata.TableName, exercise.EntitySessionExerciseId));
 
             _app.WaitFor(() => Day(target).Any());
             _app.Run(() => CalendarView.RaiseLongPress(Day(target).Single()));

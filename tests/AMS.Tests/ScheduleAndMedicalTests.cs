@@ -18,7 +18,7 @@ namespace AMS.Tests
     /// user does: from the app's menu, through the pages' view models, on a local store the test makes.
     /// </summary>
     [Collection("App")]
-    public sealed class ScheduleAndMedicalTests : IDisposable
+    public sealed partial class ScheduleAndMedicalTests : IDisposable
     {
         readonly AppTestContext _app;
         readonly LocalStore _store = new LocalStore();
