@@ -24,6 +24,7 @@ namespace AMSApp.Host
         public Action<string> Pick;
         public Action Toggle;
         public Action Scroll;
+        public Action Hold;
         public Func<IList<string>> Choices;
     }
 
@@ -499,11 +500,11 @@ namespace AMSApp.Host
             }
         }
 
-        /// <summary>A group header's line; tappable where the header's view (or a view in it) has a tap gesture, as on a phone.</summary>
-        private void RenderGroupHeader(string text, View view)
+        /// <summary>A group header's line; tappable where the header's view (or a view in it) has a tap gesture, held where its list takes long presses, as on a phone.</summary>
+        private void RenderGroupHeader(string text, View view, Action hold = null)
         {
             View tappable = view == null ? null : new[] { view }.Concat(view.Descendants().OfType<View>()).FirstOrDefault(v => v.IsVisible && Tappable(v));
-            Line((tappable == null ? string.Empty : Number(new Target { Name = text, Tap = () => TapGestures(tappable) }) + " ") + "-- " + text + " --");
+            Line((tappable == null && hold == null ? string.Empty : Number(new Target { Name = text, Tap = tappable == null ? null : () => TapGestures(tappable), Hold = hold }) + " ") + "-- " + text + " --");
         }
 
         /// <summary>The app's own cells and menu items carry an IsVisible that their platform renderers honour (ICell, FPMenuItem): false hides them.</summary>
@@ -645,7 +646,7 @@ namespace AMSApp.Host
                         DataTemplate header = ((GroupableItemsView)items).GroupHeaderTemplate;
                         live.Add(group);
                         View headerView = header == null ? null : RowView(items, state, group, header);
-                        RenderGroupHeader(headerView == null ? group.ToString() : Summary(headerView), headerView);
+                        RenderGroupHeader(headerView == null ? group.ToString() : Summary(headerView), headerView, Hold(items, group));
                         continue;
                     }
                     live.Add(item);
@@ -677,7 +678,8 @@ namespace AMSApp.Host
                 };
             else if (row != null && Tappable(row))
                 tap = () => TapGestures(row);
-            Line((tap == null ? "-" : Number(new Target { Name = "row", Tap = tap })) + (selected ? " * " : " ") + text);
+            Action hold = Hold(items, item);
+            Line((tap == null && hold == null ? "-" : Number(new Target { Name = "row", Tap = tap, Hold = hold })) + (selected ? " * " : " ") + text);
             if (row != null)
             {
                 _indent++;
@@ -687,6 +689,13 @@ namespace AMSApp.Host
                     Walk(row, true);
                 _indent--;
             }
+        }
+
+        /// <summary>A long press on a row, where the list takes one (RaiseLongPress stands in for the platform's gesture).</summary>
+        private static Action Hold(ItemsView items, object row)
+        {
+            MethodInfo raise = items.GetType().GetMethod("RaiseLongPress");
+            return raise == null ? null : () => raise.Invoke(items, new[] { row });
         }
 
         /// <summary>The row's view, made once from the template with the item as its binding context, as the platform's list does.</summary>

@@ -12,8 +12,10 @@ namespace AMSApp.Views
         public CalendarPage()
         {
             InitializeComponent();
-            // Each day's header: its weekday and date, tapped to pick that day (SelectDayCommand).
+            // The day header, the item row and the day's closing strip are built in code.
             Calendar.GroupHeaderTemplate = (DataTemplate)LoadDataTemplate();
+            Calendar.ItemTemplate = CreateItemTemplate();
+            Calendar.GroupFooterTemplate = CreateGroupFooterTemplate();
         }
         protected override void OnParentSet()
         {
