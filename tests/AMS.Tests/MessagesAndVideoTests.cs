@@ -106,6 +106,8 @@ namespace AMS.Tests
             var viewer = _app.Current<GameAnalysisVideoViewerViewModel>();
             _app.WaitFor(() => viewer.Playlist.PlaylistRows.OfType<CommentItem>().Any());
             Assert.DoesNotContain(viewer.Playlist.PlaylistRows, x => x.Text == "Senior squad chat");
+            // The thread's comments show once, under it in the playlist: no second list of them beside it.
+            Assert.Single(Descendants(_app.Front).OfType<ListView>());
 
             var playlist = InFront<FPListView>();
             _app.Run(() => playlist.NotifyRowTapped(viewer.Playlist.PlaylistRows.IndexOf(viewer.Playlist.PlaylistRows.OfType<CommentItem>().First(x => x.Comment.Id == 28)), null));

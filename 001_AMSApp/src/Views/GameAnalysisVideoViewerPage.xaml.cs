@@ -28,14 +28,14 @@ namespace AMSApp.Views
         #endregion
 
         /// <summary>
-        /// Puts the viewer together around the XAML's comment list: the player (its element, previous, play and
-        /// next, and its own controls), the editors that add a clip or a comment, and the playlist panel
-        /// (LoadDataTemplate), whose rows play when tapped.
+        /// Puts the viewer together: the player (its element, previous, play and next, and its own controls), the
+        /// editors that add a clip or a comment, and the playlist panel (LoadDataTemplate), whose rows play when tapped.
+        /// A thread's comments stand in the panel under their thread, in the XAML comment list's template; that list
+        /// holds the same comments, so it is not shown as well.
         /// </summary>
         private void BuildViewer()
         {
             this.SetBinding(TitleProperty, nameof(GameAnalysisVideoViewerViewModel.Title));
-            var comments = (View)Content;
 
             var player = new CustomMediaElementXamarin { AutoPlay = false, HeightRequest = 200 };
             player.SetBinding(CustomMediaElementXamarin.PlayCommandProperty, nameof(VideoPlayerViewModel.PlayCommand));
@@ -100,7 +100,7 @@ namespace AMSApp.Views
             var playlist = (View)LoadDataTemplate();
             playlist.SetBinding(BindingContextProperty, nameof(GameAnalysisVideoViewerViewModel.Playlist));
 
-            Content = new StackLayout { Children = { playerArea, newThread, threadEditor, commentEditor, playlist, comments } };
+            Content = new StackLayout { Children = { playerArea, newThread, threadEditor, commentEditor, playlist } };
         }
 
         private static Xamarin.Forms.Button Button(Binding text, string command)
