@@ -144,16 +144,22 @@ namespace AMS.Tests
         /// </summary>
         public DbAccessLayerContainer SignInAs(string username, string password)
         {
-            _ = ServerUrl;
-            Run(() => AMSApp.ViewModels.MenuViewModel.ShowSignIn(AppHelper.FPCurrent.Preferences, AppHelper.UIParent));
-            var signIn = Current<AMSApp.ViewModels.SignInViewModel>();
-            signIn.Username = username;
-            Tap(signIn.SignInCommand);
+            EnterUsername(username);
             var model = Current<AMSApp.ViewModels.EnterPasswordViewModel>();
             model.Password = password;
             Tap(model.SignInCommand);
             WaitFor(() => AppHelper.FPCurrent.IsLoaded && model.DALContainer != null && AppHelper.FPCurrent.DALContainer == model.DALContainer);
             return model.DALContainer;
+        }
+
+        /// <summary>The sign-in page as the app shows it with nobody signed in, against the server stand-in; the user name typed and Next tapped.</summary>
+        public void EnterUsername(string username)
+        {
+            _ = ServerUrl;
+            Run(() => AMSApp.ViewModels.MenuViewModel.ShowSignIn(AppHelper.FPCurrent.Preferences, AppHelper.UIParent));
+            var signIn = Current<AMSApp.ViewModels.SignInViewModel>();
+            signIn.Username = username;
+            Tap(signIn.SignInCommand);
         }
 
         /// <summary>Runs on the main thread and waits for it (and for the task it starts).</summary>

@@ -58,19 +58,7 @@ namespace AMS.Tests
         }
 
         // Signed in on the server stand-in, on its seed's data.
-        DbAccessLayerContainer SignIn()
-        {
-            _ = _app.ServerUrl;
-            _app.Run(() => MenuViewModel.ShowSignIn(AppHelper.FPCurrent.Preferences, AppHelper.UIParent));
-            var signIn = _app.Current<SignInViewModel>();
-            signIn.Username = "coach";
-            _app.Tap(signIn.SignInCommand);
-            var model = _app.Current<EnterPasswordViewModel>();
-            model.Password = "coach123";
-            _app.Tap(model.SignInCommand);
-            _app.WaitFor(() => AppHelper.FPCurrent.IsLoaded && model.DALContainer != null && AppHelper.FPCurrent.DALContainer == model.DALContainer);
-            return model.DALContainer;
-        }
+        DbAccessLayerContainer SignIn() => _app.SignInAs("coach", "coach123");
 
         // A model from its shortest constructor, on the store's rows.
         object Make(Type t, int depth)

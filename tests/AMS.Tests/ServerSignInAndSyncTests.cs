@@ -92,11 +92,7 @@ namespace AMS.Tests
         [Fact]
         public void ExpiredPasswordAtSignInIsRenewedAndSignsIn()
         {
-            _ = _app.ServerUrl;
-            _app.Run(() => MenuViewModel.ShowSignIn(AppHelper.FPCurrent.Preferences, AppHelper.UIParent));
-            var signIn = _app.Current<SignInViewModel>();
-            signIn.Username = "ben";
-            _app.Tap(signIn.SignInCommand);
+            _app.EnterUsername("ben");
             var model = _app.Current<EnterPasswordViewModel>();
             model.Password = "ben123";
             _app.Tap(model.SignInCommand);

@@ -69,11 +69,7 @@ namespace AMS.Tests
         [Fact]
         public void RolePickedInSettingsSwitchesOnceEachWay()
         {
-            _ = _app.ServerUrl;
-            _app.Run(() => MenuViewModel.ShowSignIn(AppHelper.FPCurrent.Preferences, AppHelper.UIParent));
-            var signIn = _app.Current<SignInViewModel>();
-            signIn.Username = "cal";
-            _app.Tap(signIn.SignInCommand);
+            _app.EnterUsername("cal");
             var sites = _app.Current<SelectSiteViewModel>();
             _app.Run(() => sites.SelectedSite = sites.SiteToMembersCollection.First());
             _app.Tap(sites.SelectCommand);

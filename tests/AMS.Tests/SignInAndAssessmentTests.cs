@@ -24,11 +24,7 @@ namespace AMS.Tests
         // (for a user of several sites, the site of that description picked from the site list).
         EnterPasswordViewModel Password(string username, string site = null)
         {
-            _ = _app.ServerUrl;
-            _app.Run(() => MenuViewModel.ShowSignIn(AppHelper.FPCurrent.Preferences, AppHelper.UIParent));
-            var signIn = _app.Current<SignInViewModel>();
-            signIn.Username = username;
-            _app.Tap(signIn.SignInCommand);
+            _app.EnterUsername(username);
             if (site != null)
             {
                 var sites = _app.Current<SelectSiteViewModel>();
