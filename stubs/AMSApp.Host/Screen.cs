@@ -663,7 +663,8 @@ namespace AMSApp.Host
 
         private void RenderItem(ItemsView items, ListState state, object item)
         {
-            View row = items.ItemTemplate == null ? null : RowView(items, state, item, items.ItemTemplate);
+            // A null item (a list changed while it was filled) is a blank row, as on a phone.
+            View row = items.ItemTemplate == null || item == null ? null : RowView(items, state, item, items.ItemTemplate);
             string text = row == null ? item?.ToString() : Summary(row);
             var selectable = items as SelectableItemsView;
             bool selected = selectable != null && (selectable.SelectionMode == SelectionMode.Single ? Equals(selectable.SelectedItem, item) : selectable.SelectedItems?.Contains(item) == true);
