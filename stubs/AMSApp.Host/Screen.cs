@@ -329,7 +329,8 @@ namespace AMSApp.Host
                     Line("progress " + Math.Round(progress.Progress * 100) + "%");
                     return;
                 case Image image:
-                    if (Tappable(image))
+                    // A picture read from a file's bytes (a stored file) shows; an icon only where it takes a tap.
+                    if (Tappable(image) || image.Source is StreamImageSource)
                         Show(image, "(image: " + image.Source + ")");
                     return;
                 case WebView web:

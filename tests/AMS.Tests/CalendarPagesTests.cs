@@ -110,6 +110,19 @@ namespace AMS.Tests
             _app.WaitFor(() => All(d => SCPersonSessionOrm.FindAll(d.Orm)).Length == 1);
         }
 
+        // A held session offers Delete only where the session page's CanDelete allows it: here the user may edit the items
+        // about himself but not delete them.
+        [Fact]
+        public void HeldSessionOffersDeleteOnTheSessionPagesRule()
+        {
+            using (var dal = _c.OpenDAL())
+                SiteParamManagerDal.LoadSiteParamsFromDal(dal.Orm, SiteParamsOrm.FindAll(dal.Orm).Where(x => x.ParamId != 1026).ToArray(), SiteHelper.SiteParamManager);
+            AddWeeklySession(500);
+            OpenCalendar();
+            _app.Run(() => CalendarView.RaiseLongPress(Day(Nine).Single()));
+            Assert.Equal(new[] { Strings.Copy, Strings.Cancel }, _app.Answer(Strings.Cancel).Buttons);
+        }
+
         // Issue 33: a schedule item opened from the calendar and saved unchanged keeps its times; a duration longer than its
         // range is refused with the rules' message.
         [Fact]

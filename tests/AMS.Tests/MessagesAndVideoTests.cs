@@ -175,7 +175,8 @@ namespace AMS.Tests
         }
 
         // Video: the video library's New refuses an empty title, and the new items all reach the server; an exercise
-        // shows its image, whose tap opens the image viewer, and its edit page is titled with its name.
+        // shows its image, fetched from the server, whose tap opens the image viewer on it, and its edit page is titled with
+        // its name.
         [Fact]
         public void NewExercisesReachServerAndExerciseShowsItsImages()
         {
@@ -203,8 +204,58 @@ namespace AMS.Tests
             var exercise = _app.Current<ExerciseViewModel>();
             TapRow(InFront<CarouselView>(), exercise.ImageViewModels.Single());
             _app.Current<ImageViewModelContainer>();
+            InFront<FFImageLoading.Forms.CachedImage>(x => x.IsVisible && x.Source is StreamImageSource);
             _app.Run(() => exercise.NavigationManager.GetNavigation().PushAsync(new ExerciseViewModel(c, exercise.Exercise), "EditExercisePage"));
             _app.WaitFor(() => _app.Front is AMSApp.Views.EditExercisePage && _app.Front.Title == "Back squat");
+        }
+
+        // Settings, Local video: a video renamed from its options is renamed on the device, and its tile shows the new name
+        // at once.
+        [Fact]
+        public void LocalVideoRenamedShowsItsNewNameAtOnce()
+        {
+            string name = "drill-" + System.Guid.NewGuid().ToString("N").Substring(0, 8) + ".mp4";
+            File.WriteAllBytes(Path.Combine(_app.DataFolder, "videos", name), new byte[16]);
+            _app.SignInAs("coach", "coach123");
+            _app.Tap(_app.Current<SettingsViewModel>().ManageLocalVideoCommand);
+            var local = _app.Current<LocalAssetBrowser>();
+            InFront<Label>(x => x.Text == name);
+            _app.Tap(local.SelectItemCommand, local.Items.Single(x => x.FileName == name));
+            _app.Answer(Resolver.Resolve<IAMSStrings>().Rename);
+            AMSApp.Host.OpenDialog prompt = null;
+            _app.WaitFor(() => (prompt = _app.Dialogs.Current) != null);
+            _app.Run(() => { _app.Dialogs.Close(prompt); prompt.Answer("renamed-" + name); });
+            InFront<Label>(x => x.Text == "renamed-" + name);
+            Assert.True(File.Exists(Path.Combine(_app.DataFolder, "videos", "renamed-" + name)));
+        }
+
+        // Video library, New: the image picked from the device's media folder is stored with the item: its file's bytes
+        // reach the server, where the item's image points at it; the list's row then holds the server's id and opens the
+        // item with its title.
+        [Fact]
+        public void ImagePickedForTheLibraryIsStoredAndTheItemOpensAtOnce()
+        {
+            string name = "bridge-" + System.Guid.NewGuid().ToString("N").Substring(0, 8) + ".png";
+            File.WriteAllBytes(Path.Combine(_app.DataFolder, "media", name), new byte[] { 1, 2, 3, 4, 5 });
+            var c = _app.SignInAs("coach", "coach123");
+            var library = Open<TabbedViewModel>(c, MenuItem.Videos).Tabs.Select(x => x.Item1).OfType<SelectExerciseViewModel>().First();
+            _app.Tap(library.NewExerciseCommand);
+            var added = _app.Current<ExerciseViewModel>();
+            _app.Run(() => added.ExerciseTitleText = "Glute bridge");
+            _app.Tap(added.PickImagesCommand);
+            _app.Answer(name);
+            _app.WaitFor(() => added.ImagesSelectedText == "1");
+            _app.Tap(added.AddCommand);
+            object fileId = null;
+            _app.WaitFor(() => (fileId = OnServer("select fldFile from tblStoredFile where fldFilename = '" + name + "'")) != null
+                && fileId.Equals(OnServer("select fldImageId0 from tblSCExercise where fldTitle = 'Glute bridge'"))
+                && 5L.Equals(OnServer("select length(Bytes) from srvFileContent where FileId = " + fileId)), 60);
+
+            SCExerciseItem item = null;
+            _app.WaitFor(() => (item = library.Items.SingleOrDefault(x => x.Text == "Glute bridge")) != null && !DbAccessLayer.IsIdAPendingUploadId(item.Exercise.ExerciseId));
+            _app.Tap(library.SelectItemCommand, item);
+            var opened = _app.Current<VideoLibraryItemViewModel>();
+            _app.WaitFor(() => opened.Item?.Text == "Glute bridge");
         }
     }
 }

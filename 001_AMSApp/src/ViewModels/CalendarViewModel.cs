@@ -314,7 +314,8 @@ namespace AMSApp.ViewModels
         }
 
         /// <summary>
-        /// A held item offers Copy (a session) and Delete (a session or an assessment).
+        /// A held item offers Copy (a session) and Delete (an assessment, or sessions that the session page's CanDelete
+        /// allows to delete, each of a group).
         /// </summary>
         public ICommand AppointmentLongPressCommand
         {
@@ -327,7 +328,7 @@ namespace AMSApp.ViewModels
                     var actions = new List<string>();
                     if (session != null)
                         actions.Add(AMSStrings.Copy);
-                    if (session != null || item is AssessmentCalendarItem)
+                    if (session != null ? ((item as GroupedCalendarItem)?.Items ?? new List<ICalendarItem> { item }).OfType<SCPersonSessionCalendarItem>().All(CanDelete) : item is AssessmentCalendarItem)
                         actions.Add(AMSStrings.Delete);
                     if (actions.Count == 0)
                         return;
@@ -338,6 +339,15 @@ namespace AMSApp.ViewModels
                         DeleteCommand.Execute(item);
                 });
                 return _appointmentLongPressCommand;
+            }
+        }
+
+        private bool CanDelete(SCPersonSessionCalendarItem item)
+        {
+            using (var dal = DALContainer.OpenDAL())
+            {
+                return PersonScheduleItemViewModel.GetCalendarItemHelper((SCPersonSessionEntityType)item.PersonSession.EntityType, DALContainer.UserContext, DALContainer.UserContext.GetStore())
+                    .CanDelete(dal, item.PersonSession.PersonId, item.PersonSession.CreatedById);
             }
         }
 

@@ -34,6 +34,7 @@ namespace AMSApp.ViewModels
 
         private ICommandFactory _commandFactory = Resolver.Resolve<ICommandFactory>();
         private IReachability _reachability = Resolver.Resolve<IReachability>();
+        private IFPDevice _device = Resolver.Resolve<IFPDevice>();
         private readonly StoredFileImageUrlResolver _imageUrlResolver;
         private readonly ImageViewModelContainer _images;
         private INavigationManager _navigationManager;
@@ -48,7 +49,7 @@ namespace AMSApp.ViewModels
         private List<int> _personIds = new List<int>();
         private List<int> _tagIds = new List<int>();
         private List<MediaFile> _videoFiles = new List<MediaFile>();
-        private List<string> _imageFiles = new List<string>();
+        private List<MediaFile> _imageFiles = new List<MediaFile>();
         private Dictionary<string, int> _regions = new Dictionary<string, int>();
         private string _creator = string.Empty;
         private string _selectedRegion;
@@ -59,7 +60,8 @@ namespace AMSApp.ViewModels
         private bool _videoUrlsLoaded;
 
         /// <summary>
-        /// Raised once the exercise has been stored.
+        /// Raised once the exercise has been stored, and again once its sync has ended (which gives a new exercise the
+        /// server's id).
         /// </summary>
         public event EventHandler<TypedEventArgs<SCExercise>> OnSaved;
 
@@ -135,7 +137,16 @@ namespace AMSApp.ViewModels
             _images.ImageViewModels.Clear();
             foreach (var image in SCExerciseHelper.GetImages(Exercise))
             {
-                _images.ImageViewModels.Add(new ImageViewModel(_images, _imageUrlResolver.GetImagePathFromStoredFileId(image.Id), image.Name));
+                var model = new ImageViewModel(_images, _imageUrlResolver.GetImagePathFromStoredFileId(image.Id), image.Name);
+                _images.ImageViewModels.Add(model);
+                // An image not yet on the device is queued with the file handler and shows busy until it has been fetched.
+                if (!StoredFileHelper.StoredFileExistsInLocalCache(DALContainer.FileStorage, DALContainer.Preferences.GetStoredSiteId(), image.Id))
+                {
+                    model.IsBusy = true;
+                    DALContainer.GetFileHandler().DownloadFileCompleted -= FileHandler_DownloadFileCompleted;
+                    DALContainer.GetFileHandler().DownloadFileCompleted += FileHandler_DownloadFileCompleted;
+                    DALContainer.GetFileHandler().DownloadFile(image.Id, 0);
+                }
             }
             _images.SelectedItem = _images.ImageViewModels.FirstOrDefault();
 
@@ -143,6 +154,21 @@ namespace AMSApp.ViewModels
             _showImages = HasImages;
             _selectedVideo = HasImages ? 0 : Enumerable.Range(1, VideoSlots).FirstOrDefault(HasVideo);
             _showVideo = !_showImages && _selectedVideo > 0;
+        }
+
+        /// <summary>
+        /// A fetched image is shown; once none is waiting, the handler's events are left.
+        /// </summary>
+        private void FileHandler_DownloadFileCompleted(object sender, TypedEventArgs<int> e)
+        {
+            var path = _imageUrlResolver.GetImagePathFromStoredFileId(e.Item);
+            _device.BeginInvokeOnMainThread(() =>
+            {
+                foreach (var image in ImageViewModels.Where(x => x.ImageUrl == path))
+                    image.IsBusy = false;
+                if (!ImageViewModels.Any(x => x.IsBusy))
+                    DALContainer.GetFileHandler().DownloadFileCompleted -= FileHandler_DownloadFileCompleted;
+            });
         }
 
         /// <summary>
@@ -536,7 +562,7 @@ namespace AMSApp.ViewModels
                     var files = await picker.SelectPhotosAsync(new CameraMediaStorageOptions());
                     if (files != null)
                     {
-                        _imageFiles = files.Select(x => x.Path).Take(SCExercise.ImageCount).ToList();
+                        _imageFiles = files.Take(SCExercise.ImageCount).ToList();
                         OnPropertyChanged(nameof(ImagesSelectedText));
                     }
                 });
@@ -568,8 +594,9 @@ namespace AMSApp.ViewModels
                     using (var dal = DALContainer.OpenDAL())
                     {
                         saved = Save(dal, DALContainer.UserContext.User, Exercise, _personIds, _tagIds,
-                            _videoFiles.Select(x => Path.GetFileNameWithoutExtension(x.Path)).ToArray(), _imageFiles.Select(Path.GetFileNameWithoutExtension).ToArray());
-                        syncParams.StoredFiles = _videoFiles.Select((x, i) => StoreVideo(dal, saved, i, x)).ToArray();
+                            _videoFiles.Select(x => Path.GetFileNameWithoutExtension(x.Path)).ToArray(), _imageFiles.Select(x => Path.GetFileNameWithoutExtension(x.Path)).ToArray());
+                        syncParams.StoredFiles = _videoFiles.Select((x, i) => StoreMedia(dal, saved, i, x, saved.SetVideoIdByIndex))
+                            .Concat(_imageFiles.Select((x, i) => StoreMedia(dal, saved, i, x, saved.SetImageIdByIndex))).ToArray();
                         syncParams.Exercises = new List<SCExercise> { saved };
                     }
                     Exercise = saved;
@@ -579,24 +606,26 @@ namespace AMSApp.ViewModels
                     OnSaved?.Invoke(this, new TypedEventArgs<SCExercise>(saved));
                     await NavigationManager.GetNavigation().PopAsync();
                     await SyncQueue.EnqueueMessage(syncParams, false, DALContainer);
+                    OnSaved?.Invoke(this, new TypedEventArgs<SCExercise>(saved));
                 });
                 return _addCommand;
             }
         }
 
         /// <summary>
-        /// A picked video becomes the exercise's stored file in that video slot: its record is queued for upload and its
-        /// bytes are kept in the device's file cache, from where the file handler uploads them once the record has synced.
+        /// A picked video or image becomes the exercise's stored file in that video or image slot (setId): its record is
+        /// queued for upload and its bytes are kept in the device's file cache, from where the file handler uploads them
+        /// once the record has synced.
         /// </summary>
-        private StoredFile StoreVideo(IAppDataAccess dal, SCExercise exercise, int index, MediaFile video)
+        private StoredFile StoreMedia(IAppDataAccess dal, SCExercise exercise, int index, MediaFile media, Action<int, int> setId)
         {
-            var file = LayoutHelper.CreateStoredFile(dal.GetNextNumber(AutoNumberType.File, 1), DALContainer.UserContext, Path.GetFileName(video.Path), video.Source.Length);
+            var file = LayoutHelper.CreateStoredFile(dal.GetNextNumber(AutoNumberType.File, 1), DALContainer.UserContext, Path.GetFileName(media.Path), media.Source.Length);
             StoredFileOrm.AddNew(file, dal.Orm);
             SyncParams.WritePendingUpload(dal, file.RecordData);
-            using (var stream = video.Source)
+            using (var stream = media.Source)
                 StoredFileHelper.SaveAttachments(DALContainer.FileStorage, new Dictionary<string, Stream> { [StoredFileHelper.GetStoredFileName(file.StoredFileId)] = stream },
                     DALContainer.Preferences.GetStoredSiteId(), DALContainer.Preferences);
-            exercise.SetVideoIdByIndex(index, file.StoredFileId);
+            setId(index, file.StoredFileId);
             SCExerciseOrm.Update(exercise, dal.Orm);
             SyncParams.WritePendingUpload(dal, exercise.RecordData);
             return file;

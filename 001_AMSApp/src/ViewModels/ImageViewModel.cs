@@ -27,10 +27,13 @@ namespace AMSApp.ViewModels
         public string Text { get; private set; }
         public bool HasText => !string.IsNullOrEmpty(Text);
 
+        /// <summary>
+        /// While busy the image's file is being fetched; the image is read again when that ends.
+        /// </summary>
         public bool IsBusy
         {
             get { return _isBusy; }
-            set { _isBusy = value; OnPropertyChanged(); }
+            set { _isBusy = value; OnPropertyChanged(); OnPropertyChanged(nameof(ImageUrl)); }
         }
 
         public ICommand OpenImageCommand
