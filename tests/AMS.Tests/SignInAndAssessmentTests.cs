@@ -121,6 +121,28 @@ namespace AMS.Tests
             _app.WaitFor(() => _app.Host.App.MainPage is Xamarin.Forms.FlyoutPage { BindingContext: MenuViewModel m } && m.DALContainer == roles.DALContainer);
         }
 
+        // Assessments → Select assessment, as the seed's athlete, on the server stand-in: the tab and its page both report the
+        // appearing, and each visit fills the list once, each of her assessments once.
+        [Fact]
+        public void SelectAssessmentIsFilledOnceOnEveryVisit()
+        {
+            _app.OpenMenu(SignIn("ava", "athlete123"), MenuItem.Assessments);
+            var tabs = (Xamarin.Forms.TabbedPage)_app.Front.Parent;
+            var list = (SelectAssessmentViewModel)tabs.Children[1].BindingContext;
+            int fills = 0;
+            list.FilteredAssessmentItems.CollectionChanged += (s, e) => System.Threading.Interlocked.Increment(ref fills);
+            for (int visit = 1; visit <= 3; visit++)
+            {
+                _app.Run(() => tabs.CurrentPage = tabs.Children[1]);
+                _app.WaitFor(() => fills >= visit && !list.IsBusy);
+                // A second load would follow the first.
+                System.Threading.Thread.Sleep(1000);
+                var ids = _app.Run(() => System.Threading.Tasks.Task.FromResult(list.FilteredAssessmentItems.SelectMany(x => x).Select(x => x.Assessment.TestId).ToList()));
+                Assert.Equal((visit, ids.Count), (fills, ids.Distinct().Count()));
+                _app.Run(() => tabs.CurrentPage = tabs.Children[0]);
+            }
+        }
+
         const string WeightRequired = "No value supplied for required field txtWeight";
 
         // A local store signed in as user 7, holding an assessment layout with one required number, which the user may add,

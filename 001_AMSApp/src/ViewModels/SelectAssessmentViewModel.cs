@@ -534,6 +534,11 @@ namespace AMSApp.ViewModels
         bool _first = true;
         public async Task OnAppearing()
         {
+            // The tab and its page both report the appearing, so a second call while one runs
+            // returns. The flag is checked and set before the first await.
+            if (IsBusy)
+                return;
+
             IsBusy = true;
             // Yields once after IsBusy is set, before the fetch work starts.
             await Task.Delay(1);
