@@ -1,5 +1,8 @@
+using System;
+using System.Collections.Generic;
 using System.Linq;
 using AMSApp.ViewModels;
+using FenlaNor.AMS.Metadata;
 using Xunit;
 
 namespace AMS.Tests
@@ -21,5 +24,51 @@ namespace AMS.Tests
             var opened = _app.Current<ConsultationDefaultViewModel>();
             Assert.Same(opened.ConsultationsByMedicalEventModel.Single(), opened.SelectedConsultationDetailsModel);
         }
+
+        // The patient's consultation 31 of the injury 50, its Notes (a Memo field) "Ice and rest", opened from their list.
+        ConsultationDefaultViewModel OpenInjuryConsultation()
+        {
+            AddPatient();
+            Add(new LayoutField { LayoutId = 20, FieldId = 202, Name = "Notes", ControlType = FPControlType.TextBox, ValueType = FPValueType.Memo, MedicalFieldType = (int)FenlaNor.AMS.Core.MedicalField.ConsultationField },
+                new MedicalEvent { MedicalEventId = 50, PersonId = 8, InjuryDateTime = DateTime.Today, CreatorId = 7 },
+                new Consultation { ConsultationId = 31, PersonId = 8, LayoutId = 20, Consultant = 7, CreatedBy = 7, DateConsulted = DateTime.Today, SecurityLevel = Level1, MedicalEventId = 50 },
+                new ConsultationField { ConsultationId = 31, LayoutFieldId = 202, StringValue = "Ice and rest" });
+            var consultations = OpenMedical(8);
+            _app.Tap(consultations.SelectItemCommand, consultations.FlatItems.Single(x => x.Consultation.ConsultationId == 31));
+            return _app.Current<ConsultationDefaultViewModel>();
+        }
+
+        // Issue 39: a consultation's follow-up (Add on its page) joins the injury of the consultation followed: a follow-up of
+        // it, with no new injury, shown with it when opened.
+        [Fact]
+        public void FollowUpOfAConsultationJoinsItsInjury()
+        {
+            _app.Tap(OpenInjuryConsultation().SelectedConsultationDetailsModel.FollowUpCommand);
+            _app.Tap(_app.Current<WizardModel>().SaveCommand);
+            _app.Answer();
+            Consultation made = null;
+            _app.WaitFor(() => (made = All(d => ConsultationOrm.FindAll(d.Orm)).SingleOrDefault(x => x.ConsultationId > 31)) != null && Queued(ConsultationMetadata.TableName, made.ConsultationId));
+            Assert.Equal((50, (int)ConsultationType.Followup), (made.MedicalEventId, made.ConsultationType));
+            Assert.Equal(50, All(d => MedicalEventOrm.FindAll(d.Orm)).Single().MedicalEventId);
+            _app.Current<ConsultationDefaultViewModel>();
+            _app.Run(() => ((Xamarin.Forms.Page)_app.Front).Navigation.PopAsync());
+            var consultations = _app.Current<ConsultationListPageViewModel>();
+            _app.WaitFor(() => consultations.FlatItems.Any(x => x.Consultation.ConsultationId == made.ConsultationId));
+            _app.Tap(consultations.SelectItemCommand, consultations.FlatItems.Single(x => x.Consultation.ConsultationId == made.ConsultationId));
+            Assert.Equal(2, _app.Current<ConsultationDefaultViewModel>().ConsultationsByMedicalEventModel.Count);
+        }
+
+        // Issue 39: the consultation's Notes, a Memo field, show on its view page.
+        [Fact]
+        public void ConsultationsMemoShowsOnItsViewPage()
+        {
+            OpenInjuryConsultation();
+            // The layout's table, as the host shows it: a row per field, its caption and value.
+            _app.WaitFor(() => Descendants(_app.Front).OfType<Xamarin.Forms.TableView>().SelectMany(t => t.Root ?? new Xamarin.Forms.TableRoot()).SelectMany(x => x)
+                .OfType<Xamarin.Forms.ViewCell>().Where(x => x.View != null).SelectMany(x => Descendants(x.View)).OfType<Xamarin.Forms.Label>().Any(x => x.Text == "Ice and rest"));
+        }
+
+        static IEnumerable<Xamarin.Forms.Element> Descendants(Xamarin.Forms.Element e) =>
+            new[] { e }.Concat(((Xamarin.Forms.IElementController)e).LogicalChildren.SelectMany(Descendants));
     }
 }

@@ -17,7 +17,8 @@ namespace AMSApp.Helpers
     /// field rows, as the layout maps it. The injury layout has no consultation: only the
     /// medical event is then saved. Opened to add (PageAction.Add), the consultation given (or the
     /// injury's medical event) is a new one for the person, inserted on save with a new medical
-    /// event when the layout's fields fill one. Saving validates with the layout's rules, stores both records
+    /// event when the layout's fields fill one; given with a stored medical event, the new
+    /// consultation follows up that injury and joins it. Saving validates with the layout's rules, stores both records
     /// with their field rows and queues them for sync.
     /// </summary>
     public class ConsultationValueStore : ValueStoreViewModel
@@ -28,6 +29,7 @@ namespace AMSApp.Helpers
         private readonly bool _hasConsultation;
         private readonly bool _hasMedicalEvent;
         private bool _isNew;
+        private bool _isNewMedicalEvent;
         private Consultation _loadedConsultation;
         private MedicalEvent _loadedMedicalEvent;
         private ConsultationField[] _loadedConsultationFields;
@@ -48,6 +50,7 @@ namespace AMSApp.Helpers
             _entityDictionary = entityDictionary;
             _hasConsultation = consultation != null;
             _isNew = pageAction == PageAction.Add;
+            _isNewMedicalEvent = _isNew && (consultation == null || medicalEvent == null);
             _hasMedicalEvent = medicalEvent != null || (_isNew && _hasConsultation && LayoutFields.Any(x => NeedsMedicalEvent((MedicalField)x.MedicalFieldType)));
             _loadedConsultation = consultation ?? new Consultation();
             _loadedMedicalEvent = medicalEvent ?? new MedicalEvent();
@@ -84,9 +87,9 @@ namespace AMSApp.Helpers
         }
 
         /// <summary>
-        /// A new consultation is the person's, of the layout's kind, by the user, at the lowest
-        /// security level of its kind that the role may see (the layout's fields may set others);
-        /// a new medical event is the person's, injured on the consultation's date.
+        /// A new consultation is the person's, of the layout's kind (a follow-up when it joins a
+        /// stored injury), by the user, at the lowest security level of its kind that the role may
+        /// see (the layout's fields may set others); a new medical event is the person's, injured on the consultation's date.
         /// </summary>
         private void SetNewRecords(UserContext userContext, int personId, Layout layout)
         {
@@ -95,10 +98,12 @@ namespace AMSApp.Helpers
             _loadedConsultation.PersonId = personId;
             _loadedConsultation.LayoutId = layout.LayoutId;
             _loadedConsultation.MedicalType = (int)medicalType;
-            _loadedConsultation.ConsultationType = (int)(Consultation.GetDefaultConsultationLayoutType(medicalType, true) == layoutType ? ConsultationType.Followup : ConsultationType.Initial);
+            _loadedConsultation.ConsultationType = (int)(!_isNewMedicalEvent || Consultation.GetDefaultConsultationLayoutType(medicalType, true) == layoutType ? ConsultationType.Followup : ConsultationType.Initial);
             _loadedConsultation.Consultant = userContext.User;
             _loadedConsultation.CreatedBy = userContext.User;
             _loadedConsultation.SecurityLevel = GetDefaultSecurityLevel(medicalType, userContext.GetStore());
+            if (!_isNewMedicalEvent)
+                return;
             _loadedMedicalEvent.PersonId = personId;
             _loadedMedicalEvent.CreatorId = userContext.User;
             if (_hasConsultation)
@@ -158,7 +163,7 @@ namespace AMSApp.Helpers
             var medicalEvents = new List<MedicalEvent>();
             using (IAppDataAccess dal = DALContainer.OpenDAL())
             {
-                if (_isNew && _hasMedicalEvent)
+                if (_isNewMedicalEvent && _hasMedicalEvent)
                 {
                     _medicalEvent.MedicalEventId = dal.GetNextNumber(AutoNumberType.MedicalEvent, 1);
                     _medicalEvent.DateCreated = now;
@@ -197,7 +202,7 @@ namespace AMSApp.Helpers
                 {
                     _medicalEvent.LastUpdatorId = user;
                     _medicalEvent.DateLastUpdated = now;
-                    if (_isNew)
+                    if (_isNewMedicalEvent)
                         MedicalEventOrm.AddNew(_medicalEvent, dal.Orm);
                     else
                         MedicalEventOrm.Update(_medicalEvent, dal.Orm);
@@ -219,7 +224,7 @@ namespace AMSApp.Helpers
                 }
             }
             DALContainer.Manager.SaveWithoutWaitingToComplete();
-            _isNew = false;
+            _isNew = _isNewMedicalEvent = false;
             _loadedConsultation = _consultation.Clone();
             _loadedMedicalEvent = _medicalEvent.Clone();
             _loadedConsultationFields = _consultationFields.Select(x => x == null ? null : x.Clone()).ToArray();

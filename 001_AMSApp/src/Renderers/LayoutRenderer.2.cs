@@ -797,6 +797,9 @@ namespace AMSApp.Renderers
                     break;
 
                 case FPValueType.String:
+                case FPValueType.Memo:
+                case FPValueType.Password:
+                case FPValueType.ZipCode:
                     if (layoutField.ControlType == FPControlType.InjuryCodePicker)
                     {
                         // Injury codes are stored with laterality, so only the code id is used to

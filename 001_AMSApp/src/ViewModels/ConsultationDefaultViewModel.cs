@@ -145,10 +145,11 @@ namespace AMSApp.ViewModels
             layoutModel.Mode = ConsultationListPageViewModel.GetLayoutRenderMode(true);
             var model = new LayoutViewModel(dalContainer, layoutModel);
             // A follow-up repeats the consultation: the layout's wizard opens on a new one with its
-            // values.
+            // values, joining the consultation's injury.
             model.FollowUpSelected += async (sender, e) =>
             {
                 var wizard = await SelectAssessmentViewModel.GetWizardModel(new WizardLayoutViewModel(dalContainer, layoutId, 28, new List<int> { personId }, false));
+                wizard.MedicalEvent = medicalEvent;
                 wizard.SetValues(layoutFields.Where(x => valueStore.HasValue(x.FieldId))
                     .Select(x => new LayoutFieldValue { LayoutField = x, Value = LayoutViewModel.GetTypedValue(valueStore, x) })
                     .Where(x => x.Value != null).ToList());

@@ -98,6 +98,10 @@ namespace AMSApp.ViewModels
         public int CreatorId { get; private set; }
         public int AssessmentId { get; private set; }
         public DateTime TestDate { get; private set; }
+        /// <summary>
+        /// For a medical layout's follow-up: the stored injury that the new consultation joins.
+        /// </summary>
+        public MedicalEvent MedicalEvent { get; set; }
 
         /// <summary>
         /// Set by the wizard layout renderer (two way): shows the page CurrentLayoutId names.
@@ -615,11 +619,14 @@ namespace AMSApp.ViewModels
         {
             bool isInjury = (LayoutType)SourceLayout.LayoutType == LayoutType.MedicalEvent_Injury;
             Dictionary<int, LayoutFieldRolePermission> permissions;
+            MedicalEventField[] medicalEventFields = null;
             using (IAppDataAccess dal = DALContainer.OpenDAL())
             {
                 permissions = dal.GetLayoutFieldRolePermissions(new[] { SourceLayout.LayoutId }, DALContainer.UserContext.Role).ToDictionary(x => x.LayoutFieldId);
+                if (MedicalEvent != null)
+                    medicalEventFields = dal.GetMedicalEventFieldsByMedicalEventIds(null, new[] { MedicalEvent.MedicalEventId });
             }
-            var valueStore = new ConsultationValueStore(DALContainer, isInjury ? null : new Consultation { DateConsulted = TestDate }, null, isInjury ? new MedicalEvent { InjuryDateTime = TestDate } : null, null,
+            var valueStore = new ConsultationValueStore(DALContainer, isInjury ? null : new Consultation { DateConsulted = TestDate }, null, isInjury ? new MedicalEvent { InjuryDateTime = TestDate } : MedicalEvent, medicalEventFields,
                 ParentLayoutFields, DALContainer.Preferences.GetStoredSiteId(), FileStorage, _reachability, PersonIds[0], SourceLayout, EntityDictionary, PageAction.Add, permissions);
             foreach (LayoutFieldValue value in sourceValues)
             {
