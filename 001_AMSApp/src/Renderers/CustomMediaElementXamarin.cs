@@ -54,6 +54,18 @@ namespace AMSApp.Renderers
         }
 
         /// <summary>
+        /// Run by the platform's player with its position in seconds while it plays.
+        /// </summary>
+        public static readonly BindableProperty TimeUpdateCommandProperty =
+            BindableProperty.Create("TimeUpdateCommand", typeof(System.Windows.Input.ICommand), typeof(CustomMediaElementXamarin), null);
+
+        public System.Windows.Input.ICommand TimeUpdateCommand
+        {
+            get => (System.Windows.Input.ICommand)GetValue(TimeUpdateCommandProperty);
+            set => SetValue(TimeUpdateCommandProperty, value);
+        }
+
+        /// <summary>
         /// Both commands are recreated on every binding-context change, so the new context receives
         /// them through the TwoWay bindings.
         /// </summary>

@@ -210,7 +210,8 @@ namespace AMSApp.ViewModels
             get
             {
                 // The command is created once and cached. Each execution queues Save on the main
-                // thread.
+                // thread. It can run only where the item may be edited: a command's CanExecute sets
+                // its toolbar item's IsEnabled, over the page's binding of it.
                 _saveCommand = _saveCommand ??
                     _commandFactory.Create((s) =>
                     {
@@ -218,7 +219,7 @@ namespace AMSApp.ViewModels
                         {
                             await Save(Item);
                         });
-                    });
+                    }, s => CanEditScheduleItem);
                 return _saveCommand;
             }
         }
