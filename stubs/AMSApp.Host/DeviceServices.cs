@@ -74,10 +74,11 @@ namespace AMSApp.Host
         public bool Debug => false;
 #endif
         // Features that need the phone's hardware or services are not offered here. Offline video is the host's video
-        // store; notifications are local ones (reminders, the Notifications menu): only push registration is missing.
+        // store; notifications are local ones (reminders, the Notifications menu): only push registration is missing. Health
+        // data is offered, as the Android head reads it from Google Fit; HostHealthData answers as a phone with no account.
         public bool SupportsOfflineVideo => true;
         public bool SupportsReminders => true;
-        public bool SupportsHealthData => false;
+        public bool SupportsHealthData => true;
         public bool SupportsOutputToFile => false;
         public bool SupportsFileUpload => true;
         public bool SupportsOverlayTextInOutputToFile => false;

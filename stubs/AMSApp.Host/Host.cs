@@ -4,7 +4,9 @@
 // commands into taps, typing, picks and toggles.
 using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using Xamarin.Forms;
 
@@ -252,6 +254,15 @@ namespace AMSApp.Host
                     flyout.IsPresented = false;
                     return;
                 }
+            }
+            // A page in front of others in its navigation stack goes back through its own GoBack (FPContentPage: its view
+            // model may ask first, or keep the page; else the page removes itself), as the Android head's back does.
+            Page front = Screen.Chain(App).LastOrDefault();
+            IReadOnlyList<Page> stack = front?.Navigation.NavigationStack;
+            if (front?.GetType().GetMethod("GoBack", Type.EmptyTypes) is MethodInfo goBack && stack.Count > 1 && stack[stack.Count - 1] == front)
+            {
+                goBack.Invoke(front, null);
+                return;
             }
             Page root = Screen.Root(App);
             if (root != null && !root.SendBackButtonPressed())

@@ -1,7 +1,8 @@
 // Stands in for the phone's screen and Xamarin.Forms' Android renderers: it shows the page on top as text
 // (title, back arrow, toolbar, tabs, menu, the views of the page with their values, list rows with their
 // bound text, the open dialog) and numbers what can be used, so that commands can tap, type, pick and toggle.
-// Like the platform, it sends the pages it shows their Appearing and Disappearing.
+// Like the platform, it sends the pages it shows their Appearing and Disappearing, scrolls a list where the app
+// asks, and reports a playing video's time.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -38,6 +39,7 @@ namespace AMSApp.Host
         private List<Page> _shown = new List<Page>();
         private StringBuilder _text;
         private int _indent;
+        private DateTime _fedAt;
 
         public Screen(HostSettings settings, Dialogs dialogs)
         {
@@ -124,6 +126,7 @@ namespace AMSApp.Host
                     page.SendAppearing();
             }
             _shown = now;
+            FeedPlayers();
         }
 
         public string Render(Application app)
@@ -218,7 +221,7 @@ namespace AMSApp.Host
                     string text = !string.IsNullOrEmpty(it.Text) ? it.Text : it.IconImageSource?.ToString() ?? "(icon)";
                     if (it.Order == ToolbarItemOrder.Secondary)
                         text = "... " + text;
-                    parts.Add(Number(new Target { Name = text, Tap = () => ((IMenuItemController)it).Activate() }) + " " + text + Off(it.IsEnabled));
+                    parts.Add(Number(new Target { Name = text, Tap = () => ((IMenuItemController)it).Activate() }, () => it.IsEnabled) + " " + text + Off(it.IsEnabled));
                 }
                 Line("toolbar: " + string.Join("  ", parts));
             }
@@ -271,10 +274,10 @@ namespace AMSApp.Host
                         Show(label, LabelText(label));
                     return;
                 case Button button:
-                    Line(Number(new Target { Name = button.Text, Tap = () => { if (button.IsEnabled) button.SendClicked(); } }) + " (" + button.Text + ")" + Off(button.IsEnabled));
+                    Line(Number(new Target { Name = button.Text, Tap = () => button.SendClicked() }, () => Enabled(button)) + " (" + button.Text + ")" + Off(Enabled(button)));
                     return;
                 case ImageButton imageButton:
-                    Line(Number(new Target { Name = "image button", Tap = () => { if (imageButton.IsEnabled) imageButton.SendClicked(); } }) + " (image button: " + imageButton.Source + ")" + Off(imageButton.IsEnabled));
+                    Line(Number(new Target { Name = "image button", Tap = () => imageButton.SendClicked() }, () => Enabled(imageButton)) + " (image button: " + imageButton.Source + ")" + Off(Enabled(imageButton)));
                     return;
                 case SearchBar search:
                     Line(Number(new Target
@@ -282,7 +285,7 @@ namespace AMSApp.Host
                         Name = "search",
                         Type = text => TypeInto(search, () => search.Text = text),
                         Enter = () => search.OnSearchButtonPressed()
-                    }) + " search " + search.Placeholder + " = \"" + search.Text + "\"" + Off(search.IsEnabled));
+                    }, () => Enabled(search)) + " search " + search.Placeholder + " = \"" + search.Text + "\"" + Off(Enabled(search)));
                     return;
                 case Entry entry:
                     Line(Number(new Target
@@ -290,7 +293,7 @@ namespace AMSApp.Host
                         Name = entry.Placeholder,
                         Type = text => TypeInto(entry, () => entry.Text = text),
                         Enter = () => entry.SendCompleted()
-                    }) + " entry " + entry.Placeholder + " = \"" + (entry.IsPassword ? new string('*', (entry.Text ?? string.Empty).Length) : entry.Text) + "\"" + Off(entry.IsEnabled && !entry.IsReadOnly));
+                    }, () => Enabled(entry) && !entry.IsReadOnly) + " entry " + entry.Placeholder + " = \"" + (entry.IsPassword ? new string('*', (entry.Text ?? string.Empty).Length) : entry.Text) + "\"" + Off(Enabled(entry) && !entry.IsReadOnly));
                     return;
                 case Editor editor:
                     Line(Number(new Target
@@ -298,22 +301,22 @@ namespace AMSApp.Host
                         Name = editor.Placeholder,
                         Type = text => TypeInto(editor, () => editor.Text = text),
                         Enter = () => editor.SendCompleted()
-                    }) + " editor " + editor.Placeholder + " = \"" + editor.Text + "\"" + Off(editor.IsEnabled && !editor.IsReadOnly));
+                    }, () => Enabled(editor) && !editor.IsReadOnly) + " editor " + editor.Placeholder + " = \"" + editor.Text + "\"" + Off(Enabled(editor) && !editor.IsReadOnly));
                     return;
                 case Switch toggle:
-                    Line(Number(new Target { Name = "switch", Toggle = () => toggle.IsToggled = !toggle.IsToggled, Tap = () => toggle.IsToggled = !toggle.IsToggled }) + " switch " + (toggle.IsToggled ? "on" : "off") + Off(toggle.IsEnabled));
+                    Line(Number(new Target { Name = "switch", Toggle = () => toggle.IsToggled = !toggle.IsToggled, Tap = () => toggle.IsToggled = !toggle.IsToggled }, () => Enabled(toggle)) + " switch " + (toggle.IsToggled ? "on" : "off") + Off(Enabled(toggle)));
                     return;
                 case CheckBox check:
-                    Line(Number(new Target { Name = "check box", Toggle = () => check.IsChecked = !check.IsChecked, Tap = () => check.IsChecked = !check.IsChecked }) + " check box [" + (check.IsChecked ? "x" : " ") + "]" + Off(check.IsEnabled));
+                    Line(Number(new Target { Name = "check box", Toggle = () => check.IsChecked = !check.IsChecked, Tap = () => check.IsChecked = !check.IsChecked }, () => Enabled(check)) + " check box [" + (check.IsChecked ? "x" : " ") + "]" + Off(Enabled(check)));
                     return;
                 case Picker picker:
                     RenderPicker(picker);
                     return;
                 case DatePicker date:
-                    Line(Number(new Target { Name = "date", Pick = text => date.Date = DateTime.Parse(text, CultureInfo.CurrentCulture).Date }) + " date " + date.Date.ToString(string.IsNullOrEmpty(date.Format) ? "d" : date.Format) + Off(date.IsEnabled));
+                    Line(Number(new Target { Name = "date", Pick = text => date.Date = DateTime.Parse(text, CultureInfo.CurrentCulture).Date }, () => Enabled(date)) + " date " + date.Date.ToString(string.IsNullOrEmpty(date.Format) ? "d" : date.Format) + Off(Enabled(date)));
                     return;
                 case TimePicker time:
-                    Line(Number(new Target { Name = "time", Pick = text => time.Time = TimeSpan.Parse(text, CultureInfo.InvariantCulture) }) + " time " + DateTime.Today.Add(time.Time).ToString(string.IsNullOrEmpty(time.Format) ? "t" : time.Format) + Off(time.IsEnabled));
+                    Line(Number(new Target { Name = "time", Pick = text => time.Time = TimeSpan.Parse(text, CultureInfo.InvariantCulture) }, () => Enabled(time)) + " time " + DateTime.Today.Add(time.Time).ToString(string.IsNullOrEmpty(time.Format) ? "t" : time.Format) + Off(Enabled(time)));
                     return;
                 case Slider slider:
                     Line(Number(new Target { Name = "slider", Pick = text => slider.Value = double.Parse(text, CultureInfo.InvariantCulture) }) + " slider " + slider.Value + " (" + slider.Minimum + " to " + slider.Maximum + ")");
@@ -362,6 +365,16 @@ namespace AMSApp.Host
             if (element is View view && IsGrid(view))
             {
                 RenderGrid(view);
+                return;
+            }
+            if (element is View drawing && IsDrawing(drawing))
+            {
+                RenderDrawing(drawing);
+                return;
+            }
+            if (element is View player && IsPlayer(player))
+            {
+                Line("video: " + (Member(player, "Source")?.ToString() ?? "(none)") + " (" + Member(player, "CurrentState") + ")");
                 return;
             }
             if (element is View tappable && Tappable(tappable))
@@ -437,7 +450,7 @@ namespace AMSApp.Host
                         throw new ArgumentException("no such choice: " + text);
                     picker.SelectedIndex = index;
                 }
-            }) + " picker " + picker.Title + " = " + chosen + Off(picker.IsEnabled) + "  {" + Shorten(string.Join(" | ", choices)) + "}");
+            }, () => Enabled(picker)) + " picker " + picker.Title + " = " + chosen + Off(Enabled(picker)) + "  {" + Shorten(string.Join(" | ", choices)) + "}");
         }
 
         private static string DisplayOf(Picker picker, object item)
@@ -613,23 +626,12 @@ namespace AMSApp.Host
         private void RenderItemsView(ItemsView items)
         {
             RenderHeader(items, (items as StructuredItemsView)?.Header);
-            var source = items.ItemsSource?.Cast<object>().ToList() ?? new List<object>();
-            ListState state = _lists.GetOrCreateValue(items);
-            var rows = new List<(object item, object group)>();
-            bool grouped = items is GroupableItemsView groupable && groupable.IsGrouped;
-            if (grouped)
+            ListState state = _lists.GetValue(items, _ =>
             {
-                foreach (object group in source)
-                {
-                    rows.Add((null, group));
-                    if (group is IEnumerable groupItems)
-                        rows.AddRange(groupItems.Cast<object>().Select(i => (i, (object)null)));
-                }
-            }
-            else
-            {
-                rows.AddRange(source.Select(i => (i, (object)null)));
-            }
+                items.ScrollToRequested += (s, e) => ScrollTo(items, e);
+                return new ListState();
+            });
+            var rows = Rows(items);
             if (rows.Count == 0)
             {
                 RenderHeader(items, items.EmptyView);
@@ -692,6 +694,48 @@ namespace AMSApp.Host
             }
         }
 
+        /// <summary>The list's rows: its items, or each group's header (item null) followed by its items.</summary>
+        private static List<(object item, object group)> Rows(ItemsView items)
+        {
+            var source = items.ItemsSource?.Cast<object>().ToList() ?? new List<object>();
+            var rows = new List<(object item, object group)>();
+            if (items is GroupableItemsView groupable && groupable.IsGrouped)
+            {
+                foreach (object group in source)
+                {
+                    rows.Add((null, group));
+                    if (group is IEnumerable groupItems)
+                        rows.AddRange(groupItems.Cast<object>().Select(i => (i, (object)null)));
+                }
+            }
+            else
+            {
+                rows.AddRange(source.Select(i => (i, (object)null)));
+            }
+            return rows;
+        }
+
+        /// <summary>
+        /// The list's ScrollTo, as the platform's list honours it: the row asked for (by item, or by index within its
+        /// group, whose first row is the group's header) becomes the first row shown, unless MakeVisible finds it shown.
+        /// </summary>
+        private void ScrollTo(ItemsView items, ScrollToRequestEventArgs e)
+        {
+            var rows = Rows(items);
+            var headers = Enumerable.Range(0, rows.Count).Where(i => rows[i].group != null).ToList();
+            int row;
+            if (e.Mode == ScrollToMode.Element)
+                row = rows.FindIndex(r => r.group == null ? Equals(r.item, e.Item) : Equals(r.group, e.Group));
+            else if (e.GroupIndex >= 0)
+                row = e.GroupIndex < headers.Count ? headers[e.GroupIndex] + (e.Index > 0 ? e.Index + 1 : 0) : -1;
+            else
+                row = e.Index;
+            ListState state = _lists.GetOrCreateValue(items);
+            bool shown = row >= state.Offset && row < state.Offset + _settings.RowsPerList;
+            if (row >= 0 && row < rows.Count && rows.Count > _settings.RowsPerList && (e.ScrollToPosition != ScrollToPosition.MakeVisible || !shown))
+                state.Offset = row;
+        }
+
         /// <summary>A long press on a row, where the list takes one (RaiseLongPress stands in for the platform's gesture).</summary>
         private static Action Hold(ItemsView items, object row)
         {
@@ -737,6 +781,62 @@ namespace AMSApp.Host
             }
         }
 
+        // ---- drawings (001's SVGRenderer) and the player (Xamarin.CommunityToolkit's MediaElement), read by their members ----
+
+        private static bool IsDrawing(View view) => view.GetType().GetProperty("Definition")?.GetValue(view) is IEnumerable && view.GetType().GetMethod("Click")?.GetParameters().Length == 1;
+
+        /// <summary>
+        /// The drawing's shapes that the page reacts to, each a target whose tap is the platform's Click on it: the shapes
+        /// that carry an option value (Click makes it the drawing's Value) and, where the page listens to OnClick, those
+        /// with a text or a name (the name is added where texts repeat); a listened drawing with none is one target.
+        /// </summary>
+        private void RenderDrawing(View drawing)
+        {
+            MethodInfo click = drawing.GetType().GetMethod("Click");
+            bool listened = false;
+            for (Type type = drawing.GetType(); type != null && !listened; type = type.BaseType)
+                listened = type.GetField("OnClick", BindingFlags.Instance | BindingFlags.NonPublic)?.GetValue(drawing) != null;
+            var shapes = Shapes((IEnumerable)Member(drawing, "Definition")).ToList();
+            var texts = shapes.Select(x => (string)Member(x, "Text")).ToList();
+            var parts = new List<string>();
+            foreach (object shape in shapes)
+            {
+                string text = (string)Member(shape, "Text"), name = (string)Member(shape, "Name");
+                if ((int)Member(shape, "Value") == 28 && (!listened || string.IsNullOrEmpty(text) && string.IsNullOrEmpty(name)))
+                    continue;
+                string label = string.IsNullOrEmpty(text) ? name : string.IsNullOrEmpty(name) || texts.Count(t => t == text) == 1 ? text : text + " (" + name + ")";
+                parts.Add(Number(new Target { Name = label, Tap = () => click.Invoke(drawing, new[] { shape }) }) + " " + label);
+            }
+            if (parts.Count == 0 && listened && shapes.Count > 0)
+                parts.Add(Number(new Target { Name = "drawing", Tap = () => click.Invoke(drawing, new[] { shapes[0] }) }) + " (drawing)");
+            if (parts.Count > 0)
+                Line("drawing: " + string.Join("  ", parts));
+        }
+
+        /// <summary>The visible shapes that hold no others (a group is tapped through its shapes).</summary>
+        private static IEnumerable<object> Shapes(IEnumerable elements) => elements.Cast<object>().Where(x => (bool)Member(x, "Visible"))
+            .SelectMany(x => ((IEnumerable)Member(x, "Children")).Cast<object>().Any() ? Shapes((IEnumerable)Member(x, "Children")) : new[] { x });
+
+        private static bool IsPlayer(View view) => view.GetType().GetProperty("CurrentState") != null && view.GetType().GetProperty("Position")?.PropertyType == typeof(TimeSpan);
+
+        /// <summary>
+        /// As the platform's player reports its time while it plays: every half second, a shown player that plays gives its
+        /// position (in seconds) to its TimeUpdateCommand.
+        /// </summary>
+        private void FeedPlayers()
+        {
+            if (DateTime.UtcNow - _fedAt < TimeSpan.FromMilliseconds(500))
+                return;
+            _fedAt = DateTime.UtcNow;
+            foreach (View player in _shown.SelectMany(p => p.Descendants()).OfType<View>().Where(IsPlayer).Distinct().ToList())
+            {
+                if (Member(player, "CurrentState").ToString() == "Playing" && player.GetType().GetProperty("TimeUpdateCommand")?.GetValue(player) is System.Windows.Input.ICommand update)
+                    update.Execute(((TimeSpan)Member(player, "Position")).TotalSeconds);
+            }
+        }
+
+        private static object Member(object target, string name) => target.GetType().GetProperty(name).GetValue(target);
+
         // ---- text ----
 
         private static string LabelText(Label label)
@@ -774,7 +874,24 @@ namespace AMSApp.Host
 
         private static string Shorten(string text) => text == null ? string.Empty : text.Length > 160 ? text.Substring(0, 157) + "..." : text;
 
+        /// <summary>As on the platform, where a disabled layout takes the touches meant for its views: a view inside one is disabled too.</summary>
+        private static bool Enabled(Element element) => element == null || (!(element is VisualElement visual) || visual.IsEnabled) && Enabled(element.Parent);
+
         private static string Off(bool enabled) => enabled ? string.Empty : " (disabled)";
+
+        /// <summary>A control's target: while the control is disabled or read-only, each command is refused with a line saying so, as a phone's disabled view takes no input.</summary>
+        private string Number(Target target, Func<bool> enabled)
+        {
+            string refused = "[" + (Targets.Count + 1) + "]" + (string.IsNullOrEmpty(target.Name) ? string.Empty : " " + target.Name) + " is disabled";
+            Action Check(Action act) => act == null ? null : () => { if (!enabled()) throw new ArgumentException(refused); act(); };
+            Action<string> CheckText(Action<string> act) => act == null ? null : text => { if (!enabled()) throw new ArgumentException(refused); act(text); };
+            target.Tap = Check(target.Tap);
+            target.Enter = Check(target.Enter);
+            target.Toggle = Check(target.Toggle);
+            target.Type = CheckText(target.Type);
+            target.Pick = CheckText(target.Pick);
+            return Number(target);
+        }
 
         private string Number(Target target)
         {

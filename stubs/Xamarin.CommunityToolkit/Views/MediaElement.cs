@@ -51,9 +51,10 @@ namespace Xamarin.CommunityToolkit.UI.Views
             private set => SetValue(CurrentStateProperty, value);
         }
 
+        /// <summary>While it plays, the time played so far, as a platform player reports its position when asked.</summary>
         public TimeSpan Position
         {
-            get => (TimeSpan)GetValue(PositionProperty);
+            get => (TimeSpan)GetValue(PositionProperty) + (CurrentState == MediaElementState.Playing ? DateTime.UtcNow - playingSince : TimeSpan.Zero);
             private set => SetValue(PositionProperty, value);
         }
 
@@ -87,8 +88,9 @@ namespace Xamarin.CommunityToolkit.UI.Views
             if (CurrentState != MediaElementState.Playing)
                 return;
 
-            Position += DateTime.UtcNow - playingSince;
+            TimeSpan played = Position;
             CurrentState = MediaElementState.Paused;
+            Position = played;
         }
 
         void OnSourceChanged()
