@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Xml;
@@ -50,19 +51,20 @@ namespace AMS.Tests
                 var main = new MainThread();
                 FormsPlatform.Init(main, DataFolder);
                 Dialogs = new Dialogs();
-                var screen = new Screen(settings, Dialogs);
+                Screen = new Screen(settings, Dialogs);
                 ready.SetResult(main);
                 while (!_stop)
                 {
                     main.RunOne(TimeSpan.FromMilliseconds(20));
                     if (Host?.App != null)
-                        screen.UpdateShownPages(Host.App);
+                        Screen.UpdateShownPages(Host.App);
                 }
             }) { IsBackground = true, Name = "main" }.Start();
             Main = ready.Task.Result;
             Host = new Host(settings);
-            // Host.Run sets its main thread; the tests pump their own.
-            typeof(Host).GetField("_main", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(Host, Main);
+            // Host.Run sets its main thread, screen and dialogs; the tests pump their own.
+            foreach (var (field, value) in new (string, object)[] { ("_main", Main), ("_screen", Screen), ("_dialogs", Dialogs) })
+                typeof(Host).GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(Host, value);
             Run(() => { AppStart.OnCreate(Host); Host.App.SendStart(); });
             // The start ends on sign-in (a fresh data folder); pages shown before would be replaced by it.
             Current<AMSApp.ViewModels.SignInViewModel>();
@@ -89,6 +91,18 @@ namespace AMS.Tests
         }
 
         public string DataFolder { get; }
+
+        /// <summary>The host's screen: the page in front shown as text, with its numbered targets.</summary>
+        public Screen Screen { get; private set; }
+
+        /// <summary>The page in front as the host shows it.</summary>
+        public string Show() => Run(() => Task.FromResult(Screen.Render(Host.App)));
+
+        /// <summary>The number that the host's screen, shown now, gives the target shown with that text.</summary>
+        public int Number(string text) => int.Parse(Regex.Match(Show(), @"\[(\d+)\][^\[\n]*" + Regex.Escape(text)).Groups[1].Value);
+
+        /// <summary>A command typed at the host, on the screen last shown.</summary>
+        public void Command(string line) => Run(() => typeof(Host).GetMethod("Execute", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Host, new object[] { line }));
 
         public MainThread Main { get; }
 

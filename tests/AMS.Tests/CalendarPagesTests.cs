@@ -129,6 +129,43 @@ namespace AMS.Tests
             _app.Run(() => item.Duration = "200");
             _app.Tap(item.SaveCommand);
             Assert.Contains("Duration cannot be greater than date range", _app.Answer().Message);
+
+            // The host's back goes through the page's GoBack: with the end moved, it asks first, and No keeps the page.
+            _app.Run(() => item.DateEnd = start.AddDays(1));
+            _app.Command("back");
+            Assert.Equal(Strings.Confirm, _app.Answer(Strings.No).Title);
+            Assert.Same(item, _app.Current<PersonScheduleItemViewModel>());
+        }
+
+        // Another person's schedule item, opened by a user who may not edit it: Save and the dates show disabled, and the
+        // host refuses their tap and pick with a line saying so; nothing changes.
+        [Fact]
+        public void OthersScheduleItemRefusesSaveAndDatePick()
+        {
+            var start = DateTime.Today.AddDays(1).AddHours(9);
+            var other = new PersonScheduleItem { PersonScheduleItemId = 301, PersonId = 8, EntityType = 1, Type = 1, Name = "Physio", DateStart = start, DateEnd = start.AddMinutes(30),
+                TimeMinutes = 30, CreatedById = 8 };
+            Add(new Person { PersonId = 8, FirstName = "Ben", LastName = "Oak" }, other);
+            var calendar = OpenCalendar();
+            _app.Run(() => calendar.NavigationManager.GetNavigation().PushAsync(new PersonScheduleItemViewModel(_c, other)));
+            _app.Current<PersonScheduleItemViewModel>();
+            int save = _app.Number("Save (disabled)"), date = _app.Number("date " + start.ToString("d"));
+            _app.Run(() =>
+            {
+                Assert.Equal("[" + save + "] Save is disabled", Assert.Throws<ArgumentException>(() => _app.Screen.Targets[save - 1].Tap()).Message);
+                Assert.Throws<ArgumentException>(() => _app.Screen.Targets[date - 1].Pick(start.AddDays(3).ToString("d")));
+            });
+            Assert.Equal(start, All(d => PersonScheduleItemOrm.FindAll(d.Orm)).Single().DateStart);
+        }
+
+        // Calendar: Today, tapped where the host shows it after a scroll, brings today's day to the top of the list.
+        [Fact]
+        public void TodayMovesTheCalendarToToday()
+        {
+            OpenCalendar();
+            _app.Command("scroll " + _app.Number("list: rows"));
+            _app.Command("tap " + _app.Number("(Today)"));
+            Assert.Contains(DateTime.Today.ToString("dd MMM yyyy"), System.Text.RegularExpressions.Regex.Match(_app.Show(), "-- (.+?) --").Value);
         }
 
         // Issue 33: on a new session's page, a moved start moves the end and keeps the duration; an exercise added is listed

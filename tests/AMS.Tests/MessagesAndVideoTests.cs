@@ -125,7 +125,7 @@ namespace AMS.Tests
         }
 
         // Select events: the match's row tapped ticks it, Apply opens the viewer on the playlist of its events; a row
-        // tapped opens its clip in the player's element and plays it, and Next moves to the following row.
+        // tapped opens its clip in the player's element and plays it (its time going on), and Next moves to the following row.
         [Fact]
         public void SelectedEventsPlayInViewerAndMoveToNextClip()
         {
@@ -144,6 +144,9 @@ namespace AMS.Tests
             _app.Run(() => rows.NotifyRowTapped(0, null));
             var player = InFront<CustomMediaElementXamarin>();
             _app.WaitFor(() => player.Source != null && viewer.VideoPlayerViewModel.IsPlaying && viewer.CurrentPlaylistRow == viewer.Playlist.PlaylistRows[0]);
+            // The host shows the clip playing and, as the platform's player does, gives the player's time to its model.
+            Assert.Contains("(Playing)", _app.Show());
+            _app.WaitFor(() => viewer.VideoPlayerViewModel.CurrentTime > 0);
             var next = InFront<Button>(x => x.Command == viewer.VideoPlayerViewModel.OnGoToNextItemCommand);
             _app.Run(() => next.SendClicked());
             _app.WaitFor(() => viewer.CurrentPlaylistRow == viewer.Playlist.PlaylistRows[1]);
