@@ -134,6 +134,7 @@ namespace CentralServer
         {
             string grantType = form["grant_type"];
             int personId;
+            string refreshToken = null;
             if (grantType == "password")
             {
                 RecordData person = Store.FindPersonByUsername(db, form["username"]);
@@ -148,8 +149,9 @@ namespace CentralServer
                 RecordData refresh = FindToken(db, form["refresh_token"], RefreshToken);
                 if (refresh == null)
                     return TokenError("invalid_grant", "The refresh token is invalid or expired.");
-                RecordDataDB.Delete(refresh, db, true);
+                // A refresh token is taken again until it expires (the app keeps the one it signed in with for the session).
                 personId = refresh.GetInt32(3);
+                refreshToken = refresh.GetString(1);
             }
             else
             {
@@ -161,7 +163,7 @@ namespace CentralServer
                 access_token = NewToken(db, AccessToken, personId, 0, TimeSpan.FromSeconds(AccessTokenSeconds)),
                 token_type = "Bearer",
                 expires_in = AccessTokenSeconds,
-                refresh_token = NewToken(db, RefreshToken, personId, 0, RefreshTokenLife)
+                refresh_token = refreshToken ?? NewToken(db, RefreshToken, personId, 0, RefreshTokenLife)
             }, Program.Json);
         }
 
