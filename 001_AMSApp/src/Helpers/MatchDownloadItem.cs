@@ -60,9 +60,8 @@ namespace AMSApp.Helpers
 
         public async void Update(object sender, DownloadStatusUpdate arg)
         {
-            var files = _matchVideos.Select(x => x.Filename).ToList();
-            // The extension is stripped before comparing, so MatchVideo.Filename must hold the
-            // name without extension to match. For example, "abc.mp4" matches "abc".
+            var files = _matchVideos.Select(x => Path.GetFileNameWithoutExtension(x.Filename)).ToList();
+            // Both names are compared without extension: "abc.mp4" and "abc" match.
             string fileName = Path.GetFileNameWithoutExtension(arg.FileName);
              // Updates for other matches' files are ignored.
              if (files.Contains(fileName))
