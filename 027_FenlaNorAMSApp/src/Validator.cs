@@ -462,10 +462,10 @@ namespace FenlaNor.AMS.App
                 return errors.ToArray();
             List<LayoutType> assessmentLayoutTypes = new List<LayoutType>
             {
-                LayoutType.Assessment, LayoutType.SportsCode, LayoutType.GameAnalysis
+                LayoutType.Assessment, LayoutType.SportsCode, LayoutType.GameAnalysis, LayoutType.MedicalInformation
             };
-            // Medical layout types are accepted along with assessment, SportsCode and
-            // game-analysis layouts.
+            // Medical layout types are accepted along with assessment, SportsCode, game-analysis
+            // and medical information layouts.
             assessmentLayoutTypes.AddRange(Layout.GetMedicalLayoutTypes());
 
             if (!assessmentLayoutTypes.Contains((LayoutType)layout.LayoutType))
