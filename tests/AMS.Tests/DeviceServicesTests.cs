@@ -42,7 +42,7 @@ namespace AMS.Tests
         static void Back(int pages) => Enumerable.Range(0, pages).ToList().ForEach(_ => AppHelper.FPCurrent.GetCurrentPage().Navigation.PopAsync());
 
         // Settings, Remote video: the seed's match, its video downloaded by the device's store, then listed under Local video;
-        // the match then reads as downloaded.
+        // the match, and its row in Remote video, then read as downloaded.
         [Fact]
         public void RemoteVideoDownloadedIsListedUnderLocalVideo()
         {
@@ -50,11 +50,13 @@ namespace AMS.Tests
             var settings = _app.Current<SettingsViewModel>();
             _app.Tap(settings.ManageRemoteVideoCommand);
             var remote = _app.Current<RemoteVideoViewModel>();
-            _app.Tap(remote.SelectItemCommand, remote.RawItems.Single());
+            var row = remote.RawItems.Single();
+            _app.WaitFor(() => row.Description == Strings.AvailableForDownload);
+            _app.Tap(remote.SelectItemCommand, row);
             var match = _app.Current<DownloadTacticalVideoViewModel>();
             _app.WaitFor(() => !match.IsBusy && match.Status == Strings.AvailableForDownload);
             _app.Tap(match.DownloadCommand);
-            _app.WaitFor(() => match.Status == Strings.Downloaded);
+            _app.WaitFor(() => match.Status == Strings.Downloaded && row.Description == Strings.Downloaded);
 
             _app.Run(() => Back(2));
             _app.Current<SettingsViewModel>();

@@ -124,8 +124,8 @@ namespace AMS.Tests
             _app.WaitFor(() => OnServer("select fldId from tblConversationThreadComment where fldText = 'Nice press, well timed'") != null);
         }
 
-        // Select events: the match's row tapped ticks it, Apply opens the viewer on the playlist of its events; a row
-        // tapped opens its clip in the player's element and plays it, and Next moves to the following row.
+        // Select events: the match's row tapped ticks it, Apply opens the viewer on the playlist of its events, whose rows
+        // read as the events; a row tapped opens its clip in the player's element and plays it, and Next moves to the following row.
         [Fact]
         public void SelectedEventsPlayInViewerAndMoveToNextClip()
         {
@@ -139,6 +139,8 @@ namespace AMS.Tests
             _app.Tap(events.ApplyCommand);
             var viewer = _app.Current<GameAnalysisVideoViewerViewModel>();
             _app.WaitFor(() => viewer.Playlist.PlaylistRows.Count > 1);
+            // A row's text is the site's notes format (site parameter 270) filled from its event.
+            Assert.Equal("Goal - Lindqvist, A (Stand-in Athletics Club)", viewer.Playlist.PlaylistRows[0].Text);
 
             var rows = InFront<FPListView>();
             _app.Run(() => rows.NotifyRowTapped(0, null));

@@ -1,11 +1,14 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using AMSApp.DataAccess;
 using AMSApp.Helpers;
 using AMSApp.Helpers.Interfaces;
+using AMSApp.Renderers;
 using AMSApp.ViewModels;
 using FenlaNor.AMS.AMSData;
 using FenlaNor.AMS.App;
+using FenlaNor.AMS.Core;
 using FenlaNor.AMS.Metadata;
 using Microsoft.Data.Sqlite;
 using Xunit;
@@ -47,6 +50,16 @@ namespace AMS.Tests
             _app.Tap(wizard.SaveCommand);
             Assert.Equal(_s.AssessmentAdded, _app.Answer().Message);
             _app.WaitFor(() => _app.Front?.BindingContext != wizard);
+        }
+
+        // Medical with Ava picked: her dashboard's tabs (her consultations first, then each featured layout).
+        TabbedViewModel OpenAvasMedical(DbAccessLayerContainer c)
+        {
+            _app.OpenMenu(c, MenuItem.Medical);
+            var people = _app.Current<SelectPersonViewModel>();
+            _app.Tap(people.ItemTappedCommand, people.AllPersonItems.Single(x => x.Value == 2));
+            _app.Current<ConsultationListPageViewModel>();
+            return (TabbedViewModel)_app.Front.Parent.BindingContext;
         }
 
         static IEnumerable<Xamarin.Forms.Element> Descendants(Xamarin.Forms.Element e) =>
@@ -109,5 +122,59 @@ namespace AMS.Tests
 
             Assert.Equal(3, _app.SignInAs("ben", "Renewed-789").UserContext.User);
         }
-    }
+    
+
+        // The server away makes the app drop its tokens (RoleMembershipTokenManager clears them where it can't reach the
+        // server); each sync after that takes a new access token with the refresh token kept from sign-in, the second time too.
+        [Fact]
+        public void SyncAfterTokensDroppedTwiceRefreshesWithSignInsToken()
+        {
+            DbAccessLayerContainer c = _app.SignInAs("ava", "athlete123");
+            for (int i = 0; i < 2; i++)
+            {
+                _app.WaitFor(() => !c.IsSyncInProgress);
+                _app.Run(() => { RoleMembershipTokenManager.ClearToken(); return BearerAuthTokenManager.ClearToken(); });
+                SyncParams sync;
+                using (var dal = c.OpenDAL())
+                    sync = SyncParams.GetSyncAllSyncParams(dal);
+                // As Settings' Sync asks: the user's data downloaded too.
+                Assert.Equal(SyncResultStatus.Succeeded, _app.Run(() => SyncQueue.EnqueueMessage(sync, true, c)).Status);
+            }
+        }
+
+        // Medical, Ava: her Allergies record repeated by the coach through its wizard is saved on the server.
+        [Fact]
+        public void CoachRepeatsAvasAllergiesRecord()
+        {
+            DbAccessLayerContainer c = _app.SignInAs("coach", "coach123");
+            const string allergies = "SELECT fldTest, fldAthlete FROM tblTest WHERE fldTestTemplate = 13";
+            int before = OnServer(allergies).Count;
+            var tab = (MedicalLayoutPageViewModel)OpenAvasMedical(c).Tabs[1].Item1;
+            _app.Tap(tab.RepeatCommand, tab.Items.First());
+            var wizard = _app.Current<WizardModel>();
+            _app.Tap(wizard.SaveCommand);
+            Assert.Equal(_s.AssessmentAdded, _app.Answer().Message);
+            _app.WaitFor(() => OnServer(allergies).Count == before + 1);
+        }
+
+        // The seed's body regions are the app's body areas: a new consultation's injury page, the thigh picked on its chart,
+        // lists the seed's category and code of thigh injuries.
+        [Fact]
+        public void InjuryPageListsSeedsCodesOfBodyArea()
+        {
+            DbAccessLayerContainer c = _app.SignInAs("coach", "coach123");
+            _app.Tap(((ConsultationListPageViewModel)OpenAvasMedical(c).Tabs[0].Item1).AddCommand);
+            _app.Current<WizardModel>();
+            _app.LayOut();
+            InjuryCodePicker picker = null;
+            _app.WaitFor(() => (picker = Descendants(_app.Front).OfType<InjuryCodePicker>().FirstOrDefault()) != null);
+            _app.Run(() => picker.Button.SendClicked());
+            var injury = _app.Current<InjuryCodeViewModel>();
+            _app.Run(() => injury.SelectedValue = new BodyAreaWithLaterality { BodyArea = BodyArea.Thigh, Laterality = CodeId_InjuryLaterality.Left });
+            string[] listed = injury.CategoryItems.Concat(injury.InjuryCodeItems).Select(x => x.Text).ToArray();
+            _app.Tap(injury.CancelCommand);
+            _app.WaitFor(() => _app.Front?.BindingContext is WizardModel);
+            Assert.Equal(new[] { "Muscle strain", "Hamstring strain" }, listed);
+        }
+}
 }
