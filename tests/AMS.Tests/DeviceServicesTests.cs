@@ -92,11 +92,11 @@ namespace AMS.Tests
             var progress = new List<long>();
             c.GetFileHandler().UploadFileProgress += (s, e) => progress.Add(e.ProcessedSize);
             _app.Tap(exercise.AddCommand);
-            StoredFile file = null;
-            _app.WaitFor(() => (file = Find(c, name)) != null && !c.IsSyncInProgress && !Pending(c), 60);
-
+            // The upload starts once the sync has given the record the server's id; its end marks the record for the next sync.
             var uploads = new FileUploadProgressViewModel(c);
-            _app.WaitFor(() => { uploads.Load().Wait(); return uploads.Items.Any(g => g.Key == Strings.Completed && g.Any(x => x.StoredFile.StoredFileId == file.StoredFileId)); });
+            _app.WaitFor(() => { uploads.Load().Wait(); return uploads.Items.Any(g => g.Key == Strings.Completed && g.Any(x => x.StoredFile.FileName == name)); }, 60);
+            StoredFile file = Find(c, name);
+            Assert.False(DbAccessLayer.IsIdAPendingUploadId(file.StoredFileId));
             Assert.Equal(bytes.Length, progress.Last());
             using (var client = new HttpClient())
                 Assert.Equal(bytes, client.GetByteArrayAsync(_app.ServerUrl + "/api/StoredFile/Stream?fileId=" + file.StoredFileId).Result);
@@ -108,12 +108,6 @@ namespace AMS.Tests
         {
             using (var dal = c.OpenDAL())
                 return StoredFileOrm.FindAll(dal.Orm).SingleOrDefault(x => x.FileName == name);
-        }
-
-        static bool Pending(DbAccessLayerContainer c)
-        {
-            using (var dal = c.OpenDAL())
-                return PendingUploadOrm.FindAll(dal.Orm).Any();
         }
 
         // The Notifications entry of the main menu: where the site allows it, this device (which shows local notifications) has it.

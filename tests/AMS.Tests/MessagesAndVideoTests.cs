@@ -236,8 +236,8 @@ namespace AMS.Tests
         }
 
         // Video library, New: the image picked from the device's media folder is stored with the item: its file's bytes
-        // reach the server, where the item's image points at it; the list's row then holds the server's id and opens the
-        // item with its title.
+        // reach the server, where the item's image points at it and the file lies in the Exercises folder; the list's row then
+        // holds the server's id and opens the item with its title.
         [Fact]
         public void ImagePickedForTheLibraryIsStoredAndTheItemOpensAtOnce()
         {
@@ -256,6 +256,8 @@ namespace AMS.Tests
             _app.WaitFor(() => (fileId = OnServer("select fldFile from tblStoredFile where fldFilename = '" + name + "'")) != null
                 && fileId.Equals(OnServer("select fldImageId0 from tblSCExercise where fldTitle = 'Glute bridge'"))
                 && 5L.Equals(OnServer("select length(Bytes) from srvFileContent where FileId = " + fileId)), 60);
+            // In the site's Exercises folder, not in a group's (Folders, Group members).
+            Assert.Equal(OnServer("select fldPersonFolder from tblPersonFolder where fldFolderType = 26"), OnServer("select fldFolder from tblStoredFile where fldFile = " + fileId));
 
             SCExerciseItem item = null;
             _app.WaitFor(() => (item = library.Items.SingleOrDefault(x => x.Text == "Glute bridge")) != null && !DbAccessLayer.IsIdAPendingUploadId(item.Exercise.ExerciseId));

@@ -14,6 +14,7 @@ using DalneTor.Core;
 using DalneTor.Metadata;
 using FenlaNor.AMS.AMSData;
 using FenlaNor.AMS.App;
+using FenlaNor.AMS.Core;
 using FenlaNor.AMS.Metadata;
 using FenlaNor.AMS.SC;
 using FenlaNor.AMS.Xamarin.Core;
@@ -613,13 +614,14 @@ namespace AMSApp.ViewModels
         }
 
         /// <summary>
-        /// A picked video or image becomes the exercise's stored file in that video or image slot (setId): its record is
-        /// queued for upload and its bytes are kept in the device's file cache, from where the file handler uploads them
-        /// once the record has synced.
+        /// A picked video or image becomes the exercise's stored file in that video or image slot (setId), in the site's
+        /// Exercises folder: its record is queued for upload and its bytes are kept in the device's file cache, from where
+        /// the file handler uploads them once the record has synced.
         /// </summary>
         private StoredFile StoreMedia(IAppDataAccess dal, SCExercise exercise, int index, MediaFile media, Action<int, int> setId)
         {
             var file = LayoutHelper.CreateStoredFile(dal.GetNextNumber(AutoNumberType.File, 1), DALContainer.UserContext, Path.GetFileName(media.Path), media.Source.Length);
+            file.Folder = dal.GetPersonFolders(FPFolderType.Exercises).FirstOrDefault()?.PersonFolderId ?? file.Folder;
             StoredFileOrm.AddNew(file, dal.Orm);
             SyncParams.WritePendingUpload(dal, file.RecordData);
             using (var stream = media.Source)
