@@ -122,7 +122,6 @@ namespace AMS.Tests
 
             Assert.Equal(3, _app.SignInAs("ben", "Renewed-789").UserContext.User);
         }
-    
 
         // The server away makes the app drop its tokens (RoleMembershipTokenManager clears them where it can't reach the
         // server); each sync after that takes a new access token with the refresh token kept from sign-in, the second time too.
@@ -176,5 +175,5 @@ namespace AMS.Tests
             _app.WaitFor(() => _app.Front?.BindingContext is WizardModel);
             Assert.Equal(new[] { "Muscle strain", "Hamstring strain" }, listed);
         }
-}
+    }
 }
