@@ -142,6 +142,8 @@ namespace AMSApp.ViewModels
                 // Replaces only the date and keeps the end's time of day.
                 Item.DateEnd = value.Date.Add(Item.DateEnd.TimeOfDay);
                 OnPropertyChanged(nameof(DateEnd));
+                // The header is made from both dates; DateStart's setter comes through here too.
+                OnPropertyChanged(nameof(DateTimeText));
             }
         }
 
@@ -339,6 +341,7 @@ namespace AMSApp.ViewModels
                                 OnPropertyChanged(nameof(Duration));
                                 OnPropertyChanged(nameof(DateUpdated));
                                 OnPropertyChanged(nameof(HasDateUpdated));
+                                OnPropertyChanged(nameof(DateTimeText));
                                 IsSaving = false;
                                 IsBusy = false;
                                 await NavigationManager.GetDialog().DisplayAlert(AMSStrings.Success, AMSStrings.ScheduleItemSaved, AMSStrings.OK);
@@ -360,6 +363,7 @@ namespace AMSApp.ViewModels
                     OnPropertyChanged(nameof(Duration));
                     OnPropertyChanged(nameof(DateUpdated));
                     OnPropertyChanged(nameof(HasDateUpdated));
+                    OnPropertyChanged(nameof(DateTimeText));
                     IsSaving = false;
                     IsBusy = false;
                     await NavigationManager.GetDialog().DisplayAlert(AMSStrings.Success, AMSStrings.ScheduleItemSavedToLocalCache, AMSStrings.OK);
