@@ -429,8 +429,8 @@ namespace AMSApp.ViewModels
         {
             // The page's busy state reads DALContainer.IsSyncInProgress, which raises no change itself.
             OnPropertyChanged(nameof(DALContainer));
-            if (e.Item == null)
-                Load();
+            // Also after an upload: the sync stores a message sent from here under the server's id.
+            Load();
         }
 
         /// <summary>
