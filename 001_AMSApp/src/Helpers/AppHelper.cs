@@ -329,13 +329,21 @@ namespace AMSApp.Helpers
                 };
                 foreach (var item in GetConsultationDefaultToolbarItems(carouselPage, "SelectedConsultationDetailsModel.", device))
                     carouselPage.ToolbarItems.Add(item);
-                foreach (LayoutViewModel cm in typedModel.ConsultationsByMedicalEventModel)
+                Action<LayoutViewModel> show = cm =>
                 {
                     cm.NavigationManager = new NavigationManager(carouselPage);
                     // Each consultation model is registered by instance, because the template
                     // selector looks templates up by the item object itself; the items are bound after.
                     carouselPage.DataTemplateSelector.Register(cm, new DataTemplate(typeof(LayoutView)));
-                }
+                };
+                foreach (LayoutViewModel cm in typedModel.ConsultationsByMedicalEventModel)
+                    show(cm);
+                // A follow-up saved from the page is added to it.
+                typedModel.ConsultationsByMedicalEventModel.CollectionChanged += (s, e2) =>
+                {
+                    foreach (LayoutViewModel cm in e2.NewItems)
+                        show(cm);
+                };
                 carouselPage.Carousel.SetBinding(CarouselLayout.ItemsSourceProperty, "ConsultationsByMedicalEventModel");
                 carouselPage.Carousel.SetBinding(CarouselLayout.SelectedItemProperty, "SelectedConsultationDetailsModel");
                 consultationDefaultPage.Children.Add(carouselPage);

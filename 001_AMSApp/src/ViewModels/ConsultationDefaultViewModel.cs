@@ -54,9 +54,10 @@ namespace AMSApp.ViewModels
 
         /// <summary>
         /// Builds the models of a consultation's page from the local store: every consultation of
-        /// the same injury the user may see, and the injury's own layout.
+        /// the same injury the user may see, and the injury's own layout. A follow-up saved from
+        /// one of them shows on shownOn, this new page when null.
         /// </summary>
-        public static ConsultationDefaultViewModel Create(DbAccessLayerContainer dalContainer, int personId, Consultation consultation)
+        public static ConsultationDefaultViewModel Create(DbAccessLayerContainer dalContainer, int personId, Consultation consultation, ConsultationDefaultViewModel shownOn = null)
         {
             var amsStrings = Resolver.Resolve<IAMSStrings>();
             var userContext = dalContainer.UserContext;
@@ -66,6 +67,7 @@ namespace AMSApp.ViewModels
             var models = new List<LayoutViewModel>();
             LayoutViewModel selected = null;
             LayoutViewModel injuryModel = null;
+            ConsultationDefaultViewModel viewModel = shownOn;
             string title;
 
             using (var dal = dalContainer.OpenDAL())
@@ -98,7 +100,8 @@ namespace AMSApp.ViewModels
                     ConsultationField[] fields;
                     if (!consultationFields.TryGetValue(item.ConsultationId, out fields))
                         fields = new ConsultationField[0];
-                    var model = GetLayoutViewModel(dalContainer, dal, gaDataAccess, item.LayoutId, personId, item, fields, medicalEvent, medicalEventFields, siteId, reachability, isCricket);
+                    var model = GetLayoutViewModel(dalContainer, dal, gaDataAccess, item.LayoutId, personId, item, fields, medicalEvent, medicalEventFields, siteId, reachability, isCricket,
+                        () => viewModel.ShowLastMade(dalContainer, personId, consultation.MedicalEventId));
                     if (model != null)
                     {
                         models.Add(model);
@@ -112,7 +115,7 @@ namespace AMSApp.ViewModels
                     var injuryLayout = dal.GetLayoutsByLayoutType(LayoutType.MedicalEvent_Injury).FirstOrDefault();
                     if (injuryLayout != null)
                     {
-                        injuryModel = GetLayoutViewModel(dalContainer, dal, gaDataAccess, injuryLayout.LayoutId, personId, null, new ConsultationField[0], medicalEvent, medicalEventFields, siteId, reachability, isCricket);
+                        injuryModel = GetLayoutViewModel(dalContainer, dal, gaDataAccess, injuryLayout.LayoutId, personId, null, new ConsultationField[0], medicalEvent, medicalEventFields, siteId, reachability, isCricket, null);
                     }
                 }
 
@@ -121,15 +124,36 @@ namespace AMSApp.ViewModels
                 title = PersonHelper.GetName(person);
             }
 
-            return new ConsultationDefaultViewModel(string.IsNullOrEmpty(title) ? amsStrings.Consultation : title, models, selected, injuryModel);
+            var created = new ConsultationDefaultViewModel(string.IsNullOrEmpty(title) ? amsStrings.Consultation : title, models, selected, injuryModel);
+            viewModel = viewModel ?? created;
+            return created;
+        }
+
+        /// <summary>
+        /// Puts the consultation of the injury made last (a follow-up just saved) on the page,
+        /// among the others by date, and shows it.
+        /// </summary>
+        private void ShowLastMade(DbAccessLayerContainer dalContainer, int personId, int medicalEventId)
+        {
+            Consultation made;
+            using (var dal = dalContainer.OpenDAL())
+            {
+                made = dal.GetAccessibleConsultationsByMedicalEventId(dalContainer.UserContext.ToRoleMember(), medicalEventId, dalContainer.UserContext.GetStore()).OrderBy(x => x.DateCreated).Last();
+            }
+            var fresh = Create(dalContainer, personId, made, this);
+            var model = fresh.SelectedConsultationDetailsModel;
+            ConsultationsByMedicalEventModel.Insert(fresh.ConsultationsByMedicalEventModel.IndexOf(model), model);
+            SelectedConsultationDetailsModel = model;
         }
 
         /// <summary>
         /// The layout of one consultation (or of the injury when consultation is null) over its
-        /// stored values; null when the layout is not on the device.
+        /// stored values; null when the layout is not on the device. followUpSaved runs once a
+        /// follow-up of it that joins the injury is saved.
         /// </summary>
         private static LayoutViewModel GetLayoutViewModel(DbAccessLayerContainer dalContainer, IAppDataAccess dal, IGADataAccess gaDataAccess, int layoutId, int personId,
-            Consultation consultation, ConsultationField[] consultationFields, MedicalEvent medicalEvent, MedicalEventField[] medicalEventFields, int siteId, IReachability reachability, bool isCricket)
+            Consultation consultation, ConsultationField[] consultationFields, MedicalEvent medicalEvent, MedicalEventField[] medicalEventFields, int siteId, IReachability reachability, bool isCricket,
+            Action followUpSaved)
         {
             var layout = new Layout();
             if (!LayoutOrm.Find(layout, dal.Orm, layoutId, false))
@@ -153,6 +177,8 @@ namespace AMSApp.ViewModels
                 wizard.SetValues(layoutFields.Where(x => valueStore.HasValue(x.FieldId))
                     .Select(x => new LayoutFieldValue { LayoutField = x, Value = LayoutViewModel.GetTypedValue(valueStore, x) })
                     .Where(x => x.Value != null).ToList());
+                if (medicalEvent != null)
+                    wizard.Saved += (s, e2) => followUpSaved();
                 await model.NavigationManager.GetNavigation().PushAsync(wizard);
             };
             return model;
