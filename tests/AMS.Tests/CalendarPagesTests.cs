@@ -124,7 +124,8 @@ namespace AMS.Tests
         }
 
         // Issue 33: a schedule item opened from the calendar and saved unchanged keeps its times; a duration longer than its
-        // range is refused with the rules' message.
+        // range is refused with the rules' message. Issue 43: its header shows a start date picked at once, a time changed
+        // once saved.
         [Fact]
         public void ScheduleItemSavedFromItsPageKeepsItsTimes()
         {
@@ -138,6 +139,14 @@ namespace AMS.Tests
             Assert.Equal(Strings.Success, _app.Answer().Title);
             var saved = All(d => PersonScheduleItemOrm.FindAll(d.Orm)).Single();
             Assert.Equal((start, start.AddMinutes(90), 90), (saved.DateStart, saved.DateEnd, saved.TimeMinutes));
+
+            var moved = start.AddDays(2);
+            _app.Command("pick " + _app.Number("date " + start.ToString("d")) + " " + moved.ToString("yyyy-MM-dd"));
+            Assert.Contains(DateTimeFormatter.FormatDateRange(moved, moved.AddMinutes(90), 90), _app.Show());
+            _app.Run(() => item.TimeStart = new TimeSpan(17, 0, 0));
+            _app.Tap(item.SaveCommand);
+            _app.Answer();
+            Assert.Contains(DateTimeFormatter.FormatDateRange(moved.AddHours(1), moved.AddMinutes(150), 90), _app.Show());
 
             _app.Run(() => item.Duration = "200");
             _app.Tap(item.SaveCommand);

@@ -43,7 +43,7 @@ namespace AMS.Tests
         }
 
         // Issue 39: a consultation's follow-up (Add on its page) joins the injury of the consultation followed: a follow-up of
-        // it, with no new injury, shown with it when opened.
+        // it, with no new injury, shown with it when opened. Issue 43: once saved, the page returned to shows it, 2 of 2.
         [Fact]
         public void FollowUpOfAConsultationJoinsItsInjury()
         {
@@ -54,7 +54,9 @@ namespace AMS.Tests
             _app.WaitFor(() => (made = All(d => ConsultationOrm.FindAll(d.Orm)).SingleOrDefault(x => x.ConsultationId > 31)) != null && Queued(ConsultationMetadata.TableName, made.ConsultationId));
             Assert.Equal((50, (int)ConsultationType.Followup), (made.MedicalEventId, made.ConsultationType));
             Assert.Equal(50, All(d => MedicalEventOrm.FindAll(d.Orm)).Single().MedicalEventId);
-            _app.Current<ConsultationDefaultViewModel>();
+            var page = _app.Current<ConsultationDefaultViewModel>();
+            _app.WaitFor(() => page.ConsultationsByMedicalEventModel.Count == 2 && page.SelectedConsultationDetailsModel == page.ConsultationsByMedicalEventModel[1]);
+            Assert.Contains("=== " + ConsultationListPageViewModel.GetTitle(Strings, 2, 2) + " ===", _app.Show());
             _app.Run(() => ((Xamarin.Forms.Page)_app.Front).Navigation.PopAsync());
             var consultations = _app.Current<ConsultationListPageViewModel>();
             _app.WaitFor(() => consultations.FlatItems.Any(x => x.Consultation.ConsultationId == made.ConsultationId));

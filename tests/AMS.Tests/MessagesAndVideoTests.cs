@@ -63,8 +63,8 @@ namespace AMS.Tests
         }
 
         // Notifications: the thread tapped in the list (its tap hands the command no row) opens, is marked read on the
-        // server and stops showing busy once synced; a reply is sent; in edit mode one tap selects the coach's earlier
-        // message, which Delete deletes on the server.
+        // server and stops showing busy once synced; a reply is sent; in edit mode a tap selects a message: the coach's
+        // earlier one and the reply, which Delete deletes on the server. Back, the same thread opens again (issue 43).
         [Fact]
         public void NotificationThreadOpensTakesReplyAndDeletesIt()
         {
@@ -80,14 +80,23 @@ namespace AMS.Tests
             _app.Run(() => thread.Message = "Wednesday works");
             _app.Tap(thread.SendCommand);
             // A change made while a sync runs waits for the next one: each step here starts once the last sync ended.
-            _app.WaitFor(() => OnServer("select fldNotification from tblNotification where fldContent = 'Wednesday works'") != null && !c.IsSyncInProgress);
+            // The thread lists the reply under the server's id once synced.
+            _app.WaitFor(() => OnServer("select fldNotification from tblNotification where fldContent = 'Wednesday works'") is long id
+                && thread.Items.Any(x => x.Notification.NotificationId == id) && !c.IsSyncInProgress);
             _app.Tap(thread.EditCommand);
             var messages = InFront<FPListView>();
-            _app.Run(() => messages.NotifyRowTapped(thread.Items.IndexOf(thread.Items.Single(x => x.Text == "Yes, Wednesday 4pm.")), null));
-            Assert.Single(thread.SelectedItems);
+            foreach (var text in new[] { "Yes, Wednesday 4pm.", "Wednesday works" })
+                _app.Run(() => messages.NotifyRowTapped(thread.Items.IndexOf(thread.Items.Single(x => x.Text == text)), null));
+            Assert.Equal(2, thread.SelectedItems.Count);
             _app.Tap(thread.DeleteCommand);
             _app.Answer(Resolver.Resolve<IAMSStrings>().Yes);
-            _app.WaitFor(() => "Y".Equals(OnServer("select fldIsDeletedBySender from tblNotification where fldNotification = 2")));
+            _app.WaitFor(() => "Y".Equals(OnServer("select fldIsDeletedBySender from tblNotification where fldNotification = 2"))
+                && "Y".Equals(OnServer("select fldIsDeletedBySender from tblNotification where fldContent = 'Wednesday works'")));
+
+            _app.Command("back");
+            _app.WaitFor(() => _app.Front.BindingContext == all);
+            _app.Run(() => threads.NotifyRowTapped(0, null));
+            Assert.NotSame(thread, _app.Current<PersonNotificationsViewModel>());
         }
 
         // Video, Matches: the match's row shows it and a tap opens its match centre, the viewer of its conversation; a
