@@ -17,7 +17,7 @@ namespace AMSApp.Host
         private const string Help =
             "commands (N is a number shown on the screen):\n" +
             "  N | tap N        tap button, toolbar item, tab, row, tappable text; in a dialog, its button\n" +
-            "  type N text      type text into entry, editor, search bar (type text: answer a prompt)\n" +
+            "  type N text      type text into entry, editor, search bar, editable web page (type text: answer a prompt)\n" +
             "  enter N          press the keyboard's return key in that field (Completed / search)\n" +
             "  pick N value     choose in a picker (text or number), date (yyyy-mm-dd), time (hh:mm), slider; pick N lists the choices\n" +
             "  toggle N         switch, check box, switch cell\n" +
@@ -169,7 +169,7 @@ namespace AMSApp.Host
                     case "type" when _dialogs.Current?.Prompt != null:
                         OpenDialog prompt = _dialogs.Current;
                         _dialogs.Close(prompt);
-                        prompt.Answer(line.Substring(line.IndexOf(' ') + 1).TrimStart());
+                        prompt.Answer(line.Substring(verb.Length).TrimStart());
                         break;
                     case "tap":
                         Get(words, "tap", t => t.Tap)();

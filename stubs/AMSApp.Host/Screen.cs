@@ -337,7 +337,10 @@ namespace AMSApp.Host
                         Show(image, "(image: " + image.Source + ")");
                     return;
                 case WebView web:
-                    Line("web page: " + (web.Source is UrlWebViewSource url ? url.Url : web.Source is HtmlWebViewSource html ? Shorten(html.Html) : string.Empty));
+                    string page = "web page: " + (web.Source is UrlWebViewSource url ? url.Url : web.Source is HtmlWebViewSource html ? Shorten(html.Html) : string.Empty);
+                    // An ExtendedWebView's page hands what is typed into it back to its Html, where it is editable (the Android renderer's CSharp.UpdateHtml).
+                    Line(!(web is AMSApp.Renderers.ExtendedWebView edited) ? page : Number(new Target { Name = "web page", Type = text => TypeInto(edited, () => edited.Html = text) },
+                        () => Enabled(edited) && edited.EnableEditing) + " " + page + Off(Enabled(edited) && edited.EnableEditing));
                     return;
                 case ListView list:
                     RenderListView(list);

@@ -53,7 +53,12 @@ namespace CentralServer
             new FieldInvariantMetadata("FileId", 0), new FieldInvariantMetadata("Bytes", new byte[0], 0),
         }, new RecordPrimaryKey(1));
 
-        private static readonly RecordInvariantMetadata[] ServerTables = { Site, ExternalProvider, Token, ClientHash, Log, FileContent };
+        // The highest deleted id of each table, so that NextId gives no id out twice.
+        public static readonly RecordInvariantMetadata DeletedId = new RecordInvariantMetadata("srvDeletedId", new[] {
+            new FieldInvariantMetadata("TableName", "", 128), new FieldInvariantMetadata("Id", 0),
+        }, new RecordPrimaryKey(1));
+
+        private static readonly RecordInvariantMetadata[] ServerTables = { Site, ExternalProvider, Token, ClientHash, Log, FileContent, DeletedId };
 
         private readonly DBDatabase _db = new DBDatabase();
         private readonly object _gate = new object();
@@ -166,11 +171,21 @@ namespace CentralServer
         /// <summary>The first of the ids that the app gives the rows it makes offline (AppAutoNumberDB).</summary>
         public static readonly int OfflineIdBase = FenlaNor.AMS.AMSData.AppAutoNumberDB.Number2NextNumber(0);
 
-        /// <summary>The next free id of a table with one Int32 key field, below the app's offline ids.</summary>
+        /// <summary>The next id of a table with one Int32 key field that no row has had, below the app's offline ids.</summary>
         public static int NextId(DBDatabase db, RecordInvariantMetadata table)
         {
             RecordData[] rows = RecordDataDB.ReadAll(db, table, new[] { 0 }, null, null);
-            return rows.Select(r => r.GetInt32(0)).Where(id => id < OfflineIdBase).DefaultIfEmpty(0).Max() + 1;
+            int deleted = One(db, DeletedId, ("TableName", table.Name))?.GetInt32(1) ?? 0;
+            return rows.Select(r => r.GetInt32(0)).Append(deleted).Where(id => id < OfflineIdBase).DefaultIfEmpty(0).Max() + 1;
+        }
+
+        /// <summary>Keeps id, a deleted row's, from being given out again.</summary>
+        public static void KeepGivenId(DBDatabase db, RecordInvariantMetadata table, int id)
+        {
+            var row = new RecordData(DeletedId);
+            row.SetString(0, table.Name);
+            row.SetInt32(1, Math.Max(id, One(db, DeletedId, ("TableName", table.Name))?.GetInt32(1) ?? 0));
+            Upsert(db, row, null);
         }
 
         /// <summary>

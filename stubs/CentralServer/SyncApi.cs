@@ -305,8 +305,30 @@ namespace CentralServer
                     return "The table " + item.Table + " has no key field " + field.Key + ".";
                 key.SetInt32(index, field.Value);
             }
-            RecordDataDB.Delete(key, db, false);
+            DeleteWithRows(db, store, key);
             return null;
+        }
+
+        /// <summary>
+        /// Deletes row with the rows that belong to it: those whose key holds a foreign key to it and a field of their own
+        /// (a test's fields, a match's players), and theirs in turn. A deleted id is kept as given out (Store.NextId).
+        /// </summary>
+        private static void DeleteWithRows(DBDatabase db, Store store, RecordData row)
+        {
+            RecordInvariantMetadata table = row.InvariantMetadata;
+            foreach (RecordInvariantMetadata child in store.AppTables.Values)
+            {
+                foreach (RecordForeignKey key in child.ForeignKeys.Where(k => string.Equals(k.ForeignTableName, table.Name, StringComparison.OrdinalIgnoreCase)
+                    && k.Fields.Count < child.PrimaryKey.FieldCount
+                    && k.Fields.All(f => f.LocalFieldIndex < child.PrimaryKey.FieldCount && Store.FieldIndex(table, f.ForeignFieldName) is int i && i >= 0 && i < table.PrimaryKey.FieldCount)))
+                {
+                    foreach (RecordData owned in Store.Where(db, child, key.Fields.Select(f => (child.Fields[f.LocalFieldIndex].Name, row.GetValue(Store.FieldIndex(table, f.ForeignFieldName)))).ToArray()))
+                        DeleteWithRows(db, store, owned);
+                }
+            }
+            RecordDataDB.Delete(row, db, false);
+            if (table.PrimaryKey.FieldCount == 1 && row.GetValue(0) is int id)
+                Store.KeepGivenId(db, table, id);
         }
     }
 }

@@ -99,6 +99,30 @@ namespace AMS.Tests
             Assert.Equal((7.0, 9.0), ((double)stored[first], (double)stored[second]));
         }
 
+        // An assessment deleted from its Options leaves no row of its own on the server (its fields and person links go with
+        // it), and the next new one gets an id of its own, not the deleted one's.
+        [Fact]
+        public void DeletedAssessmentLeavesNoRowsAndItsIdIsNotGivenAgain()
+        {
+            DbAccessLayerContainer c = _app.SignInAs("ava", "athlete123");
+            const string sleep = "SELECT fldTest, fldFloatValue FROM tblTestField WHERE fldId = 2";
+            NewAssessment(c, "4.5");
+            _app.WaitFor(() => OnServer(sleep).ContainsValue(4.5));
+            long deleted = OnServer(sleep).Single(x => (double)x.Value == 4.5).Key;
+            _app.WaitFor(() => !c.IsSyncInProgress);
+            var wizard = _app.Run(() => SelectAssessmentViewModel.GetWizardModel(new WizardLayoutViewModel(c, 1, (int)deleted, new[] { 2 }, false)));
+            _app.Run(() => Resolver.Resolve<INavigationHelper>().PushAsync(wizard));
+            _app.Tap(_app.Current<WizardModel>().OptionsCommand);
+            _app.Tap(_app.Current<AssessmentOptionsViewModel>().DeleteAssessmentCommand);
+            _app.Answer(_s.Yes);
+            string left = "SELECT 0, (SELECT COUNT(*) FROM tblTest WHERE fldTest = " + deleted + ") + (SELECT COUNT(*) FROM tblTestField WHERE fldTest = "
+                + deleted + ") + (SELECT COUNT(*) FROM tblAssessmentFieldPerson WHERE fldAssessment = " + deleted + ")";
+            _app.WaitFor(() => (long)OnServer(left)[0] == 0);
+            NewAssessment(c, "5");
+            _app.WaitFor(() => OnServer(sleep).ContainsValue(5.0));
+            Assert.True(OnServer(sleep).Single(x => (double)x.Value == 5).Key > deleted);
+        }
+
         // Ben's seeded password has expired: sign-in opens the new-password sheet; the new password is taken, the sign-in goes on
         // through the click-through agreement,
         // and the new password signs in from then on.
@@ -141,7 +165,8 @@ namespace AMS.Tests
             }
         }
 
-        // Medical, Ava: her Allergies record repeated by the coach through its wizard is saved on the server.
+        // Medical, Ava: her Allergies record, listed with its entry (the layout's summary field), repeated by the coach through its
+        // wizard is saved on the server.
         [Fact]
         public void CoachRepeatsAvasAllergiesRecord()
         {
@@ -149,6 +174,7 @@ namespace AMS.Tests
             const string allergies = "SELECT fldTest, fldAthlete FROM tblTest WHERE fldTestTemplate = 13";
             int before = OnServer(allergies).Count;
             var tab = (MedicalLayoutPageViewModel)OpenAvasMedical(c).Tabs[1].Item1;
+            Assert.Equal("Penicillin", ((ListControlValue)tab.Items.First()).Description);
             _app.Tap(tab.RepeatCommand, tab.Items.First());
             var wizard = _app.Current<WizardModel>();
             _app.Tap(wizard.SaveCommand);
