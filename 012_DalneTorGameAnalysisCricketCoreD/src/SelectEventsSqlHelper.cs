@@ -487,6 +487,10 @@ namespace DalneTor.GameAnalysis.Cricket.Core.DB
 			switch( howOut )
 			{
 				case CricketPlaylistSqlHowOutId.NotOut: return TrxCricketHowOutId.NotOut;
+				case CricketPlaylistSqlHowOutId.Bowled: return TrxCricketHowOutId.Bowled;
+				case CricketPlaylistSqlHowOutId.RetiredHurt: return TrxCricketHowOutId.RetiredHurt;
+				case CricketPlaylistSqlHowOutId.Absent: return TrxCricketHowOutId.Absent;
+				case CricketPlaylistSqlHowOutId.AbsentInjured: return TrxCricketHowOutId.AbsentInjured;
 				case CricketPlaylistSqlHowOutId.CaughtAndBowled: return TrxCricketHowOutId.Caught;
 				case CricketPlaylistSqlHowOutId.Caught: return TrxCricketHowOutId.Caught;
 				case CricketPlaylistSqlHowOutId.Stumped: return TrxCricketHowOutId.Stumped;
