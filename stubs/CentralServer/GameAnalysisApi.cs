@@ -203,7 +203,7 @@ namespace CentralServer
             string trxCondition = SelectEventsSqlHelper.GetSqlTrxFragment(ga.Db, sql, events, string.Empty, string.Empty, string.Empty, string.Empty);
             return SelectEventsSqlHelper.GetSqlMatchFragments(ga.Db, sql.MatchIds, sql.WithinInningBallCountLimit)
                 .SelectMany(matchCondition => TrxCricketOrm.FindAll(ga.Orm, null, matchCondition + " AND " + trxCondition,
-                    new[] { TrxCricketFieldIndex.fldMatch, TrxCricketFieldIndex.fldInning, TrxCricketFieldIndex.fldId }))
+                    new[] { TrxCricketFieldIndex.fldMatch, TrxCricketFieldIndex.fldDateTimeStart, TrxCricketFieldIndex.fldInning, TrxCricketFieldIndex.fldId }))
                 .Select(t => t.RecordData).ToList();
         }
 
@@ -225,7 +225,7 @@ namespace CentralServer
                 var keys = new HashSet<(int, int, int, int)>(matchIds.Select((m, i) => (m, At(p.TeamBattingIds, i), At(p.InningIds, i), At(p.TrxIds, i))));
                 return TrxCricketOrm.FindAll(ga.Orm).Where(t => keys.Contains((t.MatchId, t.TeamBattingId, t.InningId, t.Id))
                         || (p.TrxIds == null && keys.Contains((t.MatchId, t.TeamBattingId, t.InningId, 0))))
-                    .OrderBy(t => t.MatchId).ThenBy(t => t.InningId).ThenBy(t => t.Id).Select(t => t.RecordData).ToList();
+                    .OrderBy(t => t.MatchId).ThenBy(t => t.DateTimeStart).ThenBy(t => t.InningId).ThenBy(t => t.Id).Select(t => t.RecordData).ToList();
             }
             var rows = new HashSet<(int, int, int)>(matchIds.Select((m, i) => (m, At(p.CallNumbers, i), At(p.TrxIds, i))));
             return TrxOrm.FindAll(ga.Orm).Where(t => rows.Contains((t.MatchId, t.CallNumber, t.Id)))
@@ -241,7 +241,8 @@ namespace CentralServer
         /// <summary>
         /// A cricket match's scorecard, one innings per batting team and innings in the order they were
         /// played: batters (runs, balls, fours, sixes) with how they were out, then bowlers (overs,
-        /// maidens, runs, wickets). Other sports have no innings.
+        /// maidens, runs, wickets), each name linking to that player's deliveries in the innings.
+        /// Other sports have no innings.
         /// </summary>
         private static List<ScoreboardInnings> Scoreboard(IOrm orm, Match match)
         {
@@ -253,6 +254,7 @@ namespace CentralServer
 
             foreach (IGrouping<(int, int), TrxCricket> innings in balls.GroupBy(t => (t.TeamBattingId, t.InningId)))
             {
+                (int team, int inning) = innings.Key;
                 var batting = new List<ScoreboardLine> { Line(null, null, "R", "B", "4s", "6s") };
                 batting[0].IsBold = true;
                 foreach (IGrouping<int, TrxCricket> batter in innings.GroupBy(t => t.StrikerId))
@@ -264,6 +266,7 @@ namespace CentralServer
                         batter.Count(t => t.WideRunCount == 0).ToString(CultureInfo.InvariantCulture),
                         batter.Count(t => t.IsBoundary() && t.BatRunCount == 4).ToString(CultureInfo.InvariantCulture),
                         batter.Count(t => t.IsBoundary() && t.BatRunCount == 6).ToString(CultureInfo.InvariantCulture)));
+                    batting[batting.Count - 1].BatterBowler.LinkParams = new MatchScoreCardLinkParams(match.MatchId, team, 0, inning, batter.Key, 0, 0, CricketPlaylistSqlHowOutId.Ignore, null, null);
                 }
                 int extras = innings.Sum(t => t.NoBallRunCount + t.WideRunCount + t.ByeRunCount + t.LegByeRunCount + t.PenaltyRunCount);
                 int total = innings.Sum(t => t.BatRunCount + t.OverthrowRunCount) + extras;
@@ -283,8 +286,8 @@ namespace CentralServer
                         maidens.ToString(CultureInfo.InvariantCulture),
                         bowler.Sum(t => t.BatRunCount + t.WideRunCount + t.NoBallRunCount).ToString(CultureInfo.InvariantCulture),
                         bowler.Count(t => IsBowlersWicket(t.HowOutId)).ToString(CultureInfo.InvariantCulture)));
+                    bowling[bowling.Count - 1].BatterBowler.LinkParams = new MatchScoreCardLinkParams(match.MatchId, team, 0, inning, 0, 0, bowler.Key, CricketPlaylistSqlHowOutId.Ignore, null, null);
                 }
-                (int team, int inning) = innings.Key;
                 result.Add(new ScoreboardInnings
                 {
                     Title = (clubs.TryGetValue(team, out string club) ? club : team.ToString(CultureInfo.InvariantCulture)) + " innings " + inning.ToString(CultureInfo.InvariantCulture),

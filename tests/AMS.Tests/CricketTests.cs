@@ -51,8 +51,24 @@ namespace AMS.Tests
             return model;
         }
 
+        // Select events' deliveries tab with the match ticked.
+        SelectDeliveriesViewModel Deliveries()
+        {
+            var tabs = Open<TabbedViewModel>(MenuItem.SelectEvents);
+            var matches = (SelectMatchViewModel)tabs.Tabs[0].Item1;
+            var deliveries = (SelectDeliveriesViewModel)tabs.Tabs[1].Item1;
+            _app.WaitFor(() => matches.Items.Count == 1);
+            _app.Run(() => matches.SelectItemCommand.Execute(matches.Items[0]));
+            _app.Run(deliveries.OnAppearing);
+            return deliveries;
+        }
+
+        // The rows of the playlist that the viewer in front shows.
+        string[] ViewerRows() => _app.Current<GameAnalysisVideoViewerViewModel>().Playlist.PlaylistRows.Select(x => x.Text).ToArray();
+
         // Video: the match tapped opens its scorecard, one innings per batting team, with the batters' runs and the totals
-        // that the deliveries add up to.
+        // that the deliveries add up to; a batter's name tapped on the host's screen opens that batter's deliveries in the
+        // innings (Ben faced seven, a wide among them).
         [Fact]
         public void MatchOpensScorecardOfItsDeliveries()
         {
@@ -65,6 +81,10 @@ namespace AMS.Tests
             var batting = card.LinesByInnings[0].Batting;
             Assert.Equal(("Ava Lindqvist", "not out", "12"), (batting[1].BatterBowler.Value, batting[1].HowOut.Value, batting[1].DataFields[0].Value));
             Assert.Equal(new[] { "15/1", "14/1" }, card.LinesByInnings.Select(x => x.Batting.Last().DataFields[0].Value));
+            _app.Command("tap " + _app.Number("Ben Okafor"));
+            string[] rows = ViewerRows();
+            Assert.Equal(7, rows.Length);
+            Assert.All(rows, x => Assert.Contains(" to Okafor, B - ", x));
         }
 
         // Select events: the deliveries tab lists the match's players; one batter ticked, Apply opens the playlist of
@@ -72,16 +92,33 @@ namespace AMS.Tests
         [Fact]
         public void BatterPickedOpensPlaylistOfDeliveries()
         {
-            var tabs = Open<TabbedViewModel>(MenuItem.SelectEvents);
-            var matches = (SelectMatchViewModel)tabs.Tabs[0].Item1;
-            var deliveries = (SelectDeliveriesViewModel)tabs.Tabs[1].Item1;
-            _app.WaitFor(() => matches.Items.Count == 1);
-            _app.Run(() => matches.SelectItemCommand.Execute(matches.Items[0]));
-            _app.Run(deliveries.OnAppearing);
+            var deliveries = Deliveries();
             Assert.Equal(new[] { "Hale, Dana", "Lindqvist, Ava", "Marsh, Eli", "Okafor, Ben" }, deliveries.Batters.Select(x => x.Text));
             _app.Run(() => deliveries.Batters[1].Checked = true);
             _app.Tap(deliveries.ApplyCommand);
-            Assert.Equal(6, _app.Current<GameAnalysisVideoViewerViewModel>().Playlist.PlaylistRows.Count);
+            Assert.Equal(6, ViewerRows().Length);
+        }
+
+        // Select events with only the match ticked: its deliveries innings by innings as played, the first innings' 13
+        // (bowled by Hale and Marsh) whole before the second's.
+        [Fact]
+        public void MatchAloneListsDeliveriesInningsByInnings()
+        {
+            var deliveries = Deliveries();
+            _app.Tap(deliveries.ApplyCommand);
+            string[] rows = ViewerRows();
+            Assert.Equal(26, rows.Length);
+            Assert.All(rows.Take(13), x => Assert.Matches(@"^\d\.\d (Hale, D|Marsh, E) to ", x));
+        }
+
+        // Select events, How outs "Bowled" (a dismissal with a code of its own): the one bowled delivery.
+        [Fact]
+        public void HowOutBowledListsBowledDelivery()
+        {
+            var deliveries = Deliveries();
+            _app.Run(() => deliveries.HowOuts.First(x => x.Text == "Bowled").Checked = true);
+            _app.Tap(deliveries.ApplyCommand);
+            Assert.StartsWith("0.4 Lindqvist, A to Marsh, E - 0 - Out: b.Lindqvist, A", Assert.Single(ViewerRows()));
         }
     }
 }
