@@ -144,12 +144,20 @@ namespace AMSApp.ViewModels
                     {
                         using (var dal = DALContainer.OpenDAL())
                         {
-                            // A batch id of 28 marks a session not yet in a batch; it is given a
-                            // fresh batch id and queued for upload first, so the original and
-                            // every pasted copy share one batch id.
+                            // The held session is read again first: a sync since it was held
+                            // may have given its batch the server's id.
+                            SCPersonSessionOrm.Find(Copy.PersonSession, dal.Orm, Copy.PersonSession.PersonSessionId);
+                            // A batch id of 28 marks a session not yet in a batch; a new batch is
+                            // made and queued for upload with it first, as a new session's batch
+                            // is, so the original and every pasted copy share one batch, which the
+                            // server gives its own id.
                             if (Copy.PersonSession.BatchId == 28)
                             {
-                                Copy.PersonSession.BatchId = dal.GetNextNumber(AutoNumberType.SCPersonSessionBatch, 1);
+                                var batch = new SCPersonSessionBatch { BatchId = dal.GetNextNumber(AutoNumberType.SCPersonSessionBatch, 1), CreatedById = DALContainer.UserContext.User, UpdatedById = DALContainer.UserContext.User, DateCreated = DateTime.UtcNow, DateUpdated = DateTime.UtcNow };
+                                SCPersonSessionBatchOrm.AddNew(batch, dal.Orm);
+                                FenlaNor.AMS.App.SyncParams.WritePendingUpload(dal, batch.RecordData);
+                                syncParams.PersonSessionBatches.Add(batch);
+                                Copy.PersonSession.BatchId = batch.BatchId;
                                 SCPersonSessionOrm.Update(Copy.PersonSession, dal.Orm);
                                 personSessions.Add(Copy.PersonSession);
                                 FenlaNor.AMS.App.SyncParams.WritePendingUpload(dal, Copy.PersonSession.RecordData);
@@ -195,8 +203,9 @@ namespace AMSApp.ViewModels
                                 SelectedCalendar.Items.Add(groupedCalendarItem);
                             }
                         }
-                        // The sync message carries every session touched here: the newly batched
-                        // original, if any, and all copies, with the copies' exercises.
+                        // The sync message carries every session touched here: the new batch and
+                        // the newly batched original, if any, and all copies, with the copies'
+                        // exercises.
                         syncParams.PersonSessions = personSessions.ToArray();
                         ItemsUpdatingScrollMode = FPItemsUpdatingScrollMode.KeepScrollOffset;
                         // The view reloads and saves before the sync message is queued, and the
