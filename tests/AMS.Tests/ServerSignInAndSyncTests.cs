@@ -1,8 +1,10 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using AMSApp.DataAccess;
 using AMSApp.Helpers;
+using AMSApp.Helpers.Calendar;
 using AMSApp.Helpers.Interfaces;
 using AMSApp.Renderers;
 using AMSApp.ViewModels;
@@ -60,6 +62,17 @@ namespace AMS.Tests
             _app.Tap(people.ItemTappedCommand, people.AllPersonItems.Single(x => x.Value == 2));
             _app.Current<ConsultationListPageViewModel>();
             return (TabbedViewModel)_app.Front.Parent.BindingContext;
+        }
+
+        // The calendar from the menu, on the calendars of these people (as the People sheet keeps them for its next opening).
+        CalendarViewModel OpenCalendar(DbAccessLayerContainer c, params int[] personIds)
+        {
+            using (var dal = c.OpenDAL())
+                CalendarViewModel.SetValue(new PersonPreferenceHelper(dal, c.UserContext), PreferenceStringIds.CalendarData, new CalendarSelection { PersonIds = personIds.ToList() });
+            _app.OpenMenu(c, MenuItem.Calendar);
+            var calendar = _app.Current<CalendarViewModel>();
+            _app.WaitFor(() => calendar.SelectedCalendar != null);
+            return calendar;
         }
 
         static IEnumerable<Xamarin.Forms.Element> Descendants(Xamarin.Forms.Element e) =>
@@ -174,6 +187,57 @@ namespace AMS.Tests
             _app.Tap(injury.CancelCommand);
             _app.WaitFor(() => _app.Front?.BindingContext is WizardModel);
             Assert.Equal(new[] { "Muscle strain", "Hamstring strain" }, listed);
+        }
+
+        // Issue 43: a new session for three calendars, saved with Save All, is stored once for each on the server, and its page goes
+        // back to the calendar, which lists it, so nothing is left to save it again.
+        [Fact]
+        public void NewSessionsSaveAllStoresEachOnceAndGoesBackToTheCalendar()
+        {
+            DbAccessLayerContainer c = _app.SignInAs("coach", "coach123");
+            CalendarViewModel calendar = OpenCalendar(c, 1, 2, 4);
+            _app.Tap(calendar.NewCommand, DateTime.Today.AddDays(4));
+            var page = _app.Current<SCPersonSessionDetailViewModel>();
+            _app.Run(() => page.ItemTitleText = "Saved once");
+            _app.Tap(page.SaveAllCommand);
+            _app.WaitFor(() => _app.Front?.BindingContext == calendar);
+            Assert.Equal(new long[] { 1, 2, 4 }, OnServer("SELECT fldPersonSessionId, fldPersonId FROM tblSCPersonSession WHERE fldName = 'Saved once'").Values.Select(Convert.ToInt64).OrderBy(x => x));
+            _app.WaitFor(() => calendar.SelectedCalendar.Items.OfType<GroupedCalendarItem>().Any(x => x.Items.Count == 3 && x.Title == "Saved once"));
+        }
+
+        // Issue 43: a paste of a session in no batch makes a batch, which the server gives its own id: two sessions' pastes, each
+        // uploaded before the next, make two batches, and a pasted session opens only with its own batch; the held session pasted
+        // again after its upload joins its batch.
+        [Fact]
+        public void EachPasteMakesABatchWithTheServersId()
+        {
+            DbAccessLayerContainer c = _app.SignInAs("coach", "coach123");
+            CalendarViewModel calendar = OpenCalendar(c, 2);
+            const string sessions = "SELECT fldPersonSessionId, fldBatchId FROM tblSCPersonSession WHERE fldPersonId = 2 AND fldName = ";
+            foreach (var (id, name) in new[] { (1, "'Lower body strength'"), (3, "'Weekly mobility'") })
+            {
+                var held = calendar.SelectedCalendar.Items.OfType<SCPersonSessionCalendarItem>().First(x => x.PersonSession.PersonSessionId == id);
+                _app.Tap(calendar.CopyCommand, held);
+                _app.WaitFor(() => calendar.Copy == held);
+                for (int days = 1; days <= 2; days++)
+                {
+                    int before = OnServer(sessions + name).Count;
+                    _app.Tap(calendar.PasteCommand, DateTime.Today.AddDays(id + days).Add(held.PersonSession.DateSession.TimeOfDay));
+                    _app.WaitFor(() => OnServer(sessions + name).Count == before + 1);
+                    _app.WaitFor(() => !c.IsSyncInProgress);
+                }
+            }
+            Dictionary<long, object> batches = OnServer("SELECT fldBatchId, fldBatchId FROM tblSCPersonSessionBatch");
+            Dictionary<long, object> strength = OnServer(sessions + "'Lower body strength'"), mobility = OnServer(sessions + "'Weekly mobility'");
+            Assert.Single(strength.Values.Distinct());
+            Assert.Single(mobility.Values.Distinct());
+            Assert.NotEqual(strength[1], mobility[3]);
+            Assert.Contains(Convert.ToInt64(strength[1]), batches.Keys);
+            Assert.Contains(Convert.ToInt64(mobility[3]), batches.Keys);
+
+            _app.Tap(calendar.SelectCommand, calendar.SelectedCalendar.Items.OfType<SCPersonSessionCalendarItem>().First(x => x.PersonSession.PersonSessionId == 3));
+            var page = _app.Current<SCPersonSessionDetailViewModel>();
+            Assert.Equal(mobility.Keys.OrderBy(x => x), page.SessionPerPerson.Select(x => (long)x.PersonSessionId).OrderBy(x => x));
         }
     }
 }

@@ -708,16 +708,14 @@ namespace AMSApp.ViewModels
                 .GroupBy(x => x.EntitySessionExerciseId)
                 .ToDictionary(x => x.Key, x => x.ToDictionary(y => y.ExerciseFieldId));
             var model = new SCPersonSessionDetailViewModel(DALContainer, current, PageAction.Edit, _currentSelection, sessions, exercises, fields);
-            model.SaveToServiceCompleted += SessionPage_Saved;
-            model.SaveToCacheCompleted += SessionPage_Saved;
             await NavigationManager.GetNavigation().PushAsync(model);
         }
 
         /// <summary>
-        /// A saved session's page goes back to the calendar, which reloads on appearing and shows
-        /// the saved sessions; so a new session, once saved, is not made again from its page.
+        /// A new session's page, once saved, goes back to the calendar, which reloads on appearing
+        /// and shows the saved sessions; so they are not made again from that page.
         /// </summary>
-        private async void SessionPage_Saved(object sender, TypedEventArgs<SCPersonSessionDetailViewModel.SavedCurrentAndAllSessions> e)
+        private async void NewSessionPage_Saved(object sender, TypedEventArgs<SCPersonSessionDetailViewModel.SavedCurrentAndAllSessions> e)
         {
             await NavigationManager.GetNavigation().PopAsync();
         }
@@ -766,8 +764,8 @@ namespace AMSApp.ViewModels
 
             var model = new SCPersonSessionDetailViewModel(DALContainer, sessions[0], PageAction.Add, _currentSelection, sessions,
                 new Dictionary<int, IList<SCEntitySessionExercise>>(), new Dictionary<int, Dictionary<SCExerciseFieldType, SCEntitySessionExerciseField>>());
-            model.SaveToServiceCompleted += SessionPage_Saved;
-            model.SaveToCacheCompleted += SessionPage_Saved;
+            model.SaveToServiceCompleted += NewSessionPage_Saved;
+            model.SaveToCacheCompleted += NewSessionPage_Saved;
             await NavigationManager.GetNavigation().PushAsync(model);
         }
 
