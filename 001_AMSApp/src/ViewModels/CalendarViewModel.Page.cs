@@ -712,6 +712,15 @@ namespace AMSApp.ViewModels
         }
 
         /// <summary>
+        /// A new session's page, once saved, goes back to the calendar, which reloads on appearing
+        /// and shows the saved sessions; so they are not made again from that page.
+        /// </summary>
+        private async void NewSessionPage_Saved(object sender, TypedEventArgs<SCPersonSessionDetailViewModel.SavedCurrentAndAllSessions> e)
+        {
+            await NavigationManager.GetNavigation().PopAsync();
+        }
+
+        /// <summary>
         /// Makes a new session on the date for every selected calendar the user may edit and
         /// opens it; nothing is stored until that page saves it.
         /// </summary>
@@ -755,6 +764,8 @@ namespace AMSApp.ViewModels
 
             var model = new SCPersonSessionDetailViewModel(DALContainer, sessions[0], PageAction.Add, _currentSelection, sessions,
                 new Dictionary<int, IList<SCEntitySessionExercise>>(), new Dictionary<int, Dictionary<SCExerciseFieldType, SCEntitySessionExerciseField>>());
+            model.SaveToServiceCompleted += NewSessionPage_Saved;
+            model.SaveToCacheCompleted += NewSessionPage_Saved;
             await NavigationManager.GetNavigation().PushAsync(model);
         }
 
