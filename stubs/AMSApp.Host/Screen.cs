@@ -375,7 +375,8 @@ namespace AMSApp.Host
             }
             if (element is View player && IsPlayer(player))
             {
-                Line("video: " + (Member(player, "Source")?.ToString() ?? "(none)") + " (" + Member(player, "CurrentState") + ")");
+                var time = (TimeSpan)Member(player, "Position");
+                Line("video: " + (Member(player, "Source")?.ToString() ?? "(none)") + " (" + Member(player, "CurrentState") + ") at " + (int)time.TotalMinutes + time.ToString(@"\:ss"));
                 return;
             }
             if (element is View tappable && Tappable(tappable))

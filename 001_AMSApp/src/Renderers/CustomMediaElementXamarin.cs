@@ -10,7 +10,7 @@ using Xamarin.Forms;
 namespace AMSApp.Renderers
 {
     /// <summary>
-    /// MediaElement that exposes play and pause as bindable commands, so a bound view model can
+    /// MediaElement that exposes play, pause, its sources, a seek and an end time as bindable commands, so a bound view model can
     /// drive playback.
     /// </summary>
     public class CustomMediaElementXamarin : MediaElement
@@ -81,6 +81,29 @@ namespace AMSApp.Renderers
             set => SetValue(SetSourcesCommandProperty, value);
         }
 
+        /// <summary>Moves the angle that the element plays to its time, in seconds.</summary>
+        public static readonly BindableProperty SeekToTimesCommandProperty =
+            BindableProperty.Create("SeekToTimesCommand", typeof(IAsyncCommand<Dictionary<string, SeekParams>, bool>), typeof(CustomMediaElementXamarin), null, BindingMode.TwoWay);
+
+        public IAsyncCommand<Dictionary<string, SeekParams>, bool> SeekToTimesCommand
+        {
+            get => (IAsyncCommand<Dictionary<string, SeekParams>, bool>)GetValue(SeekToTimesCommandProperty);
+            set => SetValue(SeekToTimesCommandProperty, value);
+        }
+
+        /// <summary>Where the played angle stops, in seconds (infinity: it plays on).</summary>
+        public static readonly BindableProperty SetForwardPlaybackEndTimesCommandProperty =
+            BindableProperty.Create("SetForwardPlaybackEndTimesCommand", typeof(System.Windows.Input.ICommand), typeof(CustomMediaElementXamarin), null, BindingMode.TwoWay);
+
+        public System.Windows.Input.ICommand SetForwardPlaybackEndTimesCommand
+        {
+            get => (System.Windows.Input.ICommand)GetValue(SetForwardPlaybackEndTimesCommandProperty);
+            set => SetValue(SetForwardPlaybackEndTimesCommandProperty, value);
+        }
+
+        string _angle;
+        int _endTimesSet;
+
         protected override void OnBindingContextChanged()
         {
             base.OnBindingContextChanged();
@@ -89,9 +112,32 @@ namespace AMSApp.Renderers
             UpdatePauseCommand();
             SetSourcesCommand = new AsyncCommand<Dictionary<string, VideoSource>, bool>(sources =>
             {
+                _angle = sources.Keys.FirstOrDefault();
                 var source = sources.Values.FirstOrDefault();
                 Source = source is FileVideoSource file ? MediaSource.FromFile(file.File) : source is UriVideoSource uri ? MediaSource.FromUri(uri.Uri) : null;
                 return Task.FromResult(Source != null);
+            });
+            SeekToTimesCommand = new AsyncCommand<Dictionary<string, SeekParams>, bool>(times =>
+            {
+                bool seek = _angle != null && times.ContainsKey(_angle);
+                if (seek)
+                    Position = System.TimeSpan.FromSeconds(times[_angle].Time);
+                return Task.FromResult(seek);
+            });
+            // As the platform's player does, a time check pauses the angle at its end time; a new end time ends the last check.
+            SetForwardPlaybackEndTimesCommand = new Command<Dictionary<string, double>>(ends =>
+            {
+                int set = ++_endTimesSet;
+                if (_angle != null && ends.TryGetValue(_angle, out double end) && !double.IsInfinity(end))
+                    Device.StartTimer(System.TimeSpan.FromMilliseconds(100), () =>
+                    {
+                        if (set != _endTimesSet)
+                            return false;
+                        if (CurrentState != MediaElementState.Playing || Position.TotalSeconds < end)
+                            return true;
+                        Pause();
+                        return false;
+                    });
             });
         }
 

@@ -41,6 +41,8 @@ namespace AMSApp.Views
             player.SetBinding(CustomMediaElementXamarin.PlayCommandProperty, nameof(VideoPlayerViewModel.PlayCommand));
             player.SetBinding(CustomMediaElementXamarin.PauseCommandProperty, nameof(VideoPlayerViewModel.PauseCommand));
             player.SetBinding(CustomMediaElementXamarin.SetSourcesCommandProperty, nameof(VideoPlayerViewModel.SetSourcesCommand));
+            player.SetBinding(CustomMediaElementXamarin.SeekToTimesCommandProperty, nameof(VideoPlayerViewModel.SeekToTimesCommand));
+            player.SetBinding(CustomMediaElementXamarin.SetForwardPlaybackEndTimesCommandProperty, nameof(VideoPlayerViewModel.SetForwardPlaybackEndTimesCommand));
             player.SetBinding(CustomMediaElementXamarin.TimeUpdateCommandProperty, nameof(VideoPlayerViewModel.OnTimeUpdate));
             var playerControls = new StackLayout
             {

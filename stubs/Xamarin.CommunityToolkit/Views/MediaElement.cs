@@ -1,7 +1,7 @@
 // Stands in for Xamarin.CommunityToolkit.UI.Views.MediaElement (Xamarin.CommunityToolkit). No platform
 // player is here, so the element plays nothing on screen; it keeps the player's state as a platform
 // player reports it: a new Source opens (MediaOpened), then plays when AutoPlay is set or waits
-// stopped; Play and Pause move the state, and Position counts the time played from the start.
+// stopped; Play and Pause move the state, and Position counts the time played from where it was set (a seek).
 using System;
 using Xamarin.CommunityToolkit.Core;
 using Xamarin.Forms;
@@ -51,11 +51,15 @@ namespace Xamarin.CommunityToolkit.UI.Views
             private set => SetValue(CurrentStateProperty, value);
         }
 
-        /// <summary>While it plays, the time played so far, as a platform player reports its position when asked.</summary>
+        /// <summary>The time reached, as a platform player reports its position when asked; set, the player seeks there.</summary>
         public TimeSpan Position
         {
             get => (TimeSpan)GetValue(PositionProperty) + (CurrentState == MediaElementState.Playing ? DateTime.UtcNow - playingSince : TimeSpan.Zero);
-            private set => SetValue(PositionProperty, value);
+            set
+            {
+                playingSince = DateTime.UtcNow;
+                SetValue(PositionProperty, value);
+            }
         }
 
         public bool ShowsPlaybackControls
@@ -70,14 +74,12 @@ namespace Xamarin.CommunityToolkit.UI.Views
             set => SetValue(SourceProperty, value);
         }
 
-        /// <summary>Starts or resumes playback of an opened source; after a stop it starts from the beginning.</summary>
+        /// <summary>Starts or resumes playback of an opened source from its position.</summary>
         public void Play()
         {
             if (Source == null || CurrentState == MediaElementState.Playing)
                 return;
 
-            if (CurrentState == MediaElementState.Stopped)
-                Position = TimeSpan.Zero;
             playingSince = DateTime.UtcNow;
             CurrentState = MediaElementState.Playing;
         }
