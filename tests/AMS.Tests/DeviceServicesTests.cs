@@ -41,8 +41,8 @@ namespace AMS.Tests
 
         static void Back(int pages) => Enumerable.Range(0, pages).ToList().ForEach(_ => AppHelper.FPCurrent.GetCurrentPage().Navigation.PopAsync());
 
-        // Settings, Remote video: the seed's match, its video downloaded by the device's store, then listed under Local video;
-        // the match, and its row in Remote video, then read as downloaded.
+        // Settings, Remote video: the seed's match, its halves' videos downloaded by the device's store, then listed under Local
+        // video; the match, and its row in Remote video once both are here, then read as downloaded.
         [Fact]
         public void RemoteVideoDownloadedIsListedUnderLocalVideo()
         {
@@ -54,16 +54,21 @@ namespace AMS.Tests
             _app.WaitFor(() => row.Description == Strings.AvailableForDownload);
             _app.Tap(remote.SelectItemCommand, row);
             var match = _app.Current<DownloadTacticalVideoViewModel>();
-            _app.WaitFor(() => !match.IsBusy && match.Status == Strings.AvailableForDownload);
-            _app.Tap(match.DownloadCommand);
-            _app.WaitFor(() => match.Status == Strings.Downloaded && row.Description == Strings.Downloaded);
+            foreach (var half in match.PeriodItems)
+            {
+                _app.Run(() => match.SelectedPeriodItem = half);
+                _app.WaitFor(() => !match.IsBusy && match.Status == Strings.AvailableForDownload);
+                _app.Tap(match.DownloadCommand);
+                _app.WaitFor(() => match.Status == Strings.Downloaded);
+            }
+            _app.WaitFor(() => row.Description == Strings.Downloaded + " (2 " + Strings.Files + ")");
 
             _app.Run(() => Back(2));
             _app.Current<SettingsViewModel>();
             _app.Tap(settings.ManageLocalVideoCommand);
             var local = _app.Current<LocalAssetBrowser>();
-            _app.WaitFor(() => !local.IsBusy && local.Items.Any(x => x.FileName == "match1_h1.mp4"));
-            Assert.True(File.Exists(Path.Combine(_app.DataFolder, "videos", "match1_h1.mp4")));
+            _app.WaitFor(() => !local.IsBusy && local.Items.Any(x => x.FileName == "match1_h1.mp4") && local.Items.Any(x => x.FileName == "match1_h2.mp4"));
+            Assert.True(File.Exists(Path.Combine(_app.DataFolder, "videos", "match1_h2.mp4")));
             _app.Run(() => Back(1));
         }
 

@@ -124,9 +124,10 @@ namespace AMS.Tests
             _app.WaitFor(() => OnServer("select fldId from tblConversationThreadComment where fldText = 'Nice press, well timed'") != null);
         }
 
-        // Select events: the match's row tapped ticks it, Apply opens the viewer on the playlist of its events, whose rows
-        // read as the events; a row tapped opens its clip in the player's element and plays it (its time going on), and Next
-        // moves to the following row.
+        // Select events: the match's row tapped ticks it, Apply opens the viewer on the playlist of its events (goals and
+        // shots), whose rows read as the events at their video times; a row tapped opens its clip in the player's element
+        // and plays it from its mark-in (the row's time less the lead-in), and Next moves to the following row's mark-in; a
+        // second-half goal plays from the second half's video.
         [Fact]
         public void SelectedEventsPlayInViewerAndMoveToNextClip()
         {
@@ -142,17 +143,49 @@ namespace AMS.Tests
             _app.WaitFor(() => viewer.Playlist.PlaylistRows.Count > 1);
             // A row's text is the site's notes format (site parameter 270) filled from its event.
             Assert.Equal("Goal - Lindqvist, A (Stand-in Athletics Club)", viewer.Playlist.PlaylistRows[0].Text);
+            Assert.Equal(new[] { "Goal 12:34", "Shot 25:00", "Goal 30:20", "Goal 15:10", "Shot 20:00", "Goal 45:00" },
+                viewer.Playlist.PlaylistRows.OfType<IPlaylistRow>().Select(x => x.Text.Split(' ')[0] + " " + x.FormattedTime));
 
             var rows = InFront<FPListView>();
+            var marksIn = viewer.Playlist.PlaylistRows.OfType<IPlaylistRow>().Select(x => x.MarkInMillisecs / 1000.0).ToList();
             _app.Run(() => rows.NotifyRowTapped(0, null));
             var player = InFront<CustomMediaElementXamarin>();
             _app.WaitFor(() => player.Source != null && viewer.VideoPlayerViewModel.IsPlaying && viewer.CurrentPlaylistRow == viewer.Playlist.PlaylistRows[0]);
-            // The host shows the clip playing and, as the platform's player does, gives the player's time to its model.
-            Assert.Contains("(Playing)", _app.Show());
+            // The host shows the clip playing from its mark-in and, as the platform's player does, gives the player's time to its model.
+            Assert.Contains("(Playing) at 12:", _app.Show());
+            Assert.InRange(player.Position.TotalSeconds, marksIn[0], marksIn[0] + 4);
             _app.WaitFor(() => viewer.VideoPlayerViewModel.CurrentTime > 0);
             var next = InFront<Button>(x => x.Command == viewer.VideoPlayerViewModel.OnGoToNextItemCommand);
             _app.Run(() => next.SendClicked());
-            _app.WaitFor(() => viewer.CurrentPlaylistRow == viewer.Playlist.PlaylistRows[1]);
+            _app.WaitFor(() => viewer.CurrentPlaylistRow == viewer.Playlist.PlaylistRows[1] && player.Position.TotalSeconds >= marksIn[1]);
+            Assert.InRange(player.Position.TotalSeconds, marksIn[1], marksIn[1] + 4);
+
+            _app.Run(() => rows.NotifyRowTapped(3, null));
+            _app.WaitFor(() => viewer.CurrentPlaylistRow == viewer.Playlist.PlaylistRows[3] && player.Position.TotalSeconds < marksIn[1]);
+            Assert.EndsWith("fileId=5", player.Source.ToString());
+            Assert.InRange(player.Position.TotalSeconds, marksIn[3], marksIn[3] + 4);
+        }
+
+        // Video, Matches: the match centre's thread tapped plays from its mark-in and stops at its mark-out.
+        [Fact]
+        public void MatchCentreThreadPlaysFromItsMarkInToItsMarkOut()
+        {
+            var c = _app.SignInAs("coach", "coach123");
+            var matches = (SelectMatchViewModel)Open<TabbedViewModel>(c, MenuItem.Videos).Tabs[0].Item1;
+            TapRow(InFront<CollectionView>(x => x.IsVisible && x.ItemTemplate != null), matches.Items.Single());
+            var viewer = _app.Current<GameAnalysisVideoViewerViewModel>();
+            _app.WaitFor(() => viewer.Playlist.PlaylistRows.OfType<ConversationThreadPlaylistRow>().Any());
+            var thread = viewer.Playlist.PlaylistRows.OfType<ConversationThreadPlaylistRow>().First();
+            var rows = InFront<FPListView>();
+            _app.Run(() => rows.NotifyRowTapped(viewer.Playlist.PlaylistRows.IndexOf(thread), null));
+            var player = InFront<CustomMediaElementXamarin>();
+            _app.WaitFor(() => player.Source != null && viewer.CurrentPlaylistRow == thread);
+            if (!viewer.VideoPlayerViewModel.IsPlaying)
+                _app.Tap(viewer.VideoPlayerViewModel.ToggleIsPlaying);
+            _app.WaitFor(() => player.CurrentState == Xamarin.CommunityToolkit.UI.Views.MediaElementState.Playing);
+            Assert.InRange(player.Position.TotalSeconds, thread.MarkInMillisecs / 1000.0, thread.MarkInMillisecs / 1000.0 + 4);
+            _app.WaitFor(() => player.CurrentState == Xamarin.CommunityToolkit.UI.Views.MediaElementState.Paused);
+            Assert.InRange(player.Position.TotalSeconds, thread.MarkOutMillisecs / 1000.0, thread.MarkOutMillisecs / 1000.0 + 1);
         }
 
         // A playlist file that the app is opened with (the host's OpenFile) while signed out opens in the viewer once the

@@ -91,7 +91,7 @@ namespace AMS.Tests
         }
 
         // Select events: the match ticked, all players and events; Apply asks the server for the playlist of its events and
-        // the viewer shows one row per event (the server's match 1 has four goals).
+        // the viewer shows one row per event (the server's match 1 has four goals and two shots).
         [Fact]
         public void EventsPickedOpenAsPlaylistInViewer()
         {
@@ -104,7 +104,7 @@ namespace AMS.Tests
             Assert.Equal((2, 3), (events.Clubs.Count, events.Players.Count));
             _app.Tap(events.ApplyCommand);
             var viewer = _app.Current<GameAnalysisVideoViewerViewModel>();
-            Assert.Equal(4, viewer.Playlist.PlaylistRows.Count);
+            Assert.Equal(6, viewer.Playlist.PlaylistRows.Count);
         }
 
         // Picking narrows the playlist: a match the server holds no events for gives the app's message; one player ticked in
