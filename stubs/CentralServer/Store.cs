@@ -175,16 +175,18 @@ namespace CentralServer
         public static int NextId(DBDatabase db, RecordInvariantMetadata table)
         {
             RecordData[] rows = RecordDataDB.ReadAll(db, table, new[] { 0 }, null, null);
-            int deleted = One(db, DeletedId, ("TableName", table.Name))?.GetInt32(1) ?? 0;
-            return rows.Select(r => r.GetInt32(0)).Append(deleted).Where(id => id < OfflineIdBase).DefaultIfEmpty(0).Max() + 1;
+            return rows.Select(r => r.GetInt32(0)).Append(LastDeletedId(db, table)).Where(id => id < OfflineIdBase).DefaultIfEmpty(0).Max() + 1;
         }
+
+        /// <summary>The highest id of the table's deleted rows, 0 when none was deleted.</summary>
+        private static int LastDeletedId(DBDatabase db, RecordInvariantMetadata table) => One(db, DeletedId, ("TableName", table.Name))?.GetInt32(1) ?? 0;
 
         /// <summary>Keeps id, a deleted row's, from being given out again.</summary>
         public static void KeepGivenId(DBDatabase db, RecordInvariantMetadata table, int id)
         {
             var row = new RecordData(DeletedId);
             row.SetString(0, table.Name);
-            row.SetInt32(1, Math.Max(id, One(db, DeletedId, ("TableName", table.Name))?.GetInt32(1) ?? 0));
+            row.SetInt32(1, Math.Max(id, LastDeletedId(db, table)));
             Upsert(db, row, null);
         }
 
