@@ -231,9 +231,30 @@ namespace AMS.Tests
             _app.WaitFor(() => calendar.SelectedCalendar.Items.OfType<GroupedCalendarItem>().Any(x => x.Items.Count == 3 && x.Title == "Saved once"));
         }
 
+        // Issue 48: a session opened from the calendar and deleted from its page is gone from the server, and its page goes back
+        // to the calendar.
+        [Fact]
+        public void SessionDeletedFromItsPageGoesBackToTheCalendar()
+        {
+            DbAccessLayerContainer c = _app.SignInAs("coach", "coach123");
+            CalendarViewModel calendar = OpenCalendar(c, 3);
+            _app.Tap(calendar.NewCommand, DateTime.Today.AddDays(5));
+            var page = _app.Current<SCPersonSessionDetailViewModel>();
+            _app.Run(() => page.ItemTitleText = "Deleted");
+            _app.Tap(page.SaveCommand);
+            _app.WaitFor(() => _app.Front?.BindingContext == calendar);
+            SCPersonSessionCalendarItem saved = null;
+            _app.WaitFor(() => (saved = calendar.SelectedCalendar.Items.OfType<SCPersonSessionCalendarItem>().FirstOrDefault(x => x.PersonSession.Name == "Deleted")) != null);
+            _app.Tap(calendar.SelectCommand, saved);
+            _app.Tap(_app.Current<SCPersonSessionDetailViewModel>().DeleteCommand);
+            _app.Answer(_s.Yes);
+            _app.WaitFor(() => _app.Front?.BindingContext == calendar);
+            Assert.Empty(OnServer("SELECT fldPersonSessionId, fldName FROM tblSCPersonSession WHERE fldName = 'Deleted'"));
+        }
+
         // Issue 43: a paste of a session in no batch makes a batch, which the server gives its own id: two sessions' pastes, each
-        // uploaded before the next, make two batches, and a pasted session opens only with its own batch; the held session pasted
-        // again after its upload joins its batch.
+        // uploaded before the next, make two batches; the held session pasted again after its upload joins its batch. Issue 48: a
+        // session opens only with those of its batch on its start, so its Save All leaves the copies on other days as they were.
         [Fact]
         public void EachPasteMakesABatchWithTheServersId()
         {
@@ -263,7 +284,11 @@ namespace AMS.Tests
 
             _app.Tap(calendar.SelectCommand, calendar.SelectedCalendar.Items.OfType<SCPersonSessionCalendarItem>().First(x => x.PersonSession.PersonSessionId == 3));
             var page = _app.Current<SCPersonSessionDetailViewModel>();
-            Assert.Equal(mobility.Keys.OrderBy(x => x), page.SessionPerPerson.Select(x => (long)x.PersonSessionId).OrderBy(x => x));
+            Assert.Equal(new[] { 3 }, page.SessionPerPerson.Select(x => x.PersonSessionId));
+            _app.Run(() => page.ItemTitleText = "Mobility");
+            _app.Tap(page.SaveAllCommand);
+            _app.WaitFor(() => OnServer(sessions + "'Mobility'").ContainsKey(3));
+            Assert.Equal(mobility.Keys.Where(x => x != 3), OnServer(sessions + "'Weekly mobility'").Keys);
         }
     }
 }

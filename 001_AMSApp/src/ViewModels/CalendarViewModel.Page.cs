@@ -688,10 +688,11 @@ namespace AMSApp.ViewModels
             using (var dal = DALContainer.OpenDAL())
             {
                 // The sessions of the same batch (one session given to several calendars) open
-                // together.
+                // together where they share its start, as the calendar shows them together; a
+                // pasted copy on another day opens alone.
                 var sessions = session.BatchId == NoId
                     ? new List<SCPersonSession> { session }
-                    : SCPersonSessionOrm.FindAll(dal.Orm).Where(x => x.BatchId == session.BatchId).ToList();
+                    : SCPersonSessionOrm.FindAll(dal.Orm).Where(x => x.BatchId == session.BatchId && x.DateSession == session.DateSession).ToList();
                 if (!sessions.Any(x => x.PersonSessionId == session.PersonSessionId))
                     sessions.Insert(0, session);
                 await OpenSessionsAsync(dal, session, sessions);
@@ -708,6 +709,8 @@ namespace AMSApp.ViewModels
                 .GroupBy(x => x.EntitySessionExerciseId)
                 .ToDictionary(x => x.Key, x => x.ToDictionary(y => y.ExerciseFieldId));
             var model = new SCPersonSessionDetailViewModel(DALContainer, current, PageAction.Edit, _currentSelection, sessions, exercises, fields);
+            // Once deleted, the session's page goes back to the calendar, which reloads on appearing.
+            model.DeleteCompleted += async (s, e) => await NavigationManager.GetNavigation().PopAsync();
             await NavigationManager.GetNavigation().PushAsync(model);
         }
 
