@@ -178,6 +178,26 @@ namespace AMS.Tests
             }
         }
 
+        // Issue 48: the people chosen on the calendar's People sheet go up with the changed preferences, so the calendar opens on
+        // them after a sync, whose download replaces the device's preferences with the server's.
+        [Fact]
+        public void CalendarsPeopleChosenStayAfterASync()
+        {
+            DbAccessLayerContainer c = _app.SignInAs("coach", "coach123");
+            CalendarViewModel calendar = OpenCalendar(c, 1);
+            _app.Tap(calendar.SelectUserCalendarCommand);
+            var people = _app.Current<SelectableItemViewModel>();
+            foreach (var person in people.AllItems.SelectMany(x => x).OfType<PersonCheckableItem>().Where(x => x.Value <= 3))
+                _app.Tap(people.Check, person);
+            _app.Tap(people.DoneCommand);
+            _app.WaitFor(() => calendar.Title == "Ava Lindqvist, Ben Okafor" && !c.IsSyncInProgress);
+            Assert.Equal(SyncResultStatus.Succeeded, _app.Run(() => c.Sync()).Status);
+            _app.OpenMenu(c, MenuItem.Calendar);
+            var reopened = _app.Current<CalendarViewModel>();
+            _app.WaitFor(() => reopened.SelectedCalendar != null);
+            Assert.Equal("Ava Lindqvist, Ben Okafor", reopened.Title);
+        }
+
         // Medical, Ava: her Allergies record, listed with its entry (the layout's summary field), repeated by the coach through its
         // wizard is saved on the server.
         [Fact]
@@ -213,6 +233,28 @@ namespace AMS.Tests
             _app.Tap(injury.CancelCommand);
             _app.WaitFor(() => _app.Front?.BindingContext is WizardModel);
             Assert.Equal(new[] { "Muscle strain", "Hamstring strain" }, listed);
+        }
+
+        // Issue 48: on an opened consultation's Edit page, a table on a phone, the Injury button opens the body chart, and the
+        // code chosen there is saved on the server.
+        [Fact]
+        public void OpenedConsultationsInjuryButtonOpensTheChartAndItsCodeIsSaved()
+        {
+            DbAccessLayerContainer c = _app.SignInAs("coach", "coach123");
+            var consultations = (ConsultationListPageViewModel)OpenAvasMedical(c).Tabs[0].Item1;
+            _app.Tap(consultations.SelectItemCommand, consultations.FlatItems.Single(x => x.Consultation.ConsultationId == 2));
+            LayoutViewModel consultation = _app.Current<ConsultationDefaultViewModel>().SelectedConsultationDetailsModel;
+            _app.Tap(consultation.EditCommand);
+            InjuryCodePicker picker = null;
+            _app.WaitFor(() => (picker = Descendants(_app.Front).OfType<Xamarin.Forms.TableView>().SelectMany(t => t.Root).SelectMany(x => x)
+                .OfType<Xamarin.Forms.ViewCell>().Where(x => x.View != null).SelectMany(x => Descendants(x.View)).OfType<InjuryCodePicker>().FirstOrDefault()) != null);
+            _app.Run(() => picker.Button.SendClicked());
+            _app.WaitFor(() => _app.Front is AMSApp.Views.InjuryCodePage);
+            foreach (string tap in new[] { "Ankle (101~2)", "Ligament sprain", "Ankle sprain", "(OK)" })
+                _app.Command("tap " + _app.Number(tap));
+            _app.Tap(consultation.SaveCommand);
+            _app.Answer();
+            _app.WaitFor(() => Convert.ToInt64(OnServer("SELECT fldConsultation, fldInjuryCode FROM tblConsultation WHERE fldConsultation = 2")[2]) == 2);
         }
 
         // Issue 43: a new session for three calendars, saved with Save All, is stored once for each on the server, and its page goes

@@ -68,7 +68,7 @@ namespace AMSApp.Renderers
             // soon as events fire.
             InjuryCodePage = page;
             Model = model;
-            await FPNavigationFactory.Get(this.Navigation).PushModalFormSheetAsync(page);
+            await FPNavigationFactory.Get(AppHelper.FPCurrent.GetCurrentPage().Navigation).PushModalFormSheetAsync(page);
         }
 
         private async void Button_Clicked(object sender, System.EventArgs e)
@@ -80,7 +80,7 @@ namespace AMSApp.Renderers
             model.PageState2Changed += InjuryCodeViewModel_PageState2Changed;
             InjuryCodePage = page;
             Model = model;
-            await FPNavigationFactory.Get(this.Navigation).PushModalFormSheetAsync(page);
+            await FPNavigationFactory.Get(AppHelper.FPCurrent.GetCurrentPage().Navigation).PushModalFormSheetAsync(page);
         }
 
         /// <summary>
@@ -96,7 +96,7 @@ namespace AMSApp.Renderers
             model.PageState2Changed += InjuryCodeViewModel_PageState2Changed;
             InjuryCodePage = page;
             Model = model;
-            await FPNavigationFactory.Get(this.Navigation).PushModalFormSheetAsync(page);
+            await FPNavigationFactory.Get(AppHelper.FPCurrent.GetCurrentPage().Navigation).PushModalFormSheetAsync(page);
         }
 
         /// <summary>

@@ -617,9 +617,12 @@ namespace AMSApp.ViewModels
         private void ApplySelection(CalendarSelection selection)
         {
             _currentSelection = selection;
+            var userContext = DALContainer.UserContext;
             using (var dal = DALContainer.OpenDAL())
             {
-                SetValue(new PersonPreferenceHelper(dal, DALContainer.UserContext), PreferenceStringIds.CalendarData, selection);
+                SetValue(new PersonPreferenceHelper(dal, userContext), PreferenceStringIds.CalendarData, selection);
+                // Queued for upload as the settings pages' preferences are: a sync's download replaces the device's preferences.
+                FenlaNor.AMS.App.SyncParams.WritePendingUpload(dal, PersonPreferenceDataAccess.FindPersonPreferenceOrDefault(dal, userContext.User, userContext.Role, userContext.RoleMembership, userContext.Region, PreferenceStringIds.CalendarData).RecordData);
             }
             DALContainer.Manager.SaveWithoutWaitingToComplete();
             Load();
