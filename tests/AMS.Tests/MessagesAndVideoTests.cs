@@ -99,6 +99,30 @@ namespace AMS.Tests
             Assert.NotSame(thread, _app.Current<PersonNotificationsViewModel>());
         }
 
+        // The main menu's Notifications line as the host's screen shows it (the flyout open), less its number.
+        string NotificationsInMenu() => _app.Screen.Render(_app.Host.App).Split('\n').Single(x => x.Contains("] Notifications")).Split("] ")[1].Trim();
+
+        // Notifications: the app notifications' thread is titled by its sender alone (its key's person -1 is no one); once
+        // it is read, the main menu's unread count, already on the screen, goes down without a new start (issue 50).
+        [Fact]
+        public void ReadAppNotificationNamesItsSenderAndLowersTheMenuCount()
+        {
+            var c = _app.SignInAs("coach", "coach123");
+            _app.WaitFor(() => !c.IsSyncInProgress);
+            _app.Command("menu");
+            int unread = int.Parse(_app.Run(() => System.Threading.Tasks.Task.FromResult(NotificationsInMenu())).Split("| ")[1]);
+            _app.Command("tap " + _app.Number("Notifications"));
+            _app.Current<AllNotificationsListViewModel>();
+            _app.Command("tap " + _app.Number("Ava added Daily wellness"));
+            var thread = _app.Current<PersonNotificationsViewModel>();
+            _app.WaitFor(() => thread.Items?.Count > 0);
+            Assert.Equal("Ava Lindqvist", thread.Title);
+
+            _app.Command("menu");
+            _app.WaitFor(() => NotificationsInMenu() == "Notifications" + (unread > 1 ? " | " + (unread - 1) : string.Empty));
+            _app.Command("menu");
+        }
+
         // Video, Matches: the match's row shows it and a tap opens its match centre, the viewer of its conversation; a
         // group's conversation with the same entity id stays out. The thread's new-comment row opens the comment editor;
         // Done adds the comment on the server, and Edit on it changes it there.

@@ -3,8 +3,6 @@ using FenlaNor.AMS.Metadata;
 using AMSApp.ViewModels;
 using FenlaNor.AMS.Layouts;
 using System;
-using System.ComponentModel;
-using System.Runtime.CompilerServices;
 using FenlaNor.AMS.AMSData;
 
 namespace AMSApp.Helpers
@@ -12,15 +10,8 @@ namespace AMSApp.Helpers
     /// <summary>
     /// Report tile whose colours and corner radius come from the site parameters.
     /// </summary>
-    public class ReportItemViewModel : ListControlValue, IDisposable, ITileListItem, ISupportCorners, INotifyPropertyChanged
+    public class ReportItemViewModel : ListControlValue, IDisposable, ITileListItem, ISupportCorners
     {
-        public event PropertyChangedEventHandler PropertyChanged;
-
-        void OnPropertyChanged([CallerMemberName] string propertyName = null)
-        {
-            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
-        }
-
         public int CornerRadius { get; set; }
 
         public ConfigurableHomePageBlockSettings Settings;

@@ -362,7 +362,8 @@ namespace AMSApp.ViewModels
             }
             var names = AMSApp.Helpers.NotificationItem.GetNamesDictionaryFromNotifications(notifications);
             var items = notifications.Select(x => new MultiNotificationListItem(x, me, persons, names, _amsStrings)).ToList();
-            var participants = notifications.SelectMany(x => new[] { x.SenderId, x.RecipientId }).Concat(_recipientIds).Where(x => x != me).Distinct().ToList();
+            // An app notification's thread key carries person -1, no person: it names no participant.
+            var participants = notifications.SelectMany(x => new[] { x.SenderId, x.RecipientId }).Concat(_recipientIds).Where(x => x != me && x != -1).Distinct().ToList();
             var title = IsNewThread && participants.Count == 0
                 ? _amsStrings.New + " " + _amsStrings.Message
                 : AMSApp.Helpers.NotificationItem.GetParticipantsText(persons, me, participants, names);
