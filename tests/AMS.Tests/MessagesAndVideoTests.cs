@@ -175,26 +175,70 @@ namespace AMS.Tests
             Assert.InRange(player.Position.TotalSeconds, marksIn[3], marksIn[3] + 4);
         }
 
-        // Video, Matches: the match centre's thread tapped plays from its mark-in and stops at its mark-out.
+        // Video, Matches: the match centre's thread tapped plays from its mark-in to its mark-out, where the viewer's end
+        // handling runs: out of continuous mode it pauses and moves to the next row (the list wraps round), the button
+        // reads Play and one tap plays; in continuous mode the next row plays.
         [Fact]
-        public void MatchCentreThreadPlaysFromItsMarkInToItsMarkOut()
+        public void MatchCentreThreadPlaysFromItsMarkInToItsMarkOutThenTheViewersEndHandlingRuns()
+        {
+            var (viewer, thread, rows) = PlayMatchCentreThread();
+            var player = InFront<CustomMediaElementXamarin>();
+            var play = InFront<Button>(x => x.Command == viewer.VideoPlayerViewModel.ToggleIsPlaying);
+            _app.WaitFor(() => player.CurrentState == Xamarin.CommunityToolkit.UI.Views.MediaElementState.Playing && viewer.CurrentPlaylistRow == thread);
+            Assert.InRange(player.Position.TotalSeconds, thread.MarkInMillisecs / 1000.0, thread.MarkInMillisecs / 1000.0 + 4);
+            _app.WaitFor(() => !viewer.VideoPlayerViewModel.IsPlaying);
+            var next = viewer.CurrentPlaylistRow;
+            Assert.Same(viewer.GetNextRow(thread), next);
+            Assert.NotEqual(Xamarin.CommunityToolkit.UI.Views.MediaElementState.Playing, player.CurrentState);
+            Assert.InRange(player.Position.TotalSeconds, next.MarkInMillisecs / 1000.0, next.MarkInMillisecs / 1000.0 + 1);
+            Assert.Equal("Play", play.Text);
+            _app.Run(() => play.SendClicked());
+            _app.WaitFor(() => player.CurrentState == Xamarin.CommunityToolkit.UI.Views.MediaElementState.Playing && play.Text != "Play");
+
+            _app.Tap(viewer.VideoPlayerViewModel.ToggleContinuous);
+            var source = player.Source;
+            _app.Run(() => rows.NotifyRowTapped(viewer.Playlist.PlaylistRows.IndexOf(thread), null));
+            _app.WaitFor(() => player.Source != source && player.CurrentState == Xamarin.CommunityToolkit.UI.Views.MediaElementState.Playing);
+            source = player.Source;
+            _app.WaitFor(() => player.Source != source && viewer.CurrentPlaylistRow == viewer.GetNextRow(thread)
+                && player.CurrentState == Xamarin.CommunityToolkit.UI.Views.MediaElementState.Playing && viewer.VideoPlayerViewModel.IsPlaying);
+            _app.Tap(viewer.VideoPlayerViewModel.ToggleContinuous);
+        }
+
+        // Video, Matches: New clip while a thread plays, paused at a moment, marks a clip around it: on the server its
+        // mark-in, mark and mark-out stand in that order around the moment, with its lead-in and lead-out between them.
+        [Fact]
+        public void MatchCentreNewClipIsMarkedAroundTheMomentPaused()
+        {
+            var (viewer, thread, rows) = PlayMatchCentreThread();
+            _app.WaitFor(() => viewer.CurrentPlaylistRow == thread && viewer.VideoPlayerViewModel.CurrentTime >= thread.MarkInMillisecs / 1000.0 + 2);
+            _app.Tap(viewer.VideoPlayerViewModel.ToggleIsPlaying);
+            _app.WaitFor(() => !viewer.VideoPlayerViewModel.IsPlaying);
+            var moment = (int)(1000 * viewer.VideoPlayerViewModel.CurrentTime);
+            _app.Tap(InFront<Button>(x => x.IsVisible && x.Command == viewer.ChangeThreadToAddModeCommand).Command);
+            _app.WaitFor(() => viewer.IsInAddOrEditThreadMode && viewer.SelectedThread != null);
+            _app.Run(() => viewer.SelectedThread.Text = "Second wave of pressing");
+            _app.Tap(InFront<Button>(x => x.IsVisible && x.Command == viewer.CreateThreadDoneCommand).Command);
+            _app.WaitFor(() => OnServer("select fldId from tblConversationThread where fldText = 'Second wave of pressing'") != null);
+            var marks = new[] { "fldMarkInMillisecs", "fldMarkMillisecs", "fldMarkOutMillisecs", "fldLeadInMillisecs", "fldLeadOutMillisecs" }
+                .Select(x => (long)OnServer("select " + x + " from tblConversationThread where fldText = 'Second wave of pressing'")).ToArray();
+            Assert.InRange(moment, marks[0], marks[2]);
+            Assert.InRange(marks[1], marks[0], marks[2]);
+            Assert.Equal(new[] { marks[1] - marks[0], marks[2] - marks[1] }, new[] { marks[3], marks[4] });
+        }
+
+        // Video, Matches: the match's centre opened and its seeded thread tapped in the playlist.
+        (GameAnalysisVideoViewerViewModel, ConversationThreadPlaylistRow, FPListView) PlayMatchCentreThread()
         {
             var c = _app.SignInAs("coach", "coach123");
             var matches = (SelectMatchViewModel)Open<TabbedViewModel>(c, MenuItem.Videos).Tabs[0].Item1;
             TapRow(InFront<CollectionView>(x => x.IsVisible && x.ItemTemplate != null), matches.Items.Single());
             var viewer = _app.Current<GameAnalysisVideoViewerViewModel>();
             _app.WaitFor(() => viewer.Playlist.PlaylistRows.OfType<ConversationThreadPlaylistRow>().Any());
-            var thread = viewer.Playlist.PlaylistRows.OfType<ConversationThreadPlaylistRow>().First();
+            var thread = viewer.Playlist.PlaylistRows.OfType<ConversationThreadPlaylistRow>().Single(x => x.Thread.Id == 1);
             var rows = InFront<FPListView>();
             _app.Run(() => rows.NotifyRowTapped(viewer.Playlist.PlaylistRows.IndexOf(thread), null));
-            var player = InFront<CustomMediaElementXamarin>();
-            _app.WaitFor(() => player.Source != null && viewer.CurrentPlaylistRow == thread);
-            if (!viewer.VideoPlayerViewModel.IsPlaying)
-                _app.Tap(viewer.VideoPlayerViewModel.ToggleIsPlaying);
-            _app.WaitFor(() => player.CurrentState == Xamarin.CommunityToolkit.UI.Views.MediaElementState.Playing);
-            Assert.InRange(player.Position.TotalSeconds, thread.MarkInMillisecs / 1000.0, thread.MarkInMillisecs / 1000.0 + 4);
-            _app.WaitFor(() => player.CurrentState == Xamarin.CommunityToolkit.UI.Views.MediaElementState.Paused);
-            Assert.InRange(player.Position.TotalSeconds, thread.MarkOutMillisecs / 1000.0, thread.MarkOutMillisecs / 1000.0 + 1);
+            return (viewer, thread, rows);
         }
 
         // A playlist file that the app is opened with (the host's OpenFile) while signed out opens in the viewer once the

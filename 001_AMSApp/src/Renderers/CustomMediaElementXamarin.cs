@@ -11,7 +11,7 @@ namespace AMSApp.Renderers
 {
     /// <summary>
     /// MediaElement that exposes play, pause, its sources, a seek and an end time as bindable commands, so a bound view model can
-    /// drive playback.
+    /// drive playback, and runs its end handling and hands it its playing state.
     /// </summary>
     public class CustomMediaElementXamarin : MediaElement
     {
@@ -101,6 +101,33 @@ namespace AMSApp.Renderers
             set => SetValue(SetForwardPlaybackEndTimesCommandProperty, value);
         }
 
+        /// <summary>Run at the played angle's end time, as the platform's player runs it at a clip's end.</summary>
+        public static readonly BindableProperty PlayerItemDidReachEndCommandProperty =
+            BindableProperty.Create("PlayerItemDidReachEndCommand", typeof(System.Windows.Input.ICommand), typeof(CustomMediaElementXamarin), null);
+
+        public System.Windows.Input.ICommand PlayerItemDidReachEndCommand
+        {
+            get => (System.Windows.Input.ICommand)GetValue(PlayerItemDidReachEndCommandProperty);
+            set => SetValue(PlayerItemDidReachEndCommandProperty, value);
+        }
+
+        /// <summary>Whether it plays: set as the platform's player reports playing and paused, so a bound model's state follows it.</summary>
+        public static readonly BindableProperty IsPlayingProperty =
+            BindableProperty.Create("IsPlaying", typeof(bool), typeof(CustomMediaElementXamarin), false, BindingMode.TwoWay);
+
+        public bool IsPlaying
+        {
+            get => (bool)GetValue(IsPlayingProperty);
+            set => SetValue(IsPlayingProperty, value);
+        }
+
+        protected override void OnPropertyChanged([System.Runtime.CompilerServices.CallerMemberName] string propertyName = null)
+        {
+            base.OnPropertyChanged(propertyName);
+            if (propertyName == CurrentStateProperty.PropertyName && (CurrentState == MediaElementState.Playing || CurrentState == MediaElementState.Paused))
+                IsPlaying = CurrentState == MediaElementState.Playing;
+        }
+
         string _angle;
         int _endTimesSet;
 
@@ -124,7 +151,7 @@ namespace AMSApp.Renderers
                     Position = System.TimeSpan.FromSeconds(times[_angle].Time);
                 return Task.FromResult(seek);
             });
-            // As the platform's player does, a time check pauses the angle at its end time; a new end time ends the last check.
+            // As the platform's player does, a time check runs the end handling at the angle's end time; a new end time ends the last check.
             SetForwardPlaybackEndTimesCommand = new Command<Dictionary<string, double>>(ends =>
             {
                 int set = ++_endTimesSet;
@@ -135,7 +162,7 @@ namespace AMSApp.Renderers
                             return false;
                         if (CurrentState != MediaElementState.Playing || Position.TotalSeconds < end)
                             return true;
-                        Pause();
+                        PlayerItemDidReachEndCommand?.Execute(null);
                         return false;
                     });
             });

@@ -228,18 +228,18 @@ namespace AMSApp.ViewModels
             var streamingInfoKey = new PersonNotificationsViewModel.StreamingInfoKey(matchId, periodId, filename);
             var periodOffsetSecsDictionary = ConversationsViewModel.GetPeriodOffsetSecsDictionary(streamingInfo, streamingInfoKey);
             var periodOffsetMillisecsSourceAngle = PlaylistRowHelper.GetPeriodOffset(sourceAngle, periodOffsetSecsDictionary);
-            // markInSecs feeds the thread's main mark and markSecs its mark-in, so the three
-            // arguments shift by one slot. Each converted mark is rounded to whole milliseconds.
-            var markMillisecs = (int)Math.Round(1000 * PlaylistRowHelper.GetMarkByAngle(angle, matchVideos, periodOffsetSecsDictionary, periodOffsetMillisecsSourceAngle / 1000.0, markInSecs, periodId));
-            var markInMillisecs = (int)Math.Round(1000 * PlaylistRowHelper.GetMarkByAngle(angle, matchVideos, periodOffsetSecsDictionary, periodOffsetMillisecsSourceAngle / 1000.0, markSecs, periodId));
+            // Each converted mark is rounded to whole milliseconds.
+            var markMillisecs = (int)Math.Round(1000 * PlaylistRowHelper.GetMarkByAngle(angle, matchVideos, periodOffsetSecsDictionary, periodOffsetMillisecsSourceAngle / 1000.0, markSecs, periodId));
+            var markInMillisecs = (int)Math.Round(1000 * PlaylistRowHelper.GetMarkByAngle(angle, matchVideos, periodOffsetSecsDictionary, periodOffsetMillisecsSourceAngle / 1000.0, markInSecs, periodId));
             var markOutMillisecs = (int)Math.Round(1000 * PlaylistRowHelper.GetMarkByAngle(angle, matchVideos, periodOffsetSecsDictionary, periodOffsetMillisecsSourceAngle / 1000.0, markOutSecs, periodId));
             var periodOffsetMillisecsNewAngle = PlaylistRowHelper.GetPeriodOffset(angle, periodOffsetSecsDictionary);
             // Row tags are relative. The first is the mark from the start of the '=' angle's
-            // period, the second mark-in minus mark, and the third mark-out minus mark-in. With
-            // marks 15000, 25000 and 85000 and a zero offset, that gives 15000, 10000 and 60000.
+            // period, the second (the lead-in) mark minus mark-in, and the third (the lead-out)
+            // mark-out minus mark. With mark-in 15000, mark 25000, mark-out 85000 and a zero
+            // offset, that gives 25000, 10000 and 60000.
             int rowTagInMillisecs = markMillisecs - periodOffsetMillisecsNewAngle;
-            int rowTagOutMillisecs = markInMillisecs - markMillisecs;
-            int rowTagOutOutMillisecs = markOutMillisecs - markInMillisecs;
+            int rowTagOutMillisecs = markMillisecs - markInMillisecs;
+            int rowTagOutOutMillisecs = markOutMillisecs - markMillisecs;
             var thread = ConversationsViewModel.GetThread(userContext, dataAccess.GetNextNumber(AutoNumberType.ConversationThread, 1), matchId, periodId, threadDescription,
                 markMillisecs, markInMillisecs, markOutMillisecs, 1, conversation.Id, rating, rating2, triggerAreaId, triggerAreaId2,
                 '-'.ToString(), conversationLayout.RatingCodeTypeId, conversationLayout.RatingCodeTypeId2, conversationLayout.TriggerCodeTypeId, conversationLayout.TriggerCodeTypeId2, conversationLayout.ThreadRoleCodeTypeId,

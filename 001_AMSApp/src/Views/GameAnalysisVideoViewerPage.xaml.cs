@@ -44,6 +44,8 @@ namespace AMSApp.Views
             player.SetBinding(CustomMediaElementXamarin.SeekToTimesCommandProperty, nameof(VideoPlayerViewModel.SeekToTimesCommand));
             player.SetBinding(CustomMediaElementXamarin.SetForwardPlaybackEndTimesCommandProperty, nameof(VideoPlayerViewModel.SetForwardPlaybackEndTimesCommand));
             player.SetBinding(CustomMediaElementXamarin.TimeUpdateCommandProperty, nameof(VideoPlayerViewModel.OnTimeUpdate));
+            player.SetBinding(CustomMediaElementXamarin.PlayerItemDidReachEndCommandProperty, nameof(VideoPlayerViewModel.PlayerItemDidReachEndCommand));
+            player.SetBinding(CustomMediaElementXamarin.IsPlayingProperty, nameof(VideoPlayerViewModel.IsPlaying));
             var playerControls = new StackLayout
             {
                 Orientation = StackOrientation.Horizontal,
