@@ -278,6 +278,9 @@ namespace CentralServer
                     return "The table " + table.Name + " has no key, so its rows cannot be stored.";
                 if (table == DeleteQueueMetadata.Invariant)
                     return Delete(db, store, new DeleteQueue(row));
+                // The app is sent people without their password (GetDataForUser), so an uploaded person keeps the stored one.
+                if (table == PersonMetadata.Invariant)
+                    fieldIndexes = (fieldIndexes ?? Enumerable.Range(0, table.Fields.Count)).Where(i => i != (int)PersonFieldIndex.fldPassword).ToArray();
 
                 Store.Upsert(db, row, fieldIndexes);
                 var reread = new RecordData(table);

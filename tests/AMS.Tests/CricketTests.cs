@@ -120,5 +120,25 @@ namespace AMS.Tests
             _app.Tap(deliveries.ApplyCommand);
             Assert.StartsWith("0.4 Lindqvist, A to Marsh, E - 0 - Out: b.Lindqvist, A", Assert.Single(ViewerRows()));
         }
+
+        // Issue 50: Bowler styles lists the styles; Orthodox Spin, Striker hands Right and Bowler hands Left ticked: Marsh's
+        // deliveries to Ava, the right-handed batter (three).
+        [Fact]
+        public void BowlerStyleAndHandsListTheirDeliveries()
+        {
+            var deliveries = Deliveries();
+            Assert.Equal(new[] { "Fast", "Medium", "Orthodox Spin", "Wrist Spin" }, deliveries.BowlerStyles.Select(x => x.Text));
+            _app.Run(() =>
+            {
+                deliveries.BowlerStyles.First(x => x.Text == "Orthodox Spin").Checked = true;
+                deliveries.StrikerHands.First(x => x.Text == "Right").Checked = true;
+                deliveries.BowlerHands.First(x => x.Text == "Left").Checked = true;
+            });
+            _app.Tap(deliveries.ApplyCommand);
+            string[] rows = ViewerRows();
+            Assert.Equal(3, rows.Length);
+            Assert.All(rows, x => Assert.StartsWith("1.", x));
+            Assert.All(rows, x => Assert.Contains("Marsh, E to Lindqvist, A - ", x));
+        }
     }
 }

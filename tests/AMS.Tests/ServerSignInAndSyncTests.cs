@@ -131,6 +131,7 @@ namespace AMS.Tests
             string left = "SELECT 0, (SELECT COUNT(*) FROM tblTest WHERE fldTest = " + deleted + ") + (SELECT COUNT(*) FROM tblTestField WHERE fldTest = "
                 + deleted + ") + (SELECT COUNT(*) FROM tblAssessmentFieldPerson WHERE fldAssessment = " + deleted + ")";
             _app.WaitFor(() => (long)OnServer(left)[0] == 0);
+            _app.WaitFor(() => !c.IsSyncInProgress);
             NewAssessment(c, "5");
             _app.WaitFor(() => OnServer(sleep).ContainsValue(5.0));
             Assert.True(OnServer(sleep).Single(x => (double)x.Value == 5).Key > deleted);
@@ -158,6 +159,28 @@ namespace AMS.Tests
             _app.WaitFor(() => AppHelper.FPCurrent.IsLoaded && model.DALContainer != null && AppHelper.FPCurrent.DALContainer == model.DALContainer);
 
             Assert.Equal(3, _app.SignInAs("ben", "Renewed-789").UserContext.User);
+        }
+
+        // Issue 50: Users → Ava → Profile shows her person row's mobile phone; edited and saved, it reaches the server's row, and
+        // the upload of her row leaves her password as it was: she still signs in with it.
+        [Fact]
+        public void ProfileEditReachesServerAndKeepsThePassword()
+        {
+            _app.OpenMenu(_app.SignInAs("coach", "coach123"), MenuItem.Users);
+            // The host's screen, read on the main thread (as WaitFor reads).
+            Func<string, bool> shown = text => _app.Screen.Render(_app.Host.App).Contains(text);
+            foreach (string target in new[] { "Ava Lindqvist", "Profile", "Edit" })
+            {
+                _app.WaitFor(() => shown("] " + target));
+                _app.Command("tap " + _app.Number(target));
+            }
+            const string phone = "entry  = \"0412 345 678\"";
+            _app.WaitFor(() => shown(phone));
+            _app.Command("type " + _app.Number(phone) + " 0499 111 222");
+            _app.Command("tap " + _app.Number("Save"));
+            Assert.Equal("Saved", _app.Answer().Message);
+            _app.WaitFor(() => "0499 111 222".Equals(OnServer("SELECT fldPerson, fldTelephoneMobile FROM tblPerson WHERE fldPerson = 2")[2]));
+            Assert.Equal(2, _app.SignInAs("ava", "athlete123").UserContext.User);
         }
 
         // The server away makes the app drop its tokens (RoleMembershipTokenManager clears them where it can't reach the
@@ -229,6 +252,17 @@ namespace AMS.Tests
             _app.WaitFor(() => _app.Front?.BindingContext == calendar);
             Assert.Equal(new long[] { 1, 2, 4 }, OnServer("SELECT fldPersonSessionId, fldPersonId FROM tblSCPersonSession WHERE fldName = 'Saved once'").Values.Select(Convert.ToInt64).OrderBy(x => x));
             _app.WaitFor(() => calendar.SelectedCalendar.Items.OfType<GroupedCalendarItem>().Any(x => x.Items.Count == 3 && x.Title == "Saved once"));
+        }
+
+        // Issue 50: a seeded session opened from the calendar reads its predicted RPE among the seed's RPE codes.
+        [Fact]
+        public void SeededSessionShowsItsPredictedRpe()
+        {
+            CalendarViewModel calendar = OpenCalendar(_app.SignInAs("coach", "coach123"), 2);
+            _app.Tap(calendar.SelectCommand, calendar.SelectedCalendar.Items.OfType<SCPersonSessionCalendarItem>().First(x => x.PersonSession.PersonSessionId == 1));
+            var page = _app.Current<SCPersonSessionDetailViewModel>();
+            _app.WaitFor(() => page.Item?.PersonSessionId == 1);
+            Assert.Equal("7", page.PredictedRPE);
         }
 
         // Issue 43: a paste of a session in no batch makes a batch, which the server gives its own id: two sessions' pastes, each

@@ -86,13 +86,11 @@ namespace AMSApp.ViewModels
             Extras = new SelectEventsGrouping(_amsStrings.Extras, GetEnumItems<CricketExtraId>(x => x != CricketExtraId.Ignore && x != CricketExtraId.AllExtras));
             BowlerHands = new SelectEventsGrouping(_amsStrings.BowlerHands, GetHandItems());
             StrikerHands = new SelectEventsGrouping(_amsStrings.StrikerHands, GetHandItems());
+            BowlerStyles = new SelectEventsGrouping(_amsStrings.BowlerStyles,
+                SelectDeliveriesHelper.GetBowlerStyleListItems().Select(x => (ICheckableItem)new IntCheckableItem(x.Description, x.BowlerStyleId)).ToList());
 
             using (var gaDataAccess = dalContainer.OpenGADataAccess())
             {
-                BowlerStyles = new SelectEventsGrouping(_amsStrings.BowlerStyles,
-                    gaDataAccess.GetGACodes(null, (int)GACodeTypeKnownId.Cricket_BowlingStyle, true, null)
-                        .OrderBy(x => x.SortOrder)
-                        .Select(x => (ICheckableItem)new IntCheckableItem(x.Description, x.CodeId)).ToList());
                 StrikerEvents = new SelectEventsGrouping(_amsStrings.Striker, GetEventItems(gaDataAccess, EventCricketType.Striker));
                 BowlerEvents = new SelectEventsGrouping(_amsStrings.Bowler, GetEventItems(gaDataAccess, EventCricketType.Bowler));
                 FielderEvents = new SelectEventsGrouping(_amsStrings.Fielder, GetEventItems(gaDataAccess, EventCricketType.Fielder));
