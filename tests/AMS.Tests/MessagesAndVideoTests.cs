@@ -307,5 +307,41 @@ namespace AMS.Tests
             var opened = _app.Current<VideoLibraryItemViewModel>();
             _app.WaitFor(() => opened.Item?.Text == "Glute bridge");
         }
+
+        // Video library, an item: a comment added, then edited, then deleted in the same visit reaches the server each
+        // time, as the page reads its comments again after the sync that stores the new one under the server's id.
+        [Fact]
+        public void LibraryCommentAddedEditedAndDeletedInOneVisitReachesTheServer()
+        {
+            var strings = Resolver.Resolve<IAMSStrings>();
+            var c = _app.SignInAs("coach", "coach123");
+            var library = Open<TabbedViewModel>(c, MenuItem.Videos).Tabs.Select(x => x.Item1).OfType<SelectExerciseViewModel>().First();
+            SCExerciseItem item = null;
+            _app.WaitFor(() => (item = library.Items.SingleOrDefault(x => x.Text == "Squat coaching clip")) != null);
+            _app.Tap(library.SelectItemCommand, item);
+            var opened = _app.Current<VideoLibraryItemViewModel>();
+            _app.WaitFor(() => opened.Item?.CommentItems != null);
+
+            _app.Tap(opened.CommentCommand);
+            var editor = _app.Current<HtmlEditorViewModel>();
+            _app.Run(() => editor.Content = "Keep knees out");
+            _app.Tap(editor.OKCommand);
+            object id = null;
+            _app.WaitFor(() => (id = OnServer("select fldExerciseCommentId from tblSCExerciseComment where fldText = 'Keep knees out'")) != null);
+            SCExerciseCommentItem Row() => opened.Item.CommentItems.SingleOrDefault(x => x.Comment.ExerciseCommentId == System.Convert.ToInt32(id));
+            _app.WaitFor(() => Row() != null);
+
+            _app.Tap(opened.OpenMenuCommand, Row());
+            _app.Answer(strings.Edit);
+            editor = _app.Current<HtmlEditorViewModel>();
+            _app.Run(() => editor.Content = "Keep knees out and chest up");
+            _app.Tap(editor.OKCommand);
+            _app.WaitFor(() => "Keep knees out and chest up".Equals(OnServer("select fldText from tblSCExerciseComment where fldExerciseCommentId = " + id)));
+
+            _app.Tap(opened.OpenMenuCommand, Row());
+            _app.Answer(strings.Delete);
+            _app.Answer(strings.Yes);
+            _app.WaitFor(() => OnServer("select fldText from tblSCExerciseComment where fldExerciseCommentId = " + id) == null && !c.IsSyncInProgress);
+        }
     }
 }

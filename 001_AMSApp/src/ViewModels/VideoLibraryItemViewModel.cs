@@ -13,7 +13,7 @@ using System.Windows.Input;
 
 namespace AMSApp.ViewModels
 {
-    public class VideoLibraryItemViewModel : ISupportAppearing, ISupportNavigationManager, INotifyPropertyChanged
+    public class VideoLibraryItemViewModel : ISupportAppearing, ISupportNavigationManager, INotifyPropertyChanged, ISupportOnParentSet
     {
         /// <summary>
         /// INavigationManager interface instance.
@@ -28,6 +28,8 @@ namespace AMSApp.ViewModels
 
         private ICommandFactory _commandFactory = Resolver.Resolve<ICommandFactory>();
         private IReachability _reachability = Resolver.Resolve<IReachability>();
+        private IFPDevice _device = Resolver.Resolve<IFPDevice>();
+        private SyncReloadHandlers _syncReload;
 
 
         private int _itemId;
@@ -37,11 +39,18 @@ namespace AMSApp.ViewModels
 
 
         /// <summary>
-        /// Nothing is loaded here. The data is read on the first OnAppearing.
+        /// Nothing is loaded here. The data is read on the first OnAppearing; the comments again
+        /// after each sync, which stores a comment added here under the server's id.
         /// </summary>
         public VideoLibraryItemViewModel(int itemId)
         {
             _itemId = itemId;
+            _syncReload = new SyncReloadHandlers(DALContainer, LoadComments);
+        }
+
+        public void OnParentSet(bool parentIsNull)
+        {
+            _syncReload.OnParentSet(parentIsNull);
         }
 
         public SCExerciseItem Item
@@ -287,10 +296,7 @@ namespace AMSApp.ViewModels
             List<int> tags = dal.GetSCExerciseToExerciseTags(_itemId).Select(x => x.ExerciseTagId).ToList();
             Dictionary<int, SCExerciseTag> tagsDictionary = dal.GetSCExerciseTagsByTagIds(tags).ToDictionary(x => x.ExerciseTagId);
 
-            var comments = SCExerciseCommentOrm.FindAll(dal.Orm, null, null, null, -1).Where(x => x.ExerciseId == _itemId).ToList();
-            // Newest comment first. The flag is true only for comments created by the current
-            // user.
-            var commentItems = comments.Select(x => new SCExerciseCommentItem(x, imageUrlResolver, personDictionary, DALContainer.UserContext.User == x.CreatorId)).OrderByDescending(x => x.Comment.DateCreatedUTC).ToList();
+            var commentItems = GetCommentItems(dal, imageUrlResolver, personDictionary);
 
             var mediaItems = SCExerciseHelper.GetMediaItems(item, false);
             var thumbs = SCExerciseHelper.GetThumbs(item);
@@ -335,6 +341,29 @@ namespace AMSApp.ViewModels
                     mediaItem.Source = String.IsNullOrEmpty(url) ? null : url;
                 }
             }
+        }
+
+        private List<SCExerciseCommentItem> GetCommentItems(IAppDataAccess dal, StoredFileImageUrlResolver imageUrlResolver, Dictionary<int, Person> personDictionary)
+        {
+            var comments = SCExerciseCommentOrm.FindAll(dal.Orm, null, null, null, -1).Where(x => x.ExerciseId == _itemId).ToList();
+            // Newest comment first. The flag is true only for comments created by the current
+            // user.
+            return comments.Select(x => new SCExerciseCommentItem(x, imageUrlResolver, personDictionary, DALContainer.UserContext.User == x.CreatorId)).OrderByDescending(x => x.Comment.DateCreatedUTC).ToList();
+        }
+
+        private void LoadComments()
+        {
+            List<SCExerciseCommentItem> commentItems;
+            using (var dal = DALContainer.OpenDAL())
+            {
+                commentItems = GetCommentItems(dal, new StoredFileImageUrlResolver(DALContainer.Preferences.GetStoredSiteId()), PersonOrm.FindAll(dal.Orm).ToDictionary(x => x.PersonId));
+            }
+            // A sync that ends before the first load finds no item yet; that load reads the comments.
+            _device.BeginInvokeOnMainThread(() =>
+            {
+                if (Item != null)
+                    Item.CommentItems = new ObservableCollection<SCExerciseCommentItem>(commentItems);
+            });
         }
     }
 }
