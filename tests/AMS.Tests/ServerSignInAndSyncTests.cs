@@ -328,6 +328,30 @@ namespace AMS.Tests
             Assert.Equal("7", page.PredictedRPE);
         }
 
+        // A seeded session's Add/Remove Calendar Items: Ben ticked and OK puts his copy on the server, then unticked takes it
+        // off; each time the sheet goes back to the page, reloaded with its pickers still on the session's type and RPE.
+        [Fact]
+        public void AddRemoveCalendarItemsReachesTheServerAndKeepsThePagesPickers()
+        {
+            CalendarViewModel calendar = OpenCalendar(_app.SignInAs("coach", "coach123"), 2, 3);
+            _app.Tap(calendar.SelectCommand, calendar.SelectedCalendar.Items.OfType<SCPersonSessionCalendarItem>().First(x => x.PersonSession.PersonSessionId == 1));
+            var page = _app.Current<SCPersonSessionDetailViewModel>();
+            const string bens = "SELECT fldPersonSessionId, fldPersonId FROM tblSCPersonSession WHERE fldPersonId = 3 AND fldName = 'Lower body strength'";
+            foreach (int count in new[] { 1, 0 })
+            {
+                _app.Tap(page.OptionsCommand);
+                _app.Answer(page.AddRemoveText);
+                var people = _app.Current<SelectableItemViewModel>();
+                _app.Tap(people.Check, people.AllItems.SelectMany(x => x).OfType<PersonCheckableItem>().Single(x => x.Value == 3));
+                _app.Tap(people.DoneCommand);
+                _app.WaitFor(() => _app.Front?.BindingContext == page && !page.IsBusy);
+                _app.WaitFor(() => OnServer(bens).Count == count);
+                string shown = _app.Show();
+                Assert.Contains("picker  = Strength ", shown);
+                Assert.Contains("picker  = 7 ", shown);
+            }
+        }
+
         // Issue 43: a paste of a session in no batch makes a batch, which the server gives its own id: two sessions' pastes, each
         // uploaded before the next, make two batches; the held session pasted again after its upload joins its batch. Issue 48: a
         // session opens only with those of its batch on its start, so its Save All leaves the copies on other days as they were.

@@ -24,8 +24,10 @@ namespace AMSApp.ViewModels
             // Merges the reloaded sessions into Calendars by key, updating matching items instead
             // of replacing the collection.
             new AMSApp.Helpers.RangeObservableCollection<SCPersonSessionListItem>(newPersonSessions).UpdateItems(Calendars, x => GetKey(x), UpdateItem);
-            RPECodeItems = new List<IListItem>() { new ListControlValue("--", 28) };
-            RPECodeItems.AddRange(dal.FindCodesByCodeTypeId(null, 199).OrderBy(x => x.SortOrder).Select(x => new CodeListItem(x)).ToList());
+            // Lists that are the same for every session are built once: a picker keeps the list it
+            // is bound to, and a new list on a later reload resets it, so it pushes null or its
+            // first item back.
+            RPECodeItems = RPECodeItems ?? new List<IListItem>() { new ListControlValue("--", 28) }.Concat(dal.FindCodesByCodeTypeId(null, 199).OrderBy(x => x.SortOrder).Select(x => new CodeListItem(x))).ToList();
             DateTimeModel.Store = Store;
             Item = current;
             DateTimeModel.PersonSessionDefaultDurationMinutes = new PersonPreferenceHelper(dal, userContext).GetInt32(PreferenceInt32Ids.PersonSessionDefaultDurationMinutes);
@@ -54,7 +56,8 @@ namespace AMSApp.ViewModels
             // When adding for several people the title shows the count, e.g. 3 people gives "3"
             // followed by the calendar and items strings; otherwise it shows the person's name.
             Title = PageAction == PageAction.Add && SessionPerPerson.Count > 1 ? SessionPerPerson.Count.ToString() + " " + AMSStrings.Calendar + " " + AMSStrings.Items : _helper.GetName(dal, Item.PersonId);
-            CalendarItemTypes = SCTypeOrm.FindAll(dal.Orm).OrderBy(x => x.SortOrder).Select(x => new SCTypeListItem(x)).ToList();
+            // As the RPE codes: a selection from a new list is not in the picker's list.
+            CalendarItemTypes = CalendarItemTypes ?? SCTypeOrm.FindAll(dal.Orm).OrderBy(x => x.SortOrder).Select(x => new SCTypeListItem(x)).ToList();
             SelectedCalendarItemType = CalendarItemTypes.Where(x => x.Value == Item.ProgramType).FirstOrDefault();
             // Inactive locations are hidden unless one is the session's current location, so an
             // old value still shows as selected.
@@ -69,7 +72,7 @@ namespace AMSApp.ViewModels
                                     .Select(x => new CodeListItem(x)).ToList()
                             ).ToList();
             LocationItem = LocationItems.FirstOrDefault(x => x.Value == Item.LocationId);
-            SurfaceItems = new List<CodeListItem>()
+            SurfaceItems = SurfaceItems ?? new List<CodeListItem>()
                             {
                                 new CodeListItem(new Code() { Text = "--", CodeId = 28 })
                             }
@@ -79,9 +82,9 @@ namespace AMSApp.ViewModels
                                     .Select(x => new CodeListItem(x)).ToList()
                             ).ToList();
             SurfaceItem = SurfaceItems.FirstOrDefault(x => x.Value == Item.SurfaceId);
-            SCSessionRecurrenceTypes = RecurrenceHelper.GetSCSessionRecurrenceTypes();
+            SCSessionRecurrenceTypes = SCSessionRecurrenceTypes ?? RecurrenceHelper.GetSCSessionRecurrenceTypes();
             SelectedSCSessionRecurrenceType = SCSessionRecurrenceTypes.FirstOrDefault(x => x.Value == 4);
-            EndTypes = RecurrenceHelper.GetEndTypes();
+            EndTypes = EndTypes ?? RecurrenceHelper.GetEndTypes();
             SelectedEndType = EndTypes.First();
             RecurrenceEndByDate = DateTime.Today.AddDays(7);
             RecurrenceDays = DaysHelper.GetDays();
