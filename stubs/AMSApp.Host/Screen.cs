@@ -2,12 +2,15 @@
 // (title, back arrow, toolbar, tabs, menu, the views of the page with their values, list rows with their
 // bound text, the open dialog) and numbers what can be used, so that commands can tap, type, pick and toggle.
 // Like the platform, it sends the pages it shows their Appearing and Disappearing, scrolls a list where the app
-// asks, and reports a playing video's time.
+// asks, and reports a video's length (read from the media) and, while it plays, its time.
 using System;
+using System.Buffers.Binary;
 using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
+using System.IO;
 using System.Linq;
+using System.Net.Http;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Text;
@@ -31,6 +34,7 @@ namespace AMSApp.Host
 
     public sealed class Screen
     {
+        private static readonly HttpClient Http = new HttpClient();
         private static readonly MethodInfo CellOnTapped = typeof(Cell).GetMethod("OnTapped", BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
 
         private readonly HostSettings _settings;
@@ -826,7 +830,7 @@ namespace AMSApp.Host
 
         /// <summary>
         /// As the platform's player reports its time while it plays: every half second, a shown player that plays gives its
-        /// position (in seconds) to its TimeUpdateCommand.
+        /// position (in seconds) to its TimeUpdateCommand. A player given a source first gets the media's length (Duration).
         /// </summary>
         private void FeedPlayers()
         {
@@ -835,9 +839,39 @@ namespace AMSApp.Host
             _fedAt = DateTime.UtcNow;
             foreach (View player in _shown.SelectMany(p => p.Descendants()).OfType<View>().Where(IsPlayer).Distinct().ToList())
             {
+                if (Member(player, "Source") is object source && Member(player, "Duration") == null)
+                    player.GetType().GetProperty("Duration").SetValue(player, Length(source));
                 if (Member(player, "CurrentState").ToString() == "Playing" && player.GetType().GetProperty("TimeUpdateCommand")?.GetValue(player) is System.Windows.Input.ICommand update)
                     update.Execute(((TimeSpan)Member(player, "Position")).TotalSeconds);
             }
+        }
+
+        /// <summary>
+        /// The media's length as a player reads it from an MP4's movie header (mvhd: its time scale, then its duration, 32 or,
+        /// in version 1, 64 bits); zero where the media can't be read or gives none. A stream is fetched from its address; a
+        /// local video, which the app names by its file name, is in the offline videos' folder (HostVideoStore's).
+        /// </summary>
+        private TimeSpan Length(object source)
+        {
+            byte[] media;
+            try
+            {
+                media = source.GetType().GetProperty("Uri")?.GetValue(source) is Uri uri
+                    ? Http.GetByteArrayAsync(uri).GetAwaiter().GetResult()
+                    : File.ReadAllBytes(Path.Combine(_settings.DataFolder, "videos", source.ToString()));
+            }
+            catch (Exception e) when (e is IOException || e is HttpRequestException)
+            {
+                return TimeSpan.Zero;
+            }
+            int at = media.AsSpan().IndexOf("mvhd"u8);
+            if (at < 0 || media.Length < at + 36)
+                return TimeSpan.Zero;
+            bool wide = media[at + 4] == 1;
+            ReadOnlySpan<byte> times = media.AsSpan(at + (wide ? 24 : 16));
+            uint scale = BinaryPrimitives.ReadUInt32BigEndian(times);
+            ulong units = wide ? BinaryPrimitives.ReadUInt64BigEndian(times.Slice(4)) : BinaryPrimitives.ReadUInt32BigEndian(times.Slice(4));
+            return scale == 0 ? TimeSpan.Zero : TimeSpan.FromSeconds((double)units / scale);
         }
 
         private static object Member(object target, string name) => target.GetType().GetProperty(name).GetValue(target);

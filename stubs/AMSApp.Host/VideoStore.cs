@@ -155,10 +155,11 @@ namespace AMSApp.Host
 
         public Task<bool> CanDelete(string fileName) => Task.FromResult(Find(fileName) != null);
 
+        /// <summary>Renames the stored file; a blank new name names no file, so the rename is refused and the file keeps its name.</summary>
         public void Rename(string oldName, string newName)
         {
             string file = Find(oldName);
-            if (file != null)
+            if (file != null && !string.IsNullOrWhiteSpace(Path.GetFileName(newName)))
                 File.Move(file, Path.Combine(_folder, Path.GetFileName(newName)));
         }
 

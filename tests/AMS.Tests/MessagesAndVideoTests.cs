@@ -159,8 +159,9 @@ namespace AMS.Tests
 
         // Select events: the match's row tapped ticks it, Apply opens the viewer on the playlist of its events (goals and
         // shots), whose rows read as the events at their video times; a row tapped opens its clip in the player's element
-        // and plays it from its mark-in (the row's time less the lead-in), and Next moves to the following row's mark-in; a
-        // second-half goal plays from the second half's video.
+        // and plays it from its mark-in (the row's time less the lead-in), the viewer's length (its time slider's cap) being
+        // the video's and its time following the play, and Next moves to the following row's mark-in; a second-half goal
+        // plays from the second half's video.
         [Fact]
         public void SelectedEventsPlayInViewerAndMoveToNextClip()
         {
@@ -187,7 +188,7 @@ namespace AMS.Tests
             // The host shows the clip playing from its mark-in and, as the platform's player does, gives the player's time to its model.
             Assert.Contains("(Playing) at 12:", _app.Show());
             Assert.InRange(player.Position.TotalSeconds, marksIn[0], marksIn[0] + 4);
-            _app.WaitFor(() => viewer.VideoPlayerViewModel.CurrentTime > 0);
+            _app.WaitFor(() => viewer.VideoPlayerViewModel.Duration == 3000 && viewer.VideoPlayerViewModel.CurrentTime > marksIn[0]);
             var next = InFront<Button>(x => x.Command == viewer.VideoPlayerViewModel.OnGoToNextItemCommand);
             _app.Run(() => next.SendClicked());
             _app.WaitFor(() => viewer.CurrentPlaylistRow == viewer.Playlist.PlaylistRows[1] && player.Position.TotalSeconds >= marksIn[1]);

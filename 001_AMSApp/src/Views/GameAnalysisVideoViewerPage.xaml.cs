@@ -46,6 +46,13 @@ namespace AMSApp.Views
             player.SetBinding(CustomMediaElementXamarin.TimeUpdateCommandProperty, nameof(VideoPlayerViewModel.OnTimeUpdate));
             player.SetBinding(CustomMediaElementXamarin.PlayerItemDidReachEndCommandProperty, nameof(VideoPlayerViewModel.PlayerItemDidReachEndCommand));
             player.SetBinding(CustomMediaElementXamarin.IsPlayingProperty, nameof(VideoPlayerViewModel.IsPlaying));
+            // The opened media's length, as the platform's player reports it, is the model's (its time slider's cap); a zero
+            // length stays 1, the model's placeholder.
+            player.PropertyChanged += (s, e) =>
+            {
+                if (e.PropertyName == nameof(player.Duration) && player.Duration is System.TimeSpan length && player.BindingContext is VideoPlayerViewModel model)
+                    model.Duration = length > System.TimeSpan.Zero ? length.TotalSeconds : 1;
+            };
             var playerControls = new StackLayout
             {
                 Orientation = StackOrientation.Horizontal,

@@ -2,6 +2,7 @@
 // player is here, so the element plays nothing on screen; it keeps the player's state as a platform
 // player reports it: a new Source opens (MediaOpened), then plays when AutoPlay is set or waits
 // stopped; Play and Pause move the state, and Position counts the time played from where it was set (a seek).
+// Duration is the opened media's length, which the platform (stubs/AMSApp.Host) gives once it has read the media.
 using System;
 using Xamarin.CommunityToolkit.Core;
 using Xamarin.Forms;
@@ -18,6 +19,9 @@ namespace Xamarin.CommunityToolkit.UI.Views
 
         public static readonly BindableProperty CurrentStateProperty =
             BindableProperty.Create(nameof(CurrentState), typeof(MediaElementState), typeof(MediaElement), MediaElementState.Closed);
+
+        public static readonly BindableProperty DurationProperty =
+            BindableProperty.Create(nameof(Duration), typeof(TimeSpan?), typeof(MediaElement), null);
 
         public static readonly BindableProperty PositionProperty =
             BindableProperty.Create(nameof(Position), typeof(TimeSpan), typeof(MediaElement), TimeSpan.Zero);
@@ -49,6 +53,13 @@ namespace Xamarin.CommunityToolkit.UI.Views
         {
             get => (MediaElementState)GetValue(CurrentStateProperty);
             private set => SetValue(CurrentStateProperty, value);
+        }
+
+        /// <summary>The opened media's length, as the platform's player reports it; null while none is known.</summary>
+        public TimeSpan? Duration
+        {
+            get => (TimeSpan?)GetValue(DurationProperty);
+            internal set => SetValue(DurationProperty, value);
         }
 
         /// <summary>The time reached, as a platform player reports its position when asked; set, the player seeks there.</summary>
@@ -98,6 +109,7 @@ namespace Xamarin.CommunityToolkit.UI.Views
         void OnSourceChanged()
         {
             Position = TimeSpan.Zero;
+            Duration = null;
             if (Source == null)
             {
                 CurrentState = MediaElementState.Closed;
