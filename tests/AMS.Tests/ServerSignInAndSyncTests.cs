@@ -328,28 +328,61 @@ namespace AMS.Tests
             Assert.Equal("7", page.PredictedRPE);
         }
 
+        // The session page's Options, Add/Remove Calendar Items, the person ticked or unticked and OK: back on the page, reloaded
+        // with this many sessions.
+        void AddOrRemove(SCPersonSessionDetailViewModel page, int personId, int sessions)
+        {
+            _app.Tap(page.OptionsCommand);
+            _app.Answer(page.AddRemoveText);
+            var people = _app.Current<SelectableItemViewModel>();
+            _app.Tap(people.Check, people.AllItems.SelectMany(x => x).OfType<PersonCheckableItem>().Single(x => x.Value == personId));
+            _app.Tap(people.DoneCommand);
+            _app.WaitFor(() => _app.Front?.BindingContext == page && page.SessionPerPerson.Count == sessions && !page.IsBusy);
+        }
+
         // A seeded session's Add/Remove Calendar Items: Ben ticked and OK puts his copy on the server, then unticked takes it
-        // off; each time the sheet goes back to the page, reloaded with its pickers still on the session's type and RPE.
+        // off; each time the sheet goes back to the page, reloaded with its pickers still on the session's type, RPE and
+        // location (one put on the server, as the seed has none), and Save All shown only while both are on it.
         [Fact]
         public void AddRemoveCalendarItemsReachesTheServerAndKeepsThePagesPickers()
         {
+            _ = _app.ServerUrl;
+            OnServer("INSERT INTO tblCode (fldCodeType, fldCode, fldText, fldSortOrder) VALUES (194, 1, 'Gym', 1)");
+            OnServer("UPDATE tblSCPersonSession SET fldLocationId = 1 WHERE fldPersonSessionId = 1");
             CalendarViewModel calendar = OpenCalendar(_app.SignInAs("coach", "coach123"), 2, 3);
             _app.Tap(calendar.SelectCommand, calendar.SelectedCalendar.Items.OfType<SCPersonSessionCalendarItem>().First(x => x.PersonSession.PersonSessionId == 1));
             var page = _app.Current<SCPersonSessionDetailViewModel>();
             const string bens = "SELECT fldPersonSessionId, fldPersonId FROM tblSCPersonSession WHERE fldPersonId = 3 AND fldName = 'Lower body strength'";
             foreach (int count in new[] { 1, 0 })
             {
-                _app.Tap(page.OptionsCommand);
-                _app.Answer(page.AddRemoveText);
-                var people = _app.Current<SelectableItemViewModel>();
-                _app.Tap(people.Check, people.AllItems.SelectMany(x => x).OfType<PersonCheckableItem>().Single(x => x.Value == 3));
-                _app.Tap(people.DoneCommand);
-                _app.WaitFor(() => _app.Front?.BindingContext == page && !page.IsBusy);
+                AddOrRemove(page, 3, count + 1);
                 _app.WaitFor(() => OnServer(bens).Count == count);
                 string shown = _app.Show();
                 Assert.Contains("picker  = Strength ", shown);
                 Assert.Contains("picker  = 7 ", shown);
+                // The location picker, hidden (the seed's types have no location), shows the session's.
+                string location = _app.Run(() => System.Threading.Tasks.Task.FromResult(Descendants(_app.Front).OfType<Xamarin.Forms.TableView>().Single().Root
+                    .SelectMany(x => x).OfType<Xamarin.Forms.ViewCell>().SelectMany(x => Descendants(x.View)).OfType<Xamarin.Forms.Picker>()
+                    .Where(x => x.Items.Contains("Gym")).Select(x => x.Items.ElementAtOrDefault(x.SelectedIndex)).Single()));
+                Assert.Equal("Gym", location);
+                Assert.Equal(count == 1, shown.Contains(page.SaveAllText));
             }
+        }
+
+        // Add/Remove that takes off the person whose session is shown: the page goes on to the other's copy and shows its RPE,
+        // not the one picked on the session taken off; Save stores the copy as shown.
+        [Fact]
+        public void RemovingTheShownPersonShowsTheOthersCopy()
+        {
+            CalendarViewModel calendar = OpenCalendar(_app.SignInAs("coach", "coach123"), 2, 3);
+            _app.Tap(calendar.SelectCommand, calendar.SelectedCalendar.Items.OfType<SCPersonSessionCalendarItem>().First(x => x.PersonSession.PersonSessionId == 2));
+            var page = _app.Current<SCPersonSessionDetailViewModel>();
+            AddOrRemove(page, 2, 2);
+            _app.Command("pick " + _app.Number("picker  = 6 ") + " 5");
+            AddOrRemove(page, 3, 1);
+            Assert.Contains("picker  = 6 ", _app.Show());
+            _app.Tap(page.SaveCommand);
+            _app.WaitFor(() => OnServer("SELECT fldPersonId, fldPredictedRPE FROM tblSCPersonSession WHERE fldName = 'Upper body power'").SequenceEqual(new Dictionary<long, object> { [2] = 6L }));
         }
 
         // Issue 43: a paste of a session in no batch makes a batch, which the server gives its own id: two sessions' pastes, each

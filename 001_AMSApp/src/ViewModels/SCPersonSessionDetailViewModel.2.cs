@@ -60,7 +60,10 @@ namespace AMSApp.ViewModels
             CalendarItemTypes = CalendarItemTypes ?? SCTypeOrm.FindAll(dal.Orm).OrderBy(x => x.SortOrder).Select(x => new SCTypeListItem(x)).ToList();
             SelectedCalendarItemType = CalendarItemTypes.Where(x => x.Value == Item.ProgramType).FirstOrDefault();
             // Inactive locations are hidden unless one is the session's current location, so an
-            // old value still shows as selected.
+            // old value still shows as selected. The list depends on the session, so its change is
+            // raised; the picker then drops its selection and pushes null (location 28), so the
+            // session's location is read first.
+            var locationId = Item.LocationId;
             LocationItems = new List<CodeListItem>()
                             {
                                 new CodeListItem(new Code() { Text = "--", CodeId = 28 })
@@ -71,7 +74,8 @@ namespace AMSApp.ViewModels
                                     .OrderBy(x => x.SortOrder)
                                     .Select(x => new CodeListItem(x)).ToList()
                             ).ToList();
-            LocationItem = LocationItems.FirstOrDefault(x => x.Value == Item.LocationId);
+            OnPropertyChanged(nameof(LocationItems));
+            LocationItem = LocationItems.FirstOrDefault(x => x.Value == locationId);
             SurfaceItems = SurfaceItems ?? new List<CodeListItem>()
                             {
                                 new CodeListItem(new Code() { Text = "--", CodeId = 28 })

@@ -470,6 +470,7 @@ namespace AMSApp.ViewModels
             set
             {
                 _canSaveAll = value;
+                OnPropertyChanged(nameof(CanSaveAll));
             }
         }
 

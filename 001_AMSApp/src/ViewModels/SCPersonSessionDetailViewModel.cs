@@ -207,6 +207,16 @@ namespace AMSApp.ViewModels
                 OnPropertyChanged("Location");
                 OnPropertyChanged("Items");
                 OnPropertyChanged("PredictedRPE");
+                OnPropertyChanged("SelectedRPECodeItem");
+                OnPropertyChanged("SelectedActualRPECodeItem");
+                OnPropertyChanged("SelectedActualRPE2CodeItem");
+                OnPropertyChanged("ActualRPE");
+                OnPropertyChanged("ActualRPE2");
+                OnPropertyChanged("ActualDuration");
+                OnPropertyChanged("PlannedBalls");
+                OnPropertyChanged("IsNotComplete");
+                OnPropertyChanged("DateCreated");
+                OnPropertyChanged("DateUpdated");
                 OnPropertyChanged("PredictedRPEText");
                 OnPropertyChanged("Distance");
                 OnPropertyChanged("DistanceText");
