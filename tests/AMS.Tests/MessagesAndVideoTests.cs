@@ -405,7 +405,7 @@ namespace AMS.Tests
             editor = _app.Current<HtmlEditorViewModel>();
             _app.Run(() => editor.Content = "Keep knees out and chest up");
             _app.Tap(editor.OKCommand);
-            _app.WaitFor(() => "Keep knees out and chest up".Equals(OnServer("select fldText from tblSCExerciseComment where fldExerciseCommentId = " + id)));
+            _app.WaitFor(() => "Keep knees out and chest up".Equals(OnServer("select fldText from tblSCExerciseComment where fldExerciseCommentId = " + id)) && !c.IsSyncInProgress);
 
             _app.Tap(opened.OpenMenuCommand, Row());
             _app.Answer(strings.Delete);
