@@ -34,7 +34,6 @@ namespace AMSApp.Host
 
     public sealed class Screen
     {
-        private static readonly HttpClient Http = new HttpClient();
         private static readonly MethodInfo CellOnTapped = typeof(Cell).GetMethod("OnTapped", BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
 
         private readonly HostSettings _settings;
@@ -857,8 +856,8 @@ namespace AMSApp.Host
             try
             {
                 media = source.GetType().GetProperty("Uri")?.GetValue(source) is Uri uri
-                    ? Http.GetByteArrayAsync(uri).GetAwaiter().GetResult()
-                    : File.ReadAllBytes(Path.Combine(_settings.DataFolder, "videos", source.ToString()));
+                    ? HostVideoStore.Client.GetByteArrayAsync(uri).GetAwaiter().GetResult()
+                    : File.ReadAllBytes(Path.Combine(HostVideoStore.Folder(_settings.DataFolder), source.ToString()));
             }
             catch (Exception e) when (e is IOException || e is HttpRequestException)
             {

@@ -18,7 +18,7 @@ namespace AMSApp.Host
     /// <summary>The offline videos: downloaded files under the data folder, a download running and a queue of waiting ones.</summary>
     public sealed class HostVideoStore : IVideoStore, ILocalVideoStore
     {
-        private static readonly HttpClient Client = new HttpClient();
+        internal static readonly HttpClient Client = new HttpClient();
         private readonly string _folder;
         private readonly MainThread _main;
         private readonly List<DownloadItem> _queue = new List<DownloadItem>();
@@ -28,10 +28,13 @@ namespace AMSApp.Host
 
         public HostVideoStore(string dataFolder, MainThread main)
         {
-            _folder = Path.Combine(dataFolder, "videos");
+            _folder = Folder(dataFolder);
             Directory.CreateDirectory(_folder);
             _main = main;
         }
+
+        /// <summary>The folder of the data folder that holds the offline videos.</summary>
+        internal static string Folder(string dataFolder) => Path.Combine(dataFolder, "videos");
 
         public bool AllowCellularAccess { get; set; }
 
