@@ -41,8 +41,9 @@ namespace AMS.Tests
 
         static void Back(int pages) => Enumerable.Range(0, pages).ToList().ForEach(_ => AppHelper.FPCurrent.GetCurrentPage().Navigation.PopAsync());
 
-        // Settings, Remote video: the seed's match, its halves' videos downloaded by the device's store, then listed under Local
-        // video; the match, and its row in Remote video once both are here, then read as downloaded.
+        // Settings, Remote video: the seed's match, its quality picker showing the quality the server offers, its halves' videos
+        // downloaded by the device's store, then listed under Local video; the match, and its row in Remote video once both are
+        // here, then read as downloaded.
         [Fact]
         public void RemoteVideoDownloadedIsListedUnderLocalVideo()
         {
@@ -54,6 +55,7 @@ namespace AMS.Tests
             _app.WaitFor(() => row.Description == Strings.AvailableForDownload);
             _app.Tap(remote.SelectItemCommand, row);
             var match = _app.Current<DownloadTacticalVideoViewModel>();
+            _app.WaitFor(() => !match.IsBusy && _app.Screen.Render(_app.Host.App).Contains("picker  = Standard"));
             foreach (var half in match.PeriodItems)
             {
                 _app.Run(() => match.SelectedPeriodItem = half);

@@ -297,8 +297,8 @@ namespace AMSApp.ViewModels
                         }
                         var offered = new HashSet<int>(_videoInfo.GetItems().Select(x => x.QualityLevelId));
                         QualityLevelItems = QualityLevelItems.Where(x => offered.Contains(x.Value)).ToList();
-                        SelectedVideoQualityLevelItem = QualityLevelItems.FirstOrDefault();
                         OnPropertyChanged(nameof(QualityLevelItems));
+                        SelectedVideoQualityLevelItem = QualityLevelItems.FirstOrDefault();
                     }
                 }
                 catch (Exception e)
