@@ -385,6 +385,36 @@ namespace AMS.Tests
             _app.WaitFor(() => OnServer("SELECT fldPersonId, fldPredictedRPE FROM tblSCPersonSession WHERE fldName = 'Upper body power'").SequenceEqual(new Dictionary<long, object> { [2] = 6L }));
         }
 
+        // Issue 53: a pasted copy (so in a batch) renamed and saved, then given Ben through Add/Remove, keeps its new title on the
+        // page, and Save All writes it on Ava's and Ben's rows.
+        [Fact]
+        public void BatchedSessionKeepsItsSavedTitleAfterAddRemove()
+        {
+            DbAccessLayerContainer c = _app.SignInAs("coach", "coach123");
+            CalendarViewModel calendar = OpenCalendar(c, 2);
+            var held = calendar.SelectedCalendar.Items.OfType<SCPersonSessionCalendarItem>().First(x => x.PersonSession.PersonSessionId == 1);
+            _app.Tap(calendar.CopyCommand, held);
+            _app.WaitFor(() => calendar.Copy == held);
+            const string strength = "SELECT fldPersonSessionId, fldName FROM tblSCPersonSession WHERE fldName = 'Lower body strength'";
+            int before = OnServer(strength).Count;
+            _app.Tap(calendar.PasteCommand, held.PersonSession.DateSession.AddDays(6));
+            _app.WaitFor(() => OnServer(strength).Count == before + 1 && !c.IsSyncInProgress);
+            _app.Tap(calendar.ReloadCommand);
+            SCPersonSessionCalendarItem copy = null;
+            _app.WaitFor(() => (copy = calendar.SelectedCalendar.Items.OfType<SCPersonSessionCalendarItem>()
+                .FirstOrDefault(x => x.PersonSession.PersonSessionId == OnServer(strength).Keys.Max())) != null);
+            _app.Tap(calendar.SelectCommand, copy);
+            var page = _app.Current<SCPersonSessionDetailViewModel>();
+            _app.Run(() => page.ItemTitleText = "Lower body strength B");
+            _app.Tap(page.SaveCommand);
+            const string renamed = "SELECT fldPersonId, fldName FROM tblSCPersonSession WHERE fldName = 'Lower body strength B'";
+            _app.WaitFor(() => OnServer(renamed).ContainsKey(2));
+            AddOrRemove(page, 3, 2);
+            Assert.Equal("Lower body strength B", page.ItemTitleText);
+            _app.Tap(page.SaveAllCommand);
+            _app.WaitFor(() => OnServer(renamed).Count == 2);
+        }
+
         // Issue 43: a paste of a session in no batch makes a batch, which the server gives its own id: two sessions' pastes, each
         // uploaded before the next, make two batches; the held session pasted again after its upload joins its batch. Issue 48: a
         // session opens only with those of its batch on its start, so its Save All leaves the copies on other days as they were.

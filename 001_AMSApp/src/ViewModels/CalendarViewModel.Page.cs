@@ -695,7 +695,8 @@ namespace AMSApp.ViewModels
                 // pasted copy on another day opens alone.
                 var sessions = session.BatchId == NoId
                     ? new List<SCPersonSession> { session }
-                    : SCPersonSessionOrm.FindAll(dal.Orm).Where(x => x.BatchId == session.BatchId && x.DateSession == session.DateSession).ToList();
+                    : SCPersonSessionOrm.FindAll(dal.Orm).Where(x => x.BatchId == session.BatchId && x.DateSession == session.DateSession)
+                        .Select(x => x.PersonSessionId == session.PersonSessionId ? session : x).ToList();
                 if (!sessions.Any(x => x.PersonSessionId == session.PersonSessionId))
                     sessions.Insert(0, session);
                 await OpenSessionsAsync(dal, session, sessions);
