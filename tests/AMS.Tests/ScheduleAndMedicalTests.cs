@@ -127,6 +127,7 @@ namespace AMS.Tests
             Assert.Equal((7, DateTime.Today.AddDays(1).AddHours(9)), (saved.PersonId, saved.DateSession));
             var stored = All(d => d.GetSCEntitySessionExercisesByPersonSessionId(saved.PersonSessionId)).Single();
             Assert.True(Queued(SCEntitySessionExerciseMetadata.TableName, stored.EntitySessionExerciseId));
+            Assert.Equal((7, stored.DateUpdated), (stored.CreatedById, stored.DateCreated));
             Assert.Equal(8, All(d => d.GetSCEntitySessionExerciseFieldsByPersonSessionId(saved.PersonSessionId)).Single().IntegerValue);
 
             Step();

@@ -709,7 +709,7 @@ namespace AMSApp.ViewModels
                     {
                         Element.UpdatedById = DALContainer.UserContext.User;
                         Element.DateUpdated = DateTime.UtcNow;
-                        if (PageAction == PageAction.Add && Element.CreatedById == 0)
+                        if (PageAction == PageAction.Add && Element.CreatedById == NoId)
                         {
                             Element.CreatedById = DALContainer.UserContext.User;
                             Element.DateCreated = Element.DateUpdated;
