@@ -322,7 +322,18 @@ namespace AMSApp.Host
                     Line(Number(new Target { Name = "time", Pick = text => time.Time = TimeSpan.Parse(text, CultureInfo.InvariantCulture) }, () => Enabled(time)) + " time " + DateTime.Today.Add(time.Time).ToString(string.IsNullOrEmpty(time.Format) ? "t" : time.Format) + Off(Enabled(time)));
                     return;
                 case Slider slider:
-                    Line(Number(new Target { Name = "slider", Pick = text => slider.Value = double.Parse(text, CultureInfo.InvariantCulture) }) + " slider " + slider.Value + " (" + slider.Minimum + " to " + slider.Maximum + ")");
+                    Line(Number(new Target
+                    {
+                        Name = "slider",
+                        // As a finger's drag does: drag start, the thumb at the new value, drag end.
+                        Pick = text =>
+                        {
+                            double value = double.Parse(text, CultureInfo.InvariantCulture);
+                            ((ISliderController)slider).SendDragStarted();
+                            slider.Value = value;
+                            ((ISliderController)slider).SendDragCompleted();
+                        }
+                    }) + " slider " + slider.Value + " (" + slider.Minimum + " to " + slider.Maximum + ")");
                     return;
                 case Stepper stepper:
                     Line(Number(new Target { Name = "stepper", Pick = text => stepper.Value = double.Parse(text, CultureInfo.InvariantCulture) }) + " stepper " + stepper.Value + " (" + stepper.Minimum + " to " + stepper.Maximum + ")");

@@ -165,16 +165,7 @@ namespace AMS.Tests
         [Fact]
         public void SelectedEventsPlayInViewerAndMoveToNextClip()
         {
-            var c = _app.SignInAs("coach", "coach123");
-            var tabs = Open<TabbedViewModel>(c, MenuItem.SelectEvents);
-            var matches = (SelectMatchViewModel)tabs.Tabs[0].Item1;
-            TapRow(InFront<CollectionView>(x => x.IsVisible && x.ItemTemplate != null), matches.Items.Single());
-            Assert.True(matches.Items.Single().IsSelected);
-            var events = (PlayersEventsViewModel)tabs.Tabs[1].Item1;
-            _app.Run(events.OnAppearing);
-            _app.Tap(events.ApplyCommand);
-            var viewer = _app.Current<GameAnalysisVideoViewerViewModel>();
-            _app.WaitFor(() => viewer.Playlist.PlaylistRows.Count > 1);
+            var viewer = OpenSelectedEvents();
             // A row's text is the site's notes format (site parameter 270) filled from its event.
             Assert.Equal("Goal - Lindqvist, A (Stand-in Athletics Club)", viewer.Playlist.PlaylistRows[0].Text);
             Assert.Equal(new[] { "Goal 12:34", "Shot 25:00", "Goal 30:20", "Goal 15:10", "Shot 20:00", "Goal 45:00" },
@@ -198,6 +189,38 @@ namespace AMS.Tests
             _app.WaitFor(() => viewer.CurrentPlaylistRow == viewer.Playlist.PlaylistRows[3] && player.Position.TotalSeconds < marksIn[1]);
             Assert.EndsWith("fileId=5", player.Source.ToString());
             Assert.InRange(player.Position.TotalSeconds, marksIn[3], marksIn[3] + 4);
+        }
+
+        // Select events: the match's row tapped ticks it, and Apply opens the viewer on the playlist of its events.
+        GameAnalysisVideoViewerViewModel OpenSelectedEvents()
+        {
+            var c = _app.SignInAs("coach", "coach123");
+            var tabs = Open<TabbedViewModel>(c, MenuItem.SelectEvents);
+            var matches = (SelectMatchViewModel)tabs.Tabs[0].Item1;
+            TapRow(InFront<CollectionView>(x => x.IsVisible && x.ItemTemplate != null), matches.Items.Single());
+            Assert.True(matches.Items.Single().IsSelected);
+            var events = (PlayersEventsViewModel)tabs.Tabs[1].Item1;
+            _app.Run(events.OnAppearing);
+            _app.Tap(events.ApplyCommand);
+            var viewer = _app.Current<GameAnalysisVideoViewerViewModel>();
+            _app.WaitFor(() => viewer.Playlist.PlaylistRows.Count > 1);
+            return viewer;
+        }
+
+        // Select events, a goal's clip playing: the viewer's time slider picked to 1000 s (the host's pick drags it, as a
+        // finger does) seeks the video there, and play goes on from it past the clip's mark-out (issue 56).
+        [Fact]
+        public void ViewerTimeSliderDraggedSeeksTheVideoThere()
+        {
+            var viewer = OpenSelectedEvents();
+            var rows = InFront<FPListView>();
+            _app.Run(() => rows.NotifyRowTapped(0, null));
+            var player = InFront<CustomMediaElementXamarin>();
+            _app.WaitFor(() => viewer.VideoPlayerViewModel.IsPlaying && viewer.VideoPlayerViewModel.Duration == 3000);
+            _app.Command("pick " + _app.Number("(0 to 3000)") + " 1000");
+            _app.WaitFor(() => player.Position.TotalSeconds >= 1000 && viewer.VideoPlayerViewModel.IsPlaying);
+            Assert.InRange(player.Position.TotalSeconds, 1000, 1005);
+            _app.WaitFor(() => viewer.VideoPlayerViewModel.CurrentTime > 1002 && viewer.VideoPlayerViewModel.IsPlaying);
         }
 
         // Video, Matches: the match centre's thread tapped plays from its mark-in to its mark-out, where the viewer's end

@@ -1,4 +1,3 @@
-using Xamarin.CommunityToolkit.Behaviors;
 using Xamarin.Forms;
 using AMSApp.ViewModels;
 
@@ -62,18 +61,14 @@ namespace AMSApp.Views
 
             var progressSlider = new Slider();
             progressSlider.SetBinding(Slider.ValueProperty, nameof(VideoPlayerViewModel.Progress), BindingMode.TwoWay);
-            progressSlider.SetBinding(Slider.DragStartedCommandProperty, nameof(VideoPlayerViewModel.DragStartedCommand));
-            progressSlider.SetBinding(Slider.DragCompletedCommandProperty, nameof(VideoPlayerViewModel.DragCompletedCommand));
 
-            var valueChangedBehavior = new EventToCommandBehavior { EventName = nameof(Slider.ValueChanged) };
-            valueChangedBehavior.SetBinding(EventToCommandBehavior.CommandProperty, nameof(VideoPlayerViewModel.ValueChangedCommand));
-            progressSlider.Behaviors.Add(valueChangedBehavior);
-
-            var valueChangingBehavior = new EventToCommandBehavior { EventName = nameof(BindableObject.PropertyChanging) };
-            valueChangingBehavior.SetBinding(EventToCommandBehavior.CommandProperty, nameof(VideoPlayerViewModel.ValueChangingCommand));
-            progressSlider.Behaviors.Add(valueChangingBehavior);
-
+            // A user's drag of the time slider pauses the video while it lasts and seeks it to the thumb's time at its end
+            // (playing again if it was playing); the player's own time reports only move the thumb.
             var timeSlider = new Slider();
+            timeSlider.SetBinding(Slider.DragStartedCommandProperty, nameof(VideoPlayerViewModel.DragStartedCommand));
+            timeSlider.SetBinding(Slider.DragCompletedCommandProperty, nameof(VideoPlayerViewModel.DragCompletedCommand));
+            timeSlider.DragStarted += (s, e) => ((VideoPlayerViewModel)BindingContext).ValueChangingCommand.Execute(null);
+            timeSlider.DragCompleted += (s, e) => ((VideoPlayerViewModel)BindingContext).ValueChangedCommand.Execute(timeSlider.Value);
             timeSlider.SetBinding(Slider.MaximumProperty, nameof(VideoPlayerViewModel.Duration), BindingMode.TwoWay);
             timeSlider.SetBinding(Slider.ValueProperty, nameof(VideoPlayerViewModel.CurrentTime), BindingMode.TwoWay);
             timeSlider.SetBinding(AutomationProperties.NameProperty, nameof(VideoPlayerViewModel.ProgressBarName));
