@@ -2,7 +2,7 @@
 // (title, back arrow, toolbar, tabs, menu, the views of the page with their values, list rows with their
 // bound text, the open dialog) and numbers what can be used, so that commands can tap, type, pick and toggle.
 // Like the platform, it sends the pages it shows their Appearing and Disappearing, scrolls a list where the app
-// asks, and reports a video's length (read from the media) and, while it plays, its time.
+// asks, and reports a video's length (read from the media) and its time.
 using System;
 using System.Buffers.Binary;
 using System.Collections;
@@ -393,7 +393,17 @@ namespace AMSApp.Host
             if (element is View player && IsPlayer(player))
             {
                 var time = (TimeSpan)Member(player, "Position");
-                Line("video: " + (Member(player, "Source")?.ToString() ?? "(none)") + " (" + Member(player, "CurrentState") + ") at " + (int)time.TotalMinutes + time.ToString(@"\:ss"));
+                string video = "video: " + (Member(player, "Source")?.ToString() ?? "(none)") + " (" + Member(player, "CurrentState") + ") at " + (int)time.TotalMinutes + time.ToString(@"\:ss");
+                // Its own playback controls, where it shows them: play/pause (its Play and Pause) and a seek bar (its Position, in seconds).
+                if ((bool)Member(player, "ShowsPlaybackControls"))
+                    Line(Number(new Target
+                    {
+                        Name = "video",
+                        Tap = () => player.GetType().GetMethod(Member(player, "CurrentState").ToString() == "Playing" ? "Pause" : "Play").Invoke(player, null),
+                        Pick = text => player.GetType().GetProperty("Position").SetValue(player, TimeSpan.FromSeconds(double.Parse(text, CultureInfo.InvariantCulture)))
+                    }) + " " + video);
+                else
+                    Line(video);
                 return;
             }
             if (element is View tappable && Tappable(tappable))
@@ -839,7 +849,7 @@ namespace AMSApp.Host
         private static bool IsPlayer(View view) => view.GetType().GetProperty("CurrentState") != null && view.GetType().GetProperty("Position")?.PropertyType == typeof(TimeSpan);
 
         /// <summary>
-        /// As the platform's player reports its time while it plays: every half second, a shown player that plays gives its
+        /// As the platform's player reports its time, whatever its state (paused too): every half second, a shown player gives its
         /// position (in seconds) to its TimeUpdateCommand. A player given a source first gets the media's length (Duration).
         /// </summary>
         private void FeedPlayers()
@@ -851,7 +861,7 @@ namespace AMSApp.Host
             {
                 if (Member(player, "Source") is object source && Member(player, "Duration") == null)
                     player.GetType().GetProperty("Duration").SetValue(player, Length(source));
-                if (Member(player, "CurrentState").ToString() == "Playing" && player.GetType().GetProperty("TimeUpdateCommand")?.GetValue(player) is System.Windows.Input.ICommand update)
+                if (player.GetType().GetProperty("TimeUpdateCommand")?.GetValue(player) is System.Windows.Input.ICommand update)
                     update.Execute(((TimeSpan)Member(player, "Position")).TotalSeconds);
             }
         }

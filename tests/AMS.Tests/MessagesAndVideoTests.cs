@@ -224,8 +224,8 @@ namespace AMS.Tests
         }
 
         // Video, Matches: the match centre's thread tapped plays from its mark-in to its mark-out, where the viewer's end
-        // handling runs: out of continuous mode it pauses and moves to the next row (the list wraps round), the button
-        // reads Play and one tap plays; in continuous mode the next row plays.
+        // handling runs: out of continuous mode it pauses and moves to the next row (the list wraps round), the time slider
+        // reads the row's cue time while paused, the button reads Play and one tap plays; in continuous mode the next row plays.
         [Fact]
         public void MatchCentreThreadPlaysFromItsMarkInToItsMarkOutThenTheViewersEndHandlingRuns()
         {
@@ -239,6 +239,7 @@ namespace AMS.Tests
             Assert.Same(viewer.GetNextRow(thread), next);
             Assert.NotEqual(Xamarin.CommunityToolkit.UI.Views.MediaElementState.Playing, player.CurrentState);
             Assert.InRange(player.Position.TotalSeconds, next.MarkInMillisecs / 1000.0, next.MarkInMillisecs / 1000.0 + 1);
+            _app.WaitFor(() => viewer.VideoPlayerViewModel.CurrentTime == player.Position.TotalSeconds, 5);
             Assert.Equal("Play", play.Text);
             _app.Run(() => play.SendClicked());
             _app.WaitFor(() => player.CurrentState == Xamarin.CommunityToolkit.UI.Views.MediaElementState.Playing && play.Text != "Play");
