@@ -717,7 +717,9 @@ namespace AMSApp.ViewModels
                         OnSaveComplete?.Invoke(this, new TypedEventArgs<Tuple<SCEntitySessionExercise, Dictionary<SCExerciseFieldType, SCEntitySessionExerciseField>>>(Tuple.Create(Element, Fields)));
                     }
                     await NavigationManager.GetNavigation().PopAsync();
-                    // Closing the edit page shows the view page again, which navigates on from there.
+                    // Closing the edit page shows the view page again, which reads the edited item
+                    // anew (its tempo and other setters raise no change) and navigates on from there.
+                    OnPropertyChanged(nameof(Item));
                     NavigationManager = _viewNavigationManager ?? NavigationManager;
                     _viewNavigationManager = null;
                 });
