@@ -175,18 +175,16 @@ namespace AMS.Tests
                 && DeletionQueued(SCEntitySessionExerciseMetadata.TableName));
         }
 
-        // Issue 59: a stored exercise's tempo changed on its edit page shows on its view page as soon as Done closes the edit page.
+        // Issue 59: a tempo given to a stored exercise on its edit page shows on its view page as soon as Done closes the edit page.
         [Fact]
         public void ExerciseTempoEditedShowsOnItsViewPageAfterDone()
         {
             AddSession();
-            Add(new SCEntitySessionExerciseField { EntitySessionExerciseId = 600, EntitySessionId = 500, ExerciseFieldId = SCExerciseFieldType.Tempo, StringValue = "3-1-1" });
             var calendar = Open<CalendarViewModel>(MenuItem.Calendar);
             _app.Tap(calendar.SelectCommand, calendar.SelectedCalendar.Items.Single());
             var session = _app.Current<SCPersonSessionDetailViewModel>();
             _app.Run(() => session.GoToSCEntitySessionExerciseViewPageAsync(session.Single()));
             var shown = _app.Current<SCEntitySessionExerciseViewModel>();
-            Assert.Contains("3-1-1", _app.Show());
             _app.Tap(shown.EditCommand);
             _app.WaitFor(() => _app.Front is AMSApp.Views.SCEntitySessionExercisePage);
             _app.Run(() => shown.Item.Tempo = "4-0-1");

@@ -719,6 +719,7 @@ namespace AMSApp.ViewModels
                     await NavigationManager.GetNavigation().PopAsync();
                     // Closing the edit page shows the view page again, which reads the edited item
                     // anew (its tempo and other setters raise no change) and navigates on from there.
+                    HasProperty.OnPropertyChanged(string.Empty);
                     OnPropertyChanged(nameof(Item));
                     NavigationManager = _viewNavigationManager ?? NavigationManager;
                     _viewNavigationManager = null;
