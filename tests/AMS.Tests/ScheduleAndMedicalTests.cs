@@ -175,6 +175,24 @@ namespace AMS.Tests
                 && DeletionQueued(SCEntitySessionExerciseMetadata.TableName));
         }
 
+        // Issue 59: a tempo given to a stored exercise on its edit page shows on its view page as soon as Done closes the edit page.
+        [Fact]
+        public void ExerciseTempoEditedShowsOnItsViewPageAfterDone()
+        {
+            AddSession();
+            var calendar = Open<CalendarViewModel>(MenuItem.Calendar);
+            _app.Tap(calendar.SelectCommand, calendar.SelectedCalendar.Items.Single());
+            var session = _app.Current<SCPersonSessionDetailViewModel>();
+            _app.Run(() => session.GoToSCEntitySessionExerciseViewPageAsync(session.Single()));
+            var shown = _app.Current<SCEntitySessionExerciseViewModel>();
+            _app.Tap(shown.EditCommand);
+            _app.WaitFor(() => _app.Front is AMSApp.Views.SCEntitySessionExercisePage);
+            _app.Run(() => shown.Item.Tempo = "4-0-1");
+            _app.Tap(shown.DoneCommand);
+            _app.WaitFor(() => _app.Front is AMSApp.Views.SCEntitySessionExerciseViewPage);
+            Assert.Contains("4-0-1", _app.Show());
+        }
+
         // A stored session (500) tomorrow at nine with an exercise (600) of 5 reps.
         void AddSession()
         {
