@@ -350,6 +350,23 @@ namespace AMS.Tests
             _app.WaitFor(() => _app.Front is AMSApp.Views.EditExercisePage && _app.Front.Title == "Back squat");
         }
 
+        // Video, Exercises: Back squat's "Video 1" gives the page's player the stored video's source and plays it; "Images"
+        // pauses it, and the thumbnails show as the carousel's images, not as their model's class name (issue 62).
+        [Fact]
+        public void ExerciseVideoPlaysInThePagesPlayerAndImagesPauseIt()
+        {
+            var c = _app.SignInAs("coach", "coach123");
+            var exercises = Open<TabbedViewModel>(c, MenuItem.Videos).Tabs.Select(x => x.Item1).OfType<SelectExerciseViewModel>().Last();
+            _app.Tap(exercises.SelectItemCommand, exercises.Items.Single(x => x.Exercise.Title == "Back squat"));
+            _app.Current<ExerciseViewModel>();
+            _app.Command("tap " + _app.Number("(Video 1)"));
+            var player = InFront<CustomMediaElementXamarin>();
+            _app.WaitFor(() => player.Source?.ToString().EndsWith("fileId=3") == true && player.CurrentState == Xamarin.CommunityToolkit.UI.Views.MediaElementState.Playing);
+            _app.Command("tap " + _app.Number("(Images)"));
+            _app.WaitFor(() => player.CurrentState == Xamarin.CommunityToolkit.UI.Views.MediaElementState.Paused);
+            Assert.DoesNotContain(typeof(ImageViewModel).FullName, _app.Show());
+        }
+
         // Settings, Local video: a video renamed from its options is renamed on the device, and its tile shows the new name
         // at once.
         [Fact]

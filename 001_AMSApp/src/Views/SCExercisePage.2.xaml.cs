@@ -36,7 +36,7 @@ namespace AMSApp.Views
             imagesCarousel.SetBinding(VisualElement.IsVisibleProperty, nameof(ExerciseViewModel.ShowImages), BindingMode.TwoWay);
 
             // Single selection matches the one SelectedItem that the carousel follows.
-            var imageThumbnails = new global::Xamarin.Forms.CollectionView { SelectionMode = SelectionMode.Single };
+            var imageThumbnails = new global::Xamarin.Forms.CollectionView { SelectionMode = SelectionMode.Single, ItemTemplate = new DataTemplate(LoadDataTemplate) };
             imageThumbnails.SetBinding(VisualElement.IsVisibleProperty, nameof(ExerciseViewModel.ShowImages), BindingMode.TwoWay);
 
             imagesCarousel.SetBinding(ItemsView.ItemsSourceProperty, nameof(ExerciseViewModel.ImageViewModels), BindingMode.TwoWay);
@@ -56,7 +56,13 @@ namespace AMSApp.Views
             // exercise view model; toggling it writes IsFullScreen back to the player.
             fullScreenSwitch.SetBinding(Switch.IsToggledProperty, "VideoPlayerViewModel.IsFullScreen", BindingMode.TwoWay);
 
-            var videoPlayerView = new ContentView();
+            // The player hands its play, pause and source commands to the player view model, as
+            // GameAnalysisVideoViewerPage's player does, and shows the platform's own controls.
+            var player = new CustomMediaElementXamarin { ShowsPlaybackControls = true };
+            player.SetBinding(CustomMediaElementXamarin.PlayCommandProperty, nameof(VideoPlayerViewModel.PlayCommand));
+            player.SetBinding(CustomMediaElementXamarin.PauseCommandProperty, nameof(VideoPlayerViewModel.PauseCommand));
+            player.SetBinding(CustomMediaElementXamarin.SetSourcesCommandProperty, nameof(VideoPlayerViewModel.SetSourcesCommand));
+            var videoPlayerView = new ContentView { Content = player };
             // The player view gets VideoPlayerViewModel as its own binding context, so bindings
             // inside it resolve against the player rather than the exercise.
             videoPlayerView.SetBinding(BindableObject.BindingContextProperty, nameof(ExerciseViewModel.VideoPlayerViewModel), BindingMode.TwoWay);
