@@ -400,7 +400,14 @@ namespace AMSApp.Host
                     {
                         Name = "video",
                         Tap = () => player.GetType().GetMethod(Member(player, "CurrentState").ToString() == "Playing" ? "Pause" : "Play").Invoke(player, null),
-                        Pick = text => player.GetType().GetProperty("Position").SetValue(player, TimeSpan.FromSeconds(double.Parse(text, CultureInfo.InvariantCulture)))
+                        Pick = text =>
+                        {
+                            // As a seek bar's, the value stays within 0 and the media's length (where it is known).
+                            double seconds = Math.Max(0, double.Parse(text, CultureInfo.InvariantCulture));
+                            if (Member(player, "Duration") is TimeSpan length && length > TimeSpan.Zero)
+                                seconds = Math.Min(seconds, length.TotalSeconds);
+                            player.GetType().GetProperty("Position").SetValue(player, TimeSpan.FromSeconds(seconds));
+                        }
                     }) + " " + video);
                 else
                     Line(video);

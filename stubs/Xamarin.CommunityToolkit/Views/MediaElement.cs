@@ -2,7 +2,8 @@
 // player is here, so the element plays nothing on screen; it keeps the player's state as a platform
 // player reports it: a new Source opens (MediaOpened), then plays when AutoPlay is set or waits
 // stopped; Play and Pause move the state, and Position counts the time played from where it was set (a seek).
-// Duration is the opened media's length, which the platform (stubs/AMSApp.Host) gives once it has read the media.
+// Duration is the opened media's length, which the platform (stubs/AMSApp.Host) gives once it has read the media;
+// once it is known, play stops at the media's end as a platform player's does: the time stays there, the state is Stopped.
 using System;
 using Xamarin.CommunityToolkit.Core;
 using Xamarin.Forms;
@@ -65,7 +66,11 @@ namespace Xamarin.CommunityToolkit.UI.Views
         /// <summary>The time reached, as a platform player reports its position when asked; set, the player seeks there.</summary>
         public TimeSpan Position
         {
-            get => (TimeSpan)GetValue(PositionProperty) + (CurrentState == MediaElementState.Playing ? DateTime.UtcNow - playingSince : TimeSpan.Zero);
+            get
+            {
+                TimeSpan played = (TimeSpan)GetValue(PositionProperty) + (CurrentState == MediaElementState.Playing ? DateTime.UtcNow - playingSince : TimeSpan.Zero);
+                return played > Duration && Duration > TimeSpan.Zero ? Duration.Value : played;
+            }
             set
             {
                 playingSince = DateTime.UtcNow;
@@ -91,8 +96,24 @@ namespace Xamarin.CommunityToolkit.UI.Views
             if (Source == null || CurrentState == MediaElementState.Playing)
                 return;
 
+            // A media played to its end plays again from its start, as a platform player's does.
+            if (Position >= Duration && Duration > TimeSpan.Zero)
+                Position = TimeSpan.Zero;
             playingSince = DateTime.UtcNow;
             CurrentState = MediaElementState.Playing;
+            Device.StartTimer(TimeSpan.FromMilliseconds(100), StopAtEnd);
+        }
+
+        /// <summary>While it plays, checks for the media's end (its length, once known): there the time stays and the state is Stopped.</summary>
+        bool StopAtEnd()
+        {
+            if (CurrentState != MediaElementState.Playing)
+                return false;
+            if (!(Position >= Duration && Duration > TimeSpan.Zero))
+                return true;
+            Position = Duration.Value;
+            CurrentState = MediaElementState.Stopped;
+            return false;
         }
 
         /// <summary>Pauses playback; Position then holds the time played so far.</summary>
@@ -119,14 +140,9 @@ namespace Xamarin.CommunityToolkit.UI.Views
             CurrentState = MediaElementState.Opening;
             MediaOpened?.Invoke(this, EventArgs.Empty);
             if (AutoPlay)
-            {
-                playingSince = DateTime.UtcNow;
-                CurrentState = MediaElementState.Playing;
-            }
+                Play();
             else
-            {
                 CurrentState = MediaElementState.Stopped;
-            }
         }
     }
 }
