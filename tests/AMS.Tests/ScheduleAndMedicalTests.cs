@@ -179,18 +179,41 @@ namespace AMS.Tests
         [Fact]
         public void ExerciseTempoEditedShowsOnItsViewPageAfterDone()
         {
+            EditTempo(ViewExercise(), "4-0-1");
+            Assert.Contains("4-0-1", _app.Show());
+        }
+
+        // Issue 62: an exercise edited twice from its view page reaches the session page with the second edit on the view page's Done.
+        [Fact]
+        public void ExerciseEditedTwiceReachesTheSessionOnTheViewPagesDone()
+        {
+            var shown = ViewExercise();
+            EditTempo(shown, "2-0-2");
+            EditTempo(shown, "4-0-1");
+            _app.Tap(shown.DoneCommand);
+            _app.Current<SCPersonSessionDetailViewModel>();
+            Assert.Contains("4-0-1 Tempo", _app.Show());
+        }
+
+        // The stored session (AddSession) opened from the calendar, then its exercise's view page.
+        SCEntitySessionExerciseViewModel ViewExercise()
+        {
             AddSession();
             var calendar = Open<CalendarViewModel>(MenuItem.Calendar);
             _app.Tap(calendar.SelectCommand, calendar.SelectedCalendar.Items.Single());
             var session = _app.Current<SCPersonSessionDetailViewModel>();
             _app.Run(() => session.GoToSCEntitySessionExerciseViewPageAsync(session.Single()));
-            var shown = _app.Current<SCEntitySessionExerciseViewModel>();
+            return _app.Current<SCEntitySessionExerciseViewModel>();
+        }
+
+        // The view page's Edit, a tempo given on the edit page and its Done, back on the view page.
+        void EditTempo(SCEntitySessionExerciseViewModel shown, string tempo)
+        {
             _app.Tap(shown.EditCommand);
             _app.WaitFor(() => _app.Front is AMSApp.Views.SCEntitySessionExercisePage);
-            _app.Run(() => shown.Item.Tempo = "4-0-1");
+            _app.Run(() => shown.Item.Tempo = tempo);
             _app.Tap(shown.DoneCommand);
             _app.WaitFor(() => _app.Front is AMSApp.Views.SCEntitySessionExerciseViewPage);
-            Assert.Contains("4-0-1", _app.Show());
         }
 
         // A stored session (500) tomorrow at nine with an exercise (600) of 5 reps.

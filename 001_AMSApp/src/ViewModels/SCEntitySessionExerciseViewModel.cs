@@ -697,7 +697,8 @@ namespace AMSApp.ViewModels
         #region Commands
 
         /// <summary>
-        /// Hands the exercise back to the session and closes the page.
+        /// Hands the exercise back to the session and closes the page. The edit page opened by the
+        /// view page's Edit only closes: the view page's own Done hands back its edits and actuals.
         /// </summary>
         public ICommand DoneCommand
         {
@@ -705,7 +706,7 @@ namespace AMSApp.ViewModels
             {
                 _doneCommand = _doneCommand ?? _commandFactory.Create(async s =>
                 {
-                    if (!_readOnly)
+                    if (!_readOnly && _viewNavigationManager == null)
                     {
                         Element.UpdatedById = DALContainer.UserContext.User;
                         Element.DateUpdated = DateTime.UtcNow;
