@@ -97,19 +97,22 @@ namespace Xamarin.CommunityToolkit.UI.Views
                 return;
 
             // A media played to its end plays again from its start, as a platform player's does.
-            if (Position >= Duration && Duration > TimeSpan.Zero)
+            if (AtEnd)
                 Position = TimeSpan.Zero;
             playingSince = DateTime.UtcNow;
             CurrentState = MediaElementState.Playing;
             Device.StartTimer(TimeSpan.FromMilliseconds(100), StopAtEnd);
         }
 
-        /// <summary>While it plays, checks for the media's end (its length, once known): there the time stays and the state is Stopped.</summary>
+        /// <summary>Whether the time has reached the media's end (its length, once known).</summary>
+        bool AtEnd => Duration > TimeSpan.Zero && Position >= Duration;
+
+        /// <summary>While it plays, checks for the media's end: there the time stays and the state is Stopped.</summary>
         bool StopAtEnd()
         {
             if (CurrentState != MediaElementState.Playing)
                 return false;
-            if (!(Position >= Duration && Duration > TimeSpan.Zero))
+            if (!AtEnd)
                 return true;
             Position = Duration.Value;
             CurrentState = MediaElementState.Stopped;
