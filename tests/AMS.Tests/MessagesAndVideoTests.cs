@@ -358,7 +358,10 @@ namespace AMS.Tests
             var c = _app.SignInAs("coach", "coach123");
             var exercises = Open<TabbedViewModel>(c, MenuItem.Videos).Tabs.Select(x => x.Item1).OfType<SelectExerciseViewModel>().Last();
             _app.Tap(exercises.SelectItemCommand, exercises.Items.Single(x => x.Exercise.Title == "Back squat"));
-            _app.Current<ExerciseViewModel>();
+            var exercise = _app.Current<ExerciseViewModel>();
+            // The page, shown (its Appearing sent), gets its videos' addresses from the server first, as a user waits for.
+            _app.Show();
+            _app.WaitFor(() => !exercise.IsBusy);
             _app.Command("tap " + _app.Number("(Video 1)"));
             var player = InFront<CustomMediaElementXamarin>();
             _app.WaitFor(() => player.Source?.ToString().EndsWith("fileId=3") == true && player.CurrentState == Xamarin.CommunityToolkit.UI.Views.MediaElementState.Playing);
