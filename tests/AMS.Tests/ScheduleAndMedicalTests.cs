@@ -195,6 +195,19 @@ namespace AMS.Tests
             Assert.Contains("4-0-1 Tempo", _app.Show());
         }
 
+        // Issue 65: an exercise deleted on the edit page that its view page's Edit opened leaves the session page in front, without it.
+        [Fact]
+        public void ExerciseDeletedOnItsEditPageShowsTheSessionWithoutIt()
+        {
+            var shown = ViewExercise();
+            _app.Tap(shown.EditCommand);
+            _app.WaitFor(() => _app.Front is AMSApp.Views.SCEntitySessionExercisePage);
+            _app.Tap(shown.DeleteCommand);
+            _app.Answer(Strings.Yes);
+            _app.Current<SCPersonSessionDetailViewModel>();
+            Assert.DoesNotContain("Squat", _app.Show());
+        }
+
         // The stored session (AddSession) opened from the calendar, then its exercise's view page.
         SCEntitySessionExerciseViewModel ViewExercise()
         {

@@ -22,7 +22,7 @@ namespace AMSApp.ViewModels
     /// Done hands them back through OnSaveComplete and Delete through OnDelete, and the session
     /// page stores them, with the session, when the session is saved.
     /// </summary>
-    public class SCEntitySessionExerciseViewModel : INotifyPropertyChanged, ISupportNavigationManager
+    public class SCEntitySessionExerciseViewModel : INotifyPropertyChanged, ISupportNavigationManager, ISupportBackNavigation
     {
         private const int NoId = 28;
         private const int MaxSets = 5;
@@ -718,15 +718,35 @@ namespace AMSApp.ViewModels
                         OnSaveComplete?.Invoke(this, new TypedEventArgs<Tuple<SCEntitySessionExercise, Dictionary<SCExerciseFieldType, SCEntitySessionExerciseField>>>(Tuple.Create(Element, Fields)));
                     }
                     await NavigationManager.GetNavigation().PopAsync();
-                    // Closing the edit page shows the view page again, which reads the edited item
-                    // anew (its tempo and other setters raise no change) and navigates on from there.
-                    HasProperty.OnPropertyChanged(string.Empty);
-                    OnPropertyChanged(nameof(Item));
-                    NavigationManager = _viewNavigationManager ?? NavigationManager;
-                    _viewNavigationManager = null;
+                    ReturnToViewPage();
                 });
                 return _doneCommand;
             }
+        }
+
+        /// <summary>
+        /// Closing the edit page shows the view page again, which reads the edited item anew (its
+        /// tempo and other setters raise no change) and navigates on from there.
+        /// </summary>
+        private void ReturnToViewPage()
+        {
+            HasProperty.OnPropertyChanged(string.Empty);
+            OnPropertyChanged(nameof(Item));
+            NavigationManager = _viewNavigationManager ?? NavigationManager;
+            _viewNavigationManager = null;
+        }
+
+        /// <summary>
+        /// The edit page opened by the view page's Edit goes back to the view page as its Done does;
+        /// the view page's own back stays as it is.
+        /// </summary>
+        public Task OnGoBack(OnBackEventArgs args)
+        {
+            if (_viewNavigationManager != null)
+            {
+                ReturnToViewPage();
+            }
+            return Task.CompletedTask;
         }
 
         public ICommand DeleteCommand
@@ -739,6 +759,12 @@ namespace AMSApp.ViewModels
                     {
                         OnDelete?.Invoke(this, new TypedEventArgs<SCEntitySessionExercise>(Element));
                         await NavigationManager.GetNavigation().PopAsync();
+                        // Deleted on the edit page opened by the view page's Edit, the view page closes too.
+                        if (_viewNavigationManager != null)
+                        {
+                            ReturnToViewPage();
+                            await NavigationManager.GetNavigation().PopAsync();
+                        }
                     }
                 });
                 return _deleteCommand;
