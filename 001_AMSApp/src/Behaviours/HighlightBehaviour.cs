@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Runtime.CompilerServices;
 using Xamarin.Forms;
 
 namespace AMSApp.Behaviours
@@ -15,8 +16,8 @@ namespace AMSApp.Behaviours
         /// <summary>
         /// Tracks the recognizer added to each view, so a later change removes exactly that one.
         /// </summary>
-        private static readonly Dictionary<BindableObject, TapGestureRecognizer> _dict =
-            new Dictionary<BindableObject, TapGestureRecognizer>();
+        private static readonly ConditionalWeakTable<BindableObject, TapGestureRecognizer> _dict =
+            new ConditionalWeakTable<BindableObject, TapGestureRecognizer>();
 
         public static bool GetAttachBehaviour(BindableObject view)
         {
@@ -56,7 +57,7 @@ namespace AMSApp.Behaviours
                         // View is not longer attached
                     }
                 });
-                _dict[entry] = tgr;
+                _dict.Add(entry, tgr);
                 entry.GestureRecognizers.Add(tgr);
             }
         }
