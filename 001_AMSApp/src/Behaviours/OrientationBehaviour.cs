@@ -1,3 +1,5 @@
+using System;
+using System.ComponentModel;
 using AMSApp.Helpers;
 using Xamarin.Forms;
 
@@ -30,6 +32,10 @@ namespace AMSApp.Behaviours
             BindableProperty.CreateAttached("AttachBehavior", typeof(bool), typeof(OrientationBehaviour),
                 false,
                 propertyChanged: OnAttachBehaviorChanged);
+
+        static readonly BindableProperty DisplayHandlerProperty =
+            BindableProperty.CreateAttached("DisplayHandler", typeof(PropertyChangedEventHandler),
+                typeof(OrientationBehaviour), null);
 
         public static bool GetAttachBehavior(BindableObject view)
         {
@@ -71,12 +77,33 @@ namespace AMSApp.Behaviours
 
             var display = Resolver.Resolve<IDevice>().Display;
             bool attachBehavior = (bool)newValue;
-            // Only true does anything. False does not undo values already applied.
+            var existing = (PropertyChangedEventHandler)entry.GetValue(DisplayHandlerProperty);
+            if (existing != null)
+            {
+                display.PropertyChanged -= existing;
+                entry.ClearValue(DisplayHandlerProperty);
+            }
+            // False stops further updates but does not undo values already applied.
             if (attachBehavior)
             {
                 // Any property change on the display re-applies the values, not only an
                 // orientation change.
-                display.PropertyChanged += (s, e) => Update(entry, display);
+                var weakEntry = new WeakReference<View>(entry);
+                PropertyChangedEventHandler handler = null;
+                handler = (s, e) =>
+                {
+                    View target;
+                    if (weakEntry.TryGetTarget(out target))
+                    {
+                        Update(target, display);
+                    }
+                    else
+                    {
+                        display.PropertyChanged -= handler;
+                    }
+                };
+                display.PropertyChanged += handler;
+                entry.SetValue(DisplayHandlerProperty, handler);
                 // Applied once now, so the view is right before the first display change.
                 Update(entry, display);
             }
