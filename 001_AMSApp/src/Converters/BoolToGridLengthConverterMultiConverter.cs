@@ -42,13 +42,13 @@ namespace AMSApp.Converters
 						s = str;
 						break;
 					case double d:
-						s = d.ToString();
+						s = d.ToString(CultureInfo.InvariantCulture);
 						break;
 					case GridLength gridLength:
 						s = gridLength.ToString();
 						if (gridLength.IsAbsolute)
 						{
-							s = gridLength.Value.ToString();
+							s = gridLength.Value.ToString(CultureInfo.InvariantCulture);
 						}
 						else if (gridLength.IsAuto)
 						{
@@ -58,11 +58,11 @@ namespace AMSApp.Converters
 						{
 							// Star lengths become, for example, "2*" so the type converter parses
 							// them back as star sizing.
-							s = $"{gridLength.Value}*";
+							s = gridLength.Value.ToString(CultureInfo.InvariantCulture) + "*";
 						}
 						else
 						{
-							s = gridLength.Value.ToString();
+							s = gridLength.Value.ToString(CultureInfo.InvariantCulture);
 						}
 						break;
 				}
