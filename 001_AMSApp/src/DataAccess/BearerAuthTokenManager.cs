@@ -175,7 +175,10 @@ namespace AMSApp.DataAccess
             else
             {
                 _validUntil = DateTime.UtcNow.AddSeconds(bearerToken.expires_in);
-                AppHelper.FPCurrent.Preferences.SetRefreshToken(bearerToken.refresh_token);
+                if (!string.IsNullOrEmpty(bearerToken.refresh_token))
+                {
+                    AppHelper.FPCurrent.Preferences.SetRefreshToken(bearerToken.refresh_token);
+                }
                 _siteUrl = siteUrl;
             }
         }
