@@ -102,6 +102,8 @@ namespace AMSApp.DataAccess
     /// </summary>
     public async void Audit(string text, bool block)
     {
+      try
+      {
       using (HttpClient client = ServiceHelper.GetClient())
       {
         StringContent content = new StringContent(JsonConvert.SerializeObject((object)new MobileAuthServiceClient.AuditParams()
@@ -120,6 +122,11 @@ namespace AMSApp.DataAccess
         }
         responseMessage.Dispose();
         responseMessage = (HttpResponseMessage) null;
+      }
+      }
+      catch (Exception)
+      {
+        // Audit is best effort; a failed post is ignored.
       }
     }
 
