@@ -42,7 +42,7 @@ namespace AMSApp.Helpers.Calendar
             // Id -1 only wins after SortOrder has been applied, so listing -1 in SortOrder moves
             // it.
             if (aId == -1)
-                return -1;
+                return bId == -1 ? 0 : -1;
             if (bId == -1)
                 return 1;
 
