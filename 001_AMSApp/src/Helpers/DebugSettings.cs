@@ -18,29 +18,29 @@ namespace AMSApp.Helpers
 
 		public static DebugSettings Instance => _instance;
 
-		public DebugSettingsItem d1 { get; private set;  } = new DebugSettingsItem("d1");
-		public DebugSettingsItem d2 { get; private set;  } = new DebugSettingsItem("d2");
-		public DebugSettingsItem d3 { get; private set;  } = new DebugSettingsItem("d3");
-		public DebugSettingsItem d4 { get; private set;  } = new DebugSettingsItem("d4");
-		public DebugSettingsItem d5 { get; private set;  } = new DebugSettingsItem("d5");
-		public DebugSettingsItem d6 { get; private set;  } = new DebugSettingsItem("d6");
-		public DebugSettingsItem d7 { get; private set;  } = new DebugSettingsItem("d7");
-		public DebugSettingsItem d8 { get; private set;  } = new DebugSettingsItem("d8");
-		public DebugSettingsItem d9 { get; private set;  } = new DebugSettingsItem("d9");
-		public DebugSettingsItem d10 { get; private set; } = new DebugSettingsItem("d10");
+		public DebugSettingsItem d1 { get; private set;  } = new DebugSettingsItem("d1", false);
+		public DebugSettingsItem d2 { get; private set;  } = new DebugSettingsItem("d2", false);
+		public DebugSettingsItem d3 { get; private set;  } = new DebugSettingsItem("d3", false);
+		public DebugSettingsItem d4 { get; private set;  } = new DebugSettingsItem("d4", false);
+		public DebugSettingsItem d5 { get; private set;  } = new DebugSettingsItem("d5", false);
+		public DebugSettingsItem d6 { get; private set;  } = new DebugSettingsItem("d6", false);
+		public DebugSettingsItem d7 { get; private set;  } = new DebugSettingsItem("d7", false);
+		public DebugSettingsItem d8 { get; private set;  } = new DebugSettingsItem("d8", false);
+		public DebugSettingsItem d9 { get; private set;  } = new DebugSettingsItem("d9", false);
+		public DebugSettingsItem d10 { get; private set; } = new DebugSettingsItem("d10", false);
 		public DebugSettingsItem d11 { get; private set; } = new DebugSettingsItem("d11", true);
-		public DebugSettingsItem d12 { get; private set; } = new DebugSettingsItem("d12");
-		public DebugSettingsItem d13 { get; private set; } = new DebugSettingsItem("d13");
-		public DebugSettingsItem d14 { get; private set; } = new DebugSettingsItem("d14");
-		public DebugSettingsItem d15 { get; private set; } = new DebugSettingsItem("d15");
-		public DebugSettingsItem d16 { get; private set; } = new DebugSettingsItem("d16");
-		public DebugSettingsItem d17 { get; private set; } = new DebugSettingsItem("d17");
-		public DebugSettingsItem d18 { get; private set; } = new DebugSettingsItem("d18");
-		public DebugSettingsItem d19 { get; private set; } = new DebugSettingsItem("d19");
-		public DebugSettingsItem d20 { get; private set; } = new DebugSettingsItem("d20");
-		public DebugSettingsItem d21 { get; private set; } = new DebugSettingsItem("d21");
-		public DebugSettingsItem d22 { get; private set; } = new DebugSettingsItem("d22");
-		public DebugSettingsItem d23 { get; private set; } = new DebugSettingsItem("d23");
+		public DebugSettingsItem d12 { get; private set; } = new DebugSettingsItem("d12", false);
+		public DebugSettingsItem d13 { get; private set; } = new DebugSettingsItem("d13", false);
+		public DebugSettingsItem d14 { get; private set; } = new DebugSettingsItem("d14", false);
+		public DebugSettingsItem d15 { get; private set; } = new DebugSettingsItem("d15", false);
+		public DebugSettingsItem d16 { get; private set; } = new DebugSettingsItem("d16", false);
+		public DebugSettingsItem d17 { get; private set; } = new DebugSettingsItem("d17", false);
+		public DebugSettingsItem d18 { get; private set; } = new DebugSettingsItem("d18", false);
+		public DebugSettingsItem d19 { get; private set; } = new DebugSettingsItem("d19", false);
+		public DebugSettingsItem d20 { get; private set; } = new DebugSettingsItem("d20", false);
+		public DebugSettingsItem d21 { get; private set; } = new DebugSettingsItem("d21", false);
+		public DebugSettingsItem d22 { get; private set; } = new DebugSettingsItem("d22", false);
+		public DebugSettingsItem d23 { get; private set; } = new DebugSettingsItem("d23", false);
 
 		private ICommandFactory _commandFactory = Resolver.Resolve<ICommandFactory>();
 
