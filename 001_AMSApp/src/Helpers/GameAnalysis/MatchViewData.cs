@@ -157,7 +157,7 @@ namespace AMSApp.Helpers.GameAnalysis {
 								bool ballInPlay;
 								// The team index picks an entry of matchTeamIds inside the
 								// condition builder. A negative index means no team filter.
-								var fnIfTrxPassesFilters = GetTrxSqlConditionFromMatchView(matchViewXml, gaDataAccess, matchId, matchTeamIds, "Summary", i, j, teamIndex, null, out ballInPlay);
+								var fnIfTrxPassesFilters = GetTrxSqlConditionFromMatchView(matchViewXml, gaDataAccess, matchId, matchTeamIds, "Summary", i, summaryData.Rows[j].TeamALinkParams.RowIndex, teamIndex, null, out ballInPlay);
 
 								// The flag records whether the row's expression uses contact
 								// types. It decides further down whether the rows are narrowed to
