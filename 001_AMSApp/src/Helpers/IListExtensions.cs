@@ -126,15 +126,16 @@ namespace AMSApp.Helpers
             {
                 T toCompare;
                 var itemKey = getKey(existingItem);
-                // Only items whose matching new item is a different instance, or not equal, are
-                // handled; equal items keep their place.
-                if (newItemsDict.TryGetValue(itemKey, out toCompare) && (!existingItem.Equals(toCompare)))
+                // Every item whose key is in the new list is moved to its new index; new values
+                // are only taken over when the matching new item is not equal.
+                if (newItemsDict.TryGetValue(itemKey, out toCompare))
                 {
                     if (updateItem != null)
                     {
                         // With updateItem, the existing instance keeps its identity, takes the new
                         // values and moves to the new index.
-                        updateItem(existingItem, toCompare);
+                        if (!existingItem.Equals(toCompare))
+                            updateItem(existingItem, toCompare);
                         var oldPos = existingItems.IndexOf(existingItem);
                         var newPos = existingItemsLookup.TryGetValue(toCompare, out var i) ? i : -1;
                         if (oldPos != newPos)
@@ -175,6 +176,10 @@ namespace AMSApp.Helpers
                                     existingItems.Add(toCompare);
                                 }
                             }
+                        }
+                        else if (oldPos >= 0 && !existingItem.Equals(toCompare))
+                        {
+                            existingItems[oldPos] = toCompare;
                         }
                     }
                 }
