@@ -71,8 +71,8 @@ namespace AMSApp.Helpers
 
 
         /// <summary>
-        /// Keeps only the controls that are VisualElements; the predicate always returns true, so
-        /// no control is dropped for being hidden.
+        /// Keeps only the controls that are VisualElements and are visible along with all of their
+        /// visual ancestors.
         /// </summary>
         private static List<ITabStopElement> GetVisibleControls(IEnumerable<ITabStopElement> controls)
         {
@@ -80,13 +80,13 @@ namespace AMSApp.Helpers
             {
                 var toCheck = y.IsVisible;
                 var parent = y?.Parent as VisualElement;
-                while (parent != null && !parent.IsVisible && toCheck)
+                while (parent != null && toCheck)
                 {
+                    toCheck = parent.IsVisible;
                     parent = parent.Parent as VisualElement;
-                    toCheck = parent?.IsVisible ?? false;
                 }
 
-                return true;
+                return toCheck;
             }).Select<VisualElement, ITabStopElement>(y => y).ToList();
         }
 
@@ -144,14 +144,15 @@ namespace AMSApp.Helpers
 
             ITabStopElement control2Focus = null;
 
-            // True when any layout renderer on the page directly holds an FPTableView, in which
-            // case the groups are built from the table around element.
+            // True when any layout renderer on the page directly holds an FPTableView and element
+            // lies inside a table, in which case the groups are built from the table around element.
             if (tabIndexes.Any(kvp => kvp.Value.Where(c => c is LayoutRenderer)
                 .Select(c => c as LayoutRenderer)
-                .Any(lr => lr.Children.Any(child => child.GetType() == typeof(FPTableView)))))
+                .Any(lr => lr.Children.Any(child => child.GetType() == typeof(FPTableView))))
+                && VisualTreeHelper.GetAncestor<FPTableView>(element) != null)
             {
                 // Takes every view inside each FPViewCell of the enclosing table, keeps the listed
-                // types and groups them by tab index; GetAncestor must find a table or Root fails.
+                // types and groups them by tab index; the enclosing table is known to exist here.
                 var groupByIndex = GetVisibleControls(VisualTreeHelper
                     .GetAncestor<FPTableView>(element).Root.Where(x => x != null).ToList()
                     .SelectMany(y => y.SelectMany(z =>
