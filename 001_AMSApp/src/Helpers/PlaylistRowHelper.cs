@@ -190,7 +190,7 @@ namespace AMSApp.Helpers
             // A video angle of "-" means the row's file counts for any angle. The lookup strips
             // the extension and ignores case.
             if (AnglesAreEqual(currentAngle, videoAngle) || videoAngle == '-'.ToString(CultureInfo.InvariantCulture))
-                hasLocalVideo = localVideoFileNames.Contains(Path.GetFileNameWithoutExtension(fileName), StringComparer.OrdinalIgnoreCase);
+                hasLocalVideo = HasVideo(localVideoFileNames, fileName);
 
             return hasLocalVideo;
         }
