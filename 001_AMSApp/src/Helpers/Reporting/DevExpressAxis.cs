@@ -251,13 +251,13 @@ namespace AMSApp.Helpers.Reporting
 		/// </summary>
 		public double MinNumericValue {
 			get {
-				return (_axis as NumericAxisX)?.Range.Min ?? 0;
+				return (_axis as NumericAxisX)?.Range?.Min ?? 0;
 			}
 		}
 
 		public double MaxNumericValue {
 			get {
-				return (_axis as NumericAxisX)?.Range.Max ?? 1;
+				return (_axis as NumericAxisX)?.Range?.Max ?? 1;
 			}
 		}
 
