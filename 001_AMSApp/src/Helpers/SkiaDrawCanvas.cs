@@ -182,7 +182,8 @@ namespace AMSApp.Helpers
             SKPaint linePaint = new SKPaint
             {
                 Color = SKColor.Parse(lineColorArgb.ToString(hexStringFormat)),
-                StrokeWidth = lineThickness
+                StrokeWidth = lineThickness,
+                StrokeCap = DrawCanvasDashStyleToSKStrokeCap(dashStyle)
             };
 
             SKPathEffect pathEffect = DrawCanvasDashStyleToSKPathEffect(dashStyle, lineThickness);
