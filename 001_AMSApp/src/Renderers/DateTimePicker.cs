@@ -14,10 +14,10 @@ namespace AMSApp.Renderers
     {
         readonly IFPDevice _device = Resolver.Resolve<IFPDevice>();
         /// <summary>
-        /// Instance field, so each picker builds its own property; DateTime defaults to the moment
-        /// the property is created, not zero.
+        /// Static field shared by all pickers; DateTime defaults to the moment each picker is
+        /// created, not zero.
         /// </summary>
-        readonly BindableProperty DateTimeProperty = BindableProperty.Create("DateTime", typeof(System.DateTime), typeof(DateTimePicker), System.DateTime.Now, BindingMode.TwoWay, propertyChanged: DTPropertyChanged);
+        public static readonly BindableProperty DateTimeProperty = BindableProperty.Create("DateTime", typeof(System.DateTime), typeof(DateTimePicker), System.DateTime.Now, BindingMode.TwoWay, propertyChanged: DTPropertyChanged, defaultValueCreator: b => System.DateTime.Now);
 
         public FPDatePickerView _datePicker { get; private set; } = new FPDatePickerView
         {
@@ -240,7 +240,14 @@ namespace AMSApp.Renderers
             }
         }
 
-        public static readonly BindableProperty AllowNullProperty = BindableProperty.Create("AllowNull", typeof(bool), typeof(DateTimePicker), false, BindingMode.OneWay);
+        public static readonly BindableProperty AllowNullProperty = BindableProperty.Create("AllowNull", typeof(bool), typeof(DateTimePicker), false, BindingMode.OneWay, propertyChanged: AllowNullPropertyChanged);
+
+        private static void AllowNullPropertyChanged(BindableObject bindable, object oldValue, object newValue)
+        {
+            var picker = (DateTimePicker)bindable;
+            picker._datePicker.AllowNull = (bool)newValue;
+            picker._timePicker.AllowNull = false;
+        }
         public bool AllowNull
         {
             get { return (bool)GetValue(AllowNullProperty); }
