@@ -99,6 +99,7 @@ namespace AMSApp.Renderers
         /// </summary>
         private async void ExtendedWebView_Navigating(object sender, WebNavigatingEventArgs e)
         {
+            e.Cancel = true;
             try
             {
                 await Launcher.OpenAsync(new System.Uri(e.Url));
