@@ -671,9 +671,9 @@ namespace AMSApp.Renderers
 
                         var x = Params.Panel;
                         var backgroundColor = GetBackgroundColorOrDefault(x, FPColor.Transparent);
-                        // This throws if the renderer is not yet inside a Page. The value is not
+                        // This is null if the renderer is not yet inside a Page. The value is not
                         // used afterwards.
-                        var width = VisualTreeHelper.GetAncestor<Page>(this).Width;
+                        var width = VisualTreeHelper.GetAncestor<Page>(this)?.Width;
                         if (reportHeaderFooterContainer != null)
                         {
                             //Find the header footer elements.
