@@ -284,7 +284,7 @@ namespace AMSApp.Renderers
         static void OnSelectedItemChanged(BindableObject bindable, object oldvalue, object newvalue)
         {
             FPStackLayoutView picker = bindable as FPStackLayoutView;
-            if (newvalue != null)
+            if (newvalue != null && picker._buttonItems != null)
             {
                 SetSelected(picker, newvalue, picker._buttonItems,false);
             }
@@ -527,6 +527,7 @@ namespace AMSApp.Renderers
                                 button.Text = text.ToString();
                         }
 
+                        _accessibilityProperties.SetFontAutoScalingEnabled(button, picker.FontAutoScalingEnabled);
                         picker.Children.Add(button);
                     }
                 }
