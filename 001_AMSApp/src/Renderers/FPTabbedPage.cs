@@ -34,11 +34,11 @@ namespace AMSApp.Renderers
         {
             get
             {
-                return (bool)GetValue(FPContentPage.UseSafeAreaProperty);
+                return (bool)GetValue(FPTabbedPage.UseSafeAreaProperty);
             }
             set
             {
-                SetValue(FPContentPage.UseSafeAreaProperty, value);
+                SetValue(FPTabbedPage.UseSafeAreaProperty, value);
             }
         }
 
