@@ -250,7 +250,7 @@ namespace AMSApp.Renderers
             // In Default mode, the size used for scaling is the size of the inner AbsoluteLayout
             // rather than this view's own allocation. That inner layout may be taller than the
             // visible area because it scrolls.
-            if (Model.Mode == LayoutRenderMode.Default && Content != null)
+            if (Model != null && Model.Mode == LayoutRenderMode.Default && Content != null)
             {
                 if ((Content as ScrollView) is ScrollView scrollView)
                 {
