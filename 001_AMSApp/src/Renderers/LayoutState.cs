@@ -280,11 +280,10 @@ public partial class LayoutState
                 {
                     linkButton.Clicked += (async (sender, e) =>
                     {
-                        // An empty link does nothing. A link that is not an absolute URI makes the
-                        // Uri constructor throw inside the async click handler.
-                        if (!string.IsNullOrEmpty(layoutField.LinkValue))
+                        // An empty link, or one that is not an absolute URI, does nothing.
+                        if (!string.IsNullOrEmpty(layoutField.LinkValue) && Uri.TryCreate(layoutField.LinkValue, UriKind.Absolute, out var linkUri))
                         {
-                            await Xamarin.Essentials.Launcher.OpenAsync(new Uri(layoutField.LinkValue));
+                            await Xamarin.Essentials.Launcher.OpenAsync(linkUri);
                         }
 
                     });
