@@ -135,7 +135,8 @@ namespace AMSApp.Renderers
         {
             // The id is updated before MatchChanged is raised so handlers read the new value; the
             // modal closes only afterwards.
-            MatchId = e.Item.Match.MatchId;
+            _matchId = e.Item.Match.MatchId;
+            UpdateMatchText(_matchId);
             MatchChanged?.Invoke(this, new EventArgs());
 
             await Navigation.PopModalAsync();
