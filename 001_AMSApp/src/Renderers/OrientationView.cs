@@ -33,8 +33,19 @@ namespace AMSApp.Renderers
         {
             _display=DeviceHelper.Instance.Display;
 
-            // The view follows the shared display object for its whole lifetime.
-            _display.PropertyChanged+=OrientationView_PropertyChanged;
+            // The view follows the shared display object for its whole lifetime. The handler holds
+            // the view weakly and removes itself once the view is collected.
+            var view=new WeakReference<OrientationView>(this);
+            var display=_display;
+            PropertyChangedEventHandler handler=null;
+            handler=(s, e) =>
+            {
+                if (view.TryGetTarget(out var target))
+                    target.OrientationView_PropertyChanged(s, e);
+                else
+                    display.PropertyChanged-=handler;
+            };
+            _display.PropertyChanged+=handler;
         }
 
         private void OrientationView_PropertyChanged(object sender, PropertyChangedEventArgs e)
@@ -58,6 +69,9 @@ namespace AMSApp.Renderers
             {
                 Children.Add(OnPortrait);
                 Children.Add(OnLandscape);
+
+                OnPortrait.IsVisible=_display.Portrait;
+                OnLandscape.IsVisible=!_display.Portrait;
 
                 AbsoluteLayout.SetLayoutFlags(OnPortrait, AbsoluteLayoutFlags.All);
                 AbsoluteLayout.SetLayoutFlags(OnLandscape, AbsoluteLayoutFlags.All);
