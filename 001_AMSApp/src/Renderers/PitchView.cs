@@ -175,8 +175,12 @@ namespace AMSApp.Renderers
             height = this.Height;
 
             // Labels are only rebuilt when the orientation flips; a resize that keeps the same
-            // orientation just returns, because the grid is rescaled on the next paint instead.
-            if (isVerticalBefore == IsPitchVertical) return;
+            // orientation only requests a repaint, and the grid is rescaled during that paint.
+            if (isVerticalBefore == IsPitchVertical)
+            {
+                _skCanvas.InvalidateSurface();
+                return;
+            }
             if (!CanDrawZoneCheckboxesLabels) return;
 
             GenerateZonesCheckboxesLabels(Zones, ZoneCheckableItems, IsPitchVertical);
