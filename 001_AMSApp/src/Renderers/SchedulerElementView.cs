@@ -73,6 +73,7 @@ namespace AMSApp.Renderers
             Bind();
 
             Children.Clear();
+            _uiElementsDictionary.Clear();
 
             Draw();
         }
@@ -100,9 +101,10 @@ namespace AMSApp.Renderers
         {
             base.OnPropertyChanged(propertyName);
 
-            if (propertyName == SchedulerView.ItemsSourceProperty.PropertyName)
+            if (propertyName == DataSourceProperty.PropertyName)
             {
                 Bind();
+                Draw();
             }
         }
 
@@ -121,7 +123,7 @@ namespace AMSApp.Renderers
         {
             // Drawing needs both the data and the scheduler's date range. Until both are set,
             // nothing is created.
-            if (DataSource != null && SchedulerView != null)
+            if (DataSource != null && DataSource.ItemsSource != null && SchedulerView != null)
             {
                 this.BackgroundColor = Color.Transparent;
 
@@ -260,10 +262,10 @@ namespace AMSApp.Renderers
             double elementLength = elementEnd.Subtract(elementStart).TotalMilliseconds;
             double startPixels = (elementStart.Subtract(overallStart).TotalMilliseconds / overallLength);
             double widthPixels = elementLength / overallLength;
-            double leftPosition = startPixels / (1 - widthPixels);
+            double leftPosition = widthPixels == 1 ? 0 : startPixels / (1 - widthPixels);
 
-            // A zero-length overall range gives 0/0, and a full-width item starting at the range
-            // start gives 0/0 for X. Both give NaN and fall back to a zero-width rectangle.
+            // A zero-length overall range gives 0/0, which gives NaN and falls back to a
+            // zero-width rectangle. A full-width item is placed at X 0.
             if (double.IsNaN(leftPosition) || double.IsNaN(widthPixels))
             {
                 return new Rectangle(0, 0, 0, 1);
