@@ -218,6 +218,7 @@ namespace AMSApp.Renderers
                 {
                     ((SchedulerElementView)item.Value.Item1.Content).Redraw();
                 }
+                UpdateDate();
             }
             else if (propertyName == DateProperty.PropertyName)
             {
