@@ -30,8 +30,19 @@ namespace AMSApp.Renderers
 		public WizardLayoutRenderer() 
 		{
 			// Display changes rerun sizing as well, and the scaling pass is skipped when the size
-			// is unchanged.
-			_device.Display.PropertyChanged += Display_PropertyChanged;
+			// is unchanged. The handler holds the layout weakly and removes itself once the layout
+			// is collected, so a closed wizard page is not kept alive by the display.
+			var display = _device.Display;
+			var layout = new WeakReference<WizardLayoutRenderer>(this);
+			System.ComponentModel.PropertyChangedEventHandler handler = null;
+			handler = (s, e) =>
+			{
+				if (layout.TryGetTarget(out var target))
+					target.Display_PropertyChanged(s, e);
+				else
+					display.PropertyChanged -= handler;
+			};
+			display.PropertyChanged += handler;
 		}
 
 		protected override void OnSizeAllocated(double width, double height)
