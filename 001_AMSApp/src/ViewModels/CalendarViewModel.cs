@@ -319,6 +319,10 @@ namespace AMSApp.ViewModels
                 }
                 taskCompletionSource.TrySetResult(model);
             }
+            else
+            {
+                taskCompletionSource.TrySetResult(model);
+            }
             return await taskCompletionSource.Task;
         }
 
