@@ -80,7 +80,7 @@ namespace AMSApp.ViewModels
 				var supportedAngles = GetSupportedAngles(CurrentPlaylistRow, VideoPlayerViewModel.SelectedQualityLevelId);
 				foreach (var angle in supportedAngles)
 				{
-					var offset = PlaylistRowHelper.GetOffsetByAngle(VideoPlayerViewModel.Angle.Main, periodOffsetDictionary, matchVideos, CurrentPlaylistRow);
+					var offset = PlaylistRowHelper.GetOffsetByAngle(angle, periodOffsetDictionary, matchVideos, CurrentPlaylistRow);
 					// Each supported angle gets a seek target; IgnoreIfSeeking is false so the
 					// jump is applied even while a seek is already running.
 					mainSeekTimes[angle] = new SeekParams
