@@ -145,7 +145,7 @@ namespace AMSApp.ViewModels
 			_isPlayingFromPlaylist = true;
 			// The video jumps to the thread's position only when it has a match or file; otherwise
 			// editing opens without playback.
-			if (thread.HasMatchOrFilename)
+			if (thread != null && thread.HasMatchOrFilename)
 			{
 				await DoPlayItem(thread);
 			}
