@@ -357,7 +357,7 @@ namespace AMSApp.ViewModels
                 await NavigationManager.GetDialog().DisplayAlert(AMSStrings.SyncInProgress, AMSStrings.PleaseWaitUntilTheSyncProcessHasCompleted, AMSStrings.OK);
 
             }
-            else
+            else if (await NavigationManager.GetDialog().DisplayAlert(AMSStrings.Confirm, AMSStrings.AreYouSureYouWantToDeleteThisItem, AMSStrings.OK, AMSStrings.Cancel))
             {
                     // Thread and comment rows are collected before the conversation is deleted, as
                     // the removals below depend on them.
@@ -407,6 +407,11 @@ namespace AMSApp.ViewModels
         {
             var dataSourceKey = ConversationsViewModel.GetDataSourceKey(ConversationsViewModel.SchedulerElementType.Conversation, conversation.Id.ToString(CultureInfo.InvariantCulture));
 
+
+            if (SchedulerDataSource is null)
+            {
+                return;
+            }
 
             // On delete the data source is removed even when no match was found, in which case a
             // null entry is passed to Remove.
