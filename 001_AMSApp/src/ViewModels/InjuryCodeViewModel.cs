@@ -480,6 +480,9 @@ namespace AMSApp.ViewModels
         {
             if (SelectedCategoryItem != null)
                 _selectedCategory2 = SelectedCategoryItem.Value;
+
+            int[] foundCategories = new int[] { };
+            LoadInjuryListBox(ref foundCategories);
          
             GotoState(PageState2.SelectInjuryCode, false);
             LoadHeadings(PageState2.SelectInjuryCode, false);
