@@ -398,7 +398,7 @@ namespace AMSApp.ViewModels
                     UserCanAddAsSelf = permission.CanViewIfAboutMe;
                     // More than one viewable person opens the person picker. With exactly one or
                     // none, the self-add branch is tried next.
-                    UserCanAddAsSeveral = peopleCanView.ToList().Count > 1;
+                    UserCanAddAsSeveral = layout != null && peopleCanView.ToList().Count > 1;
                 }
 
                 IAMSStrings amsStrings = layoutPage.AMSStrings;
