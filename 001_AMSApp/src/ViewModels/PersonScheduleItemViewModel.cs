@@ -155,7 +155,7 @@ namespace AMSApp.ViewModels
                 // whenever it is evaluated.
                 using (IAppDataAccess iDAL = _dalContainer.OpenDAL())
                 {
-                    return _helper.CanEdit(iDAL, Item.PersonId, Item.CreatedById);
+                    return _helper != null && _helper.CanEdit(iDAL, Item.PersonId, Item.CreatedById);
                 }
             }
         }
@@ -621,8 +621,8 @@ namespace AMSApp.ViewModels
                 Surface = code.GetText(FPCodeTypeId.PlayingSurface, Tournament.SurfaceId);
                 Gender = GetGender(code, Tournament, AMSStrings);
                 Type = ScheduleHelper.TypeText(iDAL, Item);
-                Name = _helper.GetName(iDAL, Item.PersonId);
-                ImageUrl = _helper.GetImageUrl(iDAL, Item.PersonId, DALContainer.Preferences.GetStoredSiteId());
+                Name = _helper?.GetName(iDAL, Item.PersonId);
+                ImageUrl = _helper?.GetImageUrl(iDAL, Item.PersonId, DALContainer.Preferences.GetStoredSiteId());
             }
             IsBusy = false;
         }
