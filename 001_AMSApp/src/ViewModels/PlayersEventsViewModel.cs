@@ -330,7 +330,7 @@ namespace AMSApp.ViewModels
         /// Each command is created once on first access and then reused.
         /// </summary>
         public ICommand ChangeStateAllClubsCommand =>
-            _changeStateAllClubsCommand ?? (_changeStateAllClubsCommand = _commandFactory.Create(() => { AllClubs = !AllClubs; }));
+            _changeStateAllClubsCommand ?? (_changeStateAllClubsCommand = _commandFactory.Create(async _ => { AllClubs = !AllClubs; await Load(false); }));
 
         public ICommand ChangeStateAllPlayersCommand =>
             _changeStateAllPlayersCommand ?? (_changeStateAllPlayersCommand =
@@ -412,7 +412,7 @@ namespace AMSApp.ViewModels
                     Zones = Zones.Where(x => x.Checked).Select(x => ((ZoneCheckableItem)x).Value).ToArray(),
                     SourceEvents = SourceEvents.Where(x => x.Checked).Select(x => ((IGenericCheckableItem<string>)x).Value).ToArray(),
                     CallType = callType,
-                    SourceLevel = ((EventRefStatLevelCheckableItem)SelectedSourceLevel).Value,
+                    SourceLevel = ((EventRefStatLevelCheckableItem)SelectedSourceLevel)?.Value ?? 0,
                     Officials = _selectMatchViewModel.SelectedOfficialIds.ToArray(),
                     Seasons = _selectMatchViewModel.SelectedSeasonsIds,
                     Series = _selectMatchViewModel.SelectedSeriesIds,
