@@ -228,7 +228,7 @@ namespace AMSApp.ViewModels
                     // delete the current reminder
                     using (IAppDataAccess dal = DALContainer.OpenDAL())
                     {
-                        Reminder.Delete(dal, DALContainer.UserContext, _notificationStore, _reminder.LayoutId); // delete just this one
+                        Reminder.Delete(dal, DALContainer.UserContext, _notificationStore, _originalLayoutId); // delete just this one
                                                                                                                 // set pending upload
                         var preference = PersonPreferenceDataAccess.FindPersonPreferenceOrDefault(dal, DALContainer.UserContext.User, DALContainer.UserContext.Role, DALContainer.UserContext.RoleMembership, DALContainer.UserContext.Region, FenlaNor.AMS.Metadata.PreferenceStringIds.IOSAssessmentEntryReminder);
                         // A pending upload is only written when a reminder preference row exists.
