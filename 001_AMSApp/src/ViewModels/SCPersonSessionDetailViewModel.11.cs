@@ -491,17 +491,19 @@ namespace AMSApp.ViewModels
         }
 
         /// <summary>
-        /// Keyed by EntitySessionExerciseId across all the chosen sessions; ToDictionary throws if
-        /// two rows share an id, for example several unsaved rows with the same default id.
+        /// Keyed by EntitySessionExerciseId across all the chosen sessions; when two rows share an
+        /// id, for example several unsaved rows with the same default id, the first row's fields
+        /// are kept.
         /// </summary>
         private Dictionary<int, Dictionary<SCExerciseFieldType, SCEntitySessionExerciseField>> GetEntitySessionFields(ICollection<int> personSessionIds)
         {
             return _personSessionIdToExercises
                 .Where(x => personSessionIds.Contains(x.Key))
                 .SelectMany(x => x.Value)
+                .GroupBy(entitySessionExerciseListItem => entitySessionExerciseListItem.Element.EntitySessionExerciseId)
                 .ToDictionary(
-                    entitySessionExerciseListItem => entitySessionExerciseListItem.Element.EntitySessionExerciseId, 
-                    x => x.Fields);
+                    g => g.Key, 
+                    g => g.First().Fields);
         }
 
         /// <summary>
