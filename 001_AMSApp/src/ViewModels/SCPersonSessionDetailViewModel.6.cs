@@ -391,6 +391,7 @@ namespace AMSApp.ViewModels
             to.Location = from.Location;
             to.LocationId = from.LocationId;
             to.SurfaceId = from.SurfaceId;
+            to.Description = from.Description;
             to.DateSession = from.DateSession;
             to.DateSessionEnd = from.DateSessionEnd;
             to.TimeMinutes = from.TimeMinutes;
