@@ -896,7 +896,7 @@ namespace AMSApp.ViewModels
             using (var dataAccess = DALContainer.OpenDAL())
             {
                 var calendarItemPropertiesManager = new CalendarItemPropertiesManager(dataAccess, this.Store);
-                var sessions = new SCPersonSession[]{this.Item};
+                var sessions = new SCPersonSession[]{session};
                 calendarItemPropertiesManager.LoadSessions(sessions);
                 this.Item = session;
 
