@@ -515,7 +515,7 @@ namespace AMSApp.ViewModels
 
                 // Reloads from the local store even when offline or when the fetch returned
                 // nothing new.
-                await Task.Run(() => { Load(); });
+                Load();
 
                 IsFetchingPreviousAssessments = false;
 
@@ -562,7 +562,7 @@ namespace AMSApp.ViewModels
 
             // Load runs after the fetch so it reads the local store, including rows that sync just
             // wrote. It still runs when offline, showing whatever is stored locally.
-            await Task.Run(() => { Load(); });
+            Load();
 
             IsBusy = false;
         }
