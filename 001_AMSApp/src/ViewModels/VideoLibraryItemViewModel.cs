@@ -109,17 +109,17 @@ namespace AMSApp.ViewModels
                 return _openMenuCommand ?? (_openMenuCommand = _commandFactory.Create<SCExerciseCommentItem>(async (item) =>
                 {
                     var options = new List<string>();
-                    // Delete is passed as the destructive button, so it appears for every comment.
+                    // Delete is passed as the destructive button only when CanDelete is true.
                     // Edit is added only when CanDelete is true.
                     if (item.CanDelete)
                     {
                         options.Add(AMSStrings.Edit);
                     }
 
-                    string action = await NavigationManager.GetDialog().DisplayActionSheet(AMSStrings.Options, AMSStrings.Cancel, AMSStrings.Delete, options.ToArray());
+                    string action = await NavigationManager.GetDialog().DisplayActionSheet(AMSStrings.Options, AMSStrings.Cancel, item.CanDelete ? AMSStrings.Delete : null, options.ToArray());
 
                     // Cancel or dismissing the sheet matches neither branch, so nothing happens.
-                    if (action == AMSStrings.Delete)
+                    if (action == AMSStrings.Delete && item.CanDelete)
                     {
                         await DeleteAsync(item);
                     }
