@@ -31,7 +31,21 @@ namespace AMSApp.Views
 
         string[] _selectedBodyPartLateralities;
         public static readonly BindableProperty SelectedValueProperty =
-            BindableProperty.Create("SelectedValue", typeof(BodyAreaWithLaterality), typeof(BackBodyChartControl), null, BindingMode.TwoWay);
+            BindableProperty.Create("SelectedValue", typeof(BodyAreaWithLaterality), typeof(BackBodyChartControl), null, BindingMode.TwoWay, propertyChanged: OnSelectedValueChanged);
+
+        private static void OnSelectedValueChanged(BindableObject bindable, object oldValue, object newValue)
+        {
+            var control = (BackBodyChartControl)bindable;
+            var value = newValue as BodyAreaWithLaterality;
+            if (value == null)
+            {
+                control.ClearSelectedElements();
+            }
+            else
+            {
+                control.SelectBodyPartByLaterality(value.BodyArea, value.Laterality);
+            }
+        }
         int _selectedIndex;
         bool _isBodyChartSelection;
 
