@@ -4,6 +4,6 @@ using FFImageLoading.Forms;
 using FenlaNor.AMS.Xamarin.Forms;
 
 namespace AMSApp.Views {
-    public partial class CalendarPage : global::AMMSAppPlaceholderGuard {
+    public partial class CalendarPage {
     }
 }
