@@ -9,7 +9,7 @@ namespace AMSApp.Views
     /// Records which XAML markup file this page's layout comes from.
     /// </summary>
     [XamlFilePath ("Views\\CalendarPage.xaml")]
-    public class CalendarPage : FPContentPage
+    public partial class CalendarPage : FPContentPage
     {
 
     }
