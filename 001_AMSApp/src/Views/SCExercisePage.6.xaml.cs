@@ -41,7 +41,7 @@ namespace AMSApp.Views
                 // Each result is ANDed into its flag, so one failing control marks the whole reset
                 // as failed, but the loop still resets every remaining control.
                 clearAssetDataSucceeded &= await control.ClearValueAsync().ConfigureAwait(true);
-                removeExercisesSucceeded &= await control.RemoveExercisesAsync().ConfigureAwait(false);
+                removeExercisesSucceeded &= await control.RemoveExercisesAsync().ConfigureAwait(true);
                 control.ResetMediaCommand();
             }
 
@@ -56,7 +56,7 @@ namespace AMSApp.Views
             // The order matters: the exercise is cleared and parsed again before the grid is
             // emptied and rebuilt from it, so the rebuilt grid reflects the cleared data.
             Exercise.Clear();
-            await OrchestratorParser.OrchestrateParserAsync(Exercise).ConfigureAwait(false);
+            await OrchestratorParser.OrchestrateParserAsync(Exercise).ConfigureAwait(true);
             DynamicGrid.Clear();
             // ConfigureAwait(true) brings execution back to the captured context before the
             // synopsis and description properties are set.
