@@ -148,7 +148,7 @@ namespace AMSApp.Views
             var docs = vidObj.Metadata?.GetProperty("documents").Value as IList<object>;
             // The primary document is the first entry whose PrimaryDocument value reads "true" in
             // any case; without one, path stays null and the item has no Source.
-            var primary = docs?.OfType<IDictionary<string, object>>().FirstOrDefault(d => equalsRef(d["PrimaryDocument"]?.ToString(), "true"));
+            var primary = docs?.OfType<IDictionary<string, object>>().FirstOrDefault(d => d.TryGetValue("PrimaryDocument", out var pd) && equalsRef(pd?.ToString(), "true"));
             var id = vidObj.Metadata?.GetProperty("ItemId").Value?.ToString();
             var title = vidObj.Metadata?.GetProperty("Title").Value?.ToString();
             // An unparseable or missing VideoTypeId falls back to Generic.
