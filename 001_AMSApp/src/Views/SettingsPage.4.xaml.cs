@@ -27,10 +27,15 @@
       public SettingsPage()
       {
         InitializeComponent();
-        // The page content is replaced by code-built views after InitializeComponent, so anything
-        // laid out in the XAML is discarded. All bindings resolve against the BindingContext set
+        // The page content laid out in the XAML is kept, and the code-built views are placed after
+        // it. All bindings resolve against the BindingContext set
         // from outside; until it is set, every control shows its default value.
-        Content = new ScrollView { Content = CreateSettingsSections() };
+        var xamlContent = Content;
+        var sections = new StackLayout();
+        if (xamlContent != null)
+          sections.Children.Add(xamlContent);
+        sections.Children.Add(CreateSettingsSections());
+        Content = new ScrollView { Content = sections };
       }
       #endregion
       #region Overrides
