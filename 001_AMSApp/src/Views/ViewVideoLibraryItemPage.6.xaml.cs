@@ -393,8 +393,8 @@ namespace AMSApp.Views
         {
             try
             {
-                // Using as returns null instead of throwing when the selection is not a T.
-                return (TagList.SelectedItem as T);
+                // Using as returns null instead of throwing when the tag item is not a T.
+                return (TagItem as T);
             }
             catch { }
             return default;
