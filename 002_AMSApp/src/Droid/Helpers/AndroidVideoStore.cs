@@ -68,8 +68,18 @@ namespace AMSApp.Droid.Helpers
                         cursor.MoveToPosition(0);
 
                         var url = cursor.GetString(cursor.GetColumnIndex(DownloadManager.ColumnUri));
+                        var status = (DownloadStatus)cursor.GetInt(cursor.GetColumnIndex(DownloadManager.ColumnStatus));
 
-                        _videoStore.DownloadComplete(url);
+                        // Only a successful download is reported as complete; a failed one just
+                        // lets the next waiting task start.
+                        if (status == DownloadStatus.Successful)
+                        {
+                            _videoStore.DownloadComplete(url);
+                        }
+                        else if (status == DownloadStatus.Failed)
+                        {
+                            _videoStore.StartNextQueuedTask();
+                        }
                     }
 
                     cursor.Close();
@@ -186,8 +196,23 @@ namespace AMSApp.Droid.Helpers
             _preferences.SetString(DownloadTasksKey, JsonConvert.SerializeObject(Queue));
         }
 
+        private void StartNextQueuedTask()
+        {
+            DownloadObserver.CurrentPath = string.Empty;
+            if (Queue.Count > 0)
+            {
+                DownloadTask nextTask = Queue.Dequeue();
+                if (nextTask != null)
+                {
+                    DownloadFile(nextTask.Url, nextTask.FileName);
+                }
+            }
+            _preferences.SetString(DownloadTasksKey, JsonConvert.SerializeObject(Queue));
+        }
+
         public void CancelDownload(string url)
         {
+            bool removed = false;
             var cursor = DownloadManager.InvokeQuery(new DownloadManager.Query());
             if (cursor != null)
             {
@@ -199,11 +224,17 @@ namespace AMSApp.Droid.Helpers
                     {
                         var downloadId = cursor.GetLong(cursor.GetColumnIndex(DownloadManager.ColumnId));
                         DownloadManager.Remove(downloadId);
+                        removed = true;
                         break;
                     }
                 }
 
                 cursor.Close();
+            }
+
+            if (removed && GetRunningDownloadsCount() == 0)
+            {
+                StartNextQueuedTask();
             }
         }
 
