@@ -21,6 +21,9 @@ namespace AMSApp.Droid.Helpers
         public const string MessageAttribute = "Message";
         public const string SiteIdAttribute = "SiteId";
         public const string RoleMembershipIdAttribute = "RoleMembershipId";
+        private const string RequestCodePrefsName = "DroidFPNotificationStore";
+        private const string RequestCodesKey = "RequestCodes";
+        private const string NextRequestCodeKey = "NextRequestCode";
 
         /// <summary>
         /// These defaults match the fallbacks that Notif.OnReceive uses when the extras are
@@ -74,14 +77,23 @@ namespace AMSApp.Droid.Helpers
             intent.PutExtra(MessageAttribute, message);
             intent.PutExtra(SiteIdAttribute, SiteId);
             intent.PutExtra(RoleMembershipIdAttribute, RoleMembershipId);            
-            // Every reminder uses request code 0 and the same receiver, and extras do not count
-            // when intents are matched. So UpdateCurrent replaces the extras of the earlier one,
-            // and only the most recently scheduled reminder stays pending.
-            var pendingIntent = PendingIntent.GetBroadcast(MainActivity.CurrentActivity, 0, intent, PendingIntentFlags.UpdateCurrent | PendingIntentFlags.Immutable);
+            // Extras do not count when intents are matched, so each reminder gets its own request
+            // code. The codes are recorded so that CancelAllLocalNotification can find them.
+            var pendingIntent = PendingIntent.GetBroadcast(MainActivity.CurrentActivity, NextRequestCode(), intent, PendingIntentFlags.UpdateCurrent | PendingIntentFlags.Immutable);
             AlarmManager alarmManager = (AlarmManager)MainActivity.CurrentActivity.GetSystemService(Context.AlarmService);
             // RtcWakeup fires at wall-clock time and wakes the device if it is asleep.
             alarmManager.Set(AlarmType.RtcWakeup, timeInLong, pendingIntent);
 
+        }
+
+        private static int NextRequestCode()
+        {
+            var prefs = MainActivity.CurrentActivity.GetSharedPreferences(RequestCodePrefsName, FileCreationMode.Private);
+            int code = prefs.GetInt(NextRequestCodeKey, 1);
+            var codes = new List<string>(prefs.GetStringSet(RequestCodesKey, new List<string>()) ?? new List<string>());
+            codes.Add(code.ToString());
+            prefs.Edit().PutInt(NextRequestCodeKey, code == int.MaxValue ? 1 : code + 1).PutStringSet(RequestCodesKey, codes).Commit();
+            return code;
         }
 
         /// <summary>
@@ -117,12 +129,19 @@ namespace AMSApp.Droid.Helpers
         public void CancelAllLocalNotification()
         {
             var intent = new Intent(MainActivity.CurrentActivity, typeof(Notif));
-            // This intent matches the scheduled one because extras are ignored, so it cancels the
-            // single shared alarm. Cancelling the PendingIntent then also invalidates it.
-            var pendingIntent = PendingIntent.GetBroadcast(MainActivity.CurrentActivity, 0, intent, PendingIntentFlags.UpdateCurrent | PendingIntentFlags.Immutable);
+            var prefs = MainActivity.CurrentActivity.GetSharedPreferences(RequestCodePrefsName, FileCreationMode.Private);
+            var codes = new List<string>(prefs.GetStringSet(RequestCodesKey, new List<string>()) ?? new List<string>());
+            codes.Add("0");
             AlarmManager alarmManager = (AlarmManager)MainActivity.CurrentActivity.GetSystemService(Context.AlarmService);
-            alarmManager.Cancel(pendingIntent);
-            pendingIntent.Cancel();
+            foreach (var code in codes)
+            {
+                // This intent matches each scheduled one because extras are ignored, so it cancels
+                // the alarm with that request code. Cancelling the PendingIntent then also invalidates it.
+                var pendingIntent = PendingIntent.GetBroadcast(MainActivity.CurrentActivity, int.Parse(code), intent, PendingIntentFlags.UpdateCurrent | PendingIntentFlags.Immutable);
+                alarmManager.Cancel(pendingIntent);
+                pendingIntent.Cancel();
+            }
+            prefs.Edit().Remove(RequestCodesKey).Commit();
 
         }
     }
