@@ -122,9 +122,10 @@ namespace AMSApp.Droid.Helpers
 					var server = new MediaService();
 					var mas = await server.GetMediaAssetsAsync(default(CancellationToken?));
 					
-					// ToDictionary throws on two assets with the same name minus extension, which
-					// fails the export. If access is refused, the dictionary stays empty.
-					dict = mas.ToDictionary(x => Path.GetFileNameWithoutExtension(x.Name));
+					// Of two assets with the same name minus extension, only the first is kept.
+					// If access is refused, the dictionary stays empty.
+					dict = mas.GroupBy(x => Path.GetFileNameWithoutExtension(x.Name))
+						.ToDictionary(g => g.Key, g => g.First());
 				}
 
                
@@ -189,14 +190,15 @@ namespace AMSApp.Droid.Helpers
 							maxInputThisVideo = f > maxInputThisVideo ? f : maxInputThisVideo;
 						}
 
-						// Output tracks come only from the first row that has each kind. Later
-						// rows reuse those indices, so their formats are assumed to match.
-						if (mime.StartsWith("audio/") && outputAudioTrack == -1)
+						// Output tracks come only from the first row; a kind it lacks is left out
+						// of later rows too. Later rows reuse those indices, so their formats are
+						// assumed to match.
+						if (mime.StartsWith("audio/") && outputAudioTrack == -1 && !muxerHasStarted)
 						{
 							outputAudioTrack = mux.AddTrack(inSwitch);
 							
 						}
-						else if (mime.StartsWith("video/") && outputVideoTrack == -1)
+						else if (mime.StartsWith("video/") && outputVideoTrack == -1 && !muxerHasStarted)
 						{
 							outputVideoTrack = mux.AddTrack(inSwitch);
 						}
@@ -310,7 +312,10 @@ namespace AMSApp.Droid.Helpers
 								break;
 							}
 							ebi.Flags = extractor.SampleFlags;
-							mux.WriteSampleData(outputTrack, buffer, ebi);
+							if (outputTrack >= 0)
+							{
+								mux.WriteSampleData(outputTrack, buffer, ebi);
+							}
 
 							await extractor.AdvanceAsync();
 							if (extractor.SampleTime < 0)
