@@ -241,7 +241,7 @@ namespace AMSApp.Droid
 
                 // Spins forever (RepeatCount -1), one full turn every 1000 ms, restarting from 0
                 // degrees.
-                RotateAnimation rotateAnimation = new RotateAnimation(0, 360, Android.Views.Animations.Dimension.Absolute, imageView.MeasuredWidth / 2, Android.Views.Animations.Dimension.Absolute, imageView.MeasuredHeight / 2)
+                RotateAnimation rotateAnimation = new RotateAnimation(0, 360, Android.Views.Animations.Dimension.RelativeToSelf, 0.5f, Android.Views.Animations.Dimension.RelativeToSelf, 0.5f)
                 {
                     RepeatMode = Android.Views.Animations.RepeatMode.Restart,
                     RepeatCount = -1,
@@ -402,18 +402,18 @@ namespace AMSApp.Droid
                 .Register<IDevice>(t => AndroidDevice.CurrentDevice)
                 .Register<ILinkProvider>(t => new XamarinFormsLinkProvider())
                 .Register<IDisplay>(t => t.Resolve<IDevice>().Display)
-                .Register<ILocalVideoStore>(t => this.AndroidPlatformApp.SupportsOfflineVideo ? DependencyService.Get<ILocalVideoStore>() : null)
+                .Register<ILocalVideoStore>(t => CurrentActivity.AndroidPlatformApp.SupportsOfflineVideo ? DependencyService.Get<ILocalVideoStore>() : null)
                 .Register<IMediaPicker>(t => DependencyService.Get<IMediaPicker>())
                 .Register<IResources>(t => new ResourcesHelper())
                 .Register<IUserDialogs>(t => DependencyService.Get<IUserDialogs>())
-                .Register<IStorageInfo>(t => new AndroidStorageInfo(this))
+                .Register<IStorageInfo>(t => new AndroidStorageInfo(CurrentActivity))
                 .Register<IFPNotificationStore>(t => DependencyService.Get<IFPNotificationStore>())
                 .Register<IFPFileStorage>(t => DependencyService.Get<IFPFileStorage>())
                 .Register<IAMSStrings>(t => DependencyService.Get<IAMSStrings>())
                 .Register<IFilePicker>(t => DependencyService.Get<IFilePicker>())
                 .Register<IReachability>(t => DependencyService.Get<IReachability>())
                 .Register<IRuntimePlatform>(t => DependencyService.Get<IRuntimePlatform>())
-                .Register<IVideoStore>(t => this.AndroidPlatformApp.SupportsOfflineVideo ? DependencyService.Get<IVideoStore>() : null)
+                .Register<IVideoStore>(t => CurrentActivity.AndroidPlatformApp.SupportsOfflineVideo ? DependencyService.Get<IVideoStore>() : null)
                 .Register<IFPTimer>(t => DependencyService.Get<IFPTimer>(DependencyFetchTarget.NewInstance))
                 .Register<IPushNotificationManager>(t => DependencyService.Get<IPushNotificationManager>())
                 .Register<IMainThread>(t => DependencyService.Get<IMainThread>())
@@ -423,7 +423,7 @@ namespace AMSApp.Droid
                 .Register<DbAccessLayerContainer>(t => AppHelper.FPCurrent.DALContainer)
                 .Register<IAccessibilityHelper>(t => DependencyService.Get<IAccessibilityHelper>())
                 .Register<IDialog>(t => DialogFactory.Get(AppHelper.FPCurrent.GetCurrentPage()))
-                .Register<IPlatformApp>(t => this.AndroidPlatformApp)
+                .Register<IPlatformApp>(t => CurrentActivity.AndroidPlatformApp)
                 .Register<IUserDialogs>(t => DependencyService.Get<IUserDialogs>())
                 .Register<IFPDevice>(t => XamarinFormsFPDevice.Create())
                 .Register<IFPAccessibilityProperties>(t => XamarinFormsFPAccessibilityProperties.Create())
@@ -433,7 +433,7 @@ namespace AMSApp.Droid
                 .Register<IFPNotificationStore>(t => DependencyService.Get<IFPNotificationStore>())
                 .Register<IFPCryptoTransform>(t => DependencyService.Get<IFPCryptoTransform>())
                 .Register<ISettingsManager>(t => DependencyService.Get<ISettingsManager>())
-                .Register<INotificationManager>(t => new AndroidNotificationManager(this))
+                .Register<INotificationManager>(t => new AndroidNotificationManager(CurrentActivity))
                 .Register<IPhoneService>(t => DependencyService.Get<IPhoneService>())
                 .Register<IFingerprint>(t => CrossFingerprint.Current)
                 .Register<IEmailService>(t => DependencyService.Get<IEmailService>())
@@ -442,7 +442,7 @@ namespace AMSApp.Droid
                 .Register<IVideoExporterFactory>(t => DependencyService.Get<IVideoExporterFactory>())
                 .Register<IDBHelperFactoryLoader>(t => DependencyService.Get<IDBHelperFactoryLoader>())
                 .Register<IBackgroundableHttpClientFactory>(t => new AndroidBackgroundHttpClientFactory())
-                .Register<IHealthKitHelper>(t => this)
+                .Register<IHealthKitHelper>(t => CurrentActivity)
 
                 .Register<IPasswordHasherFactory>(t => AMSPasswords.HasherFactory)
                 .Register<IAppDataAccess>(t => AppHelper.FPCurrent.DALContainer.OpenDAL())
