@@ -24,6 +24,8 @@ namespace AMSApp.Droid.Renderers
         /// </summary>
         public static global::Android.Views.View ConvertFormsToNative(global::Xamarin.Forms.View view, Context context)
         {
+            // A renderer left from an earlier fetch of this cell is released before a new one is made.
+            Platform.GetRenderer(view)?.Dispose();
             IVisualElementRenderer r = Platform.CreateRendererWithContext(view, context);
             global::Android.Views.View native = r.View;
             // Lays out the renderer before its native view is returned.
