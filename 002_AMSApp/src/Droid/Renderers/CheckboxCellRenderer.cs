@@ -269,20 +269,19 @@ namespace AMSApp.Droid.Renderers
         }
          
         /// <summary>
-        /// Only the first two children are checked, since the icon may sit before or after the text
-        /// block. Returns null if neither is an ImageView.
+        /// Every child is checked in order, since the icon may sit before or after the text
+        /// block or at the row's end. Returns null if none is an ImageView.
         /// </summary>
         private static ImageView GetImageView(LinearLayout root)
         {
 
-            if (root.GetChildAt(0) is ImageView)
+            for (int i = 0; i < root.ChildCount; i++)
             {
-                return (ImageView)root.GetChildAt(0);
-            }
-
-            if (root.ChildCount > 1 && root.GetChildAt(1) is ImageView)
-            {
-                return (ImageView)root.GetChildAt(1);
+                var image = root.GetChildAt(i) as ImageView;
+                if (image != null)
+                {
+                    return image;
+                }
             }
 
             return null;
