@@ -87,7 +87,7 @@ namespace AMSApp.Droid.Renderers
         private void Parent_Scrolled(object sender, Xamarin.Forms.ItemsViewScrolledEventArgs e)
         {
             // Hides the playback controls whenever the surrounding list scrolls.
-            controller.Hide();
+            controller?.Hide();
         }
         private void View_Touch(object sender, View.TouchEventArgs e)
         {
