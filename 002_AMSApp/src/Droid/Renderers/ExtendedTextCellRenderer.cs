@@ -168,7 +168,7 @@ namespace AMSApp.Droid.Renderers
         }
 
         /// <summary>
-        /// Looks only at the first two children and returns null if neither is an ImageView.
+        /// Looks at the first two children and the last child and returns null if none is an ImageView.
         /// </summary>
         private static ImageView GetImageView(LinearLayout root)
         {
@@ -179,6 +179,10 @@ namespace AMSApp.Droid.Renderers
             if (root.ChildCount > 1 && root.GetChildAt(1) is ImageView)
             {
                 return (ImageView)root.GetChildAt(1);
+            }
+            if (root.ChildCount > 2 && root.GetChildAt(root.ChildCount - 1) is ImageView)
+            {
+                return (ImageView)root.GetChildAt(root.ChildCount - 1);
             }
             return null;
         }
