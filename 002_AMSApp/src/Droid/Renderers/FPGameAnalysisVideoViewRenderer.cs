@@ -220,7 +220,7 @@ namespace AMSApp.Droid.Renderers
         protected override void Dispose(bool disposing)
         {
             // The control is cleaned up and unhooked on both disposing and finalizer paths; only
-            // the disposed flag depends on disposing.
+            // the disposed flag depends on disposing. The base removes and disposes the control.
             if (Control != null)
             {
                 Control.CleanUp();
@@ -233,13 +233,14 @@ namespace AMSApp.Droid.Renderers
                 Control.Loading -= Player_Loading;
                 Control.LoadingComplete -= Player_LoadingComplete;
                 Control.ReachedEnd -= Control_ReachedEnd;
-                Control.Dispose();
             }
 
             if (disposing)
             {
                 _isDisposed = true;
             }
+
+            base.Dispose(disposing);
         }
     }
 }
