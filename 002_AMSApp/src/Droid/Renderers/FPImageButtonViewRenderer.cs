@@ -122,8 +122,11 @@ namespace AMSApp.Droid.Renderers
 
         private async Task<Android.Graphics.Bitmap> GetBitmapAsync(ImageSource source)
         {
-            // GetHandler returns null for unsupported source types, which throws here.
-            return await GetHandler(source).LoadImageAsync(source, Context);
+            // GetHandler returns null for unsupported source types; no bitmap is loaded then.
+            var handler = GetHandler(source);
+            if (handler == null)
+                return null;
+            return await handler.LoadImageAsync(source, Context);
         }
 
         protected override async void OnElementPropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
@@ -133,7 +136,10 @@ namespace AMSApp.Droid.Renderers
             if (e.PropertyName == FPImageButtonView.SourceProperty.PropertyName)
             {
                 var targetButton = Control;
-                await SetImageSourceAsync(targetButton, ImageButton);
+                if (ImageButton.Source == null)
+                    targetButton.SetCompoundDrawables(null, null, null, null);
+                else
+                    await SetImageSourceAsync(targetButton, ImageButton);
             }
         }
 
