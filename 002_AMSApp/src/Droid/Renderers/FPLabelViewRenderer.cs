@@ -28,8 +28,9 @@ namespace AMSApp.Droid.Renderers
 
     private void UpdateHeight()
     {
-      // Element.Height is cast straight to int without density scaling and is -1 before layout.
-      Control.SetHeight((int) Element.Height);
+      // Element.Height is scaled to device pixels; it is -1 before layout, when no height is set.
+      if (Element.Height > 0)
+        Control.SetHeight(System.Convert.ToInt32(AndroidRendererHelper.Scale((float) Element.Height)));
     }
 
     protected override void OnElementPropertyChanged(object sender, PropertyChangedEventArgs e)
@@ -106,7 +107,7 @@ namespace AMSApp.Droid.Renderers
       }
 
       if (isBold)
-        ctrl.SetTypeface(null, TypefaceStyle.Italic);
+        ctrl.SetTypeface(null, TypefaceStyle.Bold);
 
       return ctrl;
 
