@@ -153,9 +153,8 @@ namespace AMSApp.Droid.Renderers
             Render();
             if (item != null)
             {
-                // CanExecute is given the event args but Execute is given the item, so a command
-                // whose CanExecute checks its argument sees a different value.
-                if (TypedElement != null && TypedElement.ItemClickCommand.CanExecute(e))
+                // CanExecute and Execute are both given the item.
+                if (TypedElement != null && TypedElement.ItemClickCommand.CanExecute(item))
                 {
                     TypedElement.ItemClickCommand.Execute(item);
                 }
