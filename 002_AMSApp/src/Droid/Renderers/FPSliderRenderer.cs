@@ -44,8 +44,8 @@ namespace AMSApp.Droid.Renderers
                         _timer.Stop();
                         _timer = null;
                     }
-                    // Timer events arrive on a thread-pool thread, so RaiseValueChanged touches
-                    // Control off the UI thread in this mode.
+                    // Timer events arrive on a thread-pool thread, so each tick is posted to the
+                    // UI thread before RaiseValueChanged touches Control.
                     _timer = new System.Timers.Timer();
                     _timer.Elapsed += _timer_Elapsed;
                     _timer.Enabled = true;
@@ -65,7 +65,13 @@ namespace AMSApp.Droid.Renderers
         {
             if (_dragging)
             {
-                RaiseValueChanged();
+                Xamarin.Forms.Device.BeginInvokeOnMainThread(() =>
+                {
+                    if (_dragging)
+                    {
+                        RaiseValueChanged();
+                    }
+                });
             }
         }
         void Control_ProgressChanged(object sender, Android.Widget.SeekBar.ProgressChangedEventArgs e)
