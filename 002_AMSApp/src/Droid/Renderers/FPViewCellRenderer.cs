@@ -22,6 +22,22 @@ namespace AMSApp.Droid.Renderers
             
         }
 
+        System.ComponentModel.PropertyChangedEventHandler _listViewHandler;
+
+        // The list only holds a weak reference to this renderer, so a discarded renderer can be collected.
+        private static System.ComponentModel.PropertyChangedEventHandler CreateListViewHandler(WeakReference<FPViewCellRenderer> weakRenderer)
+        {
+            System.ComponentModel.PropertyChangedEventHandler handler = null;
+            handler = (s, e) =>
+            {
+                if (weakRenderer.TryGetTarget(out var renderer))
+                    renderer.ListView_PropertyChanged(s, e);
+                else if (s is System.ComponentModel.INotifyPropertyChanged source)
+                    source.PropertyChanged -= handler;
+            };
+            return handler;
+        }
+
         protected override void OnCellPropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs args)
         {
             base.OnCellPropertyChanged(sender, args);
@@ -43,8 +59,10 @@ namespace AMSApp.Droid.Renderers
             {
                 // Removing before adding keeps a single subscription, even though Update runs
                 // again on every rebind.
-                listview.PropertyChanged -= ListView_PropertyChanged;
-                listview.PropertyChanged += ListView_PropertyChanged;
+                if (_listViewHandler == null)
+                    _listViewHandler = CreateListViewHandler(new WeakReference<FPViewCellRenderer>(this));
+                listview.PropertyChanged -= _listViewHandler;
+                listview.PropertyChanged += _listViewHandler;
                 var cellRenderer = ((Cell as FPViewCell).View as VisualElement).GetRenderer() as FormsViewGroup;
                 var rootView = cellRenderer?.Parent as ViewGroup;
 
