@@ -62,6 +62,7 @@ namespace AMSApp.Droid.Renderers
         private VideoSource _currentSource;
         private MediaPlayer _mediaPlayer;
         private double _selectedRate = 1.0;
+        private Action _failPendingLoad;
 
         private FPVideoView _videoView;
 
@@ -167,6 +168,10 @@ namespace AMSApp.Droid.Renderers
             IsLoading = false;
             IsPlaying = false;
             PauseIfPossible();
+
+            var failPendingLoad = _failPendingLoad;
+            _failPendingLoad = null;
+            failPendingLoad?.Invoke();
 
             if (LoadingComplete != null)
                 LoadingComplete(this, new TypedEventArgs<VideoSource>(null));
@@ -527,7 +532,8 @@ namespace AMSApp.Droid.Renderers
                 // Stored even without a player. It is applied on the next Play.
                 _selectedRate = value;
 
-                UpdateRate();
+                if (_control.IsPlaying)
+                    UpdateRate();
             }
         }
 
@@ -696,6 +702,11 @@ namespace AMSApp.Droid.Renderers
                     _mediaPlayer = null;
 
                     OnDurationChanged += handler;
+                    _failPendingLoad = () =>
+                    {
+                        OnDurationChanged -= handler;
+                        loadTask.TrySetResult(false);
+                    };
                     // The blank view stays visible while the new source prepares and is hidden
                     // again by the handler above.
                     _blankView.Visibility = Android.Views.ViewStates.Visible;
@@ -767,7 +778,7 @@ namespace AMSApp.Droid.Renderers
             var result = new List<TimeRange>();
 
             if (_control.Duration > 0)
-                result.Add(new TimeRange { Start = 0, End = _buffered * _control.Duration });
+                result.Add(new TimeRange { Start = 0, End = _buffered * Duration });
 
             return result;
         }
