@@ -228,6 +228,7 @@ namespace AMSApp.Shared
                 }
             }
 
+            _position += actualCount;
             return (actualCount);
         }
 
