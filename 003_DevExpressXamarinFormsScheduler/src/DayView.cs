@@ -170,10 +170,13 @@ namespace DevExpress.XamarinForms.Scheduler {
                 int actualCount = Days != null ? Days.Count() : 0;
                 if(actualCount == 0) {
                     // An empty or null Days is replaced by a one-item collection holding Start.
-                    // That assignment re-enters OnDaysChanged, so the return stops the rest of the
-                    // sync from running on an empty list.
+                    // Inside an assignment of Days, that assignment is applied after this handler
+                    // and re-enters it, so the return leaves the sync to that run. After an edit of
+                    // the collection it is applied at once while locked, so the sync goes on here.
                     Days = new ObservableCollection<DateTime>() { Start };
-                    return;
+                    actualCount = Days != null ? Days.Count() : 0;
+                    if(actualCount == 0)
+                        return;
                 }
                 if(DayCount != actualCount)
                     DayCount = actualCount;
