@@ -16,6 +16,8 @@ namespace DevExpress.XamarinForms.Scheduler {
 			// The base merges the shared cell properties; only the customizer is handled here.
 			base.ApplyProperties(style);
 			var allDayAreaCellStyle = style as AllDayAreaCellStyle;
+			if(allDayAreaCellStyle == null)
+				return;
 			if(allDayAreaCellStyle.IsSet(CustomizerProperty))
 				Customizer = allDayAreaCellStyle.Customizer;
 		}

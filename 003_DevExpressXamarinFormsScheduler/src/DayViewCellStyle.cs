@@ -32,6 +32,8 @@ namespace DevExpress.XamarinForms.Scheduler {
 			// Shared cell properties are merged by the base before the ones declared here.
 			base.ApplyProperties(style);
 			var dayViewCellStyle = style as DayViewCellStyle;
+			if(dayViewCellStyle == null)
+				return;
 			if(dayViewCellStyle.IsSet(CustomizerProperty))
 				Customizer = dayViewCellStyle.Customizer;
 			if(dayViewCellStyle.IsSet(WorkTimeBackgroundColorProperty))
