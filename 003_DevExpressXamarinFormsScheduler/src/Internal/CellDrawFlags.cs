@@ -10,8 +10,8 @@ namespace DevExpress.XamarinForms.Scheduler.Internal {
 		NonWorkTime = 1 << 1,
 		Today = 1 << 2,
 		NonToday = 1 << 3,
-		HourEndBoundary = 22,
-		NonHourEndBoundary = 50,
-		FirstDayOfMonth = 100
+		HourEndBoundary = 1 << 4,
+		NonHourEndBoundary = 1 << 5,
+		FirstDayOfMonth = 1 << 6
 	}
 }
