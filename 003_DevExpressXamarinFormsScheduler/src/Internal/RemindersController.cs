@@ -138,9 +138,9 @@ namespace DevExpress.XamarinForms.Scheduler.Internal {
                         remindersForPatternAppointments[i] = null;
                         continue;
                     }
-                    // Moves the cursor one tick past the occurrence's end, so the next search
-                    // cannot return the same occurrence.
-                    remindersForPatternAppointments[i].UpdateLastTime(nextOcurrence.End.AddTicks(1));
+                    // Moves the cursor so that the next search starts one tick past the occurrence's
+                    // end, so it cannot return the same occurrence.
+                    remindersForPatternAppointments[i].UpdateLastTime(nextOcurrence.End.AddTicks(1) - reminder.TimeBeforeStart);
                     if(IsReminderAlreadyExist(triggeredReminders, nextOcurrence, reminder))
                         continue;
                     if(!IsAvailableTimeBeforeStart(nextOcurrence.Start, reminder.TimeBeforeStart))
