@@ -212,10 +212,12 @@ namespace DevExpress.XamarinForms.Scheduler.Android.Internal {
             else {
                 Element.NavigateBackward(-scrollDelta);
             }
-            // If navigation produced no update, an empty array is returned; the flag is left set
-            // in this case.
-            if(currentUpdateDescriptor == null)
+            // If navigation produced no update, the flag is cleared and an empty array is
+            // returned.
+            if(currentUpdateDescriptor == null) {
+                disableApplyChanges = false;
                 return new WeekContainerViewInfo[0];
+            }
             List<WeekContainerViewInfo> weeks = new List<WeekContainerViewInfo>(currentUpdateDescriptor.NewContainers.Count);
             MonthView owner = Element;
             MonthViewVisualData visualData = Element.VisualData as MonthViewVisualData;
