@@ -620,7 +620,7 @@ namespace DalneTor.Data
                     if ( field.Type.Type == typeof( String )
                         && field.Type.MaxLength == 1 )
                     {
-                        String oldDefaultValueStr = field.DefaultValue.ToString();
+                        String oldDefaultValueStr = field.DefaultValue != null ? field.DefaultValue.ToString() : null;
                         if ( string.Equals( oldDefaultValueStr, "Y" ) || string.Equals( oldDefaultValueStr, "N" ) )
                         {
                             Boolean newDefaultValueBool;
@@ -633,9 +633,12 @@ namespace DalneTor.Data
                     // downward conversion for bool
                     if ( field.Type.Type == typeof( Boolean ) )
                     {
+                        object newDefaultValue = field.DefaultValue;
+                        if ( ! field.Type.IsNullable || ( newDefaultValue != null && ! DBNull.Value.Equals( newDefaultValue ) ) )
+                            newDefaultValue = DBFormattingInternal.CToYN( (Boolean) newDefaultValue ).ToString();
                         field = new DBFieldDefinition( field.Name,
                             new DBDataType( typeof( String ), 1, field.Type.IsNullable ),
-                            DBFormattingInternal.CToYN( (Boolean) field.DefaultValue ).ToString() );
+                            newDefaultValue );
                     }
                     fields2[f] = field;
                 }
@@ -1589,7 +1592,8 @@ namespace DalneTor.Data
                 {
                     fieldType = typeof( String );
                     maxLength = 1;
-                    defaultValue = DBFormattingInternal.CToYN( (Boolean) defaultValue ).ToString();
+                    if ( ! targetDataType.IsNullable || ( defaultValue != null && DBNull.Value.Equals( defaultValue ) == false ) )
+                        defaultValue = DBFormattingInternal.CToYN( (Boolean) defaultValue ).ToString();
                 }
                 string fieldTypeName = _db.Provider.BuildTypeNameSql(fieldType, maxLength);
                 string defaultOption = null;
