@@ -201,6 +201,12 @@ namespace DalneTor.Data
         /// </summary>
         public void Dispose()
         {
+            Dispose(true);
+        }
+
+        /// <inheritdoc />
+        protected override void Dispose(bool disposing)
+        {
             // The reader is disposed before the command because it was produced by that command.
             if (_reader != null)
             {
@@ -214,7 +220,7 @@ namespace DalneTor.Data
                 _command = null;
             }
             // Called last so the base class sees the inner objects already released.
-            base.Dispose(true);
+            base.Dispose(disposing);
         }
     }
 }
