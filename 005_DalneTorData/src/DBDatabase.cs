@@ -532,7 +532,20 @@ namespace DalneTor.Data
 				elapsedTime = Stopwatch.StartNew();
 			}
 			// 3.	Execute command.
-			int returnValue = command.ExecuteNonQuery();
+			int returnValue;
+			try
+			{
+				returnValue = command.ExecuteNonQuery();
+			}
+			catch
+			{
+				if (isLocalConnection && command.Connection != null)
+				{
+					_connectionPool.ReleaseConnection(command.Connection);
+					command.Connection = null;
+				}
+				throw;
+			}
 			// 4.	If trace, mark stopwatch as done.
 			#pragma warning disable 628
 			if (_trace != null)
@@ -574,7 +587,20 @@ namespace DalneTor.Data
 				elapsedTime = Stopwatch.StartNew();
 			}
 			// 3.	Execute command.
-			int returnValue = await command.ExecuteNonQueryAsync();
+			int returnValue;
+			try
+			{
+				returnValue = await command.ExecuteNonQueryAsync();
+			}
+			catch
+			{
+				if (isLocalConnection && command.Connection != null)
+				{
+					_connectionPool.ReleaseConnection(command.Connection);
+					command.Connection = null;
+				}
+				throw;
+			}
 			// 4.	If trace, mark stopwatch as done.
 			#pragma warning disable 628
 			if (_trace != null)
@@ -655,6 +681,15 @@ namespace DalneTor.Data
 					dataSet = new DataSet();
 					dataAdapter.Fill(dataSet);
 				}
+			}
+			catch
+			{
+				if (isLocalConnection && command.Connection != null)
+				{
+					_connectionPool.ReleaseConnection(command.Connection);
+					command.Connection = null;
+				}
+				throw;
 			}
 			finally
 			{
@@ -913,11 +948,18 @@ namespace DalneTor.Data
 		public DataTable GetSchema(string collectionName, string[] restrictionValues)
 		{
 			DbConnection connection = _connectionPool.AcquireConnection();
-			DataTable schemaTable = connection.GetSchema(collectionName, restrictionValues);
-			if (connection != null)
+			DataTable schemaTable;
+			try
 			{
-				_connectionPool.ReleaseConnection(connection);
-				connection = null;
+				schemaTable = connection.GetSchema(collectionName, restrictionValues);
+			}
+			finally
+			{
+				if (connection != null)
+				{
+					_connectionPool.ReleaseConnection(connection);
+					connection = null;
+				}
 			}
 			return schemaTable;
 		}
@@ -1017,14 +1059,15 @@ namespace DalneTor.Data
 		internal DbDataReader OpenDataReader(DbCommand command, CommandBehavior commandBehavior)
 		{
 			DbConnection connection;
+			bool isLocalConnection = command.Connection == null;
 			if (command.Connection != null)
 			{
 				connection = command.Connection;
 			}
 			else
 			{
-				// A connection that comes from here is not released in this method. A fresh
-				// connection is tied to the reader through CloseConnection instead.
+				// A connection that comes from here is released in this method only if the query
+				// fails. Otherwise a fresh connection is tied to the reader through CloseConnection.
 				Tuple<DbConnection, bool> connectionPair = _connectionPool.AcquireConnection(true);
 				connection = connectionPair.Item1;
 				bool isCommonConnection = connectionPair.Item2;
@@ -1045,7 +1088,20 @@ namespace DalneTor.Data
 				elapsedTime = Stopwatch.StartNew();
 			}
 			// 3.	Execute command.
-			DbDataReader returnValue = command.ExecuteReader(commandBehavior);
+			DbDataReader returnValue;
+			try
+			{
+				returnValue = command.ExecuteReader(commandBehavior);
+			}
+			catch
+			{
+				if (isLocalConnection)
+				{
+					_connectionPool.ReleaseConnection(connection);
+					command.Connection = null;
+				}
+				throw;
+			}
 			// 4.	If trace, mark stopwatch as done.
 			#pragma warning disable 628
 			if (_trace != null)
@@ -1068,6 +1124,7 @@ namespace DalneTor.Data
 		internal async System.Threading.Tasks.Task<DbDataReader> OpenDataReaderAsync(DbCommand command, CommandBehavior commandBehavior)
 		{
 			DbConnection connection;
+			bool isLocalConnection = command.Connection == null;
 			if (command.Connection != null)
 			{
 				connection = command.Connection;
@@ -1092,7 +1149,20 @@ namespace DalneTor.Data
 				elapsedTime = Stopwatch.StartNew();
 			}
 			// 3.	Execute command.
-			DbDataReader returnValue = (await command.ExecuteReaderAsync(commandBehavior));
+			DbDataReader returnValue;
+			try
+			{
+				returnValue = (await command.ExecuteReaderAsync(commandBehavior));
+			}
+			catch
+			{
+				if (isLocalConnection)
+				{
+					_connectionPool.ReleaseConnection(connection);
+					command.Connection = null;
+				}
+				throw;
+			}
 			// 4.	If trace, mark stopwatch as done.
 			#pragma warning disable 628
 			if (_trace != null)
