@@ -87,6 +87,8 @@ namespace DalneTor.Data
                     // Without a transaction a connection is acquired and released after the loop;
                     // with one, the transaction's connection is used and not released here.
                     DbCommand dbCommand = dbTarget.Provider.Factory.CreateCommand();
+                    try
+                    {
                     if (transaction == null)
                         dbCommand.Connection = dbTarget.AcquireConnection();
                     else
@@ -148,11 +150,15 @@ namespace DalneTor.Data
                         ++rowsCopied;
                     } while (sourceReader.Read());
 
-                    // If Execute throws, this release and the Dispose below are skipped.
-                    if (transaction == null)
+                    }
+                    finally
+                    {
+                    // This release and the Dispose below also run if Execute throws.
+                    if (transaction == null && dbCommand.Connection != null)
                         dbTarget.ReleaseConnection(dbCommand.Connection);
                     dbCommand.Dispose();
                     dbCommand = null;
+                    }
                 }
             }
         }
