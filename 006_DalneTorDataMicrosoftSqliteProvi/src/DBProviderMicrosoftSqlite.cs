@@ -105,7 +105,7 @@ namespace DalneTor.Data.Microsoft.SqliteProvider
 		public const char DateLiteralDelimiter = '\'';
 		/// <summary>Returns the expression that returns the current date and time.
 		/// <para><placeholder>See the <see cref='IDBProvider.NowExpression'/> property for more information.</placeholder></para></summary>
-		public const string NowExpression = "date('now')";
+		public const string NowExpression = "datetime('now')";
 		/// <summary>Returns the prefix used for binary literals.
 		/// <para><placeholder>See the <see cref='IDBProvider.BinaryLiteralPrefix'/> property for more information.</placeholder></para></summary>
 		public const string BinaryLiteralPrefix = "X'";
@@ -938,7 +938,7 @@ namespace DalneTor.Data.Microsoft.SqliteProvider
 				for (int j = 0; j < indexColumnSchemaCount; ++j)
 				{
 					DataRow indexColumn = indexColumnSchema.Rows[j];
-					int columnPosition = Convert.ToInt32(indexColumn["seqno"]);
+					int columnPosition = Convert.ToInt32(indexColumn["seqno"]) + 1;
 					object columnName = indexColumn["name"];
 					int columnIsCluster = Convert.ToInt32(indexColumn["key"]);
 					if (columnIsCluster != 0) // non-zero for key columns
@@ -1439,7 +1439,7 @@ namespace DalneTor.Data.Microsoft.SqliteProvider
 		string IDBConnectionStringBuilder.BuildServicesClause(bool enablePooling, bool enableAutoTransactionEnlistment)
 		{
 			// pooling is always disabled by the default clause
-			return string.Format("Enlist={0};", enableAutoTransactionEnlistment);
+			return string.Empty;
 		}
 		#endregion
 		
@@ -1657,6 +1657,8 @@ namespace DalneTor.Data.Microsoft.SqliteProvider
 				return typeof(short);
 			if (String.Equals(typeName, "INT", StringComparison.OrdinalIgnoreCase))
 				return typeof(int);
+			if (String.Equals(typeName, "BIGINT", StringComparison.OrdinalIgnoreCase))
+				return typeof(long);
 			if (String.Equals(typeName, "REAL", StringComparison.OrdinalIgnoreCase))
 				return _useStrictTables ? typeof(double) : typeof(float);
 			if (String.Equals(typeName, "FLOAT", StringComparison.OrdinalIgnoreCase))
