@@ -90,9 +90,9 @@ namespace DalneTor.Drawing
 			int j = 0;
 			for (int i = 0; i < valueLos.Length; i++)
 			{
-				// Only the first of a run of equal thresholds survives (plus the last entry), so
+				// Only the last of a run of equal thresholds survives (plus the first entry), so
 				// duplicates collapse to one band.
-				if (i == 0 || i == valueLos.Length - 1 || valueLos[i] != valueLos[i - 1])
+				if (i == 0 || i == valueLos.Length - 1 || valueLos[i] != valueLos[i + 1])
 				{
 					// Always include the first and last entry, and any entry that is different to its neighbour
 					trimmedColorArgbLos[j] = colorArgbLos[i];
