@@ -67,7 +67,7 @@ namespace DalneTor.Drawing.Cricket
                 // The converted value is not written back here; it is stored under the new key
                 // only when SavePreferences runs.
                 analyzerBoardParams.PitchImpactLocationId = legacyShowImpactAnalysis
-                    ? PitchImpactLocationId.DeliveryTime : PitchImpactLocationId.Muted;
+                    ? PitchImpactLocationId.DeliveryTime : PitchImpactLocationId.None;
             }
             else
                 analyzerBoardParams.PitchImpactLocationId = (PitchImpactLocationId)pitchImpactLocationIdValue;
