@@ -904,7 +904,7 @@ public static PointF GetCellDefaultOriginMillimetres()
 	}
 
 	/// <summary>
-	/// This converts a screen point back to pitch millimetres. The 65% stumps ratio is not applied
+	/// This converts a screen point back to pitch millimetres. The 65% stumps ratio is undone
 	/// here, and values are rounded to whole millimetres and then cast to short under checked,
 	/// which throws if they go beyond the short range.
 	/// </summary>
@@ -929,8 +929,8 @@ public static PointF GetCellDefaultOriginMillimetres()
 					direction = 1;
 				}
 			}
-			pitchX = (short)(direction * Convert.ToInt32((_originX - x) / _relativeMillimetreX));
-			pitchY = (short)Convert.ToInt32((_originY - y) / _relativeMillimetreY);
+			pitchX = (short)(direction * Convert.ToInt32((_originX - x) / (_atStumpsReductionRatio * _relativeMillimetreX)));
+			pitchY = (short)Convert.ToInt32((_originY - y) / (_atStumpsReductionRatio * _relativeMillimetreY));
 		}
 	}
 
