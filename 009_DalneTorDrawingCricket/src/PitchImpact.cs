@@ -267,14 +267,14 @@ namespace DalneTor.Drawing.Cricket
 			DrawTemplate(canvas, callerContext, _rowTops, _rowHeights, _colLefts, _colWidths, _isLeftHand, highlightZones);
 			DrawCreaseLines(canvas, callerContext, 
 				_defaultRowTops, _defaultRowHeights, _defaultColLefts, _defaultColWidths, 
-				_relativeMillimetreX, _relativeMillimetreY, _originLocationX, _originLocationY, _strikerAtTop, false);
+				_relativeMillimetreX, _relativeMillimetreY, _originLocationX, _creaseWidthMillimetres, _strikerAtTop, false);
 			DrawMarkers(canvas, callerContext, _originLocationX, _defaultRowTops, _defaultRowHeights, _defaultColLefts, _defaultColWidths, _relativeMillimetreX, _relativeMillimetreY, _strikerAtTop, _isLeftHand, _show5Metreline);
 			DrawStumps(canvas, callerContext, 
 				_defaultRowTops, _defaultRowHeights, _defaultColLefts, _defaultColWidths, 
 				_originLocationX, _originLocationY, _relativeMillimetreX, _relativeMillimetreY, _stumpColorArgb, _strikerAtTop, false);
 			DrawCreaseLines(canvas, callerContext, 
 				_defaultRowTops, _defaultRowHeights, _defaultColLefts, _defaultColWidths, 
-				_relativeMillimetreX, _relativeMillimetreY, _originLocationX, _originLocationY, _strikerAtTop, true);
+				_relativeMillimetreX, _relativeMillimetreY, _originLocationX, _creaseWidthMillimetres, _strikerAtTop, true);
 			DrawStumps(canvas, callerContext, 
 				_defaultRowTops, _defaultRowHeights, _defaultColLefts, _defaultColWidths, 
 				_originLocationX, _originLocationY, _relativeMillimetreX, _relativeMillimetreY, _stumpColorArgb, _strikerAtTop, true);
