@@ -112,12 +112,12 @@ namespace DalneTor.Drawing.Generic
                         break;
                     case PitchItemType.Arc:
                         {
-                            // Arc control points are not multiplied by scaleX or scaleY, unlike
-                            // the bounding box, so they stay in unscaled pitch units.
-                            double arcX1 = ((!mirrorX) ? pitchItems[i].XX3 : (0.0 - pitchItems[i].XX4));
-                            double arcX2 = ((!mirrorX) ? pitchItems[i].XX4 : (0.0 - pitchItems[i].XX3));
-                            double arcY1 = ((!flipY) ? pitchItems[i].YY3 : (0.0 - pitchItems[i].YY4));
-                            double arcY2 = ((!flipY) ? pitchItems[i].YY4 : (0.0 - pitchItems[i].YY3));
+                            // Arc control points are multiplied by scaleX and scaleY, like the
+                            // bounding box, so they share its units.
+                            double arcX1 = ((!mirrorX) ? ScaleValue(scaleX, pitchItems[i].XX3) : ScaleValue(scaleX, 0.0 - pitchItems[i].XX4));
+                            double arcX2 = ((!mirrorX) ? ScaleValue(scaleX, pitchItems[i].XX4) : ScaleValue(scaleX, 0.0 - pitchItems[i].XX3));
+                            double arcY1 = ((!flipY) ? ScaleValue(scaleY, pitchItems[i].YY3) : ScaleValue(scaleY, 0.0 - pitchItems[i].YY4));
+                            double arcY2 = ((!flipY) ? ScaleValue(scaleY, pitchItems[i].YY4) : ScaleValue(scaleY, 0.0 - pitchItems[i].YY3));
                             canvas.DrawArc(callerContext, x1, y1, x2, y2, arcX1, arcY1, arcX2, arcY2, TranslateOleToArgb(pitchItems[i].ForeColor), pitchItems[i].LineWeight, DrawCanvasDashStyle.Solid, pitchItems[i].IsFilled, TranslateOleToArgb(pitchItems[i].FillColor));
                             break;
                         }
