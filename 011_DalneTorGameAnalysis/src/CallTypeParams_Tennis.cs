@@ -30,7 +30,7 @@ namespace DalneTor.GameAnalysis
             @params.ZoneCount = 100;
             // 5 periods covers up to five sets.
             @params.MaxPeriodId = 5;
-            @params.NormalMaxPeriodId = 101;
+            @params.NormalMaxPeriodId = 5;
 			@params.HardMaxPeriodId = 5;
             @params.MaxTrxMinuteIntervalPtr = 18;
             @params.HardMaxMinsPerPeriod = 90;
