@@ -119,7 +119,7 @@ namespace DalneTor.GameAnalysis.Cricket.Core.DB
 			foreach( int es in ids )
 			{
 				// Ids outside 1..allHitLengthDirectionCount are skipped. If every id is skipped
-				// the output is the prefix with no opening bracket but still gets the closing one.
+				// nothing is appended.
 				if( es < 1 || es > allHitLengthDirectionCount ) // Not handled
 					continue;
 
@@ -195,7 +195,8 @@ namespace DalneTor.GameAnalysis.Cricket.Core.DB
 			}
 
 			// This closing bracket pairs with the one opened in the first appended zone.
-			sqlWhere.Append( ")" );
+			if( sep == " OR " )
+				sqlWhere.Append( ")" );
 		}
 
 		public static string[] GetSqlMatchFragments( DBDatabase dbGa, int[] matchIds, int withinInningBallCountLimit )
@@ -1274,13 +1275,11 @@ namespace DalneTor.GameAnalysis.Cricket.Core.DB
 						sqlWhere.Append( sep ).Append( conj );
 
 						AppendEventCondition( dbGa, sqlWhere, esEvent );
+
+						sep = "";
+						conj = " OR ";
 					}
 				}
-
-				// The separator is advanced even when a placeholder event appends nothing, so a
-				// later closing bracket is added whenever at least one id was visited.
-				sep = "";
-				conj = " OR ";
 			}
 
 			if( sep == "" )
