@@ -23,12 +23,19 @@ namespace DalneTor.GameAnalysis.DataHelper
     private static void MergeKeyField(DBDatabase db, string fieldName, int fromId, int toId)
     {
       SqlBuilder sb = db.CreateSqlBuilder();
+      string otherFieldName = fieldName == ClubPlayerFieldIndex.fldClub.ToString()
+        ? ClubPlayerFieldIndex.fldPlayer.ToString()
+        : ClubPlayerFieldIndex.fldClub.ToString();
 
       sb.Length = 0;
       sb.Append("DELETE");
       sb.Append("  FROM ").AppendName("tblClubPlayer");
-      // This deletes every link that toId already has, not only the ones that would clash.
+      // This deletes only the links of toId that would clash with a link moved from fromId.
       sb.Append(" WHERE ").AppendNameEqualsValue(fieldName, toId);
+      sb.Append(" AND ").AppendName(otherFieldName).Append(" IN (SELECT ").AppendName(otherFieldName);
+      sb.Append(" FROM ").AppendName("tblClubPlayer");
+      sb.Append(" WHERE ").AppendNameEqualsValue(fieldName, fromId);
+      sb.Append(')');
 
       db.Execute(sb.ToString());
 
