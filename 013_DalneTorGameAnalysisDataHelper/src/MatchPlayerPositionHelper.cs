@@ -266,11 +266,13 @@ namespace DalneTor.GameAnalysis.DataHelper
 						stint = new Stint(trx.PlayerId, trx.PositionKey, trx.PeriodId, false, GetMillisecs(trx, useGameClock), 0);
 						stints.Add(key, stint);
 					}
-					stint.IsOn = false;
 					// Adds the time since the last on. Example: on at 30000, off at 95000 adds
 					// 65000 ms. checked throws OverflowException instead of wrapping past int
 					// range.
-					stint.MillisecsToDate = checked(stint.MillisecsToDate + GetMillisecs(trx, useGameClock) - stint.CameOnAtMillisecs);
+					if (stint.IsOn) {
+						stint.MillisecsToDate = checked(stint.MillisecsToDate + GetMillisecs(trx, useGameClock) - stint.CameOnAtMillisecs);
+					}
+					stint.IsOn = false;
 					// Resetting to the off time makes a later end-of-period trx add nothing while
 					// IsOn is false, and an extra off adds 0.
 					stint.CameOnAtMillisecs = GetMillisecs(trx, useGameClock);
