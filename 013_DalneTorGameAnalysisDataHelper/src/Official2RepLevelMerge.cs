@@ -54,10 +54,10 @@ namespace DalneTor.GameAnalysis.DataHelper
 				{
 					newItem.LastSeasonId = oldItem.LastSeasonId;
 				}
-				else
+				else if (oldItem.LastSeasonId != 28)
 				{
-					// With both set, the later last season is kept. An old value of 28 is not
-					// excluded here, so it takes part in Max.
+					// With both set, the later last season is kept. An old value of 28 is
+					// excluded here, so it never takes part in Max.
 					newItem.LastSeasonId = Math.Max(newItem.LastSeasonId, oldItem.LastSeasonId);
 				}
 
