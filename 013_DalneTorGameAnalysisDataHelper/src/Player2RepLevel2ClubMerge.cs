@@ -154,7 +154,7 @@ namespace DalneTor.GameAnalysis.DataHelper
 			{
 				newItem.LastSeasonId = oldItem.LastSeasonId;
 			}
-			else
+			else if (oldItem.LastSeasonId != 28)
 			{
 				newItem.LastSeasonId = Math.Max(newItem.LastSeasonId, oldItem.LastSeasonId);
 			}
