@@ -63,7 +63,7 @@ namespace DalneTor.GameAnalysis.DataHelper
 					if (oneWord.StartsWith(prefix))
 					{
 						oneWord = replacement + oneWord.Substring(prefix.Length);
-						numChangedChars += prefix.Length;
+						numChangedChars = Math.Min(numChangedChars + prefix.Length, oneWord.Length);
 						break;
 					}
 				}
