@@ -48,7 +48,7 @@ namespace DalneTor.GameAnalysis.DataHelper
 			}
 
 			// finalize
-			MergeUtilities.FinalizeMerge(db, PlayerRankMetadata.Invariant,
+			MergeUtilities.FinalizeMerge(db, RankCategoryMetadata.Invariant,
 				null, // FinalizeMergeSpecific,
 				null, // externalIdFieldIndexes,
 				null, // parentPrimaryKeys,
