@@ -948,10 +948,10 @@ namespace DalneTor.GameAnalysis.DataHelper
                     utcOffset = IanaTimeZones.FindSystemTimeZoneByName(venue.IanaTimeZoneName).GetUtcOffset(match.DateStart_Cricket);
                     var lastBall = IanaTimeZones.FindSystemTimeZoneByName(venue.IanaTimeZoneName).GetUtcOffset(match.DateEnd_Cricket);
                     var matchMinDateTimeUtc = match.DateStart_Cricket.Add(-utcOffset).AddMilliseconds(-toleranceBeforeMillisecs);
-                    // The upper bound is the end date's midnight in UTC, plus one day and 59
-                    // seconds, plus the tolerance. This allows for deliveries that run late into
+                    // The upper bound is the end date's local midnight, plus one day and 59
+                    // seconds, shifted to UTC, plus the tolerance. This allows for deliveries that run late into
                     // the final day.
-                    var matchMaxDateTimeUtc = match.DateEnd_Cricket.Add(-lastBall).Date.AddSeconds((24 * 3600) + 59).AddMilliseconds(toleranceAfterMillisecs);
+                    var matchMaxDateTimeUtc = match.DateEnd_Cricket.Date.AddSeconds((24 * 3600) + 59).Add(-lastBall).AddMilliseconds(toleranceAfterMillisecs);
                     if (matchMinDateTimeUtc <= dateTimeFromUtc && matchMaxDateTimeUtc >= dateTimeToUtc)
                     {
                         matchesFound.Add(match);
