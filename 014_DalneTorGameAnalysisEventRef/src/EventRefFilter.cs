@@ -20,10 +20,9 @@ namespace DalneTor.GameAnalysis.EventRef
     /// <para>There are various ways to merge/summarise/simplify filters. Some of them cannot be performed with the
     /// filter itself (e.g. it is only possible to be sure that all events for a specific list of players or outcomes
     /// are included when the entire tree is known).</para>
-    /// <para>A function filter ("and" or "or") that uses only one type of field filter, and includes just one
+    /// <para>An "or" function filter that uses only one type of field filter, and includes just one
     /// instance of each value, can be represented with a single field filter. So any list of ORed filters
-    /// (which are all of the same field type) can be merged into one, and any list of ANDed filters can be merged (as
-    /// long as it is clear that there are no duplicates).</para>
+    /// (which are all of the same field type) can be merged into one.</para>
     /// </remarks>
     internal sealed class EventRefFilter
     {
@@ -403,7 +402,7 @@ namespace DalneTor.GameAnalysis.EventRef
                     // becomes 250. The cast truncates toward zero, so "2.509" also becomes 250.
                     // The checked cast throws OverflowException for values beyond the int range,
                     // roughly above 21474836.47.
-                    values = new int[] { checked((int)(100 * Double.Parse(sValue, formatProvider))) };
+                    values = new int[] { checked((int)(100 * Decimal.Parse(sValue, NumberStyles.Float | NumberStyles.AllowThousands, formatProvider))) };
                     break;
                 case EventRefFilterType.AccelerationLo:
                 case EventRefFilterType.AccelerationHi:
@@ -413,7 +412,7 @@ namespace DalneTor.GameAnalysis.EventRef
                     // "1.5" becomes 1500000. This limits the accepted magnitude to about 2147.48.
                     // Larger values overflow, and the checked cast throws OverflowException
                     // instead of wrapping.
-                    values = new int[] { checked((int)(1000000 * Double.Parse(sValue, formatProvider))) };
+                    values = new int[] { checked((int)(1000000 * Decimal.Parse(sValue, NumberStyles.Float | NumberStyles.AllowThousands, formatProvider))) };
                     break;
                 case EventRefFilterType.Reference:
                     stringValues = new string[] { sValue };
@@ -498,10 +497,10 @@ namespace DalneTor.GameAnalysis.EventRef
             //
             // try to simplify/merge/summarise where possible
             //
-            if (type == EventRefFilterType.Function && values[0] == (int)EventRefFilterFunction.And && baseChildFilterCount > 0)
+            if (type == EventRefFilterType.Function && values[0] == (int)EventRefFilterFunction.Or && baseChildFilterCount > 0)
             {
                 //
-                // and(x,x)=x
+                // or(x,x)=x
                 //
                 // if a function node has children that all of the same filter type (of a type which can be included multiple times)
                 // then we can move them to the node and delete the function node
