@@ -170,6 +170,7 @@ namespace DalneTor.GameAnalysis.EventRef
 				{
 					// The decoded text is a full eventref element, so the recursive call checks
 					// its callType against this outer one.
+					string previousExpectedCallType = _expectedCallType;
 					_expectedCallType = callType;
 					// ReadInnerXml also moves the reader past this element, so the caller
 					// continues after it as in the plain branch.
@@ -178,7 +179,14 @@ namespace DalneTor.GameAnalysis.EventRef
 					using (StringReader stringReader = new StringReader(xml))
 					using (XmlReader xmlReader = XmlReader.Create(stringReader))
 					{
-						LoadFromXml(xmlReader, callLevelMaskToLoad, platforms, allowDebug);
+						try
+						{
+							LoadFromXml(xmlReader, callLevelMaskToLoad, platforms, allowDebug);
+						}
+						finally
+						{
+							_expectedCallType = previousExpectedCallType;
+						}
 					}
 				}
 				else
