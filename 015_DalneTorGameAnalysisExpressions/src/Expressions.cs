@@ -463,7 +463,7 @@ namespace DalneTor.GameAnalysis.Expressions
 						throw new InvalidOperationException("Unexpected node type with child specific nodes = " + _nodeType.ToString());
 					}
 
-					childArray[childIndex] = new Expression(specific, chainExpression);
+					childArray[childIndex] = new Expression(specific, chainExpression) { _nodeType = this._nodeType };
 				}
 
 				_nodeType = ExpressionNodeType.FunctionAddition;
@@ -576,7 +576,7 @@ namespace DalneTor.GameAnalysis.Expressions
 		/// </summary>
 		public double Evaluate(ExpressionEnvironment environment, IExpressionState state, out bool isError)
 		{
-			var mergedState = _nodeSpecific.MergeState(state);
+			var mergedState = _nodeSpecific != null ? _nodeSpecific.MergeState(state) : state;
 			if (mergedState == null)
 			{
 				isError = false;
@@ -830,7 +830,7 @@ namespace DalneTor.GameAnalysis.Expressions
 		/// </summary>
 		public string EvaluateHyperlink(IExpressionState state, ExpressionSqlFormatOptions sqlFormatOptions)
 		{
-			var mergedState = _nodeSpecific.MergeState(state);
+			var mergedState = _nodeSpecific != null ? _nodeSpecific.MergeState(state) : state;
 			if (mergedState == null)
 				return "";
 
@@ -944,7 +944,7 @@ namespace DalneTor.GameAnalysis.Expressions
 		/// </summary>
 		public Predicate<RecordData> EvaluatePredicate(IExpressionState state)
 		{
-			var mergedState = _nodeSpecific.MergeState(state);
+			var mergedState = _nodeSpecific != null ? _nodeSpecific.MergeState(state) : state;
 			if (mergedState == null)
 				return null;
 
@@ -1121,6 +1121,20 @@ namespace DalneTor.GameAnalysis.Expressions
 				}
 				break;
 
+			case ExpressionNodeType.ChainStat:
+				{
+					string type = null;
+					string value = null;
+					if (!_chainStatExpression.TypeToString(ref type, ref value))
+						throw new InvalidOperationException("Did not get type from chain node");
+
+					writer.WriteAttributeString(_attributeType, type);
+					if (!string.IsNullOrEmpty(value))
+						writer.WriteAttributeString(_attributeValue, value);
+					_chainStatExpression.SaveAttributesToXml(writer);
+				}
+				break;
+
 			default:
 				throw new InvalidOperationException("Unexpected node type = " + _nodeType.ToString());
 			}
@@ -1139,10 +1153,12 @@ namespace DalneTor.GameAnalysis.Expressions
 
 			// The plug-in attributes are written after the common attributes. On reload they reach
 			// ParseAttribute through the default branch.
-			_nodeSpecific.SaveAttributesToXml(writer);
+			if (_nodeSpecific != null)
+				_nodeSpecific.SaveAttributesToXml(writer);
 
-			for (int childIndex = 0; childIndex < _children.Count; ++childIndex)
-				_children[childIndex].SaveToXml(writer);
+			if (_nodeType != ExpressionNodeType.FormulaReference)
+				for (int childIndex = 0; childIndex < _children.Count; ++childIndex)
+					_children[childIndex].SaveToXml(writer);
 
 			writer.WriteEndElement();
 		}
