@@ -102,9 +102,8 @@ namespace DalneTor.GameAnalysis.Metadata
 		public Int16 SeqNo
 		{
 			get { return _data.GetInt16(2); }
-			// The value is stored in a 16-bit column but must fit in a byte. The checked cast
-			// throws OverflowException outside 0 to 255, for example for -1 or 256.
-			set { _data.SetInt16(2, checked((Byte)value)); }
+			// The value is stored in a 16-bit column and may use the full Int16 range.
+			set { _data.SetInt16(2, value); }
 		}
 
 		/// <summary>
