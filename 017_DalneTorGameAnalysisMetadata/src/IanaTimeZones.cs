@@ -236,7 +236,7 @@ namespace DalneTor.GameAnalysis.Metadata
             Tuple.Create<string, string, IanaTimeZoneId>("AUS Eastern Standard Time", "Australia/Victoria", IanaTimeZoneId.Australia_Melbourne), 
             Tuple.Create<string, string, IanaTimeZoneId>("Central Standard Time", "CST6CDT", IanaTimeZoneId.CST6CDT), 
             Tuple.Create<string, string, IanaTimeZoneId>("Eastern Standard Time", "EST5EDT", IanaTimeZoneId.EST5EDT), Tuple.Create<string, string, IanaTimeZoneId>("Cape Verde Standard Time", "Etc/GMT+1", IanaTimeZoneId.Etc_GMTPlus1), 
-            Tuple.Create<string, string, IanaTimeZoneId>("Hawaiian Standard Time", "Etc/GMT+10", IanaTimeZoneId.Europe_Kiev), Tuple.Create<string, string, IanaTimeZoneId>("UTC-11", "Etc/GMT+11", IanaTimeZoneId.Etc_GMTPlus11), 
+            Tuple.Create<string, string, IanaTimeZoneId>("Hawaiian Standard Time", "Etc/GMT+10", IanaTimeZoneId.Etc_GMTPlus10), Tuple.Create<string, string, IanaTimeZoneId>("UTC-11", "Etc/GMT+11", IanaTimeZoneId.Etc_GMTPlus11), 
             Tuple.Create<string, string, IanaTimeZoneId>("Dateline Standard Time", "Etc/GMT+12", IanaTimeZoneId.Etc_GMTPlus12), Tuple.Create<string, string, IanaTimeZoneId>("UTC-02", "Etc/GMT+2", IanaTimeZoneId.Etc_GMTPlus2), 
             Tuple.Create<string, string, IanaTimeZoneId>("SA Eastern Standard Time", "Etc/GMT+3", IanaTimeZoneId.Etc_GMTPlus3), Tuple.Create<string, string, IanaTimeZoneId>("SA Western Standard Time", "Etc/GMT+4", IanaTimeZoneId.Etc_GMTPlus4), 
             Tuple.Create<string, string, IanaTimeZoneId>("SA Pacific Standard Time", "Etc/GMT+5", IanaTimeZoneId.Etc_GMTPlus5), Tuple.Create<string, string, IanaTimeZoneId>("Central America Standard Time", "Etc/GMT+6", IanaTimeZoneId.Etc_GMTPlus6), 
