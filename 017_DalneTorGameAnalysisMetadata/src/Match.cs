@@ -1207,9 +1207,9 @@ namespace DalneTor.GameAnalysis.Metadata
         private T[] GetPowerPlayValues<T>(bool forTeamABatting, MatchFieldIndex fieldIndex, Converter<string, T> parseValue)
         {
             var valueStr = _data.GetString((int)fieldIndex);
-            // Empty entries are dropped, so an empty field or a stray separator adds no blank
-            // components.
-            var components = valueStr.Split(new[] { _powerPlayOuterSep }, StringSplitOptions.RemoveEmptyEntries);
+            // Empty entries are kept, so an empty team A list before the separator still holds
+            // position 0 and team B stays at position 1.
+            var components = valueStr.Split(new[] { _powerPlayOuterSep }, StringSplitOptions.None);
             var innerIndex = forTeamABatting ? 0 : 1;
             // If the chosen side has no component, the result is an empty array rather than an
             // exception. An empty field therefore reads as no power plays for either team.
