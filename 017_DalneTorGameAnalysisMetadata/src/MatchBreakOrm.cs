@@ -67,7 +67,17 @@ namespace DalneTor.GameAnalysis.Metadata
         /// </summary>
         public static bool Select(this MatchBreak item, IOrm orm, bool mustBeFound, IEnumerable<NoteFieldIndex> fieldIndexes)
         {
-            return orm.Select(HydrateToNote(item).RecordData, mustBeFound, "Note", fieldIndexes.NullableConvertAll(CastFieldIndexToInt));
+            RecordData record = HydrateToNote(item).RecordData;
+            if (!orm.Select(record, mustBeFound, "Note", fieldIndexes.NullableConvertAll(CastFieldIndexToInt)))
+                return false;
+
+            MatchBreak found = DehydrateToMatchEvent(Note.Create(record));
+            item.MatchEventStartId = found.MatchEventStartId;
+            item.MatchEventEndId = found.MatchEventEndId;
+            item.UtcOffsetMinutes = found.UtcOffsetMinutes;
+            item.DateTimeStartUtc = found.DateTimeStartUtc;
+            item.DateTimeEndUtc = found.DateTimeEndUtc;
+            return true;
         }
 
         public static void AddNew(this MatchBreak item, IOrm orm)
@@ -267,7 +277,7 @@ namespace DalneTor.GameAnalysis.Metadata
 
             matchBreak.SetKey(
                 note.MatchId,
-                note.PeriodId);
+                note.Id);
 
             // Text holding fewer than seven fields is skipped, and the break keeps its default
             // times and ids rather than failing. Seven or more fields that are malformed make

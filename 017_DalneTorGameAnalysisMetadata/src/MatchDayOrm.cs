@@ -62,7 +62,15 @@ namespace DalneTor.GameAnalysis.Metadata
         {
             // A null fieldIndexes is passed on as null through NullableConvertAll; the table name
             // "Note" is fixed.
-            return orm.Select(HydrateToNote(item).RecordData, mustBeFound, "Note", fieldIndexes.NullableConvertAll(CastFieldIndexToInt));
+            RecordData record = HydrateToNote(item).RecordData;
+            if (!orm.Select(record, mustBeFound, "Note", fieldIndexes.NullableConvertAll(CastFieldIndexToInt)))
+                return false;
+
+            MatchDay found = DehydrateToMatchDay(Note.Create(record));
+            item.UtcOffsetMinutes = found.UtcOffsetMinutes;
+            item.DateTimeStartUtc = found.DateTimeStartUtc;
+            item.DateTimeEndUtc = found.DateTimeEndUtc;
+            return true;
         }
 
         public static void AddNew(this MatchDay item, IOrm orm)
