@@ -197,7 +197,7 @@ namespace DalneTor.GameAnalysis.Metadata
             Specific()
             {
             }
-            public bool ImportableAcrossCallTypes => true;
+            public bool ImportableAcrossCallTypes => PeriodMetadata.ImportableAcrossCallTypes;
             /// <summary>
             /// Gives the row filter used for each export type. ImportExport returns null, while
             /// Standalone returns an empty string, and the two values are distinct.
