@@ -186,6 +186,7 @@ namespace DalneTor.GameAnalysis.Metadata
                 {
                     if(Club3Id != clubId)
                     {
+                        ClubId = Club2Id;
                         Club2Id = Club3Id;
                         Club3Id = clubId;
                     }
