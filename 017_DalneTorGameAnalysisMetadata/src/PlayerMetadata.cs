@@ -183,7 +183,7 @@ namespace DalneTor.GameAnalysis.Metadata
             const Int32 IgnoreUnknown = 28;
             var iul = new[] { IgnoreUnknown };
             var rfkl = new List<RecordForeignKey>() {
-                        new RecordForeignKey(new RecordForeignKeyField((Int32)(PlayerFieldIndex.fldBirthCity), "fldCountry"), "tblCountry"),
+                        new RecordForeignKey(new RecordForeignKeyField((Int32)(PlayerFieldIndex.fldNationality), "fldCountry"), "tblCountry"),
                         new RecordForeignKey(new RecordForeignKeyField((Int32)PlayerFieldIndex.fldBirthCountry, "fldCountry"), "tblCountry") };
             // One foreign key to tblClub for each field returned by Player.GetClubFieldIndexes.
             // Only fldClub is created without the ignore list.
