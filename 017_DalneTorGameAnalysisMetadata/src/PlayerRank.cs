@@ -5,7 +5,7 @@ namespace DalneTor.GameAnalysis.Metadata
 	/// <summary>
 	/// PlayerRank record type (proxy to untyped RecordData).
 	/// </summary>
-	public sealed class PlayerRank
+	public sealed partial class PlayerRank
 	{
 		private readonly RecordData _data;
 
