@@ -135,9 +135,9 @@ namespace DalneTor.Metadata
 						subCompare = value1.GetDouble(fieldIndex).CompareTo(value2.GetDouble(fieldIndex));
 						break;
 					case FieldType.String:
-						// String.CompareTo uses culture-sensitive ordering and throws if the first
-						// value is null.
-						subCompare = value1.GetString(fieldIndex).CompareTo(value2.GetString(fieldIndex));
+						// String.Compare uses culture-sensitive ordering and sorts null before any
+						// value.
+						subCompare = String.Compare(value1.GetString(fieldIndex), value2.GetString(fieldIndex));
 						break;
 					case FieldType.DateTime:
 						subCompare = value1.GetDateTime(fieldIndex).CompareTo(value2.GetDateTime(fieldIndex));
