@@ -396,9 +396,9 @@ namespace DalneTor.Playlist
             i++; list[(int)PlaylistColumnId.HitToAngle] = new PlaylistColumnInvariant("HitToAngle", 0);
             i++; list[(int)PlaylistColumnId.TakenByWK] = new PlaylistColumnInvariant("TakenByWK", "-");
             i++; list[(int)PlaylistColumnId.StrokeId] = new PlaylistColumnInvariant("StrokeId", 0);
-            i++; list[(int)PlaylistColumnId.StrokeDescription] = new PlaylistColumnInvariant("KeeperId", "-");
-            i++; list[(int)PlaylistColumnId.WicketKeeperId] = new PlaylistColumnInvariant("Keeper", 0);
-            i++; list[(int)PlaylistColumnId.WicketKeeperName] = new PlaylistColumnInvariant("Stroke", "-");
+            i++; list[(int)PlaylistColumnId.StrokeDescription] = new PlaylistColumnInvariant("Stroke", "-");
+            i++; list[(int)PlaylistColumnId.WicketKeeperId] = new PlaylistColumnInvariant("KeeperId", 0);
+            i++; list[(int)PlaylistColumnId.WicketKeeperName] = new PlaylistColumnInvariant("Keeper", "-");
             i++; list[(int)PlaylistColumnId.Description10] = new PlaylistColumnInvariant("Description10", "");
             i++; list[(int)PlaylistColumnId.Description11] = new PlaylistColumnInvariant("Description11", "");
             i++; list[(int)PlaylistColumnId.Description12] = new PlaylistColumnInvariant("Description12", "");
