@@ -198,6 +198,13 @@ namespace DalneTor.Playlist
                 return null;
             }
 
+            callType = iniFile.ReadValue("General", "CallType", "");
+            string dateCreatedText = iniFile.ReadValue("General", "DateCreated", null);
+            if (!string.IsNullOrEmpty(dateCreatedText))
+            {
+                dateTimeCreated = DateTime.Parse(dateCreatedText, formatProvider);
+            }
+
             PlaylistSecurityVersion securityVersion;
             if (!PlaylistIO.ReadSecurityVersion_V107_108(iniFile,
                                                           formatProvider,
@@ -621,12 +628,11 @@ namespace DalneTor.Playlist
                                         char fileNameCamera = char.ToUpperInvariant(videoFileName[fileNameExtensionIndex]);
                                         if (char.IsLetter(fileNameCamera))
                                         {
-                                            // Letter-to-camera mapping: 'A' gives 1, and any later
-                                            // letter gives zero or a negative value because the
-                                            // subtraction runs from 'A' towards the letter.
-                                            // Example: 'A' - 'A' + 1 = 1, 'B' gives 0, 'C' gives
-                                            // -1.
-                                            vid = ('A' - fileNameCamera) + 1;
+                                            // Letter-to-camera mapping: 'A' gives 1, and each
+                                            // later letter gives the next camera number.
+                                            // Example: 'A' - 'A' + 1 = 1, 'B' gives 2, 'C' gives
+                                            // 3.
+                                            vid = (fileNameCamera - 'A') + 1;
                                         }
                                     }
                                 }
@@ -650,9 +656,9 @@ namespace DalneTor.Playlist
                                         videoAngleCount = 1;
                                     }
 
-                                    // Strictly less than the clip count. Example: with 1 clip and
-                                    // vid 1, videoExists becomes false.
-                                    videoExists = vid < videoAngleCount;
+                                    // At most the clip count. Example: with 1 clip and
+                                    // vid 1, videoExists becomes true.
+                                    videoExists = vid <= videoAngleCount;
                                 }
 
                                 row.SetBoolean(PlaylistColumnId.VideoExists, videoExists);
@@ -882,8 +888,9 @@ namespace DalneTor.Playlist
                         if (string.Equals(columns[column2Index].Key, columnName, StringComparison.OrdinalIgnoreCase))
                         {
                             // The first occurrence of a key wins. A repeated MediaIn, MediaMark or
-                            // MediaOut is renamed with a "Display" prefix, but the rename goes
-                            // into colNames, so the inner loop keeps searching for that new name.
+                            // MediaOut is renamed with a "Display" prefix, and the rename goes
+                            // into columnName and colNames, so the inner loop keeps searching for
+                            // that new name.
                             // Any other repeat is ignored.
                             if (columnIndexes[column2Index] < 0)
                             {
@@ -896,7 +903,8 @@ namespace DalneTor.Playlist
                                     || string.Equals(columnName, "MediaMark", StringComparison.OrdinalIgnoreCase)
                                     || string.Equals(columnName, "MediaOut", StringComparison.OrdinalIgnoreCase))
                                 {
-                                    colNames[columnIndex] = "Display"+columnName;
+                                    columnName = "Display"+columnName;
+                                    colNames[columnIndex] = columnName;
                                 }
                                 else
                                 {
