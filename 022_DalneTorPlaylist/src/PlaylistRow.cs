@@ -418,7 +418,7 @@ namespace DalneTor.Playlist
                                                                     NumberStyles.AllowLeadingSign | NumberStyles.AllowLeadingWhite |
                                                                     NumberStyles.AllowThousands | NumberStyles.AllowTrailingWhite;
                             // When a value parses under both cultures, the invariant reading wins.
-                            if (double.TryParse(rawValue, doubleNumberStyles, _invariantFormat, out doubleValue)
+                            if (double.TryParse(rawValue, doubleNumberStyles & ~NumberStyles.AllowThousands, _invariantFormat, out doubleValue)
                                 || double.TryParse(rawValue, doubleNumberStyles, culture, out doubleValue))
                             {
                                 this.SetDouble(columnId, doubleValue);
