@@ -1108,9 +1108,8 @@ namespace DalneTor.Playlist.Cricket
             row.SetInt32(PlaylistColumnId.Minute_HourMinute, trx.DateTimeStart.Minute);
             row.SetInt32(PlaylistColumnId.Second_HourMinuteSecond, trx.DateTimeStart.Second);
 
-            // The local time is the start time moved back by the venue offset, so it is 0 minutes
-            // away from DateTimeStart when no zone was found.
-            row.SetDateTime(PlaylistColumnId.Match_DateTime_Local, trx.DateTimeStart.AddMinutes(-matchVenueUtcOffsetMinutes));
+            // Ball start times are stored in venue-local time, so they are the local time as is.
+            row.SetDateTime(PlaylistColumnId.Match_DateTime_Local, trx.DateTimeStart);
             row.SetDateTime(PlaylistColumnId.Match_DateTime_Utc, trx.VideoDateTimeStartUtc);
             row.SetInt32(PlaylistColumnId.Match_DateTime_OffsetMinutes, trx.VideoDateTimeOffsetMinutes);
             row.SetInt32(PlaylistColumnId.Match_DateTime_CaptureDurationMilliseconds, trx.VideoDurationMilliseconds);
