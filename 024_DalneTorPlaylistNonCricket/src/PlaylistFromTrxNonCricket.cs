@@ -992,10 +992,10 @@ namespace DalneTor.Playlist.NonCricket
                 // event at 125000 ms with a 10 s default offset gives videoTime 135 s, in-point
                 // 130 s with a 5 s lead-in, and out-point 145 s with a 10 s lead-out.
                 var eventTime = (millisecs / 1000.0);
-                // Indexes the offset table by periodId without the 1..6 range check used above, so
-                // a period outside 0..6 throws IndexOutOfRangeException here. Period 0 reads
-                // column 0, which is always 0, giving a mark point equal to the raw event time.
-                var videoTime = (eventTime + latCamOffsetTimeToSecs[0, periodId]);
+                // Indexes the offset table by periodId, and a period outside 0..6 falls back to a
+                // zero offset. Period 0 reads column 0, which is always 0, giving a mark point
+                // equal to the raw event time.
+                var videoTime = (eventTime + (((periodId >= 0) && (periodId <= 6)) ? latCamOffsetTimeToSecs[0, periodId] : 0));
 
                 var videoInPoint = videoTime - leadIn;
                 var videoMarkPoint = videoTime;
