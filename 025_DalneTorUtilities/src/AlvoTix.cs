@@ -150,7 +150,7 @@ namespace DalneTor.Utilities
                 case PlayerNameFormat.SmithJohn: a = surname; b = givenNames; c = " "; break;
                 case PlayerNameFormat.SmithCommaJohn: a = surname; b = givenNames; c = ", "; break;
                 case PlayerNameFormat.JSmith: a = initials; b = surname; c = " "; break;
-                case PlayerNameFormat.JohnS: a = givenNames; b = initials; c = " "; break;
+                case PlayerNameFormat.JohnS: a = givenNames; b = string.IsNullOrWhiteSpace(surname) ? null : surname.Trim().Substring(0, 1); c = " "; break;
                 case PlayerNameFormat.John: a = givenNames; b = null; c = null; break;
                 case PlayerNameFormat.Smith: a = surname; b = null; c = null; break;
                 case PlayerNameFormat.JohnSmith: a = givenNames; b = surname; c = " "; break;
