@@ -54,21 +54,24 @@ namespace DalneTor.Utilities
                 var readByte = readBuffer[i];
                 int headerIndex;
 
-                // Stops at the first still-matching header. Headers skipped earlier were
-                // eliminated, and later ones are not checked at this byte, so they stay candidates
-                // and are compared when the scan reaches them.
+                // Every remaining candidate is checked at this byte, then the scan settles on the
+                // first header still matching.
                 for (headerIndex = 0; headerIndex < headers.Count; ++headerIndex)
                 {
                     if (matches[headerIndex])
                     {
-                        // Only reached for the first candidate still true, and a shorter header
-                        // returns before its index could run past its end.
-                        if (headers[headerIndex][i] == readByte)
-                            break;
+                        // A header already passed in length drops out rather than being indexed
+                        // past its end.
+                        if (i < headers[headerIndex].Length && headers[headerIndex][i] == readByte)
+                            continue;
 
                         matches[headerIndex] = false;
                     }
                 }
+
+                headerIndex = Array.IndexOf(matches, true);
+                if (headerIndex < 0)
+                    headerIndex = headers.Count;
 
                 if (headerIndex == headers.Count)
                 {
