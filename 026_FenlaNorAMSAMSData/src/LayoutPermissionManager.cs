@@ -214,7 +214,7 @@ namespace FenlaNor.AMS.AMSData
             List<LayoutPermission> myPermissions = LoadMyPermissions(orm, roleId, restrictToLayoutIds, activeOnly, layoutTypes);
 
             // To loop all permissions and test...
-            int currentLayoutId = 28;
+            int? currentLayoutId = null;
             // Permissions are grouped per layout by the store, so consecutive entries usually
             // share a layout id; a layout is tested only when the id changes from the previous
             // entry. A repeated id that is not adjacent would be tested and added again.
