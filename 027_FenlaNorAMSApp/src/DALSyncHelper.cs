@@ -18,9 +18,8 @@ namespace FenlaNor.AMS.App
         }
 
         /// <summary>
-        /// Handlers are attached once, in the constructor. The first outcome event detaches them
-        /// all, so after one completed sync a later Refresh on the same instance is never completed
-        /// by these events.
+        /// Handlers are attached in the constructor and again by each Refresh. The first outcome
+        /// event detaches them all until the next Refresh attaches them again.
         /// </summary>
         private void Subscribe()
         {
@@ -41,6 +40,8 @@ namespace FenlaNor.AMS.App
             // The task source is created before the sync starts, so an event raised during Refresh
             // still finds it.
             _result = new TaskCompletionSource<SyncResult>();
+            Unsubscribe();
+            Subscribe();
 
             _dalContainer.Refresh(syncParams, getData, context);
 
