@@ -250,13 +250,12 @@ namespace FenlaNor.AMS.App
             }
 
             // The visibility filter runs last and narrows whatever the id and entity-type filters
-            // left. It is skipped only when the setting is null or empty. A setting of "3,,5"
-            // makes Int32.Parse throw on the empty token, because the split keeps empty entries
-            // here.
+            // left. It is skipped only when the setting is null or empty. Empty entries from a
+            // setting such as "3,,5" are dropped by the split before parsing.
             string ids = store.VisibleConversationSubEntityIds;
             if (!string.IsNullOrEmpty(ids))
             {
-                string[] tokens = ids.Split(',');
+                string[] tokens = ids.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
                 var visibleConversationSubEntityIds = tokens.Select(token => Int32.Parse(token, CultureInfo.InvariantCulture)).ToArray();
                 result = result.Where(x => visibleConversationSubEntityIds.Contains(x.SubEntityId)).ToArray();
             }

@@ -39,7 +39,7 @@ namespace FenlaNor.AMS.DBStructures
 			}
 			if (!string.IsNullOrEmpty(ids))
 			{
-				var conversationItemTypeIds = Array.ConvertAll(ids.Split(new char[] { ',' }), token => int.Parse(token, System.Globalization.CultureInfo.InvariantCulture));
+				var conversationItemTypeIds = Array.ConvertAll(ids.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries), token => int.Parse(token, System.Globalization.CultureInfo.InvariantCulture));
 				condition.Append(sep);
 				condition.AppendNameIn(ConversationFieldIndex.fldSubEntityId, conversationItemTypeIds);
 			}

@@ -33,11 +33,11 @@ namespace FenlaNor.AMS.DBStructures { using System; using System.Collections.Gen
 
             if (!string.IsNullOrEmpty(visibleConversationSubEntityIds))
             {
-                var idStrings = visibleConversationSubEntityIds.Split(',');
+                var idStrings = visibleConversationSubEntityIds.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
 
                 // The setting is a comma-separated list of integers parsed with the invariant
-                // culture, e.g. "3,7" gives { 3, 7 }. A non-numeric token, or an empty one from
-                // "3,,7", makes int.Parse throw and aborts the lookup.
+                // culture, e.g. "3,7" gives { 3, 7 }. Empty tokens, as in "3,,7", are dropped; a
+                // non-numeric token makes int.Parse throw and aborts the lookup.
                 var ids = Array.ConvertAll(idStrings, token => int.Parse(token, System.Globalization.CultureInfo.InvariantCulture));
 
                 if (ids.Length > 0)
