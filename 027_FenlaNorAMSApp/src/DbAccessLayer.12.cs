@@ -548,18 +548,17 @@ namespace FenlaNor.AMS.App
 
             if (endDate != FP.UnknownDate)
             {
-                // A tournament passes this test when its end date is on or after endDate, not
-                // before it.
-                conditionMet = conditionMet && (tournament.DateEnd >= endDate);
+                // A tournament passes this test when its end date is on or before endDate, not
+                // after it.
+                conditionMet = conditionMet && (tournament.DateEnd <= endDate);
             }
 
             //TournamentTypeId check
             if (tournamentTypeId != FP.UnknownId)
             {
-                // A tournament passes when its type id is greater than or equal to
-                // tournamentTypeId, not only when it is equal. For example, with tournamentTypeId
-                // 3, types 3 and 7 both pass.
-                conditionMet = conditionMet && (tournament.TournamentTypeId >= tournamentTypeId);
+                // A tournament passes only when its type id is equal to tournamentTypeId. For
+                // example, with tournamentTypeId 3, type 3 passes and type 7 does not.
+                conditionMet = conditionMet && (tournament.TournamentTypeId == tournamentTypeId);
             }
 
             return conditionMet;
