@@ -232,9 +232,9 @@ namespace FenlaNor.AMS.App
             {
                 result &= exercise.VideoType == parameters.VideoType;
             }
-            // The filter is skipped when the list is empty or its first entry is 28. A null
+            // The filter is skipped when the list is empty or its first entry is -1. A null
             // PersonIds throws here.
-            if (parameters.PersonIds.Count > 0 && parameters.PersonIds[0] !=28)
+            if (parameters.PersonIds.Count > 0 && parameters.PersonIds[0] !=-1)
             {
                 // Keeps the exercise only if it is assigned to at least one requested person. The
                 // id list is rebuilt for each exercise.

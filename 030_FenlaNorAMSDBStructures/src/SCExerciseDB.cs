@@ -61,8 +61,8 @@ namespace FenlaNor.AMS.DBStructures
                 ccmd = " AND ";
             }
             // personIds must not be null. The filter is skipped when the list is empty or when its
-            // first id is 28.
-            if (personIds.Count > 0 && personIds[0] != 28)
+            // first id is -1.
+            if (personIds.Count > 0 && personIds[0] != -1)
             {
                 sb.Append(ccmd).AppendName(SCExerciseFieldIndex.fldExerciseId).Append(" IN ");
                 sb.Append("("); //  a
