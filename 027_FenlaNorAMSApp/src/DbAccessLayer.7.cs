@@ -127,10 +127,11 @@ namespace FenlaNor.AMS.App
                 toReturn.AddRange(securityConsultations2);
 
                 // Drafts created by the current user are added from the unfiltered list, so they
-                // bypass the security level, person, group and region checks; one that also passed
-                // the filters above will appear twice in the result.
+                // bypass the security level, person, group and region checks; one that already
+                // passed the filters above is not added again.
                 var drafts = consultations
                     .Where(x => x.CreatedBy == userContextRoleMember.PersonId && x.IsDraft)
+                    .Where(x => !securityConsultations2.Any(y => y.ConsultationId == x.ConsultationId))
                     .ToArray();
 
                 toReturn.AddRange(drafts);
