@@ -353,8 +353,8 @@ namespace FenlaNor.AMS.App
             bool personSelectionCriteria = false;
             if (parameters.IncludeSelf)
             {
-                // This compares the person id with the user's role membership id.
-                personSelectionCriteria = roleMember.PersonId == userContext.RoleMembershipId;
+                // Every membership of the user's own person matches.
+                personSelectionCriteria = roleMember.PersonId == userContext.PersonId;
             }
             // A group match needs the role to be requested, the region to match when regions are
             // given, and the membership to be in one of the common groups.
