@@ -304,9 +304,8 @@ namespace FenlaNor.AMS.App
                 .OrderBy(x => x.RoleId)
                 .ToList();
 
-            // previousRoleId starts at this value, so a role with RoleId 28 that comes first is
-            // taken as already handled and skipped.
-            const int NOT_INITIALIZED = 28;
+            // previousRoleId starts at a value no role uses, so the first role is always handled.
+            const int NOT_INITIALIZED = int.MinValue;
             int previousRoleId = NOT_INITIALIZED;
             foreach (LayoutPermission layoutPermission in layoutPermissions)
             {
