@@ -213,12 +213,12 @@ namespace FenlaNor.AMS.App
 			if (updator != null)
 			{
 				// An unchanged record, where the created and updated times are equal, shows no
-				// update text. The text passes DateCreated, not DateUpdated, to the formatter.
+				// update text. The text passes DateUpdated to the formatter.
 				if (!personSession.DateCreated.Equals(personSession.DateUpdated))
 				{
 					dateUpdated = DateTimeFormatter.GetDateUpdated(
 							  amsStrings,
-							  personSession.DateCreated.ToLocalTime(),
+							  personSession.DateUpdated.ToLocalTime(),
 							  updator);
 				}
 			}
