@@ -293,7 +293,8 @@ namespace FenlaNor.AMS.App
                         // value gives both a null field and an error.
                         assessmentField = null;
                     }
-                    else if (!ParseAssessmentValue(rawStringValue, field, valueType, assessmentField, ref parseErrorMessage, culture))
+                    else if (!ParseAssessmentValue(rawStringValue, field, valueType, assessmentField, ref parseErrorMessage,
+                        rawValue.Type == FieldValueType.String ? culture : CultureInfo.InvariantCulture))
                     {
                         error = "Invalid value for field " + field.Name + " (" + parseErrorMessage + ")";
                     }
