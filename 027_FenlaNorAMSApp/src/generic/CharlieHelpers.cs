@@ -124,9 +124,12 @@ namespace FenlaNor.AMS.App.generic
                             description = item.Location;
                         }
                         var backImage = string.Empty;
-                        backImage = StoredFileHelper.GetStoredFileFullPath(
+                        if (tournamentType.IconImage != NoImage)
+                        {
+                            backImage = StoredFileHelper.GetStoredFileFullPath(
                                     _store.SiteId,
                                     StoredFileHelper.GetStoredFileName(tournamentType.IconImage));
+                        }
                         result = new CalendarItemProperties(description,
                             tournamentType.Color, tournamentType.ForeColor,
                             tournamentType.Color2, tournamentType.ForeColor2, backImage);
