@@ -427,6 +427,8 @@ namespace FenlaNor.AMS.DataAccess
 
 			if (ex == null)
 			{
+				try
+				{
 				int[] tableIndexes = internalState.TableIndexes;
 				RecordDataSyncWrapper[] tableWrappers = new RecordDataSyncWrapper[tableIndexes.Length];
 				RecordInvariantMetadata[] wrapperInvariantMetadata = new RecordInvariantMetadata[tableIndexes.Length];
@@ -486,6 +488,8 @@ namespace FenlaNor.AMS.DataAccess
 																		  tableRows);
 				}
 				syncResults = new DbSyncResults(wResultTables);
+				}
+				catch (Exception exp) { ex = exp; }
 			}
 
 			if (SaveToServiceCompleted != null)

@@ -307,6 +307,8 @@ namespace FenlaNor.AMS.DataAccess
 
             if (ex == null)
             {
+                try
+                {
                 // The tableIndexes array must be non-null here; the loops below index it directly.
                 int[] tableIndexes = ss.TableIndexes;
 
@@ -352,6 +354,8 @@ namespace FenlaNor.AMS.DataAccess
                         fieldIndexes[i], rows);
                 }
                 results = new DbSyncResults(tables);
+                }
+                catch (Exception exp) { ex = exp; }
             }
 
             // Raised on success and on failure. results stays null whenever ex is set.
