@@ -592,14 +592,24 @@ namespace FenlaNor.AMS.DataAccess
 
             //update item (this screws up the sorting of _items)
             int fieldCount = _table.Fields.Count;
+            RecordData updatedItem = _items[sourceFindIndex].Clone();
 
             for (int ix = 0; ix < fieldCount; ++ix)
             {
                 if (fieldIndexes == null || Array.IndexOf(fieldIndexes, ix) >= 0)
                 {
-                    _items[sourceFindIndex].SetValue(ix, newValue.GetValue(ix));
+                    updatedItem.SetValue(ix, newValue.GetValue(ix));
                 }
             }
+
+            int targetFindIndex = FindItemByKeyFieldValues(updatedItem);
+
+            if (targetFindIndex >= 0 && targetFindIndex != sourceFindIndex)
+            {
+                return false;
+            }
+
+            _items[sourceFindIndex] = updatedItem;
 
             //re-sort the array
             SortItems(_items, _keyFieldComparer);
