@@ -70,8 +70,8 @@ namespace FenlaNor.AMS.DataAccess
 
                 RecordInvariantMetadata tableMetadata = invariantMetadata[sourceTableIndex];
 
-                // tableKeys is indexed by source table index, not by position in tableIndexes.
-                DbValueRange[][] tableKeysForTable = tableKeys[sourceTableIndex];
+                // tableKeys is indexed by position in tableIndexes, not by source table index.
+                DbValueRange[][] tableKeysForTable = tableKeys[ix];
 
                 // The delegate captures locals declared inside the loop, so each reader fetches
                 // its own table when it is read, not now.
@@ -150,8 +150,8 @@ namespace FenlaNor.AMS.DataAccess
             int[] tableIndexes,
             bool readData)
         {
-            int[][] fieldIndexes = new int[invariantMetadata.Length][];
-            RecordData[][] items = new RecordData[invariantMetadata.Length][];
+            int[][] fieldIndexes = invariantMetadata != null ? new int[invariantMetadata.Length][] : null;
+            RecordData[][] items = invariantMetadata != null ? new RecordData[invariantMetadata.Length][] : null;
 
             //read XML
             XmlImport.ReadDatabase(
