@@ -1395,6 +1395,10 @@ namespace FenlaNor.AMS.Expressions
                 // overlapping hits is replaced in all-mode, because substringStart has already
                 // moved past it. An empty oldText matches at every index, and IndexOf with a start
                 // equal to the length keeps the loop going only until the index runs past the end.
+                if(foundIndex + 1 > text.Length)
+                {
+                    break;
+                }
                 foundIndex = text.IndexOf(oldText, foundIndex + 1);
                 if(foundIndex < 0)
                 {
@@ -1403,7 +1407,7 @@ namespace FenlaNor.AMS.Expressions
 
                 ++foundCount;
 
-                if(instanceNum == 0 ||
+                if((instanceNum == 0 && foundIndex >= substringStart) ||
                     foundCount == instanceNum)
                 {
                     result.Append(text.Substring(
