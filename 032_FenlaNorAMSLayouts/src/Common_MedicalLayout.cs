@@ -84,12 +84,14 @@ namespace FenlaNor.AMS.Layouts
                     if ((int)medicalField >= (int)MedicalField.MedicalEventTextBox00 && (int)medicalField <= (int)MedicalField.MedicalEventTextBox14)
                     {
                         int idx = (int)medicalField - (int)MedicalField.MedicalEventTextBox00;
-                        // The result of TryParse is ignored. A failed parse sets r to 0 rather
-                        // than to defaultValue, so empty or non-numeric text reads as 0. Text
-                        // written by Consultation_SetDouble uses the invariant culture, while this
-                        // parse uses the current culture, so with a comma decimal separator "1.5"
-                        // can come back with a different value.
-                        double.TryParse(medicalEvent.GetTextValue(idx), out r);      // 1000
+                        // Invariant parsing is tried first because Consultation_SetDouble stores
+                        // numbers with the invariant culture. The current culture is a fallback for
+                        // text typed by hand; if neither parse succeeds, defaultValue is kept.
+                        double d;
+                        string t = medicalEvent.GetTextValue(idx);
+                        if (double.TryParse(t, NumberStyles.Float, CultureInfo.InvariantCulture, out d) ||
+                            double.TryParse(t, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.CurrentCulture, out d))
+                            r = d;      // 1000
                         break;
                     }
                     else
