@@ -508,12 +508,12 @@ namespace FenlaNor.AMS.Layouts
         public static InjurySelection GetInjurySelection(string rawValue)
         {
             InjurySelection selection = new InjurySelection();
-            // RemoveEmptyEntries drops empty parts. "~3" therefore yields only "3", which is read
-            // as the injury code, not the laterality.
-            string[] ids = rawValue.Split(new char[] { '~' }, StringSplitOptions.RemoveEmptyEntries);
+            // Empty parts are kept, so "~3" yields an unspecified injury code and laterality 3.
+            // An empty part is read as unspecified.
+            string[] ids = rawValue.Split(new char[] { '~' }, StringSplitOptions.None);
             if (ids.Length > 0)
             {
-                int injuryCodeId = Int32.Parse(ids[0], CultureInfo.InvariantCulture);
+                int injuryCodeId = String.IsNullOrEmpty(ids[0]) ? UnspecifiedEntityId : Int32.Parse(ids[0], CultureInfo.InvariantCulture);
                 // An explicit unspecified id is the same as the default, so it is skipped rather
                 // than assigned.
                 if (injuryCodeId != UnspecifiedEntityId)
@@ -522,7 +522,7 @@ namespace FenlaNor.AMS.Layouts
                 }
                 if (ids.Length > 1)
                 {
-                    int lateralityId = Int32.Parse(ids[1], CultureInfo.InvariantCulture);
+                    int lateralityId = String.IsNullOrEmpty(ids[1]) ? UnspecifiedEntityId : Int32.Parse(ids[1], CultureInfo.InvariantCulture);
                     if (lateralityId != UnspecifiedEntityId)
                     {
                         selection.LateralityId = lateralityId;
