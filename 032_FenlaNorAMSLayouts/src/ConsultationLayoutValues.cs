@@ -68,11 +68,13 @@ namespace FenlaNor.AMS.Layouts
 
             if (consultationFieldIndex >= 0)
             {
-                _consultation.RecordData.SetDefaultValue(consultationFieldIndex);
+                if (!value)
+                    _consultation.RecordData.SetDefaultValue(consultationFieldIndex);
             }
             else if (medicalEventFieldIndex >= 0)
             {
-                _medicalEvent.RecordData.SetDefaultValue(medicalEventFieldIndex);
+                if (!value)
+                    _medicalEvent.RecordData.SetDefaultValue(medicalEventFieldIndex);
             }
             else if (Common_MedicalLayout.IsConsultationField((MedicalField) layoutField.MedicalFieldType))
             {

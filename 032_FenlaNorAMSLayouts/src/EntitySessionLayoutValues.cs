@@ -62,12 +62,18 @@ namespace FenlaNor.AMS.Layouts
          // then PleaseSelectIfPresent. The first match wins.
          if( (int)personSessionFieldIndex >= 0 )
          {
-            // For record-backed fields, both true and false reset the value to its default.
-            _personSession.RecordData.SetDefaultValue( (int)personSessionFieldIndex );
+            // For record-backed fields, false resets the value to its default and true leaves it.
+            if( !value )
+            {
+               _personSession.RecordData.SetDefaultValue( (int)personSessionFieldIndex );
+            }
          }
          else if( (int)batchFieldIndex >= 0 )
          {
-            _batch.RecordData.SetDefaultValue( (int)batchFieldIndex );
+            if( !value )
+            {
+               _batch.RecordData.SetDefaultValue( (int)batchFieldIndex );
+            }
          }
          else if( Common_EntitySessionLayout.IsEntitySessionField( (MedicalField)layoutField.MedicalFieldType ) )
          {
