@@ -602,6 +602,7 @@ namespace FenlaNor.AMS.Layouts
                 case "rectangle": result = SvgElementType.Rectangle; break; // Allow both rectangle and rect.
                 case "text": result = SvgElementType.Text; break;
                 case "title": result = SvgElementType.Title; break;
+                case "image": result = SvgElementType.Image; break;
                 default:
                     return SvgElementType.Unknown;
             }
@@ -627,6 +628,7 @@ namespace FenlaNor.AMS.Layouts
                 case SvgElementType.Rectangle: result = "rect"; break;
                 case SvgElementType.Text: result = "text"; break;
                 case SvgElementType.Title: result = "title"; break;
+                case SvgElementType.Image: result = "image"; break;
                 case SvgElementType.Unknown: break;
                 default:
                     return String.Empty;
@@ -1370,14 +1372,14 @@ namespace FenlaNor.AMS.Layouts
         {
             // Example: "4~2.5" gives {4, 2.5}. An empty string or a trailing separator leaves an
             // empty piece, which fails to parse.
-            return doubleArrayString.Split(_defaultSelectionSep).Select(x => double.Parse(x)).ToArray();
+            return doubleArrayString.Split(_defaultSelectionSep).Select(x => double.Parse(x, CultureInfo.InvariantCulture)).ToArray();
         }
 
         private String DoubleArrayToString(double[] value, IFormatProvider formatProvider)
         {
             // Example: {4, 2.5} gives "4~2.5", the form that ParseAttributeDoubleArray splits
             // back.
-            return String.Join(_defaultSelectionSep.ToString(formatProvider), value);
+            return String.Join(_defaultSelectionSep.ToString(formatProvider), value.Select(x => x.ToString(formatProvider)));
         }
 
         /// <summary>
