@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using DalneTor.GameAnalysis;
 using DalneTor.GameAnalysis.Core;
 using DalneTor.GameAnalysis.Metadata;
 using DalneTor.Metadata;
@@ -88,6 +89,22 @@ namespace AMS.Tests
             m.SetImportResultsByIndex(4, new List<ImportResult>());
             Assert.Equal("", m.RecordData.GetString((int)MatchFieldIndex.fldImportResult4));
             Assert.Throws<ArgumentException>(() => m.SetImportResultsByIndex(4, new List<ImportResult> { Res("x|y", 1) }));
+        }
+
+        [Fact]
+        public void EventRefFiltersKeepAndOfSameFieldAndExactSpeeds()
+        {
+            const string xml = "<eventref callType=\"X\" version=\"1\"><baseFilter name=\"f\"><filter type=\"function\" value=\"and\">"
+                + "<filter type=\"tackle\" value=\"1\" /><filter type=\"tackle\" value=\"2\" /></filter></baseFilter>"
+                + "<baseFilter name=\"g\"><filter type=\"speedLo\" value=\"0.29\" /></baseFilter></eventref>";
+            var eventRef = new DalneTor.GameAnalysis.EventRef.EventRefXml();
+            using (var reader = System.Xml.XmlReader.Create(new System.IO.StringReader(xml)))
+                eventRef.LoadFromXml(reader, CallLevel.None, null, true);
+            var saved = new System.IO.StringWriter();
+            using (var writer = System.Xml.XmlWriter.Create(saved))
+                eventRef.SaveToXml(writer, 0, false);
+            Assert.Contains("<filter type=\"function\" value=\"and\"><filter type=\"tackle\" value=\"1\" /><filter type=\"tackle\" value=\"2\" />", saved.ToString());
+            Assert.Contains("<filter type=\"speedLo\" value=\"0.29\" />", saved.ToString());
         }
     }
 }

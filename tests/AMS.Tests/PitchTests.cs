@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using DalneTor.Drawing;
 using DalneTor.Drawing.Cricket;
 using DalneTor.Drawing.Generic;
@@ -12,13 +13,14 @@ namespace AMS.Tests
         sealed class LineCanvas : IDrawCanvas
         {
             public readonly List<double[]> Lines = new List<double[]>();
+            public readonly List<double[]> Arcs = new List<double[]>();
             public void DrawBegin(int c) { }
             public void DrawEnd(int c) { }
             public void DrawLine(int c, double x1, double y1, double x2, double y2, int color, int thickness, DrawCanvasDashStyle dash) => Lines.Add(new[] { x1, y1, x2, y2 });
             public void DrawRectangle(int c, double x1, double y1, double x2, double y2, int lc, int lt, DrawCanvasDashStyle d, bool f, int fc, string h) { }
             public void DrawEllipse(int c, double x1, double y1, double x2, double y2, int lc, int lt, DrawCanvasDashStyle d, bool f, int fc, string h) { }
             public void DrawPolygon(int c, double[] x, double[] y, int lc, int lt, DrawCanvasDashStyle d, bool f, int fc) { }
-            public void DrawArc(int c, double x1, double y1, double x2, double y2, double ix1, double iy1, double ix2, double iy2, int lc, int lt, DrawCanvasDashStyle d, bool f, int fc) { }
+            public void DrawArc(int c, double x1, double y1, double x2, double y2, double ix1, double iy1, double ix2, double iy2, int lc, int lt, DrawCanvasDashStyle d, bool f, int fc) => Arcs.Add(new[] { x1, y1, x2, y2, ix1, iy1, ix2, iy2 });
             public void DrawArc(int c, double x1, double y1, double x2, double y2, float sa, float sw, int lc, int lt, DrawCanvasDashStyle d, bool f, int fc) { }
             public void DrawText(int c, double x1, double y1, double x2, double y2, int tc, string t, string fn, float fs, bool b, bool i, bool u, DrawCanvasTextAlignment a, string h, DrawCanvasClipMode cm, bool w) { }
             public void DrawImage(int c, double x1, double y1, double x2, double y2, string f) { }
@@ -38,6 +40,15 @@ namespace AMS.Tests
             for (int i = 0; i < expected.Length; i++)
                 for (int j = 0; j < 4; j++)
                     Assert.Equal(expected[i][j], canvas.Lines[i][j], 9);
+        }
+
+        [Fact]
+        public void SizedPitchArcScalesItsEndPointsWithItsBox()
+        {
+            var arc = new PitchItem { ItemType = PitchItemType.Arc, XX1 = -0.5, YY1 = -0.5, XX2 = 0.5, YY2 = 0.5, XX3 = 0.5, YY3 = 0, XX4 = -0.5, YY4 = 0.2 };
+            var canvas = new LineCanvas();
+            PitchUtilities.DrawPitchItems(new Pitch(), new[] { arc }, canvas, 0, false, false, false, 200, 100);
+            Assert.Equal(new[] { -50.0, -25, 50, 25, 50, 0, -50, 10 }, canvas.Arcs.Single());
         }
 
         [Fact]
