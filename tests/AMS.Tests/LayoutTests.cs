@@ -20,6 +20,21 @@ namespace AMS.Tests
             Assert.Equal(ConsultationFieldIndex.fldGroup, Common_MedicalLayout.GetConsultationFieldIndex(MedicalField.ConsultationGroup));
         }
 
+        // A number put in a medical event's text slot reads back the same on a device whose culture writes a decimal comma.
+        [Fact]
+        public void MedicalEventTextSlotNumberReadsBackOnACommaCulture()
+        {
+            var culture = System.Globalization.CultureInfo.CurrentCulture;
+            System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            try
+            {
+                var medicalEvent = new MedicalEvent();
+                Common_MedicalLayout.Consultation_SetDouble(new LayoutField { MedicalFieldType = (int)MedicalField.MedicalEventTextBox02 }, new Consultation(), medicalEvent, 1.5);
+                Assert.Equal(1.5, Common_MedicalLayout.Consultation_GetDouble(MedicalField.MedicalEventTextBox02, new Consultation(), medicalEvent, -1));
+            }
+            finally { System.Globalization.CultureInfo.CurrentCulture = culture; }
+        }
+
         [Fact]
         public void ValidationRulesCheckTheText()
         {

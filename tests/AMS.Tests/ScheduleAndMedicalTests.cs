@@ -352,6 +352,17 @@ namespace AMS.Tests
             Assert.True(injury.MonitorInjuryStatus && Queued(MedicalEventMetadata.TableName, injury.MedicalEventId));
         }
 
+        // The Medical menu's person list holds the user (7, membership 70) too, and no person whose id is the user's membership id.
+        [Fact]
+        public void MedicalPersonListHoldsTheUserThemself()
+        {
+            AddPatient();
+            Add(new Person { PersonId = 70, FirstName = "Cy", LastName = "Orr" },
+                new RoleMember { RoleMembershipId = 90, PersonId = 70, RoleId = 3, RegionId = 1, DateStartCentral = DateTime.Today.AddYears(-1), DateEndCentral = DateTime.Today.AddYears(1) });
+            var people = Open<SelectPersonViewModel>(MenuItem.Medical);
+            Assert.Equal(new[] { 7, 8 }, people.AllPersonItems.Select(x => x.Value).OrderBy(x => x));
+        }
+
         // The Medical menu with the person picked: their consultations, the dashboard's first tab.
         ConsultationListPageViewModel OpenMedical(int personId)
         {
