@@ -109,6 +109,33 @@ namespace AMS.Tests
         }
 
         [Fact]
+        public void DayViewFallsBackToOneDayWhenItsDaysAreCleared()
+        {
+            var view = new DayView { Start = Monday, DayCount = 3 };
+            ((ObservableCollection<DateTime>)view.Days).Clear();
+
+            Assert.Equal(1, view.DayCount);
+            Assert.Equal(new[] { new DateTimeRange(Monday, TimeSpan.FromDays(1)) }, view.VisibleIntervals);
+        }
+
+        [Fact]
+        public void SeriesRemindsOfEachOccurrenceWhenTheLeadTimeExceedsTheGap()
+        {
+            // Half-hour meetings every hour, each reminded an hour before it starts.
+            var storage = new SchedulerDataStorage();
+            var start = DateTime.Today.AddDays(2).AddHours(9);
+            var pattern = storage.CreateAppointmentItem();
+            pattern.Start = start;
+            pattern.End = start.AddMinutes(30);
+            pattern.Type = AppointmentType.Pattern;
+            pattern.RecurrenceInfo.Type = RecurrenceType.Hourly;
+            pattern.Reminders.Add(TimeSpan.FromHours(1));
+            storage.AppointmentItems.Add(pattern);
+
+            Assert.Equal(new[] { start, start.AddHours(1), start.AddHours(2) }, storage.GetNextReminders(3).Select(x => x.Appointment.Start));
+        }
+
+        [Fact]
         public void RecurrenceInfoXmlRoundTrip()
         {
             var info = new RecurrenceInfo
