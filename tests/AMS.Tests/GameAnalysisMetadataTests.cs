@@ -70,6 +70,33 @@ namespace AMS.Tests
             Assert.Throws<ArgumentOutOfRangeException>(() => EventCricket.EventTypeToString(EventCricketType.Count_));
         }
 
+        [Fact]
+        public void PowerPlaysOfTeamBStayTeamBsWhileTeamAHasNone()
+        {
+            var m = new Match();
+            m.SetPowerPlayStartOvers(false, new short[] { 5, 10 });
+            Assert.Empty(m.GetPowerPlayStartOvers(true));
+            Assert.Equal(new short[] { 5, 10 }, m.GetPowerPlayStartOvers(false));
+            m.SetPowerPlayStartOvers(true, new short[] { 1 });
+            Assert.Equal(new short[] { 1 }, m.GetPowerPlayStartOvers(true));
+            Assert.Equal(new short[] { 5, 10 }, m.GetPowerPlayStartOvers(false));
+        }
+
+        [Fact]
+        public void PlayerClubMovedToThirdSlotKeepsTheOtherClubs()
+        {
+            var p = new Player { ClubId = 5, Club2Id = 7, Club3Id = 9 };
+            p.ShuffleAndSetClubId(5, 2);
+            Assert.Equal((7, 9, 5), (p.ClubId, p.Club2Id, p.Club3Id));
+        }
+
+        [Fact]
+        public void PlayerNameInJohnSFormatEndsWithSurnameInitial()
+        {
+            var p = new Player { Surname = "Smith", OtherNames = "John Paul", Initials = "JP", NameFormat = DalneTor.Utilities.PlayerNameFormat.JohnS };
+            Assert.Equal("John Paul S", p.FullName);
+        }
+
         static ImportResult Res(string id, int valid) =>
             new ImportResult { ExternalId = id, FolderDate = new DateTime(2020, 1, 2), DateTimeImported = new DateTime(2021, 3, 4, 5, 6, 7), ValidCount = valid, InvalidCount = 1 };
 

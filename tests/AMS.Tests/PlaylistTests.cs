@@ -77,6 +77,15 @@ namespace AMS.Tests
         }
 
         [Fact]
+        public void CricketBallLocalTimeIsItsStoredVenueTime()
+        {
+            _db.Orm.Insert(new Venue { VenueId = 5, IanaTimeZoneName = "Australia/Sydney" }.RecordData, null);
+            var row = Build(10).Single();
+            Assert.NotEqual(0, row.GetInt32(PlaylistColumnId.Match_Venue_UtcOffsetMinutes));
+            Assert.Equal(row.GetDateTime(PlaylistColumnId.MatchDateTime), row.GetDateTime(PlaylistColumnId.Match_DateTime_Local));
+        }
+
+        [Fact]
         public void CricketBallWithUnknownStrikerIsRefused()
         {
             Assert.Throws<InvalidOperationException>(() => Build(99));
