@@ -286,5 +286,24 @@ namespace AMS.Tests
             });
             Assert.Equal("row 2", ran);
         }
+
+        // A refreshed list ends in the new list's order, kept rows included, and a row whose key stays but whose content
+        // changed shows the new content.
+        [Fact]
+        public void UpdatedListTakesTheNewOrderAndContent()
+        {
+            var shown = new List<string> { "x1", "a1" };
+            new List<string> { "a1", "n1" }.UpdateItems(shown, x => x[0]);
+            Assert.Equal(new[] { "a1", "n1" }, shown);
+            new List<string> { "a2", "n1" }.UpdateItems(shown, x => x[0]);
+            Assert.Equal(new[] { "a2", "n1" }, shown);
+        }
+
+        // A row's own video file, kept on the device with its extension, counts as local video for its angle.
+        [Fact]
+        public void RowsOwnFileKeptOnTheDeviceIsLocalVideo()
+        {
+            Assert.True(PlaylistRowHelper.HasLocalVideo("A", new List<string> { "m7p1.mp4" }, "A", "m7p1.mp4"));
+        }
     }
 }

@@ -154,5 +154,12 @@ namespace AMS.Tests
             Assert.Equal(info.Id, back.Id);
             Assert.Null(RecurrenceInfoXmlPersistenceHelper.ObjectFromXml(""));
         }
+
+        // An item of the conversation timeline that spans the whole range fills the row.
+        [Fact]
+        public void TimelineItemSpanningTheWholeRangeFillsTheRow()
+        {
+            Assert.Equal(new Rectangle(0, 0, 1, 1), AMSApp.Renderers.SchedulerElementView.GetBounds(Monday, Monday.AddDays(1), Monday, Monday.AddDays(1)));
+        }
     }
 }
