@@ -106,5 +106,31 @@ namespace AMS.Tests
                 _app.Run(() => Application.Current.MainPage.Navigation.PopModalAsync());
             }
         }
+
+        // Issue 68: the category tapped after the body area lists only that category's codes.
+        [Fact]
+        public void CategoryTappedListsOnlyItsCodes()
+        {
+            var field = new InjuryCodePicker
+            {
+                InjuryCodes = new[] { new InjuryCode { InjuryCodeId = 1, Name = "Hamstring strain", Category1 = 116, Category2 = 1 },
+                    new InjuryCode { InjuryCodeId = 2, Name = "Thigh bruise", Category1 = 116, Category2 = 2 } },
+                BodyRegions = new[] { new Code { CodeId = 116, Text = "Thigh" } },
+                InjuryCategories = new[] { new Code { CodeId = 1, Text = "Muscle strain" }, new Code { CodeId = 2, Text = "Contusion" } }
+            };
+            _app.Run(() => Application.Current.MainPage.Navigation.PushModalAsync(new ContentPage { Content = field }));
+            _app.Run(() => field.Button.SendClicked());
+            var injury = _app.Current<InjuryCodeViewModel>();
+            try
+            {
+                _app.Command("tap " + _app.Number("Thigh (116~1)"));
+                _app.Command("tap " + _app.Number("Muscle strain"));
+                Assert.Equal(new[] { "Hamstring strain" }, injury.InjuryCodeItems.Select(x => x.Text));
+            }
+            finally
+            {
+                _app.Run(async () => { await Application.Current.MainPage.Navigation.PopModalAsync(); await Application.Current.MainPage.Navigation.PopModalAsync(); });
+            }
+        }
     }
 }

@@ -90,10 +90,8 @@ namespace AMS.Tests
             return page?.BindingContext as T ?? page?.Parent?.BindingContext as T;
         }
 
-        // Select events: the match ticked, all players and events; Apply asks the server for the playlist of its events and
-        // the viewer shows one row per event (the server's match 1 has four goals and two shots).
-        [Fact]
-        public void EventsPickedOpenAsPlaylistInViewer()
+        // Select events, signed in with the server's match 1, the match ticked and the players and events page shown.
+        PlayersEventsViewModel OpenMatch1Events()
         {
             SignIn(1);
             var tabs = Open<TabbedViewModel>(MenuItem.SelectEvents);
@@ -101,6 +99,15 @@ namespace AMS.Tests
             var events = (PlayersEventsViewModel)tabs.Tabs[1].Item1;
             _app.Run(() => matches.SelectItemCommand.Execute(matches.Items.Single()));
             _app.Run(events.OnAppearing);
+            return events;
+        }
+
+        // Select events: the match ticked, all players and events; Apply asks the server for the playlist of its events and
+        // the viewer shows one row per event (the server's match 1 has four goals and two shots).
+        [Fact]
+        public void EventsPickedOpenAsPlaylistInViewer()
+        {
+            var events = OpenMatch1Events();
             Assert.Equal((2, 3), (events.Clubs.Count, events.Players.Count));
             _app.Tap(events.ApplyCommand);
             var viewer = _app.Current<GameAnalysisVideoViewerViewModel>();
@@ -126,6 +133,21 @@ namespace AMS.Tests
             _app.Run(() => events.Players.Cast<PlayerCheckableItem>().Single(x => x.Player.PlayerId == 1).Checked = true);
             _app.Tap(events.ApplyCommand);
             Assert.Equal(2, _app.Current<GameAnalysisVideoViewerViewModel>().Playlist.PlaylistRows.Count);
+        }
+
+        // Issue 68: one team ticked, then all teams switched on, lists every team's players again; with the source level
+        // unticked, Apply still opens the playlist of all the match's events.
+        [Fact]
+        public void AllTeamsListsEveryPlayerAndApplyNeedsNoSourceLevel()
+        {
+            var events = OpenMatch1Events();
+            _app.Run(() => events.Clubs[0].Checked = true);
+            _app.WaitFor(() => events.Players.Count < 3);
+            _app.Tap(events.ChangeStateAllClubsCommand);
+            _app.WaitFor(() => events.AllClubs && events.Players.Count == 3);
+            _app.Run(() => events.SelectedSourceLevel.Checked = false);
+            _app.Tap(events.ApplyCommand);
+            Assert.Equal(6, _app.Current<GameAnalysisVideoViewerViewModel>().Playlist.PlaylistRows.Count);
         }
 
         // The match view of a match with no events: the site's template is there, and the page says there is nothing to play.
