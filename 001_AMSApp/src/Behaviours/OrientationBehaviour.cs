@@ -1,4 +1,3 @@
-using System;
 using System.ComponentModel;
 using AMSApp.Helpers;
 using Xamarin.Forms;
@@ -88,21 +87,7 @@ namespace AMSApp.Behaviours
             {
                 // Any property change on the display re-applies the values, not only an
                 // orientation change.
-                var weakEntry = new WeakReference<View>(entry);
-                PropertyChangedEventHandler handler = null;
-                handler = (s, e) =>
-                {
-                    View target;
-                    if (weakEntry.TryGetTarget(out target))
-                    {
-                        Update(target, display);
-                    }
-                    else
-                    {
-                        display.PropertyChanged -= handler;
-                    }
-                };
-                display.PropertyChanged += handler;
+                var handler = DeviceHelper.FollowDisplay(display, entry, (target, s, e) => Update(target, display));
                 entry.SetValue(DisplayHandlerProperty, handler);
                 // Applied once now, so the view is right before the first display change.
                 Update(entry, display);

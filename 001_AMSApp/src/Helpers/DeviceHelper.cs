@@ -1,3 +1,5 @@
+using System;
+using System.ComponentModel;
 using Xamarin.Forms;
 
 namespace AMSApp.Helpers
@@ -26,6 +28,26 @@ namespace AMSApp.Helpers
             {
                 Display = Resolver.Resolve<IDevice>().Display
             };
+        }
+
+        /// <summary>
+        /// Calls onChanged for each display change while holding target weakly: once target is
+        /// collected, the next change removes the handler, so the long-lived display keeps no
+        /// closed page alive. Returns the handler, for removing it earlier.
+        /// </summary>
+        public static PropertyChangedEventHandler FollowDisplay<T>(IDisplay display, T target, Action<T, object, PropertyChangedEventArgs> onChanged) where T : class
+        {
+            var weakTarget = new WeakReference<T>(target);
+            PropertyChangedEventHandler handler = null;
+            handler = (s, e) =>
+            {
+                if (weakTarget.TryGetTarget(out var alive))
+                    onChanged(alive, s, e);
+                else
+                    display.PropertyChanged -= handler;
+            };
+            display.PropertyChanged += handler;
+            return handler;
         }
     }
 

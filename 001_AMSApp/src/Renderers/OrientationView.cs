@@ -35,17 +35,7 @@ namespace AMSApp.Renderers
 
             // The view follows the shared display object for its whole lifetime. The handler holds
             // the view weakly and removes itself once the view is collected.
-            var view=new WeakReference<OrientationView>(this);
-            var display=_display;
-            PropertyChangedEventHandler handler=null;
-            handler=(s, e) =>
-            {
-                if (view.TryGetTarget(out var target))
-                    target.OrientationView_PropertyChanged(s, e);
-                else
-                    display.PropertyChanged-=handler;
-            };
-            _display.PropertyChanged+=handler;
+            DeviceHelper.FollowDisplay(_display, this, (view, s, e) => view.OrientationView_PropertyChanged(s, e));
         }
 
         private void OrientationView_PropertyChanged(object sender, PropertyChangedEventArgs e)

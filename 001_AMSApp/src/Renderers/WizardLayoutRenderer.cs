@@ -32,17 +32,7 @@ namespace AMSApp.Renderers
 			// Display changes rerun sizing as well, and the scaling pass is skipped when the size
 			// is unchanged. The handler holds the layout weakly and removes itself once the layout
 			// is collected, so a closed wizard page is not kept alive by the display.
-			var display = _device.Display;
-			var layout = new WeakReference<WizardLayoutRenderer>(this);
-			System.ComponentModel.PropertyChangedEventHandler handler = null;
-			handler = (s, e) =>
-			{
-				if (layout.TryGetTarget(out var target))
-					target.Display_PropertyChanged(s, e);
-				else
-					display.PropertyChanged -= handler;
-			};
-			display.PropertyChanged += handler;
+			AMSApp.Helpers.DeviceHelper.FollowDisplay(_device.Display, this, (layout, s, e) => layout.Display_PropertyChanged(s, e));
 		}
 
 		protected override void OnSizeAllocated(double width, double height)
