@@ -180,6 +180,11 @@ namespace AMSApp.Droid.Helpers
             // looked up while the service still lists the finished download.
             DownloadCompleted?.Invoke(this, url);
             RaiseStatusUpdate(GetFileNameForDownloadUrl(url), DownloadTacticalVideoViewModel.DownloadStatus.Completed);
+            StartNextQueuedTask();
+        }
+
+        private void StartNextQueuedTask()
+        {
             DownloadObserver.CurrentPath = string.Empty;
             // The next waiting task starts only after the observer path is cleared, so progress
             // from the finished file is not reported under the new one.
@@ -192,21 +197,7 @@ namespace AMSApp.Droid.Helpers
                 }
             }
             // The queue is saved even when it was already empty, so the stored copy always matches
-            // the one in memory after a download completes.
-            _preferences.SetString(DownloadTasksKey, JsonConvert.SerializeObject(Queue));
-        }
-
-        private void StartNextQueuedTask()
-        {
-            DownloadObserver.CurrentPath = string.Empty;
-            if (Queue.Count > 0)
-            {
-                DownloadTask nextTask = Queue.Dequeue();
-                if (nextTask != null)
-                {
-                    DownloadFile(nextTask.Url, nextTask.FileName);
-                }
-            }
+            // the one in memory after a download ends.
             _preferences.SetString(DownloadTasksKey, JsonConvert.SerializeObject(Queue));
         }
 
