@@ -636,17 +636,17 @@ namespace FenlaNor.AMS.Metadata
 		/// Entries are stored in order, from fldLong1 in position 0 to fldLong9 in position 8.
 		/// SetLongByNumber and GetLongByNumber turn a one-based number into a position here.
 		/// </summary>
-		private static readonly ConversationThreadFieldIndex[] LongFieldIndexes = new[]
+		private static readonly ConversationThreadHistoryFieldIndex[] LongFieldIndexes = new[]
 		{
-			ConversationThreadFieldIndex.fldLong1,
-			ConversationThreadFieldIndex.fldLong2,
-			ConversationThreadFieldIndex.fldLong3,
-			ConversationThreadFieldIndex.fldLong4,
-			ConversationThreadFieldIndex.fldLong5,
-			ConversationThreadFieldIndex.fldLong6,
-			ConversationThreadFieldIndex.fldLong7,
-			ConversationThreadFieldIndex.fldLong8,
-			ConversationThreadFieldIndex.fldLong9
+			ConversationThreadHistoryFieldIndex.fldLong1,
+			ConversationThreadHistoryFieldIndex.fldLong2,
+			ConversationThreadHistoryFieldIndex.fldLong3,
+			ConversationThreadHistoryFieldIndex.fldLong4,
+			ConversationThreadHistoryFieldIndex.fldLong5,
+			ConversationThreadHistoryFieldIndex.fldLong6,
+			ConversationThreadHistoryFieldIndex.fldLong7,
+			ConversationThreadHistoryFieldIndex.fldLong8,
+			ConversationThreadHistoryFieldIndex.fldLong9
 		};
 
 		/// <summary>
