@@ -1210,6 +1210,7 @@ namespace FenlaNor.AMS.Metadata
                 case FPControlType.VideoPlayer:
                 case FPControlType.SaveLinkButton:
                 case FPControlType.SaveAndContinueLinkButton:
+                case FPControlType.SVG_Label:
                 case FPControlType.Panel:
                 case FPControlType.DataGrid:
                     return false; 
