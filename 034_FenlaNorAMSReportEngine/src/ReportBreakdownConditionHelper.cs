@@ -167,7 +167,7 @@ namespace FenlaNor.AMS.ReportEngine
                                         }
                                     }
 
-                                    resolvedValue = string.Format("{0:" + formatString + "}", resolvedValueObject);
+                                    resolvedValue = string.Format(CultureInfo.InvariantCulture, "{0:" + formatString + "}", resolvedValueObject);
                                 }
                             }
                         }
@@ -186,9 +186,9 @@ namespace FenlaNor.AMS.ReportEngine
                         }
                     }
 
-                    // For value lists, a partial split keeps each part under the same type, field
-                    // and order. For example, values A, {x}, B with {x} unresolved give A, B and
-                    // {x}.
+                    // The values of a list are alternatives (joined with OR), so the list cannot
+                    // be split safely: anything short of full resolution returns the whole
+                    // condition as unresolved.
                     if (resolvedCount == condition.Values.Length)
                     {
                         resolvedCondition = ReportBreakdownCondition.CreateFromValues(condition.Type, condition.RawFieldType, condition.RawFieldName, resolvedValues);
@@ -196,18 +196,8 @@ namespace FenlaNor.AMS.ReportEngine
                     }
                     else
                     {
-                        if (resolvedCount > 0)
-                        {
-                            Array.Resize(ref resolvedValues, resolvedCount);
-                            Array.Resize(ref unresolvedValues, unresolvedCount);
-                            resolvedCondition = ReportBreakdownCondition.CreateFromValues(condition.Type, condition.RawFieldType, condition.RawFieldName, resolvedValues);
-                            unresolvedCondition = ReportBreakdownCondition.CreateFromValues(condition.Type, condition.RawFieldType, condition.RawFieldName, unresolvedValues);
-                        }
-                        else
-                        {
-                            resolvedCondition = null;
-                            unresolvedCondition = condition;
-                        }
+                        resolvedCondition = null;
+                        unresolvedCondition = condition;
                     }
                     break;
 
