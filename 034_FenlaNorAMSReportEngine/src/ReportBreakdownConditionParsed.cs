@@ -334,6 +334,7 @@ namespace FenlaNor.AMS.ReportEngine
 					// All of the ID children need to be the same ID type; the rest are kept as unmatched.
 					ReportBreakdownType breakdownType = (ReportBreakdownType)(-1);
 					HashSet<int> idsMatched = new HashSet<int>();
+					bool firstIdChild = true;
 					List<ReportBreakdownCondition> unmatchedChildren = new List<ReportBreakdownCondition>(condition.ChildConditions.Length);
 					foreach (ReportBreakdownCondition childCondition in condition.ChildConditions)
 					{
@@ -361,9 +362,13 @@ namespace FenlaNor.AMS.ReportEngine
 								return (ReportBreakdownType)(-1);
 							}
 						}
-						// IDs from every ID child are merged into one set. Duplicates collapse,
+						// Only IDs present in every ID child are kept. Duplicates collapse,
 						// and the order of the resulting array is not defined.
-						idsMatched.UnionWith(childIds);
+						if (firstIdChild)
+							idsMatched.UnionWith(childIds);
+						else
+							idsMatched.IntersectWith(childIds);
+						firstIdChild = false;
 						if (childUnmatchedCondition != null)
 							unmatchedChildren.Add(childUnmatchedCondition);
 					}
