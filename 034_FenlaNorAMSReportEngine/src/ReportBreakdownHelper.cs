@@ -76,7 +76,6 @@ namespace FenlaNor.AMS.ReportEngine
                             if (!found)
                                 return false;
                         }
-                        return false;
                     }
                 }
 
@@ -125,7 +124,6 @@ namespace FenlaNor.AMS.ReportEngine
                                 if (!found)
                                     return false;
                             }
-                            return false;
                         }
                     }
                     if (!string.Equals(breakdown1.ConditionFormula, breakdown2.ConditionFormula, StringComparison.OrdinalIgnoreCase))
@@ -210,8 +208,10 @@ namespace FenlaNor.AMS.ReportEngine
                         fieldNames.AddRange(ReportResolver.GetReferencedFieldNames(siteParams, sport, fieldName, breakdownType, definition));
                 }
 
+                string rowConditionFormula = GetRowBreakdownConditionFormulaIncludingEventRefCondition(findEventRefLevel, breakdown);
+
                 ReportBreakdownConditionParsed rowCondition = ReportBreakdownConditionParsed.CreateFromCondition(breakdown.RowCondition,
-                    breakdown.RowConditionFormula, externalFunctions, nameTable);
+                    rowConditionFormula, externalFunctions, nameTable);
 
                 if (rowCondition != null)
                 {
