@@ -1042,7 +1042,10 @@ namespace FenlaNor.AMS.ReportEngine
 
                         for (int j = 0; j < pointCountPerSeriesPerItem; ++j)
                         {
-                            pointValue.Values[j] = newValueExpressionArray[j];
+                            if (newValueExpressionArray[j] != null)
+                            {
+                                pointValue.Values[j] = newValueExpressionArray[j];
+                            }
                         }
 
                         numPointsResolved++;
@@ -1064,8 +1067,8 @@ namespace FenlaNor.AMS.ReportEngine
                 if (series.BenchmarkSet == 28)
                 {
                     pointValue.Color = null;
-                    ReportChartPoint prototypePoint = pointsPrototypes[i];
-                    if (prototypePoint.Color != null)
+                    ReportChartPoint prototypePoint = i < pointsPrototypes.Length ? pointsPrototypes[i] : null;
+                    if (prototypePoint != null && prototypePoint.Color != null)
                     {
                         ReportExpression newArgumentExpression = null;
                         ReportExpression newValueExpression = null;
@@ -1184,9 +1187,10 @@ namespace FenlaNor.AMS.ReportEngine
                                                       var retItem = new AxisDataItem {Data = x};
 
                                                       ReportControl control;
-                                                      // LinkedControl must be non-null here, since a
+                                                      // A null LinkedControl is skipped here, since a
                                                       // Dictionary lookup with a null key throws.
-                                                      if (controlNameToControl.TryGetValue(x.LinkedControl, out control))
+                                                      if (x.LinkedControl != null &&
+                                                          controlNameToControl.TryGetValue(x.LinkedControl, out control))
                                                       {
                                                           var controlParam = ReportLinkProperties.GetLinkPropertiesFromControl(definition.Id, parentCanvas, control);
                                                           var reportLinkParams = ReportControl_Shared.GetResolvedItemLinkParams(
