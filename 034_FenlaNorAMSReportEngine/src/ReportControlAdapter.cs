@@ -417,6 +417,10 @@ namespace FenlaNor.AMS.ReportEngine
 						// they are used only if their alpha is non-zero.
 						if(benchmarkInfo.BackgroundColorArgb.HasValue && benchmarkInfo.ForegroundColorArgb.HasValue)
 						{
+							benchmarkBackColor = benchmarkInfo.BackgroundColorArgb;
+							benchmarkForeColor = benchmarkInfo.ForegroundColorArgb;
+							benchmarkBackColorHover = benchmarkInfo.BackgroundColorHoverArgb;
+							benchmarkForeColorHover = benchmarkInfo.ForegroundColorHoverArgb;
 							// A property with a colour expression is left for
 							// BindDynamicExpressions, so benchmark colours never fill it here.
 							if (control.BackColorExpression == null)
@@ -1611,7 +1615,12 @@ namespace FenlaNor.AMS.ReportEngine
 				switch (control.Type)
 				{
 					case ReportControlType.Label:
+						var editModeLinkParams = control.EditMode != ReportItemEditMode.None ? loadState.Control.LinkParams : null;
 						BindLinkParams(definition, parentCanvas, ReportLinkProperties.GetLinkPropertiesFromControl(definition.Id, parentCanvas, control), control.Expression, control.Name, resolver, nameTable, allCanvasControlsDictionary, userContextForHyperlinksOnly, loadState.Control, urlResolver, timeZoneOffsetMinutes, expressionFunctions);
+						if (editModeLinkParams != null)
+						{
+							loadState.Control.LinkParams = editModeLinkParams;
+						}
 						break;
 					case ReportControlType.Image:
 						BindLinkParams(definition, parentCanvas, ReportLinkProperties.GetLinkPropertiesFromControl(definition.Id, parentCanvas, control), control.Expression, control.Name, resolver, nameTable, allCanvasControlsDictionary, userContextForHyperlinksOnly, loadState.Control, urlResolver, timeZoneOffsetMinutes, expressionFunctions);
