@@ -295,7 +295,7 @@ namespace FenlaNor.AMS.ReportEngine
                 {
                     case "Code":
                         value = statType.Code;
-                        return ReportResolverValueType.Int32;
+                        return ReportResolverValueType.String;
                     // Cast to int so the enum value is reported as Int32.
                     case "AcquisitionType":
                         value = (int)statType.AcquisitionTypeId;
@@ -307,8 +307,7 @@ namespace FenlaNor.AMS.ReportEngine
                     case "AllowsUnknownPlayer":
                         value = (statType.AllowsUnknownPlayer ? 1 : 0);
                         return ReportResolverValueType.Int32;
-                    // Unlike "Code", which is reported as Int32, the anti-stat code is reported as
-                    // a String.
+                    // Like "Code", the anti-stat code is reported as a String.
                     case "AntiStatType":
                         value = statType.AntiCode;
                         return ReportResolverValueType.String;
