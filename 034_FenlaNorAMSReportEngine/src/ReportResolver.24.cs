@@ -106,12 +106,15 @@ namespace FenlaNor.AMS.ReportEngine
          {
             HashSet<int> matchingIndexes = null;
 
-            // Each parent value is looked up once because the values are kept in a set. Values
-            // with no entry in the map are skipped, so they do not empty an intersection. In
-            // all-must-match mode only values that were found take part. For example, parent {1,
-            // 2} with 1 -> {0, 3} and no entry for 2 gives {0, 3}.
+            // Each parent value is handled once because the values are kept in a set. In
+            // all-must-match mode a value with no entry in the map leaves no item that can match,
+            // so the result is empty. For example, parent {1, 2} with 1 -> {0, 3} and no entry
+            // for 2 gives {}. In any-match mode values with no entry are skipped.
             foreach (T parentItemValue in parentItemValues)
             {
+               if (allFieldsMustMatch && !valueToMatchingItemIndexes.ContainsKey(parentItemValue))
+                  return new HashSet<int>();
+
                ISet<int> itemIndexes;
                if (valueToMatchingItemIndexes.TryGetValue(parentItemValue, out itemIndexes))
                {
@@ -469,11 +472,14 @@ namespace FenlaNor.AMS.ReportEngine
          {
             HashSet<int> matchingIndexes = null;
 
-            // Each distinct parent value is looked up once. Values with no entry are skipped
-            // rather than clearing the intersection, so in all-must-match mode only the values
-            // that were found take part.
+            // Each distinct parent value is handled once. In all-must-match mode a value with no
+            // entry leaves no item that can match, so the result is empty. In any-match mode
+            // values with no entry are skipped.
             foreach (T parentItemValue in parentItemValues)
             {
+               if (allFieldsMustMatch && !valueToMatchingItemIndexes.ContainsKey(parentItemValue))
+                  return new HashSet<int>();
+
                ISet<int> itemIndexes;
                if (valueToMatchingItemIndexes.TryGetValue(parentItemValue, out itemIndexes))
                {
