@@ -926,7 +926,7 @@ namespace FenlaNor.AMS.ReportEngine
                 switch (_cacheMode)
                 {
                     case StoreLevelNameTableCacheMode.WithinItem: cacheIndex = 0; break;
-                    case StoreLevelNameTableCacheMode.AcrossItems: cacheIndex = itemIndex; break;
+                    case StoreLevelNameTableCacheMode.AcrossItems: cacheIndex = itemIndex < _cachedValues.Length ? itemIndex : -1; break;
                     default: cacheIndex = -1; break;
                 }
 
