@@ -407,14 +407,14 @@ namespace FenlaNor.AMS.ReportEngine
 						QualifierValue qualifierValue = loaded[i];
 						Tuple<int, int> key = Tuple.Create<int, int>(qualifierValue.Qualifier, qualifierValue.Value);
 						int index;
-						// Matching existing items uses _codeKeyToIndex with the same Qualifier and
+						// Matching existing items uses _qualifierValueToIndex with the same Qualifier and
 						// Value pair. A pair already present there keeps its existing index.
-						if (!this._codeKeyToIndex.TryGetValue(key, out index))
+						if (!this._qualifierValueToIndex.TryGetValue(key, out index))
 						{
 							this._qualifierValues[nextIndex] = qualifierValue;
 							index = nextIndex;
 							nextIndex = checked(nextIndex + 1);
-							this._codeKeyToIndex.Add(key, index);
+							this._qualifierValueToIndex.Add(key, index);
 						}
 						loadedIndexes[loadedCount] = index;
 						loadedCount = checked(loadedCount + 1);
