@@ -807,12 +807,12 @@ namespace FenlaNor.AMS.ReportEngine
 							return new BreakdownJoinFactoryFieldEquals(_dataBindingItem_Conversation_ConversationId, _dataBindingItem_ConversationThread_ConversationId);
 						case ReportBreakdownType.ConversationLayout: // 33
 							// Conversation to ConversationLayout compares
-							// Conversation_ConversationId with
+							// Conversation_SubEntityId with
 							// ConversationLayout_ConversationLayoutId. The reverse case below
 							// compares ConversationLayout_ConversationLayoutId with
-							// Conversation_SubEntityId, so the two directions use different
-							// conversation items.
-							return new BreakdownJoinFactoryFieldEquals(_dataBindingItem_Conversation_ConversationId, _dataBindingItem_ConversationLayout_ConversationLayoutId);
+							// Conversation_SubEntityId, so the two directions use the same
+							// conversation item.
+							return new BreakdownJoinFactoryFieldEquals(_dataBindingItem_Conversation_SubEntityId, _dataBindingItem_ConversationLayout_ConversationLayoutId);
 					}
 					break;
 
