@@ -593,9 +593,9 @@ namespace FenlaNor.AMS.ReportEngine
 				bool ok;
 				ReportBindingItem[] bindingItems;
 
-				// The switch is on the whole key, so only a key that is exactly "Environment" or
+				// The switch is on the item name, so a key whose item is "Environment" or
 				// "CustomImage" takes those branches; any other key is looked up by its item name.
-				switch (key)
+				switch (itemName)
 				{
 					case "Environment":
 						ok = true;
