@@ -433,10 +433,11 @@ namespace FenlaNor.AMS.ReportEngine
 
                         // This slot starts null for a new consultation. Array.Resize creates it
                         // with one entry per layout field, aligned with _layoutFields of that
-                        // layout.
+                        // layout, or empty while the layout is not yet in the store.
+                        int layoutFieldCount = consultationLayoutIndex >= 0 ? _layoutFields[consultationLayoutIndex].Length : 0;
                         Array.Resize<int>(ref ConsultationLayoutField_MedicalEventFieldIndexes[i],
-                                _layoutFields[consultationLayoutIndex].Length);
-                        for (int f = 0; f < _layoutFields[consultationLayoutIndex].Length; f++)
+                                layoutFieldCount);
+                        for (int f = 0; f < layoutFieldCount; f++)
                         {
                             // This may be negative if the medical event is not loaded yet. The
                             // second pass retries each negative entry.
@@ -551,6 +552,11 @@ namespace FenlaNor.AMS.ReportEngine
                             int consultationMedicalEventIndex = this.FindMedicalEventIndex(consultationMedicalEventId);
                             Consultation_MedicalEventIndexes[i] = consultationMedicalEventIndex;
                         }
+
+                        if (Consultation_LayoutIndexes[i] < 0)
+                            continue;
+                        if (ConsultationLayoutField_MedicalEventFieldIndexes[i].Length != _layoutFields[Consultation_LayoutIndexes[i]].Length)
+                            ConsultationLayoutField_MedicalEventFieldIndexes[i] = Enumerable.Repeat(-1, _layoutFields[Consultation_LayoutIndexes[i]].Length).ToArray();
 
                         // The event field indexes are retried with the layout index as resolved by
                         // the pass above.
