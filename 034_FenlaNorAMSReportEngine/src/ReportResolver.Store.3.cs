@@ -116,8 +116,9 @@ namespace FenlaNor.AMS.ReportEngine
                     else
                     {
                         // Add non-existing items.
-                        if (_dayDateOffsetToIndex_LoadOnDemand == null)
-                            _dayDateOffsetToIndex_LoadOnDemand = LoadDayDateOffsetToIndex(_days, dateFrom);
+                        // The lookup is built on each call, because its keys are relative to this
+                        // call's dateFrom.
+                        _dayDateOffsetToIndex_LoadOnDemand = LoadDayDateOffsetToIndex(_days, dateFrom);
                         // The array is grown by the worst case first, with every requested day
                         // being new, and trimmed back to the real count after the loop. This
                         // avoids resizing once per added day.
@@ -139,7 +140,7 @@ namespace FenlaNor.AMS.ReportEngine
                                 existingIndex = iExpand;
                                 ++iExpand;
                                 // New days are registered in the lookup straight away, so it keeps
-                                // matching _days across later calls without being rebuilt.
+                                // matching _days for the rest of this call.
                                 _dayDateOffsetToIndex_LoadOnDemand.Add(iDate, existingIndex);
                             }
                             expandedResult[expandedResultCount] = existingIndex;
@@ -298,10 +299,10 @@ namespace FenlaNor.AMS.ReportEngine
                 DateTime dateFrom = environment.DateFrom.Date;
                 DateTime dateTo = environment.DateTo.Date;
                 int existingItemCount = _weeks.Length;
-                // The number of whole 7-day steps plus one, with the division truncated. For
-                // example, a 13-day span gives 13 / 7.0 = 1.857, which becomes 1, plus 1 gives 2
-                // weeks.
-                int requestedCount = checked((int)((dateTo - dateFrom).TotalDays / 7.0) + 1 /* inclusive of both ends */);
+                // The number of weeks from the week holding DateFrom to the week holding DateTo,
+                // inclusive. For example, a Wednesday to the following Monday gives 7 / 7.0 = 1,
+                // plus 1 gives 2 weeks.
+                int requestedCount = checked((int)((StartOfWeek(dateTo, DayOfWeek.Monday) - StartOfWeek(dateFrom, DayOfWeek.Monday)).TotalDays / 7.0) + 1 /* inclusive of both ends */);
                 int[] expandedResult = new int[requestedCount]; // upper limit of possible expanded item count
                 int expandedResultCount = 0;
 
@@ -328,8 +329,9 @@ namespace FenlaNor.AMS.ReportEngine
                     else
                     {
                         // Add non-existing items.
-                        if (_weekDateOffsetToIndex_LoadOnDemand == null)
-                            _weekDateOffsetToIndex_LoadOnDemand = LoadWeekDateOffsetToIndex(_weeks, dateFrom);
+                        // The lookup is built on each call, because its keys are relative to this
+                        // call's dateFrom.
+                        _weekDateOffsetToIndex_LoadOnDemand = LoadWeekDateOffsetToIndex(_weeks, dateFrom);
                         // Grown by the worst case and trimmed after the loop, as for days.
                         Array.Resize(ref _weeks, checked(existingItemCount + requestedCount));
 
@@ -337,15 +339,16 @@ namespace FenlaNor.AMS.ReportEngine
                         for (int iDate = 0; iDate < requestedCount; ++iDate)
                         {
                             DateTime date = StartOfWeek(dateFrom.AddDays(7 * iDate), DayOfWeek.Monday);
+                            int dateOffset = (date - dateFrom).Days;
                             int existingIndex;
-                            if (!_weekDateOffsetToIndex_LoadOnDemand.TryGetValue(iDate, out existingIndex))
+                            if (!_weekDateOffsetToIndex_LoadOnDemand.TryGetValue(dateOffset, out existingIndex))
                             {
                                 RecordData dbDate = new RecordData(_weekMetadata);
                                 dbDate.SetDateTime(0, date);
                                 _weeks[iExpand] = dbDate;
                                 existingIndex = iExpand;
                                 ++iExpand;
-                                _weekDateOffsetToIndex_LoadOnDemand.Add(iDate, existingIndex);
+                                _weekDateOffsetToIndex_LoadOnDemand.Add(dateOffset, existingIndex);
                             }
                             expandedResult[expandedResultCount] = existingIndex;
                             ++expandedResultCount;
