@@ -523,10 +523,10 @@ namespace FenlaNor.AMS.Reporting
       to.CustomFilterKey = from.CustomFilterKey;
       to.CustomFilterValue = from.CustomFilterValue;
       to.LinkedControl = from.LinkedControl;
-      // Color and ForeColor are assigned by reference, so the copy and the source share these
+      // Color and ForeColor are cloned as well, so the copy and the source do not share these
       // expression objects.
-      to.Color = from.Color;
-      to.ForeColor = from.ForeColor;
+      to.Color = from.Color == null ? null : from.Color.Clone();
+      to.ForeColor = from.ForeColor == null ? null : from.ForeColor.Clone();
       to.TemplateBreakdownType = from.TemplateBreakdownType;
       to.IsTemplate = from.IsTemplate;
     }
