@@ -224,7 +224,7 @@ namespace FenlaNor.AMS.Reporting {
 		public DateTime LiteralDateTimeValue { get { return _literalDateTimeValue; } set { _literalDateTimeValue = value; } }
 		public string BindingDisplayField { get { return _bindingDisplayField; } set { _bindingDisplayField = value; } }
 		public string BindingDataField { get { return _bindingDataField; } set { _bindingDataField = value; } }
-		public string FormulaString { get { return _formulaString; } set { _formulaString = value; } }
+		public string FormulaString { get { return _formulaString; } set { _formulaString = value; _formulaExpression = null; _formulaParsed = false; } }
 		public string ControlReferenceString { get { return _controlReferenceString; } set { _controlReferenceString = value; } }
 		public string DataGridCellReferenceString { get { return _dataGridCellReferenceString; } set { _dataGridCellReferenceString = value; } }
 
