@@ -129,7 +129,7 @@ namespace FenlaNor.AMS.Reporting
 
 		public ReportGauge()
 		{
-			CreateDefault(-1, -1);
+			CloneMembers(CreateDefault(-1, -1), this);
 		}
 
 		private ReportGauge(bool empty, int defaultPointerColor, int defaultBackgroundColor)
@@ -731,9 +731,8 @@ namespace FenlaNor.AMS.Reporting
 		private static void CloneMembers(ReportGaugeOverlayBenchmarkStrip from, ReportGaugeOverlayBenchmarkStrip to)
 		{
 			to.BenchmarkSet = from.BenchmarkSet;
-			// Copies the Name reference itself, so the clone and the source share one expression
-			// object.
-			to.Name = from.Name;
+			// Clones the Name expression, so the clone does not share it with the source.
+			to.Name = from.Name == null ? null : from.Name.Clone();
 		}
 
 		#endregion // Clone
@@ -896,11 +895,11 @@ namespace FenlaNor.AMS.Reporting
 
 		private static void CloneMembers(ReportGaugeOverlayStrip from, ReportGaugeOverlayStrip to)
 		{
-			// Copies the expression references, so the clone shares them with the source.
-			to.Color = from.Color;
-			to.Name = from.Name;
-			to.ValueMin = from.ValueMin;
-			to.ValueMax = from.ValueMax;
+			// Clones the expressions, so the clone does not share them with the source.
+			to.Color = from.Color == null ? null : from.Color.Clone();
+			to.Name = from.Name == null ? null : from.Name.Clone();
+			to.ValueMin = from.ValueMin == null ? null : from.ValueMin.Clone();
+			to.ValueMax = from.ValueMax == null ? null : from.ValueMax.Clone();
 		}
 
 		#endregion // Clone
