@@ -177,7 +177,7 @@ namespace FenlaNor.AMS.SC
             DateTime start = sessionStartDateTime;
             DateTime end = sessionEndDateTime;
 
-            for (int i = 0; i < recurrenceCount; ++i)
+            for (int i = 0; i < recurrenceCount || (recurrencePattern == RecurrencePattern.Week && recurrenceDays != null && i == recurrenceCount && sessionDayTimes.Count < recurrenceCount); ++i)
             {
                 bool breakOutOfFor = false;
 
@@ -232,7 +232,8 @@ namespace FenlaNor.AMS.SC
                                 nextEnd = nextStart + endMinusStartTimeSpan;
 
                                 // Listed days that fall earlier in the first week than the series
-                                // start would land before it, so they are dropped.
+                                // start would land before it, so they are dropped; one more week
+                                // makes up the count.
                                 if (nextStart >= sessionStartDateTime)
                                 {
                                     sessionDayTimes.Add(Tuple.Create(nextStart, nextEnd));
@@ -514,7 +515,7 @@ namespace FenlaNor.AMS.SC
                             session.PlannedBalls,
                             session.ConsultationId,
                             session.LocationId,
-                            GetDaysOfWeek(batch).ToArray(),
+                            GetDaysOfWeek(batch).Count > 0 ? GetDaysOfWeek(batch).ToArray() : null,
                             batch.RecurrenceEndType,
                             batch.RecurrenceEndDate,
                             session.SurfaceId,
