@@ -83,8 +83,8 @@ namespace FenlaNor.AMS.Sync
         }
 
         /// <summary>
-        /// Indexes at or past the base field count are dropped and the rest pass through unchanged,
-        /// so the result can be shorter than the input.
+        /// Indexes at or past the new-value field count are dropped and the rest are mapped to their
+        /// base field indexes, so the result can be shorter than the input.
         /// </summary>
         public int[] GetBaseFieldIndexes(int[] wrapperFieldIndexes)
         {
@@ -93,9 +93,9 @@ namespace FenlaNor.AMS.Sync
 
             for (int i = 0; i < wrapperFieldIndexes.Length; i++)
             {
-                if (wrapperFieldIndexes[i] < _baseMetadata.Fields.Count)
+                if (wrapperFieldIndexes[i] < _baseFieldIndexes.Length)
                 {
-                    baseFieldIndexes[j] = wrapperFieldIndexes[i];
+                    baseFieldIndexes[j] = _baseFieldIndexes[wrapperFieldIndexes[i]];
                     j++;
                 }
             }
