@@ -190,9 +190,9 @@ namespace FenlaNor.AMS.Xamarin.Forms
             {
                 Command = new Command(async () =>
                 {
-                    // Relative strings also pass this check, so the alert appears only for text
-                    // that can't form any URI.
-                    if (Uri.TryCreate(Url, UriKind.RelativeOrAbsolute, out Uri uri))
+                    // Only absolute URIs pass this check, so the alert appears for any other
+                    // text.
+                    if (Uri.TryCreate(Url, UriKind.Absolute, out Uri uri))
                     {
                         await Launcher.OpenAsync(uri);
                     }

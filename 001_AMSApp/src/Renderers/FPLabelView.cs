@@ -127,8 +127,8 @@ namespace AMSApp.Renderers
             {
                 Command = new Command(async () =>
                 {
-                    // A null or unparsable Url is ignored at tap time.
-                    if (Uri.TryCreate(Url, UriKind.RelativeOrAbsolute, out var uri))
+                    // A Url that is not an absolute URI is ignored at tap time.
+                    if (Uri.TryCreate(Url, UriKind.Absolute, out var uri))
                     {
                         await Launcher.OpenAsync(uri);
                     }
