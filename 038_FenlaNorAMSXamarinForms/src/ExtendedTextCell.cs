@@ -186,11 +186,21 @@ namespace FenlaNor.AMS.Xamarin.Forms
             Command = new Command(() => OpenUrl());
         }
 
-        private void OpenUrl()
+        private async void OpenUrl()
         {
-            // Url must be an absolute URI. Otherwise the Uri constructor throws UriFormatException
-            // inside the tap command.
-            Launcher.OpenAsync(new Uri(Url));
+            // Url must be an absolute URI. Otherwise a tap does nothing.
+            if (!Uri.TryCreate(Url, UriKind.Absolute, out var uri))
+            {
+                return;
+            }
+
+            try
+            {
+                await Launcher.OpenAsync(uri);
+            }
+            catch (Exception)
+            {
+            }
         }
 
         /// <summary>
@@ -232,17 +242,11 @@ namespace FenlaNor.AMS.Xamarin.Forms
         }
 
         /// <summary>
-        /// While BindingContext is null, changes are not passed to the base, so no PropertyChanged
-        /// is raised. A Url or MailTo set before a context exists creates no Command until that
-        /// property changes again.
+        /// Changes are always passed to the base, and a Url or MailTo change updates Command
+        /// whether or not a binding context exists.
         /// </summary>
         protected override void OnPropertyChanged(string propertyName = null)
         {
-            if (BindingContext == null)
-            {
-                return;
-            }
-
             base.OnPropertyChanged(propertyName);
             // Url is checked after MailTo, so if one notification ever reported both, the Url
             // command would win.
