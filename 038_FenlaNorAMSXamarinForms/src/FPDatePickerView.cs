@@ -129,6 +129,10 @@ namespace FenlaNor.AMS.Xamarin.Forms
                         UpdateDate();
                     }
                 }
+                else
+                {
+                    UpdateDate();
+                }
             }
 
             if (propertyName == FontSizeProperty.PropertyName)
