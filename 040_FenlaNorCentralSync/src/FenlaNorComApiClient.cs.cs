@@ -105,6 +105,10 @@ namespace FenlaNor.Central.Sync
                     if (redirectIndex < _maxRedirects)
                     {
                         nextUrl = GetRedirectUrl(response, nextUrl);
+                        if (!string.IsNullOrEmpty(nextUrl) && (!string.IsNullOrEmpty(bearerToken) || requestBody != null) && !IsAllowedRedirect(url, nextUrl))
+                        {
+                            nextUrl = null;
+                        }
                     }
                     else
                     {
@@ -158,6 +162,15 @@ namespace FenlaNor.Central.Sync
             }
 
             return request;
+        }
+
+        private static bool IsAllowedRedirect(string originalUrl, string redirectUrl)
+        {
+            var original = new Uri(originalUrl);
+            var target = new Uri(redirectUrl);
+            return string.Equals(original.Host, target.Host, StringComparison.OrdinalIgnoreCase)
+                && (string.Equals(target.Scheme, Uri.UriSchemeHttps, StringComparison.OrdinalIgnoreCase)
+                    || string.Equals(original.Scheme, target.Scheme, StringComparison.OrdinalIgnoreCase));
         }
 
         private static string GetRedirectUrl(HttpResponseMessage response, string requestUrl)
