@@ -35,6 +35,13 @@ namespace AMS.Tests
             finally { System.Globalization.CultureInfo.CurrentCulture = culture; }
         }
 
+        // An SVG label holds no value, so a layout's data fields leave it out as they do a plain label.
+        [Fact]
+        public void SvgLabelIsNoDataField()
+        {
+            Assert.False(LayoutField.ControlTypeIsDataField(FPControlType.SVG_Label));
+        }
+
         [Fact]
         public void ValidationRulesCheckTheText()
         {
