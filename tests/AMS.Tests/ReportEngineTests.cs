@@ -57,9 +57,18 @@ namespace AMS.Tests
                 new Dictionary<ReportBreakdownType, BreakdownParameters>(), DateTime.MinValue, DateTime.MaxValue, null, null);
             var dataSource = ReportDataSource.CreateDefault();
             dataSource.Breakdowns = breakdowns;
+            return Values(Resolve(dataSource), field);
+        }
+
+        static ReportResolver Resolve(ReportDataSource dataSource)
+        {
             var env = new ReportEnvironment(DateTime.Today, DateTime.Today, DateTime.Now, new Person(), new Role(), new Region(), new int[0], Site, null,
                 new int[0], new int[0], new ReportCustomFilter[0], false, false, false, false, "", null, null, default, default, new Dictionary<int, bool>(), new Dictionary<string, ReportExpression>());
-            var resolver = ReportResolver.CreateForDataSource(DispatchProxy.Create<IReportResolverDataSource, Source>(), ReportDefinition.CreateDefault(), dataSource, env, ReportLayoutLoadFlags.None);
+            return ReportResolver.CreateForDataSource(DispatchProxy.Create<IReportResolverDataSource, Source>(), ReportDefinition.CreateDefault(), dataSource, env, ReportLayoutLoadFlags.None);
+        }
+
+        static List<string> Values(ReportResolver resolver, string field)
+        {
             var values = new List<string>();
             for (int i = 0; i < resolver.ItemCount; i++)
             {
@@ -86,6 +95,59 @@ namespace AMS.Tests
         public void IdsOfOneSelectionAreAlternativesAndSelectionsAllHold()
         {
             Assert.Equal(new[] { "Bell", "Cole" }, Run(new[] { "Person.Gender.Code", "Person.Person" }, new[] { new[] { 1, 2 }, new[] { 2, 3, 4 } }, "Person.LastName"));
+        }
+
+        static ReportDataSource PersonsWhere(ReportBreakdownCondition condition)
+        {
+            var breakdown = PersonBreakdown();
+            breakdown.Condition = condition;
+            var dataSource = ReportDataSource.CreateDefault();
+            dataSource.Breakdowns = new[] { breakdown };
+            return dataSource;
+        }
+
+        static ReportDataSource WithChild(ReportDataSource child)
+        {
+            var parent = PersonsWhere(null);
+            child.IndexInParent = 0;
+            parent.Children = new[] { child };
+            return parent;
+        }
+
+        static ReportBreakdownCondition PersonIs(params string[] ids) => ReportBreakdownCondition.CreateFromValues(ReportBreakdownConditionType.Equals, "Person.Person", ids);
+
+        [Fact]
+        public void AnAndOfPersonIdListsKeepsOnlyPersonsInBoth()
+        {
+            var condition = ReportBreakdownCondition.CreateFromChildConditions(ReportBreakdownConditionType.And, new[] { PersonIs("1", "2"), PersonIs("2", "3") });
+            Assert.Equal(new[] { "Bell" }, Values(Resolve(PersonsWhere(condition)), "Person.LastName"));
+        }
+
+        [Fact]
+        public void AChildListWithARowPlaceholderKeepsItsOtherValues()
+        {
+            var resolver = Resolve(WithChild(PersonsWhere(ReportBreakdownCondition.CreateFromValues(ReportBreakdownConditionType.Equals, "Person.Gender.Code", new[] { "2", "{Person.Gender.Code}" }))));
+            var rows = new List<string>();
+            for (int i = 0; i < resolver.ItemCount; i++)
+            {
+                resolver.ItemIndex = i;
+                rows.Add(string.Join(",", Values((ReportResolver)resolver.GetChildResolver(0), "Person.LastName")));
+            }
+            Assert.Equal(new[] { "Ash,Bell,Cole", "Bell", "Ash,Bell,Cole" }, rows);
+        }
+
+        [Fact]
+        public void ARangeSeriesBoundToChildRowsGetsAPointPerRow()
+        {
+            var child = PersonsWhere(null);
+            var parent = WithChild(child);
+            var series = ReportChartSeries.CreateDefault();
+            series.Type = ReportChartType.RangeBar2D;
+            series.Argument = ReportExpression.CreateBinding("Person.LastName", "", child);
+            series.Value = ReportExpression.CreateBinding("Person.Person", "", child);
+            var data = ReportChartHelper.GetSeriesPoints(ReportChart.CreateDefault(), Resolve(parent), new ReportExpressionNameTable(), null, series, null,
+                new Dictionary<ReportChartSeries, Dictionary<ReportChartPoint, ReportLinkParams>>());
+            Assert.Equal(new[] { "Ash", "Bell", "Cole" }, data.Points.Select(x => x.Argument.LiteralStringValue));
         }
 
         [Fact]
