@@ -143,6 +143,28 @@ namespace AMS.Tests
             _app.WaitFor(() => All(d => SCPersonSessionOrm.FindAll(d.Orm)).Length == 0 && DeletionQueued(SCPersonSessionMetadata.TableName));
         }
 
+        // Issue 70: a weekly session made on a Wednesday to recur on Mondays and end after two is two sessions, the
+        // first week's Monday (before the start) left out.
+        [Fact]
+        public void WeeklySessionOnADayBeforeItsStartMakesTheSessionsAskedFor()
+        {
+            var wednesday = DateTime.Today.AddDays(1 + ((int)DayOfWeek.Wednesday - (int)DateTime.Today.AddDays(1).DayOfWeek + 7) % 7);
+            _app.Tap(Open<CalendarViewModel>(MenuItem.Calendar).NewCommand, wednesday);
+            var made = _app.Current<SCPersonSessionDetailViewModel>();
+            _app.Run(() =>
+            {
+                made.RepeatEvery = true;
+                made.SelectedEndType = made.EndTypes.Single(x => x.Value == (int)RecurrenceEndType.Count);
+                made.RecurrenceEndAfter = 2;
+                foreach (var day in made.RecurrenceDays)
+                    day.Checked = day.Value == (int)DayOfWeek.Monday;
+            });
+            _app.Tap(made.SaveCommand);
+            _app.WaitFor(() => All(d => SCPersonSessionBatchOrm.FindAll(d.Orm)).Length == 1);
+            Assert.Equal(new[] { wednesday.AddDays(5).AddHours(9), wednesday.AddDays(12).AddHours(9) },
+                All(d => SCPersonSessionOrm.FindAll(d.Orm)).Select(x => x.DateSession).OrderBy(x => x));
+        }
+
         // Issue 19: a stored session's exercise, its reps changed, then removed; each time the session is saved.
         [Fact]
         public void ExerciseChangedAndRemovedInASessionIsStoredAndQueued()
