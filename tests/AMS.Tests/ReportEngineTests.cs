@@ -28,6 +28,7 @@ namespace AMS.Tests
                 switch (m.Name)
                 {
                     case "LoadPersons": return Persons;
+                    case "LoadConsultations": args[11] = new[] { new Consultation { ConsultationId = 1, PersonId = 1, LayoutId = 5 } }; args[12] = new[] { new ConsultationField[0] }; return null;
                     case "GetCodeTypesByCodeTypeIds": return new[] { Gender };
                     case "FindCodesByCodeTypeIds": return Genders;
                     case "LoadCodeTypes" when ps.Length == 3: args[1] = new[] { Gender }; args[2] = new[] { Genders }; return null;
@@ -77,6 +78,15 @@ namespace AMS.Tests
                 values.Add(Convert.ToString(value));
             }
             return values;
+        }
+
+        static ReportResolver Resolve(ReportBreakdown[] breakdowns)
+        {
+            var dataSource = ReportDataSource.CreateDefault();
+            dataSource.Breakdowns = breakdowns;
+            var env = new ReportEnvironment(DateTime.Today, DateTime.Today, DateTime.Now, new Person(), new Role(), new Region(), new int[0], Site, null,
+                new int[0], new int[0], new ReportCustomFilter[0], false, false, false, false, "", null, null, default, default, new Dictionary<int, bool>(), new Dictionary<string, ReportExpression>());
+            return ReportResolver.CreateForDataSource(DispatchProxy.Create<IReportResolverDataSource, Source>(), ReportDefinition.CreateDefault(), dataSource, env, ReportLayoutLoadFlags.None);
         }
 
         [Fact]
@@ -148,6 +158,16 @@ namespace AMS.Tests
             var data = ReportChartHelper.GetSeriesPoints(ReportChart.CreateDefault(), Resolve(parent), new ReportExpressionNameTable(), null, series, null,
                 new Dictionary<ReportChartSeries, Dictionary<ReportChartPoint, ReportLinkParams>>());
             Assert.Equal(new[] { "Ash", "Bell", "Cole" }, data.Points.Select(x => x.Argument.LiteralStringValue));
+        }
+
+        [Fact]
+        public void AConsultationWhoseLayoutIsNotLoadedStillLoads()
+        {
+            var consultations = ReportBreakdown.CreateDefault();
+            consultations.Type = ReportBreakdownType.Consultation;
+            var dataSource = ReportDataSource.CreateDefault();
+            dataSource.Breakdowns = new[] { consultations };
+            Assert.Equal(1, Resolve(dataSource).ItemCount);
         }
 
         [Fact]
