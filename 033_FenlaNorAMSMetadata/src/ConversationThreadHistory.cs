@@ -633,24 +633,8 @@ namespace FenlaNor.AMS.Metadata
 		}
 
 		/// <summary>
-		/// Entries are stored in order, from fldLong1 in position 0 to fldLong9 in position 8.
-		/// SetLongByNumber and GetLongByNumber turn a one-based number into a position here.
-		/// </summary>
-		private static readonly ConversationThreadHistoryFieldIndex[] LongFieldIndexes = new[]
-		{
-			ConversationThreadHistoryFieldIndex.fldLong1,
-			ConversationThreadHistoryFieldIndex.fldLong2,
-			ConversationThreadHistoryFieldIndex.fldLong3,
-			ConversationThreadHistoryFieldIndex.fldLong4,
-			ConversationThreadHistoryFieldIndex.fldLong5,
-			ConversationThreadHistoryFieldIndex.fldLong6,
-			ConversationThreadHistoryFieldIndex.fldLong7,
-			ConversationThreadHistoryFieldIndex.fldLong8,
-			ConversationThreadHistoryFieldIndex.fldLong9
-		};
-
-		/// <summary>
-		/// Must equal the LongFieldIndexes length, which is 9 entries.
+		/// Must equal the count of long fields that
+		/// ConversationThreadHistoryMetadata.GetLongFieldIndexByNumber maps, which is 9.
 		/// </summary>
 		public const int MaxLongNumber = 9;
 
@@ -661,7 +645,7 @@ namespace FenlaNor.AMS.Metadata
 		/// </summary>
 		public void SetLongByNumber(int number, int value)
 		{
-			_data.SetInt32((int)LongFieldIndexes[number - 1], value);
+			_data.SetInt32((int)ConversationThreadHistoryMetadata.GetLongFieldIndexByNumber(number), value);
 		}
 
 		/// <summary>
@@ -669,7 +653,7 @@ namespace FenlaNor.AMS.Metadata
 		/// </summary>
 		public int GetLongByNumber(int number)
 		{
-			return _data.GetInt32((int)LongFieldIndexes[number - 1]);
+			return _data.GetInt32((int)ConversationThreadHistoryMetadata.GetLongFieldIndexByNumber(number));
 		}
 
 		readonly RecordData _data;
