@@ -1,3 +1,5 @@
+using DalneTor.Core;
+
 namespace FenlaNor.AMS.AMSData
 {
     /// <summary>
@@ -11,7 +13,7 @@ namespace FenlaNor.AMS.AMSData
         public BowlerStyle()
         {
             // The default constructor sets the id to 28, not 0.
-            this.BowlerStyleId = 28;
+            this.BowlerStyleId = FP.UnknownId;
             this.Description = string.Empty;
         }
         public BowlerStyle(string description, int bowlerStyleId)

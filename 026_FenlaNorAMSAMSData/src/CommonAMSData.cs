@@ -17,11 +17,11 @@ namespace FenlaNor.AMS.AMSData
         /// </summary>
         public class PersonContext
         {
-            public int PersonId { get; set; } = 28;
-            public int CreatorId { get; set; } = 28;
-            public int AlertPersonId { get; set; } = 28;
-            public int UserId { get; set; } = 28;
-            public int ModifierId { get; set; } = 28;
+            public int PersonId { get; set; } = FP.UnknownId;
+            public int CreatorId { get; set; } = FP.UnknownId;
+            public int AlertPersonId { get; set; } = FP.UnknownId;
+            public int UserId { get; set; } = FP.UnknownId;
+            public int ModifierId { get; set; } = FP.UnknownId;
         }
 
         public static class FieldNames
@@ -155,7 +155,7 @@ namespace FenlaNor.AMS.AMSData
         /// </summary>
         private static bool IncludeField(int value, string fieldName, bool includeUnknown, HashSet<string> referencedFieldNamesIncludingRoots)
         {
-            return includeUnknown || (value != 28 && IsFieldNameReferenced(referencedFieldNamesIncludingRoots, fieldName));
+            return includeUnknown || (value != FP.UnknownId && IsFieldNameReferenced(referencedFieldNamesIncludingRoots, fieldName));
         }
 
         internal static bool IsFieldNameReferenced(HashSet<string> referencedFieldNamesIncludingRoots, string fieldName)
@@ -268,7 +268,7 @@ namespace FenlaNor.AMS.AMSData
                 var referencedLayoutFields = GetLayoutFieldsForEntity(layoutFields, entityType, controlType, referencedFieldNamesIncludingRoots);
                 foreach (var layoutField in referencedLayoutFields)
                 {
-                    result[layoutField.Name] = func(28, layoutField);
+                    result[layoutField.Name] = func(FP.UnknownId, layoutField);
                 }
                 if (assessmentFields != null)
                 {
@@ -316,7 +316,7 @@ namespace FenlaNor.AMS.AMSData
                 var referencedLayoutFields = GetLayoutFieldsForEntity(layoutFields, entityType, controlType, referencedFieldNamesIncludingRoots);
                 foreach (var layoutField in referencedLayoutFields)
                 {
-                    result[layoutField.Name] = func(28, layoutField);
+                    result[layoutField.Name] = func(FP.UnknownId, layoutField);
                 }
                 if (layoutValues != null)
                 {
@@ -404,7 +404,7 @@ namespace FenlaNor.AMS.AMSData
         /// </summary>
         private static int GetEntityIdFromAssessmentField_InjuryCodePicker(AssessmentField assessmentField)
         {
-            var result = 28;
+            var result = FP.UnknownId;
             string value = assessmentField.StringValue;
             if (!string.IsNullOrEmpty(value))
             {
@@ -550,7 +550,7 @@ namespace FenlaNor.AMS.AMSData
             // All teams without loaded players share one array that holds the value 28, the same
             // value this class uses elsewhere for an unset id. Because the array is shared,
             // callers must not change it.
-            var placeholderArray = new int[] { 28 };
+            var placeholderArray = new int[] { FP.UnknownId };
             foreach (Match match in matches)
             {
                 // A match with no description is left out of the results. Every loaded match

@@ -1,3 +1,5 @@
+using DalneTor.Core;
+
 namespace FenlaNor.AMS.AMSData
 {
     /// <summary>
@@ -11,7 +13,7 @@ namespace FenlaNor.AMS.AMSData
         public CricketEvent()
         {
             // The default constructor sets the id to 28, not 0.
-            this.CricketEventId = 28;
+            this.CricketEventId = FP.UnknownId;
             this.Description = string.Empty;
         }
         /// <summary>

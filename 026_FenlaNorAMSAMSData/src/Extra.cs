@@ -1,3 +1,5 @@
+using DalneTor.Core;
+
 namespace FenlaNor.AMS.AMSData
 {
     /// <summary>
@@ -11,7 +13,7 @@ namespace FenlaNor.AMS.AMSData
         public Extra()
         {
             // The default constructor sets ExtraId to 28, not 0.
-            this.ExtraId = 28;
+            this.ExtraId = FP.UnknownId;
             this.Description = string.Empty;
         }
         /// <summary>

@@ -222,10 +222,10 @@ namespace FenlaNor.AMS.AMSData
 
             // These defaults stand when no person is selected. In that case dob stays
             // FP.UnknownDate and all three are passed unchanged to benchmark matching.
-            int genderId = 28;
+            int genderId = FP.UnknownId;
             DateTime dob = FP.UnknownDate;
 
-            int personGroupId = 28;
+            int personGroupId = FP.UnknownId;
 
             if (selectedPerson != null)
                 {
@@ -1104,7 +1104,7 @@ namespace FenlaNor.AMS.AMSData
             // Fields with these two MedicalFieldType values always keep their own formula. For
             // other fields, MedicalFieldType is matched against a FieldId on the wizard layout's
             // parent layout.
-            if (layoutField.MedicalFieldType != 28 &&
+            if (layoutField.MedicalFieldType != FP.UnknownId &&
                 layoutField.MedicalFieldType != 7006)  // borderline hack
                 {
                 Layout wizardLayout = null;

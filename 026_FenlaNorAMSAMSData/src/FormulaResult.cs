@@ -1,3 +1,4 @@
+using DalneTor.Core;
 using FenlaNor.AMS.Metadata;
 
 namespace FenlaNor.AMS.AMSData
@@ -8,8 +9,8 @@ namespace FenlaNor.AMS.AMSData
     /// </summary>
     public sealed class FormulaResult
     {
-        public int LayoutFieldId { get; set; } = 28;
-        public int LayoutId { get; set; } = 28;
+        public int LayoutFieldId { get; set; } = FP.UnknownId;
+        public int LayoutId { get; set; } = FP.UnknownId;
         public int Color { get; set; }
         public string Value { get; set; } = string.Empty;
         public string FieldOptionName { get; set; } = string.Empty;

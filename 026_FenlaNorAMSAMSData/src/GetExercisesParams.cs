@@ -1,5 +1,6 @@
 namespace FenlaNor.AMS.AMSData
 {
+	using DalneTor.Core;
 	using FenlaNor.AMS.Metadata;
 	using System.Collections.Generic;
 
@@ -16,7 +17,7 @@ namespace FenlaNor.AMS.AMSData
 		public GetExercisesParams()
 		{
 			this.SearchText = null;
-			this.CreatedBy = 28;
+			this.CreatedBy = FP.UnknownId;
 			this.VideoType = VideoType.ExerciseLibrary;
 			// Null lists mean no person or region filter is given.
 			this.PersonIds = null;

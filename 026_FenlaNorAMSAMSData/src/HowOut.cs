@@ -1,3 +1,5 @@
+using DalneTor.Core;
+
 namespace FenlaNor.AMS.AMSData
 {
     /// <summary>
@@ -11,7 +13,7 @@ namespace FenlaNor.AMS.AMSData
         public HowOut()
         {
             // The default constructor sets the id to 28, not 0.
-            this.HowOutId = 28;
+            this.HowOutId = FP.UnknownId;
             this.Description = string.Empty;
         }
         public HowOut(string description, int howOutId)

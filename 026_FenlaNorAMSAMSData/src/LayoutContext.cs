@@ -52,10 +52,10 @@ namespace FenlaNor.AMS.AMSData
             Date = FP.UnknownDate;
             // All ids default to 28 rather than zero, so callers that never set them still get
             // that id.
-            EntityId = 28;
-            PersonId = 28;
-            ModifierId = 28;
-            CreatorId = 28;
+            EntityId = FP.UnknownId;
+            PersonId = FP.UnknownId;
+            ModifierId = FP.UnknownId;
+            CreatorId = FP.UnknownId;
             DateCreatedUTC = FP.UnknownDate;
             DateModifiedUTC = FP.UnknownDate;
         }

@@ -265,7 +265,7 @@ namespace FenlaNor.AMS.AMSData
                         {
                             layoutValues.SetInt32Value(fieldIndex, parsedId);
                         }
-                        else if (canParseId && parsedId == 28)
+                        else if (canParseId && parsedId == FP.UnknownId)
                         {
                             if (field.Required)
                             {
@@ -283,7 +283,7 @@ namespace FenlaNor.AMS.AMSData
                     {
                         // The same "no value" rule applies when id 28 does exist in the
                         // dictionary, so it never gets stored as a real selection.
-                        if (canParseId && parsedId == 28)
+                        if (canParseId && parsedId == FP.UnknownId)
                         {
                             if (field.Required)
                             {
@@ -938,7 +938,7 @@ namespace FenlaNor.AMS.AMSData
                         {
                             // A personId of 28 means the form has no owner, so CanAdd alone
                             // decides and no region test runs.
-                            if (personId == 28)
+                            if (personId == FP.UnknownId)
                             {
                                 result = layoutPermission.CanAdd;
                             }

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Globalization;
 using System.Diagnostics;
 using FenlaNor.AMS.Metadata;
+using DalneTor.Core;
 using DalneTor.Utilities;
 
 namespace FenlaNor.AMS.AMSData
@@ -96,7 +97,7 @@ namespace FenlaNor.AMS.AMSData
             return new PersonPreference()
             {
                 PersonId = personId,
-                RoleMembershipId = param != null && param.IsPerUser ? 28 : roleMembershipId,
+                RoleMembershipId = param != null && param.IsPerUser ? FP.UnknownId : roleMembershipId,
                 Value = value,
                 PreferenceId = (Int32)preferenceId
             };
@@ -113,7 +114,7 @@ namespace FenlaNor.AMS.AMSData
             return new PersonPreference()
             {
                 PersonId = personId,
-                RoleMembershipId = param != null && param.IsPerUser ? 28 : roleMembershipId,
+                RoleMembershipId = param != null && param.IsPerUser ? FP.UnknownId : roleMembershipId,
                 Value = value,
                 PreferenceId = (Int32)preferenceId
             };
@@ -130,7 +131,7 @@ namespace FenlaNor.AMS.AMSData
             return new PersonPreference()
             {
                 PersonId = personId,
-                RoleMembershipId = param != null && param.IsPerUser ? 28 : roleMembershipId,
+                RoleMembershipId = param != null && param.IsPerUser ? FP.UnknownId : roleMembershipId,
                 Value = value,
                 PreferenceId = (Int32)preferenceId
             };
@@ -257,7 +258,7 @@ namespace FenlaNor.AMS.AMSData
             // is passed, so one value is shared across all of a person's memberships.
             if (isPerUser)
             {
-                roleMembershipId = 28;
+                roleMembershipId = FP.UnknownId;
             }
 
             PersonPreference prefRaw = new PersonPreference();
@@ -287,7 +288,7 @@ namespace FenlaNor.AMS.AMSData
             // updating.
             if (isPerUser)
             {
-                roleMembershipId = 28;
+                roleMembershipId = FP.UnknownId;
             }
 
             PersonPreference prf = new PersonPreference()

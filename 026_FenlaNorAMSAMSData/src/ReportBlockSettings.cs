@@ -1,5 +1,6 @@
 using System.IO;
 using System.Threading.Tasks;
+using DalneTor.Core;
 using DalneTor.Utilities;
 using FenlaNor.AMS.Metadata;
 
@@ -25,7 +26,7 @@ namespace FenlaNor.AMS.AMSData
 
         public ConfigurableHomePageBlockType BlockType { get; set; }
 
-        public int ReportLayoutId { get; set; } = 28;
+        public int ReportLayoutId { get; set; } = FP.UnknownId;
 
         public int SelectedRegionId { get; set; }
 

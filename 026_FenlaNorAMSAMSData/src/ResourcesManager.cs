@@ -1,3 +1,4 @@
+using DalneTor.Core;
 using DalneTor.Metadata;
 using FenlaNor.AMS.Core;
 using FenlaNor.AMS.Metadata;
@@ -65,7 +66,7 @@ namespace FenlaNor.AMS.AMSData
             // directly under it are never renamed or deleted.
             return allowFolderEditing
                    &&
-                   (personFolderParentFolderId != 28);
+                   (personFolderParentFolderId != FP.UnknownId);
         }
 
         // Rename and Delete only allowed for my own folders
@@ -139,7 +140,7 @@ namespace FenlaNor.AMS.AMSData
             {
                 return false;
             }
-            if (currentFolderId == 28) // My Top
+            if (currentFolderId == FP.UnknownId) // My Top
             {
                 return false;
             }
@@ -213,7 +214,7 @@ namespace FenlaNor.AMS.AMSData
         {
             bool result = false;
             // Folder id 28 (My Top) never allows upload, whatever its type.
-            if (currentFolderId != 28) // my top
+            if (currentFolderId != FP.UnknownId) // my top
             {
                 switch (folderType)
                 {

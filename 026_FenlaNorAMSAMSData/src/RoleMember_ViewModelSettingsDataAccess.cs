@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
+using DalneTor.Core;
 using FenlaNor.AMS.Core;
 using FenlaNor.AMS.Metadata;
 using FenlaNor.AMS.Reporting;
@@ -37,7 +38,7 @@ namespace FenlaNor.AMS.AMSData
             bool ok = false;
 
             // Id 28 skips the lookup, so the edit runs on a blank RoleMember.
-            if (id == 28)
+            if (id == FP.UnknownId)
             {
                 ok = true;
             }
@@ -120,7 +121,7 @@ namespace FenlaNor.AMS.AMSData
 
                 // With id 28 nothing is written or audited, but a change still invalidates the
                 // cache below.
-                if (id != 28)
+                if (id != FP.UnknownId)
                 {
                     if (changed)
                     {
@@ -157,7 +158,7 @@ namespace FenlaNor.AMS.AMSData
 
             // For id 28, or when the lookup finds nothing, the fields show the defaults of a new
             // RoleMember.
-            if (id != 28)
+            if (id != FP.UnknownId)
             {
                 RoleMemberOrm.Find(obj, dataAccess.Orm, id, false);
             }

@@ -1,3 +1,5 @@
+using DalneTor.Core;
+
 namespace FenlaNor.AMS.AMSData
 {
     /// <summary>
@@ -11,7 +13,7 @@ namespace FenlaNor.AMS.AMSData
         public Run()
         {
             // The default constructor sets RunId to 28, not 0.
-            this.RunId = 28;
+            this.RunId = FP.UnknownId;
             this.Description = string.Empty;
         }
         /// <summary>

@@ -1,3 +1,4 @@
+using DalneTor.Core;
 using DalneTor.GameAnalysis;
 
 namespace FenlaNor.AMS.AMSData
@@ -66,7 +67,7 @@ namespace FenlaNor.AMS.AMSData
         /// </summary>
         public Period5Minute()
         {
-            Period5MinId = 28;
+            Period5MinId = FP.UnknownId;
             Description = string.Empty;
         }
 
@@ -87,7 +88,7 @@ namespace FenlaNor.AMS.AMSData
         /// </summary>
         public Phase()
         {
-            PhaseId = 28;
+            PhaseId = FP.UnknownId;
             Description = string.Empty;
         }
 
@@ -109,7 +110,7 @@ namespace FenlaNor.AMS.AMSData
         /// </summary>
         public Possession()
         {
-            PossessionId = 28;
+            PossessionId = FP.UnknownId;
             Description = string.Empty;
         }
 

@@ -1,3 +1,5 @@
+using DalneTor.Core;
+
 namespace FenlaNor.AMS.AMSData.DataAccess
 {
     public static class CalendarItemHelper
@@ -46,7 +48,7 @@ namespace FenlaNor.AMS.AMSData.DataAccess
                 }
                 else if (scGroupCalendar2RoleMember.CanEditOwn)
                 {
-                    if ((calendarItemCreatorId == userContextRoleMember.PersonId) || (calendarItemCreatorId == 28))
+                    if ((calendarItemCreatorId == userContextRoleMember.PersonId) || (calendarItemCreatorId == FP.UnknownId))
                     {
                         retval = true;
                     }
