@@ -8,6 +8,7 @@ using System.Globalization;
 using System.Threading.Tasks;
 using FenlaNor.AMS.Metadata;
 using DalneTor;
+using DalneTor.Core;
 using DalneTor.Metadata;
 using DalneTor.Utilities;
 using DalneTor.Metadata.Serialization;
@@ -32,8 +33,8 @@ namespace FenlaNor.AMS.App
         public PartialUserContext()
         {
             RefreshToken = string.Empty;
-            User = 28;
-            RoleMembership = 28;
+            User = FP.UnknownId;
+            RoleMembership = FP.UnknownId;
             UserName = string.Empty;
             PasswordHash = string.Empty;
             PasswordHashOld = string.Empty;

@@ -1,3 +1,4 @@
+using DalneTor.Core;
 using FenlaNor.AMS.AMSData;
 using FenlaNor.AMS.Metadata;
 using FenlaNor.AMS.Core;
@@ -18,7 +19,7 @@ namespace FenlaNor.AMS.App
         {
             // A new entity starts with Id 28; GetAssessmentEntity always overwrites it with the
             // real person id.
-            Id = 28;
+            Id = FP.UnknownId;
             Name = string.Empty;
             ImageUrl = string.Empty;
         }

@@ -1,3 +1,4 @@
+using DalneTor.Core;
 using DalneTor.GameAnalysis.EventRef;
 using DalneTor.GameAnalysis.Metadata;
 using DalneTor.Metadata;
@@ -59,7 +60,7 @@ namespace FenlaNor.AMS.App
 
 			// A creator id of 28 always passes, even when that person is outside the accessible
 			// set; every other creator must be among the persons the role may see.
-			ret = ret.Where(x => x.Creator == 28 || personIds.Contains(x.Creator)).ToArray();
+			ret = ret.Where(x => x.Creator == FP.UnknownId || personIds.Contains(x.Creator)).ToArray();
 
 			// Ordering runs last, on the already filtered set, keyed by field index cast to Int32.
 			ret = OrderByHelper.OrderBy(ret, item => item.RecordData, orderByFieldIndexes,

@@ -225,14 +225,14 @@ namespace FenlaNor.AMS.App
             
             // Ids of zero or below, and the value 28, skip the club filter and keep matches for
             // every club.
-            if (clubId > 0 && clubId != 28)
+            if (clubId > 0 && clubId != FP.UnknownId)
             {
                 matches = matches.Where(x => x.GetTeamIds().Contains(clubId)).ToArray();
             }
             
             // As with the club filter, a playerId of zero or below, or 28, leaves the player
             // filter off.
-            if (playerId > 0 && playerId != 28)
+            if (playerId > 0 && playerId != FP.UnknownId)
             {
                 // The player filter reads every match-player row and keeps the match ids for this
                 // player. A match with no row for the player is dropped, even if that player is in
@@ -244,9 +244,9 @@ namespace FenlaNor.AMS.App
             
             // A gaPersonId of zero or below, or 28, turns the reviewer and citing commissioner
             // filter off.
-            bool filterGaPerson = gaPersonId > 0 && gaPersonId != 28;
+            bool filterGaPerson = gaPersonId > 0 && gaPersonId != FP.UnknownId;
             
-            bool filterOfficial = officialId > 0 && officialId != 28;
+            bool filterOfficial = officialId > 0 && officialId != FP.UnknownId;
             
             // When both person filters are on, they are joined with OR, not AND. A match is kept
             // if the official officiated it or if the person is either reviewer or either citing

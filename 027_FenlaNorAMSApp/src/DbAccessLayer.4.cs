@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using DalneTor.Core;
 using DalneTor.GameAnalysis.EventRef;
 using DalneTor.GameAnalysis.Metadata;
 using DalneTor.Metadata;
@@ -39,7 +40,7 @@ namespace FenlaNor.AMS.App
                 {
                     // Only stored group folders that sit under parent 28 are listed. A folder
                     // whose group is not visible, or has ended, is skipped.
-                    if (folder.FolderType == FPFolderType.Group && folder.ParentFolderId == 28)
+                    if (folder.FolderType == FPFolderType.Group && folder.ParentFolderId == FP.UnknownId)
                     {
                         Group group;
                         if (dictGroups.TryGetValue(folder.PersonOrGroupId, out group))
@@ -62,7 +63,7 @@ namespace FenlaNor.AMS.App
                 foreach (PersonFolder folder in folders)
                 {
                     Region region;
-                    if (folder.FolderType == FPFolderType.Region && folder.ParentFolderId == 28 && dictDataSources.TryGetValue(folder.PersonOrGroupId, out region))
+                    if (folder.FolderType == FPFolderType.Region && folder.ParentFolderId == FP.UnknownId && dictDataSources.TryGetValue(folder.PersonOrGroupId, out region))
                     {
                         folder.Name = region.Text;
                         personFolders.Add(folder);
@@ -82,14 +83,14 @@ namespace FenlaNor.AMS.App
                         {
                             FolderType = FPFolderType.GroupMember,
                             ParentFolderId = -1,
-                            PersonFolderId = 28,
+                            PersonFolderId = FP.UnknownId,
                             PersonOrGroupId = group.GroupId,
                             Name = group.Name,
                         });
                     }
                 }
             }
-            else if (folderType == FPFolderType.GroupMember && folderId == 28)
+            else if (folderType == FPFolderType.GroupMember && folderId == FP.UnknownId)
             {
                 GroupMember[] groupMembers = dal.GetGroupMembers(new[] { personOrGroupId });
                 if (includeCurrentMembersOnly)
@@ -115,7 +116,7 @@ namespace FenlaNor.AMS.App
                         // Only stored Athlete folders under parent 28 whose person is among the
                         // group's members are returned. A person without such a folder does not
                         // appear.
-                        if (person.PersonId == folder.PersonOrGroupId && folder.ParentFolderId == 28 && folder.FolderType == FPFolderType.PersonPublic)
+                        if (person.PersonId == folder.PersonOrGroupId && folder.ParentFolderId == FP.UnknownId && folder.FolderType == FPFolderType.PersonPublic)
                         {
                             folder.Name = person.FirstName + " " + person.LastName;
                             personFolders.Add(folder);

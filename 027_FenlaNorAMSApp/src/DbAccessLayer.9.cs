@@ -248,7 +248,7 @@ namespace FenlaNor.AMS.App
         LayoutField layoutField = layoutFieldArr[i];
         // Fields without a benchmark set (BenchmarkSetId 28) are skipped.
         // Duplicate set ids are not removed and are passed on as they stand.
-        if ( layoutField.BenchmarkSetId != 28 )
+        if ( layoutField.BenchmarkSetId != FP.UnknownId )
         {
           benchmarkSetIds[cnt] = layoutField.BenchmarkSetId;
           cnt++;

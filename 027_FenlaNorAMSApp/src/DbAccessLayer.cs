@@ -1,3 +1,4 @@
+using DalneTor.Core;
 using DalneTor.GameAnalysis.Metadata;
 using DalneTor.Metadata;
 using DalneTor.Playlist;
@@ -69,7 +70,7 @@ namespace FenlaNor.AMS.App
         {
             // Returned unchanged when the table is absent or no succeeded row had oldId, so
             // callers cannot tell a miss from a real ID of 28.
-            int id = 28;
+            int id = FP.UnknownId;
             var table = results.Tables.Where(x => x.TableName == tableName).FirstOrDefault();
             if (table != null)
             {

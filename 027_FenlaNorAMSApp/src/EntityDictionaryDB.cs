@@ -153,7 +153,7 @@ namespace FenlaNor.AMS.App
                                 // Code fields with EntityId 28 are skipped. Every other code type
                                 // id is gathered so that all code types load in one query after
                                 // the loop.
-                                if (layoutField.EntityId != 28)
+                                if (layoutField.EntityId != FP.UnknownId)
                                 {
                                     codeTypeIds.Add(layoutField.EntityId);
                                 }
@@ -456,7 +456,7 @@ namespace FenlaNor.AMS.App
             {
                 // Fields with BenchmarkSetId 28 get no entry. Each benchmark set is loaded only
                 // once, and fields sharing a set share one Benchmark instance.
-                if (layoutField.BenchmarkSetId != 28)
+                if (layoutField.BenchmarkSetId != FP.UnknownId)
                 {
                     if (!benchmarkSetsLoaded.TryGetValue(layoutField.BenchmarkSetId, out Benchmark benchmark))
                     {
@@ -482,7 +482,7 @@ namespace FenlaNor.AMS.App
             Dictionary<int, Benchmark> benchmarkSetsLoaded = new Dictionary<int, Benchmark>();
             foreach (LayoutField layoutField in layoutFields)
             {
-                if (layoutField.BenchmarkSetId != 28)
+                if (layoutField.BenchmarkSetId != FP.UnknownId)
                 {
                     if (!benchmarkSetsLoaded.TryGetValue(layoutField.BenchmarkSetId, out Benchmark benchmark))
                     {
@@ -546,7 +546,7 @@ namespace FenlaNor.AMS.App
                     case EntityType.CodeType:
                     {
                         int codeTypeId = layoutField.EntityId;
-                        if (codeTypeId != 28)
+                        if (codeTypeId != FP.UnknownId)
                         {
                             if (entityDictionary.CodeTypeDictionary.TryGetValue(codeTypeId, out var entry))
                             {
@@ -897,7 +897,7 @@ namespace FenlaNor.AMS.App
             {
                 // The medical-event placeholder uses "Unknown" text and an unknown date, so it can
                 // still be shown before real data is loaded.
-                dictionary.Add(defaultEntityId, new MedicalEventDictionaryItem(defaultEntityId, "Unknown", "Unknown", 28, FP.UnknownDate));
+                dictionary.Add(defaultEntityId, new MedicalEventDictionaryItem(defaultEntityId, "Unknown", "Unknown", FP.UnknownId, FP.UnknownDate));
             }
         }
 

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using DalneTor.Core;
 using FenlaNor.AMS.AMSData;
 using FenlaNor.AMS.Core;
 using FenlaNor.AMS.Metadata;
@@ -110,7 +111,7 @@ namespace FenlaNor.AMS.App
         public static bool AllowEditFolder(UserContextRoleMember roleMember, SiteParametersContext store, int personFolderId, int personFolderParentFolderId, int personFolderPersonOrGroupId, int personFolderCreatorId, FPFolderType folderType, bool enablePotentialFolderEditing)
         {
             // Folder id 28 never allows potential editing, whatever the caller passed in.
-            enablePotentialFolderEditing &= personFolderId != 28;
+            enablePotentialFolderEditing &= personFolderId != FP.UnknownId;
             var isOwnPersonFolder = ResourcesManager.IsOwnPersonPrivateOrPublicFolder(roleMember.PersonId, folderType, personFolderPersonOrGroupId);
             var canSeeSensitiveFiles = store.AssetId_Item_Files_AllowSeeSensitiveFiles;
             var allowAddDeleteRenameFolders = ResourcesManager.AllowAddDeleteRenameFolders(store, personFolderId, canSeeSensitiveFiles, isOwnPersonFolder, folderType, enablePotentialFolderEditing);

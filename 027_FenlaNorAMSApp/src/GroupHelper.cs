@@ -1,3 +1,4 @@
+using DalneTor.Core;
 using FenlaNor.AMS.AMSData;
 using FenlaNor.AMS.Metadata;
 using System.Collections.Generic;
@@ -37,7 +38,7 @@ namespace FenlaNor.AMS.App
 
       // An image id of 28 means no stored portrait, and the bundled placeholder image is used
       // instead.
-      if (group.Image != 28)
+      if (group.Image != FP.UnknownId)
       {
         value.ImageUrl = StoredFileHelper.GetStoredFileFullPath(siteId, StoredFileHelper.GetStoredFileName(group.Image));
       }

@@ -1,4 +1,5 @@
 using System.Linq;
+using DalneTor.Core;
 using FenlaNor.AMS.Metadata;
 
 namespace FenlaNor.AMS.App
@@ -61,11 +62,11 @@ namespace FenlaNor.AMS.App
 		{
 			get
 			{
-				int id = 28;
+				int id = FP.UnknownId;
 
 				if(_assessmentFieldPersons != null)
 				{
-					AssessmentFieldPerson item = _assessmentFieldPersons.Where(x => x.Id == 28).FirstOrDefault();
+					AssessmentFieldPerson item = _assessmentFieldPersons.Where(x => x.Id == FP.UnknownId).FirstOrDefault();
 
 					if(item != null)
 						id = item.PersonId;

@@ -216,7 +216,7 @@ namespace FenlaNor.AMS.App
 		/// </summary>
 		public static Assessment GetAssessment(IDataAccess dal, UserContext userContext, DateTime testDate, int layoutId, int personId, int testId)
 		{
-			return new Assessment { AssessmentLayoutId = layoutId, AthleteId_NotRequired = personId, BatchId = 28, ModifiedById = userContext.User, CreatorId = userContext.User, DateCreatedUTC = DateTime.UtcNow, IsDraft = false, TestId = testId, DateModifiedUTC = DateTime.UtcNow, TestDate = testDate };
+			return new Assessment { AssessmentLayoutId = layoutId, AthleteId_NotRequired = personId, BatchId = FP.UnknownId, ModifiedById = userContext.User, CreatorId = userContext.User, DateCreatedUTC = DateTime.UtcNow, IsDraft = false, TestId = testId, DateModifiedUTC = DateTime.UtcNow, TestDate = testDate };
 		}
 
 		public static IList<IListItem> ToListItems(IList<Layout> layouts)
@@ -237,7 +237,7 @@ namespace FenlaNor.AMS.App
 		{
 			var storedFile = new StoredFile { StoredFileId = nextNumber, CreatorId = userContext.User, FileName = filename, FileSize = length, ModifiedById = userContext.User };
 			storedFile.Description = storedFile.FileName;
-			storedFile.Folder = 28; //temporarily Invalid
+			storedFile.Folder = FP.UnknownId; //temporarily Invalid
 			storedFile.DateUploadedUTC = FP.UnknownDate;
 			storedFile.DateModifiedUTC = DateTime.UtcNow;
 			storedFile.ResourceDate = DateTime.Now.Date;
@@ -647,7 +647,7 @@ namespace FenlaNor.AMS.App
 		static List<AssessmentFieldPerson> GetAssessmentPersonIds(int personId, Dictionary<int, AssessmentField> layoutFieldIdToAssessmentFields, IList<LayoutField> layoutFields)
 		{
 			var list = new List<AssessmentFieldPerson>();
-			list.Add(new AssessmentFieldPerson { Id = 28, PersonId = personId });
+			list.Add(new AssessmentFieldPerson { Id = FP.UnknownId, PersonId = personId });
 			foreach (var layoutField in layoutFields)
 			{
 				AssessmentField assessmentField;
@@ -1378,7 +1378,7 @@ namespace FenlaNor.AMS.App
 							var personId = values.GetInt32Value(i);
 							// 28 is treated here as "no person" and is left out of the linked
 							// person lists.
-							if (personId != 28)
+							if (personId != FP.UnknownId)
 							{
 								newPersonIds.Add(personId);
 							}
@@ -1386,7 +1386,7 @@ namespace FenlaNor.AMS.App
 						if (oldValues.GetFieldIsPresent(i))
 						{
 							var personId = oldValues.GetInt32Value(i);
-							if (personId != 28)
+							if (personId != FP.UnknownId)
 							{
 								oldPersonIds.Add(personId);
 							}
@@ -1409,7 +1409,7 @@ namespace FenlaNor.AMS.App
 				}
 				var referencedFieldNames = GetReferencedFieldNames(layoutFields, layoutValidationRules, externalFunctions);
 				var context = new LayoutContext { CreatorId = creatorId, Date = testDate, DateCreatedUTC = dateCreatedUTC, DateModifiedUTC = dateUpdatedUTC, EntityId = entityId, PersonId = person };
-				var formulaValuesDictionary = FormulaValuesDictionary.CreateForLayoutValues(dal, dataAccessGA, new LayoutContext[] { context }, new Dictionary<int, ILayoutValues> { { entityId, values } }, userContext.User, 28, sport, layoutFields, false, entityDictionary, referencedFieldNames, userContext.Role, userContext.GetStore().SiteCentralTimeZoneOffsetMinutes);
+				var formulaValuesDictionary = FormulaValuesDictionary.CreateForLayoutValues(dal, dataAccessGA, new LayoutContext[] { context }, new Dictionary<int, ILayoutValues> { { entityId, values } }, userContext.User, FP.UnknownId, sport, layoutFields, false, entityDictionary, referencedFieldNames, userContext.Role, userContext.GetStore().SiteCentralTimeZoneOffsetMinutes);
 				// Both id lists are sorted so ValidateGeneric can compare them with SequenceEqual.
 				var messages = ValidateGeneric(userContext, layout, pageAction, testDate, entityDictionary, layoutFields, layoutPermission, layoutValidationRules, regionIds, allRoles, newPersonIds.OrderBy(x => x).ToList(), oldPersonIds.OrderBy(x => x).ToList(), personRoleMembersCache, countPerDate, values, creatorId, externalFunctions, formulaValuesDictionary, entityId, layoutFieldIdToFile);
 				result.AddRange(messages);
@@ -1520,7 +1520,7 @@ namespace FenlaNor.AMS.App
 			var assessmentFields = GetAssessmentFields(allLayoutFields, layoutFieldTestFields);
 			var allowSync = allLayoutFields.Select(x => true).ToList();
 			// 28 is used as the person id when no person is given.
-			int personId = 28;
+			int personId = FP.UnknownId;
 			if (person != null)
 			{
 				personId = person.PersonId;
@@ -1530,8 +1530,8 @@ namespace FenlaNor.AMS.App
 			var externalReferencedNames = GetReferencedFieldNames(allLayoutFields, new LayoutValidationRule[0], externalFunctions);
 			// Uses the device's current local UTC offset, unlike validation, which uses the site's
 			// central time zone offset.
-			var values = FormulaValuesDictionary.CreateForAssessment(dataAccess, gaDataAccess, new Assessment[] { a }, userContext.User, 28, sport, allLayoutFields, fieldDictionary, true, entityDictionary, externalReferencedNames, userContext.Role, (int)System.TimeZoneInfo.Local.GetUtcOffset(DateTime.UtcNow).TotalMinutes);
-			var valuesDictionary = CommonAMSHelpers.GetValuesDictionary(values, 28);
+			var values = FormulaValuesDictionary.CreateForAssessment(dataAccess, gaDataAccess, new Assessment[] { a }, userContext.User, FP.UnknownId, sport, allLayoutFields, fieldDictionary, true, entityDictionary, externalReferencedNames, userContext.Role, (int)System.TimeZoneInfo.Local.GetUtcOffset(DateTime.UtcNow).TotalMinutes);
+			var valuesDictionary = CommonAMSHelpers.GetValuesDictionary(values, FP.UnknownId);
 			var all = allLayoutFields.ToList();
 			var lfids = evaluateFormulaLayouts;
 			var assessmentValues = new AssessmentLayoutValues(assessmentFields.ToArray());
@@ -1577,7 +1577,7 @@ namespace FenlaNor.AMS.App
 			var result = new List<LayoutFieldValue>();
 			var sourceLayoutField1 = sourceLayoutFields.Where(y => y.FieldId == wizardLayoutField.MedicalFieldType).FirstOrDefault();
 			LayoutFieldValue lfv1 = null;
-			if (wizardLayoutField.MedicalFieldType2 != 28)
+			if (wizardLayoutField.MedicalFieldType2 != FP.UnknownId)
 			{
 				var sourceLayoutField2 = sourceLayoutFields.Where(y => y.FieldId == wizardLayoutField.MedicalFieldType2).FirstOrDefault();
 				if (wizardLayoutField.ControlType == FPControlType.BodyAreaPicker)

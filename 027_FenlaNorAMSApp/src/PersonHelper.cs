@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 
+using DalneTor.Core;
 using FenlaNor.AMS.Core;
 using FenlaNor.AMS.Metadata;
 
@@ -122,7 +123,7 @@ namespace FenlaNor.AMS.App
                             List<Group> groups = personHelper.GetGroups(data.Person.PersonId).Values.Where(x => PersonFilterOptions.FilterPersonListItem(userContext, options, data.Person.PersonId, data.Person.FirstName + " " + data.Person.LastName,
                                                 new int[] { x.GroupId }, filterRoleIds, personHelper)).ToList();
                             if (groups.Count == 0)
-                                results = new List<GroupByKey> { new GroupByKey { Text = "No Group", Value = 28 } };
+                                results = new List<GroupByKey> { new GroupByKey { Text = "No Group", Value = FP.UnknownId } };
                             else
                                 results = groups.Select(x => new GroupByKey { Text = x.Name, Value = x.GroupId }).ToList();
                         }

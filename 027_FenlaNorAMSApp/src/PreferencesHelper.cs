@@ -1,5 +1,6 @@
 using System;
 using System.Globalization;
+using DalneTor.Core;
 using FenlaNor.AMS.AMSData;
 using FenlaNor.AMS.Xamarin.Core;
 
@@ -199,7 +200,7 @@ namespace FenlaNor.AMS.App
             int value;
             if (int.TryParse(_userPreferences.GetString(key), NumberStyles.Integer, CultureInfo.InvariantCulture, out value))
                 return value;
-            return 28;
+            return FP.UnknownId;
         }
 
         private void SetInt32(string key, int value)

@@ -25,7 +25,7 @@ namespace FenlaNor.AMS.App
     /// </summary>
     public Reminder()
     {
-      this.LayoutId = 28;
+      this.LayoutId = FP.UnknownId;
       this.DateTime = GetDefaultDateTime();
       this.RepeatOption = RepeatOption.None;
     }

@@ -1,3 +1,4 @@
+using DalneTor.Core;
 using FenlaNor.AMS.Metadata;
 using FenlaNor.AMS.SC;
 using static FenlaNor.AMS.SC.CommonSC;
@@ -177,7 +178,7 @@ namespace FenlaNor.AMS.App
 		/// </summary>
 		public bool HasExerciseLink
 		{
-			get { return Element.ExerciseId != 28; }
+			get { return Element.ExerciseId != FP.UnknownId; }
 		}
 
 		public string Tooltip
@@ -243,7 +244,7 @@ namespace FenlaNor.AMS.App
 		/// </summary>
 		public bool CanViewItem()
 		{
-			return SCHelper.DoesSessionElementIncludeDetail(Element, Fields) || !String.IsNullOrEmpty(Element.Name) || Element.ExerciseId != 28 || CanEdit;
+			return SCHelper.DoesSessionElementIncludeDetail(Element, Fields) || !String.IsNullOrEmpty(Element.Name) || Element.ExerciseId != FP.UnknownId || CanEdit;
 		}
 	}
 }

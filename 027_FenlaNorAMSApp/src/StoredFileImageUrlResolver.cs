@@ -1,3 +1,4 @@
+using DalneTor.Core;
 using FenlaNor.AMS.Metadata;
 
 namespace FenlaNor.AMS.App
@@ -19,7 +20,7 @@ namespace FenlaNor.AMS.App
         public string GetImagePathFromStoredFileId(int fileId)
         {
             // File id 28 always resolves to an empty path, and no file name lookup happens.
-            return (fileId == 28) 
+            return (fileId == FP.UnknownId) 
                 ? string.Empty 
                 : GetImagePath(StoredFileHelper.GetStoredFileName(fileId));
         }

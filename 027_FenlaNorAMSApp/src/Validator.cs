@@ -7,6 +7,7 @@ using System.Globalization;
 using System.Linq;
 using DalneTor.Utilities;
 using DalneTor.Metadata;
+using DalneTor.Core;
 using System.IO;
 using FenlaNor.AMS.SC;
 using FenlaNor.AMS.AMSData.DataAccess;
@@ -211,7 +212,7 @@ namespace FenlaNor.AMS.App
                 }
                 if (fieldValueId < 0)
                 {
-                    if (codeIndex == 28)
+                    if (codeIndex == FP.UnknownId)
                     {
                         if (field.Required)
                         {
@@ -474,7 +475,7 @@ namespace FenlaNor.AMS.App
                 errors.Add("Invalid layout (not a supported layout type) = " + layout.LayoutId);
                 return errors.ToArray();
             }
-            if (personId == 28)
+            if (personId == FP.UnknownId)
             {
                 errors.Add("No person selected");
                 return errors.ToArray();
