@@ -1,6 +1,7 @@
 using System;
 using System.Globalization;
 using System.Xml;
+using DalneTor.Core;
 using FenlaNor.AMS.Layouts;
 using FenlaNor.AMS.Metadata;
 using FenlaNor.AMS.Reporting;
@@ -76,10 +77,10 @@ namespace FenlaNor.AMS.ReportEngine
 			var newSizeX = 0;
 			var newSizeY = 0;
 			var newVisibleExpressionRaw = "1";
-			var newAssessmentLayoutLinkId = 28;
-			var newBackgroundImageId = 28;
-			var newReportLayoutLinkId = 28;
-			var newConversationLayoutId = 28;
+			var newAssessmentLayoutLinkId = FP.UnknownId;
+			var newBackgroundImageId = FP.UnknownId;
+			var newReportLayoutLinkId = FP.UnknownId;
+			var newConversationLayoutId = FP.UnknownId;
 			var newReportItemLinkMode = (ReportItemLinkMode)(-1);
 			var newReportLayoutLinkDateEndOffset = 0;
 			var newReportLayoutLinkShowMode = AssessmentDefaultShowMode.Athletes;
@@ -395,11 +396,11 @@ namespace FenlaNor.AMS.ReportEngine
 
 		public ReportExpression LinkedControlExpression;
 		public int ReportLayoutLinkDateEndOffset;
-		public int BackgroundImageId = 28;
-		public int ReportLayoutLinkId = 28;
-		public int AssessmentLayoutLinkId = 28;
+		public int BackgroundImageId = FP.UnknownId;
+		public int ReportLayoutLinkId = FP.UnknownId;
+		public int AssessmentLayoutLinkId = FP.UnknownId;
 		public ReportItemLinkMode LinkMode = (ReportItemLinkMode)(-1);
-		public int ConversationLayoutId = 28;
+		public int ConversationLayoutId = FP.UnknownId;
 		public AssessmentDefaultShowMode ReportLayoutLinkShowMode = AssessmentDefaultShowMode.Athletes;
 		public CurrentGroupMembersOnly ReportLayoutLinkCurrentGroupMembersOnly = CurrentGroupMembersOnly.Inherit;
 		public CurrentGroupMembersOnly ReportLayoutLinkIncludeSubGroupMembers = CurrentGroupMembersOnly.Inherit;
@@ -886,18 +887,18 @@ namespace FenlaNor.AMS.ReportEngine
 					ReportLayoutLinkDateEndValue);
 			}
 
-			if (this.ReportLayoutLinkId != 28)
+			if (this.ReportLayoutLinkId != FP.UnknownId)
 			{
 				writer.WriteAttributeString(_attributeReportLayoutLinkId, this.ReportLayoutLinkId.ToString(cc));
 			}
 
-			if (this.ConversationLayoutId != 28)
+			if (this.ConversationLayoutId != FP.UnknownId)
 			{
 				writer.WriteAttributeString(_attributeConversationLayoutId, this.ConversationLayoutId.ToString(cc));
 			}
 
 			// An id of 0 is also left out, so after reloading it reads back as 28.
-			if (this.AssessmentLayoutLinkId != 28 && this.AssessmentLayoutLinkId != 0)
+			if (this.AssessmentLayoutLinkId != FP.UnknownId && this.AssessmentLayoutLinkId != 0)
 			{
 				writer.WriteAttributeString(_attributeAssessmentLayoutLinkId, this.AssessmentLayoutLinkId.ToString(cc));
 			}
@@ -949,7 +950,7 @@ namespace FenlaNor.AMS.ReportEngine
 				if (linkCondition != null)
 					linkCondition.WriteXml(writer);
 			}
-			if (this.BackgroundImageId != 28)
+			if (this.BackgroundImageId != FP.UnknownId)
 			{
 				writer.WriteAttributeString(_attributeBackgroundImageId, this.BackgroundImageId.ToString(cc));
 			}

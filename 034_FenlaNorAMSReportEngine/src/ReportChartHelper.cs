@@ -3,6 +3,7 @@
 using System;
 using System.Linq;
 using System.Collections.Generic;
+using DalneTor.Core;
 using FenlaNor.AMS.Reporting;
 using FenlaNor.AMS.Metadata;
 using FenlaNor.AMS.Expressions;
@@ -60,7 +61,7 @@ namespace FenlaNor.AMS.ReportEngine
                         null,
                         ReportExpressionNameTableMode.None,
                         out valueObject,
-                        28,
+                        FP.UnknownId,
                         out benchmark);
 
                     switch (type)
@@ -243,7 +244,7 @@ namespace FenlaNor.AMS.ReportEngine
                         (resolver.ResolveValue(keyField,
                                                keyField,
                                                out itemObj,
-                                               28,
+                                               FP.UnknownId,
                                                out benchmarkInfo,
                                                (ReportAggregateFunction)(-1),
                                                0) == ReportResolverValueType.Int32) ?
@@ -295,7 +296,7 @@ namespace FenlaNor.AMS.ReportEngine
                             (resolver.ResolveValue(keyField,
                                                    keyField,
                                                    out itemObj,
-                                                   28,
+                                                   FP.UnknownId,
                                                    out benchmarkInfo,
                                                    (ReportAggregateFunction)(-1),
                                                    0) == ReportResolverValueType.Int32) ?
@@ -982,7 +983,7 @@ namespace FenlaNor.AMS.ReportEngine
                                                         null,
                                                         ReportExpressionNameTableMode.None,
                                                         out valueObject,
-                                                        28,
+                                                        FP.UnknownId,
                                                         out benchmarkInfo);
 
                         // pointsResolved grows only on success, which keeps pointsPrototypes[i]
@@ -1064,7 +1065,7 @@ namespace FenlaNor.AMS.ReportEngine
 
                 // For this benchmark set id, benchmark colouring is replaced by the prototype's
                 // own colour expression, resolved again, with ForeColor fixed at -1.
-                if (series.BenchmarkSet == 28)
+                if (series.BenchmarkSet == FP.UnknownId)
                 {
                     pointValue.Color = null;
                     ReportChartPoint prototypePoint = i < pointsPrototypes.Length ? pointsPrototypes[i] : null;
@@ -1263,7 +1264,7 @@ namespace FenlaNor.AMS.ReportEngine
             valueSet = false;
 
             // This id means no benchmark colouring, so valueSet stays false.
-            if (benchmarkSetId != 28)
+            if (benchmarkSetId != FP.UnknownId)
             {
                 Benchmark benchmarkSet = reportResolver.GetBestBenchmarkBySetId(benchmarkSetId, null);
                 if (benchmarkSet != null)
@@ -1298,7 +1299,7 @@ namespace FenlaNor.AMS.ReportEngine
                             null,
                             ReportExpressionNameTableMode.None,
                             out valueObject,
-                            28,
+                            FP.UnknownId,
                             out benchmarkInfo);
 
                         if (type == ReportResolverValueType.Double)
@@ -1514,7 +1515,7 @@ namespace FenlaNor.AMS.ReportEngine
 					null,
 				    ReportExpressionNameTableMode.None,
                     out labelValueObject,
-                    28,
+                    FP.UnknownId,
 					out benchmarkInfo);
 
 				switch (resolveType)
@@ -1619,7 +1620,7 @@ namespace FenlaNor.AMS.ReportEngine
                 null,
                 ReportExpressionNameTableMode.None,
                 out valueObject,
-                28,
+                FP.UnknownId,
                 out benchmarkInfo);
 
             switch (valueType)
@@ -1710,7 +1711,7 @@ namespace FenlaNor.AMS.ReportEngine
 					null,
 					ReportExpressionNameTableMode.None,
 					out argumentObject,
-                    28,
+                    FP.UnknownId,
 					out benchmarkInfo);
 
 				bool valueFound = false;
@@ -1768,7 +1769,7 @@ namespace FenlaNor.AMS.ReportEngine
 					null,
 					ReportExpressionNameTableMode.None,
 					out colorObject,
-                    28,
+                    FP.UnknownId,
 					out benchmarkInfo);
 
 				bool valueFound = false;

@@ -1,3 +1,4 @@
+using DalneTor.Core;
 using FenlaNor.AMS.Reporting;
 using System;
 
@@ -9,7 +10,7 @@ namespace FenlaNor.AMS.ReportEngine
     /// </summary>
     public class ReportChartOverlayBenchmarkStripExternal
     {
-        public int BenchmarkSet { get; set; } = 28;
+        public int BenchmarkSet { get; set; } = FP.UnknownId;
         public ReportExpressionExternal Name { get; set; }
         public ReportChartOverlayStripFillMode FillMode { get; set; }
         public ReportChartSeriesHatchStyle HatchStyle { get; set; }

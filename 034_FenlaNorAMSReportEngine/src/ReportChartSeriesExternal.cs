@@ -30,8 +30,8 @@ namespace FenlaNor.AMS.ReportEngine
         /// Benchmark set 28 is the default when nothing else is given. It is passed through without
         /// being checked.
         /// </summary>
-        [System.ComponentModel.DefaultValue(28)]
-        public int BenchmarkSet { get; set; } = 28;
+        [System.ComponentModel.DefaultValue(FP.UnknownId)]
+        public int BenchmarkSet { get; set; } = FP.UnknownId;
         public bool HideMarkers { get; set; }
         [System.ComponentModel.DefaultValue(10)]
         public int MarkerSize { get; set; } = 10;

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Xml;
+using DalneTor.Core;
 using DalneTor.Utilities;
 using FenlaNor.AMS.Expressions;
 using FenlaNor.AMS.Metadata;
@@ -132,7 +133,7 @@ namespace FenlaNor.AMS.ReportEngine
 
 		private bool _visibleExpressionParsed = true;
 
-		public int BenchmarkSetId = 28;
+		public int BenchmarkSetId = FP.UnknownId;
 		public string FormatString = "";
 		const string _attributeKeepTogether = "keepTogether";
 		public bool KeepTogether = true;
@@ -153,19 +154,19 @@ namespace FenlaNor.AMS.ReportEngine
 		public string AccessibilityName = "";
 		const string _attributeTabOrder = "tabOrder";
 		const string _attributeReportLayoutLinkId = "reportLayoutLinkId";
-		public int ReportLayoutLinkId = 28;
-		public int ConversationLayoutId = 28;
+		public int ReportLayoutLinkId = FP.UnknownId;
+		public int ConversationLayoutId = FP.UnknownId;
 		const string _attributeConversationLayoutId = "conversationLayoutId";
 		const string _attributeZIndex = "zIndex";
 
 
 		const string _attributeAssessmentLayoutLinkId = "assessmentLayoutLinkId";
 
-		public int AssessmentLayoutLinkId = 28;
+		public int AssessmentLayoutLinkId = FP.UnknownId;
 		const string _attributePersonLayoutLinkId = "personLayoutLinkId";
-		public int PersonSessionLayoutLinkId = 28;
+		public int PersonSessionLayoutLinkId = FP.UnknownId;
 		const string _attributePersonSessionLayoutLinkId = "personSessionLayoutLinkId";
-		public int PersonLayoutLinkId = 28;
+		public int PersonLayoutLinkId = FP.UnknownId;
 		const string _attributeReportLayoutLinkDateEndOffset = "reportLayoutLinkDateEndOffset";
 
 		public ReportItemLinkMode LinkMode = ReportItemLinkMode.None;
@@ -347,7 +348,7 @@ namespace FenlaNor.AMS.ReportEngine
 
 				// A default value that is not an integer falls back to 28. For example, "12" binds
 				// "CustomImage.12".
-				if (!int.TryParse(field.DefaultStringValue, out customImageId)) customImageId = 28;
+				if (!int.TryParse(field.DefaultStringValue, out customImageId)) customImageId = FP.UnknownId;
 
 				control.Expression = ReportExpression.CreateBinding("CustomImage." + customImageId.ToString(), null, null);
 			}
@@ -406,7 +407,7 @@ namespace FenlaNor.AMS.ReportEngine
 			string value = null;
 			string formatString = null;
 			ReportControlAlignmentX alignX = ReportControlAlignmentX.Left;
-			int benchmarkSetId = 28;
+			int benchmarkSetId = FP.UnknownId;
 			string tooltipValue = string.Empty;
 			DisplayMode displayMode = DisplayMode.None;
 			ReportItemTooltipPlacement tooltipPlacement = ReportItemTooltipPlacement.Right;
@@ -445,14 +446,14 @@ namespace FenlaNor.AMS.ReportEngine
 			ReportItemEditMode editMode = ReportItemEditMode.None;
 			CoreAspect aspect = CoreAspect.AspectFit;
 
-			int conversationLayoutId = 28;
+			int conversationLayoutId = FP.UnknownId;
 			int zIndex = 0;
 			int tabOrder = 0;
 
-			int reportLayoutLink = 28;
-			int assessmentLayoutLink = 28;
-			int personLayoutLink = 28;
-			int personSessionLayoutLink = 28;
+			int reportLayoutLink = FP.UnknownId;
+			int assessmentLayoutLink = FP.UnknownId;
+			int personLayoutLink = FP.UnknownId;
+			int personSessionLayoutLink = FP.UnknownId;
 			int reportLayoutLinkDateEndOffset = 0;
 			AssessmentDefaultShowMode reportLayoutLinkShowMode = FenlaNor.AMS.Metadata.AssessmentDefaultShowMode.Athletes;
 			ReportItemLinkMode linkMode = ReportItemLinkMode.None;
@@ -502,7 +503,7 @@ namespace FenlaNor.AMS.ReportEngine
 						// Attribute order matters here: a benchmarkSetId that comes after
 						// showBenchmark overwrites whatever this line set. True maps to -1 and
 						// false keeps 28.
-						case _attributeShowBenchmark_Deprecated: if (benchmarkSetId == 28) benchmarkSetId = ReportUtils.ParseAttributeBoolean(reader.Value) ? -1 : 28; break;
+						case _attributeShowBenchmark_Deprecated: if (benchmarkSetId == FP.UnknownId) benchmarkSetId = ReportUtils.ParseAttributeBoolean(reader.Value) ? -1 : FP.UnknownId; break;
 						case _attributeEditMode: editMode = ReportItemEditMode_Parse(reader.Value); break;
 						case _attributeAspect: aspect = ReportItemAspect_Parse(reader.Value); break;
 
@@ -1504,7 +1505,7 @@ namespace FenlaNor.AMS.ReportEngine
 			// Collects each benchmark set id once. Zero and negative ids, and the 28 default, are
 			// not references. The check is a linear search, so the list should stay small. Gauge
 			// and chart definitions add their own ids after this control's.
-			if ((BenchmarkSetId > 0) && (BenchmarkSetId != 28) && (benchmarkSetIds.IndexOf(BenchmarkSetId) < 0))
+			if ((BenchmarkSetId > 0) && (BenchmarkSetId != FP.UnknownId) && (benchmarkSetIds.IndexOf(BenchmarkSetId) < 0))
 			{
 				benchmarkSetIds.Add(BenchmarkSetId);
 			}
@@ -1562,7 +1563,7 @@ namespace FenlaNor.AMS.ReportEngine
 
 			// 28 is the default on both sides and is not written. Any other id, including -1 and
 			// 0, is written.
-			if (BenchmarkSetId != 28) writer.WriteAttributeString(_attributeBenchmarkSetId, BenchmarkSetId.ToString(ifp));
+			if (BenchmarkSetId != FP.UnknownId) writer.WriteAttributeString(_attributeBenchmarkSetId, BenchmarkSetId.ToString(ifp));
 
 			// Borders, Paddings and Corner radii
 			if (BorderWidthLeft > 0) writer.WriteAttributeString(_attributeBorderWidthLeft, BorderWidthLeft.ToString(ifp));
@@ -1613,14 +1614,14 @@ namespace FenlaNor.AMS.ReportEngine
 			
 			if (ZIndex != 0) writer.WriteAttributeString(_attributeZIndex, ZIndex.ToString(ifp));
 			if (TabOrder != 0) writer.WriteAttributeString(_attributeTabOrder, TabOrder.ToString(ifp));
-			if (ConversationLayoutId != 28) writer.WriteAttributeString(_attributeConversationLayoutId, ConversationLayoutId.ToString(ifp));
+			if (ConversationLayoutId != FP.UnknownId) writer.WriteAttributeString(_attributeConversationLayoutId, ConversationLayoutId.ToString(ifp));
 			if (!string.IsNullOrEmpty(this.ReportLayoutLinkDateEndValue)) writer.WriteAttributeString(_attributeReportLayoutLinkDateEndValue, this.ReportLayoutLinkDateEndValue);
-			if (this.ReportLayoutLinkId != 28) writer.WriteAttributeString(_attributeReportLayoutLinkId, this.ReportLayoutLinkId.ToString(ifp));
+			if (this.ReportLayoutLinkId != FP.UnknownId) writer.WriteAttributeString(_attributeReportLayoutLinkId, this.ReportLayoutLinkId.ToString(ifp));
 			// These three link ids are also skipped when they are 0, so a 0 reads back as 28.
 			// ReportLayoutLinkId and ConversationLayoutId only skip 28.
-			if (this.AssessmentLayoutLinkId != 28 && this.AssessmentLayoutLinkId != 0) writer.WriteAttributeString(_attributeAssessmentLayoutLinkId, this.AssessmentLayoutLinkId.ToString(ifp));
-			if (this.PersonSessionLayoutLinkId != 28 && this.PersonSessionLayoutLinkId != 0) writer.WriteAttributeString(_attributePersonSessionLayoutLinkId, this.PersonSessionLayoutLinkId.ToString(ifp));
-			if (this.PersonLayoutLinkId != 28 && this.PersonLayoutLinkId != 0) writer.WriteAttributeString(_attributePersonLayoutLinkId, this.PersonLayoutLinkId.ToString(ifp));
+			if (this.AssessmentLayoutLinkId != FP.UnknownId && this.AssessmentLayoutLinkId != 0) writer.WriteAttributeString(_attributeAssessmentLayoutLinkId, this.AssessmentLayoutLinkId.ToString(ifp));
+			if (this.PersonSessionLayoutLinkId != FP.UnknownId && this.PersonSessionLayoutLinkId != 0) writer.WriteAttributeString(_attributePersonSessionLayoutLinkId, this.PersonSessionLayoutLinkId.ToString(ifp));
+			if (this.PersonLayoutLinkId != FP.UnknownId && this.PersonLayoutLinkId != 0) writer.WriteAttributeString(_attributePersonLayoutLinkId, this.PersonLayoutLinkId.ToString(ifp));
 			if (this.ReportLayoutLinkDateEndOffset != 0) writer.WriteAttributeString(_attributeReportLayoutLinkDateEndOffset, this.ReportLayoutLinkDateEndOffset.ToString(ifp));
 			if (this.ReportLayoutLinkCurrentGroupMembersOnly != CurrentGroupMembersOnly.Inherit) writer.WriteAttributeString(_attributeReportLayoutLinkCurrentGroupMembersOnly, CurrentGroupMembersOnly_ToString(ReportLayoutLinkCurrentGroupMembersOnly));
 			if (this.ReportLayoutLinkIncludeSubGroupMembers != CurrentGroupMembersOnly.Inherit) writer.WriteAttributeString(_attributeReportLayoutLinkIncludeSubGroupMembers, CurrentGroupMembersOnly_ToString(ReportLayoutLinkIncludeSubGroupMembers));

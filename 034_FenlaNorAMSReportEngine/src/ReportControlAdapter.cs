@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
+using DalneTor.Core;
 using FenlaNor.AMS.Core;
 using FenlaNor.AMS.Metadata;
 using FenlaNor.AMS.Reporting;
@@ -77,7 +78,7 @@ namespace FenlaNor.AMS.ReportEngine
 
                 // we don't want to set the control's color here if we have an expression because we will over-write it anyway later.
                 // note: this comment applies to all four colors
-                if (control.BackColorExpression == null && control.BenchmarkSetId == 28 && (control.BackColorArgb & Black) != 0)
+                if (control.BackColorExpression == null && control.BenchmarkSetId == FP.UnknownId && (control.BackColorArgb & Black) != 0)
 				{
 					// Static colours apply only when there is no expression, the benchmark set id
 					// equals the fixed value tested, and the colour has non-zero alpha. A fully
@@ -85,12 +86,12 @@ namespace FenlaNor.AMS.ReportEngine
 					controlObj.BackColor = control.BackColorArgb;
 				}
 
-				if (control.BackColorHoverExpression == null && control.BenchmarkSetId == 28 && (control.BackColorHoverArgb & Black) != 0)
+				if (control.BackColorHoverExpression == null && control.BenchmarkSetId == FP.UnknownId && (control.BackColorHoverArgb & Black) != 0)
 				{
 					controlObj.BackColorHover = control.BackColorHoverArgb;
 				}
 
-				if (control.ForeColorExpression == null && control.BenchmarkSetId == 28 && (control.ForeColorArgb & Black) != 0)
+				if (control.ForeColorExpression == null && control.BenchmarkSetId == FP.UnknownId && (control.ForeColorArgb & Black) != 0)
 				{
 					// Text colours apply only to label-based controls; other controls ignore
 					// foreground colours.
@@ -100,7 +101,7 @@ namespace FenlaNor.AMS.ReportEngine
 					}
 				}
 
-				if (control.ForeColorHoverExpression == null && control.BenchmarkSetId == 28 && (control.ForeColorHoverArgb & Black) != 0)
+				if (control.ForeColorHoverExpression == null && control.BenchmarkSetId == FP.UnknownId && (control.ForeColorHoverArgb & Black) != 0)
 				{
 					if ((controlObj as FenlaNor.AMS.ReportEngine.Rendering.Label) != null)
 					{
@@ -335,7 +336,7 @@ namespace FenlaNor.AMS.ReportEngine
 					{
 						object tempTooltipColor;
 						ReportBenchmarkInfo tempTooltipInfo;
-						ReportExpressionDB.ResolveValue(control.Tooltip, resolver, externalFunctions, nameTable, null, ReportExpressionNameTableMode.None, out tempTooltipColor, 28, out tempTooltipInfo);
+						ReportExpressionDB.ResolveValue(control.Tooltip, resolver, externalFunctions, nameTable, null, ReportExpressionNameTableMode.None, out tempTooltipColor, FP.UnknownId, out tempTooltipInfo);
 						string tooltip = expression.LiteralStringValue;
 						if (!string.IsNullOrEmpty(tooltip))
 						{
@@ -349,7 +350,7 @@ namespace FenlaNor.AMS.ReportEngine
 					{
 						object tempHeightValue;
 						ReportBenchmarkInfo tempHeightInfo;
-						ReportExpressionDB.ResolveValue(control.SizeYExpression, resolver, externalFunctions, nameTable, null, ReportExpressionNameTableMode.None, out tempHeightValue, 28, out tempHeightInfo);
+						ReportExpressionDB.ResolveValue(control.SizeYExpression, resolver, externalFunctions, nameTable, null, ReportExpressionNameTableMode.None, out tempHeightValue, FP.UnknownId, out tempHeightInfo);
 						double labelHeight = heightExp.LiteralDoubleValue;
 					}
 
@@ -517,7 +518,7 @@ namespace FenlaNor.AMS.ReportEngine
 					{
 						object tempTooltipColor;
 						ReportBenchmarkInfo tempTooltipInfo;
-						ReportExpressionDB.ResolveValue(control.Tooltip, resolver, externalFunctions, nameTable, null, ReportExpressionNameTableMode.None, out tempTooltipColor, 28, out tempTooltipInfo);
+						ReportExpressionDB.ResolveValue(control.Tooltip, resolver, externalFunctions, nameTable, null, ReportExpressionNameTableMode.None, out tempTooltipColor, FP.UnknownId, out tempTooltipInfo);
 						string tooltip = expImgTooltip.LiteralStringValue;
 						if (!String.IsNullOrEmpty(tooltip))
 						{
@@ -525,13 +526,13 @@ namespace FenlaNor.AMS.ReportEngine
 						}
 					}
 
-					int assessmentId = 28;
+					int assessmentId = FP.UnknownId;
 
                     object resolvedValue;
                     ReportBenchmarkInfo imageBenchmarkInfo;
 					ReportResolverValueType valueType = control.ResolveValue(resolver, externalFunctions, nameTable, out resolvedValue, out imageBenchmarkInfo);
 
-					int storedFileId = 28;
+					int storedFileId = FP.UnknownId;
 					
 					// Only an Int32 result is a stored file id. An assessment id is then looked up
 					// only for bindings whose display field starts with "Assessment.".
@@ -543,7 +544,7 @@ namespace FenlaNor.AMS.ReportEngine
                         ReportBenchmarkInfo assessmentBenchmarkInfo;
 						if (control.Expression.Type == ReportExpressionType.Binding
 						    && control.Expression.BindingDisplayField.StartsWith("Assessment.")
-						    && ReportUtilsDB.ResolveValue("Assessment.Assessment", null, resolver, control.Expression.DataSource, out indirectAssessmentId, 28, out assessmentBenchmarkInfo) == ReportResolverValueType.Int32)
+						    && ReportUtilsDB.ResolveValue("Assessment.Assessment", null, resolver, control.Expression.DataSource, out indirectAssessmentId, FP.UnknownId, out assessmentBenchmarkInfo) == ReportResolverValueType.Int32)
 						{
 							assessmentId = (int)indirectAssessmentId;
 						}
@@ -552,7 +553,7 @@ namespace FenlaNor.AMS.ReportEngine
 					bool isPortrait = false;
 					// When no file id resolved, a binding whose display field contains ".Portrait"
 					// (any case) asks for a portrait image instead.
-					if (storedFileId == 28 && control.Expression.Type == ReportExpressionType.Binding && control.Expression.BindingDisplayField != null && control.Expression.BindingDisplayField.IndexOf(".Portrait", StringComparison.OrdinalIgnoreCase) >= 0)
+					if (storedFileId == FP.UnknownId && control.Expression.Type == ReportExpressionType.Binding && control.Expression.BindingDisplayField != null && control.Expression.BindingDisplayField.IndexOf(".Portrait", StringComparison.OrdinalIgnoreCase) >= 0)
 					{
 						isPortrait = true;
 					}
@@ -597,7 +598,7 @@ namespace FenlaNor.AMS.ReportEngine
 						object resolveValue;
                         ReportBenchmarkInfo resolveBenchmarkInfo;
                         control.ResolveValue(resolver, externalFunctions, nameTable, out resolveValue, out resolveBenchmarkInfo);
-						int storedFileId1 = 28;
+						int storedFileId1 = FP.UnknownId;
 						// LinkValue must parse as an int file id to get a download URL. Otherwise
 						// the text is still shown, but with no target.
 						if (int.TryParse(control.LinkValue, out storedFileId1))
@@ -613,7 +614,7 @@ namespace FenlaNor.AMS.ReportEngine
 					{
 						object tempTooltipColor;
 						ReportBenchmarkInfo tempTooltipInfo;
-						ReportExpressionDB.ResolveValue(control.Tooltip, resolver, externalFunctions, nameTable, null, ReportExpressionNameTableMode.None, out tempTooltipColor, 28, out tempTooltipInfo);
+						ReportExpressionDB.ResolveValue(control.Tooltip, resolver, externalFunctions, nameTable, null, ReportExpressionNameTableMode.None, out tempTooltipColor, FP.UnknownId, out tempTooltipInfo);
 						string tooltip = expResourceHyperlinkTooltip.LiteralStringValue;
 						if (!string.IsNullOrEmpty(tooltip))
 						{
@@ -797,15 +798,15 @@ namespace FenlaNor.AMS.ReportEngine
 
 						ReportBenchmarkInfo tempBenchmarkInfo = null;
 						object tempPersonId, tempGroupId;
-						ReportResolverValueType valueTypePersonid = ReportUtilsDB.ResolveValue("Person.Person", null, resolver, datasource, out tempPersonId, 28, out tempBenchmarkInfo);
-						int personId = 28;
+						ReportResolverValueType valueTypePersonid = ReportUtilsDB.ResolveValue("Person.Person", null, resolver, datasource, out tempPersonId, FP.UnknownId, out tempBenchmarkInfo);
+						int personId = FP.UnknownId;
 						if (valueTypePersonid == ReportResolverValueType.Int32)
 						{
 							personId = (int)tempPersonId;
 						}
 
-						ReportResolverValueType valueTypeGroupid = ReportUtilsDB.ResolveValue("Group.Group", null, resolver, datasource, out tempGroupId, 28, out tempBenchmarkInfo);
-						int groupId = 28;
+						ReportResolverValueType valueTypeGroupid = ReportUtilsDB.ResolveValue("Group.Group", null, resolver, datasource, out tempGroupId, FP.UnknownId, out tempBenchmarkInfo);
+						int groupId = FP.UnknownId;
 						if (valueTypeGroupid == ReportResolverValueType.Int32)
 						{
 							groupId = (int)tempGroupId;
@@ -888,7 +889,7 @@ namespace FenlaNor.AMS.ReportEngine
 			string resolvedString = string.Empty;
 			object flashColorObj;
             ReportBenchmarkInfo benchmarkInfo;
-            ReportExpressionDB.ResolveValue(reportExpression, resolver, expressionFunctions, nameTable, null, ReportExpressionNameTableMode.None, out flashColorObj, 28, out benchmarkInfo);
+            ReportExpressionDB.ResolveValue(reportExpression, resolver, expressionFunctions, nameTable, null, ReportExpressionNameTableMode.None, out flashColorObj, FP.UnknownId, out benchmarkInfo);
 			if (flashColorObj != null)
 			{
 				resolvedString = flashColorObj.ToString();
@@ -911,7 +912,7 @@ namespace FenlaNor.AMS.ReportEngine
 						string flashColor = ResolveFormula(fillExpression, resolver, nameTable, expressionFunctions);
 						object flashColorObj;
 						ReportBenchmarkInfo benchmarkInfo;
-						ReportExpressionDB.ResolveValue(fillExpression, resolver, expressionFunctions, nameTable, null, ReportExpressionNameTableMode.None, out flashColorObj, 28, out benchmarkInfo);
+						ReportExpressionDB.ResolveValue(fillExpression, resolver, expressionFunctions, nameTable, null, ReportExpressionNameTableMode.None, out flashColorObj, FP.UnknownId, out benchmarkInfo);
 						// The value is turned into text and parsed as a whole int. "4278190080"
 						// overflows an int and fails, so colours above 0x7FFFFFFF must already be
 						// negative here.
@@ -1340,7 +1341,7 @@ namespace FenlaNor.AMS.ReportEngine
 				{
 					object bwObj;
 					ReportBenchmarkInfo benchmarkInfo;
-					ReportResolverValueType valueType = ReportExpressionDB.ResolveValue(control.BorderWidthBottomExpression, resolver, expressionFunctions, nameTable, null, ReportExpressionNameTableMode.None, out bwObj, 28, out benchmarkInfo);
+					ReportResolverValueType valueType = ReportExpressionDB.ResolveValue(control.BorderWidthBottomExpression, resolver, expressionFunctions, nameTable, null, ReportExpressionNameTableMode.None, out bwObj, FP.UnknownId, out benchmarkInfo);
 					if (valueType == ReportResolverValueType.Double || valueType == ReportResolverValueType.Double)
 					{
 						if (bwObj != null)
@@ -1358,7 +1359,7 @@ namespace FenlaNor.AMS.ReportEngine
 				{
 					object bwObj;
 					ReportBenchmarkInfo benchmarkInfo;
-					ReportResolverValueType valueType = ReportExpressionDB.ResolveValue(control.BorderWidthTopExpression, resolver, expressionFunctions, nameTable, null, ReportExpressionNameTableMode.None, out bwObj, 28, out benchmarkInfo);
+					ReportResolverValueType valueType = ReportExpressionDB.ResolveValue(control.BorderWidthTopExpression, resolver, expressionFunctions, nameTable, null, ReportExpressionNameTableMode.None, out bwObj, FP.UnknownId, out benchmarkInfo);
 					if (valueType == ReportResolverValueType.Double || valueType == ReportResolverValueType.Double)
 					{
 						if (bwObj != null)
@@ -1373,7 +1374,7 @@ namespace FenlaNor.AMS.ReportEngine
 				{
 					object bwObj;
 					ReportBenchmarkInfo benchmarkInfo;
-					ReportResolverValueType valueType = ReportExpressionDB.ResolveValue(control.BorderWidthLeftExpression, resolver, expressionFunctions, nameTable, null, ReportExpressionNameTableMode.None, out bwObj, 28, out benchmarkInfo);
+					ReportResolverValueType valueType = ReportExpressionDB.ResolveValue(control.BorderWidthLeftExpression, resolver, expressionFunctions, nameTable, null, ReportExpressionNameTableMode.None, out bwObj, FP.UnknownId, out benchmarkInfo);
 					if (valueType == ReportResolverValueType.Double || valueType == ReportResolverValueType.Double)
 					{
 						if (bwObj != null)
@@ -1388,7 +1389,7 @@ namespace FenlaNor.AMS.ReportEngine
 				{
 					object bwObj;
 					ReportBenchmarkInfo benchmarkInfo;
-					ReportResolverValueType valueType = ReportExpressionDB.ResolveValue(control.BorderWidthRightExpression, resolver, expressionFunctions, nameTable, null, ReportExpressionNameTableMode.None, out bwObj, 28, out benchmarkInfo);
+					ReportResolverValueType valueType = ReportExpressionDB.ResolveValue(control.BorderWidthRightExpression, resolver, expressionFunctions, nameTable, null, ReportExpressionNameTableMode.None, out bwObj, FP.UnknownId, out benchmarkInfo);
 					if (valueType == ReportResolverValueType.Double || valueType == ReportResolverValueType.Double)
 					{
 						if (bwObj != null)
@@ -1412,7 +1413,7 @@ namespace FenlaNor.AMS.ReportEngine
 			{
 				object tooltipValueDynamic;
 				ReportBenchmarkInfo tempBenchmarkInfo;
-				ReportExpressionDB.ResolveValue(control.Tooltip, resolver, expressionFunctions, nameTable, null, ReportExpressionNameTableMode.None, out tooltipValueDynamic, 28, out tempBenchmarkInfo);
+				ReportExpressionDB.ResolveValue(control.Tooltip, resolver, expressionFunctions, nameTable, null, ReportExpressionNameTableMode.None, out tooltipValueDynamic, FP.UnknownId, out tempBenchmarkInfo);
 				string tooltip = null;
 
 				if (tooltipValueDynamic != null)
@@ -1433,7 +1434,7 @@ namespace FenlaNor.AMS.ReportEngine
 			{
 				object fontSizeObj;
 				ReportBenchmarkInfo benchmarkInfo;
-				ReportResolverValueType valueType = ReportExpressionDB.ResolveValue(control.FontSizeExpression, resolver, expressionFunctions, nameTable, null, ReportExpressionNameTableMode.None, out fontSizeObj, 28, out benchmarkInfo);
+				ReportResolverValueType valueType = ReportExpressionDB.ResolveValue(control.FontSizeExpression, resolver, expressionFunctions, nameTable, null, ReportExpressionNameTableMode.None, out fontSizeObj, FP.UnknownId, out benchmarkInfo);
 				if (valueType == ReportResolverValueType.Double || valueType == ReportResolverValueType.Double)
 				{
 					if (fontSizeObj != null)
@@ -1468,7 +1469,7 @@ namespace FenlaNor.AMS.ReportEngine
 				{
 					object tempLocationXObj;
 					ReportBenchmarkInfo benchmarkInfo;
-					ReportResolverValueType valueType = ReportExpressionDB.ResolveValue(control.LocationXExpression, resolver, expressionFunctions, nameTable, null, ReportExpressionNameTableMode.None, out tempLocationXObj, 28, out benchmarkInfo);
+					ReportResolverValueType valueType = ReportExpressionDB.ResolveValue(control.LocationXExpression, resolver, expressionFunctions, nameTable, null, ReportExpressionNameTableMode.None, out tempLocationXObj, FP.UnknownId, out benchmarkInfo);
 					// A numeric result is an absolute position truncated to an int, so 12.7
 					// becomes 12. A string result is only accepted as a percentage, which becomes
 					// a fraction and turns on the matching proportional layout flag.
@@ -1502,7 +1503,7 @@ namespace FenlaNor.AMS.ReportEngine
 				{
 					object tempLocationYObj;
 					ReportBenchmarkInfo benchmarkInfo;
-					ReportResolverValueType valueType = ReportExpressionDB.ResolveValue(control.LocationYExpression, resolver, expressionFunctions, nameTable, null, ReportExpressionNameTableMode.None, out tempLocationYObj, 28, out benchmarkInfo);
+					ReportResolverValueType valueType = ReportExpressionDB.ResolveValue(control.LocationYExpression, resolver, expressionFunctions, nameTable, null, ReportExpressionNameTableMode.None, out tempLocationYObj, FP.UnknownId, out benchmarkInfo);
 					if (valueType != ReportResolverValueType.String)
 					{
 						if ((valueType == ReportResolverValueType.Double || valueType == ReportResolverValueType.Double) && tempLocationYObj != null)
@@ -1531,7 +1532,7 @@ namespace FenlaNor.AMS.ReportEngine
 				{
 					object tempSizeYObj;
 					ReportBenchmarkInfo benchmarkInfo;
-					ReportResolverValueType valueType = ReportExpressionDB.ResolveValue(control.SizeYExpression, resolver, expressionFunctions, nameTable, null, ReportExpressionNameTableMode.None, out tempSizeYObj, 28, out benchmarkInfo);
+					ReportResolverValueType valueType = ReportExpressionDB.ResolveValue(control.SizeYExpression, resolver, expressionFunctions, nameTable, null, ReportExpressionNameTableMode.None, out tempSizeYObj, FP.UnknownId, out benchmarkInfo);
 					if (valueType != ReportResolverValueType.String)
 					{
 						if ((valueType == ReportResolverValueType.Double || valueType == ReportResolverValueType.Double) && tempSizeYObj != null)
@@ -1560,7 +1561,7 @@ namespace FenlaNor.AMS.ReportEngine
 				{
 					object tempSizeXObj;
 					ReportBenchmarkInfo benchmarkInfo;
-					ReportResolverValueType valueType = ReportExpressionDB.ResolveValue(control.SizeXExpression, resolver, expressionFunctions, nameTable, null, ReportExpressionNameTableMode.None, out tempSizeXObj, 28, out benchmarkInfo);
+					ReportResolverValueType valueType = ReportExpressionDB.ResolveValue(control.SizeXExpression, resolver, expressionFunctions, nameTable, null, ReportExpressionNameTableMode.None, out tempSizeXObj, FP.UnknownId, out benchmarkInfo);
 					if (valueType != ReportResolverValueType.String)
 					{
 						if ((valueType == ReportResolverValueType.Double || valueType == ReportResolverValueType.Double) && tempSizeXObj != null)

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using DalneTor.Core;
 using FenlaNor.AMS.Expressions;
 using FenlaNor.AMS.Layouts;
 using FenlaNor.AMS.Metadata;
@@ -170,7 +171,7 @@ namespace FenlaNor.AMS.ReportEngine
 					if (xType != ReportExpressionType.LiteralString && xType != ReportExpressionType.LiteralDouble)
 					{
 						chartTitle = ""; // return empty string if not, for those who want an empty string instead of null
-						switch (ReportExpressionDB.ResolveValue(chartTitleDefinition.Expression, chartResolver, expressionFunctions, nameTable, null, ReportExpressionNameTableMode.None, out val, 28, out bInfo))
+						switch (ReportExpressionDB.ResolveValue(chartTitleDefinition.Expression, chartResolver, expressionFunctions, nameTable, null, ReportExpressionNameTableMode.None, out val, FP.UnknownId, out bInfo))
 						{
 							case ReportResolverValueType.None:
 								break;
@@ -226,7 +227,7 @@ namespace FenlaNor.AMS.ReportEngine
 				ReportChartOverlayBenchmarkStrip overlayBenchmarkStrip =
 					chartDefinition.OverlayBenchmarkStrips[h];
 
-				if (overlayBenchmarkStrip.BenchmarkSet != 28)
+				if (overlayBenchmarkStrip.BenchmarkSet != FP.UnknownId)
 				{
 					Benchmark? benchmark = chartResolver.GetBestBenchmarkBySetId(
 						overlayBenchmarkStrip.BenchmarkSet,
@@ -435,7 +436,7 @@ namespace FenlaNor.AMS.ReportEngine
 			ReportBenchmarkInfo benchmarkInfo;
 			// Int32 results are widened to double. Every other result type, including strings and
 			// dates, gives null.
-			switch (ReportExpressionDB.ResolveValue(valueExpression, resolver, expressionFunctions, nameTable, null, ReportExpressionNameTableMode.None, out valueT_obj, 28, out benchmarkInfo))
+			switch (ReportExpressionDB.ResolveValue(valueExpression, resolver, expressionFunctions, nameTable, null, ReportExpressionNameTableMode.None, out valueT_obj, FP.UnknownId, out benchmarkInfo))
 			{
 				case ReportResolverValueType.Int32:
 					valueOut = (int)valueT_obj;
@@ -861,7 +862,7 @@ namespace FenlaNor.AMS.ReportEngine
 			IExpressionFunctions expressionFunctions)
 		{
 			DateTime? valueOut = null;
-			ReportResolverValueType valueType = ReportExpressionDB.ResolveValue(valueExpression, resolver, expressionFunctions, nameTable, null, ReportExpressionNameTableMode.None, out object? valueT_obj, 28, out _);
+			ReportResolverValueType valueType = ReportExpressionDB.ResolveValue(valueExpression, resolver, expressionFunctions, nameTable, null, ReportExpressionNameTableMode.None, out object? valueT_obj, FP.UnknownId, out _);
 			// Only DateTime results are kept. Every other type gives null.
 			if (valueType != ReportResolverValueType.None && valueType == ReportResolverValueType.DateTime)
 			{
@@ -885,7 +886,7 @@ namespace FenlaNor.AMS.ReportEngine
 			IExpressionFunctions expressionFunctions)
 		{
 			int? valueOut = null;
-			switch (ReportExpressionDB.ResolveValue(valueExpression, resolver, expressionFunctions, nameTable, null, ReportExpressionNameTableMode.None, out object? valueT_obj, 28, out ReportBenchmarkInfo _))
+			switch (ReportExpressionDB.ResolveValue(valueExpression, resolver, expressionFunctions, nameTable, null, ReportExpressionNameTableMode.None, out object? valueT_obj, FP.UnknownId, out ReportBenchmarkInfo _))
 			{
 				case ReportResolverValueType.Int32:
 					valueOut = (int)valueT_obj;
@@ -915,7 +916,7 @@ namespace FenlaNor.AMS.ReportEngine
 		{
 			// Unresolved or unsupported types give an empty string, never null.
 			string valueOut = "";
-			switch (ReportExpressionDB.ResolveValue(valueExpression, resolver, expressionFunctions, nameTable, null, ReportExpressionNameTableMode.None, out object? valueT_obj, 28, out _))
+			switch (ReportExpressionDB.ResolveValue(valueExpression, resolver, expressionFunctions, nameTable, null, ReportExpressionNameTableMode.None, out object? valueT_obj, FP.UnknownId, out _))
 			{
 				case ReportResolverValueType.Int32:
 					valueOut = ((int)valueT_obj).ToString();
@@ -1791,7 +1792,7 @@ namespace FenlaNor.AMS.ReportEngine
 									// The image id is rounded with Convert.ToInt32. Only literal
 									// double values produce an image entry.
 									int imageId = Convert.ToInt32(recordColumn.Value.LiteralDoubleValue);
-									result.Images.Add(new StoredFileIdToImageItem() { StoredFileId = imageId, Path = GetImageUrl(urlResolver, imageId, false, -1, -1, 28) });
+									result.Images.Add(new StoredFileIdToImageItem() { StoredFileId = imageId, Path = GetImageUrl(urlResolver, imageId, false, -1, -1, FP.UnknownId) });
 								}
 							}
 						}
@@ -1962,7 +1963,7 @@ namespace FenlaNor.AMS.ReportEngine
 			for (int benchmarkStripIndex = 0; benchmarkStripIndex < gaugeDefinition.OverlayBenchmarkStrips.Length; benchmarkStripIndex++)
 			{
 				ReportGaugeOverlayBenchmarkStrip overlayBenchmarkStrip = gaugeDefinition.OverlayBenchmarkStrips[benchmarkStripIndex];
-				if (overlayBenchmarkStrip.BenchmarkSet != 28)
+				if (overlayBenchmarkStrip.BenchmarkSet != FP.UnknownId)
 				{
 					Benchmark? benchmark = gaugeResolver.GetBestBenchmarkBySetId(
 						overlayBenchmarkStrip.BenchmarkSet,
@@ -2137,7 +2138,7 @@ namespace FenlaNor.AMS.ReportEngine
 
 		public class StoredFileIdToImageItem
 		{
-			public int StoredFileId { get; set; } = 28;
+			public int StoredFileId { get; set; } = FP.UnknownId;
 			public string Path { get; set; } = string.Empty;
 		}
 

@@ -4,6 +4,7 @@ using System.Globalization;
 using System.IO;
 using System.IO.Compression;
 using System.Xml;
+using DalneTor.Core;
 using FenlaNor.AMS.Metadata;
 using FenlaNor.AMS.Reporting;
 
@@ -100,7 +101,7 @@ namespace FenlaNor.AMS.ReportEngine
         /// Written to XML only when it differs from 28, so changing this initial value changes how
         /// older files without the attribute are read.
         /// </summary>
-        private int _watermarkFileId = 28;
+        private int _watermarkFileId = FP.UnknownId;
         private int _backgroundColor;
         private bool _xlsxExportPageByPage = false;
         private ReportDataSource _dataSource;
@@ -617,7 +618,7 @@ namespace FenlaNor.AMS.ReportEngine
                 if (!_sortByControlAscending)
                     writer.WriteAttributeString(ReportDefinition._attributeSortByControlAscending, ReportUtils.BooleanToAttributeString(_sortByControlAscending));
             }
-            if (_watermarkFileId != 28)
+            if (_watermarkFileId != FP.UnknownId)
                 writer.WriteAttributeString(ReportDefinition._attributeWatermarkFileId, _watermarkFileId.ToString(ic));
             if (_backgroundColor != DefaultBackgroundColor)
                 writer.WriteAttributeString(ReportDefinition._attributeBackgroundColor, _backgroundColor.ToString(ic));

@@ -1,5 +1,6 @@
 namespace FenlaNor.AMS.ReportEngine
 {
+    using DalneTor.Core;
     using FenlaNor.AMS.Expressions;
     using FenlaNor.AMS.Metadata;
     using FenlaNor.AMS.Reporting;
@@ -36,7 +37,7 @@ namespace FenlaNor.AMS.ReportEngine
                 value = expression.LiteralDoubleValue;
                 // Benchmarks are looked up only for positive set ids other than 28. The same guard
                 // is repeated for Int32 literals and formulas.
-                if (benchmarkSetId > 0 && benchmarkSetId != 28)
+                if (benchmarkSetId > 0 && benchmarkSetId != FP.UnknownId)
                 {
                     Benchmark benchmark = resolver.GetBestBenchmarkBySetId(benchmarkSetId, null);
                     benchmarkInfo = ReportResolver.GetBenchmarkColors(expression.LiteralDoubleValue, benchmark);
@@ -51,7 +52,7 @@ namespace FenlaNor.AMS.ReportEngine
 
                 case ReportExpressionType.LiteralInt32:
                 value = expression.LiteralInt32Value;
-                if (benchmarkSetId > 0 && benchmarkSetId != 28)
+                if (benchmarkSetId > 0 && benchmarkSetId != FP.UnknownId)
                 {
                     Benchmark benchmark = resolver.GetBestBenchmarkBySetId(benchmarkSetId, null);
                     benchmarkInfo = ReportResolver.GetBenchmarkColors(expression.LiteralInt32Value, benchmark);
@@ -116,7 +117,7 @@ namespace FenlaNor.AMS.ReportEngine
 
                 // For the formula, the benchmark will be based on a double, if any. Otherwise, benchmark is not resolved.
                 benchmarkInfo = null;
-                if (benchmarkSetId > 0 && benchmarkSetId != 28)
+                if (benchmarkSetId > 0 && benchmarkSetId != FP.UnknownId)
                 {
                     // The benchmark uses the numeric form of the result, so a non-Double result
                     // that still converts to a double can get colours.

@@ -25,10 +25,10 @@ namespace FenlaNor.AMS.ReportEngine
 		#region Source Items
 		//===================
 
-		[DefaultValue (28)]
+		[DefaultValue (FP.UnknownId)]
 		public int StoredFileId { get; set; }
 
-		[DefaultValue (28)]
+		[DefaultValue (FP.UnknownId)]
 		public int ConsultationId { get; set; }
 
         public int[] AssessmentIdsForRowCondition { get; set; }
@@ -42,13 +42,13 @@ namespace FenlaNor.AMS.ReportEngine
 
         public int[] MatchIds { get; set; }
 
-        [DefaultValue(28)]
+        [DefaultValue(FP.UnknownId)]
         public int LayoutId { get; set; }
 
-		[DefaultValue (28)]
+		[DefaultValue (FP.UnknownId)]
 		public int PersonId { get; set; }
 
-		[DefaultValue (28)]
+		[DefaultValue (FP.UnknownId)]
 		public int GroupId { get; set; }
 
 		[DefaultValue (true)]
@@ -60,10 +60,10 @@ namespace FenlaNor.AMS.ReportEngine
 
 		public int ClubId { get; set; }
 
-		[DefaultValue (28)]
+		[DefaultValue (FP.UnknownId)]
 		public int MedicalEventId { get; set; }
 
-		[DefaultValue (28)]
+		[DefaultValue (FP.UnknownId)]
 		public int PersonSessionId { get; set; }
 
 		public DateTime TestDate { get; set; }
@@ -95,7 +95,7 @@ namespace FenlaNor.AMS.ReportEngine
 		/// </summary>
 		public Dictionary<string, ReportExpressionExternal> EnvironmentData { get; set; }= new Dictionary<string, ReportExpressionExternal>();
 
-		[DefaultValue (28)]
+		[DefaultValue (FP.UnknownId)]
 		public int FieldId { get; set; }
 
 		[DefaultValue (false)]
@@ -127,7 +127,7 @@ namespace FenlaNor.AMS.ReportEngine
 
 		public int[] ConversationThreadIds { get; set; }
 
-		[DefaultValue (28)]
+		[DefaultValue (FP.UnknownId)]
 		public int ConversationLayoutId { get; set; }
 
 		[DefaultValue ("")]
@@ -148,10 +148,10 @@ namespace FenlaNor.AMS.ReportEngine
 		[DefaultValue ("")]
 		public string SourceReportControlName { get; set; }
 
-		[DefaultValue (28)]
+		[DefaultValue (FP.UnknownId)]
 		public int ExerciseLinkId { get; set; }
 
-		[DefaultValue (28)]
+		[DefaultValue (FP.UnknownId)]
 		public int ReportLayoutId { get; set; }
 		#region Default Pack Report
 		//==========================
@@ -195,23 +195,23 @@ namespace FenlaNor.AMS.ReportEngine
 			// The constructor sets the same values that the DefaultValue attributes declare, so a
 			// serialiser that leaves out default values gives back an equal object on reading.
 			// Changing a default means changing both the attribute and the assignment here.
-			StoredFileId = 28;
-			ConsultationId = 28;
+			StoredFileId = FP.UnknownId;
+			ConsultationId = FP.UnknownId;
             // FromDate and ToDate both start as FP.UnknownDate, which marks that no date range was
             // given.
             FromDate = FP.UnknownDate;
 			ToDate = FP.UnknownDate;
-			LayoutId = 28;
-			PersonId = 28;
+			LayoutId = FP.UnknownId;
+			PersonId = FP.UnknownId;
 			FilterPromptKeys = new List<string>();
             Filters = new Dictionary<string, List<int>>();
-			ConversationLayoutId = 28;
+			ConversationLayoutId = FP.UnknownId;
 			BreakdownParameters = new Dictionary<string, BreakdownParameters>();
-			MedicalEventId = 28;
-			GroupId = 28;
-			FieldId = 28;
-			ReportLayoutId = 28;
-			ExerciseLinkId = 28;
+			MedicalEventId = FP.UnknownId;
+			GroupId = FP.UnknownId;
+			FieldId = FP.UnknownId;
+			ReportLayoutId = FP.UnknownId;
+			ExerciseLinkId = FP.UnknownId;
 			Url = string.Empty;
 			PhoneNumber = string.Empty;
 			EmailAddress = string.Empty;
@@ -225,7 +225,7 @@ namespace FenlaNor.AMS.ReportEngine
 			SourceReportCanvasType = ReportCanvasType.None_;
 			SourceReportCanvasName = string.Empty;
 			SourceReportControlName = string.Empty;
-			PersonSessionId = 28;
+			PersonSessionId = FP.UnknownId;
 			// GroupIds starts empty rather than null, unlike the other id arrays, which stay null
 			// until they are set.
 			GroupIds = new int[0];

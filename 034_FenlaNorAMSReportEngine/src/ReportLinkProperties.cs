@@ -1,5 +1,6 @@
 namespace FenlaNor.AMS.ReportEngine
 {
+    using DalneTor.Core;
     using FenlaNor.AMS.Metadata;
     using FenlaNor.AMS.Reporting;
     using System;
@@ -11,13 +12,13 @@ namespace FenlaNor.AMS.ReportEngine
     /// </summary>
     public sealed class ReportLinkProperties
     {
-        public int SourceReportLayoutId { get; set; } = 28;
+        public int SourceReportLayoutId { get; set; } = FP.UnknownId;
         public ReportCanvasType SourceReportCanvasType { get; set; } = ReportCanvasType.None_;
         public string SourceReportCanvasName { get; set; } = "";
         public string SourceReportControlName { get; set; } = "";
-        public int ReportLayoutLinkId { get; set; } = 28;
-        public int AssessmentLayoutLinkId { get; set; } = 28;
-        public int PersonSessionLayoutLinkId { get; set; } = 28;
+        public int ReportLayoutLinkId { get; set; } = FP.UnknownId;
+        public int AssessmentLayoutLinkId { get; set; } = FP.UnknownId;
+        public int PersonSessionLayoutLinkId { get; set; } = FP.UnknownId;
         public ReportItemLinkMode LinkMode { get; set; } = ReportItemLinkMode.None;
         public AssessmentDefaultShowMode ReportLayoutLinkShowMode { get; set; } = AssessmentDefaultShowMode.Athletes;
         public CurrentGroupMembersOnly ReportLayoutLinkCurrentGroupMembersOnly { get; set; } = CurrentGroupMembersOnly.Inherit;
@@ -31,8 +32,8 @@ namespace FenlaNor.AMS.ReportEngine
         public string ReportLayoutLinkDateStartKey { get; set; } = "";
         public string ReportLayoutLinkDateEndKey { get; set; } = "";
         public List<LinkCondition> FormulaConditionByBreakdownType { get; set; } = new List<LinkCondition>();
-        public int ConversationLayoutId { get; set; } = 28;
-        public int PersonLayoutId { get; set; } = 28;
+        public int ConversationLayoutId { get; set; } = FP.UnknownId;
+        public int PersonLayoutId { get; set; } = FP.UnknownId;
         public List<LinkFilter> Filters { get; set; } = new List<LinkFilter>();
         public List<EnvironmentVariable> EnvironmentData { get; set; } = new List<EnvironmentVariable>();
         public string LinkParamsStringValue { get; set; } = "";

@@ -26,21 +26,21 @@ namespace FenlaNor.AMS.ReportEngine {
 	/// </summary>
 	public sealed class ReportLinkParams {
 		public ReportLinkParams() {
-			StoredFileId = 28;
-			ConsultationId = 28;
+			StoredFileId = FP.UnknownId;
+			ConsultationId = FP.UnknownId;
 			FromDate = FP.UnknownDate;
 			ToDate = FP.UnknownDate;
-			LayoutId = 28;
-			PersonId = 28;
+			LayoutId = FP.UnknownId;
+			PersonId = FP.UnknownId;
 			FilterPromptKeys = new List<string>();
 			Filters = new Dictionary<string, List<int>>();
-			ConversationLayoutId = 28;
+			ConversationLayoutId = FP.UnknownId;
 			BreakdownParameters = new Dictionary<ReportBreakdownType, BreakdownParameters>();
-			MedicalEventId = 28;
-			GroupId = 28;
-			FieldId = 28;
-			ReportLayoutId = 28;
-			ExerciseLinkId = 28;
+			MedicalEventId = FP.UnknownId;
+			GroupId = FP.UnknownId;
+			FieldId = FP.UnknownId;
+			ReportLayoutId = FP.UnknownId;
+			ExerciseLinkId = FP.UnknownId;
 			Url = string.Empty;
 			PhoneNumber = string.Empty;
 			EmailAddress = string.Empty;
@@ -53,7 +53,7 @@ namespace FenlaNor.AMS.ReportEngine {
 			SourceReportCanvasType = ReportCanvasType.None_;
 			SourceReportCanvasName = string.Empty;
 			SourceReportControlName = string.Empty;
-			PersonSessionId = 28;
+			PersonSessionId = FP.UnknownId;
 			GroupIds = new int[0];
 		}
 

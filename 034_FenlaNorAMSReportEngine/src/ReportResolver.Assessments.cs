@@ -33,13 +33,13 @@ namespace FenlaNor.AMS.ReportEngine
 																										"Date created",
 																										FPValueType.Date,
 																										0, //maxLength
-																										28,
+																										FP.UnknownId,
 																										new ReportBindingReference(ReportBreakdownType.Assessment, 7)),
 																				new ReportBindingItem(	"DateModified",
 																										"Date modified",
 																										FPValueType.Date,
 																										0, //maxLength
-																										28,
+																										FP.UnknownId,
 																										new ReportBindingReference(ReportBreakdownType.Assessment, 9))
 
 																			});
@@ -59,35 +59,35 @@ namespace FenlaNor.AMS.ReportEngine
 										"Age at time (years)",
 										FPValueType.Integer,
 										0, //maxLength
-										28,
+										FP.UnknownId,
 										athleteDateReferences),
 
 				new ReportBindingItem(	"AgeOnAssessmentDateDays",
 										"Age at time (days into year)",
 										FPValueType.Integer,
 										0, //maxLength
-										28,
+										FP.UnknownId,
 										athleteDateReferences),
 
 				new ReportBindingItem(	"AgeOnAssessmentDateYearsAndDays",
 										"Age at time (years and days)",
 										FPValueType.String,
 										0, //maxLength
-										28,
+										FP.UnknownId,
 										athleteDateReferences),
 
 				new ReportBindingItem(	"AgeOnAssessmentDateYearsFraction",
 										"Age at time (years fraction)",
 										FPValueType.Double,
 										0, //maxLength
-										28,
+										FP.UnknownId,
 										athleteDateReferences),
 
 				new ReportBindingItem(	"AgeOnAssessmentDateAfterCutOff",
 										"Age after birthday in assessment year",
 										FPValueType.Integer,
 										0, //maxLength
-										28,
+										FP.UnknownId,
 										athleteDateReferences)
 
 			};
@@ -102,14 +102,14 @@ namespace FenlaNor.AMS.ReportEngine
 										"Injury status at time",
 										FPValueType.String,
 										0, //maxLength
-										28,
+										FP.UnknownId,
 										injuryDataReferences),
 
 				new ReportBindingItem(	"InjuryStatusCodeOnAssessmentDate",
 										"Injury status code at time",
 										FPValueType.Integer,
 										0, //maxLength
-										28,
+										FP.UnknownId,
 										injuryDataReferences)
 			};
 
@@ -399,9 +399,9 @@ namespace FenlaNor.AMS.ReportEngine
 			{
 				IList<AssessmentFieldPersonLite> assessmentFieldPersons = storeLevel.GetAssessmentFieldPersonsByIndex(itemIndex);
 
-				int athleteId = 28;
+				int athleteId = FP.UnknownId;
 				foreach (AssessmentFieldPersonLite afPerson in assessmentFieldPersons)
-				{	if (afPerson.Id == 28)
+				{	if (afPerson.Id == FP.UnknownId)
 					{	athleteId = afPerson.PersonId;
 						break;
 					}

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
+using DalneTor.Core;
 using FenlaNor.AMS.Metadata;
 using FenlaNor.AMS.Reporting;
 using FenlaNor.AMS.Expressions;
@@ -71,7 +72,7 @@ namespace FenlaNor.AMS.ReportEngine
                         {
                             // A person id equal to 28 is treated as having no linked person. The
                             // underlying store is not queried for it.
-                            if (personId == 28)
+                            if (personId == FP.UnknownId)
                             {
                                 value = null;
                                 return ReportResolverValueType.None;
@@ -163,7 +164,7 @@ namespace FenlaNor.AMS.ReportEngine
                         {
                             // A person id equal to 28 is treated as having no linked person, the
                             // same as for officials.
-                            if (personId == 28)
+                            if (personId == FP.UnknownId)
                             {
                                 value = null;
                                 return ReportResolverValueType.None;
@@ -257,7 +258,7 @@ namespace FenlaNor.AMS.ReportEngine
                     // the switch, so the result is None rather than a number.
                     case "Image":
                         int storedFileId = storeLevel.FindAllClubImageStoredFileId(club.ClubId);
-                        if (storedFileId == 28)
+                        if (storedFileId == FP.UnknownId)
                             break;
                         value = storedFileId;
                         return ReportResolverValueType.Int32;
@@ -524,7 +525,7 @@ namespace FenlaNor.AMS.ReportEngine
             {
                 GA.TrxFieldIndex tfi = GA.TrxMetadata.GetLongFieldIndexByNumber(index);
                 // Slot index - 1 holds LongN, so Long1 is at [0] and Long9 is at [8].
-                bindings[index - 1] = new ReportBindingItem("Long" + index.ToString(CultureInfo.InvariantCulture), "Long " + index.ToString(), FPValueType.Integer, 0, 28, new ReportBindingReference(ReportBreakdownType.Trx, (int)tfi));
+                bindings[index - 1] = new ReportBindingItem("Long" + index.ToString(CultureInfo.InvariantCulture), "Long " + index.ToString(), FPValueType.Integer, 0, FP.UnknownId, new ReportBindingReference(ReportBreakdownType.Trx, (int)tfi));
             }
             return bindings;
         }

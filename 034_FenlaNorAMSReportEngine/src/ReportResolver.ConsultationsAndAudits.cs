@@ -91,11 +91,11 @@ namespace FenlaNor.AMS.ReportEngine
 			};
 			ReportBindingItem[] items = new ReportBindingItem[5]
 			{
-				new ReportBindingItem("AgeOnConsultationDate", "Age at time (years)", FPValueType.Integer, 0, 28, references),
-				new ReportBindingItem("AgeOnConsultationDateDays", "Age at time (days into year)", FPValueType.Integer, 0, 28, references),
-				new ReportBindingItem("AgeOnConsultationDateYearsAndDays", "Age at time (years and days)", FPValueType.String, 0, 28, references),
-				new ReportBindingItem("AgeOnConsultationDateYearsFraction", "Age at time (years fraction)", FPValueType.Double, 0, 28, references),
-				new ReportBindingItem("AgeOnConsultationDateAfterCutOff", "Age after birthday in consultation year", FPValueType.Integer, 0, 28, references)
+				new ReportBindingItem("AgeOnConsultationDate", "Age at time (years)", FPValueType.Integer, 0, FP.UnknownId, references),
+				new ReportBindingItem("AgeOnConsultationDateDays", "Age at time (days into year)", FPValueType.Integer, 0, FP.UnknownId, references),
+				new ReportBindingItem("AgeOnConsultationDateYearsAndDays", "Age at time (years and days)", FPValueType.String, 0, FP.UnknownId, references),
+				new ReportBindingItem("AgeOnConsultationDateYearsFraction", "Age at time (years fraction)", FPValueType.Double, 0, FP.UnknownId, references),
+				new ReportBindingItem("AgeOnConsultationDateAfterCutOff", "Age after birthday in consultation year", FPValueType.Integer, 0, FP.UnknownId, references)
 			};
 			list.Add(_dataBindingItem_Consultation_PersonId);
 			// The same person fields and age-at-consultation fields are listed under each role
@@ -370,7 +370,7 @@ namespace FenlaNor.AMS.ReportEngine
 			{
 				LayoutField layoutFieldByLayoutIndexAndFieldIndex = storeLevel.GetLayoutFieldByLayoutIndexAndFieldIndex(layoutIndex, layoutFieldIndex);
 				LayoutFieldStoreDetails layoutFieldDetailsByLayoutIndexAndFieldIndex = storeLevel.GetLayoutFieldDetailsByLayoutIndexAndFieldIndex(layoutIndex, layoutFieldIndex);
-				if (benchmarkSetId != 28 && benchmarkSetId == -1)
+				if (benchmarkSetId != FP.UnknownId && benchmarkSetId == -1)
 				{
 					// A negative benchmark set index means the field has no benchmarks, so the out
 					// value stays null.
@@ -480,7 +480,7 @@ namespace FenlaNor.AMS.ReportEngine
 					{
 						// The fallback laterality value is passed on unchanged to the picker
 						// resolver.
-						int medicalEvent_InjuryLateralityId = ((medicalEvent != null) ? medicalEvent.InjuryLateralityId : 28);
+						int medicalEvent_InjuryLateralityId = ((medicalEvent != null) ? medicalEvent.InjuryLateralityId : FP.UnknownId);
 						SplitField(keyFieldRemainder, "Name", out string keyFieldToken0_sub14, out string keyFieldRemainder_sub15);
 						return ResolveValue_InjuryCodePicker(keyFieldToken0_sub14, keyFieldRemainder_sub15, int32Value, medicalEvent_InjuryLateralityId, out value, out benchmarkInfo, storeLevel, layoutFieldByLayoutIndexAndFieldIndex.UseCodeColors);
 					}
@@ -561,11 +561,11 @@ namespace FenlaNor.AMS.ReportEngine
 			};
 			ReportBindingItem[] items = new ReportBindingItem[5]
 			{
-				new ReportBindingItem("AgeOnAuditDate", "Age at time (years)", FPValueType.Integer, 0, 28, references),
-				new ReportBindingItem("AgeOnAuditDateDays", "Age at time (days into year)", FPValueType.Integer, 0, 28, references),
-				new ReportBindingItem("AgeOnAuditDateYearsAndDays", "Age at time (years and days)", FPValueType.String, 0, 28, references),
-				new ReportBindingItem("AgeOnAuditDateYearsFraction", "Age at time (years fraction)", FPValueType.Double, 0, 28, references),
-				new ReportBindingItem("AgeOnAuditDateAfterCutOff", "Age after birthday in audit year", FPValueType.Integer, 0, 28, references)
+				new ReportBindingItem("AgeOnAuditDate", "Age at time (years)", FPValueType.Integer, 0, FP.UnknownId, references),
+				new ReportBindingItem("AgeOnAuditDateDays", "Age at time (days into year)", FPValueType.Integer, 0, FP.UnknownId, references),
+				new ReportBindingItem("AgeOnAuditDateYearsAndDays", "Age at time (years and days)", FPValueType.String, 0, FP.UnknownId, references),
+				new ReportBindingItem("AgeOnAuditDateYearsFraction", "Age at time (years fraction)", FPValueType.Double, 0, FP.UnknownId, references),
+				new ReportBindingItem("AgeOnAuditDateAfterCutOff", "Age after birthday in audit year", FPValueType.Integer, 0, FP.UnknownId, references)
 			};
 			list.Add(_dataBindingItem_Audit_PersonId);
 			AppendChildDataBindingItems(list, dataBindingItems_Person, "Person.", "Person ", new ReportBindingReference(ReportBreakdownType.Audit, 1));

@@ -90,7 +90,7 @@ namespace FenlaNor.AMS.ReportEngine
 						// marker value used as "no reference" further down, yields no value, so
 						// ResolveValue_Code is only reached with a thread that has a role code
 						// type.
-						if (conversationThread == null || conversationThread.RoleCodeTypeId == 28) {
+						if (conversationThread == null || conversationThread.RoleCodeTypeId == FP.UnknownId) {
 							value = null;
 							return ReportResolverValueType.None;
 						}
@@ -108,13 +108,13 @@ namespace FenlaNor.AMS.ReportEngine
 				// 28 acts as the "no reference" marker here. Only the "ConversationThread" token
 				// moves refId off it, and every other token falls through to the None result
 				// below.
-				int refId = 28;
+				int refId = FP.UnknownId;
 				switch (keyFieldToken0) {
 					case "ConversationThread":
 						refId = conversationThreadRole.ThreadId;
 						break;
 				}
-				if (refId != 28) {
+				if (refId != FP.UnknownId) {
 					conversationThread = storeLevel.FindAllConversationThread (conversationThreadRole.ThreadId);
 					if (conversationThread != null) {
 						string keyFieldToken0_3;
@@ -425,8 +425,8 @@ namespace FenlaNor.AMS.ReportEngine
 				}
 
 				// Try Trx
-				int refTrxId = 28;
-				int refTrxMatchId = 28;
+				int refTrxId = FP.UnknownId;
+				int refTrxMatchId = FP.UnknownId;
 				int refTrxNumber = 28;
 				switch (keyFieldToken0) {
 					case "Trx":
@@ -436,18 +436,18 @@ namespace FenlaNor.AMS.ReportEngine
 						break;
 				}
 
-				if (refTrxId != 28) {
+				if (refTrxId != FP.UnknownId) {
 					return ResolveValue_Trx (refTrxMatchId, refTrxNumber, refTrxId, keyFieldRemainder, out value, storeLevel);
 				}
 
 				// Try Conversation
-				int refId = 28;
+				int refId = FP.UnknownId;
 				switch (keyFieldToken0) {
 					case "Conversation":
 						refId = conversationThread.ConversationId;
 						break;
 				}
-				if (refId != 28) {
+				if (refId != FP.UnknownId) {
 					Conversation conversation = storeLevel.FindAllConversation (conversationThread.ConversationId);
 					if (conversation != null) {
 						string keyFieldToken0_5;
@@ -573,13 +573,13 @@ namespace FenlaNor.AMS.ReportEngine
 				// Only the "ConversationThread" token moves refId off the marker. A ParentThreadId
 				// equal to the marker value resolves to None, just like a thread that cannot be
 				// found.
-				int refId = 28;
+				int refId = FP.UnknownId;
 				switch (keyFieldToken0) {
 				case "ConversationThread":
 					refId = conversationThreadComment.ParentThreadId;
 					break;
 				}
-				if (refId != 28) {
+				if (refId != FP.UnknownId) {
 					ConversationThread conversationThread = storeLevel.FindAllConversationThread (conversationThreadComment.ParentThreadId);
 					if (conversationThread != null) {
 						string keyFieldToken0_2;
@@ -632,7 +632,7 @@ namespace FenlaNor.AMS.ReportEngine
 			if (storeLevel.MedicalEventEntities.TryGetValue(medicalEventId, out medicalEvent))
 			{
 				// The status is built with the marker id rather than a person id.
-				InjuryStatusData injuryStatus = new InjuryStatusData(28);
+				InjuryStatusData injuryStatus = new InjuryStatusData(FP.UnknownId);
 				
 				// A first token containing '~' is not resolved for medical event entities and
 				// always yields None.

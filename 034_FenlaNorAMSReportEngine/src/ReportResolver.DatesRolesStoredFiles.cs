@@ -1,3 +1,4 @@
+using DalneTor.Core;
 using DalneTor.GameAnalysis.EventRef;
 using DalneTor.GameAnalysis.Metadata;
 using DalneTor.Metadata;
@@ -302,11 +303,11 @@ namespace FenlaNor.AMS.ReportEngine
             // days, fraction, after cut-off), and only the referenced date differs. The same
             // arrays are reused under every prefix.
             var agePersonItems_DateStart = new ReportBindingItem[] {
-                new ReportBindingItem("AgeOnRoleMembershipDateStart", "Age on start date (years)", FPValueType.Integer, 0, 28, referencesTo_DateStart),
-                new ReportBindingItem("AgeOnRoleMembershipDateStartDays", "Age on start date (days into year)", FPValueType.Integer, 0, 28, referencesTo_DateStart),
-                new ReportBindingItem("AgeOnRoleMembershipDateStartYearsAndDays", "Age on start date (years and days)", FPValueType.Double, 0, 28, referencesTo_DateStart),
-                new ReportBindingItem("AgeOnRoleMembershipDateStartYearsFraction", "Age on start date (years fraction)", FPValueType.Double, 0, 28, referencesTo_DateStart),
-                new ReportBindingItem("AgeOnRoleMembershipDateStartAfterCutOff", "Age after birthday in start year", FPValueType.Integer, 0, 28, referencesTo_DateStart)
+                new ReportBindingItem("AgeOnRoleMembershipDateStart", "Age on start date (years)", FPValueType.Integer, 0, FP.UnknownId, referencesTo_DateStart),
+                new ReportBindingItem("AgeOnRoleMembershipDateStartDays", "Age on start date (days into year)", FPValueType.Integer, 0, FP.UnknownId, referencesTo_DateStart),
+                new ReportBindingItem("AgeOnRoleMembershipDateStartYearsAndDays", "Age on start date (years and days)", FPValueType.Double, 0, FP.UnknownId, referencesTo_DateStart),
+                new ReportBindingItem("AgeOnRoleMembershipDateStartYearsFraction", "Age on start date (years fraction)", FPValueType.Double, 0, FP.UnknownId, referencesTo_DateStart),
+                new ReportBindingItem("AgeOnRoleMembershipDateStartAfterCutOff", "Age after birthday in start year", FPValueType.Integer, 0, FP.UnknownId, referencesTo_DateStart)
             };
 
             // end age variants...
@@ -317,11 +318,11 @@ namespace FenlaNor.AMS.ReportEngine
             };
 
             var agePersonItems_DateEnd = new ReportBindingItem[] {
-                new ReportBindingItem("AgeOnRoleMembershipDateEnd", "Age on end date (years)", FPValueType.Integer, 0, 28, referencesTo_DateEnd),
-                new ReportBindingItem("AgeOnRoleMembershipDateEndDays", "Age on end date (days into year)", FPValueType.Integer, 0, 28, referencesTo_DateEnd),
-                new ReportBindingItem("AgeOnRoleMembershipDateEndYearsAndDays", "Age on end date (years and days)", FPValueType.Double, 0, 28, referencesTo_DateEnd),
-                new ReportBindingItem("AgeOnRoleMembershipDateEndYearsFraction", "Age on end date (years fraction)", FPValueType.Double, 0, 28, referencesTo_DateEnd),
-                new ReportBindingItem("AgeOnRoleMembershipDateEndAfterCutOff", "Age after birthday in end year", FPValueType.Integer, 0, 28, referencesTo_DateEnd)
+                new ReportBindingItem("AgeOnRoleMembershipDateEnd", "Age on end date (years)", FPValueType.Integer, 0, FP.UnknownId, referencesTo_DateEnd),
+                new ReportBindingItem("AgeOnRoleMembershipDateEndDays", "Age on end date (days into year)", FPValueType.Integer, 0, FP.UnknownId, referencesTo_DateEnd),
+                new ReportBindingItem("AgeOnRoleMembershipDateEndYearsAndDays", "Age on end date (years and days)", FPValueType.Double, 0, FP.UnknownId, referencesTo_DateEnd),
+                new ReportBindingItem("AgeOnRoleMembershipDateEndYearsFraction", "Age on end date (years fraction)", FPValueType.Double, 0, FP.UnknownId, referencesTo_DateEnd),
+                new ReportBindingItem("AgeOnRoleMembershipDateEndAfterCutOff", "Age after birthday in end year", FPValueType.Integer, 0, FP.UnknownId, referencesTo_DateEnd)
             };
 
             // person...
@@ -483,7 +484,7 @@ namespace FenlaNor.AMS.ReportEngine
             // resolver still answers IsTactical for any file.
             if (siteParams.SiteSupportsTacticalVideo)
             {
-                items.Add(new ReportBindingItem("IsTactical", "Is tactical video", FPValueType.Integer, 0, 28, new ReportBindingReference(ReportBreakdownType.StoredFile, 10)));
+                items.Add(new ReportBindingItem("IsTactical", "Is tactical video", FPValueType.Integer, 0, FP.UnknownId, new ReportBindingReference(ReportBreakdownType.StoredFile, 10)));
             }
 
             var personItems = GetDataBindingItems_Person(siteParams, sport);
@@ -498,11 +499,11 @@ namespace FenlaNor.AMS.ReportEngine
             // These ages are measured on the file's resource date, referenced through StoredFile
             // binding 9. Creator and modifier share these items.
             var agePersonItems_ResourceDate = new ReportBindingItem[] {
-                new ReportBindingItem("AgeOnResourceDate", "Age on resource date (years)", FPValueType.Integer, 0, 28, referencesTo_ResourceDate),
-                new ReportBindingItem("AgeOnResourceDateDays", "Age on resource date (days into year)", FPValueType.Integer, 0, 28, referencesTo_ResourceDate),
-                new ReportBindingItem("AgeOnResourceDateYearsAndDays", "Age on resource date (years and days)", FPValueType.Double, 0, 28, referencesTo_ResourceDate),
-                new ReportBindingItem("AgeOnResourceDateYearsFraction", "Age on resource date (years fraction)", FPValueType.Double, 0, 28, referencesTo_ResourceDate),
-                new ReportBindingItem("AgeOnResourceDateAfterCutOff", "Age after birthday in resource year", FPValueType.Integer, 0, 28, referencesTo_ResourceDate)
+                new ReportBindingItem("AgeOnResourceDate", "Age on resource date (years)", FPValueType.Integer, 0, FP.UnknownId, referencesTo_ResourceDate),
+                new ReportBindingItem("AgeOnResourceDateDays", "Age on resource date (days into year)", FPValueType.Integer, 0, FP.UnknownId, referencesTo_ResourceDate),
+                new ReportBindingItem("AgeOnResourceDateYearsAndDays", "Age on resource date (years and days)", FPValueType.Double, 0, FP.UnknownId, referencesTo_ResourceDate),
+                new ReportBindingItem("AgeOnResourceDateYearsFraction", "Age on resource date (years fraction)", FPValueType.Double, 0, FP.UnknownId, referencesTo_ResourceDate),
+                new ReportBindingItem("AgeOnResourceDateAfterCutOff", "Age after birthday in resource year", FPValueType.Integer, 0, FP.UnknownId, referencesTo_ResourceDate)
             };
 
             // creator...

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using DalneTor.Core;
 using DalneTor.GameAnalysis.EventRef;
 using DalneTor.GameAnalysis.Metadata;
 using DalneTor.Metadata;
@@ -87,7 +88,7 @@ namespace FenlaNor.AMS.ReportEngine
                                 switch (matchFieldValue)
                                 {
                                     // Ignore these values.
-                                    case 28:
+                                    case FP.UnknownId:
                                     case 0:
                                         continue;
                                 }
@@ -247,7 +248,7 @@ namespace FenlaNor.AMS.ReportEngine
                 bool bIsMatch;
                 // Values of zero or below, and the value 28, are treated as having no series and
                 // never match.
-                if (matchSeriesId > 0 && matchSeriesId != 28)
+                if (matchSeriesId > 0 && matchSeriesId != FP.UnknownId)
                 {
                     Group @group = _storeLevel.GetGroupByIndex(itemIndex);
                     // A group with no ExternalId2 matches any valid series id, as GetItemSeriesIds
@@ -452,7 +453,7 @@ namespace FenlaNor.AMS.ReportEngine
                 bool bIsMatch;
                 // Player ids of zero or below, and 28, never match, the same rule used for the
                 // series join.
-                if (matchPlayerId > 0 && matchPlayerId != 28)
+                if (matchPlayerId > 0 && matchPlayerId != FP.UnknownId)
                 {
                     ISet<int> itemPlayerIds = _storeLevel.GetMatchPlayerIds(itemIndex);
                     bIsMatch = itemPlayerIds.Contains(matchPlayerId);
@@ -952,7 +953,7 @@ namespace FenlaNor.AMS.ReportEngine
                     out valueBenchmarkInfo,
                     out benchmarkMatchValue,
                     out benchmarkArray,
-                    /*coreRowIndex*/ 28,
+                    /*coreRowIndex*/ FP.UnknownId,
                     _storeLevel,
                     itemIndex,
                     _itemCount,

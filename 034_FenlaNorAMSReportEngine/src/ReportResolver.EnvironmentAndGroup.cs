@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Text;
+using DalneTor.Core;
 using FenlaNor.AMS.Core;
 using FenlaNor.AMS.Metadata;
 using FenlaNor.AMS.Reporting;
@@ -136,7 +137,7 @@ namespace FenlaNor.AMS.ReportEngine
             // looked up in EnvironmentData under "Parameters.<name>".
             foreach (ReportParameter parameter in definition.Parameters.Parameters)
             {
-                bindingItems.Add(new ReportBindingItem(parameter.Name, parameter.Name, FPValueType.Unknown, 28, (int)FPCodeTypeId.Unknown, ReportBindingReference.None));
+                bindingItems.Add(new ReportBindingItem(parameter.Name, parameter.Name, FPValueType.Unknown, FP.UnknownId, (int)FPCodeTypeId.Unknown, ReportBindingReference.None));
             }
             return bindingItems.ToArray();
         }
@@ -643,7 +644,7 @@ namespace FenlaNor.AMS.ReportEngine
             FPCodeTypeId serieCodeType = FPCodeTypeId.Unknown;
             // This value is only used when a code type is set below, which happens only for
             // "Level". In that case it is replaced by LevelId.
-            int serieId = 28;
+            int serieId = FP.UnknownId;
             if (keyFieldToken0 == "Level")
             {
                 serieCodeType = FPCodeTypeId.GroupLevel;

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using DalneTor.Core;
 
 namespace FenlaNor.AMS.ReportEngine
 {
@@ -204,7 +205,7 @@ namespace FenlaNor.AMS.ReportEngine
                        // Only a positive player id other than 28 filters the sum to one player.
                        // Any other id breaks out of the switch, so the field resolves to None
                        // rather than to a total for every player.
-                       if ((matchPlayerId > 0) && (matchPlayerId != 28))
+                       if ((matchPlayerId > 0) && (matchPlayerId != FP.UnknownId))
                           return ResolveValue_MatchCricketStat(keyFieldToken0, matchStatsSummaryCricket,
                               matchPlayerId, out value);
                        break;
@@ -759,7 +760,7 @@ namespace FenlaNor.AMS.ReportEngine
                        int imageStoredFileId = storeLevel.FindAllSeriesImageStoredFileId(series.SeriesId);
                        // An image id of 28 is treated as no image and gives None rather than an
                        // Int32.
-                       if (imageStoredFileId == 28)
+                       if (imageStoredFileId == FP.UnknownId)
                        {
                            value = null;
                            return ReportResolverValueType.None;

@@ -465,7 +465,7 @@ namespace FenlaNor.AMS.ReportEngine
             if (layoutField != null)
             {
                 // Data or Control record, find Layout Field by field name or Layout Column Id
-                if (benchmarkSetId != 28)
+                if (benchmarkSetId != FP.UnknownId)
                 {
                     if (benchmarkSetId == -1)
                     {

@@ -631,7 +631,7 @@ namespace FenlaNor.AMS.ReportEngine {
 					Boolean found;
 					// Ids of zero or below, and the id 28, are never treated as a participant, so
 					// such a field value never joins to any match.
-					if(personId <= 0 || personId == 28) {
+					if(personId <= 0 || personId == FP.UnknownId) {
 						found = false;
 					} else {
 						// Without explicit match fields, the fixed record field indexes 161, 162

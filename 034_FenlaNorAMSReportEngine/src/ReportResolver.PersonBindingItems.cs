@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using DalneTor.Core;
 
 namespace FenlaNor.AMS.ReportEngine
 {
@@ -106,7 +107,7 @@ namespace FenlaNor.AMS.ReportEngine
                             // A coded skill that points at a person binds its code through code
                             // type 28, with person sub-fields, instead of using the skill's own
                             // code type.
-                            codeTypeId = 28;
+                            codeTypeId = FP.UnknownId;
                             if (includeChildPersonItems)
                             {
                                 childItems = GetDataBindingItems_Person(siteParams, sport, false);
@@ -122,7 +123,7 @@ namespace FenlaNor.AMS.ReportEngine
                     {
                         key = "SkillDate" + skillIndex.ToString();
                         valueType = FenlaNor.AMS.Metadata.FPValueType.Date;
-                        codeTypeId = 28;
+                        codeTypeId = FP.UnknownId;
                         // Date skills read the same text field index as text skills; only the key
                         // prefix and the value type differ.
                         fieldIndex = FenlaNor.AMS.Metadata.Person.GetSkillTextFieldIndex(skillIndex);
@@ -131,7 +132,7 @@ namespace FenlaNor.AMS.ReportEngine
                     {
                         key = "SkillText" + skillIndex.ToString();
                         valueType = FenlaNor.AMS.Metadata.FPValueType.String;
-                        codeTypeId = 28;
+                        codeTypeId = FP.UnknownId;
                         fieldIndex = FenlaNor.AMS.Metadata.Person.GetSkillTextFieldIndex(skillIndex);
                     }
 

@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 
 using DalneTor;
+using DalneTor.Core;
 using DalneTor.Metadata;
 
 using FenlaNor.AMS;
@@ -51,19 +52,19 @@ namespace FenlaNor.AMS.ReportEngine
 					"TournamentName",
 					siteParams.TournamentLiteralUL + " name",
 					FPValueType.String, 0,
-					28,
+					FP.UnknownId,
 					new ReportBindingReference(ReportBreakdownType.ScheduleItem, 5, 10)));
 				items.Add(new ReportBindingItem(
 					"TournamentTypeId",
 					siteParams.TournamentLiteralUL + " type Id",
 					FPValueType.Integer, 0,
-					28,
+					FP.UnknownId,
 					new ReportBindingReference(ReportBreakdownType.ScheduleItem, 5, 10)));
 				items.Add(new ReportBindingItem(
 					"TournamentTypeName",
 					siteParams.TournamentLiteralUL + " type name",
 					FPValueType.String, 0,
-					28,
+					FP.UnknownId,
 					new ReportBindingReference(ReportBreakdownType.ScheduleItem, 5, 10)));
 
 				// Venue state and win/loss counts are nested inside the tournament check. They are
@@ -75,7 +76,7 @@ namespace FenlaNor.AMS.ReportEngine
 						"State",
 						"State",
 						FPValueType.String, 0,
-						28,
+						FP.UnknownId,
 						new ReportBindingReference(ReportBreakdownType.ScheduleItem, 17)));
 				}
 
@@ -85,25 +86,25 @@ namespace FenlaNor.AMS.ReportEngine
 						"SinglesWins",
 						"Singles wins",
 						FPValueType.Integer, 0,
-						28,
+						FP.UnknownId,
 						new ReportBindingReference(ReportBreakdownType.ScheduleItem, 6)));
 					items.Add(new ReportBindingItem(
 						"SinglesLosses",
 						"Singles losses",
 						FPValueType.Integer, 0,
-						28,
+						FP.UnknownId,
 						new ReportBindingReference(ReportBreakdownType.ScheduleItem, 7)));
 					items.Add(new ReportBindingItem(
 						"DoublesWins",
 						"Doubles wins",
 						FPValueType.Integer, 0,
-						28,
+						FP.UnknownId,
 						new ReportBindingReference(ReportBreakdownType.ScheduleItem, 8)));
 					items.Add(new ReportBindingItem(
 						"DoublesLosses",
 						"Doubles losses",
 						FPValueType.Integer, 0,
-						28,
+						FP.UnknownId,
 						new ReportBindingReference(ReportBreakdownType.ScheduleItem, 9)));
 				}
 			}
@@ -122,31 +123,31 @@ namespace FenlaNor.AMS.ReportEngine
 					"AgeOnScheduleItemDate",
 					"Age at time (years)",
 					FPValueType.Integer, 0,
-					28,
+					FP.UnknownId,
 					refs),
 				new ReportBindingItem(
 					"AgeOnScheduleItemDateDays",
 					"Age at time (days into year)",
 					FPValueType.Integer, 0,
-					28,
+					FP.UnknownId,
 					refs),
 				new ReportBindingItem(
 					"AgeOnScheduleItemDateYearsAndDays",
 					"Age at time (years and days)",
 					FPValueType.String, 0,
-					28,
+					FP.UnknownId,
 					refs),
 				new ReportBindingItem(
 					"AgeOnScheduleItemDateYearsFraction",
 					"Age at time (years fraction)",
 					FPValueType.Double, 0,
-					28,
+					FP.UnknownId,
 					refs),
 				new ReportBindingItem(
 					"AgeOnScheduleItemDateAfterCutOff",
 					"Age after birthday in schedule item year",
 					FPValueType.Integer, 0,
-					28,
+					FP.UnknownId,
 					refs),
 			};
 
@@ -172,7 +173,7 @@ namespace FenlaNor.AMS.ReportEngine
 				"TournamentId",
 				tournamentLiteralUL + " Id",
 				FPValueType.String, 0,
-				28,
+				FP.UnknownId,
 				new ReportBindingReference(ReportBreakdownType.ScheduleItem, 5, 10));
 		}
 
@@ -897,31 +898,31 @@ namespace FenlaNor.AMS.ReportEngine
 					"AgeOnSessionDate",
 					"Age at time (years)",
 					FPValueType.Integer, 0,
-					28,
+					FP.UnknownId,
 					refs),
 				new ReportBindingItem(
 					"AgeOnSessionDateDays",
 					"Age at time (days into year)",
 					FPValueType.Integer, 0,
-					28,
+					FP.UnknownId,
 					refs),
 				new ReportBindingItem(
 					"AgeOnSessionDateYearsAndDays",
 					"Age at time (years and days)",
 					FPValueType.String, 0,
-					28,
+					FP.UnknownId,
 					refs),
 				new ReportBindingItem(
 					"AgeOnSessionDateYearsFraction",
 					"Age at time (years fraction)",
 					FPValueType.Double, 0,
-					28,
+					FP.UnknownId,
 					refs),
 				new ReportBindingItem(
 					"AgeOnSessionDateAfterCutOff",
 					"Age after birthday in session year",
 					FPValueType.Integer, 0,
-					28,
+					FP.UnknownId,
 					refs),
 			};
 

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using DalneTor.Core;
 using FenlaNor.AMS.Core;
 using FenlaNor.AMS.Expressions;
 using FenlaNor.AMS.Metadata;
@@ -48,7 +49,7 @@ namespace FenlaNor.AMS.ReportEngine
                 ReportBenchmarkInfo benchmarkInfo;
                 // The argument is resolved as a value of its own. A date is produced only when
                 // that value resolves to a DateTime; any other result type leaves the result null.
-                if (reportResolver.ResolveValue(dateArgument, dateArgument, out addEventDenseDate, 28, out benchmarkInfo, ReportAggregateFunction.None_, 0) == ReportResolverValueType.DateTime)
+                if (reportResolver.ResolveValue(dateArgument, dateArgument, out addEventDenseDate, FP.UnknownId, out benchmarkInfo, ReportAggregateFunction.None_, 0) == ReportResolverValueType.DateTime)
                     fieldDateResolved = ((DateTime)addEventDenseDate).AddDays(addDays);
                 break;
             default:
@@ -491,7 +492,7 @@ namespace FenlaNor.AMS.ReportEngine
                     double? benchmarkValue;
                     Benchmark[] benchmarkSummary;
                     BenchmarkContext benchmarkContext;
-                    ResolveValue_Row(limitFieldsToken0TableName[j],  limitFieldsRemainderPropertyName[j],  limitFieldsRemainderPropertyName[j], out values[j], out benchmarkInfo, out benchmarkValue, out benchmarkSummary, 28, storeLevel, row, coreBreakdownParameters, ReportAggregateFunction.None_, 0, out benchmarkContext);
+                    ResolveValue_Row(limitFieldsToken0TableName[j],  limitFieldsRemainderPropertyName[j],  limitFieldsRemainderPropertyName[j], out values[j], out benchmarkInfo, out benchmarkValue, out benchmarkSummary, FP.UnknownId, storeLevel, row, coreBreakdownParameters, ReportAggregateFunction.None_, 0, out benchmarkContext);
                 }
                 indexes[i] = i;
                 sortedRows[i] = row;
@@ -586,7 +587,7 @@ namespace FenlaNor.AMS.ReportEngine
                     BenchmarkContext benchmarkContext;
                     ResolveValue_Row(limitFieldsToken0[i], limitFieldsRemainder[i], limitFieldsRemainder[i], 
                         out limitFieldValueSet[i], out benchmarkInfo, out benchmarkValue, out benchmarkSummary,
-                        28, storeLevel, coreRows[rowIndexStore], coreBreakdownParameters,
+                        FP.UnknownId, storeLevel, coreRows[rowIndexStore], coreBreakdownParameters,
                         ReportAggregateFunction.None_, 0, out benchmarkContext);
                 }
                 int limitFieldValueSetIndex;
@@ -670,7 +671,7 @@ namespace FenlaNor.AMS.ReportEngine
                     BenchmarkContext benchmarkContext;
                     ResolveValue_Row(limitFieldsToken0[i], limitFieldsRemainder[i], limitFieldsRemainder[i],
                         out limitFieldValueSet[i], out benchmarkInfo, out benchmarkValue, out benchmarkSummary,
-                        28, storeLevel, coreRows[rowIndexStore], coreBreakdownParameters,
+                        FP.UnknownId, storeLevel, coreRows[rowIndexStore], coreBreakdownParameters,
                         ReportAggregateFunction.None_, 0, out benchmarkContext);
                 }
                 int limitFieldValueSetIndex;

@@ -660,7 +660,7 @@ namespace FenlaNor.AMS.ReportEngine
 				{
 					// An ExerciseId of 28 is never followed to a linked exercise. Every
 					// ExerciseLinkId subfield for such a row resolves to None.
-					if (obj.ExerciseId != 28)
+					if (obj.ExerciseId != FP.UnknownId)
 					{
 						var childObj = storeLevel.FindAllSCExercise(obj.ExerciseId);
 						// A link to an exercise that cannot be found resolves to None rather than

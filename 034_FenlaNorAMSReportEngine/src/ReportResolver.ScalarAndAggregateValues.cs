@@ -1,3 +1,4 @@
+using DalneTor.Core;
 using FenlaNor.AMS.Expressions;
 using FenlaNor.AMS.Layouts;
 using FenlaNor.AMS.Metadata;
@@ -405,7 +406,7 @@ namespace FenlaNor.AMS.ReportEngine
 						// Only whether each item resolves matters here, and resolved items are
 						// marked with 0. ExpressionFunctions.Count is then given nulls for the
 						// items that resolved to None.
-						var type = ResolveValue_Scalar(breakdownType, dataFieldToken0, dataFieldRemainder, out _, out _, out _, 28, storeLevel, indexes[i], out benchmarkContext);
+						var type = ResolveValue_Scalar(breakdownType, dataFieldToken0, dataFieldRemainder, out _, out _, out _, FP.UnknownId, storeLevel, indexes[i], out benchmarkContext);
 						if (type != ReportResolverValueType.None)
 							countsValid[i] = 0;
 						else
@@ -422,7 +423,7 @@ namespace FenlaNor.AMS.ReportEngine
 					Benchmark[] uniqueBenchmarks = null; // NOTE: we don't bother to check if the synonymous benchmarks are the same because we're not using benchmark data.
 					for (int i = 0; i < indexes.Length; i++)
 					{
-						var type = ResolveValue_Scalar(breakdownType, dataFieldToken0, dataFieldRemainder, out var thisValue, out _, out uniqueBenchmarks, 28, storeLevel, indexes[i], out benchmarkContext);
+						var type = ResolveValue_Scalar(breakdownType, dataFieldToken0, dataFieldRemainder, out var thisValue, out _, out uniqueBenchmarks, FP.UnknownId, storeLevel, indexes[i], out benchmarkContext);
 						if (type != ReportResolverValueType.None)
 						{
 							int j;
@@ -464,7 +465,7 @@ namespace FenlaNor.AMS.ReportEngine
 					var nonZeroCounts = new double?[indexes.Length];
 					for (int i = 0; i < indexes.Length; i++)
 					{
-						var t = ResolveValue_Scalar(breakdownType, dataFieldToken0, dataFieldRemainder, out var val, out _, out _, 28, storeLevel, indexes[i], out benchmarkContext);
+						var t = ResolveValue_Scalar(breakdownType, dataFieldToken0, dataFieldRemainder, out var val, out _, out _, FP.UnknownId, storeLevel, indexes[i], out benchmarkContext);
 						switch (t)
 						{
 							case ReportResolverValueType.Int32:
@@ -576,7 +577,7 @@ namespace FenlaNor.AMS.ReportEngine
 								uniqueBenchmark = null;
 							// NOTE: Only valid if we only ever read from one source, i.e. we never mix any benchmarks. This can be checked with uniqueBenchmarks.
 							var canReturnBenchmarkValue =
-								benchmarkSetId != 28 &&
+								benchmarkSetId != FP.UnknownId &&
 								(benchmarkSetId != -1 || uniqueBenchmark != null);
 
 							double? aggregate;

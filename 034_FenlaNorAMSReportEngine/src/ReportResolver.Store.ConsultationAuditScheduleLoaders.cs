@@ -1,3 +1,4 @@
+using DalneTor.Core;
 using DalneTor.Metadata;
 using FenlaNor.AMS.Metadata;
 using FenlaNor.AMS.Reporting;
@@ -460,7 +461,7 @@ namespace FenlaNor.AMS.ReportEngine
                         foreach (int personId in eventPersonIds)
                         {
                             // Person id 28 is never looked up or fetched.
-                            if (personId == 28)
+                            if (personId == FP.UnknownId)
                                 continue;
                             // This avoids repeating the store lookup for an id already known to be
                             // missing in this batch.
@@ -903,7 +904,7 @@ namespace FenlaNor.AMS.ReportEngine
                         foreach (int personId in eventPersonIds)
                         {
                             // Person id 28 is skipped here as well.
-                            if (personId == 28)
+                            if (personId == FP.UnknownId)
                                 continue;
                             if (missingPersonIds.Contains(personId))
                                 continue;
@@ -1232,7 +1233,7 @@ namespace FenlaNor.AMS.ReportEngine
                         foreach (int personId in eventPersonIds)
                         {
                             // Person id 28 is skipped here as well.
-                            if (personId == 28)
+                            if (personId == FP.UnknownId)
                                 continue;
                             if (missingPersonIds.Contains(personId))
                                 continue;

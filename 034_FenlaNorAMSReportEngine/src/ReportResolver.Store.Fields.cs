@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using FenlaNor.AMS.Expressions;
 using FenlaNor.AMS.Metadata;
 using FenlaNor.AMS.Reporting;
+using DalneTor.Core;
 using DalneTor.GameAnalysis.Metadata;
 using DalneTor.Metadata;
 
@@ -340,7 +341,7 @@ namespace FenlaNor.AMS.ReportEngine
                             int codeTypeId = (int)sport.GetSkillCodeTypeByIndex(skillIndex);
                             // Code type 28 is never added from a skill. If it is needed, it has to
                             // come from the fixed list above.
-                            if (codeTypeId != 28)
+                            if (codeTypeId != FP.UnknownId)
                                 codeTypeIds.Add(codeTypeId);
                         }
                     }

@@ -399,7 +399,7 @@ namespace FenlaNor.AMS.ReportEngine
                 }
                 // 28 is returned as the stored file id whenever the series has no image mapping,
                 // so the result is never "not found".
-                return 28;
+                return FP.UnknownId;
             }
 
             public int FindAllClubImageStoredFileId(int clubId)
@@ -410,7 +410,7 @@ namespace FenlaNor.AMS.ReportEngine
                 }
                 // This uses the same fallback id of 28 as the series image lookup when the club
                 // has no image mapping.
-                return 28;
+                return FP.UnknownId;
             }
 
             public StoredFile? FindAllStoredFileForThumbnailByStoredFileId(int storedFileId)

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 
+using DalneTor.Core;
 using DalneTor.GameAnalysis.Metadata;
 using FenlaNor.AMS.Metadata;
 using FenlaNor.AMS.Reporting;
@@ -543,7 +544,7 @@ namespace FenlaNor.AMS.ReportEngine
             /// </summary>
             private static bool IsValidId(int id)
             {
-                return id > 0 && id != 28;
+                return id > 0 && id != FP.UnknownId;
             }
 
             private static void AddMissingId(HashSet<int> ids, int id, Dictionary<int, int> loadedIdToIndex)

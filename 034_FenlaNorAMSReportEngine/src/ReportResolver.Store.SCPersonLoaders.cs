@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
+using DalneTor.Core;
 using FenlaNor.AMS.Metadata;
 using FenlaNor.AMS.Reporting;
 using SCExerciseFieldType = FenlaNor.AMS.Metadata.SCExerciseFieldType;
@@ -186,7 +187,7 @@ namespace FenlaNor.AMS.ReportEngine
                             // Ids equal to 28 are never queued for loading. Ids already queued or
                             // already in the store are skipped, so each missing person is
                             // requested once.
-                            if ((p != 28) && !personIds.Contains(p) && (FindPersonIndex(p) < 0))
+                            if ((p != FP.UnknownId) && !personIds.Contains(p) && (FindPersonIndex(p) < 0))
                                 personIds.Add(p);
                         }
                     }
@@ -387,7 +388,7 @@ namespace FenlaNor.AMS.ReportEngine
                         {
                             // Id 28 and people already present or already queued are not requested
                             // again.
-                            if ((p != 28) && !personIds.Contains(p) && (FindPersonIndex(p) < 0))
+                            if ((p != FP.UnknownId) && !personIds.Contains(p) && (FindPersonIndex(p) < 0))
                                 personIds.Add(p);
                         }
                     }
@@ -580,7 +581,7 @@ namespace FenlaNor.AMS.ReportEngine
                         foreach (int p in fks)
                         {
                             // Only unseen, unloaded person ids other than 28 are fetched.
-                            if ((p != 28) && !personIds.Contains(p) && (FindPersonIndex(p) < 0))
+                            if ((p != FP.UnknownId) && !personIds.Contains(p) && (FindPersonIndex(p) < 0))
                                 personIds.Add(p);
                         }
                     }

@@ -5,6 +5,7 @@ using FenlaNor.AMS.Core;
 using FenlaNor.AMS.Reporting;
 using FenlaNor.AMS.Metadata;
 using DalneTor;
+using DalneTor.Core;
 using DalneTor.GameAnalysis.EventRef;
 using DalneTor.Metadata;
 using DalneTor.Utilities;
@@ -70,7 +71,7 @@ namespace FenlaNor.AMS.ReportEngine
 						{
 							// Person 28 is skipped as the system user; people already in the store
 							// or already collected are not requested again.
-							if ((personId != 28) /*system*/ && (!personIds.Contains(personId)) && (FindPersonIndex(personId) < 0))
+							if ((personId != FP.UnknownId) /*system*/ && (!personIds.Contains(personId)) && (FindPersonIndex(personId) < 0))
 							{
 								personIds.Add(personId);
 							}
@@ -282,7 +283,7 @@ namespace FenlaNor.AMS.ReportEngine
 						SCProgram program = _scPrograms[index];
 						foreach (int personId in new int[] { program.CreatedById, program.UpdatedById })
 						{
-							if ((personId != 28) /*system*/ && (!personIds.Contains(personId)) && (FindPersonIndex(personId) < 0))
+							if ((personId != FP.UnknownId) /*system*/ && (!personIds.Contains(personId)) && (FindPersonIndex(personId) < 0))
 							{
 								personIds.Add(personId);
 							}
@@ -465,7 +466,7 @@ namespace FenlaNor.AMS.ReportEngine
 						SCWeek week = _scWeeks[index];
 						foreach (int personId in new int[] { week.CreatedById, week.UpdatedById })
 						{
-							if ((personId != 28) /*system*/ && (!personIds.Contains(personId)) && (FindPersonIndex(personId) < 0))
+							if ((personId != FP.UnknownId) /*system*/ && (!personIds.Contains(personId)) && (FindPersonIndex(personId) < 0))
 							{
 								personIds.Add(personId);
 							}
@@ -646,7 +647,7 @@ namespace FenlaNor.AMS.ReportEngine
 						SCSession session = _scSessions[index];
 						foreach (int personId in new int[] { session.CreatedById, session.UpdatedById })
 						{
-							if ((personId != 28) /*system*/ && (!personIds.Contains(personId)) && (FindPersonIndex(personId) < 0))
+							if ((personId != FP.UnknownId) /*system*/ && (!personIds.Contains(personId)) && (FindPersonIndex(personId) < 0))
 							{
 								personIds.Add(personId);
 							}

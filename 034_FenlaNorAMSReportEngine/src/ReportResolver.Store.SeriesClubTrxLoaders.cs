@@ -5,6 +5,7 @@ using System.Text.RegularExpressions;
 using System.Globalization;
 
 using DalneTor;
+using DalneTor.Core;
 using DalneTor.Metadata;
 using DalneTor.Utilities;
 using DalneTor.GameAnalysis.Metadata;
@@ -216,7 +217,7 @@ namespace FenlaNor.AMS.ReportEngine
                     var seriesId = _series[p].SeriesId;
 
                     // if image is not null, but FindAllSeriesImageStoredFileId is null, add it to list of emptySeriesIds
-                    if ((seriesId != 28) && (!emptySeriesIds.Contains(seriesId)) && (FindAllSeriesImageStoredFileId(seriesId) == 28))
+                    if ((seriesId != FP.UnknownId) && (!emptySeriesIds.Contains(seriesId)) && (FindAllSeriesImageStoredFileId(seriesId) == FP.UnknownId))
                     {
                         emptySeriesIds.Add(seriesId);
                     }
@@ -754,7 +755,7 @@ namespace FenlaNor.AMS.ReportEngine
                     var clubId = _clubs[p].ClubId;
 
                     // if image is not null, but FindAllClubImageStoredFileId is null, add it to list of emptyClubIds
-                    if ((clubId != 28) && (!emptyClubIds.Contains(clubId)) && (FindAllClubImageStoredFileId(clubId) == 28))
+                    if ((clubId != FP.UnknownId) && (!emptyClubIds.Contains(clubId)) && (FindAllClubImageStoredFileId(clubId) == FP.UnknownId))
                     {
                         emptyClubIds.Add(clubId);
                     }
@@ -1376,7 +1377,7 @@ namespace FenlaNor.AMS.ReportEngine
                             var imageStoredFileId = _scTypes[p].Image;
                             // Image ids are taken directly from the entity, unlike series and
                             // clubs, which look them up through stored-file descriptions.
-                            if (imageStoredFileId != 28)
+                            if (imageStoredFileId != FP.UnknownId)
                             {
                                 _referencedStoredFileIds.Add(imageStoredFileId);
                             }

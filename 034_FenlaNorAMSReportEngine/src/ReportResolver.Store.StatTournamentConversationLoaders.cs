@@ -6,6 +6,7 @@ namespace FenlaNor.AMS.ReportEngine
 	using System.Xml.XPath;
 	using System.Runtime.CompilerServices;
 	using DalneTor;
+	using DalneTor.Core;
 	using DalneTor.Metadata;
 	using DalneTor.GameAnalysis.Metadata;
 	using DalneTor.Utilities;
@@ -945,22 +946,22 @@ namespace FenlaNor.AMS.ReportEngine
 					int codeTypeId = layout.RatingCodeTypeId;
 					// A code type id equal to 28 is never collected, in any of the four layout
 					// fields.
-					if (codeTypeId != 28)
+					if (codeTypeId != FP.UnknownId)
 					{
 						codeTypeIds.Add(codeTypeId);
 					}
 					codeTypeId = layout.RatingCodeTypeId2;
-					if (codeTypeId != 28)
+					if (codeTypeId != FP.UnknownId)
 					{
 						codeTypeIds.Add(codeTypeId);
 					}
 					codeTypeId = layout.TriggerCodeTypeId;
-					if (codeTypeId != 28)
+					if (codeTypeId != FP.UnknownId)
 					{
 						codeTypeIds.Add(codeTypeId);
 					}
 					codeTypeId = layout.ThreadRoleCodeTypeId;
-					if (codeTypeId != 28)
+					if (codeTypeId != FP.UnknownId)
 					{
 						codeTypeIds.Add(codeTypeId);
 					}

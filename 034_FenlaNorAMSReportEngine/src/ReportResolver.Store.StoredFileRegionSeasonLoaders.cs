@@ -322,7 +322,7 @@ namespace FenlaNor.AMS.ReportEngine
                         int seriesId = GetSeriesByIndex(restrictToSeriesIndexes[i]).SeriesId;
                         // Only positive ids other than 28 are kept, for both series ids and player
                         // ids. An empty result still restricts, so no match passes that filter.
-                        if (seriesId > 0 && seriesId != 28)
+                        if (seriesId > 0 && seriesId != FP.UnknownId)
                         {
                             restrictToSeriesIds[j] = seriesId;
                             j++;
@@ -337,7 +337,7 @@ namespace FenlaNor.AMS.ReportEngine
                     for (int i = 0; i < restrictToPersonIndexes.Length; i++)
                     {
                         int ccId = GetPersonByIndex(restrictToPersonIndexes[i]).GameAnalysisPlayerId;
-                        if (ccId > 0 && ccId != 28)
+                        if (ccId > 0 && ccId != FP.UnknownId)
                         {
                             restrictToPersonIds[j] = ccId;
                             j++;

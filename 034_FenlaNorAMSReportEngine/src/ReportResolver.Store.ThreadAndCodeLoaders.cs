@@ -6,6 +6,7 @@ using FenlaNor.AMS.Layouts;
 using FenlaNor.AMS.Metadata;
 using FenlaNor.AMS.Reporting;
 using DalneTor;
+using DalneTor.Core;
 using System.IO;
 
 namespace FenlaNor.AMS.ReportEngine
@@ -249,7 +250,7 @@ namespace FenlaNor.AMS.ReportEngine
                                 // Creator and ModifiedBy ids equal to 28 are never queued for
                                 // loading. A person is queued only if it isn't already queued and
                                 // FindPersonIndex reports it absent (a negative result).
-                                if (personId != 28
+                                if (personId != FP.UnknownId
                                         && !personIds.Contains(personId)
                                         && FindPersonIndex(personId) < 0)
                                     personIds.Add(personId);

@@ -348,7 +348,7 @@ namespace FenlaNor.AMS.ReportEngine
                         {
                             // People already in the store or already queued are skipped, so each
                             // person is fetched at most once per call.
-                            if (personId != 28 && !loadedPersonIds.Contains(personId) && FindPersonIndex(personId) < 0)
+                            if (personId != FP.UnknownId && !loadedPersonIds.Contains(personId) && FindPersonIndex(personId) < 0)
                             {
                                 loadedPersonIds.Add(personId);
                             }
@@ -820,7 +820,7 @@ namespace FenlaNor.AMS.ReportEngine
                             int[] sourcePersonIdsRaw = new int[] { _medicalEvents[medicalEventsIndex].PersonId, _medicalEvents[medicalEventsIndex].CreatorId, _medicalEvents[medicalEventsIndex].LastUpdatorId };
                             foreach (int personId in sourcePersonIdsRaw)
                             {
-                                if (personId != 28 && !loadedPersonIds.Contains(personId) && FindPersonIndex(personId) < 0)
+                                if (personId != FP.UnknownId && !loadedPersonIds.Contains(personId) && FindPersonIndex(personId) < 0)
                                 {
                                     loadedPersonIds.Add(personId);
                                 }

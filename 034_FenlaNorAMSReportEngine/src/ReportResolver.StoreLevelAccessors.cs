@@ -4,6 +4,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 
+using DalneTor.Core;
 using DalneTor.Metadata;
 
 using FenlaNor.AMS.Core;
@@ -175,7 +176,7 @@ namespace FenlaNor.AMS.ReportEngine
                 else
                 {
                     // Fallback personId when the store reports no linked person row.
-                    personId = 28;
+                    personId = FP.UnknownId;
                     return found;
                 }
             }
@@ -196,7 +197,7 @@ namespace FenlaNor.AMS.ReportEngine
                 }
                 else
                 {
-                    personId = 28;
+                    personId = FP.UnknownId;
                     return found;
                 }
             }

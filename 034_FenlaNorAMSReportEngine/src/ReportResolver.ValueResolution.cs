@@ -166,7 +166,7 @@ namespace FenlaNor.AMS.ReportEngine
 							}
 
 							// These items are always typed as Integer with no references.
-							ReportBindingItem fieldItem = new ReportBindingItem(key, textPrefix + layoutField.Name, FPValueType.Integer, layoutField.LayoutId, 28, ReportBindingReference.None);
+							ReportBindingItem fieldItem = new ReportBindingItem(key, textPrefix + layoutField.Name, FPValueType.Integer, layoutField.LayoutId, FP.UnknownId, ReportBindingReference.None);
 
 							extraItems.Add(fieldItem);
 						}
@@ -372,7 +372,7 @@ namespace FenlaNor.AMS.ReportEngine
 					object valueTemp;
 					ReportBenchmarkInfo benchmarkInfoTemp;
 
-					ReportResolverValueType valueResolved = ResolveValue(prefix + "Person.Person", null, out valueTemp, 28, out benchmarkInfoTemp);
+					ReportResolverValueType valueResolved = ResolveValue(prefix + "Person.Person", null, out valueTemp, FP.UnknownId, out benchmarkInfoTemp);
 
 					if (valueResolved == ReportResolverValueType.Int32)
 					{
@@ -382,12 +382,12 @@ namespace FenlaNor.AMS.ReportEngine
 						{
 							personId = (int)valueTemp;
 
-							if (ResolveValue(prefix + "Person.GenderId", null, out valueTemp, 28, out benchmarkInfoTemp) == ReportResolverValueType.Int32)
+							if (ResolveValue(prefix + "Person.GenderId", null, out valueTemp, FP.UnknownId, out benchmarkInfoTemp) == ReportResolverValueType.Int32)
 							{
 								genderId = (int)valueTemp;
 							}
 
-							if (ResolveValue(prefix + "Person.DOB", null, out valueTemp, 28, out benchmarkInfoTemp) == ReportResolverValueType.DateTime)
+							if (ResolveValue(prefix + "Person.DOB", null, out valueTemp, FP.UnknownId, out benchmarkInfoTemp) == ReportResolverValueType.DateTime)
 							{
 								dob = (DateTime)valueTemp;
 							}
@@ -408,7 +408,7 @@ namespace FenlaNor.AMS.ReportEngine
 
 					// The empty prefix is skipped, so a bare Person row never supplies its own
 					// date; only an Assessment, Consultation or MedicalEvent date does.
-					if (!string.IsNullOrEmpty(prefixFound) && ResolveValue(prefixFound + "Date", null, out valueTemp, 28, out benchmarkInfoTemp) == ReportResolverValueType.DateTime)
+					if (!string.IsNullOrEmpty(prefixFound) && ResolveValue(prefixFound + "Date", null, out valueTemp, FP.UnknownId, out benchmarkInfoTemp) == ReportResolverValueType.DateTime)
 					{
 						asAtDate = (DateTime)valueTemp;
 					}
@@ -710,7 +710,7 @@ namespace FenlaNor.AMS.ReportEngine
 				// When the resolver gave no benchmarks, an explicit set id is looked up in the
 				// store. The primary set id and 28 are left to whatever the resolver itself
 				// supplied.
-				if (benchmarks == null && benchmarkSetId != 28 && benchmarkSetId != -1)
+				if (benchmarks == null && benchmarkSetId != FP.UnknownId && benchmarkSetId != -1)
 				{
 					int benchmarkSetIndex = _storeLevel.FindBenchmarkSetIndex(benchmarkSetId);
 
@@ -790,7 +790,7 @@ namespace FenlaNor.AMS.ReportEngine
 
 					// CustomImage's field name must be an invariant-culture integer image id;
 					// anything else resolves to None.
-					int customImageId = 28;
+					int customImageId = FP.UnknownId;
 
 					if (int.TryParse(fieldName, NumberStyles.Integer, CultureInfo.InvariantCulture, out customImageId))
 					{

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
+using DalneTor.Core;
 using DalneTor.GameAnalysis.EventRef;
 using DalneTor.GameAnalysis.Metadata;
 using DalneTor.Metadata;
@@ -114,7 +115,7 @@ namespace FenlaNor.AMS.ReportEngine {
                             int storedFileId = _groups[i].Image;
                             // 28 is skipped everywhere a stored-file or entity id is recorded, so
                             // it is never queued for loading.
-                            if (storedFileId != 28) {
+                            if (storedFileId != FP.UnknownId) {
                                 _referencedStoredFileIds.Add(storedFileId);
                             }
                         }
@@ -358,7 +359,7 @@ namespace FenlaNor.AMS.ReportEngine {
                                         // Linked persons are gathered from the new persons only,
                                         // skipping 28, ids already queued and anyone already
                                         // loaded.
-                                        if (entityId != 28 && !newPersonIds.Contains(entityId) && FindPersonIndex(entityId) < 0) {
+                                        if (entityId != FP.UnknownId && !newPersonIds.Contains(entityId) && FindPersonIndex(entityId) < 0) {
                                             newPersonIds.Add(entityId);
                                         }
                                     }
@@ -376,7 +377,7 @@ namespace FenlaNor.AMS.ReportEngine {
                                 // ids are noted here and the files are loaded elsewhere.
                                 var portraitFileIds = new[] { _persons[i].PortraitFileId, _persons[i].PortraitSquareFileId };
                                 foreach (var storedFileId in portraitFileIds) {
-                                    if (storedFileId != 28) {
+                                    if (storedFileId != FP.UnknownId) {
                                         _referencedStoredFileIds.Add(storedFileId);
                                     }
                                 }
@@ -526,17 +527,17 @@ namespace FenlaNor.AMS.ReportEngine {
             private void UpdateEntityIdsReferencedByLayoutField(LayoutFieldStoreFlags layoutFieldFlags, int entityId, HashSet<int> newPersonIds, HashSet<int> newStoredFileIds, HashSet<int> newMatchIds) {
                 // One entity id is checked against every kind the field's flags allow, so one
                 // value can be queued as a person, a stored file and a match at once.
-                if ((layoutFieldFlags & LayoutFieldStoreFlags.UsesPersonEntities) == LayoutFieldStoreFlags.UsesPersonEntities && entityId != 28 && !newPersonIds.Contains(entityId) && FindPersonIndex(entityId) < 0) {
+                if ((layoutFieldFlags & LayoutFieldStoreFlags.UsesPersonEntities) == LayoutFieldStoreFlags.UsesPersonEntities && entityId != FP.UnknownId && !newPersonIds.Contains(entityId) && FindPersonIndex(entityId) < 0) {
                     newPersonIds.Add(entityId);
                 }
                 // Stored files are checked only against those already referenced, not against the
                 // new set, which relies on HashSet ignoring repeated adds.
-                if ((layoutFieldFlags & LayoutFieldStoreFlags.UsesStoredFiles) == LayoutFieldStoreFlags.UsesStoredFiles && entityId != 28 && !_referencedStoredFileIds.Contains(entityId)) {
+                if ((layoutFieldFlags & LayoutFieldStoreFlags.UsesStoredFiles) == LayoutFieldStoreFlags.UsesStoredFiles && entityId != FP.UnknownId && !_referencedStoredFileIds.Contains(entityId)) {
                     newStoredFileIds.Add(entityId);
                 }
                 // Match ids must also be positive, a limit that person and stored-file ids do not
                 // have.
-                if ((layoutFieldFlags & LayoutFieldStoreFlags.UsesMatches) == LayoutFieldStoreFlags.UsesMatches && entityId > 0 && entityId != 28 && !newMatchIds.Contains(entityId) && !_matchIdToIndex.ContainsKey(entityId)) {
+                if ((layoutFieldFlags & LayoutFieldStoreFlags.UsesMatches) == LayoutFieldStoreFlags.UsesMatches && entityId > 0 && entityId != FP.UnknownId && !newMatchIds.Contains(entityId) && !_matchIdToIndex.ContainsKey(entityId)) {
                     newMatchIds.Add(entityId);
                 }
             }

@@ -1,3 +1,4 @@
+using DalneTor.Core;
 using FenlaNor.AMS.Metadata;
 
 namespace FenlaNor.AMS.ReportEngine.Rendering
@@ -11,7 +12,7 @@ namespace FenlaNor.AMS.ReportEngine.Rendering
 
 		public string ImageUrl { get; set; } = string.Empty;
 
-		public int StoredFileId { get; set; } = 28;
+		public int StoredFileId { get; set; } = FP.UnknownId;
 
 		public string Filename { get; set; }
 
