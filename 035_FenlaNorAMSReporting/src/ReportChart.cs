@@ -1,6 +1,7 @@
 namespace FenlaNor.AMS.Reporting {
     #region Using Directives
 
+    using DalneTor.Core;
     using FenlaNor.AMS.Expressions;
     using System;
     using System.Collections.Generic;
@@ -522,7 +523,7 @@ namespace FenlaNor.AMS.Reporting {
                         int benchmarkSetId = OverlayBenchmarkStrips[i].BenchmarkSet;
                         // IndexOf makes this a linear scan per id, which keeps the list free of
                         // duplicates.
-                        if (benchmarkSetId != 28 && benchmarkSetIds.IndexOf(benchmarkSetId) < 0) {
+                        if (benchmarkSetId != FP.UnknownId && benchmarkSetIds.IndexOf(benchmarkSetId) < 0) {
                             benchmarkSetIds.Add(benchmarkSetId);
                         }
                     }
@@ -532,7 +533,7 @@ namespace FenlaNor.AMS.Reporting {
                 for (int i = 0; i < Series.Length; ++i) {
                     if (Series[i] != null) {
                         int benchmarkSetId = Series[i].BenchmarkSet;
-                        if (benchmarkSetId != 28 && benchmarkSetIds.IndexOf(benchmarkSetId) < 0) {
+                        if (benchmarkSetId != FP.UnknownId && benchmarkSetIds.IndexOf(benchmarkSetId) < 0) {
                             benchmarkSetIds.Add(benchmarkSetId);
                         }
                     }

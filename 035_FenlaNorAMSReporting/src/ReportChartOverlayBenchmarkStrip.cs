@@ -1,6 +1,7 @@
 using System;
 using System.Globalization;
 using System.Xml;
+using DalneTor.Core;
 using FenlaNor.AMS.Expressions;
 
 namespace FenlaNor.AMS.Reporting
@@ -30,7 +31,7 @@ namespace FenlaNor.AMS.Reporting
         /// <summary>
         /// The benchmark set to use to generate data for this strip 
         /// </summary>
-        public int BenchmarkSet = 28;
+        public int BenchmarkSet = FP.UnknownId;
         /// <summary>
         /// The fillMode
         /// </summary>

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Xml;
+using DalneTor.Core;
 
 namespace FenlaNor.AMS.Reporting
 {
@@ -17,7 +18,7 @@ namespace FenlaNor.AMS.Reporting
         public string ValueFormatString;
         public string CustomLabelTextPattern;
         public string CustomLegendTextPattern;
-        public int BenchmarkSet = 28;
+        public int BenchmarkSet = FP.UnknownId;
         public ReportChartPoint[] Points;
         public ReportChartSeriesArgumentScaleType ArgumentScaleType;
         public ReportChartSeriesArgumentScaleType ValueScaleType;
@@ -168,7 +169,7 @@ namespace FenlaNor.AMS.Reporting
             // The value scale defaults to Numerical, while the argument scale defaults to
             // Unspecified. WriteXml compares against these same two values.
             this.ValueScaleType = ReportChartSeriesArgumentScaleType.Numerical;
-            this.BenchmarkSet = 28;
+            this.BenchmarkSet = FP.UnknownId;
             // HideMarkers comes from the caller rather than a constant, so a missing attribute
             // inherits the chart-level setting.
             this.HideMarkers = defaultHideMarkers;
@@ -629,7 +630,7 @@ namespace FenlaNor.AMS.Reporting
             if (this.ValueScaleType != ReportChartSeriesArgumentScaleType.Numerical)
                 writer.WriteAttributeString(_attributeValueScaleType, ReportChartSeries.ArgumentScaleTypeToString(this.ValueScaleType));
 
-            if (this.BenchmarkSet != 28)
+            if (this.BenchmarkSet != FP.UnknownId)
                 writer.WriteAttributeString(_attributeValueBenchmarkSet, this.BenchmarkSet.ToString(formatProvider));
 
             if (this.TrendNumberOfPoints != 1)

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Xml;
+using DalneTor.Core;
 
 namespace FenlaNor.AMS.Reporting
 {
@@ -550,7 +551,7 @@ namespace FenlaNor.AMS.Reporting
 					if (this.OverlayBenchmarkStrips[index] != null)
 					{
 						int bmSetId = this.OverlayBenchmarkStrips[index].BenchmarkSet;
-						if (bmSetId != 28 && benchmarkSetIds.IndexOf(bmSetId) < 0)
+						if (bmSetId != FP.UnknownId && benchmarkSetIds.IndexOf(bmSetId) < 0)
 							benchmarkSetIds.Add(bmSetId);
 					}
 				}
@@ -690,7 +691,7 @@ namespace FenlaNor.AMS.Reporting
 		/// 28 is the default for new strips, and GetReferences skips it. Strips read from XML start
 		/// at 0 instead.
 		/// </summary>
-		public int BenchmarkSet = 28;
+		public int BenchmarkSet = FP.UnknownId;
 		public ReportExpression Name;
 
 		#endregion // Members
