@@ -67,7 +67,7 @@ namespace FenlaNor.AMS.SC
 					// TagList holds '~'-separated integer ids. Empty segments are dropped, so
 					// "3~~7" gives [3, 7], but any non-numeric segment makes Convert.ToInt32
 					// throw.
-					return AssignEntitiesToSCSession(dataAccess, store, userId, firstTargetSession.DateSession, firstTargetSession.DateSessionEnd, entityIds, entityTypes, 28, firstTargetSession.PersonSessionId, firstTargetSession.Name, firstTargetSession.Description, firstTargetSession.Distance, firstTargetSession.TimeMinutes, 0, firstTargetSession.ProgramType, includeExercises: true, firstTargetSession.PredictedRPE, 28, (from x in firstTargetSession.TagList.Split(new char[1] { '~' }, StringSplitOptions.RemoveEmptyEntries)
+					return AssignEntitiesToSCSession(dataAccess, store, userId, firstTargetSession.DateSession, firstTargetSession.DateSessionEnd, entityIds, entityTypes, FP.UnknownId, firstTargetSession.PersonSessionId, firstTargetSession.Name, firstTargetSession.Description, firstTargetSession.Distance, firstTargetSession.TimeMinutes, 0, firstTargetSession.ProgramType, includeExercises: true, firstTargetSession.PredictedRPE, FP.UnknownId, (from x in firstTargetSession.TagList.Split(new char[1] { '~' }, StringSplitOptions.RemoveEmptyEntries)
 						select Convert.ToInt32(x)).ToArray(), firstTargetSession.Location, recurrenceEnabled: true, targetBatch.RecurrencePattern, targetBatch.RecurrenceRecurEvery, targetBatch.RecurrenceCount, firstTargetSession.PlannedBalls, firstTargetSession.ConsultationId, firstTargetSession.LocationId, (targetBatch.RecurrenceDays != RecurrenceDays.None) ? GetDaysOfWeek(targetBatch.RecurrenceDays) : null, targetBatch.RecurrenceEndType, targetBatch.RecurrenceEndDate, firstTargetSession.SurfaceId, targetBatch.BatchId, firstTargetSession.ActualRPE2, firstTargetSession.IsComplete, firstTargetSession.IsNotComplete, sessionFields, isWeekly: false);
 				}
 			}
@@ -127,7 +127,7 @@ namespace FenlaNor.AMS.SC
 						obj.EntityType = num5;
 						obj.CalendarItemType = firstTargetSession.CalendarItemType;
 						obj.DateSession = firstTargetSession.DateSession;
-						obj.PersonWeekId = 28;
+						obj.PersonWeekId = FP.UnknownId;
 						obj.Description = firstTargetSession.Description;
 						obj.Distance = firstTargetSession.Distance;
 						obj.Name = firstTargetSession.Name.Trim();
@@ -297,7 +297,7 @@ namespace FenlaNor.AMS.SC
 						// Tags tied to an exercise are keyed by exercise id. Others are keyed by
 						// their upper-cased name, and an empty name is ignored. For either key,
 						// the first tag that resolves wins.
-						if (sCOneRMTag.ExerciseId != 28)
+						if (sCOneRMTag.ExerciseId != FP.UnknownId)
 						{
 							if (!dictionary3.ContainsKey(sCOneRMTag.ExerciseId))
 							{

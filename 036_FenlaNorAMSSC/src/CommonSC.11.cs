@@ -1,3 +1,4 @@
+using DalneTor.Core;
 using FenlaNor.AMS.AMSData;
 using FenlaNor.AMS.Metadata;
 using System;
@@ -365,7 +366,7 @@ namespace FenlaNor.AMS.SC
                 personIds,
                 groupCalendarIds,
                 tournamentIds
-                    .Select(x => new TournamentAssignment(x, 28, 0))
+                    .Select(x => new TournamentAssignment(x, FP.UnknownId, 0))
                     .ToArray());
         }
 

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using FenlaNor.AMS.Metadata;
+using DalneTor.Core;
 using DalneTor.Metadata;
 
 namespace FenlaNor.AMS.SC
@@ -564,7 +565,7 @@ namespace FenlaNor.AMS.SC
             {
                 #region Integers
                 case SCExerciseFieldType.ExerciseLinkId:
-                    return 28;
+                    return FP.UnknownId;
                 case SCExerciseFieldType.Sets:
                 case SCExerciseFieldType.RecoveryTime:
                 case SCExerciseFieldType.Tempo:

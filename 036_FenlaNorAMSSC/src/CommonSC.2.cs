@@ -227,7 +227,7 @@ namespace FenlaNor.AMS.SC
 		{
             // An exerciseId of 28 creates a new exercise with a freshly numbered id. Any other id
             // loads and overwrites the existing exercise.
-            bool isNew = (exerciseId == 28);
+            bool isNew = (exerciseId == FP.UnknownId);
 			DateTime now = DateTime.UtcNow;
             SCExercise exercise = new SCExercise();
             if(isNew)
@@ -412,7 +412,7 @@ namespace FenlaNor.AMS.SC
 
 			// A cloneFromProgramId of 28 means nothing is copied. Any other value copies the
 			// source program's weeks even when the source program row itself is not found.
-			if (cloneFromProgramId != 28)
+			if (cloneFromProgramId != FP.UnknownId)
 			{
 				//we need weeks, sessions and elements
 				SCProgram fromProgram = new SCProgram();
@@ -428,15 +428,15 @@ namespace FenlaNor.AMS.SC
 					{
 						program.Description = fromProgram.Description;
 					}
-					if (program.RegionId == 28)
+					if (program.RegionId == FP.UnknownId)
 					{
 						program.RegionId = fromProgram.RegionId;
 					}
-					if (program.ProgramType == 28)
+					if (program.ProgramType == FP.UnknownId)
 					{
 						program.ProgramType = fromProgram.ProgramType;
                     }
-                    if (program.LevelId == 28)
+                    if (program.LevelId == FP.UnknownId)
                     {
                         program.LevelId = fromProgram.LevelId;
                     }

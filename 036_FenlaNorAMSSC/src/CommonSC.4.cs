@@ -1,5 +1,6 @@
 namespace FenlaNor.AMS.SC
 {
+    using DalneTor.Core;
     using FenlaNor.AMS.AMSData;
     using FenlaNor.AMS.Metadata;
     using System;
@@ -425,7 +426,7 @@ namespace FenlaNor.AMS.SC
                     string exerciseName = targetField.Name.ToUpper();
                     // Any ExerciseId other than 28 is looked up by id only. An id of 28 is looked
                     // up by name, and only when the name is not empty.
-                    if (targetField.ExerciseId != 28)
+                    if (targetField.ExerciseId != FP.UnknownId)
                         personal.ExerciseIdDictionary.TryGetValue(targetField.ExerciseId, out fieldLookup);
                     else if (!string.IsNullOrEmpty(exerciseName))
                         personal.FreeTextDictionary.TryGetValue(exerciseName, out fieldLookup);

@@ -1,3 +1,4 @@
+using DalneTor.Core;
 using FenlaNor.AMS.AMSData;
 using FenlaNor.AMS.Metadata;
 using System;
@@ -201,7 +202,7 @@ namespace FenlaNor.AMS.SC
 			if (!SCProgramOrm.Find (scProgram = new SCProgram (), ((ISupportIOrm)dataAccess).Orm, programId, false))
 				scProgram = null;
 			// Sessions are copied only when includeSessions is true and cloneFromWeekId is not 28.
-			if (cloneFromWeekId != 28 && includeSessions) {
+			if (cloneFromWeekId != FP.UnknownId && includeSessions) {
 				SCSession[] scSessionsForWeek1 = dataAccess.GetSCSessionsForWeek (cloneFromWeekId);
 				if (((IList<SCSession>)scSessionsForWeek1).Count > 0) {
 					SCSessionElement[][] scSessionElementArray = new SCSessionElement[((IEnumerable<SCSession>)scSessionsForWeek1).Count<SCSession> ()][];

@@ -24,7 +24,7 @@ namespace FenlaNor.AMS.SC
 
             // Only a sessionId other than 28 is looked up. If the lookup fails, session stays null
             // and elements stays empty.
-            if (sessionId != 28)
+            if (sessionId != FP.UnknownId)
             {
                 session = new SCSession();
                 if (!SCSessionOrm.Find(session, dataAccess.Orm, sessionId))
@@ -39,7 +39,7 @@ namespace FenlaNor.AMS.SC
 
             // Likewise for personSessionId. When it is not found, the exercise list and field
             // dictionary stay empty rather than null.
-            if (personSessionId != 28)
+            if (personSessionId != FP.UnknownId)
             {
                 personSession = new SCPersonSession();
                 if (!SCPersonSessionOrm.Find(personSession, dataAccess.Orm, personSessionId))
@@ -71,7 +71,7 @@ namespace FenlaNor.AMS.SC
                 // Only a batchId of 28 creates a new batch with a fresh id and creator stamp. Any
                 // other value loads the stored batch, and the recurrence settings are then
                 // overwritten.
-                if (batchId == 28)
+                if (batchId == FP.UnknownId)
                 {
                     batchId = dataAccess.GetNextNumber(AutoNumberType.SCPersonSessionBatch, 1);
                     batch.BatchId = batchId;
@@ -567,7 +567,7 @@ namespace FenlaNor.AMS.SC
 					RecurrenceEndType.Count,
 					DalneTor.Core.FP.UnknownDate,
                     surfaceId,
-					28,
+					FP.UnknownId,
 					actualRPE2CodeId,
 					isComplete,
 					isNotComplete,

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using DalneTor.Core;
 using FenlaNor.AMS.AMSData;
 using FenlaNor.AMS.Metadata;
 
@@ -137,7 +138,7 @@ public static partial class CommonSC
 
 			// Passing 28 as the group id makes DeleteSCPersonSessions skip the empty-group
 			// cleanup.
-			DeleteSCPersonSessions(dataAccess, store, userId, personSessionIds, 28);
+			DeleteSCPersonSessions(dataAccess, store, userId, personSessionIds, FP.UnknownId);
 		}
 	}
 
@@ -340,7 +341,7 @@ public static partial class CommonSC
 		SCPersonSessionOrm.DeleteAll(dataAccess.Orm, personSessions);
 
 		// Group id 28 is never checked or deleted here.
-		if (sessionGroupId != 28)
+		if (sessionGroupId != FP.UnknownId)
 		{
 			// The group is deleted only when it has no sessions left after the deletes above.
 			if (dataAccess.GetPersonSessionsForSessionGroup(sessionGroupId).Length == 0)

@@ -187,11 +187,11 @@ namespace FenlaNor.AMS.SC
       {
 
 
-        if (scType.HasLocationEntity && locationID == 28)
+        if (scType.HasLocationEntity && locationID == FP.UnknownId)
           validationErrors.Add("A " + store.CalendarLocationText.ToLower() + " was not selected");
-        if (scType.HasSurface && surfaceId == 28)
+        if (scType.HasSurface && surfaceId == FP.UnknownId)
           validationErrors.Add("Surface was not selected");
-        if (scType.IsPredictedRPERequired && personSession.PredictedRPE == 28)
+        if (scType.IsPredictedRPERequired && personSession.PredictedRPE == FP.UnknownId)
           validationErrors.Add("SCType '" + scType.Name + "' requires the predicted RPE to be set");
         // The actual-duration rule applies only when the site parameter is on and the type shows
         // load.
@@ -220,7 +220,7 @@ namespace FenlaNor.AMS.SC
       bool isCompleteError = scType != null && scType.IsCompleteRequiredIfExerciseIsComplete && !isComplete;
       // Both checks below repeat the scType null test because the type-specific block above is
       // skipped for a null type.
-      bool actualRpeError = scType != null && scType.ActualRPERequiredIfExerciseIsComplete && !scType.HideLoad && (actualRPE == 0 || actualRPE == 28);
+      bool actualRpeError = scType != null && scType.ActualRPERequiredIfExerciseIsComplete && !scType.HideLoad && (actualRPE == 0 || actualRPE == FP.UnknownId);
       bool actualTimeMinError = scType != null && scType.ActualTimeMinutesRequiredIfExerciseIsComplete && !scType.HideLoad && actualTimeMinutes == 0;
 
       // The three exercise-related errors are reported only when allFields is non-null and at

@@ -1,3 +1,5 @@
+using DalneTor.Core;
+
 namespace FenlaNor.AMS.SC
 {
     public sealed class TournamentAssignment
@@ -16,8 +18,8 @@ namespace FenlaNor.AMS.SC
         /// </summary>
         public TournamentAssignment()
         {
-            TournamentId = 28;
-            RPE = 28;
+            TournamentId = FP.UnknownId;
+            RPE = FP.UnknownId;
         }
 
         /// <summary>
