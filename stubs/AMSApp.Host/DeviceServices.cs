@@ -18,6 +18,7 @@ using AMSApp.DataAccess;
 using AMSApp.Helpers;
 using AMSApp.Platform.Interfaces;
 using AMSApp.ViewModels;
+using DalneTor.Core;
 using FenlaNor.AMS.AMSData;
 using FenlaNor.AMS.App;
 using FenlaNor.AMS.Metadata;
@@ -319,8 +320,8 @@ namespace AMSApp.Host
         public HostNotificationStore(MainThread main)
         {
             _main = main;
-            SiteId = 28;
-            RoleMembershipId = 28;
+            SiteId = FP.UnknownId;
+            RoleMembershipId = FP.UnknownId;
         }
 
         public int SiteId { get; set; }
