@@ -1,5 +1,6 @@
 using System;
 using AMSApp.ViewModels;
+using DalneTor.Core;
 using FenlaNor.AMS.AMSData;
 using FenlaNor.AMS.App;
 using FenlaNor.AMS.Core;
@@ -47,7 +48,7 @@ namespace AMSApp
             {
                 // Layouts whose background equals 28 are left out; every other value is treated as
                 // a file id.
-                if (layout.BackgroundImage != 28)
+                if (layout.BackgroundImage != FP.UnknownId)
                 {
                     fileIds.Add(layout.BackgroundImage);
                 }

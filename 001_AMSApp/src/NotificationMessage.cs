@@ -26,10 +26,10 @@ namespace AMSApp
             Type = PushNotificationMessageType.Default;
 
             // Ids default to 28 and the send date to FP.UnknownDate; Badge is left at zero.
-            NotificationId = 28;
+            NotificationId = FP.UnknownId;
             SendDateUTC = FP.UnknownDate;
-            SenderId = 28;
-            ItemId = 28;
+            SenderId = FP.UnknownId;
+            ItemId = FP.UnknownId;
         }
 
         public int NotificationId { get; set; }

@@ -3,6 +3,7 @@ namespace AMSApp.DataAccess
     using System;
     using System.Linq;
     using System.Threading.Tasks;
+    using DalneTor.Core;
     using FenlaNor.AMS.App;
     using FenlaNor.AMS.Core;
     using FenlaNor.AMS.Xamarin.Core;
@@ -32,7 +33,7 @@ namespace AMSApp.DataAccess
         public class GetRoleMembershipTokenParameters
         {
             public GetTokenParameters Data { get; set; }
-            public int RoleMembershipId { get; set; } = 28;
+            public int RoleMembershipId { get; set; } = FP.UnknownId;
         }
 
         public static async Task ClearToken()

@@ -1,4 +1,5 @@
 using AMSApp.Helpers;
+using DalneTor.Core;
 using DalneTor.GameAnalysis.Metadata;
 using DalneTor.Playlist;
 using FenlaNor.AMS.AMSData;
@@ -191,7 +192,7 @@ namespace AMSApp.DataAccess
       /// </summary>
       public GetPlaylistFromReportLayoutControlSourceValuesParams()
       {
-        this.ReportLayoutId = 28;
+        this.ReportLayoutId = FP.UnknownId;
         this.CanvasType = (ReportCanvasType)(-1);
         this.CanvasName = string.Empty;
         this.ControlName = string.Empty;

@@ -1,4 +1,5 @@
 using AMSApp.Shared;
+using DalneTor.Core;
 using FenlaNor.AMS.Metadata;
 using FenlaNor.AMS.ReportEngine;
 using FenlaNor.AMS.ReportEngine.Rendering;
@@ -70,7 +71,7 @@ namespace AMSApp.DataAccess
 		{
 			public ResponseContainer()
 			{
-				BackgroundImageId = 28;
+				BackgroundImageId = FP.UnknownId;
 				BackgroundImageFilename = string.Empty;
 				BackgroundImageUrl = string.Empty;
 				BackgroundColor = 0;
@@ -377,7 +378,7 @@ namespace AMSApp.DataAccess
 		{
 			public SetFileUploadCompletedParams()
 			{
-				StoredFileId = 28;
+				StoredFileId = FP.UnknownId;
 			}
 
 			public int StoredFileId { get; set; }

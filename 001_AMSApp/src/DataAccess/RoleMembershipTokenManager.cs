@@ -2,13 +2,14 @@ namespace AMSApp.DataAccess
 {
     using System;
     using System.Threading.Tasks;
+    using DalneTor.Core;
     using FenlaNor.AMS.Core;
 
     public static class RoleMembershipTokenManager
     {
         private static DateTime _validUntil = DateTime.MinValue;
         private const int _timeoutMins = 1;
-        private static int _roleMembershipId = 28;
+        private static int _roleMembershipId = FP.UnknownId;
         private static AuthenticationServiceClient.GetRolemembershipTokenResponse _roleMembershipToken;
         private static string _siteUrl;
 
@@ -31,7 +32,7 @@ namespace AMSApp.DataAccess
                     {
                         _validUntil = DateTime.MinValue;
                         _siteUrl = string.Empty;
-                        _roleMembershipId = 28;
+                        _roleMembershipId = FP.UnknownId;
                     }
                     else
                     {

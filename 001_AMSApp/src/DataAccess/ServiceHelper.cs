@@ -5,6 +5,7 @@ namespace AMSApp.DataAccess
     using System.Net.Http;
     using System.Net.Http.Headers;
     using System.Threading.Tasks;
+    using DalneTor.Core;
     using FenlaNor.AMS.App;
     using FenlaNor.AMS.Core;
     using FenlaNor.AMS.Metadata;
@@ -154,7 +155,7 @@ namespace AMSApp.DataAccess
 
         private static string GetStoredFileNameViaDictionary(int storedFileId)
         {
-            return storedFileId == 28
+            return storedFileId == FP.UnknownId
                 ? string.Empty
                 : StoredFileHelper.GetStoredFileName(storedFileId);
         }

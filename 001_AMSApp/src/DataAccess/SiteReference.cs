@@ -1,3 +1,5 @@
+using DalneTor.Core;
+
 namespace AMSApp.DataAccess
 {
     public class SiteReference
@@ -11,7 +13,7 @@ namespace AMSApp.DataAccess
         {
             Description = string.Empty;
             Name = string.Empty;
-            SiteReferenceId = 28;
+            SiteReferenceId = FP.UnknownId;
         }
     }
 }

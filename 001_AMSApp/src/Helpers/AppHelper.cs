@@ -998,7 +998,7 @@ namespace AMSApp.Helpers
         /// </summary>
         private static void ClearSettings(PreferencesHelper preferences)
         {
-            preferences.SetStoredSiteInfo(28, string.Empty, string.Empty, 28);
+            preferences.SetStoredSiteInfo(FP.UnknownId, string.Empty, string.Empty, FP.UnknownId);
             preferences.SetRefreshToken(string.Empty);
             preferences.SetHash(string.Empty);
             preferences.SetTenantId(string.Empty);
@@ -1021,7 +1021,7 @@ namespace AMSApp.Helpers
                 using (IAppDataAccess dal = container.OpenDAL())
                 {
                     //New notification
-                    if (msg.NotificationId != 28)
+                    if (msg.NotificationId != FP.UnknownId)
                     {
                         if(!NotificationOrm.Find(
                                 new Notification(),

@@ -3,6 +3,7 @@ using System.Globalization;
 using System.Linq;
 using System.Threading.Tasks;
 using AMSApp.ViewModels;
+using DalneTor.Core;
 using FenlaNor.AMS.App;
 using FenlaNor.AMS.AMSData;
 using FenlaNor.AMS.DataAccess;
@@ -27,7 +28,7 @@ namespace AMSApp.Helpers
         public IList<StoredFile> GetStoredFiles(IDataAccess dal)
         {
             var iconIds = dal.GetAssessmentLayoutsWithWizards()
-                .Where(x => x.IsVisibleOnAssessmentsMenu && x.IconImage != 28)
+                .Where(x => x.IsVisibleOnAssessmentsMenu && x.IconImage != FP.UnknownId)
                 .Select(x => x.IconImage)
                 .Distinct()
                 .ToList();

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using AMSApp.ViewModels;
+using DalneTor.Core;
 using FenlaNor.AMS.AMSData;
 using FenlaNor.AMS.App;
 using FenlaNor.AMS.Core;
@@ -105,7 +106,7 @@ namespace AMSApp.Helpers
             using (IGADataAccess gaDataAccess = DALContainer.OpenGADataAccess())
             {
                 IList<string> errors = LayoutHelper.AssessmentValidateMulti(dal, gaDataAccess, DALContainer.UserContext, Layout, saveAction, new[] { _personId }, _testDate, _entityDictionary,
-                    GetAssessmentFields(), LayoutFields, CreatorId, ExpressionExtraFunctions.Instance, _assessment != null ? _assessment.TestId : 28, DateCreatedUTC, DateModifiedUTC, _personId, GetSport(dal), Files);
+                    GetAssessmentFields(), LayoutFields, CreatorId, ExpressionExtraFunctions.Instance, _assessment != null ? _assessment.TestId : FP.UnknownId, DateCreatedUTC, DateModifiedUTC, _personId, GetSport(dal), Files);
                 return Task.FromResult(errors);
             }
         }

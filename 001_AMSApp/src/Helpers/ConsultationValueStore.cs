@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using AMSApp.ViewModels;
+using DalneTor.Core;
 using FenlaNor.AMS.AMSData;
 using FenlaNor.AMS.App;
 using FenlaNor.AMS.Core;
@@ -171,7 +172,7 @@ namespace AMSApp.Helpers
                 if (_isNew && _hasConsultation)
                 {
                     _consultation.ConsultationId = dal.GetNextNumber(AutoNumberType.Consultation, 1);
-                    _consultation.MedicalEventId = _hasMedicalEvent ? _medicalEvent.MedicalEventId : 28;
+                    _consultation.MedicalEventId = _hasMedicalEvent ? _medicalEvent.MedicalEventId : FP.UnknownId;
                     _consultation.DateCreated = now;
                 }
                 if (_hasConsultation)

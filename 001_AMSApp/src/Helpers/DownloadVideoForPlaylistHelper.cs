@@ -6,6 +6,7 @@ using System.Threading.Tasks;
 using FenlaNor.AMS.App;
 using AMSApp.ViewModels;
 using AMSApp.Helpers.Checkable;
+using DalneTor.Core;
 using DalneTor.Playlist;
 using FenlaNor.AMS.Metadata;
 using DalneTor.GameAnalysis.Metadata;
@@ -128,7 +129,7 @@ namespace AMSApp.Helpers
 
                         // Rows with this MatchId skip the match-video lookup and fall back to
                         // matching angles by file name below.
-                        if (set.MatchId != 28) {
+                        if (set.MatchId != FP.UnknownId) {
 
                             if (matchVideosByMatch.TryGetValue(set.MatchId, out var matchVideosForThisMatch)) {
                                 var matchVideosForThisMatchByAngle = matchVideosForThisMatch.Where(z => z.Angle == FileHelper.GetAngleIdForMatchVideo(set.Angle)).ToList();

@@ -1,3 +1,4 @@
+using DalneTor.Core;
 using FenlaNor.AMS.AMSData;
 using FenlaNor.AMS.AMSData.DataAccess;
 using FenlaNor.AMS.App;
@@ -55,7 +56,7 @@ namespace AMSApp.Helpers
             {
                 // An image value of 28 gives no URL. Any other value is turned into a stored-file
                 // path.
-                if (groupCalendar.Image != 28)
+                if (groupCalendar.Image != FP.UnknownId)
                 {
                     imageUrl = StoredFileHelper.GetStoredFileFullPath(siteId, StoredFileHelper.GetStoredFileName(groupCalendar.Image));
                 }

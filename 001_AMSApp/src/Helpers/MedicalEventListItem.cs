@@ -1,3 +1,4 @@
+using DalneTor.Core;
 using FenlaNor.AMS.AMSData;
 using FenlaNor.AMS.App;
 using FenlaNor.AMS.Layouts;
@@ -45,7 +46,7 @@ namespace AMSApp.Helpers
         /// With no person, the stored file id 28 is used instead of a portrait id, so the resolver
         /// still gets a value.
         /// </summary>
-        public string ImageUrl => _resolver.GetImagePathFromStoredFileId(_person?.PortraitSquareFileId ?? 28);
+        public string ImageUrl => _resolver.GetImagePathFromStoredFileId(_person?.PortraitSquareFileId ?? FP.UnknownId);
         /// <summary>
         /// Short date pattern of the current culture.
         /// </summary>

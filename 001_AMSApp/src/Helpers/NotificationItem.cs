@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
+using DalneTor.Core;
 using FenlaNor.AMS.Metadata;
 using System.Xml.Serialization;
 using AMSApp.ViewModels;
@@ -69,7 +70,7 @@ namespace AMSApp.Helpers
                 if (first != null)
                 {
                     var key = AllNotificationsListViewModel.GetThreadIdPersonIdKey(_meId, first); 
-                    if (key.Item1 == 28 && key.Item2 == -1)
+                    if (key.Item1 == FP.UnknownId && key.Item2 == -1)
                     {
                         return "AMS: " + Notification.GetNotificationTypeDescription((FenlaNor.AMS.Metadata.NotificationType)first.Type, string.Empty, _store);
                   }

@@ -3,6 +3,7 @@ using System.Runtime.CompilerServices;
 using System.ComponentModel;
 using FenlaNor.AMS.App;
 using FenlaNor.AMS.Xamarin.Core;
+using DalneTor.Core;
 using DalneTor.Utilities;
 using System.Collections.Concurrent;
 using DalneTor.GameAnalysis.MatchView;
@@ -11,7 +12,7 @@ namespace AMSApp.Helpers
 {
     public class Playlist : INotifyPropertyChanged
     {
-        public int StoredFileId { get; set; } = 28;
+        public int StoredFileId { get; set; } = FP.UnknownId;
         public string Name { get; set; } = string.Empty;
         
         /// <summary>

@@ -50,7 +50,7 @@ namespace AMSApp.Helpers
             foreach (Layout layout in layouts)
                 if (layoutIdToLayoutPermission.TryGetValue(layout.LayoutId, out LayoutPermission layoutPermission))
                     if (layoutRole2RoleAccess.TryGetValue(layout.LayoutId, out List<LayoutRole2RoleAccess> access))
-                        if (LayoutDataAccess.GetCanAccessLayout(userContext.User, userContext.Role, accessibleRegionIds, personId, personRoleIds, regionIds, pageAction, layout.LayoutId, access, layoutPermission, 28, layoutType))
+                        if (LayoutDataAccess.GetCanAccessLayout(userContext.User, userContext.Role, accessibleRegionIds, personId, personRoleIds, regionIds, pageAction, layout.LayoutId, access, layoutPermission, FP.UnknownId, layoutType))
                             returnValue.Add(layout);
 
             return returnValue;

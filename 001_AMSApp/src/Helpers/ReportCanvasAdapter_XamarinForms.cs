@@ -22,7 +22,7 @@ namespace AMSApp.Helpers
         /// </summary>
         public static void ApplyBackgroundImage(int storedFileId, ReportRendererParams rendererParams, IFPFileStorage fileStorage, ReportStoredFileCache reportStoredFileCache, Dictionary<int, List<FPImageView>> images, AbsoluteLayout panel, IList<FPImageView> canvasBackgroundImages, Aspect aspect, string imageUrl, string filename)
         {
-            if (storedFileId != 28)
+            if (storedFileId != FP.UnknownId)
             {
                 string source = string.Empty;
                 StoredFile backgroundImageStoredFile = rendererParams.StoredFileCache.ResolveStoredFile(storedFileId);

@@ -8,6 +8,7 @@ using AMSApp.Renderers;
 using AMSApp.ViewModels;
 using AMSApp.Converters;
 using AMSApp.Helpers.Reporting;
+using DalneTor.Core;
 using DevExpress.XamarinForms.Charts;
 using DevExpress.XamarinForms.DataGrid;
 using FenlaNor.AMS.App;
@@ -301,7 +302,7 @@ namespace AMSApp.Helpers
             {
                 fpImage.Source = ImageSource.FromFile(image.ImageUrl);
             }
-            else if (image.StoredFileId != 28)
+            else if (image.StoredFileId != FP.UnknownId)
             {
                 string path = string.Empty;
                 var imageStoredFile = rendererParams.StoredFileCache.ResolveStoredFile(image.StoredFileId);
@@ -640,7 +641,7 @@ namespace AMSApp.Helpers
                             // A stored-file id of 28 is skipped, just as in RenderImage. Other ids
                             // are looked up among the grid's images, and an image is shown only
                             // when its path is an absolute URI.
-                            if (typedStoredFileId != 28)
+                            if (typedStoredFileId != FP.UnknownId)
                             {
                                 var imageSource = grid.Images.FirstOrDefault(x => x.StoredFileId == typedStoredFileId);
 

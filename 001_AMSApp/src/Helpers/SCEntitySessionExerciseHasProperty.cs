@@ -3,6 +3,7 @@ using System.Runtime.CompilerServices;
 using System.ComponentModel;
 using AMSApp.ViewModels;
 using System.Linq;
+using DalneTor.Core;
 using FenlaNor.AMS.SC;
 using FenlaNor.AMS.Metadata;
 using FenlaNor.AMS.App;
@@ -58,7 +59,7 @@ namespace AMSApp.Helpers
         /// <summary>
         /// Exercise id 28 never gets a link, even when library viewing is allowed.
         /// </summary>
-        public bool HasLinkToExercise => _store.AssetId_App_CanViewExerciseLibrary && _sessionExercise.ExerciseId != 28;
+        public bool HasLinkToExercise => _store.AssetId_App_CanViewExerciseLibrary && _sessionExercise.ExerciseId != FP.UnknownId;
 
         /// <summary>
         /// Each ExerciseHasX getter is true when the exercise is null or has no column settings.

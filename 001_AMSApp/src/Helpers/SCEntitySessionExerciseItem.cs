@@ -1,3 +1,4 @@
+using DalneTor.Core;
 using FenlaNor.AMS.App;
 using FenlaNor.AMS.Metadata;
 using FenlaNor.AMS.SC;
@@ -37,8 +38,8 @@ namespace AMSApp.Helpers
         {
           // A null exercise falls back to the fixed id 28 in both places, keeping Fields and
           // Element in step.
-          CommonSC.SetIntegerValue(Element, Fields, 28, SCExerciseFieldType.ExerciseLinkId);
-          Element.ExerciseId = 28;
+          CommonSC.SetIntegerValue(Element, Fields, FP.UnknownId, SCExerciseFieldType.ExerciseLinkId);
+          Element.ExerciseId = FP.UnknownId;
 
         }
         else

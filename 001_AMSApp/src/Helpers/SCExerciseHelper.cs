@@ -1,3 +1,4 @@
+using DalneTor.Core;
 using FenlaNor.AMS.App;
 using FenlaNor.AMS.Metadata;
 using FenlaNor.AMS.SC;
@@ -20,7 +21,7 @@ namespace AMSApp.Helpers
             for(int i = 0; i < SCExercise.VideoCount; i++)
             {
                 var videoFileId = exercise.GetVideoIdByIndex(i);
-                if (videoFileId != 28)
+                if (videoFileId != FP.UnknownId)
                 {
                     list.Add(new SCExerciseMediaItem(videoFileId, exercise.GetVideoNameByIndex(i), SCExerciseMediaItemType.Video));
                 }
@@ -38,7 +39,7 @@ namespace AMSApp.Helpers
                 var imageFileId = exercise.GetImageIdByIndex(i);
                 // Slots with id 28 add no entry, so the list can be shorter than the image count
                 // or empty.
-                if (imageFileId != 28)
+                if (imageFileId != FP.UnknownId)
                 {
                     list.Add(new SCExerciseMediaItem(imageFileId, exercise.GetImageTextByIndex(i), SCExerciseMediaItemType.Image));
                 }
@@ -52,7 +53,7 @@ namespace AMSApp.Helpers
             var list = new List<SCExerciseMediaItem>();
 
             // Gives at most one thumbnail entry, or an empty list.
-            if (exercise.ThumbnailId != 28)
+            if (exercise.ThumbnailId != FP.UnknownId)
             {
                 list.Add(new SCExerciseMediaItem(exercise.ThumbnailId, string.Empty, SCExerciseMediaItemType.Thumbnail));
             }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using DalneTor.Core;
 using FenlaNor.AMS.Metadata;
 
 namespace AMSApp.Helpers
@@ -23,25 +24,25 @@ namespace AMSApp.Helpers
                 return;
 
             if (type.HideLoad)
-                personSession.PredictedRPE = 28;
+                personSession.PredictedRPE = FP.UnknownId;
             // Actual RPE is shown only with load shown and the site's actual RPE setting on.
             if (type.HideLoad || !store.PersonSessionsIncludeActualRPE)
             {
-                personSession.ActualRPE = 28;
-                personSession.ActualRPE2 = 28;
+                personSession.ActualRPE = FP.UnknownId;
+                personSession.ActualRPE2 = FP.UnknownId;
             }
             else if (!type.HasActualRPE2)
             {
-                personSession.ActualRPE2 = 28;
+                personSession.ActualRPE2 = FP.UnknownId;
             }
             if (!type.HasBallLoad)
                 personSession.PlannedBalls = 0;
             if (!type.HasLocationEntity)
-                personSession.LocationId = 28;
+                personSession.LocationId = FP.UnknownId;
             if (!type.HasLocationText)
                 personSession.Location = string.Empty;
             if (!type.HasSurface)
-                personSession.SurfaceId = 28;
+                personSession.SurfaceId = FP.UnknownId;
             if (!type.HasIsComplete)
                 personSession.IsComplete = false;
             if (!type.HasIsNotComplete)

@@ -1,4 +1,5 @@
 using AMSApp.Helpers.ListItems;
+using DalneTor.Core;
 using DalneTor.Data;
 using FenlaNor.AMS.AMSData;
 using FenlaNor.AMS.Xamarin.Forms;
@@ -58,7 +59,7 @@ namespace AMSApp.Renderers
                 else if (commentItem != null)
                 {
                     // Comment id 28 marks the comment that is still being written.
-                    dataTemplate = commentItem.Comment.Id == 28 ? NewComment : ExistingComment;
+                    dataTemplate = commentItem.Comment.Id == FP.UnknownId ? NewComment : ExistingComment;
                 }
 
                 // Checked after the others and overrides any template already chosen.

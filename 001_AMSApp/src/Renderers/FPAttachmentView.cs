@@ -1,3 +1,4 @@
+using DalneTor.Core;
 using FenlaNor.AMS.Xamarin.Core;
 using FenlaNor.AMS.Xamarin.Forms;
 using System.ComponentModel;
@@ -59,7 +60,7 @@ namespace AMSApp.Renderers
                 // Shows only the file name, not the full path; with no file, it shows the
                 // placeholder.
                 Button.Text = MediaFile == null ? NoFileChosenText : Path.GetFileName(MediaFile.Path);
-                CommandParameter = 28;
+                CommandParameter = FP.UnknownId;
             }
         }
     }

@@ -1,3 +1,4 @@
+using DalneTor.Core;
 using FenlaNor.AMS.App;
 using FenlaNor.AMS.Core;
 using FenlaNor.AMS.Metadata;
@@ -57,7 +58,7 @@ namespace AMSApp.Renderers
         /// </summary>
         private async void Image_TappedAsync(object sender, System.EventArgs e)
         {
-            var model = new InjuryCodeViewModel(ConsultationMedicalType.Unknown, 28, 28, InjuryCodes, this.BodyRegions, this.InjuryCategories);
+            var model = new InjuryCodeViewModel(ConsultationMedicalType.Unknown, FP.UnknownId, FP.UnknownId, InjuryCodes, this.BodyRegions, this.InjuryCategories);
             var page = new InjuryCodePage(model);
             model.NavigationManager = new NavigationManager(page);
             // Handlers are attached to the new model only; earlier models keep their subscriptions
@@ -73,7 +74,7 @@ namespace AMSApp.Renderers
 
         private async void Button_Clicked(object sender, System.EventArgs e)
         {
-            var model = new InjuryCodeViewModel(ConsultationMedicalType.Unknown, 28, 28, InjuryCodes, this.BodyRegions, this.InjuryCategories);
+            var model = new InjuryCodeViewModel(ConsultationMedicalType.Unknown, FP.UnknownId, FP.UnknownId, InjuryCodes, this.BodyRegions, this.InjuryCategories);
             var page = new InjuryCodePage(model);
             model.NavigationManager = new NavigationManager(page);
             model.ValueSelected += InjuryCodeViewModel_ValueSelected;
@@ -88,7 +89,7 @@ namespace AMSApp.Renderers
         /// </summary>
         private async void PickerButtonClicked(object check)
         {
-            var model = new InjuryCodeViewModel(ConsultationMedicalType.Unknown, 28, 28, InjuryCodes, this.BodyRegions, this.InjuryCategories);
+            var model = new InjuryCodeViewModel(ConsultationMedicalType.Unknown, FP.UnknownId, FP.UnknownId, InjuryCodes, this.BodyRegions, this.InjuryCategories);
             var page = new InjuryCodePage(model);
             model.NavigationManager = new NavigationManager(page);
 

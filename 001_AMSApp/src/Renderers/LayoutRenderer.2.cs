@@ -836,7 +836,7 @@ namespace AMSApp.Renderers
                         // When no list entry matches the stored id, the text is "Unknown (n)", for
                         // example "Unknown (41)". The value 28 is the exception and shows as an
                         // empty string, matching how UpdateValue clears it on save.
-                        value = v != null ? v : value2 == 28 ? string.Empty : "Unknown (" + value2.ToString() + ")";
+                        value = v != null ? v : value2 == FP.UnknownId ? string.Empty : "Unknown (" + value2.ToString() + ")";
                     }
                     break;
             }
@@ -985,7 +985,7 @@ namespace AMSApp.Renderers
                             // instead of storing it. This matches GetValueText, which shows 28 as
                             // an empty string rather than "Unknown (28)", so both directions treat
                             // it the same way.
-                            if (value.Int32Value == 28)
+                            if (value.Int32Value == FP.UnknownId)
                             {
                                 valueStore.ClearValue(layoutField.FieldId);
                             }

@@ -6,6 +6,7 @@ using Xamarin.Forms;
 using FFImageLoading.Forms;
 using AMSApp.Helpers;
 using AMSApp.ViewModels;
+using DalneTor.Core;
 using FenlaNor.AMS.App;
 using FenlaNor.AMS.AMSData;
 using FenlaNor.AMS.Core;
@@ -415,7 +416,7 @@ public partial class LayoutState
                         // is not a boxed int throws inside the click handler.
                         int fileId = (int)param;
                         // A file id of 28 opens nothing; every other id raises OpenFile.
-                        if (fileId != 28)
+                        if (fileId != FP.UnknownId)
                         {
                             handler.RaiseOpenFile(new TypedEventArgs<int>(fileId));
                         }
@@ -443,7 +444,7 @@ public partial class LayoutState
                     if (param != null)
                     {
                         int fileId = (int)param;
-                        if (fileId != 28)
+                        if (fileId != FP.UnknownId)
                         {
                             handler.RaiseOpenFile(new TypedEventArgs<int>(fileId));
                         }
@@ -544,7 +545,7 @@ public partial class LayoutState
             }
         }
         // The current layout id is set to 28 while no page is shown.
-        layoutViewModel.CurrentLayoutId = 28;
+        layoutViewModel.CurrentLayoutId = FP.UnknownId;
         LayoutFieldViewsDictionary = new Dictionary<int, LayoutFieldView>();
     }
 

@@ -38,7 +38,7 @@ namespace AMSApp.Renderers
 
                 // The value 28 clears the label without looking up a match; the constructor sets
                 // it, so the label stays empty until a match is picked.
-                if (_matchId == 28)
+                if (_matchId == FP.UnknownId)
                 {
                     Label.Text = string.Empty;
                     return;
@@ -118,7 +118,7 @@ namespace AMSApp.Renderers
             });
 
             // Must run after Label is created, since the setter writes Label.Text.
-            MatchId = 28;
+            MatchId = FP.UnknownId;
         }
 
         private void Model_PropertyChanged(object? sender, System.ComponentModel.PropertyChangedEventArgs e)

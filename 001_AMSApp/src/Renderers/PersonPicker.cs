@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using AMSApp.Helpers;
 using AMSApp.ViewModels;
+using DalneTor.Core;
 using FenlaNor.AMS.App;
 using FenlaNor.AMS.Metadata;
 using FenlaNor.AMS.Xamarin.Forms;
@@ -30,7 +31,7 @@ namespace AMSApp.Renderers
                 
 				// The value 28 is treated as "no person": the button text is emptied and no lookup
 				// is made.
-				if (_personId == 28) // unknown person item
+				if (_personId == FP.UnknownId) // unknown person item
 				{
 					MainButton.Text = string.Empty;
                     return;
@@ -76,7 +77,7 @@ namespace AMSApp.Renderers
 				FilterOptions = new PersonFilterOptions() { ShowMode = AssessmentDefaultShowMode.All },
 				AllowMultiSelect = false,
 				IsMultiSelectEnabled = false,
-				SelectedPersonIds = _personId == 28 ? new System.Collections.Generic.List<int>() : new System.Collections.Generic.List<int>() { _personId }
+				SelectedPersonIds = _personId == FP.UnknownId ? new System.Collections.Generic.List<int>() : new System.Collections.Generic.List<int>() { _personId }
 			});
 
 			// important: set modal true to load only in memory
@@ -99,20 +100,20 @@ namespace AMSApp.Renderers
 			ClearButton.Command = new Command(() =>
 			{
 				// Clearing raises PersonChanged even if nothing was selected before.
-				PersonId = 28;
+				PersonId = FP.UnknownId;
 				PersonChanged?.Invoke(this, new EventArgs());
 			});
 
 			// Starts empty; this runs after Model exists, because the setter returns before
 			// reading it only for the value 28.
-			PersonId = 28;
+			PersonId = FP.UnknownId;
 		}
 
 		private async void Model_SelectedPersonItemChanged(object sender, TypedEventArgs<System.Collections.Generic.IList<int>> e)
 		{
 			// Any selection other than exactly one id, including an empty one, falls back to the
 			// "no person" value 28.
-			PersonId = e.Item.Count == 1 ? e.Item[0] : 28;
+			PersonId = e.Item.Count == 1 ? e.Item[0] : FP.UnknownId;
             PersonChanged?.Invoke(this, new EventArgs());
 			// Closes the modal list pushed by the main button; assumes the picker still sits on a
 			// page.

@@ -1,3 +1,4 @@
+using DalneTor.Core;
 using FenlaNor.AMS.App;
 using FenlaNor.AMS.Metadata;
 using FenlaNor.AMS.ReportEngine;
@@ -10,7 +11,7 @@ namespace AMSApp.Renderers
     public class ReportRendererParams
     {
         public int BackgroundColor { get; set; } = 28;
-        public int BackgroundImageId { get; set; } = 28;
+        public int BackgroundImageId { get; set; } = FP.UnknownId;
         public string BackgroundImageFilename { get; set; } = string.Empty;
         public IFileHandler FileHandler { get; set; }
         public Aspect Aspect { get; set; } = Aspect.ThirtyTwoNine;

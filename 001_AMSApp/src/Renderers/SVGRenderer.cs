@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using DalneTor.Core;
 using FenlaNor.AMS.AMSData;
 using FenlaNor.AMS.Layouts;
 using Xamarin.Forms;
@@ -38,7 +39,7 @@ namespace AMSApp.Renderers
             BindableProperty.Create(nameof(Aspect), typeof(SvgAspect), typeof(SVGRenderer), SvgAspect.AspectFit, BindingMode.OneWay);
 
         public static readonly BindableProperty ValueProperty =
-            BindableProperty.Create(nameof(Value), typeof(int), typeof(SVGRenderer), 28, BindingMode.TwoWay,
+            BindableProperty.Create(nameof(Value), typeof(int), typeof(SVGRenderer), FP.UnknownId, BindingMode.TwoWay,
                 propertyChanged: (b, o, n) => ((SVGRenderer)b).Redraw());
 
         public static readonly BindableProperty IsCustomProperty =
@@ -95,7 +96,7 @@ namespace AMSApp.Renderers
         /// </summary>
         public void Click(SvgElement element)
         {
-            if (element.Value != 28)
+            if (element.Value != FP.UnknownId)
             {
                 Value = element.Value;
             }

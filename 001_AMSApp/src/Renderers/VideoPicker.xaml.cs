@@ -3,6 +3,7 @@ using System.Linq;
 using AMSApp.Helpers;
 using AMSApp.ViewModels;
 using AMSApp.Views;
+using DalneTor.Core;
 using FenlaNor.AMS.App;
 using FenlaNor.AMS.Metadata;
 using FenlaNor.AMS.Xamarin.Forms;
@@ -59,12 +60,12 @@ namespace AMSApp.Renderers
 			ClearButton.Command = new Command (() =>
 			{
 				// Setting 28 makes the setter blank the text instead of looking up a title.
-				VideoLibraryId = 28;
+				VideoLibraryId = FP.UnknownId;
 				VideoChanged?.Invoke(this, new EventArgs());
 			});
 
 			// Starts in the same blank state as Clear, but without raising VideoChanged.
-			VideoLibraryId = 28;
+			VideoLibraryId = FP.UnknownId;
 		}
 
 		/// <summary>
@@ -125,7 +126,7 @@ namespace AMSApp.Renderers
 			{
 				_videoLibraryId = value;
 
-				if (_videoLibraryId == 28)
+				if (_videoLibraryId == FP.UnknownId)
 				{
 					MainButton.Text = String.Empty;
 				}

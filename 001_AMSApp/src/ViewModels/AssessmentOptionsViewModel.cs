@@ -7,6 +7,7 @@ using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using AMSApp.Helpers;
+using DalneTor.Core;
 using FenlaNor.AMS.AMSData;
 using FenlaNor.AMS.App;
 using FenlaNor.AMS.Core;
@@ -33,7 +34,7 @@ namespace AMSApp.ViewModels
         private ICommand _runReportCommand;
         private Layout _layout;
         private LayoutPermission _permission;
-        private int _creatorId = 28;
+        private int _creatorId = FP.UnknownId;
         private IList<int> _personIds;
         private DateTime _date;
         private TimeSpan _time;
@@ -64,7 +65,7 @@ namespace AMSApp.ViewModels
         public DateTime MinDate => LayoutHelper.GetMinDate(_layout);
         public DateTime MaxDate => LayoutHelper.GetMaxDate(_layout);
 
-        private bool IsStored => AssessmentId != 28;
+        private bool IsStored => AssessmentId != FP.UnknownId;
 
         /// <summary>
         /// Person, date and time can change while the assessment is entered or edited, not while
@@ -83,7 +84,7 @@ namespace AMSApp.ViewModels
             || _permission.CanEditGroupsOtherRegions);
         public bool CanCreateCopy => IsStored && _layout.AllowCopy && _permission != null && _permission.CanAdd;
         public bool CanSendAssessmentNotification => IsStored && _layout.AllowNotification;
-        public bool CanReport => IsStored && _layout.ShowJumpToReport && _layout.NotificationReportId != 28;
+        public bool CanReport => IsStored && _layout.ShowJumpToReport && _layout.NotificationReportId != FP.UnknownId;
 
         public string PersonName
         {

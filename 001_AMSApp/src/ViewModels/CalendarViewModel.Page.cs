@@ -8,6 +8,7 @@ using System.Windows.Input;
 using AMSApp.Helpers;
 using AMSApp.Helpers.Calendar;
 using AMSApp.Renderers;
+using DalneTor.Core;
 using FenlaNor.AMS.AMSData;
 using FenlaNor.AMS.App;
 using FenlaNor.AMS.App.generic;
@@ -26,7 +27,7 @@ namespace AMSApp.ViewModels
     /// </summary>
     public partial class CalendarViewModel
     {
-        private const int NoId = 28;
+        private const int NoId = FP.UnknownId;
         private const int CalendarIdIndividual = CalendarComparer.CalendarIdIndividual;
 
         private ICommandFactory _commandFactory = Resolver.Resolve<ICommandFactory>();

@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Input;
+using DalneTor.Core;
 using FenlaNor.AMS.App;
 using FenlaNor.AMS.AMSData;
 using FenlaNor.AMS.Metadata;
@@ -96,7 +97,7 @@ namespace AMSApp.ViewModels
                         var calendarItemHelper = PersonScheduleItemViewModel.GetCalendarItemHelper((SCPersonSessionEntityType)item.PersonSession.EntityType, DALContainer.UserContext, DALContainer.UserContext.GetStore());
                         // Copy is set only when the item can be edited; otherwise the command
                         // quietly does nothing and the previous copy, if any, remains.
-                        if (calendarItemHelper.CanEdit(dal, item.PersonSession.PersonId, 28))
+                        if (calendarItemHelper.CanEdit(dal, item.PersonSession.PersonId, FP.UnknownId))
                         {
                             Copy = item;
                         }
@@ -151,7 +152,7 @@ namespace AMSApp.ViewModels
                             // made and queued for upload with it first, as a new session's batch
                             // is, so the original and every pasted copy share one batch, which the
                             // server gives its own id.
-                            if (Copy.PersonSession.BatchId == 28)
+                            if (Copy.PersonSession.BatchId == FP.UnknownId)
                             {
                                 var batch = new SCPersonSessionBatch { BatchId = dal.GetNextNumber(AutoNumberType.SCPersonSessionBatch, 1), CreatedById = DALContainer.UserContext.User, UpdatedById = DALContainer.UserContext.User, DateCreated = DateTime.UtcNow, DateUpdated = DateTime.UtcNow };
                                 SCPersonSessionBatchOrm.AddNew(batch, dal.Orm);

@@ -5,6 +5,7 @@ using System.ComponentModel;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using AMSApp.Helpers;
+using DalneTor.Core;
 using FenlaNor.AMS.AMSData;
 using FenlaNor.AMS.App;
 using FenlaNor.AMS.Core;
@@ -77,7 +78,7 @@ namespace AMSApp.ViewModels
 
                 MedicalEvent medicalEvent = null;
                 var consultations = new List<Consultation> { consultation };
-                if (consultation.MedicalEventId != 28)
+                if (consultation.MedicalEventId != FP.UnknownId)
                 {
                     medicalEvent = new MedicalEvent();
                     if (!MedicalEventOrm.Find(medicalEvent, dal.Orm, consultation.MedicalEventId, false))
@@ -172,7 +173,7 @@ namespace AMSApp.ViewModels
             // values, joining the consultation's injury.
             model.FollowUpSelected += async (sender, e) =>
             {
-                var wizard = await SelectAssessmentViewModel.GetWizardModel(new WizardLayoutViewModel(dalContainer, layoutId, 28, new List<int> { personId }, false));
+                var wizard = await SelectAssessmentViewModel.GetWizardModel(new WizardLayoutViewModel(dalContainer, layoutId, FP.UnknownId, new List<int> { personId }, false));
                 wizard.MedicalEvent = medicalEvent;
                 wizard.SetValues(layoutFields.Where(x => valueStore.HasValue(x.FieldId))
                     .Select(x => new LayoutFieldValue { LayoutField = x, Value = LayoutViewModel.GetTypedValue(valueStore, x) })

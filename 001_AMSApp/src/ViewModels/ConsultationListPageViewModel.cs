@@ -24,7 +24,7 @@ namespace AMSApp.ViewModels
     /// </summary>
     public class ConsultationListPageViewModel : INotifyPropertyChanged, ISupportAppearing, ISupportNavigationManager
     {
-        private const int NoId = 28;
+        private const int NoId = FP.UnknownId;
 
         private ICommandFactory _commandFactory = Resolver.Resolve<ICommandFactory>();
         private IReachability _reachability = Resolver.Resolve<IReachability>();

@@ -28,7 +28,7 @@ namespace AMSApp.ViewModels
     /// </summary>
     public class ExerciseViewModel : INotifyPropertyChanged, ISupportNavigationManager, ISupportAppearing
     {
-        private const int NoId = 28;
+        private const int NoId = FP.UnknownId;
         private const int StepCount = 10;
         private const int VideoSlots = 4;
         private const int SelectedMediaColor = unchecked((int)0xFF3E89FE);

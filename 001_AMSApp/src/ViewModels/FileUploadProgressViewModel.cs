@@ -7,6 +7,7 @@ using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using AMSApp.Helpers;
+using DalneTor.Core;
 using FenlaNor.AMS.AMSData;
 using FenlaNor.AMS.App;
 using FenlaNor.AMS.Core;
@@ -97,7 +98,7 @@ namespace AMSApp.ViewModels
         /// </summary>
         public static int GetStoredFileIdFromFilename(string filename)
         {
-            return int.TryParse(System.IO.Path.GetFileNameWithoutExtension(filename ?? string.Empty), System.Globalization.NumberStyles.Integer, System.Globalization.CultureInfo.InvariantCulture, out int id) ? id : 28;
+            return int.TryParse(System.IO.Path.GetFileNameWithoutExtension(filename ?? string.Empty), System.Globalization.NumberStyles.Integer, System.Globalization.CultureInfo.InvariantCulture, out int id) ? id : FP.UnknownId;
         }
 
         /// <summary>
@@ -107,7 +108,7 @@ namespace AMSApp.ViewModels
         public static List<IGrouping<UploadDownloadTaskState, StoredFile>> GetItems(IDataAccess dal, IList<UploadDownloadTask> tasks, HashSet<string> paused)
         {
             var taskNames = new HashSet<string>(tasks.Select(x => x.Name));
-            var ids = tasks.Select(x => GetStoredFileIdFromFilename(x.Name)).Concat(paused.Select(GetStoredFileIdFromFilename)).Where(x => x != 28).Distinct().ToList();
+            var ids = tasks.Select(x => GetStoredFileIdFromFilename(x.Name)).Concat(paused.Select(GetStoredFileIdFromFilename)).Where(x => x != FP.UnknownId).Distinct().ToList();
             var files = dal.GetStoredFiles(ids).ToDictionary(x => x.StoredFileId);
             var pairs = new List<KeyValuePair<UploadDownloadTaskState, StoredFile>>();
             foreach (var task in tasks)

@@ -9,6 +9,7 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using System.Windows.Input;
+using DalneTor.Core;
 using DalneTor.Drawing;
 using DalneTor.Drawing.Generic;
 using DalneTor.GameAnalysis.Core;
@@ -320,7 +321,7 @@ namespace AMSApp.ViewModels
                                                                       // empty file name.
                                                                       var selectedRow = CurrentPlaylistRow;
 
-                                                                      var matchId = 28;
+                                                                      var matchId = FP.UnknownId;
                                                                       var periodId = 1;
                                                                       var filename = string.Empty;
 
@@ -432,12 +433,12 @@ namespace AMSApp.ViewModels
 
             // The trigger area text is filled in from the code list only for this trigger area
             // value. An unknown code type or value leaves the text empty rather than null.
-            if (SelectedThread.Thread.TriggerAreaId == 28)
+            if (SelectedThread.Thread.TriggerAreaId == FP.UnknownId)
             {
                 SelectedThread.TriggerAreaText = (ConversationsViewModel.TriggerAreaItems.TryGetValue(SelectedThread.Thread.TriggerCodeTypeId, out var codeList) ? codeList : new List<CodeListItem>())?.FirstOrDefault(x => x.Value == SelectedThread.Thread.TriggerAreaId)?.Text ?? string.Empty;
             }
 
-            if (SelectedThread.Thread.TriggerAreaId2 == 28)
+            if (SelectedThread.Thread.TriggerAreaId2 == FP.UnknownId)
             {
                 SelectedThread.TriggerArea2Text = (ConversationsViewModel.TriggerArea2Items.TryGetValue(SelectedThread.Thread.TriggerCodeTypeId2, out var codeList) ? codeList : new List<CodeListItem>())?.FirstOrDefault(x => x.Value == SelectedThread.Thread.TriggerAreaId2)?.Text ?? string.Empty;
             }
@@ -469,7 +470,7 @@ namespace AMSApp.ViewModels
 
                 // Ratings fall back first to the picker value, then, for the second rating only,
                 // to the layout default, and finally to a fixed default.
-                var newThread = CreateInitialThread(matchId, periodId, ConversationsViewModel.SelectedConversationLayout, conversation, (SelectedRating as IGenericListItem<int>)?.Value ?? 28, (SelectedRating2 as IGenericListItem<int>)?.Value ?? ConversationsViewModel?.SelectedConversationLayout?.RatingDefaultValueId2 ?? 28, roles.Select(x => x.Value).ToList(), streamingPaths, filename, startSecs, currentTime, endSecs);
+                var newThread = CreateInitialThread(matchId, periodId, ConversationsViewModel.SelectedConversationLayout, conversation, (SelectedRating as IGenericListItem<int>)?.Value ?? FP.UnknownId, (SelectedRating2 as IGenericListItem<int>)?.Value ?? ConversationsViewModel?.SelectedConversationLayout?.RatingDefaultValueId2 ?? FP.UnknownId, roles.Select(x => x.Value).ToList(), streamingPaths, filename, startSecs, currentTime, endSecs);
 
                 // The new thread is built before other panels are disabled, so the clip times come
                 // from the player position at the moment the command ran.
@@ -526,7 +527,7 @@ namespace AMSApp.ViewModels
             // the database, or when saving throws.
             _hasChanged = true;
 
-            if (Playlist.StoredFileId != 28)
+            if (Playlist.StoredFileId != FP.UnknownId)
             {
                 // Every row is cast to AppPlaylistRow before conversion, so any other row type in
                 // the list makes the cast throw.

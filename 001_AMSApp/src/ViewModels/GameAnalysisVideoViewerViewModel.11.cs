@@ -6,6 +6,7 @@ namespace AMSApp.ViewModels
 	using AMSApp.Renderers;
 	using DevExpress.XamarinForms.Editors;
 	using DalneTor;
+	using DalneTor.Core;
 	using DalneTor.GameAnalysis;
 	using DalneTor.GameAnalysis.EventRef;
 	using DalneTor.GameAnalysis.Metadata;
@@ -202,8 +203,8 @@ namespace AMSApp.ViewModels
 								_originalEditThread.RatingImage = row.RatingImage;
 								// A trigger area id of 28 clears the shown text instead of copying
 								// it from the edited row.
-								_originalEditThread.TriggerAreaText = row.Thread.TriggerAreaId == 28 ? string.Empty : row.TriggerAreaText;
-								_originalEditThread.TriggerArea2Text = row.Thread.TriggerAreaId2 == 28 ? string.Empty : row.TriggerArea2Text;
+								_originalEditThread.TriggerAreaText = row.Thread.TriggerAreaId == FP.UnknownId ? string.Empty : row.TriggerAreaText;
+								_originalEditThread.TriggerArea2Text = row.Thread.TriggerAreaId2 == FP.UnknownId ? string.Empty : row.TriggerArea2Text;
 								_originalEditThread.Thread.ModifiedBy = DALContainer.UserContext.User;
 								_originalEditThread.Thread.DateModifiedUtc = DateTime.UtcNow;
 								// ToList takes a copy, so later changes to the edited row's roles

@@ -249,27 +249,27 @@ namespace AMSApp.ViewModels
 
             // A missing code list falls back to an empty list, so the image or text lookups below
             // yield string.Empty instead of throwing.
-            if (!ratingItems.TryGetValue(conversationLayout?.RatingCodeTypeId ?? 28, out List<CodeListItem> conversationLayoutRatingCodeTypeIdItems))
+            if (!ratingItems.TryGetValue(conversationLayout?.RatingCodeTypeId ?? FP.UnknownId, out List<CodeListItem> conversationLayoutRatingCodeTypeIdItems))
             {
                 conversationLayoutRatingCodeTypeIdItems = new List<CodeListItem>();
             }
 
-            if (!rating2Items.TryGetValue(conversationLayout?.RatingCodeTypeId2 ?? 28, out List<CodeListItem> conversationLayoutRating2CodeTypeIdItems))
+            if (!rating2Items.TryGetValue(conversationLayout?.RatingCodeTypeId2 ?? FP.UnknownId, out List<CodeListItem> conversationLayoutRating2CodeTypeIdItems))
             {
                 conversationLayoutRating2CodeTypeIdItems = new List<CodeListItem>();
             }
 
-            if (!roleItems.TryGetValue(conversationLayout?.ThreadRoleCodeTypeId ?? 28, out List<CodeListItem> conversationLayoutRoleCodeTypeIdItems))
+            if (!roleItems.TryGetValue(conversationLayout?.ThreadRoleCodeTypeId ?? FP.UnknownId, out List<CodeListItem> conversationLayoutRoleCodeTypeIdItems))
             {
                 conversationLayoutRoleCodeTypeIdItems = new List<CodeListItem>();
             }
 
-            if (!triggerAreas.TryGetValue(conversationLayout?.TriggerCodeTypeId ?? 28, out List<CodeListItem> conversationLayoutTriggerCodeTypeIdItems))
+            if (!triggerAreas.TryGetValue(conversationLayout?.TriggerCodeTypeId ?? FP.UnknownId, out List<CodeListItem> conversationLayoutTriggerCodeTypeIdItems))
             {
                 conversationLayoutTriggerCodeTypeIdItems = new List<CodeListItem>();
             }
 
-            if (!triggerAreas2.TryGetValue(conversationLayout?.TriggerCodeTypeId2 ?? 28, out List<CodeListItem> conversationLayoutTriggerCode2TypeIdItems))
+            if (!triggerAreas2.TryGetValue(conversationLayout?.TriggerCodeTypeId2 ?? FP.UnknownId, out List<CodeListItem> conversationLayoutTriggerCode2TypeIdItems))
             {
                 conversationLayoutTriggerCode2TypeIdItems = new List<CodeListItem>();
             }
@@ -305,7 +305,7 @@ namespace AMSApp.ViewModels
         {
             var itemList = (from x in PlaylistRows
                             let tempVal = x as ConversationThreadPlaylistRow
-                            where tempVal != null && tempVal.Thread.ConversationId == row.Thread.ConversationId && tempVal.Thread.Id != 28
+                            where tempVal != null && tempVal.Thread.ConversationId == row.Thread.ConversationId && tempVal.Thread.Id != FP.UnknownId
                             select (ConversationThreadPlaylistRow)x).ToList();
 
             // The row is added before sorting so its position among its siblings can be read off.
@@ -411,7 +411,7 @@ namespace AMSApp.ViewModels
         public ICommand OpenVideoFolderCommand => _openVideoFolderCommand ??=
             _commandFactory.Create(async s =>
             {
-                var selectFolderViewModel = new FileExplorerViewModel(DALContainer, FPFolderType.System, 28, 28, $"{AMSStrings.Select} {AMSStrings.Folder}")
+                var selectFolderViewModel = new FileExplorerViewModel(DALContainer, FPFolderType.System, FP.UnknownId, FP.UnknownId, $"{AMSStrings.Select} {AMSStrings.Folder}")
                 {
                     Mode = FileExplorerMode.SelectFolder,
                     ShowCanUpload = false,
@@ -437,7 +437,7 @@ namespace AMSApp.ViewModels
             string result = code.Text;
             // 28 is the value meaning no official; it also stays unchanged when the match is null
             // or the description is unrecognised.
-            var gaId = 28;
+            var gaId = FP.UnknownId;
 
             if (match != null)
             {
@@ -480,7 +480,7 @@ namespace AMSApp.ViewModels
             }
 
             // An id not found in the dictionary leaves the plain code text.
-            if (gaId != 28 && gaIdToPerson.TryGetValue(gaId, out Person person))
+            if (gaId != FP.UnknownId && gaIdToPerson.TryGetValue(gaId, out Person person))
             {
                 result = result + ": " + person.FirstName + " " + person.LastName;
             }

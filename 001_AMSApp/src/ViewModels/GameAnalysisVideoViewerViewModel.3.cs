@@ -64,7 +64,7 @@ namespace AMSApp.ViewModels
 													 // only the first person per id is kept, so duplicate
 													 // ids do not make ToDictionary throw.
 													 var gaIdToPerson = PersonOrm.FindAll(dal.Orm)
-														 .Where(x => x.GameAnalysisOfficialId != 28)
+														 .Where(x => x.GameAnalysisOfficialId != FP.UnknownId)
 														 .GroupBy(x => x.GameAnalysisOfficialId).ToDictionary(x => x.Key, x => x.First());
 													 // Captured before the picker opens, so each item
 													 // starts checked when its value is among the
@@ -72,7 +72,7 @@ namespace AMSApp.ViewModels
 													 var selected = threadRow.Roles.Select(x => x.Value).ToList();
 													 // When the layout's role code type id equals 28, no
 													 // picker is shown and the roles stay unchanged.
-													 if (this.ConversationsViewModel.SelectedConversationLayout.ThreadRoleCodeTypeId != 28)
+													 if (this.ConversationsViewModel.SelectedConversationLayout.ThreadRoleCodeTypeId != FP.UnknownId)
 													 {
 														 // A role code type with no entry in RoleItems yields
 														 // an empty list, so the picker opens with no items
@@ -157,8 +157,8 @@ namespace AMSApp.ViewModels
 																// so no stale match, period or offset is left
 																// behind.
 																thread.Filename = string.Empty;
-																thread.MatchId = 28;
-																thread.PeriodId = 28;
+																thread.MatchId = FP.UnknownId;
+																thread.PeriodId = FP.UnknownId;
 																thread.PeriodOffset = 0.0;
 																thread.RowHasVideo = false;
 															}
@@ -173,7 +173,7 @@ namespace AMSApp.ViewModels
 		{
 			// The explorer is limited to .mp4 files, and uploading and syncing are turned off
 			// because it only picks a source.
-			var fileExplorer = new FileExplorerViewModel(DALContainer, FPFolderType.TacticalVideo, 28, 28, $"{AMSStrings.Select} {AMSStrings.Video}")
+			var fileExplorer = new FileExplorerViewModel(DALContainer, FPFolderType.TacticalVideo, FP.UnknownId, FP.UnknownId, $"{AMSStrings.Select} {AMSStrings.Video}")
 			{
 				Mode = FileExplorerMode.OpenFile,
 				ShowCanUpload = false,
@@ -191,7 +191,7 @@ namespace AMSApp.ViewModels
 				if (e.Item.StoredFile.FileName != threadPlaylistRow.Filename || !string.IsNullOrEmpty(threadPlaylistRow.Filename))
 				{
 					threadPlaylistRow.Filename = e.Item.StoredFile.FileName;
-					threadPlaylistRow.MatchId = 28;
+					threadPlaylistRow.MatchId = FP.UnknownId;
 					// A plain file source has no match, so it is set to period 1 with offset 0.
 					threadPlaylistRow.PeriodId = 1;
 					threadPlaylistRow.PeriodOffset = 0.0;
@@ -362,9 +362,9 @@ namespace AMSApp.ViewModels
 					{
 						Angle = FileHelper.GetAngleId('='.ToString(CultureInfo.InvariantCulture)),
 						Filename = x.FileName,
-						AttachedFileId = 28,
-						TriggerAreaId = 28,
-						TriggerAreaId2 = 28,
+						AttachedFileId = FP.UnknownId,
+						TriggerAreaId = FP.UnknownId,
+						TriggerAreaId2 = FP.UnknownId,
 						CallNumber = 0,
 						ConversationId = conversation.Id,
 						Creator = DALContainer.UserContext.User,
@@ -372,11 +372,11 @@ namespace AMSApp.ViewModels
 						DateModifiedUtc = now,
 						Id = dal.GetNextNumber(AutoNumberType.ConversationThread, 1),
 						Inning = 0,
-						MatchId = 28,
+						MatchId = FP.UnknownId,
 						ModifiedBy = DALContainer.UserContext.User,
 						Period = 0,
-						Rating = 28,
-						SourceThreadId = 28,
+						Rating = FP.UnknownId,
+						SourceThreadId = FP.UnknownId,
 						TeamBatting = 0,
 						Text = x.FileName,
 						TrxId = 0

@@ -76,7 +76,7 @@ namespace AMSApp.ViewModels
                 // Only a playlist that is backed by a stored file and has unsaved changes asks for
                 // confirmation. With a null Playlist the fallback of 28 matches the sentinel, so
                 // no prompt is shown.
-                if (_hasChanged && (Playlist?.StoredFileId ?? 28) != 28)
+                if (_hasChanged && (Playlist?.StoredFileId ?? FP.UnknownId) != FP.UnknownId)
                 {
                     VideoPlayerViewModel?.PauseCommand.Execute(null);
                     bool r = await NavigationManager.GetDialog().DisplayAlert(AMSStrings.Confirm, AMSStrings.AreYouSureYouWantToExit, AMSStrings.Yes, AMSStrings.No);
@@ -374,7 +374,7 @@ namespace AMSApp.ViewModels
             if (confirm)
             {
                 Playlist.PlaylistRows.Remove(row);
-                if (Playlist.StoredFileId != 28)
+                if (Playlist.StoredFileId != FP.UnknownId)
                 {
                     PlaylistRow[] rows = Playlist.PlaylistRows.Cast<AppPlaylistRow>().Select(x => x.ToPlaylistRow()).ToArray();
 
@@ -587,7 +587,7 @@ namespace AMSApp.ViewModels
                     // The rating is cleared to the sentinel 28 rather than to the layout default
                     // that ClearRating2Command uses. The type id is reset to the layout's code
                     // type.
-                    SelectedThread.Thread.Rating = 28;
+                    SelectedThread.Thread.Rating = FP.UnknownId;
                     SelectedRating = ConversationsViewModel.CurrentRatingItems.FirstOrDefault(x => x.Value == SelectedThread.Thread.Rating);
                     SelectedThread.Thread.RatingCodeTypeId = SelectedThread.ConversationLayout.RatingCodeTypeId;
                 });
@@ -689,12 +689,12 @@ namespace AMSApp.ViewModels
                         // untouched if validation fails. Any missing choice falls back to the
                         // sentinel 28.
                         var newCopy = thread.Thread.Clone();
-                        newCopy.Rating = (SelectedRating as IGenericListItem<int>)?.Value ?? 28;
+                        newCopy.Rating = (SelectedRating as IGenericListItem<int>)?.Value ?? FP.UnknownId;
 
-                        newCopy.Rating2 = (SelectedRating2 as IGenericListItem<int>)?.Value ?? 28;
+                        newCopy.Rating2 = (SelectedRating2 as IGenericListItem<int>)?.Value ?? FP.UnknownId;
                         if (SupportsTriggerArea)
                         {
-                            newCopy.TriggerAreaId = (SelectedTriggerAreaItem as IGenericListItem<int>)?.Value ?? 28;
+                            newCopy.TriggerAreaId = (SelectedTriggerAreaItem as IGenericListItem<int>)?.Value ?? FP.UnknownId;
                             if (SelectedTriggerAreaItem is CodeListItem cli)
                             {
                                 // The trigger code type changes only when the item is a
@@ -704,7 +704,7 @@ namespace AMSApp.ViewModels
                         }
                         if (SupportsTriggerArea2)
                         {
-                            newCopy.TriggerAreaId2 = (SelectedTriggerArea2Item as IGenericListItem<int>)?.Value ?? 28;
+                            newCopy.TriggerAreaId2 = (SelectedTriggerArea2Item as IGenericListItem<int>)?.Value ?? FP.UnknownId;
                             if (SelectedTriggerArea2Item is CodeListItem cli2)
                             {
                                 newCopy.TriggerCodeTypeId2 = cli2.Code.CodeTypeId;
@@ -716,11 +716,11 @@ namespace AMSApp.ViewModels
                             IsSelectRatingOpen = false;
                             // The same values as on the validated clone are applied to the live
                             // thread.
-                            thread.Thread.Rating = (SelectedRating as IGenericListItem<int>)?.Value ?? 28;
-                            thread.Thread.Rating2 = (SelectedRating2 as IGenericListItem<int>)?.Value ?? 28;
+                            thread.Thread.Rating = (SelectedRating as IGenericListItem<int>)?.Value ?? FP.UnknownId;
+                            thread.Thread.Rating2 = (SelectedRating2 as IGenericListItem<int>)?.Value ?? FP.UnknownId;
                             if (SupportsTriggerArea)
                             {
-                                thread.Thread.TriggerAreaId = (SelectedTriggerAreaItem as IGenericListItem<int>)?.Value ?? 28;
+                                thread.Thread.TriggerAreaId = (SelectedTriggerAreaItem as IGenericListItem<int>)?.Value ?? FP.UnknownId;
                                 if (SelectedTriggerAreaItem is CodeListItem cli)
                                 {
                                     thread.Thread.TriggerCodeTypeId = cli.Code.CodeTypeId;
@@ -728,7 +728,7 @@ namespace AMSApp.ViewModels
                             }
                             if (SupportsTriggerArea2)
                             {
-                                thread.Thread.TriggerAreaId2 = (SelectedTriggerArea2Item as IGenericListItem<int>)?.Value ?? 28;
+                                thread.Thread.TriggerAreaId2 = (SelectedTriggerArea2Item as IGenericListItem<int>)?.Value ?? FP.UnknownId;
                                 if (SelectedTriggerArea2Item is CodeListItem cli2)
                                 {
                                     thread.Thread.TriggerCodeTypeId2 = cli2.Code.CodeTypeId;
@@ -757,8 +757,8 @@ namespace AMSApp.ViewModels
                                 // For a saved thread a sentinel trigger value shows no text. The
                                 // modifier and timestamp are stamped, the timeline is refreshed,
                                 // and the change is sent immediately.
-                                thread.TriggerAreaText = ((SelectedTriggerAreaItem as IGenericListItem<int>)?.Value ?? 28) != 28 ? (SelectedTriggerAreaItem as IListItemBase)?.Text ?? string.Empty : string.Empty;
-                                thread.TriggerArea2Text = ((SelectedTriggerArea2Item as IGenericListItem<int>)?.Value ?? 28) != 28 ? (SelectedTriggerArea2Item as IListItemBase)?.Text ?? string.Empty : string.Empty;
+                                thread.TriggerAreaText = ((SelectedTriggerAreaItem as IGenericListItem<int>)?.Value ?? FP.UnknownId) != FP.UnknownId ? (SelectedTriggerAreaItem as IListItemBase)?.Text ?? string.Empty : string.Empty;
+                                thread.TriggerArea2Text = ((SelectedTriggerArea2Item as IGenericListItem<int>)?.Value ?? FP.UnknownId) != FP.UnknownId ? (SelectedTriggerArea2Item as IListItemBase)?.Text ?? string.Empty : string.Empty;
                                 thread.Thread.ModifiedBy = DALContainer.UserContext.User;
                                 thread.Thread.DateModifiedUtc = DateTime.UtcNow;
                                 thread.RaisePropertyChanged();

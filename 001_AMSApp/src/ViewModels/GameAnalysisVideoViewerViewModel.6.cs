@@ -129,7 +129,7 @@ namespace AMSApp.ViewModels
             // When the value is 28, the first item is selected. Otherwise the item with that value
             // is selected, or none if nothing matches. The cast requires every drop-down item to
             // implement IGenericListItem<int>.
-            if (selectedDropDownValue == 28)
+            if (selectedDropDownValue == FP.UnknownId)
             {
                 this.ConversationsViewModel.SelectedItem = this.ConversationsViewModel.DropdownListItems.FirstOrDefault();
             }
@@ -152,7 +152,7 @@ namespace AMSApp.ViewModels
             {
                 // Entity id 28 is excluded. A sync is queued only when some person folders are
                 // missing locally.
-                List<int> entityIds2 = this._conversations.Select(x => x.EntityId).Distinct().Where(x => x != 28).ToList();
+                List<int> entityIds2 = this._conversations.Select(x => x.EntityId).Distinct().Where(x => x != FP.UnknownId).ToList();
                 if (((IDataAccess)dal).GetPersonFolders(entityIds2).Length != entityIds2.Count)
                 {
                     await SyncQueue.EnqueueMessage(GetPersonFolderSyncParams(dal, entityIds2, PersonFolderOrm.FindAll(((ISupportIOrm)dal).Orm, null, null, null, -1)), true, DALContainer);
@@ -176,7 +176,7 @@ namespace AMSApp.ViewModels
             await LoadVideoUrls(threads);
             conversationLayoutDictionary = conversationLayoutsWithConversations.ToDictionary(x => x.Id);
             // Without a selected layout, 28 is used as the layout id.
-            int conversationLayoutId = this.ConversationsViewModel.SelectedConversationLayout?.Id ?? 28;
+            int conversationLayoutId = this.ConversationsViewModel.SelectedConversationLayout?.Id ?? FP.UnknownId;
             conversations2 = this._conversations.Where(x => x.SubEntityId == conversationLayoutId).ToList();
             conversationsToUse = this._conversations;
             // With more than one entity, the schedule only shows conversations of the selected

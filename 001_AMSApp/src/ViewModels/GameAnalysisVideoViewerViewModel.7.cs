@@ -1,5 +1,6 @@
 #nullable disable
 using Xamarin.Forms;
+using DalneTor.Core;
 using DalneTor.GameAnalysis.Metadata;
 using FenlaNor.AMS.App;
 using FenlaNor.AMS.AMSData;
@@ -112,7 +113,7 @@ namespace AMSApp.ViewModels
         {
             // Threads qualify when they carry a positive match id other than 28, or when they
             // carry a filename; the filename alone is enough even if the match id is 0 or 28.
-            var threadsWithMatchId = threads.Where(x => x.MatchId > 0 && x.MatchId != 28 || !string.IsNullOrEmpty(x.Filename)).ToList();
+            var threadsWithMatchId = threads.Where(x => x.MatchId > 0 && x.MatchId != FP.UnknownId || !string.IsNullOrEmpty(x.Filename)).ToList();
             // A thread is only fetched when none of the three lookups (match and period, row with
             // filename, filename alone) already holds it, so repeated calls only request what is
             // still missing.
@@ -201,7 +202,7 @@ namespace AMSApp.ViewModels
                 // The timeline counts as having data when at least one element has a key other
                 // than the Min10 key built for the value 28.
                 if (SchedulerDataSource != null)
-                    return SchedulerDataSource.Any(x => { var key = x.Value; return !key.Equals(ConversationsViewModel.GetDataSourceKey(ConversationsViewModel.SchedulerElementType.Min10, 28.ToString(CultureInfo.InvariantCulture)));});
+                    return SchedulerDataSource.Any(x => { var key = x.Value; return !key.Equals(ConversationsViewModel.GetDataSourceKey(ConversationsViewModel.SchedulerElementType.Min10, FP.UnknownId.ToString(CultureInfo.InvariantCulture)));});
 
                 return false;
             }
@@ -223,7 +224,7 @@ namespace AMSApp.ViewModels
                     var layoutConversations = _conversations.Where(x => x.SubEntityId == ConversationsViewModel.SelectedConversationLayout.Id).ToList();
                     // With no selected thread the code type 28 is used; otherwise the thread's
                     // second rating code type.
-                    var threadRatingCodeType = SelectedThread == null ? 28 : SelectedThread.Thread.RatingCodeTypeId2;
+                    var threadRatingCodeType = SelectedThread == null ? FP.UnknownId : SelectedThread.Thread.RatingCodeTypeId2;
                     result = layoutConversations.Any(x => ConversationThreadPlaylistRow.GetSupportsUpdateRating(threadRatingCodeType, ConversationsViewModel.SelectedConversationLayout.RatingCodeTypeId2, x, _accessibleMatchIds, false));
                 }
 
@@ -238,7 +239,7 @@ namespace AMSApp.ViewModels
                 if (ConversationsViewModel.SelectedConversationLayout != null)
                 {
                     var layoutConversations = _conversations.Where(x => x.SubEntityId == ConversationsViewModel.SelectedConversationLayout.Id).ToList();
-                    var threadRatingCodeType = SelectedThread == null ? 28 : SelectedThread.Thread.RatingCodeTypeId;
+                    var threadRatingCodeType = SelectedThread == null ? FP.UnknownId : SelectedThread.Thread.RatingCodeTypeId;
                     result = layoutConversations.Any(x => ConversationThreadPlaylistRow.GetSupportsUpdateRating(threadRatingCodeType, ConversationsViewModel.SelectedConversationLayout.RatingCodeTypeId, x, _accessibleMatchIds, false));
                 }
 
@@ -254,7 +255,7 @@ namespace AMSApp.ViewModels
                 if (ConversationsViewModel.SelectedConversationLayout != null)
                 {
                     var layoutConversations = _conversations.Where(x => x.SubEntityId == ConversationsViewModel.SelectedConversationLayout.Id).ToList();
-                    result = layoutConversations.Any(x => ConversationThreadPlaylistRow.GetSupportsUpdateRating(28, ConversationsViewModel.SelectedConversationLayout.RatingCodeTypeId2, x, _accessibleMatchIds, true));
+                    result = layoutConversations.Any(x => ConversationThreadPlaylistRow.GetSupportsUpdateRating(FP.UnknownId, ConversationsViewModel.SelectedConversationLayout.RatingCodeTypeId2, x, _accessibleMatchIds, true));
                 }
 
                 return result;
@@ -265,7 +266,7 @@ namespace AMSApp.ViewModels
                 if (ConversationsViewModel.SelectedConversationLayout != null)
                 {
                     var layoutConversations = _conversations.Where(x => x.SubEntityId == ConversationsViewModel.SelectedConversationLayout.Id).ToList();
-                    result = layoutConversations.Any(x => ConversationThreadPlaylistRow.GetSupportsUpdateRating(28, ConversationsViewModel.SelectedConversationLayout.RatingCodeTypeId, x, _accessibleMatchIds, true));
+                    result = layoutConversations.Any(x => ConversationThreadPlaylistRow.GetSupportsUpdateRating(FP.UnknownId, ConversationsViewModel.SelectedConversationLayout.RatingCodeTypeId, x, _accessibleMatchIds, true));
                 }
 
                 return result;

@@ -1,6 +1,7 @@
 using DevExpress.XamarinForms.Scheduler;
 
 using DalneTor;
+using DalneTor.Core;
 using DalneTor.GameAnalysis.Metadata;
 using DalneTor.Metadata;
 using DalneTor.Video;
@@ -199,7 +200,7 @@ namespace AMSApp.ViewModels
 							threadRow.Thread.DateModifiedUtc = DateTime.UtcNow;
 							threadRow.Thread.ModifiedBy = DALContainer.UserContext.User;
 
-							threadRow.Thread.AttachedFileId = 28;
+							threadRow.Thread.AttachedFileId = FP.UnknownId;
 							ConversationThreadOrm.Update(threadRow.Thread, dal.Orm);
 							SyncParams.WritePendingUpload(dal, threadRow.Thread.RecordData);
 
@@ -428,7 +429,7 @@ namespace AMSApp.ViewModels
 					if (roles.Contains(currentRole.RoleTypeId))
 					{
 						int threadRolePersonId = MatchViewCentreHelper.GetPersonId(currentRole.RoleTypeId, dict, match);
-						if (threadRolePersonId != 28 && threadRolePersonId != currentRole.PersonId)
+						if (threadRolePersonId != FP.UnknownId && threadRolePersonId != currentRole.PersonId)
 						{
 							currentRole.PersonId = threadRolePersonId;
 							ConversationThreadRoleOrm.Update(currentRole, dal.Orm);

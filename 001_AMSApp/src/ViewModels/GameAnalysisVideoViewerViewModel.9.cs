@@ -9,6 +9,7 @@ using FenlaNor.AMS.AMSData;
 using FenlaNor.AMS.Core;
 using FenlaNor.AMS.Metadata;
 using FenlaNor.AMS.Xamarin.Forms;
+using DalneTor.Core;
 using DalneTor.GameAnalysis.Metadata;
 using DalneTor.Metadata;
 using System.ComponentModel;
@@ -150,7 +151,7 @@ namespace AMSApp.ViewModels
 
                             // When no rating item is selected, 28 is passed for both ratings.
                             await PostNewThread(SelectedThread.MatchId, SelectedThread.PeriodId, ConversationsViewModel.SelectedConversationLayout,
-                                SelectedThread.Conversation, ((IGenericListItem<int>)SelectedRating)?.Value ?? 28, ((IGenericListItem<int>)SelectedRating2)?.Value ?? 28,
+                                SelectedThread.Conversation, ((IGenericListItem<int>)SelectedRating)?.Value ?? FP.UnknownId, ((IGenericListItem<int>)SelectedRating2)?.Value ?? FP.UnknownId,
                                 SelectedThread.Roles.Select(x => x.Value).ToList(), angleToPathsDictionary, SelectedThread.Filename);
                         }
                     }
@@ -177,7 +178,7 @@ namespace AMSApp.ViewModels
 
 
                 return GetUnspecifiedAnglePlaylistRow(dal, gaDataAccess, _userContext, matchId, periodId, conversationLayout, conversation, rating, rating2, roleTypeIds,
-                    ((IGenericListItem<int>)SelectedTriggerAreaItem)?.Value ?? 28, ((IGenericListItem<int>)SelectedTriggerArea2Item)?.Value ?? 28, angleToPathsDictionary,
+                    ((IGenericListItem<int>)SelectedTriggerAreaItem)?.Value ?? FP.UnknownId, ((IGenericListItem<int>)SelectedTriggerArea2Item)?.Value ?? FP.UnknownId, angleToPathsDictionary,
                     markInSecs, markSecs, markOutSecs, VideoPlayerViewModel.Angle.Main, matchVideos, string.Empty, string.Empty, _personDictionary,
                     ConversationsViewModel.RatingItems, ConversationsViewModel.Rating2Items, ConversationsViewModel.RoleItems, ConversationsViewModel.TriggerAreaItems, ConversationsViewModel.TriggerArea2Items, _localVideoFileNames, filename, _streamingInfo);
             }
@@ -214,19 +215,19 @@ namespace AMSApp.ViewModels
 
 
                 ConversationThreadPlaylistRow initialThreadPlaylistRow = GetUnspecifiedAnglePlaylistRow(dal, gaDataAccess, _userContext, matchId, periodId, conversationLayout, conversation, rating, rating2, roleTypeIds,
-                   ((IGenericListItem<int>)SelectedTriggerAreaItem)?.Value ?? 28, ((IGenericListItem<int>)SelectedTriggerArea2Item)?.Value ?? 28, angleToPathsDictionary,
+                   ((IGenericListItem<int>)SelectedTriggerAreaItem)?.Value ?? FP.UnknownId, ((IGenericListItem<int>)SelectedTriggerArea2Item)?.Value ?? FP.UnknownId, angleToPathsDictionary,
                    markInSecs, markSecs, markOutSecs, "=", matchVideos, SelectedThread.Text, SelectedThread.TVTime, _personDictionary,
                    ConversationsViewModel.RatingItems, ConversationsViewModel.Rating2Items, ConversationsViewModel.RoleItems, ConversationsViewModel.TriggerAreaItems, ConversationsViewModel.TriggerArea2Items,  _localVideoFileNames, filename, _streamingInfo);
 
 
                 // A trigger area id of 28 is also the fallback used when no trigger area item is
                 // selected, so the row text is blanked rather than showing that value's label.
-                if (initialThreadPlaylistRow.Thread.TriggerAreaId == 28)
+                if (initialThreadPlaylistRow.Thread.TriggerAreaId == FP.UnknownId)
                 {
                     initialThreadPlaylistRow.TriggerAreaText = string.Empty;
                 }
 
-                if (initialThreadPlaylistRow.Thread.TriggerAreaId2 == 28)
+                if (initialThreadPlaylistRow.Thread.TriggerAreaId2 == FP.UnknownId)
                 {
                     initialThreadPlaylistRow.TriggerArea2Text = string.Empty;
                 }

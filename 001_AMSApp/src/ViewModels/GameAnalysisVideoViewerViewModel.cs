@@ -12,6 +12,7 @@ using System.Windows.Input;
 using AMSApp.Helpers;
 using AMSApp.Helpers.GameAnalysis;
 using AMSApp.Helpers.ListItems;
+using DalneTor.Core;
 using DalneTor.GameAnalysis;
 using DalneTor.GameAnalysis.Metadata;
 using FenlaNor.AMS.AMSData;
@@ -291,7 +292,7 @@ namespace AMSApp.ViewModels
 
                 if (value is ConversationThreadPlaylistRow row)
                 {
-                    if (row.Thread.Id == 28)
+                    if (row.Thread.Id == FP.UnknownId)
                     {
                         returnValue = false;
                     }
@@ -320,7 +321,7 @@ namespace AMSApp.ViewModels
                 }
             }
 
-            var matches = gaDataAccess.GetMatches(new MatchFieldIndex[1], null, 28, 28, 28, 28, additionalMatchIds.ToArray(), null);
+            var matches = gaDataAccess.GetMatches(new MatchFieldIndex[1], null, FP.UnknownId, FP.UnknownId, FP.UnknownId, FP.UnknownId, additionalMatchIds.ToArray(), null);
             // The HashSet removes duplicate match ids.
             var accessibleMatchIds = new HashSet<int>(matches.Select(x => x.MatchId).ToList());
             return accessibleMatchIds;
@@ -457,9 +458,9 @@ namespace AMSApp.ViewModels
         {
             // Three independent filters can pick the same thread, so a thread may appear more than
             // once in threadsToLoad. Only entries missing from the cache are requested.
-            var streamingInfoForMatch = threads.Where(x => x.MatchId > 0 && x.MatchId != 28 && (streamingInfo.MatchStreamingInfo.ContainsKey(new FileHelper.MatchStreamingInfoKey(x.MatchId, x.Period)) == false)).ToList();
+            var streamingInfoForMatch = threads.Where(x => x.MatchId > 0 && x.MatchId != FP.UnknownId && (streamingInfo.MatchStreamingInfo.ContainsKey(new FileHelper.MatchStreamingInfoKey(x.MatchId, x.Period)) == false)).ToList();
             var streamingInfoForStoredFile = threads.Where(x => string.IsNullOrEmpty(x.Filename) == false && (streamingInfo.FilenameStreamingInfo.ContainsKey(x.Filename) == false)).ToList();
-            var streamingInfoForStoredFileAndMatch = threads.Where(x => x.MatchId > 0 && x.MatchId != 28 && (streamingInfo.RowStreamingInfo.ContainsKey(new FileHelper.RowStreamingInfoKey(x.MatchId, x.Period, x.Filename)) == false)).ToList();
+            var streamingInfoForStoredFileAndMatch = threads.Where(x => x.MatchId > 0 && x.MatchId != FP.UnknownId && (streamingInfo.RowStreamingInfo.ContainsKey(new FileHelper.RowStreamingInfoKey(x.MatchId, x.Period, x.Filename)) == false)).ToList();
 
             var threadsToLoad = new List<ConversationThread>();
             threadsToLoad.AddRange(streamingInfoForMatch);

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using AMSApp.Helpers;
+using DalneTor.Core;
 using FenlaNor.AMS.App;
 using FenlaNor.AMS.Metadata;
 using static AMSApp.Helpers.FileHelper;
@@ -18,7 +19,7 @@ namespace AMSApp.ViewModels
         public GameAnalysisVideoViewerViewModel.VideoPlayerMode Mode { get; set; }
         public string Title { get; set; }
         public bool ShowPlaylist { get; set; }
-        public int PlaylistId { get; set; } = 28;
+        public int PlaylistId { get; set; } = FP.UnknownId;
         public IList<IPlaylistRow> PlaylistRows { get; set; } = new List<IPlaylistRow>();
         public IList<int> EntityIds { get; set; } = new List<int>();
         public ConversationEntityType ConversationEntityType { get; set; } = ConversationEntityType.Match;

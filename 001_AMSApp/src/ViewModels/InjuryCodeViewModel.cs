@@ -4,6 +4,7 @@ using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Windows.Input;
 using AMSApp.Helpers;
+using DalneTor.Core;
 using DalneTor.Utilities;
 using FenlaNor.AMS.App;
 using FenlaNor.AMS.Core;
@@ -311,7 +312,7 @@ namespace AMSApp.ViewModels
             // would duplicate its entries.
             LoadMedicalListBox();
 
-            if (_selectedInjuryCode >= 0 && _selectedInjuryCode != 28)
+            if (_selectedInjuryCode >= 0 && _selectedInjuryCode != FP.UnknownId)
                 LoadPreSelectedState();
             else
                 LoadInitialState();
@@ -376,7 +377,7 @@ namespace AMSApp.ViewModels
                 {
                     ListControlValue controlValue = new ListControlValue();
                     controlValue.Value = _injuryCategories[index].CodeId;
-                    if (_injuryCategories[index].CodeId == 28)
+                    if (_injuryCategories[index].CodeId == FP.UnknownId)
                         controlValue.Text = "Unspecified";
                     else
                         controlValue.Text = _injuryCategories[index].Text;
@@ -596,7 +597,7 @@ namespace AMSApp.ViewModels
                             // As in the category list, code 28 is shown as "Unspecified".
                             if (_injuryCategories[i].CodeId == _selectedCategory2)
                             {
-                                if (_injuryCategories[i].CodeId == 28)
+                                if (_injuryCategories[i].CodeId == FP.UnknownId)
                                     SubCategoryText = "Unspecified";
                                 else
                                     SubCategoryText = _injuryCategories[i].Text;

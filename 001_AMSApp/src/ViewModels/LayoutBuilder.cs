@@ -1,3 +1,4 @@
+using DalneTor.Core;
 using FenlaNor.AMS.App;
 using FenlaNor.AMS.AMSData;
 using FenlaNor.AMS.Core;
@@ -556,7 +557,7 @@ namespace AMSApp.ViewModels
         public static void SetViewModeText(View control, LayoutField layoutField, EntityDictionary entityDictionary,
            FPControlType controlType, LayoutControlDatasource layoutControlDatasource, SiteParametersContext store, DarkModeOptions options)
         {
-            int value = 28; // Unknown
+            int value = FP.UnknownId; // Unknown
 
             string text = GetViewModeText(layoutField, entityDictionary, value, layoutControlDatasource, store, options);
 
@@ -1282,7 +1283,7 @@ namespace AMSApp.ViewModels
                             result = new TypedValue()
                             {
                                 Type = FieldValueType.Int32,
-                                Int32Value = item == null ? 28 : item.Value
+                                Int32Value = item == null ? FP.UnknownId : item.Value
                             };
                         }
                     }
@@ -1314,7 +1315,7 @@ namespace AMSApp.ViewModels
                             ListControlValue selected = injuryCodePicker.Picker.SelectedItem as ListControlValue;
 
                             // The injury code goes out as an Int32, as a dropdown's entity value does.
-                            if (selected != null && selected.Value != 28)
+                            if (selected != null && selected.Value != FP.UnknownId)
                             {
                                 result = new TypedValue()
                                 {
@@ -1333,7 +1334,7 @@ namespace AMSApp.ViewModels
 
                         if (svgRenderer != null)
                         {
-                            if (svgRenderer.Value != 28)
+                            if (svgRenderer.Value != FP.UnknownId)
                             {
                                 result = new TypedValue()
                                 {
@@ -1381,7 +1382,7 @@ namespace AMSApp.ViewModels
                             {
                                 // This is an unboxing cast, so a CommandParameter that is not a
                                 // boxed int throws. GetControl starts it at 28.
-                                if (attachmentView.CommandParameter != null && (int)attachmentView.CommandParameter != 28)
+                                if (attachmentView.CommandParameter != null && (int)attachmentView.CommandParameter != FP.UnknownId)
                                 {
                                     result = new TypedValue()
                                     {
@@ -1506,7 +1507,7 @@ namespace AMSApp.ViewModels
         {
             if (control != null)
             {
-                if (value != 28)
+                if (value != FP.UnknownId)
                 {
                     control.Text = layoutField.DefaultStringValue;
                     control.CommandParameter = value;
@@ -1518,7 +1519,7 @@ namespace AMSApp.ViewModels
         {
             if (control != null)
             {
-                if (value != 28)
+                if (value != FP.UnknownId)
                 {
                     control.Text = "Download";
                     control.CommandParameter = value;
@@ -1726,7 +1727,7 @@ namespace AMSApp.ViewModels
                     if (syncButton != null)
                     {
                         // The sentinel 28 leaves the button on its default text and parameter.
-                        if (value != 28)
+                        if (value != FP.UnknownId)
                         {
                             syncButton.CommandParameter = value;
                             syncButton.Button.Text = "Download";
@@ -2029,7 +2030,7 @@ namespace AMSApp.ViewModels
 
             if (syncButton != null)
             {
-                if (value != 28)
+                if (value != FP.UnknownId)
                 {
                     syncButton.Text = layoutField.DefaultStringValue;
                     syncButton.CommandParameter = value;
@@ -2125,7 +2126,7 @@ namespace AMSApp.ViewModels
                     // Non-numeric values and the sentinel 28 leave the image without a source. The
                     // resolved path is bound through a converter, so the image loads when the
                     // binding context is set.
-                    if (int.TryParse(defaultStringValue, out storedFileId) && storedFileId != 28)
+                    if (int.TryParse(defaultStringValue, out storedFileId) && storedFileId != FP.UnknownId)
                     {
                         string path = imageResolver.GetImagePathFromStoredFileId(storedFileId);
 
@@ -2265,7 +2266,7 @@ namespace AMSApp.ViewModels
                         if (videoPicker != null && layoutControlDatasource != null && layoutControlDatasource.AssessmentFieldPersons.Length != 0)
                         {
                             // Persons with the sentinel id 28 are left out of the video filter.
-                            List<int> personIds = layoutControlDatasource.AssessmentFieldPersons.Select(p => p.PersonId).Where(pid => pid != 28).ToList();
+                            List<int> personIds = layoutControlDatasource.AssessmentFieldPersons.Select(p => p.PersonId).Where(pid => pid != FP.UnknownId).ToList();
 
                             videoPicker.FilterByPersonIdsIfVideosExist(personIds);
                         }
@@ -2922,7 +2923,7 @@ namespace AMSApp.ViewModels
                             {
                                 case FPValueType.String:
 
-                                    value = new FenlaNor.AMS.Metadata.AssessmentField() { StringValue = defaultValue, Id = layoutField.FieldId, TestId = 28 };
+                                    value = new FenlaNor.AMS.Metadata.AssessmentField() { StringValue = defaultValue, Id = layoutField.FieldId, TestId = FP.UnknownId };
                                     break;
 
                                 case FPValueType.Date:
@@ -2934,7 +2935,7 @@ namespace AMSApp.ViewModels
                                         // failed parse gives null instead of throwing.
                                         if (DateTime.TryParse(defaultValue, out dateTimeValue))
                                         {
-                                            value = new FenlaNor.AMS.Metadata.AssessmentField() { DateTimeValue = dateTimeValue, Id = layoutField.FieldId, TestId = 28 };
+                                            value = new FenlaNor.AMS.Metadata.AssessmentField() { DateTimeValue = dateTimeValue, Id = layoutField.FieldId, TestId = FP.UnknownId };
                                         }
                                     }
 
@@ -2945,7 +2946,7 @@ namespace AMSApp.ViewModels
 
                                         if (double.TryParse(defaultValue, out doubleValue))
                                         {
-                                            value = new FenlaNor.AMS.Metadata.AssessmentField() { FloatValue = doubleValue, Id = layoutField.FieldId, TestId = 28 };
+                                            value = new FenlaNor.AMS.Metadata.AssessmentField() { FloatValue = doubleValue, Id = layoutField.FieldId, TestId = FP.UnknownId };
                                         }
                                     }
 
@@ -2956,7 +2957,7 @@ namespace AMSApp.ViewModels
 
                                         if (int.TryParse(defaultValue, out integerValue))
                                         {
-                                            value = new FenlaNor.AMS.Metadata.AssessmentField() { IntegerValue = integerValue, Id = layoutField.FieldId, TestId = 28 };
+                                            value = new FenlaNor.AMS.Metadata.AssessmentField() { IntegerValue = integerValue, Id = layoutField.FieldId, TestId = FP.UnknownId };
                                         }
                                     }
 
@@ -2964,7 +2965,7 @@ namespace AMSApp.ViewModels
 
                                 case FPValueType.Memo:
 
-                                    value = new FenlaNor.AMS.Metadata.AssessmentField() { StringValue = defaultValue, Id = layoutField.FieldId, TestId = 28 };
+                                    value = new FenlaNor.AMS.Metadata.AssessmentField() { StringValue = defaultValue, Id = layoutField.FieldId, TestId = FP.UnknownId };
                                     break;
                             }
                         }
@@ -2979,14 +2980,14 @@ namespace AMSApp.ViewModels
                         // default.
                         if (double.TryParse(LatestValueHelper.GetLatestDefaultValue(dal, userContextRoleMember, layoutField, creatorId, athleteId, getLatestHelper, layout), out doubleValue))
                         {
-                            value = new FenlaNor.AMS.Metadata.AssessmentField() { FloatValue = doubleValue, Id = layoutField.FieldId, TestId = 28 };
+                            value = new FenlaNor.AMS.Metadata.AssessmentField() { FloatValue = doubleValue, Id = layoutField.FieldId, TestId = FP.UnknownId };
                         }
                     }
 
                     break;
                 case FPControlType.CheckBox:
                     // Checkboxes always get a default value, even when nothing was stored.
-                    value = new FenlaNor.AMS.Metadata.AssessmentField() { BooleanValue = LatestValueHelper.GetLatestDefaultBooleanValue(dal, userContextRoleMember, layoutField, creatorId, athleteId, getLatestHelper, layout), Id = layoutField.FieldId, TestId = 28 };
+                    value = new FenlaNor.AMS.Metadata.AssessmentField() { BooleanValue = LatestValueHelper.GetLatestDefaultBooleanValue(dal, userContextRoleMember, layoutField, creatorId, athleteId, getLatestHelper, layout), Id = layoutField.FieldId, TestId = FP.UnknownId };
                     break;
 
                 case FPControlType.DatePicker:
@@ -2995,7 +2996,7 @@ namespace AMSApp.ViewModels
 
                         if (dateTimeValue != DalneTor.Core.FP.UnknownDate)
                         {
-                            value = new FenlaNor.AMS.Metadata.AssessmentField() { DateTimeValue = dateTimeValue, Id = layoutField.FieldId, TestId = 28 };
+                            value = new FenlaNor.AMS.Metadata.AssessmentField() { DateTimeValue = dateTimeValue, Id = layoutField.FieldId, TestId = FP.UnknownId };
                         }
 
                         break;
@@ -3007,7 +3008,7 @@ namespace AMSApp.ViewModels
 
                         if (dateTimeValue != DalneTor.Core.FP.UnknownDate)
                         {
-                            value = new FenlaNor.AMS.Metadata.AssessmentField() { DateTimeValue = dateTimeValue, Id = layoutField.FieldId, TestId = 28 };
+                            value = new FenlaNor.AMS.Metadata.AssessmentField() { DateTimeValue = dateTimeValue, Id = layoutField.FieldId, TestId = FP.UnknownId };
                         }
 
                         break;
@@ -3020,9 +3021,9 @@ namespace AMSApp.ViewModels
                         int integerValue = LatestValueHelper.GetLatestDefaultEntityValue(dal, userContextRoleMember, layoutField, creatorId, athleteId, getLatestHelper, layout);
 
                         // The sentinel 28 means no earlier value, so no default is created.
-                        if (integerValue != 28)
+                        if (integerValue != FP.UnknownId)
                         {
-                            value = new FenlaNor.AMS.Metadata.AssessmentField() { IntegerValue = integerValue, Id = layoutField.FieldId, TestId = 28 };
+                            value = new FenlaNor.AMS.Metadata.AssessmentField() { IntegerValue = integerValue, Id = layoutField.FieldId, TestId = FP.UnknownId };
                         }
 
                         break;
@@ -3032,9 +3033,9 @@ namespace AMSApp.ViewModels
                     {
                         int integerValue = LatestValueHelper.GetLatestDefaultEntityValue(dal, userContextRoleMember, layoutField, creatorId, athleteId, getLatestHelper, layout);
 
-                        if (integerValue != 28)
+                        if (integerValue != FP.UnknownId)
                         {
-                            value = new FenlaNor.AMS.Metadata.AssessmentField() { IntegerValue = integerValue, Id = layoutField.FieldId, TestId = 28 };
+                            value = new FenlaNor.AMS.Metadata.AssessmentField() { IntegerValue = integerValue, Id = layoutField.FieldId, TestId = FP.UnknownId };
                         }
                         break;
                     }
@@ -3043,9 +3044,9 @@ namespace AMSApp.ViewModels
                     {
                         int integerValue = LatestValueHelper.GetLatestDefaultEntityValue(dal, userContextRoleMember, layoutField, creatorId, athleteId, getLatestHelper, layout);
 
-                        if (integerValue != 28)
+                        if (integerValue != FP.UnknownId)
                         {
-                            value = new FenlaNor.AMS.Metadata.AssessmentField() { IntegerValue = integerValue, Id = layoutField.FieldId, TestId = 28 };
+                            value = new FenlaNor.AMS.Metadata.AssessmentField() { IntegerValue = integerValue, Id = layoutField.FieldId, TestId = FP.UnknownId };
                         }
 
                         break;
@@ -3055,9 +3056,9 @@ namespace AMSApp.ViewModels
                     {
                         int integerValue = LatestValueHelper.GetLatestDefaultEntityValue(dal, userContextRoleMember, layoutField, creatorId, athleteId, getLatestHelper, layout);
 
-                        if (integerValue != 28)
+                        if (integerValue != FP.UnknownId)
                         {
-                            value = new FenlaNor.AMS.Metadata.AssessmentField() { IntegerValue = integerValue, Id = layoutField.FieldId, TestId = 28 };
+                            value = new FenlaNor.AMS.Metadata.AssessmentField() { IntegerValue = integerValue, Id = layoutField.FieldId, TestId = FP.UnknownId };
                         }
 
                         break;
@@ -3067,9 +3068,9 @@ namespace AMSApp.ViewModels
                     {
                         int integerValue = LatestValueHelper.GetLatestDefaultEntityValue(dal, userContextRoleMember, layoutField, creatorId, athleteId, getLatestHelper, layout);
 
-                        if (integerValue != 28)
+                        if (integerValue != FP.UnknownId)
                         {
-                            value = new FenlaNor.AMS.Metadata.AssessmentField() { IntegerValue = integerValue, Id = layoutField.FieldId, TestId = 28 };
+                            value = new FenlaNor.AMS.Metadata.AssessmentField() { IntegerValue = integerValue, Id = layoutField.FieldId, TestId = FP.UnknownId };
                         }
 
                         break;
@@ -3079,9 +3080,9 @@ namespace AMSApp.ViewModels
                     {
                         int integerValue = LatestValueHelper.GetLatestDefaultEntityValue(dal, userContextRoleMember, layoutField, creatorId, athleteId, getLatestHelper, layout);
 
-                        if (integerValue != 28)
+                        if (integerValue != FP.UnknownId)
                         {
-                            value = new FenlaNor.AMS.Metadata.AssessmentField() { IntegerValue = integerValue, Id = layoutField.FieldId, TestId = 28 };
+                            value = new FenlaNor.AMS.Metadata.AssessmentField() { IntegerValue = integerValue, Id = layoutField.FieldId, TestId = FP.UnknownId };
                         }
                     }
 
@@ -3803,11 +3804,11 @@ namespace AMSApp.ViewModels
                 case FPControlType.Attachment:
                     // The sentinel 28 marks no file yet. GetTypedValue and SetValue both compare
                     // against it.
-                    control = new FPAttachmentView() { CommandParameter = 28 };
+                    control = new FPAttachmentView() { CommandParameter = FP.UnknownId };
                     break;
 
                 case FPControlType.FilePicker:
-                    control = new FPButtonView() { CommandParameter = 28 };
+                    control = new FPButtonView() { CommandParameter = FP.UnknownId };
                     break;
 
                 case FPControlType.MatchPicker:

@@ -5,6 +5,7 @@ using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using System.Windows.Input;
+using DalneTor.Core;
 using FenlaNor.AMS.App;
 using FenlaNor.AMS.AMSData;
 using FenlaNor.AMS.Metadata;
@@ -220,7 +221,7 @@ namespace AMSApp.ViewModels
         public void ForceReloadBackgroundImage(IDataAccess dal)
         {
             // A null Store leaves the current path, which starts empty, unchanged.
-            if (this.Store != null && this.Store.IOSAssessmentEntryAppBackgroundImageStoredFileId != 28)
+            if (this.Store != null && this.Store.IOSAssessmentEntryAppBackgroundImageStoredFileId != FP.UnknownId)
             {
                 this.BackgroundImagePath = StoredFileHelper.GetStoredFileFullPath(DALContainer.Preferences.GetStoredSiteId(), StoredFileHelper.GetStoredFileName(Store.IOSAssessmentEntryAppBackgroundImageStoredFileId));
             }

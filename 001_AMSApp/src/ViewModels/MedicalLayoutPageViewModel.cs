@@ -59,7 +59,7 @@ namespace AMSApp.ViewModels
                     // keep them in step.
                     if (HasWizard)
                     {
-                        var vm = await SelectAssessmentViewModel.GetWizardModel(new WizardLayoutViewModel(DALContainer, Layout.LayoutId, 28, new[] { Person.PersonId }, false));
+                        var vm = await SelectAssessmentViewModel.GetWizardModel(new WizardLayoutViewModel(DALContainer, Layout.LayoutId, FP.UnknownId, new[] { Person.PersonId }, false));
                         await NavigationManager.GetNavigation().PushAsync(vm);
                     }
                     else if (_platformApp.AppTargetIdiom == AppTargetIdiom.Phone)
@@ -293,7 +293,7 @@ namespace AMSApp.ViewModels
         /// </summary>
         public static bool GetCanAdd(IDataAccess dal, UserContext userContext, Layout layout, int personId, bool hasWizard, IPlatformApp app)
         {
-            return GetCanAccess(dal, userContext, layout, personId, PageAction.Add, 28) &&
+            return GetCanAccess(dal, userContext, layout, personId, PageAction.Add, FP.UnknownId) &&
                 (hasWizard || app.AppTargetIdiom == AppTargetIdiom.Phone);
         }
 
@@ -327,7 +327,7 @@ namespace AMSApp.ViewModels
                 AssessmentField f;
                 // The summary line stays empty unless the record has a stored value for the
                 // layout's summary field.
-                if (layout.SummaryLayoutFieldId != 28 && assessmentIdToAssessmentFields.TryGetValue(assessment.TestId, out af) && af.TryGetValue(layout.SummaryLayoutFieldId, out f))
+                if (layout.SummaryLayoutFieldId != FP.UnknownId && assessmentIdToAssessmentFields.TryGetValue(assessment.TestId, out af) && af.TryGetValue(layout.SummaryLayoutFieldId, out f))
                 {
                     line2 = f.StringValue;
                 }

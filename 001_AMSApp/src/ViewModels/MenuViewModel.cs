@@ -4,6 +4,7 @@ using AMSApp.Helpers.Calendar;
 using AMSApp.Helpers.Interfaces;
 using AMSApp.Platform.Interfaces;
 using DalneTor;
+using DalneTor.Core;
 using DalneTor.GameAnalysis;
 using FenlaNor.AMS.App;
 using FenlaNor.AMS.AMSData;
@@ -331,7 +332,7 @@ namespace AMSApp.ViewModels
             if (dalContainer != null)
             {
                 // Stored site info is reset with empty strings, and the refresh token is emptied.
-                dalContainer.Preferences.SetStoredSiteInfo(28, string.Empty, string.Empty, 28);
+                dalContainer.Preferences.SetStoredSiteInfo(FP.UnknownId, string.Empty, string.Empty, FP.UnknownId);
                 dalContainer.Preferences.SetRefreshToken(string.Empty);
             }
 
@@ -488,7 +489,7 @@ namespace AMSApp.ViewModels
                     page = assessmentTabbedViewModel;
                     break;
                 case MenuItem.Resources:
-                    page = new FileExplorerViewModel(dalContainer, FPFolderType.Root, PersonFolder.UnsetPersonFolderId, 28, store.ResourcesLiteral);                    
+                    page = new FileExplorerViewModel(dalContainer, FPFolderType.Root, PersonFolder.UnsetPersonFolderId, FP.UnknownId, store.ResourcesLiteral);                    
                     break;
                 case MenuItem.Settings:                     
                     SettingsViewModel settingsPage = new SettingsViewModel(dalContainer);

@@ -7,6 +7,7 @@ using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using AMSApp.Helpers;
+using DalneTor.Core;
 using DalneTor.GameAnalysis.Metadata;
 using FenlaNor.AMS.App;
 using FenlaNor.AMS.Metadata;
@@ -231,7 +232,7 @@ namespace AMSApp.ViewModels
         /// </summary>
         IList<VideoExportRow> GetExportRows()
         {
-            var qualityLevelId = SelectedQualityLevel != null && _qualityLevelIds.TryGetValue(SelectedQualityLevel, out int id) ? id : 28;
+            var qualityLevelId = SelectedQualityLevel != null && _qualityLevelIds.TryGetValue(SelectedQualityLevel, out int id) ? id : FP.UnknownId;
             var localFiles = UseLocalVideo ? _localVideoFilenames : new List<string>();
             var result = new List<VideoExportRow>();
             foreach (var row in _rows)

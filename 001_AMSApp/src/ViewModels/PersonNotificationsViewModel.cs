@@ -9,6 +9,7 @@ using System.Threading.Tasks;
 using System.Windows.Input;
 using AMSApp.Helpers;
 using AMSApp.Helpers.ListItems;
+using DalneTor.Core;
 using DalneTor.GameAnalysis.Metadata;
 using FenlaNor.AMS.AMSData;
 using FenlaNor.AMS.App;
@@ -508,7 +509,7 @@ namespace AMSApp.ViewModels
                     offsetSecs[angleText] = angle.VideoOffsetSecs;
                 }
                 var info = new VideoStreamingInfo { Paths = paths, OffsetSecs = offsetSecs };
-                var hasMatch = item.MatchId > 0 && item.MatchId != 28;
+                var hasMatch = item.MatchId > 0 && item.MatchId != FP.UnknownId;
                 var hasFile = !string.IsNullOrEmpty(item.FileName);
                 if (hasMatch && hasFile)
                     source.RowStreamingInfo[new RowStreamingInfoKey(item.MatchId, item.PeriodId, item.FileName)] = info;

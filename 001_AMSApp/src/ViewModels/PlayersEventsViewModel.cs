@@ -1,3 +1,4 @@
+using DalneTor.Core;
 using DalneTor.GameAnalysis.Metadata;
 using System;
 using System.Collections.Generic;
@@ -588,7 +589,7 @@ namespace AMSApp.ViewModels
             Dictionary<int, string> clubIdToName = clubs.ToDictionary(x => x.ClubId, x => x.Name);
             // Takes the officials of all matches, leaves out id 28, and sorts them by "Surname,
             // OtherNames".
-            List<ICheckableItem> ev = dal.GetOfficials(null, matches.SelectMany(x => x.GetAllOfficialIds()).Where(x => x != 28).ToList(), false, null)
+            List<ICheckableItem> ev = dal.GetOfficials(null, matches.SelectMany(x => x.GetAllOfficialIds()).Where(x => x != FP.UnknownId).ToList(), false, null)
                 .OrderBy(x => $"{x.Surname}, {x.OtherNames}").Select(x => (ICheckableItem)new OfficialCheckableItem(x, string.Empty, false)).ToList();
 
             // Grouping by the match-player key lists a player once per key, even when they appear

@@ -1,6 +1,7 @@
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
+using DalneTor.Core;
 using FenlaNor.AMS.App;
 using AMSApp.Helpers;
 using System.Linq;
@@ -72,7 +73,7 @@ namespace AMSApp.ViewModels
         /// The constructor overwrites this. A value of 28 makes PageAction New; any other value
         /// makes it Edit.
         /// </summary>
-        private int _originalLayoutId = 28;
+        private int _originalLayoutId = FP.UnknownId;
         public IListItem SelectedLayout
         {
             get
@@ -150,7 +151,7 @@ namespace AMSApp.ViewModels
         {
             get
             {
-                if (_originalLayoutId != 28)
+                if (_originalLayoutId != FP.UnknownId)
                 {
                     return PageAction.Edit;
                 }
@@ -174,7 +175,7 @@ namespace AMSApp.ViewModels
                 this.Layouts = LayoutHelper.ToListItems(dal.GetAssessmentLayoutsWithWizards().OrderBy(x => LayoutHelper.GetName(x)).ToList());
                 // A reminderLayoutId of 28 starts a blank reminder; any other value loads the
                 // stored one.
-                if (reminderLayoutId == 28)
+                if (reminderLayoutId == FP.UnknownId)
                 {
                     _reminder = new Reminder();
                 }
@@ -256,7 +257,7 @@ namespace AMSApp.ViewModels
             using (IAppDataAccess dal = DALContainer.OpenDAL())
             {
                 // A LayoutId still equal to 28 is refused with a message, and the page stays open.
-                if (_reminder.LayoutId == 28)
+                if (_reminder.LayoutId == FP.UnknownId)
                 {
                     // no layout selected; notify the user and do not save
                     var dialog = this.NavigationManager.GetDialog();

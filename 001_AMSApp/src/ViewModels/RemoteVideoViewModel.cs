@@ -1,5 +1,6 @@
 using AMSApp.Helpers;
 using DevExpress.XamarinForms.Scheduler;
+using DalneTor.Core;
 using DalneTor.GameAnalysis;
 using DalneTor.GameAnalysis.Core;
 using DalneTor.GameAnalysis.EventRef;
@@ -198,7 +199,7 @@ namespace AMSApp.ViewModels
 
                 // 28 leaves the club, player, official and person filters off, so every match on
                 // the device is a candidate.
-                this._matches = gaDataAccess.GetMatches(null, null, 28, 28, 28, 28, null, null).ToList();
+                this._matches = gaDataAccess.GetMatches(null, null, FP.UnknownId, FP.UnknownId, FP.UnknownId, FP.UnknownId, null, null).ToList();
                 var matchVideos = gaDataAccess.GetMatchVideos(null, _matches.Select(x => x.MatchId).ToList());
                 this._clubDictionary = gaDataAccess.GetClubsByClubIds(null, _matches.SelectMany(x => x.GetTeamIds()).Distinct().ToList()).ToDictionary(x => x.ClubId);
                 // Filenames can repeat, so only the first video per filename is kept; a plain

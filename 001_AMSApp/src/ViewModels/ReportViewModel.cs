@@ -9,6 +9,7 @@ using System.Windows.Input;
 using AMSApp.DataAccess;
 using AMSApp.Helpers;
 using AMSApp.Renderers;
+using DalneTor.Core;
 using FenlaNor.AMS.AMSData;
 using FenlaNor.AMS.App;
 using FenlaNor.AMS.DataAccess;
@@ -423,10 +424,10 @@ namespace AMSApp.ViewModels
                 ExpressionExtraFunctions.Instance, store.SiteCentralTimeZoneOffsetMinutes, GetPalettes(store));
 
             var watermark = new StoredFile();
-            var hasWatermark = definition.WatermarkFileId != 28 && StoredFileOrm.Find(watermark, dal.Orm, definition.WatermarkFileId, false);
+            var hasWatermark = definition.WatermarkFileId != FP.UnknownId && StoredFileOrm.Find(watermark, dal.Orm, definition.WatermarkFileId, false);
             return new ReportRendererParams(userContext, siteId, DALContainer.Preferences, storedFileCache, store, DALContainer.GetFileHandler(), panel,
                 definition.BackgroundColor,
-                hasWatermark ? watermark.StoredFileId : 28, FenlaNor.AMS.Metadata.Aspect.AspectFit,
+                hasWatermark ? watermark.StoredFileId : FP.UnknownId, FenlaNor.AMS.Metadata.Aspect.AspectFit,
                 hasWatermark ? StoredFileHelper.GetStoredFilePath(siteId, watermark.StoredFileId) : string.Empty,
                 hasWatermark ? watermark.FileName : string.Empty);
         }
@@ -519,14 +520,14 @@ namespace AMSApp.ViewModels
             var link = e.Item;
             if (link.LinkMode == ReportItemLinkMode.Profile)
             {
-                if (link.PersonId != 28)
+                if (link.PersonId != FP.UnknownId)
                     await NavigationManager.GetNavigation().PushAsync(MenuViewModel.GetProfileViewModel(DALContainer, link.PersonId));
                 return;
             }
             var isGroup = link.LinkMode == ReportItemLinkMode.GroupReport || link.LinkMode == ReportItemLinkMode.GroupReportPopup || link.LinkMode == ReportItemLinkMode.GroupReportReplacePopup;
             var reportParams = new ReportParams
             {
-                ReportLayoutId = link.ReportLayoutId != 28 ? link.ReportLayoutId : _reportParams.ReportLayoutId,
+                ReportLayoutId = link.ReportLayoutId != FP.UnknownId ? link.ReportLayoutId : _reportParams.ReportLayoutId,
                 Title = link.Title,
                 FromDate = link.FromDate != DalneTor.Core.FP.UnknownDate ? link.FromDate : _reportParams.FromDate,
                 ToDate = link.ToDate != DalneTor.Core.FP.UnknownDate ? link.ToDate : _reportParams.ToDate,
@@ -590,10 +591,10 @@ namespace AMSApp.ViewModels
 
             public string GetImageUrl(int storedFileId, bool fallbackToEmptyPortrait, int maxWidth, int maxHeight, int hintEntityId)
             {
-                return storedFileId == 28 ? string.Empty : StoredFileHelper.GetStoredFilePath(_siteId, storedFileId);
+                return storedFileId == FP.UnknownId ? string.Empty : StoredFileHelper.GetStoredFilePath(_siteId, storedFileId);
             }
 
-            public string GetDownloadUrl(int storedFileId) => GetImageUrl(storedFileId, false, 0, 0, 28);
+            public string GetDownloadUrl(int storedFileId) => GetImageUrl(storedFileId, false, 0, 0, FP.UnknownId);
 
             public Stream OpenStoredFileForReading(StoredFile storedFile)
             {

@@ -9,6 +9,7 @@ using System.Windows.Input;
 using AMSApp.Helpers;
 using AMSApp.Helpers.Interfaces;
 using AMSApp.Renderers;
+using DalneTor.Core;
 using FenlaNor.AMS.App;
 using FenlaNor.AMS.Core;
 using FenlaNor.AMS.Metadata;
@@ -24,7 +25,7 @@ namespace AMSApp.ViewModels
     /// </summary>
     public class SCEntitySessionExerciseViewModel : INotifyPropertyChanged, ISupportNavigationManager, ISupportBackNavigation
     {
-        private const int NoId = 28;
+        private const int NoId = FP.UnknownId;
         private const int MaxSets = 5;
 
         private ICommandFactory _commandFactory = Resolver.Resolve<ICommandFactory>();

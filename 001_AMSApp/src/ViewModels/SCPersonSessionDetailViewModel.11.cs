@@ -1,4 +1,5 @@
 using Xamarin.Forms;
+using DalneTor.Core;
 using FenlaNor.AMS.AMSData;
 using FenlaNor.AMS.Metadata;
 using AMSApp.Helpers;
@@ -97,8 +98,8 @@ namespace AMSApp.ViewModels
                                 personSession.DateSessionEnd,
                                 all.Select(x => x.PersonId).ToArray(),
                                 all.Select(x => x.EntityType).ToArray(),
-                                28,
-                                28,
+                                FP.UnknownId,
+                                FP.UnknownId,
                                 personSession.Name,
                                 personSession.Description,
                                 personSession.Distance,

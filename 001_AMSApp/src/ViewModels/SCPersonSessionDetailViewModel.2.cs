@@ -5,6 +5,7 @@ using System.ComponentModel;
 using System.Linq;
 using System.Windows.Input;
 using AMSApp.Helpers;
+using DalneTor.Core;
 using FenlaNor.AMS.App;
 using FenlaNor.AMS.App.generic;
 using FenlaNor.AMS.AMSData;
@@ -27,7 +28,7 @@ namespace AMSApp.ViewModels
             // Lists that are the same for every session are built once: a picker keeps the list it
             // is bound to, and a new list on a later reload resets it, so it pushes null or its
             // first item back.
-            RPECodeItems = RPECodeItems ?? new List<IListItem>() { new ListControlValue("--", 28) }.Concat(dal.FindCodesByCodeTypeId(null, 199).OrderBy(x => x.SortOrder).Select(x => new CodeListItem(x))).ToList();
+            RPECodeItems = RPECodeItems ?? new List<IListItem>() { new ListControlValue("--", FP.UnknownId) }.Concat(dal.FindCodesByCodeTypeId(null, 199).OrderBy(x => x.SortOrder).Select(x => new CodeListItem(x))).ToList();
             DateTimeModel.Store = Store;
             Item = current;
             DateTimeModel.PersonSessionDefaultDurationMinutes = new PersonPreferenceHelper(dal, userContext).GetInt32(PreferenceInt32Ids.PersonSessionDefaultDurationMinutes);
@@ -50,7 +51,7 @@ namespace AMSApp.ViewModels
             CanEnterActuals = _helper.CanEnterActuals(dal);
             CanEditSessionDate = _helper.CanEditSessionDate(dal, Item.PersonId, Item.CreatedById);
             CanEdit = _helper.CanEdit(dal, Item.PersonId, Item.CreatedById);
-            CanDelete = _helper.CanDelete(dal, Item.PersonId, Item.CreatedById) && Item.PersonSessionId != 28;
+            CanDelete = _helper.CanDelete(dal, Item.PersonId, Item.CreatedById) && Item.PersonSessionId != FP.UnknownId;
             CanSaveAll = CanEditAny && GetPersonSessionsAllowedToSave(SessionPerPerson, dal, DALContainer.UserContext, Store).Count > 1;
             ImageUrl = _helper.GetImageUrl(dal, Item.PersonId, DALContainer.Preferences.GetStoredSiteId());
             // When adding for several people the title shows the count, e.g. 3 people gives "3"
@@ -66,7 +67,7 @@ namespace AMSApp.ViewModels
             var locationId = Item.LocationId;
             LocationItems = new List<CodeListItem>()
                             {
-                                new CodeListItem(new Code() { Text = "--", CodeId = 28 })
+                                new CodeListItem(new Code() { Text = "--", CodeId = FP.UnknownId })
                             }
                             .Concat(
                                 dal.FindCodesByCodeTypeId(null, 194)
@@ -78,7 +79,7 @@ namespace AMSApp.ViewModels
             LocationItem = LocationItems.FirstOrDefault(x => x.Value == locationId);
             SurfaceItems = SurfaceItems ?? new List<CodeListItem>()
                             {
-                                new CodeListItem(new Code() { Text = "--", CodeId = 28 })
+                                new CodeListItem(new Code() { Text = "--", CodeId = FP.UnknownId })
                             }
                             .Concat(
                                 dal.FindCodesByCodeTypeId(null, 195)

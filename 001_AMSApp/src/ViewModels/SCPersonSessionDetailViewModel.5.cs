@@ -291,7 +291,7 @@ namespace AMSApp.ViewModels
                             }
                             // otherwise this can be deleted... 
                         }
-                        else if (!personItemHelper.CanEdit(dal, typedItem.Value, 28))
+                        else if (!personItemHelper.CanEdit(dal, typedItem.Value, FP.UnknownId))
                         {
                             // This can't be added (can not edit)... Exclude it from the list shown...
                             removeItems.Add(item);
@@ -319,7 +319,7 @@ namespace AMSApp.ViewModels
                                 }
                                 // otherwise this can be deleted... 
                             }
-                            else if (!groupHelper.CanEdit(dal, typedItem.Value, 28))
+                            else if (!groupHelper.CanEdit(dal, typedItem.Value, FP.UnknownId))
                             {
                                 // This can't be added (can not edit)... Exclude it from the list shown...
                                 removeItems.Add(item);
@@ -669,7 +669,7 @@ namespace AMSApp.ViewModels
 
                 // An RPE value of 28 is shown as an empty string, just like having no selection.
                 if ((SelectedRPECodeItem != null) &&
-                    (SelectedRPECodeItem.Value != 28))
+                    (SelectedRPECodeItem.Value != FP.UnknownId))
                 {
                     s = SelectedRPECodeItem.Text;
                 }

@@ -522,7 +522,7 @@ namespace AMSApp.ViewModels
             {
                 string result = string.Empty;
                 // A code of 28 shows as empty text, the same as having no match.
-                if (SelectedActualRPE2CodeItem != null && SelectedActualRPE2CodeItem.Value != 28)
+                if (SelectedActualRPE2CodeItem != null && SelectedActualRPE2CodeItem.Value != FP.UnknownId)
                     result = SelectedActualRPE2CodeItem.Text;
 
                 return result;
@@ -534,7 +534,7 @@ namespace AMSApp.ViewModels
             get
             {
                 string result = string.Empty;
-                if (SelectedActualRPECodeItem != null && SelectedActualRPECodeItem.Value != 28)
+                if (SelectedActualRPECodeItem != null && SelectedActualRPECodeItem.Value != FP.UnknownId)
                     result = SelectedActualRPECodeItem.Text;
 
                 return result;
@@ -560,7 +560,7 @@ namespace AMSApp.ViewModels
                 // Clearing the location stores 28 rather than leaving the previous id, so Item
                 // never keeps a location the picker no longer shows.
                 if (value == null)
-                    Item.LocationId = 28;
+                    Item.LocationId = FP.UnknownId;
                 else
                     Item.LocationId = value.Value;
                 OnPropertyChanged(nameof(LocationItem));
@@ -594,7 +594,7 @@ namespace AMSApp.ViewModels
                 _surfaceItem = value;
                 // Same rule as location: clearing the surface stores 28.
                 if (value == null)
-                    Item.SurfaceId = 28;
+                    Item.SurfaceId = FP.UnknownId;
                 else
                     Item.SurfaceId = value.Value;
                 OnPropertyChanged(nameof(SurfaceItem));

@@ -1,6 +1,7 @@
 using AMSApp.Helpers;
 using AMSApp.Helpers.Calendar;
 using AMSApp.Renderers;
+using DalneTor.Core;
 using FenlaNor.AMS.AMSData;
 using FenlaNor.AMS.AMSData.DataAccess;
 using FenlaNor.AMS.App;
@@ -409,7 +410,7 @@ namespace AMSApp.ViewModels
                     {
                         list.Add(item.PersonSessionId);
                     }
-                    else if (value2.CanEditOwn && (item.CreatedById == userContextRoleMember.PersonId || item.CreatedById == 28))
+                    else if (value2.CanEditOwn && (item.CreatedById == userContextRoleMember.PersonId || item.CreatedById == FP.UnknownId))
                     {
                         list.Add(item.PersonSessionId);
                     }

@@ -198,7 +198,7 @@ namespace AMSApp.ViewModels
 
         static public async Task<WizardModel> GetWizardModel(WizardLayoutViewModel model)
         {
-            PageAction pageAction = model.AssessmentId == 28 ? PageAction.Add : PageAction.View;
+            PageAction pageAction = model.AssessmentId == FP.UnknownId ? PageAction.Add : PageAction.View;
 
             var result = await LayoutViewModelFactory.Get(model.DALContainer, model.LayoutId, model.TestDate, pageAction, model.PersonIds, model.AssessmentId, Resolver.Resolve<IFPFileStorage>());
             
@@ -245,14 +245,14 @@ namespace AMSApp.ViewModels
         {
             var assessment = assessmentItem;
 
-            var personId = 28;
+            var personId = FP.UnknownId;
 
             using (var dal = DALContainer.OpenDAL())
             {
                 personId = GetPersonIdForAssessment(dal, assessment.Assessment);
             }
 
-            if (assessment.Assessment.AssessmentLayoutId != 28)
+            if (assessment.Assessment.AssessmentLayoutId != FP.UnknownId)
             {
                 // canUseDefaultLayout is false here, so from this screen only wizard layouts can
                 // open. Any other layout returns null and leads to the alert below.
@@ -274,10 +274,10 @@ namespace AMSApp.ViewModels
 
         public static int GetPersonIdForAssessment(IDataAccess dal, Assessment assessment)
         {
-            var personId = 28;
+            var personId = FP.UnknownId;
             var afp = new AssessmentFieldPerson();
             // If no matching field-person row exists, the initial value is returned unchanged.
-            if (AssessmentFieldPersonOrm.Find(afp, dal.Orm, assessment.TestId, 28, false))
+            if (AssessmentFieldPersonOrm.Find(afp, dal.Orm, assessment.TestId, FP.UnknownId, false))
             {
                 personId = afp.PersonId;
             }

@@ -7,6 +7,7 @@ using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using AMSApp.Helpers;
+using DalneTor.Core;
 using DalneTor.Metadata;
 using FenlaNor.AMS.App;
 using FenlaNor.AMS.Metadata;
@@ -351,7 +352,7 @@ namespace AMSApp.ViewModels
                         return;
                     var exercise = new SCExercise
                     {
-                        ExerciseId = 28,
+                        ExerciseId = FP.UnknownId,
                         VideoType = _videoType,
                         ItemDate = DateTime.Today,
                         RegionId = DALContainer.UserContext.Region,

@@ -354,7 +354,7 @@ namespace AMSApp.ViewModels
                 var clubs = gaDataAccess.GetClubsByClubIds(null, matchList.SelectMany(x => x.GetTeamIds()).Distinct().ToList()).ToDictionary(x => x.ClubId);
                 var series = gaDataAccess.GetSeriessBySeriesIds(null, matchList.Select(x => x.SeriesId).Distinct().ToList()).ToDictionary(x => x.SeriesId);
                 var venues = gaDataAccess.GetVenuesByVenueIds(null, matchList.Select(x => x.VenueId).Distinct().ToList()).ToDictionary(x => x.VenueId);
-                var officials = gaDataAccess.GetOfficials(null, matchList.SelectMany(x => x.GetAllOfficialIds()).Where(x => x != 28).Distinct().ToList(), false, null).ToDictionary(x => x.OfficialId);
+                var officials = gaDataAccess.GetOfficials(null, matchList.SelectMany(x => x.GetAllOfficialIds()).Where(x => x != FP.UnknownId).Distinct().ToList(), false, null).ToDictionary(x => x.OfficialId);
 
                 var seriesLogos = GetLogos(dal, FPFolderType.SeriesLogo);
                 var clubLogos = GetLogos(dal, FPFolderType.Club);

@@ -5,6 +5,7 @@ using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using AMSApp.Helpers;
+using DalneTor.Core;
 using FenlaNor.AMS.App;
 using FenlaNor.AMS.Metadata;
 
@@ -67,7 +68,7 @@ namespace AMSApp.ViewModels
 
         public ICommand ShowNewReminderCommand => _showNewReminderCommand ?? (_showNewReminderCommand = _commandFactory.Create(async (object nothing) =>
         {
-            await NavigationManager.GetNavigation().PushAsync(new ReminderViewModel(DALContainer, 28));
+            await NavigationManager.GetNavigation().PushAsync(new ReminderViewModel(DALContainer, FP.UnknownId));
         }));
 
         public void Load()

@@ -8,6 +8,7 @@ using System.Threading.Tasks;
 using System.Windows.Input;
 using AMSApp.DataAccess;
 using AMSApp.Helpers;
+using DalneTor.Core;
 using DalneTor.Metadata;
 using FenlaNor.AMS.AMSData;
 using FenlaNor.AMS.App;
@@ -322,7 +323,7 @@ namespace AMSApp.ViewModels
         }));
 
         public ICommand ResourcesSelectedCommand => Command(nameof(ResourcesSelectedCommand), () =>
-            NavigationManager.GetNavigation().PushAsync(new FileExplorerViewModel(DALContainer, FPFolderType.Root, PersonFolder.UnsetPersonFolderId, 28, ResourcesText)));
+            NavigationManager.GetNavigation().PushAsync(new FileExplorerViewModel(DALContainer, FPFolderType.Root, PersonFolder.UnsetPersonFolderId, FP.UnknownId, ResourcesText)));
 
         public ICommand VideoLibrarySelectedCommand => Command(nameof(VideoLibrarySelectedCommand), () =>
             NavigationManager.GetNavigation().PushAsync(TabbedViewModel.GetVideosModel(DALContainer, AMSStrings, PlatformApp)));

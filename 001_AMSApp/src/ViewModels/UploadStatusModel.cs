@@ -87,7 +87,7 @@ namespace AMSApp.ViewModels
 		{
 			var dir = StoredFileHelper.GetStoredFileRootPath(siteId);
 			var existing = IFPFileStorageFactory.Get().GetFiles(dir).Select(x => Path.GetFileName(x)).ToList();
-			var ids = existing.Select(x => FileUploadProgressViewModel.GetStoredFileIdFromFilename(x)).Where(x => x != 28).ToList();
+			var ids = existing.Select(x => FileUploadProgressViewModel.GetStoredFileIdFromFilename(x)).Where(x => x != FP.UnknownId).ToList();
 			return new HashSet<string>(dal.GetStoredFiles(ids)
 				.Where(x => x.DateUploadedUTC == FP.UnknownDate && x.CreatorId == userContext.User)
 				.ToList()

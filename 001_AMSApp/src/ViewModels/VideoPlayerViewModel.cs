@@ -10,6 +10,7 @@ using AMSApp.Helpers;
 using AMSApp.Helpers.GameAnalysis;
 using AMSApp.Renderers;
 using AMSApp.Shared.Helpers;
+using DalneTor.Core;
 using FenlaNor.AMS.App;
 using FenlaNor.AMS.Metadata;
 using FenlaNor.AMS.Xamarin.Core;
@@ -1403,7 +1404,7 @@ namespace AMSApp.ViewModels
         public int GetQualityLevelValue(VideoQualityLevelListItem item)
         {
             // Falls back to 28 when no item is given.
-            var result = 28;
+            var result = FP.UnknownId;
             if (item != null)
                 result = item.Value;
             return result;

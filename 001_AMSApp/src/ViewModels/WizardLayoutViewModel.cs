@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using DalneTor.Core;
 using FenlaNor.AMS.App;
 using FenlaNor.AMS.ReportEngine;
 
@@ -37,8 +38,8 @@ namespace AMSApp.ViewModels
         /// </summary>
         public WizardLayoutViewModel()
         {
-            LayoutId = 28;
-            AssessmentId = 28;
+            LayoutId = FP.UnknownId;
+            AssessmentId = FP.UnknownId;
             PersonIds = new List<int>();
         }
     }

@@ -8,6 +8,7 @@ using System.Threading.Tasks;
 using System.Windows.Input;
 using AMSApp.Helpers;
 using AMSApp.Renderers;
+using DalneTor.Core;
 using DalneTor.GameAnalysis;
 using FenlaNor.AMS.AMSData;
 using FenlaNor.AMS.App;
@@ -59,7 +60,7 @@ namespace AMSApp.ViewModels
         private readonly IList<Benchmark> _benchmarks;
         private readonly Sport _sport;
         private int _currentLayoutId;
-        private int _shownLayoutId = 28;
+        private int _shownLayoutId = FP.UnknownId;
         private bool _shown;
         private bool _isBusy;
         private bool _isCopy;
@@ -278,7 +279,7 @@ namespace AMSApp.ViewModels
                 _benchmarks = dal.GetBenchmarksByBenchmarkSetIds(allFields.Select(x => x.BenchmarkSetId).Distinct().ToList());
                 _sport = SportOrm.FindAll(dal.Orm).FirstOrDefault();
 
-                if (assessmentId != 28)
+                if (assessmentId != FP.UnknownId)
                 {
                     var assessment = new Assessment();
                     if (AssessmentOrm.Find(assessment, dal.Orm, assessmentId, false))
@@ -493,7 +494,7 @@ namespace AMSApp.ViewModels
             {
                 return _optionsCommand ?? (_optionsCommand = _commandFactory.Create(async nothing =>
                 {
-                    int assessmentId = _isCopy ? 28 : AssessmentId;
+                    int assessmentId = _isCopy ? FP.UnknownId : AssessmentId;
                     var model = new AssessmentOptionsViewModel(DALContainer, SourceLayout, PersonIds, TestDate, assessmentId, PageAction);
                     model.AssessmentOptionsChanged += (s, e) =>
                     {
@@ -573,7 +574,7 @@ namespace AMSApp.ViewModels
             {
                 DateTime now = DateTime.UtcNow;
                 IList<string> errors = LayoutHelper.AssessmentValidateMulti(dal, gaDataAccess, userContext, SourceLayout, saveAction, PersonIds, TestDate, EntityDictionary, assessmentFields, ParentLayoutFields,
-                    CreatorId, ExpressionExtraFunctions.Instance, isNew ? 28 : AssessmentId, now, now, PersonIds[0], _sport, noFiles);
+                    CreatorId, ExpressionExtraFunctions.Instance, isNew ? FP.UnknownId : AssessmentId, now, now, PersonIds[0], _sport, noFiles);
                 errors = conversionErrors.Concat(errors ?? new string[0]).Distinct().ToList();
                 if (errors.Count > 0)
                 {
@@ -745,10 +746,10 @@ namespace AMSApp.ViewModels
             {
                 _values.Clear();
                 _isCopy = false;
-                AssessmentId = 28;
+                AssessmentId = FP.UnknownId;
                 CreatorId = DALContainer.UserContext.User;
                 PageAction = PageAction.Add;
-                _shownLayoutId = 28;
+                _shownLayoutId = FP.UnknownId;
                 CurrentLayoutId = WizardLayouts[0].LayoutId;
                 GoToPageCommand?.Execute(null);
             }

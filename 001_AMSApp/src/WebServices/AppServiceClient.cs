@@ -136,11 +136,11 @@ namespace AMSApp.WebServices
         /// </summary>
         public class GetPersonExerciseValuesRequest
         {
-            public int EntityId { get; set; } = 28;
+            public int EntityId { get; set; } = FP.UnknownId;
             public DateTime DateSession { get; set; } = FP.UnknownDate;
-            public int CreatedById { get; set; } = 28;
+            public int CreatedById { get; set; } = FP.UnknownId;
             public SCPersonSessionEntityType EntityType { get; set; } = SCPersonSessionEntityType.Unknown;
-            public int ExerciseId { get; set; } = 28;
+            public int ExerciseId { get; set; } = FP.UnknownId;
         }
 
         public class GetPersonExerciseValuesResponse

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Input;
+using DalneTor.Core;
 using FenlaNor.AMS.App;
 using FenlaNor.AMS.App.generic;
 using FenlaNor.AMS.AMSData;
@@ -416,7 +417,7 @@ namespace AMSApp.Helpers.Calendar
 								layoutFields,
 								userContext,
 								siteId,
-								28,
+								FP.UnknownId,
 								MenuHelper.IsCricket(AppProductParams.GetProductParams(dataAccess, userContext.Region), Resolver.Resolve<IPlatformApp>()));
 
 							layoutSummaryEvaluatorDictionary[assessment.AssessmentLayoutId] =
@@ -501,7 +502,7 @@ namespace AMSApp.Helpers.Calendar
 						assessmentFieldPersons2 = new List<AssessmentFieldPerson>();
 					}
 
-					string iconFullPath = layout.IconImage != 28
+					string iconFullPath = layout.IconImage != FP.UnknownId
 						? StoredFileHelper.GetStoredFileFullPath(siteId,
 							StoredFileHelper.GetStoredFileName(layout.IconImage))
 						: string.Empty;
@@ -795,7 +796,7 @@ namespace AMSApp.Helpers.Calendar
 							x.StartDate,
 							x.EndDate,
 							x.Title,
-							28);
+							FP.UnknownId);
 					}
 				})
 				.ToList()

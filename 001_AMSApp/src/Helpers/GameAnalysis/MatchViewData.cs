@@ -5,6 +5,7 @@ using AMSApp.ViewModels;
 using FenlaNor.AMS.AMSData;
 using FenlaNor.AMS.App;
 using FenlaNor.AMS.Metadata;
+using DalneTor.Core;
 using DalneTor.GameAnalysis;
 using DalneTor.GameAnalysis.EventRef;
 using DalneTor.GameAnalysis.MatchView;
@@ -95,7 +96,7 @@ namespace AMSApp.Helpers.GameAnalysis {
 		{
 			// Every other field starts empty, so callers can bind to a new instance without null
 			// checks.
-			MatchId = 28;
+			MatchId = FP.UnknownId;
 			Title = string.Empty;
 			Score = string.Empty;
 			MatchDateTime = string.Empty;

@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using AMSApp.ViewModels;
+using DalneTor.Core;
 using DalneTor.GameAnalysis.Metadata;
 using FenlaNor.AMS.AMSData;
 using FenlaNor.AMS.App;
@@ -102,7 +103,7 @@ namespace AMSApp.Helpers.ListItems
             return GetIsAllowed(layouts, Conversation, (ConversationEntityType)Conversation.EntityType, _conversationEntityRestriction);
         }
 
-        public bool HasMatchOrFilename => (MatchId > 0 && MatchId != 28) || !string.IsNullOrEmpty(Filename);
+        public bool HasMatchOrFilename => (MatchId > 0 && MatchId != FP.UnknownId) || !string.IsNullOrEmpty(Filename);
 
         /// <summary>
         /// A thread stores its angle as the match video numbering: 0 for none ("-"), 1 for "=", 2
@@ -150,16 +151,16 @@ namespace AMSApp.Helpers.ListItems
         /// </summary>
         public static bool GetSupportsUpdateRating(int threadRatingCodeTypeId, int layoutRatingCodeTypeId, Conversation conversation, ICollection<int> accessibleMatchIds, bool isAdd)
         {
-            if (layoutRatingCodeTypeId == 28)
+            if (layoutRatingCodeTypeId == FP.UnknownId)
                 return false;
-            if (!isAdd && threadRatingCodeTypeId != 28 && threadRatingCodeTypeId != layoutRatingCodeTypeId)
+            if (!isAdd && threadRatingCodeTypeId != FP.UnknownId && threadRatingCodeTypeId != layoutRatingCodeTypeId)
                 return false;
             return IsAccessible(conversation, accessibleMatchIds);
         }
 
         public static bool GetSupportsTriggerArea(int layoutTriggerCodeTypeId, Conversation conversation, ICollection<int> accessibleMatchIds)
         {
-            return layoutTriggerCodeTypeId != 28 && IsAccessible(conversation, accessibleMatchIds);
+            return layoutTriggerCodeTypeId != FP.UnknownId && IsAccessible(conversation, accessibleMatchIds);
         }
 
         public void SetRowMarkPoints(int markRawMilliSecs, int leadInMilliSecs, int leadOutMilliSecs, int markInMilliSecs, int markMilliSecs, int markOutMilliSecs)

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Globalization;
 using System.Runtime.CompilerServices;
+using DalneTor.Core;
 using FenlaNor.AMS.AMSData;
 using FenlaNor.AMS.App;
 using FenlaNor.AMS.Metadata;
@@ -60,7 +61,7 @@ namespace AMSApp.Helpers.ListItems
 
         public string Status { get; private set; }
 
-        public bool HasAttachment => Notification.ItemId != 0 && Notification.ItemId != 28;
+        public bool HasAttachment => Notification.ItemId != 0 && Notification.ItemId != FP.UnknownId;
 
         public bool IsSelected
         {
