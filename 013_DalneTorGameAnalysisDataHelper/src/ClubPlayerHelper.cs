@@ -1,3 +1,4 @@
+using DalneTor.Core;
 using DalneTor.Data;
 using DalneTor.GameAnalysis.Metadata;
 using DalneTor.Metadata;
@@ -52,7 +53,7 @@ namespace DalneTor.GameAnalysis.DataHelper
       MatchPlayer[] matchPlayers = MatchPlayerOrm.FindAll(db.Orm, new MatchPlayerFieldIndex[] { MatchPlayerFieldIndex.fldClub, MatchPlayerFieldIndex.fldPlayer }, sb.ToString(), null, -1);
       {
         // Line-up rows with player id 28 are left out so that no link is created for that player.
-        matchPlayers = matchPlayers.Where(mp => mp.PlayerId != 28).ToArray();
+        matchPlayers = matchPlayers.Where(mp => mp.PlayerId != FP.UnknownId).ToArray();
       }
       if (matchPlayers.Length > 0)
       {

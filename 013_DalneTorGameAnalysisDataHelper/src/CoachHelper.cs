@@ -1,3 +1,4 @@
+using DalneTor.Core;
 using DalneTor.Data;
 using DalneTor.Metadata;
 using DalneTor.GameAnalysis.Metadata;
@@ -10,7 +11,7 @@ namespace DalneTor.GameAnalysis.DataHelper
     public static bool ValidDelete(DBDatabase db, int coachId, string matchLiteralPluralUL, string matchLiteralUL, string clubLiteralPluralUL, string clubLiteralUL, out string message)
     {
       // Coach 28 is kept back as a system record and can never be deleted.
-      if (coachId == 28)
+      if (coachId == FP.UnknownId)
       {
         message = $"Coach {coachId} is required by the system, so cannot be deleted";
         return false;

@@ -1,4 +1,5 @@
 using System;
+using DalneTor.Core;
 using DalneTor.GameAnalysis.Metadata;
 
 namespace DalneTor.GameAnalysis.DataHelper
@@ -12,7 +13,7 @@ namespace DalneTor.GameAnalysis.DataHelper
 		public static void Check(System.Collections.Generic.IList<HealthCheckMessage> messages, Match match)
 		{
 			// Matches before the cut-off are never flagged.
-			if (match.GetMatchDate(true) >= _minDateTimeToCheck && match.CoderId == 28)
+			if (match.GetMatchDate(true) >= _minDateTimeToCheck && match.CoderId == FP.UnknownId)
 			{
 				messages.Add(new HealthCheckMessage(match, null, "The Analyst has not been entered", false));
 			}

@@ -1,3 +1,4 @@
+using DalneTor.Core;
 using DalneTor.GameAnalysis.Metadata;
 using System;
 using System.Collections.Generic;
@@ -18,7 +19,7 @@ namespace DalneTor.GameAnalysis.DataHelper
       {
         // Two fixed reviewer ids are flagged, one meaning no reviewer entered and one meaning the
         // default is still in place.
-        if (match.ReviewerId == 28)
+        if (match.ReviewerId == FP.UnknownId)
         {
           messages.Add(new HealthCheckMessage(match, null, "The Reviewer has not been entered", false));
         }

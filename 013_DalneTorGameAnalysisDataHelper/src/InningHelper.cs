@@ -3,6 +3,7 @@ namespace DalneTor.GameAnalysis.DataHelper
     #region using ...
 
     using System;
+    using DalneTor.Core;
     using DalneTor.Data;
     using DalneTor.GameAnalysis.Metadata;
     using DalneTor.Metadata;
@@ -83,9 +84,9 @@ namespace DalneTor.GameAnalysis.DataHelper
                 case 1:
                     // A first match innings with no team set (0 or 28) is accepted for any team,
                     // so this check comes before the second innings.
-                    if (match.GetTeamBattingByInning_Cricket(1) == teamBattingId || match.GetTeamBattingByInning_Cricket(1) == 0 || match.GetTeamBattingByInning_Cricket(1) == 28)
+                    if (match.GetTeamBattingByInning_Cricket(1) == teamBattingId || match.GetTeamBattingByInning_Cricket(1) == 0 || match.GetTeamBattingByInning_Cricket(1) == FP.UnknownId)
                         return 1;
-                    else if (match.GetTeamBattingByInning_Cricket(2) == teamBattingId || match.GetTeamBattingByInning_Cricket(2) == 0 || match.GetTeamBattingByInning_Cricket(2) == 28)
+                    else if (match.GetTeamBattingByInning_Cricket(2) == teamBattingId || match.GetTeamBattingByInning_Cricket(2) == 0 || match.GetTeamBattingByInning_Cricket(2) == FP.UnknownId)
                         return 2;
                     else if (mustBeFound)
                         throw new ArgumentException(String.Format("MatchId=[{0}]: InningId=[{1}] TeamBattingId={2} is batting neither first [{3}] nor second [{4}]", match.MatchId, inningId, teamBattingId, match.GetTeamBattingByInning_Cricket(0), match.GetTeamBattingByInning_Cricket(1)));

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using DalneTor.Core;
 using DalneTor.Data;
 using DalneTor.GameAnalysis.Core;
 using DalneTor.GameAnalysis.Metadata;
@@ -10,7 +11,7 @@ namespace DalneTor.GameAnalysis.DataHelper
 {
 	public static class MatchPlayerHelper
 	{
-		private const Int32 UnknownPlayerId = 28;
+		private const Int32 UnknownPlayerId = FP.UnknownId;
 
 		#region Change Player
 

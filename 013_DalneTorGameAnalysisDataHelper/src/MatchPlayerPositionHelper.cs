@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
+using DalneTor.Core;
 using DalneTor.Data;
 using DalneTor.Metadata;
 using DalneTor.GameAnalysis.Metadata;
@@ -220,7 +221,7 @@ namespace DalneTor.GameAnalysis.DataHelper
 			{
 				// Seeds the player 28 / position 28 stint so it starts period 1 as on, like the
 				// stored position assignments; TryAdd-style check keeps an existing entry.
-				Stint stint = new Stint(28, 28, 1, true, 0, 0);
+				Stint stint = new Stint(FP.UnknownId, FP.UnknownId, 1, true, 0, 0);
 				if (!stints.ContainsKey(stint.Key)) {
 					stints.Add(stint.Key, stint);
 				}
@@ -387,7 +388,7 @@ namespace DalneTor.GameAnalysis.DataHelper
 			Dictionary<int,MatchPlayer> dictMatchPlayers = new Dictionary<int, MatchPlayer>(matchPlayers.Length);
 			foreach (MatchPlayer mp in matchPlayers) {
 				// Player 28 is skipped here and in the later passes over matchPlayers.
-				if (mp.PlayerId != 28) {
+				if (mp.PlayerId != FP.UnknownId) {
 					MatchPlayer existingMatchPlayer;
 					if( dictMatchPlayers.TryGetValue(mp.PlayerId, out existingMatchPlayer) ) {
 						// Prefer any match player on the home or away team over a match player on the pitch team
@@ -579,7 +580,7 @@ namespace DalneTor.GameAnalysis.DataHelper
 						hasGone.Add(index);
 					}
 				}
-				foreach (MatchPlayer matchPlayer in matchPlayers.Where(mp => mp.PlayerId != 28)) {
+				foreach (MatchPlayer matchPlayer in matchPlayers.Where(mp => mp.PlayerId != FP.UnknownId)) {
 					for (int inningId = 1; inningId <= matchLength.NumberOfInningsForFieldingStatistics; ++inningId) {
 						if (hasGone.Contains(Tuple.Create(matchPlayer.ClubId, inningId)) && !matchPlayer.GetHasFielded_Cricket(inningId)) {
 							// inningId == 2 may not really have gone, so this is not necessarily true in general
@@ -596,7 +597,7 @@ namespace DalneTor.GameAnalysis.DataHelper
 					}
 				}
 				// Verify playing
-				foreach (MatchPlayer matchPlayer in matchPlayers.Where(mp => mp.PlayerId != 28)) {
+				foreach (MatchPlayer matchPlayer in matchPlayers.Where(mp => mp.PlayerId != FP.UnknownId)) {
 					// Have they played, i.e. ever had a recorded trx in their favour?
 					bool matchCount;
 					int spos_inning1 = matchPlayer.GetSPos_Cricket(1);

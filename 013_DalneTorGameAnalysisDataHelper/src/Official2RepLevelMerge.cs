@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using DalneTor.Core;
 using DalneTor.Data;
 using DalneTor.Utilities;
 using DalneTor.Metadata;
@@ -28,18 +29,18 @@ namespace DalneTor.GameAnalysis.DataHelper
 
 				// 28 counts as "not set": an unset value takes the old one, and otherwise the
 				// earlier debut season wins.
-				if (newItem.DebutSeasonId == 28)
+				if (newItem.DebutSeasonId == FP.UnknownId)
 				{
 					newItem.DebutSeasonId = oldItem.DebutSeasonId;
 				}
-				else if (oldItem.DebutSeasonId != 28)
+				else if (oldItem.DebutSeasonId != FP.UnknownId)
 				{
 					newItem.DebutSeasonId = Math.Min(newItem.DebutSeasonId, oldItem.DebutSeasonId);
 				}
 
 				// Debut match and note are only filled when empty; an existing value is never
 				// replaced, even when the debut season moved earlier.
-				if (newItem.DebutMatchId == 28)
+				if (newItem.DebutMatchId == FP.UnknownId)
 				{
 					newItem.DebutMatchId = oldItem.DebutMatchId;
 				}
@@ -50,18 +51,18 @@ namespace DalneTor.GameAnalysis.DataHelper
 					newItem.DebutNote = oldItem.DebutNote;
 				}
 
-				if (newItem.LastSeasonId == 28)
+				if (newItem.LastSeasonId == FP.UnknownId)
 				{
 					newItem.LastSeasonId = oldItem.LastSeasonId;
 				}
-				else if (oldItem.LastSeasonId != 28)
+				else if (oldItem.LastSeasonId != FP.UnknownId)
 				{
 					// With both set, the later last season is kept. An old value of 28 is
 					// excluded here, so it never takes part in Max.
 					newItem.LastSeasonId = Math.Max(newItem.LastSeasonId, oldItem.LastSeasonId);
 				}
 
-				if (newItem.LastMatchId == 28)
+				if (newItem.LastMatchId == FP.UnknownId)
 				{
 					newItem.LastMatchId = oldItem.LastMatchId;
 				}

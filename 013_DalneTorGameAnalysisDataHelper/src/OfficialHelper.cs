@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using DalneTor.Core;
 using DalneTor.Data;
 using DalneTor.GameAnalysis.Metadata;
 using DalneTor.Metadata;
@@ -16,7 +17,7 @@ namespace DalneTor.GameAnalysis.DataHelper
 		{
 			message = string.Empty;
 
-			if (officialId == 28)
+			if (officialId == FP.UnknownId)
 			{
 				message = "This " + officialLiteralUL.ToLower() + " is required by the system, so cannot be deleted";
 				return false;

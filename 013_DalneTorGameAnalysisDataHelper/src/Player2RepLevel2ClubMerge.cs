@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using DalneTor.Core;
 using DalneTor.Data;
 using DalneTor.Utilities;
 using DalneTor.Metadata;
@@ -92,26 +93,26 @@ namespace DalneTor.GameAnalysis.DataHelper
 
 			// Match, opposition, venue and note for a debut are only filled when empty, so they
 			// can stay paired with a season they don't belong to once Min changes it.
-			if (newItem.SelectionDebutSeasonId == 28)
+			if (newItem.SelectionDebutSeasonId == FP.UnknownId)
 			{
 				newItem.SelectionDebutSeasonId = oldItem.SelectionDebutSeasonId;
 			}
-			else if (oldItem.SelectionDebutSeasonId != 28)
+			else if (oldItem.SelectionDebutSeasonId != FP.UnknownId)
 			{
 				newItem.SelectionDebutSeasonId = Math.Min(newItem.SelectionDebutSeasonId, oldItem.SelectionDebutSeasonId);
 			}
 
-			if (newItem.SelectionDebutMatchId == 28)
+			if (newItem.SelectionDebutMatchId == FP.UnknownId)
 			{
 				newItem.SelectionDebutMatchId = oldItem.SelectionDebutMatchId;
 			}
 
-			if (newItem.SelectionDebutOppositionId == 28)
+			if (newItem.SelectionDebutOppositionId == FP.UnknownId)
 			{
 				newItem.SelectionDebutOppositionId = oldItem.SelectionDebutOppositionId;
 			}
 
-			if (newItem.SelectionDebutVenueId == 28)
+			if (newItem.SelectionDebutVenueId == FP.UnknownId)
 			{
 				newItem.SelectionDebutVenueId = oldItem.SelectionDebutVenueId;
 			}
@@ -121,26 +122,26 @@ namespace DalneTor.GameAnalysis.DataHelper
 				newItem.SelectionDebutNote = oldItem.SelectionDebutNote;
 			}
 
-			if (newItem.RunOnDebutSeasonId == 28)
+			if (newItem.RunOnDebutSeasonId == FP.UnknownId)
 			{
 				newItem.RunOnDebutSeasonId = oldItem.RunOnDebutSeasonId;
 			}
-			else if (oldItem.RunOnDebutSeasonId != 28)
+			else if (oldItem.RunOnDebutSeasonId != FP.UnknownId)
 			{
 				newItem.RunOnDebutSeasonId = Math.Min(newItem.RunOnDebutSeasonId, oldItem.RunOnDebutSeasonId);
 			}
 
-			if (newItem.RunOnDebutMatchId == 28)
+			if (newItem.RunOnDebutMatchId == FP.UnknownId)
 			{
 				newItem.RunOnDebutMatchId = oldItem.RunOnDebutMatchId;
 			}
 
-			if (newItem.RunOnDebutOppositionId == 28)
+			if (newItem.RunOnDebutOppositionId == FP.UnknownId)
 			{
 				newItem.RunOnDebutOppositionId = oldItem.RunOnDebutOppositionId;
 			}
 
-			if (newItem.RunOnDebutVenueId == 28)
+			if (newItem.RunOnDebutVenueId == FP.UnknownId)
 			{
 				newItem.RunOnDebutVenueId = oldItem.RunOnDebutVenueId;
 			}
@@ -150,11 +151,11 @@ namespace DalneTor.GameAnalysis.DataHelper
 				newItem.RunOnDebutNote = oldItem.RunOnDebutNote;
 			}
 
-			if (newItem.LastSeasonId == 28)
+			if (newItem.LastSeasonId == FP.UnknownId)
 			{
 				newItem.LastSeasonId = oldItem.LastSeasonId;
 			}
-			else if (oldItem.LastSeasonId != 28)
+			else if (oldItem.LastSeasonId != FP.UnknownId)
 			{
 				newItem.LastSeasonId = Math.Max(newItem.LastSeasonId, oldItem.LastSeasonId);
 			}

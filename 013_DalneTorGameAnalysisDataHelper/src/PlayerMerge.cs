@@ -124,7 +124,7 @@ namespace DalneTor.GameAnalysis.DataHelper
 				newPlayer.WeightKgs = oldPlayer.WeightKgs;
 
 			// junior club
-			if (newPlayer.JuniorClubId <= 0 || newPlayer.JuniorClubId == 28)
+			if (newPlayer.JuniorClubId <= 0 || newPlayer.JuniorClubId == FP.UnknownId)
 				newPlayer.JuniorClubId = oldPlayer.JuniorClubId;
 
 			// clubs
@@ -135,7 +135,7 @@ namespace DalneTor.GameAnalysis.DataHelper
 			int[] actualIds = new int[3];
 			foreach (int id in ids)
 			{
-				if (id <= 0 || id == 28)
+				if (id <= 0 || id == FP.UnknownId)
 					continue;
 
 				int foundPosition = Array.IndexOf(actualIds, id, 0, count);
@@ -154,17 +154,17 @@ namespace DalneTor.GameAnalysis.DataHelper
 			if (count > 0)
 				newPlayer.ClubId = actualIds[0];
 			else
-				newPlayer.ClubId = 28; // n/a club
+				newPlayer.ClubId = FP.UnknownId; // n/a club
 
 			if (count > 1)
 				newPlayer.Club2Id = actualIds[1];
 			else
-				newPlayer.Club2Id = 28; // n/a club
+				newPlayer.Club2Id = FP.UnknownId; // n/a club
 
 			if (count > 2)
 				newPlayer.Club3Id = actualIds[2];
 			else
-				newPlayer.Club3Id = 28; // n/a club
+				newPlayer.Club3Id = FP.UnknownId; // n/a club
 
 			return true;
 		}

@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.Linq;
+using DalneTor.Core;
 using DalneTor.Data;
 using DalneTor.Metadata;
 using DalneTor.GameAnalysis.Metadata;
@@ -42,9 +43,9 @@ namespace DalneTor.GameAnalysis.DataHelper
 
 			// Rows linking officials and players to the season are moved onto season 28 rather
 			// than deleted, which is why ValidDelete refuses to delete season 28 itself.
-			Official2RepLevelMerge.MergeSeasons(db, seasonId, 28);
+			Official2RepLevelMerge.MergeSeasons(db, seasonId, FP.UnknownId);
 			
-			Player2RepLevel2ClubMerge.MergeSeasons(db, seasonId, 28);
+			Player2RepLevel2ClubMerge.MergeSeasons(db, seasonId, FP.UnknownId);
 
 			// Matches go before rounds and pools, and those before the season-series links,
 			// keeping the child-first order.
@@ -86,7 +87,7 @@ namespace DalneTor.GameAnalysis.DataHelper
         /// </summary>
         public static bool ValidDelete(DBDatabase db, int seasonId, string matchLiteralUL, bool allowMatches, out string message)
         {
-			if(seasonId == 28)
+			if(seasonId == FP.UnknownId)
 			{
 				message = "Season " + seasonId.ToString() + " is required by the system, so cannot be deleted";
 				return (false);

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
+using DalneTor.Core;
 using DalneTor.Data;
 using DalneTor.GameAnalysis.Metadata;
 using DalneTor.Metadata;
@@ -17,7 +18,7 @@ namespace DalneTor.GameAnalysis.DataHelper
     public static bool ValidDelete( DBDatabase db, int venueId, string matchLiteralUL, out string message )
       {
       // check the venue isn't a special venue, or venue used by a match
-      if ( venueId == 28 )
+      if ( venueId == FP.UnknownId )
         {
         message = "Venue " + venueId + " is required by the system, so cannot be deleted";
         return false;
@@ -234,7 +235,7 @@ namespace DalneTor.GameAnalysis.DataHelper
       if ( venue1.Hemisphere != venue2.Hemisphere )
         {
         // Hemisphere code 1 shows as N and 28 as ?; any other value shows as S.
-        string text = "Hemisphere: '" + ( venue1.Hemisphere == 1 ? "N" : venue1.Hemisphere == 28 ? "?" : "S" ) + "' v '" + ( venue2.Hemisphere == 1 ? "N" : venue2.Hemisphere == 28 ? "?" : "S" ) + "'";
+        string text = "Hemisphere: '" + ( venue1.Hemisphere == 1 ? "N" : venue1.Hemisphere == FP.UnknownId ? "?" : "S" ) + "' v '" + ( venue2.Hemisphere == 1 ? "N" : venue2.Hemisphere == FP.UnknownId ? "?" : "S" ) + "'";
         if ( returnAtFirstDifference )
           return text;
         sb.Append( sep ).Append( text );

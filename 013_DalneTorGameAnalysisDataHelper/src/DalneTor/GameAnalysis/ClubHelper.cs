@@ -5,6 +5,7 @@ namespace DalneTor.GameAnalysis
     using System.Linq;
     using System.Text;
     using System.Collections.Generic;
+    using DalneTor.Core;
     using DalneTor.Data;
     using DalneTor.Metadata;
     using DalneTor.GameAnalysis.Metadata;
@@ -30,7 +31,7 @@ namespace DalneTor.GameAnalysis
             out String message)
         {
             // Club id 28 is refused outright, before any query is run.
-            if (clubId == 28)
+            if (clubId == FP.UnknownId)
             {
                 message = String.Format
                     (
@@ -104,7 +105,7 @@ namespace DalneTor.GameAnalysis
             count = clubPlayerRecords.Length;
             // The fallback id is never shown, because the player text is built only when count is
             // above zero.
-            const int dummyPlayerId = 28;
+            const int dummyPlayerId = FP.UnknownId;
             int playerId = dummyPlayerId;
             if (count > 0) playerId = clubPlayerRecords[0].PlayerId;
             if (count > 0)
