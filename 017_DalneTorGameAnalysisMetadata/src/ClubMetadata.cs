@@ -74,10 +74,10 @@ namespace DalneTor.GameAnalysis.Metadata
                 new FieldInvariantMetadata("fldActiveFlag", true),
                 new FieldInvariantMetadata("fldSortOrder", 0),
                 new FieldInvariantMetadata("fldDefault", false),
-                new FieldInvariantMetadata("fldCoach", 28),
+                new FieldInvariantMetadata("fldCoach", FP.UnknownId),
                 new FieldInvariantMetadata("fldRepLevel", 3),
                 new FieldInvariantMetadata("fldProvince", "", 20),
-                new FieldInvariantMetadata("fldCountry", 28),
+                new FieldInvariantMetadata("fldCountry", FP.UnknownId),
                 new FieldInvariantMetadata("fldGender", 1),
                 new FieldInvariantMetadata("fldButtonForeColor", FP.BlackColorRgb),
                 new FieldInvariantMetadata("fldButtonBackColor", 12648384),
@@ -124,7 +124,7 @@ namespace DalneTor.GameAnalysis.Metadata
         {
             // Shared by the coach link alone; the rep level and country links pass no select
             // fields.
-            int[] oSelectFields = { 28 };
+            int[] oSelectFields = { FP.UnknownId };
 
             var oForeignKeys = new[]
             {

@@ -63,7 +63,7 @@ namespace DalneTor.GameAnalysis.Metadata
             return new RecordForeignKey[]
             {
                 new RecordForeignKey(new RecordForeignKeyField((int)ClubPlayerFieldIndex.fldClub, "fldClub"), ClubMetadata.TableName),
-                new RecordForeignKey(new RecordForeignKeyField((int)ClubPlayerFieldIndex.fldPlayer, "fldPlayer", new int[] { 28 }), PlayerMetadata.TableName)
+                new RecordForeignKey(new RecordForeignKeyField((int)ClubPlayerFieldIndex.fldPlayer, "fldPlayer", new int[] { FP.UnknownId }), PlayerMetadata.TableName)
             };
         }
 

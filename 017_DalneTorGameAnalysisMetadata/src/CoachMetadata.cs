@@ -42,7 +42,7 @@ namespace DalneTor.GameAnalysis.Metadata
             /* 4*/  new FieldInvariantMetadata("fldNameFormat", (int)1),
             /* 5*/  new FieldInvariantMetadata("fldActiveFlag", true),
             /* 6*/  new FieldInvariantMetadata("fldDOB", FP.UnknownDate),
-            /* 7*/  new FieldInvariantMetadata("fldClub", (int)28),
+            /* 7*/  new FieldInvariantMetadata("fldClub", (int)FP.UnknownId),
             /* 8*/  new FieldInvariantMetadata("fldDebutNote", "", 0),
             /* 9*/  new FieldInvariantMetadata("fldPlayingRecord", "", 0),
             /*10*/  new FieldInvariantMetadata("fldRepPlayingRecord", "", 0),
@@ -85,7 +85,7 @@ namespace DalneTor.GameAnalysis.Metadata
         static RecordForeignKey[] GetForeignKeys()
         {
             // Define foreign keys
-            var fgnFromFieldNumbers0 = new int[] { 28 };
+            var fgnFromFieldNumbers0 = new int[] { FP.UnknownId };
             // Field 7 (fldClub) links to the club table, with 28 as the number on the club side.
             var fkFields0 = new RecordForeignKeyField(7, "fldClub", fgnFromFieldNumbers0);
             RecordForeignKey[] fks =

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 
+using DalneTor.Core;
 using DalneTor.Metadata;
 using DalneTor.Utilities;
 
@@ -216,7 +217,7 @@ namespace DalneTor.GameAnalysis.Metadata
 					if (validLocationCount >= locationCount) throw new ArgumentException(String.Format("More than {0} values", locationCount), "locations");
 					// Fielder ID 28 may appear more than once. Every other positive ID must be
 					// unique among the entries already accepted.
-					if (location.FielderId != 28 && Array.FindIndex(validLocationIndexes, 0, validLocationCount, validLocationIndex => locations[validLocationIndex].FielderId == location.FielderId) >= 0) throw new ArgumentException(String.Format("Duplicate fielder = {0}", location.FielderId), "locations");
+					if (location.FielderId != FP.UnknownId && Array.FindIndex(validLocationIndexes, 0, validLocationCount, validLocationIndex => locations[validLocationIndex].FielderId == location.FielderId) >= 0) throw new ArgumentException(String.Format("Duplicate fielder = {0}", location.FielderId), "locations");
 					validLocationIndexes[validLocationCount] = sourceIndex;
 					validLocationCount++;
 				}

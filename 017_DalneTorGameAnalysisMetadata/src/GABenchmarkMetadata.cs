@@ -1,4 +1,5 @@
 using System;
+using DalneTor.Core;
 using DalneTor.GameAnalysis.Core;
 using DalneTor.Metadata;
 
@@ -120,10 +121,10 @@ namespace DalneTor.GameAnalysis.Metadata
 			return new FieldInvariantMetadata[]
 			{
 				new FieldInvariantMetadata("fldBenchmark", 0),
-				new FieldInvariantMetadata("fldMatch", 28),
-				new FieldInvariantMetadata("fldClub", 28),
-				new FieldInvariantMetadata("fldPlayer", 28),
-				new FieldInvariantMetadata("fldBenchmarkType", 28),
+				new FieldInvariantMetadata("fldMatch", FP.UnknownId),
+				new FieldInvariantMetadata("fldClub", FP.UnknownId),
+				new FieldInvariantMetadata("fldPlayer", FP.UnknownId),
+				new FieldInvariantMetadata("fldBenchmarkType", FP.UnknownId),
 				new FieldInvariantMetadata("fldCutOff0", 0d),
 				new FieldInvariantMetadata("fldCutOff1", 0d),
 				new FieldInvariantMetadata("fldCutOff2", 0d),

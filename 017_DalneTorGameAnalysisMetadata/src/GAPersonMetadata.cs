@@ -64,7 +64,7 @@ namespace DalneTor.GameAnalysis.Metadata
                 new FieldInvariantMetadata("fldHeightCms", 0),
                 new FieldInvariantMetadata("fldWeightKgs", 0),
                 new FieldInvariantMetadata("fldBirthCity", "-", 40),
-                new FieldInvariantMetadata("fldNationality", 28),
+                new FieldInvariantMetadata("fldNationality", FP.UnknownId),
                 new FieldInvariantMetadata("fldNickName", "-", 15),
                 new FieldInvariantMetadata("fldIsACurator", false),
                 new FieldInvariantMetadata("fldIsACoder", false),
@@ -132,7 +132,7 @@ namespace DalneTor.GameAnalysis.Metadata
                 SqlBuilder sql = ExtractGameAnalysis.CreateDefaultSqlBuilder();
 
                 // Person 28 is always selected, whatever the matches contain.
-                sql.AppendNameEqualsValue(GAPersonFieldIndex.fldGAPerson, 28);
+                sql.AppendNameEqualsValue(GAPersonFieldIndex.fldGAPerson, FP.UnknownId);
 
                 // Each person field of the match table adds an OR IN subquery, so a person
                 // referenced by any of those fields is exported.

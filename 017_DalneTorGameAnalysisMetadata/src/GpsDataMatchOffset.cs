@@ -138,7 +138,7 @@ namespace DalneTor.GameAnalysis.Metadata
 		{
 			// Array order fixes the column positions used by the typed properties above.
 			return new FieldInvariantMetadata[] {
-				new FieldInvariantMetadata("fldMatchId", 28),
+				new FieldInvariantMetadata("fldMatchId", FP.UnknownId),
 				new FieldInvariantMetadata("fldPeriod", 0),
 				new FieldInvariantMetadata("fldPeriodAbsStartTime", FP.UnknownDate),
 				new FieldInvariantMetadata("fldPeriodAbsEndTime", FP.UnknownDate),
@@ -164,7 +164,7 @@ namespace DalneTor.GameAnalysis.Metadata
 		/// </summary>
 		private static RecordForeignKey[] GetForeignKeys()
 		{
-			var localFieldIndexes1 = new int[] { 28 };
+			var localFieldIndexes1 = new int[] { FP.UnknownId };
 			return new RecordForeignKey[] {
 				new RecordForeignKey(
 					new RecordForeignKeyField((int)GpsDataMatchOffsetFieldIndex.fldMatchId, "fldMatch", localFieldIndexes1),

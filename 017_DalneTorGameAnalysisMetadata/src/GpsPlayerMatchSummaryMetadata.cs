@@ -42,9 +42,9 @@ namespace DalneTor.GameAnalysis.Metadata
         {
             return new[]
                 {
-                    new FieldInvariantMetadata("fldMatchId", 28),
-                    new FieldInvariantMetadata("fldClubId", 28),
-                    new FieldInvariantMetadata("fldPlayerId", 28),
+                    new FieldInvariantMetadata("fldMatchId", FP.UnknownId),
+                    new FieldInvariantMetadata("fldClubId", FP.UnknownId),
+                    new FieldInvariantMetadata("fldPlayerId", FP.UnknownId),
                     new FieldInvariantMetadata("fldTimeStart", FP.UnknownDate),
                     new FieldInvariantMetadata("fldTimeEnd", FP.UnknownDate),
                     new FieldInvariantMetadata("fldTimeElapsedMillisecs", 0),
@@ -83,7 +83,7 @@ namespace DalneTor.GameAnalysis.Metadata
         {
             // Shared by all three foreign keys below. It is passed with each foreign key field;
             // what the mapper does with it is not shown here.
-            int[] stringFieldSizeMattersForLessThan = new[] { 28 };
+            int[] stringFieldSizeMattersForLessThan = new[] { FP.UnknownId };
 
             return new[]
                 {

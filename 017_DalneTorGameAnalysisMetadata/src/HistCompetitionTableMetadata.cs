@@ -1,3 +1,4 @@
+using DalneTor.Core;
 using DalneTor.Metadata;
 using DalneTor.Utilities;
 using System;
@@ -42,11 +43,11 @@ namespace DalneTor.GameAnalysis.Metadata
         private static FieldInvariantMetadata[] GetInvariantFieldMetadata()
         {
             return new[] {
-                new FieldInvariantMetadata("fldSeason", (byte) 28), // Links to Season
-                new FieldInvariantMetadata("fldSeries", (byte) 28), // Links to Series
+                new FieldInvariantMetadata("fldSeason", (byte) FP.UnknownId), // Links to Season
+                new FieldInvariantMetadata("fldSeries", (byte) FP.UnknownId), // Links to Series
                 new FieldInvariantMetadata("fldPool", (byte) 1), // Links to Pool
-                new FieldInvariantMetadata("fldRound", (byte) 28), // Links to Round
-                new FieldInvariantMetadata("fldClub", (byte) 28), // Links to Club
+                new FieldInvariantMetadata("fldRound", (byte) FP.UnknownId), // Links to Round
+                new FieldInvariantMetadata("fldClub", (byte) FP.UnknownId), // Links to Club
 
                 new FieldInvariantMetadata("fldByes", (byte)0),
                 new FieldInvariantMetadata("fldWinsHome", (byte)0),

@@ -1,4 +1,5 @@
 using System;
+using DalneTor.Core;
 using DalneTor.Metadata;
 
 namespace DalneTor.GameAnalysis.Metadata
@@ -47,13 +48,13 @@ namespace DalneTor.GameAnalysis.Metadata
 				new FieldInvariantMetadata("fldNorthAtTop", true), 
 				new FieldInvariantMetadata("fldPitchCondition", 0), 
 				new FieldInvariantMetadata("fldOutfieldCondition", 0), 
-				new FieldInvariantMetadata("fldNEndUmpire", 28), 
-				new FieldInvariantMetadata("fldSEndUmpire", 28), 
-				new FieldInvariantMetadata("fldTemperatureId", (byte)28), 
-				new FieldInvariantMetadata("fldHumidityId", (byte)28), 
-				new FieldInvariantMetadata("fldWindConditionId", (byte)28), 
-				new FieldInvariantMetadata("fldCloudCoverId", (byte)28), 
-				new FieldInvariantMetadata("fldCloudColorId", (byte)28), 
+				new FieldInvariantMetadata("fldNEndUmpire", FP.UnknownId), 
+				new FieldInvariantMetadata("fldSEndUmpire", FP.UnknownId), 
+				new FieldInvariantMetadata("fldTemperatureId", (byte)FP.UnknownId), 
+				new FieldInvariantMetadata("fldHumidityId", (byte)FP.UnknownId), 
+				new FieldInvariantMetadata("fldWindConditionId", (byte)FP.UnknownId), 
+				new FieldInvariantMetadata("fldCloudCoverId", (byte)FP.UnknownId), 
+				new FieldInvariantMetadata("fldCloudColorId", (byte)FP.UnknownId), 
 				new FieldInvariantMetadata("fldPowerPlayIds", string.Empty, 0), 
 				new FieldInvariantMetadata("fldPowerPlayStartOvers", string.Empty, 0), 
 				new FieldInvariantMetadata("fldPowerPlayEndOvers", string.Empty, 0), 

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using DalneTor.Core;
 using DalneTor.GameAnalysis.Core;
 using DalneTor.Metadata;
 
@@ -946,7 +947,7 @@ namespace DalneTor.GameAnalysis.Metadata
             var s = _data.GetInt32((int)_teamIdOnLeftFieldIndexes[periodId - 1]);
             // A stored value of zero or less, or 28, is not used as a team id. The side is worked
             // out from the toss and ends instead, so a cleared slot still gives a team.
-            if (s <= 0 || s == 28)
+            if (s <= 0 || s == FP.UnknownId)
             {
                 s = CalculateTeamIdPlayingLeft(periodId);
             }
@@ -1384,7 +1385,7 @@ namespace DalneTor.GameAnalysis.Metadata
         public int GetTeamBowlingByInning_Cricket(int inningId)
         {
             var teamBattingInInning = GetTeamBattingByInning_Cricket(inningId);
-            if (teamBattingInInning <= 0 || teamBattingInInning == 28)
+            if (teamBattingInInning <= 0 || teamBattingInInning == FP.UnknownId)
             {
                 return 0;
             }

@@ -50,7 +50,7 @@ namespace DalneTor.GameAnalysis.Metadata
 
                     new FieldInvariantMetadata("fldCallNumber", 1),
 
-                    new FieldInvariantMetadata("fldOvercodeTemplate", 28),
+                    new FieldInvariantMetadata("fldOvercodeTemplate", FP.UnknownId),
 
                     new FieldInvariantMetadata("fldDescription", string.Empty, 50),
 

@@ -92,7 +92,7 @@ namespace DalneTor.GameAnalysis.Metadata
         {
             // The same value, 28, is the default of fldUpdateLicenceNumber at position 16. Here it
             // is attached only to the link to tblOfficial.
-            var updateLicenceNumber = new[] { 28 };
+            var updateLicenceNumber = new[] { FP.UnknownId };
             return new[]
             {
                 new RecordForeignKey(new RecordForeignKeyField((int)MatchOfficialFieldIndex.fldMatch, "fldMatch"), "tblMatch"),

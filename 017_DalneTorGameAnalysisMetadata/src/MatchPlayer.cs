@@ -732,7 +732,7 @@ namespace DalneTor.GameAnalysis.Metadata
 				),	// 07
 				new FieldInvariantMetadata(
 					"fldPositionKey",
-					28
+					FP.UnknownId
 				),	// 08
 				new FieldInvariantMetadata(
 					"fldIsRunOn",
@@ -803,7 +803,7 @@ namespace DalneTor.GameAnalysis.Metadata
 
 		private static RecordForeignKey[] GetForeignKeys()
 		{
-			int[] positionFilter = { 28 };
+			int[] positionFilter = { FP.UnknownId };
 			return new RecordForeignKey[]
 			{
 				new RecordForeignKey(

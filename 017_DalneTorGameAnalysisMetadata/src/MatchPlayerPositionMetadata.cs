@@ -44,7 +44,7 @@ namespace DalneTor.GameAnalysis.Metadata
                 new FieldInvariantMetadata("fldMatch", 0),
                 new FieldInvariantMetadata("fldClub", 0),
                 new FieldInvariantMetadata("fldPlayer", 0),
-                new FieldInvariantMetadata("fldPosition", 28),
+                new FieldInvariantMetadata("fldPosition", FP.UnknownId),
                 new FieldInvariantMetadata("fldPlayingSecs1", 0),
                 new FieldInvariantMetadata("fldPlayingSecs2", 0),
                 new FieldInvariantMetadata("fldPlayingSecs3", 0),
@@ -74,7 +74,7 @@ namespace DalneTor.GameAnalysis.Metadata
         {
             // Only the player and position references get these ignore values. The match and club
             // references are checked against every value.
-            int[] ignoreValues = new int[] { 28 };
+            int[] ignoreValues = new int[] { FP.UnknownId };
             return new RecordForeignKey[]
             {
                 new RecordForeignKey(new RecordForeignKeyField((int)MatchPlayerPositionFieldIndex.fldMatch, "fldMatch"), "tblMatch"),

@@ -1,4 +1,5 @@
 using System;
+using DalneTor.Core;
 using DalneTor.Metadata;
 
 namespace DalneTor.GameAnalysis.Metadata
@@ -77,10 +78,10 @@ namespace DalneTor.GameAnalysis.Metadata
 					new RecordForeignKeyField((int)Official2RepLevelFieldIndex.fldLastMatch, "fldMatch"),
 					"tblMatch"),
 				new RecordForeignKey(
-					new RecordForeignKeyField((int)Official2RepLevelFieldIndex.fldDebutSeason, "fldSeason", new int[] {-1, 28}),
+					new RecordForeignKeyField((int)Official2RepLevelFieldIndex.fldDebutSeason, "fldSeason", new int[] {-1, FP.UnknownId}),
 					"tblSeason"),
 				new RecordForeignKey(
-					new RecordForeignKeyField((int)Official2RepLevelFieldIndex.fldDebutMatch, "fldMatch", new int[] {28}),
+					new RecordForeignKeyField((int)Official2RepLevelFieldIndex.fldDebutMatch, "fldMatch", new int[] {FP.UnknownId}),
 					"tblMatch")
 			};
 		}

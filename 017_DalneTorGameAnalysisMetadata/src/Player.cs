@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
+using DalneTor.Core;
 using DalneTor.Metadata;
 using DalneTor.Utilities;
 
@@ -670,7 +671,7 @@ namespace DalneTor.GameAnalysis.Metadata
         /// <summary>
         /// Id stored in club slots emptied by RemoveAndShuffleClubId and ShuffleAndSetClubId.
         /// </summary>
-        private const int _unknownId = 28;
+        private const int _unknownId = FP.UnknownId;
 
         private readonly RecordData _data;
     } // class

@@ -1,4 +1,5 @@
 using System;
+using DalneTor.Core;
 using DalneTor.Metadata;
 
 namespace DalneTor.GameAnalysis.Metadata
@@ -104,8 +105,8 @@ namespace DalneTor.GameAnalysis.Metadata
         /// Default for ids of a new row. Kept distinct from _unknownId, which is the value the
         /// foreign keys accept as special.
         /// </summary>
-        private const int _newUnknownId = -28;
-        private const int _unknownId = 28;
+        private const int _newUnknownId = FP.NewUnknownId;
+        private const int _unknownId = FP.UnknownId;
 
         #endregion
         #endregion

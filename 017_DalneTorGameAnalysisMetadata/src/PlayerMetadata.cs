@@ -54,7 +54,7 @@ namespace DalneTor.GameAnalysis.Metadata
 
                 // The row whose player key equals 28 is always exported, whether or not it appears
                 // in any selected match.
-                ssbTopLevel.AppendNameEqualsValue(PlayerFieldIndex.fldPlayer, 28);
+                ssbTopLevel.AppendNameEqualsValue(PlayerFieldIndex.fldPlayer, FP.UnknownId);
                 ssbTopLevel.Append(" OR ");
                 ssbTopLevel.AppendName(PlayerFieldIndex.fldPlayer).Append(" IN ");
 
@@ -131,18 +131,18 @@ namespace DalneTor.GameAnalysis.Metadata
                 new FieldInvariantMetadata("fldOtherNames", "", 30),
                 new FieldInvariantMetadata("fldNameFormat", 1),
                 new FieldInvariantMetadata("fldNameConfirmed", false),
-                new FieldInvariantMetadata("fldClub", 28),
-                new FieldInvariantMetadata("fldClub2", 28),
-                new FieldInvariantMetadata("fldClub3", 28),
+                new FieldInvariantMetadata("fldClub", FP.UnknownId),
+                new FieldInvariantMetadata("fldClub2", FP.UnknownId),
+                new FieldInvariantMetadata("fldClub3", FP.UnknownId),
                 new FieldInvariantMetadata("fldActiveFlag", true),
                 new FieldInvariantMetadata("fldJumperText", "0", 4),
                 new FieldInvariantMetadata("fldPositionCode", "UNKN", 4),
                 new FieldInvariantMetadata("fldPositionCode2", "UNKN", 12),
-                new FieldInvariantMetadata("fldPositionKey", 28),
-                new FieldInvariantMetadata("fldPositionKey2", 28), new FieldInvariantMetadata("fldNaturalFoot", "R", 1), new FieldInvariantMetadata("fldNaturalHand", "R", 1), new FieldInvariantMetadata("fldCaptain", false),
+                new FieldInvariantMetadata("fldPositionKey", FP.UnknownId),
+                new FieldInvariantMetadata("fldPositionKey2", FP.UnknownId), new FieldInvariantMetadata("fldNaturalFoot", "R", 1), new FieldInvariantMetadata("fldNaturalHand", "R", 1), new FieldInvariantMetadata("fldCaptain", false),
                 new FieldInvariantMetadata("fldViceCaptain", false),
-                new FieldInvariantMetadata("fldJuniorClub", 28),
-                new FieldInvariantMetadata("fldDOB", FP.UnknownDate), new FieldInvariantMetadata("fldGender", 1), new FieldInvariantMetadata("fldHeightCms", 0), new FieldInvariantMetadata("fldWeightKgs", 0), new FieldInvariantMetadata("fldMaxHeartRateBpm", 180), new FieldInvariantMetadata("fldMaxSprintSpeedCps", (Int32)(750)), new FieldInvariantMetadata("fldBirthCity", "-", 40), new FieldInvariantMetadata("fldBirthCountry", 28), new FieldInvariantMetadata("fldNationality", 28), new FieldInvariantMetadata("fldNickName", "-", 15), new FieldInvariantMetadata("fldBatterHand", 28), new FieldInvariantMetadata("fldBatterHandConfirmed", false), new FieldInvariantMetadata("fldBowlerHand", 28), new FieldInvariantMetadata("fldBowlerHandConfirmed", false), new FieldInvariantMetadata("fldBowlerStyle", 28), new FieldInvariantMetadata("fldBowlerStyleConfirmed", false), new FieldInvariantMetadata("fldBowlerStyleDateStart", FP.UnknownDate), new FieldInvariantMetadata("fldBowlerStyle2", 28), new FieldInvariantMetadata("fldKeeperFlag", false),
+                new FieldInvariantMetadata("fldJuniorClub", FP.UnknownId),
+                new FieldInvariantMetadata("fldDOB", FP.UnknownDate), new FieldInvariantMetadata("fldGender", 1), new FieldInvariantMetadata("fldHeightCms", 0), new FieldInvariantMetadata("fldWeightKgs", 0), new FieldInvariantMetadata("fldMaxHeartRateBpm", 180), new FieldInvariantMetadata("fldMaxSprintSpeedCps", (Int32)(750)), new FieldInvariantMetadata("fldBirthCity", "-", 40), new FieldInvariantMetadata("fldBirthCountry", FP.UnknownId), new FieldInvariantMetadata("fldNationality", FP.UnknownId), new FieldInvariantMetadata("fldNickName", "-", 15), new FieldInvariantMetadata("fldBatterHand", FP.UnknownId), new FieldInvariantMetadata("fldBatterHandConfirmed", false), new FieldInvariantMetadata("fldBowlerHand", FP.UnknownId), new FieldInvariantMetadata("fldBowlerHandConfirmed", false), new FieldInvariantMetadata("fldBowlerStyle", FP.UnknownId), new FieldInvariantMetadata("fldBowlerStyleConfirmed", false), new FieldInvariantMetadata("fldBowlerStyleDateStart", FP.UnknownDate), new FieldInvariantMetadata("fldBowlerStyle2", FP.UnknownId), new FieldInvariantMetadata("fldKeeperFlag", false),
                 new FieldInvariantMetadata("fldIsBatter", true),
                 new FieldInvariantMetadata("fldIsBowler", true),
                 new FieldInvariantMetadata("fldManagerName", "", 50), new FieldInvariantMetadata("fldManagerContact", "", 50), new FieldInvariantMetadata("fldContractValue", 0), new FieldInvariantMetadata("fldContractExpiryDate", FP.UnknownDate), new FieldInvariantMetadata("fldSponsorName", "", 40), new FieldInvariantMetadata("fldExternalIds0", "", 0),
@@ -180,7 +180,7 @@ namespace DalneTor.GameAnalysis.Metadata
         {
             // The ignore list is given for every club field except fldClub. On the other club
             // fields, the value 28 is passed to the foreign key as a value to ignore.
-            const Int32 IgnoreUnknown = 28;
+            const Int32 IgnoreUnknown = FP.UnknownId;
             var iul = new[] { IgnoreUnknown };
             var rfkl = new List<RecordForeignKey>() {
                         new RecordForeignKey(new RecordForeignKeyField((Int32)(PlayerFieldIndex.fldNationality), "fldCountry"), "tblCountry"),

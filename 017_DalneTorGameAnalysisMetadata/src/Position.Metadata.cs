@@ -1,3 +1,4 @@
+using DalneTor.Core;
 using DalneTor.GameAnalysis.Core;
 using DalneTor.Metadata;
 using System;
@@ -85,7 +86,7 @@ namespace DalneTor.GameAnalysis.Metadata
             // UnknownPositionCode.
             return new FieldInvariantMetadata[]
                    {
-                       new FieldInvariantMetadata("fldPosition", 28),
+                       new FieldInvariantMetadata("fldPosition", FP.UnknownId),
                        new FieldInvariantMetadata("fldPositionCode", Position.UnknownPositionCode, 4),
                        new FieldInvariantMetadata("fldDescription", "????", 50),
                        new FieldInvariantMetadata("fldActiveFlag", true),

@@ -1,3 +1,4 @@
+using DalneTor.Core ;
 using DalneTor.GameAnalysis.Core ;
 using DalneTor.Metadata ;
 using System ;
@@ -64,8 +65,8 @@ namespace DalneTor.GameAnalysis.Metadata
                 new FieldInvariantMetadata ( "fldName" , "" , 50 ) ,
                 new FieldInvariantMetadata ( "fldFormula" , "" , 0 ) ,
                 new FieldInvariantMetadata ( "fldFormula2" , "" , 0 ) ,
-                new FieldInvariantMetadata ( "fldCustomReport" , 28 ) ,
-                new FieldInvariantMetadata ( "fldCustomReport2" , 28 ) ,
+                new FieldInvariantMetadata ( "fldCustomReport" , FP.UnknownId ) ,
+                new FieldInvariantMetadata ( "fldCustomReport2" , FP.UnknownId ) ,
                 new FieldInvariantMetadata ( "fldShortName" , "" , 50 )
                 } ;
         } // method

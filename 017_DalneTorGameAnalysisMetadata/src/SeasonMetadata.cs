@@ -40,7 +40,7 @@ namespace DalneTor.GameAnalysis.Metadata
                 new FieldInvariantMetadata("fldActiveFlag", true),                   //(SeasonFieldIndex_ActiveFlag == 4) Seasons.ActiveFlag
                 new FieldInvariantMetadata("fldDateStart", FP.UnknownDate),          //(SeasonFieldIndex_DateStart == 5) Seasons.DateStart
                 new FieldInvariantMetadata("fldDateEnd", FP.UnknownDate),            //(SeasonFieldIndex_DateEnd == 6) Seasons.DateEnd
-                new FieldInvariantMetadata("fldHemisphere", 28),                     //(SeasonFieldIndex_Hemisphere == 7) Seasons.HemisphereId
+                new FieldInvariantMetadata("fldHemisphere", FP.UnknownId),                     //(SeasonFieldIndex_Hemisphere == 7) Seasons.HemisphereId
                 new FieldInvariantMetadata("fldExternalIds0", "", 0),                //(SeasonFieldIndex_ExternalIds0 == 8) Seasons.ExternalIds[0]
                 new FieldInvariantMetadata("fldExternalIds1", "", 0),                //(SeasonFieldIndex_ExternalIds1 == 9) Seasons.ExternalIds[1]
                 new FieldInvariantMetadata("fldExternalIds2", "", 0),                //(SeasonFieldIndex_ExternalIds2 == 10) Seasons.ExternalIds[2]

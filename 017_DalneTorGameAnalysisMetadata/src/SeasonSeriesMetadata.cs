@@ -112,7 +112,7 @@ namespace DalneTor.GameAnalysis.Metadata {
         // 1 fldSeries
         new FieldInvariantMetadata("fldSeries", 0),
         // 2 fldSeasonSeries
-        new FieldInvariantMetadata("fldSeasonSeries", 28),
+        new FieldInvariantMetadata("fldSeasonSeries", FP.UnknownId),
         // 3 fldContemporaryName
         new FieldInvariantMetadata("fldContemporaryName", "Unknown", 50),
         // 4 fldDateStart
@@ -172,7 +172,7 @@ namespace DalneTor.GameAnalysis.Metadata {
         // 31 fldPowerPlayOutfieldMaxFielderCounts_Cricket
         new FieldInvariantMetadata("fldPowerPlayOutfieldMaxFielderCounts_Cricket", String.Empty, 0),
         // 32 fldDefaultBallType_Cricket
-        new FieldInvariantMetadata("fldDefaultBallType_Cricket", 28),
+        new FieldInvariantMetadata("fldDefaultBallType_Cricket", FP.UnknownId),
         // 33 fldBallsPerOver_Cricket
         new FieldInvariantMetadata("fldBallsPerOver_Cricket", (byte)6),
         // 34 fldUpdateDateTimeUtc

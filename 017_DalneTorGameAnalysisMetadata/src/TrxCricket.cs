@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 
+using DalneTor.Core;
 using DalneTor.Metadata;
 
 
@@ -1403,7 +1404,7 @@ namespace DalneTor.GameAnalysis.Metadata
                     if( count >= 11 ) throw new ArgumentException( string.Format( "More than {0} values", 11 ), "locations" );
 
                     // HACK: Reserved fielder ID 28 may appear more than once.
-                    if (location.FielderId != 28 && Array.FindIndex<int>(usedIndexes, 0, count, (validLocationIndex) => locations[validLocationIndex].FielderId == location.FielderId) >= 0)
+                    if (location.FielderId != FP.UnknownId && Array.FindIndex<int>(usedIndexes, 0, count, (validLocationIndex) => locations[validLocationIndex].FielderId == location.FielderId) >= 0)
                     {
                         throw new ArgumentException(string.Format("Duplicate fielder = {0}", location.FielderId), "locations");
                     }

@@ -273,10 +273,10 @@ namespace DalneTor.GameAnalysis.Metadata
 					new FieldInvariantMetadata("fldBowler"             , (int)   0),
 
 					//13 fldBowlerHandId
-					new FieldInvariantMetadata("fldBowlerHandId"       , (byte)  28),
+					new FieldInvariantMetadata("fldBowlerHandId"       , (byte)  FP.UnknownId),
 
 					//14 fldBowlerStyleId
-					new FieldInvariantMetadata("fldBowlerStyleId"      , (byte)  28),
+					new FieldInvariantMetadata("fldBowlerStyleId"      , (byte)  FP.UnknownId),
 
 					//15 fldOverRoundId
 					new FieldInvariantMetadata("fldOverRoundId"        , (byte)  0),
@@ -288,13 +288,13 @@ namespace DalneTor.GameAnalysis.Metadata
 					new FieldInvariantMetadata("fldStriker"            , (int)   0),
 
 					//18 fldStrikerHandId
-					new FieldInvariantMetadata("fldStrikerHandId"      , (byte)  28),
+					new FieldInvariantMetadata("fldStrikerHandId"      , (byte)  FP.UnknownId),
 
 					//19 fldNonStriker
 					new FieldInvariantMetadata("fldNonStriker"         , (int)   0),
 
 					//20 fldNonStrikerHandId
-					new FieldInvariantMetadata("fldNonStrikerHandId"   , (byte)  28),
+					new FieldInvariantMetadata("fldNonStrikerHandId"   , (byte)  FP.UnknownId),
 
 					//21 fldWicketKeeper
 					new FieldInvariantMetadata("fldWicketKeeper"       , (int)   0),
@@ -619,19 +619,19 @@ namespace DalneTor.GameAnalysis.Metadata
 					new FieldInvariantMetadata("fldVerticalYAtBatterCoded"      , (short) -1),
 
 					//128 fldTemperatureId
-					new FieldInvariantMetadata("fldTemperatureId"        , (byte)  28),
+					new FieldInvariantMetadata("fldTemperatureId"        , (byte)  FP.UnknownId),
 
 					//129 fldHumidityId
-					new FieldInvariantMetadata("fldHumidityId"           , (byte)  28),
+					new FieldInvariantMetadata("fldHumidityId"           , (byte)  FP.UnknownId),
 
 					//130 fldWindConditionId
-					new FieldInvariantMetadata("fldWindConditionId"      , (byte)  28),
+					new FieldInvariantMetadata("fldWindConditionId"      , (byte)  FP.UnknownId),
 
 					//131 fldCloudCoverId
-					new FieldInvariantMetadata("fldCloudCoverId"         , (byte)  28),
+					new FieldInvariantMetadata("fldCloudCoverId"         , (byte)  FP.UnknownId),
 
 					//132 fldCloudColorId
-					new FieldInvariantMetadata("fldCloudColorId"         , (byte)  28),
+					new FieldInvariantMetadata("fldCloudColorId"         , (byte)  FP.UnknownId),
 
 					//133 fldExternalDateTimeLocal0
 					new FieldInvariantMetadata("fldExternalDateTimeLocal0" , FP.UnknownDate),
@@ -834,10 +834,10 @@ namespace DalneTor.GameAnalysis.Metadata
 					new FieldInvariantMetadata("fldUpdateFlags"        , (int)   0),
 
 					//199 fldStrikerHandIdImported
-					new FieldInvariantMetadata("fldStrikerHandIdImported" ,(byte)  28),
+					new FieldInvariantMetadata("fldStrikerHandIdImported" ,(byte)  FP.UnknownId),
 
 					//200 fldBowlerHandIdImported
-					new FieldInvariantMetadata("fldBowlerHandIdImported"  ,(byte)  28),
+					new FieldInvariantMetadata("fldBowlerHandIdImported"  ,(byte)  FP.UnknownId),
 
 					//201 fldOverRoundIdImported
 					new FieldInvariantMetadata("fldOverRoundIdImported"   ,(byte)  0),

@@ -1,3 +1,4 @@
+using DalneTor.Core;
 using DalneTor.Metadata;
 
 namespace DalneTor.GameAnalysis.Metadata
@@ -115,7 +116,7 @@ namespace DalneTor.GameAnalysis.Metadata
 				new FieldInvariantMetadata("fldLong7", 0),
 				new FieldInvariantMetadata("fldLong8", 0),
 				new FieldInvariantMetadata("fldLong9", 0),
-				new FieldInvariantMetadata("fldPositionKey", 28),
+				new FieldInvariantMetadata("fldPositionKey", FP.UnknownId),
 				new FieldInvariantMetadata("fldPossession", 0),
 				new FieldInvariantMetadata("fldTackle", 0),
 				new FieldInvariantMetadata("fldPitchX", 0.0),
@@ -196,7 +197,7 @@ namespace DalneTor.GameAnalysis.Metadata
 			var skey = new[]
 			{
 				0,
-				28
+				FP.UnknownId
 			};
 
 			// fldOpposition links to tblClub under the column name fldClub, so one row can refer
