@@ -1,3 +1,5 @@
+using DalneTor.Core;
+
 namespace DalneTor.Drawing.Cricket
 {
     public sealed class CricketColor
@@ -27,7 +29,7 @@ namespace DalneTor.Drawing.Cricket
 
             // Any positive out id other than 28 counts as out and skips run colouring; zero,
             // negative and 28 fall through to the score colours.
-            if (batterOutId > 0 && batterOutId != 28)
+            if (batterOutId > 0 && batterOutId != FP.UnknownId)
             {
                 lineColorArgb = BlackArgb;
                 return;
@@ -51,7 +53,7 @@ namespace DalneTor.Drawing.Cricket
         {
             outlineColorArgb = BlackArgb;
 
-            if(batterOutId > 0 && batterOutId != 28)
+            if(batterOutId > 0 && batterOutId != FP.UnknownId)
             {
                 fillColorArgb = WhiteArgb;
                 return;

@@ -1,3 +1,4 @@
+using DalneTor.Core;
 using DalneTor.Video;
 using System;
 
@@ -319,7 +320,7 @@ namespace DalneTor.Playlist
             // MatchDate and the later date columns all default to one fixed DateTime literal,
             // while TOD uses a different one. Code comparing against a default date must use the
             // value of the column in question.
-            i++; list[(int)PlaylistColumnId.MatchDate] = new PlaylistColumnInvariant("MatchDate", new DateTime(1901, 1, 1));
+            i++; list[(int)PlaylistColumnId.MatchDate] = new PlaylistColumnInvariant("MatchDate", FP.UnknownDate);
             // Time of day is also kept split into int parts defaulting to 0: TOD_HH here, with
             // TOD_mm and TOD_ss further down.
             i++; list[(int)PlaylistColumnId.TOD_HH] = new PlaylistColumnInvariant("TOD_hh", 0);
@@ -423,18 +424,18 @@ namespace DalneTor.Playlist
             i++; list[(int)PlaylistColumnId.BallMovementId] = new PlaylistColumnInvariant("BallMovementId", 0);
             i++; list[(int)PlaylistColumnId.BallMovementDescription] = new PlaylistColumnInvariant("BallMovement", "");
             i++; list[(int)PlaylistColumnId.MaxOutfielders] = new PlaylistColumnInvariant("MaxOutfielders", 0);
-            i++; list[(int)PlaylistColumnId.MatchDateStart] = new PlaylistColumnInvariant("MatchDateStart", new DateTime(1901, 1, 1));
-            i++; list[(int)PlaylistColumnId.MatchDateStartUtc] = new PlaylistColumnInvariant("MatchDateStartUtc", new DateTime(1901, 1, 1));
-            i++; list[(int)PlaylistColumnId.MatchDateEnd] = new PlaylistColumnInvariant("MatchDateEnd", new DateTime(1901, 1, 1));
-            i++; list[(int)PlaylistColumnId.MatchDateEndUtc] = new PlaylistColumnInvariant("MatchDateEndUtc", new DateTime(1901, 1, 1));
+            i++; list[(int)PlaylistColumnId.MatchDateStart] = new PlaylistColumnInvariant("MatchDateStart", FP.UnknownDate);
+            i++; list[(int)PlaylistColumnId.MatchDateStartUtc] = new PlaylistColumnInvariant("MatchDateStartUtc", FP.UnknownDate);
+            i++; list[(int)PlaylistColumnId.MatchDateEnd] = new PlaylistColumnInvariant("MatchDateEnd", FP.UnknownDate);
+            i++; list[(int)PlaylistColumnId.MatchDateEndUtc] = new PlaylistColumnInvariant("MatchDateEndUtc", FP.UnknownDate);
             i++; list[(int)PlaylistColumnId.VenueIanaTimeZoneName] = new PlaylistColumnInvariant("VenueIanaTimeZoneName", "-");
             i++; list[(int)PlaylistColumnId.VenueUtcOffsetMinutes] = new PlaylistColumnInvariant("VenueUtcOffsetMinutes", 0);
             i++; list[(int)PlaylistColumnId.TOD_ss] = new PlaylistColumnInvariant("TOD_ss", 0);
-            i++; list[(int)PlaylistColumnId.TOD_Utc] = new PlaylistColumnInvariant("TOD_Utc", new DateTime(1901, 1, 1));
-            i++; list[(int)PlaylistColumnId.VideoDateTimeStartUtc] = new PlaylistColumnInvariant("VideoDateTimeStartUtc", new DateTime(1901, 1, 1));
+            i++; list[(int)PlaylistColumnId.TOD_Utc] = new PlaylistColumnInvariant("TOD_Utc", FP.UnknownDate);
+            i++; list[(int)PlaylistColumnId.VideoDateTimeStartUtc] = new PlaylistColumnInvariant("VideoDateTimeStartUtc", FP.UnknownDate);
             i++; list[(int)PlaylistColumnId.VideoDateTimeOffsetMinutes] = new PlaylistColumnInvariant("VideoDateTimeOffsetMinutes", 0);
             i++; list[(int)PlaylistColumnId.VideoDurationMilliseconds] = new PlaylistColumnInvariant("VideoDurationMilliseconds", 0);
-            i++; list[(int)PlaylistColumnId.ExternalDateTimeLocal0] = new PlaylistColumnInvariant("ExternalDateTimeLocal0", new DateTime(1901, 1, 1));
+            i++; list[(int)PlaylistColumnId.ExternalDateTimeLocal0] = new PlaylistColumnInvariant("ExternalDateTimeLocal0", FP.UnknownDate);
             i++; list[(int)PlaylistColumnId.Button_Flags_I] = new PlaylistColumnInvariant("Button_Flags_I", 0);
             i++; list[(int)PlaylistColumnId.ExtraRow_BallsFaced_I] = new PlaylistColumnInvariant("ExtraRow_BallsFaced_I", 0);
             i++; list[(int)PlaylistColumnId.ExtraRow_IsHBallContinuation_B] = new PlaylistColumnInvariant("ExtraRow_IsHBallContinuation_B", false);
@@ -442,9 +443,9 @@ namespace DalneTor.Playlist
             i++; list[(int)PlaylistColumnId.ExtraRow_NoBallRuns_I] = new PlaylistColumnInvariant("ExtraRow_NoBallRuns_I", 0);
             i++; list[(int)PlaylistColumnId.ExtraRow_Score_I] = new PlaylistColumnInvariant("ExtraRow_Score_I", 0);
             i++; list[(int)PlaylistColumnId.ExtraText2] = new PlaylistColumnInvariant("ExtraText2", "");
-            i++; list[(int)PlaylistColumnId.Match_DateTime_Local] = new PlaylistColumnInvariant("Match_DateTime_Local", new DateTime(1901, 1, 1));
+            i++; list[(int)PlaylistColumnId.Match_DateTime_Local] = new PlaylistColumnInvariant("Match_DateTime_Local", FP.UnknownDate);
             i++; list[(int)PlaylistColumnId.NoReverse] = new PlaylistColumnInvariant("NoReverse", false);
-            i++; list[(int)PlaylistColumnId.MatchDateTime] = new PlaylistColumnInvariant("MatchDateTime", new DateTime(1901, 1, 1));
+            i++; list[(int)PlaylistColumnId.MatchDateTime] = new PlaylistColumnInvariant("MatchDateTime", FP.UnknownDate);
             i++; list[(int)PlaylistColumnId.CallTime] = new PlaylistColumnInvariant("CallTime", 0.0);
             i++; list[(int)PlaylistColumnId.CallTimeText] = new PlaylistColumnInvariant("CallTimeText", DXTimeFormatter.FormatTime(TimeSpan.Zero, false));
             i++; list[(int)PlaylistColumnId.MatchTime] = new PlaylistColumnInvariant("MatchTime", 0.0);

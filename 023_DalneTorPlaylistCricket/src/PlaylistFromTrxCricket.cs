@@ -249,7 +249,7 @@ namespace DalneTor.Playlist.Cricket
             var venueName = String.Empty;
             // Venue id 28 is skipped in the same way as zero, so it gets no name and no time zone
             // lookup. Coder, reviewer and ball type ids of 28 are skipped too.
-            if (matchVenueId > 0 && matchVenueId != 28)
+            if (matchVenueId > 0 && matchVenueId != FP.UnknownId)
             {
                 venueName = entityCache.TryGetVenueNameById(matchVenueId);
                 if (venueName == null)
@@ -259,7 +259,7 @@ namespace DalneTor.Playlist.Cricket
             }
 
             var venueIanaTimeZoneName = String.Empty;
-            if (matchVenueId > 0 && matchVenueId != 28)
+            if (matchVenueId > 0 && matchVenueId != FP.UnknownId)
             {
                 venueIanaTimeZoneName = entityCache.TryGetVenueIanaTimeZoneNameById(matchVenueId);
                 if (venueIanaTimeZoneName == null)
@@ -420,7 +420,7 @@ namespace DalneTor.Playlist.Cricket
             }
 
             var matchCoderName = String.Empty;
-            if (matchCoderId > 0 && matchCoderId != 28)
+            if (matchCoderId > 0 && matchCoderId != FP.UnknownId)
             {
                 matchCoderName = entityCache.TryGetCoderNameById(matchCoderId);
                 if (matchCoderName == null)
@@ -430,7 +430,7 @@ namespace DalneTor.Playlist.Cricket
             }
             
             var matchReviewerName = String.Empty;
-            if (matchReviewerId > 0 && matchReviewerId != 28)
+            if (matchReviewerId > 0 && matchReviewerId != FP.UnknownId)
             {
                 matchReviewerName = entityCache.TryGetReviewerNameById(matchReviewerId);
                 if (matchReviewerName == null)
@@ -440,7 +440,7 @@ namespace DalneTor.Playlist.Cricket
             }
 
             var matchBallTypeText = String.Empty;
-            if (matchBallTypeId > 0 && matchBallTypeId != 28)
+            if (matchBallTypeId > 0 && matchBallTypeId != FP.UnknownId)
             {
                 matchBallTypeText = entityCache.TryGetCodeDescriptionById(GACodeTypeKnownId.BallType, matchBallTypeId);
                 if (matchBallTypeText == null)

@@ -317,7 +317,7 @@ namespace DalneTor.Playlist.NonCricket
             // Player id 28 is handled like "no player", as it is for qualifier, venue, winning
             // team, toss, coder and reviewer ids, and the row shows the team name in its place.
             // Any other positive id must resolve, otherwise the whole conversion throws.
-            if ((playerId <= 0) || (playerId == 28))
+            if ((playerId <= 0) || (playerId == FP.UnknownId))
                 playerName = clubName2;
             else
             {
@@ -647,7 +647,7 @@ namespace DalneTor.Playlist.NonCricket
                 // Player id 28 never gets a jumper number. A number of 0 or less shows as blank.
                 if ((matchId > 0) && (clubId > 0) && (playerId > 0))
                 {
-                    if (playerId != 28)
+                    if (playerId != FP.UnknownId)
                         jumperNo = entityCache.TryGetMatchPlayerJumperNumber(matchId, playerId);
                 }
 
@@ -880,7 +880,7 @@ namespace DalneTor.Playlist.NonCricket
             if (playlistColumns[(int)PlaylistColumnId.VenueName].Supported)
             {
                 var venueName = "";
-                if (match.VenueId > 0 && (match.VenueId != 28))
+                if (match.VenueId > 0 && (match.VenueId != FP.UnknownId))
                 {
                     venueName = entityCache.TryGetVenueNameById(match.VenueId);
                     if (venueName == null)
@@ -896,7 +896,7 @@ namespace DalneTor.Playlist.NonCricket
             if (playlistColumns[(int)PlaylistColumnId.WinningTeamName].Supported)
             {
                 var winningTeamName = "";
-                if (match.WinningTeamId > 0 && (match.WinningTeamId != 28))
+                if (match.WinningTeamId > 0 && (match.WinningTeamId != FP.UnknownId))
                 {
                     var index = match.GetTeamIndex(match.WinningTeamId, false);
                     if (index >= 0)
@@ -940,7 +940,7 @@ namespace DalneTor.Playlist.NonCricket
             if (playlistColumns[(int)PlaylistColumnId.TossWonByName].Supported)
             {
                 var tossWinnerTeamName = "";
-                if (match.TossWonById > 0 && (match.TossWonById != 28))
+                if (match.TossWonById > 0 && (match.TossWonById != FP.UnknownId))
                 {
                     var index = match.GetTeamIndex(match.TossWonById, false);
                     if (index >= 0)
@@ -956,7 +956,7 @@ namespace DalneTor.Playlist.NonCricket
             if (playlistColumns[(int)PlaylistColumnId.CoderName].Supported)
             {
                 var coderName = "";
-                if (match.CoderId > 0 && (match.CoderId != 28))
+                if (match.CoderId > 0 && (match.CoderId != FP.UnknownId))
                 {
                     coderName = entityCache.TryGetCoderNameById(match.CoderId);
                     if (coderName == null)
@@ -971,7 +971,7 @@ namespace DalneTor.Playlist.NonCricket
             if (playlistColumns[(int)PlaylistColumnId.ReviewerName].Supported)
             {
                 var reviewerName = "";
-                if (match.ReviewerId > 0 && (match.ReviewerId != 28))
+                if (match.ReviewerId > 0 && (match.ReviewerId != FP.UnknownId))
                 {
                     reviewerName = entityCache.TryGetReviewerNameById(match.ReviewerId);
                     if (reviewerName == null)
@@ -1205,7 +1205,7 @@ namespace DalneTor.Playlist.NonCricket
         public static int? GetQualifierValueFromPlaylistRow(PlaylistRow row, int qualifierId)
         {
             // Ids of 0 or less and id 28 are treated as "no qualifier".
-            if (!((qualifierId <= 0) || (qualifierId == 28)))
+            if (!((qualifierId <= 0) || (qualifierId == FP.UnknownId)))
             {
                 for (var i = 0; i < PlaylistFromTrxNonCricket.QualifierIdColumnIds.Length; i++)
                 {
