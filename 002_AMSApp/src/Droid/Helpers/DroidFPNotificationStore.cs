@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Android.Content;
 using Android.App;
+using DalneTor.Core;
 using FenlaNor.AMS.App;
 using AMSApp.Droid;
 using Newtonsoft.Json;
@@ -31,8 +32,8 @@ namespace AMSApp.Droid.Helpers
         /// </summary>
         public DroidFPNotificationStore()
         {
-            SiteId = 28;
-            RoleMembershipId = 28;
+            SiteId = FP.UnknownId;
+            RoleMembershipId = FP.UnknownId;
         }
 
         /// <summary>
@@ -158,8 +159,8 @@ namespace AMSApp.Droid.Helpers
         {
             string message = intent.GetStringExtra(DroidFPNotificationStore.MessageAttribute);
             // These fallbacks match the store's constructor defaults.
-            int siteId = intent.GetIntExtra(DroidFPNotificationStore.SiteIdAttribute, 28);
-            int roleMembershipId = intent.GetIntExtra(DroidFPNotificationStore.RoleMembershipIdAttribute, 28);
+            int siteId = intent.GetIntExtra(DroidFPNotificationStore.SiteIdAttribute, FP.UnknownId);
+            int roleMembershipId = intent.GetIntExtra(DroidFPNotificationStore.RoleMembershipIdAttribute, FP.UnknownId);
             Reminder reminder = JsonConvert.DeserializeObject<Reminder>(intent.GetStringExtra(DroidFPNotificationStore.ReminderAttribute));
             //re-schedule
             if (reminder.RepeatOption != RepeatOption.None)
