@@ -355,14 +355,14 @@ namespace FenlaNor.AMS.Metadata
 		{
 			DateTime utcNow = DateTime.UtcNow;
 			// Dates come from UtcNow even though the fields are named Central.
-			return new UserContextRoleMember(28, 28, -1, 9, utcNow.AddYears(-10), utcNow.AddYears(10));
+			return new UserContextRoleMember(FP.UnknownId, FP.UnknownId, -1, 9, utcNow.AddYears(-10), utcNow.AddYears(10));
 		}
 		/// <summary>
 		/// Both dates are FP.UnknownDate, so this membership carries no usable validity window.
 		/// </summary>
 		public static UserContextRoleMember CreateUnknown()
 		{
-			return new UserContextRoleMember(28, 28, 28, 28, FP.UnknownDate, FP.UnknownDate);
+			return new UserContextRoleMember(FP.UnknownId, FP.UnknownId, FP.UnknownId, FP.UnknownId, FP.UnknownDate, FP.UnknownDate);
 		}
 	}
 	static class Utilities

@@ -31,30 +31,30 @@ namespace FenlaNor.AMS.Metadata
 		{
 			return new FieldInvariantMetadata[]
 			{
-				new FieldInvariantMetadata("fldAlert", 28),
+				new FieldInvariantMetadata("fldAlert", FP.UnknownId),
 				new FieldInvariantMetadata("fldDescription", "", 0),
-				new FieldInvariantMetadata("fldPerson", 28),
+				new FieldInvariantMetadata("fldPerson", FP.UnknownId),
 				new FieldInvariantMetadata("fldUseEmail1", true),
 				new FieldInvariantMetadata("fldUseEmail2", false),
-				new FieldInvariantMetadata("fldLayout", 28),
+				new FieldInvariantMetadata("fldLayout", FP.UnknownId),
 				new FieldInvariantMetadata("fldEncodedExpression", "", 0),
 				new FieldInvariantMetadata("fldExpressionFieldList", "", 0),
 				new FieldInvariantMetadata("fldFieldWatchList", "", 0),
 				new FieldInvariantMetadata("fldGroupShortList", "", 0),
 				new FieldInvariantMetadata("fldSendOnAdd", true),
 				new FieldInvariantMetadata("fldSendOnUpdate", true),
-				new FieldInvariantMetadata("fldReportLayout", 28),
-				new FieldInvariantMetadata("fldCreatedBy", 28),
+				new FieldInvariantMetadata("fldReportLayout", FP.UnknownId),
+				new FieldInvariantMetadata("fldCreatedBy", FP.UnknownId),
 				new FieldInvariantMetadata("fldDateCreatedUtc", FP.UnknownDate),
-				new FieldInvariantMetadata("fldUpdatedBy", 28),
+				new FieldInvariantMetadata("fldUpdatedBy", FP.UnknownId),
 				new FieldInvariantMetadata("fldDateUpdatedUtc", FP.UnknownDate),
-				new FieldInvariantMetadata("fldRoleMembership", 28),
+				new FieldInvariantMetadata("fldRoleMembership", FP.UnknownId),
 				new FieldInvariantMetadata("fldMeOnly", false),
 				new FieldInvariantMetadata("fldEnabled", true),
 				new FieldInvariantMetadata("fldIncludeReportInEmailBody", false),
 				new FieldInvariantMetadata("fldIncludeReportAsAttachment", false),
 				new FieldInvariantMetadata("fldIncludeOtherData", false),
-				new FieldInvariantMetadata("fldAlertTemplateId", 28),
+				new FieldInvariantMetadata("fldAlertTemplateId", FP.UnknownId),
 				new FieldInvariantMetadata("fldReportGroupIds", "", 0),
 				new FieldInvariantMetadata("fldIncludeOtherRows", false),
 				new FieldInvariantMetadata("fldHighImportance", false),
@@ -88,7 +88,7 @@ namespace FenlaNor.AMS.Metadata
 		{
 			// This array goes only to the fldReportLayout key, whose constructor overload takes an
 			// extra int array.
-			int[] notNullfldReportLayout = new int[] { 28 };
+			int[] notNullfldReportLayout = new int[] { FP.UnknownId };
 			return new RecordForeignKey[]
 			{
 				new RecordForeignKey(new RecordForeignKeyField(2, "fldPerson"), "tblPerson"),

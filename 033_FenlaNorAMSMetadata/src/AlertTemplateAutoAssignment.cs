@@ -100,12 +100,12 @@ namespace FenlaNor.AMS.Metadata {
 			// Array order sets each field's position and must match the property getters above:
 			// template 0, region 1, role 2, and so on.
 			return new FieldInvariantMetadata[] {
-				new FieldInvariantMetadata("fldAlertTemplate", 28),
-				new FieldInvariantMetadata("fldRegion", 28),
-				new FieldInvariantMetadata("fldRole", 28),
-				new FieldInvariantMetadata("fldCreatedBy", 28),
+				new FieldInvariantMetadata("fldAlertTemplate", FP.UnknownId),
+				new FieldInvariantMetadata("fldRegion", FP.UnknownId),
+				new FieldInvariantMetadata("fldRole", FP.UnknownId),
+				new FieldInvariantMetadata("fldCreatedBy", FP.UnknownId),
 				new FieldInvariantMetadata("fldDateCreatedUtc", FP.UnknownDate),
-				new FieldInvariantMetadata("fldUpdatedBy", 28),
+				new FieldInvariantMetadata("fldUpdatedBy", FP.UnknownId),
 				new FieldInvariantMetadata("fldDateUpdatedUtc", FP.UnknownDate),
 			};
 		} // GetFields

@@ -101,7 +101,7 @@ namespace FenlaNor.AMS.Metadata
             			new FieldInvariantMetadata("fldName", "", 75),
             			new FieldInvariantMetadata("fldSortOrder", 0),
             			new FieldInvariantMetadata("fldIsActive", true),
-            			new FieldInvariantMetadata("fldSuperArea", 28)
+            			new FieldInvariantMetadata("fldSuperArea", FP.UnknownId)
             		};
             }
             

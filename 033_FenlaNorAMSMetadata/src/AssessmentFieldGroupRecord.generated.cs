@@ -1,3 +1,4 @@
+using DalneTor.Core;
 using DalneTor.Metadata;
 
 namespace FenlaNor.AMS.Metadata
@@ -65,9 +66,9 @@ namespace FenlaNor.AMS.Metadata
 		{
 			return new FieldInvariantMetadata[]
 			{
-				new FieldInvariantMetadata("fldAssessment", 28),
-				new FieldInvariantMetadata("fldId", 28),
-				new FieldInvariantMetadata("fldGroup", 28),
+				new FieldInvariantMetadata("fldAssessment", FP.UnknownId),
+				new FieldInvariantMetadata("fldId", FP.UnknownId),
+				new FieldInvariantMetadata("fldGroup", FP.UnknownId),
 			};
 		}
 
@@ -100,7 +101,7 @@ namespace FenlaNor.AMS.Metadata
 		{
 			// The same array is passed only to the second foreign key, so the first foreign key
 			// link is built without it.
-			int[] t1 = new int[] { 28 };
+			int[] t1 = new int[] { FP.UnknownId };
 			return new RecordForeignKey[]
 			{
 				new RecordForeignKey(new RecordForeignKeyField(0, "fldTest"), "tblTest"),

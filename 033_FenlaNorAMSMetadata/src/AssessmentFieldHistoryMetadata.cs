@@ -1,6 +1,7 @@
 namespace FenlaNor.AMS.Metadata {
 
 	using System;
+	using DalneTor.Core;
 	using DalneTor.Metadata;
 	
 
@@ -31,11 +32,11 @@ namespace FenlaNor.AMS.Metadata {
 		/// </summary>
 		private static FieldInvariantMetadata[] GetFields() {
 			return new[] {
-				new FieldInvariantMetadata("fldAssessmentFieldHistoryId", 28),
-				new FieldInvariantMetadata("fldAssessmentId", 28),
-				new FieldInvariantMetadata("fldAssessmentFieldId", 28),
+				new FieldInvariantMetadata("fldAssessmentFieldHistoryId", FP.UnknownId),
+				new FieldInvariantMetadata("fldAssessmentId", FP.UnknownId),
+				new FieldInvariantMetadata("fldAssessmentFieldId", FP.UnknownId),
 				new FieldInvariantMetadata("fldStringValue", "", 0),
-				new FieldInvariantMetadata("fldIntegerValue", 28),
+				new FieldInvariantMetadata("fldIntegerValue", FP.UnknownId),
 				new FieldInvariantMetadata("fldFloatValue", 28.0),
 			};
 		}

@@ -1,4 +1,5 @@
 using DalneTor;
+using DalneTor.Core;
 using DalneTor.Metadata;
 // ReSharper disable InconsistentNaming
 
@@ -48,9 +49,9 @@ namespace FenlaNor.AMS.Metadata
 			// below.
 			return new[] {
 				new FieldInvariantMetadata("fldTest", 0), // 0
-				new FieldInvariantMetadata("fldId", 28), // 1
+				new FieldInvariantMetadata("fldId", FP.UnknownId), // 1
 				new FieldInvariantMetadata("fldStringValue", "", 0), // 2
-				new FieldInvariantMetadata("fldIntegerValue", 28), // 3
+				new FieldInvariantMetadata("fldIntegerValue", FP.UnknownId), // 3
 				new FieldInvariantMetadata("fldFloatValue", 28d) // 4
 			};
 		}

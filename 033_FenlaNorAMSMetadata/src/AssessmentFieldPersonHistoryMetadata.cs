@@ -84,7 +84,7 @@ namespace FenlaNor.AMS.Metadata
 			{
 				new RecordForeignKey(field: new RecordForeignKeyField(0, "fldAssessmentHistoryId"), "tblAssessmentHistory" ),
 				new RecordForeignKey(field: new RecordForeignKeyField(1, "fldAssessmentId"), "tblAssessmentHistory" ),
-				new RecordForeignKey(field: new RecordForeignKeyField(3, "fldPerson", new int[]{28}), "tblPerson" )
+				new RecordForeignKey(field: new RecordForeignKeyField(3, "fldPerson", new int[]{FP.UnknownId}), "tblPerson" )
 			};
 		}
 

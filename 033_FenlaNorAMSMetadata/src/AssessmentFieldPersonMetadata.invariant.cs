@@ -1,3 +1,4 @@
+using DalneTor.Core;
 using DalneTor.Metadata;
 
 namespace FenlaNor.AMS.Metadata
@@ -8,7 +9,7 @@ namespace FenlaNor.AMS.Metadata
     /// </summary>
     public static class AssessmentFieldPersonMetadata
     {
-        public const int DefaultAthleteFieldId = 28;
+        public const int DefaultAthleteFieldId = FP.UnknownId;
         public const string TableName = "tblAssessmentFieldPerson";
         
         public static RecordInvariantMetadata Invariant

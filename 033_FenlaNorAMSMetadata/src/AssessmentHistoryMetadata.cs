@@ -1,5 +1,6 @@
 using System;
 
+using DalneTor.Core;
 using DalneTor.Metadata;
 
 namespace FenlaNor.AMS.Metadata
@@ -99,7 +100,7 @@ namespace FenlaNor.AMS.Metadata
 			// The key type lists are passed to each foreign key as they are; the three person
 			// links share one array.
 			var layoutKeyTypes = new[] { -1 };
-			var personKeyTypes = new[] { 28 };
+			var personKeyTypes = new[] { FP.UnknownId };
 			return new []
 			{
 				new RecordForeignKey(new RecordForeignKeyField((Int32)AssessmentHistoryFieldIndex.fldAssessmentLayoutId, "fldLayout", layoutKeyTypes), "tblLayout"),

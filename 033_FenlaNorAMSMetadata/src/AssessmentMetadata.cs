@@ -1,5 +1,6 @@
 namespace FenlaNor.AMS.Metadata
 {
+   using DalneTor.Core;
    using DalneTor.Metadata;
    using System;
 
@@ -12,7 +13,7 @@ namespace FenlaNor.AMS.Metadata
       /// <summary>
       /// Type code shared by every int column. It is also the only type the person links accept.
       /// </summary>
-      private const int Int32FieldType = 28;
+      private const int Int32FieldType = FP.UnknownId;
 
       #endregion Constants
 

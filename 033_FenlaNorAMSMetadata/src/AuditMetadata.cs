@@ -61,17 +61,17 @@ namespace FenlaNor.AMS.Metadata
 			// fldText is index 8 and matches Audit.Text.
 			return new[]
 			{
-				new FieldInvariantMetadata ("fldAudit", 28)
-				, new FieldInvariantMetadata ("fldPerson", 28)
+				new FieldInvariantMetadata ("fldAudit", FP.UnknownId)
+				, new FieldInvariantMetadata ("fldPerson", FP.UnknownId)
 				, new FieldInvariantMetadata ("fldDateTime", FP.UnknownDate)
 				, new FieldInvariantMetadata ("fldIPAddress", String.Empty, 50)
-				, new FieldInvariantMetadata ("fldAction", 28)
-				, new FieldInvariantMetadata ("fldAuditItem", 28)
-				, new FieldInvariantMetadata ("fldKeyValue1", 28)
-				, new FieldInvariantMetadata ("fldKeyValue2", 28)
+				, new FieldInvariantMetadata ("fldAction", FP.UnknownId)
+				, new FieldInvariantMetadata ("fldAuditItem", FP.UnknownId)
+				, new FieldInvariantMetadata ("fldKeyValue1", FP.UnknownId)
+				, new FieldInvariantMetadata ("fldKeyValue2", FP.UnknownId)
 				, new FieldInvariantMetadata ("fldText", String.Empty, 0)
 				, new FieldInvariantMetadata ("fldRegion", -1)
-				, new FieldInvariantMetadata ("fldRole", 28)
+				, new FieldInvariantMetadata ("fldRole", FP.UnknownId)
 			};
 		}
 
@@ -109,7 +109,7 @@ namespace FenlaNor.AMS.Metadata
 					  new RecordForeignKeyField(
 						  1
 						, "fldPerson"
-						, new[] { 0, 28 }
+						, new[] { 0, FP.UnknownId }
 					)
 					, "tblPerson"
 				)
@@ -117,7 +117,7 @@ namespace FenlaNor.AMS.Metadata
 					  new RecordForeignKeyField(
 						  9
 						, "fldRegion"
-						, new[] { 28 }
+						, new[] { FP.UnknownId }
 					)
 					, "tblRegion"
 				)
@@ -125,7 +125,7 @@ namespace FenlaNor.AMS.Metadata
 					  new RecordForeignKeyField(
 						  10
 						, "fldRole"
-						, new[] { 28 }
+						, new[] { FP.UnknownId }
 					)
 					, "tblRole"
 				)

@@ -1,6 +1,7 @@
 using System;
 using System.Text;
 
+using DalneTor.Core;
 using DalneTor.Metadata;
 
 namespace FenlaNor.AMS.Metadata
@@ -260,7 +261,7 @@ namespace FenlaNor.AMS.Metadata
                     // A Person value of 0 or less, or 28, means no person restriction. Otherwise
                     // it must equal selectedAthleteId. An exact person match adds 100 points, so
                     // it outweighs the gender and age points combined, which total at most 3.
-                    if (benchmarks[bi].Person > 0 && benchmarks[bi].Person != 28)
+                    if (benchmarks[bi].Person > 0 && benchmarks[bi].Person != FP.UnknownId)
                     {
                         if (benchmarks[bi].Person == selectedAthleteId)
                             score = score + 100;
@@ -269,7 +270,7 @@ namespace FenlaNor.AMS.Metadata
                     }
                     // Gender follows the same rule as Person. 0 or less, or 28, means any gender.
                     // A match adds 1 point.
-                    if (benchmarks[bi].Gender > 0 && benchmarks[bi].Gender != 28)
+                    if (benchmarks[bi].Gender > 0 && benchmarks[bi].Gender != FP.UnknownId)
                     {
                         if (benchmarks[bi].Gender == genderId)
                             score++;

@@ -38,9 +38,9 @@ namespace FenlaNor.AMS.Metadata
 			{
 			return new FieldInvariantMetadata[]
 				{
-				new FieldInvariantMetadata("fldBenchmark", 28), 
-				new FieldInvariantMetadata("fldBenchmarkSet", 28), 
-				new FieldInvariantMetadata("fldGroup", 28), 
+				new FieldInvariantMetadata("fldBenchmark", FP.UnknownId), 
+				new FieldInvariantMetadata("fldBenchmarkSet", FP.UnknownId), 
+				new FieldInvariantMetadata("fldGroup", FP.UnknownId), 
 				new FieldInvariantMetadata("fldCutOffCount", 0), 
 				new FieldInvariantMetadata("fldCutOff0", 0.0), 
 				new FieldInvariantMetadata("fldCutOff1", 0.0), 
@@ -74,8 +74,8 @@ namespace FenlaNor.AMS.Metadata
 				new FieldInvariantMetadata("fldCutOffColorARGB8", 0), 
 				new FieldInvariantMetadata("fldCutOffColorARGB9", 0), 
 				new FieldInvariantMetadata("fldCutOffColorARGB10", 0), 
-				new FieldInvariantMetadata("fldCreator", 28), 
-				new FieldInvariantMetadata("fldModifiedBy", 28), 
+				new FieldInvariantMetadata("fldCreator", FP.UnknownId), 
+				new FieldInvariantMetadata("fldModifiedBy", FP.UnknownId), 
 				new FieldInvariantMetadata("fldDateCreatedUTC", FP.UnknownDate), 
 				new FieldInvariantMetadata("fldDateModifiedUtc", FP.UnknownDate), 
 				new FieldInvariantMetadata("fldCutOffForeColorARGB0", 0),
@@ -157,7 +157,7 @@ namespace FenlaNor.AMS.Metadata
 			
 			int[] defaultValues4 = new int[] 
 				{
-				28, 
+				FP.UnknownId, 
 				};
 			
 			// Creator and ModifiedBy both point at tblPerson through the column name "fldPerson",

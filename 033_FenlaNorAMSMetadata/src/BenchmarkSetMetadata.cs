@@ -52,10 +52,10 @@ namespace FenlaNor.AMS.Metadata
         {
             return new FieldInvariantMetadata[]
             {
-                new FieldInvariantMetadata("fldBenchmarkSet", 28),
+                new FieldInvariantMetadata("fldBenchmarkSet", FP.UnknownId),
                 new FieldInvariantMetadata("fldName", "", 100),
-                new FieldInvariantMetadata("fldCreator", 28),
-                new FieldInvariantMetadata("fldModifiedBy", 28),
+                new FieldInvariantMetadata("fldCreator", FP.UnknownId),
+                new FieldInvariantMetadata("fldModifiedBy", FP.UnknownId),
                 new FieldInvariantMetadata("fldDateCreatedUtc", FP.UnknownDate),
                 new FieldInvariantMetadata("fldDateModifiedUtc", FP.UnknownDate),
             };
@@ -80,7 +80,7 @@ namespace FenlaNor.AMS.Metadata
             return new RecordForeignKey[]
             {
                 new RecordForeignKey(new RecordForeignKeyField(2, "fldPerson"), "tblPerson"),
-                new RecordForeignKey(new RecordForeignKeyField(3, "fldPerson", new int[] { 28 }), "tblPerson"),
+                new RecordForeignKey(new RecordForeignKeyField(3, "fldPerson", new int[] { FP.UnknownId }), "tblPerson"),
             };
         }
     }

@@ -2,6 +2,7 @@
 // CHANGES TO THIS FILE MAY CAUSE INCORRECT BEHAVIOR AND WILL BE LOST WHEN THE CODE IS REGENERATED
 // Table: tblCode
 
+using DalneTor.Core;
 using DalneTor.Metadata;
 
 namespace FenlaNor.AMS.Metadata
@@ -52,7 +53,7 @@ namespace FenlaNor.AMS.Metadata
                 new FieldInvariantMetadata("fldSortOrder", 0),
                 new FieldInvariantMetadata("fldIsActive", true),
                 new FieldInvariantMetadata("fldIsDefault", false),
-                new FieldInvariantMetadata("fldIntegerValue", 28),
+                new FieldInvariantMetadata("fldIntegerValue", FP.UnknownId),
                 new FieldInvariantMetadata("fldFloatValue", 28d),
                 new FieldInvariantMetadata("fldBackgroundColor", 0),
                 new FieldInvariantMetadata("fldForegroundColor", 0),

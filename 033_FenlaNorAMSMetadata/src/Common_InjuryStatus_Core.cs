@@ -70,12 +70,12 @@ namespace FenlaNor.AMS.Metadata
                         {
                             // 28 is the prefix code used when the field id is negative, or when
                             // the consultation or field value is missing.
-                            int injPrefixCode = 28;
+                            int injPrefixCode = FP.UnknownId;
                             if (injuryPrefixConsultationListCodeFieldId >= 0)
                             {
                                 Dictionary<int, ConsultationField> consultationFieldValues;
                                 ConsultationField consultationField;
-                                injPrefixCode = consultationFields.TryGetValue(consultation.ConsultationId, out consultationFieldValues) ? consultationFieldValues.TryGetValue(injuryPrefixConsultationListCodeFieldId, out consultationField) ? consultationField.IntegerValue : 28 : 28;
+                                injPrefixCode = consultationFields.TryGetValue(consultation.ConsultationId, out consultationFieldValues) ? consultationFieldValues.TryGetValue(injuryPrefixConsultationListCodeFieldId, out consultationField) ? consultationField.IntegerValue : FP.UnknownId : FP.UnknownId;
                             }
 
                             items.Add(new StatusItem(injStatus, consultationDate, injPrefixCode));
@@ -168,7 +168,7 @@ namespace FenlaNor.AMS.Metadata
                     urlParameter = url;
                 }
 
-                elements[i] = new SchedulerElement(nameUrlParameter, dateRange.DateStart, dateRange.DateEnd, 0, "", null, css, (int?)color, urlParameter, true, false, false, FP.UnknownDate, 28, medicalEventId, SchedulerElement.SchedulerElementItemType.Other)
+                elements[i] = new SchedulerElement(nameUrlParameter, dateRange.DateStart, dateRange.DateEnd, 0, "", null, css, (int?)color, urlParameter, true, false, false, FP.UnknownDate, FP.UnknownId, medicalEventId, SchedulerElement.SchedulerElementItemType.Other)
                 {
                     Value1 = value1,
                     Value2 = value2,
@@ -177,7 +177,7 @@ namespace FenlaNor.AMS.Metadata
                 elements[i].BarInjuryStatus = dateRange.Status;
             }
 
-            return new SchedulerElementGroup(name, 28, true, elements, url, true);
+            return new SchedulerElementGroup(name, FP.UnknownId, true, elements, url, true);
         }
 
         /// <summary>
@@ -271,7 +271,7 @@ namespace FenlaNor.AMS.Metadata
             // Create summary.
             if (showSummary)
             {
-                SchedulerElementGroup summaryRow = GetGanttItemsFromDateRanges(GetInjuryStatusDateRangesSummary(dateRangesByInjuryMonitorOnly, minDate, maxDate), personName, urlForMedicalDashboard, false, darkCss, 28, "", "", store);
+                SchedulerElementGroup summaryRow = GetGanttItemsFromDateRanges(GetInjuryStatusDateRangesSummary(dateRangesByInjuryMonitorOnly, minDate, maxDate), personName, urlForMedicalDashboard, false, darkCss, FP.UnknownId, "", "", store);
                 rowsList.Add(summaryRow);
             }
 

@@ -1,4 +1,5 @@
 using System;
+using DalneTor.Core;
 using DalneTor.Metadata;
 
 namespace FenlaNor.AMS.Metadata
@@ -125,9 +126,9 @@ namespace FenlaNor.AMS.Metadata
             return new[]
             {
                 new FieldInvariantMetadata("fldConsultationId", (int)ConsultationFieldFieldIndex.fldConsultationId),
-                new FieldInvariantMetadata("fldLayoutFieldId", 28),
+                new FieldInvariantMetadata("fldLayoutFieldId", FP.UnknownId),
                 new FieldInvariantMetadata("fldStringValue", "", 0),
-                new FieldInvariantMetadata("fldIntegerValue", 28),
+                new FieldInvariantMetadata("fldIntegerValue", FP.UnknownId),
                 new FieldInvariantMetadata("fldFloatValue", 28d)
             };
         }

@@ -87,7 +87,7 @@ namespace FenlaNor.AMS.Metadata
 				(
 					new RecordForeignKeyField
 					(
-						(int)ConversationHistoryFieldIndex.fldModifiedBy , "fldPerson" , new int[]{28}
+						(int)ConversationHistoryFieldIndex.fldModifiedBy , "fldPerson" , new int[]{FP.UnknownId}
 					),
 					"tblPerson"
 				),

@@ -57,7 +57,7 @@ namespace FenlaNor.AMS.Metadata
             {
                 new FieldInvariantMetadata(
                     "fldId"
-                    , 28
+                    , FP.UnknownId
                     ),
                 new FieldInvariantMetadata(
                     "fldTitle"
@@ -87,7 +87,7 @@ namespace FenlaNor.AMS.Metadata
                     ),
                 new FieldInvariantMetadata(
                     "fldRatingCodeTypeId"
-                    , 28
+                    , FP.UnknownId
                     ),
                 new FieldInvariantMetadata(
                     "fldIsActive"
@@ -120,7 +120,7 @@ namespace FenlaNor.AMS.Metadata
                     ),
                 new FieldInvariantMetadata(
                     "fldTriggerCodeTypeId"
-                    , 28
+                    , FP.UnknownId
                     ),
                 new FieldInvariantMetadata(
                     "fldValidationRule"
@@ -151,7 +151,7 @@ namespace FenlaNor.AMS.Metadata
                     ),
                 new FieldInvariantMetadata(
                     "fldRatingCodeTypeId2"
-                    , 28
+                    , FP.UnknownId
                     ),
                 new FieldInvariantMetadata(
                     "fldIsRatingRequired2"
@@ -167,15 +167,15 @@ namespace FenlaNor.AMS.Metadata
                     ),
                 new FieldInvariantMetadata(
                     "fldEntityType"
-                    , 28
+                    , FP.UnknownId
                     ),
                 new FieldInvariantMetadata(
                     "fldRatingQualifierId2"
-                    , 28
+                    , FP.UnknownId
                     ),
                 new FieldInvariantMetadata(
                     "fldRatingDefaultValueId2"
-                    , 28
+                    , FP.UnknownId
                     ),
                 new FieldInvariantMetadata(
                     "fldThreadDefaults"
@@ -184,19 +184,19 @@ namespace FenlaNor.AMS.Metadata
                     ),
                 new FieldInvariantMetadata(
                     "fldThreadRoleCodeTypeId"
-                    , 28
+                    , FP.UnknownId
                     ),
                 new FieldInvariantMetadata(
                     "fldThreadRoleDefaultValueId"
-                    , 28
+                    , FP.UnknownId
                     ),
                 new FieldInvariantMetadata(
                     "fldRoleQualifierId"
-                    , 28
+                    , FP.UnknownId
                     ),
                 new FieldInvariantMetadata(
                     "fldTriggerCodeTypeId2"
-                    , 28
+                    , FP.UnknownId
                     ),
             };
         }

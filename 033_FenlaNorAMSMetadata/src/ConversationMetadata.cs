@@ -47,23 +47,23 @@ namespace FenlaNor.AMS.Metadata
             {
                 new FieldInvariantMetadata(
                     "fldId"
-                    , 28
+                    , FP.UnknownId
                     ),
                 new FieldInvariantMetadata(
                     "fldEntityType"
-                    , 28
+                    , FP.UnknownId
                     ),
                 new FieldInvariantMetadata(
                     "fldEntityId"
-                    , 28
+                    , FP.UnknownId
                     ),
                 new FieldInvariantMetadata(
                     "fldCreator"
-                    , 28
+                    , FP.UnknownId
                     ),
                 new FieldInvariantMetadata(
                     "fldModifiedBy"
-                    , 28
+                    , FP.UnknownId
                     ),
                 new FieldInvariantMetadata(
                     "fldDateCreatedUtc"
@@ -80,11 +80,11 @@ namespace FenlaNor.AMS.Metadata
                     ),
                 new FieldInvariantMetadata(
                     "fldRegion"
-                    , 28
+                    , FP.UnknownId
                     ),
                 new FieldInvariantMetadata(
                     "fldSubEntityId"
-                    , 28
+                    , FP.UnknownId
                     ),
             };
         }
@@ -123,7 +123,7 @@ namespace FenlaNor.AMS.Metadata
                     new RecordForeignKeyField(
                         (int)ConversationFieldIndex.fldModifiedBy,
                         "fldPerson",
-                        new int[] { 28 }),
+                        new int[] { FP.UnknownId }),
                     "tblPerson"),
             };
         }

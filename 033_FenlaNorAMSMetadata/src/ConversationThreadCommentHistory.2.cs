@@ -83,7 +83,7 @@ namespace FenlaNor.AMS.Metadata {
 			// Column index 28 is passed to the fldModifiedBy link only; the fldCreator link is
 			// built without it.
 			int[] fldModifiedByColumnIndexes = new int[] {
-				28,
+				FP.UnknownId,
 			};
 			
 			// Both links point at tblPerson.fldPerson, so creator and modifier each refer to a

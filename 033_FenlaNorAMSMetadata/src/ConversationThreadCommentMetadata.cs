@@ -72,7 +72,7 @@ namespace FenlaNor.AMS.Metadata {
 		
 		private static RecordForeignKey[] GetForeignKeys() {
 			int[] fldModifiedByColumnIndexes = new int[] {
-				28,
+				FP.UnknownId,
 			};
 			
 			return new RecordForeignKey[] {

@@ -65,10 +65,10 @@ namespace FenlaNor.AMS.Metadata
         {
             return new[]
             {
-                new FieldInvariantMetadata("fldId", 28),
-                new FieldInvariantMetadata("fldConversationId", 28),
-                new FieldInvariantMetadata("fldCreator", 28),
-                new FieldInvariantMetadata("fldModifiedBy", 28),
+                new FieldInvariantMetadata("fldId", FP.UnknownId),
+                new FieldInvariantMetadata("fldConversationId", FP.UnknownId),
+                new FieldInvariantMetadata("fldCreator", FP.UnknownId),
+                new FieldInvariantMetadata("fldModifiedBy", FP.UnknownId),
                 new FieldInvariantMetadata("fldDateCreatedUtc", FP.UnknownDate),
                 new FieldInvariantMetadata("fldDateModifiedUtc", FP.UnknownDate),
                 new FieldInvariantMetadata("fldText", "", 0),
@@ -83,22 +83,22 @@ namespace FenlaNor.AMS.Metadata
                 new FieldInvariantMetadata("fldPeriod", 0),
                 new FieldInvariantMetadata("fldTeamBatting", 0),
                 new FieldInvariantMetadata("fldInning", 0),
-                new FieldInvariantMetadata("fldRating", 28),
-                new FieldInvariantMetadata("fldAttachedFileId", 28),
+                new FieldInvariantMetadata("fldRating", FP.UnknownId),
+                new FieldInvariantMetadata("fldAttachedFileId", FP.UnknownId),
                 new FieldInvariantMetadata("fldLeadInMillisecs", 0),
                 new FieldInvariantMetadata("fldMarkRawMillisecs", 0),
                 new FieldInvariantMetadata("fldLeadOutMillisecs", 0),
-                new FieldInvariantMetadata("fldSourceThreadId", 28),
-                new FieldInvariantMetadata("fldTriggerAreaId", 28),
+                new FieldInvariantMetadata("fldSourceThreadId", FP.UnknownId),
+                new FieldInvariantMetadata("fldTriggerAreaId", FP.UnknownId),
                 new FieldInvariantMetadata("fldFilename", "", 140),
-                new FieldInvariantMetadata("fldRatingCodeTypeId", 28),
-                new FieldInvariantMetadata("fldTriggerCodeTypeId", 28),
-                new FieldInvariantMetadata("fldRatingCodeTypeId2", 28),
-                new FieldInvariantMetadata("fldRating2", 28),
+                new FieldInvariantMetadata("fldRatingCodeTypeId", FP.UnknownId),
+                new FieldInvariantMetadata("fldTriggerCodeTypeId", FP.UnknownId),
+                new FieldInvariantMetadata("fldRatingCodeTypeId2", FP.UnknownId),
+                new FieldInvariantMetadata("fldRating2", FP.UnknownId),
                 new FieldInvariantMetadata("fldTrxType", "NULL", 4),
-                new FieldInvariantMetadata("fldRoleCodeTypeId", 28),
-                new FieldInvariantMetadata("fldTriggerAreaId2", 28),
-                new FieldInvariantMetadata("fldTriggerCodeTypeId2", 28),
+                new FieldInvariantMetadata("fldRoleCodeTypeId", FP.UnknownId),
+                new FieldInvariantMetadata("fldTriggerAreaId2", FP.UnknownId),
+                new FieldInvariantMetadata("fldTriggerCodeTypeId2", FP.UnknownId),
                 new FieldInvariantMetadata("fldLong1", 1),
                 new FieldInvariantMetadata("fldLong2", 0),
                 new FieldInvariantMetadata("fldLong3", 0),
@@ -138,7 +138,7 @@ namespace FenlaNor.AMS.Metadata
         /// </summary>
         private static RecordForeignKey[] GetForeignKeys()
         {
-            var unknownValues = new[] {28};
+            var unknownValues = new[] {FP.UnknownId};
             return new[]
             {
                 new RecordForeignKey(new RecordForeignKeyField(2, "fldPerson"), "tblPerson"),

@@ -1,3 +1,4 @@
+using DalneTor.Core;
 using DalneTor.Metadata;
 
 namespace FenlaNor.AMS.Metadata
@@ -39,9 +40,9 @@ namespace FenlaNor.AMS.Metadata
         {
             return new[]
             {
-                new FieldInvariantMetadata("fldThreadId", 28),
-                new FieldInvariantMetadata("fldRoleTypeId", 28),
-                new FieldInvariantMetadata("fldPersonId", 28),
+                new FieldInvariantMetadata("fldThreadId", FP.UnknownId),
+                new FieldInvariantMetadata("fldRoleTypeId", FP.UnknownId),
+                new FieldInvariantMetadata("fldPersonId", FP.UnknownId),
             };
         }
 
@@ -67,7 +68,7 @@ namespace FenlaNor.AMS.Metadata
             return new[]
             {
                 new RecordForeignKey(new RecordForeignKeyField(0, "fldId"), "tblConversationThread"),
-                new RecordForeignKey(new RecordForeignKeyField(2, "fldPerson", new[] {28}), "tblPerson")
+                new RecordForeignKey(new RecordForeignKeyField(2, "fldPerson", new[] {FP.UnknownId}), "tblPerson")
             };
         }
 

@@ -57,15 +57,15 @@ namespace FenlaNor.AMS.Metadata
 		{
 			return new FieldInvariantMetadata[]
 				{
-					new FieldInvariantMetadata("fldDepthChart", 28),
+					new FieldInvariantMetadata("fldDepthChart", FP.UnknownId),
 					new FieldInvariantMetadata("fldName", "", 255),
 					new FieldInvariantMetadata("fldIsActive", true),
-					new FieldInvariantMetadata("fldCreator", 28),
-					new FieldInvariantMetadata("fldModifiedBy", 28),
+					new FieldInvariantMetadata("fldCreator", FP.UnknownId),
+					new FieldInvariantMetadata("fldModifiedBy", FP.UnknownId),
 					new FieldInvariantMetadata("fldDateCreatedUTC", FP.UnknownDate),
 					new FieldInvariantMetadata("fldDateModifiedUTC", FP.UnknownDate),
-					new FieldInvariantMetadata("fldSecurityModel", 28),
-					new FieldInvariantMetadata("fldAccessModel", 28),
+					new FieldInvariantMetadata("fldSecurityModel", FP.UnknownId),
+					new FieldInvariantMetadata("fldAccessModel", FP.UnknownId),
 					new FieldInvariantMetadata("fldRankingColumnVisibility", "", 0),
 					new FieldInvariantMetadata("fldRankingColumnSkillArea", "", 0),
 					new FieldInvariantMetadata("fldRankingColumnRankArea", "", 0),
@@ -93,7 +93,7 @@ namespace FenlaNor.AMS.Metadata
 			// This list is given only to the modified-by link, making it differ from the creator
 			// link.
 			int[] fldPersonNonCascading = new[] {
-				28
+				FP.UnknownId
 			};
 
 			// Creator (field 3) and modified-by (field 4) each point at tblPerson.fldPerson.

@@ -179,7 +179,7 @@ namespace FenlaNor.AMS.Metadata
 
 		private static RecordForeignKey[] GetForeignKeys()
 		{
-			int[] lastUpdatorValues = new int[] { 28 };
+			int[] lastUpdatorValues = new int[] { FP.UnknownId };
 			// Consultations of these work-site types are left out of the injury-code filter below,
 			// so an event recorded only through them does not count against its injury code.
 			// Adding a type here drops its events from that link.

@@ -72,19 +72,19 @@ namespace FenlaNor.AMS.Metadata
         {
             return new FieldInvariantMetadata[] {
 				// fldConsultation
-				new FieldInvariantMetadata("fldConsultation", 28),
+				new FieldInvariantMetadata("fldConsultation", FP.UnknownId),
 				// fldConsultationType
-				new FieldInvariantMetadata("fldConsultationType", 28),
+				new FieldInvariantMetadata("fldConsultationType", FP.UnknownId),
 				// fldPerson
-				new FieldInvariantMetadata("fldPerson", 28),
+				new FieldInvariantMetadata("fldPerson", FP.UnknownId),
 				// fldMedicalEvent
-				new FieldInvariantMetadata("fldMedicalEvent", 28),
+				new FieldInvariantMetadata("fldMedicalEvent", FP.UnknownId),
 				// fldConsultant
-				new FieldInvariantMetadata("fldConsultant", 28),
+				new FieldInvariantMetadata("fldConsultant", FP.UnknownId),
 				// fldDateConsulted
 				new FieldInvariantMetadata("fldDateConsulted", FP.UnknownDate),
 				// fldChronicity
-				new FieldInvariantMetadata("fldChronicity", 28),
+				new FieldInvariantMetadata("fldChronicity", FP.UnknownId),
 				// fldHistory
 				new FieldInvariantMetadata("fldHistory", string.Empty, 0),
 				// fldPhysicalExamination
@@ -98,23 +98,23 @@ namespace FenlaNor.AMS.Metadata
 				// fldManagementPlan
 				new FieldInvariantMetadata("fldManagementPlan", string.Empty, 0),
 				// fldSecurityLevel
-				new FieldInvariantMetadata("fldSecurityLevel", 28),
+				new FieldInvariantMetadata("fldSecurityLevel", FP.UnknownId),
 				// fldConsultationMedicalType
-				new FieldInvariantMetadata("fldConsultationMedicalType", 28),
+				new FieldInvariantMetadata("fldConsultationMedicalType", FP.UnknownId),
 				// fldTrainingRestrictions
-				new FieldInvariantMetadata("fldTrainingRestrictions", 28),
+				new FieldInvariantMetadata("fldTrainingRestrictions", FP.UnknownId),
 				// fldPlayingRestrictions
-				new FieldInvariantMetadata("fldPlayingRestrictions", 28),
+				new FieldInvariantMetadata("fldPlayingRestrictions", FP.UnknownId),
 				// fldTrainingRestrictionsText
 				new FieldInvariantMetadata("fldTrainingRestrictionsText", string.Empty, 0),
 				// fldPlayingRestrictionsText
 				new FieldInvariantMetadata("fldPlayingRestrictionsText", string.Empty, 0),
 				// fldCreatedBy
-				new FieldInvariantMetadata("fldCreatedBy", 28),
+				new FieldInvariantMetadata("fldCreatedBy", FP.UnknownId),
 				// fldDateCreated
 				new FieldInvariantMetadata("fldDateCreated", FP.UnknownDate),
 				// fldUpdatedBy
-				new FieldInvariantMetadata("fldUpdatedBy", 28),
+				new FieldInvariantMetadata("fldUpdatedBy", FP.UnknownId),
 				// fldDateUpdated
 				new FieldInvariantMetadata("fldDateUpdated", FP.UnknownDate),
 				// fldConsentObtained
@@ -122,7 +122,7 @@ namespace FenlaNor.AMS.Metadata
 				// fldWitnessedBy
 				new FieldInvariantMetadata("fldWitnessedBy", string.Empty, 255),
 				// fldGroup
-				new FieldInvariantMetadata("fldGroup", 28),
+				new FieldInvariantMetadata("fldGroup", FP.UnknownId),
 				// fldActionFollowUpRequiredAthlete
 				new FieldInvariantMetadata("fldActionFollowUpRequiredAthlete", string.Empty, 0),
 				// fldActionFollowUpRequiredPsychologist
@@ -130,23 +130,23 @@ namespace FenlaNor.AMS.Metadata
 				// fldConsentNotes
 				new FieldInvariantMetadata("fldConsentNotes", string.Empty, 0),
 				// fldConsentOptionDropDown
-				new FieldInvariantMetadata("fldConsentOptionDropDown", 28),
+				new FieldInvariantMetadata("fldConsentOptionDropDown", FP.UnknownId),
 				// fldSite
-				new FieldInvariantMetadata("fldSite", 28),
+				new FieldInvariantMetadata("fldSite", FP.UnknownId),
 				// fldSummaryPsychologist
 				new FieldInvariantMetadata("fldSummaryPsychologist", string.Empty, 0),
 				// fldIsDraft
 				new FieldInvariantMetadata("fldIsDraft", false),
 				// fldConsultationTimeOfDayId
-				new FieldInvariantMetadata("fldConsultationTimeOfDayId", 28),
+				new FieldInvariantMetadata("fldConsultationTimeOfDayId", FP.UnknownId),
 				// fldConsultationLength
 				new FieldInvariantMetadata("fldConsultationLength", 0),
 				// fldLayout
-				new FieldInvariantMetadata("fldLayout", 28),
+				new FieldInvariantMetadata("fldLayout", FP.UnknownId),
 				// fldInjuryStatus
-				new FieldInvariantMetadata("fldInjuryStatus", 28),
+				new FieldInvariantMetadata("fldInjuryStatus", FP.UnknownId),
 				// fldInjuryCode
-				new FieldInvariantMetadata("fldInjuryCode", 28),
+				new FieldInvariantMetadata("fldInjuryCode", FP.UnknownId),
 				// fldAutoNotificationEnabled
 				new FieldInvariantMetadata("fldAutoNotificationEnabled", true),
 				// fldAutoCommitWithMedicalConsentUpdate
@@ -213,7 +213,7 @@ namespace FenlaNor.AMS.Metadata
             // The number 28 doubles as the integer default of the fields declared above. It is
             // listed only for fldConsultant and fldUpdatedBy, so those two links to tblPerson
             // accept it in place of a real person.
-            var referencedTableNullValues = new int[] { 28 };
+            var referencedTableNullValues = new int[] { FP.UnknownId };
             // The fldLayout and fldGroup keys add a filter on the referenced table. Layouts must
             // have one of the allowed layout types, and groups must be tblPersonFolder rows whose
             // folder type is SportingGroup. If the allowed layout list were empty, the filter

@@ -360,9 +360,9 @@ namespace FenlaNor.AMS.Metadata
 			// is the default value for that field in an empty record.
 			return new FieldInvariantMetadata[]
 			{
-				new FieldInvariantMetadata("fldGroupMemberHistoryId", 28),
+				new FieldInvariantMetadata("fldGroupMemberHistoryId", FP.UnknownId),
 				new FieldInvariantMetadata("fldId", 0),
-				new FieldInvariantMetadata("fldGroup", 28),
+				new FieldInvariantMetadata("fldGroup", FP.UnknownId),
 				new FieldInvariantMetadata("fldRoleMembership", 0),
 				new FieldInvariantMetadata("fldDateStart", FP.UnknownDate),
 				new FieldInvariantMetadata("fldDateEnd", FP.UnknownDate),
@@ -374,12 +374,12 @@ namespace FenlaNor.AMS.Metadata
 				new FieldInvariantMetadata("fldDateAccepted", FP.UnknownDate),
 				new FieldInvariantMetadata("fldDateDeclined", FP.UnknownDate),
 				new FieldInvariantMetadata("fldNote", "", 75),
-				new FieldInvariantMetadata("fldCreator", 28),
-				new FieldInvariantMetadata("fldModifiedBy", 28),
+				new FieldInvariantMetadata("fldCreator", FP.UnknownId),
+				new FieldInvariantMetadata("fldModifiedBy", FP.UnknownId),
 				new FieldInvariantMetadata("fldDateCreatedUTC", FP.UnknownDate),
 				new FieldInvariantMetadata("fldDateModifiedUTC", FP.UnknownDate),
 				new FieldInvariantMetadata("fldDateLastUpdatedUtc", FP.UnknownDate),
-				new FieldInvariantMetadata("fldLastUpdatedById", 28),
+				new FieldInvariantMetadata("fldLastUpdatedById", FP.UnknownId),
 			};
 		}
 

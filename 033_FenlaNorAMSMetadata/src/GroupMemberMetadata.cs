@@ -42,7 +42,7 @@ namespace FenlaNor.AMS.Metadata
 			return new DalneTor.Metadata.FieldInvariantMetadata[]
 			{
 				new DalneTor.Metadata.FieldInvariantMetadata( "fldId", 0 ),
-				new DalneTor.Metadata.FieldInvariantMetadata( "fldGroup", 28 ),
+				new DalneTor.Metadata.FieldInvariantMetadata( "fldGroup", C.UnknownId ),
 				new DalneTor.Metadata.FieldInvariantMetadata( "fldRoleMembership", 0 ),
 				new DalneTor.Metadata.FieldInvariantMetadata( "fldDateStart", C.UnknownDate ),
 				new DalneTor.Metadata.FieldInvariantMetadata( "fldDateEnd", C.UnknownDate ),
@@ -54,8 +54,8 @@ namespace FenlaNor.AMS.Metadata
 				new DalneTor.Metadata.FieldInvariantMetadata( "fldDateAccepted", C.UnknownDate ),
 				new DalneTor.Metadata.FieldInvariantMetadata( "fldDateDeclined", C.UnknownDate ),
 				new DalneTor.Metadata.FieldInvariantMetadata( "fldNote", "", 75 ),
-				new DalneTor.Metadata.FieldInvariantMetadata( "fldCreator", 28 ),
-				new DalneTor.Metadata.FieldInvariantMetadata( "fldModifiedBy", 28 ),
+				new DalneTor.Metadata.FieldInvariantMetadata( "fldCreator", C.UnknownId ),
+				new DalneTor.Metadata.FieldInvariantMetadata( "fldModifiedBy", C.UnknownId ),
 				new DalneTor.Metadata.FieldInvariantMetadata( "fldDateCreatedUTC", C.UnknownDate ),
 				new DalneTor.Metadata.FieldInvariantMetadata( "fldDateModifiedUTC", C.UnknownDate ),
 			};
@@ -121,7 +121,7 @@ namespace FenlaNor.AMS.Metadata
 			// A person id equal to 28 is listed as invalid for the person links, and 28 is also
 			// the default for fldCreator and fldModifiedBy. A new record therefore holds a value
 			// this list names.
-			int[] personIdInvalidValues = new int[] { 28 };
+			int[] personIdInvalidValues = new int[] { C.UnknownId };
 			return new DalneTor.Metadata.RecordForeignKey[]
 			{
 				new DalneTor.Metadata.RecordForeignKey(

@@ -47,32 +47,32 @@ namespace FenlaNor.AMS.Metadata
       {
          return new FieldInvariantMetadata[]
          {
-            new FieldInvariantMetadata("fldGroup",                         28),
+            new FieldInvariantMetadata("fldGroup",                         FP.UnknownId),
             new FieldInvariantMetadata("fldName",                          "", 75),
-            new FieldInvariantMetadata("fldRegion",                        28),
+            new FieldInvariantMetadata("fldRegion",                        FP.UnknownId),
             new FieldInvariantMetadata("fldGroupType",                     100),
-            new FieldInvariantMetadata("fldDateStart",                     new DateTime(1901, 1, 1)),
+            new FieldInvariantMetadata("fldDateStart",                     FP.UnknownDate),
             new FieldInvariantMetadata("fldDateEnd",                       new DateTime(2020, 12, 31)),
             new FieldInvariantMetadata("fldDateCutOff",                    FP.UnknownDate),
-            new FieldInvariantMetadata("fldLevel",                         28),
+            new FieldInvariantMetadata("fldLevel",                         FP.UnknownId),
             new FieldInvariantMetadata("fldLocation",                      "", 50),
             new FieldInvariantMetadata("fldIsPrivate",                     false),
             new FieldInvariantMetadata("fldIsVisibleToAthletes",           true),
             new FieldInvariantMetadata("fldIsVisibleOnlyToMembers",        false),
             new FieldInvariantMetadata("fldIsActive",                      true),
-            new FieldInvariantMetadata("fldCreator",                       28),
-            new FieldInvariantMetadata("fldModifiedBy",                    28),
+            new FieldInvariantMetadata("fldCreator",                       FP.UnknownId),
+            new FieldInvariantMetadata("fldModifiedBy",                    FP.UnknownId),
             new FieldInvariantMetadata("fldDateCreatedUTC",                FP.UnknownDate),
             new FieldInvariantMetadata("fldDateModifiedUTC",               FP.UnknownDate),
-            new FieldInvariantMetadata("fldParentGroupId",                 28),
+            new FieldInvariantMetadata("fldParentGroupId",                 FP.UnknownId),
             new FieldInvariantMetadata("fldCannotBeDeleted",               false),
-            new FieldInvariantMetadata("fldImage",                         28),
+            new FieldInvariantMetadata("fldImage",                         FP.UnknownId),
             new FieldInvariantMetadata("fldExternalId1",                   "", 40),
             new FieldInvariantMetadata("fldExternalId2",                   "", 0),
             new FieldInvariantMetadata("fldDescription",                   "", 250),
             new FieldInvariantMetadata("fldBackgroundColor",               0),
             new FieldInvariantMetadata("fldForegroundColor",               0),
-            new FieldInvariantMetadata("fldImageDark",                     28),
+            new FieldInvariantMetadata("fldImageDark",                     FP.UnknownId),
             new FieldInvariantMetadata("fldShortName",                     "", 20),
          };
       }
@@ -93,7 +93,7 @@ namespace FenlaNor.AMS.Metadata
       private static RecordForeignKey[] GetForeignKeys()
       {
          int[] managedByCode = new int[] {-1};
-         int[] creatorIdCode = new int[] {28};
+         int[] creatorIdCode = new int[] {FP.UnknownId};
          
          // Each RecordForeignKeyField gives the local field position, then the column name on the
          // linked table. The fourth entry adds a filter, "fldCodeType=170", on tblCode. Entries 13

@@ -1,3 +1,4 @@
+using DalneTor.Core;
 using DalneTor.Metadata;
 
 namespace FenlaNor.AMS.Metadata
@@ -28,12 +29,12 @@ namespace FenlaNor.AMS.Metadata
 		{
 			return new FieldInvariantMetadata[] 
 			{
-				new FieldInvariantMetadata("fldHealthDataPointId", 28),
-                new FieldInvariantMetadata("fldHealthDataFieldId", 28),
-                new FieldInvariantMetadata("fldInt32Value", 28),
+				new FieldInvariantMetadata("fldHealthDataPointId", FP.UnknownId),
+                new FieldInvariantMetadata("fldHealthDataFieldId", FP.UnknownId),
+                new FieldInvariantMetadata("fldInt32Value", FP.UnknownId),
                 new FieldInvariantMetadata("fldStringValue", "", 0),
                 new FieldInvariantMetadata("fldFloatValue", 28d),
-                new FieldInvariantMetadata("fldFieldType", 28)
+                new FieldInvariantMetadata("fldFieldType", FP.UnknownId)
             };
 		}
 

@@ -91,7 +91,7 @@ public static class HealthDataPointMetadata
   static RecordForeignKey[] GetForeignKeys()
   {
     // Both foreign keys share this array of referenced fields.
-    int[] referencedFields = new int[] { 28 };
+    int[] referencedFields = new int[] { FP.UnknownId };
     return new RecordForeignKey[]
     {
       new RecordForeignKey(

@@ -1,4 +1,5 @@
 using System;
+using DalneTor.Core;
 
 namespace FenlaNor.AMS.Metadata
 {
@@ -36,16 +37,16 @@ namespace FenlaNor.AMS.Metadata
             // The trailing numbers are the field positions; the string fields take a default of ""
             // and a maximum length of 150 and 6.
             return new DalneTor.Metadata.FieldInvariantMetadata[] {
-                new DalneTor.Metadata.FieldInvariantMetadata("fldInjuryCode", 28), // 0
+                new DalneTor.Metadata.FieldInvariantMetadata("fldInjuryCode", FP.UnknownId), // 0
                 new DalneTor.Metadata.FieldInvariantMetadata("fldName", "", 150), // 1
                 new DalneTor.Metadata.FieldInvariantMetadata("fldAbbreviation", "", 6), // 2
-                new DalneTor.Metadata.FieldInvariantMetadata("fldCategory1", 28), // 3
-                new DalneTor.Metadata.FieldInvariantMetadata("fldCategory2", 28), // 4
-                new DalneTor.Metadata.FieldInvariantMetadata("fldCategory3", 28), // 5
+                new DalneTor.Metadata.FieldInvariantMetadata("fldCategory1", FP.UnknownId), // 3
+                new DalneTor.Metadata.FieldInvariantMetadata("fldCategory2", FP.UnknownId), // 4
+                new DalneTor.Metadata.FieldInvariantMetadata("fldCategory3", FP.UnknownId), // 5
                 new DalneTor.Metadata.FieldInvariantMetadata("fldIsMusculoSkeletal", true), // 6
                 new DalneTor.Metadata.FieldInvariantMetadata("fldIsMedicalPhysio", true), // 7
                 new DalneTor.Metadata.FieldInvariantMetadata("fldIsPsychological", true), // 8
-                new DalneTor.Metadata.FieldInvariantMetadata("fldMedicalAlertlevel", 28), // 9
+                new DalneTor.Metadata.FieldInvariantMetadata("fldMedicalAlertlevel", FP.UnknownId), // 9
                 new DalneTor.Metadata.FieldInvariantMetadata("fldIsFavourite", false), // 10
                 new DalneTor.Metadata.FieldInvariantMetadata("fldIsActive", true), // 11
                 new DalneTor.Metadata.FieldInvariantMetadata("fldSortOrder", 28) // 12

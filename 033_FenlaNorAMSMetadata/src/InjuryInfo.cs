@@ -1,3 +1,5 @@
+using DalneTor.Core;
+
 namespace FenlaNor.AMS.Metadata
 {
     /// <summary>
@@ -16,8 +18,8 @@ namespace FenlaNor.AMS.Metadata
         {
             // Both ids start at 28 instead of 0, so a new object can't be told apart from one
             // really carrying id 28.
-            PersonId = 28;
-            MedicalEventId = 28;
+            PersonId = FP.UnknownId;
+            MedicalEventId = FP.UnknownId;
             QueryStringValue = string.Empty;
             InjuryText = string.Empty;
             InjuryAbbreviation = string.Empty;

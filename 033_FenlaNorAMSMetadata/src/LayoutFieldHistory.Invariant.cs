@@ -1,3 +1,4 @@
+using DalneTor.Core;
 using DalneTor.Metadata;
 
 namespace FenlaNor.AMS.Metadata
@@ -30,10 +31,10 @@ namespace FenlaNor.AMS.Metadata
         {
             return new[]
             {
-                new FieldInvariantMetadata("fldLayoutFieldHistoryId", 28),
-                new FieldInvariantMetadata("fldLayoutId", 28),
-                new FieldInvariantMetadata("fldLayoutFieldId", 28),
-                new FieldInvariantMetadata("fldControlType", 28),
+                new FieldInvariantMetadata("fldLayoutFieldHistoryId", FP.UnknownId),
+                new FieldInvariantMetadata("fldLayoutId", FP.UnknownId),
+                new FieldInvariantMetadata("fldLayoutFieldId", FP.UnknownId),
+                new FieldInvariantMetadata("fldControlType", FP.UnknownId),
                 new FieldInvariantMetadata("fldTop", 28),
                 new FieldInvariantMetadata("fldLeft", 28),
                 new FieldInvariantMetadata("fldHeight", 28),
@@ -42,10 +43,10 @@ namespace FenlaNor.AMS.Metadata
                 new FieldInvariantMetadata("fldForeColor", -16777216),
                 new FieldInvariantMetadata("fldDefaultStringValue", "", 0),
                 new FieldInvariantMetadata("fldName", "", 50),
-                new FieldInvariantMetadata("fldValueType", 28),
-                new FieldInvariantMetadata("fldEntityType", 28),
-                new FieldInvariantMetadata("fldEntityId", 28),
-                new FieldInvariantMetadata("fldDefaultEntityValue", 28),
+                new FieldInvariantMetadata("fldValueType", FP.UnknownId),
+                new FieldInvariantMetadata("fldEntityType", FP.UnknownId),
+                new FieldInvariantMetadata("fldEntityId", FP.UnknownId),
+                new FieldInvariantMetadata("fldDefaultEntityValue", FP.UnknownId),
                 new FieldInvariantMetadata("fldComparable", false),
                 new FieldInvariantMetadata("fldRequired", false),
                 new FieldInvariantMetadata("fldHorizontalAlign", 1),
@@ -64,21 +65,21 @@ namespace FenlaNor.AMS.Metadata
                 new FieldInvariantMetadata("fldBorderWidthTop", 0),
                 new FieldInvariantMetadata("fldBorderWidthLeft", 0),
                 new FieldInvariantMetadata("fldBorderWidthRight", 0),
-                new FieldInvariantMetadata("fldMedicalFieldType", 28),
-                new FieldInvariantMetadata("fldMedicalFieldType2", 28),
+                new FieldInvariantMetadata("fldMedicalFieldType", FP.UnknownId),
+                new FieldInvariantMetadata("fldMedicalFieldType2", FP.UnknownId),
                 new FieldInvariantMetadata("fldFontFamily", "", 20),
                 new FieldInvariantMetadata("fldBorderColor", -16777216),
                 new FieldInvariantMetadata("fldDefaultBooleanValue", false),
-                new FieldInvariantMetadata("fldTabPosition", 28),
-                new FieldInvariantMetadata("fldLatestDefaultType", 28),
+                new FieldInvariantMetadata("fldTabPosition", FP.UnknownId),
+                new FieldInvariantMetadata("fldLatestDefaultType", FP.UnknownId),
                 new FieldInvariantMetadata("fldMaximumLength", 0),
                 new FieldInvariantMetadata("fldLinkValue", "", 100),
                 new FieldInvariantMetadata("fldMinValue", -1000000000d),
                 new FieldInvariantMetadata("fldMaxValue", 1000000000d),
                 new FieldInvariantMetadata("fldVisibleExpression", "1", 0),
                 new FieldInvariantMetadata("fldIsLocked", false),
-                new FieldInvariantMetadata("fldValidationType", 28),
-                new FieldInvariantMetadata("fldBenchmarkSet", 28),
+                new FieldInvariantMetadata("fldValidationType", FP.UnknownId),
+                new FieldInvariantMetadata("fldBenchmarkSet", FP.UnknownId),
                 new FieldInvariantMetadata("fldToolTipString", "", 0),
                 new FieldInvariantMetadata("fldPlaceholderText", "", 0),
                 new FieldInvariantMetadata("fldDisplayMode", 0),
@@ -131,7 +132,7 @@ namespace FenlaNor.AMS.Metadata
         {
             // This one-element subset is shared by every RecordForeignKeyField below that is built
             // with a subset.
-            var foreignKeyFieldSubset = new[] { 28 };
+            var foreignKeyFieldSubset = new[] { FP.UnknownId };
             return new[]
             {
             	new RecordForeignKey(new RecordForeignKeyField(0, "fldLayoutHistoryId"), "tblLayoutHistory"),

@@ -47,14 +47,14 @@ namespace FenlaNor.AMS.Metadata
         {
             return new FieldInvariantMetadata[]
             {
-                new FieldInvariantMetadata("fldLayout", 28), // 0
-                new FieldInvariantMetadata("fldLayoutField", 28), // 1
-                new FieldInvariantMetadata("fldRole", 28), // 2
-                new FieldInvariantMetadata("fldPermissionLevel", 28), // 3
+                new FieldInvariantMetadata("fldLayout", FP.UnknownId), // 0
+                new FieldInvariantMetadata("fldLayoutField", FP.UnknownId), // 1
+                new FieldInvariantMetadata("fldRole", FP.UnknownId), // 2
+                new FieldInvariantMetadata("fldPermissionLevel", FP.UnknownId), // 3
                 new FieldInvariantMetadata("fldDateCreated", FP.UnknownDate), // 4
-                new FieldInvariantMetadata("fldCreator", 28), // 5
+                new FieldInvariantMetadata("fldCreator", FP.UnknownId), // 5
                 new FieldInvariantMetadata("fldDateModified", FP.UnknownDate), // 6
-                new FieldInvariantMetadata("fldModifier", 28) // 7
+                new FieldInvariantMetadata("fldModifier", FP.UnknownId) // 7
             };
         }
 

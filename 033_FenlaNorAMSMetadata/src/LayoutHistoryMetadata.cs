@@ -42,13 +42,13 @@ namespace FenlaNor.AMS.Metadata
         {
             return new DalneTor.Metadata.FieldInvariantMetadata[]
             {
-                new DalneTor.Metadata.FieldInvariantMetadata("fldLayoutHistoryId", 28),
-                new DalneTor.Metadata.FieldInvariantMetadata("fldLayoutId", 28),
+                new DalneTor.Metadata.FieldInvariantMetadata("fldLayoutHistoryId", FP.UnknownId),
+                new DalneTor.Metadata.FieldInvariantMetadata("fldLayoutId", FP.UnknownId),
                 new DalneTor.Metadata.FieldInvariantMetadata("fldName", "", 75),
                 new DalneTor.Metadata.FieldInvariantMetadata("fldDateCreated", FP.UnknownDate),
-                new DalneTor.Metadata.FieldInvariantMetadata("fldCreatorId", 28),
+                new DalneTor.Metadata.FieldInvariantMetadata("fldCreatorId", FP.UnknownId),
                 new DalneTor.Metadata.FieldInvariantMetadata("fldDateModified", FP.UnknownDate),
-                new DalneTor.Metadata.FieldInvariantMetadata("fldModifierId", 28),
+                new DalneTor.Metadata.FieldInvariantMetadata("fldModifierId", FP.UnknownId),
                 new DalneTor.Metadata.FieldInvariantMetadata("fldLayoutHeight", 200),
                 new DalneTor.Metadata.FieldInvariantMetadata("fldLayoutWidth", 600),
                 new DalneTor.Metadata.FieldInvariantMetadata("fldLayoutBackColor", 16777215),
@@ -57,35 +57,35 @@ namespace FenlaNor.AMS.Metadata
                 new DalneTor.Metadata.FieldInvariantMetadata("fldPaleBackColor", -1331),
                 new DalneTor.Metadata.FieldInvariantMetadata("fldPaleForeColor", -16777216),
                 new DalneTor.Metadata.FieldInvariantMetadata("fldIsActive", false),
-                new DalneTor.Metadata.FieldInvariantMetadata("fldLayoutType", 28),
-                new DalneTor.Metadata.FieldInvariantMetadata("fldRegionId", 28),
-                new DalneTor.Metadata.FieldInvariantMetadata("fldArea", 28),
+                new DalneTor.Metadata.FieldInvariantMetadata("fldLayoutType", FP.UnknownId),
+                new DalneTor.Metadata.FieldInvariantMetadata("fldRegionId", FP.UnknownId),
+                new DalneTor.Metadata.FieldInvariantMetadata("fldArea", FP.UnknownId),
                 new DalneTor.Metadata.FieldInvariantMetadata("fldAllowGridViewEntry", true),
                 new DalneTor.Metadata.FieldInvariantMetadata("fldDraftInitialToleranceDays", 3),
                 new DalneTor.Metadata.FieldInvariantMetadata("fldDraftResendEveryDays", 30),
                 new DalneTor.Metadata.FieldInvariantMetadata("fldAllowNotification", true),
-                new DalneTor.Metadata.FieldInvariantMetadata("fldNotificationReportId", 28),
+                new DalneTor.Metadata.FieldInvariantMetadata("fldNotificationReportId", FP.UnknownId),
                 new DalneTor.Metadata.FieldInvariantMetadata("fldNotificationEarliestCutoffDate", FP.UnknownDate),
-                new DalneTor.Metadata.FieldInvariantMetadata("fldSiteId", 28),
+                new DalneTor.Metadata.FieldInvariantMetadata("fldSiteId", FP.UnknownId),
                 new DalneTor.Metadata.FieldInvariantMetadata("fldAllowFutureDateDays", 0),
                 new DalneTor.Metadata.FieldInvariantMetadata("fldAllowPastDateDays", 3650),
                 new DalneTor.Metadata.FieldInvariantMetadata("fldFieldIdsAreLocked", false),
                 new DalneTor.Metadata.FieldInvariantMetadata("fldMaximumAssessmentsPerDay", 0),
                 new DalneTor.Metadata.FieldInvariantMetadata("fldAllowDrafts", false),
-                new DalneTor.Metadata.FieldInvariantMetadata("fldSummaryLayoutFieldId", 28),
+                new DalneTor.Metadata.FieldInvariantMetadata("fldSummaryLayoutFieldId", FP.UnknownId),
                 new DalneTor.Metadata.FieldInvariantMetadata("fldSortOrder", 0),
                 new DalneTor.Metadata.FieldInvariantMetadata("fldHtmlSummaryFormula", "", 0),
                 new DalneTor.Metadata.FieldInvariantMetadata("fldDesignIsLocked", false),
                 new DalneTor.Metadata.FieldInvariantMetadata("fldIsVisibleOnProfile", false),
-                new DalneTor.Metadata.FieldInvariantMetadata("fldParentLayoutId", 28),
+                new DalneTor.Metadata.FieldInvariantMetadata("fldParentLayoutId", FP.UnknownId),
                 new DalneTor.Metadata.FieldInvariantMetadata("fldRespectMembershipStartDates", false),
-                new DalneTor.Metadata.FieldInvariantMetadata("fldImageId", 28),
-                new DalneTor.Metadata.FieldInvariantMetadata("fldTimelineReportId", 28),
-                new DalneTor.Metadata.FieldInvariantMetadata("fldBackgroundImageId", 28),
+                new DalneTor.Metadata.FieldInvariantMetadata("fldImageId", FP.UnknownId),
+                new DalneTor.Metadata.FieldInvariantMetadata("fldTimelineReportId", FP.UnknownId),
+                new DalneTor.Metadata.FieldInvariantMetadata("fldBackgroundImageId", FP.UnknownId),
                 new DalneTor.Metadata.FieldInvariantMetadata("fldShortName", "", 75),
                 new DalneTor.Metadata.FieldInvariantMetadata("fldDefaultShowMode", 1),
                 new DalneTor.Metadata.FieldInvariantMetadata("fldAllowCopy", true),
-                new DalneTor.Metadata.FieldInvariantMetadata("fldAthleteDefault", 28),
+                new DalneTor.Metadata.FieldInvariantMetadata("fldAthleteDefault", FP.UnknownId),
                 new DalneTor.Metadata.FieldInvariantMetadata("fldIsWeekly", false),
                 new DalneTor.Metadata.FieldInvariantMetadata("fldIsVisibleOnMedical", false),
                 new DalneTor.Metadata.FieldInvariantMetadata("fldIsForAthletes", false),
@@ -95,13 +95,13 @@ namespace FenlaNor.AMS.Metadata
                 new DalneTor.Metadata.FieldInvariantMetadata("fldIsForAthletesAndOpponents", false),
                 new DalneTor.Metadata.FieldInvariantMetadata("fldCurrentGroupMembersOnlyDefault", true),
                 new DalneTor.Metadata.FieldInvariantMetadata("fldIncludeUsersInNoGroupsDefault", false),
-                new DalneTor.Metadata.FieldInvariantMetadata("fldIconImage", 28),
-                new DalneTor.Metadata.FieldInvariantMetadata("fldAppSummaryReportId", 28),
+                new DalneTor.Metadata.FieldInvariantMetadata("fldIconImage", FP.UnknownId),
+                new DalneTor.Metadata.FieldInvariantMetadata("fldAppSummaryReportId", FP.UnknownId),
                 new DalneTor.Metadata.FieldInvariantMetadata("fldNewText", "", 40),
                 new DalneTor.Metadata.FieldInvariantMetadata("fldIsVisibleOnAssessmentsMenu", true),
                 new DalneTor.Metadata.FieldInvariantMetadata("fldRespectMembershipEndDates", true),
                 new DalneTor.Metadata.FieldInvariantMetadata("fldDateLastUpdatedUtc", FP.UnknownDate),
-                new DalneTor.Metadata.FieldInvariantMetadata("fldLastUpdatedById", 28),
+                new DalneTor.Metadata.FieldInvariantMetadata("fldLastUpdatedById", FP.UnknownId),
                 new DalneTor.Metadata.FieldInvariantMetadata("fldIsVisibleInOppositionAnaylsis", false),
                 new DalneTor.Metadata.FieldInvariantMetadata("fldIgnoreAppSyncTimeRanges", false),
                 new DalneTor.Metadata.FieldInvariantMetadata("fldIsFeaturedOnMedicalProfile", false),
@@ -109,10 +109,10 @@ namespace FenlaNor.AMS.Metadata
                 new DalneTor.Metadata.FieldInvariantMetadata("fldWidthFormula", "", 0),
                 new DalneTor.Metadata.FieldInvariantMetadata("fldHeightFormula", "", 0),
                 new DalneTor.Metadata.FieldInvariantMetadata("fldAllowedInPlanningCalendar", false),
-                new DalneTor.Metadata.FieldInvariantMetadata("fldDownloadPDFReportId", 28),
-                new DalneTor.Metadata.FieldInvariantMetadata("fldDownloadExcelReportId", 28),
+                new DalneTor.Metadata.FieldInvariantMetadata("fldDownloadPDFReportId", FP.UnknownId),
+                new DalneTor.Metadata.FieldInvariantMetadata("fldDownloadExcelReportId", FP.UnknownId),
                 new DalneTor.Metadata.FieldInvariantMetadata("fldShowJumpToReport", false),
-                new DalneTor.Metadata.FieldInvariantMetadata("fldViewModeReportId", 28)
+                new DalneTor.Metadata.FieldInvariantMetadata("fldViewModeReportId", FP.UnknownId)
             };
         }
         /// <summary>
@@ -139,9 +139,9 @@ namespace FenlaNor.AMS.Metadata
         {
             // One array instance is shared by four foreign keys. Changing its contents changes all
             // of them at once.
-            int[] fldReportLayout_fkFilterValuesRegion_ProgressiveInReferenceChain = new[] { 28 };
+            int[] fldReportLayout_fkFilterValuesRegion_ProgressiveInReferenceChain = new[] { FP.UnknownId };
             // Used only by the fldArea key.
-            int[] fldArea_fkFilterValuesStatus_ProgressiveInReferenceChain = new[] { -1, 28 };
+            int[] fldArea_fkFilterValuesStatus_ProgressiveInReferenceChain = new[] { -1, FP.UnknownId };
             return new DalneTor.Metadata.RecordForeignKey[]
             {
                 new DalneTor.Metadata.RecordForeignKey(new DalneTor.Metadata.RecordForeignKeyField(16, "fldRegion"), "tblRegion"),

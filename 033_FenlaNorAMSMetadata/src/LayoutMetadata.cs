@@ -46,12 +46,12 @@ namespace FenlaNor.AMS.Metadata
             return new[]
             {
 
-                new FieldInvariantMetadata("fldLayout", 28),
+                new FieldInvariantMetadata("fldLayout", FP.UnknownId),
                 new FieldInvariantMetadata("fldName", "", 75),
                 new FieldInvariantMetadata("fldDateCreated", FP.UnknownDate),
-                new FieldInvariantMetadata("fldCreator", 28),
+                new FieldInvariantMetadata("fldCreator", FP.UnknownId),
                 new FieldInvariantMetadata("fldDateModified", FP.UnknownDate),
-                new FieldInvariantMetadata("fldModifier", 28),
+                new FieldInvariantMetadata("fldModifier", FP.UnknownId),
                 new FieldInvariantMetadata("fldLayoutHeight", 200),
                 new FieldInvariantMetadata("fldLayoutWidth", 600),
                 new FieldInvariantMetadata("fldLayoutBackColor", 16777215),
@@ -60,35 +60,35 @@ namespace FenlaNor.AMS.Metadata
                 new FieldInvariantMetadata("fldPaleBackColor", -1331),
                 new FieldInvariantMetadata("fldPaleForeColor", -16777216),
                 new FieldInvariantMetadata("fldIsActive", false),
-                new FieldInvariantMetadata("fldLayoutType", 28),
-                new FieldInvariantMetadata("fldRegion", 28),
-                new FieldInvariantMetadata("fldArea", 28),
+                new FieldInvariantMetadata("fldLayoutType", FP.UnknownId),
+                new FieldInvariantMetadata("fldRegion", FP.UnknownId),
+                new FieldInvariantMetadata("fldArea", FP.UnknownId),
                 new FieldInvariantMetadata("fldAllowGridViewEntry", true),
                 new FieldInvariantMetadata("fldDraftInitialToleranceDays", 3),
                 new FieldInvariantMetadata("fldDraftResendEveryDays", 30),
                 new FieldInvariantMetadata("fldAllowNotification", true),
-                new FieldInvariantMetadata("fldNotificationReportId", 28),
+                new FieldInvariantMetadata("fldNotificationReportId", FP.UnknownId),
                 new FieldInvariantMetadata("fldNotificationEarliestCutoffDate", FP.UnknownDate),
-                new FieldInvariantMetadata("fldSiteId", 28),
+                new FieldInvariantMetadata("fldSiteId", FP.UnknownId),
                 new FieldInvariantMetadata("fldAllowFutureDateDays", 0),
                 new FieldInvariantMetadata("fldAllowPastDateDays", 3650),
                 new FieldInvariantMetadata("fldFieldIdsAreLocked", false),
                 new FieldInvariantMetadata("fldMaximumAssessmentsPerDay", 0),
                 new FieldInvariantMetadata("fldAllowDrafts", false),
-                new FieldInvariantMetadata("fldSummaryLayoutFieldId", 28),
+                new FieldInvariantMetadata("fldSummaryLayoutFieldId", FP.UnknownId),
                 new FieldInvariantMetadata("fldSortOrder", 0),
                 new FieldInvariantMetadata("fldHtmlSummaryFormula", "", 0),
                 new FieldInvariantMetadata("fldDesignIsLocked", false),
                 new FieldInvariantMetadata("fldIsVisibleOnProfile", false),
-                new FieldInvariantMetadata("fldParentLayoutId", 28),
+                new FieldInvariantMetadata("fldParentLayoutId", FP.UnknownId),
                 new FieldInvariantMetadata("fldRespectMembershipStartDates", false),
-                new FieldInvariantMetadata("fldImage", 28),
-                new FieldInvariantMetadata("fldTimelineReportId", 28),
-                new FieldInvariantMetadata("fldBackgroundImage", 28),
+                new FieldInvariantMetadata("fldImage", FP.UnknownId),
+                new FieldInvariantMetadata("fldTimelineReportId", FP.UnknownId),
+                new FieldInvariantMetadata("fldBackgroundImage", FP.UnknownId),
                 new FieldInvariantMetadata("fldShortName", "", 75),
                 new FieldInvariantMetadata("fldDefaultShowMode", 1),
                 new FieldInvariantMetadata("fldAllowCopy", true),
-                new FieldInvariantMetadata("fldAthleteDefault", 28),
+                new FieldInvariantMetadata("fldAthleteDefault", FP.UnknownId),
                 new FieldInvariantMetadata("fldIsWeekly", false),
                 new FieldInvariantMetadata("fldIsVisibleOnMedical", false),
                 new FieldInvariantMetadata("fldIsForAthletes", false),
@@ -98,8 +98,8 @@ namespace FenlaNor.AMS.Metadata
                 new FieldInvariantMetadata("fldIsForAthletesAndOpponents", false),
                 new FieldInvariantMetadata("fldCurrentGroupMembersOnlyDefault", true),
                 new FieldInvariantMetadata("fldIncludeUsersInNoGroupsDefault", false),
-                new FieldInvariantMetadata("fldIconImage", 28),
-                new FieldInvariantMetadata("fldAppSummaryReportId", 28),
+                new FieldInvariantMetadata("fldIconImage", FP.UnknownId),
+                new FieldInvariantMetadata("fldAppSummaryReportId", FP.UnknownId),
                 new FieldInvariantMetadata("fldNewText", "", 40),
                 new FieldInvariantMetadata("fldIsVisibleOnAssessmentsMenu", true),
                 new FieldInvariantMetadata("fldRespectMembershipEndDates", true),
@@ -116,12 +116,12 @@ namespace FenlaNor.AMS.Metadata
                 new FieldInvariantMetadata("fldLayoutEntryPage", 1),
                 new FieldInvariantMetadata("fldNavBarBackgroundColor", 16777215),
                 new FieldInvariantMetadata("fldNavBarTextColor", 16777215),
-                new FieldInvariantMetadata("fldDownloadPDFReportId", 28),
-                new FieldInvariantMetadata("fldDownloadExcelReportId", 28),
+                new FieldInvariantMetadata("fldDownloadPDFReportId", FP.UnknownId),
+                new FieldInvariantMetadata("fldDownloadExcelReportId", FP.UnknownId),
                 new FieldInvariantMetadata("fldShowJumpToReport", false),
                 new FieldInvariantMetadata("fldAspect", 3),
-                new FieldInvariantMetadata("fldTabBarImage", 28),
-                new FieldInvariantMetadata("fldViewModeReportId", 28)
+                new FieldInvariantMetadata("fldTabBarImage", FP.UnknownId),
+                new FieldInvariantMetadata("fldViewModeReportId", FP.UnknownId)
             };
         }
 
@@ -149,10 +149,10 @@ namespace FenlaNor.AMS.Metadata
         {
             // The lists hold the same numbers that appear as defaults in GetFields;
             // unsignedOrMinusOneConstraint also includes -1, and only the fldArea link uses it.
-            var unsignedConstraint = new[] { 28 };
+            var unsignedConstraint = new[] { FP.UnknownId };
             // Which of these lists a link gets is the only difference between links that otherwise
             // have the same shape; the fldRegion link gets none.
-            var unsignedOrMinusOneConstraint = new[] { -1, 28 };
+            var unsignedOrMinusOneConstraint = new[] { -1, FP.UnknownId };
             return new RecordForeignKey[]
             {
                 new RecordForeignKey(new RecordForeignKeyField((int)LayoutFieldIndex.fldRegion, "fldRegion"), "tblRegion"),

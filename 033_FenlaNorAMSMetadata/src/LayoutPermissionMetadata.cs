@@ -1,3 +1,4 @@
+using DalneTor.Core;
 using DalneTor.Metadata;
 
 namespace FenlaNor.AMS.Metadata
@@ -35,8 +36,8 @@ namespace FenlaNor.AMS.Metadata
             // gives each field's default and type, so every permission starts false.
             return new FieldInvariantMetadata[]
             {
-                new FieldInvariantMetadata("fldLayout", 28),
-                new FieldInvariantMetadata("fldRole", 28),
+                new FieldInvariantMetadata("fldLayout", FP.UnknownId),
+                new FieldInvariantMetadata("fldRole", FP.UnknownId),
                 new FieldInvariantMetadata("fldExistence", false),
                 new FieldInvariantMetadata("fldCanAdd", false),
                 new FieldInvariantMetadata("fldCanViewOwn", false),

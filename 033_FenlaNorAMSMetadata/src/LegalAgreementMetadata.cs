@@ -38,7 +38,7 @@ namespace FenlaNor.AMS.Metadata
                 new FieldInvariantMetadata("fldPrivacySortOrder", 0),
                 new FieldInvariantMetadata("fldUseForClickThrough", false),
                 new FieldInvariantMetadata("fldClickThroughSortOrder", 0),
-                new FieldInvariantMetadata("fldUpdatedById", 28),
+                new FieldInvariantMetadata("fldUpdatedById", FP.UnknownId),
                 new FieldInvariantMetadata("fldDateUpdatedUtc", FP.UnknownDate),
             };
         }

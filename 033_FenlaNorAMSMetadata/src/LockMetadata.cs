@@ -12,9 +12,9 @@ namespace FenlaNor.AMS.Metadata
         {
             return new FieldInvariantMetadata[]
             {
-                new FieldInvariantMetadata("fldLockType", 28),
-                new FieldInvariantMetadata("fldLockValue", 28),
-                new FieldInvariantMetadata("fldUser", 28),
+                new FieldInvariantMetadata("fldLockType", FP.UnknownId),
+                new FieldInvariantMetadata("fldLockValue", FP.UnknownId),
+                new FieldInvariantMetadata("fldUser", FP.UnknownId),
                 new FieldInvariantMetadata("fldDateTimeRelease", FP.UnknownDate),
                 new FieldInvariantMetadata("fldLockStrength", 1),
             };

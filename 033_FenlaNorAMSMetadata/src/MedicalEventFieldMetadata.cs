@@ -1,3 +1,4 @@
+using DalneTor.Core;
 using DalneTor.Metadata;
 
 namespace FenlaNor.AMS.Metadata
@@ -34,9 +35,9 @@ namespace FenlaNor.AMS.Metadata
             var result = new FieldInvariantMetadata[]
                        {
                            new FieldInvariantMetadata("fldMedicalEventId", 0),
-                           new FieldInvariantMetadata("fldLayoutFieldId", 28),
+                           new FieldInvariantMetadata("fldLayoutFieldId", FP.UnknownId),
                            new FieldInvariantMetadata("fldStringValue", "", 0),
-                           new FieldInvariantMetadata("fldIntegerValue", 28),
+                           new FieldInvariantMetadata("fldIntegerValue", FP.UnknownId),
                            new FieldInvariantMetadata("fldFloatValue", 28d),
                        };
 

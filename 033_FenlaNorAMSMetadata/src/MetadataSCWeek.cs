@@ -218,7 +218,7 @@ namespace FenlaNor.AMS.Metadata
 		{
 			// Used only by the UpdatedById key below. The CreatedById key to the same table is
 			// declared without it.
-			int[] keyValues = { 28 };
+			int[] keyValues = { FP.UnknownId };
 
 			return new [] {
 				new RecordForeignKey(new RecordForeignKeyField((int) SCWeekFieldIndex.fldProgramId, "fldProgramId"), "tblSCProgram"),

@@ -24,21 +24,21 @@ namespace FenlaNor.AMS.Metadata
 		/// </summary>
 		private static FieldInvariantMetadata[] GetFields() => new[]
 		{
-			new FieldInvariantMetadata("fldNotification", 28),
-			new FieldInvariantMetadata("fldType", 28),
-			new FieldInvariantMetadata("fldItemId", 28),
-			new FieldInvariantMetadata("fldRecipient", 28),
+			new FieldInvariantMetadata("fldNotification", FP.UnknownId),
+			new FieldInvariantMetadata("fldType", FP.UnknownId),
+			new FieldInvariantMetadata("fldItemId", FP.UnknownId),
+			new FieldInvariantMetadata("fldRecipient", FP.UnknownId),
 			new FieldInvariantMetadata("fldEmail", "", 64),
 			new FieldInvariantMetadata("fldDateSentUTC", FP.UnknownDate),
-			new FieldInvariantMetadata("fldSender", 28),
+			new FieldInvariantMetadata("fldSender", FP.UnknownId),
 			new FieldInvariantMetadata("fldSubject", "", 0),
 			new FieldInvariantMetadata("fldContent", "", 0),
-			new FieldInvariantMetadata("fldMessageTemplate", 28),
-			new FieldInvariantMetadata("fldMechanism", 28),
+			new FieldInvariantMetadata("fldMessageTemplate", FP.UnknownId),
+			new FieldInvariantMetadata("fldMechanism", FP.UnknownId),
 			new FieldInvariantMetadata("fldIsRead", false),
 			new FieldInvariantMetadata("fldDateModifiedUTC", FP.UnknownDate),
-			new FieldInvariantMetadata("fldModifiedById", 28),
-			new FieldInvariantMetadata("fldThreadId", 28),
+			new FieldInvariantMetadata("fldModifiedById", FP.UnknownId),
+			new FieldInvariantMetadata("fldThreadId", FP.UnknownId),
 			new FieldInvariantMetadata("fldFirstName", "", 30),
 			new FieldInvariantMetadata("fldLastName", "", 30),
 			new FieldInvariantMetadata("fldIsDeletedBySender", false),
@@ -63,7 +63,7 @@ namespace FenlaNor.AMS.Metadata
 		{
 			// Both foreign keys point at tblPerson: position 3 is fldRecipient and position 6 is
 			// fldSender.
-			var personKeyTypes = new[] { 28 };
+			var personKeyTypes = new[] { FP.UnknownId };
 
 			return new[]
 			{

@@ -22,17 +22,17 @@ namespace FenlaNor.AMS.Metadata
 		/// </summary>
 		private static FieldInvariantMetadata[] GetFields() => new[]
 		{
-			new FieldInvariantMetadata("fldPerson", 28),
-			new FieldInvariantMetadata("fldPage", 28),
+			new FieldInvariantMetadata("fldPerson", FP.UnknownId),
+			new FieldInvariantMetadata("fldPage", FP.UnknownId),
 			new FieldInvariantMetadata("fldDateTime", FP.UnknownDate),
 			new FieldInvariantMetadata("fldIPAddress", "", 50),
-			new FieldInvariantMetadata("fldAction", 28),
-			new FieldInvariantMetadata("fldAuditItem", 28),
-			new FieldInvariantMetadata("fldKeyValue1", 28),
-			new FieldInvariantMetadata("fldKeyValue2", 28),
+			new FieldInvariantMetadata("fldAction", FP.UnknownId),
+			new FieldInvariantMetadata("fldAuditItem", FP.UnknownId),
+			new FieldInvariantMetadata("fldKeyValue1", FP.UnknownId),
+			new FieldInvariantMetadata("fldKeyValue2", FP.UnknownId),
 			new FieldInvariantMetadata("fldText", "", 0),
-			new FieldInvariantMetadata("fldCurrentRole", 28),
-			new FieldInvariantMetadata("fldCurrentRegion", 28),
+			new FieldInvariantMetadata("fldCurrentRole", FP.UnknownId),
+			new FieldInvariantMetadata("fldCurrentRegion", FP.UnknownId),
 		};
 
 		private static RecordPrimaryKey GetPrimaryKey() =>
@@ -50,10 +50,10 @@ namespace FenlaNor.AMS.Metadata
 				new RecordForeignKeyField( 0, "fldPerson"),
 				"tblPerson"),
 			new RecordForeignKey(
-				new RecordForeignKeyField(10, "fldRegion", new[] { -1, 28 }),
+				new RecordForeignKeyField(10, "fldRegion", new[] { -1, FP.UnknownId }),
 				"tblRegion"),
 			new RecordForeignKey(
-				new RecordForeignKeyField( 9, "fldRole", new[] { 28 }),
+				new RecordForeignKeyField( 9, "fldRole", new[] { FP.UnknownId }),
 				"tblRole"),
 		};
 

@@ -1,4 +1,5 @@
 using System;
+using DalneTor.Core;
 
 namespace FenlaNor.AMS.Metadata {
 
@@ -269,8 +270,8 @@ namespace FenlaNor.AMS.Metadata {
         private static DalneTor.Metadata.FieldInvariantMetadata[] GetFields()
         {
             return new DalneTor.Metadata.FieldInvariantMetadata[] {
-                new DalneTor.Metadata.FieldInvariantMetadata("fldPendingRegistration", 28),
-                new DalneTor.Metadata.FieldInvariantMetadata("fldPerson", 28),
+                new DalneTor.Metadata.FieldInvariantMetadata("fldPendingRegistration", FP.UnknownId),
+                new DalneTor.Metadata.FieldInvariantMetadata("fldPerson", FP.UnknownId),
                 new DalneTor.Metadata.FieldInvariantMetadata("fldFirstName", "", 30),
                 new DalneTor.Metadata.FieldInvariantMetadata("fldLastName", "", 30),
                 new DalneTor.Metadata.FieldInvariantMetadata("fldDOB", DalneTor.Core.FP.UnknownDate),
@@ -279,24 +280,24 @@ namespace FenlaNor.AMS.Metadata {
                 new DalneTor.Metadata.FieldInvariantMetadata("fldTelephoneMobile", "", 20),
                 new DalneTor.Metadata.FieldInvariantMetadata("fldEMail", "", 64),
                 new DalneTor.Metadata.FieldInvariantMetadata("fldLinkCode", "", 20),
-                new DalneTor.Metadata.FieldInvariantMetadata("fldCountry", 28),
-                new DalneTor.Metadata.FieldInvariantMetadata("fldTournament", 28),
+                new DalneTor.Metadata.FieldInvariantMetadata("fldCountry", FP.UnknownId),
+                new DalneTor.Metadata.FieldInvariantMetadata("fldTournament", FP.UnknownId),
                 new DalneTor.Metadata.FieldInvariantMetadata("fldIncludeQualifying", false),
                 new DalneTor.Metadata.FieldInvariantMetadata("fldIncludeMainDraw", false),
-                new DalneTor.Metadata.FieldInvariantMetadata("fldRegistrationStatus", 28),
-                new DalneTor.Metadata.FieldInvariantMetadata("fldCreatedBy", 28),
+                new DalneTor.Metadata.FieldInvariantMetadata("fldRegistrationStatus", FP.UnknownId),
+                new DalneTor.Metadata.FieldInvariantMetadata("fldCreatedBy", FP.UnknownId),
                 new DalneTor.Metadata.FieldInvariantMetadata("fldDateCreatedUTC", DalneTor.Core.FP.UnknownDate),
-                new DalneTor.Metadata.FieldInvariantMetadata("fldModifiedBy", 28),
+                new DalneTor.Metadata.FieldInvariantMetadata("fldModifiedBy", FP.UnknownId),
                 new DalneTor.Metadata.FieldInvariantMetadata("fldDateModifiedUTC", DalneTor.Core.FP.UnknownDate),
                 new DalneTor.Metadata.FieldInvariantMetadata("fldNotes", "", 0),
                 new DalneTor.Metadata.FieldInvariantMetadata("fldMembershipNumber", "", 20),
-                new DalneTor.Metadata.FieldInvariantMetadata("fldAreaId", 28),
+                new DalneTor.Metadata.FieldInvariantMetadata("fldAreaId", FP.UnknownId),
                 new DalneTor.Metadata.FieldInvariantMetadata("fldRank1", 0),
                 new DalneTor.Metadata.FieldInvariantMetadata("fldRank2", 0),
                 new DalneTor.Metadata.FieldInvariantMetadata("fldAgree", false),
                 new DalneTor.Metadata.FieldInvariantMetadata("fldIsMeritBased", false),
-                new DalneTor.Metadata.FieldInvariantMetadata("fldMeritFromTournamentId", 28),
-                new DalneTor.Metadata.FieldInvariantMetadata("fldAgeDivision", 28),
+                new DalneTor.Metadata.FieldInvariantMetadata("fldMeritFromTournamentId", FP.UnknownId),
+                new DalneTor.Metadata.FieldInvariantMetadata("fldAgeDivision", FP.UnknownId),
             };
         }
 
@@ -317,7 +318,7 @@ namespace FenlaNor.AMS.Metadata {
         private static DalneTor.Metadata.RecordForeignKey[] GetForeignKeys()
         {
             // One array is shared by the three tblPerson references.
-            var personFields = new int[] { 28 };
+            var personFields = new int[] { FP.UnknownId };
             return new DalneTor.Metadata.RecordForeignKey[] {
                 new DalneTor.Metadata.RecordForeignKey(new DalneTor.Metadata.RecordForeignKeyField(1, "fldPerson", personFields), "tblPerson"),
                 new DalneTor.Metadata.RecordForeignKey(new DalneTor.Metadata.RecordForeignKeyField(10, "fldCode"), "tblCode", "", "fldCodeType="+17, true),

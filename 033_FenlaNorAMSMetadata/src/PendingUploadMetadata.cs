@@ -1,3 +1,4 @@
+using DalneTor.Core;
 using DalneTor.Metadata;
 
 namespace FenlaNor.AMS.Metadata
@@ -27,7 +28,7 @@ namespace FenlaNor.AMS.Metadata
       // key list at 2.
       return new FieldInvariantMetadata[]
       {
-      new FieldInvariantMetadata("fldPendingUploadId", 28),
+      new FieldInvariantMetadata("fldPendingUploadId", FP.UnknownId),
       new FieldInvariantMetadata("fldTable", "", 0),
       new FieldInvariantMetadata("fldPKFieldList", "", 0)
       };

@@ -1,5 +1,6 @@
 namespace FenlaNor.AMS.Metadata
 {
+	using DalneTor.Core;
 	using DalneTor.Metadata;
 
 
@@ -56,7 +57,7 @@ namespace FenlaNor.AMS.Metadata
 			return new FieldInvariantMetadata[]
 			{
 				new FieldInvariantMetadata("fldPerson", 0),
-				new FieldInvariantMetadata("fldDepthChart", 28),
+				new FieldInvariantMetadata("fldDepthChart", FP.UnknownId),
 				new FieldInvariantMetadata("fldCanEdit", false),
 			};
 		}

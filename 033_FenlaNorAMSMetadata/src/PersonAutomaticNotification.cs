@@ -247,7 +247,7 @@ namespace FenlaNor.AMS.Metadata
 			{
 				new RecordForeignKey(new RecordForeignKeyField(1, "fldPerson"), "tblPerson"),
 				new RecordForeignKey(new RecordForeignKeyField(7, "fldPerson"), "tblPerson"),
-				new RecordForeignKey(new RecordForeignKeyField(8, "fldPerson", new Int32[] {28}), "tblPerson")
+				new RecordForeignKey(new RecordForeignKeyField(8, "fldPerson", new Int32[] {FP.UnknownId}), "tblPerson")
 			};
 		}
 	}

@@ -1,4 +1,5 @@
 using System;
+using DalneTor.Core;
 using DalneTor.Metadata;
 using FenlaNor.AMS.Core;
 
@@ -13,7 +14,7 @@ namespace FenlaNor.AMS.Metadata
 		/// <summary>
 		/// A root folder's parent id: the shared unknown id 28.
 		/// </summary>
-		public const int RootParentFolderId = 28;
+		public const int RootParentFolderId = FP.UnknownId;
 
 		/// <summary>
 		/// The id of a folder that is not a stored row (a grouping node); -1 lists the top level.

@@ -37,9 +37,9 @@ namespace FenlaNor.AMS.Metadata
                 new FieldInvariantMetadata("fldName", "", 50),
                 new FieldInvariantMetadata("fldPersonOrGroupId", -1),
                 new FieldInvariantMetadata("fldFolderType", 0),
-                new FieldInvariantMetadata("fldParentFolder", 28),
-                new FieldInvariantMetadata("fldCreatorId", 28),
-                new FieldInvariantMetadata("fldModifiedById", 28),
+                new FieldInvariantMetadata("fldParentFolder", FP.UnknownId),
+                new FieldInvariantMetadata("fldCreatorId", FP.UnknownId),
+                new FieldInvariantMetadata("fldModifiedById", FP.UnknownId),
                 new FieldInvariantMetadata("fldDateCreatedUTC", FP.UnknownDate),
                 new FieldInvariantMetadata("fldDateModifiedUTC", FP.UnknownDate),
             };
@@ -64,7 +64,7 @@ namespace FenlaNor.AMS.Metadata
         {
             // This array is handed to the nullable foreign keys below; its single value 28 is the
             // same one given as the default for the parent, creator and modifier fields.
-            int[] fieldsCanBeNull = new int[] { 28 };
+            int[] fieldsCanBeNull = new int[] { FP.UnknownId };
 
             // Field 2 carries one of four foreign keys, picked by fldFolderType: a person for
             // Individual or Surveyor, or else a consultation, group or region. Each has a

@@ -52,18 +52,18 @@ namespace FenlaNor.AMS.Metadata
       {
          return new FieldInvariantMetadata[]
          {
-            new FieldInvariantMetadata("fldPersonIdentityId", 28)
-            , new FieldInvariantMetadata("fldPersonId", 28)
+            new FieldInvariantMetadata("fldPersonIdentityId", FP.UnknownId)
+            , new FieldInvariantMetadata("fldPersonId", FP.UnknownId)
             , new FieldInvariantMetadata("fldExternalId", "", 0)
-            , new FieldInvariantMetadata("fldIdentityProvider", 28)
+            , new FieldInvariantMetadata("fldIdentityProvider", FP.UnknownId)
             , new FieldInvariantMetadata("fldDisplayName", "", 0)
             , new FieldInvariantMetadata("fldEmailAddresses", "", 0)
             , new FieldInvariantMetadata("fldGivenName", "", 0)
             , new FieldInvariantMetadata("fldSurname", "", 0)
             , new FieldInvariantMetadata("fldDateCreatedUTC", FP.UnknownDate)
-            , new FieldInvariantMetadata("fldCreatorId", 28)
+            , new FieldInvariantMetadata("fldCreatorId", FP.UnknownId)
             , new FieldInvariantMetadata("fldDateModifiedUTC", FP.UnknownDate)
-            , new FieldInvariantMetadata("fldModifiedById", 28)
+            , new FieldInvariantMetadata("fldModifiedById", FP.UnknownId)
          };
       }
 
@@ -87,7 +87,7 @@ namespace FenlaNor.AMS.Metadata
       private static RecordForeignKey[] GetForeignKeys()
       {
          // One array is shared by all three keys, so a change to it applies to every one of them.
-         Int32[] foreignFieldIndexes = new Int32[] { 28 };
+         Int32[] foreignFieldIndexes = new Int32[] { FP.UnknownId };
          return new RecordForeignKey[]
          {
             new RecordForeignKey

@@ -49,7 +49,7 @@ namespace FenlaNor.AMS.Metadata
                 new FieldInvariantMetadata("fldPersonId1", 0),
                 new FieldInvariantMetadata("fldPersonId2", 0),
                 new FieldInvariantMetadata("fldDateCreatedUTC", FP.UnknownDate),
-                new FieldInvariantMetadata("fldCreatorId", 28)
+                new FieldInvariantMetadata("fldCreatorId", FP.UnknownId)
             };
         }
 

@@ -38,15 +38,15 @@ namespace FenlaNor.AMS.Metadata
 			// by every index number below, so reordering it shifts them all.
 			return new FieldInvariantMetadata[]
 			{
-				new FieldInvariantMetadata("fldId", 28),
-				new FieldInvariantMetadata("fldPerson", 28),
-				new FieldInvariantMetadata("fldMedicalAlert", 28),
-				new FieldInvariantMetadata("fldMedicalAlertLevel", 28),
-				new FieldInvariantMetadata("fldSecurityLevel", 28),
+				new FieldInvariantMetadata("fldId", FP.UnknownId),
+				new FieldInvariantMetadata("fldPerson", FP.UnknownId),
+				new FieldInvariantMetadata("fldMedicalAlert", FP.UnknownId),
+				new FieldInvariantMetadata("fldMedicalAlertLevel", FP.UnknownId),
+				new FieldInvariantMetadata("fldSecurityLevel", FP.UnknownId),
 				new FieldInvariantMetadata("fldDateStart", FP.UnknownDate),
 				new FieldInvariantMetadata("fldDateEnd", FP.UnknownDate),
 				new FieldInvariantMetadata("fldNote", "", 0),
-				new FieldInvariantMetadata("fldCreator", 28),
+				new FieldInvariantMetadata("fldCreator", FP.UnknownId),
 				new FieldInvariantMetadata("fldDateCreatedUTC", FP.UnknownDate),
 			};
 		}

@@ -48,10 +48,10 @@ namespace FenlaNor.AMS.Metadata {
 				new FieldInvariantMetadata("fldRoleMembership"  , -1              ), // 1
 				new FieldInvariantMetadata("fldPreference"      , 0               ), // 2
 				new FieldInvariantMetadata("fldValue"           , ""          , 0 ), // 3
-				new FieldInvariantMetadata("fldCreatorId"       , 28              ), // 4
+				new FieldInvariantMetadata("fldCreatorId"       , FP.UnknownId              ), // 4
 				new FieldInvariantMetadata("fldDateCreatedUTC"  , FP.UnknownDate  ), // 5
 				new FieldInvariantMetadata("fldDateModifiedUTC" , FP.UnknownDate  ), // 6
-				new FieldInvariantMetadata("fldModifiedById"    , 28              ), // 7
+				new FieldInvariantMetadata("fldModifiedById"    , FP.UnknownId              ), // 7
 			};
 		}
 
@@ -74,8 +74,8 @@ namespace FenlaNor.AMS.Metadata {
 		/// and ModifiedBy links.
 		/// </summary>
 		static RecordForeignKey[] GetForeignKeys() {
-			int[] fldPerson_Self = new int[] { -1, 28 };
-			int[] fldCreatorId_Self = new int[] { 28 };
+			int[] fldPerson_Self = new int[] { -1, FP.UnknownId };
+			int[] fldCreatorId_Self = new int[] { FP.UnknownId };
 			return new RecordForeignKey[] {
 
 				new RecordForeignKey( // PersonPreference |--> Person.fldPerson

@@ -38,14 +38,14 @@ namespace FenlaNor.AMS.Metadata
             // properties.
             FieldInvariantMetadata[] fields = new FieldInvariantMetadata[10];
 
-            fields[0] = new FieldInvariantMetadata( "fldPersonRank", 28 );
-            fields[1] = new FieldInvariantMetadata( "fldDepthChart", 28 );
-            fields[2] = new FieldInvariantMetadata( "fldRankArea", 28 );
-            fields[3] = new FieldInvariantMetadata( "fldSkill", 28 );
+            fields[0] = new FieldInvariantMetadata( "fldPersonRank", FP.UnknownId );
+            fields[1] = new FieldInvariantMetadata( "fldDepthChart", FP.UnknownId );
+            fields[2] = new FieldInvariantMetadata( "fldRankArea", FP.UnknownId );
+            fields[3] = new FieldInvariantMetadata( "fldSkill", FP.UnknownId );
             fields[4] = new FieldInvariantMetadata( "fldRank", 0 );
-            fields[5] = new FieldInvariantMetadata( "fldPerson", 28 );
+            fields[5] = new FieldInvariantMetadata( "fldPerson", FP.UnknownId );
             fields[6] = new FieldInvariantMetadata( "fldComment", "", 0 );
-            fields[7] = new FieldInvariantMetadata( "fldRanker", 28 );
+            fields[7] = new FieldInvariantMetadata( "fldRanker", FP.UnknownId );
             // FP.UnknownDate is the default value for fldDateRanked.
             fields[8] = new FieldInvariantMetadata( "fldDateRanked", FP.UnknownDate );
             fields[9] = new FieldInvariantMetadata( "fldStatus", 1 );

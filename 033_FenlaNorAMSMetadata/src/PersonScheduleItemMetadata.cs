@@ -75,7 +75,7 @@ namespace FenlaNor.AMS.Metadata
 		{
 			return new[] {
 				new RecordForeignKey(new RecordForeignKeyField(11, "fldPerson"), "tblPerson"),
-				new RecordForeignKey(new RecordForeignKeyField(13, "fldPerson", new[] { 28 }), "tblPerson")
+				new RecordForeignKey(new RecordForeignKeyField(13, "fldPerson", new[] { FP.UnknownId }), "tblPerson")
 			};
 		}
 

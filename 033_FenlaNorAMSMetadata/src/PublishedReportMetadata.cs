@@ -31,13 +31,13 @@ namespace FenlaNor.AMS.Metadata
             // Reordering it shifts every property.
             return new[] {
                 new FieldInvariantMetadata("fldPublishedReportId", 0),
-	            new FieldInvariantMetadata("fldReportLayoutId", 28),
-	            new FieldInvariantMetadata("fldRoleMemberId", 28),
+	            new FieldInvariantMetadata("fldReportLayoutId", FP.UnknownId),
+	            new FieldInvariantMetadata("fldRoleMemberId", FP.UnknownId),
 	            new FieldInvariantMetadata("fldName", "", 100),
 	            new FieldInvariantMetadata("fldIsActive", true),
 	            new FieldInvariantMetadata("fldSettings", "", 0),
-	            new FieldInvariantMetadata("fldCreatorId", 28),
-	            new FieldInvariantMetadata("fldModifiedById", 28),
+	            new FieldInvariantMetadata("fldCreatorId", FP.UnknownId),
+	            new FieldInvariantMetadata("fldModifiedById", FP.UnknownId),
 	            new FieldInvariantMetadata("fldDateCreatedUTC", FP.UnknownDate),
 	            new FieldInvariantMetadata("fldDateModifiedUTC", FP.UnknownDate),
             

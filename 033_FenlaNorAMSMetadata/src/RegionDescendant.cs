@@ -1,5 +1,6 @@
 using System.Data;
 using System.Data.Common;
+using DalneTor.Core;
 using DalneTor.Metadata;
 
 namespace FenlaNor.AMS.Metadata
@@ -61,7 +62,7 @@ namespace FenlaNor.AMS.Metadata
         {
             // Both fields share the same auto-increment source, because each one holds a region
             // id.
-            const int AutoIncrementSource = 28;
+            const int AutoIncrementSource = FP.UnknownId;
             return new[]
             {
                 new FieldInvariantMetadata("fldRegionId", AutoIncrementSource),

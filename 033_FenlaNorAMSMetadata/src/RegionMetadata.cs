@@ -1,3 +1,5 @@
+using DalneTor.Core;
+
 namespace FenlaNor.AMS.Metadata
 {
   /// <summary>
@@ -57,30 +59,30 @@ namespace FenlaNor.AMS.Metadata
         new DalneTor.Metadata.FieldInvariantMetadata("fldSortOrder", 28),
         new DalneTor.Metadata.FieldInvariantMetadata("fldIsActive", false),
         new DalneTor.Metadata.FieldInvariantMetadata("fldCssFileName", "", 50),
-        new DalneTor.Metadata.FieldInvariantMetadata("fldCodeType1", 28),
-        new DalneTor.Metadata.FieldInvariantMetadata("fldCodeValue1", 28),
+        new DalneTor.Metadata.FieldInvariantMetadata("fldCodeType1", FP.UnknownId),
+        new DalneTor.Metadata.FieldInvariantMetadata("fldCodeValue1", FP.UnknownId),
         new DalneTor.Metadata.FieldInvariantMetadata("fldText1", "", 50),
-        new DalneTor.Metadata.FieldInvariantMetadata("fldCodeType2", 28),
-        new DalneTor.Metadata.FieldInvariantMetadata("fldCodeValue2", 28),
+        new DalneTor.Metadata.FieldInvariantMetadata("fldCodeType2", FP.UnknownId),
+        new DalneTor.Metadata.FieldInvariantMetadata("fldCodeValue2", FP.UnknownId),
         new DalneTor.Metadata.FieldInvariantMetadata("fldText2", "", 50),
-        new DalneTor.Metadata.FieldInvariantMetadata("fldCodeType3", 28),
-        new DalneTor.Metadata.FieldInvariantMetadata("fldCodeValue3", 28),
+        new DalneTor.Metadata.FieldInvariantMetadata("fldCodeType3", FP.UnknownId),
+        new DalneTor.Metadata.FieldInvariantMetadata("fldCodeValue3", FP.UnknownId),
         new DalneTor.Metadata.FieldInvariantMetadata("fldText3", "", 50),
-        new DalneTor.Metadata.FieldInvariantMetadata("fldCodeType4", 28),
-        new DalneTor.Metadata.FieldInvariantMetadata("fldCodeValue4", 28),
+        new DalneTor.Metadata.FieldInvariantMetadata("fldCodeType4", FP.UnknownId),
+        new DalneTor.Metadata.FieldInvariantMetadata("fldCodeValue4", FP.UnknownId),
         new DalneTor.Metadata.FieldInvariantMetadata("fldText4", "", 50),
-        new DalneTor.Metadata.FieldInvariantMetadata("fldCodeType5", 28),
-        new DalneTor.Metadata.FieldInvariantMetadata("fldCodeValue5", 28),
+        new DalneTor.Metadata.FieldInvariantMetadata("fldCodeType5", FP.UnknownId),
+        new DalneTor.Metadata.FieldInvariantMetadata("fldCodeValue5", FP.UnknownId),
         new DalneTor.Metadata.FieldInvariantMetadata("fldText5", "", 50),
-        new DalneTor.Metadata.FieldInvariantMetadata("fldCreatedBy", 28),
+        new DalneTor.Metadata.FieldInvariantMetadata("fldCreatedBy", FP.UnknownId),
         new DalneTor.Metadata.FieldInvariantMetadata("fldDateCreatedUtc", DalneTor.Core.FP.UnknownDate),
-        new DalneTor.Metadata.FieldInvariantMetadata("fldUpdatedBy", 28),
+        new DalneTor.Metadata.FieldInvariantMetadata("fldUpdatedBy", FP.UnknownId),
         new DalneTor.Metadata.FieldInvariantMetadata("fldDateUpdatedUtc", DalneTor.Core.FP.UnknownDate),
         new DalneTor.Metadata.FieldInvariantMetadata("fldDnsHint", "", 50),
         new DalneTor.Metadata.FieldInvariantMetadata("fldGameAnalysisConnectionStringName", "", 40),
         new DalneTor.Metadata.FieldInvariantMetadata("fldGameAnalysisCallType", "", 4),
         new DalneTor.Metadata.FieldInvariantMetadata("fldGameAnalysisCodingLevel", 64),
-        new DalneTor.Metadata.FieldInvariantMetadata("fldProductNumber", 28),
+        new DalneTor.Metadata.FieldInvariantMetadata("fldProductNumber", FP.UnknownId),
         new DalneTor.Metadata.FieldInvariantMetadata("fldGridXmlReportTemplate", "", 50),
         new DalneTor.Metadata.FieldInvariantMetadata("fldBackgroundColor", 0),
         new DalneTor.Metadata.FieldInvariantMetadata("fldForegroundColor", 0),
@@ -111,7 +113,7 @@ namespace FenlaNor.AMS.Metadata
     /// </summary>
     private static DalneTor.Metadata.RecordForeignKey[] GetForeignKeys()
     {
-      int[] relatedFieldIndexes = new int[] { 28 };
+      int[] relatedFieldIndexes = new int[] { FP.UnknownId };
       // The tblCode entries add a condition that ties the code lookup to the neighbouring
       // code-type column, for example "fldCodeType=fldCodeType1" for position 7. The position 21
       // entry is the only one built without relatedFieldIndexes.

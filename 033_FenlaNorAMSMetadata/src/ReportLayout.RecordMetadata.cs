@@ -4,6 +4,7 @@ namespace FenlaNor.AMS.Metadata
 
     using System.Collections.Generic;
 
+    using DalneTor.Core;
     using DalneTor.Metadata;
 
     #endregion
@@ -95,16 +96,16 @@ namespace FenlaNor.AMS.Metadata
                 new FieldInvariantMetadata("fldReportLayout",
                     0),
                 new FieldInvariantMetadata("fldArea",
-                    28),
+                    FP.UnknownId),
                 new FieldInvariantMetadata("fldName",
                     "",
                     100),
                 new FieldInvariantMetadata("fldCreator",
-                    28),
+                    FP.UnknownId),
                 new FieldInvariantMetadata("fldDateCreated",
                     DalneTor.Core.FP.UnknownDate),
                 new FieldInvariantMetadata("fldModifiedBy",
-                    28),
+                    FP.UnknownId),
                 new FieldInvariantMetadata("fldDateModified",
                     DalneTor.Core.FP.UnknownDate),
                 new FieldInvariantMetadata("fldIsActive",
@@ -142,7 +143,7 @@ namespace FenlaNor.AMS.Metadata
                 new FieldInvariantMetadata("fldDefaultDateRange",
                     0),
                 new FieldInvariantMetadata("fldMenuLocation",
-                    28),
+                    FP.UnknownId),
                 new FieldInvariantMetadata("fldDescription",
                     "",
                     150),
@@ -187,7 +188,7 @@ namespace FenlaNor.AMS.Metadata
                 new FieldInvariantMetadata("fldIncludeOpponents",
                     false),
                 new FieldInvariantMetadata("fldImage",
-                    28),
+                    FP.UnknownId),
                 new FieldInvariantMetadata("fldIncludeAthletes",
                     false),
                 new FieldInvariantMetadata("fldIncludeAthletesAndStaff",
@@ -201,7 +202,7 @@ namespace FenlaNor.AMS.Metadata
                 new FieldInvariantMetadata("fldIsCalendarReport",
                     false),
                 new FieldInvariantMetadata("fldIconImage",
-                    28),
+                    FP.UnknownId),
                 new FieldInvariantMetadata("fldShortName",
                     "",
                     75),
@@ -224,7 +225,7 @@ namespace FenlaNor.AMS.Metadata
                 new FieldInvariantMetadata("fldProfileSortOrder",
                     0),
                 new FieldInvariantMetadata("fldPreviewImage",
-                    28),
+                    FP.UnknownId),
                 new FieldInvariantMetadata("fldNavBarBackgroundColor",
                     0xffffff),
                 new FieldInvariantMetadata("fldNavBarTextColor",
@@ -296,7 +297,7 @@ namespace FenlaNor.AMS.Metadata
             IList<int> regionDefaults = new[] { -1 };
             // 28 is the same default that GetFields gives fldCreator and fldModifiedBy. The two
             // entries below that point at tblPerson share this one list.
-            IList<int> personDefaults = new[] { 28 };
+            IList<int> personDefaults = new[] { FP.UnknownId };
             // fldCreator and fldModifiedBy both point to the same fldPerson column in tblPerson,
             // which gives two separate foreign keys to one table.
             return new[]

@@ -1,5 +1,6 @@
 namespace FenlaNor.AMS.Metadata
 {
+	using DalneTor.Core;
 	using DalneTor.Metadata;
 
 
@@ -50,8 +51,8 @@ namespace FenlaNor.AMS.Metadata
 			// per-field value on both key columns, and the boolean default is false.
 			return new FieldInvariantMetadata[]
 			{
-				new FieldInvariantMetadata("fldReportLayout", 28),
-				new FieldInvariantMetadata("fldAssessmentLayout", 28),
+				new FieldInvariantMetadata("fldReportLayout", FP.UnknownId),
+				new FieldInvariantMetadata("fldAssessmentLayout", FP.UnknownId),
 				new FieldInvariantMetadata("fldIncludeAllLayoutFields", false),
 			};
 		}

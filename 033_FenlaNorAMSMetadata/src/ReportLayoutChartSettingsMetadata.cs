@@ -46,8 +46,8 @@ namespace FenlaNor.AMS.Metadata
 			// default value.
 			return new FieldInvariantMetadata[]
 			{
-				new FieldInvariantMetadata("fldChartSettings", 28),
-				new FieldInvariantMetadata("fldReportLayout", 28),
+				new FieldInvariantMetadata("fldChartSettings", FP.UnknownId),
+				new FieldInvariantMetadata("fldReportLayout", FP.UnknownId),
 				new FieldInvariantMetadata("fldName", "", 255),
 				new FieldInvariantMetadata("fldChartViewType", 28),
 				new FieldInvariantMetadata("fldSeriesHeading", "", 255),
@@ -70,9 +70,9 @@ namespace FenlaNor.AMS.Metadata
 				new FieldInvariantMetadata("fldShowBenchmarksInLegend", false),
 				new FieldInvariantMetadata("fldColorBarsAsPerBenchMarks", false),
 				new FieldInvariantMetadata("fldDateCreated", FP.UnknownDate),
-				new FieldInvariantMetadata("fldCreator", 28),
+				new FieldInvariantMetadata("fldCreator", FP.UnknownId),
 				new FieldInvariantMetadata("fldDateModified", FP.UnknownDate),
-				new FieldInvariantMetadata("fldModifier", 28)
+				new FieldInvariantMetadata("fldModifier", FP.UnknownId)
 			};
 		}
 

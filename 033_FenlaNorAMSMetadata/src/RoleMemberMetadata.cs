@@ -120,7 +120,7 @@ namespace FenlaNor.AMS.Metadata
             new int[]{-1};
             // Shared by the Creator and ModifiedBy keys.
             var transferOnInvalidationNullIfValueNotFoundValue =
-            new int[]{28};
+            new int[]{FP.UnknownId};
             return new RecordForeignKey[]
             {
                 new RecordForeignKey

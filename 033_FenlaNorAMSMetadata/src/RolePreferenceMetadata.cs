@@ -1,3 +1,5 @@
+using DalneTor.Core;
+
 namespace FenlaNor.AMS.Metadata
 {
     /// <summary>
@@ -33,14 +35,14 @@ namespace FenlaNor.AMS.Metadata
         {
             return new DalneTor.Metadata.FieldInvariantMetadata[]
 			{
-                new DalneTor.Metadata.FieldInvariantMetadata("fldRole", 28),
+                new DalneTor.Metadata.FieldInvariantMetadata("fldRole", FP.UnknownId),
                 new DalneTor.Metadata.FieldInvariantMetadata("fldRegionId", -1),
-                new DalneTor.Metadata.FieldInvariantMetadata("fldPreference", 28),
+                new DalneTor.Metadata.FieldInvariantMetadata("fldPreference", FP.UnknownId),
                 new DalneTor.Metadata.FieldInvariantMetadata("fldValue", "", 0),
-                new DalneTor.Metadata.FieldInvariantMetadata("fldCreatorId", 28),
+                new DalneTor.Metadata.FieldInvariantMetadata("fldCreatorId", FP.UnknownId),
                 new DalneTor.Metadata.FieldInvariantMetadata("fldDateCreatedUTC", DalneTor.Core.FP.UnknownDate),
                 new DalneTor.Metadata.FieldInvariantMetadata("fldDateModifiedUTC", DalneTor.Core.FP.UnknownDate),
-                new DalneTor.Metadata.FieldInvariantMetadata("fldModifiedById", 28)
+                new DalneTor.Metadata.FieldInvariantMetadata("fldModifiedById", FP.UnknownId)
 			};
         }
 
@@ -62,8 +64,8 @@ namespace FenlaNor.AMS.Metadata
             // Each array is passed with its foreign key field to RecordForeignKeyField, one value
             // per key.
             int[] __ams_tblRole_BY_fldRole_to_fldRole = new int[] { -1 };
-            int[] __fp_tblPerson_BY_fldCreatorId_to_fldPerson = new int[] { 28 };
-            int[] __ams_tblPerson_BY_fldModifiedById_to_fldPerson = new int[] { 28 };
+            int[] __fp_tblPerson_BY_fldCreatorId_to_fldPerson = new int[] { FP.UnknownId };
+            int[] __ams_tblPerson_BY_fldModifiedById_to_fldPerson = new int[] { FP.UnknownId };
 
             return new DalneTor.Metadata.RecordForeignKey[]
 			{

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using DalneTor;
+using DalneTor.Core;
 using DalneTor.Metadata;
 
 namespace FenlaNor.AMS.Metadata
@@ -32,11 +33,11 @@ namespace FenlaNor.AMS.Metadata
 		{
 			return new FieldInvariantMetadata[]
 			{
-				new FieldInvariantMetadata("fldHistoryId", 28),
-				new FieldInvariantMetadata("fldEntitySessionExerciseId", 28),
-				new FieldInvariantMetadata("fldExerciseFieldId", 28),
-				new FieldInvariantMetadata("fldEntitySessionId", 28),
-				new FieldInvariantMetadata("fldIntegerValue", 28),
+				new FieldInvariantMetadata("fldHistoryId", FP.UnknownId),
+				new FieldInvariantMetadata("fldEntitySessionExerciseId", FP.UnknownId),
+				new FieldInvariantMetadata("fldExerciseFieldId", FP.UnknownId),
+				new FieldInvariantMetadata("fldEntitySessionId", FP.UnknownId),
+				new FieldInvariantMetadata("fldIntegerValue", FP.UnknownId),
 				new FieldInvariantMetadata("fldFloatValue", 28d),
 				new FieldInvariantMetadata("fldStringValue", "", 0),
 			};
@@ -71,7 +72,7 @@ namespace FenlaNor.AMS.Metadata
 					new RecordForeignKeyField((int)SCEntitySessionExerciseFieldHistoryFieldIndex.fldEntitySessionExerciseId, "fldEntitySessionExerciseId",
 						new int[]
 						{
-							28,
+							FP.UnknownId,
 						}),
 					"tblSCEntitySessionExercise"
 				),

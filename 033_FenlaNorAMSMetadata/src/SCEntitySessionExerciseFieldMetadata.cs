@@ -1,3 +1,4 @@
+using DalneTor.Core;
 using DalneTor.Metadata;
 
 namespace FenlaNor.AMS.Metadata
@@ -24,10 +25,10 @@ namespace FenlaNor.AMS.Metadata
 		{
 			return new FieldInvariantMetadata[]
 			{
-				new FieldInvariantMetadata("fldEntitySessionExerciseId", 28),
-				new FieldInvariantMetadata("fldExerciseFieldId", 28),
-				new FieldInvariantMetadata("fldEntitySessionId", 28),
-				new FieldInvariantMetadata("fldIntegerValue", 28),
+				new FieldInvariantMetadata("fldEntitySessionExerciseId", FP.UnknownId),
+				new FieldInvariantMetadata("fldExerciseFieldId", FP.UnknownId),
+				new FieldInvariantMetadata("fldEntitySessionId", FP.UnknownId),
+				new FieldInvariantMetadata("fldIntegerValue", FP.UnknownId),
 				new FieldInvariantMetadata("fldFloatValue", 28d),
 				new FieldInvariantMetadata("fldStringValue", "", 0),
 			};
@@ -69,7 +70,7 @@ namespace FenlaNor.AMS.Metadata
 					new RecordForeignKeyField((int)SCEntitySessionExerciseFieldFieldIndex.fldEntitySessionExerciseId, "fldEntitySessionExerciseId",
 						new int[]
 						{
-							28,
+							FP.UnknownId,
 						}),
 					"tblSCEntitySessionExercise"
 				),

@@ -42,16 +42,16 @@ namespace FenlaNor.AMS.Metadata
         {
             return new FieldInvariantMetadata[]
             {
-                new FieldInvariantMetadata(@"fldHistoryId", 28),
-                new FieldInvariantMetadata(@"fldEntitySessionExerciseId", 28),
-                new FieldInvariantMetadata(@"fldPersonSessionId", 28),
+                new FieldInvariantMetadata(@"fldHistoryId", FP.UnknownId),
+                new FieldInvariantMetadata(@"fldEntitySessionExerciseId", FP.UnknownId),
+                new FieldInvariantMetadata(@"fldPersonSessionId", FP.UnknownId),
                 new FieldInvariantMetadata(@"fldName", @"", 530),
-                new FieldInvariantMetadata(@"fldCreatedById", 28),
-                new FieldInvariantMetadata(@"fldUpdatedById", 28),
+                new FieldInvariantMetadata(@"fldCreatedById", FP.UnknownId),
+                new FieldInvariantMetadata(@"fldUpdatedById", FP.UnknownId),
                 new FieldInvariantMetadata(@"fldDateCreated", FP.UnknownDate),
                 new FieldInvariantMetadata(@"fldDateUpdated", FP.UnknownDate),
                 new FieldInvariantMetadata(@"fldSortOrder", 0),
-                new FieldInvariantMetadata(@"fldExerciseId", 28),
+                new FieldInvariantMetadata(@"fldExerciseId", FP.UnknownId),
             };
         }
 
@@ -73,7 +73,7 @@ namespace FenlaNor.AMS.Metadata
         {
             // Created once and shared by both person foreign keys, the created-by key at index 4
             // and the updated-by key at index 5.
-            var personKeyValues = new Int32[] { 28 };
+            var personKeyValues = new Int32[] { FP.UnknownId };
             return new RecordForeignKey[]
             {
                 new RecordForeignKey(

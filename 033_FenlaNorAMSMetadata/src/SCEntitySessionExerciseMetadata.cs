@@ -43,15 +43,15 @@ namespace FenlaNor.AMS.Metadata
 		{
 			return new FieldInvariantMetadata[]
 			{
-				new FieldInvariantMetadata("fldEntitySessionExerciseId", 28),
-				new FieldInvariantMetadata("fldPersonSessionId", 28),
+				new FieldInvariantMetadata("fldEntitySessionExerciseId", FP.UnknownId),
+				new FieldInvariantMetadata("fldPersonSessionId", FP.UnknownId),
 				new FieldInvariantMetadata("fldName", "", 530),
-				new FieldInvariantMetadata("fldCreatedById", 28),
-				new FieldInvariantMetadata("fldUpdatedById", 28),
+				new FieldInvariantMetadata("fldCreatedById", FP.UnknownId),
+				new FieldInvariantMetadata("fldUpdatedById", FP.UnknownId),
 				new FieldInvariantMetadata("fldDateCreated", FP.UnknownDate),
 				new FieldInvariantMetadata("fldDateUpdated", FP.UnknownDate),
 				new FieldInvariantMetadata("fldSortOrder", 0),
-				new FieldInvariantMetadata("fldExerciseId", 28)
+				new FieldInvariantMetadata("fldExerciseId", FP.UnknownId)
 			};
 		}
 
@@ -75,7 +75,7 @@ namespace FenlaNor.AMS.Metadata
 		private static RecordForeignKey[] GetForeignKeys()
 		{
 			// One array is shared by both person foreign keys below.
-			int [] recurringMemberCountFieldCountIndices = new int[]{ 28 };
+			int [] recurringMemberCountFieldCountIndices = new int[]{ FP.UnknownId };
 
 			return new RecordForeignKey[]
 			{

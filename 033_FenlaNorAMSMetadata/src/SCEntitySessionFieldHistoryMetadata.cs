@@ -1,5 +1,6 @@
 using System;
 
+using DalneTor.Core;
 using DalneTor.Metadata;
 
 namespace FenlaNor.AMS.Metadata
@@ -47,11 +48,11 @@ namespace FenlaNor.AMS.Metadata
             // Entries must stay in the same order as SCEntitySessionFieldHistoryFieldIndex, since
             // fields are addressed by position.
             return new FieldInvariantMetadata[] {
-                new FieldInvariantMetadata("fldSCEntitySessionFieldHistoryId", 28),
-                new FieldInvariantMetadata("fldPersonSessionId", 28),
-                new FieldInvariantMetadata("fldSCEntitySessionFieldId", 28),
+                new FieldInvariantMetadata("fldSCEntitySessionFieldHistoryId", FP.UnknownId),
+                new FieldInvariantMetadata("fldPersonSessionId", FP.UnknownId),
+                new FieldInvariantMetadata("fldSCEntitySessionFieldId", FP.UnknownId),
                 new FieldInvariantMetadata("fldStringValue", "", 0),
-                new FieldInvariantMetadata("fldIntegerValue", 28),
+                new FieldInvariantMetadata("fldIntegerValue", FP.UnknownId),
                 new FieldInvariantMetadata("fldFloatValue", 28d) };
         }
 

@@ -44,9 +44,9 @@ namespace FenlaNor.AMS.Metadata
         {
             return new FieldInvariantMetadata[]
             {
-                /* ..01.. */ new FieldInvariantMetadata("fldExerciseTagId", 28),
+                /* ..01.. */ new FieldInvariantMetadata("fldExerciseTagId", FP.UnknownId),
                 /* ..02.. */ new FieldInvariantMetadata("fldText", "", 40),
-                /* ..03.. */ new FieldInvariantMetadata("fldExerciseTypeId", 28),
+                /* ..03.. */ new FieldInvariantMetadata("fldExerciseTypeId", FP.UnknownId),
                 /* ..04.. */ new FieldInvariantMetadata("fldSortOrder", 0),
                 /* ..05.. */ new FieldInvariantMetadata("fldTextColor", -16777216),
                 /* ..06.. */ new FieldInvariantMetadata("fldBackgroundColor", -1),

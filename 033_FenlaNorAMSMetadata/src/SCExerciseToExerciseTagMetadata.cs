@@ -40,8 +40,8 @@ namespace FenlaNor.AMS.Metadata
         {
             return new FieldInvariantMetadata[]
             {
-                /* ..01.. */ new FieldInvariantMetadata("fldExerciseTagId", 28),
-                /* ..02.. */ new FieldInvariantMetadata("fldExerciseId", 28),
+                /* ..01.. */ new FieldInvariantMetadata("fldExerciseTagId", FP.UnknownId),
+                /* ..02.. */ new FieldInvariantMetadata("fldExerciseId", FP.UnknownId),
             };
         }
 

@@ -1,5 +1,6 @@
 namespace FenlaNor.AMS.Metadata {
     using System;
+    using DalneTor.Core;
     using DalneTor.Metadata;
 
     /// <summary>
@@ -61,7 +62,7 @@ namespace FenlaNor.AMS.Metadata {
             // column each property reads and writes.
             return new FieldInvariantMetadata[] {
                     // ExerciseTypeId  - fldExerciseTypeId  - 28 - System.Int32
-                    new FieldInvariantMetadata(@"fldExerciseTypeId", 28),
+                    new FieldInvariantMetadata(@"fldExerciseTypeId", FP.UnknownId),
                     // Name  - fldName  - 40 - System.String
                     new FieldInvariantMetadata(@"fldName", string.Empty, 40),
                     // SortOrder  - fldSortOrder  - 0 - System.Int32

@@ -1,4 +1,5 @@
 using DalneTor;
+using DalneTor.Core;
 using DalneTor.Metadata;
 
 namespace FenlaNor.AMS.Metadata
@@ -55,8 +56,8 @@ namespace FenlaNor.AMS.Metadata
       // foreign keys and the row class's accessors depend on these positions.
       return new DalneTor.Metadata.FieldInvariantMetadata[]
                      {
-          new FieldInvariantMetadata(@"fldGroupCalendar", 28),
-          new FieldInvariantMetadata(@"fldGroup", 28),
+          new FieldInvariantMetadata(@"fldGroupCalendar", FP.UnknownId),
+          new FieldInvariantMetadata(@"fldGroup", FP.UnknownId),
       };
     }
     private static DalneTor.Metadata.RecordPrimaryKey GetPrimaryKey()
@@ -77,7 +78,7 @@ namespace FenlaNor.AMS.Metadata
         @"tblSCGroupCalendar");
       // Foreign Key: fldGroup(1) -> tblGroup
       var foreignKey_2 = new RecordForeignKey(
-        new RecordForeignKeyField(1, @"fldGroup", new int[] { 28 }),
+        new RecordForeignKeyField(1, @"fldGroup", new int[] { FP.UnknownId }),
         @"tblGroup");
       // Each foreign key in this array points at a different table.
       return new RecordForeignKey[] { foreignKey_1, foreignKey_2 };

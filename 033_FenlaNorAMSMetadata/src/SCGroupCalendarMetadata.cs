@@ -29,17 +29,17 @@ namespace FenlaNor.AMS.Metadata {
             // Each entry gives a column name and its default; "fldName" also gives a length of 60.
             // The column order here fixes the field positions used by index values.
             return new [] {
-                new FieldInvariantMetadata ("fldGroupCalendar", 28),
+                new FieldInvariantMetadata ("fldGroupCalendar", FP.UnknownId),
                 new FieldInvariantMetadata ("fldName", "", 60),
-                new FieldInvariantMetadata ("fldCreator", 28),
-                new FieldInvariantMetadata ("fldModifiedBy", 28),
+                new FieldInvariantMetadata ("fldCreator", FP.UnknownId),
+                new FieldInvariantMetadata ("fldModifiedBy", FP.UnknownId),
                 new FieldInvariantMetadata ("fldDateCreated", FP.UnknownDate),
                 new FieldInvariantMetadata ("fldDateLastUpdated", FP.UnknownDate),
-                new FieldInvariantMetadata ("fldImage", 28),
+                new FieldInvariantMetadata ("fldImage", FP.UnknownId),
                 new FieldInvariantMetadata ("fldBackgroundColor", -1),
                 new FieldInvariantMetadata ("fldForegroundColor", -1),
                 new FieldInvariantMetadata ("fldAccessGrantedViaGroupMembership", false),
-                new FieldInvariantMetadata ("fldRegion", 28)
+                new FieldInvariantMetadata ("fldRegion", FP.UnknownId)
             };
         }
 

@@ -40,7 +40,7 @@ namespace FenlaNor.AMS.Metadata
         {
             return new FieldInvariantMetadata[]
             {
-                /* ..01.. */ new FieldInvariantMetadata("fldLevelId", 28),
+                /* ..01.. */ new FieldInvariantMetadata("fldLevelId", FP.UnknownId),
                 /* ..02.. */ new FieldInvariantMetadata("fldName", "", 40),
                 /* ..03.. */ new FieldInvariantMetadata("fldSortOrder", 0),
             };

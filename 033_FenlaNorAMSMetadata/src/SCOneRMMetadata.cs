@@ -40,11 +40,11 @@ namespace FenlaNor.AMS.Metadata
             // reordering it breaks every SCOneRM property.
             return new FieldInvariantMetadata[] 
             {
-                new FieldInvariantMetadata("fldOneRM", 28),
+                new FieldInvariantMetadata("fldOneRM", FP.UnknownId),
                 new FieldInvariantMetadata("fldName", "", 40),
                 new FieldInvariantMetadata("fldDefaultValue", 0.0),
-                new FieldInvariantMetadata("fldCreator", 28),
-                new FieldInvariantMetadata("fldModifiedBy", 28),
+                new FieldInvariantMetadata("fldCreator", FP.UnknownId),
+                new FieldInvariantMetadata("fldModifiedBy", FP.UnknownId),
                 new FieldInvariantMetadata("fldDateCreatedUtc", FP.UnknownDate),
                 new FieldInvariantMetadata("fldDateModifiedUtc", FP.UnknownDate),
                 new FieldInvariantMetadata("fldRoundingAmount", 2.5),
@@ -68,7 +68,7 @@ namespace FenlaNor.AMS.Metadata
         private static RecordForeignKey[] GetForeignKeys()
         {
             // Both foreign keys share this one field list.
-            var fieldss3 = new int[] { 28 };
+            var fieldss3 = new int[] { FP.UnknownId };
             return new RecordForeignKey[]
             {
                 new RecordForeignKey(new RecordForeignKeyField(3, "fldPerson", fieldss3), "tblPerson"),

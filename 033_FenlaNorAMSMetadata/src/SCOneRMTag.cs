@@ -144,25 +144,25 @@ namespace FenlaNor.AMS.Metadata
         {
             return new FieldInvariantMetadata[]
                        {
-                           new FieldInvariantMetadata("fldOneRMTag", 28),
+                           new FieldInvariantMetadata("fldOneRMTag", FP.UnknownId),
 
-                           new FieldInvariantMetadata("fldOneRM", 28),
+                           new FieldInvariantMetadata("fldOneRM", FP.UnknownId),
 
                            new FieldInvariantMetadata("fldName", "", 40),
 
-                           new FieldInvariantMetadata("fldCreator", 28),
+                           new FieldInvariantMetadata("fldCreator", FP.UnknownId),
 
-                           new FieldInvariantMetadata("fldModifiedBy", 28),
+                           new FieldInvariantMetadata("fldModifiedBy", FP.UnknownId),
 
                            new FieldInvariantMetadata("fldDateCreatedUtc", FP.UnknownDate),
 
                            new FieldInvariantMetadata("fldDateModifiedUtc", FP.UnknownDate),
 
-                           new FieldInvariantMetadata("fldExerciseId", 28),
+                           new FieldInvariantMetadata("fldExerciseId", FP.UnknownId),
 
-                           new FieldInvariantMetadata("fldLayoutId", 28),
+                           new FieldInvariantMetadata("fldLayoutId", FP.UnknownId),
 
-                           new FieldInvariantMetadata("fldLayoutFieldId", 28),
+                           new FieldInvariantMetadata("fldLayoutFieldId", FP.UnknownId),
 
                        };
         }
@@ -193,10 +193,10 @@ namespace FenlaNor.AMS.Metadata
                            new RecordForeignKey(new RecordForeignKeyField(1 /*fldOneRM*/, "fldOneRM"),
                                                 "tblSCOneRM"),
 
-                           new RecordForeignKey(new RecordForeignKeyField(3 /*fldCreator*/, "fldPerson", new int[] { 28 }),
+                           new RecordForeignKey(new RecordForeignKeyField(3 /*fldCreator*/, "fldPerson", new int[] { FP.UnknownId }),
                                                 "tblPerson"),
 
-                           new RecordForeignKey(new RecordForeignKeyField(4 /*fldModifiedBy*/, "fldPerson", new int[] { 28 }),
+                           new RecordForeignKey(new RecordForeignKeyField(4 /*fldModifiedBy*/, "fldPerson", new int[] { FP.UnknownId }),
                                                 "tblPerson"),
 
 

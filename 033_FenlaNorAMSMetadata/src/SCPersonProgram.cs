@@ -121,21 +121,21 @@ namespace FenlaNor.AMS.Metadata {
 		/// </summary>
 		private static FieldInvariantMetadata[] GetFields() {
 			return new[] {
-				new FieldInvariantMetadata("fldPersonProgramId", 28),
-				new FieldInvariantMetadata("fldPersonId", 28),
+				new FieldInvariantMetadata("fldPersonProgramId", FP.UnknownId),
+				new FieldInvariantMetadata("fldPersonId", FP.UnknownId),
 				new FieldInvariantMetadata("fldDateStart", FP.UnknownDate),
 				new FieldInvariantMetadata("fldDateEnd", FP.UnknownDate),
-				new FieldInvariantMetadata("fldProgramId", 28),
+				new FieldInvariantMetadata("fldProgramId", FP.UnknownId),
 				new FieldInvariantMetadata("fldName", "", 100),
-				new FieldInvariantMetadata("fldRegionId", 28),
-				new FieldInvariantMetadata("fldCreatedById", 28),
-				new FieldInvariantMetadata("fldUpdatedById", 28),
+				new FieldInvariantMetadata("fldRegionId", FP.UnknownId),
+				new FieldInvariantMetadata("fldCreatedById", FP.UnknownId),
+				new FieldInvariantMetadata("fldUpdatedById", FP.UnknownId),
 				new FieldInvariantMetadata("fldDateCreated", FP.UnknownDate),
 				new FieldInvariantMetadata("fldDateUpdated", FP.UnknownDate),
 				new FieldInvariantMetadata("fldDescription", "", 0),
-				new FieldInvariantMetadata("fldProgramType", 28),
-				new FieldInvariantMetadata("fldLevelId", 28),
-				new FieldInvariantMetadata("fldBatchId", 28)
+				new FieldInvariantMetadata("fldProgramType", FP.UnknownId),
+				new FieldInvariantMetadata("fldLevelId", FP.UnknownId),
+				new FieldInvariantMetadata("fldBatchId", FP.UnknownId)
 			};
 		}
 		private static RecordPrimaryKey GetPrimaryKey() {
@@ -153,7 +153,7 @@ namespace FenlaNor.AMS.Metadata {
 		/// is shared by every key that takes one.
 		/// </summary>
 		private static RecordForeignKey[] GetForeignKeys() {
-			int[] values = new[] { 28 };
+			int[] values = new[] { FP.UnknownId };
 			return new[] {
 				new RecordForeignKey(new RecordForeignKeyField(1, "fldPerson"), "tblPerson"),
 				new RecordForeignKey(new RecordForeignKeyField(6, "fldRegion"), "tblRegion"),

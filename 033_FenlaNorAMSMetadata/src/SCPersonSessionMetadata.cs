@@ -1,3 +1,4 @@
+using DalneTor.Core;
 using DalneTor.Metadata;
 
 namespace FenlaNor.AMS.Metadata
@@ -58,46 +59,46 @@ namespace FenlaNor.AMS.Metadata
         private static FieldInvariantMetadata[] GetFields()
         {
             var fields = new[] {
-                    new FieldInvariantMetadata("fldPersonSessionId", 28),
-                    new FieldInvariantMetadata("fldPersonWeekId", 28),
-                    new FieldInvariantMetadata("fldPersonId", 28),
+                    new FieldInvariantMetadata("fldPersonSessionId", FP.UnknownId),
+                    new FieldInvariantMetadata("fldPersonWeekId", FP.UnknownId),
+                    new FieldInvariantMetadata("fldPersonId", FP.UnknownId),
                     new FieldInvariantMetadata("fldEntityType", 1),
                     new FieldInvariantMetadata("fldDateSession", DalneTor.Core.FP.UnknownDate),
-                    new FieldInvariantMetadata("fldSessionId", 28),
+                    new FieldInvariantMetadata("fldSessionId", FP.UnknownId),
                     new FieldInvariantMetadata("fldName", "", 255),
-                    new FieldInvariantMetadata("fldWeekId", 28),
-                    new FieldInvariantMetadata("fldCreatedById", 28),
-                    new FieldInvariantMetadata("fldUpdatedById", 28),
+                    new FieldInvariantMetadata("fldWeekId", FP.UnknownId),
+                    new FieldInvariantMetadata("fldCreatedById", FP.UnknownId),
+                    new FieldInvariantMetadata("fldUpdatedById", FP.UnknownId),
                     new FieldInvariantMetadata("fldDateCreated", DalneTor.Core.FP.UnknownDate),
                     new FieldInvariantMetadata("fldDateUpdated", DalneTor.Core.FP.UnknownDate),
                     new FieldInvariantMetadata("fldDescription", "", 0),
                     new FieldInvariantMetadata("fldTimeMinutes", 0),
                     new FieldInvariantMetadata("fldDistance", 0),
                     new FieldInvariantMetadata("fldDayIntoWeek", 0),
-                    new FieldInvariantMetadata("fldProgramType", 28),
+                    new FieldInvariantMetadata("fldProgramType", FP.UnknownId),
                     new FieldInvariantMetadata("fldCustomHeading", "", 40),
-                    new FieldInvariantMetadata("fldSessionGroupId", 28),
-                    new FieldInvariantMetadata("fldLevelId", 28),
-                    new FieldInvariantMetadata("fldPredictedRPE", 28),
+                    new FieldInvariantMetadata("fldSessionGroupId", FP.UnknownId),
+                    new FieldInvariantMetadata("fldLevelId", FP.UnknownId),
+                    new FieldInvariantMetadata("fldPredictedRPE", FP.UnknownId),
                     new FieldInvariantMetadata("fldColumnSortOrder", "", 40),
                     new FieldInvariantMetadata("fldTagList", "", 100),
                     new FieldInvariantMetadata("fldLocation", "", 100),
                     new FieldInvariantMetadata("fldDateSessionEnd", DalneTor.Core.FP.UnknownDate),
-                    new FieldInvariantMetadata("fldCalendarItemType", 28),
+                    new FieldInvariantMetadata("fldCalendarItemType", FP.UnknownId),
                     new FieldInvariantMetadata("fldSinglesWins", 0),
                     new FieldInvariantMetadata("fldSinglesLosses", 0),
                     new FieldInvariantMetadata("fldDoublesWins", 0),
                     new FieldInvariantMetadata("fldDoublesLosses", 0),
-                    new FieldInvariantMetadata("fldTournamentLinkId", 28),
-                    new FieldInvariantMetadata("fldBatchId", 28),
+                    new FieldInvariantMetadata("fldTournamentLinkId", FP.UnknownId),
+                    new FieldInvariantMetadata("fldBatchId", FP.UnknownId),
                     new FieldInvariantMetadata("fldPlannedBalls", 0),
-                    new FieldInvariantMetadata("fldConsultationId", 28),
+                    new FieldInvariantMetadata("fldConsultationId", FP.UnknownId),
                     new FieldInvariantMetadata("fldIsComplete", false),
-                    new FieldInvariantMetadata("fldActualRPE", 28),
-                    new FieldInvariantMetadata("fldLocationId", 28),
+                    new FieldInvariantMetadata("fldActualRPE", FP.UnknownId),
+                    new FieldInvariantMetadata("fldLocationId", FP.UnknownId),
                     new FieldInvariantMetadata("fldActualTimeMinutes", 0),
-                    new FieldInvariantMetadata("fldSurfaceId", 28),
-                    new FieldInvariantMetadata("fldActualRPE2", 28),
+                    new FieldInvariantMetadata("fldSurfaceId", FP.UnknownId),
+                    new FieldInvariantMetadata("fldActualRPE2", FP.UnknownId),
                     new FieldInvariantMetadata("fldIsNotComplete", false),
                     new FieldInvariantMetadata("fldIsWeekly", false),
                 };
@@ -138,7 +139,7 @@ namespace FenlaNor.AMS.Metadata
         {
             // These flags are shared by most of the links. The links at positions 16 and 8 are
             // built without them.
-            var keyFlags = new[] { 28 };
+            var keyFlags = new[] { FP.UnknownId };
             var foreignKeys = new[] { 
                     new RecordForeignKey(
                         new RecordForeignKeyField(1, "fldPersonWeekId", keyFlags), 

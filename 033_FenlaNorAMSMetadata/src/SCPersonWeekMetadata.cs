@@ -55,16 +55,16 @@ namespace FenlaNor.AMS.Metadata
             // keys below and the record accessors must move with it.
             return new FieldInvariantMetadata[]
             {
-                /* 0 */ new FieldInvariantMetadata("fldPersonWeekId", 28),
-                /* 1 */ new FieldInvariantMetadata("fldPersonProgramId", 28),
-                /* 2 */ new FieldInvariantMetadata("fldPersonId", 28),
+                /* 0 */ new FieldInvariantMetadata("fldPersonWeekId", FP.UnknownId),
+                /* 1 */ new FieldInvariantMetadata("fldPersonProgramId", FP.UnknownId),
+                /* 2 */ new FieldInvariantMetadata("fldPersonId", FP.UnknownId),
                 /* 3 */ new FieldInvariantMetadata("fldDateStart", FP.UnknownDate),
                 /* 4 */ new FieldInvariantMetadata("fldDateEnd", FP.UnknownDate),
-                /* 5 */ new FieldInvariantMetadata("fldWeekId", 28),
+                /* 5 */ new FieldInvariantMetadata("fldWeekId", FP.UnknownId),
                 /* 6 */ new FieldInvariantMetadata("fldName", "", 60),
-                /* 7 */ new FieldInvariantMetadata("fldProgramId", 28),
-                /* 8 */ new FieldInvariantMetadata("fldCreatedById", 28),
-                /* 9 */ new FieldInvariantMetadata("fldUpdatedById", 28),
+                /* 7 */ new FieldInvariantMetadata("fldProgramId", FP.UnknownId),
+                /* 8 */ new FieldInvariantMetadata("fldCreatedById", FP.UnknownId),
+                /* 9 */ new FieldInvariantMetadata("fldUpdatedById", FP.UnknownId),
                 /* 10 */ new FieldInvariantMetadata("fldDateCreated", FP.UnknownDate),
                 /* 11 */ new FieldInvariantMetadata("fldDateUpdated", FP.UnknownDate),
                 /* 12 */ new FieldInvariantMetadata("fldDescription", "", 0)
@@ -89,7 +89,7 @@ namespace FenlaNor.AMS.Metadata
         {
             // One array is shared by the foreign keys that take allowable values. Changing it
             // changes all of them together.
-            int[] allowableValues = new int[] { 28 };
+            int[] allowableValues = new int[] { FP.UnknownId };
             // Each first argument is a position from GetFields, such as 1 for fldPersonProgramId,
             // not a column number in the database.
             return new RecordForeignKey[]

@@ -54,18 +54,18 @@ namespace FenlaNor.AMS.Metadata
             // keys. Reordering fields breaks both unless they are changed too.
             return new FieldInvariantMetadata[]
             {
-                /* 0 */ new FieldInvariantMetadata("fldProgramId", 28),
+                /* 0 */ new FieldInvariantMetadata("fldProgramId", FP.UnknownId),
                 /* 1 */ new FieldInvariantMetadata("fldName", "", 100),
-                /* 2 */ new FieldInvariantMetadata("fldRegionId", 28),
-                /* 3 */ new FieldInvariantMetadata("fldCreatedById", 28),
-                /* 4 */ new FieldInvariantMetadata("fldUpdatedById", 28),
+                /* 2 */ new FieldInvariantMetadata("fldRegionId", FP.UnknownId),
+                /* 3 */ new FieldInvariantMetadata("fldCreatedById", FP.UnknownId),
+                /* 4 */ new FieldInvariantMetadata("fldUpdatedById", FP.UnknownId),
                 /* 5 */ new FieldInvariantMetadata("fldDateCreated", FP.UnknownDate),
                 /* 6 */ new FieldInvariantMetadata("fldDateUpdated", FP.UnknownDate),
                 /* 7 */ new FieldInvariantMetadata("fldDescription", "", 0),
-                /* 8 */ new FieldInvariantMetadata("fldProgramType", 28),
+                /* 8 */ new FieldInvariantMetadata("fldProgramType", FP.UnknownId),
                 /* 9 */ new FieldInvariantMetadata("fldCloneable", true),
                 /* 10 */ new FieldInvariantMetadata("fldAuthor", "", 40),
-                /* 11 */ new FieldInvariantMetadata("fldLevelId", 28),
+                /* 11 */ new FieldInvariantMetadata("fldLevelId", FP.UnknownId),
                 /* 12 */ new FieldInvariantMetadata("fldUseStreams", false),
                 /* 13 */ new FieldInvariantMetadata("fldTag", "", 160)
             };
@@ -86,7 +86,7 @@ namespace FenlaNor.AMS.Metadata
         private static RecordForeignKey[] GetForeignKeys()
         {
             // One array is shared by the foreign keys that take allowable values.
-            int[] allowableValues = new int[] { 28 };
+            int[] allowableValues = new int[] { FP.UnknownId };
             // Each first argument is a position from GetFields, such as 8 for fldProgramType. The
             // list is not in field order, so check the numbers and not the order.
             return new RecordForeignKey[]

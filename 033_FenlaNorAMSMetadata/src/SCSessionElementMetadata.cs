@@ -228,7 +228,7 @@ namespace FenlaNor.AMS.Metadata
                     new RecordForeignKeyField(
                         4,
                         "fldPerson",
-                        new int[] { 28 }),
+                        new int[] { FP.UnknownId }),
                     "tblPerson"),
            };
         }

@@ -37,7 +37,7 @@ namespace FenlaNor.AMS.Metadata
                 // Field Definition - fldSessionId
                 new FieldInvariantMetadata(
                     "fldSessionId",
-                    28
+                    FP.UnknownId
                 ),
                 // Field Definition - fldName
                 new FieldInvariantMetadata(
@@ -48,17 +48,17 @@ namespace FenlaNor.AMS.Metadata
                 // Field Definition - fldWeekId
                 new FieldInvariantMetadata(
                     "fldWeekId",
-                    28
+                    FP.UnknownId
                 ),
                 // Field Definition - fldCreatedById
                 new FieldInvariantMetadata(
                     "fldCreatedById",
-                    28
+                    FP.UnknownId
                 ),
                 // Field Definition - fldUpdatedById
                 new FieldInvariantMetadata(
                     "fldUpdatedById",
-                    28
+                    FP.UnknownId
                 ),
                 // Field Definition - fldDateCreated
                 new FieldInvariantMetadata(
@@ -145,12 +145,12 @@ namespace FenlaNor.AMS.Metadata
                 // Field Definition - fldLevelId
                 new FieldInvariantMetadata(
                     "fldLevelId",
-                    28
+                    FP.UnknownId
                 ),
                 // Field Definition - fldPredictedRPE
                 new FieldInvariantMetadata(
                     "fldPredictedRPE",
-                    28
+                    FP.UnknownId
                 ),
                 // Field Definition - fldColumnSortOrder
                 new FieldInvariantMetadata(
@@ -161,12 +161,12 @@ namespace FenlaNor.AMS.Metadata
                 // Field Definition - fldProgramType
                 new FieldInvariantMetadata(
                     "fldProgramType",
-                    28
+                    FP.UnknownId
                 ),
                 // Field Definition - fldBatchId
                 new FieldInvariantMetadata(
                     "fldBatchId",
-                    28
+                    FP.UnknownId
                 ),
                 // Field Definition - fldStreamIndex
                 new FieldInvariantMetadata(
@@ -195,7 +195,7 @@ namespace FenlaNor.AMS.Metadata
 
         private static RecordForeignKey[] GetForeignKeys()
         {
-            int[] keyTypes = new int[] { 28 };
+            int[] keyTypes = new int[] { FP.UnknownId };
             return new RecordForeignKey[] {
                 new RecordForeignKey(
                     new RecordForeignKeyField(2, "fldWeekId", keyTypes),

@@ -150,16 +150,16 @@ namespace FenlaNor.AMS.Metadata {
         /// </summary>
         static FieldInvariantMetadata[] GetFields() {
             return new[] {
-                new FieldInvariantMetadata("fldId", 28), // int32
+                new FieldInvariantMetadata("fldId", FP.UnknownId), // int32
                 new FieldInvariantMetadata("fldName", "", 255), // string
-                new FieldInvariantMetadata("fldCreator", 28), // int32
-                new FieldInvariantMetadata("fldModifiedBy", 28), // int32
+                new FieldInvariantMetadata("fldCreator", FP.UnknownId), // int32
+                new FieldInvariantMetadata("fldModifiedBy", FP.UnknownId), // int32
                 new FieldInvariantMetadata("fldDateCreatedUTC", FP.UnknownDate), // DateTime UTC
                 new FieldInvariantMetadata("fldDateModifiedUtc", FP.UnknownDate), // DateTime UTC
                 new FieldInvariantMetadata("fldStartDate", FP.UnknownDate), // DateTime UTC
                 new FieldInvariantMetadata("fldCreatorTimeZoneDescription", "GMT", 12), // string
                 new FieldInvariantMetadata("fldEveryCount", 1), // int32
-                new FieldInvariantMetadata("fldEveryCountUnit", 28), // int32
+                new FieldInvariantMetadata("fldEveryCountUnit", FP.UnknownId), // int32
                 new FieldInvariantMetadata("fldDateNextScheduledUTC", FP.UnknownDate), // DateTime UTC
                 new FieldInvariantMetadata("fldUsePrimaryEmail", true), // bool
                 new FieldInvariantMetadata("fldUseSecondaryEmail", false), // bool
@@ -194,7 +194,7 @@ namespace FenlaNor.AMS.Metadata {
         /// </summary>
         static RecordForeignKey[] GetForeignKeys() {
             int[] parentPersonObject = new[] {
-                28, // int
+                FP.UnknownId, // int
             };
             return new[] {
                 new RecordForeignKey(

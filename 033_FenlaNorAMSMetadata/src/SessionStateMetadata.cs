@@ -54,7 +54,7 @@ namespace FenlaNor.AMS.Metadata
     
                 new FieldInvariantMetadata( 
                     "fldPersonId", 
-                    28
+                    FP.UnknownId
                 ),    
     
                 new FieldInvariantMetadata( 
@@ -64,7 +64,7 @@ namespace FenlaNor.AMS.Metadata
     
                 new FieldInvariantMetadata( 
                     "fldIdentityProviderId", 
-                    28
+                    FP.UnknownId
                 ),    
     
                 new FieldInvariantMetadata( 
@@ -136,7 +136,7 @@ namespace FenlaNor.AMS.Metadata
             
             fieldIndexes = new int[] 
             { 
-                28
+                FP.UnknownId
             };
             // Links PersonId to tblPerson through the fldPerson field named here.
             return new RecordForeignKey[]

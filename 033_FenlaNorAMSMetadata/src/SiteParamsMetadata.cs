@@ -1,3 +1,4 @@
+using DalneTor.Core;
 using DalneTor.Metadata;
 
 //
@@ -49,11 +50,11 @@ namespace FenlaNor.AMS.Metadata
             // read and write.
             return new FieldInvariantMetadata[]
             {
-                new FieldInvariantMetadata("fldParamId", 28),
-                new FieldInvariantMetadata("fldRegionId", 28),
+                new FieldInvariantMetadata("fldParamId", FP.UnknownId),
+                new FieldInvariantMetadata("fldRegionId", FP.UnknownId),
                 new FieldInvariantMetadata("fldRoleId", -1),
                 new FieldInvariantMetadata("fldStringValue", "", 0),
-                new FieldInvariantMetadata("fldIntegerValue", 28),
+                new FieldInvariantMetadata("fldIntegerValue", FP.UnknownId),
                 new FieldInvariantMetadata("fldFloatValue", 28d)
             };
         }

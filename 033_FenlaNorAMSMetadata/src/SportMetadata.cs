@@ -1,3 +1,4 @@
+using DalneTor.Core;
 using DalneTor.Metadata;
 using FenlaNor.AMS.Core;
 using System;
@@ -240,15 +241,15 @@ namespace FenlaNor.AMS.Metadata {
         destIndex++;
       }
       for (int srcIndex = 0; srcIndex < Sport.MaxSkillCount; srcIndex++) {
-        metadata[destIndex] = new FieldInvariantMetadata(SportMetadata.GetSkillCodeTypeFieldIndex(srcIndex).ToString(), 28);
+        metadata[destIndex] = new FieldInvariantMetadata(SportMetadata.GetSkillCodeTypeFieldIndex(srcIndex).ToString(), FP.UnknownId);
         destIndex++;
       }
       for (int srcIndex = 0; srcIndex < Sport.MaxSkillCount; srcIndex++) {
-        metadata[destIndex] = new FieldInvariantMetadata(SportMetadata.GetSkillControlTypeFieldIndex(srcIndex).ToString(), 28);
+        metadata[destIndex] = new FieldInvariantMetadata(SportMetadata.GetSkillControlTypeFieldIndex(srcIndex).ToString(), FP.UnknownId);
         destIndex++;
       }
       for (int srcIndex = 0; srcIndex < Sport.MaxSkillCount; srcIndex++) {
-        metadata[destIndex] = new FieldInvariantMetadata(SportMetadata.GetSkillValidationTypeFieldIndex(srcIndex).ToString(), 28);
+        metadata[destIndex] = new FieldInvariantMetadata(SportMetadata.GetSkillValidationTypeFieldIndex(srcIndex).ToString(), FP.UnknownId);
         destIndex++;
       }
       for (int srcIndex = 0; srcIndex < Sport.MaxSkillCount; srcIndex++) {
@@ -272,7 +273,7 @@ namespace FenlaNor.AMS.Metadata {
         destIndex++;
       }
       for (int srcIndex = 0; srcIndex < Sport.MaxSkillCount; srcIndex++) {
-        metadata[destIndex] = new FieldInvariantMetadata(SportMetadata.GetEntityTypeFieldIndex(srcIndex).ToString(), 28);
+        metadata[destIndex] = new FieldInvariantMetadata(SportMetadata.GetEntityTypeFieldIndex(srcIndex).ToString(), FP.UnknownId);
         destIndex++;
       }
 

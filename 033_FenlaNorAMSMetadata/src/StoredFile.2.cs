@@ -278,7 +278,7 @@ namespace FenlaNor.AMS.Metadata
     {
       // One referenced key field list is shared by all three foreign keys. Each key names its own
       // referenced column and table.
-      var referencedTableKeyFields = new[] { 28 };
+      var referencedTableKeyFields = new[] { FP.UnknownId };
       return new RecordForeignKey[]
       {
         new RecordForeignKey(

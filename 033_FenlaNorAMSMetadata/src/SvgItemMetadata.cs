@@ -67,7 +67,7 @@ namespace FenlaNor.AMS.Metadata
 		{
 			RecordForeignKey[] keys = 
 			{
-				new RecordForeignKey(new RecordForeignKeyField(2, "fldCodeType", new int[] { 28 }), "tblCodeType")
+				new RecordForeignKey(new RecordForeignKeyField(2, "fldCodeType", new int[] { FP.UnknownId }), "tblCodeType")
 			};
 			return keys;
 		}

@@ -49,23 +49,23 @@ namespace FenlaNor.AMS.Metadata
         private static FieldInvariantMetadata[] GetFields()
         {
             return new[] {
-                new FieldInvariantMetadata(@"fldTournament", 28), 
+                new FieldInvariantMetadata(@"fldTournament", FP.UnknownId), 
                 new FieldInvariantMetadata(@"fldName", "", 100), 
                 new FieldInvariantMetadata(@"fldDateStart", FP.UnknownDate), 
                 new FieldInvariantMetadata(@"fldDateEnd", FP.UnknownDate), 
                 new FieldInvariantMetadata(@"fldDateEntryStart", FP.UnknownDate), 
                 new FieldInvariantMetadata(@"fldDateEntryEnd", FP.UnknownDate), 
-                new FieldInvariantMetadata(@"fldTournamentType", 28), 
+                new FieldInvariantMetadata(@"fldTournamentType", FP.UnknownId), 
                 new FieldInvariantMetadata(@"fldDrawSize", 28), 
-                new FieldInvariantMetadata(@"fldSurface", 28), 
+                new FieldInvariantMetadata(@"fldSurface", FP.UnknownId), 
                 new FieldInvariantMetadata(@"fldPrizeMoney", 0), 
                 new FieldInvariantMetadata(@"fldContactName", "", 50), 
                 new FieldInvariantMetadata(@"fldContactEmail", "", 64), 
                 new FieldInvariantMetadata(@"fldContactTelephone", "", 20), 
                 new FieldInvariantMetadata(@"fldUrl", "", 150), 
-                new FieldInvariantMetadata(@"fldCreatedBy", 28), 
+                new FieldInvariantMetadata(@"fldCreatedBy", FP.UnknownId), 
                 new FieldInvariantMetadata(@"fldDateCreatedUTC", FP.UnknownDate), 
-                new FieldInvariantMetadata(@"fldModifiedBy", 28), 
+                new FieldInvariantMetadata(@"fldModifiedBy", FP.UnknownId), 
                 new FieldInvariantMetadata(@"fldDateModifiedUTC", FP.UnknownDate), 
                 new FieldInvariantMetadata(@"fldGenderFemales", true), 
                 new FieldInvariantMetadata(@"fldGenderMales", true), 
@@ -73,7 +73,7 @@ namespace FenlaNor.AMS.Metadata
                 new FieldInvariantMetadata(@"fldVenueAddress", "", 220), 
                 new FieldInvariantMetadata(@"fldVenueLocation", "", 50), 
                 new FieldInvariantMetadata(@"fldVenueState", "", 30), 
-                new FieldInvariantMetadata(@"fldExternalSource", 28), 
+                new FieldInvariantMetadata(@"fldExternalSource", FP.UnknownId), 
             };
         }
 
@@ -94,7 +94,7 @@ namespace FenlaNor.AMS.Metadata
         {
             // These values are passed with the person and code keys but not with the
             // tournament-type key.
-            var invariantValues = new[] { 28 };
+            var invariantValues = new[] { FP.UnknownId };
 
             return new[] {
                 new RecordForeignKey(new RecordForeignKeyField(14, @"fldPerson", invariantValues), @"tblPerson"), 

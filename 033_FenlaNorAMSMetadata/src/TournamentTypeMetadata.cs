@@ -44,14 +44,14 @@ namespace FenlaNor.AMS.Metadata
         private static FieldInvariantMetadata[] GetFields()
         {
             return new[] {
-                new FieldInvariantMetadata(@"fldTournamentTypeId", 28), 
+                new FieldInvariantMetadata(@"fldTournamentTypeId", FP.UnknownId), 
                 new FieldInvariantMetadata(@"fldName", "", 50), 
                 new FieldInvariantMetadata(@"fldWildcardCutoffDays", -1), 
                 new FieldInvariantMetadata(@"fldColor", 0), 
                 new FieldInvariantMetadata(@"fldForeColor", 0), 
                 new FieldInvariantMetadata(@"fldColor2", 0), 
                 new FieldInvariantMetadata(@"fldForeColor2", 0), 
-                new FieldInvariantMetadata(@"fldIconImage", 28), 
+                new FieldInvariantMetadata(@"fldIconImage", FP.UnknownId), 
                 new FieldInvariantMetadata(@"fldSortOrder", 0), 
             };
         }

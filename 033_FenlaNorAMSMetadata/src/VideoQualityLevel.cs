@@ -1,6 +1,7 @@
 using System;
 using System.Text;
 
+using DalneTor.Core;
 using DalneTor.Metadata;
 
 using System.Diagnostics.CodeAnalysis;
@@ -173,7 +174,7 @@ namespace FenlaNor.AMS.Metadata
             // the properties index fields by that enum.
             return new FieldInvariantMetadata[]
             {
-	            new FieldInvariantMetadata("fldVideoQualityLevelId", 28),
+	            new FieldInvariantMetadata("fldVideoQualityLevelId", FP.UnknownId),
 	            new FieldInvariantMetadata("fldName", "", 20),
 	            new FieldInvariantMetadata("fldVideoFileNameSuffix", "", 20),
 	            new FieldInvariantMetadata("fldSortOrder", 0),
