@@ -1195,7 +1195,7 @@ namespace FenlaNor.AMS.DBStructures
 			// in folder type and in whether an owner id is required.
 			sb.AppendNameEqualsValue(PersonFolderFieldIndex.fldFolderType, (int) FPFolderType.PersonPublic);
 			sb.Append(" AND ");
-			sb.AppendNameEqualsValue(PersonFolderFieldIndex.fldParentFolder, 28);
+			sb.AppendNameEqualsValue(PersonFolderFieldIndex.fldParentFolder, FP.UnknownId);
 			sb.Append(" AND ");
 			sb.AppendNameEqualsValue(PersonFolderFieldIndex.fldPersonOrGroupId, userId);
 
@@ -1216,7 +1216,7 @@ namespace FenlaNor.AMS.DBStructures
 			var sb = Orm.CreateSqlBuilder();
 			sb.AppendNameEqualsValue(PersonFolderFieldIndex.fldFolderType, (int) FPFolderType.Global);
 			sb.Append(" AND ");
-			sb.AppendNameEqualsValue(PersonFolderFieldIndex.fldParentFolder, 28);
+			sb.AppendNameEqualsValue(PersonFolderFieldIndex.fldParentFolder, FP.UnknownId);
 
 			SqlBuilder whereCondition = sb;
 			IEnumerable<PersonFolderFieldIndex> orderByFieldIndexes = null;
@@ -1233,7 +1233,7 @@ namespace FenlaNor.AMS.DBStructures
 			var sb = Orm.CreateSqlBuilder();
 			sb.AppendNameEqualsValue(PersonFolderFieldIndex.fldFolderType, (int) FPFolderType.PersonPrivate);
 			sb.Append(" AND ");
-			sb.AppendNameEqualsValue(PersonFolderFieldIndex.fldParentFolder, 28);
+			sb.AppendNameEqualsValue(PersonFolderFieldIndex.fldParentFolder, FP.UnknownId);
 			sb.Append(" AND ");
 			sb.AppendNameEqualsValue(PersonFolderFieldIndex.fldPersonOrGroupId, userId);
 
@@ -1676,7 +1676,7 @@ namespace FenlaNor.AMS.DBStructures
 			sb.Append("(");
 			sb.Append(" SELECT ").AppendName(LayoutFieldIndex.fldParentLayoutId);
 			sb.Append("   FROM ").AppendName("tblLayout");
-			sb.Append("  WHERE ").AppendNameNotEqualsValue(LayoutFieldIndex.fldParentLayoutId, 28);
+			sb.Append("  WHERE ").AppendNameNotEqualsValue(LayoutFieldIndex.fldParentLayoutId, FP.UnknownId);
 			sb.Append(")");
 			sb.Append(" AND ");
 			sb.AppendNameIn<LayoutType>(LayoutFieldIndex.fldLayoutType, layoutTypes);

@@ -1,4 +1,4 @@
-namespace FenlaNor.AMS.DBStructures { using System; using System.Collections.Generic; using System.Data; using System.Threading.Tasks; using DalneTor.Data; using DalneTor.Metadata; using DalneTor.Utilities; using FenlaNor.AMS.AMSData; using FenlaNor.AMS.Metadata; using FenlaNor.AMS.Core;
+namespace FenlaNor.AMS.DBStructures { using System; using System.Collections.Generic; using System.Data; using System.Threading.Tasks; using DalneTor.Core; using DalneTor.Data; using DalneTor.Metadata; using DalneTor.Utilities; using FenlaNor.AMS.AMSData; using FenlaNor.AMS.Metadata; using FenlaNor.AMS.Core;
     /// <summary>
     /// Layout lookups filtered by the site's visible sub-entity id list from SiteParametersContext.
     /// </summary>
@@ -134,7 +134,7 @@ namespace FenlaNor.AMS.DBStructures { using System; using System.Collections.Gen
             // prepends "ids AND" would let the PersonId = 28 branch escape the id filter.
             sqlBuilder.Append("(");
 
-            sqlBuilder.AppendNameEqualsValue(ConversationThreadFieldIndex.fldCreator, 28);
+            sqlBuilder.AppendNameEqualsValue(ConversationThreadFieldIndex.fldCreator, FP.UnknownId);
             sqlBuilder.Append(" OR ");
 
             sqlBuilder.AppendName(ConversationThreadFieldIndex.fldCreator);

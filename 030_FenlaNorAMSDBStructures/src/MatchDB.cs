@@ -92,7 +92,7 @@ namespace FenlaNor.AMS.DBStructures
             }
             // Ids of zero or less and the id 28 are treated as no filter for club, player,
             // official and person alike.
-            if (clubId > 0 && clubId != 28)
+            if (clubId > 0 && clubId != FP.UnknownId)
             {
                 // The home/visiting OR is parenthesised so it does not break the surrounding AND
                 // chain.
@@ -103,7 +103,7 @@ namespace FenlaNor.AMS.DBStructures
                 builder.Append(')');
                 conjunction = " AND ";
             }
-            if (playerId > 0 && playerId != 28)
+            if (playerId > 0 && playerId != FP.UnknownId)
             {
                 builder.Append(conjunction).AppendName(MatchFieldIndex.fldMatch)
                        .Append(" IN ");
@@ -131,8 +131,8 @@ namespace FenlaNor.AMS.DBStructures
                     .Append(">=").AppendValue(fromDate);
                 conjunction = " AND ";
             }
-            bool officiaIdIsValid = officialId > 0 && officialId != 28;
-            bool gaPersonIsValid = gaPersonId > 0 && gaPersonId != 28;
+            bool officiaIdIsValid = officialId > 0 && officialId != FP.UnknownId;
+            bool gaPersonIsValid = gaPersonId > 0 && gaPersonId != FP.UnknownId;
             // Official and person tests are ORed together in a single group: a match passes if any
             // official or person column equals the given id.
             if (officiaIdIsValid || gaPersonIsValid)

@@ -1,3 +1,4 @@
+using DalneTor.Core;
 using DalneTor.Data;
 using System.Collections.Generic;
 using System.Linq;
@@ -152,7 +153,7 @@ namespace FenlaNor.AMS.DBStructures
             {
                 // A single entry of 28 or -1 means no gender filter. A null list also skips the
                 // filter.
-                if(!(genders.Count == 1 && (genders[0] == 28 || genders[0] == -1)))
+                if(!(genders.Count == 1 && (genders[0] == FP.UnknownId || genders[0] == -1)))
                 {
                     builder.Append(andClause);
                     builder.AppendNameIn(PersonFieldIndex.fldGender, genders);

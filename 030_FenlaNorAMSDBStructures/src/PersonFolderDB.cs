@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 
+using DalneTor.Core;
 using DalneTor.Metadata;
 using FenlaNor.AMS.Core;
 using FenlaNor.AMS.Metadata;
@@ -184,7 +185,7 @@ namespace FenlaNor.AMS.DBStructures {
 
             // Every root lookup also requires ParentFolderId to equal the fixed value 28, whatever
             // the folder type and whether or not the owner filter was added.
-            sb.Append(" AND ").AppendNameEqualsValue(PersonFolderFieldIndex.fldParentFolder, 28);
+            sb.Append(" AND ").AppendNameEqualsValue(PersonFolderFieldIndex.fldParentFolder, FP.UnknownId);
 
             return sb.ToString();
         }

@@ -1,3 +1,4 @@
+using DalneTor.Core;
 using DalneTor.Data;
 using DalneTor.Metadata;
 using System.Collections.Generic;
@@ -142,7 +143,7 @@ namespace FenlaNor.AMS.DBStructures
 
             // This OR sits inside the outer parentheses, so the identity and person id filters
             // before them still apply to it.
-            sqlBuilder.Append(" OR ").AppendNameEqualsValue(PersonIdentityFieldIndex.fldPersonId, 28);
+            sqlBuilder.Append(" OR ").AppendNameEqualsValue(PersonIdentityFieldIndex.fldPersonId, FP.UnknownId);
 
             sqlBuilder.Append(")");
             return sqlBuilder.ToString();

@@ -1,5 +1,6 @@
 using FenlaNor.AMS.AMSData;
 using FenlaNor.AMS.Metadata;
+using DalneTor.Core;
 using DalneTor.Metadata;
 using System;
 using System.Collections.Generic;
@@ -107,12 +108,12 @@ namespace FenlaNor.AMS.DBStructures
             }
             // 28 is the value that switches the type filter off; any other value must match TypeId
             // exactly.
-            if (filterTypeId != 28)
+            if (filterTypeId != FP.UnknownId)
             {
                 sqlCondition.AppendAndNameEqualsValue(SCProgramFieldIndex.fldProgramType, filterTypeId);
             }
             // Like the type filter, 28 switches off the level filter.
-            if (filterLevelId != 28)
+            if (filterLevelId != FP.UnknownId)
             {
                 sqlCondition.AppendAndNameEqualsValue(SCProgramFieldIndex.fldLevelId, filterLevelId);
             }
