@@ -18,7 +18,7 @@ namespace FenlaNor.AMS.Layouts
         /// place of zero, and injury picks fall back to it for any part that is missing or
         /// unspecified.
         /// </summary>
-        private const int UnspecifiedEntityId = 28;
+        private const int UnspecifiedEntityId = FP.UnknownId;
 
         private readonly LayoutField[] _layoutFields;
         private readonly Consultation _consultation;

@@ -49,7 +49,7 @@ namespace FenlaNor.AMS.Layouts
          _personSession = personSession;
          _entitySessionFields = entitySessionFields;
          // A session counts as recurring when its BatchId is anything other than 28.
-         Recur = _personSession.BatchId != 28;
+         Recur = _personSession.BatchId != FP.UnknownId;
          ShowRecurrenceOptions = showRecurrenceOptions;
       }
       
@@ -117,13 +117,13 @@ namespace FenlaNor.AMS.Layouts
                      case FPValueType.Double: result = GetDoubleValue( fieldIndex ) != 0.0; break;
                      // The empty value for Int32 is 28 for controls that use entities and 0
                      // otherwise, matching GetInt32Value's default.
-                     case FPValueType.Int32: result = GetInt32Value( fieldIndex ) != ( LayoutField.ControlTypeUsesEntities( layoutField.ControlType ) ? 28 : 0 ); break;
+                     case FPValueType.Int32: result = GetInt32Value( fieldIndex ) != ( LayoutField.ControlTypeUsesEntities( layoutField.ControlType ) ? FP.UnknownId : 0 ); break;
                      case FPValueType.String: result = !string.IsNullOrEmpty( GetStringValue( fieldIndex ) ); break;
                      case FPValueType.Unknown: result = !string.IsNullOrEmpty( GetStringValue( fieldIndex ) ); break;
                   }
                } break;
             case FPControlType.EntitySessionMedicalEventDateTimeComboBox: result = GetDateTimeValue( fieldIndex ) != FP.UnknownDate; break;
-            case FPControlType.EntitySessionMedicalEventPopupTextBox: result = GetInt32Value( fieldIndex ) != 28; break;
+            case FPControlType.EntitySessionMedicalEventPopupTextBox: result = GetInt32Value( fieldIndex ) != FP.UnknownId; break;
             // Controls not listed here always count as present.
             default: result = true; break;
          }
@@ -246,7 +246,7 @@ namespace FenlaNor.AMS.Layouts
       {
          var layoutField = _layoutFields[fieldIndex];
          // Same empty value as in GetFieldIsPresent: 28 for entity controls, 0 otherwise.
-         return GetValue( LayoutField.ControlTypeUsesEntities( layoutField.ControlType ) ? 28 : 0,
+         return GetValue( LayoutField.ControlTypeUsesEntities( layoutField.ControlType ) ? FP.UnknownId : 0,
                     layoutField, _personSession, _batch, _entitySessionFields[fieldIndex],
                      ( r, i ) => r.GetInt32( i ),
                      ( x ) => x.IntegerValue,

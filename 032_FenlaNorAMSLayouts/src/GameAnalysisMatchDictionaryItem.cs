@@ -42,15 +42,15 @@ namespace FenlaNor.AMS.Layouts
       /// replacement officials.
       /// </summary>
       public GameAnalysisMatchDictionaryItem()
-         : this( 28, string.Empty, FP.UnknownDate, FP.UnknownDate,
-                   28, 28, 28, 28,
-                   28, 28, 28,
-                   new int[] { 28, 28 }, new int[] { 28, 28 },
-                   new int[][] { new int[] { 28 }, new int[] { 28 } },
-                   new int[] { 28, 28, 28, 28, 28, 28 },
-                   new int[] { 28, 28 },
-                   new int[] { 28, 28 },
-                   28, 28, 28 )
+         : this( FP.UnknownId, string.Empty, FP.UnknownDate, FP.UnknownDate,
+                   FP.UnknownId, FP.UnknownId, FP.UnknownId, FP.UnknownId,
+                   FP.UnknownId, FP.UnknownId, FP.UnknownId,
+                   new int[] { FP.UnknownId, FP.UnknownId }, new int[] { FP.UnknownId, FP.UnknownId },
+                   new int[][] { new int[] { FP.UnknownId }, new int[] { FP.UnknownId } },
+                   new int[] { FP.UnknownId, FP.UnknownId, FP.UnknownId, FP.UnknownId, FP.UnknownId, FP.UnknownId },
+                   new int[] { FP.UnknownId, FP.UnknownId },
+                   new int[] { FP.UnknownId, FP.UnknownId },
+                   FP.UnknownId, FP.UnknownId, FP.UnknownId )
       {
       }
 

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Xml;
+using DalneTor.Core;
 
 namespace FenlaNor.AMS.Layouts
 {
@@ -551,7 +552,7 @@ namespace FenlaNor.AMS.Layouts
             HoverFillExpressionString = String.Empty;
             GoToExpressionString = String.Empty;
             FontFamily = String.Empty;
-            Value = 28;
+            Value = FP.UnknownId;
             SelectedFillExpressionString = String.Empty;
             Visible = true;
             MatrixA = 1.0;
@@ -663,7 +664,7 @@ namespace FenlaNor.AMS.Layouts
             HoverFillExpressionString = String.Empty;
             GoToExpressionString = String.Empty;
             FontFamily = String.Empty;
-            Value = 28;
+            Value = FP.UnknownId;
             SelectedFillExpressionString = String.Empty;
             Visible = true;
             MatrixA = 1.0;
@@ -1221,7 +1222,7 @@ namespace FenlaNor.AMS.Layouts
 
             // 28 is the constructor default for Value, so it is left out here and restored on
             // read.
-            if (Value != 28)
+            if (Value != FP.UnknownId)
             {
                 writer.WriteAttributeString(_attributeValue, Value.ToString(formatProvider));
             }
