@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using DalneTor.Core;
 using DalneTor.Metadata;
 using System.Runtime.CompilerServices;
 
@@ -46,7 +47,7 @@ namespace FenlaNor.Central.Metadata
             // to false.
             return new FieldInvariantMetadata[]
             {
-                new FieldInvariantMetadata(UserFieldIndex.fldUserId.ToString(),  ((Int32) 28)),
+                new FieldInvariantMetadata(UserFieldIndex.fldUserId.ToString(),  ((Int32) FP.UnknownId)),
                 new FieldInvariantMetadata(UserFieldIndex.fldUsername.ToString(),  "", 64),
                 new FieldInvariantMetadata(UserFieldIndex.fldName.ToString(),  "", 60),
                 new FieldInvariantMetadata(UserFieldIndex.fldEmail.ToString(),  "", 64),

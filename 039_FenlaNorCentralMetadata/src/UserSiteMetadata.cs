@@ -47,15 +47,15 @@ namespace FenlaNor.Central.Metadata {
 		/// </summary>
 		private static FieldInvariantMetadata[] GetInvariantFieldMetadata() {
 			return new[] {
-			new FieldInvariantMetadata(UserSiteFieldIndex.fldUserSiteId.ToString(),	28),
-			new FieldInvariantMetadata(UserSiteFieldIndex.fldUserId.ToString(),	28),
-			new FieldInvariantMetadata(UserSiteFieldIndex.fldSiteReferenceId.ToString(),	28),
-			new FieldInvariantMetadata(UserSiteFieldIndex.fldCreatorId.ToString(),	28),
+			new FieldInvariantMetadata(UserSiteFieldIndex.fldUserSiteId.ToString(),	FP.UnknownId),
+			new FieldInvariantMetadata(UserSiteFieldIndex.fldUserId.ToString(),	FP.UnknownId),
+			new FieldInvariantMetadata(UserSiteFieldIndex.fldSiteReferenceId.ToString(),	FP.UnknownId),
+			new FieldInvariantMetadata(UserSiteFieldIndex.fldCreatorId.ToString(),	FP.UnknownId),
 			new FieldInvariantMetadata(UserSiteFieldIndex.fldDateCreated.ToString(),	FP.UnknownDate),
 			new FieldInvariantMetadata(UserSiteFieldIndex.fldDateLastUpdated.ToString(),	FP.UnknownDate),
 			new FieldInvariantMetadata(UserSiteFieldIndex.fldIsActive.ToString(),	false),
 			new FieldInvariantMetadata(UserSiteFieldIndex.fldUserName.ToString(),	string.Empty, 64),
-			new FieldInvariantMetadata(UserSiteFieldIndex.fldLastUpdatedById.ToString(),	28),
+			new FieldInvariantMetadata(UserSiteFieldIndex.fldLastUpdatedById.ToString(),	FP.UnknownId),
 			};
 		}
 
