@@ -23,7 +23,7 @@ using ScrolledEventArgs = AMSApp.Helpers.ScrolledEventArgs;
 
 namespace AMS.Tests
 {
-    /// <summary>Rules of the app's non-visual helpers (issue 14) and of its converters and behaviours (issue 15).</summary>
+    /// <summary>Rules of the app's non-visual helpers and of its converters and behaviours.</summary>
     [Collection("App")]
     public sealed class AppRulesTests : IDisposable
     {

@@ -16,7 +16,7 @@ using MenuItem = FenlaNor.AMS.AMSData.MenuItem;
 namespace AMS.Tests
 {
     /// <summary>
-    /// The calendar, schedule items and S&amp;C sessions used through their pages (issue 33): the calendar page's days and
+    /// The calendar, schedule items and S&amp;C sessions used through their pages: the calendar page's days and
     /// rows, its long presses, the session page's exercise rows and the editor (the user, rights and store of
     /// ScheduleAndMedicalTests).
     /// </summary>
@@ -64,7 +64,7 @@ namespace AMS.Tests
             return System.Threading.Tasks.Task.FromResult((text, tap));
         });
 
-        // Issue 33: the calendar page shows the day with its date and the item with its time and title; two like sessions
+        // The calendar page shows the day with its date and the item with its time and title; two like sessions
         // of one slot are one grouped item, counted among the week's sessions; a tap on the row opens both together.
         [Fact]
         public void CalendarPageShowsTheDaysItemsAndOpensOne()
@@ -84,7 +84,7 @@ namespace AMS.Tests
             Assert.Equal(2, _app.Current<SCPersonSessionDetailViewModel>().SessionPerPerson.Count);
         }
 
-        // Issue 33: a held session offers Copy; a held day then offers Paste, and the copy is stored on that day with its
+        // A held session offers Copy; a held day then offers Paste, and the copy is stored on that day with its
         // exercise, both queued for upload; the held copy offers Delete.
         [Fact]
         public void HeldItemIsCopiedPastedOnAHeldDayAndDeleted()
@@ -123,8 +123,8 @@ namespace AMS.Tests
             Assert.Equal(new[] { Strings.Copy, Strings.Cancel }, _app.Answer(Strings.Cancel).Buttons);
         }
 
-        // Issue 33: a schedule item opened from the calendar and saved unchanged keeps its times; a duration longer than its
-        // range is refused with the rules' message. Issue 43: its header shows a start date picked at once, a time changed
+        // A schedule item opened from the calendar and saved unchanged keeps its times; a duration longer than its
+        // range is refused with the rules' message. Its header shows a start date picked at once, a time changed
         // once saved.
         [Fact]
         public void ScheduleItemSavedFromItsPageKeepsItsTimes()
@@ -190,7 +190,7 @@ namespace AMS.Tests
             Assert.Contains(DateTime.Today.ToString("dd MMM yyyy"), System.Text.RegularExpressions.Regex.Match(_app.Show(), "-- (.+?) --").Value);
         }
 
-        // Issue 33: on a new session's page, a moved start moves the end and keeps the duration; an exercise added is listed
+        // On a new session's page, a moved start moves the end and keeps the duration; an exercise added is listed
         // and opens from its row; the description edited and cancelled in the editor stays as it was.
         [Fact]
         public void SessionPageKeepsTheDurationListsItsExercisesAndCancelsTheEditor()

@@ -121,7 +121,7 @@ namespace AMS.Tests
             Assert.StartsWith("0.4 Lindqvist, A to Marsh, E - 0 - Out: b.Lindqvist, A", Assert.Single(ViewerRows()));
         }
 
-        // Issue 50: Bowler styles lists the styles; Orthodox Spin, Striker hands Right and Bowler hands Left ticked: Marsh's
+        // Bowler styles lists the styles; Orthodox Spin, Striker hands Right and Bowler hands Left ticked: Marsh's
         // deliveries to Ava, the right-handed batter (three).
         [Fact]
         public void BowlerStyleAndHandsListTheirDeliveries()

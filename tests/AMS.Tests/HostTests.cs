@@ -12,7 +12,7 @@ using MenuItem = FenlaNor.AMS.AMSData.MenuItem;
 
 namespace AMS.Tests
 {
-    /// <summary>The host's start (issue 23) and the app against the server stand-in and its seed (issue 24).</summary>
+    /// <summary>The host's start and the app against the server stand-in and its seed.</summary>
     [Collection("App")]
     public sealed class HostTests
     {

@@ -42,8 +42,8 @@ namespace AMS.Tests
             return _app.Current<ConsultationDefaultViewModel>();
         }
 
-        // Issue 39: a consultation's follow-up (Add on its page) joins the injury of the consultation followed: a follow-up of
-        // it, with no new injury, shown with it when opened. Issue 43: once saved, the page returned to shows it, 2 of 2.
+        // A consultation's follow-up (Add on its page) joins the injury of the consultation followed: a follow-up of
+        // it, with no new injury, shown with it when opened. Once saved, the page returned to shows it, 2 of 2.
         [Fact]
         public void FollowUpOfAConsultationJoinsItsInjury()
         {
@@ -64,7 +64,7 @@ namespace AMS.Tests
             Assert.Equal(2, _app.Current<ConsultationDefaultViewModel>().ConsultationsByMedicalEventModel.Count);
         }
 
-        // Issue 39: the consultation's Notes, a Memo field, show on its view page.
+        // The consultation's Notes, a Memo field, show on its view page.
         [Fact]
         public void ConsultationsMemoShowsOnItsViewPage()
         {
@@ -107,7 +107,7 @@ namespace AMS.Tests
             }
         }
 
-        // Issue 68: the category tapped after the body area lists only that category's codes.
+        // The category tapped after the body area lists only that category's codes.
         [Fact]
         public void CategoryTappedListsOnlyItsCodes()
         {

@@ -64,7 +64,7 @@ namespace AMS.Tests
 
         // Notifications: the thread tapped in the list (its tap hands the command no row) opens, is marked read on the
         // server and stops showing busy once synced; a reply is sent; in edit mode a tap selects a message: the coach's
-        // earlier one and the reply, which Delete deletes on the server. Back, the same thread opens again (issue 43).
+        // earlier one and the reply, which Delete deletes on the server. Back, the same thread opens again.
         [Fact]
         public void NotificationThreadOpensTakesReplyAndDeletesIt()
         {
@@ -103,7 +103,7 @@ namespace AMS.Tests
         string NotificationsInMenu() => _app.Screen.Render(_app.Host.App).Split('\n').Single(x => x.Contains("] Notifications")).Split("] ")[1].Trim();
 
         // Notifications: the app notifications' thread is titled by its sender alone (its key's person -1 is no one); once
-        // it is read, the main menu's unread count, already on the screen, goes down without a new start (issue 50).
+        // it is read, the main menu's unread count, already on the screen, goes down without a new start.
         [Fact]
         public void ReadAppNotificationNamesItsSenderAndLowersTheMenuCount()
         {
@@ -208,7 +208,7 @@ namespace AMS.Tests
         }
 
         // Select events, a goal's clip playing: the viewer's time slider picked to 1000 s (the host's pick drags it, as a
-        // finger does) seeks the video there, and play goes on from it past the clip's mark-out (issue 56).
+        // finger does) seeks the video there, and play goes on from it past the clip's mark-out.
         [Fact]
         public void ViewerTimeSliderDraggedSeeksTheVideoThere()
         {
@@ -351,7 +351,7 @@ namespace AMS.Tests
         }
 
         // Video, Exercises: Back squat's "Video 1" gives the page's player the stored video's source and plays it; "Images"
-        // pauses it, and the thumbnails show as the carousel's images, not as their model's class name (issue 62).
+        // pauses it, and the thumbnails show as the carousel's images, not as their model's class name.
         [Fact]
         public void ExerciseVideoPlaysInThePagesPlayerAndImagesPauseIt()
         {

@@ -14,7 +14,7 @@ using MenuItem = FenlaNor.AMS.AMSData.MenuItem;
 namespace AMS.Tests
 {
     /// <summary>
-    /// The calendar, S&amp;C sessions and exercises (issue 19) and the medical dashboard (issue 20), used as a signed-in
+    /// The calendar, S&amp;C sessions and exercises and the medical dashboard, used as a signed-in
     /// user does: from the app's menu, through the pages' view models, on a local store the test makes.
     /// </summary>
     [Collection("App")]
@@ -108,7 +108,7 @@ namespace AMS.Tests
                 return find(dal).ToArray();
         }
 
-        // Issue 19: a session made on a day of the calendar, opened again from it and renamed, then deleted from it.
+        // A session made on a day of the calendar, opened again from it and renamed, then deleted from it.
         [Fact]
         public void SessionMadeChangedAndDeletedInTheCalendarIsStoredAndQueued()
         {
@@ -143,7 +143,7 @@ namespace AMS.Tests
             _app.WaitFor(() => All(d => SCPersonSessionOrm.FindAll(d.Orm)).Length == 0 && DeletionQueued(SCPersonSessionMetadata.TableName));
         }
 
-        // Issue 70: a weekly session made on a Wednesday to recur on Mondays and end after two is two sessions, the
+        // A weekly session made on a Wednesday to recur on Mondays and end after two is two sessions, the
         // first week's Monday (before the start) left out.
         [Fact]
         public void WeeklySessionOnADayBeforeItsStartMakesTheSessionsAskedFor()
@@ -165,7 +165,7 @@ namespace AMS.Tests
                 All(d => SCPersonSessionOrm.FindAll(d.Orm)).Select(x => x.DateSession).OrderBy(x => x));
         }
 
-        // Issue 19: a stored session's exercise, its reps changed, then removed; each time the session is saved.
+        // A stored session's exercise, its reps changed, then removed; each time the session is saved.
         [Fact]
         public void ExerciseChangedAndRemovedInASessionIsStoredAndQueued()
         {
@@ -197,7 +197,7 @@ namespace AMS.Tests
                 && DeletionQueued(SCEntitySessionExerciseMetadata.TableName));
         }
 
-        // Issue 59: a tempo given to a stored exercise on its edit page shows on its view page as soon as Done closes the edit page.
+        // A tempo given to a stored exercise on its edit page shows on its view page as soon as Done closes the edit page.
         [Fact]
         public void ExerciseTempoEditedShowsOnItsViewPageAfterDone()
         {
@@ -205,7 +205,7 @@ namespace AMS.Tests
             Assert.Contains("4-0-1", _app.Show());
         }
 
-        // Issue 62: an exercise edited twice from its view page reaches the session page with the second edit on the view page's Done.
+        // An exercise edited twice from its view page reaches the session page with the second edit on the view page's Done.
         [Fact]
         public void ExerciseEditedTwiceReachesTheSessionOnTheViewPagesDone()
         {
@@ -217,7 +217,7 @@ namespace AMS.Tests
             Assert.Contains("4-0-1 Tempo", _app.Show());
         }
 
-        // Issue 65: an exercise deleted on the edit page that its view page's Edit opened leaves the session page in front, without it.
+        // An exercise deleted on the edit page that its view page's Edit opened leaves the session page in front, without it.
         [Fact]
         public void ExerciseDeletedOnItsEditPageShowsTheSessionWithoutIt()
         {
@@ -261,7 +261,7 @@ namespace AMS.Tests
                 new SCEntitySessionExerciseField { EntitySessionExerciseId = 600, EntitySessionId = 500, ExerciseFieldId = SCExerciseFieldType.Reps1, IntegerValue = 5 });
         }
 
-        // Issue 19: a session with an exercise copied and pasted onto another day and time of the calendar.
+        // A session with an exercise copied and pasted onto another day and time of the calendar.
         [Fact]
         public void SessionPastedOnAnotherDayIsACopyWithItsExercises()
         {
@@ -276,7 +276,7 @@ namespace AMS.Tests
             Assert.Equal(("Squat", 5), (exercise.Name, All(d => d.GetSCEntitySessionExerciseFieldsByPersonSessionId(copy.PersonSessionId)).Single().IntegerValue));
         }
 
-        // Issue 19, the rules: without the right to edit one's calendar no session is made; a session with no type is refused
+        // The rules: without the right to edit one's calendar no session is made; a session with no type is refused
         // with the S&C rules' message and nothing is stored.
         [Fact]
         public void SessionNeedsTheRightToEditAndATypeBeforeItIsStored()
@@ -295,7 +295,7 @@ namespace AMS.Tests
             Assert.Empty(All(d => SCPersonSessionOrm.FindAll(d.Orm)));
         }
 
-        // Issue 19: a new exercise of the exercise library (Videos menu): without a name the app's own message, with one
+        // A new exercise of the exercise library (Videos menu): without a name the app's own message, with one
         // it is stored and queued.
         [Fact]
         public void ExerciseAddedToTheLibraryNeedsANameAndIsStoredAndQueued()
@@ -315,7 +315,7 @@ namespace AMS.Tests
             Assert.Equal(("Squat", 7), (saved.Title, saved.Creator));
         }
 
-        // Issue 20: from the Medical menu a person is picked; their dashboard shows their consultations and each medical
+        // From the Medical menu a person is picked; their dashboard shows their consultations and each medical
         // layout featured on the profile, with its records.
         [Fact]
         public void MedicalMenuShowsThePickedPersonsConsultationsAndFeaturedLayouts()
@@ -335,7 +335,7 @@ namespace AMS.Tests
             Assert.Equal(("Allergies", 1, 2), (layout.Title, layout.Items.Count, dashboard.Tabs.Count));
         }
 
-        // Issue 20: a consultation opened from the person's list, changed in its layout and saved.
+        // A consultation opened from the person's list, changed in its layout and saved.
         [Fact]
         public void ConsultationChangedInItsLayoutIsStoredAndQueued()
         {
@@ -352,7 +352,7 @@ namespace AMS.Tests
             Assert.Equal(7, saved.UpdatedBy);
         }
 
-        // Issue 20: a consultation added from the person's list through its layout's wizard, with the injury its fields fill.
+        // A consultation added from the person's list through its layout's wizard, with the injury its fields fill.
         [Fact]
         public void ConsultationAddedFromTheListIsStoredAndQueued()
         {

@@ -161,7 +161,7 @@ namespace AMS.Tests
             Assert.Equal(3, _app.SignInAs("ben", "Renewed-789").UserContext.User);
         }
 
-        // Issue 50: Users → Ava → Profile shows her person row's mobile phone; edited and saved, it reaches the server's row, and
+        // Users → Ava → Profile shows her person row's mobile phone; edited and saved, it reaches the server's row, and
         // the upload of her row leaves her password as it was: she still signs in with it.
         [Fact]
         public void ProfileEditReachesServerAndKeepsThePassword()
@@ -201,7 +201,7 @@ namespace AMS.Tests
             }
         }
 
-        // Issue 48: the people chosen on the calendar's People sheet go up with the changed preferences, so the calendar opens on
+        // The people chosen on the calendar's People sheet go up with the changed preferences, so the calendar opens on
         // them after a sync, whose download replaces the device's preferences with the server's.
         [Fact]
         public void CalendarsPeopleChosenStayAfterASync()
@@ -258,7 +258,7 @@ namespace AMS.Tests
             Assert.Equal(new[] { "Muscle strain", "Hamstring strain" }, listed);
         }
 
-        // Issue 48: on an opened consultation's Edit page, a table on a phone, the Injury button opens the body chart, and the
+        // On an opened consultation's Edit page, a table on a phone, the Injury button opens the body chart, and the
         // code chosen there is saved on the server.
         [Fact]
         public void OpenedConsultationsInjuryButtonOpensTheChartAndItsCodeIsSaved()
@@ -280,7 +280,7 @@ namespace AMS.Tests
             _app.WaitFor(() => Convert.ToInt64(OnServer("SELECT fldConsultation, fldInjuryCode FROM tblConsultation WHERE fldConsultation = 2")[2]) == 2);
         }
 
-        // Issue 43: a new session for three calendars, saved with Save All, is stored once for each on the server, and its page goes
+        // A new session for three calendars, saved with Save All, is stored once for each on the server, and its page goes
         // back to the calendar, which lists it, so nothing is left to save it again.
         [Fact]
         public void NewSessionsSaveAllStoresEachOnceAndGoesBackToTheCalendar()
@@ -296,7 +296,7 @@ namespace AMS.Tests
             _app.WaitFor(() => calendar.SelectedCalendar.Items.OfType<GroupedCalendarItem>().Any(x => x.Items.Count == 3 && x.Title == "Saved once"));
         }
 
-        // Issue 48: a session opened from the calendar and deleted from its page is gone from the server, and its page goes back
+        // A session opened from the calendar and deleted from its page is gone from the server, and its page goes back
         // to the calendar.
         [Fact]
         public void SessionDeletedFromItsPageGoesBackToTheCalendar()
@@ -317,7 +317,7 @@ namespace AMS.Tests
             Assert.Empty(OnServer("SELECT fldPersonSessionId, fldName FROM tblSCPersonSession WHERE fldName = 'Deleted'"));
         }
 
-        // Issue 50: a seeded session opened from the calendar reads its predicted RPE among the seed's RPE codes.
+        // A seeded session opened from the calendar reads its predicted RPE among the seed's RPE codes.
         [Fact]
         public void SeededSessionShowsItsPredictedRpe()
         {
@@ -385,7 +385,7 @@ namespace AMS.Tests
             _app.WaitFor(() => OnServer("SELECT fldPersonId, fldPredictedRPE FROM tblSCPersonSession WHERE fldName = 'Upper body power'").SequenceEqual(new Dictionary<long, object> { [2] = 6L }));
         }
 
-        // Issue 53: a pasted copy (so in a batch) renamed and saved, then given Ben through Add/Remove, keeps its new title on the
+        // A pasted copy (so in a batch) renamed and saved, then given Ben through Add/Remove, keeps its new title on the
         // page, and Save All writes it on Ava's and Ben's rows.
         [Fact]
         public void BatchedSessionKeepsItsSavedTitleAfterAddRemove()
@@ -415,8 +415,8 @@ namespace AMS.Tests
             _app.WaitFor(() => OnServer(renamed).Count == 2);
         }
 
-        // Issue 43: a paste of a session in no batch makes a batch, which the server gives its own id: two sessions' pastes, each
-        // uploaded before the next, make two batches; the held session pasted again after its upload joins its batch. Issue 48: a
+        // A paste of a session in no batch makes a batch, which the server gives its own id: two sessions' pastes, each
+        // uploaded before the next, make two batches; the held session pasted again after its upload joins its batch. A
         // session opens only with those of its batch on its start, so its Save All leaves the copies on other days as they were.
         [Fact]
         public void EachPasteMakesABatchWithTheServersId()

@@ -17,7 +17,7 @@ using MenuItem = FenlaNor.AMS.AMSData.MenuItem;
 namespace AMS.Tests
 {
     /// <summary>
-    /// Game analysis video (issue 21) and settings, sign-out and reports (issue 22), used as a signed-in user does:
+    /// Game analysis video and settings, sign-out and reports, used as a signed-in user does:
     /// from the app's menu, through the pages' view models, on a local store the test makes.
     /// </summary>
     [Collection("App")]
@@ -135,7 +135,7 @@ namespace AMS.Tests
             Assert.Equal(2, _app.Current<GameAnalysisVideoViewerViewModel>().Playlist.PlaylistRows.Count);
         }
 
-        // Issue 68: one team ticked, then all teams switched on, lists every team's players again; with the source level
+        // One team ticked, then all teams switched on, lists every team's players again; with the source level
         // unticked, Apply still opens the playlist of all the match's events.
         [Fact]
         public void AllTeamsListsEveryPlayerAndApplyNeedsNoSourceLevel()
