@@ -64,7 +64,7 @@ namespace AMSApp.Renderers
             // Handlers are attached to the new model only; earlier models keep their subscriptions
             // to this control.
             model.ValueSelected += InjuryCodeViewModel_ValueSelected;
-            model.PageState2Changed += InjuryCodeViewModel_PageState2Changed;
+            model.InjuryPageStateChanged += InjuryCodeViewModel_InjuryPageStateChanged;
             // Stored before the push so the state handler can reach the page's stack layouts as
             // soon as events fire.
             InjuryCodePage = page;
@@ -78,7 +78,7 @@ namespace AMSApp.Renderers
             var page = new InjuryCodePage(model);
             model.NavigationManager = new NavigationManager(page);
             model.ValueSelected += InjuryCodeViewModel_ValueSelected;
-            model.PageState2Changed += InjuryCodeViewModel_PageState2Changed;
+            model.InjuryPageStateChanged += InjuryCodeViewModel_InjuryPageStateChanged;
             InjuryCodePage = page;
             Model = model;
             await FPNavigationFactory.Get(AppHelper.FPCurrent.GetCurrentPage().Navigation).PushModalFormSheetAsync(page);
@@ -94,7 +94,7 @@ namespace AMSApp.Renderers
             model.NavigationManager = new NavigationManager(page);
 
             model.ValueSelected += InjuryCodeViewModel_ValueSelected;
-            model.PageState2Changed += InjuryCodeViewModel_PageState2Changed;
+            model.InjuryPageStateChanged += InjuryCodeViewModel_InjuryPageStateChanged;
             InjuryCodePage = page;
             Model = model;
             await FPNavigationFactory.Get(AppHelper.FPCurrent.GetCurrentPage().Navigation).PushModalFormSheetAsync(page);
@@ -104,9 +104,9 @@ namespace AMSApp.Renderers
         /// Initial state lays both stacks out side by side across two grid columns; the selection
         /// states stack them vertically in one column. Any other state leaves the layout as it was.
         /// </summary>
-        private void InjuryCodeViewModel_PageState2Changed(object sender, PropertyChangedEventArgs e)
+        private void InjuryCodeViewModel_InjuryPageStateChanged(object sender, PropertyChangedEventArgs e)
         {
-            if (Model.InjuryPageState == PageState2.Initial)
+            if (Model.InjuryPageState == InjuryCodePageState.Initial)
             {
                 InjuryCodePage.ControlsStackLayout.Orientation = StackOrientation.Horizontal;
                 Grid.SetColumnSpan(InjuryCodePage.ControlsStackLayout, 2);
@@ -114,7 +114,7 @@ namespace AMSApp.Renderers
                 InjuryCodePage.MedicalControlStackLayout.HorizontalOptions = LayoutOptions.Center;
                 Grid.SetColumnSpan(InjuryCodePage.MedicalControlStackLayout, 2);
             }
-            else if (Model.InjuryPageState == PageState2.SelectCategory || Model.InjuryPageState == PageState2.SelectMedicalArea)
+            else if (Model.InjuryPageState == InjuryCodePageState.SelectCategory || Model.InjuryPageState == InjuryCodePageState.SelectMedicalArea)
             {
                 InjuryCodePage.ControlsStackLayout.Orientation = StackOrientation.Vertical;
                 Grid.SetColumnSpan(InjuryCodePage.ControlsStackLayout, 1);

@@ -69,11 +69,11 @@ namespace AMSApp.ViewModels
         /// InjuryPageState is raised only through this event, not through PropertyChanged, so
         /// anything that follows the page state must subscribe here.
         /// </summary>
-        public event PropertyChangedEventHandler PageState2Changed;
-        private void OnPageState2Changed([System.Runtime.CompilerServices.CallerMemberName] string propertyName = null)
+        public event PropertyChangedEventHandler InjuryPageStateChanged;
+        private void OnInjuryPageStateChanged([System.Runtime.CompilerServices.CallerMemberName] string propertyName = null)
         {
             
-            PropertyChangedEventHandler handler = PageState2Changed;
+            PropertyChangedEventHandler handler = InjuryPageStateChanged;
             if (handler != null)
             {
               
@@ -254,8 +254,8 @@ namespace AMSApp.ViewModels
             }
         }
 
-        PageState2 _pageState;
-        public PageState2 InjuryPageState
+        InjuryCodePageState _pageState;
+        public InjuryCodePageState InjuryPageState
         {
             get
             {
@@ -264,7 +264,7 @@ namespace AMSApp.ViewModels
             set
             {
                 _pageState = value;
-                OnPageState2Changed("InjuryPageState");
+                OnInjuryPageStateChanged("InjuryPageState");
             }
         }
 
@@ -293,8 +293,8 @@ namespace AMSApp.ViewModels
 
             // In the Loading state LoadHeadings reads none of the lookup arrays, so this can run
             // before they are assigned.
-            LoadHeadings(PageState2.Loading, false);
-            GotoState(PageState2.Loading, false);
+            LoadHeadings(InjuryCodePageState.Loading, false);
+            GotoState(InjuryCodePageState.Loading, false);
             IsLoading = true;
          
             LoadInitialData(injuryCodes, bodyRegions, injuryCategories);
@@ -342,8 +342,8 @@ namespace AMSApp.ViewModels
                     _selectedCategory2 = _injuryCodes[index].Category2;
                     _selectedInjuryCode = _injuryCodes[index].InjuryCodeId;
 
-                    LoadHeadings(PageState2.SelectInjuryCode, false);
-                    GotoState(PageState2.SelectInjuryCode, false);
+                    LoadHeadings(InjuryCodePageState.SelectInjuryCode, false);
+                    GotoState(InjuryCodePageState.SelectInjuryCode, false);
 
                     // Selecting the matching item means OK is accepted without another tap.
                     for (int index2 = 0; index2 < InjuryCodeItems.Count; index2++)
@@ -425,8 +425,8 @@ namespace AMSApp.ViewModels
                 {
                     ClearFrontBodyManSelectedElements.Execute(null);
                     ClearBackBodyManSelectedElements.Execute(null);
-                    GotoState(PageState2.SelectMedicalArea,false);
-                    LoadHeadings(PageState2.SelectMedicalArea,false);
+                    GotoState(InjuryCodePageState.SelectMedicalArea,false);
+                    LoadHeadings(InjuryCodePageState.SelectMedicalArea,false);
                    });
                 return _medicalBoxClicked;
             }
@@ -469,7 +469,7 @@ namespace AMSApp.ViewModels
             if (SelectedInjuryCodeItem != null)
             {
                 _selectedInjuryCode = SelectedInjuryCodeItem.Value;
-                LoadHeadings(PageState2.CompletedSelection, false);
+                LoadHeadings(InjuryCodePageState.CompletedSelection, false);
             }
         }
 
@@ -485,8 +485,8 @@ namespace AMSApp.ViewModels
             int[] foundCategories = new int[] { };
             LoadInjuryListBox(ref foundCategories);
          
-            GotoState(PageState2.SelectInjuryCode, false);
-            LoadHeadings(PageState2.SelectInjuryCode, false);
+            GotoState(InjuryCodePageState.SelectInjuryCode, false);
+            LoadHeadings(InjuryCodePageState.SelectInjuryCode, false);
         }
 
         private ICommand _medicalSelectedCommand;
@@ -535,8 +535,8 @@ namespace AMSApp.ViewModels
             _selectedLaterality = 4;
             // Passing true shows the injury-code list in place of the category list, and the
             // heading then reads "Unspecified".
-            GotoState(PageState2.SelectCategory, true);
-            LoadHeadings(PageState2.SelectCategory, true);
+            GotoState(InjuryCodePageState.SelectCategory, true);
+            LoadHeadings(InjuryCodePageState.SelectCategory, true);
         }
 
         private void LoadMedicalListBox()
@@ -554,20 +554,20 @@ namespace AMSApp.ViewModels
 
         private void LoadInitialState()
         {
-            LoadHeadings(PageState2.Initial, false);
-            GotoState(PageState2.Initial, false);
+            LoadHeadings(InjuryCodePageState.Initial, false);
+            GotoState(InjuryCodePageState.Initial, false);
         }
         /// <summary>
         /// GotoState hides the sub-category heading, so when the default heading is requested this
         /// must run after GotoState for IsSubCategoryVisible to stay true.
         /// </summary>
-        void LoadHeadings(PageState2 pageState, bool setDefaultMedicalHeading2)
+        void LoadHeadings(InjuryCodePageState pageState, bool setDefaultMedicalHeading2)
         {
             switch (pageState)
             {
-                case PageState2.SelectCategory:
-                case PageState2.SelectInjuryCode:
-                case PageState2.CompletedSelection:
+                case InjuryCodePageState.SelectCategory:
+                case InjuryCodePageState.SelectInjuryCode:
+                case InjuryCodePageState.CompletedSelection:
                     for (int i = 0; i < _bodyRegions.Length; i++)
                     {
                         // If no region matches, BodyAreaText keeps its previous value.
@@ -590,8 +590,8 @@ namespace AMSApp.ViewModels
             {
                 switch (pageState)
                 {
-                    case PageState2.SelectInjuryCode:
-                    case PageState2.CompletedSelection:
+                    case InjuryCodePageState.SelectInjuryCode:
+                    case InjuryCodePageState.CompletedSelection:
                         for (int i = 0; i < _injuryCategories.Length; i++)
                         {
                             // As in the category list, code 28 is shown as "Unspecified".
@@ -610,7 +610,7 @@ namespace AMSApp.ViewModels
             }
             switch (pageState)
             {
-                case PageState2.CompletedSelection:
+                case InjuryCodePageState.CompletedSelection:
                     for (int index = 0; index < _injuryCodes.Count; index++)
                     {
                         if (_injuryCodes[index].InjuryCodeId == _selectedInjuryCode)
@@ -626,7 +626,7 @@ namespace AMSApp.ViewModels
         /// Every visibility flag is cleared first, so each state shows only what its case sets. An
         /// unknown state throws.
         /// </summary>
-        private void GotoState(PageState2 state, bool skipToInjuryCodeIfMedical)
+        private void GotoState(InjuryCodePageState state, bool skipToInjuryCodeIfMedical)
         {
             IsBodyAreaVisible = false;
             IsSubCategoryVisible = false;
@@ -637,7 +637,7 @@ namespace AMSApp.ViewModels
 
             switch (state)
             {
-                case PageState2.SelectCategory:
+                case InjuryCodePageState.SelectCategory:
                     IsBodyAreaVisible = true;
                     IsCategoryVisible = true;
                     // The medical-list path goes straight to the injury codes and hides the
@@ -648,16 +648,16 @@ namespace AMSApp.ViewModels
                         IsCategoryVisible = false;
                     }
                     break;
-                case PageState2.SelectMedicalArea:
+                case InjuryCodePageState.SelectMedicalArea:
                     IsMedicalVisible = true;
                     break;
-                case PageState2.SelectInjuryCode:
+                case InjuryCodePageState.SelectInjuryCode:
                     IsBodyAreaVisible = true;
                     IsSubCategoryVisible = true;
                     IsInjuryCodeVisible = true;
                     break;
-                case PageState2.Loading:
-                case PageState2.Initial:
+                case InjuryCodePageState.Loading:
+                case InjuryCodePageState.Initial:
                     break;
                 default:
                     throw new InvalidOperationException("Unexpected state=" + state);
@@ -762,7 +762,7 @@ namespace AMSApp.ViewModels
         private void OnSelectMedical()
         {
             SelectedValue = null;
-            GotoState(PageState2.SelectMedicalArea,false);
+            GotoState(InjuryCodePageState.SelectMedicalArea,false);
         }
 
         /// <summary>
@@ -774,8 +774,8 @@ namespace AMSApp.ViewModels
             _selectedCategory2 = -1;
             SelectedValue = null;
           
-            LoadHeadings(PageState2.Initial, false);
-            GotoState(PageState2.Initial, false);
+            LoadHeadings(InjuryCodePageState.Initial, false);
+            GotoState(InjuryCodePageState.Initial, false);
         }
 
         private void OnCategorySelected(CodeId_InjuryLaterality laterality, BodyArea bodyArea)
@@ -804,8 +804,8 @@ namespace AMSApp.ViewModels
             // The laterality is stored only after the lists are rebuilt, and OK reports it.
             _selectedLaterality = (int)laterality;
 
-            GotoState(PageState2.SelectCategory, false);
-            LoadHeadings(PageState2.SelectCategory, false);
+            GotoState(InjuryCodePageState.SelectCategory, false);
+            LoadHeadings(InjuryCodePageState.SelectCategory, false);
         }
 
         private ICommand _hoverBodyPart;

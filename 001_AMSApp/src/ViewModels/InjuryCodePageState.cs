@@ -3,7 +3,7 @@ namespace AMSApp.ViewModels
     /// <summary>
     /// Loading is 1, Initial 2, up to CompletedSelection 6; no member is 0.
     /// </summary>
-    public enum PageState2
+    public enum InjuryCodePageState
     {
         Loading = 1,
         Initial,
