@@ -22,11 +22,11 @@ namespace DevExpress.XamarinForms.Scheduler {
         /// values reported while nothing is set.
         /// </summary>
         static DayViewHeaderItemStyle() {
-            TodayDayNumberBackgroundColorProperty = BindingUtils.Instance.CreateBindableProperty<DayViewHeaderItemStyle, Color>((Expression<Func<DayViewHeaderItemStyle, Color>>)(o => o.TodayDayNumberBackgroundColor), (object)DXColor.Default, BindingMode.OneWay, null, null, null, null, null);
-            CustomizerProperty = BindingUtils.Instance.CreateBindableProperty<DayViewHeaderItemStyle, IDayViewHeaderItemCustomizer>((Expression<Func<DayViewHeaderItemStyle, IDayViewHeaderItemCustomizer>>)(o => o.Customizer), null, BindingMode.OneWay, null, null, null, null, null);
-            TextSpacingProperty = BindingUtils.Instance.CreateBindableProperty<DayViewHeaderItemStyle, double>((Expression<Func<DayViewHeaderItemStyle, double>>)(o => o.TextSpacing), (object)0.0, BindingMode.OneWay, null, null, null, null, null);
-            DayNumberTextStyleProperty = BindingUtils.Instance.CreateBindableProperty<DayViewHeaderItemStyle, TextStyle>((Expression<Func<DayViewHeaderItemStyle, TextStyle>>)(o => o.DayNumberTextStyle), null, BindingMode.OneWay, null, null, null, null, null);
-            TodayDayNumberTextStyleProperty = BindingUtils.Instance.CreateBindableProperty<DayViewHeaderItemStyle, TextStyle>((Expression<Func<DayViewHeaderItemStyle, TextStyle>>)(o => o.TodayDayNumberTextStyle), null, BindingMode.OneWay, null, null, null, null, null);
+            TodayDayNumberBackgroundColorProperty = BindingUtils.Instance.CreateBindableProperty<DayViewHeaderItemStyle, Color>(o => o.TodayDayNumberBackgroundColor, DXColor.Default, BindingMode.OneWay, null, null, null, null, null);
+            CustomizerProperty = BindingUtils.Instance.CreateBindableProperty<DayViewHeaderItemStyle, IDayViewHeaderItemCustomizer>(o => o.Customizer, null, BindingMode.OneWay, null, null, null, null, null);
+            TextSpacingProperty = BindingUtils.Instance.CreateBindableProperty<DayViewHeaderItemStyle, double>(o => o.TextSpacing, 0.0, BindingMode.OneWay, null, null, null, null, null);
+            DayNumberTextStyleProperty = BindingUtils.Instance.CreateBindableProperty<DayViewHeaderItemStyle, TextStyle>(o => o.DayNumberTextStyle, null, BindingMode.OneWay, null, null, null, null, null);
+            TodayDayNumberTextStyleProperty = BindingUtils.Instance.CreateBindableProperty<DayViewHeaderItemStyle, TextStyle>(o => o.TodayDayNumberTextStyle, null, BindingMode.OneWay, null, null, null, null, null);
         }
         public DayViewHeaderItemStyle() {
         }

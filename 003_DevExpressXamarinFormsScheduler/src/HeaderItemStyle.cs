@@ -17,14 +17,14 @@ namespace DevExpress.XamarinForms.Scheduler {
         public static readonly BindableProperty WeekDayTextStyleProperty;
         public static readonly BindableProperty TodayWeekDayTextStyleProperty;
         static HeaderItemStyle() {
-            BackgroundColorProperty = BindingUtils.Instance.CreateBindableProperty<HeaderItemStyle, Color>((Expression<Func<HeaderItemStyle, Color>>)(o => o.BackgroundColor), (object)DXColor.Default, BindingMode.OneWay, null, null, null, null, null);
-            BorderColorProperty = BindingUtils.Instance.CreateBindableProperty<HeaderItemStyle, Color>((Expression<Func<HeaderItemStyle, Color>>)(o => o.BorderColor), (object)DXColor.Default, BindingMode.OneWay, null, null, null, null, null);
+            BackgroundColorProperty = BindingUtils.Instance.CreateBindableProperty<HeaderItemStyle, Color>(o => o.BackgroundColor, DXColor.Default, BindingMode.OneWay, null, null, null, null, null);
+            BorderColorProperty = BindingUtils.Instance.CreateBindableProperty<HeaderItemStyle, Color>(o => o.BorderColor, DXColor.Default, BindingMode.OneWay, null, null, null, null, null);
             // default(Thickness) is 0 on all four sides, so with no value set there is no border
             // and no padding.
-            BorderThicknessProperty = BindingUtils.Instance.CreateBindableProperty<HeaderItemStyle, Thickness>((Expression<Func<HeaderItemStyle, Thickness>>)(o => o.BorderThickness), default(Thickness), BindingMode.OneWay, null, null, null, null, null);
-            ContentPaddingProperty = BindingUtils.Instance.CreateBindableProperty<HeaderItemStyle, Thickness>((Expression<Func<HeaderItemStyle, Thickness>>)(o => o.ContentPadding), default(Thickness), BindingMode.OneWay, null, null, null, null, null);
-            WeekDayTextStyleProperty = BindingUtils.Instance.CreateBindableProperty<HeaderItemStyle, TextStyle>((Expression<Func<HeaderItemStyle, TextStyle>>)(o => o.WeekDayTextStyle), null, BindingMode.OneWay, null, null, null, null, null);
-            TodayWeekDayTextStyleProperty = BindingUtils.Instance.CreateBindableProperty<HeaderItemStyle, TextStyle>((Expression<Func<HeaderItemStyle, TextStyle>>)(o => o.TodayWeekDayTextStyle), null, BindingMode.OneWay, null, null, null, null, null);
+            BorderThicknessProperty = BindingUtils.Instance.CreateBindableProperty<HeaderItemStyle, Thickness>(o => o.BorderThickness, default(Thickness), BindingMode.OneWay, null, null, null, null, null);
+            ContentPaddingProperty = BindingUtils.Instance.CreateBindableProperty<HeaderItemStyle, Thickness>(o => o.ContentPadding, default(Thickness), BindingMode.OneWay, null, null, null, null, null);
+            WeekDayTextStyleProperty = BindingUtils.Instance.CreateBindableProperty<HeaderItemStyle, TextStyle>(o => o.WeekDayTextStyle, null, BindingMode.OneWay, null, null, null, null, null);
+            TodayWeekDayTextStyleProperty = BindingUtils.Instance.CreateBindableProperty<HeaderItemStyle, TextStyle>(o => o.TodayWeekDayTextStyle, null, BindingMode.OneWay, null, null, null, null, null);
         }
         protected HeaderItemStyle() {
         }

@@ -10,7 +10,7 @@ namespace DevExpress.XamarinForms.Scheduler {
     public class MonthViewHeaderItemStyle : HeaderItemStyle {
         public static readonly BindableProperty CustomizerProperty;
         static MonthViewHeaderItemStyle() {
-            CustomizerProperty = BindingUtils.Instance.CreateBindableProperty<MonthViewHeaderItemStyle, IMonthViewHeaderItemCustomizer>(o => o.Customizer, (IMonthViewHeaderItemCustomizer)null);
+            CustomizerProperty = BindingUtils.Instance.CreateBindableProperty<MonthViewHeaderItemStyle, IMonthViewHeaderItemCustomizer>(o => o.Customizer, null);
         }
         public MonthViewHeaderItemStyle() {
         }

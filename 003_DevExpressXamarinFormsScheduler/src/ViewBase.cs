@@ -259,9 +259,9 @@ namespace DevExpress.XamarinForms.Scheduler {
         /// </summary>
         protected void OnStyleChanged(ItemStyle oldValue, ItemStyle newValue) {
             if (oldValue != null)
-                ((BindableObject)oldValue).PropertyChanged -= OnStylePropertyChanged;
+                oldValue.PropertyChanged -= OnStylePropertyChanged;
             if (newValue != null)
-                ((BindableObject)newValue).PropertyChanged += OnStylePropertyChanged;
+                newValue.PropertyChanged += OnStylePropertyChanged;
             UpdateStyles();
         }
         protected virtual void OnDataStorageChangedCore(SchedulerDataStorage oldValue, SchedulerDataStorage newValue) {

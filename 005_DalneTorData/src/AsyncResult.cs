@@ -139,7 +139,7 @@ namespace DalneTor.Data
 
             // Passing null for exception means no error occured. 
             // This is the common case - the public API has the error parameter so it's clear what's happening
-            base.SetAsCompleted((Exception)null, completedSynchronously);
+            base.SetAsCompleted(null, completedSynchronously);
         }
 
         // Allow async caller to get result

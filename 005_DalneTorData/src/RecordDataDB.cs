@@ -961,12 +961,12 @@ namespace DalneTor.Data
 
         public static bool Update(RecordData data, DBDatabase db)
         {
-            return Update(data, db as DBDatabase, null, null, null);
+            return Update(data, db, null, null, null);
         }
 
         public static Task<bool> UpdateAsync(RecordData data, DBDatabase db)
         {
-            return UpdateAsync(data, db as DBDatabase, null, null, null);
+            return UpdateAsync(data, db, null, null, null);
         }
 
         public static bool Update(RecordData data, DBDatabase db, IEnumerable<int> metadataFieldIndexes)

@@ -207,19 +207,19 @@ public static PointF GetCellDefaultOriginMillimetres()
 			// axes so millimetres stay square. With the default 3530 by 2600 mm grid and a 700 by
 			// 520 area, the width gives 693 / 3530 = 0.1963 and the height gives 514.8 / 2600 =
 			// 0.1980, so 0.1963 points per millimetre is used.
-			float scale = Math.Min(sizeWidth * 0.99f / (float)_totalWidthMillimetres / 1f, sizeHeight * 0.99f / (float)_totalHeightMillimetres);
+			float scale = Math.Min(sizeWidth * 0.99f / _totalWidthMillimetres / 1f, sizeHeight * 0.99f / _totalHeightMillimetres);
 			_relativeMillimetreX = 1f * scale;
 			_relativeMillimetreY = scale;
 			PointF cellDefaultOriginMillimetres = GetCellDefaultOriginMillimetres();
 			// Screen Y of the far end of the pitch: 195 mm above the bottom of the grid, measured
 			// down from the top.
-			_depthOfPitch = Convert.ToSingle((double)top + (double)_relativeMillimetreY * (double)(_totalHeightMillimetres - 195));
+			_depthOfPitch = Convert.ToSingle((double)top + _relativeMillimetreY * (double)(_totalHeightMillimetres - 195));
 			// The origin X is the default origin (1765 mm, half the default width) scaled from the
 			// left edge, so it is at the centre only when the grid keeps its default total width.
 			_originX = left + _relativeMillimetreX * cellDefaultOriginMillimetres.X;
 			// When the beehive is not drawn at the stumps, the origin is moved 70 mm further down
 			// the screen.
-			_originY = top + _relativeMillimetreY * (cellDefaultOriginMillimetres.Y + (float)((beehiveLocationId == BeehiveLocationId.AtStumps) ? 0 : 70));
+			_originY = top + _relativeMillimetreY * (cellDefaultOriginMillimetres.Y + ((beehiveLocationId == BeehiveLocationId.AtStumps) ? 0 : 70));
 			// At the stumps the beehive grid, the balls and their positions are all shrunk to 65%
 			// of the background scale. Everything that converts between millimetres and screen
 			// points multiplies by this ratio, so it has to be applied on both sides of any
@@ -271,8 +271,8 @@ public static PointF GetCellDefaultOriginMillimetres()
 			_backgroundRowDefaultTops[0] = top;
 			// At the stumps the beehive grid starts 820 mm lower than the background, which,
 			// together with the 65% ratio, places the smaller grid over the stumps.
-			_beehiveRowTops[0] = top + _relativeMillimetreY * (float)((beehiveLocationId == BeehiveLocationId.AtStumps) ? 820 : 0);
-			_beehiveRowDefaultTops[0] = top + _relativeMillimetreY * (float)((beehiveLocationId == BeehiveLocationId.AtStumps) ? 820 : 0);
+			_beehiveRowTops[0] = top + _relativeMillimetreY * ((beehiveLocationId == BeehiveLocationId.AtStumps) ? 820 : 0);
+			_beehiveRowDefaultTops[0] = top + _relativeMillimetreY * ((beehiveLocationId == BeehiveLocationId.AtStumps) ? 820 : 0);
 			for (int row = 1; row < 7; row = checked(row + 1))
 			{
 				_backgroundRowDefaultTops[row] = _backgroundRowDefaultTops[checked(row - 1)] + _backgroundRowDefaultHeights[checked(row - 1)];
@@ -287,7 +287,7 @@ public static PointF GetCellDefaultOriginMillimetres()
 	/// Ratio of the grid's total width to its total height in millimetres, for example 3530 / 2600
 	/// = 1.36 for the default grid. Callers can use it to size the drawing area.
 	/// </summary>
-	public float DrawnWidthToHeightRatio => 1f * (float)_totalWidthMillimetres / (float)_totalHeightMillimetres;
+	public float DrawnWidthToHeightRatio => 1f * _totalWidthMillimetres / _totalHeightMillimetres;
 
 	/// <summary>
 	/// The order matters: the white fill and the pitch come first, highlighted zones are painted
@@ -414,7 +414,7 @@ public static PointF GetCellDefaultOriginMillimetres()
 		{
 			// The striker image height is a fixed fraction of the striker height, 1800 mm * 0.9444
 			// = 1700 mm by default. The width is a constant in millimetres.
-			double strikerImageHeight = (double)_strikerHeightMillimetres * 0.9444444444444444;
+			double strikerImageHeight = _strikerHeightMillimetres * 0.9444444444444444;
 			double strikerImageWidth = 794.3925233644859;
 			canvas.DrawRectangle(callerContext, backgroundColLefts[0], backgroundRowTops[0], backgroundColLefts[backgroundColLefts.Length - 1] + backgroundColWidths[backgroundColLefts.Length - 1], backgroundRowTops[backgroundRowTops.Length - 1] + backgroundRowHeights[backgroundRowTops.Length - 1], -1, 1, DrawCanvasDashStyle.Solid, isFilled: true, -1, null);
 			if (_strikerAtTop)
@@ -427,10 +427,10 @@ public static PointF GetCellDefaultOriginMillimetres()
 				float creaseLineWidth = Convert.ToSingle((double)(backgroundColLefts[backgroundColLefts.Length - 2] - backgroundColLefts[2]) * 0.55);
 				double[] xs = new double[4]
 				{
-					(double)backgroundColLefts[5] - (double)pitchEndWidth / 2.0,
+					backgroundColLefts[5] - (double)pitchEndWidth / 2.0,
 					backgroundColLefts[0],
-					(double)(backgroundColLefts[backgroundColLefts.Length - 1] + backgroundColWidths[backgroundColLefts.Length - 1]),
-					(double)backgroundColLefts[5] + (double)pitchEndWidth / 2.0
+					backgroundColLefts[backgroundColLefts.Length - 1] + backgroundColWidths[backgroundColLefts.Length - 1],
+					backgroundColLefts[5] + (double)pitchEndWidth / 2.0
 				};
 				double[] ys = new double[4]
 				{
@@ -447,10 +447,10 @@ public static PointF GetCellDefaultOriginMillimetres()
 				float creaseSlant = 90f * _relativeMillimetreX * 0.65f;
 				xs = new double[4]
 				{
-					(double)backgroundColLefts[5] - (double)creaseLength / 2.0 + (double)creaseSlant,
-					(double)backgroundColLefts[5] + (double)creaseLength / 2.0 - (double)creaseSlant,
-					(double)backgroundColLefts[5] + (double)creaseLength / 2.0 + (double)creaseSlant,
-					(double)backgroundColLefts[5] - (double)creaseLength / 2.0 - (double)creaseSlant
+					backgroundColLefts[5] - (double)creaseLength / 2.0 + (double)creaseSlant,
+					backgroundColLefts[5] + (double)creaseLength / 2.0 - (double)creaseSlant,
+					backgroundColLefts[5] + (double)creaseLength / 2.0 + (double)creaseSlant,
+					backgroundColLefts[5] - (double)creaseLength / 2.0 - (double)creaseSlant
 				};
 				ys = new double[4]
 				{
@@ -466,11 +466,11 @@ public static PointF GetCellDefaultOriginMillimetres()
 				// The return creases are offset from the origin by 305 mm plus or minus half the
 				// 50 mm crease width, and then pulled in by 0.7 at the top and 0.65 at the bottom
 				// so they lean with the perspective.
-				double returnCreaseTopX = (double)_originX - 0.7 * ((double)(305f * _relativeMillimetreX) - (double)(50f * _relativeMillimetreX / 2f));
-				double returnCreaseBottomX = (double)_originX - 0.65 * ((double)(305f * _relativeMillimetreX) - (double)(50f * _relativeMillimetreX / 2f));
+				double returnCreaseTopX = _originX - 0.7 * ((double)(305f * _relativeMillimetreX) - (double)(50f * _relativeMillimetreX / 2f));
+				double returnCreaseBottomX = _originX - 0.65 * ((double)(305f * _relativeMillimetreX) - (double)(50f * _relativeMillimetreX / 2f));
 				canvas.DrawLine(callerContext, returnCreaseTopX, (double)creaseY - returnCreaseHeight, returnCreaseBottomX, creaseY, -1, 4, DrawCanvasDashStyle.Solid);
-				returnCreaseTopX = (double)_originX + 0.7 * ((double)(305f * _relativeMillimetreX) + (double)(50f * _relativeMillimetreX / 2f));
-				returnCreaseBottomX = (double)_originX + 0.65 * ((double)(305f * _relativeMillimetreX) + (double)(50f * _relativeMillimetreX / 2f));
+				returnCreaseTopX = _originX + 0.7 * ((double)(305f * _relativeMillimetreX) + (double)(50f * _relativeMillimetreX / 2f));
+				returnCreaseBottomX = _originX + 0.65 * ((double)(305f * _relativeMillimetreX) + (double)(50f * _relativeMillimetreX / 2f));
 				canvas.DrawLine(callerContext, returnCreaseTopX, (double)creaseY - returnCreaseHeight, returnCreaseBottomX, creaseY, -1, 4, DrawCanvasDashStyle.Solid);
 				float nearCreaseThickness = 50f * _relativeMillimetreY / 4f;
 				xs = new double[4]
@@ -488,16 +488,16 @@ public static PointF GetCellDefaultOriginMillimetres()
 					(double)(backgroundRowTops[backgroundRowTops.Length - 2] + backgroundRowHeights[backgroundRowTops.Length - 2]) + (double)nearCreaseThickness / 2.0
 				};
 				canvas.DrawPolygon(callerContext, xs, ys, -1, 0, DrawCanvasDashStyle.Solid, isFilled: true, -1);
-				canvas.DrawLine(callerContext, (double)backgroundColLefts[5] - (double)pitchEndWidth / 2.0, _depthOfPitch, (double)backgroundColLefts[5] + (double)pitchEndWidth / 2.0, _depthOfPitch, -16777216, 1, DrawCanvasDashStyle.Solid);
-				canvas.DrawLine(callerContext, (double)backgroundColLefts[5] - (double)pitchEndWidth / 2.0, _depthOfPitch, backgroundColLefts[0], backgroundRowTops[backgroundRowTops.Length - 1] + backgroundRowHeights[backgroundRowTops.Length - 1], -16777216, 1, DrawCanvasDashStyle.Solid);
-				canvas.DrawLine(callerContext, (double)backgroundColLefts[5] + (double)pitchEndWidth / 2.0, _depthOfPitch, backgroundColLefts[backgroundColLefts.Length - 1] + backgroundColWidths[backgroundColLefts.Length - 1], backgroundRowTops[backgroundRowTops.Length - 1] + backgroundRowHeights[backgroundRowTops.Length - 1], -16777216, 1, DrawCanvasDashStyle.Solid);
-				double stumpWidth = 36.66 * (double)_relativeMillimetreX * 0.64999997615814209;
+				canvas.DrawLine(callerContext, backgroundColLefts[5] - (double)pitchEndWidth / 2.0, _depthOfPitch, backgroundColLefts[5] + (double)pitchEndWidth / 2.0, _depthOfPitch, -16777216, 1, DrawCanvasDashStyle.Solid);
+				canvas.DrawLine(callerContext, backgroundColLefts[5] - (double)pitchEndWidth / 2.0, _depthOfPitch, backgroundColLefts[0], backgroundRowTops[backgroundRowTops.Length - 1] + backgroundRowHeights[backgroundRowTops.Length - 1], -16777216, 1, DrawCanvasDashStyle.Solid);
+				canvas.DrawLine(callerContext, backgroundColLefts[5] + (double)pitchEndWidth / 2.0, _depthOfPitch, backgroundColLefts[backgroundColLefts.Length - 1] + backgroundColWidths[backgroundColLefts.Length - 1], backgroundRowTops[backgroundRowTops.Length - 1] + backgroundRowHeights[backgroundRowTops.Length - 1], -16777216, 1, DrawCanvasDashStyle.Solid);
+				double stumpWidth = 36.66 * _relativeMillimetreX * 0.64999997615814209;
 				double stumpGap = 60f * _relativeMillimetreX * 0.65f;
 				double bailHeight = 20f * _relativeMillimetreY * 0.65f;
 				// The three stumps are centred on the origin: the first stump's left edge is 1.5
 				// stump widths plus one gap to the left.
-				double stumpX = Convert.ToSingle((double)_originX - 1.5 * stumpWidth - (double)stumpGap);
-				float stumpHeight = Convert.ToSingle(710.0 * (double)_relativeMillimetreY * 0.64999997615814209);
+				double stumpX = Convert.ToSingle(_originX - 1.5 * stumpWidth - (double)stumpGap);
+				float stumpHeight = Convert.ToSingle(710.0 * _relativeMillimetreY * 0.64999997615814209);
 				float stumpTop = creaseY - stumpHeight;
 				for (int i = 1; i <= 3; i++)
 				{
@@ -506,11 +506,11 @@ public static PointF GetCellDefaultOriginMillimetres()
 					{
 						// Dotted guides run from the outer stumps down to 115 mm either side of
 						// the origin at the bottom of the grid.
-						canvas.DrawLine(callerContext, stumpX, stumpTop + stumpHeight, (double)_originX - 115.0 * (double)_relativeMillimetreX, backgroundRowTops[backgroundRowTops.Length - 1] + backgroundRowHeights[backgroundRowTops.Length - 1], -8355712, 1, DrawCanvasDashStyle.Dot);
+						canvas.DrawLine(callerContext, stumpX, stumpTop + stumpHeight, _originX - 115.0 * _relativeMillimetreX, backgroundRowTops[backgroundRowTops.Length - 1] + backgroundRowHeights[backgroundRowTops.Length - 1], -8355712, 1, DrawCanvasDashStyle.Dot);
 					}
 					if (i == 3)
 					{
-						canvas.DrawLine(callerContext, stumpX + stumpWidth, stumpTop + stumpHeight, (double)_originX + 115.0 * (double)_relativeMillimetreX, backgroundRowTops[backgroundRowTops.Length - 1] + backgroundRowHeights[backgroundRowTops.Length - 1], -8355712, 1, DrawCanvasDashStyle.Dot);
+						canvas.DrawLine(callerContext, stumpX + stumpWidth, stumpTop + stumpHeight, _originX + 115.0 * _relativeMillimetreX, backgroundRowTops[backgroundRowTops.Length - 1] + backgroundRowHeights[backgroundRowTops.Length - 1], -8355712, 1, DrawCanvasDashStyle.Dot);
 					}
 					stumpX += stumpWidth;
 					// Bails are only drawn in the two gaps between stumps, never after the third
@@ -527,12 +527,12 @@ public static PointF GetCellDefaultOriginMillimetres()
 				{
 					if (_isLeftHand)
 					{
-						canvas.DrawImage(callerContext, (float)((double)_originX + 220f * (double)_relativeMillimetreX), (double)_originY - strikerImageHeight * (double)_relativeMillimetreY, (double)_originX - (strikerImageWidth - 220.0) * (double)_relativeMillimetreX, (float)((double)_originY + 70f * (double)_relativeMillimetreY), _strikerImageLocation);
+						canvas.DrawImage(callerContext, (float)(_originX + 220f * (double)_relativeMillimetreX), _originY - strikerImageHeight * _relativeMillimetreY, _originX - (strikerImageWidth - 220.0) * _relativeMillimetreX, (float)(_originY + 70f * (double)_relativeMillimetreY), _strikerImageLocation);
 						// This return skips the near-view drawing below, so the two views never
 						// overlap.
 						return;
 					}
-					canvas.DrawImage(callerContext, (float)((double)_originX - 220f * (double)_relativeMillimetreX), (double)_originY - strikerImageHeight * (double)_relativeMillimetreY, (double)_originX + (strikerImageWidth - 220.0) * (double)_relativeMillimetreX, (float)((double)_originY + 70f * (double)_relativeMillimetreY), _strikerImageLocation);
+					canvas.DrawImage(callerContext, (float)(_originX - 220f * (double)_relativeMillimetreX), _originY - strikerImageHeight * _relativeMillimetreY, _originX + (strikerImageWidth - 220.0) * _relativeMillimetreX, (float)(_originY + 70f * (double)_relativeMillimetreY), _strikerImageLocation);
 				}
 				return;
 			}
@@ -543,10 +543,10 @@ public static PointF GetCellDefaultOriginMillimetres()
 			float pitchTopWidth = Convert.ToSingle((double)(backgroundColLefts[backgroundColLefts.Length - 1] - backgroundColLefts[1]) * 0.55);
 			double[] pitchXs = new double[4]
 			{
-				(double)backgroundColLefts[5] - (double)pitchTopWidth / 2.0,
+				backgroundColLefts[5] - (double)pitchTopWidth / 2.0,
 				backgroundColLefts[0],
-				(double)(backgroundColLefts[backgroundColLefts.Length - 1] + backgroundColWidths[backgroundColLefts.Length - 1]),
-				(double)backgroundColLefts[5] + (double)pitchTopWidth / 2.0
+				backgroundColLefts[backgroundColLefts.Length - 1] + backgroundColWidths[backgroundColLefts.Length - 1],
+				backgroundColLefts[5] + (double)pitchTopWidth / 2.0
 			};
 			double[] pitchYs = new double[4]
 			{
@@ -556,26 +556,26 @@ public static PointF GetCellDefaultOriginMillimetres()
 				pitchTopY
 			};
 			canvas.DrawPolygon(callerContext, pitchXs, pitchYs, -992584, 1, DrawCanvasDashStyle.Solid, isFilled: true, -992584);
-			canvas.DrawLine(callerContext, (double)backgroundColLefts[5] - (double)wideCreaseLength / 2.0, backgroundRowTops[backgroundRowTops.Length - 1] + backgroundRowHeights[backgroundRowTops.Length - 1], (double)backgroundColLefts[5] + (double)wideCreaseLength / 2.0, backgroundRowTops[backgroundRowTops.Length - 1] + backgroundRowHeights[backgroundRowTops.Length - 1], -1, 4, DrawCanvasDashStyle.Solid);
-			canvas.DrawLine(callerContext, backgroundColLefts[2], backgroundRowTops[backgroundRowTops.Length - 2] + backgroundRowHeights[backgroundRowTops.Length - 2], (double)backgroundColLefts[5] - (double)wideCreaseLength / 2.0, backgroundRowTops[backgroundRowTops.Length - 1] + backgroundRowHeights[backgroundRowTops.Length - 1], -1, 4, DrawCanvasDashStyle.Solid);
-			canvas.DrawLine(callerContext, backgroundColLefts[backgroundColLefts.Length - 2], backgroundRowTops[backgroundRowTops.Length - 2] + backgroundRowHeights[backgroundRowTops.Length - 2], (double)backgroundColLefts[5] + (double)wideCreaseLength / 2.0, backgroundRowTops[backgroundRowTops.Length - 1] + backgroundRowHeights[backgroundRowTops.Length - 1], -1, 4, DrawCanvasDashStyle.Solid);
+			canvas.DrawLine(callerContext, backgroundColLefts[5] - (double)wideCreaseLength / 2.0, backgroundRowTops[backgroundRowTops.Length - 1] + backgroundRowHeights[backgroundRowTops.Length - 1], backgroundColLefts[5] + (double)wideCreaseLength / 2.0, backgroundRowTops[backgroundRowTops.Length - 1] + backgroundRowHeights[backgroundRowTops.Length - 1], -1, 4, DrawCanvasDashStyle.Solid);
+			canvas.DrawLine(callerContext, backgroundColLefts[2], backgroundRowTops[backgroundRowTops.Length - 2] + backgroundRowHeights[backgroundRowTops.Length - 2], backgroundColLefts[5] - (double)wideCreaseLength / 2.0, backgroundRowTops[backgroundRowTops.Length - 1] + backgroundRowHeights[backgroundRowTops.Length - 1], -1, 4, DrawCanvasDashStyle.Solid);
+			canvas.DrawLine(callerContext, backgroundColLefts[backgroundColLefts.Length - 2], backgroundRowTops[backgroundRowTops.Length - 2] + backgroundRowHeights[backgroundRowTops.Length - 2], backgroundColLefts[5] + (double)wideCreaseLength / 2.0, backgroundRowTops[backgroundRowTops.Length - 1] + backgroundRowHeights[backgroundRowTops.Length - 1], -1, 4, DrawCanvasDashStyle.Solid);
 			canvas.DrawLine(callerContext, backgroundColLefts[1], backgroundRowTops[backgroundRowTops.Length - 2] + backgroundRowHeights[backgroundRowTops.Length - 2], backgroundColLefts[backgroundColLefts.Length - 2] + backgroundColWidths[backgroundColLefts.Length - 2], backgroundRowTops[backgroundRowTops.Length - 2] + backgroundRowHeights[backgroundRowTops.Length - 2], -1, 4, DrawCanvasDashStyle.Solid);
-			canvas.DrawLine(callerContext, (double)backgroundColLefts[5] - (double)pitchTopWidth / 2.0, pitchTopY, (double)backgroundColLefts[5] + (double)pitchTopWidth / 2.0, pitchTopY, -16777216, 1, DrawCanvasDashStyle.Solid);
-			canvas.DrawLine(callerContext, (double)backgroundColLefts[5] - (double)pitchTopWidth / 2.0, pitchTopY, backgroundColLefts[0], backgroundRowTops[backgroundRowTops.Length - 1] + backgroundRowHeights[backgroundRowTops.Length - 1], -16777216, 1, DrawCanvasDashStyle.Solid);
-			canvas.DrawLine(callerContext, (double)backgroundColLefts[5] + (double)pitchTopWidth / 2.0, pitchTopY, backgroundColLefts[backgroundColLefts.Length - 1] + backgroundColWidths[backgroundColLefts.Length - 1], backgroundRowTops[backgroundRowTops.Length - 1] + backgroundRowHeights[backgroundRowTops.Length - 1], -16777216, 1, DrawCanvasDashStyle.Solid);
+			canvas.DrawLine(callerContext, backgroundColLefts[5] - (double)pitchTopWidth / 2.0, pitchTopY, backgroundColLefts[5] + (double)pitchTopWidth / 2.0, pitchTopY, -16777216, 1, DrawCanvasDashStyle.Solid);
+			canvas.DrawLine(callerContext, backgroundColLefts[5] - (double)pitchTopWidth / 2.0, pitchTopY, backgroundColLefts[0], backgroundRowTops[backgroundRowTops.Length - 1] + backgroundRowHeights[backgroundRowTops.Length - 1], -16777216, 1, DrawCanvasDashStyle.Solid);
+			canvas.DrawLine(callerContext, backgroundColLefts[5] + (double)pitchTopWidth / 2.0, pitchTopY, backgroundColLefts[backgroundColLefts.Length - 1] + backgroundColWidths[backgroundColLefts.Length - 1], backgroundRowTops[backgroundRowTops.Length - 1] + backgroundRowHeights[backgroundRowTops.Length - 1], -16777216, 1, DrawCanvasDashStyle.Solid);
 			if (_isLeftHand)
 			{
-				canvas.DrawImage(callerContext, (float)((double)_originX + (strikerImageWidth - 220.0) * (double)_relativeMillimetreX), (double)_originY - strikerImageHeight * (double)_relativeMillimetreY, (double)_originX - 220.0 * (double)_relativeMillimetreX, (float)((double)_originY + 30f * (double)_relativeMillimetreY), "C:\\DalneTor\\Cricket\\bin\\bstk.png");
+				canvas.DrawImage(callerContext, (float)(_originX + (strikerImageWidth - 220.0) * _relativeMillimetreX), _originY - strikerImageHeight * _relativeMillimetreY, _originX - 220.0 * _relativeMillimetreX, (float)(_originY + 30f * (double)_relativeMillimetreY), "C:\\DalneTor\\Cricket\\bin\\bstk.png");
 			}
 			else
 			{
-				canvas.DrawImage(callerContext, (float)((double)_originX - (strikerImageWidth - 220.0) * (double)_relativeMillimetreX), (double)_originY - strikerImageHeight * (double)_relativeMillimetreY, (double)_originX + 220.0 * (double)_relativeMillimetreX, (float)((double)_originY + 30f * (double)_relativeMillimetreY), "C:\\DalneTor\\Cricket\\bin\\bstk.png");
+				canvas.DrawImage(callerContext, (float)(_originX - (strikerImageWidth - 220.0) * _relativeMillimetreX), _originY - strikerImageHeight * _relativeMillimetreY, _originX + 220.0 * _relativeMillimetreX, (float)(_originY + 30f * (double)_relativeMillimetreY), "C:\\DalneTor\\Cricket\\bin\\bstk.png");
 			}
-			double largeStumpWidth = 36.66 * (double)_relativeMillimetreX * 1.125;
+			double largeStumpWidth = 36.66 * _relativeMillimetreX * 1.125;
 			double largeStumpGap = 60f * _relativeMillimetreX * 1.125f;
 			double largeBailHeight = 20f * _relativeMillimetreY * 1.125f;
-			double largeStumpX = Convert.ToSingle((double)_originX - 1.5 * largeStumpWidth - (double)largeStumpGap);
-			float largeStumpHeight = Convert.ToSingle(710.0 * (double)_relativeMillimetreY * 1.125);
+			double largeStumpX = Convert.ToSingle(_originX - 1.5 * largeStumpWidth - (double)largeStumpGap);
+			float largeStumpHeight = Convert.ToSingle(710.0 * _relativeMillimetreY * 1.125);
 			// The large stumps stand on the bottom edge of the grid rather than on a crease line.
 			float largeStumpTop = backgroundRowTops[backgroundRowTops.Length - 1] + backgroundRowHeights[backgroundRowTops.Length - 1] - largeStumpHeight;
 			for (int j = 1; j <= 3; j++)
@@ -779,7 +779,7 @@ public static PointF GetCellDefaultOriginMillimetres()
 		{
 			GetDrawXYFromXYMillimetres(impactX, impactY, out var drawX, out var drawY);
 			double radiusMillimetres = 35.0 * ballScaleFactor;
-			double radius = (double)_atStumpsReductionRatio * radiusMillimetres * (double)_relativeMillimetreX;
+			double radius = _atStumpsReductionRatio * radiusMillimetres * _relativeMillimetreX;
 			canvas.DrawEllipse(callerContext, (double)drawX - radius, (double)drawY - radius, (double)drawX + radius, (double)drawY + radius, borderColorArgb, 1, DrawCanvasDashStyle.Solid, isFilled: true, fillColorArgb, hyperlink);
 		}
 	}
@@ -796,8 +796,8 @@ public static PointF GetCellDefaultOriginMillimetres()
 		{
 			direction = 1;
 		}
-		drawX = _originX - (float)direction * _atStumpsReductionRatio * _relativeMillimetreX * (float)(int)xMillimetres;
-		drawY = _originY - _atStumpsReductionRatio * _relativeMillimetreY * (float)(int)yMillimetres;
+		drawX = _originX - direction * _atStumpsReductionRatio * _relativeMillimetreX * xMillimetres;
+		drawY = _originY - _atStumpsReductionRatio * _relativeMillimetreY * yMillimetres;
 	}
 
 	public int GetZoneCount()

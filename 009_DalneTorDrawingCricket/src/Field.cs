@@ -295,7 +295,7 @@ using System.Collections.Generic;
                         // both lines. The sweep is angles[1] - angles[0], and it is negative when
                         // the angles are in descending order.
                         canvas.DrawArc(callerContext,
-                            arcX1, arcY1, arcX2, arcY2, 90 + (float)angles[0], (float)(angles[1] - angles[0]), colourArgb, 2, DrawCanvasDashStyle.Solid, false, colourArgb);
+                            arcX1, arcY1, arcX2, arcY2, 90 + (float)angles[0], angles[1] - angles[0], colourArgb, 2, DrawCanvasDashStyle.Solid, false, colourArgb);
                     }
                 }
             }
@@ -497,8 +497,8 @@ using System.Collections.Generic;
             // The outer arc points are then appended at index 3 to close it back to the start.
             if (polarStart == 0)
             {
-                x = new double[] { arcStartX, (double)this.StrikerX, arcIntersectX2 };
-                y = new double[] { arcStartY, (double)this.StrikerY, arcIntersectY2 };
+                x = new double[] { arcStartX, this.StrikerX, arcIntersectX2 };
+                y = new double[] { arcStartY, this.StrikerY, arcIntersectY2 };
                 uncheckedPointCount = 3;
             }
             else

@@ -344,7 +344,7 @@ namespace DalneTor.Drawing.Cricket
 						fillColorArgb = Color.FromArgb(240, 218, 184).ToArgb();
 					}
 					// No need to reverse column lefts, they are defined in a mirrored order above.
-					canvas.DrawRectangle(callerContext, (double)colLefts[j], (double)rowTops[i],
+					canvas.DrawRectangle(callerContext, colLefts[j], rowTops[i],
 						(double)(colLefts[j] + colWidths[j]), (double)(rowTops[i] + rowHeights[i]),
 						fillColorArgb, 1, 0, true, fillColorArgb, null);
 				}
@@ -1058,7 +1058,7 @@ namespace DalneTor.Drawing.Cricket
 						{
 							fillColorArgb = heat.GetColorArgb(zoneValues[zoneIndex].Value(zoneMapValueType));
 							// No need to reverse column lefts, they are defined in a mirrored order above.
-							canvas.DrawRectangle(callerContext, (double)_colLefts[j1], (double)_rowTops[i], (double)(_colLefts[j1] + _colWidths[j1]), (double)(_rowTops[i] + _rowHeights[i]),
+							canvas.DrawRectangle(callerContext, _colLefts[j1], _rowTops[i], (double)(_colLefts[j1] + _colWidths[j1]), (double)(_rowTops[i] + _rowHeights[i]),
 								fillColorArgb, 0, 0, true, fillColorArgb, hyperlinkValues[zoneIndex]);
 						}
 					}
@@ -1068,7 +1068,7 @@ namespace DalneTor.Drawing.Cricket
 					if (!string.IsNullOrEmpty(drawableValueText))
 					{
 						// No need to reverse column lefts, they are defined in a mirrored order above.
-						canvas.DrawText(callerContext, (double)_colLefts[j1], (double)_rowTops[i], (double)(_colLefts[j1] + _colWidths[j1]), (double)(_rowTops[i] + _rowHeights[i]),
+						canvas.DrawText(callerContext, _colLefts[j1], _rowTops[i], (double)(_colLefts[j1] + _colWidths[j1]), (double)(_rowTops[i] + _rowHeights[i]),
 							Color.Black.ToArgb(), drawableValueText, _zoneTextFontName, _zoneTextFontSize, false, false, false, DrawCanvasTextAlignment.MiddleCenter, hyperlinkValues[zoneIndex], DrawCanvasClipMode.NoClip, false);
 					}
 				}

@@ -102,7 +102,7 @@ namespace DalneTor.Drawing.Generic
                             break;
                         }
                     case PitchItemType.Text:
-                        canvas.DrawText(callerContext, x1, y1, x2, y2, TranslateOleToArgb(pitchItems[i].ForeColor), pitchItems[i].Text, pitchItems[i].FontName, (float)pitchItems[i].FontSize, pitchItems[i].FontBold, pitchItems[i].FontItalic, false, DrawCanvasTextAlignment.MiddleLeft, null, DrawCanvasClipMode.Clip, false);
+                        canvas.DrawText(callerContext, x1, y1, x2, y2, TranslateOleToArgb(pitchItems[i].ForeColor), pitchItems[i].Text, pitchItems[i].FontName, pitchItems[i].FontSize, pitchItems[i].FontBold, pitchItems[i].FontItalic, false, DrawCanvasTextAlignment.MiddleLeft, null, DrawCanvasClipMode.Clip, false);
                         break;
                     case PitchItemType.Ellipse:
                         canvas.DrawEllipse(callerContext, x1, y1, x2, y2, TranslateOleToArgb(pitchItems[i].ForeColor), pitchItems[i].LineWeight, DrawCanvasDashStyle.Solid, pitchItems[i].IsFilled, TranslateOleToArgb(pitchItems[i].FillColor), null);

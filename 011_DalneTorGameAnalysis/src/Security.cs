@@ -224,7 +224,7 @@ namespace DalneTor.GameAnalysis
 		{
 			// Despite the name, this is whole seconds. The seconds and matchId both vary the
 			// scales.
-			int milliSeconds = (int)(millisecs / 1000);
+			int milliSeconds = millisecs / 1000;
 			if ((periodId & 0x1) == 0)
 			{
 				// Every scale is at least 347, so it is never zero and ClearTraceXY can always

@@ -423,7 +423,7 @@ namespace DalneTor.GameAnalysis.Cricket.Core.DB
 			{
 				// When only a dismissal type is chosen, the dismissed batter is restricted to the
 				// selected strikers.
-				if( howOutIds != null && howOutIds.Length != 0 && howOutIds[ 0 ] > (CricketPlaylistSqlHowOutId)0 )
+				if( howOutIds != null && howOutIds.Length != 0 && howOutIds[ 0 ] > 0 )
 				{
 					// Assume that the batter out is the striker
 					batterOutIds = strikerIds;
@@ -435,7 +435,7 @@ namespace DalneTor.GameAnalysis.Cricket.Core.DB
 				sqlWhere.Append( " AND " ).AppendNameIn( TrxCricketFieldIndex.fldBatterOut, batterOutIds );
 			}
 
-			if( howOutIds != null && howOutIds.Length != 0 && howOutIds[ 0 ] > (CricketPlaylistSqlHowOutId)0 )
+			if( howOutIds != null && howOutIds.Length != 0 && howOutIds[ 0 ] > 0 )
 			{
 				// AnyHowOut as the first entry makes the condition "any dismissal" and ignores the
 				// rest of the list.

@@ -44,10 +44,10 @@ namespace DalneTor.GameAnalysis.DataHelper
                     // A bowler's first ball in an innings is spell 1, and it cannot trigger a new
                     // spell against itself.
                     currentBowlerSpell
-                        = new Tuple<byte, short, System.DateTime>((byte)1, trx.Over, trx.DateTimeStart);
+                        = new Tuple<byte, short, System.DateTime>(1, trx.Over, trx.DateTimeStart);
                     lastBowlerSpell.Add(
                         trx.BowlerId,
-                        new Tuple<byte, short, System.DateTime>((byte)1, trx.Over, trx.DateTimeStart));
+                        new Tuple<byte, short, System.DateTime>(1, trx.Over, trx.DateTimeStart));
                 }
                 byte lastSpellNumber = currentBowlerSpell.Item1;
 

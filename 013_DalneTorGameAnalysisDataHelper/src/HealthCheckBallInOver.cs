@@ -25,7 +25,7 @@ namespace DalneTor.GameAnalysis.DataHelper
 			{
 				// Unfair balls get no key when fair balls are checked, so no-balls and wides never
 				// collide.
-				byte? compareValue = checkFairBalls ? HealthCheckHelper.IsFairBall(trx) ? (byte?)trx.FairBallInOver : null : trx.BallInOver;
+				byte? compareValue = checkFairBalls ? HealthCheckHelper.IsFairBall(trx) ? trx.FairBallInOver : null : trx.BallInOver;
 				if (compareValue != null)
 				{
 					var key = Tuple.Create(trx.TeamBattingId, trx.InningId, trx.Over, compareValue.Value);

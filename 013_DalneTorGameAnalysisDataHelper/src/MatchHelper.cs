@@ -97,7 +97,7 @@ namespace DalneTor.GameAnalysis.DataHelper
 			{
 				foreach (var match in matchesToUpdate)
 				{
-					match.CurrentDbVersion = (int)currentDbVersion;
+					match.CurrentDbVersion = currentDbVersion;
 				}
 				using (var tran = RecordDataDB.PrepareTransaction(db))
 				{

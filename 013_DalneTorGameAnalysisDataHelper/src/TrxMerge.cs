@@ -46,7 +46,7 @@ namespace DalneTor.GameAnalysis.DataHelper
 
       // Loads every match with no filter and no row limit (-1), then skips in memory those where
       // neither official appears.
-      Match[] matches = MatchOrm.FindAll( db.Orm, matchFieldIndexes, (string)null, (IEnumerable<MatchFieldIndex>)null, -1 );
+      Match[] matches = MatchOrm.FindAll( db.Orm, matchFieldIndexes, null, null, -1 );
       var sql = db.CreateSqlBuilder();
       foreach ( Match match in matches )
         {

@@ -750,7 +750,7 @@ namespace DalneTor.GameAnalysis.Expressions
 								}
 							}
 						}
-						return (double)result;
+						return result;
 					}
 					isError = true;
 					return 0.0;
@@ -803,7 +803,7 @@ namespace DalneTor.GameAnalysis.Expressions
 								}
 							}
 						}
-						return (double)result;
+						return result;
 					}
 					isError = true;
 					return 0.0;

@@ -35,14 +35,14 @@ namespace DalneTor.GameAnalysis.Metadata
         {
             // Field names && default values.
             FieldInvariantMetadata[] fieldMetadata = {
-            /* 0*/  new FieldInvariantMetadata("fldCoach", (int)0),
+            /* 0*/  new FieldInvariantMetadata("fldCoach", 0),
             /* 1*/  new FieldInvariantMetadata("fldSurname", "", 40),
             /* 2*/  new FieldInvariantMetadata("fldOtherNames", "", 40),
             /* 3*/  new FieldInvariantMetadata("fldInitials", "", 12),
-            /* 4*/  new FieldInvariantMetadata("fldNameFormat", (int)1),
+            /* 4*/  new FieldInvariantMetadata("fldNameFormat", 1),
             /* 5*/  new FieldInvariantMetadata("fldActiveFlag", true),
             /* 6*/  new FieldInvariantMetadata("fldDOB", FP.UnknownDate),
-            /* 7*/  new FieldInvariantMetadata("fldClub", (int)FP.UnknownId),
+            /* 7*/  new FieldInvariantMetadata("fldClub", FP.UnknownId),
             /* 8*/  new FieldInvariantMetadata("fldDebutNote", "", 0),
             /* 9*/  new FieldInvariantMetadata("fldPlayingRecord", "", 0),
             /*10*/  new FieldInvariantMetadata("fldRepPlayingRecord", "", 0),

@@ -103,12 +103,12 @@ namespace DalneTor.GameAnalysis.Metadata
 		{
 			// The cast picks the fieldIndexes overload; a bare null would not say which overload
 			// to call.
-			item.AddNew(orm, (IEnumerable<FreeReasonFieldIndex>)null);
+			item.AddNew(orm, null);
 		}
 
 		public static Task AddNewAsync(this FreeReason item, IOrm orm)
 		{
-			return item.AddNewAsync(orm, (IEnumerable<FreeReasonFieldIndex>)null);
+			return item.AddNewAsync(orm, null);
 		}
 
 		public static void AddNew(this FreeReason item, IOrm orm, IEnumerable<FreeReasonFieldIndex> fieldIndexes)

@@ -13,13 +13,13 @@ namespace DalneTor.GameAnalysis.Metadata
 		public static bool Find(this GABenchmark item, IOrm orm, int benchmarkId, bool mustBeFound)
 		{
 			return
-				item.Find(orm, benchmarkId, mustBeFound, (IEnumerable<GABenchmarkFieldIndex>)null);
+				item.Find(orm, benchmarkId, mustBeFound, null);
 		}
 
 		public static System.Threading.Tasks.Task<bool> FindAsync(this GABenchmark item, IOrm orm, int benchmarkId, bool mustBeFound)
 		{
 			return
-				item.FindAsync(orm, benchmarkId, mustBeFound, (IEnumerable<GABenchmarkFieldIndex>)null);
+				item.FindAsync(orm, benchmarkId, mustBeFound, null);
 		}
 
 		/// <summary>
@@ -65,13 +65,13 @@ namespace DalneTor.GameAnalysis.Metadata
 		public static bool Select(this GABenchmark item, IOrm orm, bool mustBeFound)
 		{
 			return
-				item.Select(orm, mustBeFound, (IEnumerable<GABenchmarkFieldIndex>)null);
+				item.Select(orm, mustBeFound, null);
 		}
 
 		public static System.Threading.Tasks.Task<bool> SelectAsync(this GABenchmark item, IOrm orm, bool mustBeFound)
 		{
 			return
-				item.SelectAsync(orm, mustBeFound, (IEnumerable<GABenchmarkFieldIndex>)null);
+				item.SelectAsync(orm, mustBeFound, null);
 		}
 
 		/// <summary>
@@ -94,13 +94,13 @@ namespace DalneTor.GameAnalysis.Metadata
 
 		public static void AddNew(this GABenchmark item, IOrm orm)
 		{
-			item.AddNew(orm, (IEnumerable<GABenchmarkFieldIndex>)null);
+			item.AddNew(orm, null);
 		}
 
 		public static System.Threading.Tasks.Task AddNewAsync(this GABenchmark item, IOrm orm)
 		{
 			return
-				item.AddNewAsync(orm, (IEnumerable<GABenchmarkFieldIndex>)null);
+				item.AddNewAsync(orm, null);
 		}
 
 		public static void AddNew(this GABenchmark item, IOrm orm, IEnumerable<GABenchmarkFieldIndex> fieldIndexes)
@@ -116,13 +116,13 @@ namespace DalneTor.GameAnalysis.Metadata
 		public static bool Update(this GABenchmark item, IOrm orm)
 		{
 			return
-				item.Update(orm, (IEnumerable<GABenchmarkFieldIndex>)null);
+				item.Update(orm, null);
 		}
 
 		public static System.Threading.Tasks.Task<bool> UpdateAsync(this GABenchmark item, IOrm orm)
 		{
 			return
-				item.UpdateAsync(orm, (IEnumerable<GABenchmarkFieldIndex>)null);
+				item.UpdateAsync(orm, null);
 		}
 
 		public static bool Update(this GABenchmark item, IOrm orm, IEnumerable<GABenchmarkFieldIndex> fieldIndexes)
@@ -140,13 +140,13 @@ namespace DalneTor.GameAnalysis.Metadata
 		public static bool InsertOrUpdate(this GABenchmark item, IOrm orm)
 		{
 			return
-				item.InsertOrUpdate(orm, (IEnumerable<GABenchmarkFieldIndex>)null);
+				item.InsertOrUpdate(orm, null);
 		}
 
 		public static System.Threading.Tasks.Task<bool> InsertOrUpdateAsync(this GABenchmark item, IOrm orm)
 		{
 			return
-				item.InsertOrUpdateAsync(orm, (IEnumerable<GABenchmarkFieldIndex>)null);
+				item.InsertOrUpdateAsync(orm, null);
 		}
 
 		public static bool InsertOrUpdate(this GABenchmark item, IOrm orm, IEnumerable<GABenchmarkFieldIndex> fieldIndexes)
@@ -244,13 +244,13 @@ namespace DalneTor.GameAnalysis.Metadata
 		public static int InsertAll(IOrm orm, IList<GABenchmark> items)
 		{
 			return
-				GABenchmarkOrm.InsertAll(orm, items, (IEnumerable<GABenchmarkFieldIndex>)null);
+				GABenchmarkOrm.InsertAll(orm, items, null);
 		}
 
 		public static System.Threading.Tasks.Task<int> InsertAllAsync(IOrm orm, IList<GABenchmark> items)
 		{
 			return
-				GABenchmarkOrm.InsertAllAsync(orm, items, (IEnumerable<GABenchmarkFieldIndex>)null);
+				GABenchmarkOrm.InsertAllAsync(orm, items, null);
 		}
 
 		/// <summary>
@@ -272,13 +272,13 @@ namespace DalneTor.GameAnalysis.Metadata
 		public static int UpdateAll(IOrm orm, IList<GABenchmark> items)
 		{
 			return
-				GABenchmarkOrm.UpdateAll(orm, items, (IEnumerable<GABenchmarkFieldIndex>)null);
+				GABenchmarkOrm.UpdateAll(orm, items, null);
 		}
 
 		public static System.Threading.Tasks.Task<int> UpdateAllAsync(IOrm orm, IList<GABenchmark> items)
 		{
 			return
-				GABenchmarkOrm.UpdateAllAsync(orm, items, (IEnumerable<GABenchmarkFieldIndex>)null);
+				GABenchmarkOrm.UpdateAllAsync(orm, items, null);
 		}
 
 		public static int UpdateAll(IOrm orm, IList<GABenchmark> items, IEnumerable<GABenchmarkFieldIndex> fieldIndexes)
@@ -296,13 +296,13 @@ namespace DalneTor.GameAnalysis.Metadata
 		public static int InsertOrUpdateAll(IOrm orm, IList<GABenchmark> items)
 		{
 			return
-				GABenchmarkOrm.InsertOrUpdateAll(orm, items, (IEnumerable<GABenchmarkFieldIndex>)null);
+				GABenchmarkOrm.InsertOrUpdateAll(orm, items, null);
 		}
 
 		public static System.Threading.Tasks.Task<int> InsertOrUpdateAllAsync(IOrm orm, IList<GABenchmark> items)
 		{
 			return
-				GABenchmarkOrm.InsertOrUpdateAllAsync(orm, items, (IEnumerable<GABenchmarkFieldIndex>)null);
+				GABenchmarkOrm.InsertOrUpdateAllAsync(orm, items, null);
 		}
 
 		public static int InsertOrUpdateAll(IOrm orm, IList<GABenchmark> items, IEnumerable<GABenchmarkFieldIndex> fieldIndexes)

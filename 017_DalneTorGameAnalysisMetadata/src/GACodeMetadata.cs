@@ -132,7 +132,7 @@ namespace DalneTor.GameAnalysis.Metadata
 				case RecordExportTypeGameAnalysis.ImportExport:
 					{
 						SqlBuilder sqlBuilder = ExtractGameAnalysis.CreateDefaultSqlBuilder();
-						sqlBuilder.AppendNameIn((Enum)GACodeFieldIndex.fldCodeType, new int[] { 6, 7 });
+						sqlBuilder.AppendNameIn(GACodeFieldIndex.fldCodeType, new int[] { 6, 7 });
 						return sqlBuilder.ToString();
 					}
 				case RecordExportTypeGameAnalysis.Standalone:

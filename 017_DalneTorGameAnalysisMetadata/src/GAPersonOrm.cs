@@ -74,22 +74,22 @@ namespace DalneTor.GameAnalysis.Metadata
 
 		public static void AddNew(this GAPerson item, IOrm orm)
 		{
-			AddNew(item, orm, (IEnumerable<GAPersonFieldIndex>)null, 0);
+			AddNew(item, orm, null, 0);
 		}
 
 		public static Task AddNewAsync(this GAPerson item, IOrm orm)
 		{
-			return AddNewAsync(item, orm, (IEnumerable<GAPersonFieldIndex>)null, 0);
+			return AddNewAsync(item, orm, null, 0);
 		}
 
 		public static void AddNew(this GAPerson item, IOrm orm, int licenceNumber)
 		{
-			AddNew(item, orm, (IEnumerable<GAPersonFieldIndex>)null, licenceNumber);
+			AddNew(item, orm, null, licenceNumber);
 		}
 
 		public static Task AddNewAsync(this GAPerson item, IOrm orm, int licenceNumber)
 		{
-			return AddNewAsync(item, orm, (IEnumerable<GAPersonFieldIndex>)null, licenceNumber);
+			return AddNewAsync(item, orm, null, licenceNumber);
 		}
 
 		public static void AddNew(this GAPerson item, IOrm orm, IEnumerable<GAPersonFieldIndex> fieldIndexes)

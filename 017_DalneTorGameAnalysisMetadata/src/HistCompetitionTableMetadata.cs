@@ -69,7 +69,7 @@ namespace DalneTor.GameAnalysis.Metadata
                 new FieldInvariantMetadata("fldPenaltyPointsHome", (byte)0),
                 new FieldInvariantMetadata("fldPenaltyPointsAway", (byte)0),
 
-                new FieldInvariantMetadata("fldNotes", string.Empty, (byte)0),
+                new FieldInvariantMetadata("fldNotes", string.Empty, 0),
             };
         }
 

@@ -59,43 +59,43 @@ namespace DalneTor.GameAnalysis.Metadata
         public int MatchId
         {
             get { return _data.GetInt32((int)MatchFieldIndex.fldMatch); }
-            set { _data.SetInt32((int)MatchFieldIndex.fldMatch, (int)value); }
+            set { _data.SetInt32((int)MatchFieldIndex.fldMatch, value); }
         }
 
         public int SeasonId
         {
             get { return _data.GetInt32((int)MatchFieldIndex.fldSeason); }
-            set { _data.SetInt32((int)MatchFieldIndex.fldSeason, (int)value); }
+            set { _data.SetInt32((int)MatchFieldIndex.fldSeason, value); }
         }
 
         public int SeriesId
         {
             get { return _data.GetInt32((int)MatchFieldIndex.fldSeries); }
-            set { _data.SetInt32((int)MatchFieldIndex.fldSeries, (int)value); }
+            set { _data.SetInt32((int)MatchFieldIndex.fldSeries, value); }
         }
 
         public int PoolId
         {
             get { return _data.GetInt32((int)MatchFieldIndex.fldPool); }
-            set { _data.SetInt32((int)MatchFieldIndex.fldPool, (int)value); }
+            set { _data.SetInt32((int)MatchFieldIndex.fldPool, value); }
         }
 
         public int RoundId
         {
             get { return _data.GetInt32((int)MatchFieldIndex.fldRound); }
-            set { _data.SetInt32((int)MatchFieldIndex.fldRound, (int)value); }
+            set { _data.SetInt32((int)MatchFieldIndex.fldRound, value); }
         }
 
         public int MatchNumber
         {
             get { return _data.GetInt32((int)MatchFieldIndex.fldMatchNumber); }
-            set { _data.SetInt32((int)MatchFieldIndex.fldMatchNumber, (int)value); }
+            set { _data.SetInt32((int)MatchFieldIndex.fldMatchNumber, value); }
         }
 
         public int ClassificationId
         {
             get { return _data.GetInt32((int)MatchFieldIndex.fldClassification); }
-            set { _data.SetInt32((int)MatchFieldIndex.fldClassification, (int)value); }
+            set { _data.SetInt32((int)MatchFieldIndex.fldClassification, value); }
         }
 
         public string CallType
@@ -664,13 +664,13 @@ namespace DalneTor.GameAnalysis.Metadata
         public int StandardTrxCount
         {
             get { return _data.GetInt32((int)MatchFieldIndex.fldStandardTrxCount); }
-            set { _data.SetInt32((int)MatchFieldIndex.fldStandardTrxCount, (int)value); }
+            set { _data.SetInt32((int)MatchFieldIndex.fldStandardTrxCount, value); }
         }
 
         public int OvercodeTrxCount
         {
             get { return _data.GetInt32((int)MatchFieldIndex.fldOvercodeTrxCount); }
-            set { _data.SetInt32((int)MatchFieldIndex.fldOvercodeTrxCount, (int)value); }
+            set { _data.SetInt32((int)MatchFieldIndex.fldOvercodeTrxCount, value); }
         }
 
         private static readonly MatchFieldIndex[,] _trxCountIndexes = new[,]

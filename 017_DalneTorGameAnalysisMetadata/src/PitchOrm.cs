@@ -17,12 +17,12 @@ namespace DalneTor.GameAnalysis.Metadata
 
         public static bool Find(this Pitch item, IOrm orm, int pitchId, bool mustBeFound)
         {
-            return Find(item, orm, pitchId, mustBeFound, (IEnumerable<PitchFieldIndex>)null);
+            return Find(item, orm, pitchId, mustBeFound, null);
         }
 
         public static Task<bool> FindAsync(this Pitch item, IOrm orm, int pitchId, bool mustBeFound)
         {
-            return FindAsync(item, orm, pitchId, mustBeFound, (IEnumerable<PitchFieldIndex>)null);
+            return FindAsync(item, orm, pitchId, mustBeFound, null);
         }
 
         /// <summary>
@@ -75,12 +75,12 @@ namespace DalneTor.GameAnalysis.Metadata
 
         public static bool Select(this Pitch item, IOrm orm, bool mustBeFound)
         {
-            return Select(item, orm, mustBeFound, (IEnumerable<PitchFieldIndex>)null);
+            return Select(item, orm, mustBeFound, null);
         }
 
         public static Task<bool> SelectAsync(this Pitch item, IOrm orm, bool mustBeFound)
         {
-            return SelectAsync(item, orm, mustBeFound, (IEnumerable<PitchFieldIndex>)null);
+            return SelectAsync(item, orm, mustBeFound, null);
         }
 
         /// <summary>
@@ -103,12 +103,12 @@ namespace DalneTor.GameAnalysis.Metadata
 
         public static void AddNew(this Pitch item, IOrm orm)
         {
-            AddNew(item, orm, (IEnumerable<PitchFieldIndex>)null);
+            AddNew(item, orm, null);
         }
 
         public static Task AddNewAsync(this Pitch item, IOrm orm)
         {
-            return AddNewAsync(item, orm, (IEnumerable<PitchFieldIndex>)null);
+            return AddNewAsync(item, orm, null);
         }
 
         /// <summary>
@@ -127,12 +127,12 @@ namespace DalneTor.GameAnalysis.Metadata
 
         public static bool Update(this Pitch item, IOrm orm)
         {
-            return Update(item, orm, (IEnumerable<PitchFieldIndex>)null);
+            return Update(item, orm, null);
         }
 
         public static Task<bool> UpdateAsync(this Pitch item, IOrm orm)
         {
-            return UpdateAsync(item, orm, (IEnumerable<PitchFieldIndex>)null);
+            return UpdateAsync(item, orm, null);
         }
 
         public static bool Update(this Pitch item, IOrm orm, IEnumerable<PitchFieldIndex> fieldIndexes)
@@ -147,12 +147,12 @@ namespace DalneTor.GameAnalysis.Metadata
 
         public static bool InsertOrUpdate(this Pitch item, IOrm orm)
         {
-            return InsertOrUpdate(item, orm, (IEnumerable<PitchFieldIndex>)null);
+            return InsertOrUpdate(item, orm, null);
         }
 
         public static Task<bool> InsertOrUpdateAsync(this Pitch item, IOrm orm)
         {
-            return InsertOrUpdateAsync(item, orm, (IEnumerable<PitchFieldIndex>)null);
+            return InsertOrUpdateAsync(item, orm, null);
         }
 
         /// <summary>
@@ -290,12 +290,12 @@ namespace DalneTor.GameAnalysis.Metadata
 
         public static int InsertAll(IOrm orm, IList<Pitch> items)
         {
-            return InsertAll(orm, items, (IEnumerable<PitchFieldIndex>)null);
+            return InsertAll(orm, items, null);
         }
 
         public static Task<int> InsertAllAsync(IOrm orm, IList<Pitch> items)
         {
-            return InsertAllAsync(orm, items, (IEnumerable<PitchFieldIndex>)null);
+            return InsertAllAsync(orm, items, null);
         }
 
         /// <summary>
@@ -314,12 +314,12 @@ namespace DalneTor.GameAnalysis.Metadata
 
         public static int UpdateAll(IOrm orm, IList<Pitch> items)
         {
-            return UpdateAll(orm, items, (IEnumerable<PitchFieldIndex>)null);
+            return UpdateAll(orm, items, null);
         }
 
         public static Task<int> UpdateAllAsync(IOrm orm, IList<Pitch> items)
         {
-            return UpdateAllAsync(orm, items, (IEnumerable<PitchFieldIndex>)null);
+            return UpdateAllAsync(orm, items, null);
         }
 
         public static int UpdateAll(IOrm orm, IList<Pitch> items, IEnumerable<PitchFieldIndex> fieldIndexes)
@@ -334,12 +334,12 @@ namespace DalneTor.GameAnalysis.Metadata
 
         public static int InsertOrUpdateAll(IOrm orm, IList<Pitch> items)
         {
-            return InsertOrUpdateAll(orm, items, (IEnumerable<PitchFieldIndex>)null);
+            return InsertOrUpdateAll(orm, items, null);
         }
 
         public static Task<int> InsertOrUpdateAllAsync(IOrm orm, IList<Pitch> items)
         {
-            return InsertOrUpdateAllAsync(orm, items, (IEnumerable<PitchFieldIndex>)null);
+            return InsertOrUpdateAllAsync(orm, items, null);
         }
 
         public static int InsertOrUpdateAll(IOrm orm, IList<Pitch> items, IEnumerable<PitchFieldIndex> fieldIndexes)

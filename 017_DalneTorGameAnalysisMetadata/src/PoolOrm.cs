@@ -66,12 +66,12 @@ namespace DalneTor.GameAnalysis.Metadata
 
         public static bool Select(this Pool item, IOrm orm, bool mustBeFound)
         {
-            return Select(item, orm, mustBeFound, (IEnumerable<PoolFieldIndex>)null);
+            return Select(item, orm, mustBeFound, null);
         }
 
         public static Task<bool> SelectAsync(this Pool item, IOrm orm, bool mustBeFound)
         {
-            return SelectAsync(item, orm, mustBeFound, (IEnumerable<PoolFieldIndex>)null);
+            return SelectAsync(item, orm, mustBeFound, null);
         }
 
         /// <summary>

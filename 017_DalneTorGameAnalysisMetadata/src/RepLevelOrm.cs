@@ -15,12 +15,12 @@ namespace DalneTor.GameAnalysis.Metadata
         {
             // Passing a null field index list lets the ORM decide which fields to read; the typed
             // null cast picks the overload that takes a field index list.
-            return Find(item, orm, repLevelId, mustBeFound, (IEnumerable<RepLevelFieldIndex>)null);
+            return Find(item, orm, repLevelId, mustBeFound, null);
         }
 
         public static System.Threading.Tasks.Task<bool> FindAsync(this RepLevel item, IOrm orm, int repLevelId, bool mustBeFound)
         {
-            return FindAsync(item, orm, repLevelId, mustBeFound, (IEnumerable<RepLevelFieldIndex>)null);
+            return FindAsync(item, orm, repLevelId, mustBeFound, null);
         }
 
         public static bool Find(this RepLevel item, IOrm orm, int repLevelId, bool mustBeFound, IEnumerable<RepLevelFieldIndex> fieldIndexes)
@@ -71,12 +71,12 @@ namespace DalneTor.GameAnalysis.Metadata
 
         public static bool Select(this RepLevel item, IOrm orm, bool mustBeFound)
         {
-            return Select(item, orm, mustBeFound, (IEnumerable<RepLevelFieldIndex>)null);
+            return Select(item, orm, mustBeFound, null);
         }
 
         public static System.Threading.Tasks.Task<bool> SelectAsync(this RepLevel item, IOrm orm, bool mustBeFound)
         {
-            return SelectAsync(item, orm, mustBeFound, (IEnumerable<RepLevelFieldIndex>)null);
+            return SelectAsync(item, orm, mustBeFound, null);
         }
 
         public static bool Select(this RepLevel item, IOrm orm, bool mustBeFound, IEnumerable<RepLevelFieldIndex> fieldIndexes)
@@ -95,12 +95,12 @@ namespace DalneTor.GameAnalysis.Metadata
 
         public static void AddNew(this RepLevel item, IOrm orm)
         {
-            AddNew(item, orm, (IEnumerable<RepLevelFieldIndex>)null);
+            AddNew(item, orm, null);
         }
 
         public static System.Threading.Tasks.Task AddNewAsync(this RepLevel item, IOrm orm)
         {
-            return AddNewAsync(item, orm, (IEnumerable<RepLevelFieldIndex>)null);
+            return AddNewAsync(item, orm, null);
         }
 
         public static void AddNew(this RepLevel item, IOrm orm, IEnumerable<RepLevelFieldIndex> fieldIndexes)
@@ -119,12 +119,12 @@ namespace DalneTor.GameAnalysis.Metadata
 
         public static bool Update(this RepLevel item, IOrm orm)
         {
-            return Update(item, orm, (IEnumerable<RepLevelFieldIndex>)null);
+            return Update(item, orm, null);
         }
 
         public static System.Threading.Tasks.Task<bool> UpdateAsync(this RepLevel item, IOrm orm)
         {
-            return UpdateAsync(item, orm, (IEnumerable<RepLevelFieldIndex>)null);
+            return UpdateAsync(item, orm, null);
         }
 
         public static bool Update(this RepLevel item, IOrm orm, IEnumerable<RepLevelFieldIndex> fieldIndexes)
@@ -143,12 +143,12 @@ namespace DalneTor.GameAnalysis.Metadata
 
         public static bool InsertOrUpdate(this RepLevel item, IOrm orm)
         {
-            return InsertOrUpdate(item, orm, (IEnumerable<RepLevelFieldIndex>)null);
+            return InsertOrUpdate(item, orm, null);
         }
 
         public static System.Threading.Tasks.Task<bool> InsertOrUpdateAsync(this RepLevel item, IOrm orm)
         {
-            return InsertOrUpdateAsync(item, orm, (IEnumerable<RepLevelFieldIndex>)null);
+            return InsertOrUpdateAsync(item, orm, null);
         }
 
         public static bool InsertOrUpdate(this RepLevel item, IOrm orm, IEnumerable<RepLevelFieldIndex> fieldIndexes)
@@ -242,12 +242,12 @@ namespace DalneTor.GameAnalysis.Metadata
 
         public static int InsertAll(IOrm orm, IList<RepLevel> items)
         {
-            return InsertAll(orm, items, (IEnumerable<RepLevelFieldIndex>)null);
+            return InsertAll(orm, items, null);
         }
 
         public static System.Threading.Tasks.Task<int> InsertAllAsync(IOrm orm, IList<RepLevel> items)
         {
-            return InsertAllAsync(orm, items, (IEnumerable<RepLevelFieldIndex>)null);
+            return InsertAllAsync(orm, items, null);
         }
 
         public static int InsertAll(IOrm orm, IList<RepLevel> items, IEnumerable<RepLevelFieldIndex> fieldIndexes)
@@ -266,12 +266,12 @@ namespace DalneTor.GameAnalysis.Metadata
 
         public static int UpdateAll(IOrm orm, IList<RepLevel> items)
         {
-            return UpdateAll(orm, items, (IEnumerable<RepLevelFieldIndex>)null);
+            return UpdateAll(orm, items, null);
         }
 
         public static System.Threading.Tasks.Task<int> UpdateAllAsync(IOrm orm, IList<RepLevel> items)
         {
-            return UpdateAllAsync(orm, items, (IEnumerable<RepLevelFieldIndex>)null);
+            return UpdateAllAsync(orm, items, null);
         }
 
         public static int UpdateAll(IOrm orm, IList<RepLevel> items, IEnumerable<RepLevelFieldIndex> fieldIndexes)
@@ -288,12 +288,12 @@ namespace DalneTor.GameAnalysis.Metadata
 
         public static int InsertOrUpdateAll(IOrm orm, IList<RepLevel> items)
         {
-            return InsertOrUpdateAll(orm, items, (IEnumerable<RepLevelFieldIndex>)null);
+            return InsertOrUpdateAll(orm, items, null);
         }
 
         public static System.Threading.Tasks.Task<int> InsertOrUpdateAllAsync(IOrm orm, IList<RepLevel> items)
         {
-            return InsertOrUpdateAllAsync(orm, items, (IEnumerable<RepLevelFieldIndex>)null);
+            return InsertOrUpdateAllAsync(orm, items, null);
         }
 
         public static int InsertOrUpdateAll(IOrm orm, IList<RepLevel> items, IEnumerable<RepLevelFieldIndex> fieldIndexes)

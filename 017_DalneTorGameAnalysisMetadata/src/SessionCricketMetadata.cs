@@ -40,14 +40,14 @@ namespace DalneTor.GameAnalysis.Metadata {
 			// properties index fields by casting the enum to int.
 			return new FieldInvariantMetadata[] 
 			{ 
-				new FieldInvariantMetadata("fldSessionId", (int)0), 
-				new FieldInvariantMetadata("fldMatch", (int)0), 
-				new FieldInvariantMetadata("fldDay", (int)0), 
-				new FieldInvariantMetadata("fldSession", (int)0), 
+				new FieldInvariantMetadata("fldSessionId", 0), 
+				new FieldInvariantMetadata("fldMatch", 0), 
+				new FieldInvariantMetadata("fldDay", 0), 
+				new FieldInvariantMetadata("fldSession", 0), 
 				new FieldInvariantMetadata("fldRecordType", (byte)0), 
-				new FieldInvariantMetadata("fldClub", (int)0), 
+				new FieldInvariantMetadata("fldClub", 0), 
 				new FieldInvariantMetadata("fldSessionResult", "D", 1), 
-				new FieldInvariantMetadata("fldMatchPosition", (int)0), 
+				new FieldInvariantMetadata("fldMatchPosition", 0), 
 				new FieldInvariantMetadata("fldComment", "", 0), 
 			};
 		}

@@ -13,12 +13,12 @@ namespace DalneTor.GameAnalysis.Metadata
 		/// </summary>
 		public static Boolean Find (this SystemParams item, IOrm orm, SystemParamsKey key, Boolean mustBeFound)
 		{
-			return item.Find (orm, key, mustBeFound, (IEnumerable<SystemParamsFieldIndex>) null);
+			return item.Find (orm, key, mustBeFound, null);
 		}
 
 		public static Task <Boolean> FindAsync (this SystemParams item, IOrm orm, SystemParamsKey key, Boolean mustBeFound)
 		{
-			return item.FindAsync (orm, key, mustBeFound, (IEnumerable<SystemParamsFieldIndex>) null);
+			return item.FindAsync (orm, key, mustBeFound, null);
 		}
 
 		/// <summary>
@@ -61,12 +61,12 @@ namespace DalneTor.GameAnalysis.Metadata
 
 		public static Boolean Select (this SystemParams item, IOrm orm, Boolean mustBeFound)
 		{
-			return item.Select (orm, mustBeFound, (IEnumerable <SystemParamsFieldIndex>) null);
+			return item.Select (orm, mustBeFound, null);
 		}
 
 		public static Task <Boolean> SelectAsync (this SystemParams item, IOrm orm, Boolean mustBeFound)
 		{
-			return item.SelectAsync (orm, mustBeFound, (IEnumerable <SystemParamsFieldIndex>) null);
+			return item.SelectAsync (orm, mustBeFound, null);
 		}
 
 		/// <summary>
@@ -90,12 +90,12 @@ namespace DalneTor.GameAnalysis.Metadata
 
 		public static void AddNew (this SystemParams item, IOrm orm)
 		{
-			item.AddNew (orm, (IEnumerable <SystemParamsFieldIndex>) null);
+			item.AddNew (orm, null);
 		}
 
 		public static Task AddNewAsync (this SystemParams item, IOrm orm)
 		{
-			return item.AddNewAsync (orm, (IEnumerable <SystemParamsFieldIndex>) null);
+			return item.AddNewAsync (orm, null);
 		}
 
 		/// <summary>
@@ -118,12 +118,12 @@ namespace DalneTor.GameAnalysis.Metadata
 
 		public static Boolean Update (this SystemParams item, IOrm orm)
 		{
-			return item.Update (orm, (IEnumerable <SystemParamsFieldIndex>) null);
+			return item.Update (orm, null);
 		}
 
 		public static Task <Boolean> UpdateAsync (this SystemParams item, IOrm orm)
 		{
-			return item.UpdateAsync (orm, (IEnumerable <SystemParamsFieldIndex>) null);
+			return item.UpdateAsync (orm, null);
 		}
 
 		/// <summary>
@@ -146,12 +146,12 @@ namespace DalneTor.GameAnalysis.Metadata
 
 		public static Boolean InsertOrUpdate (this SystemParams item, IOrm orm)
 		{
-			return item.InsertOrUpdate (orm, (IEnumerable <SystemParamsFieldIndex>) null);
+			return item.InsertOrUpdate (orm, null);
 		}
 
 		public static Task <Boolean> InsertOrUpdateAsync (this SystemParams item, IOrm orm)
 		{
-			return item.InsertOrUpdateAsync (orm, (IEnumerable <SystemParamsFieldIndex>) null);
+			return item.InsertOrUpdateAsync (orm, null);
 		}
 
 		/// <summary>
@@ -258,12 +258,12 @@ namespace DalneTor.GameAnalysis.Metadata
 		/// </summary>
 		public static Int32 InsertAll (IOrm orm, IList <SystemParams> items)
 		{
-			return InsertAll (orm, items, (IEnumerable <SystemParamsFieldIndex>) null);
+			return InsertAll (orm, items, null);
 		}
 
 		public static Task <Int32> InsertAllAsync (IOrm orm, IList <SystemParams> items)
 		{
-			return InsertAllAsync (orm, items, (IEnumerable <SystemParamsFieldIndex>) null);
+			return InsertAllAsync (orm, items, null);
 		}
 
 		public static Int32 InsertAll (IOrm orm, IList <SystemParams> items, IEnumerable <SystemParamsFieldIndex> fieldIndexes)
@@ -282,12 +282,12 @@ namespace DalneTor.GameAnalysis.Metadata
 
 		public static Int32 UpdateAll (IOrm orm, IList <SystemParams> items)
 		{
-			return UpdateAll (orm, items, (IEnumerable <SystemParamsFieldIndex>) null);
+			return UpdateAll (orm, items, null);
 		}
 
 		public static Task <Int32> UpdateAllAsync (IOrm orm, IList <SystemParams> items)
 		{
-			return UpdateAllAsync (orm, items, (IEnumerable <SystemParamsFieldIndex>) null);
+			return UpdateAllAsync (orm, items, null);
 		}
 
 		public static Int32 UpdateAll (IOrm orm, IList <SystemParams> items, IEnumerable <SystemParamsFieldIndex> fieldIndexes)
@@ -306,12 +306,12 @@ namespace DalneTor.GameAnalysis.Metadata
 
 		public static Int32 InsertOrUpdateAll (IOrm orm, IList <SystemParams> items)
 		{
-			return InsertOrUpdateAll (orm, items, (IEnumerable <SystemParamsFieldIndex>) null);
+			return InsertOrUpdateAll (orm, items, null);
 		}
 
 		public static Task <Int32> InsertOrUpdateAllAsync (IOrm orm, IList <SystemParams> items)
 		{
-			return InsertOrUpdateAllAsync (orm, items, (IEnumerable <SystemParamsFieldIndex>) null);
+			return InsertOrUpdateAllAsync (orm, items, null);
 		}
 
 		public static Int32 InsertOrUpdateAll (IOrm orm, IList <SystemParams> items, IEnumerable <SystemParamsFieldIndex> fieldIndexes)

@@ -36,17 +36,17 @@ namespace DalneTor.GameAnalysis.Metadata
 			// Int32.MinValue. Inserting, removing or reordering entries shifts every later index
 			// in Trunk.
 			return new FieldInvariantMetadata [] {
-				new FieldInvariantMetadata ("fldKeyId", (Int32) 0),
-				new FieldInvariantMetadata ("fldTypeId", (Int32) 0),
-				new FieldInvariantMetadata ("fldSeqNo", (Int32) 0),
-				new FieldInvariantMetadata ("fldMatch", (Int32) (-1)),
-				new FieldInvariantMetadata ("fldPeriod", (Int32) (-1)),
-				new FieldInvariantMetadata ("fldPossession", (Int32) (-1)),
-				new FieldInvariantMetadata ("fldTackle", (Int32) (-1)),
+				new FieldInvariantMetadata ("fldKeyId", 0),
+				new FieldInvariantMetadata ("fldTypeId", 0),
+				new FieldInvariantMetadata ("fldSeqNo", 0),
+				new FieldInvariantMetadata ("fldMatch", -1),
+				new FieldInvariantMetadata ("fldPeriod", -1),
+				new FieldInvariantMetadata ("fldPossession", -1),
+				new FieldInvariantMetadata ("fldTackle", -1),
 				new FieldInvariantMetadata ("fldMillisecs", Int32.MinValue),
 				new FieldInvariantMetadata ("fldDateTimeEntered", FP.UnknownDate),
 				new FieldInvariantMetadata ("fldDateTimeArchived", FP.UnknownDate),
-				new FieldInvariantMetadata ("fldVersion", (Int32) 0),
+				new FieldInvariantMetadata ("fldVersion", 0),
 				new FieldInvariantMetadata ("fldPayload1", "", 0),
 			};
 		}
@@ -55,7 +55,7 @@ namespace DalneTor.GameAnalysis.Metadata
 		{
 			// Primary key takes the value 3, which is the position of fldMatch in the field array
 			// above.
-			return new RecordPrimaryKey ((Int32) 3);
+			return new RecordPrimaryKey (3);
 		}
 
 		private static RecordIndex [] GetIndexes ()

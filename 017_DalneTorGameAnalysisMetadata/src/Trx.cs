@@ -26,7 +26,7 @@ namespace DalneTor.GameAnalysis.Metadata
     #region Public constants: Set / get lengths
     
     /// <summary>Highest number N of the fields 'LongN' ('Long1' .. 'Long9').</summary>
-    public const int MaxLongNumber = (int)9;
+    public const int MaxLongNumber = 9;
     
     #endregion
     
@@ -296,7 +296,7 @@ namespace DalneTor.GameAnalysis.Metadata
     {
       // Rounds to the nearest second before any division. Math.Round defaults to banker's
       // rounding, so 2500 ms gives 2 s and 3500 ms gives 4 s.
-      return checked((int)Math.Round((double)millisecs / 1000.0));
+      return checked((int)Math.Round(millisecs / 1000.0));
     }
     
     private static int ConvertMillisecsToInterval(int millisecs, int secsPerInterval)

@@ -740,7 +740,7 @@ namespace DalneTor.GameAnalysis.Metadata
             get { return ( TrxCricketBallMovementId ) checked( ( byte ) _data.GetInt16( ( int ) TrxCricketFieldIndex.fldBallMovementId ) ); }
             // The enum goes to byte first, so only the low 8 bits are kept before widening to
             // short. This matches the byte range the getter accepts.
-            set { _data.SetInt16( ( int ) TrxCricketFieldIndex.fldBallMovementId, ( short ) ( byte ) value ); }
+            set { _data.SetInt16( ( int ) TrxCricketFieldIndex.fldBallMovementId, ( byte ) value ); }
         }
 
 

@@ -234,16 +234,16 @@ namespace DalneTor.GameAnalysis.Metadata
 				new FieldInvariantMetadata[]
 				{
 					//0	 fldMatch
-					new FieldInvariantMetadata("fldMatch"  , (int)   0),
+					new FieldInvariantMetadata("fldMatch"  , 0),
 
 					//1	 fldTeamBatting
-					new FieldInvariantMetadata("fldTeamBatting"  , (int)   0),
+					new FieldInvariantMetadata("fldTeamBatting"  , 0),
 
 					//2	 fldInning
-					new FieldInvariantMetadata("fldInning" , (int)   0),
+					new FieldInvariantMetadata("fldInning" , 0),
 
 					//3	 fldId
-					new FieldInvariantMetadata("fldId"     , (int)   0),
+					new FieldInvariantMetadata("fldId"     , 0),
 
 					//4	 fldTrxTypeId
 					new FieldInvariantMetadata("fldTrxTypeId"          , (byte)  0),
@@ -258,7 +258,7 @@ namespace DalneTor.GameAnalysis.Metadata
 					new FieldInvariantMetadata("fldSessionNo"          , (byte)  0),
 
 					//8	 fldOver
-					new FieldInvariantMetadata("fldOver"               , (int)   0),
+					new FieldInvariantMetadata("fldOver"               , 0),
 
 					//9	 fldBallInOver
 					new FieldInvariantMetadata("fldBallInOver"         , (byte)  0),
@@ -270,7 +270,7 @@ namespace DalneTor.GameAnalysis.Metadata
 					new FieldInvariantMetadata("fldEndId"              , (byte)  0),
 
 					//12 fldBowler
-					new FieldInvariantMetadata("fldBowler"             , (int)   0),
+					new FieldInvariantMetadata("fldBowler"             , 0),
 
 					//13 fldBowlerHandId
 					new FieldInvariantMetadata("fldBowlerHandId"       , (byte)  FP.UnknownId),
@@ -285,31 +285,31 @@ namespace DalneTor.GameAnalysis.Metadata
 					new FieldInvariantMetadata("fldSpellId"            , (byte)  0),
 
 					//17 fldStriker
-					new FieldInvariantMetadata("fldStriker"            , (int)   0),
+					new FieldInvariantMetadata("fldStriker"            , 0),
 
 					//18 fldStrikerHandId
 					new FieldInvariantMetadata("fldStrikerHandId"      , (byte)  FP.UnknownId),
 
 					//19 fldNonStriker
-					new FieldInvariantMetadata("fldNonStriker"         , (int)   0),
+					new FieldInvariantMetadata("fldNonStriker"         , 0),
 
 					//20 fldNonStrikerHandId
 					new FieldInvariantMetadata("fldNonStrikerHandId"   , (byte)  FP.UnknownId),
 
 					//21 fldWicketKeeper
-					new FieldInvariantMetadata("fldWicketKeeper"       , (int)   0),
+					new FieldInvariantMetadata("fldWicketKeeper"       , 0),
 
 					//22 fldBatterOut
-					new FieldInvariantMetadata("fldBatterOut"      , (int)   0),
+					new FieldInvariantMetadata("fldBatterOut"      , 0),
 
 					//23 fldBatterMissed
-					new FieldInvariantMetadata("fldBatterMissed"       , (int)   0),
+					new FieldInvariantMetadata("fldBatterMissed"       , 0),
 
 					//24 fldHowOutId
 					new FieldInvariantMetadata("fldHowOutId"           , (byte)  0),
 
 					//25 fldHitToAngle
-					new FieldInvariantMetadata("fldHitToAngle"         , (int)   0),
+					new FieldInvariantMetadata("fldHitToAngle"         , 0),
 
 					//26 fldHitToLength
 					new FieldInvariantMetadata("fldHitToLength"        , (byte)  0),
@@ -345,13 +345,13 @@ namespace DalneTor.GameAnalysis.Metadata
 					new FieldInvariantMetadata("fldBoundaryTypeId"     , (byte)  0),
 
 					//37 fldTakenByWK
-					new FieldInvariantMetadata("fldTakenByWK"          , (bool)  false),
+					new FieldInvariantMetadata("fldTakenByWK"          , false),
 
 					//38 fldFielder
-					new FieldInvariantMetadata("fldFielder"            , (int)   0),
+					new FieldInvariantMetadata("fldFielder"            , 0),
 
 					//39 fldFielder1EventMask
-					new FieldInvariantMetadata("fldFielder1EventMask"      , (int)  0),
+					new FieldInvariantMetadata("fldFielder1EventMask"      , 0),
 
 					//40 fldFielder1EventGrade
 					new FieldInvariantMetadata("fldFielder1EventGrade"      , (byte)  0),
@@ -366,10 +366,10 @@ namespace DalneTor.GameAnalysis.Metadata
 					new FieldInvariantMetadata("fldFielder1RunsSaved"       , (short)  0),
 
 					//44 fldFielder2
-					new FieldInvariantMetadata("fldFielder2"            , (int)   0),
+					new FieldInvariantMetadata("fldFielder2"            , 0),
 
 					//45 fldFielder2EventMask
-					new FieldInvariantMetadata("fldFielder2EventMask"   , (int)  0),
+					new FieldInvariantMetadata("fldFielder2EventMask"   , 0),
 
 					//46 fldFielder2EventGrade
 					new FieldInvariantMetadata("fldFielder2EventGrade"   , (byte)  0),
@@ -384,10 +384,10 @@ namespace DalneTor.GameAnalysis.Metadata
 					new FieldInvariantMetadata("fldFielder2RunsSaved"    , (short) 0),
 
 					//50 fldFielder3
-					new FieldInvariantMetadata("fldFielder3"            , (int)   0),
+					new FieldInvariantMetadata("fldFielder3"            , 0),
 
 					//51 fldFielder3EventMask
-					new FieldInvariantMetadata("fldFielder3EventMask"   , (int)  0),
+					new FieldInvariantMetadata("fldFielder3EventMask"   , 0),
 
 					//52 fldFielder3EventGrade
 					new FieldInvariantMetadata("fldFielder3EventGrade"   , (byte)  0),
@@ -402,10 +402,10 @@ namespace DalneTor.GameAnalysis.Metadata
 					new FieldInvariantMetadata("fldFielder3RunsSaved"    , (short) 0),
 
 					//56 fldFielder4
-					new FieldInvariantMetadata("fldFielder4"            , (int)   0),
+					new FieldInvariantMetadata("fldFielder4"            , 0),
 
 					//57 fldFielder4EventMask
-					new FieldInvariantMetadata("fldFielder4EventMask"   , (int)  0),
+					new FieldInvariantMetadata("fldFielder4EventMask"   , 0),
 
 					//58 fldFielder4EventGrade
 					new FieldInvariantMetadata("fldFielder4EventGrade"   , (byte)  0),
@@ -420,10 +420,10 @@ namespace DalneTor.GameAnalysis.Metadata
 					new FieldInvariantMetadata("fldFielder4RunsSaved"    , (short) 0),
 
 					//62 fldFielder5
-					new FieldInvariantMetadata("fldFielder5"            , (int)   0),
+					new FieldInvariantMetadata("fldFielder5"            , 0),
 
 					//63 fldFielder5EventMask
-					new FieldInvariantMetadata("fldFielder5EventMask"   , (int)  0),
+					new FieldInvariantMetadata("fldFielder5EventMask"   , 0),
 
 					//64 fldFielder5EventGrade
 					new FieldInvariantMetadata("fldFielder5EventGrade"   , (byte)  0),
@@ -438,79 +438,79 @@ namespace DalneTor.GameAnalysis.Metadata
 					new FieldInvariantMetadata("fldFielder5RunsSaved"    , (short) 0),
 
 					//68 fldSwapEnds
-					new FieldInvariantMetadata("fldSwapEnds"           , (bool)  false),
+					new FieldInvariantMetadata("fldSwapEnds"           , false),
 
 					//69 fldStrikerAtTop
-					new FieldInvariantMetadata("fldStrikerAtTop"       , (bool)  true),
+					new FieldInvariantMetadata("fldStrikerAtTop"       , true),
 
 					//70 fldFielderRequired
-					new FieldInvariantMetadata("fldFielderRequired"    , (bool)  true),
+					new FieldInvariantMetadata("fldFielderRequired"    , true),
 
 					//71 fldAdjustmentTypeId
 					new FieldInvariantMetadata("fldAdjustmentTypeId"   , (byte)  0),
 
 					//72 fldAdjustmentValue1
-					new FieldInvariantMetadata("fldAdjustmentValue1"   , (int)   0),
+					new FieldInvariantMetadata("fldAdjustmentValue1"   , 0),
 
 					//73 fldAdjustmentValue2
-					new FieldInvariantMetadata("fldAdjustmentValue2"   , (int)   0),
+					new FieldInvariantMetadata("fldAdjustmentValue2"   , 0),
 
 					//74 fldTargetRuns
-					new FieldInvariantMetadata("fldTargetRuns"         , (int)   0),
+					new FieldInvariantMetadata("fldTargetRuns"         , 0),
 
 					//75 fldMaxOvers
-					new FieldInvariantMetadata("fldMaxOvers"           , (int)   0),
+					new FieldInvariantMetadata("fldMaxOvers"           , 0),
 
 					//76 fldOverWhenTodayMayEnd
-					new FieldInvariantMetadata("fldOverWhenTodayMayEnd",(int)   0),
+					new FieldInvariantMetadata("fldOverWhenTodayMayEnd",0),
 
 					//77 fldOverWhenNewBallAvailable
-					new FieldInvariantMetadata("fldOverWhenNewBallAvailable",(int)  0),
+					new FieldInvariantMetadata("fldOverWhenNewBallAvailable",0),
 
 					//78 fldNoteId
-					new FieldInvariantMetadata("fldNoteId"               , (int)   0),
+					new FieldInvariantMetadata("fldNoteId"               , 0),
 
 					//79 fldEventType
 					new FieldInvariantMetadata("fldEventType"            , " ", 1),
 
 					//80 fldEvent
-					new FieldInvariantMetadata("fldEvent"              , (int)   0),
+					new FieldInvariantMetadata("fldEvent"              , 0),
 
 					//81 fldVideoExists
-					new FieldInvariantMetadata("fldVideoExists"        , (bool)  true),
+					new FieldInvariantMetadata("fldVideoExists"        , true),
 
 					//82 fldMatchDate
 					new FieldInvariantMetadata("fldMatchDate"         , new DateTime(2000, 1, 1)),
 
 					//83 fldPitchCondition
-					new FieldInvariantMetadata("fldPitchCondition"     , (int)  0),
+					new FieldInvariantMetadata("fldPitchCondition"     , 0),
 
 					//84 fldOutfieldCondition
-					new FieldInvariantMetadata("fldOutfieldCondition"  , (int) 0),
+					new FieldInvariantMetadata("fldOutfieldCondition"  , 0),
 
 					//85 fldTeamBowling
-					new FieldInvariantMetadata("fldTeamBowling"      , (int)   0),
+					new FieldInvariantMetadata("fldTeamBowling"      , 0),
 
 					//86 fldOverIsComplete
-					new FieldInvariantMetadata("fldOverIsComplete"     , (bool)  false),
+					new FieldInvariantMetadata("fldOverIsComplete"     , false),
 
 					//87 fldPreAdjustmentValue1
-					new FieldInvariantMetadata("fldPreAdjustmentValue1",(int)   0),
+					new FieldInvariantMetadata("fldPreAdjustmentValue1",0),
 
 					//88 fldPreAdjustmentValue2
-					new FieldInvariantMetadata("fldPreAdjustmentValue2",(int)   0),
+					new FieldInvariantMetadata("fldPreAdjustmentValue2",0),
 
 					//89 fldKeeperUp
-					new FieldInvariantMetadata("fldKeeperUp",(bool)    false),
+					new FieldInvariantMetadata("fldKeeperUp",false),
 
 					//90 fldOfficial
-					new FieldInvariantMetadata("fldOfficial",(int)     0),
+					new FieldInvariantMetadata("fldOfficial",0),
 
 					//91 fldForcedId
 					new FieldInvariantMetadata("fldForcedId",(byte)    0),
 
 					//92 fldSpecial
-					new FieldInvariantMetadata("fldSpecial",(int)      0),
+					new FieldInvariantMetadata("fldSpecial",0),
 
 					//93 fldStrokeId
 					new FieldInvariantMetadata("fldStrokeId",(byte)    0),
@@ -532,7 +532,7 @@ namespace DalneTor.GameAnalysis.Metadata
 
 
 					//99 fldEventGradeId
-					new FieldInvariantMetadata("fldEventGradeId",(byte)   EventGradeUnknown),
+					new FieldInvariantMetadata("fldEventGradeId",EventGradeUnknown),
 
 					//100 fldEventPosition
 					new FieldInvariantMetadata("fldEventPosition",(byte)   0),
@@ -544,10 +544,10 @@ namespace DalneTor.GameAnalysis.Metadata
 					new FieldInvariantMetadata("fldBallMovementId" , (short) 0),
 
 					//103	fldVideoSeqNo
-					new FieldInvariantMetadata("fldVideoSeqNo"     , (int) -1),
+					new FieldInvariantMetadata("fldVideoSeqNo"     , -1),
 
 					//104	fldVideoMarkIn
-					new FieldInvariantMetadata("fldVideoMarkIn"    , (int) 0),
+					new FieldInvariantMetadata("fldVideoMarkIn"    , 0),
 
 					//105	fldHorizontalX
 					new FieldInvariantMetadata("fldHorizontalX"    , (int) InvalidHorizontalX),
@@ -556,10 +556,10 @@ namespace DalneTor.GameAnalysis.Metadata
 					new FieldInvariantMetadata("fldHorizontalY"    , (int) InvalidHorizontalY),
 
 					//107	fldVerticalX
-					new FieldInvariantMetadata("fldVerticalX"    , (int) 0),
+					new FieldInvariantMetadata("fldVerticalX"    , 0),
 
 					//108	fldVerticalY
-					new FieldInvariantMetadata("fldVerticalY"    , (int) -1),
+					new FieldInvariantMetadata("fldVerticalY"    , -1),
 
 					//109	fldVerticalXAtStumps
 					new FieldInvariantMetadata("fldVerticalXAtStumps"          , (short) 0),
@@ -571,40 +571,40 @@ namespace DalneTor.GameAnalysis.Metadata
 					new FieldInvariantMetadata("fldStrikerMovementId"    , (byte)   0),
 
 					//112 fldEventMask1
-					new FieldInvariantMetadata("fldEventMask1"      , (int)  0),
+					new FieldInvariantMetadata("fldEventMask1"      , 0),
 
 					//113 fldStrikerEventMask1
-					new FieldInvariantMetadata("fldStrikerEventMask1"      , (int)  0),
+					new FieldInvariantMetadata("fldStrikerEventMask1"      , 0),
 
 					//114 fldStrikerEventMask2
-					new FieldInvariantMetadata("fldStrikerEventMask2"      , (int)  0),
+					new FieldInvariantMetadata("fldStrikerEventMask2"      , 0),
 
 					//115 fldBowlerEventMask1
-					new FieldInvariantMetadata("fldBowlerEventMask1"      , (int)  0),
+					new FieldInvariantMetadata("fldBowlerEventMask1"      , 0),
 
 					//116 fldBowlerEventMask2
-					new FieldInvariantMetadata("fldBowlerEventMask2"      , (int)  0),
+					new FieldInvariantMetadata("fldBowlerEventMask2"      , 0),
 
 					//117 fldMatchEventMask1
-					new FieldInvariantMetadata("fldMatchEventMask1"      , (int)  0),
+					new FieldInvariantMetadata("fldMatchEventMask1"      , 0),
 
 					//118 fldMatchEventMask2
-					new FieldInvariantMetadata("fldMatchEventMask2"      , (int)  0),
+					new FieldInvariantMetadata("fldMatchEventMask2"      , 0),
 
 					//119 fldInjuryEventMask
-					new FieldInvariantMetadata("fldInjuryEventMask"      , (int)  0),
+					new FieldInvariantMetadata("fldInjuryEventMask"      , 0),
 
 					//120 fldVideoClipCount
-					new FieldInvariantMetadata("fldVideoClipCount"      , (byte)  VideoClipCountUnknown),
+					new FieldInvariantMetadata("fldVideoClipCount"      , VideoClipCountUnknown),
 
 					//121 fldVideoAngleCount
-					new FieldInvariantMetadata("fldVideoAngleCount"     , (byte)  VideoAngleCountUnknown),
+					new FieldInvariantMetadata("fldVideoAngleCount"     , VideoAngleCountUnknown),
 
 					//122 fldVideoExistsMask
-					new FieldInvariantMetadata("fldVideoExistsMask"     , (int)   0),
+					new FieldInvariantMetadata("fldVideoExistsMask"     , 0),
 
 					//123 fldBallRevolutions
-					new FieldInvariantMetadata("fldBallRevolutions"     , (int)   0),
+					new FieldInvariantMetadata("fldBallRevolutions"     , 0),
 
 					//124 fldHorizontalXCoded
 					new FieldInvariantMetadata("fldHorizontalXCoded"    , (short) 0),
@@ -643,7 +643,7 @@ namespace DalneTor.GameAnalysis.Metadata
 					new FieldInvariantMetadata("fldVideoDateTimeOffsetMinutes" , DateTimeOffsetMinutesUnknown),
 
 					//136 fldVideoDurationMilliseconds
-					new FieldInvariantMetadata("fldVideoDurationMilliseconds" , (int) 0),
+					new FieldInvariantMetadata("fldVideoDurationMilliseconds" , 0),
 
 					//137 fldDeliveryLineId
 					new FieldInvariantMetadata("fldDeliveryLineId"     , (byte)  0),
@@ -664,16 +664,16 @@ namespace DalneTor.GameAnalysis.Metadata
 					new FieldInvariantMetadata("fldReleaseSpeedKmhX100"           , (short) 0),
 
 					//143 fldReleaseAngleDegreesX100
-					new FieldInvariantMetadata("fldReleaseAngleDegreesX100"       , (short) InvalidAngleDegreesX100),
+					new FieldInvariantMetadata("fldReleaseAngleDegreesX100"       , InvalidAngleDegreesX100),
 
 					//144 fldMovementInAirAngleDegreesX100
-					new FieldInvariantMetadata("fldMovementInAirAngleDegreesX100" , (short) InvalidAngleDegreesX100),
+					new FieldInvariantMetadata("fldMovementInAirAngleDegreesX100" , InvalidAngleDegreesX100),
 
 					//145 fldMovementOffPitchAngleDegreesX100
-					new FieldInvariantMetadata("fldMovementOffPitchAngleDegreesX100" , (short) InvalidAngleDegreesX100),
+					new FieldInvariantMetadata("fldMovementOffPitchAngleDegreesX100" , InvalidAngleDegreesX100),
 
 					//146 fldDropAngleDegreesX100
-					new FieldInvariantMetadata("fldDropAngleDegreesX100" , (short) InvalidAngleDegreesX100),
+					new FieldInvariantMetadata("fldDropAngleDegreesX100" , InvalidAngleDegreesX100),
 
 					//147 fldDropSpeedKmhX100
 					new FieldInvariantMetadata("fldDropSpeedKmhX100" , (short) 0),
@@ -682,7 +682,7 @@ namespace DalneTor.GameAnalysis.Metadata
 					new FieldInvariantMetadata("fldBounceSpeedKmhX100" , (short) 0),
 
 					//149 fldBounceAngleDegreesX100
-					new FieldInvariantMetadata("fldBounceAngleDegreesX100" , (short) InvalidAngleDegreesX100),
+					new FieldInvariantMetadata("fldBounceAngleDegreesX100" , InvalidAngleDegreesX100),
 
 					//150 fldHitToX
 					new FieldInvariantMetadata("fldHitToX"          , (short) 0),
@@ -697,7 +697,7 @@ namespace DalneTor.GameAnalysis.Metadata
 					new FieldInvariantMetadata("fldStrokeIntent"      , (byte)  0),
 
 					//154 fldLocation1FielderId
-					new FieldInvariantMetadata("fldLocation1FielderId"  , (int)   0),
+					new FieldInvariantMetadata("fldLocation1FielderId"  , 0),
 
 
 					//155 fldLocation1Angle
@@ -710,7 +710,7 @@ namespace DalneTor.GameAnalysis.Metadata
 					new FieldInvariantMetadata("fldLocation1Id"         , (byte)  0),
 
 					//158 fldLocation2FielderId
-					new FieldInvariantMetadata("fldLocation2FielderId"  , (int)   0),
+					new FieldInvariantMetadata("fldLocation2FielderId"  , 0),
 
 					//159 fldLocation2Angle
 					new FieldInvariantMetadata("fldLocation2Angle"      , (short) 0),
@@ -722,7 +722,7 @@ namespace DalneTor.GameAnalysis.Metadata
 					new FieldInvariantMetadata("fldLocation2Id"         , (byte)  0),
 
 					//162 fldLocation3FielderId
-					new FieldInvariantMetadata("fldLocation3FielderId"  , (int)   0),
+					new FieldInvariantMetadata("fldLocation3FielderId"  , 0),
 
 					//163 fldLocation3Angle
 					new FieldInvariantMetadata("fldLocation3Angle"      , (short) 0),
@@ -734,7 +734,7 @@ namespace DalneTor.GameAnalysis.Metadata
 					new FieldInvariantMetadata("fldLocation3Id"         , (byte)  0),
 
 					//166 fldLocation4FielderId
-					new FieldInvariantMetadata("fldLocation4FielderId"  , (int)   0),
+					new FieldInvariantMetadata("fldLocation4FielderId"  , 0),
 
 					//167 fldLocation4Angle
 					new FieldInvariantMetadata("fldLocation4Angle"      , (short) 0),
@@ -746,7 +746,7 @@ namespace DalneTor.GameAnalysis.Metadata
 					new FieldInvariantMetadata("fldLocation4Id"         , (byte)  0),
 
 					//170 fldLocation5FielderId
-					new FieldInvariantMetadata("fldLocation5FielderId"  , (int)   0),
+					new FieldInvariantMetadata("fldLocation5FielderId"  , 0),
 
 					//171 fldLocation5Angle
 					new FieldInvariantMetadata("fldLocation5Angle"      , (short) 0),
@@ -758,7 +758,7 @@ namespace DalneTor.GameAnalysis.Metadata
 					new FieldInvariantMetadata("fldLocation5Id"         , (byte)  0),
 
 					//174 fldLocation6FielderId
-					new FieldInvariantMetadata("fldLocation6FielderId"  , (int)   0),
+					new FieldInvariantMetadata("fldLocation6FielderId"  , 0),
 
 					//175 fldLocation6Angle
 					new FieldInvariantMetadata("fldLocation6Angle"      , (short) 0),
@@ -770,7 +770,7 @@ namespace DalneTor.GameAnalysis.Metadata
 					new FieldInvariantMetadata("fldLocation6Id"         , (byte)  0),
 
 					//178 fldLocation7FielderId
-					new FieldInvariantMetadata("fldLocation7FielderId"  , (int)   0),
+					new FieldInvariantMetadata("fldLocation7FielderId"  , 0),
 
 					//179 fldLocation7Angle
 					new FieldInvariantMetadata("fldLocation7Angle"      , (short) 0),
@@ -782,7 +782,7 @@ namespace DalneTor.GameAnalysis.Metadata
 					new FieldInvariantMetadata("fldLocation7Id"         , (byte)  0),
 
 					//182 fldLocation8FielderId
-					new FieldInvariantMetadata("fldLocation8FielderId"  , (int)   0),
+					new FieldInvariantMetadata("fldLocation8FielderId"  , 0),
 
 					//183 fldLocation8Angle
 					new FieldInvariantMetadata("fldLocation8Angle"      , (short) 0),
@@ -794,7 +794,7 @@ namespace DalneTor.GameAnalysis.Metadata
 					new FieldInvariantMetadata("fldLocation8Id"         , (byte)  0),
 
 					//186 fldLocation9FielderId
-					new FieldInvariantMetadata("fldLocation9FielderId"  , (int)   0),
+					new FieldInvariantMetadata("fldLocation9FielderId"  , 0),
 
 					//187 fldLocation9Angle
 					new FieldInvariantMetadata("fldLocation9Angle"      , (short) 0),
@@ -806,7 +806,7 @@ namespace DalneTor.GameAnalysis.Metadata
 					new FieldInvariantMetadata("fldLocation9Id"         , (byte)  0),
 
 					//190 fldLocation10FielderId
-					new FieldInvariantMetadata("fldLocation10FielderId"  , (int)   0),
+					new FieldInvariantMetadata("fldLocation10FielderId"  , 0),
 
 					//191 fldLocation10Angle
 					new FieldInvariantMetadata("fldLocation10Angle"      , (short) 0),
@@ -818,7 +818,7 @@ namespace DalneTor.GameAnalysis.Metadata
 					new FieldInvariantMetadata("fldLocation10Id"         , (byte)  0),
 
 					//194 fldLocation11FielderId
-					new FieldInvariantMetadata("fldLocation11FielderId"  , (int)   0),
+					new FieldInvariantMetadata("fldLocation11FielderId"  , 0),
 
 					//195 fldLocation11Angle
 					new FieldInvariantMetadata("fldLocation11Angle"      , (short) 0),
@@ -831,7 +831,7 @@ namespace DalneTor.GameAnalysis.Metadata
 
 
 					//198 fldUpdateFlags
-					new FieldInvariantMetadata("fldUpdateFlags"        , (int)   0),
+					new FieldInvariantMetadata("fldUpdateFlags"        , 0),
 
 					//199 fldStrikerHandIdImported
 					new FieldInvariantMetadata("fldStrikerHandIdImported" ,(byte)  FP.UnknownId),

@@ -13,12 +13,12 @@ namespace DalneTor.GameAnalysis.Metadata
 		/// </summary>
 		public static bool Find(this TrxCricket item, IOrm orm, int matchId, int teamBattingId, int inningId, int id, bool mustBeFound)
 		{
-			return Find(item, orm, matchId, teamBattingId, inningId, id, mustBeFound, (IEnumerable<TrxCricketFieldIndex>)null);
+			return Find(item, orm, matchId, teamBattingId, inningId, id, mustBeFound, null);
 		}
 
 		public static Task<bool> FindAsync(this TrxCricket item, IOrm orm, int matchId, int teamBattingId, int inningId, int id, bool mustBeFound)
 		{
-			return FindAsync(item, orm, matchId, teamBattingId, inningId, id, mustBeFound, (IEnumerable<TrxCricketFieldIndex>)null);
+			return FindAsync(item, orm, matchId, teamBattingId, inningId, id, mustBeFound, null);
 		}
 
 		/// <summary>
@@ -51,12 +51,12 @@ namespace DalneTor.GameAnalysis.Metadata
 
 		public static bool Select(this TrxCricket item, IOrm orm, bool mustBeFound)
 		{
-			return Select(item, orm, mustBeFound, (IEnumerable<TrxCricketFieldIndex>)null);
+			return Select(item, orm, mustBeFound, null);
 		}
 
 		public static Task<bool> SelectAsync(this TrxCricket item, IOrm orm, bool mustBeFound)
 		{
-			return SelectAsync(item, orm, mustBeFound, (IEnumerable<TrxCricketFieldIndex>)null);
+			return SelectAsync(item, orm, mustBeFound, null);
 		}
 
 		public static bool Select(this TrxCricket item, IOrm orm, bool mustBeFound, IEnumerable<TrxCricketFieldIndex> fieldIndexes)
@@ -73,12 +73,12 @@ namespace DalneTor.GameAnalysis.Metadata
 
 		public static void AddNew(this TrxCricket item, IOrm orm)
 		{
-			AddNew(item, orm, (IEnumerable<TrxCricketFieldIndex>)null);
+			AddNew(item, orm, null);
 		}
 
 		public static Task AddNewAsync(this TrxCricket item, IOrm orm)
 		{
-			return AddNewAsync(item, orm, (IEnumerable<TrxCricketFieldIndex>)null);
+			return AddNewAsync(item, orm, null);
 		}
 
 		public static void AddNew(this TrxCricket item, IOrm orm, IEnumerable<TrxCricketFieldIndex> fieldIndexes)
@@ -93,12 +93,12 @@ namespace DalneTor.GameAnalysis.Metadata
 
 		public static bool Update(this TrxCricket item, IOrm orm)
 		{
-			return Update(item, orm, (IEnumerable<TrxCricketFieldIndex>)null);
+			return Update(item, orm, null);
 		}
 
 		public static Task<bool> UpdateAsync(this TrxCricket item, IOrm orm)
 		{
-			return UpdateAsync(item, orm, (IEnumerable<TrxCricketFieldIndex>)null);
+			return UpdateAsync(item, orm, null);
 		}
 
 		public static bool Update(this TrxCricket item, IOrm orm, IEnumerable<TrxCricketFieldIndex> fieldIndexes)
@@ -113,12 +113,12 @@ namespace DalneTor.GameAnalysis.Metadata
 
 		public static bool InsertOrUpdate(this TrxCricket item, IOrm orm)
 		{
-			return InsertOrUpdate(item, orm, (IEnumerable<TrxCricketFieldIndex>)null);
+			return InsertOrUpdate(item, orm, null);
 		}
 
 		public static Task<bool> InsertOrUpdateAsync(this TrxCricket item, IOrm orm)
 		{
-			return InsertOrUpdateAsync(item, orm, (IEnumerable<TrxCricketFieldIndex>)null);
+			return InsertOrUpdateAsync(item, orm, null);
 		}
 
 		public static bool InsertOrUpdate(this TrxCricket item, IOrm orm, IEnumerable<TrxCricketFieldIndex> fieldIndexes)
@@ -206,12 +206,12 @@ namespace DalneTor.GameAnalysis.Metadata
 
 		public static int InsertAll(IOrm orm, IList<TrxCricket> items)
 		{
-			return InsertAll(orm, items, (IEnumerable<TrxCricketFieldIndex>)null);
+			return InsertAll(orm, items, null);
 		}
 
 		public static Task<int> InsertAllAsync(IOrm orm, IList<TrxCricket> items)
 		{
-			return InsertAllAsync(orm, items, (IEnumerable<TrxCricketFieldIndex>)null);
+			return InsertAllAsync(orm, items, null);
 		}
 
 		public static int InsertAll(IOrm orm, IList<TrxCricket> items, IEnumerable<TrxCricketFieldIndex> fieldIndexes)
@@ -228,12 +228,12 @@ namespace DalneTor.GameAnalysis.Metadata
 
 		public static int UpdateAll(IOrm orm, IList<TrxCricket> items)
 		{
-			return UpdateAll(orm, items, (IEnumerable<TrxCricketFieldIndex>)null);
+			return UpdateAll(orm, items, null);
 		}
 
 		public static Task<int> UpdateAllAsync(IOrm orm, IList<TrxCricket> items)
 		{
-			return UpdateAllAsync(orm, items, (IEnumerable<TrxCricketFieldIndex>)null);
+			return UpdateAllAsync(orm, items, null);
 		}
 
 		public static int UpdateAll(IOrm orm, IList<TrxCricket> items, IEnumerable<TrxCricketFieldIndex> fieldIndexes)
@@ -248,12 +248,12 @@ namespace DalneTor.GameAnalysis.Metadata
 
 		public static int InsertOrUpdateAll(IOrm orm, IList<TrxCricket> items)
 		{
-			return InsertOrUpdateAll(orm, items, (IEnumerable<TrxCricketFieldIndex>)null);
+			return InsertOrUpdateAll(orm, items, null);
 		}
 
 		public static Task<int> InsertOrUpdateAllAsync(IOrm orm, IList<TrxCricket> items)
 		{
-			return InsertOrUpdateAllAsync(orm, items, (IEnumerable<TrxCricketFieldIndex>)null);
+			return InsertOrUpdateAllAsync(orm, items, null);
 		}
 
 		public static int InsertOrUpdateAll(IOrm orm, IList<TrxCricket> items, IEnumerable<TrxCricketFieldIndex> fieldIndexes)

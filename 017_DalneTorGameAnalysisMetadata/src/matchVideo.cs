@@ -125,12 +125,12 @@ namespace DalneTor.GameAnalysis.Metadata
         public static bool Find(this MatchVideo item, IOrm orm, int matchId, int videoSeqNo, int angle, bool mustBeFound)
         {
             // A null field list is passed through to mean no field restriction.
-            return item.Find(orm, matchId, videoSeqNo, angle, mustBeFound, (System.Collections.Generic.IEnumerable<MatchVideoFieldIndex>)null);
+            return item.Find(orm, matchId, videoSeqNo, angle, mustBeFound, null);
         }
 
         public static System.Threading.Tasks.Task<bool> FindAsync(this MatchVideo item, IOrm orm, int matchId, int videoSeqNo, int angle, bool mustBeFound)
         {
-            return item.FindAsync(orm, matchId, videoSeqNo, angle, mustBeFound, (System.Collections.Generic.IEnumerable<MatchVideoFieldIndex>)null);
+            return item.FindAsync(orm, matchId, videoSeqNo, angle, mustBeFound, null);
         }
 
         public static bool Find(this MatchVideo item, IOrm orm, int matchId, int videoSeqNo, int angle, bool mustBeFound, System.Collections.Generic.IEnumerable<MatchVideoFieldIndex> fieldIndexes)
@@ -162,12 +162,12 @@ namespace DalneTor.GameAnalysis.Metadata
 
         public static bool Select(this MatchVideo item, IOrm orm, bool mustBeFound)
         {
-            return item.Select(orm, mustBeFound, (System.Collections.Generic.IEnumerable<MatchVideoFieldIndex>)null);
+            return item.Select(orm, mustBeFound, null);
         }
 
         public static System.Threading.Tasks.Task<bool> SelectAsync(this MatchVideo item, IOrm orm, bool mustBeFound)
         {
-            return item.SelectAsync(orm, mustBeFound, (System.Collections.Generic.IEnumerable<MatchVideoFieldIndex>)null);
+            return item.SelectAsync(orm, mustBeFound, null);
         }
 
         public static bool Select(this MatchVideo item, IOrm orm, bool mustBeFound, System.Collections.Generic.IEnumerable<MatchVideoFieldIndex> fieldIndexes)
@@ -190,22 +190,22 @@ namespace DalneTor.GameAnalysis.Metadata
 
         public static void AddNew(this MatchVideo item, IOrm orm)
         {
-            item.AddNew(orm, (System.Collections.Generic.IEnumerable<MatchVideoFieldIndex>)null, 0);
+            item.AddNew(orm, null, 0);
         }
 
         public static System.Threading.Tasks.Task AddNewAsync(this MatchVideo item, IOrm orm)
         {
-            return item.AddNewAsync(orm, (System.Collections.Generic.IEnumerable<MatchVideoFieldIndex>)null, 0);
+            return item.AddNewAsync(orm, null, 0);
         }
 
         public static void AddNew(this MatchVideo item, IOrm orm, int licenceNumber)
         {
-            item.AddNew(orm, (System.Collections.Generic.IEnumerable<MatchVideoFieldIndex>)null, licenceNumber);
+            item.AddNew(orm, null, licenceNumber);
         }
 
         public static System.Threading.Tasks.Task AddNewAsync(this MatchVideo item, IOrm orm, int licenceNumber)
         {
-            return item.AddNewAsync(orm, (System.Collections.Generic.IEnumerable<MatchVideoFieldIndex>)null, licenceNumber);
+            return item.AddNewAsync(orm, null, licenceNumber);
         }
 
         public static void AddNew(this MatchVideo item, IOrm orm, System.Collections.Generic.IEnumerable<MatchVideoFieldIndex> fieldIndexes)
@@ -242,12 +242,12 @@ namespace DalneTor.GameAnalysis.Metadata
 
         public static bool Update(this MatchVideo item, IOrm orm)
         {
-            return item.Update(orm, (System.Collections.Generic.IEnumerable<MatchVideoFieldIndex>)null, null, 0);
+            return item.Update(orm, null, null, 0);
         }
 
         public static System.Threading.Tasks.Task<bool> UpdateAsync(this MatchVideo item, IOrm orm)
         {
-            return item.UpdateAsync(orm, (System.Collections.Generic.IEnumerable<MatchVideoFieldIndex>)null, null, 0);
+            return item.UpdateAsync(orm, null, null, 0);
         }
 
         public static bool Update(this MatchVideo item, IOrm orm, System.Collections.Generic.IEnumerable<MatchVideoFieldIndex> fieldIndexes)
@@ -262,7 +262,7 @@ namespace DalneTor.GameAnalysis.Metadata
 
         public static bool Update(this MatchVideo item, IOrm orm, MatchVideo originalItem, int licenceNumber)
         {
-            return item.Update(orm, (System.Collections.Generic.IEnumerable<MatchVideoFieldIndex>)null, originalItem, licenceNumber);
+            return item.Update(orm, null, originalItem, licenceNumber);
         }
 
         public static System.Threading.Tasks.Task<bool> UpdateAsync( this MatchVideo item
@@ -272,7 +272,7 @@ namespace DalneTor.GameAnalysis.Metadata
                                                                    )
         {
             return item.UpdateAsync( orm
-                                    ,(System.Collections.Generic.IEnumerable<MatchVideoFieldIndex>)null
+                                    ,null
                                     ,originalItem
                                     ,licenceNumber
                                    );
@@ -331,22 +331,22 @@ namespace DalneTor.GameAnalysis.Metadata
 
         public static bool InsertOrUpdate(this MatchVideo item, IOrm orm)
         {
-            return item.InsertOrUpdate(orm, (System.Collections.Generic.IEnumerable<MatchVideoFieldIndex>)null, 0);
+            return item.InsertOrUpdate(orm, null, 0);
         }
 
         public static System.Threading.Tasks.Task<bool> InsertOrUpdateAsync(this MatchVideo item, IOrm orm)
         {
-            return item.InsertOrUpdateAsync(orm, (System.Collections.Generic.IEnumerable<MatchVideoFieldIndex>)null, 0);
+            return item.InsertOrUpdateAsync(orm, null, 0);
         }
 
         public static bool InsertOrUpdate(this MatchVideo item, IOrm orm, int licenceNumber)
         {
-            return item.InsertOrUpdate(orm, (System.Collections.Generic.IEnumerable<MatchVideoFieldIndex>)null, licenceNumber);
+            return item.InsertOrUpdate(orm, null, licenceNumber);
         }
 
         public static System.Threading.Tasks.Task<bool> InsertOrUpdateAsync(this MatchVideo item, IOrm orm, int licenceNumber)
         {
-            return item.InsertOrUpdateAsync(orm, (System.Collections.Generic.IEnumerable<MatchVideoFieldIndex>)null, licenceNumber);
+            return item.InsertOrUpdateAsync(orm, null, licenceNumber);
         }
 
         public static bool InsertOrUpdate(this MatchVideo item, IOrm orm, System.Collections.Generic.IEnumerable<MatchVideoFieldIndex> fieldIndexes)
@@ -469,12 +469,12 @@ namespace DalneTor.GameAnalysis.Metadata
 
         public static int InsertAll(IOrm orm, System.Collections.Generic.IList<MatchVideo> items)
         {
-            return InsertAll(orm, items, (System.Collections.Generic.IEnumerable<MatchVideoFieldIndex>)null);
+            return InsertAll(orm, items, null);
         }
 
         public static System.Threading.Tasks.Task<int> InsertAllAsync(IOrm orm, System.Collections.Generic.IList<MatchVideo> items)
         {
-            return InsertAllAsync(orm, items, (System.Collections.Generic.IEnumerable<MatchVideoFieldIndex>)null);
+            return InsertAllAsync(orm, items, null);
         }
 
         public static int InsertAll(IOrm orm, System.Collections.Generic.IList<MatchVideo> items, System.Collections.Generic.IEnumerable<MatchVideoFieldIndex> fieldIndexes)
@@ -495,12 +495,12 @@ namespace DalneTor.GameAnalysis.Metadata
 
         public static int UpdateAll(IOrm orm, System.Collections.Generic.IList<MatchVideo> items)
         {
-            return UpdateAll(orm, items, (System.Collections.Generic.IEnumerable<MatchVideoFieldIndex>)null);
+            return UpdateAll(orm, items, null);
         }
 
         public static System.Threading.Tasks.Task<int> UpdateAllAsync(IOrm orm, System.Collections.Generic.IList<MatchVideo> items)
         {
-            return UpdateAllAsync(orm, items, (System.Collections.Generic.IEnumerable<MatchVideoFieldIndex>)null);
+            return UpdateAllAsync(orm, items, null);
         }
 
         public static int UpdateAll(IOrm orm, System.Collections.Generic.IList<MatchVideo> items, System.Collections.Generic.IEnumerable<MatchVideoFieldIndex> fieldIndexes)
@@ -519,12 +519,12 @@ namespace DalneTor.GameAnalysis.Metadata
 
         public static int InsertOrUpdateAll(IOrm orm, System.Collections.Generic.IList<MatchVideo> items)
         {
-            return InsertOrUpdateAll(orm, items, (System.Collections.Generic.IEnumerable<MatchVideoFieldIndex>)null);
+            return InsertOrUpdateAll(orm, items, null);
         }
 
         public static System.Threading.Tasks.Task<int> InsertOrUpdateAllAsync(IOrm orm, System.Collections.Generic.IList<MatchVideo> items)
         {
-            return InsertOrUpdateAllAsync(orm, items, (System.Collections.Generic.IEnumerable<MatchVideoFieldIndex>)null);
+            return InsertOrUpdateAllAsync(orm, items, null);
         }
 
         public static int InsertOrUpdateAll(IOrm orm, System.Collections.Generic.IList<MatchVideo> items, System.Collections.Generic.IEnumerable<MatchVideoFieldIndex> fieldIndexes)

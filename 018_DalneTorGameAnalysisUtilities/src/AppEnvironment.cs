@@ -839,7 +839,7 @@ namespace DalneTor.GameAnalysis.Utilities
                 for (int k = 0; k <= 3; k++)
                 {
                     //XOR these to get the check sum
-                    checkSum = checkSum ^ ((((int)mVal[j])) & 0xFF) << (8 * k);
+                    checkSum = checkSum ^ (mVal[j] & 0xFF) << (8 * k);
                     j = j + 1;
                 }
             }

@@ -252,21 +252,21 @@ namespace DalneTor.Metadata
 			switch (dataType)
 			{
 				case FieldType.Boolean:
-					return (Boolean)(_valuesInt32[fieldIndexWithinStorageType] != 0);
+					return _valuesInt32[fieldIndexWithinStorageType] != 0;
 				case FieldType.Byte:
 					return checked((Byte)_valuesInt32[fieldIndexWithinStorageType]);
 				case FieldType.Int16:
 					return checked((Int16)_valuesInt32[fieldIndexWithinStorageType]);
 				case FieldType.Int32:
-					return (Int32)_valuesInt32[fieldIndexWithinStorageType];
+					return _valuesInt32[fieldIndexWithinStorageType];
 				case FieldType.Single:
 					return (Single)_valuesDouble[fieldIndexWithinStorageType];
 				case FieldType.Double:
-					return (Double)_valuesDouble[fieldIndexWithinStorageType];
+					return _valuesDouble[fieldIndexWithinStorageType];
 				case FieldType.String:
 					return _valuesString[fieldIndexWithinStorageType];
 				case FieldType.DateTime:
-					return (DateTime)_valuesDateTime[fieldIndexWithinStorageType];
+					return _valuesDateTime[fieldIndexWithinStorageType];
 				case FieldType.Binary:
 					return Convert.FromBase64String(_valuesString[fieldIndexWithinStorageType]);
 				default:

@@ -85,15 +85,15 @@ namespace DalneTor.Metadata
 			// short and byte are widened to int, and float is widened to double. They therefore
 			// share the integer and floating formats.
 			if (type == typeof(short))
-				return AppendValue((int) (short) value);
+				return AppendValue((short) value);
 			if (type == typeof(byte))
-				return AppendValue((int) (byte) value);
+				return AppendValue((byte) value);
 			if (type == typeof(float))
 				return AppendValue((double) (float) value);
 			// byte[] is matched by exact type before the enum check. Other byte sequences are
 			// caught only by the runtime test further down.
 			if (type == typeof(byte[]))
-				return AppendValue((IEnumerable<byte>) (byte[]) value);
+				return AppendValue((byte[]) value);
 			// The enum check comes after the exact primitive checks. An enum value is written as
 			// its int value, and Convert.ToInt32 throws OverflowException if the value does not
 			// fit in an int.

@@ -19,7 +19,7 @@ namespace DalneTor.Metadata.Serialization
         private int _rowIndex;
 
         public DBTableReaderMemory(RecordInvariantMetadata invariantMetadata, int[] fieldIndexes)
-            : this(invariantMetadata, fieldIndexes, (Func<IList<RecordData>>)null, null)
+            : this(invariantMetadata, fieldIndexes, null, null)
         {
         }
 

@@ -793,7 +793,7 @@ namespace DalneTor.Metadata.Serialization
         private static long ReadBinaryTicksEncoded(BinaryReader reader)
         {
             int dayField = ReadBinaryIntEncoded(reader);
-            long ticks = (long)(dayField >> 1) * TimeSpan.TicksPerDay;
+            long ticks = (dayField >> 1) * TimeSpan.TicksPerDay;
             if ((dayField & 1) != 0)
             {
                 ticks += unchecked((long)ReadBinaryULngEncoded(reader));

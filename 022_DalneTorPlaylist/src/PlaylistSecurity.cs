@@ -53,7 +53,7 @@ namespace DalneTor.Playlist
                 int offset = _initialOffset;
                 for (int index = 0; index < value.Length; index++)
                 {
-                    int viewAscii = (int)value[index];
+                    int viewAscii = value[index];
                     if (viewAscii < _asciiLo || viewAscii > _asciiHi)
                         viewAscii = _asciiLo;
                     offset = (offset + (index + 1) + (viewAscii - _asciiLo)) % _asciiRange;
@@ -68,7 +68,7 @@ namespace DalneTor.Playlist
                 int offset = _initialOffset;
                 for (int index = 0; index < value.Length; index++)
                 {
-                    int nextChar = (int)value[index] - _asciiLo;
+                    int nextChar = value[index] - _asciiLo;
                     offset = ((nextChar + _adjustment) - offset - ((index + 1) % _asciiRange)) % _asciiRange;
                     sb.Append((char)(_asciiLo + offset));
                     offset = nextChar;

@@ -123,7 +123,7 @@ namespace DalneTor.Playlist.Cricket
                 // A count of 255 is handled as zero, so it adds no add-on rows.
                 if (addOnCount == 255)
                 {
-                    addOnCount = (byte)0;
+                    addOnCount = 0;
                 }
 
                 if (addOnCount > 0)

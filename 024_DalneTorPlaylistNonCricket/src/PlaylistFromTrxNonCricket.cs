@@ -857,22 +857,22 @@ namespace DalneTor.Playlist.NonCricket
             }
 
             if (playlistColumns[(int)PlaylistColumnId.PeriodEndScore].Supported)
-                row.SetInt32(PlaylistColumnId.PeriodEndScore, (int)trx.Score);
+                row.SetInt32(PlaylistColumnId.PeriodEndScore, trx.Score);
 
             if (playlistColumns[(int)PlaylistColumnId.OppositionPeriodEndScore].Supported)
-                row.SetInt32(PlaylistColumnId.OppositionPeriodEndScore, (int)trx.OppScore);
+                row.SetInt32(PlaylistColumnId.OppositionPeriodEndScore, trx.OppScore);
 
             // Positive when the event's team is ahead.
             if (playlistColumns[(int)PlaylistColumnId.MarginRunsMetresEtc].Supported)
                 row.SetInt32(PlaylistColumnId.MarginRunsMetresEtc, (trx.Score - trx.OppScore));
 
             if (playlistColumns[(int)PlaylistColumnId.Margin].Supported)
-                row.SetInt32(PlaylistColumnId.Margin, (int)trx.GetLongByNumber(1));
+                row.SetInt32(PlaylistColumnId.Margin, trx.GetLongByNumber(1));
 
             // Long 1 is read as milliseconds and shown in seconds. For example, 1234 becomes
             // "1.23".
             if (playlistColumns[(int)PlaylistColumnId.MarginSecs].Supported)
-                row.SetString(PlaylistColumnId.MarginSecs, ((double)trx.GetLongByNumber(1) / 1000.0).ToString("0.00"));
+                row.SetString(PlaylistColumnId.MarginSecs, (trx.GetLongByNumber(1) / 1000.0).ToString("0.00"));
 
             if (playlistColumns[(int)PlaylistColumnId.VenueId].Supported)
                 row.SetInt32(PlaylistColumnId.VenueId, match.VenueId);

@@ -58,7 +58,7 @@ namespace DalneTor.Utilities
         static string GetEstimatedTimeRemaining(double remainingTotalSecs)
         {
             // Guards the int conversion below from overflowing.
-            if (remainingTotalSecs > (double)int.MaxValue)
+            if (remainingTotalSecs > int.MaxValue)
                 return "will take a long time...";
 
             int remainingSecs = (int)Math.Round(remainingTotalSecs);

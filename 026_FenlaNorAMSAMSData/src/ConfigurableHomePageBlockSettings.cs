@@ -958,7 +958,7 @@ namespace FenlaNor.AMS.AMSData
                             // Offset-type layouts move the start back by the offset in days.
                             // Example: an offset of 14 gives 14 days before the base date. Other
                             // range types keep the base date.
-                            defaultStartRangeDate = baseDate.AddDays(-1 * (int)reportLayoutDefaultDateStartOffset);
+                            defaultStartRangeDate = baseDate.AddDays(-1 * reportLayoutDefaultDateStartOffset);
                         }
 
                         baseDate = defaultStartRangeDate;
@@ -1822,7 +1822,7 @@ namespace FenlaNor.AMS.AMSData
                         }
                     case ConfigurableHomePageReportBlockPreferenceIndex.ShowLatest:
                         // int.MaxValue is stored when no "show latest" limit has been set.
-                        return ((int)int.MaxValue).ToString(CultureInfo.InvariantCulture);
+                        return int.MaxValue.ToString(CultureInfo.InvariantCulture);
                     case ConfigurableHomePageReportBlockPreferenceIndex.AthleteIds:
                         // empty string
                         return string.Empty;

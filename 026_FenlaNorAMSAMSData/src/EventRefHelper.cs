@@ -44,7 +44,7 @@ namespace FenlaNor.AMS.AMSData
             EventRefXml eventRefXml1 = new EventRefXml(callType);
             using (StringReader input = new StringReader(eventRefXml))
             {
-                using (XmlReader reader = XmlReader.Create((TextReader)input))
+                using (XmlReader reader = XmlReader.Create(input))
                     eventRefXml1.LoadFromXml(reader, callLevelMask, platforms, false);
             }
             return eventRefXml1;
@@ -63,7 +63,7 @@ namespace FenlaNor.AMS.AMSData
                     string[] statTypeCodes;
                     string[] statTypeDescriptions;
                     LoadStatTypes((EventRefKnownStatLevelId)statLevelId, dataAccess, out statTypeCodes, out statTypeDescriptions);
-                    return (IEventRefLevel)new EventRefLevel_StatType(statLevelId, (IList<string>)statTypeCodes, (IList<string>)statTypeDescriptions);
+                    return new EventRefLevel_StatType(statLevelId, statTypeCodes, statTypeDescriptions);
                 default:
                     return eventRef.FindStatLevel(statLevelId, mustBeFound);
             }

@@ -52,8 +52,8 @@ namespace FenlaNor.AMS.AMSData
         private void ParseEventRef()
         {
             if (_eventRef == null)
-                _eventRef = EventRefHelper.LoadEventRef(_callType, _callLevelMask, _eventRefXml, (IList<EventRefPlatform>)null);
-            _eventRefXml = (string)null;
+                _eventRef = EventRefHelper.LoadEventRef(_callType, _callLevelMask, _eventRefXml, null);
+            _eventRefXml = null;
         }
     }
 }

@@ -241,9 +241,9 @@ namespace FenlaNor.AMS.AMSData
             GARowStateCricket rowStateCricket = (GARowStateCricket)mergedRowState;
             List<Predicate<RecordData>> children = new List<Predicate<RecordData>>();
             if (rowStateCricket.MatchIds != null && rowStateCricket.MatchIds.Length != 0 && rowStateCricket.MatchIds[0] > 0)
-                children.Add(CreateNameInPredicateInt32(TrxCricketFieldIndex.fldMatch, (ICollection<int>)rowStateCricket.MatchIds));
+                children.Add(CreateNameInPredicateInt32(TrxCricketFieldIndex.fldMatch, rowStateCricket.MatchIds));
             if (rowStateCricket.TeamBattingIds != null && rowStateCricket.TeamBattingIds.Length != 0 && rowStateCricket.TeamBattingIds[0] > 0)
-                children.Add(CreateNameInPredicateInt32(TrxCricketFieldIndex.fldTeamBatting, (ICollection<int>)rowStateCricket.TeamBattingIds));
+                children.Add(CreateNameInPredicateInt32(TrxCricketFieldIndex.fldTeamBatting, rowStateCricket.TeamBattingIds));
             int enumValue = 0;
             // Same match innings to innings mapping as the SQL form; the two must filter the same
             // way.
@@ -266,18 +266,18 @@ namespace FenlaNor.AMS.AMSData
           } ));
             }
             if (rowStateCricket.InningIds != null && rowStateCricket.InningIds.Length != 0 && (rowStateCricket.InningIds[0] > 0 && enumValue <= 0))
-                children.Add(CreateNameInPredicateInt32(TrxCricketFieldIndex.fldInning, (ICollection<int>)rowStateCricket.InningIds));
+                children.Add(CreateNameInPredicateInt32(TrxCricketFieldIndex.fldInning, rowStateCricket.InningIds));
             // Matches the always-added previous-ball condition of the SQL form by reading record
             // field 4 directly.
-            children.Add((Predicate<RecordData>)(data => data.GetByte(4) == (byte)1));
+            children.Add(data => data.GetByte(4) == 1);
             if (rowStateCricket.DayIds != null && rowStateCricket.DayIds.Length != 0 && rowStateCricket.DayIds[0] > 0)
-                children.Add(CreateNameInPredicateByte(TrxCricketFieldIndex.fldDayId, (ICollection<int>)rowStateCricket.DayIds));
+                children.Add(CreateNameInPredicateByte(TrxCricketFieldIndex.fldDayId, rowStateCricket.DayIds));
             if (rowStateCricket.SessionIds != null && rowStateCricket.SessionIds.Length != 0 && rowStateCricket.SessionIds[0] > 0)
-                children.Add(CreateNameInPredicateByte(TrxCricketFieldIndex.fldSessionNo, (ICollection<int>)rowStateCricket.SessionIds));
+                children.Add(CreateNameInPredicateByte(TrxCricketFieldIndex.fldSessionNo, rowStateCricket.SessionIds));
             if (rowStateCricket.OverIds != null && rowStateCricket.OverIds.Length != 0 && rowStateCricket.OverIds[0] >= 0)
-                children.Add(CreateNameInPredicateInt32(TrxCricketFieldIndex.fldOver, (ICollection<int>)rowStateCricket.OverIds));
+                children.Add(CreateNameInPredicateInt32(TrxCricketFieldIndex.fldOver, rowStateCricket.OverIds));
             if (rowStateCricket.BallIds != null && rowStateCricket.BallIds.Length != 0 && rowStateCricket.BallIds[0] > 0)
-                children.Add(CreateNameInPredicateByte(TrxCricketFieldIndex.fldBallInOver, (ICollection<int>)rowStateCricket.BallIds));
+                children.Add(CreateNameInPredicateByte(TrxCricketFieldIndex.fldBallInOver, rowStateCricket.BallIds));
             return CreateAllPredicate(children);
         }
 
@@ -286,7 +286,7 @@ namespace FenlaNor.AMS.AMSData
         /// </summary>
         private static Predicate<RecordData> CreateNameInPredicateInt32(TrxCricketFieldIndex fieldIndex, ICollection<int> values)
         {
-            return (Predicate<RecordData>)(data => values.Contains(data.GetInt32((int)fieldIndex)));
+            return data => values.Contains(data.GetInt32((int)fieldIndex));
         }
 
         /// <summary>
@@ -294,7 +294,7 @@ namespace FenlaNor.AMS.AMSData
         /// </summary>
         private static Predicate<RecordData> CreateNameInPredicateByte(TrxCricketFieldIndex fieldIndex, ICollection<int> values)
         {
-            return (Predicate<RecordData>)(data => values.Contains((int)data.GetByte((int)fieldIndex)));
+            return data => values.Contains(data.GetByte((int)fieldIndex));
         }
 
         private static bool AllPredicate<RecordData>(IList<Predicate<RecordData>> children, RecordData data)
@@ -314,10 +314,10 @@ namespace FenlaNor.AMS.AMSData
         private static Predicate<RecordData> CreateAllPredicate(IList<Predicate<RecordData>> children)
         {
             if (children.Count == 0)
-                return (Predicate<RecordData>)null;
+                return null;
             if (children.Count == 1)
                 return children[0];
-            return (Predicate<RecordData>)(data => AllPredicate(children, data));
+            return data => AllPredicate(children, data);
         }
 
         public void SaveAttributesToXml(XmlWriter writer)

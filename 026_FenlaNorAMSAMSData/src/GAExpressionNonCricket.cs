@@ -209,7 +209,7 @@ namespace FenlaNor.AMS.AMSData
             // positive; -1 (or 0) means no filter.
             if (IsSet(rowState.MatchIds))
             {
-                sqlBuilder.Append(empty).AppendNameIn(summarySecs ? (Enum)SummarySecsFieldIndex.fldMatch : TrxFieldIndex.fldMatch, rowState.MatchIds);
+                sqlBuilder.Append(empty).AppendNameIn(summarySecs ? SummarySecsFieldIndex.fldMatch : TrxFieldIndex.fldMatch, rowState.MatchIds);
                 empty = " AND ";
             }
             if (rowState.TeamId > 0)
@@ -219,12 +219,12 @@ namespace FenlaNor.AMS.AMSData
             }
             if (IsSet(rowState.Periods))
             {
-                sqlBuilder.Append(empty).AppendNameIn(summarySecs ? (Enum)SummarySecsFieldIndex.fldPeriod : TrxFieldIndex.fldPeriod, rowState.Periods);
+                sqlBuilder.Append(empty).AppendNameIn(summarySecs ? SummarySecsFieldIndex.fldPeriod : TrxFieldIndex.fldPeriod, rowState.Periods);
                 empty = " AND ";
             }
             if (IsSet(rowState.Zones))
             {
-                sqlBuilder.Append(empty).AppendNameIn(summarySecs ? (Enum)SummarySecsFieldIndex.fldZone : TrxFieldIndex.fldZone, rowState.Zones);
+                sqlBuilder.Append(empty).AppendNameIn(summarySecs ? SummarySecsFieldIndex.fldZone : TrxFieldIndex.fldZone, rowState.Zones);
                 empty = " AND ";
             }
             if (IsSet(rowState.FiveMins))
@@ -495,8 +495,8 @@ namespace FenlaNor.AMS.AMSData
         private static Enum GetTeamField(GARowStateNonCricket rowState, bool summarySecs)
         {
             if (rowState.UsOppositionIndex == 1)
-                return summarySecs ? (Enum)SummarySecsFieldIndex.fldOpposition : TrxFieldIndex.fldOpposition;
-            return summarySecs ? (Enum)SummarySecsFieldIndex.fldClub : TrxFieldIndex.fldClub;
+                return summarySecs ? SummarySecsFieldIndex.fldOpposition : TrxFieldIndex.fldOpposition;
+            return summarySecs ? SummarySecsFieldIndex.fldClub : TrxFieldIndex.fldClub;
         }
 
         /// <summary>

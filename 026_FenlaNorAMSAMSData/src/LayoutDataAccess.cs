@@ -607,7 +607,7 @@ namespace FenlaNor.AMS.AMSData
 
             var validationDescription = LayoutDataAccess.GetDescription(validationType);
 
-            var controlType = (FPControlType)layoutField.ControlType;
+            var controlType = layoutField.ControlType;
 
             switch (controlType)
             {

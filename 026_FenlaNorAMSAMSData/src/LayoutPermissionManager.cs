@@ -327,7 +327,7 @@ namespace FenlaNor.AMS.AMSData
                 // With a null orm the stale data stays in use, and the check repeats on every
                 // later call. If LoadFromDb was never called, _permissions stays null and
                 // FindAllByRoleIdLayoutIds throws.
-                if (DateTime.UtcNow > _validUntil  &&  (object)orm != null)
+                if (DateTime.UtcNow > _validUntil  &&  orm != null)
                 {
                     LoadFromDb(orm);
                 }

@@ -31,7 +31,7 @@ namespace FenlaNor.AMS.AMSData
 
         public string EvaluateAsHtml(IList<AssessmentField> assessmentFields)
         {
-            return ValueAsHtml(this.Evaluate((IList<AssessmentField>)assessmentFields));
+            return ValueAsHtml(this.Evaluate(assessmentFields));
         }
 
         public ExpressionValue Evaluate(IList<AssessmentField> assessmentFields)
@@ -45,7 +45,7 @@ namespace FenlaNor.AMS.AMSData
                 if (layoutFieldIndex >= 0)
                     array[layoutFieldIndex] = assessmentField;
             }
-            ILayoutValues values = new AssessmentLayoutValues((IList<AssessmentField>)array);
+            ILayoutValues values = new AssessmentLayoutValues(array);
             return this.Evaluate(values);
         }
 
@@ -67,7 +67,7 @@ namespace FenlaNor.AMS.AMSData
         /// </summary>
         private string ValueAsHtml(ExpressionValue value)
         {
-            if ((object)value == null)
+            if (value == null)
                 throw new ArgumentNullException(nameof(value));
             string str = value.AsString();
             if (!string.IsNullOrEmpty(str))

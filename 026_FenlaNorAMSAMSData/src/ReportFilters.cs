@@ -338,7 +338,7 @@ namespace FenlaNor.AMS.AMSData
             out FPValueType[][] sourceLayoutFieldTypes, out EntityType[][] sourceLayoutFieldEntityTypes, out int[][] sourceLayoutFieldEntityIds, out string[][] sourceLayoutFieldSuffixes, out FPControlType[][] sourceLayoutFieldControlTypes)
         {
             // Takes the first sport row without checking; this throws if the Sport table is empty.
-            var sportRow = SportOrm.FindAll(db.Orm, (IEnumerable<SportFieldIndex>)null, (string)null, (IEnumerable<SportFieldIndex>)null, -1)[0];
+            var sportRow = SportOrm.FindAll(db.Orm, null, null, null, -1)[0];
 
             var typeFieldIndex = new LayoutFieldFieldIndex[] {
                 LayoutFieldFieldIndex.fldLayoutId,

@@ -32,7 +32,7 @@ namespace FenlaNor.AMS.App
 			{
 				// A null id list means no filter, so every record in the table is returned; an
 				// empty list returns nothing.
-				return _db.GetItems(tableIndex, createDelegate, (Predicate<T>)null);
+				return _db.GetItems(tableIndex, createDelegate, null);
 			}
 			if (ids.Count == 0)
 			{
@@ -72,7 +72,7 @@ namespace FenlaNor.AMS.App
 		{
 			if (ids == null)
 			{
-				return _db.GetItems(tableIndex, createDelegate, (Predicate<T>)null);
+				return _db.GetItems(tableIndex, createDelegate, null);
 			}
 			if (ids.Count == 0)
 			{

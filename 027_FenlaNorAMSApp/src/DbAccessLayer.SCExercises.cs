@@ -118,9 +118,9 @@ namespace FenlaNor.AMS.App
 
             // A null PersonIds and GroupIds, an empty RegionIds, and a Genders of -1 leave persons
             // unfiltered on those fields. Only the role ids narrow the set.
-            commonPersonsParams.PersonIds = (IList<int>)null;
-            commonPersonsParams.RoleIds = (ICollection<int>)new HashSet<int>((IEnumerable<int>)allRoleIds);
-            commonPersonsParams.RegionIds = (ICollection<int>)new HashSet<int>();
+            commonPersonsParams.PersonIds = null;
+            commonPersonsParams.RoleIds = new HashSet<int>(allRoleIds);
+            commonPersonsParams.RegionIds = new HashSet<int>();
             commonPersonsParams.SearchText = string.Empty;
             commonPersonsParams.Genders = new int[1] { -1 };
             commonPersonsParams.CurrentGroupRequired = false;
@@ -128,7 +128,7 @@ namespace FenlaNor.AMS.App
             commonPersonsParams.HideAthletesInNoGroups = false;
             commonPersonsParams.IncludeSelf = false;
             commonPersonsParams.IncludeSoundEx = false;
-            commonPersonsParams.GroupIds = (ICollection<int>)null;
+            commonPersonsParams.GroupIds = null;
 
             AMS.Metadata.Person[] commonPersons = GetCommonPersons(userContextRoleMember, siteParametersContext1, commonPersonsParams);
 

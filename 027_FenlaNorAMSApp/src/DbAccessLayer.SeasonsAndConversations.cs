@@ -37,7 +37,7 @@ namespace FenlaNor.AMS.App
         }
         public Season[] GetSeasons()
         {
-            return _db.GetItems(54, Season.Create, (Predicate<Season>)null);
+            return _db.GetItems(54, Season.Create, null);
         }
         public Season[] GetSeasons(bool activeOnly)
         {
@@ -154,11 +154,11 @@ namespace FenlaNor.AMS.App
 
         public Series[] GetSeriess()
         {
-            return _db.GetItems(56, Series.Create, (Predicate<Series>)null);
+            return _db.GetItems(56, Series.Create, null);
         }
         public Series[] GetSeriess(bool activeOnly)
         {
-            return _db.GetItems(56, Series.Create, activeOnly ? x => x.ActiveFlag : (Predicate<Series>)null);
+            return _db.GetItems(56, Series.Create, activeOnly ? x => x.ActiveFlag : null);
         }
         public Series[] GetSeriessBySeriesIds(ICollection<int> seriesIds)
         {
@@ -203,7 +203,7 @@ namespace FenlaNor.AMS.App
 
         public ConversationLayout[] GetConversationLayouts()
         {
-            return _db.GetItems(75, ConversationLayout.Create, (Predicate<ConversationLayout>)null);
+            return _db.GetItems(75, ConversationLayout.Create, null);
         }
 
         /// <summary>
@@ -232,7 +232,7 @@ namespace FenlaNor.AMS.App
         }
         public Conversation[] GetConversations()
         {
-            return _db.GetItems(64, Conversation.Create, (Predicate<Conversation>)null);
+            return _db.GetItems(64, Conversation.Create, null);
         }
 
         public Conversation[] FindAllByConversationIds(SiteParametersContext store, ConversationFieldIndex[] fieldIndexes,

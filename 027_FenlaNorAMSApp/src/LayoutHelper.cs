@@ -118,11 +118,11 @@ namespace FenlaNor.AMS.App
 			// find how much we can scale down to fit on device
 			if (WidthIsLimitingFactor(layoutWidth, layoutHeight, deviceWidth, deviceHeight))
 			{
-				scale = ((float)deviceWidth) / ((float)layoutWidth);
+				scale = deviceWidth / ((float)layoutWidth);
 			}
 			else
 			{
-				scale = ((float)deviceHeight) / ((float)layoutHeight);
+				scale = deviceHeight / ((float)layoutHeight);
 			}
 			return scale;
 		}
@@ -140,12 +140,12 @@ namespace FenlaNor.AMS.App
 
 			if (layoutHeight > layoutWidth) // portrait
             {
-				nonDeviceDimensionRatio = ((double)layoutWidth) / ((double)layoutHeight);
+				nonDeviceDimensionRatio = layoutWidth / ((double)layoutHeight);
 				isPortrait = true;
             }
 			else
             {
-				nonDeviceDimensionRatio = ((double)layoutHeight) / ((double)layoutWidth);
+				nonDeviceDimensionRatio = layoutHeight / ((double)layoutWidth);
 			}
 
 			if (isPortrait)
@@ -385,7 +385,7 @@ namespace FenlaNor.AMS.App
 								{
 									var stream = file.Source;
 									var destName = System.IO.Path.GetFileName(file.Path);
-									var storedFile = CreateStoredFile(nextFileNumber++, userContext, destName, (long)stream.Length);
+									var storedFile = CreateStoredFile(nextFileNumber++, userContext, destName, stream.Length);
 									storedFile.Folder = personFolder.PersonFolderId;
 									List<StoredFile> files;
 									if (!personIdToStoredFiles.TryGetValue(newAssessment.TestId, out files))
@@ -555,7 +555,7 @@ namespace FenlaNor.AMS.App
 							{
 								var stream = file.Source;
 								var destName = System.IO.Path.GetFileName(file.Path);
-								var storedFile = CreateStoredFile(nextFileNumber++, userContext, destName, (long)stream.Length);
+								var storedFile = CreateStoredFile(nextFileNumber++, userContext, destName, stream.Length);
 								storedFile.Folder = personFolder.PersonFolderId;
 								newStoredFiles.Add(storedFile);
 								// associate assessmentField with the file

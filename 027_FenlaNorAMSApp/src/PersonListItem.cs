@@ -122,9 +122,9 @@ namespace FenlaNor.AMS.App
 				IncludeDescendants = true,
 			});
 
-            var roleMemberships = RoleMemberOrm.FindAll(((ISupportIOrm)dal).Orm);
+            var roleMemberships = RoleMemberOrm.FindAll(dal.Orm);
 
-            var allRoles = RoleOrm.FindAll(((ISupportIOrm)dal).Orm);
+            var allRoles = RoleOrm.FindAll(dal.Orm);
             var rolesById = new Dictionary<int, Role>();
             foreach (var role in allRoles)
 			{
@@ -138,7 +138,7 @@ namespace FenlaNor.AMS.App
 				knownGroupsById[group.GroupId] = group;
 			}
 
-			var groupMemberships = GroupMemberOrm.FindAll(((ISupportIOrm)dal).Orm);
+			var groupMemberships = GroupMemberOrm.FindAll(dal.Orm);
 			var personIdByRoleMemberId = new Dictionary<int, int>();
 
 			foreach (var rolemember in roleMemberships)

@@ -66,7 +66,7 @@ namespace FenlaNor.AMS.App
     public static void RefreshReminders(IDataAccess dal, UserContext userContext, IFPNotificationStore store)
     {
       var reminders = GetReminders(dal, userContext, store);
-      var layouts = LayoutOrm.FindAll(((ISupportIOrm)dal).Orm, null, null, null, -1);
+      var layouts = LayoutOrm.FindAll(dal.Orm, null, null, null, -1);
 
       store.CancelAllLocalNotification();
       foreach (var reminder in reminders)

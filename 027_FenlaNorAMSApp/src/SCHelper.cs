@@ -33,7 +33,7 @@ namespace FenlaNor.AMS.App
 			if (!_cache.TryGetValue(id, out personSession))
 			{
 				personSession = new SCPersonSession();
-				if (SCPersonSessionOrm.Find(personSession, ((ISupportIOrm)_dal).Orm, id, false))
+				if (SCPersonSessionOrm.Find(personSession, _dal.Orm, id, false))
 				{
 					_cache.Add(id, personSession);
 				}
@@ -1088,7 +1088,7 @@ namespace FenlaNor.AMS.App
 				// columns add up to 1. For example, with Exercise (6), Sets (1) and Reps (2),
 				// Exercise gets 6/9, about 0.667. An empty required list leaves the total at zero,
 				// and float division by zero gives NaN or infinity rather than throwing.
-				float result = ((float)_columnWidthDictionary[sck] / (float)_totalWidthFactor);
+				float result = (_columnWidthDictionary[sck] / (float)_totalWidthFactor);
 				return result;
 			}
 

@@ -163,7 +163,7 @@ namespace FenlaNor.AMS.App
                         FenlaNor.AMS.Metadata.StoredFile sf = new FenlaNor.AMS.Metadata.StoredFile(row.NewData);
 
                         FenlaNor.AMS.Metadata.StoredFile sf2 = new FenlaNor.AMS.Metadata.StoredFile();
-                        if (FenlaNor.AMS.Metadata.StoredFileOrm.Find(sf2, ((FenlaNor.AMS.AMSData.ISupportIOrm)dal).Orm, sf.StoredFileId, false))
+                        if (FenlaNor.AMS.Metadata.StoredFileOrm.Find(sf2, dal.Orm, sf.StoredFileId, false))
                         {
                             ret.Add(sf2);
                         }

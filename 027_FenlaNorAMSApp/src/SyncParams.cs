@@ -139,7 +139,7 @@ namespace FenlaNor.AMS.App
         {
             var list = new List<KeyValuePair<string, int>>();
             for (var i = 0; i < recordData.InvariantMetadata.PrimaryKey.FieldCount; i++)
-                list.Add(new KeyValuePair<string, int>(recordData.InvariantMetadata.Fields[i].Name, (int)recordData.GetInt32(i)));
+                list.Add(new KeyValuePair<string, int>(recordData.InvariantMetadata.Fields[i].Name, recordData.GetInt32(i)));
             return list;
         }
 

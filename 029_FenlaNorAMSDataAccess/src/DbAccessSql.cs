@@ -389,7 +389,7 @@ namespace FenlaNor.AMS.DataAccess
             RecordData localRecord = _helperFactory.FindItem<RecordData>(tableIndex, x => x,
                 oldPk);
 
-            if ((object)localRecord == null)
+            if (localRecord == null)
                 return false;
 
             for (int i = 0; i < m.Fields.Count; i++)
@@ -419,9 +419,9 @@ namespace FenlaNor.AMS.DataAccess
                 foreach (DbRowSyncResults row in table.SucceededRows)
                 {
                     string errorMessage = null;
-                    if ((object)row.OldData == null)
+                    if (row.OldData == null)
                         errorMessage = "Old data not initialized";
-                    else if ((object)row.NewData == null)
+                    else if (row.NewData == null)
                         errorMessage = "New data not initialized";
                     else if (!ReplaceItem(table.TableIndex, row.OldData, row.NewData, table.FieldIndexes))
                         errorMessage = "Item not found in local store";

@@ -1274,9 +1274,9 @@ namespace FenlaNor.AMS.DBStructures
 			var sb = Orm.CreateSqlBuilder();
 			sb.AppendNameEqualsValue(PersonFolderFieldIndex.fldFolderType, (int)folderType);
 			sb.Append(" AND ");
-			sb.AppendNameEqualsValue(PersonFolderFieldIndex.fldParentFolder, (int)folderId);
+			sb.AppendNameEqualsValue(PersonFolderFieldIndex.fldParentFolder, folderId);
 			sb.Append(" AND ");
-			sb.AppendNameEqualsValue(PersonFolderFieldIndex.fldPersonOrGroupId, (int)personOrGroupId);
+			sb.AppendNameEqualsValue(PersonFolderFieldIndex.fldPersonOrGroupId, personOrGroupId);
 
 			SqlBuilder whereCondition = sb;
 			// Child folders are returned sorted by name.

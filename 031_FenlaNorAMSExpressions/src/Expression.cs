@@ -127,7 +127,7 @@ namespace FenlaNor.AMS.Expressions
 				int n;
 				if (int.TryParse(value.Substring(2), NumberStyles.HexNumber, CultureInfo.InvariantCulture, out n))
 				{
-					return ExpressionValue.Create((double)n);
+					return ExpressionValue.Create(n);
 				}
 			}
 			else

@@ -1450,7 +1450,7 @@ namespace FenlaNor.AMS.Expressions
             }
             // Only the first UTF-16 code unit is returned. For a surrogate pair, that is the high
             // surrogate.
-            return ExpressionValue.Create((double)text[0]);
+            return ExpressionValue.Create(text[0]);
         }
 
         /// <summary>
@@ -2424,7 +2424,7 @@ namespace FenlaNor.AMS.Expressions
                 }
             }
             // The result fits within 48 bits, so converting it back to double is exact.
-            return ExpressionValue.Create((double)(values2[0] & values2[1]));
+            return ExpressionValue.Create(values2[0] & values2[1]);
         }
 
         public static ExpressionValue BitOr(IExpressionValueSource values)
@@ -2447,7 +2447,7 @@ namespace FenlaNor.AMS.Expressions
                     return ExpressionValue.Null;
                 }
             }
-            return ExpressionValue.Create((double)(values2[0] | values2[1]));
+            return ExpressionValue.Create(values2[0] | values2[1]);
         }
 
         public static ExpressionValue BitXor(IExpressionValueSource values)
@@ -2470,7 +2470,7 @@ namespace FenlaNor.AMS.Expressions
                     return ExpressionValue.Null;
                 }
             }
-            return ExpressionValue.Create((double)(values2[0] ^ values2[1]));
+            return ExpressionValue.Create(values2[0] ^ values2[1]);
         }
 
         /// <summary>
@@ -2517,7 +2517,7 @@ namespace FenlaNor.AMS.Expressions
             {
                 result = value2 >> -shift2;
             }
-            return ExpressionValue.Create((double)result);
+            return ExpressionValue.Create(result);
         }
 
         /// <summary>
@@ -2567,7 +2567,7 @@ namespace FenlaNor.AMS.Expressions
             {
                 result = value2 << -shift2;
             }
-            return ExpressionValue.Create((double)result);
+            return ExpressionValue.Create(result);
         }
 
         /// <summary>
@@ -2613,7 +2613,7 @@ namespace FenlaNor.AMS.Expressions
             int upperBound = lowerBound + (int)Math.Ceiling(difference) + 1;
 
             var value = new Random().Next(lowerBound, upperBound);
-            return ExpressionValue.Create((double)value);
+            return ExpressionValue.Create(value);
         }
 
         public static ExpressionValue HtmlEncode(IExpressionValueSource values)

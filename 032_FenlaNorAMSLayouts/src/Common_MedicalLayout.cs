@@ -577,35 +577,35 @@ namespace FenlaNor.AMS.Layouts
 
             switch (medicalField)
             {
-                case MedicalField.ConsultationInjuryStatus: consultation.InjuryStatus = (int)value; break;
-                case MedicalField.AcuteChronicRadioButtonList: consultation.Chronicity = (int)value; break;
+                case MedicalField.ConsultationInjuryStatus: consultation.InjuryStatus = value; break;
+                case MedicalField.AcuteChronicRadioButtonList: consultation.Chronicity = value; break;
 
-                case MedicalField.PartOfDayRadioButtonList: consultation.ConsultationTimeOfDayId = (int)value; break;
-                case MedicalField.ConsentDropDown: consultation.ConsentOptionDropDown = (int)value; break;
-                case MedicalField.TrainingRestrictionDropDown: consultation.TrainingRestrictions = (int)value; break;
-                case MedicalField.PlayingRestrictionDropDown: consultation.PlayingRestrictions = (int)value; break;
+                case MedicalField.PartOfDayRadioButtonList: consultation.ConsultationTimeOfDayId = value; break;
+                case MedicalField.ConsentDropDown: consultation.ConsentOptionDropDown = value; break;
+                case MedicalField.TrainingRestrictionDropDown: consultation.TrainingRestrictions = value; break;
+                case MedicalField.PlayingRestrictionDropDown: consultation.PlayingRestrictions = value; break;
 
-                case MedicalField.OnsetActivityDropDown: medicalEvent.OnsetActivityId = (int)value; break;
-                case MedicalField.InjuryMechanismDropDown: medicalEvent.InjuryMechanismId = (int)value; break;
-                case MedicalField.InjurySurfaceDropDown: medicalEvent.InjurySurfaceId = (int)value; break;
+                case MedicalField.OnsetActivityDropDown: medicalEvent.OnsetActivityId = value; break;
+                case MedicalField.InjuryMechanismDropDown: medicalEvent.InjuryMechanismId = value; break;
+                case MedicalField.InjurySurfaceDropDown: medicalEvent.InjurySurfaceId = value; break;
 
-                case MedicalField.InjuryLaterality: medicalEvent.InjuryLateralityId = (int)value; break;
-                case MedicalField.InjuryImmediateOutcome: medicalEvent.ImmediateOutcomeId = (int)value; break;
-                case MedicalField.InjurySeason: medicalEvent.SeasonId = (int)value; break;
-                case MedicalField.InjuryVenue: medicalEvent.VenueId = (int)value; break;
-                case MedicalField.InjuryMatch: medicalEvent.MatchId = (int)value; break;
-                case MedicalField.InjuryTeamBatting: medicalEvent.TeamBattingId = (int)value; break;
-                case MedicalField.InjuryInning: medicalEvent.Inning = (int)value; break;
-                case MedicalField.InjuryBall: medicalEvent.Ball = (int)value; break;
-                case MedicalField.InjuryOver: medicalEvent.Over = (int)value; break;
-                case MedicalField.InjuryPresentation: medicalEvent.InjuryPresentationId = (int)value; break;
-                case MedicalField.InjuryPosition: medicalEvent.PositionId = (int)value; break;
-                case MedicalField.SecurityLevel: consultation.SecurityLevel = (int)value; break;
+                case MedicalField.InjuryLaterality: medicalEvent.InjuryLateralityId = value; break;
+                case MedicalField.InjuryImmediateOutcome: medicalEvent.ImmediateOutcomeId = value; break;
+                case MedicalField.InjurySeason: medicalEvent.SeasonId = value; break;
+                case MedicalField.InjuryVenue: medicalEvent.VenueId = value; break;
+                case MedicalField.InjuryMatch: medicalEvent.MatchId = value; break;
+                case MedicalField.InjuryTeamBatting: medicalEvent.TeamBattingId = value; break;
+                case MedicalField.InjuryInning: medicalEvent.Inning = value; break;
+                case MedicalField.InjuryBall: medicalEvent.Ball = value; break;
+                case MedicalField.InjuryOver: medicalEvent.Over = value; break;
+                case MedicalField.InjuryPresentation: medicalEvent.InjuryPresentationId = value; break;
+                case MedicalField.InjuryPosition: medicalEvent.PositionId = value; break;
+                case MedicalField.SecurityLevel: consultation.SecurityLevel = value; break;
                 // Both copies are written so the consultation and medical event stay consistent
                 // for the body man readers.
-                case MedicalField.InjuryCode: medicalEvent.InjuryCodeId = (int)value; consultation.InjuryCodeId = (int)value; break;
-                case MedicalField.ConsultationGroup: consultation.GroupId = (int)value; break;
-                case MedicalField.ConsultationConsultant: consultation.Consultant = (int)value; break;
+                case MedicalField.InjuryCode: medicalEvent.InjuryCodeId = value; consultation.InjuryCodeId = value; break;
+                case MedicalField.ConsultationGroup: consultation.GroupId = value; break;
+                case MedicalField.ConsultationConsultant: consultation.Consultant = value; break;
 
                 case MedicalField.NoValue: break;
 
@@ -946,9 +946,9 @@ namespace FenlaNor.AMS.Layouts
                 case MedicalField.NoValue: break;
 
                 default:
-                    if ((int)fieldId >= (int)MedicalField.MedicalEventList00 && (int)fieldId <= (int)MedicalField.MedicalEventList09)
+                    if (fieldId >= (int)MedicalField.MedicalEventList00 && fieldId <= (int)MedicalField.MedicalEventList09)
                     {
-                        int idx = (int)fieldId - (int)MedicalField.MedicalEventList00;
+                        int idx = fieldId - (int)MedicalField.MedicalEventList00;
                         // Column names come from the enum member's ToString(), so renaming a
                         // MedicalEventFieldIndex or ConsultationFieldIndex member changes the
                         // column name this method returns. The block offset is added to the first
@@ -958,30 +958,30 @@ namespace FenlaNor.AMS.Layouts
                         tableName = ("tblMedicalEvent");
                         break;
                     }
-                    else if ((int)fieldId >= (int)MedicalField.OnsetInt32Value00 && (int)fieldId <= (int)MedicalField.OnsetInt32Value11)
+                    else if (fieldId >= (int)MedicalField.OnsetInt32Value00 && fieldId <= (int)MedicalField.OnsetInt32Value11)
                     {
-                        int idx = (int)fieldId - (int)MedicalField.OnsetInt32Value00;
+                        int idx = fieldId - (int)MedicalField.OnsetInt32Value00;
                         fieldName = ((MedicalEventFieldIndex)((int)MedicalEventFieldIndex.fldOnsetInt32Value0 + idx)).ToString();    // 202
                         tableName = ("tblMedicalEvent");
                         break;
                     }
-                    else if ((int)fieldId >= (int)MedicalField.InjuryRestriction0 && (int)fieldId <= (int)MedicalField.InjuryRestriction4)
+                    else if (fieldId >= (int)MedicalField.InjuryRestriction0 && fieldId <= (int)MedicalField.InjuryRestriction4)
                     {
-                        int idx = (int)fieldId - (int)MedicalField.InjuryRestriction0;
+                        int idx = fieldId - (int)MedicalField.InjuryRestriction0;
                         fieldName = ((MedicalEventFieldIndex)((int)MedicalEventFieldIndex.fldInjuryRestriction0 + idx)).ToString();    // 187
                         tableName = ("tblMedicalEvent");
                         break;
                     }
-                    else if ((int)fieldId >= (int)MedicalField.SurveyStatus0 && (int)fieldId <= (int)MedicalField.SurveyStatus4)
+                    else if (fieldId >= (int)MedicalField.SurveyStatus0 && fieldId <= (int)MedicalField.SurveyStatus4)
                     {
-                        int idx = (int)fieldId - (int)MedicalField.SurveyStatus0;
+                        int idx = fieldId - (int)MedicalField.SurveyStatus0;
                         fieldName = ((MedicalEventFieldIndex)((int)MedicalEventFieldIndex.fldSurveyStatus0 + idx)).ToString();    // 192
                         tableName = ("tblMedicalEvent");
                         break;
                     }
-                    else if ((int)fieldId >= (int)MedicalField.ExpectedMissedGames0 && (int)fieldId <= (int)MedicalField.ExpectedMissedGames4)
+                    else if (fieldId >= (int)MedicalField.ExpectedMissedGames0 && fieldId <= (int)MedicalField.ExpectedMissedGames4)
                     {
-                        int idx = (int)fieldId - (int)MedicalField.ExpectedMissedGames0;
+                        int idx = fieldId - (int)MedicalField.ExpectedMissedGames0;
                         fieldName = ((MedicalEventFieldIndex)((int)MedicalEventFieldIndex.fldExpectedMissedGames0 + idx)).ToString();  // 197
                         tableName = ("tblMedicalEvent");
                         break;

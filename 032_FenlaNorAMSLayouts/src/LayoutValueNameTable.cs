@@ -151,7 +151,7 @@ namespace FenlaNor.AMS.Layouts
                                             switch (codeTypeItem.ValueType)
                                             {
                                                 case FPValueType.ShortId:
-                                                    defaultExpressionValue = ExpressionValue.Create((double)(code.IntegerValue));
+                                                    defaultExpressionValue = ExpressionValue.Create(code.IntegerValue);
                                                     break;
                                                 case FPValueType.Numeric:
                                                     defaultExpressionValue = ExpressionValue.Create(code.FloatValue);
@@ -483,7 +483,7 @@ namespace FenlaNor.AMS.Layouts
                                         switch (codeTypeItem.ValueType)
                                         {
                                             case FPValueType.ShortId:
-                                                entityValue = ExpressionValue.Create((double)(code.IntegerValue));
+                                                entityValue = ExpressionValue.Create(code.IntegerValue);
                                                 break;
                                             case FPValueType.Numeric:
                                                 entityValue = ExpressionValue.Create(code.FloatValue);
@@ -670,7 +670,7 @@ namespace FenlaNor.AMS.Layouts
                         switch (_layoutFields[layoutFieldIndex].ValueType)
                         {
                             case FPValueType.ShortId:
-                                _values[valueIndex] = ExpressionValue.Create((double)values.GetInt32Value(layoutFieldIndex));
+                                _values[valueIndex] = ExpressionValue.Create(values.GetInt32Value(layoutFieldIndex));
                                 break;
                             case FPValueType.Numeric:
                                 _values[valueIndex] = ExpressionValue.Create(values.GetDoubleValue(layoutFieldIndex));
@@ -713,7 +713,7 @@ namespace FenlaNor.AMS.Layouts
                                 _values[valueIndex] = ExpressionValue.Create(values.GetDoubleValue(layoutFieldIndex));
                                 break;
                             case FPValueType.ShortId:
-                                _values[valueIndex] = ExpressionValue.Create((double)values.GetInt32Value(layoutFieldIndex));
+                                _values[valueIndex] = ExpressionValue.Create(values.GetInt32Value(layoutFieldIndex));
                                 break;
                             case FPValueType.AlphaNumeric:
                                 _values[valueIndex] = ExpressionValue.Create(values.GetStringValue(layoutFieldIndex));

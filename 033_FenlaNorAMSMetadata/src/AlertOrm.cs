@@ -12,12 +12,12 @@ namespace FenlaNor.AMS.Metadata {
 		public static System.Boolean Find(this Alert item, IOrm orm, System.Int32 alertId, System.Boolean mustBeFound) {
 			// Passing null field indexes means the call covers all fields, as the short overloads'
 			// own comments state.
-			return Find(item, orm, alertId, mustBeFound, null as IEnumerable<AlertFieldIndex>);
+			return Find(item, orm, alertId, mustBeFound, null);
 		} // Find
 		
 		// Find record by alertId.
 		public static System.Threading.Tasks.Task<System.Boolean> FindAsync(this Alert item, IOrm orm, System.Int32 alertId, System.Boolean mustBeFound) {
-			return FindAsync(item, orm, alertId, mustBeFound, null as IEnumerable<AlertFieldIndex>);
+			return FindAsync(item, orm, alertId, mustBeFound, null);
 		} // FindAsync
 		
 		// Alternate version (provides fine control over options).
@@ -68,12 +68,12 @@ namespace FenlaNor.AMS.Metadata {
 		
 		// Select all data from the database.
 		public static System.Boolean Select(this Alert item, IOrm orm, System.Boolean mustBeFound) {
-			return Select(item, orm, mustBeFound, null as IEnumerable<AlertFieldIndex>);
+			return Select(item, orm, mustBeFound, null);
 		} // Select
 		
 		// Select all data from the database.
 		public static System.Threading.Tasks.Task<System.Boolean> SelectAsync(this Alert item, IOrm orm, System.Boolean mustBeFound) {
-			return SelectAsync(item, orm, mustBeFound, null as IEnumerable<AlertFieldIndex>);
+			return SelectAsync(item, orm, mustBeFound, null);
 		} // SelectAsync
 		
 		// Alternate version (provides fine control over options).
@@ -90,12 +90,12 @@ namespace FenlaNor.AMS.Metadata {
 		
 		// Insert all data via a new record in the database.
 		public static void AddNew(this Alert item, IOrm orm) {
-			AddNew(item, orm, null as IEnumerable<AlertFieldIndex>);
+			AddNew(item, orm, null);
 		} // AddNew
 		
 		// Insert all data via a new record in the database.
 		public static System.Threading.Tasks.Task AddNewAsync(this Alert item, IOrm orm) {
-			return AddNewAsync(item, orm, null as IEnumerable<AlertFieldIndex>);
+			return AddNewAsync(item, orm, null);
 		} // AddNewAsync
 		
 		// Alternate version (provides fine control over options).
@@ -112,12 +112,12 @@ namespace FenlaNor.AMS.Metadata {
 		
 		// Update all data in an existing record in the database.
 		public static System.Boolean Update(this Alert item, IOrm orm) {
-			return Update(item, orm, null as IEnumerable<AlertFieldIndex>);
+			return Update(item, orm, null);
 		} // Update
 		
 		// Update all data in an existing record in the database.
 		public static System.Threading.Tasks.Task<System.Boolean> UpdateAsync(this Alert item, IOrm orm) {
-			return UpdateAsync(item, orm, null as IEnumerable<AlertFieldIndex>);
+			return UpdateAsync(item, orm, null);
 		} // UpdateAsync
 		
 		// Alternate version (provides fine control over options).
@@ -135,13 +135,13 @@ namespace FenlaNor.AMS.Metadata {
 		// Insert all data via a new or recycled record in the database if the primary key is empty;
 		// otherwise update that existing record.
 		public static System.Boolean InsertOrUpdate(this Alert item, IOrm orm) {
-			return InsertOrUpdate(item, orm, null as IEnumerable<AlertFieldIndex>);
+			return InsertOrUpdate(item, orm, null);
 		} // InsertOrUpdate
 		
 		// Insert all data via a new or recycled record in the database if the primary key is empty;
 		// otherwise update that existing record.
 		public static System.Threading.Tasks.Task<System.Boolean> InsertOrUpdateAsync(this Alert item, IOrm orm) {
-			return InsertOrUpdateAsync(item, orm, null as IEnumerable<AlertFieldIndex>);
+			return InsertOrUpdateAsync(item, orm, null);
 		} // InsertOrUpdateAsync
 		
 		// Alternate version (provides fine control over options).
@@ -224,12 +224,12 @@ namespace FenlaNor.AMS.Metadata {
 		
 		// Create all data via new records in the database.
 		public static System.Int32 InsertAll(IOrm orm, IList<Alert> items) {
-			return InsertAll(orm, items, null as IEnumerable<AlertFieldIndex>);
+			return InsertAll(orm, items, null);
 		} // InsertAll
 		
 		// Create all data via new records in the database.
 		public static System.Threading.Tasks.Task<System.Int32> InsertAllAsync(IOrm orm, IList<Alert> items) {
-			return InsertAllAsync(orm, items, null as IEnumerable<AlertFieldIndex>);
+			return InsertAllAsync(orm, items, null);
 		} // InsertAllAsync
 		
 		// Alternate version (provides fine control over options).
@@ -246,12 +246,12 @@ namespace FenlaNor.AMS.Metadata {
 		
 		// Update all data in existing records in the database.
 		public static System.Int32 UpdateAll(IOrm orm, IList<Alert> items) {
-			return UpdateAll(orm, items, null as IEnumerable<AlertFieldIndex>);
+			return UpdateAll(orm, items, null);
 		} // UpdateAll
 		
 		// Update all data in existing records in the database.
 		public static System.Threading.Tasks.Task<System.Int32> UpdateAllAsync(IOrm orm, IList<Alert> items) {
-			return UpdateAllAsync(orm, items, null as IEnumerable<AlertFieldIndex>);
+			return UpdateAllAsync(orm, items, null);
 		} // UpdateAllAsync
 		
 		// Alternate version (provides fine control over options).
@@ -267,13 +267,13 @@ namespace FenlaNor.AMS.Metadata {
 		// Insert all data via a new or recycled records in the database if the primary keys are empty;
 		// otherwise update those existing records.
 		public static System.Int32 InsertOrUpdateAll(IOrm orm, IList<Alert> items) {
-			return InsertOrUpdateAll(orm, items, null as IEnumerable<AlertFieldIndex>);
+			return InsertOrUpdateAll(orm, items, null);
 		} // InsertOrUpdateAll
 		
 		// Insert all data via a new or recycled records in the database if the primary keys are empty;
 		// otherwise update those existing records.
 		public static System.Threading.Tasks.Task<System.Int32> InsertOrUpdateAllAsync(IOrm orm, IList<Alert> items) {
-			return InsertOrUpdateAllAsync(orm, items, null as IEnumerable<AlertFieldIndex>);
+			return InsertOrUpdateAllAsync(orm, items, null);
 		} // InsertOrUpdateAllAsync
 		
 		// Alternate version (provides fine control over options).

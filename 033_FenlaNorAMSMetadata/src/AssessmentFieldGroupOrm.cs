@@ -16,11 +16,11 @@ namespace FenlaNor.AMS.Metadata {
 		/// Overloads with no field list pass null, so the IOrm call gets no field indexes.
 		/// </summary>
 		public static Boolean Find(this AssessmentFieldGroup item, IOrm orm, Int32 assessmentId, Int32 id, Boolean mustBeFound) {
-			return item.Find(orm, assessmentId, id, mustBeFound, (IEnumerable<AssessmentFieldGroupFieldIndex>)null);
+			return item.Find(orm, assessmentId, id, mustBeFound, null);
 		}
 
 		public static Task<Boolean>  FindAsync(this AssessmentFieldGroup item, IOrm orm, Int32 assessmentId, Int32 id, Boolean mustBeFound) {
-			return item.FindAsync(orm, assessmentId, id, mustBeFound, (IEnumerable<AssessmentFieldGroupFieldIndex>)null);
+			return item.FindAsync(orm, assessmentId, id, mustBeFound, null);
 		}
 
 		/// <summary>
@@ -59,11 +59,11 @@ namespace FenlaNor.AMS.Metadata {
 		}
 
 		public static Boolean Select(this AssessmentFieldGroup item, IOrm orm, Boolean mustBeFound) {
-			return item.Select(orm, mustBeFound, (IEnumerable<AssessmentFieldGroupFieldIndex>)null);
+			return item.Select(orm, mustBeFound, null);
 		}
 
 		public static Task<Boolean>  SelectAsync(this AssessmentFieldGroup item, IOrm orm, Boolean mustBeFound) {
-			return item.SelectAsync(orm, mustBeFound, (IEnumerable<AssessmentFieldGroupFieldIndex>)null);
+			return item.SelectAsync(orm, mustBeFound, null);
 		}
 
 		/// <summary>
@@ -79,11 +79,11 @@ namespace FenlaNor.AMS.Metadata {
 		}
 
 		public static void AddNew(this AssessmentFieldGroup item, IOrm orm) {
-			item.AddNew(orm, (IEnumerable<AssessmentFieldGroupFieldIndex>)null);
+			item.AddNew(orm, null);
 		}
 
 		public static Task  AddNewAsync(this AssessmentFieldGroup item, IOrm orm) {
-			return item.AddNewAsync(orm, (IEnumerable<AssessmentFieldGroupFieldIndex>)null);
+			return item.AddNewAsync(orm, null);
 		}
 
 		/// <summary>
@@ -99,11 +99,11 @@ namespace FenlaNor.AMS.Metadata {
 		}
 
 		public static Boolean Update(this AssessmentFieldGroup item, IOrm orm) {
-			return item.Update(orm, (IEnumerable<AssessmentFieldGroupFieldIndex>)null);
+			return item.Update(orm, null);
 		}
 
 		public static Task<Boolean>  UpdateAsync(this AssessmentFieldGroup item, IOrm orm) {
-			return item.UpdateAsync(orm, (IEnumerable<AssessmentFieldGroupFieldIndex>)null);
+			return item.UpdateAsync(orm, null);
 		}
 
 		public static Boolean Update(this AssessmentFieldGroup item, IOrm orm, IEnumerable<AssessmentFieldGroupFieldIndex> fieldIndexes) {
@@ -115,11 +115,11 @@ namespace FenlaNor.AMS.Metadata {
 		}
 
 		public static Boolean InsertOrUpdate(this AssessmentFieldGroup item, IOrm orm) {
-			return item.InsertOrUpdate(orm, (IEnumerable<AssessmentFieldGroupFieldIndex>)null);
+			return item.InsertOrUpdate(orm, null);
 		}
 
 		public static Task<Boolean>  InsertOrUpdateAsync(this AssessmentFieldGroup item, IOrm orm) {
-			return item.InsertOrUpdateAsync(orm, (IEnumerable<AssessmentFieldGroupFieldIndex>)null);
+			return item.InsertOrUpdateAsync(orm, null);
 		}
 
 		public static Boolean InsertOrUpdate(this AssessmentFieldGroup item, IOrm orm, IEnumerable<AssessmentFieldGroupFieldIndex> fieldIndexes) {
@@ -196,11 +196,11 @@ namespace FenlaNor.AMS.Metadata {
 		}
 
 		public static Int32 InsertAll(IOrm orm, IList<AssessmentFieldGroup> items) {
-			return InsertAll(orm, items, (IEnumerable<AssessmentFieldGroupFieldIndex>)null);
+			return InsertAll(orm, items, null);
 		}
 
 		public static Task<Int32>  InsertAllAsync(IOrm orm, IList<AssessmentFieldGroup> items) {
-			return InsertAllAsync(orm, items, (IEnumerable<AssessmentFieldGroupFieldIndex>)null);
+			return InsertAllAsync(orm, items, null);
 		}
 
 		/// <summary>
@@ -216,11 +216,11 @@ namespace FenlaNor.AMS.Metadata {
 		}
 
 		public static Int32 UpdateAll(IOrm orm, IList<AssessmentFieldGroup> items) {
-			return UpdateAll(orm, items, (IEnumerable<AssessmentFieldGroupFieldIndex>)null);
+			return UpdateAll(orm, items, null);
 		}
 
 		public static Task<Int32>  UpdateAllAsync(IOrm orm, IList<AssessmentFieldGroup> items) {
-			return UpdateAllAsync(orm, items, (IEnumerable<AssessmentFieldGroupFieldIndex>)null);
+			return UpdateAllAsync(orm, items, null);
 		}
 
 		public static Int32 UpdateAll(IOrm orm, IList<AssessmentFieldGroup> items, IEnumerable<AssessmentFieldGroupFieldIndex> fieldIndexes) {
@@ -232,11 +232,11 @@ namespace FenlaNor.AMS.Metadata {
 		}
 
 		public static Int32 InsertOrUpdateAll(IOrm orm, IList<AssessmentFieldGroup> items) {
-			return InsertOrUpdateAll(orm, items, (IEnumerable<AssessmentFieldGroupFieldIndex>)null);
+			return InsertOrUpdateAll(orm, items, null);
 		}
 
 		public static Task<Int32>  InsertOrUpdateAllAsync(IOrm orm, IList<AssessmentFieldGroup> items) {
-			return InsertOrUpdateAllAsync(orm, items, (IEnumerable<AssessmentFieldGroupFieldIndex>)null);
+			return InsertOrUpdateAllAsync(orm, items, null);
 		}
 
 		public static Int32 InsertOrUpdateAll(IOrm orm, IList<AssessmentFieldGroup> items, IEnumerable<AssessmentFieldGroupFieldIndex> fieldIndexes) {

@@ -17,12 +17,12 @@ namespace FenlaNor.AMS.Metadata
         /// </summary>
         public static bool Find(this AssessmentFieldPersonHistory item, IOrm orm, int assessmentHistoryId, int assessmentId, int id, bool mustBeFound)
         {
-            return Find(item, orm, assessmentHistoryId, assessmentId, id, mustBeFound, (IEnumerable<AssessmentFieldPersonHistoryFieldIndex>) null);
+            return Find(item, orm, assessmentHistoryId, assessmentId, id, mustBeFound, null);
         }
 
         public static Task<bool> FindAsync(this AssessmentFieldPersonHistory item, IOrm orm, int assessmentHistoryId, int assessmentId, int id, bool mustBeFound)
         {
-            return FindAsync(item, orm, assessmentHistoryId, assessmentId, id, mustBeFound, (IEnumerable<AssessmentFieldPersonHistoryFieldIndex>) null);
+            return FindAsync(item, orm, assessmentHistoryId, assessmentId, id, mustBeFound, null);
         }
 
         /// <summary>
@@ -68,12 +68,12 @@ namespace FenlaNor.AMS.Metadata
 
         public static bool Select(this AssessmentFieldPersonHistory item, IOrm orm, bool mustBeFound)
         {
-            return Select(item, orm, mustBeFound, (IEnumerable<AssessmentFieldPersonHistoryFieldIndex>) null);
+            return Select(item, orm, mustBeFound, null);
         }
 
         public static Task<bool> SelectAsync(this AssessmentFieldPersonHistory item, IOrm orm, bool mustBeFound)
         {
-            return SelectAsync(item, orm, mustBeFound, (IEnumerable<AssessmentFieldPersonHistoryFieldIndex>) null);
+            return SelectAsync(item, orm, mustBeFound, null);
         }
 
         /// <summary>
@@ -92,12 +92,12 @@ namespace FenlaNor.AMS.Metadata
 
         public static void AddNew(this AssessmentFieldPersonHistory item, IOrm orm)
         {
-            AddNew(item, orm, (IEnumerable<AssessmentFieldPersonHistoryFieldIndex>) null);
+            AddNew(item, orm, null);
         }
 
         public static Task AddNewAsync(this AssessmentFieldPersonHistory item, IOrm orm)
         {
-            return AddNewAsync(item, orm, (IEnumerable<AssessmentFieldPersonHistoryFieldIndex>) null);
+            return AddNewAsync(item, orm, null);
         }
 
         /// <summary>
@@ -116,12 +116,12 @@ namespace FenlaNor.AMS.Metadata
 
         public static bool Update(this AssessmentFieldPersonHistory item, IOrm orm)
         {
-            return Update(item, orm, (IEnumerable<AssessmentFieldPersonHistoryFieldIndex>) null);
+            return Update(item, orm, null);
         }
 
         public static Task<bool> UpdateAsync(this AssessmentFieldPersonHistory item, IOrm orm)
         {
-            return UpdateAsync(item, orm, (IEnumerable<AssessmentFieldPersonHistoryFieldIndex>) null);
+            return UpdateAsync(item, orm, null);
         }
 
         public static bool Update(this AssessmentFieldPersonHistory item, IOrm orm, IEnumerable<AssessmentFieldPersonHistoryFieldIndex> fieldIndexes)
@@ -136,12 +136,12 @@ namespace FenlaNor.AMS.Metadata
 
         public static bool InsertOrUpdate(this AssessmentFieldPersonHistory item, IOrm orm)
         {
-            return InsertOrUpdate(item, orm, (IEnumerable<AssessmentFieldPersonHistoryFieldIndex>) null);
+            return InsertOrUpdate(item, orm, null);
         }
 
         public static Task<bool> InsertOrUpdateAsync(this AssessmentFieldPersonHistory item, IOrm orm)
         {
-            return InsertOrUpdateAsync(item, orm, (IEnumerable<AssessmentFieldPersonHistoryFieldIndex>) null);
+            return InsertOrUpdateAsync(item, orm, null);
         }
 
         /// <summary>
@@ -251,12 +251,12 @@ namespace FenlaNor.AMS.Metadata
 
         public static int InsertAll(IOrm orm, IList<AssessmentFieldPersonHistory> items)
         {
-            return InsertAll(orm, items, (IEnumerable<AssessmentFieldPersonHistoryFieldIndex>) null);
+            return InsertAll(orm, items, null);
         }
 
         public static Task<int> InsertAllAsync(IOrm orm, IList<AssessmentFieldPersonHistory> items)
         {
-            return InsertAllAsync(orm, items, (IEnumerable<AssessmentFieldPersonHistoryFieldIndex>) null);
+            return InsertAllAsync(orm, items, null);
         }
 
         /// <summary>
@@ -277,12 +277,12 @@ namespace FenlaNor.AMS.Metadata
 
         public static int UpdateAll(IOrm orm, IList<AssessmentFieldPersonHistory> items)
         {
-            return UpdateAll(orm, items, (IEnumerable<AssessmentFieldPersonHistoryFieldIndex>) null);
+            return UpdateAll(orm, items, null);
         }
 
         public static Task<int> UpdateAllAsync(IOrm orm, IList<AssessmentFieldPersonHistory> items)
         {
-            return UpdateAllAsync(orm, items, (IEnumerable<AssessmentFieldPersonHistoryFieldIndex>) null);
+            return UpdateAllAsync(orm, items, null);
         }
 
         public static int UpdateAll(IOrm orm, IList<AssessmentFieldPersonHistory> items, IEnumerable<AssessmentFieldPersonHistoryFieldIndex> fieldIndexes)
@@ -299,12 +299,12 @@ namespace FenlaNor.AMS.Metadata
 
         public static int InsertOrUpdateAll(IOrm orm, IList<AssessmentFieldPersonHistory> items)
         {
-            return InsertOrUpdateAll(orm, items, (IEnumerable<AssessmentFieldPersonHistoryFieldIndex>) null);
+            return InsertOrUpdateAll(orm, items, null);
         }
 
         public static Task<int> InsertOrUpdateAllAsync(IOrm orm, IList<AssessmentFieldPersonHistory> items)
         {
-            return InsertOrUpdateAllAsync(orm, items, (IEnumerable<AssessmentFieldPersonHistoryFieldIndex>) null);
+            return InsertOrUpdateAllAsync(orm, items, null);
         }
 
         public static int InsertOrUpdateAll(IOrm orm, IList<AssessmentFieldPersonHistory> items, IEnumerable<AssessmentFieldPersonHistoryFieldIndex> fieldIndexes)

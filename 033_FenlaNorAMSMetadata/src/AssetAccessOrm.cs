@@ -29,7 +29,7 @@ namespace FenlaNor.AMS.Metadata
 		{
 			// A null field list means no restriction on fields. The cast picks the overload that
 			// takes a field list, so this call does not resolve back to itself.
-			return Find(item, orm, assetAccessId, mustBeFound, (IEnumerable<AssetAccessFieldIndex>)null);
+			return Find(item, orm, assetAccessId, mustBeFound, null);
 		}
 
 		/// <summary>
@@ -47,7 +47,7 @@ namespace FenlaNor.AMS.Metadata
 		{
 			// The null cast chooses the field-list overload rather than this one, which would
 			// otherwise recurse.
-			return FindAsync(item, orm, assetAccessId, mustBeFound, (IEnumerable<AssetAccessFieldIndex>)null);
+			return FindAsync(item, orm, assetAccessId, mustBeFound, null);
 		}
 
 		/// <summary>
@@ -124,7 +124,7 @@ namespace FenlaNor.AMS.Metadata
 		{
 			// The null cast routes this call to the overload that takes a field list, with no
 			// field restriction.
-			return Select(item, orm, mustBeFound, (IEnumerable<AssetAccessFieldIndex>)null);
+			return Select(item, orm, mustBeFound, null);
 		}
 
 		/// <summary>
@@ -140,7 +140,7 @@ namespace FenlaNor.AMS.Metadata
 		public static Task<bool> SelectAsync(this AssetAccess item, IOrm orm, bool mustBeFound)
 		{
 			// Passes a null field list so all fields are selected.
-			return SelectAsync(item, orm, mustBeFound, (IEnumerable<AssetAccessFieldIndex>)null);
+			return SelectAsync(item, orm, mustBeFound, null);
 		}
 
 		/// <summary>
@@ -192,7 +192,7 @@ namespace FenlaNor.AMS.Metadata
 		public static void AddNew(this AssetAccess item, IOrm orm)
 		{
 			// A null field list is passed so the insert covers all fields.
-			AddNew(item, orm, (IEnumerable<AssetAccessFieldIndex>)null);
+			AddNew(item, orm, null);
 		}
 
 		/// <summary>
@@ -203,7 +203,7 @@ namespace FenlaNor.AMS.Metadata
 		public static Task AddNewAsync(this AssetAccess item, IOrm orm)
 		{
 			// A null field list is passed so the insert covers all fields.
-			return AddNewAsync(item, orm, (IEnumerable<AssetAccessFieldIndex>)null);
+			return AddNewAsync(item, orm, null);
 		}
 
 		/// <summary>
@@ -244,7 +244,7 @@ namespace FenlaNor.AMS.Metadata
 		public static bool Update(this AssetAccess item, IOrm orm)
 		{
 			// Routes to the field-list overload with null, which updates every field.
-			return Update(item, orm, (IEnumerable<AssetAccessFieldIndex>)null);
+			return Update(item, orm, null);
 		}
 
 		/// <summary>
@@ -256,7 +256,7 @@ namespace FenlaNor.AMS.Metadata
 		public static Task<bool> UpdateAsync(this AssetAccess item, IOrm orm)
 		{
 			// Routes to the field-list overload with null, which updates every field.
-			return UpdateAsync(item, orm, (IEnumerable<AssetAccessFieldIndex>)null);
+			return UpdateAsync(item, orm, null);
 		}
 
 		/// <summary>
@@ -299,7 +299,7 @@ namespace FenlaNor.AMS.Metadata
 		public static bool InsertOrUpdate(this AssetAccess item, IOrm orm)
 		{
 			// A null field list covers all fields for both the insert and the update paths.
-			return InsertOrUpdate(item, orm, (IEnumerable<AssetAccessFieldIndex>)null);
+			return InsertOrUpdate(item, orm, null);
 		}
 
 		/// <summary>
@@ -311,7 +311,7 @@ namespace FenlaNor.AMS.Metadata
 		public static Task<bool> InsertOrUpdateAsync(this AssetAccess item, IOrm orm)
 		{
 			// A null field list covers all fields for both the insert and the update paths.
-			return InsertOrUpdateAsync(item, orm, (IEnumerable<AssetAccessFieldIndex>)null);
+			return InsertOrUpdateAsync(item, orm, null);
 		}
 
 		/// <summary>
@@ -502,7 +502,7 @@ namespace FenlaNor.AMS.Metadata
 		public static int InsertAll(IOrm orm, IList<AssetAccess> items)
 		{
 			// A null field list means all fields are inserted for every item.
-			return InsertAll(orm, items, (IEnumerable<AssetAccessFieldIndex>)null);
+			return InsertAll(orm, items, null);
 		}
 
 		/// <summary>
@@ -514,7 +514,7 @@ namespace FenlaNor.AMS.Metadata
 		public static Task<int> InsertAllAsync(IOrm orm, IList<AssetAccess> items)
 		{
 			// A null field list means all fields are inserted for every item.
-			return InsertAllAsync(orm, items, (IEnumerable<AssetAccessFieldIndex>)null);
+			return InsertAllAsync(orm, items, null);
 		}
 
 		/// <summary>
@@ -556,7 +556,7 @@ namespace FenlaNor.AMS.Metadata
 		public static int UpdateAll(IOrm orm, IList<AssetAccess> items)
 		{
 			// A null field list means every field is updated on each item.
-			return UpdateAll(orm, items, (IEnumerable<AssetAccessFieldIndex>)null);
+			return UpdateAll(orm, items, null);
 		}
 
 		/// <summary>
@@ -568,7 +568,7 @@ namespace FenlaNor.AMS.Metadata
 		public static Task<int> UpdateAllAsync(IOrm orm, IList<AssetAccess> items)
 		{
 			// A null field list means every field is updated on each item.
-			return UpdateAllAsync(orm, items, (IEnumerable<AssetAccessFieldIndex>)null);
+			return UpdateAllAsync(orm, items, null);
 		}
 
 		/// <summary>
@@ -610,7 +610,7 @@ namespace FenlaNor.AMS.Metadata
 		public static int InsertOrUpdateAll(IOrm orm, IList<AssetAccess> items)
 		{
 			// A null field list covers all fields.
-			return InsertOrUpdateAll(orm, items, (IEnumerable<AssetAccessFieldIndex>)null);
+			return InsertOrUpdateAll(orm, items, null);
 		}
 
 		/// <summary>
@@ -622,7 +622,7 @@ namespace FenlaNor.AMS.Metadata
 		public static Task<int> InsertOrUpdateAllAsync(IOrm orm, IList<AssetAccess> items)
 		{
 			// A null field list covers all fields.
-			return InsertOrUpdateAllAsync(orm, items, (IEnumerable<AssetAccessFieldIndex>)null);
+			return InsertOrUpdateAllAsync(orm, items, null);
 		}
 
 		/// <summary>

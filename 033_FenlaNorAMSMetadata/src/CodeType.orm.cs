@@ -16,12 +16,12 @@ namespace FenlaNor.AMS.Metadata
 	{
 		public static bool Find(this CodeType item, IOrm orm, int codeTypeId, bool mustBeFound)
 		{
-			return Find(item, orm, codeTypeId, mustBeFound, (IEnumerable<CodeTypeFieldIndex>)null);
+			return Find(item, orm, codeTypeId, mustBeFound, null);
 		}
 
 		public static Task<bool> FindAsync(this CodeType item, IOrm orm, int codeTypeId, bool mustBeFound)
 		{
-			return FindAsync(item, orm, codeTypeId, mustBeFound, (IEnumerable<CodeTypeFieldIndex>)null);
+			return FindAsync(item, orm, codeTypeId, mustBeFound, null);
 		}
 
 		/// <summary>
@@ -66,12 +66,12 @@ namespace FenlaNor.AMS.Metadata
 			
 		public static bool Select(this CodeType item, IOrm orm, bool mustBeFound)
 		{
-			return Select(item, orm, mustBeFound, (IEnumerable<CodeTypeFieldIndex>)null);
+			return Select(item, orm, mustBeFound, null);
 		}
 		
 		public static Task<bool> SelectAsync(this CodeType item, IOrm orm, bool mustBeFound)
 		{
-			return SelectAsync(item, orm, mustBeFound, (IEnumerable<CodeTypeFieldIndex>)null);
+			return SelectAsync(item, orm, mustBeFound, null);
 		}
 
 		/// <summary>
@@ -93,12 +93,12 @@ namespace FenlaNor.AMS.Metadata
 
 		public static void AddNew(this CodeType item, IOrm orm)
 		{
-			AddNew(item, orm, (IEnumerable<CodeTypeFieldIndex>) null);
+			AddNew(item, orm, null);
 		}
 		
 		public static Task AddNewAsync(this CodeType item, IOrm orm)
 		{
-			return AddNewAsync(item, orm, (IEnumerable<CodeTypeFieldIndex>)null);
+			return AddNewAsync(item, orm, null);
 		}
 
 		public static void AddNew(this CodeType item, IOrm orm,
@@ -114,12 +114,12 @@ namespace FenlaNor.AMS.Metadata
 
 		public static bool Update(this CodeType item, IOrm orm)
 		{
-			return Update(item, orm, (IEnumerable<CodeTypeFieldIndex>)null);
+			return Update(item, orm, null);
 		}
 		
 		public static Task<bool> UpdateAsync(this CodeType item, IOrm orm)
 		{
-			return UpdateAsync(item, orm, (IEnumerable<CodeTypeFieldIndex>)null);
+			return UpdateAsync(item, orm, null);
 		}
 
 		public static bool Update(this CodeType item, IOrm orm,
@@ -135,12 +135,12 @@ namespace FenlaNor.AMS.Metadata
 
 		public static bool InsertOrUpdate(this CodeType item, IOrm orm)
 		{
-			return InsertOrUpdate(item, orm, (IEnumerable<CodeTypeFieldIndex>)null);
+			return InsertOrUpdate(item, orm, null);
 		}
 		
 		public static Task<bool> InsertOrUpdateAsync(this CodeType item, IOrm orm)
 		{
-			return InsertOrUpdateAsync(item, orm, (IEnumerable<CodeTypeFieldIndex>)null);
+			return InsertOrUpdateAsync(item, orm, null);
 		}
 
 		public static bool InsertOrUpdate(this CodeType item, IOrm orm,
@@ -241,12 +241,12 @@ namespace FenlaNor.AMS.Metadata
 
 		public static int InsertAll(IOrm orm, IList<CodeType> items)
 		{
-			return InsertAll(orm, items, (IEnumerable<CodeTypeFieldIndex>)null);
+			return InsertAll(orm, items, null);
 		}
 
 		public static Task<int> InsertAllAsync(IOrm orm, IList<CodeType> items)
 		{
-			return InsertAllAsync(orm, items, (IEnumerable<CodeTypeFieldIndex>)null);
+			return InsertAllAsync(orm, items, null);
 		}
 
 		/// <summary>
@@ -268,12 +268,12 @@ namespace FenlaNor.AMS.Metadata
 
 		public static int UpdateAll(IOrm orm, IList<CodeType> items)
 		{
-			return UpdateAll(orm, items, (IEnumerable<CodeTypeFieldIndex>)null);
+			return UpdateAll(orm, items, null);
 		}
 
 		public static Task<int> UpdateAllAsync(IOrm orm, IList<CodeType> items)
 		{
-			return UpdateAllAsync(orm, items, (IEnumerable<CodeTypeFieldIndex>)null);
+			return UpdateAllAsync(orm, items, null);
 		}
 
 		public static int UpdateAll(IOrm orm, IList<CodeType> items,
@@ -291,12 +291,12 @@ namespace FenlaNor.AMS.Metadata
 
 		public static int InsertOrUpdateAll(IOrm orm, IList<CodeType> items)
 		{
-			return InsertOrUpdateAll(orm, items, (IEnumerable<CodeTypeFieldIndex>)null);
+			return InsertOrUpdateAll(orm, items, null);
 		}
 
 		public static Task<int> InsertOrUpdateAllAsync(IOrm orm, IList<CodeType> items)
 		{
-			return InsertOrUpdateAllAsync(orm, items, (IEnumerable<CodeTypeFieldIndex>)null);
+			return InsertOrUpdateAllAsync(orm, items, null);
 		}
 
 		public static int InsertOrUpdateAll(IOrm orm, IList<CodeType> items,

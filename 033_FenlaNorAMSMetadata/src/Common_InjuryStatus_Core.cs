@@ -168,7 +168,7 @@ namespace FenlaNor.AMS.Metadata
                     urlParameter = url;
                 }
 
-                elements[i] = new SchedulerElement(nameUrlParameter, dateRange.DateStart, dateRange.DateEnd, 0, "", null, css, (int?)color, urlParameter, true, false, false, FP.UnknownDate, FP.UnknownId, medicalEventId, SchedulerElement.SchedulerElementItemType.Other)
+                elements[i] = new SchedulerElement(nameUrlParameter, dateRange.DateStart, dateRange.DateEnd, 0, "", null, css, color, urlParameter, true, false, false, FP.UnknownDate, FP.UnknownId, medicalEventId, SchedulerElement.SchedulerElementItemType.Other)
                 {
                     Value1 = value1,
                     Value2 = value2,

@@ -21,7 +21,7 @@ namespace FenlaNor.AMS.Metadata
         {
             // Passing null field indexes means no field selection is given, so the full record is
             // requested.
-            return Find(item, orm, conversationThreadHistoryId, conversationThreadId, mustBeFound, (IEnumerable<ConversationThreadHistoryFieldIndex>) null);
+            return Find(item, orm, conversationThreadHistoryId, conversationThreadId, mustBeFound, null);
         }
 
         /// <returns>
@@ -38,7 +38,7 @@ namespace FenlaNor.AMS.Metadata
         public static Task<bool> FindAsync(this ConversationThreadHistory item, IOrm orm, int conversationThreadHistoryId, int conversationThreadId, bool mustBeFound)
         {
             // Same as the synchronous overload; null reads the full record.
-            return FindAsync(item, orm, conversationThreadHistoryId, conversationThreadId, mustBeFound, (IEnumerable<ConversationThreadHistoryFieldIndex>) null);
+            return FindAsync(item, orm, conversationThreadHistoryId, conversationThreadId, mustBeFound, null);
         }
 
         /// <summary>
@@ -111,7 +111,7 @@ namespace FenlaNor.AMS.Metadata
         public static bool Select(this ConversationThreadHistory item, IOrm orm, bool mustBeFound)
         {
             // A null field list requests the full record.
-            return item.Select(orm, mustBeFound, (IEnumerable<ConversationThreadHistoryFieldIndex>) null);
+            return item.Select(orm, mustBeFound, null);
         }
 
         /// <summary>
@@ -123,7 +123,7 @@ namespace FenlaNor.AMS.Metadata
         public static Task<bool> SelectAsync(this ConversationThreadHistory item, IOrm orm, bool mustBeFound)
         {
             // A null field list requests the full record.
-            return item.SelectAsync(orm, mustBeFound, (IEnumerable<ConversationThreadHistoryFieldIndex>) null);
+            return item.SelectAsync(orm, mustBeFound, null);
         }
 
         /// <summary>
@@ -161,7 +161,7 @@ namespace FenlaNor.AMS.Metadata
         public static void AddNew(this ConversationThreadHistory item, IOrm orm)
         {
             // With no field list, the insert covers the full record.
-            AddNew(item, orm, (IEnumerable<ConversationThreadHistoryFieldIndex>) null);
+            AddNew(item, orm, null);
         }
 
         /// <summary>
@@ -172,7 +172,7 @@ namespace FenlaNor.AMS.Metadata
         public static Task AddNewAsync(this ConversationThreadHistory item, IOrm orm)
         {
             // With no field list, the insert covers the full record.
-            return AddNewAsync(item, orm, (IEnumerable<ConversationThreadHistoryFieldIndex>) null);
+            return AddNewAsync(item, orm, null);
         }
 
         /// <summary>
@@ -211,7 +211,7 @@ namespace FenlaNor.AMS.Metadata
         public static bool Update(this ConversationThreadHistory item, IOrm orm)
         {
             // With no field list, the update covers the full record.
-            return item.Update(orm, (IEnumerable<ConversationThreadHistoryFieldIndex>) null);
+            return item.Update(orm, null);
         }
 
         /// <summary>
@@ -222,7 +222,7 @@ namespace FenlaNor.AMS.Metadata
         public static Task<bool> UpdateAsync(this ConversationThreadHistory item, IOrm orm)
         {
             // With no field list, the update covers the full record.
-            return item.UpdateAsync(orm, (IEnumerable<ConversationThreadHistoryFieldIndex>) null);
+            return item.UpdateAsync(orm, null);
         }
 
         /// <summary>
@@ -261,7 +261,7 @@ namespace FenlaNor.AMS.Metadata
         public static bool InsertOrUpdate(this ConversationThreadHistory item, IOrm orm)
         {
             // With no field list, the full record is written.
-            return item.InsertOrUpdate(orm, (IEnumerable<ConversationThreadHistoryFieldIndex>) null);
+            return item.InsertOrUpdate(orm, null);
         }
 
         /// <summary>
@@ -272,7 +272,7 @@ namespace FenlaNor.AMS.Metadata
         public static Task<bool> InsertOrUpdateAsync(this ConversationThreadHistory item, IOrm orm)
         {
             // With no field list, the full record is written.
-            return item.InsertOrUpdateAsync(orm, (IEnumerable<ConversationThreadHistoryFieldIndex>) null);
+            return item.InsertOrUpdateAsync(orm, null);
         }
 
         /// <summary>
@@ -461,7 +461,7 @@ namespace FenlaNor.AMS.Metadata
         public static int InsertAll(IOrm orm, IList<ConversationThreadHistory> items)
         {
             // With no field list, every field is inserted.
-            return InsertAll(orm, items, (IEnumerable<ConversationThreadHistoryFieldIndex>) null);
+            return InsertAll(orm, items, null);
         }
 
         /// <summary>
@@ -470,7 +470,7 @@ namespace FenlaNor.AMS.Metadata
         public static Task<int> InsertAllAsync(IOrm orm, IList<ConversationThreadHistory> items)
         {
             // With no field list, every field is inserted.
-            return InsertAllAsync(orm, items, (IEnumerable<ConversationThreadHistoryFieldIndex>) null);
+            return InsertAllAsync(orm, items, null);
         }
 
         /// <summary>
@@ -498,7 +498,7 @@ namespace FenlaNor.AMS.Metadata
         public static int UpdateAll(IOrm orm, IList<ConversationThreadHistory> items)
         {
             // With no field list, every field is updated.
-            return UpdateAll(orm, items, (IEnumerable<ConversationThreadHistoryFieldIndex>) null);
+            return UpdateAll(orm, items, null);
         }
 
         /// <summary>
@@ -507,7 +507,7 @@ namespace FenlaNor.AMS.Metadata
         public static Task<int> UpdateAllAsync(IOrm orm, IList<ConversationThreadHistory> items)
         {
             // With no field list, every field is updated.
-            return UpdateAllAsync(orm, items, (IEnumerable<ConversationThreadHistoryFieldIndex>) null);
+            return UpdateAllAsync(orm, items, null);
         }
 
         /// <summary>
@@ -534,7 +534,7 @@ namespace FenlaNor.AMS.Metadata
         public static int InsertOrUpdateAll(IOrm orm, IList<ConversationThreadHistory> items)
         {
             // With no field list, every field is written.
-            return InsertOrUpdateAll(orm, items, (IEnumerable<ConversationThreadHistoryFieldIndex>) null);
+            return InsertOrUpdateAll(orm, items, null);
         }
 
         /// <summary>
@@ -543,7 +543,7 @@ namespace FenlaNor.AMS.Metadata
         public static Task<int> InsertOrUpdateAllAsync(IOrm orm, IList<ConversationThreadHistory> items)
         {
             // With no field list, every field is written.
-            return InsertOrUpdateAllAsync(orm, items, (IEnumerable<ConversationThreadHistoryFieldIndex>) null);
+            return InsertOrUpdateAllAsync(orm, items, null);
         }
 
         /// <summary>

@@ -57,12 +57,12 @@ namespace FenlaNor.AMS.Metadata
 
         public static bool Select(this ConversationThread item, IOrm orm, bool mustBeFound)
         {
-            return Select(item, orm, mustBeFound, (IEnumerable<ConversationThreadFieldIndex>)null);
+            return Select(item, orm, mustBeFound, null);
         }
 
         public static Task<bool> SelectAsync(this ConversationThread item, IOrm orm, bool mustBeFound)
         {
-            return SelectAsync(item, orm, mustBeFound, (IEnumerable<ConversationThreadFieldIndex>)null);
+            return SelectAsync(item, orm, mustBeFound, null);
         }
 
         /// <summary>
@@ -87,12 +87,12 @@ namespace FenlaNor.AMS.Metadata
 
         public static void AddNew(this ConversationThread item, IOrm orm)
         {
-            AddNew(item, orm, (IEnumerable<ConversationThreadFieldIndex>)null);
+            AddNew(item, orm, null);
         }
 
         public static Task AddNewAsync(this ConversationThread item, IOrm orm)
         {
-            return AddNewAsync(item, orm, (IEnumerable<ConversationThreadFieldIndex>)null);
+            return AddNewAsync(item, orm, null);
         }
 
         /// <summary>
@@ -116,12 +116,12 @@ namespace FenlaNor.AMS.Metadata
 
         public static bool Update(this ConversationThread item, IOrm orm)
         {
-            return Update(item, orm, (IEnumerable<ConversationThreadFieldIndex>)null);
+            return Update(item, orm, null);
         }
 
         public static Task<bool> UpdateAsync(this ConversationThread item, IOrm orm)
         {
-            return UpdateAsync(item, orm, (IEnumerable<ConversationThreadFieldIndex>)null);
+            return UpdateAsync(item, orm, null);
         }
 
         /// <summary>
@@ -145,12 +145,12 @@ namespace FenlaNor.AMS.Metadata
 
         public static bool InsertOrUpdate(this ConversationThread item, IOrm orm)
         {
-            return InsertOrUpdate(item, orm, (IEnumerable<ConversationThreadFieldIndex>)null);
+            return InsertOrUpdate(item, orm, null);
         }
 
         public static Task<bool> InsertOrUpdateAsync(this ConversationThread item, IOrm orm)
         {
-            return InsertOrUpdateAsync(item, orm, (IEnumerable<ConversationThreadFieldIndex>)null);
+            return InsertOrUpdateAsync(item, orm, null);
         }
 
         /// <summary>

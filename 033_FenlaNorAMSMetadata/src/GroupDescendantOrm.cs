@@ -272,7 +272,7 @@ namespace FenlaNor.AMS.Metadata
 		/// </summary>
 		public static int InsertAll(IOrm orm, IList<GroupDescendant> items)
 		{
-			return InsertAll(orm, items, (IEnumerable<GroupDescendantFieldIndex>)null);
+			return InsertAll(orm, items, null);
 		}
 
 		public static Task<int> InsertAllAsync(IOrm orm, IList<GroupDescendant> items)
@@ -296,7 +296,7 @@ namespace FenlaNor.AMS.Metadata
 
 		public static int UpdateAll(IOrm orm, IList<GroupDescendant> items)
 		{
-			return UpdateAll(orm, items, (IEnumerable<GroupDescendantFieldIndex>)null);
+			return UpdateAll(orm, items, null);
 		}
 
 		public static Task<int> UpdateAllAsync(IOrm orm, IList<GroupDescendant> items)
@@ -316,7 +316,7 @@ namespace FenlaNor.AMS.Metadata
 
 		public static int InsertOrUpdateAll(IOrm orm, IList<GroupDescendant> items)
 		{
-			return InsertOrUpdateAll(orm, items, (IEnumerable<GroupDescendantFieldIndex>)null);
+			return InsertOrUpdateAll(orm, items, null);
 		}
 
 		public static Task<int> InsertOrUpdateAllAsync(IOrm orm, IList<GroupDescendant> items)

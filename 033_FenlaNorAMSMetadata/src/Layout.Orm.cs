@@ -12,12 +12,12 @@ namespace FenlaNor.AMS.Metadata
         /// </summary>
         public static bool Find(this Layout item, IOrm orm, int layoutId, bool mustBeFound)
         {
-            return Find(item, orm, layoutId, mustBeFound, (IEnumerable<LayoutFieldIndex>?)null);
+            return Find(item, orm, layoutId, mustBeFound, null);
         }
 
         public static Task<bool> FindAsync(this Layout item, IOrm orm, int layoutId, bool mustBeFound)
         {
-            return FindAsync(item, orm, layoutId, mustBeFound, (IEnumerable<LayoutFieldIndex>?)null);
+            return FindAsync(item, orm, layoutId, mustBeFound, null);
         }
 
         /// <summary>
@@ -59,12 +59,12 @@ namespace FenlaNor.AMS.Metadata
 
         public static bool Select(this Layout item, IOrm orm, bool mustBeFound)
         {
-            return Select(item, orm, mustBeFound, (IEnumerable<LayoutFieldIndex>?)null);
+            return Select(item, orm, mustBeFound, null);
         }
 
         public static Task<bool> SelectAsync(this Layout item, IOrm orm, bool mustBeFound)
         {
-            return SelectAsync(item, orm, mustBeFound, (IEnumerable<LayoutFieldIndex>?)null);
+            return SelectAsync(item, orm, mustBeFound, null);
         }
 
         /// <summary>
@@ -85,12 +85,12 @@ namespace FenlaNor.AMS.Metadata
 
         public static void AddNew(this Layout item, IOrm orm)
         {
-            AddNew(item, orm, (IEnumerable<LayoutFieldIndex>?)null);
+            AddNew(item, orm, null);
         }
 
         public static Task AddNewAsync(this Layout item, IOrm orm)
         {
-            return AddNewAsync(item, orm, (IEnumerable<LayoutFieldIndex>?)null);
+            return AddNewAsync(item, orm, null);
         }
 
         /// <summary>
@@ -108,12 +108,12 @@ namespace FenlaNor.AMS.Metadata
 
         public static bool Update(this Layout item, IOrm orm)
         {
-            return Update(item, orm, (IEnumerable<LayoutFieldIndex>?)null);
+            return Update(item, orm, null);
         }
 
         public static Task<bool> UpdateAsync(this Layout item, IOrm orm)
         {
-            return UpdateAsync(item, orm, (IEnumerable<LayoutFieldIndex>?)null);
+            return UpdateAsync(item, orm, null);
         }
 
         /// <summary>
@@ -131,12 +131,12 @@ namespace FenlaNor.AMS.Metadata
 
         public static bool InsertOrUpdate(this Layout item, IOrm orm)
         {
-            return InsertOrUpdate(item, orm, (IEnumerable<LayoutFieldIndex>?)null);
+            return InsertOrUpdate(item, orm, null);
         }
 
         public static Task<bool> InsertOrUpdateAsync(this Layout item, IOrm orm)
         {
-            return InsertOrUpdateAsync(item, orm, (IEnumerable<LayoutFieldIndex>?)null);
+            return InsertOrUpdateAsync(item, orm, null);
         }
 
         /// <summary>
@@ -237,12 +237,12 @@ namespace FenlaNor.AMS.Metadata
         /// </summary>
         public static int InsertAll(IOrm orm, IList<Layout> items)
         {
-            return InsertAll(orm, items, (IEnumerable<LayoutFieldIndex>?)null);
+            return InsertAll(orm, items, null);
         }
 
         public static Task<int> InsertAllAsync(IOrm orm, IList<Layout> items)
         {
-            return InsertAllAsync(orm, items, (IEnumerable<LayoutFieldIndex>?)null);
+            return InsertAllAsync(orm, items, null);
         }
 
         /// <summary>
@@ -263,12 +263,12 @@ namespace FenlaNor.AMS.Metadata
 
         public static int UpdateAll(IOrm orm, IList<Layout> items)
         {
-            return UpdateAll(orm, items, (IEnumerable<LayoutFieldIndex>?)null);
+            return UpdateAll(orm, items, null);
         }
 
         public static Task<int> UpdateAllAsync(IOrm orm, IList<Layout> items)
         {
-            return UpdateAllAsync(orm, items, (IEnumerable<LayoutFieldIndex>?)null);
+            return UpdateAllAsync(orm, items, null);
         }
 
         public static int UpdateAll(IOrm orm, IList<Layout> items, IEnumerable<LayoutFieldIndex>? fieldIndexes)
@@ -285,12 +285,12 @@ namespace FenlaNor.AMS.Metadata
 
         public static int InsertOrUpdateAll(IOrm orm, IList<Layout> items)
         {
-            return InsertOrUpdateAll(orm, items, (IEnumerable<LayoutFieldIndex>?)null);
+            return InsertOrUpdateAll(orm, items, null);
         }
 
         public static Task<int> InsertOrUpdateAllAsync(IOrm orm, IList<Layout> items)
         {
-            return InsertOrUpdateAllAsync(orm, items, (IEnumerable<LayoutFieldIndex>?)null);
+            return InsertOrUpdateAllAsync(orm, items, null);
         }
 
         public static int InsertOrUpdateAll(IOrm orm, IList<Layout> items, IEnumerable<LayoutFieldIndex>? fieldIndexes)

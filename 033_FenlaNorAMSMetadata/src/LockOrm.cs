@@ -249,12 +249,12 @@ namespace FenlaNor.AMS.Metadata {
 			// The ORM result is cast to IList<RecordData> before being converted, so ReadAll must
 			// return something that implements that interface or the cast throws. Each row is
 			// wrapped through Lock.Create.
-			return ((IList<RecordData>) orm.ReadAll(LockMetadata.Invariant, fieldIndexes.NullableConvertAll(CastFieldIndexToInt), sqlCondition, orderByFieldIndexes.NullableConvertAll(CastFieldIndexToInt), topLimitCount, distinct)).ConvertAll(Lock.Create);
+			return orm.ReadAll(LockMetadata.Invariant, fieldIndexes.NullableConvertAll(CastFieldIndexToInt), sqlCondition, orderByFieldIndexes.NullableConvertAll(CastFieldIndexToInt), topLimitCount, distinct).ConvertAll(Lock.Create);
 		}
 
 		public static async Task<Lock[]> FindAllAsync(IOrm orm, IEnumerable<LockFieldIndex> fieldIndexes, string sqlCondition, IEnumerable<LockFieldIndex> orderByFieldIndexes, int topLimitCount, bool distinct) {
 			var recordDatas = await orm.ReadAllAsync(LockMetadata.Invariant, fieldIndexes.NullableConvertAll(CastFieldIndexToInt), sqlCondition, orderByFieldIndexes.NullableConvertAll(CastFieldIndexToInt), topLimitCount, distinct);
-			return ((IList<RecordData>)recordDatas).ConvertAll(Lock.Create);
+			return recordDatas.ConvertAll(Lock.Create);
 		}
 
 		public static int InsertAll(IOrm orm, IList<Lock> items) {

@@ -17,12 +17,12 @@ namespace FenlaNor.AMS.Metadata
         /// </summary>
         public static bool Find(this MedicalEventField item, IOrm orm, int medicalEventId, int layoutFieldId, bool mustBeFound)
         {
-            return Find(item, orm, medicalEventId, layoutFieldId, mustBeFound, (IEnumerable<MedicalEventFieldFieldIndex>)null);
+            return Find(item, orm, medicalEventId, layoutFieldId, mustBeFound, null);
         }
 
         public static Task<bool> FindAsync(this MedicalEventField item, IOrm orm, int medicalEventId, int layoutFieldId, bool mustBeFound)
         {
-            return FindAsync(item, orm, medicalEventId, layoutFieldId, mustBeFound, (IEnumerable<MedicalEventFieldFieldIndex>)null);
+            return FindAsync(item, orm, medicalEventId, layoutFieldId, mustBeFound, null);
         }
 
         public static bool Find(this MedicalEventField item, IOrm orm, int medicalEventId, int layoutFieldId, bool mustBeFound, IEnumerable<MedicalEventFieldFieldIndex> fieldIndexes)
@@ -82,12 +82,12 @@ namespace FenlaNor.AMS.Metadata
 
         public static bool Select(this MedicalEventField item, IOrm orm, bool mustBeFound)
         {
-            return Select(item, orm, mustBeFound, (IEnumerable<MedicalEventFieldFieldIndex>)null);
+            return Select(item, orm, mustBeFound, null);
         }
 
         public static Task<bool> SelectAsync(this MedicalEventField item, IOrm orm, bool mustBeFound)
         {
-            return SelectAsync(item, orm, mustBeFound, (IEnumerable<MedicalEventFieldFieldIndex>)null);
+            return SelectAsync(item, orm, mustBeFound, null);
         }
 
         public static bool Select(this MedicalEventField item, IOrm orm, bool mustBeFound, IEnumerable<MedicalEventFieldFieldIndex> fieldIndexes)
@@ -104,12 +104,12 @@ namespace FenlaNor.AMS.Metadata
 
         public static void AddNew(this MedicalEventField item, IOrm orm)
         {
-            AddNew(item, orm, (IEnumerable<MedicalEventFieldFieldIndex>)null);
+            AddNew(item, orm, null);
         }
 
         public static Task AddNewAsync(this MedicalEventField item, IOrm orm)
         {
-            return AddNewAsync(item, orm, (IEnumerable<MedicalEventFieldFieldIndex>)null);
+            return AddNewAsync(item, orm, null);
         }
 
         public static void AddNew(this MedicalEventField item, IOrm orm, IEnumerable<MedicalEventFieldFieldIndex> fieldIndexes)
@@ -124,12 +124,12 @@ namespace FenlaNor.AMS.Metadata
 
         public static bool Update(this MedicalEventField item, IOrm orm)
         {
-            return Update(item, orm, (IEnumerable<MedicalEventFieldFieldIndex>)null);
+            return Update(item, orm, null);
         }
 
         public static Task<bool> UpdateAsync(this MedicalEventField item, IOrm orm)
         {
-            return UpdateAsync(item, orm, (IEnumerable<MedicalEventFieldFieldIndex>)null);
+            return UpdateAsync(item, orm, null);
         }
 
         public static bool Update(this MedicalEventField item, IOrm orm, IEnumerable<MedicalEventFieldFieldIndex> fieldIndexes)
@@ -144,12 +144,12 @@ namespace FenlaNor.AMS.Metadata
 
         public static bool InsertOrUpdate(this MedicalEventField item, IOrm orm)
         {
-            return InsertOrUpdate(item, orm, (IEnumerable<MedicalEventFieldFieldIndex>)null);
+            return InsertOrUpdate(item, orm, null);
         }
 
         public static Task<bool> InsertOrUpdateAsync(this MedicalEventField item, IOrm orm)
         {
-            return InsertOrUpdateAsync(item, orm, (IEnumerable<MedicalEventFieldFieldIndex>)null);
+            return InsertOrUpdateAsync(item, orm, null);
         }
 
         public static bool InsertOrUpdate(this MedicalEventField item, IOrm orm, IEnumerable<MedicalEventFieldFieldIndex> fieldIndexes)
@@ -244,12 +244,12 @@ namespace FenlaNor.AMS.Metadata
 
         public static int InsertAll(IOrm orm, IList<MedicalEventField> items)
         {
-            return InsertAll(orm, items, (IEnumerable<MedicalEventFieldFieldIndex>)null);
+            return InsertAll(orm, items, null);
         }
 
         public static Task<int> InsertAllAsync(IOrm orm, IList<MedicalEventField> items)
         {
-            return InsertAllAsync(orm, items, (IEnumerable<MedicalEventFieldFieldIndex>)null);
+            return InsertAllAsync(orm, items, null);
         }
 
         public static int InsertAll(IOrm orm, IList<MedicalEventField> items, IEnumerable<MedicalEventFieldFieldIndex> fieldIndexes)
@@ -266,12 +266,12 @@ namespace FenlaNor.AMS.Metadata
 
         public static int UpdateAll(IOrm orm, IList<MedicalEventField> items)
         {
-            return UpdateAll(orm, items, (IEnumerable<MedicalEventFieldFieldIndex>)null);
+            return UpdateAll(orm, items, null);
         }
 
         public static Task<int> UpdateAllAsync(IOrm orm, IList<MedicalEventField> items)
         {
-            return UpdateAllAsync(orm, items, (IEnumerable<MedicalEventFieldFieldIndex>)null);
+            return UpdateAllAsync(orm, items, null);
         }
 
         public static int UpdateAll(IOrm orm, IList<MedicalEventField> items, IEnumerable<MedicalEventFieldFieldIndex> fieldIndexes)
@@ -286,12 +286,12 @@ namespace FenlaNor.AMS.Metadata
 
         public static int InsertOrUpdateAll(IOrm orm, IList<MedicalEventField> items)
         {
-            return InsertOrUpdateAll(orm, items, (IEnumerable<MedicalEventFieldFieldIndex>)null);
+            return InsertOrUpdateAll(orm, items, null);
         }
 
         public static Task<int> InsertOrUpdateAllAsync(IOrm orm, IList<MedicalEventField> items)
         {
-            return InsertOrUpdateAllAsync(orm, items, (IEnumerable<MedicalEventFieldFieldIndex>)null);
+            return InsertOrUpdateAllAsync(orm, items, null);
         }
 
         public static int InsertOrUpdateAll(IOrm orm, IList<MedicalEventField> items, IEnumerable<MedicalEventFieldFieldIndex> fieldIndexes)

@@ -33,7 +33,7 @@ namespace FenlaNor.AMS.Metadata
       // item must carry the requested key before the query runs.
       int originalPersonId;
       item.GetKey(out originalPersonId);
-      item.SetKey((int)personId);
+      item.SetKey(personId);
       // The key is restored only on a miss, so a failed Find leaves the item pointing at its
       // previous person; on a hit the selected row's data stays in place.
       if (item.Select(orm, mustBeFound, fieldIndexes)) return true; else item.SetKey(originalPersonId);
@@ -45,7 +45,7 @@ namespace FenlaNor.AMS.Metadata
     {
       int originalPersonId;
       item.GetKey(out originalPersonId);
-      item.SetKey((int)personId);
+      item.SetKey(personId);
       // Same restore-on-miss rule as the sync Find; the key is put back only after the awaited
       // select returns false.
       if (await item.SelectAsync(orm, mustBeFound, fieldIndexes)) return true; else item.SetKey(originalPersonId);

@@ -15,11 +15,11 @@ namespace FenlaNor.AMS.Metadata {
         #region Find
 
         public static bool Find(this PendingUpload item, IOrm orm, int pendingUploadId, bool mustBeFound) {
-            return Find(item, orm, pendingUploadId, mustBeFound, (IEnumerable<PendingUploadFieldIndex>)null);
+            return Find(item, orm, pendingUploadId, mustBeFound, null);
         }
 
         public static Task<bool> FindAsync(this PendingUpload item, IOrm orm, int pendingUploadId, bool mustBeFound) {
-            return FindAsync(item, orm, pendingUploadId, mustBeFound, (IEnumerable<PendingUploadFieldIndex>)null);
+            return FindAsync(item, orm, pendingUploadId, mustBeFound, null);
         }
 
         /// <summary>
@@ -58,11 +58,11 @@ namespace FenlaNor.AMS.Metadata {
         #region Select
 
         public static bool Select(this PendingUpload item, IOrm orm, bool mustBeFound) {
-            return Select(item, orm, mustBeFound, (IEnumerable<PendingUploadFieldIndex>)null);
+            return Select(item, orm, mustBeFound, null);
         }
 
         public static Task<bool> SelectAsync(this PendingUpload item, IOrm orm, bool mustBeFound) {
-            return SelectAsync(item, orm, mustBeFound, (IEnumerable<PendingUploadFieldIndex>)null);
+            return SelectAsync(item, orm, mustBeFound, null);
         }
 
         /// <summary>
@@ -82,11 +82,11 @@ namespace FenlaNor.AMS.Metadata {
         #region AddNew
 
         public static void AddNew(this PendingUpload item, IOrm orm) {
-            AddNew(item, orm, (IEnumerable<PendingUploadFieldIndex>)null);
+            AddNew(item, orm, null);
         }
 
         public static Task AddNewAsync(this PendingUpload item, IOrm orm) {
-            return AddNewAsync(item, orm, (IEnumerable<PendingUploadFieldIndex>)null);
+            return AddNewAsync(item, orm, null);
         }
 
         public static void AddNew(this PendingUpload item, IOrm orm, IEnumerable<PendingUploadFieldIndex> fieldIndexes) {
@@ -102,11 +102,11 @@ namespace FenlaNor.AMS.Metadata {
         #region Update
 
         public static bool Update(this PendingUpload item, IOrm orm) {
-            return Update(item, orm, (IEnumerable<PendingUploadFieldIndex>)null);
+            return Update(item, orm, null);
         }
 
         public static Task<bool> UpdateAsync(this PendingUpload item, IOrm orm) {
-            return UpdateAsync(item, orm, (IEnumerable<PendingUploadFieldIndex>)null);
+            return UpdateAsync(item, orm, null);
         }
 
         public static bool Update(this PendingUpload item, IOrm orm, IEnumerable<PendingUploadFieldIndex> fieldIndexes) {
@@ -122,11 +122,11 @@ namespace FenlaNor.AMS.Metadata {
         #region InsertOrUpdate
 
         public static bool InsertOrUpdate(this PendingUpload item, IOrm orm) {
-            return InsertOrUpdate(item, orm, (IEnumerable<PendingUploadFieldIndex>)null);
+            return InsertOrUpdate(item, orm, null);
         }
 
         public static Task<bool> InsertOrUpdateAsync(this PendingUpload item, IOrm orm) {
-            return InsertOrUpdateAsync(item, orm, (IEnumerable<PendingUploadFieldIndex>)null);
+            return InsertOrUpdateAsync(item, orm, null);
         }
 
         public static bool InsertOrUpdate(this PendingUpload item, IOrm orm, IEnumerable<PendingUploadFieldIndex> fieldIndexes) {
@@ -212,7 +212,7 @@ namespace FenlaNor.AMS.Metadata {
         /// list order.
         /// </summary>
         public static int InsertAll(IOrm orm, IList<PendingUpload> items) {
-            return InsertAll(orm, items, (IEnumerable<PendingUploadFieldIndex>)null);
+            return InsertAll(orm, items, null);
         }
 
         /// <summary>
@@ -239,7 +239,7 @@ namespace FenlaNor.AMS.Metadata {
         #region UpdateAll
 
         public static int UpdateAll(IOrm orm, IList<PendingUpload> items) {
-            return UpdateAll(orm, items, (IEnumerable<PendingUploadFieldIndex>)null);
+            return UpdateAll(orm, items, null);
         }
 
         public static Task<int> UpdateAllAsync(IOrm orm, IList<PendingUpload> items) {
@@ -259,7 +259,7 @@ namespace FenlaNor.AMS.Metadata {
         #region InsertOrUpdateAll
 
         public static int InsertOrUpdateAll(IOrm orm, IList<PendingUpload> items) {
-            return InsertOrUpdateAll(orm, items, (IEnumerable<PendingUploadFieldIndex>)null);
+            return InsertOrUpdateAll(orm, items, null);
         }
 
         public static Task<int> InsertOrUpdateAllAsync(IOrm orm, IList<PendingUpload> items) {

@@ -13,12 +13,12 @@ namespace FenlaNor.AMS.Metadata
    {
       public static Boolean Find(this PersonHistory item, IOrm orm, Int32 personHistoryId, Boolean mustBeFound)
       {
-         return item.Find(orm, personHistoryId, mustBeFound, (IEnumerable<PersonHistoryFieldIndex>)null);
+         return item.Find(orm, personHistoryId, mustBeFound, null);
       }
 
       public static Task<Boolean> FindAsync(this PersonHistory item, IOrm orm, Int32 personHistoryId, Boolean mustBeFound)
       {
-         return item.FindAsync(orm, personHistoryId, mustBeFound, (IEnumerable<PersonHistoryFieldIndex>)null);
+         return item.FindAsync(orm, personHistoryId, mustBeFound, null);
       }
 
       /// <summary>
@@ -58,12 +58,12 @@ namespace FenlaNor.AMS.Metadata
 
       public static Boolean Select(this PersonHistory item, IOrm orm, Boolean mustBeFound)
       {
-         return item.Select(orm, mustBeFound, (IEnumerable<PersonHistoryFieldIndex>)null);
+         return item.Select(orm, mustBeFound, null);
       }
 
       public static Task<Boolean> SelectAsync(this PersonHistory item, IOrm orm, Boolean mustBeFound)
       {
-         return item.SelectAsync(orm, mustBeFound, (IEnumerable<PersonHistoryFieldIndex>)null);
+         return item.SelectAsync(orm, mustBeFound, null);
       }
 
       /// <summary>
@@ -84,12 +84,12 @@ namespace FenlaNor.AMS.Metadata
 
       public static void AddNew(this PersonHistory item, IOrm orm)
       {
-         item.AddNew(orm, (IEnumerable<PersonHistoryFieldIndex>)null);
+         item.AddNew(orm, null);
       }
 
       public static Task AddNewAsync(this PersonHistory item, IOrm orm)
       {
-         return item.AddNewAsync(orm, (IEnumerable<PersonHistoryFieldIndex>)null);
+         return item.AddNewAsync(orm, null);
       }
 
       /// <summary>
@@ -108,12 +108,12 @@ namespace FenlaNor.AMS.Metadata
 
       public static Boolean Update(this PersonHistory item, IOrm orm)
       {
-         return item.Update(orm, (IEnumerable<PersonHistoryFieldIndex>)null);
+         return item.Update(orm, null);
       }
 
       public static Task<Boolean> UpdateAsync(this PersonHistory item, IOrm orm)
       {
-         return item.UpdateAsync(orm, (IEnumerable<PersonHistoryFieldIndex>)null);
+         return item.UpdateAsync(orm, null);
       }
 
       public static Boolean Update(this PersonHistory item, IOrm orm, IEnumerable<PersonHistoryFieldIndex> fieldIndexes)
@@ -128,12 +128,12 @@ namespace FenlaNor.AMS.Metadata
 
       public static Boolean InsertOrUpdate(this PersonHistory item, IOrm orm)
       {
-         return item.InsertOrUpdate(orm, (IEnumerable<PersonHistoryFieldIndex>)null);
+         return item.InsertOrUpdate(orm, null);
       }
 
       public static Task<Boolean> InsertOrUpdateAsync(this PersonHistory item, IOrm orm)
       {
-         return item.InsertOrUpdateAsync(orm, (IEnumerable<PersonHistoryFieldIndex>)null);
+         return item.InsertOrUpdateAsync(orm, null);
       }
 
       public static Boolean InsertOrUpdate(this PersonHistory item, IOrm orm, IEnumerable<PersonHistoryFieldIndex> fieldIndexes)
@@ -234,12 +234,12 @@ namespace FenlaNor.AMS.Metadata
 
       public static Int32 InsertAll(IOrm orm, IList<PersonHistory> items)
       {
-         return InsertAll(orm, items, (IEnumerable<PersonHistoryFieldIndex>)null);
+         return InsertAll(orm, items, null);
       }
 
       public static Task<Int32> InsertAllAsync(IOrm orm, IList<PersonHistory> items)
       {
-         return InsertAllAsync(orm, items, (IEnumerable<PersonHistoryFieldIndex>)null);
+         return InsertAllAsync(orm, items, null);
       }
 
       /// <summary>
@@ -266,12 +266,12 @@ namespace FenlaNor.AMS.Metadata
 
       public static Int32 UpdateAll(IOrm orm, IList<PersonHistory> items)
       {
-         return UpdateAll(orm, items, (IEnumerable<PersonHistoryFieldIndex>)null);
+         return UpdateAll(orm, items, null);
       }
 
       public static Task<Int32> UpdateAllAsync(IOrm orm, IList<PersonHistory> items)
       {
-         return UpdateAllAsync(orm, items, (IEnumerable<PersonHistoryFieldIndex>)null);
+         return UpdateAllAsync(orm, items, null);
       }
 
       public static Int32 UpdateAll(IOrm orm, IList<PersonHistory> items, IEnumerable<PersonHistoryFieldIndex> fieldIndexes)
@@ -294,12 +294,12 @@ namespace FenlaNor.AMS.Metadata
 
       public static Int32 InsertOrUpdateAll(IOrm orm, IList<PersonHistory> items)
       {
-         return InsertOrUpdateAll(orm, items, (IEnumerable<PersonHistoryFieldIndex>)null);
+         return InsertOrUpdateAll(orm, items, null);
       }
 
       public static Task<Int32> InsertOrUpdateAllAsync(IOrm orm, IList<PersonHistory> items)
       {
-         return InsertOrUpdateAllAsync(orm, items, (IEnumerable<PersonHistoryFieldIndex>)null);
+         return InsertOrUpdateAllAsync(orm, items, null);
       }
 
       public static Int32 InsertOrUpdateAll(IOrm orm, IList<PersonHistory> items, IEnumerable<PersonHistoryFieldIndex> fieldIndexes)

@@ -9,12 +9,12 @@ namespace FenlaNor.AMS.Metadata
     {
         public static bool Find(this Region item, DalneTor.Metadata.IOrm orm, int regionId, bool mustBeFound)
         {
-            return Find(item, orm, regionId, mustBeFound, (System.Collections.Generic.IEnumerable<RegionFieldIndex>)null);
+            return Find(item, orm, regionId, mustBeFound, null);
         }
 
         public static System.Threading.Tasks.Task<bool> FindAsync(this Region item, DalneTor.Metadata.IOrm orm, int regionId, bool mustBeFound)
         {
-            return FindAsync(item, orm, regionId, mustBeFound, (System.Collections.Generic.IEnumerable<RegionFieldIndex>)null);
+            return FindAsync(item, orm, regionId, mustBeFound, null);
         }
 
         public static bool Find(this Region item, DalneTor.Metadata.IOrm orm, int regionId, bool mustBeFound, System.Collections.Generic.IEnumerable<RegionFieldIndex> fieldIndexes)
@@ -51,12 +51,12 @@ namespace FenlaNor.AMS.Metadata
 
         public static bool Select(this Region item, DalneTor.Metadata.IOrm orm, bool mustBeFound)
         {
-            return Select(item, orm, mustBeFound, (System.Collections.Generic.IEnumerable<RegionFieldIndex>)null);
+            return Select(item, orm, mustBeFound, null);
         }
 
         public static System.Threading.Tasks.Task<bool> SelectAsync(this Region item, DalneTor.Metadata.IOrm orm, bool mustBeFound)
         {
-            return SelectAsync(item, orm, mustBeFound, (System.Collections.Generic.IEnumerable<RegionFieldIndex>)null);
+            return SelectAsync(item, orm, mustBeFound, null);
         }
 
         public static bool Select(this Region item, DalneTor.Metadata.IOrm orm, bool mustBeFound, System.Collections.Generic.IEnumerable<RegionFieldIndex> fieldIndexes)
@@ -78,12 +78,12 @@ namespace FenlaNor.AMS.Metadata
 
         public static void AddNew(this Region item, DalneTor.Metadata.IOrm orm)
         {
-            AddNew(item, orm, (System.Collections.Generic.IEnumerable<RegionFieldIndex>)null);
+            AddNew(item, orm, null);
         }
 
         public static System.Threading.Tasks.Task AddNewAsync(this Region item, DalneTor.Metadata.IOrm orm)
         {
-            return AddNewAsync(item, orm, (System.Collections.Generic.IEnumerable<RegionFieldIndex>)null);
+            return AddNewAsync(item, orm, null);
         }
 
         public static void AddNew(this Region item, DalneTor.Metadata.IOrm orm, System.Collections.Generic.IEnumerable<RegionFieldIndex> fieldIndexes)
@@ -104,12 +104,12 @@ namespace FenlaNor.AMS.Metadata
 
         public static bool Update(this Region item, DalneTor.Metadata.IOrm orm)
         {
-            return Update(item, orm, (System.Collections.Generic.IEnumerable<RegionFieldIndex>)null);
+            return Update(item, orm, null);
         }
 
         public static System.Threading.Tasks.Task<bool> UpdateAsync(this Region item, DalneTor.Metadata.IOrm orm)
         {
-            return UpdateAsync(item, orm, (System.Collections.Generic.IEnumerable<RegionFieldIndex>)null);
+            return UpdateAsync(item, orm, null);
         }
 
         public static bool Update(this Region item, DalneTor.Metadata.IOrm orm, System.Collections.Generic.IEnumerable<RegionFieldIndex> fieldIndexes)
@@ -128,12 +128,12 @@ namespace FenlaNor.AMS.Metadata
 
         public static bool InsertOrUpdate(this Region item, DalneTor.Metadata.IOrm orm)
         {
-            return InsertOrUpdate(item, orm, (System.Collections.Generic.IEnumerable<RegionFieldIndex>)null);
+            return InsertOrUpdate(item, orm, null);
         }
 
         public static System.Threading.Tasks.Task<bool> InsertOrUpdateAsync(this Region item, DalneTor.Metadata.IOrm orm)
         {
-            return InsertOrUpdateAsync(item, orm, (System.Collections.Generic.IEnumerable<RegionFieldIndex>)null);
+            return InsertOrUpdateAsync(item, orm, null);
         }
 
         public static bool InsertOrUpdate(this Region item, DalneTor.Metadata.IOrm orm, System.Collections.Generic.IEnumerable<RegionFieldIndex> fieldIndexes)
@@ -250,12 +250,12 @@ namespace FenlaNor.AMS.Metadata
 
         public static int InsertAll(DalneTor.Metadata.IOrm orm, System.Collections.Generic.IList<Region> items)
         {
-            return InsertAll(orm, items, (System.Collections.Generic.IEnumerable<RegionFieldIndex>)null);
+            return InsertAll(orm, items, null);
         }
 
         public static System.Threading.Tasks.Task<int> InsertAllAsync(DalneTor.Metadata.IOrm orm, System.Collections.Generic.IList<Region> items)
         {
-            return InsertAllAsync(orm, items, (System.Collections.Generic.IEnumerable<RegionFieldIndex>)null);
+            return InsertAllAsync(orm, items, null);
         }
 
         public static int InsertAll(DalneTor.Metadata.IOrm orm, System.Collections.Generic.IList<Region> items, System.Collections.Generic.IEnumerable<RegionFieldIndex> fieldIndexes)
@@ -278,12 +278,12 @@ namespace FenlaNor.AMS.Metadata
 
         public static int UpdateAll(DalneTor.Metadata.IOrm orm, System.Collections.Generic.IList<Region> items)
         {
-            return UpdateAll(orm, items, (System.Collections.Generic.IEnumerable<RegionFieldIndex>)null);
+            return UpdateAll(orm, items, null);
         }
 
         public static System.Threading.Tasks.Task<int> UpdateAllAsync(DalneTor.Metadata.IOrm orm, System.Collections.Generic.IList<Region> items)
         {
-            return UpdateAllAsync(orm, items, (System.Collections.Generic.IEnumerable<RegionFieldIndex>)null);
+            return UpdateAllAsync(orm, items, null);
         }
 
         public static int UpdateAll(DalneTor.Metadata.IOrm orm, System.Collections.Generic.IList<Region> items, System.Collections.Generic.IEnumerable<RegionFieldIndex> fieldIndexes)
@@ -304,12 +304,12 @@ namespace FenlaNor.AMS.Metadata
 
 		public static int InsertOrUpdateAll(DalneTor.Metadata.IOrm orm, System.Collections.Generic.IList<Region> items)
         {
-            return InsertOrUpdateAll(orm, items, (System.Collections.Generic.IEnumerable<RegionFieldIndex>)null);
+            return InsertOrUpdateAll(orm, items, null);
         }
 
         public static System.Threading.Tasks.Task<int> InsertOrUpdateAllAsync(DalneTor.Metadata.IOrm orm, System.Collections.Generic.IList<Region> items)
         {
-            return InsertOrUpdateAllAsync(orm, items, (System.Collections.Generic.IEnumerable<RegionFieldIndex>)null);
+            return InsertOrUpdateAllAsync(orm, items, null);
         }
 
         public static int InsertOrUpdateAll(DalneTor.Metadata.IOrm orm, System.Collections.Generic.IList<Region> items, System.Collections.Generic.IEnumerable<RegionFieldIndex> fieldIndexes)

@@ -60,12 +60,12 @@ namespace FenlaNor.AMS.Metadata
 			get
 			{
 				// The checked cast is a no-op on an Int32 value; it never throws here.
-				return checked((Int32)_data.GetInt32(0));
+				return checked(_data.GetInt32(0));
 			}
 
 			set
 			{
-				_data.SetInt32(0, (Int32)value);
+				_data.SetInt32(0, value);
 			}
 		}
 
@@ -73,12 +73,12 @@ namespace FenlaNor.AMS.Metadata
 		{
 			get
 			{
-				return checked((Int32)_data.GetInt32(1));
+				return checked(_data.GetInt32(1));
 			}
 
 			set
 			{
-				_data.SetInt32(1, (Int32)value);
+				_data.SetInt32(1, value);
 			}
 		}
 
@@ -91,7 +91,7 @@ namespace FenlaNor.AMS.Metadata
 
 			set
 			{
-				_data.SetString(2, (String)value);
+				_data.SetString(2, value);
 			}
 		}
 
@@ -99,12 +99,12 @@ namespace FenlaNor.AMS.Metadata
 		{
 			get
 			{
-				return checked((Int32)_data.GetInt32(3));
+				return checked(_data.GetInt32(3));
 			}
 
 			set
 			{
-				_data.SetInt32(3, (Int32)value);
+				_data.SetInt32(3, value);
 			}
 		}
 
@@ -117,7 +117,7 @@ namespace FenlaNor.AMS.Metadata
 
 			set
 			{
-				_data.SetDateTime(4, (DateTime)value);
+				_data.SetDateTime(4, value);
 			}
 		}
 
@@ -125,12 +125,12 @@ namespace FenlaNor.AMS.Metadata
 		{
 			get
 			{
-				return checked((Int32)_data.GetInt32(5));
+				return checked(_data.GetInt32(5));
 			}
 
 			set
 			{
-				_data.SetInt32(5, (Int32)value);
+				_data.SetInt32(5, value);
 			}
 		}
 
@@ -143,7 +143,7 @@ namespace FenlaNor.AMS.Metadata
 
 			set
 			{
-				_data.SetDateTime(6, (DateTime)value);
+				_data.SetDateTime(6, value);
 			}
 		}
 
@@ -156,7 +156,7 @@ namespace FenlaNor.AMS.Metadata
 
 			set
 			{
-				_data.SetBoolean(7, (Boolean)value);
+				_data.SetBoolean(7, value);
 			}
 		}
 
@@ -164,12 +164,12 @@ namespace FenlaNor.AMS.Metadata
 		{
 			get
 			{
-				return checked((Int32)_data.GetInt32(8));
+				return checked(_data.GetInt32(8));
 			}
 
 			set
 			{
-				_data.SetInt32(8, (Int32)value);
+				_data.SetInt32(8, value);
 			}
 		}
 
@@ -182,7 +182,7 @@ namespace FenlaNor.AMS.Metadata
 
 			set
 			{
-				_data.SetBoolean(9, (Boolean)value);
+				_data.SetBoolean(9, value);
 			}
 		}
 
@@ -195,7 +195,7 @@ namespace FenlaNor.AMS.Metadata
 
 			set
 			{
-				_data.SetString(10, (String)value);
+				_data.SetString(10, value);
 			}
 		}
 
@@ -208,7 +208,7 @@ namespace FenlaNor.AMS.Metadata
 
 			set
 			{
-				_data.SetBoolean(11, (Boolean)value);
+				_data.SetBoolean(11, value);
 			}
 		}
 
@@ -221,7 +221,7 @@ namespace FenlaNor.AMS.Metadata
 
 			set
 			{
-				_data.SetString(12, (String)value);
+				_data.SetString(12, value);
 			}
 		}
 
@@ -234,7 +234,7 @@ namespace FenlaNor.AMS.Metadata
 
 			set
 			{
-				_data.SetBoolean(13, (Boolean)value);
+				_data.SetBoolean(13, value);
 			}
 		}
 
@@ -247,7 +247,7 @@ namespace FenlaNor.AMS.Metadata
 
 			set
 			{
-				_data.SetBoolean(14, (Boolean)value);
+				_data.SetBoolean(14, value);
 			}
 		}
 
@@ -260,7 +260,7 @@ namespace FenlaNor.AMS.Metadata
 
 			set
 			{
-				_data.SetBoolean(15, (Boolean)value);
+				_data.SetBoolean(15, value);
 			}
 		}
 
@@ -277,7 +277,7 @@ namespace FenlaNor.AMS.Metadata
 
 			set
 			{
-				_data.SetBoolean(17, (Boolean)value);
+				_data.SetBoolean(17, value);
 			}
 		}
 
@@ -290,7 +290,7 @@ namespace FenlaNor.AMS.Metadata
 
 			set
 			{
-				_data.SetBoolean(16, (Boolean)value);
+				_data.SetBoolean(16, value);
 			}
 		}
 
@@ -303,7 +303,7 @@ namespace FenlaNor.AMS.Metadata
 
 			set
 			{
-				_data.SetBoolean(18, (Boolean)value);
+				_data.SetBoolean(18, value);
 			}
 		}
 
@@ -311,12 +311,12 @@ namespace FenlaNor.AMS.Metadata
 		{
 			get
 			{
-				return checked((Int32)_data.GetInt32(19));
+				return checked(_data.GetInt32(19));
 			}
 
 			set
 			{
-				_data.SetInt32(19, (Int32)value);
+				_data.SetInt32(19, value);
 			}
 		}
 
@@ -329,7 +329,7 @@ namespace FenlaNor.AMS.Metadata
 
 			set
 			{
-				_data.SetBoolean(20, (Boolean)value);
+				_data.SetBoolean(20, value);
 			}
 		}
 
@@ -337,12 +337,12 @@ namespace FenlaNor.AMS.Metadata
 		{
 			get
 			{
-				return checked((Int32)_data.GetInt32(21));
+				return checked(_data.GetInt32(21));
 			}
 
 			set
 			{
-				_data.SetInt32(21, (Int32)value);
+				_data.SetInt32(21, value);
 			}
 		}
 
@@ -350,12 +350,12 @@ namespace FenlaNor.AMS.Metadata
 		{
 			get
 			{
-				return checked((Int32)_data.GetInt32(22));
+				return checked(_data.GetInt32(22));
 			}
 
 			set
 			{
-				_data.SetInt32(22, (Int32)value);
+				_data.SetInt32(22, value);
 			}
 		}
 
@@ -372,7 +372,7 @@ namespace FenlaNor.AMS.Metadata
 
 			set
 			{
-				_data.SetString(24, (String)value);
+				_data.SetString(24, value);
 			}
 		}
 
@@ -402,7 +402,7 @@ namespace FenlaNor.AMS.Metadata
 
 			set
 			{
-				_data.SetBoolean(25, (Boolean)value);
+				_data.SetBoolean(25, value);
 			}
 		}
 
@@ -415,7 +415,7 @@ namespace FenlaNor.AMS.Metadata
 
 			set
 			{
-				_data.SetBoolean(26, (Boolean)value);
+				_data.SetBoolean(26, value);
 			}
 		}
 
@@ -428,7 +428,7 @@ namespace FenlaNor.AMS.Metadata
 
 			set
 			{
-				_data.SetBoolean(27, (Boolean)value);
+				_data.SetBoolean(27, value);
 			}
 		}
 
@@ -441,7 +441,7 @@ namespace FenlaNor.AMS.Metadata
 
 			set
 			{
-				_data.SetBoolean(28, (Boolean)value);
+				_data.SetBoolean(28, value);
 			}
 		}
 
@@ -454,7 +454,7 @@ namespace FenlaNor.AMS.Metadata
 
 			set
 			{
-				_data.SetBoolean(29, (Boolean)value);
+				_data.SetBoolean(29, value);
 			}
 		}
 
@@ -471,7 +471,7 @@ namespace FenlaNor.AMS.Metadata
 
 			set
 			{
-				_data.SetBoolean(51, (Boolean)value);
+				_data.SetBoolean(51, value);
 			}
 		}
 
@@ -484,7 +484,7 @@ namespace FenlaNor.AMS.Metadata
 
 			set
 			{
-				_data.SetBoolean(41, (Boolean)value);
+				_data.SetBoolean(41, value);
 			}
 		}
 
@@ -497,7 +497,7 @@ namespace FenlaNor.AMS.Metadata
 
 			set
 			{
-				_data.SetBoolean(30, (Boolean)value);
+				_data.SetBoolean(30, value);
 			}
 		}
 
@@ -510,7 +510,7 @@ namespace FenlaNor.AMS.Metadata
 
 			set
 			{
-				_data.SetBoolean(31, (Boolean)value);
+				_data.SetBoolean(31, value);
 			}
 		}
 
@@ -523,7 +523,7 @@ namespace FenlaNor.AMS.Metadata
 
 			set
 			{
-				_data.SetBoolean(58, (Boolean)value);
+				_data.SetBoolean(58, value);
 			}
 		}
 
@@ -536,7 +536,7 @@ namespace FenlaNor.AMS.Metadata
 
 			set
 			{
-				_data.SetBoolean(61, (Boolean)value);
+				_data.SetBoolean(61, value);
 			}
 		}
 
@@ -549,7 +549,7 @@ namespace FenlaNor.AMS.Metadata
 
 			set
 			{
-				_data.SetBoolean(32, (Boolean)value);
+				_data.SetBoolean(32, value);
 			}
 		}
 
@@ -562,7 +562,7 @@ namespace FenlaNor.AMS.Metadata
 
 			set
 			{
-				_data.SetBoolean(33, (Boolean)value);
+				_data.SetBoolean(33, value);
 			}
 		}
 
@@ -575,7 +575,7 @@ namespace FenlaNor.AMS.Metadata
 
 			set
 			{
-				_data.SetBoolean(34, (Boolean)value);
+				_data.SetBoolean(34, value);
 			}
 		}
 
@@ -588,7 +588,7 @@ namespace FenlaNor.AMS.Metadata
 
 			set
 			{
-				_data.SetBoolean(35, (Boolean)value);
+				_data.SetBoolean(35, value);
 			}
 		}
 
@@ -601,7 +601,7 @@ namespace FenlaNor.AMS.Metadata
 
 			set
 			{
-				_data.SetBoolean(36, (Boolean)value);
+				_data.SetBoolean(36, value);
 			}
 		}
 
@@ -618,7 +618,7 @@ namespace FenlaNor.AMS.Metadata
 
 			set
 			{
-				_data.SetBoolean(78, (Boolean)value);
+				_data.SetBoolean(78, value);
 			}
 		}
 
@@ -631,7 +631,7 @@ namespace FenlaNor.AMS.Metadata
 
 			set
 			{
-				_data.SetBoolean(79, (Boolean)value);
+				_data.SetBoolean(79, value);
 			}
 		}
 
@@ -639,12 +639,12 @@ namespace FenlaNor.AMS.Metadata
 		{
 			get
 			{
-				return checked((Int32)_data.GetInt32(37));
+				return checked(_data.GetInt32(37));
 			}
 
 			set
 			{
-				_data.SetInt32(37, (Int32)value);
+				_data.SetInt32(37, value);
 			}
 		}
 
@@ -652,12 +652,12 @@ namespace FenlaNor.AMS.Metadata
 		{
 			get
 			{
-				return checked((Int32)_data.GetInt32(38));
+				return checked(_data.GetInt32(38));
 			}
 
 			set
 			{
-				_data.SetInt32(38, (Int32)value);
+				_data.SetInt32(38, value);
 			}
 		}
 
@@ -670,7 +670,7 @@ namespace FenlaNor.AMS.Metadata
 
 			set
 			{
-				_data.SetDateTime(39, (DateTime)value);
+				_data.SetDateTime(39, value);
 			}
 		}
 
@@ -683,7 +683,7 @@ namespace FenlaNor.AMS.Metadata
 
 			set
 			{
-				_data.SetDateTime(40, (DateTime)value);
+				_data.SetDateTime(40, value);
 			}
 		}
 
@@ -696,7 +696,7 @@ namespace FenlaNor.AMS.Metadata
 
 			set
 			{
-				_data.SetBoolean(42, (Boolean)value);
+				_data.SetBoolean(42, value);
 			}
 		}
 
@@ -709,7 +709,7 @@ namespace FenlaNor.AMS.Metadata
 
 			set
 			{
-				_data.SetBoolean(43, (Boolean)value);
+				_data.SetBoolean(43, value);
 			}
 		}
 
@@ -722,7 +722,7 @@ namespace FenlaNor.AMS.Metadata
 
 			set
 			{
-				_data.SetBoolean(60, (Boolean)value);
+				_data.SetBoolean(60, value);
 			}
 		}
 
@@ -735,7 +735,7 @@ namespace FenlaNor.AMS.Metadata
 
 			set
 			{
-				_data.SetBoolean(69, (Boolean)value);
+				_data.SetBoolean(69, value);
 			}
 		}
 
@@ -748,7 +748,7 @@ namespace FenlaNor.AMS.Metadata
 
 			set
 			{
-				_data.SetBoolean(44, (Boolean)value);
+				_data.SetBoolean(44, value);
 			}
 		}
 
@@ -765,7 +765,7 @@ namespace FenlaNor.AMS.Metadata
 
 			set
 			{
-				_data.SetBoolean(46, (Boolean)value);
+				_data.SetBoolean(46, value);
 			}
 		}
 
@@ -778,7 +778,7 @@ namespace FenlaNor.AMS.Metadata
 
 			set
 			{
-				_data.SetBoolean(49, (Boolean)value);
+				_data.SetBoolean(49, value);
 			}
 		}
 
@@ -791,7 +791,7 @@ namespace FenlaNor.AMS.Metadata
 
 			set
 			{
-				_data.SetBoolean(47, (Boolean)value);
+				_data.SetBoolean(47, value);
 			}
 		}
 
@@ -804,7 +804,7 @@ namespace FenlaNor.AMS.Metadata
 
 			set
 			{
-				_data.SetBoolean(48, (Boolean)value);
+				_data.SetBoolean(48, value);
 			}
 		}
 
@@ -812,12 +812,12 @@ namespace FenlaNor.AMS.Metadata
 		{
 			get
 			{
-				return checked((Int32)_data.GetInt32(45));
+				return checked(_data.GetInt32(45));
 			}
 
 			set
 			{
-				_data.SetInt32(45, (Int32)value);
+				_data.SetInt32(45, value);
 			}
 		}
 
@@ -830,7 +830,7 @@ namespace FenlaNor.AMS.Metadata
 
 			set
 			{
-				_data.SetBoolean(50, (Boolean)value);
+				_data.SetBoolean(50, value);
 			}
 		}
 
@@ -838,12 +838,12 @@ namespace FenlaNor.AMS.Metadata
 		{
 			get
 			{
-				return checked((Int32)_data.GetInt32(52));
+				return checked(_data.GetInt32(52));
 			}
 
 			set
 			{
-				_data.SetInt32(52, (Int32)value);
+				_data.SetInt32(52, value);
 			}
 		}
 
@@ -856,7 +856,7 @@ namespace FenlaNor.AMS.Metadata
 
 			set
 			{
-				_data.SetString(53, (String)value);
+				_data.SetString(53, value);
 			}
 		}
 
@@ -864,12 +864,12 @@ namespace FenlaNor.AMS.Metadata
 		{
 			get
 			{
-				return checked((Int32)_data.GetInt32(54));
+				return checked(_data.GetInt32(54));
 			}
 
 			set
 			{
-				_data.SetInt32(54, (Int32)value);
+				_data.SetInt32(54, value);
 			}
 		}
 
@@ -882,7 +882,7 @@ namespace FenlaNor.AMS.Metadata
 
 			set
 			{
-				_data.SetBoolean(55, (Boolean)value);
+				_data.SetBoolean(55, value);
 			}
 		}
 
@@ -895,7 +895,7 @@ namespace FenlaNor.AMS.Metadata
 
 			set
 			{
-				_data.SetBoolean(56, (Boolean)value);
+				_data.SetBoolean(56, value);
 			}
 		}
 
@@ -908,7 +908,7 @@ namespace FenlaNor.AMS.Metadata
 
 			set
 			{
-				_data.SetBoolean(57, (Boolean)value);
+				_data.SetBoolean(57, value);
 			}
 		}
 
@@ -916,12 +916,12 @@ namespace FenlaNor.AMS.Metadata
 		{
 			get
 			{
-				return checked((Int32)_data.GetInt32(62));
+				return checked(_data.GetInt32(62));
 			}
 
 			set
 			{
-				_data.SetInt32(62, (Int32)value);
+				_data.SetInt32(62, value);
 			}
 		}
 
@@ -929,12 +929,12 @@ namespace FenlaNor.AMS.Metadata
 		{
 			get
 			{
-				return checked((Int32)_data.GetInt32(63));
+				return checked(_data.GetInt32(63));
 			}
 
 			set
 			{
-				_data.SetInt32(63, (Int32)value);
+				_data.SetInt32(63, value);
 			}
 		}
 
@@ -942,12 +942,12 @@ namespace FenlaNor.AMS.Metadata
 		{
 			get
 			{
-				return checked((Int32)_data.GetInt32(64));
+				return checked(_data.GetInt32(64));
 			}
 
 			set
 			{
-				_data.SetInt32(64, (Int32)value);
+				_data.SetInt32(64, value);
 			}
 		}
 
@@ -955,12 +955,12 @@ namespace FenlaNor.AMS.Metadata
 		{
 			get
 			{
-				return checked((Int32)_data.GetInt32(65));
+				return checked(_data.GetInt32(65));
 			}
 
 			set
 			{
-				_data.SetInt32(65, (Int32)value);
+				_data.SetInt32(65, value);
 			}
 		}
 
@@ -973,7 +973,7 @@ namespace FenlaNor.AMS.Metadata
 
 			set
 			{
-				_data.SetBoolean(66, (Boolean)value);
+				_data.SetBoolean(66, value);
 			}
 		}
 
@@ -986,7 +986,7 @@ namespace FenlaNor.AMS.Metadata
 
 			set
 			{
-				_data.SetBoolean(67, (Boolean)value);
+				_data.SetBoolean(67, value);
 			}
 		}
 
@@ -999,7 +999,7 @@ namespace FenlaNor.AMS.Metadata
 
 			set
 			{
-				_data.SetBoolean(68, (Boolean)value);
+				_data.SetBoolean(68, value);
 			}
 		}
 
@@ -1015,7 +1015,7 @@ namespace FenlaNor.AMS.Metadata
 
 			set
 			{
-				_data.SetBoolean(80, (Boolean)value);
+				_data.SetBoolean(80, value);
 			}
 		}
 
@@ -1031,7 +1031,7 @@ namespace FenlaNor.AMS.Metadata
 
 			set
 			{
-				_data.SetString(70, (String)value);
+				_data.SetString(70, value);
 			}
 		}
 
@@ -1044,7 +1044,7 @@ namespace FenlaNor.AMS.Metadata
 
 			set
 			{
-				_data.SetBoolean(71, (Boolean)value);
+				_data.SetBoolean(71, value);
 			}
 		}
 
@@ -1057,7 +1057,7 @@ namespace FenlaNor.AMS.Metadata
 
 			set
 			{
-				_data.SetBoolean(72, (Boolean)value);
+				_data.SetBoolean(72, value);
 			}
 		}
 
@@ -1070,7 +1070,7 @@ namespace FenlaNor.AMS.Metadata
 
 			set
 			{
-				_data.SetBoolean(73, (Boolean)value);
+				_data.SetBoolean(73, value);
 			}
 		}
 
@@ -1083,7 +1083,7 @@ namespace FenlaNor.AMS.Metadata
 
 			set
 			{
-				_data.SetBoolean(74, (Boolean)value);
+				_data.SetBoolean(74, value);
 			}
 		}
 
@@ -1096,7 +1096,7 @@ namespace FenlaNor.AMS.Metadata
 
 			set
 			{
-				_data.SetBoolean(75, (Boolean)value);
+				_data.SetBoolean(75, value);
 			}
 		}
 
@@ -1126,7 +1126,7 @@ namespace FenlaNor.AMS.Metadata
 
 			set
 			{
-				_data.SetBoolean(77, (Boolean)value);
+				_data.SetBoolean(77, value);
 			}
 		}
 	}

@@ -50,12 +50,12 @@ namespace FenlaNor.AMS.Metadata
 		{
 			get
 			{
-				return checked((Int32)_data.GetInt32(0));
+				return checked(_data.GetInt32(0));
 			}
 
 			set
 			{
-				_data.SetInt32(0, (Int32)value);
+				_data.SetInt32(0, value);
 			}
 		}
 
@@ -63,12 +63,12 @@ namespace FenlaNor.AMS.Metadata
 		{
 			get
 			{
-				return checked((Int32)_data.GetInt32(1));
+				return checked(_data.GetInt32(1));
 			}
 
 			set
 			{
-				_data.SetInt32(1, (Int32)value);
+				_data.SetInt32(1, value);
 			}
 		}
 
@@ -81,7 +81,7 @@ namespace FenlaNor.AMS.Metadata
 
 			set
 			{
-				_data.SetBoolean(2, (Boolean)value);
+				_data.SetBoolean(2, value);
 			}
 		}
 	}

@@ -17,11 +17,11 @@ namespace FenlaNor.AMS.Metadata
     {
         public static bool Find( this ReportLayoutRole2RoleAccess item, IOrm orm, int reportLayoutId, int roleFromId, int roleToId, bool mustBeFound )
         {
-        	return Find( item, orm, reportLayoutId, roleFromId, roleToId, mustBeFound, (IEnumerable<ReportLayoutRole2RoleAccessFieldIndex>)null );
+        	return Find( item, orm, reportLayoutId, roleFromId, roleToId, mustBeFound, null );
         }
         public static Task<bool> FindAsync( this ReportLayoutRole2RoleAccess item, IOrm orm, int reportLayoutId, int roleFromId, int roleToId, bool mustBeFound )
         {
-        	return FindAsync( item, orm, reportLayoutId, roleFromId, roleToId, mustBeFound, (IEnumerable<ReportLayoutRole2RoleAccessFieldIndex>)null );
+        	return FindAsync( item, orm, reportLayoutId, roleFromId, roleToId, mustBeFound, null );
         }
 
         /// <summary>
@@ -68,11 +68,11 @@ namespace FenlaNor.AMS.Metadata
 
 		public static bool Select( this ReportLayoutRole2RoleAccess item, IOrm orm, bool mustBeFound )
 		{
-			return Select( item, orm, mustBeFound, (IEnumerable<ReportLayoutRole2RoleAccessFieldIndex>)null );
+			return Select( item, orm, mustBeFound, null );
 		}
 		public static Task<bool> SelectAsync( this ReportLayoutRole2RoleAccess item, IOrm orm, bool mustBeFound )
 		{
-			return SelectAsync( item, orm, mustBeFound, (IEnumerable<ReportLayoutRole2RoleAccessFieldIndex>)null );
+			return SelectAsync( item, orm, mustBeFound, null );
 		}
 
 		/// <summary>
@@ -90,11 +90,11 @@ namespace FenlaNor.AMS.Metadata
 
         public static void AddNew( this ReportLayoutRole2RoleAccess item, IOrm orm )
         {
-        	AddNew( item, orm, (IEnumerable<ReportLayoutRole2RoleAccessFieldIndex>)null );
+        	AddNew( item, orm, null );
         }
         public static Task AddNewAsync( this ReportLayoutRole2RoleAccess item, IOrm orm )
         {
-        	return AddNewAsync( item, orm, (IEnumerable<ReportLayoutRole2RoleAccessFieldIndex>)null );
+        	return AddNewAsync( item, orm, null );
         }
 
         /// <summary>
@@ -112,11 +112,11 @@ namespace FenlaNor.AMS.Metadata
 
         public static bool Update( this ReportLayoutRole2RoleAccess item, IOrm orm )
         {
-                                  return Update( item, orm, (IEnumerable<ReportLayoutRole2RoleAccessFieldIndex>)null );
+                                  return Update( item, orm, null );
         }
         public static Task<bool> UpdateAsync( this ReportLayoutRole2RoleAccess item, IOrm orm )
         {
-                                  return UpdateAsync( item, orm, (IEnumerable<ReportLayoutRole2RoleAccessFieldIndex>)null );
+                                  return UpdateAsync( item, orm, null );
         }
 
         /// <summary>
@@ -133,11 +133,11 @@ namespace FenlaNor.AMS.Metadata
 
         public static bool InsertOrUpdate( this ReportLayoutRole2RoleAccess item, IOrm orm )
         {
-			return InsertOrUpdate( item, orm, (IEnumerable<ReportLayoutRole2RoleAccessFieldIndex>)null );
+			return InsertOrUpdate( item, orm, null );
         }
         public static Task<bool> InsertOrUpdateAsync( this ReportLayoutRole2RoleAccess item, IOrm orm )
         {
-			return InsertOrUpdateAsync( item, orm, (IEnumerable<ReportLayoutRole2RoleAccessFieldIndex>)null );
+			return InsertOrUpdateAsync( item, orm, null );
         }
 
         /// <summary>
@@ -227,11 +227,11 @@ namespace FenlaNor.AMS.Metadata
 
         public static int InsertAll( IOrm orm, IList<ReportLayoutRole2RoleAccess> items )
         {
-			return InsertAll( orm, items, (IEnumerable<ReportLayoutRole2RoleAccessFieldIndex>)null );
+			return InsertAll( orm, items, null );
         }
         public static Task<int> InsertAllAsync( IOrm orm, IList<ReportLayoutRole2RoleAccess> items )
         {
-			return InsertAllAsync( orm, items, (IEnumerable<ReportLayoutRole2RoleAccessFieldIndex>)null );
+			return InsertAllAsync( orm, items, null );
         }
 
         /// <summary>
@@ -249,11 +249,11 @@ namespace FenlaNor.AMS.Metadata
 
         public static int UpdateAll( IOrm orm, IList<ReportLayoutRole2RoleAccess> items )
         {
-			return UpdateAll( orm, items, (IEnumerable<ReportLayoutRole2RoleAccessFieldIndex>)null );
+			return UpdateAll( orm, items, null );
         }
         public static Task<int> UpdateAllAsync( IOrm orm, IList<ReportLayoutRole2RoleAccess> items )
         {
-			return UpdateAllAsync( orm, items, (IEnumerable<ReportLayoutRole2RoleAccessFieldIndex>)null );
+			return UpdateAllAsync( orm, items, null );
         }
 
         public static int UpdateAll( IOrm orm, IList<ReportLayoutRole2RoleAccess> items, IEnumerable<ReportLayoutRole2RoleAccessFieldIndex> fieldIndexes )
@@ -267,11 +267,11 @@ namespace FenlaNor.AMS.Metadata
 
         public static int InsertOrUpdateAll( IOrm orm, IList<ReportLayoutRole2RoleAccess> items )
         {
-			return InsertOrUpdateAll( orm, items, (IEnumerable<ReportLayoutRole2RoleAccessFieldIndex>)null );
+			return InsertOrUpdateAll( orm, items, null );
         }
         public static Task<int> InsertOrUpdateAllAsync( IOrm orm, IList<ReportLayoutRole2RoleAccess> items )
         {
-			return InsertOrUpdateAllAsync( orm, items, (IEnumerable<ReportLayoutRole2RoleAccessFieldIndex>)null );
+			return InsertOrUpdateAllAsync( orm, items, null );
         }
 
         public static int InsertOrUpdateAll( IOrm orm, IList<ReportLayoutRole2RoleAccess> items, IEnumerable<ReportLayoutRole2RoleAccessFieldIndex> fieldIndexes )

@@ -13,7 +13,7 @@ namespace FenlaNor.AMS.Metadata
         {
             // Passing null for the field list leaves field choice to the ORM select; the cast
             // picks the overload taking field indexes.
-            return item.Find(orm, exerciseId, mustBeFound, null as IEnumerable<SCExerciseFieldIndex>);
+            return item.Find(orm, exerciseId, mustBeFound, null);
         }
 
         /// <inheritdoc cref="SCExerciseOrmTrait.FindAsync" select="summary|param|returns|seealso" />
@@ -21,7 +21,7 @@ namespace FenlaNor.AMS.Metadata
         public static Task<bool> FindAsync(this SCExercise item, IOrm orm, int exerciseId, bool mustBeFound)
         {
             // Same as the synchronous form: null field list, handed on to the ORM select.
-            return item.FindAsync(orm, exerciseId, mustBeFound, null as IEnumerable<SCExerciseFieldIndex>);
+            return item.FindAsync(orm, exerciseId, mustBeFound, null);
         }
 
         /// <inheritdoc cref="SCExerciseOrmTrait.Find"       select="summary|param|returns|seealso" />
@@ -75,7 +75,7 @@ namespace FenlaNor.AMS.Metadata
         public static bool Select(this SCExercise item, IOrm orm, bool mustBeFound)
         {
             // Passing null asks for the default field set.
-            return item.Select(orm, mustBeFound, null as IEnumerable<SCExerciseFieldIndex>);
+            return item.Select(orm, mustBeFound, null);
         }
 
         /// <inheritdoc cref="SCExerciseOrmTrait.SelectAsync" select="summary|param|returns|seealso" />
@@ -83,7 +83,7 @@ namespace FenlaNor.AMS.Metadata
         public static Task<bool> SelectAsync(this SCExercise item, IOrm orm, bool mustBeFound)
         {
             // Asynchronous form of the default-field select.
-            return item.SelectAsync(orm, mustBeFound, null as IEnumerable<SCExerciseFieldIndex>);
+            return item.SelectAsync(orm, mustBeFound, null);
         }
 
         /// <inheritdoc cref="SCExerciseOrmTrait.Select"     select="summary|param|returns|seealso" />
@@ -116,7 +116,7 @@ namespace FenlaNor.AMS.Metadata
         public static void AddNew(this SCExercise item, IOrm orm)
         {
             // Null field list: the insert uses the ORM default field set.
-            item.AddNew(orm, null as IEnumerable<SCExerciseFieldIndex>);
+            item.AddNew(orm, null);
         }
 
         /// <inheritdoc cref="SCExerciseOrmTrait.AddNewAsync"    select="summary|param|returns|seealso" />
@@ -124,7 +124,7 @@ namespace FenlaNor.AMS.Metadata
         public static Task AddNewAsync(this SCExercise item, IOrm orm)
         {
             // Asynchronous insert with the default field set.
-            return item.AddNewAsync(orm, null as IEnumerable<SCExerciseFieldIndex>);
+            return item.AddNewAsync(orm, null);
         }
 
         /// <inheritdoc cref="SCExerciseOrmTrait.AddNew"        select="summary|param|returns|seealso" />
@@ -150,7 +150,7 @@ namespace FenlaNor.AMS.Metadata
         public static bool Update(this SCExercise item, IOrm orm)
         {
             // Null field list: the update uses the ORM default field set.
-            return item.Update(orm, null as IEnumerable<SCExerciseFieldIndex>);
+            return item.Update(orm, null);
         }
 
         /// <inheritdoc cref="SCExerciseOrmTrait.UpdateAsync"    select="summary|param|returns|seealso" />
@@ -158,7 +158,7 @@ namespace FenlaNor.AMS.Metadata
         public static Task<bool> UpdateAsync(this SCExercise item, IOrm orm)
         {
             // Asynchronous update with the default field set.
-            return item.UpdateAsync(orm, null as IEnumerable<SCExerciseFieldIndex>);
+            return item.UpdateAsync(orm, null);
         }
 
         /// <inheritdoc cref="SCExerciseOrmTrait.Update"        select="summary|param|returns|seealso" />
@@ -184,7 +184,7 @@ namespace FenlaNor.AMS.Metadata
         public static bool InsertOrUpdate(this SCExercise item, IOrm orm)
         {
             // Null field list: the ORM default field set is used.
-            return item.InsertOrUpdate(orm, null as IEnumerable<SCExerciseFieldIndex>);
+            return item.InsertOrUpdate(orm, null);
         }
 
         /// <inheritdoc cref="SCExerciseOrmTrait.InsertOrUpdateAsync"    select="summary|param|returns|seealso" />
@@ -192,7 +192,7 @@ namespace FenlaNor.AMS.Metadata
         public static Task<bool> InsertOrUpdateAsync(this SCExercise item, IOrm orm)
         {
             // Asynchronous insert-or-update with the default field set.
-            return item.InsertOrUpdateAsync(orm, null as IEnumerable<SCExerciseFieldIndex>);
+            return item.InsertOrUpdateAsync(orm, null);
         }
 
         /// <inheritdoc cref="SCExerciseOrmTrait.InsertOrUpdate"        select="summary|param|returns|seealso" />
@@ -344,7 +344,7 @@ namespace FenlaNor.AMS.Metadata
             IList<SCExercise> items)
         {
             // Null field list: every item is inserted with the default field set.
-            return InsertAll(orm, items, null as IEnumerable<SCExerciseFieldIndex>);
+            return InsertAll(orm, items, null);
         }
 
         /// <inheritdoc cref="SCExerciseOrmTrait.InsertAllAsync"  select="summary|param|returns|seealso" />
@@ -354,7 +354,7 @@ namespace FenlaNor.AMS.Metadata
             IList<SCExercise> items)
         {
             // Asynchronous bulk insert with the default field set.
-            return InsertAllAsync(orm, items, null as IEnumerable<SCExerciseFieldIndex>);
+            return InsertAllAsync(orm, items, null);
         }
 
         /// <inheritdoc cref="SCExerciseOrmTrait.InsertAll"    select="summary|param|returns|seealso" />
@@ -391,7 +391,7 @@ namespace FenlaNor.AMS.Metadata
             IList<SCExercise> items)
         {
             // Null field list: the default field set is used for every item.
-            return UpdateAll(orm, items, null as IEnumerable<SCExerciseFieldIndex>);
+            return UpdateAll(orm, items, null);
         }
 
         /// <inheritdoc cref="SCExerciseOrmTrait.UpdateAllAsync"  select="summary|param|returns|seealso" />
@@ -401,7 +401,7 @@ namespace FenlaNor.AMS.Metadata
             IList<SCExercise> items)
         {
             // Asynchronous bulk update with the default field set.
-            return UpdateAllAsync(orm, items, null as IEnumerable<SCExerciseFieldIndex>);
+            return UpdateAllAsync(orm, items, null);
         }
 
         /// <inheritdoc cref="SCExerciseOrmTrait.UpdateAll"    select="summary|param|returns|seealso" />
@@ -437,7 +437,7 @@ namespace FenlaNor.AMS.Metadata
             IList<SCExercise> items)
         {
             // Null field list: the default field set is used.
-            return InsertOrUpdateAll(orm, items, null as IEnumerable<SCExerciseFieldIndex>);
+            return InsertOrUpdateAll(orm, items, null);
         }
 
         /// <inheritdoc cref="SCExerciseOrmTrait.InsertOrUpdateAllAsync"  select="summary|param|returns|seealso" />
@@ -447,7 +447,7 @@ namespace FenlaNor.AMS.Metadata
             IList<SCExercise> items)
         {
             // Asynchronous bulk insert-or-update with the default field set.
-            return InsertOrUpdateAllAsync(orm, items, null as IEnumerable<SCExerciseFieldIndex>);
+            return InsertOrUpdateAllAsync(orm, items, null);
         }
 
         /// <inheritdoc cref="SCExerciseOrmTrait.InsertOrUpdateAll"    select="summary|param|returns|seealso" />

@@ -77,7 +77,7 @@ namespace FenlaNor.AMS.Metadata
     {
       // Column position 0. Each accessor below is bound to its position and not to the order in
       // which it is declared.
-      get { return (int)_data.GetInt32(0); }
+      get { return _data.GetInt32(0); }
       set { _data.SetInt32(0, value); }
     }
     /// <summary>
@@ -85,7 +85,7 @@ namespace FenlaNor.AMS.Metadata
     /// </summary>
     public string Name
     {
-      get { return (string)_data.GetString(1); }
+      get { return _data.GetString(1); }
       set { _data.SetString(1, value); }
     }
     /// <summary>
@@ -95,7 +95,7 @@ namespace FenlaNor.AMS.Metadata
     {
       // Position 3. This property is declared before Creator, yet it comes after Creator in the
       // record.
-      get { return (int)_data.GetInt32(3); }
+      get { return _data.GetInt32(3); }
       set { _data.SetInt32(3, value); }
     }
     /// <summary>
@@ -104,7 +104,7 @@ namespace FenlaNor.AMS.Metadata
     public int Creator
     {
       // Position 2.
-      get { return (int)_data.GetInt32(2); }
+      get { return _data.GetInt32(2); }
       set { _data.SetInt32(2, value); }
     }
     /// <summary>
@@ -112,7 +112,7 @@ namespace FenlaNor.AMS.Metadata
     /// </summary>
     public DateTime DateCreated
     {
-      get { return (DateTime)_data.GetDateTime(4); }
+      get { return _data.GetDateTime(4); }
       set { _data.SetDateTime(4, value); }
     }
     /// <summary>
@@ -120,7 +120,7 @@ namespace FenlaNor.AMS.Metadata
     /// </summary>
     public DateTime DateLastUpdated
     {
-      get { return (DateTime)_data.GetDateTime(5); }
+      get { return _data.GetDateTime(5); }
       set { _data.SetDateTime(5, value); }
     }
     /// <summary>
@@ -129,7 +129,7 @@ namespace FenlaNor.AMS.Metadata
     public int Image
     {
       // Holds an int column value.
-      get { return (int)_data.GetInt32(6); }
+      get { return _data.GetInt32(6); }
       set { _data.SetInt32(6, value); }
     }
     /// <summary>
@@ -138,7 +138,7 @@ namespace FenlaNor.AMS.Metadata
     public int BackgroundColor
     {
       // The colour is stored as an int column value.
-      get { return (int)_data.GetInt32(7); }
+      get { return _data.GetInt32(7); }
       set { _data.SetInt32(7, value); }
     }
     /// <summary>
@@ -146,7 +146,7 @@ namespace FenlaNor.AMS.Metadata
     /// </summary>
     public int ForegroundColor
     {
-      get { return (int)_data.GetInt32(8); }
+      get { return _data.GetInt32(8); }
       set { _data.SetInt32(8, value); }
     }
     /// <summary>
@@ -155,7 +155,7 @@ namespace FenlaNor.AMS.Metadata
     public bool AccessGrantedViaGroupMembership
     {
       // Position 9. It is read and written as a boolean.
-      get { return (bool)_data.GetBoolean(9); }
+      get { return _data.GetBoolean(9); }
       set { _data.SetBoolean(9, value); }
     }
     /// <summary>
@@ -164,7 +164,7 @@ namespace FenlaNor.AMS.Metadata
     public int RegionId
     {
       // Position 10 is the last column handled by this class.
-      get { return (int)_data.GetInt32(10); }
+      get { return _data.GetInt32(10); }
       set { _data.SetInt32(10, value); }
     }
     #endregion

@@ -70,7 +70,7 @@ namespace FenlaNor.AMS.Metadata
     public int SCGroupCalendarId
     {
       // Position 0. GetForeignKeys in the metadata binds this position to tblSCGroupCalendar.
-      get { return (int)_data.GetInt32(0); }
+      get { return _data.GetInt32(0); }
       set { _data.SetInt32(0, value); }
     }
     /// <summary>
@@ -79,7 +79,7 @@ namespace FenlaNor.AMS.Metadata
     public int GroupId
     {
       // Position 1. GetForeignKeys in the metadata binds this position to tblGroup.
-      get { return (int)_data.GetInt32(1); }
+      get { return _data.GetInt32(1); }
       set { _data.SetInt32(1, value); }
     }
     #endregion

@@ -14,12 +14,12 @@ namespace FenlaNor.AMS.Metadata
 	{
 		public static bool Find(this SCGroupCalendar2Group item, IOrm orm, int scGroupCalendarId, int groupId, bool mustBeFound)
 		{
-			return Find(item, orm, scGroupCalendarId, groupId, mustBeFound, (IEnumerable<SCGroupCalendar2GroupFieldIndex>)null);
+			return Find(item, orm, scGroupCalendarId, groupId, mustBeFound, null);
 		}
 
 		public static Task<bool> FindAsync(this SCGroupCalendar2Group item, IOrm orm, int scGroupCalendarId, int groupId, bool mustBeFound)
 		{
-			return FindAsync(item, orm, scGroupCalendarId, groupId, mustBeFound, (IEnumerable<SCGroupCalendar2GroupFieldIndex>)null);
+			return FindAsync(item, orm, scGroupCalendarId, groupId, mustBeFound, null);
 		}
 
 		/// <summary>
@@ -63,12 +63,12 @@ namespace FenlaNor.AMS.Metadata
 
 		public static bool Select(this SCGroupCalendar2Group item, IOrm orm, bool mustBeFound)
 		{
-			return Select(item, orm, mustBeFound, (IEnumerable<SCGroupCalendar2GroupFieldIndex>)null);
+			return Select(item, orm, mustBeFound, null);
 		}
 
 		public static Task<bool> SelectAsync(this SCGroupCalendar2Group item, IOrm orm, bool mustBeFound)
 		{
-			return SelectAsync(item, orm, mustBeFound, (IEnumerable<SCGroupCalendar2GroupFieldIndex>)null);
+			return SelectAsync(item, orm, mustBeFound, null);
 		}
 		
 		/// <summary>
@@ -89,12 +89,12 @@ namespace FenlaNor.AMS.Metadata
 		
 		public static void AddNew(this SCGroupCalendar2Group item, IOrm orm)
 		{
-			AddNew(item, orm, (IEnumerable<SCGroupCalendar2GroupFieldIndex>)null);
+			AddNew(item, orm, null);
 		}
 
 		public static Task AddNewAsync(this SCGroupCalendar2Group item, IOrm orm)
 		{
-			return AddNewAsync(item, orm, (IEnumerable<SCGroupCalendar2GroupFieldIndex>)null);
+			return AddNewAsync(item, orm, null);
 		}
 		
 		public static void AddNew(this SCGroupCalendar2Group item, IOrm orm, IEnumerable<SCGroupCalendar2GroupFieldIndex> fieldIndexes)
@@ -109,12 +109,12 @@ namespace FenlaNor.AMS.Metadata
 
 		public static bool Update(this SCGroupCalendar2Group item, IOrm orm)
 		{
-			return Update(item, orm, (IEnumerable<SCGroupCalendar2GroupFieldIndex>)null);
+			return Update(item, orm, null);
 		}
 
 		public static Task<bool> UpdateAsync(this SCGroupCalendar2Group item, IOrm orm)
 		{
-			return UpdateAsync(item, orm, (IEnumerable<SCGroupCalendar2GroupFieldIndex>)null);
+			return UpdateAsync(item, orm, null);
 		}
 		
 		public static bool Update(this SCGroupCalendar2Group item, IOrm orm, IEnumerable<SCGroupCalendar2GroupFieldIndex> fieldIndexes)
@@ -133,12 +133,12 @@ namespace FenlaNor.AMS.Metadata
 		/// </summary>
 		public static bool InsertOrUpdate(this SCGroupCalendar2Group item, IOrm orm)
 		{
-			return InsertOrUpdate(item, orm, (IEnumerable<SCGroupCalendar2GroupFieldIndex>)null);
+			return InsertOrUpdate(item, orm, null);
 		}
 
 		public static Task<bool> InsertOrUpdateAsync(this SCGroupCalendar2Group item, IOrm orm)
 		{
-			return InsertOrUpdateAsync(item, orm, (IEnumerable<SCGroupCalendar2GroupFieldIndex>)null);
+			return InsertOrUpdateAsync(item, orm, null);
 		}
 		
 		public static bool InsertOrUpdate(this SCGroupCalendar2Group item, IOrm orm, IEnumerable<SCGroupCalendar2GroupFieldIndex> fieldIndexes)
@@ -225,12 +225,12 @@ namespace FenlaNor.AMS.Metadata
 
 		public static int InsertAll(IOrm orm, IList<SCGroupCalendar2Group> items)
 		{
-			return InsertAll(orm, items, (IEnumerable<SCGroupCalendar2GroupFieldIndex>)null);
+			return InsertAll(orm, items, null);
 		}
 		
 		public static Task<int> InsertAllAsync(IOrm orm, IList<SCGroupCalendar2Group> items)
 		{
-			return InsertAllAsync(orm, items, (IEnumerable<SCGroupCalendar2GroupFieldIndex>)null);
+			return InsertAllAsync(orm, items, null);
 		}
 		
 		/// <summary>
@@ -249,12 +249,12 @@ namespace FenlaNor.AMS.Metadata
 
 		public static int UpdateAll(IOrm orm, IList<SCGroupCalendar2Group> items)
 		{
-			return UpdateAll(orm, items, (IEnumerable<SCGroupCalendar2GroupFieldIndex>)null);
+			return UpdateAll(orm, items, null);
 		}
 		
 		public static Task<int> UpdateAllAsync(IOrm orm, IList<SCGroupCalendar2Group> items)
 		{
-			return UpdateAllAsync(orm, items, (IEnumerable<SCGroupCalendar2GroupFieldIndex>)null);
+			return UpdateAllAsync(orm, items, null);
 		}
 		
 		public static int UpdateAll(IOrm orm, IList<SCGroupCalendar2Group> items, IEnumerable<SCGroupCalendar2GroupFieldIndex> fieldIndexes)
@@ -269,12 +269,12 @@ namespace FenlaNor.AMS.Metadata
 		
 		public static int InsertOrUpdateAll(IOrm orm, IList<SCGroupCalendar2Group> items)
 		{
-			return InsertOrUpdateAll(orm, items, (IEnumerable<SCGroupCalendar2GroupFieldIndex>)null);
+			return InsertOrUpdateAll(orm, items, null);
 		}
 		
 		public static Task<int> InsertOrUpdateAllAsync(IOrm orm, IList<SCGroupCalendar2Group> items)
 		{
-			return InsertOrUpdateAllAsync(orm, items, (IEnumerable<SCGroupCalendar2GroupFieldIndex>)null);
+			return InsertOrUpdateAllAsync(orm, items, null);
 		}
 		
 		public static int InsertOrUpdateAll(IOrm orm, IList<SCGroupCalendar2Group> items, IEnumerable<SCGroupCalendar2GroupFieldIndex> fieldIndexes)

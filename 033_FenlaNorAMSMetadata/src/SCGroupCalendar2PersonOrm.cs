@@ -18,12 +18,12 @@ namespace FenlaNor.AMS.Metadata
 		/// </summary>
 		public static bool Find(this SCGroupCalendar2Person item, IOrm orm, int scGroupCalendarId, int personId, bool mustBeFound)
 		{
-			return Find(item, orm, scGroupCalendarId, personId, mustBeFound, (IEnumerable<SCGroupCalendar2PersonFieldIndex>)null);
+			return Find(item, orm, scGroupCalendarId, personId, mustBeFound, null);
 		}
 
 		public static Task<bool> FindAsync(this SCGroupCalendar2Person item, IOrm orm, int scGroupCalendarId, int personId, bool mustBeFound)
 		{
-			return FindAsync(item, orm, scGroupCalendarId, personId, mustBeFound, (IEnumerable<SCGroupCalendar2PersonFieldIndex>)null);
+			return FindAsync(item, orm, scGroupCalendarId, personId, mustBeFound, null);
 		}
 
 		public static bool Find(this SCGroupCalendar2Person item, IOrm orm, int scGroupCalendarId, int personId, bool mustBeFound, IEnumerable<SCGroupCalendar2PersonFieldIndex> fieldIndexes)
@@ -57,12 +57,12 @@ namespace FenlaNor.AMS.Metadata
 
 		public static bool Select(this SCGroupCalendar2Person item, IOrm orm, bool mustBeFound)
 		{
-			return Select(item, orm, mustBeFound, (IEnumerable<SCGroupCalendar2PersonFieldIndex>)null);
+			return Select(item, orm, mustBeFound, null);
 		}
 
 		public static Task<bool> SelectAsync(this SCGroupCalendar2Person item, IOrm orm, bool mustBeFound)
 		{
-			return SelectAsync(item, orm, mustBeFound, (IEnumerable<SCGroupCalendar2PersonFieldIndex>)null);
+			return SelectAsync(item, orm, mustBeFound, null);
 		}
 
 		public static bool Select(this SCGroupCalendar2Person item, IOrm orm, bool mustBeFound, IEnumerable<SCGroupCalendar2PersonFieldIndex> fieldIndexes)
@@ -79,12 +79,12 @@ namespace FenlaNor.AMS.Metadata
 
 		public static void AddNew(this SCGroupCalendar2Person item, IOrm orm)
 		{
-			AddNew(item, orm, (IEnumerable<SCGroupCalendar2PersonFieldIndex>)null);
+			AddNew(item, orm, null);
 		}
 
 		public static Task AddNewAsync(this SCGroupCalendar2Person item, IOrm orm)
 		{
-			return AddNewAsync(item, orm, (IEnumerable<SCGroupCalendar2PersonFieldIndex>)null);
+			return AddNewAsync(item, orm, null);
 		}
 
 		public static void AddNew(this SCGroupCalendar2Person item, IOrm orm, IEnumerable<SCGroupCalendar2PersonFieldIndex> fieldIndexes)
@@ -99,12 +99,12 @@ namespace FenlaNor.AMS.Metadata
 
 		public static bool Update(this SCGroupCalendar2Person item, IOrm orm)
 		{
-			return Update(item, orm, (IEnumerable<SCGroupCalendar2PersonFieldIndex>)null);
+			return Update(item, orm, null);
 		}
 
 		public static Task<bool> UpdateAsync(this SCGroupCalendar2Person item, IOrm orm)
 		{
-			return UpdateAsync(item, orm, (IEnumerable<SCGroupCalendar2PersonFieldIndex>)null);
+			return UpdateAsync(item, orm, null);
 		}
 
 		public static bool Update(this SCGroupCalendar2Person item, IOrm orm, IEnumerable<SCGroupCalendar2PersonFieldIndex> fieldIndexes)
@@ -119,12 +119,12 @@ namespace FenlaNor.AMS.Metadata
 
 		public static bool InsertOrUpdate(this SCGroupCalendar2Person item, IOrm orm)
 		{
-			return InsertOrUpdate(item, orm, (IEnumerable<SCGroupCalendar2PersonFieldIndex>)null);
+			return InsertOrUpdate(item, orm, null);
 		}
 
 		public static Task<bool> InsertOrUpdateAsync(this SCGroupCalendar2Person item, IOrm orm)
 		{
-			return InsertOrUpdateAsync(item, orm, (IEnumerable<SCGroupCalendar2PersonFieldIndex>)null);
+			return InsertOrUpdateAsync(item, orm, null);
 		}
 
 		public static bool InsertOrUpdate(this SCGroupCalendar2Person item, IOrm orm, IEnumerable<SCGroupCalendar2PersonFieldIndex> fieldIndexes)
@@ -209,12 +209,12 @@ namespace FenlaNor.AMS.Metadata
 
 		public static int InsertAll(IOrm orm, IList<SCGroupCalendar2Person> items)
 		{
-			return InsertAll(orm, items, (IEnumerable<SCGroupCalendar2PersonFieldIndex>)null);
+			return InsertAll(orm, items, null);
 		}
 
 		public static Task<int> InsertAllAsync(IOrm orm, IList<SCGroupCalendar2Person> items)
 		{
-			return InsertAllAsync(orm, items, (IEnumerable<SCGroupCalendar2PersonFieldIndex>)null);
+			return InsertAllAsync(orm, items, null);
 		}
 
 		public static int InsertAll(IOrm orm, IList<SCGroupCalendar2Person> items, IEnumerable<SCGroupCalendar2PersonFieldIndex> fieldIndexes)
@@ -231,12 +231,12 @@ namespace FenlaNor.AMS.Metadata
 
 		public static int UpdateAll(IOrm orm, IList<SCGroupCalendar2Person> items)
 		{
-			return UpdateAll(orm, items, (IEnumerable<SCGroupCalendar2PersonFieldIndex>)null);
+			return UpdateAll(orm, items, null);
 		}
 
 		public static Task<int> UpdateAllAsync(IOrm orm, IList<SCGroupCalendar2Person> items)
 		{
-			return UpdateAllAsync(orm, items, (IEnumerable<SCGroupCalendar2PersonFieldIndex>)null);
+			return UpdateAllAsync(orm, items, null);
 		}
 
 		public static int UpdateAll(IOrm orm, IList<SCGroupCalendar2Person> items, IEnumerable<SCGroupCalendar2PersonFieldIndex> fieldIndexes)
@@ -251,12 +251,12 @@ namespace FenlaNor.AMS.Metadata
 
 		public static int InsertOrUpdateAll(IOrm orm, IList<SCGroupCalendar2Person> items)
 		{
-			return InsertOrUpdateAll(orm, items, (IEnumerable<SCGroupCalendar2PersonFieldIndex>)null);
+			return InsertOrUpdateAll(orm, items, null);
 		}
 
 		public static Task<int> InsertOrUpdateAllAsync(IOrm orm, IList<SCGroupCalendar2Person> items)
 		{
-			return InsertOrUpdateAllAsync(orm, items, (IEnumerable<SCGroupCalendar2PersonFieldIndex>)null);
+			return InsertOrUpdateAllAsync(orm, items, null);
 		}
 
 		public static int InsertOrUpdateAll(IOrm orm, IList<SCGroupCalendar2Person> items, IEnumerable<SCGroupCalendar2PersonFieldIndex> fieldIndexes)

@@ -14,12 +14,12 @@ namespace FenlaNor.AMS.Metadata {
 
         public static bool Find(this SCGroupCalendar2RoleMember item, IOrm orm, int scGroupCalendarId, int roleMemberId, bool mustBeFound)
         {
-            return item.Find(orm, scGroupCalendarId, roleMemberId, mustBeFound, null as IEnumerable<SCGroupCalendar2RoleMemberFieldIndex>);
+            return item.Find(orm, scGroupCalendarId, roleMemberId, mustBeFound, null);
         }
 
         public static Task<bool> FindAsync(this SCGroupCalendar2RoleMember item, IOrm orm, int scGroupCalendarId, int roleMemberId, bool mustBeFound)
         {
-            return item.FindAsync(orm, scGroupCalendarId, roleMemberId, mustBeFound, null as IEnumerable<SCGroupCalendar2RoleMemberFieldIndex>);
+            return item.FindAsync(orm, scGroupCalendarId, roleMemberId, mustBeFound, null);
         }
 
         /// <summary>
@@ -59,12 +59,12 @@ namespace FenlaNor.AMS.Metadata {
 
         public static bool Select(this SCGroupCalendar2RoleMember item, IOrm orm, bool mustBeFound)
         {
-            return item.Select(orm, mustBeFound, null as IEnumerable<SCGroupCalendar2RoleMemberFieldIndex>);
+            return item.Select(orm, mustBeFound, null);
         }
 
         public static Task<bool> SelectAsync(this SCGroupCalendar2RoleMember item, IOrm orm, bool mustBeFound)
         {
-            return item.SelectAsync(orm, mustBeFound, null as IEnumerable<SCGroupCalendar2RoleMemberFieldIndex>);
+            return item.SelectAsync(orm, mustBeFound, null);
         }
 
         /// <summary>
@@ -89,12 +89,12 @@ namespace FenlaNor.AMS.Metadata {
 
         public static void AddNew(this SCGroupCalendar2RoleMember item, IOrm orm)
         {
-            item.AddNew(orm, null as IEnumerable<SCGroupCalendar2RoleMemberFieldIndex>);
+            item.AddNew(orm, null);
         }
 
         public static Task AddNewAsync(this SCGroupCalendar2RoleMember item, IOrm orm)
         {
-            return item.AddNewAsync(orm, null as IEnumerable<SCGroupCalendar2RoleMemberFieldIndex>);
+            return item.AddNewAsync(orm, null);
         }
 
         /// <summary>
@@ -118,12 +118,12 @@ namespace FenlaNor.AMS.Metadata {
 
         public static bool Update(this SCGroupCalendar2RoleMember item, IOrm orm)
         {
-            return item.Update(orm, null as IEnumerable<SCGroupCalendar2RoleMemberFieldIndex>);
+            return item.Update(orm, null);
         }
 
         public static Task<bool> UpdateAsync(this SCGroupCalendar2RoleMember item, IOrm orm)
         {
-            return item.UpdateAsync(orm, null as IEnumerable<SCGroupCalendar2RoleMemberFieldIndex>);
+            return item.UpdateAsync(orm, null);
         }
 
         /// <summary>
@@ -146,12 +146,12 @@ namespace FenlaNor.AMS.Metadata {
 
         public static bool InsertOrUpdate(this SCGroupCalendar2RoleMember item, IOrm orm)
         {
-            return item.InsertOrUpdate(orm, null as IEnumerable<SCGroupCalendar2RoleMemberFieldIndex>);
+            return item.InsertOrUpdate(orm, null);
         }
 
         public static Task<bool> InsertOrUpdateAsync(this SCGroupCalendar2RoleMember item, IOrm orm)
         {
-            return item.InsertOrUpdateAsync(orm, null as IEnumerable<SCGroupCalendar2RoleMemberFieldIndex>);
+            return item.InsertOrUpdateAsync(orm, null);
         }
 
         /// <summary>
@@ -268,12 +268,12 @@ namespace FenlaNor.AMS.Metadata {
         /// </summary>
         public static int InsertAll(IOrm orm, IList<SCGroupCalendar2RoleMember> items)
         {
-            return InsertAll(orm, items, null as IEnumerable<SCGroupCalendar2RoleMemberFieldIndex>);
+            return InsertAll(orm, items, null);
         }
 
         public static Task<int> InsertAllAsync(IOrm orm, IList<SCGroupCalendar2RoleMember> items)
         {
-            return InsertAllAsync(orm, items, null as IEnumerable<SCGroupCalendar2RoleMemberFieldIndex>);
+            return InsertAllAsync(orm, items, null);
         }
 
         /// <summary>
@@ -296,12 +296,12 @@ namespace FenlaNor.AMS.Metadata {
 
         public static int UpdateAll(IOrm orm, IList<SCGroupCalendar2RoleMember> items)
         {
-            return UpdateAll(orm, items, null as IEnumerable<SCGroupCalendar2RoleMemberFieldIndex>);
+            return UpdateAll(orm, items, null);
         }
 
         public static Task<int> UpdateAllAsync(IOrm orm, IList<SCGroupCalendar2RoleMember> items)
         {
-            return UpdateAllAsync(orm, items, null as IEnumerable<SCGroupCalendar2RoleMemberFieldIndex>);
+            return UpdateAllAsync(orm, items, null);
         }
 
         public static int UpdateAll(IOrm orm, IList<SCGroupCalendar2RoleMember> items, IEnumerable<SCGroupCalendar2RoleMemberFieldIndex>? fieldIndexes)
@@ -320,12 +320,12 @@ namespace FenlaNor.AMS.Metadata {
 
         public static int InsertOrUpdateAll(IOrm orm, IList<SCGroupCalendar2RoleMember> items)
         {
-            return InsertOrUpdateAll(orm, items, null as IEnumerable<SCGroupCalendar2RoleMemberFieldIndex>);
+            return InsertOrUpdateAll(orm, items, null);
         }
 
         public static Task<int> InsertOrUpdateAllAsync(IOrm orm, IList<SCGroupCalendar2RoleMember> items)
         {
-            return InsertOrUpdateAllAsync(orm, items, null as IEnumerable<SCGroupCalendar2RoleMemberFieldIndex>);
+            return InsertOrUpdateAllAsync(orm, items, null);
         }
 
         public static int InsertOrUpdateAll(IOrm orm, IList<SCGroupCalendar2RoleMember> items, IEnumerable<SCGroupCalendar2RoleMemberFieldIndex>? fieldIndexes)

@@ -15,12 +15,12 @@ namespace FenlaNor.AMS.Metadata
         {
             // The cast to the field-index sequence type picks the overload that takes field
             // indexes rather than recursing into this one.
-            return Find( item, orm, scheduledTaskId, roleMembershipId, mustBeFound, ( IEnumerable<ScheduledTaskToRoleMemberFieldIndex> )null );
+            return Find( item, orm, scheduledTaskId, roleMembershipId, mustBeFound, null );
         }
     
         public static Task<Boolean> FindAsync( this ScheduledTaskToRoleMember item, IOrm orm, Int32 scheduledTaskId, Int32 roleMembershipId, Boolean mustBeFound )
         {
-            return FindAsync( item, orm, scheduledTaskId, roleMembershipId, mustBeFound, ( IEnumerable<ScheduledTaskToRoleMemberFieldIndex> )null );
+            return FindAsync( item, orm, scheduledTaskId, roleMembershipId, mustBeFound, null );
         }
     
         public static bool Find( this ScheduledTaskToRoleMember item, IOrm orm, Int32 scheduledTaskId, Int32 roleMembershipId, Boolean mustBeFound, IEnumerable<ScheduledTaskToRoleMemberFieldIndex> fieldIndexes )
@@ -61,12 +61,12 @@ namespace FenlaNor.AMS.Metadata
     
         public static bool Select( this ScheduledTaskToRoleMember item, IOrm orm, bool mustBeFound )
         {
-            return Select( item, orm, mustBeFound, ( IEnumerable<ScheduledTaskToRoleMemberFieldIndex> )null );
+            return Select( item, orm, mustBeFound, null );
         }
     
         public static Task<bool> SelectAsync( this ScheduledTaskToRoleMember item, IOrm orm, bool mustBeFound )
         {
-            return SelectAsync( item, orm, mustBeFound, ( IEnumerable<ScheduledTaskToRoleMemberFieldIndex> )null );
+            return SelectAsync( item, orm, mustBeFound, null );
         }
     
         /// <summary>
@@ -93,12 +93,12 @@ namespace FenlaNor.AMS.Metadata
     
         public static void AddNew( this ScheduledTaskToRoleMember item, IOrm orm )
         {
-            AddNew( item, orm, ( IEnumerable<ScheduledTaskToRoleMemberFieldIndex> )null );
+            AddNew( item, orm, null );
         }
     
         public static Task AddNewAsync( this ScheduledTaskToRoleMember item, IOrm orm )
         {
-            return AddNewAsync( item, orm, ( IEnumerable<ScheduledTaskToRoleMemberFieldIndex> )null );
+            return AddNewAsync( item, orm, null );
         }
     
         public static void AddNew( this ScheduledTaskToRoleMember item, IOrm orm, IEnumerable<ScheduledTaskToRoleMemberFieldIndex> fieldIndexes )
@@ -113,12 +113,12 @@ namespace FenlaNor.AMS.Metadata
     
         public static bool Update( this ScheduledTaskToRoleMember item, IOrm orm  )
         {
-            return Update( item, orm, ( IEnumerable<ScheduledTaskToRoleMemberFieldIndex> )null );
+            return Update( item, orm, null );
         }
     
         public static Task<bool> UpdateAsync( this ScheduledTaskToRoleMember item, IOrm orm  )
         {
-            return UpdateAsync( item, orm, ( IEnumerable<ScheduledTaskToRoleMemberFieldIndex> )null );
+            return UpdateAsync( item, orm, null );
         }
     
         public static bool Update( this ScheduledTaskToRoleMember item, IOrm orm, IEnumerable<ScheduledTaskToRoleMemberFieldIndex> fieldIndexes )
@@ -133,12 +133,12 @@ namespace FenlaNor.AMS.Metadata
     
         public static bool InsertOrUpdate( this ScheduledTaskToRoleMember item, IOrm orm )
         {
-            return InsertOrUpdate( item, orm, ( IEnumerable<ScheduledTaskToRoleMemberFieldIndex> )null );
+            return InsertOrUpdate( item, orm, null );
         }
     
         public static Task<bool> InsertOrUpdateAsync( this ScheduledTaskToRoleMember item, IOrm orm )
         {
-            return InsertOrUpdateAsync( item, orm, ( IEnumerable<ScheduledTaskToRoleMemberFieldIndex> )null );
+            return InsertOrUpdateAsync( item, orm, null );
         }
     
         public static bool InsertOrUpdate( this ScheduledTaskToRoleMember item, IOrm orm, IEnumerable<ScheduledTaskToRoleMemberFieldIndex> fieldIndexes )
@@ -248,12 +248,12 @@ namespace FenlaNor.AMS.Metadata
     
         public static int InsertAll( IOrm orm, IList<ScheduledTaskToRoleMember> items )
         {
-            return InsertAll( orm, items, ( IEnumerable<ScheduledTaskToRoleMemberFieldIndex> )null );
+            return InsertAll( orm, items, null );
         }
     
         public static Task<int> InsertAllAsync( IOrm orm, IList<ScheduledTaskToRoleMember> items )
         {
-            return InsertAllAsync( orm, items, ( IEnumerable<ScheduledTaskToRoleMemberFieldIndex> )null );
+            return InsertAllAsync( orm, items, null );
         }
     
         /// <summary>
@@ -272,12 +272,12 @@ namespace FenlaNor.AMS.Metadata
     
         public static int UpdateAll( IOrm orm, IList<ScheduledTaskToRoleMember> items )
         {
-            return UpdateAll( orm, items, ( IEnumerable<ScheduledTaskToRoleMemberFieldIndex> )null );
+            return UpdateAll( orm, items, null );
         }
     
         public static Task<int> UpdateAllAsync( IOrm orm, IList<ScheduledTaskToRoleMember> items )
         {
-            return UpdateAllAsync( orm, items, ( IEnumerable<ScheduledTaskToRoleMemberFieldIndex> )null );
+            return UpdateAllAsync( orm, items, null );
         }
     
         public static int UpdateAll( IOrm orm, IList<ScheduledTaskToRoleMember> items, IEnumerable<ScheduledTaskToRoleMemberFieldIndex> fieldIndexes )
@@ -292,12 +292,12 @@ namespace FenlaNor.AMS.Metadata
     
         public static int InsertOrUpdateAll( IOrm orm, IList<ScheduledTaskToRoleMember> items )
         {
-            return InsertOrUpdateAll( orm, items, ( IEnumerable<ScheduledTaskToRoleMemberFieldIndex> )null );
+            return InsertOrUpdateAll( orm, items, null );
         }
     
         public static Task<int> InsertOrUpdateAllAsync( IOrm orm, IList<ScheduledTaskToRoleMember> items )
         {
-            return InsertOrUpdateAllAsync( orm, items, ( IEnumerable<ScheduledTaskToRoleMemberFieldIndex> )null );
+            return InsertOrUpdateAllAsync( orm, items, null );
         }
     
         public static int InsertOrUpdateAll( IOrm orm, IList<ScheduledTaskToRoleMember> items, IEnumerable<ScheduledTaskToRoleMemberFieldIndex> fieldIndexes)

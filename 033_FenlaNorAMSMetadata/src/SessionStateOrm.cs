@@ -18,12 +18,12 @@ namespace FenlaNor.AMS.Metadata
 
         public static bool Find(this SessionState item, IOrm orm, string sessionId, bool mustBeFound)
         {
-            return Find(item, orm, sessionId, mustBeFound, (IEnumerable<SessionStateFieldIndex>)null);
+            return Find(item, orm, sessionId, mustBeFound, null);
         }
 
         public static Task<bool> FindAsync(this SessionState item, IOrm orm, string sessionId, bool mustBeFound)
         {
-            return FindAsync(item, orm, sessionId, mustBeFound, (IEnumerable<SessionStateFieldIndex>)null);
+            return FindAsync(item, orm, sessionId, mustBeFound, null);
         }
 
         /// <summary>
@@ -69,12 +69,12 @@ namespace FenlaNor.AMS.Metadata
 
         public static bool Select(this SessionState item, IOrm orm, bool mustBeFound)
         {
-            return Select(item, orm, mustBeFound, (IEnumerable<SessionStateFieldIndex>)null);
+            return Select(item, orm, mustBeFound, null);
         }
 
         public static Task<bool> SelectAsync(this SessionState item, IOrm orm, bool mustBeFound)
         {
-            return SelectAsync(item, orm, mustBeFound, (IEnumerable<SessionStateFieldIndex>)null);
+            return SelectAsync(item, orm, mustBeFound, null);
         }
 
         /// <summary>
@@ -99,12 +99,12 @@ namespace FenlaNor.AMS.Metadata
 
         public static void AddNew(this SessionState item, IOrm orm)
         {
-            AddNew(item, orm, (IEnumerable<SessionStateFieldIndex>)null);
+            AddNew(item, orm, null);
         }
 
         public static Task AddNewAsync(this SessionState item, IOrm orm)
         {
-            return AddNewAsync(item, orm, (IEnumerable<SessionStateFieldIndex>)null);
+            return AddNewAsync(item, orm, null);
         }
 
         public static void AddNew(this SessionState item, IOrm orm, IEnumerable<SessionStateFieldIndex> fieldIndexes)
@@ -121,12 +121,12 @@ namespace FenlaNor.AMS.Metadata
 
         public static bool Update(this SessionState item, IOrm orm)
         {
-            return Update(item, orm, (IEnumerable<SessionStateFieldIndex>)null);
+            return Update(item, orm, null);
         }
 
         public static Task<bool> UpdateAsync(this SessionState item, IOrm orm)
         {
-            return UpdateAsync(item, orm, (IEnumerable<SessionStateFieldIndex>)null);
+            return UpdateAsync(item, orm, null);
         }
 
         public static bool Update(this SessionState item, IOrm orm, IEnumerable<SessionStateFieldIndex> fieldIndexes)
@@ -141,12 +141,12 @@ namespace FenlaNor.AMS.Metadata
 
         public static bool InsertOrUpdate(this SessionState item, IOrm orm)
         {
-            return InsertOrUpdate(item, orm, (IEnumerable<SessionStateFieldIndex>)null);
+            return InsertOrUpdate(item, orm, null);
         }
 
         public static Task<bool> InsertOrUpdateAsync(this SessionState item, IOrm orm)
         {
-            return InsertOrUpdateAsync(item, orm, (IEnumerable<SessionStateFieldIndex>)null);
+            return InsertOrUpdateAsync(item, orm, null);
         }
 
         public static bool InsertOrUpdate(this SessionState item, IOrm orm, IEnumerable<SessionStateFieldIndex> fieldIndexes)
@@ -246,12 +246,12 @@ namespace FenlaNor.AMS.Metadata
 
         public static int InsertAll(IOrm orm, IList<SessionState> items)
         {
-            return InsertAll(orm, items, (IEnumerable<SessionStateFieldIndex>)null);
+            return InsertAll(orm, items, null);
         }
 
         public static Task<int> InsertAllAsync(IOrm orm, IList<SessionState> items)
         {
-            return InsertAllAsync(orm, items, (IEnumerable<SessionStateFieldIndex>)null);
+            return InsertAllAsync(orm, items, null);
         }
 
         /// <summary>
@@ -270,12 +270,12 @@ namespace FenlaNor.AMS.Metadata
 
         public static int UpdateAll(IOrm orm, IList<SessionState> items)
         {
-            return UpdateAll(orm, items, (IEnumerable<SessionStateFieldIndex>)null);
+            return UpdateAll(orm, items, null);
         }
 
         public static Task<int> UpdateAllAsync(IOrm orm, IList<SessionState> items)
         {
-            return UpdateAllAsync(orm, items, (IEnumerable<SessionStateFieldIndex>)null);
+            return UpdateAllAsync(orm, items, null);
         }
 
         public static int UpdateAll(IOrm orm, IList<SessionState> items, IEnumerable<SessionStateFieldIndex> fieldIndexes)
@@ -290,12 +290,12 @@ namespace FenlaNor.AMS.Metadata
 
         public static int InsertOrUpdateAll(IOrm orm, IList<SessionState> items)
         {
-            return InsertOrUpdateAll(orm, items, (IEnumerable<SessionStateFieldIndex>)null);
+            return InsertOrUpdateAll(orm, items, null);
         }
 
         public static Task<int> InsertOrUpdateAllAsync(IOrm orm, IList<SessionState> items)
         {
-            return InsertOrUpdateAllAsync(orm, items, (IEnumerable<SessionStateFieldIndex>)null);
+            return InsertOrUpdateAllAsync(orm, items, null);
         }
 
         public static int InsertOrUpdateAll(IOrm orm, IList<SessionState> items, IEnumerable<SessionStateFieldIndex> fieldIndexes)

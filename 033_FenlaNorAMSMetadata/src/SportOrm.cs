@@ -49,7 +49,7 @@ namespace FenlaNor.AMS.Metadata
             item.GetKey(out __savedSportId);
             item.SetKey(sportId);
 
-            if (item.Select((IOrm)orm, mustBeFound, fieldIndexes))
+            if (item.Select(orm, mustBeFound, fieldIndexes))
             {
                 return true;
             }
@@ -77,7 +77,7 @@ namespace FenlaNor.AMS.Metadata
             item.GetKey(out __savedSportId);
             item.SetKey(sportId);
 
-            if (await item.SelectAsync((IOrm)orm, mustBeFound, fieldIndexes))
+            if (await item.SelectAsync(orm, mustBeFound, fieldIndexes))
             {
                 return true;
             }

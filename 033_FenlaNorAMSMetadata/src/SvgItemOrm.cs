@@ -15,12 +15,12 @@ namespace FenlaNor.AMS.Metadata
 		/// </summary>
 		public static Boolean Find(this SvgItem item, IOrm orm, Int32 svgItemId, Boolean mustBeFound)
 		{
-			return Find((SvgItem) item, (IOrm) orm, (Int32) svgItemId, (Boolean) mustBeFound, (IEnumerable<SvgItemFieldIndex>) null);
+			return Find(item, orm, svgItemId, mustBeFound, null);
 		}
 
 		public static Task<Boolean> FindAsync(this SvgItem item, IOrm orm, Int32 svgItemId, Boolean mustBeFound)
 		{
-			return FindAsync((SvgItem) item, (IOrm) orm, (Int32) svgItemId, (Boolean) mustBeFound, (IEnumerable<SvgItemFieldIndex>) null);
+			return FindAsync(item, orm, svgItemId, mustBeFound, null);
 		}
 
 		public static Boolean Find(this SvgItem  item, IOrm  orm, 
@@ -63,12 +63,12 @@ namespace FenlaNor.AMS.Metadata
 
 		public static Boolean Select(this SvgItem item, IOrm orm, Boolean mustBeFound)
 		{
-			return Select((SvgItem) item, (IOrm) orm, (Boolean) mustBeFound, (IEnumerable<SvgItemFieldIndex>) null);
+			return Select(item, orm, mustBeFound, null);
 		}
 
 		public static Task<Boolean> SelectAsync(this SvgItem item, IOrm orm, Boolean mustBeFound)
 		{
-			return SelectAsync((SvgItem) item, (IOrm) orm, (Boolean) mustBeFound, (IEnumerable<SvgItemFieldIndex>) null);
+			return SelectAsync(item, orm, mustBeFound, null);
 		}
 
 		/// <summary>
@@ -94,12 +94,12 @@ namespace FenlaNor.AMS.Metadata
 
 		public static void AddNew(this SvgItem item, IOrm orm)
 		{
-			AddNew((SvgItem) item, (IOrm) orm, (IEnumerable<SvgItemFieldIndex>) null);
+			AddNew(item, orm, null);
 		}
 
 		public static Task AddNewAsync(this SvgItem item, IOrm orm)
 		{
-			return AddNewAsync((SvgItem) item, (IOrm) orm, (IEnumerable<SvgItemFieldIndex>) null);
+			return AddNewAsync(item, orm, null);
 		}
 
 		public static void AddNew(this SvgItem item, IOrm orm, IEnumerable<SvgItemFieldIndex> fieldIndexes)
@@ -116,12 +116,12 @@ namespace FenlaNor.AMS.Metadata
 
 		public static Boolean Update(this SvgItem item, IOrm orm)
 		{
-			return Update((SvgItem) item, (IOrm) orm, (IEnumerable<SvgItemFieldIndex>) null);
+			return Update(item, orm, null);
 		}
 
 		public static Task<Boolean> UpdateAsync(this SvgItem item, IOrm orm)
 		{
-			return UpdateAsync((SvgItem) item, (IOrm) orm, (IEnumerable<SvgItemFieldIndex>) null);
+			return UpdateAsync(item, orm, null);
 		}
 
 		public static Boolean Update(this SvgItem item, IOrm orm, IEnumerable<SvgItemFieldIndex> fieldIndexes)
@@ -140,12 +140,12 @@ namespace FenlaNor.AMS.Metadata
 
 		public static Boolean InsertOrUpdate(this SvgItem item, IOrm orm)
 		{
-			return InsertOrUpdate((SvgItem) item, (IOrm) orm, (IEnumerable<SvgItemFieldIndex>) null);
+			return InsertOrUpdate(item, orm, null);
 		}
 
 		public static Task<Boolean> InsertOrUpdateAsync(this SvgItem item, IOrm orm)
 		{
-			return InsertOrUpdateAsync((SvgItem) item, (IOrm) orm, (IEnumerable<SvgItemFieldIndex>) null);
+			return InsertOrUpdateAsync(item, orm, null);
 		}
 
 		public static Boolean InsertOrUpdate(this SvgItem item, IOrm orm, IEnumerable<SvgItemFieldIndex> fieldIndexes)

@@ -58,7 +58,7 @@ namespace FenlaNor.AMS.ReportEngine
                                                 resolvedValue = (int)resolvedValue + offset;
                                                 break;
                                             case ReportResolverValueType.Double:
-                                                resolvedValue = (double)resolvedValue + (double)offset;
+                                                resolvedValue = (double)resolvedValue + offset;
                                                 break;
                                             case ReportResolverValueType.DateTime:
                                                 resolvedValue = ((DateTime)resolvedValue).AddDays(offset);
@@ -159,7 +159,7 @@ namespace FenlaNor.AMS.ReportEngine
                                                 resolvedValueObject = (int)resolvedValueObject + offset;
                                                 break;
                                             case ReportResolverValueType.Double:
-                                                resolvedValueObject = (double)resolvedValueObject + (double)offset;
+                                                resolvedValueObject = (double)resolvedValueObject + offset;
                                                 break;
                                             case ReportResolverValueType.DateTime:
                                                 resolvedValueObject = ((DateTime)resolvedValueObject).AddDays(offset);

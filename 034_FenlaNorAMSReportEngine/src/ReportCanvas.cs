@@ -390,9 +390,9 @@ namespace FenlaNor.AMS.ReportEngine
 		/// The top byte is alpha, so the default is white with zero alpha, which WriteXml treats as
 		/// unset.
 		/// </summary>
-		public int BackColorArgb = unchecked((int)0xFFFFFF);
+		public int BackColorArgb = unchecked(0xFFFFFF);
 
-		public int BackColorHoverArgb = unchecked((int)0xFFFFFF);
+		public int BackColorHoverArgb = unchecked(0xFFFFFF);
 
 		public ReportExpression LinkedControlExpression;
 		public int ReportLayoutLinkDateEndOffset;

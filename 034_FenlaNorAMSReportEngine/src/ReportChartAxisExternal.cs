@@ -101,7 +101,7 @@ namespace FenlaNor.AMS.ReportEngine
                 MinorTickCount  = value.MinorTickCount,
                 ArgumentScaleType = (int)value.ArgumentScaleType,
                 GridOffset = value.GridOffset,
-                AxisRangeItems = value.AxisRangeItems.Select(x => (object)x == null ? null : ReportChartAxisRangeItemExternal.ToReportChartAxisRangeItemExternal(x)).ToArray()
+                AxisRangeItems = value.AxisRangeItems.Select(x => x == null ? null : ReportChartAxisRangeItemExternal.ToReportChartAxisRangeItemExternal(x)).ToArray()
             };
         }
     }

@@ -69,7 +69,7 @@ namespace FenlaNor.AMS.ReportEngine
                         case ReportResolverValueType.Int32:
                             // Int32 results are widened to double, so callers always see numbers
                             // as doubles.
-                            return ExpressionValue.Create((double)((int)valueObject));
+                            return ExpressionValue.Create((int)valueObject);
 
                         case ReportResolverValueType.Double:
                             return ExpressionValue.Create((double)valueObject);

@@ -66,7 +66,7 @@ namespace FenlaNor.AMS.ReportEngine
                     case ReportResolverValueType.Double:
                         return ExpressionValue.Create((double)value);
                     case ReportResolverValueType.Int32:
-                        return ExpressionValue.Create((double)(int)value);
+                        return ExpressionValue.Create((int)value);
                     case ReportResolverValueType.DateTime:
                         return ExpressionValue.Create((DateTime)value);
                 }

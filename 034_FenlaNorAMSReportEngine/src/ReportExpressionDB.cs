@@ -155,7 +155,7 @@ namespace FenlaNor.AMS.ReportEngine
                             case ReportResolverValueType.Int32:
                             // Int32 is widened to double because the name table stores only double
                             // numbers.
-                            nameValue = ExpressionValue.Create((double)(int)value);
+                            nameValue = ExpressionValue.Create((int)value);
                             break;
 
                             case ReportResolverValueType.Double:
@@ -197,7 +197,7 @@ namespace FenlaNor.AMS.ReportEngine
                         int? benchmarkBackColorArgb = benchmarkInfo.BackgroundColorArgb;
                         if (benchmarkBackColorArgb.HasValue)
                         {
-                            nameValue = ExpressionValue.Create((double)benchmarkBackColorArgb.Value);
+                            nameValue = ExpressionValue.Create(benchmarkBackColorArgb.Value);
                         }
                         else
                         {
@@ -216,7 +216,7 @@ namespace FenlaNor.AMS.ReportEngine
                         int? benchmarkForeColorArgb = benchmarkInfo.ForegroundColorArgb;
                         if (benchmarkForeColorArgb.HasValue)
                         {
-                            nameValue = ExpressionValue.Create((double)benchmarkForeColorArgb.Value);
+                            nameValue = ExpressionValue.Create(benchmarkForeColorArgb.Value);
                         }
                         else
                         {

@@ -99,7 +99,7 @@ namespace FenlaNor.AMS.ReportEngine
 					// nDays is clamped to 364 so the fraction stays below 1 and the value never
 					// reaches the next whole year; e.g. 10 years 365 days gives 10 + 364/365 ≈
 					// 10.997, not 11.0.
-					value = nYears + ((double)nDays / 365.0);
+					value = nYears + (nDays / 365.0);
 					return ReportResolverValueType.Double;
 				default:
 					// Any style added to CalculateAgeStyle must be handled here, or it throws.
@@ -235,7 +235,7 @@ namespace FenlaNor.AMS.ReportEngine
 				// benchmarkInfo is built for every simple field, including unknown ones that
 				// return None, so callers always get the code text; colours are filled only when
 				// useColors is true, otherwise both are null.
-				benchmarkInfo = new ReportBenchmarkInfo(useColors ? (int?)code.ForegroundColor : null, useColors ? (int?)code.BackgroundColor : null, null, null, code.Text, true);
+				benchmarkInfo = new ReportBenchmarkInfo(useColors ? code.ForegroundColor : null, useColors ? code.BackgroundColor : null, null, null, code.Text, true);
 				return typeCode;
 			}
 			else

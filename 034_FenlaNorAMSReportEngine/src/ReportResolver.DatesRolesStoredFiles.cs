@@ -177,7 +177,7 @@ namespace FenlaNor.AMS.ReportEngine
                         // second of the seventh day, so an inclusive range test against
                         // DateStart..DateEnd covers exactly one week with no overlap into the
                         // next.
-                        value = dateEnd.AddDays((double)7).AddSeconds(-1);
+                        value = dateEnd.AddDays(7).AddSeconds(-1);
                         return ReportResolverValueType.DateTime;
 
                     default:

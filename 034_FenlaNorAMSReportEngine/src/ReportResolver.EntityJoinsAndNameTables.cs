@@ -817,7 +817,7 @@ namespace FenlaNor.AMS.ReportEngine
                 {
                     // Int32 results are widened to double, because expression values hold numbers
                     // as double.
-                    case ReportResolverValueType.Int32: return ExpressionValue.Create((double)(int)parameterValue);
+                    case ReportResolverValueType.Int32: return ExpressionValue.Create((int)parameterValue);
                     case ReportResolverValueType.Double: return ExpressionValue.Create((double)parameterValue);
                     case ReportResolverValueType.String: return ExpressionValue.Create((string)parameterValue);
                     case ReportResolverValueType.DateTime: return ExpressionValue.Create((DateTime)parameterValue);
@@ -963,7 +963,7 @@ namespace FenlaNor.AMS.ReportEngine
                     /*anEventDipSummaryDecimalFieldIndex*/ 0,
                     out benchmarkContext))
                 {
-                    case ReportResolverValueType.Int32: result = ExpressionValue.Create((double)(int)parameterValue); break;
+                    case ReportResolverValueType.Int32: result = ExpressionValue.Create((int)parameterValue); break;
                     case ReportResolverValueType.Double: result = ExpressionValue.Create((double)parameterValue); break;
                     case ReportResolverValueType.String: result = ExpressionValue.Create((string)parameterValue); break;
                     case ReportResolverValueType.DateTime: result = ExpressionValue.Create((DateTime)parameterValue); break;

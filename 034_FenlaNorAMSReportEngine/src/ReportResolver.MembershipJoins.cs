@@ -204,7 +204,7 @@ namespace FenlaNor.AMS.ReportEngine {
 				Double? value = expressionValue.AsNullableDouble();
 				// Casting to Int32 drops any fraction, so 12.9 becomes 12. A value outside the
 				// Int32 range gives an unspecified result instead of an error.
-				return value == null ? (Int32?)null : (Int32)value.Value;
+				return value == null ? null : (Int32)value.Value;
 			}
 
 			/// <summary>
@@ -404,7 +404,7 @@ namespace FenlaNor.AMS.ReportEngine {
 
 			private static Int32? GetNullableInt32FromExpressionValue(ExpressionValue expressionValue) {
 				Double? value = expressionValue.AsNullableDouble();
-				return value == null ? (Int32?)null : (Int32)value.Value;
+				return value == null ? null : (Int32)value.Value;
 			}
 
 			private static DateTime ResolveDate(Int32 fieldIndex, DateTime? date, RecordData otherItem) {
@@ -513,7 +513,7 @@ namespace FenlaNor.AMS.ReportEngine {
 
 			private static Int32? GetNullableInt32FromExpressionValue(ExpressionValue expressionValue) {
 				Double? value = expressionValue.AsNullableDouble();
-				return value == null ? (Int32?)null : (Int32)value.Value;
+				return value == null ? null : (Int32)value.Value;
 			}
 
 			private static DateTime ResolveDate(Int32 fieldIndex, DateTime? date, RecordData otherItem) {

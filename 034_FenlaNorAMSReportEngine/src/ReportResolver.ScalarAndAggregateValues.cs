@@ -371,7 +371,7 @@ namespace FenlaNor.AMS.ReportEngine
 										benchmarkValue = (double)searchValue;
 										break;
 									case ReportResolverValueType.Int32:
-										benchmarkValue = (double)(int)searchValue;
+										benchmarkValue = (int)searchValue;
 										break;
 									default:
 										benchmarkValue = null;
@@ -529,7 +529,7 @@ namespace FenlaNor.AMS.ReportEngine
 						switch (type)
 						{
 							case ReportResolverValueType.Int32:
-								resolvedValues[i] = (double)(int)thisValue;
+								resolvedValues[i] = (int)thisValue;
 								break;
 
 							case ReportResolverValueType.Double:

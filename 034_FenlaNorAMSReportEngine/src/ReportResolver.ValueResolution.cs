@@ -350,7 +350,7 @@ namespace FenlaNor.AMS.ReportEngine
 				if (benchmarkContext.Person != null)
 				{
 					personId = benchmarkContext.Person.PersonId;
-					genderId = (int)benchmarkContext.Person.GenderId;
+					genderId = benchmarkContext.Person.GenderId;
 					dob = benchmarkContext.Person.DOB;
 				}
 

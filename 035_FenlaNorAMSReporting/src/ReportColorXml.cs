@@ -40,7 +40,7 @@ namespace FenlaNor.AMS.Reporting {
 			reader.Skip();
 			// Example: a=255 r=16 g=32 b=48 packs to 0xFF102030; a is 255 or more makes the int
 			// negative, and WriteXml masks each byte back out.
-			return ((int)a << 24) | ((int)r << 16) | ((int)g << 8) | (int)b;
+			return (a << 24) | (r << 16) | (g << 8) | b;
 		}
 
 		public static void WriteXml(string elementName, int colorArgb, XmlWriter writer) {

@@ -223,8 +223,8 @@ namespace FenlaNor.AMS.SC
 		private static Dictionary<int, OneRMPersonalDictionary> LoadPersonToExerciseToValueDictionary(IDataAccess dataAccess, IList<int> personIds)
 		{
 			// Every one-rep-max option and tag is loaded, not only the ones these people use.
-			SCOneRM[] array = SCOneRMOrm.FindAll(dataAccess.Orm, (IEnumerable<SCOneRMFieldIndex>?)null, (string?)null, (IEnumerable<SCOneRMFieldIndex>?)null, -1);
-			SCOneRMTag[] array2 = SCOneRMTagOrm.FindAll(dataAccess.Orm, (IEnumerable<SCOneRMTagFieldIndex>?)null, (string?)null, (IEnumerable<SCOneRMTagFieldIndex>?)null, -1);
+			SCOneRM[] array = SCOneRMOrm.FindAll(dataAccess.Orm, null, null, null, -1);
+			SCOneRMTag[] array2 = SCOneRMTagOrm.FindAll(dataAccess.Orm, null, null, null, -1);
 			return LoadPersonToExerciseToValueDictionary(dataAccess, personIds, array, array2);
 		}
 

@@ -24,7 +24,7 @@ namespace FenlaNor.AMS.SC
 			SCPersonWeek personSCWeek;
 			// Find fills the new object in place; a failed lookup turns it into null so the one
 			// check below covers the missing week.
-			if (!SCPersonWeekOrm.Find (personSCWeek = new SCPersonWeek (), ((ISupportIOrm)dataAccess).Orm, personWeekId, false))
+			if (!SCPersonWeekOrm.Find (personSCWeek = new SCPersonWeek (), dataAccess.Orm, personWeekId, false))
 				personSCWeek = null;
 			if (personSCWeek == null)
 				return;
@@ -76,9 +76,9 @@ namespace FenlaNor.AMS.SC
 					// Only the hour and minute of TimeOfDay are used. For example, initialDate at
 					// midnight, index 2 and a time of day of 17:30 give initialDate plus 2 days at
 					// 17:30.
-					DateTime dateTime = initialDate.AddDays ((double)(numArray [index1] - 1)).AddHours ((double)scSession.TimeOfDay.Hour).AddMinutes ((double)scSession.TimeOfDay.Minute);
+					DateTime dateTime = initialDate.AddDays (numArray [index1] - 1).AddHours (scSession.TimeOfDay.Hour).AddMinutes (scSession.TimeOfDay.Minute);
 					int sessionId = scSession.SessionId;
-					List<SCPersonSession> scPersonSessionList = (List<SCPersonSession>)null;
+					List<SCPersonSession> scPersonSessionList = null;
 					Dictionary<int, List<SCPersonSession>> idToPersonSession;
 					// The lookup is keyed on the calendar date, so any existing session on that
 					// day matches regardless of its time.
@@ -90,9 +90,9 @@ namespace FenlaNor.AMS.SC
 							// snapshotted to history before they are deleted.
 							if (scPersonSessionList.Count > 1) {
 								int saveId = scPersonSessionList [0].PersonSessionId;
-								List<SCPersonSession> subsumedSessions = ((IEnumerable<SCPersonSession>)scPersonSessionList).Where<SCPersonSession> ((Func<SCPersonSession, bool>)(existingAssignment => existingAssignment.PersonSessionId != saveId)).ToList<SCPersonSession> ();
-								CommonSC.WriteHistorySnapshot (dataAccess, store, userId, HistoryActionType.Update, (IList<SCPersonSession>)subsumedSessions, new Dictionary<int, List<SCEntitySessionField>> (), new Dictionary<int, List<SCEntitySessionExercise>> (), new Dictionary<int, Dictionary<SCExerciseFieldType, SCEntitySessionExerciseField>> ());
-								SCPersonSessionOrm.DeleteAll (((ISupportIOrm)dataAccess).Orm, subsumedSessions);
+								List<SCPersonSession> subsumedSessions = scPersonSessionList.Where<SCPersonSession> (existingAssignment => existingAssignment.PersonSessionId != saveId).ToList<SCPersonSession> ();
+								CommonSC.WriteHistorySnapshot (dataAccess, store, userId, HistoryActionType.Update, subsumedSessions, new Dictionary<int, List<SCEntitySessionField>> (), new Dictionary<int, List<SCEntitySessionExercise>> (), new Dictionary<int, Dictionary<SCExerciseFieldType, SCEntitySessionExerciseField>> ());
+								SCPersonSessionOrm.DeleteAll (dataAccess.Orm, subsumedSessions);
 							}
 						} else {
 							// A selected day without a session gets a new person session copied
@@ -101,7 +101,7 @@ namespace FenlaNor.AMS.SC
 							newEntity1.CalendarItemType = PersonScheduleItemType.Session;
 							// Ids come from the auto-number source one at a time, so every new
 							// person session has its id before its exercises reference it.
-							newEntity1.PersonSessionId = ((INextNumber)dataAccess).GetNextNumber (AutoNumberType.SCPersonSession, 1);
+							newEntity1.PersonSessionId = dataAccess.GetNextNumber (AutoNumberType.SCPersonSession, 1);
 							newEntity1.PersonId = num;
 							newEntity1.EntityType = 1;
 							newEntity1.DateSession = dateTime;
@@ -126,13 +126,13 @@ namespace FenlaNor.AMS.SC
 							newEntity1.UpdatedById = userId;
 							newEntity1.DateCreated = now;
 							newEntity1.DateUpdated = now;
-							SCPersonSessionOrm.AddNew (newEntity1, ((ISupportIOrm)dataAccess).Orm);
+							SCPersonSessionOrm.AddNew (newEntity1, dataAccess.Orm);
 							SCSessionElement[] sessionElements = dataAccess.GetSCSessionElements (scSession.SessionId);
 							if (((IList<SCSessionElement>)sessionElements).Count > 0) {
 								// One block of ids is reserved for all of the session's exercises;
 								// element i gets base plus i. For example, a base of 500 and three
 								// elements give 500, 501 and 502.
-								int num1 = ((INextNumber)dataAccess).GetNextNumber (AutoNumberType.SCEntitySessionExercise, ((IList<SCSessionElement>)sessionElements).Count);
+								int num1 = dataAccess.GetNextNumber (AutoNumberType.SCEntitySessionExercise, ((IList<SCSessionElement>)sessionElements).Count);
 								SCEntitySessionExercise[] newEntities = new SCEntitySessionExercise[((IList<SCSessionElement>)sessionElements).Count];
 								List<SCEntitySessionExerciseField> sessionExerciseFieldList = new List<SCEntitySessionExerciseField> ();
 								for (int index2 = 0; index2 < ((IList<SCSessionElement>)sessionElements).Count; ++index2) {
@@ -140,7 +140,7 @@ namespace FenlaNor.AMS.SC
 									SCSessionElement scSessionElement = sessionElements [index2];
 									// Fields are keyed by field type, so an element producing two
 									// fields of the same type makes ToDictionary throw.
-									Dictionary<SCExerciseFieldType, SCEntitySessionExerciseField> fieldsByType = CommonSC.ToFields (scSessionElement, idValue, newEntity1.PersonSessionId).ToDictionary<SCEntitySessionExerciseField, SCExerciseFieldType> ((Func<SCEntitySessionExerciseField, SCExerciseFieldType>)(x => x.ExerciseFieldId));
+									Dictionary<SCExerciseFieldType, SCEntitySessionExerciseField> fieldsByType = CommonSC.ToFields (scSessionElement, idValue, newEntity1.PersonSessionId).ToDictionary<SCEntitySessionExerciseField, SCExerciseFieldType> (x => x.ExerciseFieldId);
 									SCEntitySessionExercise newEntity2 = new SCEntitySessionExercise ();
 									newEntity2.EntitySessionExerciseId = idValue;
 									newEntity2.PersonSessionId = newEntity1.PersonSessionId;
@@ -160,19 +160,19 @@ namespace FenlaNor.AMS.SC
 									CommonSC.ApplyLoadingValues (num, personToOneRM, exerciseField, newEntity2, fieldsByType, CommonSC.GetRepWeightings (store));
 									newEntities [index2] = newEntity2;
 									List<SCEntitySessionExerciseField> list = fieldsByType.Values.ToList<SCEntitySessionExerciseField> ();
-									sessionExerciseFieldList.AddRange ((IEnumerable<SCEntitySessionExerciseField>)list);
+									sessionExerciseFieldList.AddRange (list);
 								}
 								// Exercises are inserted before their fields, in bulk, only after
 								// every element has been built.
-								SCEntitySessionExerciseOrm.InsertAll (((ISupportIOrm)dataAccess).Orm, newEntities);
-								SCEntitySessionExerciseFieldOrm.InsertAll (((ISupportIOrm)dataAccess).Orm, sessionExerciseFieldList);
+								SCEntitySessionExerciseOrm.InsertAll (dataAccess.Orm, newEntities);
+								SCEntitySessionExerciseFieldOrm.InsertAll (dataAccess.Orm, sessionExerciseFieldList);
 							}
 						}
 					} else if (scPersonSessionList != null) {
 						// An unselected day loses all of its person sessions, with a history
 						// snapshot written first.
-						CommonSC.WriteHistorySnapshot (dataAccess, store, userId, HistoryActionType.Update, (IList<SCPersonSession>)scPersonSessionList, new Dictionary<int, List<SCEntitySessionField>> (), new Dictionary<int, List<SCEntitySessionExercise>> (), new Dictionary<int, Dictionary<SCExerciseFieldType, SCEntitySessionExerciseField>> ());
-						SCPersonSessionOrm.DeleteAll (((ISupportIOrm)dataAccess).Orm, scPersonSessionList);
+						CommonSC.WriteHistorySnapshot (dataAccess, store, userId, HistoryActionType.Update, scPersonSessionList, new Dictionary<int, List<SCEntitySessionField>> (), new Dictionary<int, List<SCEntitySessionExercise>> (), new Dictionary<int, Dictionary<SCExerciseFieldType, SCEntitySessionExerciseField>> ());
+						SCPersonSessionOrm.DeleteAll (dataAccess.Orm, scPersonSessionList);
 					}
 				}
 			}
@@ -187,7 +187,7 @@ namespace FenlaNor.AMS.SC
 		{
 			DateTime utcNow = DateTime.UtcNow;
 			SCWeek newEntity = new SCWeek ();
-			newEntity.WeekId = ((INextNumber)dataAccess).GetNextNumber (AutoNumberType.SCWeek, 1);
+			newEntity.WeekId = dataAccess.GetNextNumber (AutoNumberType.SCWeek, 1);
 			newEntity.Name = name;
 			newEntity.ProgramId = programId;
 			newEntity.Description = description;
@@ -195,17 +195,17 @@ namespace FenlaNor.AMS.SC
 			newEntity.DateUpdated = utcNow;
 			newEntity.CreatedById = userId;
 			newEntity.UpdatedById = userId;
-			SCWeekOrm.AddNew (newEntity, ((ISupportIOrm)dataAccess).Orm);
+			SCWeekOrm.AddNew (newEntity, dataAccess.Orm);
 			SCProgram scProgram;
 			// A missing programme leaves scProgram null, and the copied sessions then keep default
 			// Cloneable and LevelId values.
-			if (!SCProgramOrm.Find (scProgram = new SCProgram (), ((ISupportIOrm)dataAccess).Orm, programId, false))
+			if (!SCProgramOrm.Find (scProgram = new SCProgram (), dataAccess.Orm, programId, false))
 				scProgram = null;
 			// Sessions are copied only when includeSessions is true and cloneFromWeekId is not 28.
 			if (cloneFromWeekId != FP.UnknownId && includeSessions) {
 				SCSession[] scSessionsForWeek1 = dataAccess.GetSCSessionsForWeek (cloneFromWeekId);
 				if (((IList<SCSession>)scSessionsForWeek1).Count > 0) {
-					SCSessionElement[][] scSessionElementArray = new SCSessionElement[((IEnumerable<SCSession>)scSessionsForWeek1).Count<SCSession> ()][];
+					SCSessionElement[][] scSessionElementArray = new SCSessionElement[scSessionsForWeek1.Count<SCSession> ()][];
 					int length = 0;
 					for (int index = 0; index < ((IList<SCSession>)scSessionsForWeek1).Count; ++index) {
 						scSessionElementArray [index] = dataAccess.GetSCSessionElements (scSessionsForWeek1 [index].SessionId);
@@ -215,11 +215,11 @@ namespace FenlaNor.AMS.SC
 					}
 					// Session ids are reserved as one contiguous block; session i gets num1 plus
 					// i.
-					int num1 = ((INextNumber)dataAccess).GetNextNumber (AutoNumberType.SCSession, ((IList<SCSession>)scSessionsForWeek1).Count);
+					int num1 = dataAccess.GetNextNumber (AutoNumberType.SCSession, ((IList<SCSession>)scSessionsForWeek1).Count);
 					int num2 = 0;
 					// No element ids are reserved when the source week has no elements.
 					if (length > 0)
-						num2 = ((INextNumber)dataAccess).GetNextNumber (AutoNumberType.SCSessionElement, length);
+						num2 = dataAccess.GetNextNumber (AutoNumberType.SCSessionElement, length);
 					int num3 = 0;
 					SCSession[] newEntities1 = new SCSession[((IList<SCSession>)scSessionsForWeek1).Count];
 					List<SCSessionElement> scSessionElementList = new List<SCSessionElement> ();
@@ -260,7 +260,7 @@ namespace FenlaNor.AMS.SC
 						scSession.AnyDayCount = scSessionsForWeek1[index1].AnyDayCount;
 						newEntities1 [index1] = scSession;
 						SCSessionElement[] scSessionElementArray2 = scSessionElementArray [index1];
-						for (int index2 = 0; index2 < ((IEnumerable<SCSessionElement>)scSessionElementArray2).Count<SCSessionElement>(); ++index2) {
+						for (int index2 = 0; index2 < scSessionElementArray2.Count<SCSessionElement>(); ++index2) {
 							SCSessionElement scSessionElement1 = scSessionElementArray2[index2];
 								SCSessionElement scSessionElement2 = new SCSessionElement();
 								// num3 runs across all sessions, so element ids stay unique within
@@ -332,8 +332,8 @@ namespace FenlaNor.AMS.SC
 						}
 					}
 					// Sessions are inserted before the elements that point to them.
-					SCSessionOrm.InsertAll (((ISupportIOrm)dataAccess).Orm, newEntities1);
-					SCSessionElementOrm.InsertAll (((ISupportIOrm)dataAccess).Orm, scSessionElementList);
+					SCSessionOrm.InsertAll (dataAccess.Orm, newEntities1);
+					SCSessionElementOrm.InsertAll (dataAccess.Orm, scSessionElementList);
 				}
 			}
 			return newEntity.WeekId;
@@ -346,7 +346,7 @@ namespace FenlaNor.AMS.SC
 		public static void UpdateSCWeek (IDataAccess dataAccess, int userId, int weekId, string name, string description)
 		{
 			SCWeek personSCWeek;
-			if (!SCWeekOrm.Find (personSCWeek = new SCWeek (), ((ISupportIOrm)dataAccess).Orm, weekId, false))
+			if (!SCWeekOrm.Find (personSCWeek = new SCWeek (), dataAccess.Orm, weekId, false))
 				personSCWeek = null;
 			if (personSCWeek == null)
 				return;
@@ -354,7 +354,7 @@ namespace FenlaNor.AMS.SC
 			personSCWeek.Description = description;
 			personSCWeek.DateUpdated = DateTime.UtcNow;
 			personSCWeek.UpdatedById = userId;
-			SCWeekOrm.Update (personSCWeek, ((ISupportIOrm)dataAccess).Orm);
+			SCWeekOrm.Update (personSCWeek, dataAccess.Orm);
 		}
 
 		/// <summary>
@@ -365,7 +365,7 @@ namespace FenlaNor.AMS.SC
 		public static void UpdateSCSession (IDataAccess dataAccess, int userId, int sessionId, string name, string description, int timeMinutes, int distance, bool daysIntoWeek1, bool daysIntoWeek2, bool daysIntoWeek3, bool daysIntoWeek4, bool daysIntoWeek5, bool daysIntoWeek6, bool daysIntoWeek7, string customHeading, int levelId, int predictedRPECodeId, DateTime timeOfDay, int programType, int streamIndex, int anyDayCount)
 		{
 			SCSession personSCSession;
-			if (!SCSessionOrm.Find (personSCSession = new SCSession (), ((ISupportIOrm)dataAccess).Orm, sessionId, false))
+			if (!SCSessionOrm.Find (personSCSession = new SCSession (), dataAccess.Orm, sessionId, false))
 				personSCSession = null;
 			if (personSCSession == null)
 				return;
@@ -389,7 +389,7 @@ namespace FenlaNor.AMS.SC
 			personSCSession.ProgramType = programType;
 			personSCSession.StreamIndex = streamIndex;
 			personSCSession.AnyDayCount = anyDayCount;
-			SCSessionOrm.Update (personSCSession, ((ISupportIOrm)dataAccess).Orm);
+			SCSessionOrm.Update (personSCSession, dataAccess.Orm);
 		}
 
 		/// <summary>
@@ -401,13 +401,13 @@ namespace FenlaNor.AMS.SC
 			DateTime dateTime1;
 			switch (recurrencePattern) {
 			case RecurrencePattern.Minute:
-				dateTime1 = value.AddMinutes ((double)recurrenceEvery);
+				dateTime1 = value.AddMinutes (recurrenceEvery);
 				break;
 			case RecurrencePattern.Hour:
-				dateTime1 = value.AddHours ((double)recurrenceEvery);
+				dateTime1 = value.AddHours (recurrenceEvery);
 				break;
 			case RecurrencePattern.Day:
-				dateTime1 = value.AddDays ((double)recurrenceEvery);
+				dateTime1 = value.AddDays (recurrenceEvery);
 				break;
 			case RecurrencePattern.Week:
 				// A week is seven days. checked makes a count above int.MaxValue / 7 throw instead

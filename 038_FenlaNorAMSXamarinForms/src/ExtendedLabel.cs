@@ -55,7 +55,7 @@ namespace FenlaNor.AMS.Xamarin.Forms
             {
                 // A new Font is built from the family and the current size, so attributes applied
                 // earlier aren't carried over.
-                LabelFont = Font.OfSize((string)FontFamily, FontExtensions.GetSize(LabelFont));
+                LabelFont = Font.OfSize(FontFamily, FontExtensions.GetSize(LabelFont));
             }
         }
 

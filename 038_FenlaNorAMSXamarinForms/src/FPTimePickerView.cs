@@ -93,7 +93,7 @@ namespace FenlaNor.AMS.Xamarin.Forms
             }
             else if (propertyName == FontFamilyProperty.PropertyName)
             {
-                Font = Font.OfSize((string)FontFamily, FontExtensions.GetSize(Font));
+                Font = Font.OfSize(FontFamily, FontExtensions.GetSize(Font));
             }
         }
     }

@@ -98,10 +98,10 @@ namespace FenlaNor.Central.Metadata {
 		/// </summary>
 		private static FieldInvariantMetadata[] GetFields() {
 			return new FieldInvariantMetadata[] {
-				new FieldInvariantMetadata(AppFieldIndex.fldPlatform.ToString(),(Int32)FP.UnknownId),
-				new FieldInvariantMetadata(AppFieldIndex.fldUrl.ToString(),(System.String)"",0),
-				new FieldInvariantMetadata(AppFieldIndex.fldMessage.ToString(),(System.String)"",0),
-				new FieldInvariantMetadata(AppFieldIndex.fldVersion.ToString(),(System.String)"",0)			};
+				new FieldInvariantMetadata(AppFieldIndex.fldPlatform.ToString(),FP.UnknownId),
+				new FieldInvariantMetadata(AppFieldIndex.fldUrl.ToString(),"",0),
+				new FieldInvariantMetadata(AppFieldIndex.fldMessage.ToString(),"",0),
+				new FieldInvariantMetadata(AppFieldIndex.fldVersion.ToString(),"",0)			};
 		}
 
 		/// <summary>
@@ -511,17 +511,17 @@ namespace FenlaNor.Central.Metadata {
 		/// </summary>
 		private static FieldInvariantMetadata[] GetFields() {
 			return new FieldInvariantMetadata[] {
-				new FieldInvariantMetadata(FatalLogFieldIndex.fldId.ToString(),(Int32)FP.UnknownId),
+				new FieldInvariantMetadata(FatalLogFieldIndex.fldId.ToString(),FP.UnknownId),
 				new FieldInvariantMetadata(FatalLogFieldIndex.fldDateTimeUtc.ToString(),FP.UnknownDate),
-				new FieldInvariantMetadata(FatalLogFieldIndex.fldSiteId.ToString(),(Int32)FP.UnknownId),
-				new FieldInvariantMetadata(FatalLogFieldIndex.fldErrorText.ToString(),(System.String)String.Empty,0),
-				new FieldInvariantMetadata(FatalLogFieldIndex.fldPersonId.ToString(),(Int32)FP.UnknownId),
-				new FieldInvariantMetadata(FatalLogFieldIndex.fldPersonName.ToString(),(System.String)String.Empty,50),
-				new FieldInvariantMetadata(FatalLogFieldIndex.fldUrl.ToString(),(System.String)String.Empty,0),
-				new FieldInvariantMetadata(FatalLogFieldIndex.fldAppType.ToString(),(Int32)FP.UnknownId),
-				new FieldInvariantMetadata(FatalLogFieldIndex.fldAppVersion.ToString(),(System.String)String.Empty,20),
-				new FieldInvariantMetadata(FatalLogFieldIndex.fldLogSuffix.ToString(),(System.String)String.Empty,3),
-				new FieldInvariantMetadata(FatalLogFieldIndex.fldLogDateString.ToString(),(System.String)String.Empty,23)			};
+				new FieldInvariantMetadata(FatalLogFieldIndex.fldSiteId.ToString(),FP.UnknownId),
+				new FieldInvariantMetadata(FatalLogFieldIndex.fldErrorText.ToString(),String.Empty,0),
+				new FieldInvariantMetadata(FatalLogFieldIndex.fldPersonId.ToString(),FP.UnknownId),
+				new FieldInvariantMetadata(FatalLogFieldIndex.fldPersonName.ToString(),String.Empty,50),
+				new FieldInvariantMetadata(FatalLogFieldIndex.fldUrl.ToString(),String.Empty,0),
+				new FieldInvariantMetadata(FatalLogFieldIndex.fldAppType.ToString(),FP.UnknownId),
+				new FieldInvariantMetadata(FatalLogFieldIndex.fldAppVersion.ToString(),String.Empty,20),
+				new FieldInvariantMetadata(FatalLogFieldIndex.fldLogSuffix.ToString(),String.Empty,3),
+				new FieldInvariantMetadata(FatalLogFieldIndex.fldLogDateString.ToString(),String.Empty,23)			};
 		}
 
 		/// <summary>

@@ -47,7 +47,7 @@ namespace FenlaNor.Central.Metadata
             // to false.
             return new FieldInvariantMetadata[]
             {
-                new FieldInvariantMetadata(UserFieldIndex.fldUserId.ToString(),  ((Int32) FP.UnknownId)),
+                new FieldInvariantMetadata(UserFieldIndex.fldUserId.ToString(),  FP.UnknownId),
                 new FieldInvariantMetadata(UserFieldIndex.fldUsername.ToString(),  "", 64),
                 new FieldInvariantMetadata(UserFieldIndex.fldName.ToString(),  "", 60),
                 new FieldInvariantMetadata(UserFieldIndex.fldEmail.ToString(),  "", 64),

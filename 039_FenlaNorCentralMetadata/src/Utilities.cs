@@ -13,9 +13,9 @@ namespace FenlaNor.Central.Metadata
         /// </summary>
         public static void ValidateRecordData(this RecordData data, RecordInvariantMetadata invariantMetadata)
         {
-            if ((object)data == null)
+            if (data == null)
                 throw new ArgumentNullException("data");
-            if ((object)data.InvariantMetadata != invariantMetadata)
+            if (data.InvariantMetadata != invariantMetadata)
                 throw new ArgumentException("Incompatible record type", "data");
         }
 

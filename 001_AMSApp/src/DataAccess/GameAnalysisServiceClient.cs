@@ -27,8 +27,8 @@ namespace AMSApp.DataAccess
     /// </summary>
     public static async Task<byte[]> GetPlaylistFromReportLayoutControlSourceValues(BearerAuthTokenManager.GetRoleMembershipTokenParameters authParams, HttpClient client, GetPlaylistFromReportLayoutControlSourceValuesParams value)
     {
-      StringContent httpContent = new StringContent(JsonConvert.SerializeObject((object)value), Encoding.UTF8, "application/json");
-      using (HttpResponseMessage response = await client.PostAsync(authParams.Data.SiteUrl + GameAnalysisServiceClient.ApiGameAnalysisGetPlaylistFromReportLayoutControlSourceValues, (HttpContent)httpContent))
+      StringContent httpContent = new StringContent(JsonConvert.SerializeObject(value), Encoding.UTF8, "application/json");
+      using (HttpResponseMessage response = await client.PostAsync(authParams.Data.SiteUrl + GameAnalysisServiceClient.ApiGameAnalysisGetPlaylistFromReportLayoutControlSourceValues, httpContent))
       {
         if (response.IsSuccessStatusCode)
           return JsonConvert.DeserializeObject<byte[]>(await response.Content.ReadAsStringAsync());
@@ -48,18 +48,18 @@ namespace AMSApp.DataAccess
       IList<string> availableLocalVideoFileNames,
       IList<MatchVideo> matchVideos)
     {
-      IList<VideoUrlRequestItem> requestItems = (IList<VideoUrlRequestItem>)FileHelper.GetVideoRequestItems(playlistRows);
-      StringContent httpContent = new StringContent(JsonConvert.SerializeObject((object)requestItems), Encoding.UTF8, "application/json");
-      using (HttpResponseMessage response = await client.PostAsync(authParams.Data.SiteUrl + GameAnalysisServiceClient.ApiGameAnalysisGetPlaylist, (HttpContent)httpContent))
+      IList<VideoUrlRequestItem> requestItems = FileHelper.GetVideoRequestItems(playlistRows);
+      StringContent httpContent = new StringContent(JsonConvert.SerializeObject(requestItems), Encoding.UTF8, "application/json");
+      using (HttpResponseMessage response = await client.PostAsync(authParams.Data.SiteUrl + GameAnalysisServiceClient.ApiGameAnalysisGetPlaylist, httpContent))
       {
         if (!response.IsSuccessStatusCode)
-          return (GameAnalysisServiceClient.GetPlaylistResponse)null;
+          return null;
         string s = await response.Content.ReadAsStringAsync();
         VideoUrlResponseItem result = JsonConvert.DeserializeObject<VideoUrlResponseItem>(s);
         // Angles are matched to rows by position: row y uses result.Angles[y]. A row beyond the
         // end of Angles gets empty path and offset maps but is still checked against local files
         // and match videos.
-        List<IPlaylistRow> list = playlistRows.Select<PlaylistRow, AppPlaylistRow>((Func<PlaylistRow, int, AppPlaylistRow>)((x, y) =>
+        List<IPlaylistRow> list = playlistRows.Select<PlaylistRow, AppPlaylistRow>((x, y) =>
         {
           Dictionary<string, IList<FileHelper.VideoStreamingPath>> streamingPaths = new Dictionary<string, IList<FileHelper.VideoStreamingPath>>();
           Dictionary<string, double> dictionary = new Dictionary<string, double>();
@@ -75,22 +75,22 @@ namespace AMSApp.DataAccess
               // An angle with null StreamingPaths gets no entry in the path map, but its offset is
               // still recorded.
               if (videoAngle.StreamingPaths != null)
-                streamingPaths[angleTextByIndex] = (IList<FileHelper.VideoStreamingPath>)((IEnumerable<StreamingPath>)videoAngle.StreamingPaths).Select<StreamingPath, FileHelper.VideoStreamingPath>((Func<StreamingPath, FileHelper.VideoStreamingPath>)(z => new FileHelper.VideoStreamingPath(z))).ToList<FileHelper.VideoStreamingPath>();
+                streamingPaths[angleTextByIndex] = videoAngle.StreamingPaths.Select<StreamingPath, FileHelper.VideoStreamingPath>(z => new FileHelper.VideoStreamingPath(z)).ToList<FileHelper.VideoStreamingPath>();
               dictionary[angleTextByIndex] = videoAngle.VideoOffsetSecs;
             }
           }
           // Match videos belong to a row only when both MatchId and VideoSeqNo equal the row's
           // values.
-          List<MatchVideo> rowVideos = matchVideos.Where<MatchVideo>((Func<MatchVideo, bool>)(z => z.MatchId == x.GetInt32(PlaylistColumnId.MatchId) && z.VideoSeqNo == x.GetInt32(PlaylistColumnId.VideoSeqNo))).ToList<MatchVideo>();
+          List<MatchVideo> rowVideos = matchVideos.Where<MatchVideo>(z => z.MatchId == x.GetInt32(PlaylistColumnId.MatchId) && z.VideoSeqNo == x.GetInt32(PlaylistColumnId.VideoSeqNo)).ToList<MatchVideo>();
           string filename = AppPlaylistRow.GetFilename(x.GetString(PlaylistColumnId.CanvasConfigs), x, rowVideos);
-          bool flag = PlaylistRowHelper.HasAnyVideo(availableLocalVideoFileNames, filename, streamingPaths, (IList<MatchVideo>)rowVideos);
+          bool flag = PlaylistRowHelper.HasAnyVideo(availableLocalVideoFileNames, filename, streamingPaths, rowVideos);
           return AppPlaylistRow.Create(x, flag);
-        })).ToList<IPlaylistRow>();
+        }).ToList<IPlaylistRow>();
         // StreamingInfo is computed from the raw response and the same request items that were
         // sent, so both stay in step with the rows.
         return new GameAnalysisServiceClient.GetPlaylistResponse()
         {
-          Rows = (IList<IPlaylistRow>)list,
+          Rows = list,
           StreamingInfo = AMSApp.ViewModels.PersonNotificationsViewModel.GetStreamingInfo(result, requestItems)
         };
       }
@@ -105,8 +105,8 @@ namespace AMSApp.DataAccess
       HttpClient client,
       IList<VideoUrlRequestItem> value)
     {
-      StringContent httpContent = new StringContent(JsonConvert.SerializeObject((object)value), Encoding.UTF8, "application/json");
-      using (HttpResponseMessage response = await client.PostAsync(authParams.Data.SiteUrl + GameAnalysisServiceClient.ApiGameAnalysisGetPlaylist, (HttpContent)httpContent))
+      StringContent httpContent = new StringContent(JsonConvert.SerializeObject(value), Encoding.UTF8, "application/json");
+      using (HttpResponseMessage response = await client.PostAsync(authParams.Data.SiteUrl + GameAnalysisServiceClient.ApiGameAnalysisGetPlaylist, httpContent))
       {
         if (response.IsSuccessStatusCode)
         {
@@ -114,13 +114,13 @@ namespace AMSApp.DataAccess
           return JsonConvert.DeserializeObject<VideoUrlResponseItem>(str);
         }
       }
-      return (VideoUrlResponseItem)null;
+      return null;
     }
 
     public static async Task<byte[]> GetPlaylistBySelection(BearerAuthTokenManager.GetRoleMembershipTokenParameters authParams, HttpClient client, TacticalVideoParams value)
     {
-      StringContent httpContent = new StringContent(JsonConvert.SerializeObject((object)value), Encoding.UTF8, "application/json");
-      using (HttpResponseMessage response = await client.PostAsync(authParams.Data.SiteUrl + GameAnalysisServiceClient.ApiGameAnalysisGetPlaylistBySelection, (HttpContent)httpContent))
+      StringContent httpContent = new StringContent(JsonConvert.SerializeObject(value), Encoding.UTF8, "application/json");
+      using (HttpResponseMessage response = await client.PostAsync(authParams.Data.SiteUrl + GameAnalysisServiceClient.ApiGameAnalysisGetPlaylistBySelection, httpContent))
       {
         if (response.IsSuccessStatusCode)
           return JsonConvert.DeserializeObject<byte[]>(await response.Content.ReadAsStringAsync());
@@ -147,12 +147,12 @@ namespace AMSApp.DataAccess
             scoreboardLines = JsonConvert.DeserializeObject<List<ScoreboardInnings>>(s);
           }
           else
-            scoreboardLines = (List<ScoreboardInnings>) null;
+            scoreboardLines = null;
         }
       }
       catch (Exception)
       {
-        scoreboardLines = (List<ScoreboardInnings>) null;
+        scoreboardLines = null;
       }
       return scoreboardLines;
     }
@@ -204,7 +204,7 @@ namespace AMSApp.DataAccess
     /// </summary>
     public class GetPlaylistResponse
     {
-      public IList<IPlaylistRow> Rows { get; set; } = (IList<IPlaylistRow>) new List<IPlaylistRow>();
+      public IList<IPlaylistRow> Rows { get; set; } = new List<IPlaylistRow>();
 
             public FileHelper.StreamingInfoSource StreamingInfo { get; set; } = new FileHelper.StreamingInfoSource();
         }

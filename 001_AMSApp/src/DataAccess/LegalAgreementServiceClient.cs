@@ -17,9 +17,9 @@ namespace AMSApp.DataAccess
       LegalAgreementServiceClient.ExecutePrivacyActionRequest request,
       HttpClient client)
     {
-      StringContent httpContent = new StringContent(JsonConvert.SerializeObject((object)request), Encoding.UTF8, "application/json");
+      StringContent httpContent = new StringContent(JsonConvert.SerializeObject(request), Encoding.UTF8, "application/json");
       string requestUri = authParams.Data.SiteUrl + "/api/LegalAgreement/ExecutePrivacyAction";
-      using (HttpResponseMessage response = await client.PostAsync(requestUri, (HttpContent)httpContent))
+      using (HttpResponseMessage response = await client.PostAsync(requestUri, httpContent))
       {
         string str = await response.Content.ReadAsStringAsync();
         if (response.IsSuccessStatusCode)

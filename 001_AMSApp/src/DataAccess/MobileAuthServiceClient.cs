@@ -50,11 +50,11 @@ namespace AMSApp.DataAccess
           string uriToken;
           // FormUrlEncodedContent is used only to produce an escaped query string such as
           // "appId=3"; it is never sent as a body.
-          using (FormUrlEncodedContent content = new FormUrlEncodedContent((IEnumerable<KeyValuePair<string, string>>) new KeyValuePair<string, string>[1]
+          using (FormUrlEncodedContent content = new FormUrlEncodedContent(new KeyValuePair<string, string>[1]
           {
-            new KeyValuePair<string, string>("appId", offlineApplicationType.ToString((IFormatProvider) CultureInfo.InvariantCulture))
+            new KeyValuePair<string, string>("appId", offlineApplicationType.ToString(CultureInfo.InvariantCulture))
           }))
-            uriToken = (await ((HttpContent) content).ReadAsStringAsync());
+            uriToken = (await content.ReadAsStringAsync());
           uri.Query = uriToken.ToString();
           using (HttpResponseMessage response = await client.GetAsync(uri.ToString()))
           {
@@ -79,14 +79,14 @@ namespace AMSApp.DataAccess
       OfflineApplicationType platform)
     {
       UriBuilder uriBuilder = new UriBuilder(_fenlaNorWebsiteUrl + "/api/MobileAuthenticationService/GetSitesByUsername");
-      FormUrlEncodedContent formUrlEncodedContent = new FormUrlEncodedContent((IEnumerable<KeyValuePair<string, string>>) new KeyValuePair<string, string>[3]
+      FormUrlEncodedContent formUrlEncodedContent = new FormUrlEncodedContent(new KeyValuePair<string, string>[3]
       {
         new KeyValuePair<string, string>("username", username),
         new KeyValuePair<string, string>("appVersion", appVersion),
-        new KeyValuePair<string, string>("platform", ((int) platform).ToString((IFormatProvider) CultureInfo.InvariantCulture))
+        new KeyValuePair<string, string>("platform", ((int) platform).ToString(CultureInfo.InvariantCulture))
       });
       // Blocking on .Result here is immediate, since the content is already in memory.
-      string result = ((HttpContent) formUrlEncodedContent).ReadAsStringAsync().Result;
+      string result = formUrlEncodedContent.ReadAsStringAsync().Result;
       uriBuilder.Query = result;
       return uriBuilder.Uri;
     }
@@ -106,11 +106,11 @@ namespace AMSApp.DataAccess
       {
       using (HttpClient client = ServiceHelper.GetClient())
       {
-        StringContent content = new StringContent(JsonConvert.SerializeObject((object)new MobileAuthServiceClient.AuditParams()
+        StringContent content = new StringContent(JsonConvert.SerializeObject(new MobileAuthServiceClient.AuditParams()
         {
           Text = text
         }), Encoding.UTF8, "application/json");
-        Task<HttpResponseMessage> task = client.PostAsync(_fenlaNorWebsiteUrl + "/api/MobileAuthenticationService/Audit", (HttpContent) content);
+        Task<HttpResponseMessage> task = client.PostAsync(_fenlaNorWebsiteUrl + "/api/MobileAuthenticationService/Audit", content);
         HttpResponseMessage responseMessage;
         if (block)
         {
@@ -121,7 +121,7 @@ namespace AMSApp.DataAccess
           responseMessage = await task;
         }
         responseMessage.Dispose();
-        responseMessage = (HttpResponseMessage) null;
+        responseMessage = null;
       }
       }
       catch (Exception)
@@ -152,12 +152,12 @@ namespace AMSApp.DataAccess
     private static Uri GetAppInfoUri(int platform, string appVersionString)
     {
       UriBuilder uriBuilder = new UriBuilder(_fenlaNorWebsiteUrl + "/api/MobileAuthenticationService/GetAppInfo");
-      FormUrlEncodedContent formUrlEncodedContent = new FormUrlEncodedContent((IEnumerable<KeyValuePair<string, string>>) new KeyValuePair<string, string>[2]
+      FormUrlEncodedContent formUrlEncodedContent = new FormUrlEncodedContent(new KeyValuePair<string, string>[2]
       {
-        new KeyValuePair<string, string>("platform", platform.ToString((IFormatProvider) CultureInfo.InvariantCulture)),
+        new KeyValuePair<string, string>("platform", platform.ToString(CultureInfo.InvariantCulture)),
         new KeyValuePair<string, string>("appVersionString", appVersionString)
       });
-      string result = ((HttpContent) formUrlEncodedContent).ReadAsStringAsync().Result;
+      string result = formUrlEncodedContent.ReadAsStringAsync().Result;
       uriBuilder.Query = result;
       return uriBuilder.Uri;
     }
@@ -188,12 +188,12 @@ namespace AMSApp.DataAccess
     {
       using (HttpClient client = ServiceHelper.GetClient())
       {
-        StringContent content = new StringContent(JsonConvert.SerializeObject((object) new MobileAuthServiceClient.ResetParams()
+        StringContent content = new StringContent(JsonConvert.SerializeObject(new MobileAuthServiceClient.ResetParams()
         {
           EmailAddress = emailAddress,
           Username = username
         }), Encoding.UTF8, "application/json");
-        using (HttpResponseMessage response = await client.PostAsync(siteUrl + "/api/MobileAuthenticationService/Reset", (HttpContent) content))
+        using (HttpResponseMessage response = await client.PostAsync(siteUrl + "/api/MobileAuthenticationService/Reset", content))
           response.EnsureSuccessStatusCode();
       }
     }

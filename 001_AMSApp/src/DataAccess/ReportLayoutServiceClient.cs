@@ -144,7 +144,7 @@ namespace AMSApp.DataAccess
 									// by zero.
 									if (e.ProcessedSize > 0 && e.TotalSize > 0)
 									{
-										var progressValue = ((double)e.ProcessedSize / (double)e.TotalSize);
+										var progressValue = (e.ProcessedSize / (double)e.TotalSize);
 										// Reports only when progress has grown by more than one
 										// percentage point, or at completion. For example, with a
 										// current 0.30, a value of 0.305 is skipped and 0.311 is
@@ -294,7 +294,7 @@ namespace AMSApp.DataAccess
 								// final 1.0.
 								if (e.ProcessedSize > 0 && e.TotalSize > 0)
 								{
-									var progressValue = ((double)e.ProcessedSize / (double)e.TotalSize);
+									var progressValue = (e.ProcessedSize / (double)e.TotalSize);
 									if (progressValue > progress.Progress + 0.01 || progressValue == 1)
 									{
 										progress.Progress = progressValue;
@@ -516,7 +516,7 @@ namespace AMSApp.DataAccess
 							}
 
 							receivedBytes += bytesRead;
-							progress.Progress = (double)receivedBytes / (double)totalBytes;
+							progress.Progress = receivedBytes / (double)totalBytes;
 							result.Write(buffer, offset: 0, bytesRead);
 							result.Flush();
 						}

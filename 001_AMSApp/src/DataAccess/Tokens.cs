@@ -29,7 +29,7 @@ namespace AMSApp.DataAccess
         // that request needs it.
         GetOpenIDTokenResponse tokenResponse = await BearerAuthTokenManager.GetTokenResponse(data.Data);
         string accessToken = tokenResponse?.access_token;
-        AuthenticationServiceClient.GetRolemembershipTokenResponse rolemembershipToken = (AuthenticationServiceClient.GetRolemembershipTokenResponse) null;
+        AuthenticationServiceClient.GetRolemembershipTokenResponse rolemembershipToken = null;
         if (!string.IsNullOrEmpty(accessToken))
           rolemembershipToken = await RoleMembershipTokenManager.GetToken(data.Data.SiteUrl, data.RoleMembershipId, accessToken);
         return new Tokens()

@@ -45,7 +45,7 @@ namespace AMSApp.Helpers
                 case "tblTest": 
                     // The cast assumes the supplied strings also implement IMenuAMSStrings;
                     // otherwise this throws InvalidCastException.
-                    entityName = ((IMenuAMSStrings)amsStrings).Assessment;
+                    entityName = amsStrings.Assessment;
                     break;
                 case "tblSCPersonSession":
                     entityName = amsStrings.CalendarItem;

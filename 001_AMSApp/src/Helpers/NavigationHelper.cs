@@ -38,14 +38,14 @@ namespace AMSApp.Helpers
                     return _navigation;
                 }
 
-                var page = _flyoutPage?.Detail ?? (Page)_flyoutPage;
+                var page = _flyoutPage?.Detail ?? _flyoutPage;
                 return page == null ? null : FPNavigationFactory.Get(page.Navigation);
             }
         }
 
-        public IList<object> NavigationStack => Navigation.NavigationStack.Select(x => (object)x.BindingContext).ToList();
+        public IList<object> NavigationStack => Navigation.NavigationStack.Select(x => x.BindingContext).ToList();
 
-        public IList<object> ModalStack => Navigation.ModalStack.Select(x => (object)x.BindingContext).ToList();
+        public IList<object> ModalStack => Navigation.ModalStack.Select(x => x.BindingContext).ToList();
 
         /// <summary>
         /// Does nothing when no page on the stack shows before.

@@ -203,7 +203,7 @@ namespace AMSApp.Helpers
             // ToReportLinkParams call then runs on that null.
             if (panel.LinkParams != default)
             {
-                BindLinkParams((panel.LinkParams as ReportLinkParamsExternal).ToReportLinkParams(), rendererParams, view);
+                BindLinkParams(panel.LinkParams.ToReportLinkParams(), rendererParams, view);
             }
 
             RenderReport(panel, view, rendererParams, fileStorage, images);
@@ -217,7 +217,7 @@ namespace AMSApp.Helpers
         public static View RenderChart(Control control, ReportRendererParams rendererParams)
         {
             var chart = (FenlaNor.AMS.ReportEngine.Rendering.Chart)control;
-            var reportChart = (chart.Definition as ReportChartExternal).ToReportChart();
+            var reportChart = chart.Definition.ToReportChart();
             var chartSeries = reportChart.Series.FirstOrDefault();
 
             ChartBaseView chartView;
@@ -339,7 +339,7 @@ namespace AMSApp.Helpers
 
             if (image.LinkParams != default)
             {
-                BindLinkParams((image.LinkParams as ReportLinkParamsExternal).ToReportLinkParams(), rendererParams, fpImage);
+                BindLinkParams(image.LinkParams.ToReportLinkParams(), rendererParams, fpImage);
             }
 
             var border = new Border { Content = fpImage };
@@ -503,7 +503,7 @@ namespace AMSApp.Helpers
         {
             var grid = (FenlaNor.AMS.ReportEngine.Rendering.DataGrid)control;
 
-            var definition = (grid.Definition as ReportGridExternal).ToReportGrid();
+            var definition = grid.Definition.ToReportGrid();
 
             DataGridView columnView = new DataGridView();
             // This binding context is overwritten two lines below by the definition.
@@ -1035,7 +1035,7 @@ namespace AMSApp.Helpers
                 SetTooltipText(label, fpButton);
                 fpButton.HorizontalTextAlignment = GetTextAlignment(label.HorizontalTextAlignment);
 
-                BindLinkParams((label.LinkParams as ReportLinkParamsExternal).ToReportLinkParams(), rendererParams, fpButton);
+                BindLinkParams(label.LinkParams.ToReportLinkParams(), rendererParams, fpButton);
 
                 result = new Border { Content = fpButton };
                 result.BindingContext = control;
@@ -1096,7 +1096,7 @@ namespace AMSApp.Helpers
             var svg = (FenlaNor.AMS.ReportEngine.Rendering.SVG)control;
             SVGRenderer view = new SVGRenderer();
             view.BindingContext = control;
-            var svgSettings = (svg.Definition as SvgSettingsExternal).ToSvgSettings();
+            var svgSettings = svg.Definition.ToSvgSettings();
             view.Size = new Xamarin.Forms.Size(svgSettings.Width, svgSettings.Height);
             view.Definition = svgSettings.Elements;
 
@@ -1134,7 +1134,7 @@ namespace AMSApp.Helpers
             // Only the Radial type creates a view. Arc and Ring still go through the value
             // parsing but return null, and RenderReport then skips them.
             View? view = null;
-            ReportGaugeExternal gaugeExternalObj = (control as FenlaNor.AMS.ReportEngine.Rendering.Gauge).Definition as ReportGaugeExternal;
+            ReportGaugeExternal gaugeExternalObj = (control as FenlaNor.AMS.ReportEngine.Rendering.Gauge).Definition;
             ReportGauge gaugeDefinition = gaugeExternalObj.ToReportGauge();
 
             switch (gaugeDefinition.Type)

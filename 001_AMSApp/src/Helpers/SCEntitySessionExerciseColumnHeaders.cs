@@ -154,7 +154,7 @@ namespace AMSApp.Helpers
         /// <summary>
         /// Exercise header text like 'Exercise'
         /// </summary>
-        public string ExerciseText => ((IMenuAMSStrings)_amsStrings).Exercise;
+        public string ExerciseText => _amsStrings.Exercise;
 
         /// <summary>
         /// Super set header like '#'
@@ -164,7 +164,7 @@ namespace AMSApp.Helpers
         /// <summary>
         /// Link to Exercise header text. This will depend on localization
         /// </summary>
-        public string ExerciseLinkText => ((IMenuAMSStrings)_amsStrings).Exercise + " " + _amsStrings.Link;
+        public string ExerciseLinkText => _amsStrings.Exercise + " " + _amsStrings.Link;
 
 
     }

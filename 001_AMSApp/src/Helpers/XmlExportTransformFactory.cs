@@ -32,8 +32,8 @@ namespace AMSApp.Helpers
             var transforms = new System.Collections.Generic.List<IXmlExportTransform>();
             foreach (var passwordHash in passwordHashes)
             {
-                transforms.Add((IXmlExportTransform)XmlExportTransformAesDeflate.CreateFromPasswordHash(passwordHash));
-                transforms.Add((IXmlExportTransform)XmlExportTransformAes.CreateFromPasswordHash(passwordHash));
+                transforms.Add(XmlExportTransformAesDeflate.CreateFromPasswordHash(passwordHash));
+                transforms.Add(XmlExportTransformAes.CreateFromPasswordHash(passwordHash));
             }
             return transforms.ToArray();
         }

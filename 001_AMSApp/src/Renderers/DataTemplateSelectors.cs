@@ -71,18 +71,18 @@ namespace AMSApp.Renderers
         {
             // Starts as the image layout, so a container whose BindingContext is not a
             // SelectItemViewModel gets ImageCellTemplate.
-            DataTemplate selectedTemplate = (DataTemplate)ImageCellTemplate;
+            DataTemplate selectedTemplate = ImageCellTemplate;
 
             if (container.BindingContext is SelectItemViewModel vm)
             {
                 // Portraits take precedence over images; the text layout is used only when the
                 // view model has neither.
                 if (vm.HasPortraits)
-                    selectedTemplate = (DataTemplate)PortraitCellTemplate;
+                    selectedTemplate = PortraitCellTemplate;
                 else if (vm.HasImages)
-                    selectedTemplate = (DataTemplate)ImageCellTemplate;
+                    selectedTemplate = ImageCellTemplate;
                 else
-                    selectedTemplate = (DataTemplate)TextCellTemplate;
+                    selectedTemplate = TextCellTemplate;
             }
 
             return selectedTemplate;
@@ -111,15 +111,15 @@ namespace AMSApp.Renderers
                         // Only these three item classes get the person layout; any other checkbox
                         // item falls back to CheckBoxTemplate.
                         if (item is PersonCheckableItem || item is OfficialCheckableItem || item is PlayerCheckableItem)
-                            return (DataTemplate)PersonCheckBoxTemplate;
+                            return PersonCheckBoxTemplate;
 
-                        return (DataTemplate)CheckBoxTemplate;
+                        return CheckBoxTemplate;
 
                     case CheckableItemType.SelectAll:
-                        return (DataTemplate)SelectAllTemplate;
+                        return SelectAllTemplate;
 
                     case CheckableItemType.SelectionRadioButton:
-                        return (DataTemplate)RadioButtonTemplate;
+                        return RadioButtonTemplate;
                 }
             }
 

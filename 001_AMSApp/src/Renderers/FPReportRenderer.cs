@@ -418,7 +418,7 @@ namespace AMSApp.Renderers
                                 {
                                     //We are scaling the fonts so they are displayed correctly
                                     txt.FontSize = label.Font.Size * (96.0 / 72.0) * heightScale;
-                                    var labelPadding = (label as Control).Padding;
+                                    var labelPadding = label.Padding;
                                     if (!labelPadding.IsDefault)
                                     {
                                         var padding = new Xamarin.Forms.Thickness((labelPadding.Left) * widthScale, (labelPadding.Top) * heightScale, (labelPadding.Right) * widthScale, (labelPadding.Bottom) * heightScale);
@@ -574,7 +574,7 @@ namespace AMSApp.Renderers
                 {
                     if (v != null)
                     {
-                        var visible = v as View;
+                        var visible = v;
                         if (visible.IsVisible)
                         {
                             var thisView = v as Layout;
@@ -735,7 +735,7 @@ namespace AMSApp.Renderers
                         // ARGB uint.
                         if (Params.BackgroundColor == 0)
                         {
-                            if (backgroundColor != (int)FPColor.Transparent)
+                            if (backgroundColor != FPColor.Transparent)
                                 SetBackgroundColor(mainLayout, Color.FromUint((uint)backgroundColor));
                         }
                         else

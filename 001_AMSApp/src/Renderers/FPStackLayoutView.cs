@@ -303,7 +303,7 @@ namespace AMSApp.Renderers
                 {
                     if (x is View)
                     {
-                        var temp = x as View;
+                        var temp = x;
                         _accessibilityProperties.SetFontAutoScalingEnabled(temp, picker.FontAutoScalingEnabled);
                     }
                 });
@@ -327,7 +327,7 @@ namespace AMSApp.Renderers
                     var buttonHeight = picker.Height / picker._buttonItems.Count();
                     foreach (var item in picker._buttonItems)
                     {
-                        ((Button)item.Button).HeightRequest = buttonHeight-picker.BorderWidth;
+                        item.Button.HeightRequest = buttonHeight-picker.BorderWidth;
                     }
                 }
             }
@@ -339,7 +339,7 @@ namespace AMSApp.Renderers
                     var buttonWidth = picker.Width / picker._buttonItems.Count();
                     foreach (var item in picker._buttonItems)
                     {
-                        ((Button)item.Button).WidthRequest = buttonWidth-picker.BorderWidth;
+                        item.Button.WidthRequest = buttonWidth-picker.BorderWidth;
                     }
                 }
             }

@@ -22,9 +22,9 @@ namespace AMSApp.Renderers
 				Uri uri;
 				// Absolute URIs other than file: go through FromUri. Relative paths and file URIs
 				// fall back to FromFile with the raw string.
-				return Uri.TryCreate((string)value, UriKind.Absolute, out uri) && uri.Scheme != "file"
+				return Uri.TryCreate(value, UriKind.Absolute, out uri) && uri.Scheme != "file"
 					? ImageSource.FromUri(uri)
-					: ImageSource.FromFile((string)value);
+					: ImageSource.FromFile(value);
 			}
 
 			throw new InvalidOperationException(string.Format("Cannot convert \"{0}\" into {1}", value, typeof(ImageSource)));

@@ -19,7 +19,7 @@ namespace AMSApp.Renderers
         /// null.
         /// </summary>
         public static readonly BindableProperty LayoutFieldProperty =
-                BindableProperty.Create("LayoutField", typeof(LayoutField), typeof(LayoutRenderer), (LayoutField)null);
+                BindableProperty.Create("LayoutField", typeof(LayoutField), typeof(LayoutRenderer), null);
 
         public static void SetLayoutField(this Cell cell, LayoutField layoutField)
         {

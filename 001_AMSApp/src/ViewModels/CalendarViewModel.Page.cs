@@ -919,7 +919,7 @@ namespace AMSApp.ViewModels
         public static IEnumerable<IntCheckableItem> GetPersonCheckableItems(IDataAccess dal, int siteId, int userId, IList<int> selectedPersonIds)
         {
             var resolver = new StoredFileImageUrlResolver(siteId);
-            return PersonOrm.FindAll(((ISupportIOrm)dal).Orm)
+            return PersonOrm.FindAll(dal.Orm)
                 .OrderBy(x => x.PersonId == userId ? 0 : 1)
                 .ThenBy(x => PersonHelper.GetName(x))
                 .Select(x => (IntCheckableItem)new PersonCheckableItem
@@ -938,7 +938,7 @@ namespace AMSApp.ViewModels
         public static IEnumerable<IntCheckableItem> GetGroupCalendarItems(IDataAccess dal, int siteId)
         {
             var resolver = new StoredFileImageUrlResolver(siteId);
-            return SCGroupCalendarOrm.FindAll(((ISupportIOrm)dal).Orm)
+            return SCGroupCalendarOrm.FindAll(dal.Orm)
                 .OrderBy(x => x.Name)
                 .Select(x => (IntCheckableItem)new SCGroupCalendarCheckableItem
                 {
@@ -958,8 +958,8 @@ namespace AMSApp.ViewModels
         public static List<IGrouping<string, IListItem>> GetCalendarCheckableItems(int siteId, IAMSStrings amsStrings, GroupedCalendarItem groupedCalendarItem, IDataAccess dal)
         {
             var resolver = new StoredFileImageUrlResolver(siteId);
-            var people = PersonOrm.FindAll(((ISupportIOrm)dal).Orm).ToDictionary(x => x.PersonId);
-            var groupCalendars = SCGroupCalendarOrm.FindAll(((ISupportIOrm)dal).Orm).ToDictionary(x => x.SCGroupCalendarId);
+            var people = PersonOrm.FindAll(dal.Orm).ToDictionary(x => x.PersonId);
+            var groupCalendars = SCGroupCalendarOrm.FindAll(dal.Orm).ToDictionary(x => x.SCGroupCalendarId);
             var sessions = groupedCalendarItem.Items.OfType<SCPersonSessionCalendarItem>().Select(x => x.PersonSession).ToList();
 
             var result = new List<IGrouping<string, IListItem>>();

@@ -72,7 +72,7 @@ namespace AMSApp.ViewModels
         public string PeopleText => AMSStrings.People;
         public string MeText => AMSStrings.Me;
         public string SelectMeText => AMSStrings.SelectMe;
-        public string NewText => ((IMenuAMSStrings)AMSStrings).New;
+        public string NewText => AMSStrings.New;
         public string SyncText => AMSStrings.Sync;
         public string SyncHelpText => AMSStrings.SyncHelpText;
 

@@ -9,7 +9,7 @@ namespace AMSApp.ViewModels
     /// </summary>
     public class DarkModeOptions
     {
-        public bool IsDarkModeSupported = ((IPlatformApp)Resolver.Resolve<IPlatformApp>()).Debug && false;
+        public bool IsDarkModeSupported = Resolver.Resolve<IPlatformApp>().Debug && false;
         public bool IsDarkModeConvertTestingEnabled = false;
     }
 }

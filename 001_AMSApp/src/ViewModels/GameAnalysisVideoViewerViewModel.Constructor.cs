@@ -171,7 +171,7 @@ namespace AMSApp.ViewModels
                     _localVideoFileNames = parameters.LocalVideoFilenames;
                     // The 10-second time step is turned off for cricket products.
                     VideoPlayerViewModel.Supports10sTime = !MenuHelper.IsCricket(_productParams,_app);
-                    VideoPlayerViewModel.AllQualityLevels = VideoQualityLevelOrm.FindAll(dataAccess.Orm, (IEnumerable<VideoQualityLevelFieldIndex>)null, null, null, -1);
+                    VideoPlayerViewModel.AllQualityLevels = VideoQualityLevelOrm.FindAll(dataAccess.Orm, null, null, null, -1);
                     // A non-zero placeholder duration, set before any clip is loaded.
                     VideoPlayerViewModel.Duration = 1;
                     VideoPlayerViewModel.VideoQualityHelper = VideoQualityHelper.Create(VideoPlayerViewModel.AllQualityLevels);
@@ -248,7 +248,7 @@ namespace AMSApp.ViewModels
                         // Collects, per layout, the code types used for ratings, roles and
                         // triggers, skipping layouts that leave a slot at None. Duplicate ids
                         // across layouts only repeat entries in the query list.
-                        var layouts = ConversationLayoutOrm.FindAll(dataAccess.Orm, (IEnumerable<ConversationLayoutFieldIndex>)null, null, null, -1);
+                        var layouts = ConversationLayoutOrm.FindAll(dataAccess.Orm, null, null, null, -1);
                         var ratingCodeTypeIds = layouts.Select(x => x.RatingCodeTypeId).Where(x => x != (int)FPCodeTypeId.Unknown).ToList();
                         var rating2CodeTypeIds = layouts.Select(x => x.RatingCodeTypeId2).Where(x => x != (int)FPCodeTypeId.Unknown).ToList();
                         var roleCodeTypeIds = layouts.Select(x => x.ThreadRoleCodeTypeId).Where(x => x != (int)FPCodeTypeId.Unknown).ToList();
@@ -337,7 +337,7 @@ namespace AMSApp.ViewModels
                     // key.
                     if (IsConversationView)
                     {
-                        _personDictionary = PersonOrm.FindAll(dataAccess.Orm, (IEnumerable<PersonFieldIndex>)null, null, null, -1).ToDictionary(x => x.PersonId);
+                        _personDictionary = PersonOrm.FindAll(dataAccess.Orm, null, null, null, -1).ToDictionary(x => x.PersonId);
                     }
                     else
                     {

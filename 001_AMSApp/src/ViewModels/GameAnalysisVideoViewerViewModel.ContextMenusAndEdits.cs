@@ -90,7 +90,7 @@ namespace AMSApp.ViewModels
 				{
 					// The comment's thread is found by its parent thread id among the playlist
 					// rows; if none matches, the thread is null.
-					var thread = Playlist.PlaylistRows.Select(x => x as ConversationThreadPlaylistRow).Where(x => x != null && x.Thread.Id == row.Comment.ParentThreadId).FirstOrDefault() as ConversationThreadPlaylistRow;
+					var thread = Playlist.PlaylistRows.Select(x => x as ConversationThreadPlaylistRow).Where(x => x != null && x.Thread.Id == row.Comment.ParentThreadId).FirstOrDefault();
 					await EditComment(row, thread);
 				}
 			});
@@ -136,7 +136,7 @@ namespace AMSApp.ViewModels
 		  {
 
 			  var commentitem = (CommentItem)s;
-			  var thread = Playlist.PlaylistRows.Select(x => x as ConversationThreadPlaylistRow).Where(x => x != null && x.Thread.Id == commentitem.Comment.ParentThreadId).FirstOrDefault() as ConversationThreadPlaylistRow;
+			  var thread = Playlist.PlaylistRows.Select(x => x as ConversationThreadPlaylistRow).Where(x => x != null && x.Thread.Id == commentitem.Comment.ParentThreadId).FirstOrDefault();
 
 			  await EditComment(commentitem, thread);
 		  });

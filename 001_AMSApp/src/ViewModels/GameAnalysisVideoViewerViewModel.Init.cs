@@ -63,7 +63,7 @@ namespace AMSApp.ViewModels
 
             // Conversations are filtered here by entity type, not by sub type. The fetch in the
             // next block checks its ids against this set.
-            HashSet<int> foundConversationEntityIds = new HashSet<int>((from x in ((IDataAccess)dal).GetConversations(new[] { ConversationFieldIndex.fldEntityId }, null, entityIds).Where(x => x.EntityType == (int)_parameters.ConversationEntityType) select x.EntityId).ToList());
+            HashSet<int> foundConversationEntityIds = new HashSet<int>((from x in dal.GetConversations(new[] { ConversationFieldIndex.fldEntityId }, null, entityIds).Where(x => x.EntityType == (int)_parameters.ConversationEntityType) select x.EntityId).ToList());
             await Task.Run(async () =>
             {
                 // The handler is detached before the on-demand fetch, so a sync that finishes
@@ -86,7 +86,7 @@ namespace AMSApp.ViewModels
             // The comma-separated setting is parsed with the invariant culture, and empty entries
             // are skipped. A non-numeric entry makes int.Parse throw and stops the whole load.
             subTypes = this._store.VisibleConversationSubEntityIds.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries).Select(x => int.Parse(x, CultureInfo.InvariantCulture)).ToList();
-            this._conversations = ((IDataAccess)dal).GetConversations(null, subTypes, entityIds).Where(x => x.EntityType == (int)_parameters.ConversationEntityType).ToList();
+            this._conversations = dal.GetConversations(null, subTypes, entityIds).Where(x => x.EntityType == (int)_parameters.ConversationEntityType).ToList();
 
             if (conversationIdsToIncludeInDropDownList != null)
             {
@@ -94,7 +94,7 @@ namespace AMSApp.ViewModels
                 this._conversations = this._conversations.Where(x => conversationIdsToIncludeInDropDownList.Contains(x.Id)).ToList();
             }
 
-            conversationLayoutsForEntityType = ((IDataAccess)dal).GetConversationLayouts(this._store);
+            conversationLayoutsForEntityType = dal.GetConversationLayouts(this._store);
             conversationLayoutsWithConversations = conversationLayoutsForEntityType;
             if (conversationLayoutIdsToIncludeInDropDownList != null)
             {
@@ -135,7 +135,7 @@ namespace AMSApp.ViewModels
             }
             else
             {
-                this.ConversationsViewModel.SelectedItem = this.ConversationsViewModel.DropdownListItems.FirstOrDefault(x => ((IGenericListItem<int>)x).Value == selectedDropDownValue);
+                this.ConversationsViewModel.SelectedItem = this.ConversationsViewModel.DropdownListItems.FirstOrDefault(x => x.Value == selectedDropDownValue);
             }
             // These properties depend on the selected item, so bindings are refreshed after the
             // selection changes.
@@ -153,9 +153,9 @@ namespace AMSApp.ViewModels
                 // Entity id 28 is excluded. A sync is queued only when some person folders are
                 // missing locally.
                 List<int> entityIds2 = this._conversations.Select(x => x.EntityId).Distinct().Where(x => x != FP.UnknownId).ToList();
-                if (((IDataAccess)dal).GetPersonFolders(entityIds2).Length != entityIds2.Count)
+                if (dal.GetPersonFolders(entityIds2).Length != entityIds2.Count)
                 {
-                    await SyncQueue.EnqueueMessage(GetPersonFolderSyncParams(dal, entityIds2, PersonFolderOrm.FindAll(((ISupportIOrm)dal).Orm, null, null, null, -1)), true, DALContainer);
+                    await SyncQueue.EnqueueMessage(GetPersonFolderSyncParams(dal, entityIds2, PersonFolderOrm.FindAll(dal.Orm, null, null, null, -1)), true, DALContainer);
                 }
             }
             threads = MatchViewCentreHelper.FindAllByConversationIds(dal, gaDataAccess, DALContainer.UserContext.ToRoleMember(), this._store, null, conversationIds).ToList();
@@ -185,16 +185,16 @@ namespace AMSApp.ViewModels
             {
                 conversationsToUse = conversations2;
             }
-            clubDictionary = ClubOrm.FindAll(((ISupportIOrm)gaDataAccess).Orm, null, null, null, -1).ToDictionary(x => x.ClubId);
+            clubDictionary = ClubOrm.FindAll(gaDataAccess.Orm, null, null, null, -1).ToDictionary(x => x.ClubId);
             List<int> selectedConversationIds = conversations2.Select(x => x.Id).ToList();
             // Comments, roles, files and playlist rows are limited to threads in the selected
             // layout's conversations. The schedule still receives all threads.
             selectedThreads = threads.Where(x => selectedConversationIds.Contains(x.ConversationId)).ToList();
             threadIds = selectedThreads.Select(x => x.Id).ToList();
-            IList<ConversationThreadComment> threadComments = ((IDataAccess)dal).GetConversationThreadComments(threadIds);
-            roleDictionary = ((IDataAccess)dal).GetConversationThreadRoles(threadIds).GroupBy(x => x.ThreadId).ToDictionary(x => x.Key, x => x.ToList());
+            IList<ConversationThreadComment> threadComments = dal.GetConversationThreadComments(threadIds);
+            roleDictionary = dal.GetConversationThreadRoles(threadIds).GroupBy(x => x.ThreadId).ToDictionary(x => x.Key, x => x.ToList());
             // ToDictionary throws if the store returns the same StoredFileId twice.
-            attachedFileDictionary = ((IDataAccess)dal).GetStoredFiles(selectedThreads.Select(x => x.AttachedFileId).Distinct().ToList()).ToDictionary(x => x.StoredFileId);
+            attachedFileDictionary = dal.GetStoredFiles(selectedThreads.Select(x => x.AttachedFileId).Distinct().ToList()).ToDictionary(x => x.StoredFileId);
             threadDictionary = selectedThreads.GroupBy(x => x.ConversationId).ToDictionary(x => x.Key, x => x.ToList());
             commentDictionary = threadComments.GroupBy(x => x.ParentThreadId).ToDictionary(x => x.Key, x => x.ToList());
             conversationEntityRestriction = MatchViewCentreHelper.GetConversationEntityRestriction(dal, gaDataAccess, this._userContext.ToRoleMember(), this._store, conversations2, FP.UnknownDate);

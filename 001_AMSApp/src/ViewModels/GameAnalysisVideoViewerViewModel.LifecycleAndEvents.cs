@@ -315,7 +315,7 @@ namespace AMSApp.ViewModels
         {
             IList<IPlaylistRow> currentRows = _isPlayingFromPlaylist
                 ? Playlist.PlaylistRows.OfType<IPlaylistRow>().ToList()
-                : (IList<IPlaylistRow>)VideoPlayerRows;
+                : VideoPlayerRows;
 
             IPlaylistRow previousRow = null;
             int currentIndex = CurrentIndex(currentRows, row);

@@ -54,10 +54,10 @@ namespace AMSApp.ViewModels
                                                                       {
                                                                           var sender = (CommentItem)s;
                                                                           var thread = new ConversationThread();
-                                                                          if (ConversationThreadOrm.Find(thread, ((ISupportIOrm)dal).Orm, sender.Comment.ParentThreadId))
+                                                                          if (ConversationThreadOrm.Find(thread, dal.Orm, sender.Comment.ParentThreadId))
                                                                           {
                                                                               var conversation = new Conversation();
-                                                                              if (ConversationOrm.Find(conversation, ((ISupportIOrm)dal).Orm, thread.ConversationId, false))
+                                                                              if (ConversationOrm.Find(conversation, dal.Orm, thread.ConversationId, false))
                                                                               {
                                                                                   // Access starts as false. If the conversation's
                                                                                   // layout allows comments without match access, that
@@ -66,7 +66,7 @@ namespace AMSApp.ViewModels
                                                                                   // layout falls through to the match check.
                                                                                   var hasMatchAccess = false;
                                                                                   var conversationLayout = new ConversationLayout();
-                                                                                  if (ConversationLayoutOrm.Find(conversationLayout, ((ISupportIOrm)dal).Orm, conversation.SubEntityId, false))
+                                                                                  if (ConversationLayoutOrm.Find(conversationLayout, dal.Orm, conversation.SubEntityId, false))
                                                                                   {
                                                                                       hasMatchAccess = conversationLayout.AllowCommentsWithoutMatchAccess;
                                                                                   }
@@ -93,8 +93,8 @@ namespace AMSApp.ViewModels
                                                                                           // is written through the same dal. It is linked to
                                                                                           // its thread by the ParentThreadId of the input row
                                                                                           // that sent the command.
-                                                                                          var comment = ConversationsViewModel.GetComment(_userContext, ((INextNumber)dal).GetNextNumber(AutoNumberType.ConversationThreadComment, 1), sender.Comment.ParentThreadId, text);
-                                                                                          ConversationThreadCommentOrm.AddNew(comment, ((ISupportIOrm)dal).Orm);
+                                                                                          var comment = ConversationsViewModel.GetComment(_userContext, dal.GetNextNumber(AutoNumberType.ConversationThreadComment, 1), sender.Comment.ParentThreadId, text);
+                                                                                          ConversationThreadCommentOrm.AddNew(comment, dal.Orm);
                                                                                           // The new record is queued for upload in the same
                                                                                           // dal scope that created it, so the sync started
                                                                                           // further down picks it up.
@@ -197,7 +197,7 @@ namespace AMSApp.ViewModels
                 // them. The selected row is passed so it can be treated differently from the rest.
                 if (disableAddEditUI)
                 {
-                    DisableAll((IListItem)selectedRow);
+                    DisableAll(selectedRow);
                 }
 
                 var matchVideos = GetMatchVideos(selectedRow);
@@ -334,7 +334,7 @@ namespace AMSApp.ViewModels
 
                                                                       using (var dal = DALContainer.OpenDAL())
                                                                       {
-                                                                          var conversations = ((IDataAccess)dal).GetConversations(null, new[] {ConversationsViewModel.SelectedConversationLayout.Id}, _parameters.EntityIds);
+                                                                          var conversations = dal.GetConversations(null, new[] {ConversationsViewModel.SelectedConversationLayout.Id}, _parameters.EntityIds);
 
                                                                           // With no conversation for the selected layout, an
                                                                           // alert is shown. With exactly one, it is used. With
@@ -536,7 +536,7 @@ namespace AMSApp.ViewModels
                 using (var dal = DALContainer.OpenDAL())
                 {
                     var storedFile = new StoredFile();
-                    if (StoredFileOrm.Find(storedFile, ((ISupportIOrm)dal).Orm, Playlist.StoredFileId))
+                    if (StoredFileOrm.Find(storedFile, dal.Orm, Playlist.StoredFileId))
                     {
                         await SavePlaylist(dal, DALContainer, storedFile, playlistRows, _reachability, new Version(_app.AppVersion));
                     }

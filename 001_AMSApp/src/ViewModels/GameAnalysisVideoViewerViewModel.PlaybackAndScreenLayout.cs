@@ -527,7 +527,7 @@ namespace AMSApp.ViewModels
 			};
 			// Cancel returns a string that matches none of the layouts, so SetScreenLayout leaves
 			// the screen as it is.
-			string opt = await this.NavigationManager.GetDialog().DisplayActionSheet((string)null, AMSStrings.Cancel, (string)null, stringList.ToArray());
+			string opt = await this.NavigationManager.GetDialog().DisplayActionSheet(null, AMSStrings.Cancel, null, stringList.ToArray());
 			this.SetScreenLayout(opt);
 		}
 

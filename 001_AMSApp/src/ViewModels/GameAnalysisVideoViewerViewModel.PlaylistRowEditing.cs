@@ -293,12 +293,12 @@ namespace AMSApp.ViewModels
         {
             // On tablets the value is -1, which Xamarin.Forms treats as automatic sizing. On other
             // idioms it is null so that the maximum height applies instead.
-            get { return _app.AppTargetIdiom == AppTargetIdiom.Tablet ? -1 : (double?)null; }
+            get { return _app.AppTargetIdiom == AppTargetIdiom.Tablet ? -1 : null; }
         }
 
         public double? EditorMaximumHeight
         {
-            get { return _app.AppTargetIdiom != AppTargetIdiom.Tablet ? 200 : (double?)null; }
+            get { return _app.AppTargetIdiom != AppTargetIdiom.Tablet ? 200 : null; }
         }
 
         public bool IsEditing

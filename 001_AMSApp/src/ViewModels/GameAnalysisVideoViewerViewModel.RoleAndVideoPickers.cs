@@ -402,20 +402,20 @@ namespace AMSApp.ViewModels
 						}
 						// The new conversation is added to the ids already in the dropdown, so the
 						// reload keeps the existing conversations and selects the new one.
-						var conversationIds = this.ConversationsViewModel.DropdownListItems.Select(x => ((IGenericListItem<int>)x).Value).ToList();
+						var conversationIds = this.ConversationsViewModel.DropdownListItems.Select(x => x.Value).ToList();
 						conversationIds.Add(conversation.Id);
 						await Init(dal, gaDataAccess, conversationIds, new[] { conversation.EntityId }, conversation.Id);
 					}
 					else
 					{
-						var conversationIds = this.ConversationsViewModel.DropdownListItems.Select(x => ((IGenericListItem<int>)x).Value).ToList();
+						var conversationIds = this.ConversationsViewModel.DropdownListItems.Select(x => x.Value).ToList();
 						conversationIds.Add(conversation.Id);
 						await Init(dal, gaDataAccess, conversationIds, new[] { conversation.EntityId }, conversation.Id);
 					}
 				}
 				else
 				{
-					var conversationIds = this.ConversationsViewModel.DropdownListItems.Select(x => ((IGenericListItem<int>)x).Value).ToList();
+					var conversationIds = this.ConversationsViewModel.DropdownListItems.Select(x => x.Value).ToList();
 					conversationIds.Add(conversation.Id);
 					await Init(dal, gaDataAccess, conversationIds, new[] { conversation.EntityId }, conversation.Id);
 				}

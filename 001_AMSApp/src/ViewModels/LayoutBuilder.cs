@@ -493,7 +493,7 @@ namespace AMSApp.ViewModels
                     {
                         if (control is FFImageLoading.Forms.CachedImage)
                         {
-                            FFImageLoading.Forms.CachedImage image = (FFImageLoading.Forms.CachedImage)control as FFImageLoading.Forms.CachedImage;
+                            FFImageLoading.Forms.CachedImage image = (FFImageLoading.Forms.CachedImage)control;
 
                             // This maps metadata aspect to image scaling: fit-preserve
                             // letterboxes, fill stretches to fill, and
@@ -1061,18 +1061,18 @@ namespace AMSApp.ViewModels
 
             LayoutRenderMode renderMode = model.Mode;
 
-            foreach (LayoutField field in ((IValueStore)model.ValueStore).LayoutFields)
+            foreach (LayoutField field in model.ValueStore.LayoutFields)
             {
                 Border view;
 
                 // In view mode permissions are not consulted. Every field gets a read-only view.
-                if (((IValueStore)model.ValueStore).PageAction == PageAction.View)
+                if (model.ValueStore.PageAction == PageAction.View)
                 {
                     view = GetLayoutFieldViewViewMode(model.LayoutControlDataSource.Layout, field, width, height, model.EntityDictionary, model.ImageResolver, model.LayoutControlDataSource, model.Store, options, model.Preferences, aspect, renderMode);
                 }
                 else
                 {
-                    view = GetEditModeControl(width, height, options, field, ((IValueStore)model.ValueStore).GetLevel(field.FieldId), model.LayoutControlDataSource.Layout, model.LayoutControlDataSource, ((IValueStore)model.ValueStore).PageAction, model.Store, model.EntityDictionary, model.ImageResolver, model.GetBenchmark(field.FieldId),
+                    view = GetEditModeControl(width, height, options, field, model.ValueStore.GetLevel(field.FieldId), model.LayoutControlDataSource.Layout, model.LayoutControlDataSource, model.ValueStore.PageAction, model.Store, model.EntityDictionary, model.ImageResolver, model.GetBenchmark(field.FieldId),
                         aspect, model.Preferences, renderMode);
                 }
 
@@ -3301,7 +3301,7 @@ namespace AMSApp.ViewModels
         /// </summary>
         public static double GetScale(double viewDim, int layoutDim)
         {
-            double result = viewDim / (double)layoutDim;
+            double result = viewDim / layoutDim;
 
             return result;
         }

@@ -73,7 +73,7 @@ namespace AMSApp.ViewModels
             if (benchmarks.Length == 0)
                 return null;
 
-            return Benchmark.SelectBestMatchBenchmarkNoDB(benchmarks, Person.PersonId, Person.GenderId, ((IValueStore)ValueStore).Date, Person.DOB);
+            return Benchmark.SelectBestMatchBenchmarkNoDB(benchmarks, Person.PersonId, Person.GenderId, ValueStore.Date, Person.DOB);
         }
 
         private void OnPropertyChanged([CallerMemberName] string propertyName = null)

@@ -57,7 +57,7 @@ namespace AMSApp.ViewModels
         }
 
         private IPersistableValueStore ValueStore => Model.ValueStore;
-        private PageAction PageAction => ((IValueStore)ValueStore).PageAction;
+        private PageAction PageAction => ValueStore.PageAction;
         private bool IsEntering => PageAction == PageAction.Add || PageAction == PageAction.Edit;
 
         public string EditText => AMSStrings.Edit;
@@ -157,7 +157,7 @@ namespace AMSApp.ViewModels
                 {
                     if (IsEditVisible)
                     {
-                        ((IValueStore)ValueStore).PageAction = PageAction.Edit;
+                        ValueStore.PageAction = PageAction.Edit;
                     }
                 }));
             }
@@ -198,7 +198,7 @@ namespace AMSApp.ViewModels
                     }
                     else
                     {
-                        ((IValueStore)ValueStore).PageAction = PageAction.View;
+                        ValueStore.PageAction = PageAction.View;
                     }
                 }));
             }
@@ -291,7 +291,7 @@ namespace AMSApp.ViewModels
             }
             else
             {
-                ((IValueStore)ValueStore).PageAction = PageAction.View;
+                ValueStore.PageAction = PageAction.View;
             }
         }
 
@@ -362,7 +362,7 @@ namespace AMSApp.ViewModels
             LayoutField[] layoutFields = dal.GetLayoutFieldsByLayoutId(layoutId);
 
             LayoutPermission permission = LayoutPermissionDB.GetPermissionByLayout(dal, layoutId, userContext.Role);
-            LayoutRole2RoleAccessType accessType = LayoutDataAccess.GetAccessType(((IValueStore)valueStore).PageAction, (LayoutType)layout.LayoutType);
+            LayoutRole2RoleAccessType accessType = LayoutDataAccess.GetAccessType(valueStore.PageAction, (LayoutType)layout.LayoutType);
             LayoutRole2RoleAccess[] role2RoleAccess = dal.FindAllToRoleIdsByLayoutIdFromRoleId(layoutId, userContext.Role, accessType);
             int[] regionIds = RegionManager.GetCache(dal.Orm).AccessibleRegionIds(userContext.Region, false, true);
             var dataSource = new LayoutControlDatasource(layout, layoutFields, permission, role2RoleAccess, userContext, regionIds);

@@ -307,7 +307,7 @@ namespace AMSApp.ViewModels
             var accessType = LayoutDataAccess.GetAccessType(pageAction, (LayoutType)layout.LayoutType);
             var toRoleIds = dal.FindAllToRoleIdsByLayoutIdFromRoleId(layout.LayoutId, userContext.Role, accessType);
             var layoutPermission = LayoutPermissionDB.GetPermissionByLayout(dal, layout.LayoutId, userContext.Role);
-            var regionIdsUserCanAccess = RegionManager.GetCache(((ISupportIOrm)dal).Orm).AccessibleRegionIds(userContext.Region, false, true);
+            var regionIdsUserCanAccess = RegionManager.GetCache(dal.Orm).AccessibleRegionIds(userContext.Region, false, true);
             return LayoutDataAccess.GetCanAccessLayout(userContext.User, userContext.Role, regionIdsUserCanAccess,
                     personId, fromRoleIds, regionIds, pageAction, layout.LayoutId, toRoleIds, layoutPermission, creatorId, (LayoutType)layout.LayoutType);
         }

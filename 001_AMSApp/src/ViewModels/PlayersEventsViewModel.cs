@@ -394,7 +394,7 @@ namespace AMSApp.ViewModels
                 int levelMask;
                 using (IAppDataAccess dal = DALContainer.OpenDAL())
                 {
-                    RegionManager.GetCache(((ISupportIOrm) dal).Orm).FindGameAnalysisCallType(_userContext.Region, out callType, out levelMask, false);
+                    RegionManager.GetCache(dal.Orm).FindGameAnalysisCallType(_userContext.Region, out callType, out levelMask, false);
                 }
                 // Only selected matches are sent. Unlike Load, there is no fallback to every
                 // match, so with none selected MatchIds is empty. Filters whose "all" toggle is on
@@ -582,7 +582,7 @@ namespace AMSApp.ViewModels
             if (clubIds.Count > 0)
                 mplayers = mplayers.Where(x => clubIds.Contains(x.ClubId)).ToArray();
             Player[] players =
-                dal.GetPlayers((PlayerFieldIndex[])null, mplayers.Select(x => x.PlayerId).ToList());
+                dal.GetPlayers(null, mplayers.Select(x => x.PlayerId).ToList());
             Dictionary<int, Player> playersDictionary = players.ToDictionary(x => x.PlayerId);
             // Match players with no Player record are dropped, so every item has a player.
             mplayers = mplayers.Where(x => playersDictionary.ContainsKey(x.PlayerId)).ToArray();

@@ -197,7 +197,7 @@ namespace AMSApp.ViewModels
                             {
                                 await navigationManager
                                     .GetDialog()
-                                    .DisplayAlert(amsStrings.Error, $"{amsStrings.No} {((IMenuAMSStrings)amsStrings).Calendar.ToLower()} {amsStrings.Items.ToLower()} {amsStrings.Found.ToLower()}", amsStrings.OK);
+                                    .DisplayAlert(amsStrings.Error, $"{amsStrings.No} {amsStrings.Calendar.ToLower()} {amsStrings.Items.ToLower()} {amsStrings.Found.ToLower()}", amsStrings.OK);
 
                                 IsSaving = false;
                                 IsBusy = false;

@@ -170,7 +170,7 @@ namespace AMSApp.ViewModels
             {
                 var matchPlayers = gaDataAccess.GetMatchPlayers(new[] { MatchPlayerFieldIndex.fldMatch, MatchPlayerFieldIndex.fldClub, MatchPlayerFieldIndex.fldPlayer },
                     matches.Select(x => x.MatchId).ToList());
-                var players = gaDataAccess.GetPlayers((PlayerFieldIndex[])null, matchPlayers.Select(x => x.PlayerId).Distinct().ToList())
+                var players = gaDataAccess.GetPlayers(null, matchPlayers.Select(x => x.PlayerId).Distinct().ToList())
                     .OrderBy(x => $"{x.Surname}, {x.OtherNames}")
                     .Select(x => (ICheckableItem)new IntCheckableItem($"{x.Surname}, {x.OtherNames}", x.PlayerId)).ToList();
                 IListExtensions.UpdateItems(players, Batters, x => ((IntCheckableItem)x).Value, UpdateItem);

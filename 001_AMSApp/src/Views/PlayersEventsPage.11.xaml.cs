@@ -14,7 +14,7 @@ namespace AMSApp.Views
         /// </summary>
         private object LoadPlayerItemTemplate()
         {
-            var checkbox = new CheckBox { VerticalOptions = LayoutOptions.Center, Color = Color.FromRgb(0, 120, 215), HeightRequest = (double)35 };
+            var checkbox = new CheckBox { VerticalOptions = LayoutOptions.Center, Color = Color.FromRgb(0, 120, 215), HeightRequest = 35 };
             // TwoWay writes a tick straight back to the player's Checked value.
             checkbox.SetBinding(CheckBox.IsCheckedProperty, new Binding("Checked", BindingMode.TwoWay));
 
@@ -25,7 +25,7 @@ namespace AMSApp.Views
             label.SetBinding(ExtendedLabel.CommandParameterProperty, new Binding(path: "."));
             label.VerticalOptions = LayoutOptions.Center;
             label.HorizontalOptions = LayoutOptions.FillAndExpand;
-            label.HeightRequest = (double)35;
+            label.HeightRequest = 35;
             label.SetBinding(Label.TextProperty, new Binding("Text"));
             label.FontSize = (double)Convert.ChangeType("16", typeof(double));
             label.VerticalTextAlignment = (TextAlignment)new TextAlignmentConverter().ConvertFromInvariantString("Center");

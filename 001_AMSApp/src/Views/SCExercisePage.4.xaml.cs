@@ -15,9 +15,9 @@ namespace AMSApp.Views
         {
             var absoluteLayout = new global::Xamarin.Forms.AbsoluteLayout();
 
-            ((global::Xamarin.Forms.BindableObject)absoluteLayout).SetValue(global::Xamarin.Forms.View.VerticalOptionsProperty, (object)global::Xamarin.Forms.LayoutOptions.FillAndExpand);
-            ((global::Xamarin.Forms.BindableObject)absoluteLayout).SetValue(global::Xamarin.Forms.View.HorizontalOptionsProperty, (object)global::Xamarin.Forms.LayoutOptions.FillAndExpand);
-            ((global::Xamarin.Forms.BindableObject)absoluteLayout).SetValue(global::Xamarin.Forms.VisualElement.BackgroundColorProperty, (object)global::Xamarin.Forms.Color.Black);
+            absoluteLayout.SetValue(global::Xamarin.Forms.View.VerticalOptionsProperty, global::Xamarin.Forms.LayoutOptions.FillAndExpand);
+            absoluteLayout.SetValue(global::Xamarin.Forms.View.HorizontalOptionsProperty, global::Xamarin.Forms.LayoutOptions.FillAndExpand);
+            absoluteLayout.SetValue(global::Xamarin.Forms.VisualElement.BackgroundColorProperty, global::Xamarin.Forms.Color.Black);
 
             var imageSourceConverter = (global::Xamarin.Forms.IValueConverter)FindTemplateResource("storedFileIdToImageSourceConverter");
 
@@ -32,31 +32,31 @@ namespace AMSApp.Views
             // With AbsoluteLayoutFlags.All, the rectangle (0, 0, 1, 1) is read as fractions, so
             // the picture fills the whole item. AspectFit then shows the full picture letterboxed
             // on black.
-            global::Xamarin.Forms.AbsoluteLayout.SetLayoutBounds((global::Xamarin.Forms.BindableObject)cachedImage, new global::Xamarin.Forms.Rectangle(0d, 0d, 1d, 1d));
-            global::Xamarin.Forms.AbsoluteLayout.SetLayoutFlags((global::Xamarin.Forms.BindableObject)cachedImage, global::Xamarin.Forms.AbsoluteLayoutFlags.All);
+            global::Xamarin.Forms.AbsoluteLayout.SetLayoutBounds(cachedImage, new global::Xamarin.Forms.Rectangle(0d, 0d, 1d, 1d));
+            global::Xamarin.Forms.AbsoluteLayout.SetLayoutFlags(cachedImage, global::Xamarin.Forms.AbsoluteLayoutFlags.All);
             // The picture and the spinner are bound to the same IsBusy value, one through
             // cnvInvert and one directly, so exactly one of them shows at a time. Changing either
             // binding alone can leave both shown or both hidden.
             cachedImage.SetBinding(global::Xamarin.Forms.VisualElement.IsVisibleProperty, new global::Xamarin.Forms.Binding("IsBusy") { Converter = cnvInvert });
             cachedImage.BackgroundColor = global::Xamarin.Forms.Color.Black;
-            ((global::Xamarin.Forms.BindableObject)cachedImage).SetValue(global::Xamarin.Forms.View.HorizontalOptionsProperty, (object)global::Xamarin.Forms.LayoutOptions.CenterAndExpand);
-            ((global::Xamarin.Forms.BindableObject)cachedImage).SetValue(global::Xamarin.Forms.View.VerticalOptionsProperty, (object)global::Xamarin.Forms.LayoutOptions.CenterAndExpand);
+            cachedImage.SetValue(global::Xamarin.Forms.View.HorizontalOptionsProperty, global::Xamarin.Forms.LayoutOptions.CenterAndExpand);
+            cachedImage.SetValue(global::Xamarin.Forms.View.VerticalOptionsProperty, global::Xamarin.Forms.LayoutOptions.CenterAndExpand);
 
             var tapGestureRecognizer = new global::Xamarin.Forms.TapGestureRecognizer();
             // The tap command is taken from the item's binding context, so each item must expose
             // OpenImageCommand for the picture to open. While IsBusy is true the picture is
             // hidden, so taps cannot reach it.
             tapGestureRecognizer.SetBinding(global::Xamarin.Forms.TapGestureRecognizer.CommandProperty, new global::Xamarin.Forms.Binding("OpenImageCommand"));
-            ((global::Xamarin.Forms.View)cachedImage).GestureRecognizers.Add(tapGestureRecognizer);
+            cachedImage.GestureRecognizers.Add(tapGestureRecognizer);
             // Children of an AbsoluteLayout are drawn in the order they are added. The picture is
             // added first so the caption band and the spinner draw on top of it.
             absoluteLayout.Children.Add(cachedImage);
 
             var stackLayout = new global::Xamarin.Forms.StackLayout();
 
-            ((global::Xamarin.Forms.BindableObject)stackLayout).SetValue(global::Xamarin.Forms.AbsoluteLayout.LayoutBoundsProperty, (object)new global::Xamarin.Forms.Rectangle(0d, 0d, 1d, 60d));
-            ((global::Xamarin.Forms.BindableObject)stackLayout).SetValue(global::Xamarin.Forms.Layout.PaddingProperty, (object)new global::Xamarin.Forms.Thickness(10d, 10d, 10d, 10d));
-            ((global::Xamarin.Forms.BindableObject)stackLayout).SetValue(global::Xamarin.Forms.AbsoluteLayout.LayoutFlagsProperty, (object)(global::Xamarin.Forms.AbsoluteLayoutFlags.PositionProportional | global::Xamarin.Forms.AbsoluteLayoutFlags.WidthProportional));
+            stackLayout.SetValue(global::Xamarin.Forms.AbsoluteLayout.LayoutBoundsProperty, new global::Xamarin.Forms.Rectangle(0d, 0d, 1d, 60d));
+            stackLayout.SetValue(global::Xamarin.Forms.Layout.PaddingProperty, new global::Xamarin.Forms.Thickness(10d, 10d, 10d, 10d));
+            stackLayout.SetValue(global::Xamarin.Forms.AbsoluteLayout.LayoutFlagsProperty, global::Xamarin.Forms.AbsoluteLayoutFlags.PositionProportional | global::Xamarin.Forms.AbsoluteLayoutFlags.WidthProportional);
             // The caption band is shown only when HasText is true, so an item with no caption
             // leaves the picture uncovered.
             stackLayout.SetBinding(global::Xamarin.Forms.VisualElement.IsVisibleProperty, new global::Xamarin.Forms.Binding("HasText"));
@@ -64,17 +64,17 @@ namespace AMSApp.Views
             var extendedLabel = new global::FenlaNor.AMS.Xamarin.Forms.ExtendedLabel();
 
             extendedLabel.SetBinding(global::Xamarin.Forms.Label.TextProperty, new global::Xamarin.Forms.Binding("Text"));
-            ((global::Xamarin.Forms.BindableObject)extendedLabel).SetValue(global::Xamarin.Forms.Label.TextColorProperty, (object)global::Xamarin.Forms.Color.White);
-            ((global::Xamarin.Forms.BindableObject)extendedLabel).SetValue(global::FenlaNor.AMS.Xamarin.Forms.ExtendedLabel.LabelFontProperty, new global::Xamarin.Forms.FontTypeConverter().ConvertFromInvariantString("Medium"));
-            ((global::Xamarin.Forms.BindableObject)extendedLabel).SetValue(global::Xamarin.Forms.Label.HorizontalTextAlignmentProperty, (object)new global::Xamarin.Forms.TextAlignmentConverter().ConvertFromInvariantString("Center"));
-            ((global::Xamarin.Forms.BindableObject)extendedLabel).SetValue(global::Xamarin.Forms.Label.VerticalTextAlignmentProperty, (object)new global::Xamarin.Forms.TextAlignmentConverter().ConvertFromInvariantString("Center"));
+            extendedLabel.SetValue(global::Xamarin.Forms.Label.TextColorProperty, global::Xamarin.Forms.Color.White);
+            extendedLabel.SetValue(global::FenlaNor.AMS.Xamarin.Forms.ExtendedLabel.LabelFontProperty, new global::Xamarin.Forms.FontTypeConverter().ConvertFromInvariantString("Medium"));
+            extendedLabel.SetValue(global::Xamarin.Forms.Label.HorizontalTextAlignmentProperty, new global::Xamarin.Forms.TextAlignmentConverter().ConvertFromInvariantString("Center"));
+            extendedLabel.SetValue(global::Xamarin.Forms.Label.VerticalTextAlignmentProperty, new global::Xamarin.Forms.TextAlignmentConverter().ConvertFromInvariantString("Center"));
             // The background is bound to a fixed Color.Black source instead of being set directly,
             // so that AlphaConverter can apply the ".5" parameter. This gives the caption band its
             // dimmed, see-through black over the picture.
             extendedLabel.SetBinding(global::Xamarin.Forms.VisualElement.BackgroundColorProperty, new global::Xamarin.Forms.Binding(".") { Source = global::Xamarin.Forms.Color.Black, Converter = global::AMSApp.Converters.AlphaConverter.Instance, ConverterParameter = ".5" });
-            ((global::Xamarin.Forms.BindableObject)extendedLabel).SetValue(global::Xamarin.Forms.View.HorizontalOptionsProperty, (object)global::Xamarin.Forms.LayoutOptions.CenterAndExpand);
-            ((global::Xamarin.Forms.BindableObject)extendedLabel).SetValue(global::Xamarin.Forms.View.VerticalOptionsProperty, (object)global::Xamarin.Forms.LayoutOptions.StartAndExpand);
-            ((global::Xamarin.Forms.BindableObject)extendedLabel).SetValue(global::Xamarin.Forms.Label.LineBreakModeProperty, (object)global::Xamarin.Forms.LineBreakMode.WordWrap);
+            extendedLabel.SetValue(global::Xamarin.Forms.View.HorizontalOptionsProperty, global::Xamarin.Forms.LayoutOptions.CenterAndExpand);
+            extendedLabel.SetValue(global::Xamarin.Forms.View.VerticalOptionsProperty, global::Xamarin.Forms.LayoutOptions.StartAndExpand);
+            extendedLabel.SetValue(global::Xamarin.Forms.Label.LineBreakModeProperty, global::Xamarin.Forms.LineBreakMode.WordWrap);
             stackLayout.Children.Add(extendedLabel);
             // The caption band is added after the picture so it sits above it.
             absoluteLayout.Children.Add(stackLayout);
@@ -82,23 +82,23 @@ namespace AMSApp.Views
             var stackLayout1 = new global::Xamarin.Forms.StackLayout();
 
             stackLayout1.SetBinding(global::Xamarin.Forms.VisualElement.IsVisibleProperty, new global::Xamarin.Forms.Binding("IsBusy"));
-            ((global::Xamarin.Forms.BindableObject)stackLayout1).SetValue(global::Xamarin.Forms.View.VerticalOptionsProperty, (object)global::Xamarin.Forms.LayoutOptions.Center);
-            ((global::Xamarin.Forms.BindableObject)stackLayout1).SetValue(global::Xamarin.Forms.View.HorizontalOptionsProperty, (object)global::Xamarin.Forms.LayoutOptions.Center);
-            ((global::Xamarin.Forms.BindableObject)stackLayout1).SetValue(global::Xamarin.Forms.AbsoluteLayout.LayoutBoundsProperty, (object)new global::Xamarin.Forms.Rectangle(0d, 0d, 1d, 1d));
-            ((global::Xamarin.Forms.BindableObject)stackLayout1).SetValue(global::Xamarin.Forms.AbsoluteLayout.LayoutFlagsProperty, (object)global::Xamarin.Forms.AbsoluteLayoutFlags.All);
+            stackLayout1.SetValue(global::Xamarin.Forms.View.VerticalOptionsProperty, global::Xamarin.Forms.LayoutOptions.Center);
+            stackLayout1.SetValue(global::Xamarin.Forms.View.HorizontalOptionsProperty, global::Xamarin.Forms.LayoutOptions.Center);
+            stackLayout1.SetValue(global::Xamarin.Forms.AbsoluteLayout.LayoutBoundsProperty, new global::Xamarin.Forms.Rectangle(0d, 0d, 1d, 1d));
+            stackLayout1.SetValue(global::Xamarin.Forms.AbsoluteLayout.LayoutFlagsProperty, global::Xamarin.Forms.AbsoluteLayoutFlags.All);
 
             var activityIndicator = new global::Xamarin.Forms.ActivityIndicator();
 
             activityIndicator.SetBinding(global::Xamarin.Forms.VisualElement.IsVisibleProperty, new global::Xamarin.Forms.Binding("IsBusy"));
             activityIndicator.SetBinding(global::Xamarin.Forms.ActivityIndicator.IsRunningProperty, new global::Xamarin.Forms.Binding("IsBusy"));
-            ((global::Xamarin.Forms.BindableObject)activityIndicator).SetValue(global::Xamarin.Forms.ActivityIndicator.ColorProperty, (object)global::Xamarin.Forms.Color.White);
-            ((global::Xamarin.Forms.BindableObject)activityIndicator).SetValue(global::Xamarin.Forms.View.VerticalOptionsProperty, (object)global::Xamarin.Forms.LayoutOptions.CenterAndExpand);
-            ((global::Xamarin.Forms.BindableObject)activityIndicator).SetValue(global::Xamarin.Forms.View.HorizontalOptionsProperty, (object)global::Xamarin.Forms.LayoutOptions.CenterAndExpand);
-            ((global::Xamarin.Forms.BindableObject)activityIndicator).SetValue(global::Xamarin.Forms.AbsoluteLayout.LayoutBoundsProperty, (object)new global::Xamarin.Forms.Rectangle(0d, 0d, 1d, 1d));
-            ((global::Xamarin.Forms.BindableObject)activityIndicator).SetValue(global::Xamarin.Forms.AbsoluteLayout.LayoutFlagsProperty, (object)global::Xamarin.Forms.AbsoluteLayoutFlags.All);
-            ((global::Xamarin.Forms.BindableObject)activityIndicator).SetValue(global::Xamarin.Forms.VisualElement.WidthRequestProperty, (object)50d);
-            ((global::Xamarin.Forms.BindableObject)activityIndicator).SetValue(global::Xamarin.Forms.VisualElement.HeightRequestProperty, (object)50d);
-            ((global::System.Collections.Generic.ICollection<global::Xamarin.Forms.View>)((global::Xamarin.Forms.Layout<global::Xamarin.Forms.View>)stackLayout1).Children).Add((global::Xamarin.Forms.View)activityIndicator);
+            activityIndicator.SetValue(global::Xamarin.Forms.ActivityIndicator.ColorProperty, global::Xamarin.Forms.Color.White);
+            activityIndicator.SetValue(global::Xamarin.Forms.View.VerticalOptionsProperty, global::Xamarin.Forms.LayoutOptions.CenterAndExpand);
+            activityIndicator.SetValue(global::Xamarin.Forms.View.HorizontalOptionsProperty, global::Xamarin.Forms.LayoutOptions.CenterAndExpand);
+            activityIndicator.SetValue(global::Xamarin.Forms.AbsoluteLayout.LayoutBoundsProperty, new global::Xamarin.Forms.Rectangle(0d, 0d, 1d, 1d));
+            activityIndicator.SetValue(global::Xamarin.Forms.AbsoluteLayout.LayoutFlagsProperty, global::Xamarin.Forms.AbsoluteLayoutFlags.All);
+            activityIndicator.SetValue(global::Xamarin.Forms.VisualElement.WidthRequestProperty, 50d);
+            activityIndicator.SetValue(global::Xamarin.Forms.VisualElement.HeightRequestProperty, 50d);
+            stackLayout1.Children.Add(activityIndicator);
             // The spinner is added last so it draws above both the picture and the caption band.
             absoluteLayout.Children.Add(stackLayout1);
 

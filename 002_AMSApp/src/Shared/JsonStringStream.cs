@@ -219,7 +219,7 @@ namespace AMSApp.Shared
                 }
                 else
                 {
-                    int progressPercentage = Convert.ToInt32(((double)basePosition / (double)_baseStreamLengthIfKnown) * 100);
+                    int progressPercentage = Convert.ToInt32((basePosition / (double)_baseStreamLengthIfKnown) * 100);
                     if (_progressPercentage != progressPercentage)
                     {
                         _progressPercentage = progressPercentage;
@@ -318,7 +318,7 @@ namespace AMSApp.Shared
         {
             int value = 0;
             int scale = 1;
-            for (int i = (int)(escapeChars.Length - 1); i >= 0; --i)
+            for (int i = escapeChars.Length - 1; i >= 0; --i)
             {
                 int digit;
                 if (!Int32.TryParse(escapeChars[i].ToString(), System.Globalization.NumberStyles.HexNumber, CultureInfo.InvariantCulture, out digit))

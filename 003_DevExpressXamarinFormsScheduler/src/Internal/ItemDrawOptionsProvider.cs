@@ -258,7 +258,7 @@ namespace DevExpress.XamarinForms.Scheduler.Internal {
 		TextDrawOptions CreateNewTextOptions(TextStyle textStyle) {
 			// A null style gives default text options. The object cast keeps the check away from
 			// any overloaded == on TextStyle.
-			if((object)textStyle != null)
+			if(textStyle != null)
 				return new TextDrawOptions(textStyle);
 			return new TextDrawOptions();
 		}

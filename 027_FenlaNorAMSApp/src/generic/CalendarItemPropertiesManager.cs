@@ -54,7 +54,7 @@ namespace FenlaNor.AMS.App.generic
 
             // All tournament types are loaded regardless of the items, since a tournament's type
             // is only known after the tournament is read.
-            foreach (var tournamentType in TournamentTypeOrm.FindAll(((ISupportIOrm)_dal).Orm, null, null, null, -1))
+            foreach (var tournamentType in TournamentTypeOrm.FindAll(_dal.Orm, null, null, null, -1))
             {
                 _tournamentTypeDictionary[tournamentType.TournamentTypeId] = tournamentType;
             }

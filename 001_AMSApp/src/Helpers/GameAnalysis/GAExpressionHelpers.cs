@@ -79,7 +79,7 @@ namespace AMSApp.Helpers.GameAnalysis
                             (expressionSpecificFactory.CreateSpecific()
                             , ExpressionNodeType.FunctionMultiplication
                             , new Expression[] { Expression.CreateLiteral
-                                (expressionSpecificFactory.CreateSpecific(), (Double)scoreTypes[i].Points)
+                                (expressionSpecificFactory.CreateSpecific(), scoreTypes[i].Points)
                             , scoreTypeExpression });
                     }
                     count++;

@@ -292,7 +292,7 @@ namespace AMSApp.Helpers.Reporting
 				case ReportExpressionType.LiteralDouble:
 					// Convert.ToInt32 uses banker's rounding and throws OverflowException for
 					// values outside the Int32 range.
-					result = Convert.ToInt32( GetExpressionAsDoubleAtCreateTime( expression, (double)-1 ).Value );
+					result = Convert.ToInt32( GetExpressionAsDoubleAtCreateTime( expression, -1 ).Value );
 					break;
 
 				case ReportExpressionType.LiteralInt32:
