@@ -1,4 +1,4 @@
-// Stands in for the app's Android start, 002_AMSApp/src/Droid/MainActivity.cs (OnCreate and SetIoc) with the
+// Stands in for the app's Android start, AMSApp.Droid/src/MainActivity.cs (OnCreate and SetIoc) with the
 // Android head's DependencyService classes: the same registrations in the same order, the project's own
 // classes where they exist (002's Shared, 001) and the host's stand-ins (DeviceServices.cs) for the device's
 // own services; then what OnCreate does, in its order. Built only with -p:HostWithApp=true.

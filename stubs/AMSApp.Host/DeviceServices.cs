@@ -1,4 +1,4 @@
-// Stands in for the Android head's device services (002_AMSApp/src/Droid and the Android libraries that
+// Stands in for the Android head's device services (AMSApp.Droid/src and the Android libraries that
 // MainActivity.SetIoc registers: AndroidDevice, AndroidPlatformApp, the media picker, push notifications,
 // Google Fit, the keyboard and storage services, the e-mail, phone and file viewers, ...). Each answers as a
 // phone without that feature would; what a console can do (dialogs, the network state, the app's stored

@@ -15,7 +15,7 @@ namespace AMSApp.Host
 #if HOST_WITH_APP
             return new Host(settings).Run(AppStart.OnCreate);
 #else
-            Console.Error.WriteLine("This host was built without the app: build it with -p:HostWithApp=true (needs 001_AMSApp and 002_AMSApp's AMSApp.Shared to compile).");
+            Console.Error.WriteLine("This host was built without the app: build it with -p:HostWithApp=true (needs AMSApp and AMSApp.Shared's AMSApp.Shared to compile).");
             return 2;
 #endif
         }

@@ -1,4 +1,4 @@
-// Stands in for the phone's offline video store (002_AMSApp/src/Droid/Helpers/AndroidVideoStore.cs, which hands
+// Stands in for the phone's offline video store (AMSApp.Droid/src/Helpers/AndroidVideoStore.cs, which hands
 // downloads to Android's download service and keeps them in the Downloads folder): here the videos are files in the
 // data folder's "videos" folder, downloaded one at a time in the order asked, the others waiting in a queue, with
 // the same progress and status events. Built only with -p:HostWithApp=true.
