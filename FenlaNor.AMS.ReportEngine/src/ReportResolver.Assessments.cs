@@ -32,13 +32,13 @@ namespace FenlaNor.AMS.ReportEngine
 																				new ReportBindingItem(	"DateCreated",
 																										"Date created",
 																										FPValueType.Date,
-																										0, //maxLength
+																										0, //parentLayoutId
 																										FP.UnknownId,
 																										new ReportBindingReference(ReportBreakdownType.Assessment, 7)),
 																				new ReportBindingItem(	"DateModified",
 																										"Date modified",
 																										FPValueType.Date,
-																										0, //maxLength
+																										0, //parentLayoutId
 																										FP.UnknownId,
 																										new ReportBindingReference(ReportBreakdownType.Assessment, 9))
 
@@ -58,35 +58,35 @@ namespace FenlaNor.AMS.ReportEngine
 			{	new ReportBindingItem(	"AgeOnAssessmentDate",
 										"Age at time (years)",
 										FPValueType.Integer,
-										0, //maxLength
+										0, //parentLayoutId
 										FP.UnknownId,
 										athleteDateReferences),
 
 				new ReportBindingItem(	"AgeOnAssessmentDateDays",
 										"Age at time (days into year)",
 										FPValueType.Integer,
-										0, //maxLength
+										0, //parentLayoutId
 										FP.UnknownId,
 										athleteDateReferences),
 
 				new ReportBindingItem(	"AgeOnAssessmentDateYearsAndDays",
 										"Age at time (years and days)",
 										FPValueType.String,
-										0, //maxLength
+										0, //parentLayoutId
 										FP.UnknownId,
 										athleteDateReferences),
 
 				new ReportBindingItem(	"AgeOnAssessmentDateYearsFraction",
 										"Age at time (years fraction)",
 										FPValueType.Double,
-										0, //maxLength
+										0, //parentLayoutId
 										FP.UnknownId,
 										athleteDateReferences),
 
 				new ReportBindingItem(	"AgeOnAssessmentDateAfterCutOff",
 										"Age after birthday in assessment year",
 										FPValueType.Integer,
-										0, //maxLength
+										0, //parentLayoutId
 										FP.UnknownId,
 										athleteDateReferences)
 
@@ -101,14 +101,14 @@ namespace FenlaNor.AMS.ReportEngine
 			{	new ReportBindingItem(	"InjuryStatusOnAssessmentDate",
 										"Injury status at time",
 										FPValueType.String,
-										0, //maxLength
+										0, //parentLayoutId
 										FP.UnknownId,
 										injuryDataReferences),
 
 				new ReportBindingItem(	"InjuryStatusCodeOnAssessmentDate",
 										"Injury status code at time",
 										FPValueType.Integer,
-										0, //maxLength
+										0, //parentLayoutId
 										FP.UnknownId,
 										injuryDataReferences)
 			};

@@ -953,7 +953,7 @@ namespace FenlaNor.AMS.ReportEngine
                     out valueBenchmarkInfo,
                     out benchmarkMatchValue,
                     out benchmarkArray,
-                    /*coreRowIndex*/ FP.UnknownId,
+                    /*benchmarkSetId*/ FP.UnknownId,
                     _storeLevel,
                     itemIndex,
                     _itemCount,
