@@ -122,14 +122,14 @@ namespace DalneTor.GameAnalysis.Metadata
 
         private static RecordForeignKey[] GetForeignKeys()
         {
-            // Shared by the coach link alone; the rep level and country links pass no select
-            // fields.
-            int[] oSelectFields = { FP.UnknownId };
+            // Shared by the coach link alone; the rep level and country links pass no ignore
+            // values.
+            int[] ignoreValues = { FP.UnknownId };
 
             var oForeignKeys = new[]
             {
                 new RecordForeignKey(new RecordForeignKeyField((int) ClubFieldIndex.fldCoach,
-                    "fldCoach", oSelectFields), "tblCoach"),
+                    "fldCoach", ignoreValues), "tblCoach"),
 
                 new RecordForeignKey(new RecordForeignKeyField((int) ClubFieldIndex.fldRepLevel,
                     "fldRepLevel"), "tblRepLevel"),

@@ -85,9 +85,9 @@ namespace DalneTor.GameAnalysis.Metadata
         static RecordForeignKey[] GetForeignKeys()
         {
             // Define foreign keys
-            var fgnFromFieldNumbers0 = new int[] { FP.UnknownId };
-            // Field 7 (fldClub) links to the club table, with 28 as the number on the club side.
-            var fkFields0 = new RecordForeignKeyField(7, "fldClub", fgnFromFieldNumbers0);
+            var ignoreValues0 = new int[] { FP.UnknownId };
+            // Field 7 (fldClub) links to the club table; FP.UnknownId in it links to no club.
+            var fkFields0 = new RecordForeignKeyField(7, "fldClub", ignoreValues0);
             RecordForeignKey[] fks =
             {
                 new RecordForeignKey(fkFields0, ClubMetadata.TableName),

@@ -164,10 +164,10 @@ namespace DalneTor.GameAnalysis.Metadata
 		/// </summary>
 		private static RecordForeignKey[] GetForeignKeys()
 		{
-			var localFieldIndexes1 = new int[] { FP.UnknownId };
+			var ignoreValues = new int[] { FP.UnknownId };
 			return new RecordForeignKey[] {
 				new RecordForeignKey(
-					new RecordForeignKeyField((int)GpsDataMatchOffsetFieldIndex.fldMatchId, "fldMatch", localFieldIndexes1),
+					new RecordForeignKeyField((int)GpsDataMatchOffsetFieldIndex.fldMatchId, "fldMatch", ignoreValues),
 					"tblMatch"
 					)
 			};

@@ -83,18 +83,18 @@ namespace DalneTor.GameAnalysis.Metadata
         {
             // Shared by all three foreign keys below. It is passed with each foreign key field;
             // what the mapper does with it is not shown here.
-            int[] stringFieldSizeMattersForLessThan = new[] { FP.UnknownId };
+            int[] ignoreValues = new[] { FP.UnknownId };
 
             return new[]
                 {
                     new RecordForeignKey(
-                        new RecordForeignKeyField((int)GpsPlayerMatchSummaryFieldIndex.fldMatchId, "fldMatch", stringFieldSizeMattersForLessThan),
+                        new RecordForeignKeyField((int)GpsPlayerMatchSummaryFieldIndex.fldMatchId, "fldMatch", ignoreValues),
                         "tblMatch"), 
                     new RecordForeignKey(
-                        new RecordForeignKeyField((int)GpsPlayerMatchSummaryFieldIndex.fldClubId, "fldClub", stringFieldSizeMattersForLessThan),
+                        new RecordForeignKeyField((int)GpsPlayerMatchSummaryFieldIndex.fldClubId, "fldClub", ignoreValues),
                         "tblClub"), 
                     new RecordForeignKey(
-                        new RecordForeignKeyField((int)GpsPlayerMatchSummaryFieldIndex.fldPlayerId, "fldPlayer", stringFieldSizeMattersForLessThan),
+                        new RecordForeignKeyField((int)GpsPlayerMatchSummaryFieldIndex.fldPlayerId, "fldPlayer", ignoreValues),
                         "tblPlayer")
                 };
         }

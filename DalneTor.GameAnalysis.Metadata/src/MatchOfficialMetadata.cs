@@ -92,11 +92,11 @@ namespace DalneTor.GameAnalysis.Metadata
         {
             // The same value, 28, is the default of fldUpdateLicenceNumber at position 16. Here it
             // is attached only to the link to tblOfficial.
-            var updateLicenceNumber = new[] { FP.UnknownId };
+            var ignoreValues = new[] { FP.UnknownId };
             return new[]
             {
                 new RecordForeignKey(new RecordForeignKeyField((int)MatchOfficialFieldIndex.fldMatch, "fldMatch"), "tblMatch"),
-                new RecordForeignKey(new RecordForeignKeyField((int)MatchOfficialFieldIndex.fldOfficial, "fldOfficial", updateLicenceNumber), "tblOfficial"),
+                new RecordForeignKey(new RecordForeignKeyField((int)MatchOfficialFieldIndex.fldOfficial, "fldOfficial", ignoreValues), "tblOfficial"),
             };
         }
 

@@ -803,7 +803,7 @@ namespace DalneTor.GameAnalysis.Metadata
 
 		private static RecordForeignKey[] GetForeignKeys()
 		{
-			int[] positionFilter = { FP.UnknownId };
+			int[] ignoreValues = { FP.UnknownId };
 			return new RecordForeignKey[]
 			{
 				new RecordForeignKey(
@@ -815,7 +815,7 @@ namespace DalneTor.GameAnalysis.Metadata
 					"tblClub"
 				),
 				new RecordForeignKey(
-					new RecordForeignKeyField((Int32) MatchPlayerFieldIndex.fldPlayer, "fldPlayer", positionFilter),
+					new RecordForeignKeyField((Int32) MatchPlayerFieldIndex.fldPlayer, "fldPlayer", ignoreValues),
 					"tblPlayer"
 				)
 			};

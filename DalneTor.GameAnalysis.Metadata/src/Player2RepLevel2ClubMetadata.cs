@@ -74,23 +74,23 @@ namespace DalneTor.GameAnalysis.Metadata
         {
             const int NilTableId = -1;
             const int SpecialId = _unknownId;
-            int[] canBeNilTableIds = { NilTableId };
-            int[] canBeSpecialTableIds = { SpecialId };
+            int[] ignoreValues0 = { NilTableId };
+            int[] ignoreValues1 = { SpecialId };
             return new RecordForeignKey[]
             {
                 new RecordForeignKey(new RecordForeignKeyField((int)Player2RepLevel2ClubFieldIndex.fldPlayer, "fldPlayer"), "tblPlayer"),
                 new RecordForeignKey(new RecordForeignKeyField((int)Player2RepLevel2ClubFieldIndex.fldRepLevel, "fldRepLevel"), "tblRepLevel"),
-                new RecordForeignKey(new RecordForeignKeyField((int)Player2RepLevel2ClubFieldIndex.fldSelectionDebutSeason, "fldSeason", canBeSpecialTableIds), "tblSeason"),
-                new RecordForeignKey(new RecordForeignKeyField((int)Player2RepLevel2ClubFieldIndex.fldSelectionDebutMatch, "fldMatch", canBeSpecialTableIds), "tblMatch"),
-                new RecordForeignKey(new RecordForeignKeyField((int)Player2RepLevel2ClubFieldIndex.fldSelectionDebutOpposition, "fldClub", canBeSpecialTableIds), "tblClub"),
-                new RecordForeignKey(new RecordForeignKeyField((int)Player2RepLevel2ClubFieldIndex.fldSelectionDebutVenue, "fldVenue", canBeSpecialTableIds), "tblVenue"),
+                new RecordForeignKey(new RecordForeignKeyField((int)Player2RepLevel2ClubFieldIndex.fldSelectionDebutSeason, "fldSeason", ignoreValues1), "tblSeason"),
+                new RecordForeignKey(new RecordForeignKeyField((int)Player2RepLevel2ClubFieldIndex.fldSelectionDebutMatch, "fldMatch", ignoreValues1), "tblMatch"),
+                new RecordForeignKey(new RecordForeignKeyField((int)Player2RepLevel2ClubFieldIndex.fldSelectionDebutOpposition, "fldClub", ignoreValues1), "tblClub"),
+                new RecordForeignKey(new RecordForeignKeyField((int)Player2RepLevel2ClubFieldIndex.fldSelectionDebutVenue, "fldVenue", ignoreValues1), "tblVenue"),
                 
-                new RecordForeignKey(new RecordForeignKeyField((int)Player2RepLevel2ClubFieldIndex.fldRunOnDebutSeason, "fldSeason", canBeSpecialTableIds), "tblSeason"),
-                new RecordForeignKey(new RecordForeignKeyField((int)Player2RepLevel2ClubFieldIndex.fldRunOnDebutMatch, "fldMatch", canBeSpecialTableIds), "tblMatch"),
-                new RecordForeignKey(new RecordForeignKeyField((int)Player2RepLevel2ClubFieldIndex.fldRunOnDebutOpposition, "fldClub", canBeSpecialTableIds), "tblClub"),
-                new RecordForeignKey(new RecordForeignKeyField((int)Player2RepLevel2ClubFieldIndex.fldRunOnDebutVenue, "fldVenue", canBeSpecialTableIds), "tblVenue"),
+                new RecordForeignKey(new RecordForeignKeyField((int)Player2RepLevel2ClubFieldIndex.fldRunOnDebutSeason, "fldSeason", ignoreValues1), "tblSeason"),
+                new RecordForeignKey(new RecordForeignKeyField((int)Player2RepLevel2ClubFieldIndex.fldRunOnDebutMatch, "fldMatch", ignoreValues1), "tblMatch"),
+                new RecordForeignKey(new RecordForeignKeyField((int)Player2RepLevel2ClubFieldIndex.fldRunOnDebutOpposition, "fldClub", ignoreValues1), "tblClub"),
+                new RecordForeignKey(new RecordForeignKeyField((int)Player2RepLevel2ClubFieldIndex.fldRunOnDebutVenue, "fldVenue", ignoreValues1), "tblVenue"),
                 
-                new RecordForeignKey(new RecordForeignKeyField((int)Player2RepLevel2ClubFieldIndex.fldLastSeason, "fldSeason", canBeNilTableIds), "tblSeason"),
+                new RecordForeignKey(new RecordForeignKeyField((int)Player2RepLevel2ClubFieldIndex.fldLastSeason, "fldSeason", ignoreValues0), "tblSeason"),
             };
         }
 

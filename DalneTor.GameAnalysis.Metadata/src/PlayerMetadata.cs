@@ -181,13 +181,13 @@ namespace DalneTor.GameAnalysis.Metadata
             // The ignore list is given for every club field except fldClub. On the other club
             // fields, the value 28 is passed to the foreign key as a value to ignore.
             const Int32 IgnoreUnknown = FP.UnknownId;
-            var iul = new[] { IgnoreUnknown };
+            var ignoreValues = new[] { IgnoreUnknown };
             var rfkl = new List<RecordForeignKey>() {
                         new RecordForeignKey(new RecordForeignKeyField((Int32)(PlayerFieldIndex.fldNationality), "fldCountry"), "tblCountry"),
                         new RecordForeignKey(new RecordForeignKeyField((Int32)PlayerFieldIndex.fldBirthCountry, "fldCountry"), "tblCountry") };
             // One foreign key to tblClub for each field returned by Player.GetClubFieldIndexes.
             // Only fldClub is created without the ignore list.
-            rfkl.AddRange(Utilities.ConvertAll(Player.GetClubFieldIndexes(), fieldIndex => new RecordForeignKey(new RecordForeignKeyField((Int32)fieldIndex, "fldClub", fieldIndex == PlayerFieldIndex.fldClub ? null : iul), "tblClub")));
+            rfkl.AddRange(Utilities.ConvertAll(Player.GetClubFieldIndexes(), fieldIndex => new RecordForeignKey(new RecordForeignKeyField((Int32)fieldIndex, "fldClub", fieldIndex == PlayerFieldIndex.fldClub ? null : ignoreValues), "tblClub")));
             return rfkl.ToArray();
         }
 

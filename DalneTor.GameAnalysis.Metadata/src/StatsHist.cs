@@ -184,11 +184,11 @@ namespace DalneTor.GameAnalysis.Metadata
                 new RecordForeignKeyField(0, "fldSeason"), new RecordForeignKeyField(1, "fldSeries")
             };
 
-            int[] allowedNullFields1 = new int[] { -1 };
+            int[] ignoreValues1 = new int[] { -1 };
 
             return new RecordForeignKey[]
             {
-                new RecordForeignKey(new RecordForeignKeyField(0, "fldSeason", allowedNullFields1),
+                new RecordForeignKey(new RecordForeignKeyField(0, "fldSeason", ignoreValues1),
                     "tblSeason"),
                 new RecordForeignKey(new RecordForeignKeyField(1, "fldSeries"),
                     "tblSeries"),

@@ -155,27 +155,27 @@ namespace DalneTor.GameAnalysis.Metadata
         {
             // Each list is shared by every foreign key that uses it. Changing one array changes
             // them all.
-            int[] unnumbered = new int[]{-1};
-            int[] playerOrUnnumbered = new int[]{-1,0};
+            int[] ignoreValues0 = new int[]{-1};
+            int[] ignoreValues1 = new int[]{-1,0};
             return new RecordForeignKey[]{
                 new RecordForeignKey(
-                    new RecordForeignKeyField((int)StatsSummaryCricketFieldIndex.fldMatch,"fldMatch",unnumbered),
+                    new RecordForeignKeyField((int)StatsSummaryCricketFieldIndex.fldMatch,"fldMatch",ignoreValues0),
                     "tblMatch"
                     ),
                 new RecordForeignKey(
-                    new RecordForeignKeyField((int)StatsSummaryCricketFieldIndex.fldClub,"fldClub",unnumbered),
+                    new RecordForeignKeyField((int)StatsSummaryCricketFieldIndex.fldClub,"fldClub",ignoreValues0),
                     "tblClub"
                     ),
                 new RecordForeignKey(
-                    new RecordForeignKeyField((int)StatsSummaryCricketFieldIndex.fldPlayer,"fldPlayer",unnumbered),
+                    new RecordForeignKeyField((int)StatsSummaryCricketFieldIndex.fldPlayer,"fldPlayer",ignoreValues0),
                     "tblPlayer"
                     ),
                 new RecordForeignKey(
-                    new RecordForeignKeyField((int)StatsSummaryCricketFieldIndex.fldOpponent,"fldPlayer",playerOrUnnumbered),
+                    new RecordForeignKeyField((int)StatsSummaryCricketFieldIndex.fldOpponent,"fldPlayer",ignoreValues1),
                     "tblPlayer"
                     ),
                 new RecordForeignKey(
-                    new RecordForeignKeyField((int)StatsSummaryCricketFieldIndex.fldPartner,"fldPlayer",playerOrUnnumbered),
+                    new RecordForeignKeyField((int)StatsSummaryCricketFieldIndex.fldPartner,"fldPlayer",ignoreValues1),
                     "tblPlayer"
                     ),
             };

@@ -391,7 +391,7 @@ namespace DalneTor.GameAnalysis.Metadata
 		{
 			// One array instance is shared by both tblPlayer foreign keys, so changing it affects
 			// both.
-			int[] playerIdField = new int[1];
+			int[] ignoreValues = new int[1];
 
 			return new[]
 			{
@@ -402,10 +402,10 @@ namespace DalneTor.GameAnalysis.Metadata
 				new RecordForeignKey(new RecordForeignKeyField((int)StrikerStatsCricketFieldIndex.fldTeam, "fldClub"), "tblClub"),
 
 				// fldHowOutBowler references tblPlayer
-				new RecordForeignKey(new RecordForeignKeyField((int)StrikerStatsCricketFieldIndex.fldHowOutBowler, "fldPlayer", playerIdField), "tblPlayer"),
+				new RecordForeignKey(new RecordForeignKeyField((int)StrikerStatsCricketFieldIndex.fldHowOutBowler, "fldPlayer", ignoreValues), "tblPlayer"),
 
 				// fldHowOutFielder references tblPlayer
-				new RecordForeignKey(new RecordForeignKeyField((int)StrikerStatsCricketFieldIndex.fldHowOutFielder, "fldPlayer", playerIdField), "tblPlayer"),
+				new RecordForeignKey(new RecordForeignKeyField((int)StrikerStatsCricketFieldIndex.fldHowOutFielder, "fldPlayer", ignoreValues), "tblPlayer"),
 			};
 		}
 

@@ -900,24 +900,24 @@ namespace DalneTor.GameAnalysis.Metadata
 		{
             // One shared one-element array is passed to every player foreign key below; its single
             // slot holds 0, so any code that writes into it changes all of them at once.
-            int[] playerKeyFieldIndexes = new int[1];
+            int[] ignoreValues = new int[1];
             return
                 new RecordForeignKey[]
                 {
                     new RecordForeignKey(new RecordForeignKeyField((int) TrxCricketFieldIndex.fldMatch, "fldMatch"), "tblMatch"),
                     new RecordForeignKey(new RecordForeignKeyField((int) TrxCricketFieldIndex.fldTeamBatting, "fldClub"), "tblClub"),
                     new RecordForeignKey(new RecordForeignKeyField((int) TrxCricketFieldIndex.fldTeamBowling, "fldClub"), "tblClub"),
-                    new RecordForeignKey(new RecordForeignKeyField((int) TrxCricketFieldIndex.fldStriker, "fldPlayer", playerKeyFieldIndexes), "tblPlayer"),
-                    new RecordForeignKey(new RecordForeignKeyField((int) TrxCricketFieldIndex.fldNonStriker, "fldPlayer", playerKeyFieldIndexes), "tblPlayer"),
-                    new RecordForeignKey(new RecordForeignKeyField((int) TrxCricketFieldIndex.fldBowler, "fldPlayer", playerKeyFieldIndexes), "tblPlayer"),
-                    new RecordForeignKey(new RecordForeignKeyField((int) TrxCricketFieldIndex.fldBatterOut, "fldPlayer", playerKeyFieldIndexes), "tblPlayer"),
-                    new RecordForeignKey(new RecordForeignKeyField((int) TrxCricketFieldIndex.fldBatterMissed, "fldPlayer", playerKeyFieldIndexes), "tblPlayer"),
-                    new RecordForeignKey(new RecordForeignKeyField((int) TrxCricketFieldIndex.fldFielder, "fldPlayer", playerKeyFieldIndexes), "tblPlayer"),
-                    new RecordForeignKey(new RecordForeignKeyField((int) TrxCricketFieldIndex.fldFielder2, "fldPlayer", playerKeyFieldIndexes), "tblPlayer"),
-                    new RecordForeignKey(new RecordForeignKeyField((int) TrxCricketFieldIndex.fldFielder3, "fldPlayer", playerKeyFieldIndexes), "tblPlayer"),
-                    new RecordForeignKey(new RecordForeignKeyField((int) TrxCricketFieldIndex.fldFielder4, "fldPlayer", playerKeyFieldIndexes), "tblPlayer"),
-                    new RecordForeignKey(new RecordForeignKeyField((int) TrxCricketFieldIndex.fldFielder5, "fldPlayer", playerKeyFieldIndexes), "tblPlayer"),
-                    new RecordForeignKey(new RecordForeignKeyField((int) TrxCricketFieldIndex.fldWicketKeeper, "fldPlayer", playerKeyFieldIndexes), "tblPlayer"),
+                    new RecordForeignKey(new RecordForeignKeyField((int) TrxCricketFieldIndex.fldStriker, "fldPlayer", ignoreValues), "tblPlayer"),
+                    new RecordForeignKey(new RecordForeignKeyField((int) TrxCricketFieldIndex.fldNonStriker, "fldPlayer", ignoreValues), "tblPlayer"),
+                    new RecordForeignKey(new RecordForeignKeyField((int) TrxCricketFieldIndex.fldBowler, "fldPlayer", ignoreValues), "tblPlayer"),
+                    new RecordForeignKey(new RecordForeignKeyField((int) TrxCricketFieldIndex.fldBatterOut, "fldPlayer", ignoreValues), "tblPlayer"),
+                    new RecordForeignKey(new RecordForeignKeyField((int) TrxCricketFieldIndex.fldBatterMissed, "fldPlayer", ignoreValues), "tblPlayer"),
+                    new RecordForeignKey(new RecordForeignKeyField((int) TrxCricketFieldIndex.fldFielder, "fldPlayer", ignoreValues), "tblPlayer"),
+                    new RecordForeignKey(new RecordForeignKeyField((int) TrxCricketFieldIndex.fldFielder2, "fldPlayer", ignoreValues), "tblPlayer"),
+                    new RecordForeignKey(new RecordForeignKeyField((int) TrxCricketFieldIndex.fldFielder3, "fldPlayer", ignoreValues), "tblPlayer"),
+                    new RecordForeignKey(new RecordForeignKeyField((int) TrxCricketFieldIndex.fldFielder4, "fldPlayer", ignoreValues), "tblPlayer"),
+                    new RecordForeignKey(new RecordForeignKeyField((int) TrxCricketFieldIndex.fldFielder5, "fldPlayer", ignoreValues), "tblPlayer"),
+                    new RecordForeignKey(new RecordForeignKeyField((int) TrxCricketFieldIndex.fldWicketKeeper, "fldPlayer", ignoreValues), "tblPlayer"),
                };
 		}
 		

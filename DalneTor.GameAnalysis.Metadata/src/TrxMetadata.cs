@@ -190,11 +190,11 @@ namespace DalneTor.GameAnalysis.Metadata
 		{
 
 			// Shared extra argument for the fldZone link; a one-element array holding 0.
-			var ckey = new int[1];
+			var ignoreValues0 = new int[1];
 
 			// Shared extra argument for the club, player, free reason and official links, holding
 			// 0 and 28. It is the same array instance in every link that uses it.
-			var skey = new[]
+			var ignoreValues1 = new[]
 			{
 				0,
 				FP.UnknownId
@@ -213,36 +213,36 @@ namespace DalneTor.GameAnalysis.Metadata
 				// Club -> Trx
 				new RecordForeignKey(
 					new RecordForeignKeyField(
-						(int) TrxFieldIndex.fldClub, "fldClub", skey),
+						(int) TrxFieldIndex.fldClub, "fldClub", ignoreValues1),
 					"tblClub"),
 
 				new RecordForeignKey(
 					new RecordForeignKeyField(
-						(int) TrxFieldIndex.fldOpposition, "fldClub", skey),
+						(int) TrxFieldIndex.fldOpposition, "fldClub", ignoreValues1),
 					"tblClub"),
 
 				// Player -> Trx
 				new RecordForeignKey(
 					new RecordForeignKeyField(
-						(int) TrxFieldIndex.fldPlayer, "fldPlayer", skey),
+						(int) TrxFieldIndex.fldPlayer, "fldPlayer", ignoreValues1),
 					"tblPlayer"),
 
 				// Zone -> Trx
 				new RecordForeignKey(
 					new RecordForeignKeyField(
-						(int) TrxFieldIndex.fldZone, "fldZone", ckey),
+						(int) TrxFieldIndex.fldZone, "fldZone", ignoreValues0),
 					"tblZone"),
 
 				// FreeReason -> Trx
 				new RecordForeignKey(
 					new RecordForeignKeyField(
-						(int) TrxFieldIndex.fldFreeReason, "fldFreeReason", skey),
+						(int) TrxFieldIndex.fldFreeReason, "fldFreeReason", ignoreValues1),
 					"tblFreeReason"),
 
 				// Official -> Trx
 				new RecordForeignKey(
 					new RecordForeignKeyField(
-						(int) TrxFieldIndex.fldOfficial, "fldOfficial", skey),
+						(int) TrxFieldIndex.fldOfficial, "fldOfficial", ignoreValues1),
 					"tblOfficial")
 			};
 			return result;
