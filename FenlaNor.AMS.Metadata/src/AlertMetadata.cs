@@ -88,14 +88,14 @@ namespace FenlaNor.AMS.Metadata
 		{
 			// This array goes only to the fldReportLayout key, whose constructor overload takes an
 			// extra int array.
-			int[] notNullfldReportLayout = new int[] { FP.UnknownId };
+			int[] ignoreValues = new int[] { FP.UnknownId };
 			return new RecordForeignKey[]
 			{
 				new RecordForeignKey(new RecordForeignKeyField(2, "fldPerson"), "tblPerson"),
 				new RecordForeignKey(new RecordForeignKeyField(13, "fldPerson"), "tblPerson"),
 				new RecordForeignKey(new RecordForeignKeyField(15, "fldPerson"), "tblPerson"),
 				new RecordForeignKey(new RecordForeignKeyField(5, "fldLayout"), "tblLayout"),
-				new RecordForeignKey(new RecordForeignKeyField(12, "fldReportLayout", notNullfldReportLayout), "tblReportLayout"),
+				new RecordForeignKey(new RecordForeignKeyField(12, "fldReportLayout", ignoreValues), "tblReportLayout"),
 				new RecordForeignKey(new RecordForeignKeyField(17, "fldId"), "tblRoleMember"),
 			};
 		}

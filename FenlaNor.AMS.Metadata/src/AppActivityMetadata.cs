@@ -79,10 +79,10 @@ namespace FenlaNor.AMS.Metadata
         private static RecordForeignKey[] GetForeignKeys()
         {
             // Links RoleMembershipId to tblRoleMember.fldId as a single Int32 column.
-            int[] columnTypes = { FP.UnknownId };
+            int[] ignoreValues = { FP.UnknownId };
             return new []
             {
-                new RecordForeignKey(new RecordForeignKeyField((int)AppActivityFieldIndex.fldRoleMembership, "fldId", columnTypes), "tblRoleMember")
+                new RecordForeignKey(new RecordForeignKeyField((int)AppActivityFieldIndex.fldRoleMembership, "fldId", ignoreValues), "tblRoleMember")
             };
         }
         #endregion

@@ -101,11 +101,11 @@ namespace FenlaNor.AMS.Metadata
 		{
 			// The same array is passed only to the second foreign key, so the first foreign key
 			// link is built without it.
-			int[] t1 = new int[] { FP.UnknownId };
+			int[] ignoreValues = new int[] { FP.UnknownId };
 			return new RecordForeignKey[]
 			{
 				new RecordForeignKey(new RecordForeignKeyField(0, "fldTest"), "tblTest"),
-				new RecordForeignKey(new RecordForeignKeyField(2, "fldGroup", t1), "tblGroup"),
+				new RecordForeignKey(new RecordForeignKeyField(2, "fldGroup", ignoreValues), "tblGroup"),
 			};
 		}
 	}

@@ -47,14 +47,14 @@ namespace FenlaNor.AMS.Metadata
 
         private static RecordForeignKey[] GetForeignKeys()
         {
-            var personKeyFieldIds = new[] {DefaultAthleteFieldId};
+            var ignoreValues = new[] {DefaultAthleteFieldId};
             
             // Position 0 links to tblTest through fldTest. Position 2 links to tblPerson through
-            // fldPerson, carrying personKeyFieldIds.
+            // fldPerson, carrying ignoreValues.
             return new[]
             {
                 new RecordForeignKey(new RecordForeignKeyField(0, "fldTest"), "tblTest"),
-                new RecordForeignKey(new RecordForeignKeyField(2, "fldPerson", personKeyFieldIds), "tblPerson")
+                new RecordForeignKey(new RecordForeignKeyField(2, "fldPerson", ignoreValues), "tblPerson")
             };
         }
 

@@ -97,16 +97,16 @@ namespace FenlaNor.AMS.Metadata
 		RecordForeignKey[]
 		GetForeignKeys()
 		{
-			// The key type lists are passed to each foreign key as they are; the three person
+			// The ignore-value lists are passed to each foreign key as they are; the three person
 			// links share one array.
-			var layoutKeyTypes = new[] { -1 };
-			var personKeyTypes = new[] { FP.UnknownId };
+			var ignoreValues0 = new[] { -1 };
+			var ignoreValues1 = new[] { FP.UnknownId };
 			return new []
 			{
-				new RecordForeignKey(new RecordForeignKeyField((Int32)AssessmentHistoryFieldIndex.fldAssessmentLayoutId, "fldLayout", layoutKeyTypes), "tblLayout"),
-				new RecordForeignKey(new RecordForeignKeyField((Int32)AssessmentHistoryFieldIndex.fldAthleteId, "fldPerson", personKeyTypes), "tblPerson"),
-				new RecordForeignKey(new RecordForeignKeyField((Int32)AssessmentHistoryFieldIndex.fldCreatorId, "fldPerson", personKeyTypes), "tblPerson"),
-				new RecordForeignKey(new RecordForeignKeyField((Int32)AssessmentHistoryFieldIndex.fldModifiedById, "fldPerson", personKeyTypes), "tblPerson")
+				new RecordForeignKey(new RecordForeignKeyField((Int32)AssessmentHistoryFieldIndex.fldAssessmentLayoutId, "fldLayout", ignoreValues0), "tblLayout"),
+				new RecordForeignKey(new RecordForeignKeyField((Int32)AssessmentHistoryFieldIndex.fldAthleteId, "fldPerson", ignoreValues1), "tblPerson"),
+				new RecordForeignKey(new RecordForeignKeyField((Int32)AssessmentHistoryFieldIndex.fldCreatorId, "fldPerson", ignoreValues1), "tblPerson"),
+				new RecordForeignKey(new RecordForeignKeyField((Int32)AssessmentHistoryFieldIndex.fldModifiedById, "fldPerson", ignoreValues1), "tblPerson")
 			};
 		}
 

@@ -173,16 +173,16 @@ namespace FenlaNor.AMS.Metadata
       /// </summary>
       private static RecordForeignKey[] GetForeignKeys()
       {
-         // The layout link gets its own allowed-types list, separate from the one the person links
+         // The layout link gets its own ignore-value list, separate from the one the person links
          // use.
-         int[] testTemplateAllowedTypesInt =
+         int[] ignoreValues0 =
             new[]
             { 
                -1
             };
 
          // The three person links share one array instance, so changing it changes all three.
-         int[] athleteCreatorModifiedByAllowedTypesInt =
+         int[] ignoreValues1 =
             new[]
             { 
                Int32FieldType
@@ -194,25 +194,25 @@ namespace FenlaNor.AMS.Metadata
                   new RecordForeignKeyField(
                      (int)AssessmentFieldIndex.fldTestTemplate,
                      "fldLayout",
-                     testTemplateAllowedTypesInt),
+                     ignoreValues0),
                   "tblLayout"),
                new RecordForeignKey(
                   new RecordForeignKeyField(
                      (int)AssessmentFieldIndex.fldAthlete,
                      "fldPerson",
-                     athleteCreatorModifiedByAllowedTypesInt),
+                     ignoreValues1),
                   "tblPerson"),
                new RecordForeignKey(
                   new RecordForeignKeyField(
                      (int)AssessmentFieldIndex.fldCreator,
                      "fldPerson",
-                     athleteCreatorModifiedByAllowedTypesInt),
+                     ignoreValues1),
                   "tblPerson"),
                new RecordForeignKey(
                   new RecordForeignKeyField(
                      (int)AssessmentFieldIndex.fldModifiedBy,
                      "fldPerson",
-                     athleteCreatorModifiedByAllowedTypesInt),
+                     ignoreValues1),
                   "tblPerson")
             };
       }

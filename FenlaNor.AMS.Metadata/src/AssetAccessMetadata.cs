@@ -69,12 +69,12 @@ namespace FenlaNor.AMS.Metadata
         private static RecordForeignKey[] GetForeignKeys()
         {
             // One array is shared by both foreign keys, and it holds -1 rather than the
-            // ColumnTypes value used for the fields.
-            int[] columnTypes = { -1 };
+            // FP.UnknownId default used for the fields.
+            int[] ignoreValues = { -1 };
             return new []
             {
-                new RecordForeignKey(new RecordForeignKeyField((int)AssetAccessFieldIndex.fldAccessorRole, "fldRole", columnTypes), "tblRole"),
-                new RecordForeignKey(new RecordForeignKeyField((int)AssetAccessFieldIndex.fldAssetRole, "fldRole", columnTypes), "tblRole")
+                new RecordForeignKey(new RecordForeignKeyField((int)AssetAccessFieldIndex.fldAccessorRole, "fldRole", ignoreValues), "tblRole"),
+                new RecordForeignKey(new RecordForeignKeyField((int)AssetAccessFieldIndex.fldAssetRole, "fldRole", ignoreValues), "tblRole")
             };
         }
         #endregion

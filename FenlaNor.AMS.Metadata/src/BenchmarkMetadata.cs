@@ -145,17 +145,17 @@ namespace FenlaNor.AMS.Metadata
 
 		/// <summary>
 		/// Each foreign key ties a field position in this table to a column name in the referenced
-		/// table. Group and ModifiedBy also carry their own default values, -1 and 28, while the
+		/// table. Group and ModifiedBy also carry their own ignore values, -1 and 28, while the
 		/// other two keys pass none.
 		/// </summary>
 		private static RecordForeignKey[] GetForeignKeys()
 			{
-			int[] defaultValues3 = new int[] 
+			int[] ignoreValues3 = new int[] 
 				{
 				-1,
 				};
 			
-			int[] defaultValues4 = new int[] 
+			int[] ignoreValues4 = new int[] 
 				{
 				FP.UnknownId, 
 				};
@@ -169,7 +169,7 @@ namespace FenlaNor.AMS.Metadata
 					"tblBenchmarkSet"
 					),
 				new RecordForeignKey(
-					new RecordForeignKeyField((int)BenchmarkFieldIndex.fldGroup, "fldGroup", defaultValues3),
+					new RecordForeignKeyField((int)BenchmarkFieldIndex.fldGroup, "fldGroup", ignoreValues3),
 					"tblGroup"
 					),
 				new RecordForeignKey(
@@ -177,7 +177,7 @@ namespace FenlaNor.AMS.Metadata
 					"tblPerson"
 					),
 				new RecordForeignKey(
-					new RecordForeignKeyField((int)BenchmarkFieldIndex.fldModifiedBy, "fldPerson", defaultValues4),
+					new RecordForeignKeyField((int)BenchmarkFieldIndex.fldModifiedBy, "fldPerson", ignoreValues4),
 					"tblPerson"
 					),
 				};

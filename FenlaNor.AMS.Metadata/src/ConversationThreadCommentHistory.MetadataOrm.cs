@@ -80,9 +80,9 @@ namespace FenlaNor.AMS.Metadata {
 		}
 		
 		private static RecordForeignKey[] GetForeignKeys() {
-			// Column index 28 is passed to the fldModifiedBy link only; the fldCreator link is
+			// The ignore value 28 is passed to the fldModifiedBy link only; the fldCreator link is
 			// built without it.
-			int[] fldModifiedByColumnIndexes = new int[] {
+			int[] ignoreValues = new int[] {
 				FP.UnknownId,
 			};
 			
@@ -93,7 +93,7 @@ namespace FenlaNor.AMS.Metadata {
 					new RecordForeignKeyField((int)ConversationThreadCommentHistoryFieldIndex.fldCreator, "fldPerson"),
 					"tblPerson"),
 				new RecordForeignKey(
-					new RecordForeignKeyField((int)ConversationThreadCommentHistoryFieldIndex.fldModifiedBy, "fldPerson", fldModifiedByColumnIndexes),
+					new RecordForeignKeyField((int)ConversationThreadCommentHistoryFieldIndex.fldModifiedBy, "fldPerson", ignoreValues),
 					"tblPerson"),
 			};
 		}

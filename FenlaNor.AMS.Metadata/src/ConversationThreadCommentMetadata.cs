@@ -71,7 +71,7 @@ namespace FenlaNor.AMS.Metadata {
 		}
 		
 		private static RecordForeignKey[] GetForeignKeys() {
-			int[] fldModifiedByColumnIndexes = new int[] {
+			int[] ignoreValues = new int[] {
 				FP.UnknownId,
 			};
 			
@@ -80,7 +80,7 @@ namespace FenlaNor.AMS.Metadata {
 					new RecordForeignKeyField((int)ConversationThreadCommentFieldIndex.fldCreator, "fldPerson"),
 					"tblPerson"),
 				new RecordForeignKey(
-					new RecordForeignKeyField((int)ConversationThreadCommentFieldIndex.fldModifiedBy, "fldPerson", fldModifiedByColumnIndexes),
+					new RecordForeignKeyField((int)ConversationThreadCommentFieldIndex.fldModifiedBy, "fldPerson", ignoreValues),
 					"tblPerson"),
 			};
 		}

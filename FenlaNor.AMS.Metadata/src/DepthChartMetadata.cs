@@ -92,7 +92,7 @@ namespace FenlaNor.AMS.Metadata
 		{
 			// This list is given only to the modified-by link, making it differ from the creator
 			// link.
-			int[] fldPersonNonCascading = new[] {
+			int[] ignoreValues = new[] {
 				FP.UnknownId
 			};
 
@@ -103,7 +103,7 @@ namespace FenlaNor.AMS.Metadata
 						new RecordForeignKeyField(3, "fldPerson"),
 						"tblPerson"),
 					new RecordForeignKey(
-						new RecordForeignKeyField(4,"fldPerson",fldPersonNonCascading),
+						new RecordForeignKeyField(4,"fldPerson",ignoreValues),
 						"tblPerson")
 				};
 		}

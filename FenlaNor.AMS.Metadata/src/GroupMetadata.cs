@@ -92,8 +92,8 @@ namespace FenlaNor.AMS.Metadata
 
       private static RecordForeignKey[] GetForeignKeys()
       {
-         int[] managedByCode = new int[] {-1};
-         int[] creatorIdCode = new int[] {FP.UnknownId};
+         int[] ignoreValues0 = new int[] {-1};
+         int[] ignoreValues1 = new int[] {FP.UnknownId};
          
          // Each RecordForeignKeyField gives the local field position, then the column name on the
          // linked table. The fourth entry adds a filter, "fldCodeType=170", on tblCode. Entries 13
@@ -101,10 +101,10 @@ namespace FenlaNor.AMS.Metadata
          return new RecordForeignKey[]
          {
             new RecordForeignKey(new RecordForeignKeyField(0, "fldGroup"), "tblGroupMember"),
-            new RecordForeignKey(new RecordForeignKeyField(2, "fldRegion", managedByCode), "tblRegion"),
-            new RecordForeignKey(new RecordForeignKeyField(3, "fldCode", managedByCode), "tblCode", "", "fldCodeType=170", true),
+            new RecordForeignKey(new RecordForeignKeyField(2, "fldRegion", ignoreValues0), "tblRegion"),
+            new RecordForeignKey(new RecordForeignKeyField(3, "fldCode", ignoreValues0), "tblCode", "", "fldCodeType=170", true),
             new RecordForeignKey(new RecordForeignKeyField(13, "fldPerson"), "tblPerson"),
-            new RecordForeignKey(new RecordForeignKeyField(14, "fldPerson", creatorIdCode), "tblPerson"),
+            new RecordForeignKey(new RecordForeignKeyField(14, "fldPerson", ignoreValues1), "tblPerson"),
          };
       }
 

@@ -90,15 +90,15 @@ public static class HealthDataPointMetadata
 
   static RecordForeignKey[] GetForeignKeys()
   {
-    // Both foreign keys share this array of referenced fields.
-    int[] referencedFields = new int[] { FP.UnknownId };
+    // Both foreign keys share this array of ignore values.
+    int[] ignoreValues = new int[] { FP.UnknownId };
     return new RecordForeignKey[]
     {
       new RecordForeignKey(
         new RecordForeignKeyField(
           (int)HealthDataPointFieldIndex.fldPersonId,
           "fldPerson",
-          referencedFields),
+          ignoreValues),
 
         "tblPerson"),
 
@@ -106,7 +106,7 @@ public static class HealthDataPointMetadata
         new RecordForeignKeyField(
           (int)HealthDataPointFieldIndex.fldAssessmentId,
           "fldTest",
-          referencedFields),
+          ignoreValues),
 
         "tblTest"),
     };

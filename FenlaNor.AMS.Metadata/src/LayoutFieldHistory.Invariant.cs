@@ -130,18 +130,18 @@ namespace FenlaNor.AMS.Metadata
 
         private static RecordForeignKey[] GetForeignKeys()
         {
-            // This one-element subset is shared by every RecordForeignKeyField below that is built
-            // with a subset.
-            var foreignKeyFieldSubset = new[] { FP.UnknownId };
+            // This one-element ignore-value list is shared by every RecordForeignKeyField below
+            // that is built with one.
+            var ignoreValues = new[] { FP.UnknownId };
             return new[]
             {
             	new RecordForeignKey(new RecordForeignKeyField(0, "fldLayoutHistoryId"), "tblLayoutHistory"),
             	new RecordForeignKey(new RecordForeignKeyField(1, "fldLayoutId"), "tblLayoutHistory"),
-            	new RecordForeignKey(new RecordForeignKeyField(14, "fldCodeType", foreignKeyFieldSubset), "tblCodeType", "fldEntityType=" + (int)EntityType.CodeType, "", true),
-            	new RecordForeignKey(new RecordForeignKeyField(14, "fldInjuryCode", foreignKeyFieldSubset), "tblInjuryCode", "fldEntityType=" + (int)EntityType.InjuryCode, "", true),
-            	new RecordForeignKey(new RecordForeignKeyField(14, "fldRegion", foreignKeyFieldSubset), "tblRegion", "fldEntityType=" + (int)EntityType.Region, "", true),
-            	new RecordForeignKey(new RecordForeignKeyField(14, "fldTournament", foreignKeyFieldSubset), "tblTournament", "fldEntityType=" + (int)EntityType.Tournament, "", true),
-            	new RecordForeignKey(new RecordForeignKeyField(48, "fldBenchmarkSet", foreignKeyFieldSubset), "tblBenchmarkSet"),
+            	new RecordForeignKey(new RecordForeignKeyField(14, "fldCodeType", ignoreValues), "tblCodeType", "fldEntityType=" + (int)EntityType.CodeType, "", true),
+            	new RecordForeignKey(new RecordForeignKeyField(14, "fldInjuryCode", ignoreValues), "tblInjuryCode", "fldEntityType=" + (int)EntityType.InjuryCode, "", true),
+            	new RecordForeignKey(new RecordForeignKeyField(14, "fldRegion", ignoreValues), "tblRegion", "fldEntityType=" + (int)EntityType.Region, "", true),
+            	new RecordForeignKey(new RecordForeignKeyField(14, "fldTournament", ignoreValues), "tblTournament", "fldEntityType=" + (int)EntityType.Tournament, "", true),
+            	new RecordForeignKey(new RecordForeignKeyField(48, "fldBenchmarkSet", ignoreValues), "tblBenchmarkSet"),
             };
         }
 

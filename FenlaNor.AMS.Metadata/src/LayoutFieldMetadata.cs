@@ -155,17 +155,17 @@ namespace FenlaNor.AMS.Metadata
 
 		private static RecordForeignKey[] GetForeignKeys()
 		{
-			// One list instance of the integer type is shared by every conditional link below.
-			var intType = new List<int>() { FP.UnknownId };
+			// One ignore-value list instance is shared by every conditional link below.
+			var ignoreValues = new List<int>() { FP.UnknownId };
 			// EntityId is linked to four different tables. Each link carries a condition on
 			// fldEntityType, so the table a given row points at depends on its entity type.
 			return new RecordForeignKey[] {
 				new RecordForeignKey(new RecordForeignKeyField((int)LayoutFieldFieldIndex.fldLayoutId, @"fldLayout"), @"tblLayout"),
-				new RecordForeignKey(new RecordForeignKeyField((int)LayoutFieldFieldIndex.fldEntityId, @"fldCodeType", intType), @"tblCodeType", @"fldEntityType=" + (int)EntityType.CodeType, "", true),
-				new RecordForeignKey(new RecordForeignKeyField((int)LayoutFieldFieldIndex.fldEntityId, @"fldInjuryCode", intType), @"tblInjuryCode", @"fldEntityType=" + (int)EntityType.InjuryCode, "", true),
-				new RecordForeignKey(new RecordForeignKeyField((int)LayoutFieldFieldIndex.fldEntityId, @"fldRegion", intType), @"tblRegion", @"fldEntityType=" + (int)EntityType.Region, "", true),
-				new RecordForeignKey(new RecordForeignKeyField((int)LayoutFieldFieldIndex.fldEntityId, @"fldTournament", intType), @"tblTournament", @"fldEntityType=" + (int)EntityType.Tournament, "", true),
-				new RecordForeignKey(new RecordForeignKeyField((int)LayoutFieldFieldIndex.fldBenchmarkSet, @"fldBenchmarkSet", intType), @"tblBenchmarkSet"),
+				new RecordForeignKey(new RecordForeignKeyField((int)LayoutFieldFieldIndex.fldEntityId, @"fldCodeType", ignoreValues), @"tblCodeType", @"fldEntityType=" + (int)EntityType.CodeType, "", true),
+				new RecordForeignKey(new RecordForeignKeyField((int)LayoutFieldFieldIndex.fldEntityId, @"fldInjuryCode", ignoreValues), @"tblInjuryCode", @"fldEntityType=" + (int)EntityType.InjuryCode, "", true),
+				new RecordForeignKey(new RecordForeignKeyField((int)LayoutFieldFieldIndex.fldEntityId, @"fldRegion", ignoreValues), @"tblRegion", @"fldEntityType=" + (int)EntityType.Region, "", true),
+				new RecordForeignKey(new RecordForeignKeyField((int)LayoutFieldFieldIndex.fldEntityId, @"fldTournament", ignoreValues), @"tblTournament", @"fldEntityType=" + (int)EntityType.Tournament, "", true),
+				new RecordForeignKey(new RecordForeignKeyField((int)LayoutFieldFieldIndex.fldBenchmarkSet, @"fldBenchmarkSet", ignoreValues), @"tblBenchmarkSet"),
 			};
 		}
 

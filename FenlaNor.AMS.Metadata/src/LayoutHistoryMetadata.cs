@@ -139,16 +139,16 @@ namespace FenlaNor.AMS.Metadata
         {
             // One array instance is shared by four foreign keys. Changing its contents changes all
             // of them at once.
-            int[] fldReportLayout_fkFilterValuesRegion_ProgressiveInReferenceChain = new[] { FP.UnknownId };
+            int[] ignoreValues0 = new[] { FP.UnknownId };
             // Used only by the fldArea key.
-            int[] fldArea_fkFilterValuesStatus_ProgressiveInReferenceChain = new[] { -1, FP.UnknownId };
+            int[] ignoreValues1 = new[] { -1, FP.UnknownId };
             return new DalneTor.Metadata.RecordForeignKey[]
             {
                 new DalneTor.Metadata.RecordForeignKey(new DalneTor.Metadata.RecordForeignKeyField(16, "fldRegion"), "tblRegion"),
-                new DalneTor.Metadata.RecordForeignKey(new DalneTor.Metadata.RecordForeignKeyField(17, "fldArea", fldArea_fkFilterValuesStatus_ProgressiveInReferenceChain), "tblAssessmentArea"),
-                new DalneTor.Metadata.RecordForeignKey(new DalneTor.Metadata.RecordForeignKeyField(22, "fldReportLayout", fldReportLayout_fkFilterValuesRegion_ProgressiveInReferenceChain), "tblReportLayout"),
-                new DalneTor.Metadata.RecordForeignKey(new DalneTor.Metadata.RecordForeignKeyField(4, "fldPerson", fldReportLayout_fkFilterValuesRegion_ProgressiveInReferenceChain), "tblPerson"),
-                new DalneTor.Metadata.RecordForeignKey(new DalneTor.Metadata.RecordForeignKeyField(6, "fldPerson", fldReportLayout_fkFilterValuesRegion_ProgressiveInReferenceChain), "tblPerson")
+                new DalneTor.Metadata.RecordForeignKey(new DalneTor.Metadata.RecordForeignKeyField(17, "fldArea", ignoreValues1), "tblAssessmentArea"),
+                new DalneTor.Metadata.RecordForeignKey(new DalneTor.Metadata.RecordForeignKeyField(22, "fldReportLayout", ignoreValues0), "tblReportLayout"),
+                new DalneTor.Metadata.RecordForeignKey(new DalneTor.Metadata.RecordForeignKeyField(4, "fldPerson", ignoreValues0), "tblPerson"),
+                new DalneTor.Metadata.RecordForeignKey(new DalneTor.Metadata.RecordForeignKeyField(6, "fldPerson", ignoreValues0), "tblPerson")
             };
         }
         /// <summary>

@@ -148,18 +148,18 @@ namespace FenlaNor.AMS.Metadata
         private static RecordForeignKey[] GetForeignKeys()
         {
             // The lists hold the same numbers that appear as defaults in GetFields;
-            // unsignedOrMinusOneConstraint also includes -1, and only the fldArea link uses it.
-            var unsignedConstraint = new[] { FP.UnknownId };
+            // ignoreValues1 also includes -1, and only the fldArea link uses it.
+            var ignoreValues0 = new[] { FP.UnknownId };
             // Which of these lists a link gets is the only difference between links that otherwise
             // have the same shape; the fldRegion link gets none.
-            var unsignedOrMinusOneConstraint = new[] { -1, FP.UnknownId };
+            var ignoreValues1 = new[] { -1, FP.UnknownId };
             return new RecordForeignKey[]
             {
                 new RecordForeignKey(new RecordForeignKeyField((int)LayoutFieldIndex.fldRegion, "fldRegion"), "tblRegion"),
-                new RecordForeignKey(new RecordForeignKeyField((int)LayoutFieldIndex.fldArea, "fldArea", unsignedOrMinusOneConstraint), "tblAssessmentArea"),
-                new RecordForeignKey(new RecordForeignKeyField((int)LayoutFieldIndex.fldNotificationReportId, "fldReportLayout", unsignedConstraint), "tblReportLayout"),
-                new RecordForeignKey(new RecordForeignKeyField((int)LayoutFieldIndex.fldCreator, "fldPerson", unsignedConstraint), "tblPerson"),
-                new RecordForeignKey(new RecordForeignKeyField((int)LayoutFieldIndex.fldModifier, "fldPerson", unsignedConstraint), "tblPerson")
+                new RecordForeignKey(new RecordForeignKeyField((int)LayoutFieldIndex.fldArea, "fldArea", ignoreValues1), "tblAssessmentArea"),
+                new RecordForeignKey(new RecordForeignKeyField((int)LayoutFieldIndex.fldNotificationReportId, "fldReportLayout", ignoreValues0), "tblReportLayout"),
+                new RecordForeignKey(new RecordForeignKeyField((int)LayoutFieldIndex.fldCreator, "fldPerson", ignoreValues0), "tblPerson"),
+                new RecordForeignKey(new RecordForeignKeyField((int)LayoutFieldIndex.fldModifier, "fldPerson", ignoreValues0), "tblPerson")
             };
         }
 

@@ -63,15 +63,15 @@ namespace FenlaNor.AMS.Metadata
 		{
 			// Both foreign keys point at tblPerson: position 3 is fldRecipient and position 6 is
 			// fldSender.
-			var personKeyTypes = new[] { FP.UnknownId };
+			var ignoreValues = new[] { FP.UnknownId };
 
 			return new[]
 			{
 				new RecordForeignKey(
-					new RecordForeignKeyField( 3, "fldPerson", personKeyTypes),
+					new RecordForeignKeyField( 3, "fldPerson", ignoreValues),
 					"tblPerson"),
 				new RecordForeignKey(
-					new RecordForeignKeyField( 6, "fldPerson", personKeyTypes),
+					new RecordForeignKeyField( 6, "fldPerson", ignoreValues),
 					"tblPerson"),
 			};
 		}

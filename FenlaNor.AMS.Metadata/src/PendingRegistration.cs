@@ -318,13 +318,13 @@ namespace FenlaNor.AMS.Metadata {
         private static DalneTor.Metadata.RecordForeignKey[] GetForeignKeys()
         {
             // One array is shared by the three tblPerson references.
-            var personFields = new int[] { FP.UnknownId };
+            var ignoreValues = new int[] { FP.UnknownId };
             return new DalneTor.Metadata.RecordForeignKey[] {
-                new DalneTor.Metadata.RecordForeignKey(new DalneTor.Metadata.RecordForeignKeyField(1, "fldPerson", personFields), "tblPerson"),
+                new DalneTor.Metadata.RecordForeignKey(new DalneTor.Metadata.RecordForeignKeyField(1, "fldPerson", ignoreValues), "tblPerson"),
                 new DalneTor.Metadata.RecordForeignKey(new DalneTor.Metadata.RecordForeignKeyField(10, "fldCode"), "tblCode", "", "fldCodeType="+17, true),
                 new DalneTor.Metadata.RecordForeignKey(new DalneTor.Metadata.RecordForeignKeyField(11, "fldTournament"), "tblTournament"),
-                new DalneTor.Metadata.RecordForeignKey(new DalneTor.Metadata.RecordForeignKeyField(15, "fldPerson", personFields), "tblPerson"),
-                new DalneTor.Metadata.RecordForeignKey(new DalneTor.Metadata.RecordForeignKeyField(17, "fldPerson", personFields), "tblPerson"),
+                new DalneTor.Metadata.RecordForeignKey(new DalneTor.Metadata.RecordForeignKeyField(15, "fldPerson", ignoreValues), "tblPerson"),
+                new DalneTor.Metadata.RecordForeignKey(new DalneTor.Metadata.RecordForeignKeyField(17, "fldPerson", ignoreValues), "tblPerson"),
             };
         }
 

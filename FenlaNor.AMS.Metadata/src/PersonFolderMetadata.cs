@@ -64,7 +64,7 @@ namespace FenlaNor.AMS.Metadata
         {
             // This array is handed to the nullable foreign keys below; its single value 28 is the
             // same one given as the default for the parent, creator and modifier fields.
-            int[] fieldsCanBeNull = new int[] { FP.UnknownId };
+            int[] ignoreValues = new int[] { FP.UnknownId };
 
             // Field 2 carries one of four foreign keys, picked by fldFolderType: a person for
             // Individual or Surveyor, or else a consultation, group or region. Each has a
@@ -80,9 +80,9 @@ namespace FenlaNor.AMS.Metadata
                     "fldFolderType=" + (int)FPFolderType.Group + "", "", true),
                 new DalneTor.Metadata.RecordForeignKey(new RecordForeignKeyField(2, "fldRegion"), "tblRegion", 
                     "fldFolderType=" + (int)FPFolderType.Region + "", "", true),
-                new DalneTor.Metadata.RecordForeignKey(new RecordForeignKeyField(4, "fldPersonFolder", fieldsCanBeNull), TableName),
-                new DalneTor.Metadata.RecordForeignKey(new RecordForeignKeyField(5, "fldPerson", fieldsCanBeNull), "tblPerson"),
-                new DalneTor.Metadata.RecordForeignKey(new RecordForeignKeyField(6, "fldPerson", fieldsCanBeNull), "tblPerson"),
+                new DalneTor.Metadata.RecordForeignKey(new RecordForeignKeyField(4, "fldPersonFolder", ignoreValues), TableName),
+                new DalneTor.Metadata.RecordForeignKey(new RecordForeignKeyField(5, "fldPerson", ignoreValues), "tblPerson"),
+                new DalneTor.Metadata.RecordForeignKey(new RecordForeignKeyField(6, "fldPerson", ignoreValues), "tblPerson"),
             };
         }
     }

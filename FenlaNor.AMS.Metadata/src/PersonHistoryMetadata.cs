@@ -57,14 +57,14 @@ namespace FenlaNor.AMS.Metadata
         private static DalneTor.Metadata.RecordForeignKey[] GetForeignKeys()
         {
             // This array is passed only to the foreign key on field 4.
-            int[] fieldsCanBeNull = new int[] { FP.UnknownId };
+            int[] ignoreValues = new int[] { FP.UnknownId };
 
             // Field 1 is the person the history row belongs to; field 4 is the person who made the
             // update, and it is the only one given the nullable array.
             return new DalneTor.Metadata.RecordForeignKey[]
             {
                 new DalneTor.Metadata.RecordForeignKey(new RecordForeignKeyField(1, "fldPerson"), "tblPerson"),
-                new DalneTor.Metadata.RecordForeignKey(new RecordForeignKeyField(4, "fldPerson", fieldsCanBeNull), "tblPerson"),
+                new DalneTor.Metadata.RecordForeignKey(new RecordForeignKeyField(4, "fldPerson", ignoreValues), "tblPerson"),
             };
         }
     }

@@ -87,22 +87,22 @@ namespace FenlaNor.AMS.Metadata
       private static RecordForeignKey[] GetForeignKeys()
       {
          // One array is shared by all three keys, so a change to it applies to every one of them.
-         Int32[] foreignFieldIndexes = new Int32[] { FP.UnknownId };
+         Int32[] ignoreValues = new Int32[] { FP.UnknownId };
          return new RecordForeignKey[]
          {
             new RecordForeignKey
             (
-               new RecordForeignKeyField(1, "fldPerson", foreignFieldIndexes)
+               new RecordForeignKeyField(1, "fldPerson", ignoreValues)
                , "tblPerson"
             )
             , new RecordForeignKey
             (
-               new RecordForeignKeyField(9, "fldPerson", foreignFieldIndexes)
+               new RecordForeignKeyField(9, "fldPerson", ignoreValues)
                , "tblPerson"
             )
             , new RecordForeignKey
             (
-               new RecordForeignKeyField(11, "fldPerson", foreignFieldIndexes)
+               new RecordForeignKeyField(11, "fldPerson", ignoreValues)
                , "tblPerson"
             )
          };

@@ -70,12 +70,12 @@ namespace FenlaNor.AMS.Metadata {
 
 		/// <summary>
 		/// Each RecordForeignKeyField names a local field position, the column it links to in the
-		/// target table and, optionally, an int array; fldCreatorId_Self is shared by the CreatedBy
+		/// target table and, optionally, an int array; ignoreValues1 is shared by the CreatedBy
 		/// and ModifiedBy links.
 		/// </summary>
 		static RecordForeignKey[] GetForeignKeys() {
-			int[] fldPerson_Self = new int[] { -1, FP.UnknownId };
-			int[] fldCreatorId_Self = new int[] { FP.UnknownId };
+			int[] ignoreValues0 = new int[] { -1, FP.UnknownId };
+			int[] ignoreValues1 = new int[] { FP.UnknownId };
 			return new RecordForeignKey[] {
 
 				new RecordForeignKey( // PersonPreference |--> Person.fldPerson
@@ -83,15 +83,15 @@ namespace FenlaNor.AMS.Metadata {
 					, "tblPerson"
 				),
 				new RecordForeignKey( // PersonPreference |--> RoleMember.fldId
-					new RecordForeignKeyField(1, "fldId", fldPerson_Self)
+					new RecordForeignKeyField(1, "fldId", ignoreValues0)
 					, "tblRoleMember"
 				),
 				new RecordForeignKey( // PersonPreference |--> Person.fldPerson [CreatedBy]
-					new RecordForeignKeyField(4, "fldPerson", fldCreatorId_Self)
+					new RecordForeignKeyField(4, "fldPerson", ignoreValues1)
 					, "tblPerson"
 				),
 				new RecordForeignKey( // PersonPreference |--> Person.fldPerson [ModifiedBy]
-					new RecordForeignKeyField(7, "fldPerson", fldCreatorId_Self)
+					new RecordForeignKeyField(7, "fldPerson", ignoreValues1)
 					, "tblPerson"
 				),
 			};

@@ -108,29 +108,29 @@ namespace FenlaNor.AMS.Metadata
 
     /// <summary>
     /// Each entry pairs a field position in this table with the referenced column name and table.
-    /// The relatedFieldIndexes array is one instance shared by every entry that takes it, so
+    /// The ignoreValues array is one instance shared by every entry that takes it, so
     /// changing its contents affects all of them.
     /// </summary>
     private static DalneTor.Metadata.RecordForeignKey[] GetForeignKeys()
     {
-      int[] relatedFieldIndexes = new int[] { FP.UnknownId };
+      int[] ignoreValues = new int[] { FP.UnknownId };
       // The tblCode entries add a condition that ties the code lookup to the neighbouring
       // code-type column, for example "fldCodeType=fldCodeType1" for position 7. The position 21
-      // entry is the only one built without relatedFieldIndexes.
+      // entry is the only one built without ignoreValues.
       return new DalneTor.Metadata.RecordForeignKey[] {
-				new DalneTor.Metadata.RecordForeignKey(new DalneTor.Metadata.RecordForeignKeyField(1, "fldRegion", relatedFieldIndexes), TableName),
-        new DalneTor.Metadata.RecordForeignKey(new DalneTor.Metadata.RecordForeignKeyField(6, "fldCodeType", relatedFieldIndexes), "tblCodeType"),
-        new DalneTor.Metadata.RecordForeignKey(new DalneTor.Metadata.RecordForeignKeyField(7, "fldCode", relatedFieldIndexes), "tblCode", "", "fldCodeType=fldCodeType1", true),
-        new DalneTor.Metadata.RecordForeignKey(new DalneTor.Metadata.RecordForeignKeyField(9, "fldCodeType", relatedFieldIndexes), "tblCodeType"),
-        new DalneTor.Metadata.RecordForeignKey(new DalneTor.Metadata.RecordForeignKeyField(10, "fldCode", relatedFieldIndexes), "tblCode", "", "fldCodeType=fldCodeType2", true),
-        new DalneTor.Metadata.RecordForeignKey(new DalneTor.Metadata.RecordForeignKeyField(12, "fldCodeType", relatedFieldIndexes), "tblCodeType"),
-        new DalneTor.Metadata.RecordForeignKey(new DalneTor.Metadata.RecordForeignKeyField(13, "fldCode", relatedFieldIndexes), "tblCode", "", "fldCodeType=fldCodeType3", true),
-        new DalneTor.Metadata.RecordForeignKey(new DalneTor.Metadata.RecordForeignKeyField(15, "fldCodeType", relatedFieldIndexes), "tblCodeType"),
-        new DalneTor.Metadata.RecordForeignKey(new DalneTor.Metadata.RecordForeignKeyField(16, "fldCode", relatedFieldIndexes), "tblCode", "", "fldCodeType=fldCodeType4", true),
-        new DalneTor.Metadata.RecordForeignKey(new DalneTor.Metadata.RecordForeignKeyField(18, "fldCodeType", relatedFieldIndexes), "tblCodeType"),
-        new DalneTor.Metadata.RecordForeignKey(new DalneTor.Metadata.RecordForeignKeyField(19, "fldCode", relatedFieldIndexes), "tblCode", "", "fldCodeType=fldCodeType5", true),
+				new DalneTor.Metadata.RecordForeignKey(new DalneTor.Metadata.RecordForeignKeyField(1, "fldRegion", ignoreValues), TableName),
+        new DalneTor.Metadata.RecordForeignKey(new DalneTor.Metadata.RecordForeignKeyField(6, "fldCodeType", ignoreValues), "tblCodeType"),
+        new DalneTor.Metadata.RecordForeignKey(new DalneTor.Metadata.RecordForeignKeyField(7, "fldCode", ignoreValues), "tblCode", "", "fldCodeType=fldCodeType1", true),
+        new DalneTor.Metadata.RecordForeignKey(new DalneTor.Metadata.RecordForeignKeyField(9, "fldCodeType", ignoreValues), "tblCodeType"),
+        new DalneTor.Metadata.RecordForeignKey(new DalneTor.Metadata.RecordForeignKeyField(10, "fldCode", ignoreValues), "tblCode", "", "fldCodeType=fldCodeType2", true),
+        new DalneTor.Metadata.RecordForeignKey(new DalneTor.Metadata.RecordForeignKeyField(12, "fldCodeType", ignoreValues), "tblCodeType"),
+        new DalneTor.Metadata.RecordForeignKey(new DalneTor.Metadata.RecordForeignKeyField(13, "fldCode", ignoreValues), "tblCode", "", "fldCodeType=fldCodeType3", true),
+        new DalneTor.Metadata.RecordForeignKey(new DalneTor.Metadata.RecordForeignKeyField(15, "fldCodeType", ignoreValues), "tblCodeType"),
+        new DalneTor.Metadata.RecordForeignKey(new DalneTor.Metadata.RecordForeignKeyField(16, "fldCode", ignoreValues), "tblCode", "", "fldCodeType=fldCodeType4", true),
+        new DalneTor.Metadata.RecordForeignKey(new DalneTor.Metadata.RecordForeignKeyField(18, "fldCodeType", ignoreValues), "tblCodeType"),
+        new DalneTor.Metadata.RecordForeignKey(new DalneTor.Metadata.RecordForeignKeyField(19, "fldCode", ignoreValues), "tblCode", "", "fldCodeType=fldCodeType5", true),
         new DalneTor.Metadata.RecordForeignKey(new DalneTor.Metadata.RecordForeignKeyField(21, "fldPerson"), "tblPerson"),
-        new DalneTor.Metadata.RecordForeignKey(new DalneTor.Metadata.RecordForeignKeyField(23, "fldPerson", relatedFieldIndexes), "tblPerson")
+        new DalneTor.Metadata.RecordForeignKey(new DalneTor.Metadata.RecordForeignKeyField(23, "fldPerson", ignoreValues), "tblPerson")
       };
     }
   }

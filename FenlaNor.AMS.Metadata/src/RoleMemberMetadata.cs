@@ -116,10 +116,10 @@ namespace FenlaNor.AMS.Metadata
         private static RecordForeignKey[] GetForeignKeys()
         {
             // Used only for the Region key.
-            var emptyOnInvalidationNullIfValueNotFoundValue =
+            var ignoreValues0 =
             new int[]{-1};
             // Shared by the Creator and ModifiedBy keys.
-            var transferOnInvalidationNullIfValueNotFoundValue =
+            var ignoreValues1 =
             new int[]{FP.UnknownId};
             return new RecordForeignKey[]
             {
@@ -144,7 +144,7 @@ namespace FenlaNor.AMS.Metadata
                     new RecordForeignKeyField
                     (
                         (int)RoleMemberFieldIndex.fldRegion, "fldRegion",
-                        emptyOnInvalidationNullIfValueNotFoundValue
+                        ignoreValues0
                     ),
                     "tblRegion"
                 ),
@@ -153,7 +153,7 @@ namespace FenlaNor.AMS.Metadata
                     new RecordForeignKeyField
                     (
                         (int)RoleMemberFieldIndex.fldCreator, "fldPerson",
-                        transferOnInvalidationNullIfValueNotFoundValue
+                        ignoreValues1
                     ),
                     "tblPerson"
                 ),
@@ -162,7 +162,7 @@ namespace FenlaNor.AMS.Metadata
                     new RecordForeignKeyField
                     (
                         (int)RoleMemberFieldIndex.fldModifiedBy, "fldPerson",
-                        transferOnInvalidationNullIfValueNotFoundValue
+                        ignoreValues1
                     ),
                     "tblPerson"
                 )

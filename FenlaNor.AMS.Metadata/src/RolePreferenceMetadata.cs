@@ -63,23 +63,23 @@ namespace FenlaNor.AMS.Metadata
         {
             // Each array is passed with its foreign key field to RecordForeignKeyField, one value
             // per key.
-            int[] __ams_tblRole_BY_fldRole_to_fldRole = new int[] { -1 };
-            int[] __fp_tblPerson_BY_fldCreatorId_to_fldPerson = new int[] { FP.UnknownId };
-            int[] __ams_tblPerson_BY_fldModifiedById_to_fldPerson = new int[] { FP.UnknownId };
+            int[] ignoreValues0 = new int[] { -1 };
+            int[] ignoreValues1 = new int[] { FP.UnknownId };
+            int[] ignoreValues2 = new int[] { FP.UnknownId };
 
             return new DalneTor.Metadata.RecordForeignKey[]
 			{
                 new DalneTor.Metadata.RecordForeignKey(
-                        new DalneTor.Metadata.RecordForeignKeyField(0, "fldRole", __ams_tblRole_BY_fldRole_to_fldRole),
+                        new DalneTor.Metadata.RecordForeignKeyField(0, "fldRole", ignoreValues0),
                         "tblRole"),
                 new DalneTor.Metadata.RecordForeignKey(
                         new DalneTor.Metadata.RecordForeignKeyField(1, "fldRegion"),
                         "tblRegion"),
                 new DalneTor.Metadata.RecordForeignKey(
-                        new DalneTor.Metadata.RecordForeignKeyField(4, "fldPerson", __fp_tblPerson_BY_fldCreatorId_to_fldPerson),
+                        new DalneTor.Metadata.RecordForeignKeyField(4, "fldPerson", ignoreValues1),
                         "tblPerson"),
                 new DalneTor.Metadata.RecordForeignKey(
-                        new DalneTor.Metadata.RecordForeignKeyField(7, "fldPerson", __ams_tblPerson_BY_fldModifiedById_to_fldPerson),
+                        new DalneTor.Metadata.RecordForeignKeyField(7, "fldPerson", ignoreValues2),
                         "tblPerson")
 			};
         }

@@ -75,13 +75,13 @@ namespace FenlaNor.AMS.Metadata
 		private static RecordForeignKey[] GetForeignKeys()
 		{
 			// One array is shared by both person foreign keys below.
-			int [] recurringMemberCountFieldCountIndices = new int[]{ FP.UnknownId };
+			int [] ignoreValues = new int[]{ FP.UnknownId };
 
 			return new RecordForeignKey[]
 			{
 				new RecordForeignKey(new RecordForeignKeyField(1, "fldPersonSessionId"), "tblSCPersonSession"),
-				new RecordForeignKey(new RecordForeignKeyField(3, "fldPerson", recurringMemberCountFieldCountIndices), "tblPerson"),
-				new RecordForeignKey(new RecordForeignKeyField(4, "fldPerson", recurringMemberCountFieldCountIndices), "tblPerson")
+				new RecordForeignKey(new RecordForeignKeyField(3, "fldPerson", ignoreValues), "tblPerson"),
+				new RecordForeignKey(new RecordForeignKeyField(4, "fldPerson", ignoreValues), "tblPerson")
 			};
 		}
 		#endregion

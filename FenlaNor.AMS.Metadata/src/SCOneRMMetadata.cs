@@ -67,12 +67,12 @@ namespace FenlaNor.AMS.Metadata
 
         private static RecordForeignKey[] GetForeignKeys()
         {
-            // Both foreign keys share this one field list.
-            var fieldss3 = new int[] { FP.UnknownId };
+            // Both foreign keys share this one ignore-value list.
+            var ignoreValues = new int[] { FP.UnknownId };
             return new RecordForeignKey[]
             {
-                new RecordForeignKey(new RecordForeignKeyField(3, "fldPerson", fieldss3), "tblPerson"),
-                new RecordForeignKey(new RecordForeignKeyField(4, "fldPerson", fieldss3), "tblPerson"),
+                new RecordForeignKey(new RecordForeignKeyField(3, "fldPerson", ignoreValues), "tblPerson"),
+                new RecordForeignKey(new RecordForeignKeyField(4, "fldPerson", ignoreValues), "tblPerson"),
             };
         }
 

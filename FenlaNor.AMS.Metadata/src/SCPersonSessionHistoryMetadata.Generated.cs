@@ -128,40 +128,40 @@ namespace FenlaNor.AMS.Metadata
 			// constructor argument of each RecordForeignKeyField is a field position from
 			// GetFields.
 			RecordForeignKey[] foreignKeyArray = new RecordForeignKey[9];
-			int[] udtSCPersonWeekFieldsSet = new int[1];
-			udtSCPersonWeekFieldsSet[0] = FP.UnknownId;
+			int[] ignoreValues0 = new int[1];
+			ignoreValues0[0] = FP.UnknownId;
 			// Position 2 is fldPersonWeekId in GetFields.
-			RecordForeignKeyField udtSCPersonWeekField = new RecordForeignKeyField(2, "fldPersonWeekId", udtSCPersonWeekFieldsSet);
+			RecordForeignKeyField udtSCPersonWeekField = new RecordForeignKeyField(2, "fldPersonWeekId", ignoreValues0);
 			foreignKeyArray[0] = new RecordForeignKey(udtSCPersonWeekField, "tblSCPersonWeek");
-			int[] udtSCSessionFieldsSet = new int[1];
-			udtSCSessionFieldsSet[0] = FP.UnknownId;
-			RecordForeignKeyField udtSCSessionField = new RecordForeignKeyField(6, "fldSessionId", udtSCSessionFieldsSet);
+			int[] ignoreValues1 = new int[1];
+			ignoreValues1[0] = FP.UnknownId;
+			RecordForeignKeyField udtSCSessionField = new RecordForeignKeyField(6, "fldSessionId", ignoreValues1);
 			foreignKeyArray[1] = new RecordForeignKey(udtSCSessionField, "tblSCSession");
 			RecordForeignKeyField udtSCTypeField = new RecordForeignKeyField(17, "fldTypeId");
 			foreignKeyArray[2] = new RecordForeignKey(udtSCTypeField, "tblSCType");
-			int[] udtSCSessionGroupFieldsSet = new int[1];
-			udtSCSessionGroupFieldsSet[0] = FP.UnknownId;
-			RecordForeignKeyField udtSCSessionGroupField = new RecordForeignKeyField(19, "fldSessionGroupId", udtSCSessionGroupFieldsSet);
+			int[] ignoreValues2 = new int[1];
+			ignoreValues2[0] = FP.UnknownId;
+			RecordForeignKeyField udtSCSessionGroupField = new RecordForeignKeyField(19, "fldSessionGroupId", ignoreValues2);
 			foreignKeyArray[3] = new RecordForeignKey(udtSCSessionGroupField, "tblSCSessionGroup");
-			int[] udtSCLevelFieldsSet = new int[1];
-			udtSCLevelFieldsSet[0] = FP.UnknownId;
-			RecordForeignKeyField udtSCLevelField = new RecordForeignKeyField(20, "fldLevelId", udtSCLevelFieldsSet);
+			int[] ignoreValues3 = new int[1];
+			ignoreValues3[0] = FP.UnknownId;
+			RecordForeignKeyField udtSCLevelField = new RecordForeignKeyField(20, "fldLevelId", ignoreValues3);
 			foreignKeyArray[4] = new RecordForeignKey(udtSCLevelField, "tblSCLevel");
-			int[] udtSCWeekFieldsSet = new int[1];
-			udtSCWeekFieldsSet[0] = FP.UnknownId;
-			RecordForeignKeyField udtSCWeekField = new RecordForeignKeyField(8, "fldWeekId", udtSCWeekFieldsSet);
+			int[] ignoreValues4 = new int[1];
+			ignoreValues4[0] = FP.UnknownId;
+			RecordForeignKeyField udtSCWeekField = new RecordForeignKeyField(8, "fldWeekId", ignoreValues4);
 			foreignKeyArray[5] = new RecordForeignKey(udtSCWeekField, "tblSCWeek");
 			// This relation and the next both target tblPerson. They come from positions 9 and 10,
 			// which are fldCreatedById and fldUpdatedById.
 			RecordForeignKeyField udtPersonField = new RecordForeignKeyField(9, "fldPerson");
 			foreignKeyArray[6] = new RecordForeignKey(udtPersonField, "tblPerson");
-			int[] udtPersonFieldsSet = new int[1];
-			udtPersonFieldsSet[0] = FP.UnknownId;
-			RecordForeignKeyField udtPersonField1 = new RecordForeignKeyField(10, "fldPerson", udtPersonFieldsSet);
+			int[] ignoreValues5 = new int[1];
+			ignoreValues5[0] = FP.UnknownId;
+			RecordForeignKeyField udtPersonField1 = new RecordForeignKeyField(10, "fldPerson", ignoreValues5);
 			foreignKeyArray[7] = new RecordForeignKey(udtPersonField1, "tblPerson");
-			int[] udtConsultationFieldsSet = new int[1];
-			udtConsultationFieldsSet[0] = FP.UnknownId;
-			RecordForeignKeyField udtConsultationField = new RecordForeignKeyField(34, "fldConsultation", udtConsultationFieldsSet);
+			int[] ignoreValues6 = new int[1];
+			ignoreValues6[0] = FP.UnknownId;
+			RecordForeignKeyField udtConsultationField = new RecordForeignKeyField(34, "fldConsultation", ignoreValues6);
 			foreignKeyArray[8] = new RecordForeignKey(udtConsultationField, "tblConsultation");
 			return foreignKeyArray;
 		}

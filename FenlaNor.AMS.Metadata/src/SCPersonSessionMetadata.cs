@@ -137,36 +137,36 @@ namespace FenlaNor.AMS.Metadata
         /// </summary>
         private static RecordForeignKey[] GetForeignKeys()
         {
-            // These flags are shared by most of the links. The links at positions 16 and 8 are
-            // built without them.
-            var keyFlags = new[] { FP.UnknownId };
+            // These ignore values are shared by most of the links. The links at positions 16 and 8
+            // are built without them.
+            var ignoreValues = new[] { FP.UnknownId };
             var foreignKeys = new[] { 
                     new RecordForeignKey(
-                        new RecordForeignKeyField(1, "fldPersonWeekId", keyFlags), 
+                        new RecordForeignKeyField(1, "fldPersonWeekId", ignoreValues), 
                         "tblSCPersonWeek"), 
                     new RecordForeignKey(
-                        new RecordForeignKeyField(5, "fldSessionId", keyFlags), 
+                        new RecordForeignKeyField(5, "fldSessionId", ignoreValues), 
                         "tblSCSession"), 
                     new RecordForeignKey(
                         new RecordForeignKeyField(16, "fldTypeId"), 
                         "tblSCType"), 
                     new RecordForeignKey(
-                        new RecordForeignKeyField(18, "fldSessionGroupId", keyFlags), 
+                        new RecordForeignKeyField(18, "fldSessionGroupId", ignoreValues), 
                         "tblSCSessionGroup"), 
                     new RecordForeignKey(
-                        new RecordForeignKeyField(19, "fldLevelId", keyFlags), 
+                        new RecordForeignKeyField(19, "fldLevelId", ignoreValues), 
                         "tblSCLevel"), 
                     new RecordForeignKey(
-                        new RecordForeignKeyField(7, "fldWeekId", keyFlags), 
+                        new RecordForeignKeyField(7, "fldWeekId", ignoreValues), 
                         "tblSCWeek"),
                     new RecordForeignKey(
                         new RecordForeignKeyField(8, "fldPerson"), 
                         "tblPerson"),
                     new RecordForeignKey(
-                        new RecordForeignKeyField(9, "fldPerson", keyFlags), 
+                        new RecordForeignKeyField(9, "fldPerson", ignoreValues), 
                         "tblPerson"), 
                     new RecordForeignKey(
-                        new RecordForeignKeyField(33, "fldConsultation", keyFlags), 
+                        new RecordForeignKeyField(33, "fldConsultation", ignoreValues), 
                         "tblConsultation")
                 };
             return foreignKeys;

@@ -87,9 +87,9 @@ namespace FenlaNor.AMS.Metadata
 
         private static RecordForeignKey[] GetForeignKeys()
         {
-            // One array is shared by the foreign keys that take allowable values. Changing it
+            // One array is shared by the foreign keys that take ignore values. Changing it
             // changes all of them together.
-            int[] allowableValues = new int[] { FP.UnknownId };
+            int[] ignoreValues = new int[] { FP.UnknownId };
             // Each first argument is a position from GetFields, such as 1 for fldPersonProgramId,
             // not a column number in the database.
             return new RecordForeignKey[]
@@ -103,11 +103,11 @@ namespace FenlaNor.AMS.Metadata
                     "tblPerson"),
 
                 /* 2 */ new RecordForeignKey(
-                    new RecordForeignKeyField(5, "fldWeekId", allowableValues),
+                    new RecordForeignKeyField(5, "fldWeekId", ignoreValues),
                     "tblSCWeek"),
 
                 /* 3 */ new RecordForeignKey(
-                    new RecordForeignKeyField(7, "fldProgramId", allowableValues),
+                    new RecordForeignKeyField(7, "fldProgramId", ignoreValues),
                     "tblSCProgram"),
 
                 /* 4 */ new RecordForeignKey(
@@ -115,7 +115,7 @@ namespace FenlaNor.AMS.Metadata
                     "tblPerson"),
 
                 /* 5 */ new RecordForeignKey(
-                    new RecordForeignKeyField(9, "fldPerson", allowableValues),
+                    new RecordForeignKeyField(9, "fldPerson", ignoreValues),
                     "tblPerson")
             };
         }

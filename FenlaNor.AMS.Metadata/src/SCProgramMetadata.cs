@@ -85,8 +85,8 @@ namespace FenlaNor.AMS.Metadata
 
         private static RecordForeignKey[] GetForeignKeys()
         {
-            // One array is shared by the foreign keys that take allowable values.
-            int[] allowableValues = new int[] { FP.UnknownId };
+            // One array is shared by the foreign keys that take ignore values.
+            int[] ignoreValues = new int[] { FP.UnknownId };
             // Each first argument is a position from GetFields, such as 8 for fldProgramType. The
             // list is not in field order, so check the numbers and not the order.
             return new RecordForeignKey[]
@@ -96,11 +96,11 @@ namespace FenlaNor.AMS.Metadata
                     "tblRegion"),
 
                 /* 1 */ new RecordForeignKey(
-                    new RecordForeignKeyField(8, "fldTypeId", allowableValues),
+                    new RecordForeignKeyField(8, "fldTypeId", ignoreValues),
                     "tblSCType"),
 
                 /* 2 */ new RecordForeignKey(
-                    new RecordForeignKeyField(11, "fldLevelId", allowableValues),
+                    new RecordForeignKeyField(11, "fldLevelId", ignoreValues),
                     "tblSCLevel"),
 
                 /* 3 */ new RecordForeignKey(
@@ -108,7 +108,7 @@ namespace FenlaNor.AMS.Metadata
                     "tblPerson"),
 
                 /* 4 */ new RecordForeignKey(
-                    new RecordForeignKeyField(4, "fldPerson", allowableValues),
+                    new RecordForeignKeyField(4, "fldPerson", ignoreValues),
                     "tblPerson")
             };
         }

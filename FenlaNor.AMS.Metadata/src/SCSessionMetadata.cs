@@ -195,14 +195,14 @@ namespace FenlaNor.AMS.Metadata
 
         private static RecordForeignKey[] GetForeignKeys()
         {
-            int[] keyTypes = new int[] { FP.UnknownId };
+            int[] ignoreValues = new int[] { FP.UnknownId };
             return new RecordForeignKey[] {
                 new RecordForeignKey(
-                    new RecordForeignKeyField(2, "fldWeekId", keyTypes),
+                    new RecordForeignKeyField(2, "fldWeekId", ignoreValues),
                     "tblSCWeek"
                 ),
                 new RecordForeignKey(
-                    new RecordForeignKeyField(21, "fldLevelId", keyTypes),
+                    new RecordForeignKeyField(21, "fldLevelId", ignoreValues),
                     "tblSCLevel"
                 ),
                 new RecordForeignKey(
@@ -210,7 +210,7 @@ namespace FenlaNor.AMS.Metadata
                     "tblPerson"
                 ),
                 new RecordForeignKey(
-                    new RecordForeignKeyField(4, "fldPerson", keyTypes),
+                    new RecordForeignKeyField(4, "fldPerson", ignoreValues),
                     "tblPerson"
                 ),
             };

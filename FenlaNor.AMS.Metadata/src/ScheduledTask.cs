@@ -190,19 +190,19 @@ namespace FenlaNor.AMS.Metadata {
 
         /// <summary>
         /// Positions 2 (creator) and 3 (modified by) each refer to tblPerson through fldPerson.
-        /// Both entries share one parent field array.
+        /// Both entries share one ignore-value array.
         /// </summary>
         static RecordForeignKey[] GetForeignKeys() {
-            int[] parentPersonObject = new[] {
+            int[] ignoreValues = new[] {
                 FP.UnknownId, // int
             };
             return new[] {
                 new RecordForeignKey(
-                    new RecordForeignKeyField(2, "fldPerson", parentPersonObject),
+                    new RecordForeignKeyField(2, "fldPerson", ignoreValues),
                     "tblPerson"
                 ),
                 new RecordForeignKey(
-                    new RecordForeignKeyField(3, "fldPerson", parentPersonObject),
+                    new RecordForeignKeyField(3, "fldPerson", ignoreValues),
                     "tblPerson"
                 ),
             };

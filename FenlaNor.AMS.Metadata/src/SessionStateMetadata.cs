@@ -132,9 +132,9 @@ namespace FenlaNor.AMS.Metadata
         
         private static RecordForeignKey[] GetForeignKeys()
         {
-            int[] fieldIndexes;
+            int[] ignoreValues;
             
-            fieldIndexes = new int[] 
+            ignoreValues = new int[] 
             { 
                 FP.UnknownId
             };
@@ -143,7 +143,7 @@ namespace FenlaNor.AMS.Metadata
             {
                 new RecordForeignKey( 
                     new RecordForeignKeyField( 
-                    (int)SessionStateFieldIndex.fldPersonId, "fldPerson", fieldIndexes 
+                    (int)SessionStateFieldIndex.fldPersonId, "fldPerson", ignoreValues 
                     ), "tblPerson" 
                 )
             };

@@ -276,21 +276,21 @@ namespace FenlaNor.AMS.Metadata
 
     private static RecordForeignKey[] GetForeignKeys()
     {
-      // One referenced key field list is shared by all three foreign keys. Each key names its own
+      // One ignore-value list is shared by all three foreign keys. Each key names its own
       // referenced column and table.
-      var referencedTableKeyFields = new[] { FP.UnknownId };
+      var ignoreValues = new[] { FP.UnknownId };
       return new RecordForeignKey[]
       {
         new RecordForeignKey(
-          new RecordForeignKeyField(6, "fldPerson", referencedTableKeyFields),
+          new RecordForeignKeyField(6, "fldPerson", ignoreValues),
           "tblPerson"
         ),
         new RecordForeignKey(
-          new RecordForeignKeyField(7, "fldPerson", referencedTableKeyFields),
+          new RecordForeignKeyField(7, "fldPerson", ignoreValues),
           "tblPerson"
         ),
         new RecordForeignKey(
-          new RecordForeignKeyField(17, "fldPersonFolder", referencedTableKeyFields),
+          new RecordForeignKeyField(17, "fldPersonFolder", ignoreValues),
           "tblPersonFolder"
         )
       };

@@ -94,13 +94,13 @@ namespace FenlaNor.AMS.Metadata
         {
             // These values are passed with the person and code keys but not with the
             // tournament-type key.
-            var invariantValues = new[] { FP.UnknownId };
+            var ignoreValues = new[] { FP.UnknownId };
 
             return new[] {
-                new RecordForeignKey(new RecordForeignKeyField(14, @"fldPerson", invariantValues), @"tblPerson"), 
-                new RecordForeignKey(new RecordForeignKeyField(16, @"fldPerson", invariantValues), @"tblPerson"), 
+                new RecordForeignKey(new RecordForeignKeyField(14, @"fldPerson", ignoreValues), @"tblPerson"), 
+                new RecordForeignKey(new RecordForeignKeyField(16, @"fldPerson", ignoreValues), @"tblPerson"), 
                 new RecordForeignKey(new RecordForeignKeyField(6, @"fldTournamentTypeId"), @"tblTournamentType"), 
-                new RecordForeignKey(new RecordForeignKeyField(8, @"fldCode", invariantValues), 
+                new RecordForeignKey(new RecordForeignKeyField(8, @"fldCode", ignoreValues), 
                     @"tblCode", "", @"fldCodeType=" + 82, true), 
             };
         }
