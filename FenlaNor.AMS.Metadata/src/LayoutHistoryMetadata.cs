@@ -137,7 +137,7 @@ namespace FenlaNor.AMS.Metadata
         /// </summary>
         private static DalneTor.Metadata.RecordForeignKey[] GetForeignKeys()
         {
-            // One array instance is shared by four foreign keys. Changing its contents changes all
+            // One array instance is shared by three foreign keys. Changing its contents changes all
             // of them at once.
             int[] ignoreValues0 = new[] { FP.UnknownId };
             // Used only by the fldArea key.
