@@ -164,11 +164,11 @@ public static PointF GetCellDefaultOriginMillimetres()
 	/// </summary>
 	private int InitStrikerHeightMillimetres(int strikerHeightMillimetres)
 	{
-		if (strikerHeightMillimetres >= 1500 && strikerHeightMillimetres <= 2300)
+		if (strikerHeightMillimetres >= _strikerHeightMillimetresMinimum && strikerHeightMillimetres <= _strikerHeightMillimetresMaximum)
 		{
 			return strikerHeightMillimetres;
 		}
-		return 1800;
+		return _strikerHeightMillimetresDefault;
 	}
 
 	/// <summary>

@@ -539,10 +539,10 @@ namespace DalneTor.Drawing.Cricket
 			// end creases
 			DrawRectangle(canvas, callerContext, defaultRowTops, defaultRowHeights, defaultColLefts, defaultColWidths, strikerAtTop,
 				defaultColLefts[1], batCreaseYTo,
-				defaultColLefts[1] + (50 * relativeMillimetreX), bowlCreaseYTo,
+				defaultColLefts[1] + (_creaseWidthMillimetres * relativeMillimetreX), bowlCreaseYTo,
 				Color.White.ToArgb(), 1, 0, true, Color.White.ToArgb());
 			DrawRectangle(canvas, callerContext, defaultRowTops, defaultRowHeights, defaultColLefts, defaultColWidths, strikerAtTop,
-				defaultColLefts[defaultColLefts.Length - 1] - (50 * relativeMillimetreX), batCreaseYTo,
+				defaultColLefts[defaultColLefts.Length - 1] - (_creaseWidthMillimetres * relativeMillimetreX), batCreaseYTo,
 				defaultColLefts[defaultColLefts.Length - 1], bowlCreaseYTo,
 				Color.White.ToArgb(), 1, 0, true, Color.White.ToArgb());
 

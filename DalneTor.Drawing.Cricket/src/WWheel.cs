@@ -133,7 +133,7 @@ namespace DalneTor.Drawing.Cricket
                     // After the run label, the box shifts right by one box width so that the alpha
                     // text starts beside the label instead of over it.
                     textX1 = textX2;
-                    textX2 = textX1 + (2.0f * (_field.OvalRadius / 24));
+                    textX2 = textX1 + (2.0f * (_field.OvalRadius / ovalSegments));
                 }
 
                 //if showing alphas then add them to the description

@@ -42,9 +42,8 @@ namespace DalneTor.GameAnalysis.Metadata
 		public const short MaxValidAngleDegreesX100     = 9000;
 		public const short InvalidHorizontalX           = 0;
 		/// <summary>
-		/// Default Y for horizontal positions; the -20000 literals given to fldHorizontalYCoded,
-		/// fldReleaseY and fldHorizontalYAtBatter hold the same value, so changing this constant
-		/// leaves those three defaults unchanged.
+		/// Default Y for horizontal positions: fldHorizontalY, fldHorizontalYCoded, fldReleaseY and
+		/// fldHorizontalYAtBatter start at it.
 		/// </summary>
 		public const short InvalidHorizontalY           = -20000;
 
@@ -610,7 +609,7 @@ namespace DalneTor.GameAnalysis.Metadata
 					new FieldInvariantMetadata("fldHorizontalXCoded"    , (short) 0),
 
 					//125 fldHorizontalYCoded
-					new FieldInvariantMetadata("fldHorizontalYCoded"    , (short) -20000),
+					new FieldInvariantMetadata("fldHorizontalYCoded"    , InvalidHorizontalY),
 
 					//126 fldVerticalXAtBatterCoded
 					new FieldInvariantMetadata("fldVerticalXAtBatterCoded"      , (short) 0),
@@ -655,7 +654,7 @@ namespace DalneTor.GameAnalysis.Metadata
 					new FieldInvariantMetadata("fldReleaseX"         , (short) 0),
 
 					//140 fldReleaseY
-					new FieldInvariantMetadata("fldReleaseY"         , (short) -20000),
+					new FieldInvariantMetadata("fldReleaseY"         , InvalidHorizontalY),
 
 					//141 fldReleaseZ
 					new FieldInvariantMetadata("fldReleaseZ"         , (short) -1),
@@ -849,7 +848,7 @@ namespace DalneTor.GameAnalysis.Metadata
 					new FieldInvariantMetadata("fldBehindBowlersArmImported"   ,(byte)  0),
 
 					//204 fldHorizontalYAtBatter
-					new FieldInvariantMetadata("fldHorizontalYAtBatter"        , (short)  -20000),
+					new FieldInvariantMetadata("fldHorizontalYAtBatter"        , InvalidHorizontalY),
 				};
 		}
 
