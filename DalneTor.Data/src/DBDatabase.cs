@@ -536,30 +536,24 @@ namespace DalneTor.Data
 			try
 			{
 				returnValue = command.ExecuteNonQuery();
+				// 4.	If trace, mark stopwatch as done.
+				#pragma warning disable 628
+				if (_trace != null)
+				{
+					elapsedTime.Stop();
+				}
+				#pragma warning restore 628
 			}
-			catch
+			finally
 			{
+				// 5.	If local connection, release connection, also when the command fails.
 				if (isLocalConnection && command.Connection != null)
 				{
 					_connectionPool.ReleaseConnection(command.Connection);
+					// The connection is cleared so the same command can be run again and get a new
+					// connection.
 					command.Connection = null;
 				}
-				throw;
-			}
-			// 4.	If trace, mark stopwatch as done.
-			#pragma warning disable 628
-			if (_trace != null)
-			{
-				elapsedTime.Stop();
-			}
-			#pragma warning restore 628
-			// 5.	If local connection, release connection.
-			if (isLocalConnection && command.Connection != null)
-			{
-				_connectionPool.ReleaseConnection(command.Connection);
-				// The connection is cleared so the same command can be run again and get a new
-				// connection.
-				command.Connection = null;
 			}
 			// 6.	If trace, record command + elapsed time.
 			if (_trace != null)
@@ -591,28 +585,22 @@ namespace DalneTor.Data
 			try
 			{
 				returnValue = await command.ExecuteNonQueryAsync();
+				// 4.	If trace, mark stopwatch as done.
+				#pragma warning disable 628
+				if (_trace != null)
+				{
+					elapsedTime.Stop();
+				}
+				#pragma warning restore 628
 			}
-			catch
+			finally
 			{
+				// 5.	If local connection, release connection, also when the command fails.
 				if (isLocalConnection && command.Connection != null)
 				{
 					_connectionPool.ReleaseConnection(command.Connection);
 					command.Connection = null;
 				}
-				throw;
-			}
-			// 4.	If trace, mark stopwatch as done.
-			#pragma warning disable 628
-			if (_trace != null)
-			{
-				elapsedTime.Stop();
-			}
-			#pragma warning restore 628
-			// 5.	If local connection, release connection.
-			if (isLocalConnection && command.Connection != null)
-			{
-				_connectionPool.ReleaseConnection(command.Connection);
-				command.Connection = null;
 			}
 			// 6.	If trace, record command + elapsed time.
 			if (_trace != null)
@@ -681,15 +669,15 @@ namespace DalneTor.Data
 					dataSet = new DataSet();
 					dataAdapter.Fill(dataSet);
 				}
-			}
-			catch
-			{
-				if (isLocalConnection && command.Connection != null)
+				//
+				// 4.	If trace, mark stopwatch as done.
+				//
+				#pragma warning disable 628
+				if (_trace != null)
 				{
-					_connectionPool.ReleaseConnection(command.Connection);
-					command.Connection = null;
+					elapsedTime.Stop();
 				}
-				throw;
+				#pragma warning restore 628
 			}
 			finally
 			{
@@ -700,23 +688,14 @@ namespace DalneTor.Data
 					dataAdapter.Dispose();
 					dataAdapter = null;
 				}
-			}
-			//
-			// 4.	If trace, mark stopwatch as done.
-			//
-			#pragma warning disable 628
-			if (_trace != null)
-			{
-				elapsedTime.Stop();
-			}
-			#pragma warning restore 628
-			//
-			// 5.	If local connection, release connection.
-			//
-			if (isLocalConnection && command.Connection != null)
-			{
-				_connectionPool.ReleaseConnection(command.Connection);
-				command.Connection = null;
+				//
+				// 5.	If local connection, release connection, also when the load fails.
+				//
+				if (isLocalConnection && command.Connection != null)
+				{
+					_connectionPool.ReleaseConnection(command.Connection);
+					command.Connection = null;
+				}
 			}
 			//
 			// 6.	If trace, record command + elapsed time.
