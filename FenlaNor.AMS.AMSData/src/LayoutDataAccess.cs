@@ -316,11 +316,6 @@ namespace FenlaNor.AMS.AMSData
                     switch (field.ControlType)
                     {
                         case FPControlType.MaskedTextBox:
-
-                            valueType = FPValueType.Double;
-
-                            break;
-
                         case FPControlType.TextBox:
                         case FPControlType.Memo:
                         case FPControlType.DataEntryTextboxE:

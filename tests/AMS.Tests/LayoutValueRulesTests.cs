@@ -58,6 +58,16 @@ namespace AMS.Tests
             Assert.Equal("Invalid value for field txtMood (more than maximum)", error);
         }
 
+        // A masked text field (a password) keeps the text entered, as a text box does.
+        [Fact]
+        public void MaskedTextFieldKeepsItsText()
+        {
+            var password = new LayoutField { FieldId = 6, Name = "txtPassword", ControlType = FPControlType.MaskedTextBox, ValueType = FPValueType.String };
+            var fields = new AssessmentField[1];
+            Assert.Equal("", FenlaNor.AMS.AMSData.LayoutDataAccess.UpdateAssessmentField(new EntityDictionary(), new AssessmentLayoutValues(fields), password, "s3cret", CultureInfo.InvariantCulture, null, 0));
+            Assert.Equal("s3cret", fields[0].StringValue);
+        }
+
         // An injury code dropdown stores the code's id; a code the dictionary lacks is an error.
         [Fact]
         public void InjuryCodeDropdownStoresTheCodesId()
