@@ -76,8 +76,8 @@ namespace DalneTor.GameAnalysis
 		public string PeriodOffsetStringUL { get; internal set; } = "Whistle";
 
 		/// <summary>
-		/// Must stay in step with OfficialPositionNames. There are three default names, matching
-		/// the default of 3 here.
+		/// Must stay in step with OfficialPositionNames, which holds a name for each index up to
+		/// and including this one.
 		/// </summary>
 		public int MaxOfficialIndex { get; internal set; } = 3;
 		/// <summary>
@@ -90,7 +90,7 @@ namespace DalneTor.GameAnalysis
 		public string PositionLiteralUL { get; internal set; } = "Position";
 		public string PositionLiteralPlural { get; internal set; } = "positions";
 		public string PositionLiteralPluralUL { get; internal set; } = "Positions";
-		public string[] OfficialPositionNames { get; internal set; } = new[] { "Official 1", "Official 2", "Official 3" };
+		public string[] OfficialPositionNames { get; internal set; } = new[] { "Official 1", "Official 2", "Official 3", "Official 4" };
 		public bool SupportsPlayerClassification { get; internal set; }
 
 		/// <summary>

@@ -15,9 +15,9 @@ namespace DalneTor.GameAnalysis
 			@params.PeriodChar = 'Q';
 			@params.OfficialLiteralUL = "Umpire";
 			@params.OfficialLiteralPluralUL = "Umpires";
-			// Only three default position names exist, so indexes above 2 have no name unless
-			// OfficialPositionNames is extended.
+			// One position name for each index 0 to MaxOfficialIndex (8).
 			@params.MaxOfficialIndex = 8;
+			@params.OfficialPositionNames = new [] { "Umpire", "Umpire", "Umpire", "Umpire", "Umpire", "Umpire", "Umpire", "Umpire", "Umpire" };
 			@params.PeriodStringUL = "Quarter";
 			@params.PeriodStringPluralUL = "Quarters";
 			@params.PeriodStringShortUL = "Qtr";
