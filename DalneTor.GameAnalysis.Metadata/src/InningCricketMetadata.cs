@@ -76,8 +76,8 @@ namespace DalneTor.GameAnalysis.Metadata
 
 		private static RecordPrimaryKey GetPrimaryKey()
 		{
-			// The key is declared on fldSession alone. Uniqueness is judged by that single column,
-			// not by match or inning.
+			// RecordPrimaryKey takes a field count: fldSession's position (3) makes the key the
+			// first three columns, fldMatch, fldTeamBatting and fldInning.
 			return new RecordPrimaryKey((int)InningCricketFieldIndex.fldSession);
 		}
 

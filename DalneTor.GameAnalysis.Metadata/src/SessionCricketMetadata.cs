@@ -54,8 +54,8 @@ namespace DalneTor.GameAnalysis.Metadata {
 		// Get the primary key columns.
 		private static RecordPrimaryKey GetPrimaryKey()
 		{
-			// The primary key is the match column alone; SessionId, day and session number are not
-			// part of it.
+			// RecordPrimaryKey takes a field count: fldMatch's position (1) makes the key the first
+			// column alone, fldSessionId.
 			return new RecordPrimaryKey(
 				(int)SessionCricketFieldIndex.fldMatch );
 		}
