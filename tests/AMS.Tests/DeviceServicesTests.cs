@@ -74,6 +74,26 @@ namespace AMS.Tests
             _app.Run(() => Back(1));
         }
 
+        // A playlist's videos offered for download: rows of the id that skips the match lookup (here both halves' files)
+        // each list their own file's sources, not the sources of the row before.
+        [Fact]
+        public void PlaylistRowsOutsideAMatchEachOfferTheirOwnFile()
+        {
+            DbAccessLayerContainer c = _app.SignInAs("coach", "coach123");
+            var rows = new[] { "match1_h1.mp4", "match1_h2.mp4" }.Select(f => (IPlaylistRow)AppPlaylistRow.Create(
+                new DalneTor.Playlist.PlaylistRow(new DalneTor.Playlist.PlaylistRowStoreArray()), true)).ToList();
+            rows[0].Filename = "match1_h1.mp4";
+            rows[1].Filename = "match1_h2.mp4";
+            rows.ForEach(x => x.MatchId = DalneTor.Core.FP.UnknownId);
+            var helper = new DownloadVideoForPlaylistHelper(c, Strings, Resolver.Resolve<IVideoStore>(), DalneTor.GameAnalysis.ProductParams.InitProductParams(DalneTor.GameAnalysis.ProductNumber.Football),
+                Resolver.Resolve<IPlatformApp>(), c.UserContext.GetStore(), _app.Current<SettingsViewModel>().NavigationManager, Resolver.Resolve<IReachability>(), new List<string>());
+            _app.Run(() => helper.DownloadAllVideos(rows));
+            var videos = _app.Current<SelectableItemViewModel>().Items.SelectMany(x => x).OfType<AMSApp.Helpers.Checkable.VideoCheckableItem>().ToList();
+            Assert.Equal(2, videos.Count);
+            Assert.All(videos, x => Assert.All(x.Sources, s => Assert.Equal(x.Filename, s.FileName)));
+            _app.Run(() => Back(1));
+        }
+
         // Video library, New: the video picked from the device's media folder is stored with the exercise and synced; its
         // upload (which the file handler starts once the server has given the record its id) reports its progress, is listed
         // as completed under the pending uploads and leaves the file's bytes on the server, where the exercise points at it.

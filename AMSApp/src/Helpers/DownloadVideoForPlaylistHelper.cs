@@ -118,10 +118,10 @@ namespace AMSApp.Helpers
 
                 foreach (var kvp in grouped) {
 
-                    List<VideoPeriodQualityAngle> angles = new List<VideoPeriodQualityAngle>();
-
                     List<ICheckableItem> matches = new List<ICheckableItem>();
                     foreach (var set in kvp.Value) {
+
+                        List<VideoPeriodQualityAngle> angles = new List<VideoPeriodQualityAngle>();
 
                         string filename = set.Filename;
 
