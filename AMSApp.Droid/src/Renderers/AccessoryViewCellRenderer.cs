@@ -64,7 +64,7 @@ namespace AMSApp.Droid.Renderers
                     typedCell.AccessoryView.BindingContext = typedCell.BindingContext;
                     if (convertView is BaseCellView baseCellView)
                     {
-                        // Removing before adding keeps one handler on a recycled view.
+                        // Removing before adding keeps one handler of this renderer on a recycled view.
                         ll.LayoutChange -= Ll_LayoutChange;
                         ll.LayoutChange += Ll_LayoutChange;
                         var view = ConvertFormsToNative(typedCell.AccessoryView, context);
@@ -93,7 +93,9 @@ namespace AMSApp.Droid.Renderers
             // each side at density 2 gives 165.
             float mainContent = (tv.Width + tv.PaddingLeft + tv.PaddingRight) / density;
 
-            if (TypedCell != null)
+            // A recycled row keeps the handlers of the cells it showed before; only the cell whose
+            // accessory the row now holds lays it out.
+            if (TypedCell != null && cellView.AccessoryView == Platform.GetRenderer(TypedCell.AccessoryView)?.View)
             {
                 var accessoryViewRenderer = Platform.GetRenderer(TypedCell.AccessoryView);
                 // The accessory starts at the text's right edge minus RightMargin and fills the
