@@ -17,6 +17,7 @@ using FenlaNor.AMS.Metadata;
 using FenlaNor.AMS.Sync;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Http;
+using Microsoft.AspNetCore.Mvc;
 using Microsoft.AspNetCore.Routing;
 
 namespace CentralServer
@@ -41,7 +42,7 @@ namespace CentralServer
                     return denied ?? Results.Text(SetDataForUser(db, store, body), "application/xml", Encoding.UTF8);
                 }));
 
-            app.MapGet(Base + "/GetPersonHistory", (HttpRequest request, string hash) =>
+            app.MapGet(Base + "/GetPersonHistory", (HttpRequest request, [FromHeader] string hash) =>
                 store.Use(db =>
                 {
                     IResult denied = Authorize(db, request, null, out int personId);

@@ -136,6 +136,9 @@ namespace AMS.Tests
         /// <summary>Runs a view model's command on the main thread, as a tap does (it is not waited for: it may wait for a dialog).</summary>
         public void Tap(System.Windows.Input.ICommand command, object parameter = null) => Main.Post(() => command.Execute(parameter));
 
+        /// <summary>The paths and query strings of the requests that the server stand-in got, as a server's log shows them.</summary>
+        public System.Collections.Concurrent.ConcurrentQueue<string> Requests { get; } = new System.Collections.Concurrent.ConcurrentQueue<string>();
+
         /// <summary>The server stand-in's address, started on first use on a free port; the app's central address points at it.</summary>
         public string ServerUrl
         {
@@ -144,6 +147,7 @@ namespace AMS.Tests
                 if (_server == null)
                 {
                     _server = CentralServer.Program.Create(new[] { "--urls", "http://127.0.0.1:0", "--Store:File=" + Path.Combine(DataFolder, "central.db") });
+                    _server.Use((context, next) => { Requests.Enqueue(context.Request.Path + context.Request.QueryString); return next(context); });
                     _server.StartAsync().Wait();
                     // The client keeps plain http for localhost only. The host's setting too, for a new start (AppStart.OnCreate).
                     MobileAuthServiceClient._fenlaNorWebsiteUrl = Host.Settings.CentralAddress = _server.Urls.First().Replace("127.0.0.1", "localhost");

@@ -64,6 +64,21 @@ namespace AMS.Tests
                 Assert.Equal(4, PersonOrm.FindAll(dal.Orm).Length);
         }
 
+        // The user's details (the server's hashes of the password) are asked for with the password hash kept out of the URL,
+        // which servers and proxies log.
+        [Fact]
+        public void UserDetailsAreAskedForWithoutThePasswordHashInTheUrl()
+        {
+            UserContext u = SignIn("coach", "coach123").UserContext;
+            var service = new WebApiAssessmentEntryService(AppHelper.FPCurrent.Preferences.GetStoredSiteUrl(), new PartialUserContext
+                { User = u.User, RoleMembership = u.RoleMembership, UserName = u.UserName, PasswordHash = u.PasswordHash, RefreshToken = u.RefreshToken }, null);
+            AssessmentEntryEventArgs done = null;
+            service.GetUserDetailsCompleted += (sender, e) => done = e;
+            _app.Run(() => service.GetUserDetailsAsync(null));
+            Assert.Null(done.Error);
+            Assert.Contains("/api/AppService/GetPersonHistory", _app.Requests);
+        }
+
         [Fact]
         public void ResetPasswordAsksSiteForKnownEmailOnly()
         {

@@ -200,14 +200,9 @@ namespace AMSApp.DataAccess
                         return;
                     }
 
-                    // The password hash is sent as a form-encoded "hash" query parameter on the
-                    // GET.
-                    var dict = new Dictionary<string, string>
-                        {
-                            { "hash", _userContext.PasswordHash },
-                        };
-
-                    uri.Query = await new FormUrlEncodedContent(dict).ReadAsStringAsync();
+                    // The password hash is sent in a "hash" request header, not on the GET's URL,
+                    // which servers, proxies and history keep.
+                    client.DefaultRequestHeaders.Add("hash", _userContext.PasswordHash);
                     using (var response = await client.GetAsync(uri.ToString()))
                     {
                         response.EnsureSuccessStatusCode();
