@@ -276,9 +276,9 @@ namespace DalneTor.GameAnalysis.DataHelper
 				var teamIndex = match.GetTeamIndex(trx.TeamBattingId, false);
 				if (teamIndex >= 0 && teamIndex < 2)
 				{
-					// InningId is used directly as the column index, so only values 0 and 1 are
-					// counted. Any other inning value is dropped.
-					int inningIndex = trx.InningId;
+					// InningId is 1-based, so innings 1 and 2 give columns 0 and 1. Any other
+					// inning value is dropped.
+					int inningIndex = trx.InningId - 1;
 					if (inningIndex >= 0 && inningIndex < 2)
 					{
 						counts[teamIndex, inningIndex]++;

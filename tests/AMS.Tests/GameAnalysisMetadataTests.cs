@@ -83,6 +83,17 @@ namespace AMS.Tests
         }
 
         [Fact]
+        public void CricketTrxCountsGoToTheirTeamAndInning()
+        {
+            var m = new Match();
+            m.SetTeamId(0, 5);
+            m.SetTeamId(1, 6);
+            DalneTor.GameAnalysis.DataHelper.MatchHelper.UpdateTrxCounts(m, new[] { (5, 1), (5, 2), (5, 2), (6, 1) }
+                .Select(t => new TrxCricket { TeamBattingId = t.Item1, InningId = t.Item2 }).ToList());
+            Assert.Equal((1, 2, 1), (m.GetBattingTrxCount_Cricket(0, 0), m.GetBattingTrxCount_Cricket(0, 1), m.GetBattingTrxCount_Cricket(1, 0)));
+        }
+
+        [Fact]
         public void PlayerClubMovedToThirdSlotKeepsTheOtherClubs()
         {
             var p = new Player { ClubId = 5, Club2Id = 7, Club3Id = 9 };
