@@ -464,10 +464,10 @@ namespace DalneTor.GameAnalysis.DataHelper
 				sqlBuilderTrx.AppendAnd();
 				sqlBuilderTrx.AppendNameEqualsValue(TrxFieldIndex.fldClub, (Int32)ClubType.Home);
 				sqlBuilderTrx.AppendAnd();
-				sqlBuilderTrx.AppendNameNotEqualsValue(TrxFieldIndex.fldTrxType, trxTypeInterchangeOff);
-				// The trx query here excludes the interchange-off type, so the player ids
-				// collected are those with any other home trx type in the match. Those players
-				// become YesInterchange, and everyone else becomes YesNonInterchange.
+				sqlBuilderTrx.AppendNameEqualsValue(TrxFieldIndex.fldTrxType, trxTypeInterchangeOff);
+				// The player ids collected are those with a home interchange-off trx in the
+				// match. Those players become YesInterchange, and everyone else becomes
+				// YesNonInterchange.
 				Int32[] interchangeOffPlayerIds = Array.ConvertAll(TrxOrm.FindAll(db.Orm,
 					new TrxFieldIndex[] { TrxFieldIndex.fldPlayer }, sqlBuilderTrx.ToString(),
 					null, -1, true), delegate(Trx trx) { return trx.PlayerId; });

@@ -17,6 +17,7 @@ namespace AMS.Tests
         readonly string _file = Path.Combine(Path.GetTempPath(), "ams-meta-" + Guid.NewGuid().ToString("N") + ".db");
         readonly DBDatabase _db = new DBDatabase();
         public IOrm Orm => _db.Orm;
+        public DBDatabase Db => _db;
 
         public MetadataDb(params RecordInvariantMetadata[] tables)
         {

@@ -94,6 +94,21 @@ namespace AMS.Tests
         }
 
         [Fact]
+        public void OnlyPlayersInterchangedOffBecomeInterchange()
+        {
+            using (var db = new MetadataDb(TrxMetadata.Invariant, MatchPlayerMetadata.Invariant))
+            {
+                TrxOrm.InsertAll(db.Orm, new[] { ("INON", 20), ("INOF", 21), ("GOAL", 22) }
+                    .Select((t, i) => new Trx { MatchId = 1, Id = i + 1, ClubId = (int)ClubType.Home, TrxType = t.Item1, PlayerId = t.Item2 }).ToList());
+                MatchPlayerOrm.InsertAll(db.Orm, new[] { 20, 21, 22 }
+                    .Select(p => new MatchPlayer { MatchId = 1, ClubId = 5, PlayerId = p, RunOnStatus = MatchPlayerRunOnStatus.RunOn }).ToList());
+                DalneTor.GameAnalysis.DataHelper.MatchPlayerHelper.UpdateRunOnStatus(db.Db, 1, "INON", "INOF");
+                Assert.Equal(new[] { MatchPlayerRunOnStatus.RunOn, MatchPlayerRunOnStatus.Interchange, MatchPlayerRunOnStatus.RunOn },
+                    MatchPlayerOrm.FindAll(db.Orm, null, null, new[] { MatchPlayerFieldIndex.fldPlayer }, -1).Select(mp => mp.RunOnStatus));
+            }
+        }
+
+        [Fact]
         public void PlayerClubMovedToThirdSlotKeepsTheOtherClubs()
         {
             var p = new Player { ClubId = 5, Club2Id = 7, Club3Id = 9 };
