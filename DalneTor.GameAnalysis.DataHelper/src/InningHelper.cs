@@ -60,14 +60,21 @@ namespace DalneTor.GameAnalysis.DataHelper
                 (MatchPlayer.GetSMinsCricketFieldIndexes()[inningId - 1]).Append('=').AppendValue(0);
             sql.Append(',').AppendName
                 (MatchPlayer.GetHasBattedCricketFieldIndexes()[inningId - 1]).Append('=').AppendValue(false);
-            sql.Append(',').AppendName
+            sql.Append(" WHERE ").AppendNameEqualsValue(MatchPlayerFieldIndex.fldMatch, matchId);
+            // The batting club's players lose their batting fields for the innings; the other
+            // players lose their bowling and fielding fields for it, which the bowlers and
+            // fielders hold under the batting team's innings number.
+            sql.Append("   AND ").AppendNameEqualsValue(MatchPlayerFieldIndex.fldClub, teamBattingId);
+            db.Execute(sql.ToString());
+
+            sql.Length = 0;
+            sql.Append("UPDATE ").AppendName("tblMatchPlayer").Append(" SET");
+            sql.Append(' ').AppendName
                 (MatchPlayer.GetHasBowledCricketFieldIndexes()[inningId - 1]).Append('=').AppendValue(false);
             sql.Append(',').AppendName
                 (MatchPlayer.GetHasFieldedCricketFieldIndexes()[inningId - 1]).Append('=').AppendValue(false);
             sql.Append(" WHERE ").AppendNameEqualsValue(MatchPlayerFieldIndex.fldMatch, matchId);
-            // Only players of the batting club are reset; the fielding side's per-innings fields
-            // stay as they were.
-            sql.Append("   AND ").AppendNameEqualsValue(MatchPlayerFieldIndex.fldClub, teamBattingId);
+            sql.Append("   AND ").AppendNameNotEqualsValue(MatchPlayerFieldIndex.fldClub, teamBattingId);
             db.Execute(sql.ToString());
 
             // Delete Inning

@@ -109,6 +109,25 @@ namespace AMS.Tests
         }
 
         [Fact]
+        public void DeletedInningsClearsItsBattersAndFieldersFlags()
+        {
+            using (var db = new MetadataDb(StatsSummaryCricketMetadata.Invariant, TrxCricketMetadata.Invariant, MatchPlayerMetadata.Invariant, InningCricketMetadata.Invariant))
+            {
+                var players = new[] { 5, 6 }.Select(club => new MatchPlayer { MatchId = 1, ClubId = club, PlayerId = club * 10 }).ToList();
+                foreach (var mp in players)
+                {
+                    mp.SetHasBatted_Cricket(1, true);
+                    mp.SetHasBowled_Cricket(1, true);
+                    mp.SetHasFielded_Cricket(1, true);
+                }
+                MatchPlayerOrm.InsertAll(db.Orm, players);
+                DalneTor.GameAnalysis.DataHelper.InningHelper.DeleteInning(db.Db, 1, 5, 1);
+                Assert.Equal(new[] { (false, true, true), (true, false, false) }, MatchPlayerOrm.FindAll(db.Orm, null, null, new[] { MatchPlayerFieldIndex.fldClub }, -1)
+                    .Select(mp => (mp.GetHasBatted_Cricket(1), mp.GetHasBowled_Cricket(1), mp.GetHasFielded_Cricket(1))));
+            }
+        }
+
+        [Fact]
         public void PlayerClubMovedToThirdSlotKeepsTheOtherClubs()
         {
             var p = new Player { ClubId = 5, Club2Id = 7, Club3Id = 9 };
