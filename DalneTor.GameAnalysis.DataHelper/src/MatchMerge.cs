@@ -17,14 +17,13 @@ namespace DalneTor.GameAnalysis.DataHelper
                 DBDatabase db,
                 int fromId, int toId)
         {
-            // These three columns are expected to exist, so they are merged together without an
+            // These two columns are expected to exist, so they are merged together without an
             // existence check.
             MergeUtilities.MergeNonKeyFields(db, "tblMatch",
                 new string[] 
                 {
                     MatchFieldIndex.fldTeamA.ToString(),
                     MatchFieldIndex.fldTeamB.ToString(),
-                    MatchFieldIndex.fldOppositeRaceCode.ToString(),
                     },
                 fromId, toId);
 

@@ -41,7 +41,7 @@ namespace AMS.Tests
 
     public class AmsMetadataTests
     {
-        static readonly (Type Meta, RecordInvariantMetadata Invariant)[] All = new[] { typeof(CodeMetadata).Assembly, typeof(DalneTor.GameAnalysis.Metadata.ClubMetadata).Assembly }.SelectMany(a => a.GetTypes())
+        internal static readonly (Type Meta, RecordInvariantMetadata Invariant)[] All = new[] { typeof(CodeMetadata).Assembly, typeof(DalneTor.GameAnalysis.Metadata.ClubMetadata).Assembly }.SelectMany(a => a.GetTypes())
             .Where(t => t.Name.EndsWith("Metadata") && t.GetProperty("Invariant", BindingFlags.Public | BindingFlags.Static)?.PropertyType == typeof(RecordInvariantMetadata))
             .Select(t => (t, (RecordInvariantMetadata)t.GetProperty("Invariant").GetValue(null))).ToArray();
 

@@ -128,6 +128,22 @@ namespace AMS.Tests
         }
 
         [Fact]
+        public void ClubMergeRunsOnAMatchTableWithoutTheOptionalRaceCode()
+        {
+            using (var db = new MetadataDb(AmsMetadataTests.All.Where(t => t.Meta.Assembly == typeof(ClubMetadata).Assembly && t.Invariant.Name != "tblStatsHistSpecific")
+                .Select(t => t.Invariant).GroupBy(i => i.Name).Select(g => g.First()).ToArray()))
+            {
+                var m = new Match { MatchId = 1 };
+                m.SetTeamId(0, 7);
+                MatchOrm.InsertAll(db.Orm, new[] { m });
+                ClubOrm.InsertAll(db.Orm, new[] { new Club { ClubId = 7 }, new Club { ClubId = 8 } });
+                db.Db.Execute("ALTER TABLE tblMatch DROP COLUMN fldOppositeRaceCode");
+                DalneTor.GameAnalysis.DataHelper.ClubMerge.Merge(db.Db, 7, 8, null);
+                Assert.Equal(8, MatchOrm.FindAll(db.Orm, new[] { MatchFieldIndex.fldTeamA }, null, null, -1).Single().GetTeamId(0));
+            }
+        }
+
+        [Fact]
         public void PlayerClubMovedToThirdSlotKeepsTheOtherClubs()
         {
             var p = new Player { ClubId = 5, Club2Id = 7, Club3Id = 9 };
