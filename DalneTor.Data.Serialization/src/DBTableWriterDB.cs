@@ -219,7 +219,7 @@ namespace DalneTor.Data.Serialization
       {
         if (this._updateIfExists)
         {
-          this._transaction.InsertOrUpdate(rows[0], this._updateFieldIndexes);
+          this._transaction.InsertOrUpdate(rows[0], this._updateFieldIndexes ?? this._writeFieldIndexes);
         }
         else
         {
@@ -230,7 +230,7 @@ namespace DalneTor.Data.Serialization
       {
         if (this._updateIfExists)
         {
-          this._transaction.InsertOrUpdateAll(rows, this._updateFieldIndexes);
+          this._transaction.InsertOrUpdateAll(rows, this._updateFieldIndexes ?? this._writeFieldIndexes);
         }
         else
         {

@@ -83,6 +83,20 @@ namespace AMS.Tests
         }
 
         [Fact]
+        public void TableWriterUpdatingRowsWritesOnlyTheHeadersFields()
+        {
+            Assert.Equal(2, RecordDataDB.InsertAll(new[] { Row(1, "Ann", 60), Row(2, "Bo", 70) }, _db));
+            using (var writer = new DalneTor.Data.Serialization.DBTableWriterDB(_db, true, null, false, true, false, 0, 0))
+            {
+                writer.WriteHeader(Athlete, new[] { Name, Id });
+                writer.WriteRow(Row(1, "Anne", 99));
+                writer.WriteRow(Row(2, "Bob", 80));
+                writer.WriteFooter();
+            }
+            Assert.Equal(new[] { ("Anne", 60.0), ("Bob", 70.0) }, RecordDataDB.ReadAll(_db, Athlete, null, null, new[] { Id }).Select(r => (r.GetString(Name), r.GetDouble(Weight))));
+        }
+
+        [Fact]
         public void PreparedSelectAndDeleteFindRowsByKeyAndReportMissingOnes()
         {
             using (var tr = RecordDataDB.PrepareTransaction(_db))
