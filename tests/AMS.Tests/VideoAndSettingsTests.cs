@@ -200,12 +200,31 @@ namespace AMS.Tests
         [Fact]
         public void HomeReportShowsValuesResolvedFromLocalStore()
         {
+            var report = OpenHomeReport(AthleteList);
+            Assert.Equal(new[] { "Lindqvist", "Okafor" }, Texts(report.Params.Panel).Where(t => t != string.Empty));
+        }
+
+        // A grid whose header groups two columns under "Name": those two headers sit in the row below their group's.
+        [Fact]
+        public void GroupedGridHeadersSitBelowTheirGroup()
+        {
+            OpenHomeReport(WithHeader("dataGrid", "<reportGrid><reportGridColumn><name type=\"string\" value=\"Name\" />" + GridColumn("First") + GridColumn("Last")
+                + "</reportGridColumn>" + GridColumn("Email") + "</reportGrid>"));
+            DevExpress.XamarinForms.DataGrid.DataGridView grid = null;
+            _app.WaitFor(() => (grid = Descendants(_app.Front).OfType<DevExpress.XamarinForms.DataGrid.DataGridView>().SingleOrDefault()) != null);
+            var rows = grid.Columns.ToDictionary(c => c.FieldName, c => c.Row);
+            Assert.Equal((0, 1, 1, 0), (rows["Name"], rows["First"], rows["Last"], rows["Email"]));
+        }
+
+        // Home 1 holding one report block of that definition, for persons 2 and 3 of the store's three, opened from the menu.
+        ReportViewModel OpenHomeReport(string definition)
+        {
             SignIn();
             using (var dal = _c.OpenDAL())
             {
                 foreach (var (id, last) in new[] { (2, "Lindqvist"), (3, "Okafor"), (4, "Reyes") })
                     new Person { PersonId = id, LastName = last, FirstName = "F" + id }.AddNew(dal.Orm);
-                new ReportLayout { ReportLayoutId = 1, Name = "Athlete list", IsActive = true, HasDefinition = true, IsMobileAppReport = true, Definition = AthleteList }.AddNew(dal.Orm);
+                new ReportLayout { ReportLayoutId = 1, Name = "Athlete list", IsActive = true, HasDefinition = true, IsMobileAppReport = true, Definition = definition }.AddNew(dal.Orm);
                 new ConfigurableHomePageBlockSettings { UserId = 1, RoleId = 1, RoleMembershipId = 1, RegionId = 1, PreferenceId = PreferenceStringIds.AppHomePage1Preferences,
                     BlockSettings = new ReportBlockSettings { BlockType = ConfigurableHomePageBlockType.MobileAppReport, ReportLayoutId = 1, PersonIds = new[] { 2, 3 }, GroupIds = new int[0],
                         BooleanPreferences = new Dictionary<PreferenceBooleanIds, bool>() } }.Add(dal);
@@ -213,8 +232,16 @@ namespace AMS.Tests
             var report = Open<ReportViewModel>(MenuItem.Home1);
             _app.WaitFor(() => report.Params != null || report.ShowErrorMessage);
             Assert.Equal(string.Empty, report.ErrorMessageText);
-            Assert.Equal(new[] { "Lindqvist", "Okafor" }, Texts(report.Params.Panel).Where(t => t != string.Empty));
+            return report;
         }
+
+        // The athlete list with a report header holding one control of that type and definition.
+        static string WithHeader(string type, string definition) => AthleteList.Replace("</reportDefinition>", "<canvas type=\"reportHeader\" name=\"Header\" sizeY=\"24\" sizeX=\"600\">"
+            + "<control name=\"ctl\" type=\"" + type + "\" locationX=\"0\" locationY=\"0\" sizeX=\"600\" sizeY=\"24\"><expression type=\"string\" value=\"\" />" + definition + "</control></canvas></reportDefinition>");
+
+        static string GridColumn(string name) => "<reportGridColumn><name type=\"string\" value=\"" + name + "\" /></reportGridColumn>";
+
+        static IEnumerable<Element> Descendants(Element e) => new[] { e }.Concat(((IElementController)e).LogicalChildren.SelectMany(Descendants));
 
         const string AthleteList = "<reportDefinition version=\"1\" id=\"1\" displayName=\"Athlete list\" widthRender=\"600\"><dataSource><breakdown type=\"person\" mustExistForParent=\"1\" /></dataSource><parameters />"
             + "<canvas type=\"detail\" name=\"Detail\" sizeY=\"24\" sizeX=\"600\"><control name=\"lblLastName\" type=\"label\" locationX=\"0\" locationY=\"0\" sizeX=\"200\" sizeY=\"24\"><expression type=\"binding\" value=\"Person.LastName|Person.LastName\" /></control></canvas></reportDefinition>";

@@ -453,9 +453,7 @@ namespace AMSApp.Helpers
                 }
 
                 var col = GetColumn(row, definition, column);
-                // Row is always 0 here, whatever the row argument is. The row argument only
-                // changes the header's vertical options in GetColumn.
-                col.Row = 0;
+                col.Row = row;
                 col.Column = index;
                 // A group header spans one row. A leaf spans GetMaxDepth(empty, 1) + 1, which is
                 // always 2.
