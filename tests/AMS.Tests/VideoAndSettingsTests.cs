@@ -216,6 +216,15 @@ namespace AMS.Tests
             Assert.Equal((0, 1, 1, 0), (rows["Name"], rows["First"], rows["Last"], rows["Email"]));
         }
 
+        // A chart whose secondary value axis, which an XY chart does not draw, has angled labels and an overlay strip: both are left out, the report shows.
+        [Fact]
+        public void ChartAxisTheChartLacksIsLeftOutAndTheReportShows()
+        {
+            OpenHomeReport(WithHeader("chart", "<chartDefinition><axis target=\"y2\" type=\"value\"><label arrangement=\"angle30\" /></axis><series type=\"bar2D\" argumentScaleType=\"numerical\"><argument type=\"double\" value=\"1\" />"
+                + "<value type=\"double\" value=\"1\" /></series><overlayStrip target=\"y2\"><valueMin type=\"double\" value=\"1\" /><valueMax type=\"double\" value=\"2\" /></overlayStrip></chartDefinition>"));
+            _app.WaitFor(() => Descendants(_app.Front).OfType<Label>().Any(x => x.Text == "Lindqvist"));
+        }
+
         // Home 1 holding one report block of that definition, for persons 2 and 3 of the store's three, opened from the menu.
         ReportViewModel OpenHomeReport(string definition)
         {

@@ -371,8 +371,10 @@ namespace AMSApp.Helpers.Reporting
 				if( shouldProcess )
 				{
 					var chartAxis = diagram.GetAxis( chartAxisDefinition.Target );
-					// chartAxis is used here before the null check below, so GetAxis must return
-					// an axis for every processed target.
+					// An axis that the chart does not draw (GetAxis gives null, as for Y2 on an
+					// XY chart) has nothing to configure.
+					if( chartAxis == null )
+						continue;
 					switch( chartAxisDefinition.Label.Arrangement )
 					{
 						case ReportChartLabelArrangement.NormalStaggered:
@@ -975,6 +977,8 @@ namespace AMSApp.Helpers.Reporting
 							}
 
 							axisS = chart.GetAxis( overlayStrip.Target )?.AddStrip();
+							if( axisS == null )
+								continue;
 							axisS.AxisLabelText = overlayName;
 
 							var axisSAsNumericStrip = axisS as IChartNumericStrip;
@@ -1005,6 +1009,8 @@ namespace AMSApp.Helpers.Reporting
 							}
 
 							axisS = chart.GetAxis( overlayStrip.Target )?.AddStrip();
+							if( axisS == null )
+								continue;
 							axisS.AxisLabelText = overlayName;
 
 							var axisSAsDateTimeStrip = axisS as IChartDateTimeStrip;
@@ -1056,6 +1062,8 @@ namespace AMSApp.Helpers.Reporting
 						}
 
 						axisL = chart.GetAxis( overlayStrip.Target )?.AddConstantLine();
+						if( axisL == null )
+							continue;
 						axisL.TitleText = overlayName;
 
 						var axisLAsNumericConstantLine = axisL as IChartNumericConstantLine;
