@@ -382,7 +382,7 @@ namespace AMSApp.ViewModels
                 var reportParams = new ReportParams
                 {
                     ReportLayoutId = reportLayout.ReportLayoutId,
-                    FromDate = new DateTime(_saveTimerMillis, 1, 1), //< note weird min-date value init
+                    FromDate = new DateTime(2000, 1, 1), //< note weird min-date value init
                     ToDate = DateTime.Now.Date,
                     GroupIds = dal.GetCommonGroups(DALContainer.UserContext.ToRoleMember(), _store, new[] { GroupFieldIndex.fldName }, new GetCommonGroupsParams
                     {
