@@ -204,7 +204,7 @@ namespace AMS.Tests
             Assert.Equal(new[] { "Lindqvist", "Okafor" }, Texts(report.Params.Panel).Where(t => t != string.Empty));
         }
 
-        // A grid whose header groups two columns under "Name": those two headers sit in the row below their group's.
+        // A grid whose header groups two columns under "Name": those two headers fill the row below their group's.
         [Fact]
         public void GroupedGridHeadersSitBelowTheirGroup()
         {
@@ -212,8 +212,8 @@ namespace AMS.Tests
                 + "</reportGridColumn>" + GridColumn("Email") + "</reportGrid>"));
             DevExpress.XamarinForms.DataGrid.DataGridView grid = null;
             _app.WaitFor(() => (grid = Descendants(_app.Front).OfType<DevExpress.XamarinForms.DataGrid.DataGridView>().SingleOrDefault()) != null);
-            var rows = grid.Columns.ToDictionary(c => c.FieldName, c => c.Row);
-            Assert.Equal((0, 1, 1, 0), (rows["Name"], rows["First"], rows["Last"], rows["Email"]));
+            var rows = grid.Columns.ToDictionary(c => c.FieldName, c => (c.Row, c.RowSpan));
+            Assert.Equal(((0, 1), (1, 1), (1, 1), (0, 2)), (rows["Name"], rows["First"], rows["Last"], rows["Email"]));
         }
 
         // A chart whose secondary value axis, which an XY chart does not draw, has angled labels and an overlay strip: both are left out, the report shows.

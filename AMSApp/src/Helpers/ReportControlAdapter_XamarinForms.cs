@@ -455,9 +455,9 @@ namespace AMSApp.Helpers
                 var col = GetColumn(row, definition, column);
                 col.Row = row;
                 col.Column = index;
-                // A group header spans one row. A leaf spans GetMaxDepth(empty, 1) + 1, which is
-                // always 2.
-                col.RowSpan = column.Columns.Count > 0 ? 1 : GetMaxDepth(column.Columns, 1) + 1;
+                // A group header spans one row. A leaf spans from its row down to the last of the
+                // GetMaxDepth(definition.Columns, 1) rows that CreateColumnLayout makes.
+                col.RowSpan = column.Columns.Count > 0 ? 1 : GetMaxDepth(definition.Columns, 1) - row;
                 col.ColumnSpan = column.Columns.Count > 0 ? GetRootColumns(column.Columns).Count : 1;
 
                 result.Add(col);
