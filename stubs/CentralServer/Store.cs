@@ -171,11 +171,12 @@ namespace CentralServer
         /// <summary>The first of the ids that the app gives the rows it makes offline (AppAutoNumberDB).</summary>
         public static readonly int OfflineIdBase = FenlaNor.AMS.AMSData.AppAutoNumberDB.Number2NextNumber(0);
 
-        /// <summary>The next id of a table with one Int32 key field that no row has had, below the app's offline ids.</summary>
+        /// <summary>The next id of a table with one Int32 key field that no row has had, below the app's offline ids; never FP.UnknownId, which the app reads as no row.</summary>
         public static int NextId(DBDatabase db, RecordInvariantMetadata table)
         {
             RecordData[] rows = RecordDataDB.ReadAll(db, table, new[] { 0 }, null, null);
-            return rows.Select(r => r.GetInt32(0)).Append(LastDeletedId(db, table)).Where(id => id < OfflineIdBase).DefaultIfEmpty(0).Max() + 1;
+            int next = rows.Select(r => r.GetInt32(0)).Append(LastDeletedId(db, table)).Where(id => id < OfflineIdBase).DefaultIfEmpty(0).Max() + 1;
+            return next == DalneTor.Core.FP.UnknownId ? next + 1 : next;
         }
 
         /// <summary>The highest id of the table's deleted rows, 0 when none was deleted.</summary>

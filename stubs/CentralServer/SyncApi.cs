@@ -233,6 +233,8 @@ namespace CentralServer
                 {
                     if (next == 0)
                         next = Store.NextId(db, table);
+                    if (next == DalneTor.Core.FP.UnknownId)
+                        next++;
                     newIds[(table.Name, row.GetInt32(0))] = next++;
                 }
             }
