@@ -296,11 +296,11 @@ namespace FenlaNor.AMS.Metadata
         {
             switch (fieldType)
             {
-                // This group returns Int32. It covers every fitness activity, the sleep states
+                // This group returns Double. It covers every fitness activity, the sleep states
                 // produced by GetFieldType(CategoryValue), the Nutrient* and FieldDietary* types,
                 // and most measurement fields. Every field type that GetFieldType(QuantityType)
                 // can return falls in this group, except FieldBPM and FieldSteps, which are in the
-                // Double group below.
+                // Int32 group below.
                 case HealthDataFieldType.FitnessActivityAerobics:
                 case HealthDataFieldType.FitnessActivityArchery:
                 case HealthDataFieldType.FitnessActivityBadminton:
@@ -520,9 +520,9 @@ namespace FenlaNor.AMS.Metadata
                 case HealthDataFieldType.Cooldown:
                 case HealthDataFieldType.SwimBikeRun:
                 case HealthDataFieldType.Transition:
-                    return DalneTor.Metadata.FieldType.Int32;
+                    return DalneTor.Metadata.FieldType.Double;
 
-                // This group returns Double. FieldBPM and FieldSteps sit here rather than with the
+                // This group returns Int32. FieldBPM and FieldSteps sit here rather than with the
                 // other quantity field types above.
                 case HealthDataFieldType.FieldActivity:
                 case HealthDataFieldType.FieldBPM:
@@ -533,7 +533,7 @@ namespace FenlaNor.AMS.Metadata
                 case HealthDataFieldType.FieldResistanceType:
                 case HealthDataFieldType.FieldRevolutions:
                 case HealthDataFieldType.FieldSteps:
-                    return DalneTor.Metadata.FieldType.Double;
+                    return DalneTor.Metadata.FieldType.Int32;
 
                 // This group returns String. It holds the free-text field types.
                 case HealthDataFieldType.Custom:

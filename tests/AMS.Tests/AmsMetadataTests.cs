@@ -88,6 +88,13 @@ namespace AMS.Tests
         }
 
         [Fact]
+        public void HealthQuantityKeepsFractionsAndCountsStayWhole()
+        {
+            Assert.Equal(FieldType.Double, HealthDataField.GetDataType(HealthDataField.GetFieldType(QuantityType.BodyMass).Value));
+            Assert.Equal(FieldType.Int32, HealthDataField.GetDataType(HealthDataField.GetFieldType(QuantityType.StepCount).Value));
+        }
+
+        [Fact]
         public void CodeRoundTripsThroughSqliteByItsOwnOrm()
         {
             using (var db = new MetadataDb(CodeMetadata.Invariant))
