@@ -86,7 +86,7 @@ namespace FenlaNor.AMS.Metadata
       }
 
       /// <summary>
-      /// The key is the single TestTemplate field.
+      /// The key is the first field, fldTest: RecordPrimaryKey takes a field count, TestTemplate's index.
       /// </summary>
       private static RecordPrimaryKey GetPrimaryKey()
       {

@@ -134,7 +134,7 @@ namespace FenlaNor.AMS.Metadata
         }
 
         /// <summary>
-        /// The key is built from the StringValue slot, so records are keyed by that column.
+        /// The key is the first two fields, fldConsultationId and fldLayoutFieldId: RecordPrimaryKey takes a field count, StringValue's index.
         /// </summary>
         private static RecordPrimaryKey GetPrimaryKey()
         {
