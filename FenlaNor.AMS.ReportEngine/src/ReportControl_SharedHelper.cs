@@ -1891,7 +1891,12 @@ namespace FenlaNor.AMS.ReportEngine
 				SeriesData res = ReportChartHelper.GetSeriesPoints(chartDefinition, chartResolver, nameTable, childCanvasDataSource, series, expressionFunctions, linkParams);
 				if (updateTrend)
 				{
-					UpdateSeriesPoints(res.Points.Select(x => new SeriesPoint(GetExpressionAsObjectAtCreateTime(x.Argument, null), x.Values.Select(y => GetExpressionAsObjectAtCreateTime(y, null)).ToArray())).ToList(), series);
+					List<SeriesPoint> trendPoints = res.Points.Select(x => new SeriesPoint(GetExpressionAsObjectAtCreateTime(x.Argument, null), x.Values.Select(y => GetExpressionAsObjectAtCreateTime(y, null)).ToArray())).ToList();
+					UpdateSeriesPoints(trendPoints, series);
+					for (int i = 0; i < trendPoints.Count; i++)
+					{
+						res.Points[i].Values[0] = ReportChartHelper.CreateReportExpressionFromObject(trendPoints[i].Values[0]);
+					}
 				}
 				seriesReferenceLines.Add(res);
 			}
