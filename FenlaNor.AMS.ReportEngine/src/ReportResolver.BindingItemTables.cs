@@ -306,7 +306,7 @@ namespace FenlaNor.AMS.ReportEngine
             new ReportBindingItem(@"IsVisibleToAthletes", @"Is Visible To Athletes", FPValueType.String, false, DataBindingFlags.AMS, new ReportBindingReference(ReportBreakdownType.Group, (int)GroupBreakdownType.IsVisibleToAthletes)),
             new ReportBindingItem(@"LevelId", @"Level Id", FPValueType.Integer, false, DataBindingFlags.AMS, new ReportBindingReference(ReportBreakdownType.Group, (int)GroupBreakdownType.LevelId)),
             new ReportBindingItem(@"Location", @"Location", FPValueType.String, false, DataBindingFlags.AMS, new ReportBindingReference(ReportBreakdownType.Group, (int)GroupBreakdownType.Location)),
-            new ReportBindingItem(@"ModifiedById", @"Modified By Id", FPValueType.Integer, false, DataBindingFlags.AMS, new ReportBindingReference(ReportBreakdownType.Group, (int)GroupBreakdownType.DateModified)),
+            new ReportBindingItem(@"ModifiedById", @"Modified By Id", FPValueType.Integer, false, DataBindingFlags.AMS, new ReportBindingReference(ReportBreakdownType.Group, (int)GroupBreakdownType.Modifier)),
             new ReportBindingItem(@"ParentGroupId", @"ParentGroupId", FPValueType.Integer, false, DataBindingFlags.AMS, new ReportBindingReference(ReportBreakdownType.Group, (int)GroupBreakdownType.ParentGroupId)),
             new ReportBindingItem(@"RegionId", @"Region Id", FPValueType.Integer, false, DataBindingFlags.AMS, new ReportBindingReference(ReportBreakdownType.Group, (int)GroupBreakdownType.Region)),
         };
