@@ -101,8 +101,8 @@ namespace FenlaNor.AMS.ReportEngine
 			// Replaces each point's first value with the average of a trailing window that ends at
 			// that point and holds up to TrendNumberOfPoints points. With TrendNumberOfPoints 3,
 			// point 4 averages points 4, 3 and 2, and point 0 averages only itself. The list is
-			// updated in place as the loop moves forward.
-			for (int index = 0; index < seriesPoints.Count; index++)
+			// updated in place from the last point back, so each window reads values not yet averaged.
+			for (int index = seriesPoints.Count - 1; index >= 0; index--)
 			{
 				SeriesPoint seriesPoint = seriesPoints[index];
 				if (series.ValueScaleType == ReportChartSeriesArgumentScaleType.DateTime)

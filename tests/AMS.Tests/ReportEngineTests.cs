@@ -165,7 +165,7 @@ namespace AMS.Tests
         {
             var values = ReportChartSeries.CreateDefault();
             values.Value = null;
-            values.Points = new[] { 2.0, 4.0 }.Select(v => { var point = ReportChartPoint.CreateDefault(); point.Values[0] = ReportExpression.CreateLiteral(v); return point; }).ToArray();
+            values.Points = new[] { 2.0, 4.0, 9.0 }.Select(v => { var point = ReportChartPoint.CreateDefault(); point.Values[0] = ReportExpression.CreateLiteral(v); return point; }).ToArray();
             var trend = ReportChartSeries.CreateDefault();
             trend.Value = null;
             trend.Title = ReportChartTitle.CreateDefault("Trend");
@@ -175,7 +175,7 @@ namespace AMS.Tests
             chart.Series = new[] { values, trend };
             var data = ReportControl_SharedHelper.GetSeriesData(chart, Resolve(PersonsWhere(null)), new ReportExpressionNameTable(), null,
                 new Dictionary<ReportChartSeries, Dictionary<ReportChartPoint, ReportLinkParams>>(), null);
-            Assert.Equal(new[] { 2.0, 3.0 }, data[1].Points.Select(x => x.Values[0].LiteralDoubleValue));
+            Assert.Equal(new[] { 2.0, 3.0, 6.5 }, data[1].Points.Select(x => x.Values[0].LiteralDoubleValue));
         }
 
         [Fact]
