@@ -23,8 +23,8 @@ namespace FenlaNor.AMS.ReportEngine
         private const string _attributeFilterKey = "filterKey";
 
         private const string _modeDefault = "default";
-        private const string _modeStatic = "formula";
-        private const string _modeFormula = "inherit";
+        private const string _modeStatic = "static";
+        private const string _modeFormula = "formula";
         private const string _modeClear = "clear";
         private const string _modePrompt = "prompt";
 

@@ -1,7 +1,9 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Text;
 using System.Xml;
+using FenlaNor.AMS.ReportEngine;
 using FenlaNor.AMS.Reporting;
 using Xunit;
 
@@ -71,6 +73,14 @@ namespace AMS.Tests
             Assert.Equal(fn, ReportBreakdown.AggregateFunction_Parse(text, out int parsed));
             Assert.Equal(offset, parsed);
             Assert.Throws<ArgumentOutOfRangeException>(() => ReportBreakdown.AggregateFunction_Parse(text + "NonNull0", out _));
+        }
+
+        [Fact]
+        public void LinkFiltersReadTheStaticAndFormulaModesByTheirNames()
+        {
+            var control = Read("<control name=\"lblLink\" type=\"label\" locationX=\"0\" locationY=\"0\" sizeX=\"100\" sizeY=\"24\">"
+                + "<expression type=\"string\" value=\"Go\" /><linkFilter filterKey=\"Person.Person\" filterMode=\"static\" filterValues=\"2~3\" /><linkFilter filterKey=\"Group.Group\" filterMode=\"formula\" filterValues=\"1+1\" /></control>", ReportControl.CreateFromXml);
+            Assert.Equal(new[] { LinkFilter.LinkFilterMode.Static, LinkFilter.LinkFilterMode.Formula }, control.Filters.Select(x => x.Mode));
         }
     }
 }
