@@ -908,17 +908,6 @@ namespace FenlaNor.AMS.ReportEngine
 				writer.WriteAttributeString(_attributeReportLayoutLinkDateEndOffset, this.ReportLayoutLinkDateEndOffset.ToString(cc));
 			}
 
-			if (this.LinkedControlExpression != null)
-			{
-				// Skip if value is the literal "".
-				if (this.LinkedControlExpression.Type != ReportExpressionType.LiteralString
-					||
-					!string.IsNullOrEmpty(LinkedControlExpression.LiteralStringValue))
-				{
-					this.LinkedControlExpression.WriteXml(writer, _childLinkedControlExpression);
-				}
-			}
-
 			if (this.ReportLayoutLinkCurrentGroupMembersOnly != CurrentGroupMembersOnly.Inherit)
 			{
 				writer.WriteAttributeString(_attributeReportLayoutLinkCurrentGroupMembersOnly, ReportControl.CurrentGroupMembersOnly_ToString(ReportLayoutLinkCurrentGroupMembersOnly));
@@ -945,14 +934,26 @@ namespace FenlaNor.AMS.ReportEngine
 				}
 			}
 
+			if (this.BackgroundImageId != FP.UnknownId)
+			{
+				writer.WriteAttributeString(_attributeBackgroundImageId, this.BackgroundImageId.ToString(cc));
+			}
+
+			if (this.LinkedControlExpression != null)
+			{
+				// Skip if value is the literal "".
+				if (this.LinkedControlExpression.Type != ReportExpressionType.LiteralString
+					||
+					!string.IsNullOrEmpty(LinkedControlExpression.LiteralStringValue))
+				{
+					this.LinkedControlExpression.WriteXml(writer, _childLinkedControlExpression);
+				}
+			}
+
 			foreach (var linkCondition in FormulaConditionByBreakdownType)
 			{
 				if (linkCondition != null)
 					linkCondition.WriteXml(writer);
-			}
-			if (this.BackgroundImageId != FP.UnknownId)
-			{
-				writer.WriteAttributeString(_attributeBackgroundImageId, this.BackgroundImageId.ToString(cc));
 			}
 
 			if (this.BackColorExpression == null)

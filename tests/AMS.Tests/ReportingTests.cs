@@ -82,5 +82,17 @@ namespace AMS.Tests
                 + "<expression type=\"string\" value=\"Go\" /><linkFilter filterKey=\"Person.Person\" filterMode=\"static\" filterValues=\"2~3\" /><linkFilter filterKey=\"Group.Group\" filterMode=\"formula\" filterValues=\"1+1\" /></control>", ReportControl.CreateFromXml);
             Assert.Equal(new[] { LinkFilter.LinkFilterMode.Static, LinkFilter.LinkFilterMode.Formula }, control.Filters.Select(x => x.Mode));
         }
+
+        [Fact]
+        public void ACanvasWithALinkedControlAndLinkConditionsIsWrittenAndReadBack()
+        {
+            const string xml = "<reportDefinition version=\"1\" id=\"1\" displayName=\"Links\"><canvas type=\"detail\" name=\"Detail\" sizeY=\"24\" sizeX=\"600\" backgroundImageId=\"7\" reportLayoutLinkCurrentGroupMembersOnly=\"1\">"
+                + "<linkCondition target=\"Person\" conditionFormula=\"1\" /><linkedControlExpression type=\"formula\" value=\"&quot;lblName&quot;\" /></canvas></reportDefinition>";
+            var canvas = Read(Write(Read(xml, ReportDefinition.CreateFromXml).WriteXml), ReportDefinition.CreateFromXml).GetCanvasByType(ReportCanvasType.Detail);
+            Assert.Equal(7, canvas.BackgroundImageId);
+            Assert.Equal(CurrentGroupMembersOnly.True, canvas.ReportLayoutLinkCurrentGroupMembersOnly);
+            Assert.Equal("\"lblName\"", canvas.LinkedControlExpression.FormulaString);
+            Assert.Equal(ReportBreakdownType.Person, canvas.FormulaConditionByBreakdownType.Single().Target);
+        }
     }
 }
