@@ -417,8 +417,8 @@ namespace FenlaNor.AMS.ReportEngine
 
                 int fileId = FP.UnknownId;
                 object fileValue;
-                // expression is dereferenced unconditionally here.
-                if (ReportUtilsDB.ResolveValue(expression.BindingDisplayField, null, resolver, dataSource, out fileValue, FP.UnknownId, out benchmarkInfo) == ReportResolverValueType.Int32)
+                // Without an expression there is no file to resolve, and the file id stays unknown.
+                if (expression != null && ReportUtilsDB.ResolveValue(expression.BindingDisplayField, null, resolver, dataSource, out fileValue, FP.UnknownId, out benchmarkInfo) == ReportResolverValueType.Int32)
                 {
                     fileId = (int)fileValue;
                 }

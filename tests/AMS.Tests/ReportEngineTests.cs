@@ -211,5 +211,16 @@ namespace AMS.Tests
             Assert.Equal(new[] { 2 }, filter.SelectedValues);
             Assert.Equal(new[] { "Bell" }, Run(keys, ids, "Person.LastName"));
         }
+
+        [Fact]
+        public void ANewAssessmentLinkIsBuiltForAControlWithoutAnExpression()
+        {
+            var resolver = Resolve(PersonsWhere(null));
+            resolver.ItemIndex = 1;
+            var properties = new ReportLinkProperties { LinkMode = ReportItemLinkMode.NewAssessment, AssessmentLayoutLinkId = 5 };
+            var link = ReportControl_Shared.GetResolvedItemLinkParams(properties, resolver, DateTime.Today, null, ReportDefinition.CreateDefault());
+            Assert.Equal(5, link.LayoutId);
+            Assert.Equal(2, link.PersonId);
+        }
     }
 }
