@@ -956,6 +956,12 @@ namespace FenlaNor.AMS.ReportEngine
 					linkCondition.WriteXml(writer);
 			}
 
+			foreach (var environmentVariable in EnvironmentData)
+			{
+				if (environmentVariable != null)
+					environmentVariable.WriteXml(writer);
+			}
+
 			if (this.BackColorExpression == null)
 			{
 				// The colour is written only when its alpha byte is non-zero. For example, the

@@ -84,15 +84,16 @@ namespace AMS.Tests
         }
 
         [Fact]
-        public void ACanvasWithALinkedControlAndLinkConditionsIsWrittenAndReadBack()
+        public void ACanvasWithItsLinkSettingsIsWrittenAndReadBack()
         {
             const string xml = "<reportDefinition version=\"1\" id=\"1\" displayName=\"Links\"><canvas type=\"detail\" name=\"Detail\" sizeY=\"24\" sizeX=\"600\" backgroundImageId=\"7\" reportLayoutLinkCurrentGroupMembersOnly=\"1\">"
-                + "<linkCondition target=\"Person\" conditionFormula=\"1\" /><linkedControlExpression type=\"formula\" value=\"&quot;lblName&quot;\" /></canvas></reportDefinition>";
+                + "<linkCondition target=\"Person\" conditionFormula=\"1\" /><environmentVariable name=\"ShowMode\" value=\"2\" /><linkedControlExpression type=\"formula\" value=\"&quot;lblName&quot;\" /></canvas></reportDefinition>";
             var canvas = Read(Write(Read(xml, ReportDefinition.CreateFromXml).WriteXml), ReportDefinition.CreateFromXml).GetCanvasByType(ReportCanvasType.Detail);
             Assert.Equal(7, canvas.BackgroundImageId);
             Assert.Equal(CurrentGroupMembersOnly.True, canvas.ReportLayoutLinkCurrentGroupMembersOnly);
             Assert.Equal("\"lblName\"", canvas.LinkedControlExpression.FormulaString);
             Assert.Equal(ReportBreakdownType.Person, canvas.FormulaConditionByBreakdownType.Single().Target);
+            Assert.Equal("2", canvas.EnvironmentData.Single(x => x.Name == "ShowMode").Value);
         }
     }
 }
