@@ -2157,7 +2157,7 @@ namespace FenlaNor.AMS.DBStructures
 			var sb = Orm.CreateSqlBuilder();
 			sb.AppendNameIn(LayoutFieldFieldIndex.fldLayoutId, layoutIds);
 			sb.Append(" AND ");
-			sb.AppendNameIn<FPControlType>(LayoutFieldFieldIndex.fldControlType, LayoutField.GetDataFieldControlTypes());
+			sb.AppendNameIn<FPControlType>(LayoutFieldFieldIndex.fldControlType, controlTypes);
 
 			SqlBuilder whereCondition = sb;
 			IEnumerable<LayoutFieldFieldIndex> orderByFieldIndexes = null;

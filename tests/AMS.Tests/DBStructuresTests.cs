@@ -23,7 +23,7 @@ namespace AMS.Tests
             provider.CreateDatabase(_file, null);
             _db.OpenDB(provider, _file, null, false, false);
             foreach (var t in new[] { AutoNumberMetadata.Invariant, PersonPreferenceMetadata.Invariant, SCPersonSessionMetadata.Invariant,
-                AssessmentMetadata.Invariant, AssessmentFieldPersonMetadata.Invariant })
+                AssessmentMetadata.Invariant, AssessmentFieldPersonMetadata.Invariant, LayoutFieldMetadata.Invariant })
             {
                 _db.CreateTable(t.Name, t.Fields.Select(f => new DBFieldDefinition(f.Name,
                     new DBDataType(RecordData.FieldTypeToType(f.DataType), f.Length), f.DefaultValue)).ToList());
@@ -88,6 +88,15 @@ namespace AMS.Tests
 
             Assert.Equal(new[] { 1, 2, 4 }, AssessmentDB.GetAssessmentsByLayoutId(_dal.Orm, 20).Select(x => x.TestId).OrderBy(x => x));
             Assert.Equal(1, AssessmentDB.GetAssessmentsByLayoutIdPersonIdDate(_dal.Orm, 20, 7, day).Single().TestId);
+        }
+
+        [Fact]
+        public void LayoutFieldsAreNarrowedToTheGivenControlTypes()
+        {
+            new LayoutField { LayoutId = 5, FieldId = 1, ControlType = FPControlType.TextBox }.AddNew(_dal.Orm);
+            new LayoutField { LayoutId = 5, FieldId = 2, ControlType = FPControlType.Label }.AddNew(_dal.Orm);
+
+            Assert.Equal(2, _dal.GetLayoutFieldsByLayoutIdsControlTypes(new[] { 5 }, new[] { FPControlType.Label }).Single().FieldId);
         }
     }
 }
