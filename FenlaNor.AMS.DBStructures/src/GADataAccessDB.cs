@@ -398,10 +398,10 @@ namespace FenlaNor.AMS.DBStructures
         }
 
         /// <summary>
-        /// The filter always requires IsActive = true; activeOnly does not change the condition.
-        /// Clauses are joined with AppendAnd after each part, so CodeType and IsActive are always
-        /// present and the id list, when given, sits between them. A null codeIds means no id
-        /// restriction, and an empty collection is passed on as it is.
+        /// The filter always requires CodeType; IsActive = true is required only when activeOnly
+        /// is set. Clauses are joined with AppendAnd before each later part, and the id list, when
+        /// given, sits between them. A null codeIds means no id restriction, and an empty
+        /// collection is passed on as it is.
         /// </summary>
         public GACode[] GetGACodes(GACodeFieldIndex[] fieldIndexes, int codeTypeId, ICollection<int> codeIds, bool activeOnly, IEnumerable<GACodeFieldIndex> orderByFieldIndexes)
         {
@@ -409,14 +409,17 @@ namespace FenlaNor.AMS.DBStructures
 
             SqlBuilder sb = db.CreateSqlBuilder();
             sb.AppendNameEqualsValue(GACodeFieldIndex.fldCodeType, codeTypeId);
-            sb.AppendAnd();
             if (codeIds != null)
             {
-                sb.AppendNameIn(GACodeFieldIndex.fldCode, codeIds);
                 sb.AppendAnd();
+                sb.AppendNameIn(GACodeFieldIndex.fldCode, codeIds);
             }
 
-            sb.AppendNameEqualsValue(GACodeFieldIndex.fldActive, true);
+            if (activeOnly)
+            {
+                sb.AppendAnd();
+                sb.AppendNameEqualsValue(GACodeFieldIndex.fldActive, true);
+            }
 
             return GACodeOrm.FindAll(GetGameAnalysisOrm(), fieldIndexes, sb.ToString(), orderByFieldIndexes);
         }

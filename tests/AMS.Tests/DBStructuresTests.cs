@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using DalneTor.Data;
 using DalneTor.Data.Microsoft.SqliteProvider;
+using DalneTor.GameAnalysis.Metadata;
 using DalneTor.Metadata;
 using FenlaNor.AMS.AMSData;
 using FenlaNor.AMS.DBStructures;
@@ -23,7 +24,7 @@ namespace AMS.Tests
             provider.CreateDatabase(_file, null);
             _db.OpenDB(provider, _file, null, false, false);
             foreach (var t in new[] { AutoNumberMetadata.Invariant, PersonPreferenceMetadata.Invariant, SCPersonSessionMetadata.Invariant,
-                AssessmentMetadata.Invariant, AssessmentFieldPersonMetadata.Invariant, LayoutFieldMetadata.Invariant })
+                AssessmentMetadata.Invariant, AssessmentFieldPersonMetadata.Invariant, LayoutFieldMetadata.Invariant, GACodeMetadata.Invariant })
             {
                 _db.CreateTable(t.Name, t.Fields.Select(f => new DBFieldDefinition(f.Name,
                     new DBDataType(RecordData.FieldTypeToType(f.DataType), f.Length), f.DefaultValue)).ToList());
@@ -97,6 +98,17 @@ namespace AMS.Tests
             new LayoutField { LayoutId = 5, FieldId = 2, ControlType = FPControlType.Label }.AddNew(_dal.Orm);
 
             Assert.Equal(2, _dal.GetLayoutFieldsByLayoutIdsControlTypes(new[] { 5 }, new[] { FPControlType.Label }).Single().FieldId);
+        }
+
+        [Fact]
+        public void GameAnalysisCodesTakeInactiveOnesOnlyWhenAskedTo()
+        {
+            var gameAnalysis = new GADataAccessDB(_db);
+            new GACode { CodeId = 1, CodeTypeId = 3, Active = true }.AddNew(_dal.Orm);
+            new GACode { CodeId = 2, CodeTypeId = 3, Active = false }.AddNew(_dal.Orm);
+
+            Assert.Equal(new[] { 1, 2 }, gameAnalysis.GetGACodes(null, 3, false, null).Select(x => x.CodeId).OrderBy(x => x));
+            Assert.Equal(1, gameAnalysis.GetGACodes(null, 3, new[] { 1, 2 }, true, null).Single().CodeId);
         }
     }
 }
