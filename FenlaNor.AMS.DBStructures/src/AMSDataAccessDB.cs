@@ -2112,6 +2112,8 @@ namespace FenlaNor.AMS.DBStructures
 			sb.Append(" AND ");
 			sb.AppendNameEqualsValue(AuditFieldIndex.fldRegion, regionId);
 			sb.Append(" AND ");
+			sb.AppendNameEqualsValue(AuditFieldIndex.fldKeyValue1, keyValue1);
+			sb.Append(" AND ");
 			sb.AppendNameEqualsValue(AuditFieldIndex.fldAuditItem, auditType);
 			sb.Append(" AND ");
 			sb.AppendNameEqualsValue(AuditFieldIndex.fldAction, auditAction);

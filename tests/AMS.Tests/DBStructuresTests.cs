@@ -1,11 +1,13 @@
 using System;
 using System.IO;
 using System.Linq;
+using DalneTor.Core;
 using DalneTor.Data;
 using DalneTor.Data.Microsoft.SqliteProvider;
 using DalneTor.GameAnalysis.Metadata;
 using DalneTor.Metadata;
 using FenlaNor.AMS.AMSData;
+using FenlaNor.AMS.Core;
 using FenlaNor.AMS.DBStructures;
 using FenlaNor.AMS.Metadata;
 using Xunit;
@@ -24,7 +26,8 @@ namespace AMS.Tests
             provider.CreateDatabase(_file, null);
             _db.OpenDB(provider, _file, null, false, false);
             foreach (var t in new[] { AutoNumberMetadata.Invariant, PersonPreferenceMetadata.Invariant, SCPersonSessionMetadata.Invariant,
-                AssessmentMetadata.Invariant, AssessmentFieldPersonMetadata.Invariant, LayoutFieldMetadata.Invariant, GACodeMetadata.Invariant })
+                AssessmentMetadata.Invariant, AssessmentFieldPersonMetadata.Invariant, LayoutFieldMetadata.Invariant, GACodeMetadata.Invariant,
+                AuditMetadata.Invariant, PersonFolderMetadata.Invariant, StoredFileMetadata.Invariant, ConversationThreadCommentMetadata.Invariant })
             {
                 _db.CreateTable(t.Name, t.Fields.Select(f => new DBFieldDefinition(f.Name,
                     new DBDataType(RecordData.FieldTypeToType(f.DataType), f.Length), f.DefaultValue)).ToList());
@@ -109,6 +112,15 @@ namespace AMS.Tests
 
             Assert.Equal(new[] { 1, 2 }, gameAnalysis.GetGACodes(null, 3, false, null).Select(x => x.CodeId).OrderBy(x => x));
             Assert.Equal(1, gameAnalysis.GetGACodes(null, 3, new[] { 1, 2 }, true, null).Single().CodeId);
+        }
+
+        [Fact]
+        public void PlaylistViewAuditsAreFoundForTheirOwnPlaylistOnly()
+        {
+            new Audit { AuditId = 1, PersonId = 1, RoleId = 2, RegionId = 3, KeyValue1 = 40, AuditItem = AuditType.Playlist, Action = AuditAction.View }.AddNew(_dal.Orm);
+
+            Assert.Single(_dal.GetAudits(1, 2, 3, 40, AuditType.Playlist, AuditAction.View));
+            Assert.Empty(_dal.GetAudits(1, 2, 3, 41, AuditType.Playlist, AuditAction.View));
         }
     }
 }
