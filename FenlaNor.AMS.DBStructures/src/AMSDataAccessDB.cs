@@ -950,7 +950,7 @@ namespace FenlaNor.AMS.DBStructures
 		public StoredFile[] GetStoredFilesByLayoutIdsFolderTypes(ICollection<int> layoutIds, ICollection<FPFolderType> folderTypes)
 		{
 			var personFolders = GetPersonFoldersByFolderTypes(new PersonFolderFieldIndex[1], folderTypes, layoutIds);
-			var folderIds = Array.ConvertAll<PersonFolder, int>(personFolders, (pf) => pf.ParentFolderId);
+			var folderIds = Array.ConvertAll<PersonFolder, int>(personFolders, (pf) => pf.PersonFolderId);
 			
 			return GetStoredFiles(folderIds, string.Empty);
 		}

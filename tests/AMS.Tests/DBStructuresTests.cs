@@ -122,5 +122,15 @@ namespace AMS.Tests
             Assert.Single(_dal.GetAudits(1, 2, 3, 40, AuditType.Playlist, AuditAction.View));
             Assert.Empty(_dal.GetAudits(1, 2, 3, 41, AuditType.Playlist, AuditAction.View));
         }
+
+        [Fact]
+        public void ReportLayoutImagesAreTheFilesInTheLayoutsOwnFolder()
+        {
+            new PersonFolder { PersonFolderId = 30, FolderType = FPFolderType.ReportLayout_Images, PersonOrGroupId = 20 }.AddNew(_dal.Orm);
+            new StoredFile { StoredFileId = 50, Folder = 30, FileName = "background.png" }.AddNew(_dal.Orm);
+            new StoredFile { StoredFileId = 51, Folder = FP.UnknownId, FileName = "other.png" }.AddNew(_dal.Orm);
+
+            Assert.Equal(50, _dal.GetStoredFilesByLayoutIdsFolderTypes(new[] { 20 }, new[] { FPFolderType.ReportLayout_Images }).Single().StoredFileId);
+        }
     }
 }
