@@ -335,9 +335,9 @@ namespace FenlaNor.AMS.DBStructures
 
 		public ConversationThreadComment[] GetConversationThreadCommentsByConversationThreadCommentIds(IList<int> conversationThreadCommentIds)
 		{
-			// The ids are passed as thread ids to FindAllByThreadIds, matching how
-			// GetConversationThreadComments calls the same helper.
-			return ConversationThreadCommentDB.FindAllByThreadIds(Orm, null, conversationThreadCommentIds);
+			var sb = Orm.CreateSqlBuilder();
+			sb.AppendNameIn(ConversationThreadCommentFieldIndex.fldId, conversationThreadCommentIds);
+			return ConversationThreadCommentOrm.FindAll(Orm, null, sb.ToString(), null, -1);
 		}
 
 		public IList<Conversation> GetConversations(int entityId, int entityType)

@@ -132,5 +132,14 @@ namespace AMS.Tests
 
             Assert.Equal(50, _dal.GetStoredFilesByLayoutIdsFolderTypes(new[] { 20 }, new[] { FPFolderType.ReportLayout_Images }).Single().StoredFileId);
         }
+
+        [Fact]
+        public void ThreadCommentsAreFoundByTheirOwnIds()
+        {
+            new ConversationThreadComment { Id = 7, ParentThreadId = 3 }.AddNew(_dal.Orm);
+            new ConversationThreadComment { Id = 8, ParentThreadId = 7 }.AddNew(_dal.Orm);
+
+            Assert.Equal(7, _dal.GetConversationThreadCommentsByConversationThreadCommentIds(new[] { 7 }).Single().Id);
+        }
     }
 }
