@@ -1511,7 +1511,7 @@ namespace FenlaNor.AMS.DBStructures
 			sb.Append(" GROUP BY ").AppendName(AssessmentFieldIndex.fldTestTemplate);
 			var dataTable = _db.OpenDataTable(sb.ToString());
 			foreach (DataRow dr in dataTable.Rows)
-			 result.Add((int)dr[AssessmentFieldIndex.fldTestTemplate.ToString()], Convert.ToInt32(dr["COUNT"]));
+			 result.Add(Convert.ToInt32(dr[AssessmentFieldIndex.fldTestTemplate.ToString()]), Convert.ToInt32(dr["COUNT"]));
 
 			// The table is closed only on the normal path. An exception while reading skips this
 			// call.

@@ -92,6 +92,7 @@ namespace AMS.Tests
 
             Assert.Equal(new[] { 1, 2, 4 }, AssessmentDB.GetAssessmentsByLayoutId(_dal.Orm, 20).Select(x => x.TestId).OrderBy(x => x));
             Assert.Equal(1, AssessmentDB.GetAssessmentsByLayoutIdPersonIdDate(_dal.Orm, 20, 7, day).Single().TestId);
+            Assert.Equal(new[] { 3, 1 }, _dal.GetLayoutIdToAssessmentCountDictionary(new[] { 20, 21, 22 }).OrderBy(x => x.Key).Select(x => x.Value));
         }
 
         [Fact]
