@@ -35,8 +35,8 @@ namespace FenlaNor.AMS.DBStructures
             SqlBuilder sb = db.CreateSqlBuilder();
 
             string ccmd = "";
-            // A null region list skips the filter, but an empty, non-null list still emits an IN
-            // with no values.
+            // A null region list skips the filter; an empty, non-null list writes 1=2 (AppendNameIn)
+            // and so matches no exercise.
             if (regionIds != null)
             {
                 sb.Append(ccmd).AppendNameIn(SCExerciseFieldIndex.fldRegionId, regionIds);
