@@ -171,13 +171,15 @@ namespace CentralServer
         /// <summary>The first of the ids that the app gives the rows it makes offline (AppAutoNumberDB).</summary>
         public static readonly int OfflineIdBase = FenlaNor.AMS.AMSData.AppAutoNumberDB.Number2NextNumber(0);
 
-        /// <summary>The next id of a table with one Int32 key field that no row has had, below the app's offline ids; never FP.UnknownId, which the app reads as no row.</summary>
+        /// <summary>The next id of a table with one Int32 key field that no row has had, below the app's offline ids; never FP.UnknownId (SkipUnknownId).</summary>
         public static int NextId(DBDatabase db, RecordInvariantMetadata table)
         {
             RecordData[] rows = RecordDataDB.ReadAll(db, table, new[] { 0 }, null, null);
-            int next = rows.Select(r => r.GetInt32(0)).Append(LastDeletedId(db, table)).Where(id => id < OfflineIdBase).DefaultIfEmpty(0).Max() + 1;
-            return next == DalneTor.Core.FP.UnknownId ? next + 1 : next;
+            return SkipUnknownId(rows.Select(r => r.GetInt32(0)).Append(LastDeletedId(db, table)).Where(id => id < OfflineIdBase).DefaultIfEmpty(0).Max() + 1);
         }
+
+        /// <summary>id, or the one after it when id is FP.UnknownId, which the app reads as no row.</summary>
+        public static int SkipUnknownId(int id) => id == DalneTor.Core.FP.UnknownId ? id + 1 : id;
 
         /// <summary>The highest id of the table's deleted rows, 0 when none was deleted.</summary>
         private static int LastDeletedId(DBDatabase db, RecordInvariantMetadata table) => One(db, DeletedId, ("TableName", table.Name))?.GetInt32(1) ?? 0;

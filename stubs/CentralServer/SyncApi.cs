@@ -231,10 +231,7 @@ namespace CentralServer
                 int next = 0;
                 foreach (RecordData row in rows.Where(r => r.GetInt32(0) >= Store.OfflineIdBase))
                 {
-                    if (next == 0)
-                        next = Store.NextId(db, table);
-                    if (next == DalneTor.Core.FP.UnknownId)
-                        next++;
+                    next = next == 0 ? Store.NextId(db, table) : Store.SkipUnknownId(next);
                     newIds[(table.Name, row.GetInt32(0))] = next++;
                 }
             }
