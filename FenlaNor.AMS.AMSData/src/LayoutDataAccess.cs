@@ -339,7 +339,7 @@ namespace FenlaNor.AMS.AMSData
 
                         case FPControlType.DatePicker:
 
-                            valueType = FPValueType.Integer;
+                            valueType = FPValueType.Date;
 
                             break;
 

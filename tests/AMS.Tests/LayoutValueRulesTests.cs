@@ -58,14 +58,18 @@ namespace AMS.Tests
             Assert.Equal("Invalid value for field txtMood (more than maximum)", error);
         }
 
-        // A masked text field (a password) keeps the text entered, as a text box does.
+        // A masked text field (a password) keeps the text entered, as a text box does; a date picker keeps the date entered.
         [Fact]
-        public void MaskedTextFieldKeepsItsText()
+        public void MaskedTextFieldKeepsItsTextAndADatePickerItsDate()
         {
             var password = new LayoutField { FieldId = 6, Name = "txtPassword", ControlType = FPControlType.MaskedTextBox, ValueType = FPValueType.String };
-            var fields = new AssessmentField[1];
+            var fields = new AssessmentField[2];
             Assert.Equal("", FenlaNor.AMS.AMSData.LayoutDataAccess.UpdateAssessmentField(new EntityDictionary(), new AssessmentLayoutValues(fields), password, "s3cret", CultureInfo.InvariantCulture, null, 0));
             Assert.Equal("s3cret", fields[0].StringValue);
+
+            var date = new LayoutField { FieldId = 7, Name = "dtpInjury", ControlType = FPControlType.DatePicker, ValueType = FPValueType.Date };
+            Assert.Equal("", FenlaNor.AMS.AMSData.LayoutDataAccess.UpdateAssessmentField(new EntityDictionary(), new AssessmentLayoutValues(fields), date, "2024-05-06", CultureInfo.InvariantCulture, null, 1));
+            Assert.Equal(new DateTime(2024, 5, 6), fields[1].DateTimeValue);
         }
 
         // An injury code dropdown stores the code's id; a code the dictionary lacks is an error.
