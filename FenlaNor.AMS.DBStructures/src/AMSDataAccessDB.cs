@@ -1828,7 +1828,7 @@ namespace FenlaNor.AMS.DBStructures
 
 			SqlBuilder whereCondition = sb;
 			IEnumerable<LegalAgreementFieldIndex> orderByFieldIndexes = null;
-			int topCountLimit = 1;
+			int topCountLimit = -1;
 			try
 			 {
 				return LegalAgreementOrm.FindAll(Orm, null, whereCondition.ToString(), orderByFieldIndexes, topCountLimit);

@@ -27,7 +27,7 @@ namespace AMS.Tests
             _db.OpenDB(provider, _file, null, false, false);
             foreach (var t in new[] { AutoNumberMetadata.Invariant, PersonPreferenceMetadata.Invariant, SCPersonSessionMetadata.Invariant,
                 AssessmentMetadata.Invariant, AssessmentFieldPersonMetadata.Invariant, LayoutFieldMetadata.Invariant, GACodeMetadata.Invariant,
-                AuditMetadata.Invariant, PersonFolderMetadata.Invariant, StoredFileMetadata.Invariant, ConversationThreadCommentMetadata.Invariant })
+                AuditMetadata.Invariant, PersonFolderMetadata.Invariant, StoredFileMetadata.Invariant, ConversationThreadCommentMetadata.Invariant, LegalAgreementMetadata.Invariant })
             {
                 _db.CreateTable(t.Name, t.Fields.Select(f => new DBFieldDefinition(f.Name,
                     new DBDataType(RecordData.FieldTypeToType(f.DataType), f.Length), f.DefaultValue)).ToList());
@@ -141,6 +141,16 @@ namespace AMS.Tests
             new ConversationThreadComment { Id = 8, ParentThreadId = 7 }.AddNew(_dal.Orm);
 
             Assert.Equal(7, _dal.GetConversationThreadCommentsByConversationThreadCommentIds(new[] { 7 }).Single().Id);
+        }
+
+        [Fact]
+        public void LegalAgreementsAreAllFoundForTheirIds()
+        {
+            new LegalAgreement { LegalAgreementId = 1, Title = "Terms" }.AddNew(_dal.Orm);
+            new LegalAgreement { LegalAgreementId = 2, Title = "Privacy" }.AddNew(_dal.Orm);
+
+            Assert.Equal(new[] { 1, 2 }, _dal.GetLegalAgreements(new[] { 1, 2 }).Select(x => x.LegalAgreementId).OrderBy(x => x));
+            Assert.Equal(2, _dal.GetLegalAgreements(null).Length);
         }
     }
 }
