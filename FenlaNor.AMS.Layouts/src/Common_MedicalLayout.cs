@@ -351,11 +351,13 @@ namespace FenlaNor.AMS.Layouts
                     if (s.Length > 0)
                     {
                         DateTime dt;
-                        // Invariant parsing is tried first because Consultation_SetDateTime stores
-                        // dates with the invariant culture. The current culture is a fallback for
-                        // text typed by hand; if neither parse succeeds, defaultValue is kept.
-                        if (DateTime.TryParse(s, System.Globalization.CultureInfo.InvariantCulture, DateTimeStyles.None, out dt) ||
-                            DateTime.TryParse(s, System.Globalization.CultureInfo.CurrentCulture, DateTimeStyles.None, out dt))
+                        // The invariant general form is tried first because Consultation_SetDateTime
+                        // stores dates in it. Other text, such as text typed by hand, is read with the
+                        // current culture, then the invariant one; if no parse succeeds, defaultValue
+                        // is kept.
+                        if (DateTime.TryParseExact(s, "G", System.Globalization.CultureInfo.InvariantCulture, DateTimeStyles.None, out dt) ||
+                            DateTime.TryParse(s, System.Globalization.CultureInfo.CurrentCulture, DateTimeStyles.None, out dt) ||
+                            DateTime.TryParse(s, System.Globalization.CultureInfo.InvariantCulture, DateTimeStyles.None, out dt))
                         {
                             r = dt;
                         }

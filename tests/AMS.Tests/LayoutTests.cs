@@ -20,9 +20,10 @@ namespace AMS.Tests
             Assert.Equal(ConsultationFieldIndex.fldGroup, Common_MedicalLayout.GetConsultationFieldIndex(MedicalField.ConsultationGroup));
         }
 
-        // A number put in a medical event's text slot reads back the same on a device whose culture writes a decimal comma.
+        // A number put in a medical event's text slot reads back the same on a device whose culture writes a decimal comma;
+        // a date typed there reads day-first as that culture writes it, and a date the app stores there reads back unchanged.
         [Fact]
-        public void MedicalEventTextSlotNumberReadsBackOnACommaCulture()
+        public void MedicalEventTextSlotNumberAndDateReadBackOnADayFirstCommaCulture()
         {
             var culture = System.Globalization.CultureInfo.CurrentCulture;
             System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
@@ -31,6 +32,11 @@ namespace AMS.Tests
                 var medicalEvent = new MedicalEvent();
                 Common_MedicalLayout.Consultation_SetDouble(new LayoutField { MedicalFieldType = (int)MedicalField.MedicalEventTextBox02 }, new Consultation(), medicalEvent, 1.5);
                 Assert.Equal(1.5, Common_MedicalLayout.Consultation_GetDouble(MedicalField.MedicalEventTextBox02, new Consultation(), medicalEvent, -1));
+
+                medicalEvent.SetTextValue(3, "03.04.2024");
+                Assert.Equal(new System.DateTime(2024, 4, 3), Common_MedicalLayout.Consultation_GetDateTime(MedicalField.MedicalEventTextBox03, new Consultation(), medicalEvent, default));
+                Common_MedicalLayout.Consultation_SetDateTime(new LayoutField { MedicalFieldType = (int)MedicalField.MedicalEventTextBox04 }, new Consultation(), medicalEvent, new System.DateTime(2024, 4, 3, 10, 0, 0));
+                Assert.Equal(new System.DateTime(2024, 4, 3, 10, 0, 0), Common_MedicalLayout.Consultation_GetDateTime(MedicalField.MedicalEventTextBox04, new Consultation(), medicalEvent, default));
             }
             finally { System.Globalization.CultureInfo.CurrentCulture = culture; }
         }
