@@ -64,7 +64,7 @@ public static class HealthDataPointMetadata
 
   static RecordPrimaryKey GetPrimaryKey()
   {
-    // The primary key is StartDate alone, not HealthDataPointId.
+    // RecordPrimaryKey takes a field count: fldStartDate is 1, so the key is HealthDataPointId alone.
     return new RecordPrimaryKey((int)HealthDataPointFieldIndex.fldStartDate);
   }
 
