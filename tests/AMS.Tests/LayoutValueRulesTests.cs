@@ -126,6 +126,23 @@ namespace AMS.Tests
                 Assert.Empty(AssessmentOrm.FindAll(dal.Orm));
         }
 
+        // A view-only web link, which has no edit control, is left off the wizard's page as at full permission; the page still builds.
+        [Fact]
+        public void WizardLeavesOffAViewOnlyWebLink()
+        {
+            using (var dal = _c.OpenDAL())
+            {
+                PersonOrm.AddNew(new Person { PersonId = 7, FirstName = "Ann", LastName = "Lee", IsActive = true }, dal.Orm);
+                LayoutOrm.AddNew(new Layout { LayoutId = 1, Name = "Wellness", LayoutType = (int)LayoutType.Assessment, IsActive = true, RegionId = 1, LayoutWidth = 300, LayoutHeight = 100 }, dal.Orm);
+                LayoutFieldOrm.AddNew(new LayoutField { LayoutId = 1, FieldId = 4, Name = "txtMood", ControlType = FPControlType.TextBox, ValueType = FPValueType.Integer, Width = 100, Height = 30 }, dal.Orm);
+                LayoutFieldOrm.AddNew(new LayoutField { LayoutId = 1, FieldId = 6, Name = "lnkGuide", ControlType = FPControlType.WebLink, Width = 100, Height = 30 }, dal.Orm);
+                LayoutFieldRolePermissionOrm.AddNew(new LayoutFieldRolePermission { LayoutId = 1, LayoutFieldId = 6, RoleId = _c.UserContext.Role, PermissionLevel = LayoutFieldRolePermissionLevel.ViewOnly }, dal.Orm);
+            }
+            var wizard = _app.Run(() => SelectAssessmentViewModel.GetWizardModel(new WizardLayoutViewModel(_c, 1, (int)AssessmentDefaultShowMode.Unknown, new[] { 7 }, false)));
+            var views = _app.Run(() => System.Threading.Tasks.Task.FromResult(LayoutBuilder.GetLayoutFieldViews(wizard, 300, 100, LayoutBuilder.DefaultDarkModeOptions)));
+            Assert.Equal("txtMood", views.Single().LayoutField.Name);
+        }
+
         // A repeated record's values, held for the source layout's fields, fill the wizard page's fields that point at them.
         [Fact]
         public void HeldSourceValuesFillTheWizardPagesFields()

@@ -1011,8 +1011,11 @@ namespace AMSApp.ViewModels
                     view = LayoutBuilder.GetLayoutFieldViewEditMode(layout, layoutField, width, height, entityDictionary, imageResolver, benchmark, aspect, pageAction, layoutControlDataSource, store, options, prefs, layoutRenderMode);
 
                     // Disabling the Border disables everything inside it, while the field keeps
-                    // its normal styling.
-                    view.IsEnabled = false;
+                    // its normal styling. A control type with no edit control gives no view, as at Full.
+                    if (view != null)
+                    {
+                        view.IsEnabled = false;
+                    }
                     break;
 
                 // The field is only a framed, empty box with its border and background. No value
