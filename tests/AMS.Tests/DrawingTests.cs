@@ -1,8 +1,12 @@
+using System.Linq;
+using AMSApp.Helpers;
 using DalneTor.Drawing;
+using SkiaSharp;
 using Xunit;
 
 namespace AMS.Tests
 {
+    [Collection("App")]
     public class DrawingTests
     {
         [Fact]
@@ -17,6 +21,25 @@ namespace AMS.Tests
             Assert.Equal(red, heat.GetColorArgb(100));
             Assert.Equal(red, Heat.CreateQuartiles(0, 0, 255, 255).GetColorArgb(0));
             Assert.Equal(FPColor.ComponentsToArgb(150, 150, 75, 0), FPColor.Pastellize(FPColor.ComponentsToArgb(200, 200, 100, 0), -0.25f));
+        }
+
+        // Text in the box from 100 to 200 stands around its middle when centred and ends at its right edge when right-aligned.
+        [Fact]
+        public void SkiaTextStandsInItsBoxAsAligned()
+        {
+            (int, int) Ink(DrawCanvasTextAlignment alignment)
+            {
+                using var bitmap = new SKBitmap(300, 40);
+                using var canvas = new SKCanvas(bitmap);
+                canvas.Clear(SKColors.White);
+                new SkiaDrawCanvas(canvas).DrawText(0, 100, 0, 200, 30, FPColor.ComponentsToArgb(255, 0, 0, 0), "MM", "DejaVu Sans", 20, false, false, false, alignment, "", DrawCanvasClipMode.NoClip, false);
+                var columns = Enumerable.Range(0, 300).Where(x => Enumerable.Range(0, 40).Any(y => bitmap.GetPixel(x, y).Red < 128)).ToList();
+                return (columns.Min(), columns.Max());
+            }
+            var (left, right) = Ink(DrawCanvasTextAlignment.MiddleCenter);
+            Assert.True(left > 100 && right < 200 && System.Math.Abs(left + right - 300) <= 4, left + ".." + right);
+            (left, right) = Ink(DrawCanvasTextAlignment.BottomRight);
+            Assert.True(left > 100 && right < 200 && right >= 194, left + ".." + right);
         }
 
         [Theory]

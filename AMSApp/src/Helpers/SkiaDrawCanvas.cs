@@ -304,9 +304,10 @@ namespace AMSApp.Helpers
             AssertIfHyperlinkUsed(hyperlink);
 
             SKPaint textPaint = GetTextPaint(textColorArgb, fontName, fontSize, fontBold, fontItalic, fontUnderline, alignment, clipMode, wordWrap);
-            // x1 is the anchor for the horizontal alignment, and y2 is the baseline, so glyphs sit
-            // on the bottom edge of the box. x2 and y1 do not place the text.
-            Canvas.DrawText(text, (float) x1, (float) y2, textPaint); 
+            // The anchor for the horizontal alignment is x1 (left), the box's centre or x2 (right),
+            // and y2 is the baseline, so glyphs sit on the bottom edge of the box. y1 does not place the text.
+            double x = textPaint.TextAlign == SKTextAlign.Left ? x1 : textPaint.TextAlign == SKTextAlign.Right ? x2 : (x1 + x2) / 2;
+            Canvas.DrawText(text, (float) x, (float) y2, textPaint); 
         }
 
         /// <summary>
