@@ -66,8 +66,8 @@ namespace AMSApp.Views
         public List<string> AssociatedVideoTypeDisplayOptions => EnumSimplifyExtended<VideoAssociationType>.EnumList.Select(Modifier => Modifier.ShortName()).ToList();
 
         /// <summary>
-        /// A new template is built on each read. The delete button passes its own comment item and
-        /// shows only when CanDelete is true.
+        /// A new template is built on each read. The delete button passes its own comment item to
+        /// the page's OpenMenuCommand, whose Delete deletes it, and shows only when CanDelete is true.
         /// </summary>
         public DataTemplate CommentItemTemplate => new DataTemplate(() =>
         {
@@ -86,6 +86,7 @@ namespace AMSApp.Views
 
             var deleteButton = new Button { Text = "Delete" };
             deleteButton.SetBinding(VisualElement.IsVisibleProperty, nameof(SCExerciseCommentItem.CanDelete));
+            deleteButton.SetBinding(Button.CommandProperty, new Binding("BindingContext.OpenMenuCommand", source: this));
             deleteButton.SetBinding(Button.CommandParameterProperty, ".");
 
             var header = new StackLayout
