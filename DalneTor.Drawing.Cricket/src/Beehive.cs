@@ -565,11 +565,11 @@ public static PointF GetCellDefaultOriginMillimetres()
 			canvas.DrawLine(callerContext, backgroundColLefts[5] + (double)pitchTopWidth / 2.0, pitchTopY, backgroundColLefts[backgroundColLefts.Length - 1] + backgroundColWidths[backgroundColLefts.Length - 1], backgroundRowTops[backgroundRowTops.Length - 1] + backgroundRowHeights[backgroundRowTops.Length - 1], -16777216, 1, DrawCanvasDashStyle.Solid);
 			if (_isLeftHand)
 			{
-				canvas.DrawImage(callerContext, (float)(_originX + (strikerImageWidth - 220.0) * _relativeMillimetreX), _originY - strikerImageHeight * _relativeMillimetreY, _originX - 220.0 * _relativeMillimetreX, (float)(_originY + 30f * (double)_relativeMillimetreY), "C:\\DalneTor\\Cricket\\bin\\bstk.png");
+				canvas.DrawImage(callerContext, (float)(_originX + (strikerImageWidth - 220.0) * _relativeMillimetreX), _originY - strikerImageHeight * _relativeMillimetreY, _originX - 220.0 * _relativeMillimetreX, (float)(_originY + 30f * (double)_relativeMillimetreY), _strikerImageLocation);
 			}
 			else
 			{
-				canvas.DrawImage(callerContext, (float)(_originX - (strikerImageWidth - 220.0) * _relativeMillimetreX), _originY - strikerImageHeight * _relativeMillimetreY, _originX + 220.0 * _relativeMillimetreX, (float)(_originY + 30f * (double)_relativeMillimetreY), "C:\\DalneTor\\Cricket\\bin\\bstk.png");
+				canvas.DrawImage(callerContext, (float)(_originX - (strikerImageWidth - 220.0) * _relativeMillimetreX), _originY - strikerImageHeight * _relativeMillimetreY, _originX + 220.0 * _relativeMillimetreX, (float)(_originY + 30f * (double)_relativeMillimetreY), _strikerImageLocation);
 			}
 			double largeStumpWidth = 36.66 * _relativeMillimetreX * 1.125;
 			double largeStumpGap = 60f * _relativeMillimetreX * 1.125f;

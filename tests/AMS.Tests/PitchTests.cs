@@ -14,6 +14,7 @@ namespace AMS.Tests
         {
             public readonly List<double[]> Lines = new List<double[]>();
             public readonly List<double[]> Arcs = new List<double[]>();
+            public readonly List<string> Images = new List<string>();
             public void DrawBegin(int c) { }
             public void DrawEnd(int c) { }
             public void DrawLine(int c, double x1, double y1, double x2, double y2, int color, int thickness, DrawCanvasDashStyle dash) => Lines.Add(new[] { x1, y1, x2, y2 });
@@ -23,7 +24,7 @@ namespace AMS.Tests
             public void DrawArc(int c, double x1, double y1, double x2, double y2, double ix1, double iy1, double ix2, double iy2, int lc, int lt, DrawCanvasDashStyle d, bool f, int fc) => Arcs.Add(new[] { x1, y1, x2, y2, ix1, iy1, ix2, iy2 });
             public void DrawArc(int c, double x1, double y1, double x2, double y2, float sa, float sw, int lc, int lt, DrawCanvasDashStyle d, bool f, int fc) { }
             public void DrawText(int c, double x1, double y1, double x2, double y2, int tc, string t, string fn, float fs, bool b, bool i, bool u, DrawCanvasTextAlignment a, string h, DrawCanvasClipMode cm, bool w) { }
-            public void DrawImage(int c, double x1, double y1, double x2, double y2, string f) { }
+            public void DrawImage(int c, double x1, double y1, double x2, double y2, string f) => Images.Add(f);
         }
 
         [Fact]
@@ -49,6 +50,16 @@ namespace AMS.Tests
             var canvas = new LineCanvas();
             PitchUtilities.DrawPitchItems(new Pitch(), new[] { arc }, canvas, 0, false, false, false, 200, 100);
             Assert.Equal(new[] { -50.0, -25, 50, 25, 50, 0, -50, 10 }, canvas.Arcs.Single());
+        }
+
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void NearViewBeehiveDrawsTheCallersStrikerImage(bool leftHand)
+        {
+            var canvas = new LineCanvas();
+            new Beehive(0, 0, 400, 300, leftHand, false, BeehiveLocationId.AtStriker, 0, "images/stk.png", 0, null, null).DrawBackground(canvas, 0, null);
+            Assert.Equal("images/stk.png", canvas.Images.Single());
         }
 
         [Fact]
