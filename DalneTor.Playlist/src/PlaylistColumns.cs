@@ -387,7 +387,7 @@ namespace DalneTor.Playlist
             i++; list[(int)PlaylistColumnId.ReleaseAngleDegreesX100] = new PlaylistColumnInvariant("ReleaseAngleDegreesX100", 0.0, "0.00");
             i++; list[(int)PlaylistColumnId.MovementInAirAngleDegreesX100] = new PlaylistColumnInvariant("MovementInAirAngleDegreesX100", 0.0, "0.00");
             i++; list[(int)PlaylistColumnId.MovementOffPitchAngleDegreesX100] = new PlaylistColumnInvariant("MovementOffPitchAngleDegreesX100", 0.0, "0.00");
-            i++; list[(int)PlaylistColumnId.DropAngleDegreesX100] = new PlaylistColumnInvariant("FairBalDropAngleDegreesX100lInOver", 0.0, "0.00");
+            i++; list[(int)PlaylistColumnId.DropAngleDegreesX100] = new PlaylistColumnInvariant("DropAngleDegreesX100", 0.0, "0.00");
             i++; list[(int)PlaylistColumnId.DropSpeedKmhX100] = new PlaylistColumnInvariant("DropSpeedKmhX100", 0.0);
             i++; list[(int)PlaylistColumnId.BounceSpeedKmhX100] = new PlaylistColumnInvariant("BounceSpeedKmhX100", 0.0);
             i++; list[(int)PlaylistColumnId.BounceAngleDegreesX100] = new PlaylistColumnInvariant("BounceAngleDegreesX100", 0.0, "0.00");
