@@ -446,9 +446,12 @@ namespace DalneTor.Playlist
                             DateTime dateTimeValue;
                             // With DateTimeStyles.None the parsed value has an unspecified Kind.
                             // It is then stored through the same format as other dates, losing any
-                            // sub-second part.
-                            if (DateTime.TryParse(rawValue, _invariantFormat, DateTimeStyles.None, out dateTimeValue) ||
-                                DateTime.TryParse(rawValue, culture, DateTimeStyles.None, out dateTimeValue))
+                            // sub-second part. A date in the saved format is read as written; any
+                            // other is read under the current culture first, so a day-first date
+                            // keeps its day and month.
+                            if (DateTime.TryParseExact(rawValue, c_dateTimeFormat, _invariantFormat, DateTimeStyles.None, out dateTimeValue) ||
+                                DateTime.TryParse(rawValue, culture, DateTimeStyles.None, out dateTimeValue) ||
+                                DateTime.TryParse(rawValue, _invariantFormat, DateTimeStyles.None, out dateTimeValue))
                             {
                                 this.SetDateTime(columnId, dateTimeValue);
                             }
