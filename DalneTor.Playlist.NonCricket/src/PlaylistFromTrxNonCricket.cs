@@ -826,9 +826,10 @@ namespace DalneTor.Playlist.NonCricket
                 var fixedXm = Xm;
                 // Flips the coordinates to a fixed orientation when the event's team was not
                 // attacking from the left in that period. Events from teams outside the match, or
-                // with period 0 or less, are left unflipped. Example: Xm 30 becomes 120 - 30 = 90.
+                // with period 0 or less, are left unflipped. The goal lines at 0 and 100 swap, so
+                // Xm 30 becomes 100 - 30 = 70.
                 if (match.GetTeamIds().Contains(trx.ClubId) && (trx.PeriodId > 0) && (match.GetTeamIdOnLeft(trx.PeriodId) != trx.ClubId))
-                    fixedXm = 120.0 - Xm;
+                    fixedXm = 100.0 - Xm;
 
                 row.SetDouble(PlaylistColumnId.AbsoluteXmZeroToOneHundred, Math.Round(fixedXm, 1));
             }
@@ -838,10 +839,10 @@ namespace DalneTor.Playlist.NonCricket
                 double Xm, Ym;
                 ConvertPitchXYmToXYm(trx.PitchX, trx.PitchY, out Xm, out Ym);
                 var fixedYm = Ym;
-                // Mirrors across 60, not the 70 m span produced by ConvertPitchXYmToXYm. For
-                // example, Ym 20 becomes 40.
+                // Mirrors across the 70 m span produced by ConvertPitchXYmToXYm. For example, Ym
+                // 20 becomes 50.
                 if (match.GetTeamIds().Contains(trx.ClubId) && (trx.PeriodId > 0) && (match.GetTeamIdOnLeft(trx.PeriodId) != trx.ClubId))
-                    fixedYm = 60.0 - Ym;
+                    fixedYm = 70.0 - Ym;
 
                 row.SetDouble(PlaylistColumnId.AbsoluteYmZeroToFifty, Math.Round(fixedYm, 1));
             }
