@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using DalneTor.Data;
@@ -36,6 +38,7 @@ namespace AMS.Tests
             match.SetTeamId(0, 1);
             match.SetTeamId(1, 2);
             match.SetTeamBattingByInning_Cricket(1, 1);
+            match.SetTeamIdOnLeft(1, 2);
             for (int i = 0; i < 4; i++)
                 match.SetOfficialIdByIndex(i, 0);
             var matchPlayer = new MatchPlayer { MatchId = 7, ClubId = 1, PlayerId = 10 };
@@ -86,13 +89,45 @@ namespace AMS.Tests
         }
 
         [Fact]
+        public void CsvExportNamesTheDropAngleColumnByItsStoredName()
+        {
+            var csv = new StringWriter();
+            PlaylistIO.SavePlaylistAsCsv(csv, new[] { PlaylistColumnId.DropAngle }, new PlaylistRow[0]);
+            Assert.Equal("\"DropAngleDegreesX100\"", csv.ToString().Trim());
+        }
+
+        [Fact]
+        public void PlaylistFileDatesLoadDayFirstUnderADayFirstCulture()
+        {
+            var culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("en-GB");
+            try
+            {
+                var store = new PlaylistRowStoreArray();
+                var row = new PlaylistRow(store);
+                row.SetDateTime(PlaylistColumnId.MatchDateTime, new DateTime(2024, 4, 3, 14, 5, 9));
+                store.SetValue(PlaylistColumnId.MatchDate, "03/04/2024 10:00:00");
+                var file = new StringWriter();
+                PlaylistIO.SavePlaylist(file, ProductNumber.Cricket, "Cricket", "AMS", new Version(1, 0, 0), "", new[] { row });
+                var loaded = PlaylistIO.LoadPlaylist(new StringReader(file.ToString()), ProductNumber.Cricket, "Cricket", new[] { "*" }, 'I', 0,
+                    ids => ids, ids => new List<PlaylistMatchVideo>(), ids => new List<PlaylistTrxCricket>(), null, out _, out _, out _).Single();
+                Assert.Equal(new DateTime(2024, 4, 3, 10, 0, 0), loaded.GetDateTime(PlaylistColumnId.MatchDate));
+                Assert.Equal(new DateTime(2024, 4, 3, 14, 5, 9), loaded.GetDateTime(PlaylistColumnId.MatchDateTime));
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
+        }
+
+        [Fact]
         public void CricketBallWithUnknownStrikerIsRefused()
         {
             Assert.Throws<InvalidOperationException>(() => Build(99));
         }
 
         [Fact]
-        public void NonCricketTouchBecomesRowWithPlayerJumperQualifierAndVideo()
+        public void NonCricketTouchBecomesRowWithPlayerJumperQualifierVideoAndTeamPosition()
         {
             var tackle = new StatType { Code = "TK", Description = "Tackle" };
             tackle.SetQualifier(2, 3);
@@ -104,13 +139,15 @@ namespace AMS.Tests
             var columns = PlaylistColumns.LoadPlaylistColumns(productParams, 2, false, "", "", false, false, false, true, false, false, new string[5], false);
             var builder = new PlaylistFromTrxNonCricket(new PlaylistFromTrxNonCricketEntityCache(_db.Orm, columns, new Zone[0]), columns, false, new string[5],
                 true, true, true, false, ProductNumber.Rugby, productParams.PeriodChar, "", new System.Collections.Generic.Dictionary<string, string>(), null);
-            var trx = new Trx { MatchId = 7, TrxType = "TK", ClubId = 1, PlayerId = 10, PeriodId = 1, Millisecs = 65000 };
+            var trx = new Trx { MatchId = 7, TrxType = "TK", ClubId = 1, PlayerId = 10, PeriodId = 1, Millisecs = 65000, PitchX = 0.5, PitchY = 0.6 };
             trx.SetLongByNumber(2, 2);
             var row = builder.CreateRowsFromTrx(true, new[] { trx.RecordData }, null).Single();
             Assert.Equal(_striker.FullName, row.GetString(PlaylistColumnId.PlayerName));
             Assert.Equal("9", row.GetString(PlaylistColumnId.JumperNo));
             Assert.Equal("Dominant", row.GetString(PlaylistColumnId.Qualifier2ValueDescription));
             Assert.Equal("m7p1.mp4", row.GetString(PlaylistColumnId.VideoFilename));
+            // Team 2 attacks from the left in period 1, so team 1's event at 80 m by 56 m is mirrored.
+            Assert.Equal(new[] { 20.0, 14.0 }, new[] { row.GetDouble(PlaylistColumnId.AbsoluteXmZeroToOneHundred), row.GetDouble(PlaylistColumnId.AbsoluteYmZeroToFifty) });
         }
 
         [Theory]
