@@ -122,7 +122,7 @@ namespace DalneTor.GameAnalysis.Metadata
 			}
 
 			/// <summary>
-			/// Runtime exports only rows whose code type is 6 or 7. Standalone returns an empty
+			/// ImportExport exports only rows whose code type is 6 or 7. Standalone returns an empty
 			/// condition. Any other export type throws.
 			/// </summary>
 			public string MakeExportSqlCondition(RecordExportTypeGameAnalysis exportType, object context)

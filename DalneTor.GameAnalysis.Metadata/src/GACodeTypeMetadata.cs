@@ -42,8 +42,8 @@ namespace DalneTor.GameAnalysis.Metadata
             {
                 switch (exportType)
                 {
-                    // The driver extract exports only the code-type rows whose fldCodeType is 6 or
-                    // 7.
+                    // An import/export extract exports only the code-type rows whose fldCodeType
+                    // is 6 or 7, as the code table does.
                     case RecordExportTypeGameAnalysis.ImportExport:
                         var sqlBuilder = ExtractGameAnalysis.CreateDefaultSqlBuilder();
                         sqlBuilder.AppendNameIn(GACodeTypeFieldIndex.fldCodeType, new[] { 6, 7 });
