@@ -444,7 +444,7 @@ namespace FenlaNor.AMS.ReportEngine
 			/// <param name="itemCount">The number of items in the name table.</param>
 			/// <param name="itemsSortedByKey">A lookup established when first establishing a binary search lookup for a given name.</param>
 			/// <param name="getValueFromExpression">A delegate to convert the expression value being inspected into its desired type.</param>
-			/// <returns>The indexes of the items in the name table whose value for the given column matched one of the inspected values; null if all items in the range collection indicated unbounded ranges.</returns>
+			/// <returns>The indexes of the items in the name table whose value for the given column matched one of the inspected values; null if a range covered every item of the name table.</returns>
 			private static int[] LookUpMatchingIndexesForValueType<T>(ExpressionValueRange[] ranges, int itemCount, Tuple<List<Tuple<T, int>>, HashSet<int>> itemsSortedByKey, Func<ExpressionValue, T?> getValueFromExpression)
 				where T : struct
 			{
@@ -506,7 +506,7 @@ namespace FenlaNor.AMS.ReportEngine
 
 					if (range.Maximum.Type == ExpressionValueType.None)
 					{
-						max_index = checked(itemCount - 1);
+						max_index = checked(itemsSortedByKey.Item1.Count - 1);
 					}
 					else
 					{
@@ -544,14 +544,15 @@ namespace FenlaNor.AMS.ReportEngine
 						}
 						else
 						{
-							max_index = checked(itemCount - 1);
+							max_index = checked(itemsSortedByKey.Item1.Count - 1);
 						}
 					}
 
-					// A range spanning from position 0 to itemCount - 1 is treated as
-					// "everything". The whole result becomes null and the remaining ranges are
-					// skipped. Items with unknown keys are only covered by this null result; they
-					// are never added individually.
+					// The positions above are in the sorted list, which leaves out the items with
+					// unknown keys. Only a range spanning positions 0 to itemCount - 1, so a list
+					// holding every item, is treated as "everything": the whole result becomes
+					// null and the remaining ranges are skipped. Items with unknown keys hold no
+					// value inside any range, so they are never added.
 					if (min_index == 0 && max_index == checked(itemCount - 1))
 					{
 						matching_indexes = null;
@@ -595,7 +596,7 @@ namespace FenlaNor.AMS.ReportEngine
 			/// <param name="itemsSortedByKey">The lookup constructed when the name table for a given column was loaded and sorted.</param>
 			/// <param name="getValueFromExpression">A delegate to convert the expression value being inspected into its desired type.</param>
 			/// <param name="comparer">The ascending or descending comparer with which the name table lookup was sorted based on the given desired type.</param>
-			/// <returns>The indexes of the items in the name table whose value for the given column matched one of the inspected values; null if all items in the range collection indicated unbounded ranges.</returns>
+			/// <returns>The indexes of the items in the name table whose value for the given column matched one of the inspected values; null if a range covered every item of the name table.</returns>
 			private static int[] LookUpMatchingIndexesForReferenceType<T>(ExpressionValueRange[] ranges, int itemCount, Tuple<List<Tuple<T, int>>, HashSet<int>> itemsSortedByKey, Func<ExpressionValue, T> getValueFromExpression, IComparer<Tuple<T, int>> comparer)
 				where T : class
 			{
@@ -647,7 +648,7 @@ namespace FenlaNor.AMS.ReportEngine
 
 					if (range.Maximum.Type == ExpressionValueType.None)
 					{
-						max_index = checked(itemCount - 1);
+						max_index = checked(itemsSortedByKey.Item1.Count - 1);
 					}
 					else
 					{
@@ -677,12 +678,13 @@ namespace FenlaNor.AMS.ReportEngine
 						}
 						else
 						{
-							max_index = checked(itemCount - 1);
+							max_index = checked(itemsSortedByKey.Item1.Count - 1);
 						}
 					}
 
-					// A range reaching both ends of the table means "all items", so the result
-					// collapses to null exactly as in the value-type version.
+					// A range reaching both ends of a list that holds every item of the table means
+					// "all items", so the result collapses to null exactly as in the value-type
+					// version.
 					if (min_index == 0 && max_index == checked(itemCount - 1))
 					{
 						matching_indexes = null;

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Reflection;
 using DalneTor.GameAnalysis;
 using FenlaNor.AMS.AMSData;
+using FenlaNor.AMS.Expressions;
 using FenlaNor.AMS.Metadata;
 using FenlaNor.AMS.ReportEngine;
 using FenlaNor.AMS.Reporting;
@@ -210,6 +211,26 @@ namespace AMS.Tests
             Assert.Equal(new[] { "Male", "Female" }, filter.Items.Select(x => x.Text));
             Assert.Equal(new[] { 2 }, filter.SelectedValues);
             Assert.Equal(new[] { "Bell" }, Run(keys, ids, "Person.LastName"));
+        }
+
+        // The store's range lookup over a three-item column whose item 1 holds no value.
+        static int[] RangeLookup<T>(ExpressionValue min, List<Tuple<T, int>> sorted, Delegate get, params object[] comparer)
+        {
+            var method = typeof(ReportResolver).GetNestedType("Store", BindingFlags.NonPublic).GetMethods(BindingFlags.NonPublic | BindingFlags.Static)
+                .Single(m => m.Name == (typeof(T).IsValueType ? "LookUpMatchingIndexesForValueType" : "LookUpMatchingIndexesForReferenceType") && m.GetParameters()[0].ParameterType == typeof(ExpressionValueRange[]));
+            var ranges = new[] { new ExpressionValueRange(min, true, ExpressionValue.Null, true) };
+            return (int[])method.MakeGenericMethod(typeof(T)).Invoke(null, new object[] { ranges, 3, Tuple.Create(sorted, new HashSet<int> { 1 }), get }.Concat(comparer).ToArray());
+        }
+
+        [Fact]
+        public void ARangeWithAnOpenTopSkipsItemsWithoutAValue()
+        {
+            var numbers = new List<Tuple<double, int>> { Tuple.Create(5.0, 0), Tuple.Create(7.0, 2) };
+            Func<ExpressionValue, double?> number = v => v.AsNullableDouble();
+            Assert.Equal(new[] { 2 }, RangeLookup(ExpressionValue.Create(6), numbers, number));
+            Assert.Equal(new[] { 0, 2 }, RangeLookup(ExpressionValue.Create(5), numbers, number));
+            var texts = new List<Tuple<string, int>> { Tuple.Create("a", 0), Tuple.Create("c", 2) };
+            Assert.Equal(new[] { 2 }, RangeLookup(ExpressionValue.Create("b"), texts, (Func<ExpressionValue, string>)(v => v.AsString()), Comparer<Tuple<string, int>>.Default));
         }
 
         [Fact]
