@@ -755,9 +755,7 @@ namespace FenlaNor.AMS.ReportEngine
 			ReportBindingItem[] personBindingItems = GetDataBindingItems_Person(siteParams, sport);
 
 			items.Add(_dataBindingItem_SCPersonWeek_PersonId);
-			// Person and Creator both use reference 8 here, while the programme and session lists
-			// use distinct references for each.
-			AppendChildDataBindingItems(items, personBindingItems, "Person.", "Person ", new ReportBindingReference(ReportBreakdownType.SCPersonWeek, 8));
+			AppendChildDataBindingItems(items, personBindingItems, "Person.", "Person ", new ReportBindingReference(ReportBreakdownType.SCPersonWeek, 2));
 			items.Add(_dataBindingItem_SCPersonWeek_CreatorId);
 			AppendChildDataBindingItems(items, personBindingItems, "Creator.", "Creator ", new ReportBindingReference(ReportBreakdownType.SCPersonWeek, 8));
 			items.Add(_dataBindingItem_SCPersonWeek_ModifierId);

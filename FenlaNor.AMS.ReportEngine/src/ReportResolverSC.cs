@@ -316,11 +316,11 @@ namespace FenlaNor.AMS.ReportEngine
             // Program type fields come from the SCType list, so "ProgramType.X" resolves through
             // ResolveValue_AllSCTypes.
             AppendChildDataBindingItems(bindingItems, GetDataBindingItems_SCType(), "ProgramType.", "Program Type ", new ReportBindingReference(ReportBreakdownType.SCProgram, 8));
-            bindingItems.Add(_dataBindingItem_SCSession_CreatorId);
+            bindingItems.Add(_dataBindingItem_SCProgram_CreatorId);
             // The Creator and Modifier prefixes must match the tokens handled in the else branch
             // of ResolveValue_SCProgram, or the fields will list but resolve to None.
             AppendChildDataBindingItems(bindingItems, personBindingItems, "Creator.", "Creator ", new ReportBindingReference(ReportBreakdownType.SCProgram, 3));
-            bindingItems.Add(_dataBindingItem_SCSession_ModifierId);
+            bindingItems.Add(_dataBindingItem_SCProgram_ModifierId);
             AppendChildDataBindingItems(bindingItems, personBindingItems, "Modifier.", "Modifier ", new ReportBindingReference(ReportBreakdownType.SCProgram, 4));
 
             return bindingItems.ToArray();

@@ -234,6 +234,13 @@ namespace AMS.Tests
         }
 
         [Fact]
+        public void ProgramCreatorAndWeekPersonFieldsReferTheirOwnColumns()
+        {
+            Assert.Equal(new[] { "fldCreatedById" }, ReportResolver.GetReferencedFieldNames(Site, new Sport(), "SCProgram.Creator", ReportBreakdownType.SCProgram, ReportDefinition.CreateDefault()));
+            Assert.Equal(new[] { "fldPersonId" }, ReportResolver.GetReferencedFieldNames(Site, new Sport(), "SCPersonWeek.Person.LastName", ReportBreakdownType.SCPersonWeek, ReportDefinition.CreateDefault()));
+        }
+
+        [Fact]
         public void ANewAssessmentLinkIsBuiltForAControlWithoutAnExpression()
         {
             var resolver = Resolve(PersonsWhere(null));
