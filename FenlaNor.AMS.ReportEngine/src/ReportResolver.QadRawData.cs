@@ -637,9 +637,8 @@ namespace FenlaNor.AMS.ReportEngine
 			{
 				switch (keyFieldToken0)
 				{
-					// SCPersonProgramId and SCProgramId both return ProgramId.
 					case "SCPersonProgramId":
-						value = personProgram.ProgramId;
+						value = personProgram.PersonProgramId;
 						return ReportResolverValueType.Int32;
 					case "Name":
 						value = personProgram.Name;
@@ -798,7 +797,7 @@ namespace FenlaNor.AMS.ReportEngine
 						value = personWeek.WeekId;
 						return ReportResolverValueType.Int32;
 					case "SCPersonProgramId":
-						value = personWeek.ProgramId;
+						value = personWeek.PersonProgramId;
 						return ReportResolverValueType.Int32;
 					default:
 						value = null;
