@@ -204,16 +204,17 @@ namespace AMS.Tests
             Assert.Equal(new[] { "Lindqvist", "Okafor" }, Texts(report.Params.Panel).Where(t => t != string.Empty));
         }
 
-        // A grid whose header groups two columns under "Name": those two headers fill the row below their group's.
+        // A grid whose header groups two columns under "Name" and one under "Contact": those headers fill the row below their group's.
         [Fact]
         public void GroupedGridHeadersSitBelowTheirGroup()
         {
             OpenHomeReport(WithHeader("dataGrid", "<reportGrid><reportGridColumn><name type=\"string\" value=\"Name\" />" + GridColumn("First") + GridColumn("Last")
-                + "</reportGridColumn>" + GridColumn("Email") + "</reportGrid>"));
+                + "</reportGridColumn>" + GridColumn("Email") + "<reportGridColumn><name type=\"string\" value=\"Contact\" />" + GridColumn("Phone") + "</reportGridColumn></reportGrid>"));
             DevExpress.XamarinForms.DataGrid.DataGridView grid = null;
             _app.WaitFor(() => (grid = Descendants(_app.Front).OfType<DevExpress.XamarinForms.DataGrid.DataGridView>().SingleOrDefault()) != null);
             var rows = grid.Columns.ToDictionary(c => c.FieldName, c => (c.Row, c.RowSpan));
-            Assert.Equal(((0, 1), (1, 1), (1, 1), (0, 2)), (rows["Name"], rows["First"], rows["Last"], rows["Email"]));
+            Assert.Equal(((0, 1), (1, 1), (1, 1), (0, 2), (1, 1)), (rows["Name"], rows["First"], rows["Last"], rows["Email"], rows["Phone"]));
+            Assert.Equal(2, grid.AdvancedColumnLayout.RowDefinitions.Count);
         }
 
         // A chart whose secondary value axis, which an XY chart does not draw, has angled labels and an overlay strip: both are left out, the report shows.

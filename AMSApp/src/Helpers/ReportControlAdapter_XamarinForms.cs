@@ -372,22 +372,22 @@ namespace AMSApp.Helpers
         }
 
         /// <summary>
-        /// Adds one level for every column that has children, summed across siblings. It does not
-        /// take the maximum. Example: with a start of 1, two sibling groups whose children are all
-        /// leaves give 3, not 2.
+        /// Adds one level for each level of columns that have children, taking the deepest of
+        /// sibling groups. Example: with a start of 1, two sibling groups whose children are all
+        /// leaves give 2.
         /// </summary>
         public static int GetMaxDepth(List<ReportGridColumn> columns, int result)
         {
+            var depth = result;
             foreach (var column in columns)
             {
                 if (column.Columns.Count > 0)
                 {
-                    result += 1;
-                    result = GetMaxDepth(column.Columns, result);
+                    depth = Math.Max(depth, GetMaxDepth(column.Columns, result + 1));
                 }
             }
 
-            return result;
+            return depth;
         }
 
         public static AdvancedColumnLayout CreateColumnLayout(List<ReportGridColumn> columns)
