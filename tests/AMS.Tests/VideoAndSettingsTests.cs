@@ -226,6 +226,23 @@ namespace AMS.Tests
             _app.WaitFor(() => Descendants(_app.Front).OfType<Label>().Any(x => x.Text == "Lindqvist"));
         }
 
+        // The report data source loading assessments with no layout list: the assessment comes back with no layout and no values.
+        [Fact]
+        public void AssessmentsLoadWithNoLayoutList()
+        {
+            SignIn();
+            using (var dal = _c.OpenDAL())
+            {
+                new Assessment { TestId = 40, AssessmentLayoutId = 21, TestDate = DateTime.Today }.AddNew(dal.Orm);
+                var source = new AppReportResolverDataSource(_c, dal, dal, false, null);
+                source.LoadAssessments(null, null, LayoutType.Assessment, null, null, null, null, null, null, null,
+                    out var assessments, out var persons, out var layoutIndexes, out var values, out _);
+                Assert.Equal((40, -1, null), (assessments.Single().TestId, layoutIndexes.Single(), values.Single()));
+                source.LoadAssessmentChildValues(null, null, LayoutType.Assessment, null, null, null, null, null, null, null, assessments, persons, out layoutIndexes, out values);
+                Assert.Equal((-1, null), (layoutIndexes.Single(), values.Single()));
+            }
+        }
+
         // Home 1 holding one report block of that definition, for persons 2 and 3 of the store's three, opened from the menu.
         ReportViewModel OpenHomeReport(string definition)
         {

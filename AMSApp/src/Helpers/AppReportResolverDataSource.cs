@@ -1440,9 +1440,8 @@ namespace AMSApp.Helpers
             for (int i = 0; i < assessments.Length; i++)
             {
                 int assessmentLayoutId = assessments[i].AssessmentLayoutId;
-                // -1 when the layout is not listed, for example when layoutIds was null.
-                // Array.IndexOf also returns -1 for a null array here.
-                int assessmentLayoutIndex = Array.IndexOf(layoutIds, assessmentLayoutId);
+                // -1 when the layout is not listed, or when layoutIds was null.
+                int assessmentLayoutIndex = layoutIds == null ? -1 : Array.IndexOf(layoutIds, assessmentLayoutId);
 
                 object[] values = null;
                 if (assessmentLayoutIndex >= 0)
@@ -1606,7 +1605,7 @@ namespace AMSApp.Helpers
             for (int i = 0; i < assessments.Length; i++)
             {
                 int assessmentLayoutId = assessments[i].AssessmentLayoutId;
-                int assessmentLayoutIndex = Array.IndexOf(layoutIds, assessmentLayoutId);
+                int assessmentLayoutIndex = layoutIds == null ? -1 : Array.IndexOf(layoutIds, assessmentLayoutId);
 
                 object[] values = null;
                 if (assessmentLayoutIndex >= 0)
