@@ -189,8 +189,8 @@ namespace FenlaNor.AMS.Reporting
                                 {
                                     throw new InvalidOperationException("Duplicate condition child");
                                 }
-                                // The child condition also returns targetType and targetField
-                                // attribute texts, which are used below as fallback dates.
+                                // The child condition also returns its deprecated dateFrom and
+                                // dateTo attribute texts, which are used below as fallback dates.
                                 readRoot = ReportBreakdownJoinCondition.CreateFromXml(reader,
                                     out readRootTargetType,
                                     out readRootTargetField);

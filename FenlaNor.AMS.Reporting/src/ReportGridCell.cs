@@ -156,8 +156,8 @@ namespace FenlaNor.AMS.Reporting {
 				to.TooltipDisplayMode = from.TooltipDisplayMode == null ? null : from.TooltipDisplayMode.Clone();
 				to.TemplateBreakdownType = from.TemplateBreakdownType;
 				to.IsTemplate = from.IsTemplate;
-				// Font is shared with the source rather than cloned, so changing the copy's font
-				// object also changes the original's.
+				// Font is shared with the source rather than cloned: ReportFontXml is immutable, so
+				// a font set on the copy later does not reach the original.
 				to.Font = from.Font;
 		}
 	}
