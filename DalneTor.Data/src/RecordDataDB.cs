@@ -2629,8 +2629,8 @@ namespace DalneTor.Data
         /// <summary>
         /// Builds a MERGE with the rows as an inline VALUES source named Src. It matches on the key
         /// fields, updates the included non-key fields on a match, and inserts all included fields
-        /// otherwise. Only included fields appear anywhere in the statement, so key fields take
-        /// part in the ON clause only when the index set contains them.
+        /// otherwise. Key fields are always included, as in Insert; other fields only when no
+        /// index set is given or the set contains them.
         /// </summary>
         private static string GenerateMergeAllSql(IList<RecordData> data, DBDatabase db, RecordInvariantMetadata invariantMetadata, IEnumerable<int> metadataFieldIndexes, string withHoldLockSql)
         {
@@ -2643,7 +2643,7 @@ namespace DalneTor.Data
             int keyFieldCount = invariantMetadata.PrimaryKey.FieldCount;
             for (int fieldIndex = 0; fieldIndex < count; ++fieldIndex)
             {
-                if (metadataFieldIndexSet == null || metadataFieldIndexSet.Contains(fieldIndex))
+                if (fieldIndex < keyFieldCount || metadataFieldIndexSet == null || metadataFieldIndexSet.Contains(fieldIndex))
                 {
                     FieldInvariantMetadata metadata = invariantFields[fieldIndex];
                     fieldNames[fieldIndex] = metadata.Name;
