@@ -79,7 +79,7 @@ namespace FenlaNor.AMS.Metadata
 		RecordPrimaryKey
 		GetPrimaryKey()
 		{
-			// The primary key is the AssessmentLayoutId field position.
+			// A field count: the key is the first two fields, fldAssessmentHistoryId and fldAssessmentId.
 			return new RecordPrimaryKey((Int32)AssessmentHistoryFieldIndex.fldAssessmentLayoutId);
 		}
 
