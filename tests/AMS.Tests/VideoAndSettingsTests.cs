@@ -204,7 +204,7 @@ namespace AMS.Tests
             Assert.Equal(new[] { "Lindqvist", "Okafor" }, Texts(report.Params.Panel).Where(t => t != string.Empty));
         }
 
-        // A grid whose header groups two columns under "Name" and one under "Contact": those headers fill the row below their group's.
+        // A grid whose header groups two columns under "Name" and one under "Contact": those headers fill the row below their group's, one layout column each.
         [Fact]
         public void GroupedGridHeadersSitBelowTheirGroup()
         {
@@ -214,7 +214,7 @@ namespace AMS.Tests
             _app.WaitFor(() => (grid = Descendants(_app.Front).OfType<DevExpress.XamarinForms.DataGrid.DataGridView>().SingleOrDefault()) != null);
             var rows = grid.Columns.ToDictionary(c => c.FieldName, c => (c.Row, c.RowSpan));
             Assert.Equal(((0, 1), (1, 1), (1, 1), (0, 2), (1, 1)), (rows["Name"], rows["First"], rows["Last"], rows["Email"], rows["Phone"]));
-            Assert.Equal(2, grid.AdvancedColumnLayout.RowDefinitions.Count);
+            Assert.Equal((2, 4), (grid.AdvancedColumnLayout.RowDefinitions.Count, grid.AdvancedColumnLayout.ColumnDefinitions.Count));
         }
 
         // A chart whose secondary value axis, which an XY chart does not draw, has angled labels and an overlay strip: both are left out, the report shows.

@@ -394,9 +394,9 @@ namespace AMSApp.Helpers
         {
             var result = new AdvancedColumnLayout();
 
-            // Builds one column definition per column in the list passed in. Columns without a
-            // width keep the default GridLength.
-            result.ColumnDefinitions.AddRange(columns.Select(x =>
+            // Builds one column definition per leaf column, the grid columns that header cells are
+            // placed in. Columns without a width keep the default GridLength.
+            result.ColumnDefinitions.AddRange(GetRootColumns(columns).Select(x =>
             {
                 var columnDefinition = new ColumnDefinition();
 
