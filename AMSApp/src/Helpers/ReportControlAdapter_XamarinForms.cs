@@ -769,8 +769,8 @@ namespace AMSApp.Helpers
 
                 case ReportColumnDataType.Number:
                     result = new NumberColumn();
-                    // Number columns use an Integer unbound type.
-                    result.UnboundType = DevExpress.Data.UnboundColumnType.Integer;
+                    // Number columns hold whole and fractional values, so they use a Decimal unbound type.
+                    result.UnboundType = DevExpress.Data.UnboundColumnType.Decimal;
                     break;
 
                 case ReportColumnDataType.Boolean:
