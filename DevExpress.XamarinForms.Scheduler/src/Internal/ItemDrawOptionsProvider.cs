@@ -280,10 +280,10 @@ namespace DevExpress.XamarinForms.Scheduler.Internal {
 				customizer.Customize(vm);
 		}
 		protected override int CreateKey(TimeRulerCellViewModel vm) {
-			// End boundary is checked first. A cell at both boundaries is keyed and drawn as an
-			// end boundary.
+			// End boundary is checked first. A cell at both boundaries is drawn as an end boundary,
+			// but its key also holds the start flag, which decides the label format.
 			if(vm.IsEndTimeIntervalBoundary)
-				return (int)TimeRulerCellDrawFlags.EndTimeIntervalBoundary;
+				return (int)TimeRulerCellDrawFlags.EndTimeIntervalBoundary | (vm.IsStartTimeIntervalBoundary ? (int)TimeRulerCellDrawFlags.StartTimeIntervalBoundary : 0);
 			if(vm.IsStartTimeIntervalBoundary)
 				return (int)TimeRulerCellDrawFlags.StartTimeIntervalBoundary;
 			return (int)TimeRulerCellDrawFlags.None;
