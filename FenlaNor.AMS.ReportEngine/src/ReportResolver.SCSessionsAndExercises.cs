@@ -55,6 +55,10 @@ namespace FenlaNor.AMS.ReportEngine
 						value = obj.SessionId;
 						return ReportResolverValueType.Int32;
 
+					case "PersonWeekId":
+						value = obj.PersonWeekId;
+						return ReportResolverValueType.Int32;
+
 					case "Person":
 						value = obj.PersonId;
 						return ReportResolverValueType.Int32;

@@ -31,6 +31,7 @@ namespace AMS.Tests
                     case "LoadPersons": return Persons;
                     case "LoadSCPersonPrograms": return new[] { new SCPersonProgram { PersonProgramId = 11, ProgramId = 4, PersonId = 1 }, new SCPersonProgram { PersonProgramId = 12, ProgramId = 4, PersonId = 2 } };
                     case "LoadSCPersonWeeks": return new[] { new SCPersonWeek { PersonWeekId = 21, PersonProgramId = 12, ProgramId = 4, PersonId = 2 } };
+                    case "LoadSCPersonSessions": return new[] { new SCPersonSession { PersonSessionId = 31, PersonWeekId = 21, PersonId = 2 } };
                     case "LoadConsultations": args[11] = new[] { new Consultation { ConsultationId = 1, PersonId = 1, LayoutId = 5 } }; args[12] = new[] { new ConsultationField[0] }; return null;
                     case "GetCodeTypesByCodeTypeIds": return new[] { Gender };
                     case "FindCodesByCodeTypeIds": return Genders;
@@ -240,6 +241,7 @@ namespace AMS.Tests
         {
             Assert.Equal(new[] { "fldCreatedById" }, ReportResolver.GetReferencedFieldNames(Site, new Sport(), "SCProgram.Creator", ReportBreakdownType.SCProgram, ReportDefinition.CreateDefault()));
             Assert.Equal(new[] { "fldPersonId" }, ReportResolver.GetReferencedFieldNames(Site, new Sport(), "SCPersonWeek.Person.LastName", ReportBreakdownType.SCPersonWeek, ReportDefinition.CreateDefault()));
+            Assert.Equal(new[] { "fldPersonWeekId" }, ReportResolver.GetReferencedFieldNames(Site, new Sport(), "SCPersonSession.PersonWeekId", ReportBreakdownType.SCPersonSession, ReportDefinition.CreateDefault()));
         }
 
         [Fact]
@@ -248,6 +250,7 @@ namespace AMS.Tests
             ReportBreakdown Of(ReportBreakdownType type) { var breakdown = ReportBreakdown.CreateDefault(); breakdown.Type = type; return breakdown; }
             Assert.Equal(new[] { "11", "12" }, Values(Resolve(new[] { Of(ReportBreakdownType.SCPersonProgram) }), "SCPersonProgram.SCPersonProgramId"));
             Assert.Equal(new[] { "12" }, Values(Resolve(new[] { Of(ReportBreakdownType.SCPersonWeek) }), "SCPersonWeek.SCPersonProgramId"));
+            Assert.Equal(new[] { "21" }, Values(Resolve(new[] { Of(ReportBreakdownType.SCPersonSession) }), "SCPersonSession.PersonWeekId"));
         }
 
         [Fact]
