@@ -546,7 +546,7 @@ namespace FenlaNor.AMS.ReportEngine
 			var dstCount = 0;
 			for (var i = 0; i < src.Length; i++)
 			{
-				var ds = src[i].Expression.DataSource;
+				var ds = src[i].Expression == null ? null : src[i].Expression.DataSource;
 				if (ds != null)
 				{
 					dst[dstCount] = ds;

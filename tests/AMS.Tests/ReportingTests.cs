@@ -84,6 +84,16 @@ namespace AMS.Tests
         }
 
         [Fact]
+        public void ACanvasCollectsTheDataSourcesOfControlsThatHaveAnExpression()
+        {
+            var bound = ReportControl.CreateByType(ReportControlType.Label);
+            bound.Expression = ReportExpression.CreateBinding("Person.LastName", "", ReportDataSource.CreateDefault());
+            var canvas = ReportCanvas.CreateDefault(ReportCanvasType.Detail);
+            canvas.Controls = new[] { ReportControl.CreateByType(ReportControlType.Label), bound };
+            Assert.Same(bound.Expression.DataSource, canvas.ResolveDataSources().Single());
+        }
+
+        [Fact]
         public void ACanvasWithItsLinkSettingsIsWrittenAndReadBack()
         {
             const string xml = "<reportDefinition version=\"1\" id=\"1\" displayName=\"Links\"><canvas type=\"detail\" name=\"Detail\" sizeY=\"24\" sizeX=\"600\" backgroundImageId=\"7\" reportLayoutLinkCurrentGroupMembersOnly=\"1\">"
