@@ -226,6 +226,17 @@ namespace AMS.Tests
             _app.WaitFor(() => Descendants(_app.Front).OfType<Label>().Any(x => x.Text == "Lindqvist"));
         }
 
+        // A rendered report's chart with no title and no series, and a strip on its argument axis, built as the report view builds it: it binds.
+        [Fact]
+        public void ChartWithNoTitleOrSeriesBinds()
+        {
+            var definition = FenlaNor.AMS.ReportEngine.ReportChartExternal.ToReportChart(new FenlaNor.AMS.ReportEngine.Rendering.Chart().Definition);
+            definition.OverlayStrips = new[] { FenlaNor.AMS.Reporting.ReportChartOverlayStrip.CreateDefault(0, FenlaNor.AMS.Reporting.ReportChartAxisTarget.X) };
+            var chart = new AMSApp.Helpers.Reporting.DevExpressChart(new DevExpress.XamarinForms.Charts.ChartView { ChartStyle = new DevExpress.XamarinForms.Charts.ChartStyle() });
+            AMSApp.Helpers.Reporting.ChartBuilder.ConfigureChart(chart, definition, definition.Series);
+            AMSApp.Helpers.Reporting.ChartBuilder.BindChart(chart, definition);
+        }
+
         // The report data source loading assessments with no layout list: the assessment comes back with no layout and no values.
         [Fact]
         public void AssessmentsLoadWithNoLayoutList()

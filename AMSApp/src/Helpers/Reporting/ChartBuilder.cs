@@ -589,7 +589,7 @@ namespace AMSApp.Helpers.Reporting
 		public static void BindChart( IChart chart, ReportChart chartDefinition )
 		{
 			// Title.
-			var title = ReportControl_SharedHelper.GetExpressionAsStringAtCreateTime( chartDefinition.Title.Expression, null );
+			var title = chartDefinition.Title == null ? null : ReportControl_SharedHelper.GetExpressionAsStringAtCreateTime( chartDefinition.Title.Expression, null );
 			if( !String.IsNullOrEmpty( title ) )
 				chart.Title = title;
 
@@ -888,7 +888,7 @@ namespace AMSApp.Helpers.Reporting
 				{
 					overlayDouble = true;
 				}
-				else if( chartDefinition.Series[0].ArgumentScaleType == ReportChartSeriesArgumentScaleType.Numerical )
+				else if( chartDefinition.Series.Length > 0 && chartDefinition.Series[0].ArgumentScaleType == ReportChartSeriesArgumentScaleType.Numerical )
 				{
 					overlayDouble = true;
 				}
