@@ -226,6 +226,16 @@ namespace AMS.Tests
             _app.WaitFor(() => Descendants(_app.Front).OfType<Label>().Any(x => x.Text == "Lindqvist"));
         }
 
+        // A chart whose first series is date-scaled and whose last, which sets the argument axis, is numerical, with a date overlay line on that axis: the
+        // date is not cast to a number, the report shows.
+        [Fact]
+        public void ChartDateLineOnNumericArgumentAxisLeavesTheReportShowing()
+        {
+            OpenHomeReport(WithHeader("chart", "<chartDefinition><series type=\"line2D\" argumentScaleType=\"dateTime\"><argument type=\"dateTime\" value=\"2020-01-01\" /><value type=\"double\" value=\"1\" /></series>"
+                + "<series type=\"line2D\" argumentScaleType=\"numerical\"><argument type=\"double\" value=\"1\" /><value type=\"double\" value=\"1\" /></series><overlayLine target=\"x\"><value type=\"dateTime\" value=\"2020-01-01\" /></overlayLine></chartDefinition>"));
+            _app.WaitFor(() => Descendants(_app.Front).OfType<Label>().Any(x => x.Text == "Lindqvist"));
+        }
+
         // A rendered report's chart with no title and no series, and a strip on its argument axis, built as the report view builds it: it binds.
         [Fact]
         public void ChartWithNoTitleOrSeriesBinds()

@@ -1160,7 +1160,7 @@ namespace AMSApp.Helpers.Reporting
 						}
 
 						var axisLAsNumericConstantLine = axisL as IChartNumericConstantLine;
-						if( axisLAsNumericConstantLine != null )
+						if( axisLAsNumericConstantLine != null && overlayDouble == true )
 							axisLAsNumericConstantLine.AxisValue = (double)overlayValue;
 
 						var overlayName = ReportControl_SharedHelper.GetExpressionAsStringAtCreateTime( overlayLine.Name, string.Empty );
