@@ -325,7 +325,7 @@ namespace FenlaNor.AMS.ReportEngine
 					valueMinD = ResolveDouble(strip.ValueMin, chartResolver, nameTable, expressionFunctions);
 					valueMaxD = ResolveDouble(strip.ValueMax, chartResolver, nameTable, expressionFunctions);
 				}
-				else if (chartDefinition.Series[0].ArgumentScaleType == ReportChartSeriesArgumentScaleType.Qualitative)
+				else if (chartDefinition.Series.Length != 0 && chartDefinition.Series[0].ArgumentScaleType == ReportChartSeriesArgumentScaleType.Qualitative)
 				{
 					valueMinD = ResolveDouble(strip.ValueMin, chartResolver, nameTable, expressionFunctions);
 					valueMaxD = ResolveDouble(strip.ValueMax, chartResolver, nameTable, expressionFunctions);

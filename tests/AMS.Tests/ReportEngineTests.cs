@@ -183,6 +183,19 @@ namespace AMS.Tests
         }
 
         [Fact]
+        public void AStripAlongTheArgumentAxisOfAChartWithNoSeriesIsReadAsDates()
+        {
+            var strip = ReportChartOverlayStrip.CreateDefault(0, ReportChartAxisTarget.X);
+            strip.ValueMin = ReportExpression.CreateLiteral(new DateTime(2025, 3, 9));
+            strip.ValueMax = ReportExpression.CreateLiteral(new DateTime(2025, 3, 2));
+            var chart = ReportChart.CreateDefault();
+            chart.Series = new ReportChartSeries[0];
+            chart.OverlayStrips = new[] { strip };
+            ReportControl_SharedHelper.ResolveLinesAndStrips(chart, Resolve(PersonsWhere(null)), new ReportExpressionNameTable(), false, null, ReportDefinition.CreateDefault(), null);
+            Assert.Equal((new DateTime(2025, 3, 2), new DateTime(2025, 3, 9)), (chart.OverlayStrips[0].ValueMin.LiteralDateTimeValue, chart.OverlayStrips[0].ValueMax.LiteralDateTimeValue));
+        }
+
+        [Fact]
         public void AConsultationWhoseLayoutIsNotLoadedStillLoads()
         {
             var consultations = ReportBreakdown.CreateDefault();
