@@ -1562,11 +1562,11 @@ namespace FenlaNor.AMS.ReportEngine
 				grid.Columns = PopulateColumns(grid.Columns, definition, childCanvasDataSource, temp, resolver, expressionFunctions);
 
 				// Flattening merges only top-level columns that share a name. Remove then drops
-				// any remaining repeat of a name anywhere in the tree, keeping the first in
-				// depth-first order.
+				// any remaining repeat of a literal name anywhere in the tree, keeping the first in
+				// depth-first order; columns with non-literal or null names are all kept.
 				grid.Columns = FlattenColumns(grid.Columns);
 				List<ReportGridColumn> all = GetAllColumns(grid.Columns);
-				List<ReportGridColumn> duplicates = all.Where(x => x.Name != null).GroupBy(x => GetExpressionAsObjectAtCreateTime(x.Name, null)).SelectMany(x => x.Skip(1)).ToList();
+				List<ReportGridColumn> duplicates = all.Where(x => GetExpressionAsObjectAtCreateTime(x.Name, null) != null).GroupBy(x => GetExpressionAsObjectAtCreateTime(x.Name, null)).SelectMany(x => x.Skip(1)).ToList();
 				grid.Columns = Remove(grid.Columns, duplicates);
 
 				// Links
@@ -1595,7 +1595,7 @@ namespace FenlaNor.AMS.ReportEngine
 					}
 				}
 
-				IReportChildCanvasData data = childCanvasDataSource.PrepareChildCanvasData(canvas.Type, canvas.Name);
+				IReportChildCanvasData data = childCanvasDataSource?.PrepareChildCanvasData(canvas.Type, canvas.Name);
 				result.HeaderLinks = grid.Columns.Select(x => GetHeaderLink(resolver, nameTable, expressionFunctions, gridResolver, data, x)).ToArray();
 			}
 
@@ -1785,8 +1785,8 @@ namespace FenlaNor.AMS.ReportEngine
 							foreach (ReportGridDataSourceRecord record in grid.DataSource)
 							{
 								// Records are matched by literal property name. A property with a
-								// non-literal name makes Equals throw on null.
-								ReportGridDataSourceRecordProperty recordColumn = record.Data.FirstOrDefault(x => GetExpressionAsObjectAtCreateTime(x.Name, null).Equals(columnName));
+								// non-literal or null name never matches.
+								ReportGridDataSourceRecordProperty recordColumn = record.Data.FirstOrDefault(x => columnName.Equals(GetExpressionAsObjectAtCreateTime(x.Name, null)));
 								if (recordColumn != null && recordColumn.Value != null && recordColumn.Value.Type == ReportExpressionType.LiteralDouble)
 								{
 									// The image id is rounded with Convert.ToInt32. Only literal
@@ -1820,8 +1820,9 @@ namespace FenlaNor.AMS.ReportEngine
 				if (cell.Link != null)
 				{
 					// The link must resolve to a literal string, because its LiteralStringValue is
-					// used as the control reference.
-					result.Value = data.ResolveCurrentItemLinkParams(cell.Link.LiteralStringValue, resolver, nameTable);
+					// used as the control reference. Without child canvas data there is no control
+					// to link to, so the value stays null.
+					result.Value = data?.ResolveCurrentItemLinkParams(cell.Link.LiteralStringValue, resolver, nameTable);
 				}
 				result.Children = column.Columns.Select(x => GetHeaderLink(resolver, nameTable, expressionFunctions, gridResolver, data, x)).ToArray();
 			}

@@ -195,6 +195,22 @@ namespace AMS.Tests
             Assert.Equal((new DateTime(2025, 3, 2), new DateTime(2025, 3, 9)), (chart.OverlayStrips[0].ValueMin.LiteralDateTimeValue, chart.OverlayStrips[0].ValueMax.LiteralDateTimeValue));
         }
 
+        // A grid on a detail canvas (no child canvas data): columns named by formulas all stay, and the image column finds its record's value past a property with no name.
+        [Fact]
+        public void AGridOnADetailCanvasKeepsFormulaNamedColumnsAndFindsItsImages()
+        {
+            var photo = new ReportGridColumn { Name = ReportExpression.CreateLiteral("Photo"), Type = ReportExpression.CreateLiteral(6.0), HeaderCell = new ReportGridCell { Link = ReportExpression.CreateLiteral("ctl") } };
+            var record = new ReportGridDataSourceRecord();
+            record.Data.Add(new ReportGridDataSourceRecordProperty { Value = ReportExpression.CreateLiteral("x") });
+            record.Data.Add(new ReportGridDataSourceRecordProperty { Name = ReportExpression.CreateLiteral("Photo"), Value = ReportExpression.CreateLiteral(7.0) });
+            var grid = new ReportGrid { Columns = { new ReportGridColumn { Name = ReportExpression.CreateFormula("1") }, new ReportGridColumn { Name = ReportExpression.CreateFormula("2") }, photo }, DataSource = { record } };
+            var result = ReportControl_SharedHelper.EvaluateGrid(Resolve(PersonsWhere(null)), new ReportExpressionNameTable(), grid, ReportDefinition.CreateDefault(), null,
+                DispatchProxy.Create<IUrlResolver, Source>(), null, ReportCanvas.CreateDefault(ReportCanvasType.Detail));
+            Assert.Equal(3, grid.Columns.Count);
+            Assert.Null(result.HeaderLinks[2].Value);
+            Assert.Equal(new[] { 7 }, result.Images.Select(x => x.StoredFileId));
+        }
+
         [Fact]
         public void AConsultationWhoseLayoutIsNotLoadedStillLoads()
         {
