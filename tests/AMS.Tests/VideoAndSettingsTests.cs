@@ -217,6 +217,17 @@ namespace AMS.Tests
             Assert.Equal((2, 4), (grid.AdvancedColumnLayout.RowDefinitions.Count, grid.AdvancedColumnLayout.ColumnDefinitions.Count));
         }
 
+        // A grid whose record has a property with no name and no entry for its "Note" column: the image column finds no id, the note shows empty.
+        [Fact]
+        public void GridCellsOfARecordWithoutTheirEntryShowEmpty()
+        {
+            OpenHomeReport(WithHeader("dataGrid", "<reportGrid><reportGridDataSourceRecord><reportGridDataSourceRecordProperty><value type=\"string\" value=\"x\" /></reportGridDataSourceRecordProperty></reportGridDataSourceRecord>"
+                + GridColumn("Note") + "<reportGridColumn><name type=\"string\" value=\"Photo\" /><type type=\"double\" value=\"6\" /></reportGridColumn></reportGrid>"));
+            DevExpress.XamarinForms.DataGrid.DataGridView grid = null;
+            _app.WaitFor(() => (grid = Descendants(_app.Front).OfType<DevExpress.XamarinForms.DataGrid.DataGridView>().SingleOrDefault()) != null);
+            Assert.Equal(("", null), (grid.GetCellValue(0, "Note"), grid.GetCellValue(0, "Photo")));
+        }
+
         // A chart whose secondary value axis, which an XY chart does not draw, has angled labels and an overlay strip: both are left out, the report shows.
         [Fact]
         public void ChartAxisTheChartLacksIsLeftOutAndTheReportShows()

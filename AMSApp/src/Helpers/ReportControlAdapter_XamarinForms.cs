@@ -628,9 +628,9 @@ namespace AMSApp.Helpers
 
                     if (isImageColumn)
                     {
-                        // If the record has no entry for the field, FirstOrDefault gives null and
-                        // reading .Value on it throws.
-                        object? imageStoredFileId = ReportChartHelper.GetExpressionAsObjectAtCreateTime((e.Item as ReportGridDataSourceRecord).Data.FirstOrDefault(x => ReportChartHelper.GetExpressionAsObjectAtCreateTime(x.Name, null).Equals(columnName.FieldName)).Value, null);
+                        // A record with no entry for the field, or a property with no literal
+                        // name, gives no image id.
+                        object? imageStoredFileId = ReportControl_SharedHelper.GetExpressionAsObjectAtCreateTime((e.Item as ReportGridDataSourceRecord).Data.FirstOrDefault(x => columnName.FieldName.Equals(ReportControl_SharedHelper.GetExpressionAsObjectAtCreateTime(x.Name, null)))?.Value, null);
 
                         if (imageStoredFileId != null)
                         {
@@ -652,9 +652,9 @@ namespace AMSApp.Helpers
                     }
                     else
                     {
-                        var columnValue = (e.Item as ReportGridDataSourceRecord).Data.FirstOrDefault(x => ReportChartHelper.GetExpressionAsObjectAtCreateTime(x.Name, null).Equals(columnName.FieldName));
-                        // A null value is shown as an empty string instead of null.
-                        e.Value = columnValue.Value != null ? ReportChartHelper.GetExpressionAsObjectAtCreateTime(columnValue.Value, null) : string.Empty;                       
+                        var columnValue = (e.Item as ReportGridDataSourceRecord).Data.FirstOrDefault(x => columnName.FieldName.Equals(ReportControl_SharedHelper.GetExpressionAsObjectAtCreateTime(x.Name, null)));
+                        // A missing entry or a null value is shown as an empty string instead of null.
+                        e.Value = columnValue?.Value != null ? ReportChartHelper.GetExpressionAsObjectAtCreateTime(columnValue.Value, null) : string.Empty;                       
                     }
 
                 }
