@@ -1566,7 +1566,7 @@ namespace FenlaNor.AMS.ReportEngine
 				// depth-first order; columns with non-literal or null names are all kept.
 				grid.Columns = FlattenColumns(grid.Columns);
 				List<ReportGridColumn> all = GetAllColumns(grid.Columns);
-				List<ReportGridColumn> duplicates = all.Where(x => GetExpressionAsObjectAtCreateTime(x.Name, null) != null).GroupBy(x => GetExpressionAsObjectAtCreateTime(x.Name, null)).SelectMany(x => x.Skip(1)).ToList();
+				List<ReportGridColumn> duplicates = all.GroupBy(x => GetExpressionAsObjectAtCreateTime(x.Name, null)).Where(x => x.Key != null).SelectMany(x => x.Skip(1)).ToList();
 				grid.Columns = Remove(grid.Columns, duplicates);
 
 				// Links
